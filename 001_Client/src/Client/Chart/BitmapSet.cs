@@ -1,0 +1,28 @@
+using System;
+
+
+namespace Client.Chart
+{ 
+	/// <summary>
+	///     Класс, хранящий время сделки и сообщение
+	/// </summary>
+	internal sealed class BitmapSet
+	{
+		/// <summary>
+		/// Both properties stay at their defaults until set: Time is the minimum DateTime and
+		/// Message is null.
+		/// </summary>
+		public BitmapSet()
+		{}
+
+		/// <summary>
+		///     Время сделки
+		/// </summary>
+		public DateTime Time { get; set; }
+
+		/// <summary>
+		///     Сообщение
+		/// </summary>
+		public string Message { get; set; }
+	}
+}

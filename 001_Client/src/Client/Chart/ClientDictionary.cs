@@ -1,0 +1,129 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
+using Client.Contracts;
+using GarsaVik.Client.ViewModel.Chart;
+using GarsaVik.Client.ViewModel.LayoutControls.Chart;
+using GarsaVik.Model.Client.Chart;
+using GarsaVik.Model.Programming.Indicators;
+using GarsaVik.Client.Contracts.Chart;
+using GarsaVik.Client.Contracts.Chart.Styles;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Swaps in the ask/bid renderers for the body and price axis while Show is true, and falls
+    /// back to the base renderers otherwise.
+    /// </summary>
+    sealed class ClientDictionary : ControlTree
+    {
+
+        readonly ClientStream clientRenderer;
+        public ClientDictionary(IChart chart, IChartStyle style, int tickValue)
+        {
+            // Starts visible, so the custom renderers are used from construction.
+            Show = true;
+            clientRenderer = new ClientStream(chart, style, tickValue);
+        }
+
+        bool _show;
+
+        public bool Show
+        {
+            get { return _show; }
+            set
+            {
+                _show = value;
+            }
+        }
+
+
+        public override MethodFactory BodyRenderer
+        {
+            get { return Show ? clientRenderer : base.BodyRenderer; }
+        }
+
+        public override MethodFactory YAxisRenderer
+        {
+            get { return Show ? clientRenderer.RatesRendererVAxis : base.YAxisRenderer; }
+        }
+
+    }
+
+    /// <summary>
+    /// Draws ask and bid lines from the last bar rightwards, each moved inward by tickValue ticks.
+    /// </summary>
+    sealed class ClientStream : PackageSettings
+    {
+        readonly IChart chart;
+        readonly int tickValue;
+
+        readonly MenuItemInvoker rendererVAxis;
+
+        //lines
+        readonly LineStyle _askLineStyle = new LineStyle { DashStyle = LineDashStyle.Dot, Color = Color.FromArgb(0xff, 0x72, 0x15, 0x18) };
+        readonly LineStyle _bidLineStyle = new LineStyle { Color = Color.FromArgb(0xff, 0x72, 0x15, 0x18) };
+        readonly FillStyle _fillStyle = new FillStyle { Color = Color.FromArgb(0xff, 0xff, 0xff, 0xff) };
+
+        public ClientStream(IChart chartData, IChartStyle masterStyle, int tickValue)
+        {
+            chart = chartData;
+            this.tickValue = tickValue;
+            // Mutates the shared style passed in: the price text becomes white and the price line
+            // takes the line colour, which affects every user of that style.
+            masterStyle.PriceTextStyle.Color = _fillStyle.Color;
+            masterStyle.PriceLineStyle.Color = _bidLineStyle.Color;
+
+            rendererVAxis = new MenuItemInvoker(chartData, masterStyle, this.tickValue);
+        }
+
+        public NetworkScope RatesRendererVAxis
+        {
+            get { return rendererVAxis; }
+        }
+
+        public double LastAskPrice
+        {
+            // Returns 0 without an instrument, but HideDrive still reads chart.Instrument
+            // directly.
+            get { return chart.Instrument != null ? chart.Instrument.Ask.Price : 0; }
+        }
+
+        public double LastBidPrice
+        {
+            get { return chart.Instrument != null ? chart.Instrument.Bid.Price : 0; }
+        }
+        public override void HideDrive(Rect clipRect, Rect bounds, ViewAttribute view)
+        {
+            double lastVisibleBarTime = chart.BarSeries.MaxRange.To.IndexToDateTime(chart.Period).ConvertToNumber(chart.Period.Type);
+            // One tick is 10^-PriceScale; with PriceScale 5 and tickValue 2, a bid of 1.10000 is
+            // drawn at 1.10002, and the ask is lowered by the same amount.
+            double bidPrice = LastBidPrice + tickValue / Math.Pow(10, chart.Instrument.PriceScale);
+            double askPrice = LastAskPrice - tickValue / Math.Pow(10, chart.Instrument.PriceScale);
+
+
+            // The dotted style applies to the two horizontal lines that follow.
+            view.ExitMenu(_askLineStyle);
+            view.SplitAspect(new PartitionLoader(lastVisibleBarTime, askPrice, 0, 0),
+                new PartitionLoader(double.PositiveInfinity, askPrice, 0, 0), true);
+
+            // Runs from the last bar time to positive infinity, so the line reaches the right
+            // edge.
+            view.SplitAspect(new PartitionLoader(lastVisibleBarTime, (bidPrice), 0, 0),
+                new PartitionLoader(double.PositiveInfinity, bidPrice, 0, 0), true);
+
+            // The solid style applies to the short marks that follow.
+            view.ExitMenu(_bidLineStyle);
+            // The same point with an offset of 25 in the third coordinate gives a short stub at
+            // the last bar.
+            view.SplitAspect(new PartitionLoader(lastVisibleBarTime, (askPrice), 0, 0),
+                new PartitionLoader(lastVisibleBarTime, (askPrice), 25, 0), true);
+
+
+            view.SplitAspect(new PartitionLoader(lastVisibleBarTime, (bidPrice), 0, 0),
+                new PartitionLoader(lastVisibleBarTime, (bidPrice), 25 , 0), true);
+        }
+
+
+    }
+}

@@ -1,0 +1,445 @@
+namespace Client.Chart
+{
+    #region 命名空间
+
+    using System;
+    using System.Drawing;
+    using System.Windows;
+
+    using Client.Contracts;
+    #endregion
+
+    using Client.ViewModel;
+
+    using Common.UI;
+
+    using GarsaVik.Client.LayoutControls.Libraries;
+
+    /// <summary>
+    ///  表示缓冲绘图图形位图类型
+    /// </summary>
+    internal sealed class ComponentType : OutlineQueue, ViewAttribute
+    {
+        #region 常量与字段
+
+
+        /// <summary>
+        /// 布局介质图形
+        /// </summary>
+        private Bitmap mediaPixels;
+
+        /// <summary>
+        /// 绘制图表矩阵
+        /// </summary>
+        private PaneCollection context;
+
+        /// <summary>
+        /// 画布控件
+        /// </summary>
+        private readonly GroupLayout layout;
+
+        /// <summary>
+        /// 绘制矩形
+        /// </summary>
+        private Rect mapRect;
+        /// <summary>
+        /// 边框颜色
+        /// </summary>
+        private Color borderColor;
+
+        /// <summary>
+        /// 需要更新
+        /// </summary>
+        private bool needUpdate = true;
+
+        /// <summary>
+        /// 图表的图面
+        /// </summary>
+        private IntPtr bufferHdc = IntPtr.Zero;
+
+        #endregion
+
+        #region 构造方法
+
+        /// <summary>
+        /// 当前类的构造方法
+        /// </summary>
+        public ComponentType(GroupLayout layout)
+            : base(layout)
+        {
+            // The layout is kept so that the border colour can be read from it, and it is also
+            // passed to the base class.
+            this.layout = layout;
+            // The border colour is read once here, so later changes to the layout's colour do not
+            // reach this surface.
+            this.borderColor = OptionsConverter.FreeDatabase(this.layout);
+        }
+
+        #endregion
+
+        #region 属性
+
+        /// <summary>
+        /// 视图图表
+        /// </summary>
+        public PaneCollection UnregisterFunction
+        {
+            // The context holds the chart panes that are drawn into this surface's buffers.
+            get
+            {
+                return this.context;
+            }
+            set
+            {
+                if (this.context != null)
+                {
+                    // Detach from the old context first, so it does not keep calling CopyToolbar
+                    // on this surface.
+                    this.context.versionList -= this.OrderQueue;
+                }
+
+                this.context = value;
+
+                if (this.context != null)
+                {
+                    // Each change in the context redraws the buffers straight away through
+                    // OrderQueue.
+                    this.context.versionList += this.OrderQueue;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 判读
+        /// </summary>
+        public Guid SectionId
+        {
+            // This surface always reports an empty identifier, so it cannot be matched to a
+            // particular chart.
+            get
+            {
+                return Guid.Empty;
+            }
+        }
+
+        /// <summary>
+        /// 重构
+        /// </summary>
+        /// <param name="rectangle">
+        /// 矩形
+        /// </param>
+        /// <param name="graphics">
+        /// 图面
+        /// </param>
+        public override void RemoveServer(Rect rectangle, Graphics graphics)
+        {
+            // 检测交叉部分
+            if (ResourceStream.FreeDatabase(ref this.mapRect, rectangle))
+            {
+                // 检测更新
+                if (this.needUpdate)
+                {
+                    // The off-screen buffers are redrawn only when they are marked out of date, so
+                    // a plain repaint simply copies the last image.
+                    this.CopyToolbar();
+                }
+
+                // 检测缓冲图面
+                if (MemoryResolver.FreeDatabase(this.bufferHdc, IntPtr.Zero))
+                {
+                    // 获取窗体图面
+                    var formGraphics = NodeContext.FreeDatabase(graphics);
+
+                    // 拷贝位图图面
+                    NativeMethods.BitBlt(
+                        this.bufferHdc,
+                        0,
+                        0,
+                        (int)ControlTable.FreeDatabase(ref this.mapRect),
+                        (int)ViewEventArgs.FreeDatabase(ref this.mapRect),
+                        formGraphics,
+                        (int)NetworkType.FreeDatabase(ref this.mapRect),
+                        (int)FileEventArgs.FreeDatabase(ref this.mapRect),
+                        NativeMethods.RasterOperations.SRCCOPY);
+
+                    // 释放窗体图面
+                    DatabaseResolver.FreeDatabase(graphics, formGraphics);
+                }
+
+                // 检测布局图形
+                if (this.mediaPixels != null)
+                {
+                    // 重构介质
+                    DockingPaneEditor.FreeDatabase(
+                        graphics,
+                        this.mediaPixels,
+                        (int)NetworkType.FreeDatabase(ref this.mapRect),
+                        (int)FileEventArgs.FreeDatabase(ref this.mapRect));
+                }
+            }
+        }
+
+        /// <summary>
+        /// This handler sets the horizontal origin and marks the buffer dirty; unlike the direct
+        /// surface, it never refits the vertical scale.
+        /// </summary>
+        public void ExtractFile(object sender, EventArgs e)
+        {
+            // 属性滚动更新
+            ResolveDevice.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
+
+            // 刷新
+            this.AttachForm();
+        }
+
+        /// <summary>
+        /// The vertical origin is set without a refit or an immediate redraw; the buffer is rebuilt
+        /// at the next paint.
+        /// </summary>
+        public void ProcessXmlFile(object sender, EventArgs e)
+        {
+            ResolveDevice.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
+
+
+            // 刷新
+            this.AttachForm();
+        }
+
+        /// <summary>
+        /// Only the scale and the dirty flag change here; the bitmap is redrawn at the next paint.
+        /// </summary>
+        public void IncreaseProject(object sender, EventArgs e)
+        {
+            // 属性滚动更新
+            ResolveDevice.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
+
+            // 合成图表
+            this.PublishSolution();
+        }
+
+        /// <summary>
+        /// The vertical scale is replaced and the bitmap is marked stale, to be rebuilt at the next
+        /// paint.
+        /// </summary>
+        public void CopyStore(object sender, EventArgs e)
+        {
+            // 属性滚动更新
+            ResolveDevice.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
+
+            // 合成图表
+            this.PublishSolution();
+        }
+
+        /// <summary>
+        /// Unlike the direct surface, this redraws into the buffers even when nothing has marked
+        /// them dirty.
+        /// </summary>
+        public void OpenDialog(object sender, EventArgs e)
+        {
+            // 绘制图表
+            this.CopyToolbar();
+        }
+
+        /// <summary>
+        /// Marks the buffers dirty, so they are redrawn at the next paint.
+        /// </summary>
+        public void PrintAction(object sender, EventArgs e)
+        {
+            // 保存属性
+            this.needUpdate = true;
+        }
+
+        /// <summary>
+        /// A resize replaces the bitmap with one sized to the new width and height, truncated to
+        /// whole pixels, and then redraws into it straight away.
+        /// </summary>
+        public override void UpdateDirectory(Rect rectangle)
+        {
+            // The rectangle is stored first, because the bitmap size and the later drawing both
+            // read mapRect.
+            this.mapRect = rectangle;
+
+            // 属性滚动更新
+            ResolveDevice.CloseDrive(rectangle);
+
+            // 重构图表矩阵位图
+            this.mediaPixels = ReferenceLayout.FreeDatabase(
+                (int)ControlTable.FreeDatabase(ref rectangle),
+                (int)ViewEventArgs.FreeDatabase(ref rectangle));
+
+            // 刷新图表
+            this.AttachForm();
+
+            // 绘制图表
+            this.CopyToolbar();
+        }
+
+        /// <summary>
+        /// Returns the rectangle from the last resize.
+        /// </summary>
+        public Rect DetachDrive
+        {
+            get
+            {
+                return this.mapRect;
+            }
+        }
+
+        /// <summary>
+        /// A new Rectangle is built on every read, with each coordinate truncated to an int.
+        /// </summary>
+        public override Rectangle DeployClient
+        {
+            get
+            {
+                return new Rectangle(
+                    (int)NetworkType.FreeDatabase(ref this.mapRect),
+                    (int)FileEventArgs.FreeDatabase(ref this.mapRect),
+                    (int)ControlTable.FreeDatabase(ref this.mapRect),
+                    (int)ViewEventArgs.FreeDatabase(ref this.mapRect));
+            }
+        }
+
+        /// <summary>
+        /// An empty rectangle gives a fixed result without conversion.
+        /// </summary>
+        public Rect ClearAssembly
+        {
+            get
+            {
+                Rect viewRect = this.mapRect;
+
+                if (PackageResolver.FreeDatabase(ref viewRect))
+                {
+                    return ServerTable.FreeDatabase();
+                }
+
+                return ResolveDevice.CheckCondition(this.mapRect);
+            }
+        }
+
+        #endregion
+
+        #region 方法
+
+        /// <summary>
+        /// 刷新
+        /// </summary>
+        private void AttachForm()
+        {
+            // 标记为更新
+            this.needUpdate = true;
+        }
+
+        /// <summary>
+        /// 绘制
+        /// </summary>
+        private void CopyToolbar()
+        {
+            // 检测介质图形
+            if (this.mediaPixels != null)
+            {
+                // 获取图形
+                var native = VectorType.FreeDatabase(this.mediaPixels);
+
+                // The graphics object is always released, even if the panes throw while drawing.
+                try
+                {
+                    // 重构图面
+                    InsertXmlFile(native);
+
+                    // 绘制视图边框
+                    OutlineFactory.FreeDatabase(native, this.borderColor);
+
+                    // 获取图表矩形
+                    Rect chartRect = this.mapRect;
+
+                    // 转换显示矩形
+                    Rect viewRect = ResolveDevice.CheckCondition(chartRect);
+
+                    // 重绘
+                    this.context.HideDrive(viewRect, this.mapRect, this);
+                }
+                finally
+                {
+                    // 释放图形
+                    if (native != null)
+                    {
+                        // Each bitmap graphics object is released after use, so one is not held
+                        // for every redraw.
+                        DialogSerializer.FreeDatabase(native);
+                    }
+                }
+
+                // 重置
+                this.needUpdate = false;
+            }
+
+            // 检测缓冲图面
+            if (MemoryResolver.FreeDatabase(this.bufferHdc, IntPtr.Zero))
+            {
+                // 获取布局图形
+                var graphics = ComponentQueue.FreeDatabase(this.bufferHdc);
+
+                // The buffer handle is drawn into by the same steps as the bitmap, so both copies
+                // show the same chart.
+                try
+                {
+                    // 重构图面
+                    InsertXmlFile(graphics);
+
+                    // 绘制视图边框
+                    OutlineFactory.FreeDatabase(graphics, this.borderColor);
+
+                    // 获取图表矩形
+                    Rect chartRect = this.mapRect;
+
+                    // 转换显示矩形
+                    Rect viewRect = ResolveDevice.CheckCondition(chartRect);
+
+                    // 重绘
+                    this.context.HideDrive(viewRect, this.mapRect, this);
+                }
+                finally
+                {
+                    // 释放图形
+                    if (graphics != null)
+                    {
+                        // Releases the graphics object taken from the buffer handle, even if the
+                        // panes throw.
+                        DialogSerializer.FreeDatabase(graphics);
+                    }
+                }
+
+                // 重置
+                this.needUpdate = false;
+            }
+        }
+
+        /// <summary>
+        /// 通知更新
+        /// </summary>
+        private void PublishSolution()
+        {
+            // Marks the buffers stale; the redraw happens at the next paint.
+            this.needUpdate = true;
+        }
+
+        /// <summary>
+        /// 图表实体更新
+        /// </summary>
+        /// <param name="sender">
+        /// 消息发送者
+        /// </param>
+        /// <param name="e">
+        /// 消息参数
+        /// </param>
+        private void OrderQueue(object sender, EventArgs e)
+        {
+            // A context change redraws into the buffers right away, whatever the dirty flag says.
+            this.CopyToolbar();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to parameters only, and derived members inherit it.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter, Inherited = true)]
+    public sealed class ControlDictionary : Attribute { }
+}

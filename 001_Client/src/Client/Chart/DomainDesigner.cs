@@ -1,0 +1,10 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to properties and parameters.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
+    public sealed class DomainDesigner : Attribute { }
+}

@@ -1,0 +1,61 @@
+#region using
+
+using System;
+using System.ComponentModel.Composition;
+using Client.Contracts;
+using GarsaVik.Client.Contracts;
+using GarsaVik.Client.Chart.UI;
+
+#endregion
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Exported to MEF as an XmlFileConverter for the live-trading main toolbar.
+    /// </summary>
+    [Export(typeof(XmlFileConverter))]
+    public sealed class ImageScope : XmlFileConverter
+    {
+        public ImageScope()
+        {
+        }
+
+        public ViewDockPosition ValidDockPosition 
+        {
+            get 
+            {
+                return ViewDockPosition.LeftOrRight;
+            }
+        }
+
+        public String Caption 
+        {
+            // Used as the caption of every ModelMainToolBar this factory creates.
+            get => "ModelMainToolBar";
+        }
+
+        public String Description 
+        {
+            get => "ModelMainToolBar";
+        }
+
+        public IViewState FreeDatabase()
+        {
+            // A new model is built on each call, and each one lazily builds its own view.
+            return new GarsaVik.Client.Chart.UI.ModelMainToolBar(Caption);
+        }
+
+        /// <summary>
+        /// Always returns null, the same as the testing toolbar factory.
+        /// </summary>
+        public Uri ClearSymbol()
+        {
+            return null;
+        }
+
+        public Type GetTypeOfView 
+        { 
+            get => typeof(ModelMainToolBar);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Marks a method and can name one of its parameters.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
+    public sealed class MenuLayout : Attribute
+    {
+        public MenuLayout()
+        {
+        }
+
+        public MenuLayout(string parameterName)
+        {
+            ParameterName = parameterName;
+        }
+
+        [VectorCollection]
+        public string ParameterName { get; private set; }
+    }
+}

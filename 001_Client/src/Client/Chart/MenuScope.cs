@@ -1,0 +1,635 @@
+namespace Client.Chart
+{
+    #region 命名空间
+
+    using System;
+    using System.Drawing;
+    using System.Windows;
+
+    using Client.Contracts;
+    using Client.LayoutControls;
+    using Client.ViewModel;
+
+    using Common.UI;
+
+    #endregion
+
+    /// <summary>
+    /// 图表画布
+    /// </summary>
+    internal sealed class MenuScope : OutlineQueue, ViewAttribute, PathProvider
+    {
+        #region 常量与字段
+
+        /// <summary>
+        /// 图表上下文
+        /// </summary>
+        private PaneCollection context;
+        /// <summary>
+        /// 地图矩形
+        /// </summary>
+        public Rect namesInstance;
+        /// <summary>
+        /// 是否显示动画
+        /// </summary>
+        private bool showingAnimation;
+        /// <summary>
+        /// 图表缩放事件
+        /// </summary>
+        private EventHandler zoomChartEvent;
+        /// <summary>
+        /// 图表片表识别码
+        /// </summary>
+        private Guid chartId;
+        /// <summary>
+        /// 图表需要绘制
+        /// </summary>
+        private bool syncBound = true;
+
+        #endregion
+
+        #region 构造方法
+
+        /// <summary>
+        /// 图表画布
+        /// </summary>
+        /// <param name="layout">
+        /// 布局画布
+        /// </param>
+        /// <param name="chartGuid">
+        /// 图表片表ID
+        /// </param>
+        public MenuScope(GroupLayout layout, Guid chartGuid) : base(layout)
+        {
+            // Only the identifier is stored; the context, viewport and scale are supplied later
+            // through the properties and event handlers, so a new instance draws nothing until a
+            // context is set.
+            this.chartId = chartGuid;
+        }
+
+        #endregion
+
+        #region 属性
+
+        /// <summary>
+        /// 图表上下文，可以获取或设置
+        /// </summary>
+        public PaneCollection UnregisterFunction
+        {
+            get
+            {
+                return this.context;
+            }
+            set
+            {
+                if (this.context != null)
+                {
+                    // Detach from the previous context before replacing it, so a context that is
+                    // swapped out no longer calls back into this surface and does not keep it
+                    // alive.
+                    this.context.versionList -= this.OrderQueue;
+                }
+
+                // Assigning the same context twice is harmless: it is unsubscribed first and then
+                // subscribed again, so the handler is never attached twice.
+                this.context = value;
+
+                if (this.context != null)
+                {
+                    // After this, every change raised by the context reaches OrderQueue, which
+                    // marks the surface dirty and redraws it; a null value leaves the surface with
+                    // no subscription at all.
+                    this.context.versionList += this.OrderQueue;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 获取图表片表识别码
+        /// </summary>
+        public Guid SectionId
+        {
+            get
+            {
+                return this.chartId;
+            }
+            private set
+            {
+                this.chartId = value;
+            }
+        }
+
+        /// <summary>
+        /// 获取水平方向比例
+        /// </summary>
+        public double QuoteStub
+        {
+            get
+            {
+                return ResolveDevice.InsertDatabase;
+            }
+        }
+
+        /// <summary>
+        /// 获取垂直方向比例
+        /// </summary>
+        public double ListComponent
+        {
+            get
+            {
+                return ResolveDevice.QuoteEditor;
+            }
+        }
+
+        /// <summary>
+        /// 获取或指定图表是否以动态方式显示
+        /// </summary>
+        public bool UncheckAssistant
+        {
+            get
+            {
+                return this.showingAnimation;
+            }
+            set
+            {
+                this.showingAnimation = value;
+            }
+        }
+
+        #endregion
+
+        #region 方法
+
+        /// <summary>
+        /// 覆写方法
+        /// </summary>
+        /// <param name="srcRect">
+        /// 原始矩形
+        /// </param>
+        /// <param name="graphics">
+        /// 绘图图面
+        /// </param>
+        public override void RemoveServer(Rect srcRect, Graphics graphics)
+        {
+            // 绘制图表
+            if (this.context != null)
+            {
+                // 检测不可见矩形
+                if (PackageResolver.FreeDatabase(ref srcRect) == false)
+                {
+                    // 检测交叉矩形
+                    if (ResourceStream.FreeDatabase(ref this.namesInstance, srcRect))
+                    {
+                        // The surface is prepared before the panes draw, so the pane output lands
+                        // on top of it rather than being covered by it.
+                        this.InsertXmlFile(graphics);
+
+                        // A copy is taken because the conversion below works on its own value;
+                        // namesInstance stays the screen rectangle and is passed on unchanged as
+                        // the second argument.
+                        Rect chartRect = this.namesInstance;
+                        // ResolveDevice converts the screen rectangle into chart values, so the
+                        // panes receive the visible value range together with the pixel rectangle
+                        // to draw into.
+                        Rect viewPort = ResolveDevice.CheckCondition(chartRect);
+
+                        // 请求上下文绘制
+                        this.context.HideDrive(viewPort, this.namesInstance, this);
+                    }
+                }
+            }
+
+            // 复位需要绘制
+            this.syncBound = false;
+        }
+
+        /// <summary>
+        /// 滚动更新
+        /// </summary>
+        /// <param name="args">
+        /// 滚动参数
+        /// </param>
+        internal void GenerateServer(BitmapEventArgs args)
+        {
+            // 属性滚动更新
+            ResolveDevice.PublishProject = (int)args.SelectContext;
+            // The horizontal origin and the horizontal scale are both taken from the same scroll
+            // arguments, so position and zoom always change together.
+            ResolveDevice.InsertDatabase = args.QuoteStub;
+
+            // 更改属性
+            if (this.showingAnimation)
+            {
+                // With dynamic display on, the vertical scale is fitted again to the data that is
+                // now visible, because scrolling changes which values are on screen.
+                this.NavigatePartition(true);
+            }
+
+            // 刷新
+            this.AttachForm();
+        }
+
+        /// <summary>
+        /// The sender is cast to BitmapEventArgs, so this handler may only be wired to a source
+        /// that passes the argument object as the sender; any other sender throws an invalid cast.
+        /// </summary>
+        public void ExtractFile(object sender, EventArgs e)
+        {
+            // 属性滚动更新
+            ResolveDevice.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
+
+            // 更改属性
+            if (this.showingAnimation)
+            {
+                // Horizontal scrolling changes which data is visible, so the vertical fit is
+                // refreshed before the surface is marked for redraw.
+                this.NavigatePartition(true);
+            }
+
+            // 刷新
+            this.AttachForm();
+        }
+
+        /// <summary>
+        /// The vertical origin is set directly and there is no refit, so vertical scrolling moves
+        /// the view without changing the vertical scale.
+        /// </summary>
+        public void ProcessXmlFile(object sender, EventArgs e)
+        {
+            // The value is truncated to an int because the origin is held in whole pixels.
+            ResolveDevice.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
+
+            // 刷新
+            this.AttachForm();
+        }
+
+        /// <summary>
+        /// A horizontal zoom changes the visible data range, so the vertical scale is refitted when
+        /// dynamic display is on.
+        /// </summary>
+        public void IncreaseProject(object sender, EventArgs e)
+        {
+            // 属性滚动更新
+            ResolveDevice.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
+
+            // 更改属性
+            if (this.showingAnimation)
+            {
+                // The refit raises the zoom-completed event when the scale actually changes,
+                // because isSync is true.
+                this.NavigatePartition(true);
+            }
+
+            // 通知更新
+            this.PublishSolution();
+        }
+
+        /// <summary>
+        /// Only the vertical scale is replaced; any vertical fit applied earlier is overwritten
+        /// until the next refit.
+        /// </summary>
+        public void CopyStore(object sender, EventArgs e)
+        {
+            // 属性滚动更新
+            ResolveDevice.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
+
+            // 通知更新
+            this.PublishSolution();
+        }
+
+        /// <summary>
+        /// A repaint is requested only if some earlier step set the dirty flag; otherwise nothing
+        /// happens.
+        /// </summary>
+        public void OpenDialog(object sender, EventArgs e)
+        {
+            // 绘制图表
+            this.CopyToolbar();
+        }
+
+        /// <summary>
+        /// This handler only marks the surface dirty; the next OpenDialog or context change
+        /// performs the repaint.
+        /// </summary>
+        public void PrintAction(object sender, EventArgs e)
+        {
+            // 设置需要绘制
+            this.syncBound = true;
+        }
+
+        /// <summary>
+        /// 更新矩形
+        /// </summary>
+        /// <param name="rectangle">
+        /// 指定矩形
+        /// </param>
+        public override void UpdateDirectory(Rect rectangle)
+        {
+            // The screen rectangle is stored before the converter is updated, because the refit
+            // below reads namesInstance.
+            this.namesInstance = rectangle;
+
+            // 渲染属性滚轮
+            ResolveDevice.CloseDrive(rectangle);
+
+            // 更改属性
+            if (this.showingAnimation)
+            {
+                // Called with the default isSync value, so a resize that changes the vertical
+                // scale also raises the zoom-completed event.
+                this.NavigatePartition();
+            }
+
+            // 设置需要绘制
+            this.syncBound = true;
+
+            // 刷新
+            this.AttachForm();
+
+            // 绘制图表
+            this.CopyToolbar();
+        }
+
+        /// <summary>
+        /// 获取图表窗体矩形
+        /// </summary>
+        public Rect DetachDrive
+        {
+            // Returns the screen rectangle exactly as last given to UpdateDirectory, without any
+            // conversion.
+            get
+            {
+                return this.namesInstance;
+            }
+        }
+
+        /// <summary>
+        /// 最小矩形
+        /// </summary>
+        public override Rectangle DeployClient
+        {
+            // A new Rectangle is built on every read, and each coordinate is truncated to an int.
+            get
+            {
+                return new Rectangle(
+                    (int)NetworkType.FreeDatabase(ref this.namesInstance),
+                    (int)FileEventArgs.FreeDatabase(ref this.namesInstance),
+                    (int)ControlTable.FreeDatabase(ref this.namesInstance),
+                    (int)ViewEventArgs.FreeDatabase(ref this.namesInstance));
+            }
+        }
+
+        /// <summary>
+        /// 获取视片矩形
+        /// </summary>
+        public Rect ClearAssembly
+        {
+            // An empty or hidden rectangle gives a fixed result without conversion, which keeps a
+            // zero-sized pane out of the value conversion.
+            get
+            {
+                Rect viewRect = this.namesInstance;
+
+                if (PackageResolver.FreeDatabase(ref viewRect))
+                {
+                    return ServerTable.FreeDatabase();
+                }
+
+                return ResolveDevice.CheckCondition(this.namesInstance);
+            }
+        }
+
+        /// <summary>
+        /// 滚动画布
+        /// </summary>
+        /// <param name="offsetX">
+        /// 水平滚动量
+        /// </param>
+        /// <param name="offsetY">
+        /// 垂直滚动量
+        /// </param>
+        public void CloneMenu(int offsetX, int offsetY)
+        {
+            // The scroll rectangle and the clip rectangle are built from the same bounds, so only
+            // content inside the chart area is scrolled and clipped.
+            GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT chartRect = new GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT
+            {
+                left = (int)DomainStack.FreeDatabase(ref this.namesInstance),
+                right = (int)StubFactory.FreeDatabase(ref this.namesInstance),
+                top = (int)ProcessContext.FreeDatabase(ref this.namesInstance),
+                bottom = (int)DockingPaneEventArgs.FreeDatabase(ref this.namesInstance)
+            };
+
+            // A separate struct is needed because ScrollWindow takes both rectangles by reference.
+            GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT viewRect = new GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT
+            {
+                left = (int)DomainStack.FreeDatabase(ref this.namesInstance),
+                right = (int)StubFactory.FreeDatabase(ref this.namesInstance),
+                top = (int)ProcessContext.FreeDatabase(ref this.namesInstance),
+                bottom = (int)DockingPaneEventArgs.FreeDatabase(ref this.namesInstance)
+            };
+
+            // The window content is moved by offsetX and offsetY pixels; the area uncovered by the
+            // move still has to be repainted.
+            GarsaVik.Client.LayoutControls.Libraries.NativeMethods.ScrollWindow(ConditionSet.FreeDatabase(this.HostControl), offsetX, offsetY, ref chartRect, ref viewRect);
+        }
+
+        /// <summary>
+        /// 缩放完成事件
+        /// </summary>
+        public event EventHandler logAvailable
+        {
+            // A lock-free add: the combined delegate is stored only if the field still holds the
+            // value that was read, otherwise the loop runs again, so concurrent adds are not lost.
+            add
+            {
+                EventHandler eventHandler;
+                var zoomAfterEvent = this.zoomChartEvent;
+
+                // The loop retries until CompareExchange reports that no other thread replaced the
+                // handler between the read and the write.
+                do
+                {
+                    eventHandler = zoomAfterEvent;
+                    var combined = (EventHandler)ViewHelper.FreeDatabase(eventHandler, value);
+                    zoomAfterEvent = System.Threading.Interlocked.CompareExchange(ref this.zoomChartEvent, combined, eventHandler);
+                }
+                while (!ReferenceEquals(zoomAfterEvent, eventHandler));
+            }
+            // Removal uses the same compare-and-swap loop, so a concurrent add or remove cannot
+            // undo this change.
+            remove
+            {
+                EventHandler eventHandler;
+                var zoomAfterEvent = this.zoomChartEvent;
+
+                do
+                {
+                    eventHandler = zoomAfterEvent;
+                    var removed = (EventHandler)PageCollection.FreeDatabase(eventHandler, value);
+                    zoomAfterEvent = System.Threading.Interlocked.CompareExchange(ref this.zoomChartEvent, removed, eventHandler);
+                }
+                while (!ReferenceEquals(zoomAfterEvent, eventHandler));
+            }
+        }
+
+        /// <summary>
+        /// 完成绘制
+        /// </summary>
+        /// <param name="args">
+        /// 绘制完成的参数
+        /// </param>
+        private void BatchBuildDirectory(EventArgs args)
+        {
+            // The delegate is copied to a local first, so an unsubscribe on another thread between
+            // the null check and the call cannot cause a null invocation.
+            EventHandler eventHandler = this.zoomChartEvent;
+
+            if (eventHandler != null)
+            {
+                FileLoader.FreeDatabase(eventHandler, this, args);
+            }
+        }
+
+        #endregion
+
+        #region 其他方法
+
+        /// <summary>
+        /// 图表切边转换
+        /// </summary>
+        /// <param name="isSync">
+        /// 是否同步
+        /// </param>
+        public void NavigatePartition(bool isSync = true)
+        {
+            // Without a context there is no data to fit, so the scale is left as it is.
+            if (this.context != null)
+            {
+                // A hidden or empty rectangle has no height to fit into, so the fit is skipped.
+                if (!PackageResolver.FreeDatabase(ref this.namesInstance))
+                {
+                    // ClearStore reads the value range under the current scale, so the fit is
+                    // computed from the range visible before any change.
+                    TextFileStream zoomChartArgs = this.ClearStore();
+
+                    // 动态更改
+                    bool changed = ResolveDevice.AttachOutline(zoomChartArgs);
+
+                    // 设置需要绘制
+                    this.syncBound = this.syncBound || changed;
+
+                    // 触发事件
+                    if (changed)
+                    {
+                        // Passing false changes the scale and the dirty flag silently, without
+                        // notifying zoom subscribers.
+                        if (isSync)
+                        {
+                            this.BatchBuildDirectory(EventArgs.Empty);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 刷新
+        /// </summary>
+        private void AttachForm()
+        {
+            // Marks the surface dirty only; the actual repaint happens in CopyToolbar.
+            this.syncBound = true;
+        }
+
+        /// <summary>
+        /// 绘制
+        /// </summary>
+        private void CopyToolbar()
+        {
+            // Nothing is repainted unless something has marked the surface dirty, which avoids
+            // redundant repaints.
+            if (this.syncBound)
+            {
+                // The flag is cleared by RemoveServer once painting has run, not here.
+                DriveSet.FreeDatabase(this.HostControl);
+            }
+        }
+
+        /// <summary>
+        /// 通知更新
+        /// </summary>
+        private void PublishSolution()
+        {
+            // The result is the same as AttachForm: both only set the dirty flag.
+            this.syncBound = true;
+        }
+
+        /// <summary>
+        /// 图表实体更新
+        /// </summary>
+        /// <param name="sender">
+        /// 消息发送者
+        /// </param>
+        /// <param name="e">
+        /// 消息参数
+        /// </param>
+        private void OrderQueue(object sender, EventArgs e)
+        {
+            // With dynamic display on, a data change refits the vertical scale before the redraw.
+            if (this.showingAnimation)
+            {
+                this.NavigatePartition(isSync: true);
+            }
+            else
+            {
+                // The result of this call is not used; the call is made only for whatever side
+                // effect it has on the context.
+                TextFileStream zoomChartArgs = this.ClearStore();
+            }
+
+            // 设置绘制
+            this.syncBound = true;
+
+            // 刷新绘制
+            this.CopyToolbar();
+        }
+
+        /// <summary>
+        /// 切边转换存储
+        /// </summary>
+        /// <returns>
+        /// 切边转换数据
+        /// </returns>
+        private TextFileStream ClearStore()
+        {
+            // 获取图表矩形
+            Rect chartRect = this.namesInstance;
+
+            // 获取视片矩形
+            Rect viewRect = ResolveDevice.CheckCondition(chartRect);
+
+            // 定义范围
+            return this.context.DisconnectPartition(new TextFileStream(DomainStack.FreeDatabase(ref viewRect), StubFactory.FreeDatabase(ref viewRect)));
+        }
+
+        /// <summary>
+        /// 释放缓冲区
+        /// </summary>
+        protected override void NavigateStore()
+        {
+            // The base buffer is released first, then the context subscription is removed, so the
+            // released surface stops receiving redraw requests from the context.
+            base.NavigateStore();
+
+            // 释放图表
+            if (this.context != null)
+            {
+                // The context reference itself is kept; only the event subscription is removed.
+                this.context.versionList -= this.OrderQueue;
+            }
+        }
+
+        #endregion
+    }
+}

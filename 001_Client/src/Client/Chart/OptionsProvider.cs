@@ -1,0 +1,10 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to classes and methods.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
+    public sealed class OptionsProvider : Attribute { }
+}

@@ -1,0 +1,24 @@
+using System;
+using GarsaVik.Client.Chart.Annotations;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to parameters. It is not sealed, so ReferenceType, NetworkSite and MemoryService
+    /// derive from it.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter)]
+    public class PackageEditor : Attribute
+    {
+        public PackageEditor() { }
+
+        [VectorCollection]
+        public PackageEditor([PackageEditor] string basePath)
+        {
+            BasePath = basePath;
+        }
+
+        [VectorCollection]
+        public string BasePath { get; private set; }
+    }
+}

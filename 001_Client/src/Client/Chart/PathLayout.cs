@@ -1,0 +1,52 @@
+using System;
+using GarsaVik.Client.Chart.Annotations;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to classes only, once per class, and derived classes inherit it.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+    public sealed class PathLayout : Attribute
+    {
+        /// <summary>
+        /// Uses the Default value of both flag sets.
+        /// </summary>
+        [VectorCollection]
+        public PathLayout()
+            : this(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.Default)
+        {
+        }
+
+        /// <summary>
+        /// All other constructors chain here, so the two properties are assigned only in this one
+        /// place.
+        /// </summary>
+        [VectorCollection]
+        public PathLayout(ImplicitUseKindFlags useKindFlags, ImplicitUseTargetFlags targetFlags)
+        {
+            UseKindFlags = useKindFlags;
+            TargetFlags = targetFlags;
+        }
+
+        [VectorCollection]
+        public PathLayout(ImplicitUseKindFlags useKindFlags)
+            : this(useKindFlags, ImplicitUseTargetFlags.Default)
+        {
+        }
+
+        [VectorCollection]
+        public PathLayout(ImplicitUseTargetFlags targetFlags)
+            : this(ImplicitUseKindFlags.Default, targetFlags)
+        {
+        }
+
+        /// <summary>
+        /// Fixed at construction, because the setter is private.
+        /// </summary>
+        [VectorCollection]
+        public ImplicitUseKindFlags UseKindFlags { get; private set; }
+        [VectorCollection]
+        public ImplicitUseTargetFlags TargetFlags { get; private set; }
+    }
+}

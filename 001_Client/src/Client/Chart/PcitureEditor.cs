@@ -1,0 +1,20 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Marked with PathLayout using both default flag sets.
+    /// </summary>
+    [PathLayout]
+    public sealed class PcitureEditor : Attribute
+    {
+        /// <summary>
+        /// Takes no arguments and keeps nothing.
+        /// </summary>
+        public PcitureEditor() { }
+        /// <summary>
+        /// The format string is accepted but never stored.
+        /// </summary>
+        public PcitureEditor(string formatString) { }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Every operation in this class returns false, and Dispose does nothing beyond calling
+    /// UnregisterWindow. A derived type overrides these members to supply behaviour.
+    /// </summary>
+    internal class PcitureService : IDisposable
+    {
+        protected BitmapEventArgs versionList;
+
+        public PcitureService(BitmapEventArgs versionList)
+        {
+            this.versionList = versionList;
+        }
+
+        public virtual bool SortSolution(Client.Contracts.ReferenceHelper versionList)
+        {
+            return false;
+        }
+
+        public virtual bool AttachOutline(Client.Contracts.ReferenceHelper versionList)
+        {
+            return false;
+        }
+
+        public virtual bool ExtractAction(Client.Contracts.ReferenceHelper versionList)
+        {
+            return false;
+        }
+
+        public virtual bool ExtractMethod(Client.Contracts.ReferenceHelper versionList)
+        {
+            return false;
+        }
+
+        public virtual bool DisconnectPciture(Client.Contracts.TextFileSite versionList)
+        {
+            return false;
+        }
+
+        public virtual bool TestVector(Client.Contracts.TextFileSite versionList)
+        {
+            return false;
+        }
+
+        protected virtual void UnregisterWindow()
+        {
+        }
+
+        #region IDisposable implementation
+        /// <summary>
+        /// Dispose calls UnregisterWindow, which is empty here. A subclass that overrides it gets
+        /// its cleanup run on Dispose.
+        /// </summary>
+        public void Dispose()
+        {
+            UnregisterWindow();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using GarsaVik.Client.Chart.Annotations;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to methods and parameters.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
+    public sealed class PluginTree : Attribute
+    {
+        public PluginTree() { }
+
+        public PluginTree(string formatString)
+        {
+            // Stored as given, so it stays null when the parameterless constructor is used.
+            AnonymousProperty = formatString;
+        }
+
+        [VectorCollection]
+        public string AnonymousProperty { get; private set; }
+    }
+}

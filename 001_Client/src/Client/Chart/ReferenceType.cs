@@ -1,0 +1,27 @@
+using System;
+using GarsaVik.Client.Chart.Annotations;
+using Client.Chart;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to parameters only.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter)]
+    public sealed class ReferenceType : PackageEditor
+    {
+        [VectorCollection]
+        public ReferenceType() { }
+
+        public ReferenceType(string basePath)
+        {
+            AnonymousProperty = basePath;
+        }
+
+        /// <summary>
+        /// Hides nothing in the base class and holds only the value passed in.
+        /// </summary>
+        [VectorCollection]
+        public string AnonymousProperty { get; private set; }
+    }
+}

@@ -1,0 +1,36 @@
+using Client.Contracts;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Drags a selection from a fixed starting position to the pointer's Y position.
+    /// </summary>
+    internal sealed class SelectionAttribute : PcitureService
+    {
+        private readonly int startPosition;
+
+        public SelectionAttribute(BitmapEventArgs versionList, int position)
+            : base(versionList)
+        {
+            startPosition = position;
+        }
+
+        public override bool AttachOutline(ReferenceHelper args)
+        {
+            this.versionList.Control.DeployProject(DirectoryLayout.FreeDatabase());
+            return true;
+        }
+
+        public override bool ExtractMethod(ReferenceHelper args)
+        {
+            this.versionList.Control.ListStub(startPosition, (int)args.ShowResource.Y);
+            return true;
+        }
+
+        public override bool ExtractAction(ReferenceHelper args)
+        {
+            this.versionList.Control.ListMemory();
+            return true;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Names the format parameter of the constructor or method it marks.
+    /// </summary>
+    [AttributeUsage(
+        AttributeTargets.Constructor | AttributeTargets.Method,
+        AllowMultiple = false, Inherited = true)]
+    public sealed class WindowStack : Attribute
+    {
+        public WindowStack(string formatParameterName)
+        {
+            FormatParameterName = formatParameterName;
+        }
+
+        /// <summary>
+        /// Gets the name of the format parameter.
+        /// </summary>
+        [VectorCollection]
+        public string FormatParameterName { get; private set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Client.Chart
+{
+    /// <summary>
+    /// Applies to parameters only.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter)]
+    public sealed class XmlFileContext : Attribute { }
+}

@@ -1,0 +1,10 @@
+namespace Client.Components
+{
+    internal sealed class ActivatorResolver
+    {
+        /// <summary>
+        /// Readonly: only this type's static initialization may set this shared field.
+        /// </summary>
+        internal static readonly ActivatorResolver Instance;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.Components
+{
+    internal sealed class ActivityQueue
+    {
+        /// <summary>
+        /// All callers in the AppDomain share one reference, fixed after type initialization.
+        /// </summary>
+        protected internal static readonly ActivityQueue Instance;
+    }
+}

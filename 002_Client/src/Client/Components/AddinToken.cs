@@ -1,0 +1,12 @@
+using System;
+
+namespace Client.Components
+{
+    internal sealed class AddinToken
+    {
+        /// <summary>
+        /// Calling this before it is assigned throws NullReferenceException because it starts null.
+        /// </summary>
+        internal static Func<bool> Condition;
+    }
+}

@@ -1,0 +1,24 @@
+using System.ComponentModel.Composition;
+using Client.Contracts;
+using GarsaVik.Client.Contracts;
+using Model;
+
+namespace Client.Components
+{
+    /// <summary>
+    /// Класс окна Programming.
+    /// </summary>
+    [Export(typeof(XmlFileConverter))]
+    public sealed class ComponentDictionary : IconService
+    {
+        #region Constructor
+        /// <summary>
+        /// Конструктор.
+        /// </summary>
+        public ComponentDictionary()
+        {
+
+        }
+        #endregion
+    }
+}

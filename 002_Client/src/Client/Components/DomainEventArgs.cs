@@ -1,0 +1,16 @@
+using System;
+using System.Reflection;
+
+namespace Client.Components
+{
+    internal sealed class DomainEventArgs
+    {
+        /// <summary>
+        /// A null array throws NullReferenceException; three fields yield 3.
+        /// </summary>
+        internal static UIntPtr GetLength(FieldInfo[] array)
+        {
+            return (UIntPtr)(uint)array.Length;
+        }
+    }
+}

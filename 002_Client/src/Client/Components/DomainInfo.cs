@@ -1,0 +1,13 @@
+using System;
+
+namespace Client.Components
+{
+    internal sealed class DomainInfo
+    {
+        internal static RuntimeTypeHandle GetTypeHandle()
+        {
+            // Type.GetTypeFromHandle turns this handle back into typeof(bool).
+            return typeof(bool).TypeHandle;
+        }
+    }
+}

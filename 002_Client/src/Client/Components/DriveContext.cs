@@ -1,0 +1,15 @@
+using GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types;
+
+namespace Client.Components
+{
+    internal sealed class DriveContext
+    {
+        /// <summary>
+        /// Null input or another parameter type gives null; check before use.
+        /// </summary>
+        internal static LevelsParameter Cast(object value)
+        {
+            return value as LevelsParameter;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.ComponentModel.Composition;
+using GarsaVik.Client.Components.Components.Optimization.Models;
+using GarsaVik.Client.Contracts;
+using GarsaVik.Client.ViewModel.ResourcesLocalization;
+using Client.Contracts;
+
+namespace Client.Components
+{
+	/// <summary>
+	/// This class shares the XmlFileConverter export with FunctionEditor, so importers of that
+	/// contract receive both.
+	/// </summary>
+	[Export(typeof(XmlFileConverter))]
+	public sealed class FunctionConverter : XmlFileConverter
+	{
+		public FunctionConverter()
+		{
+		}
+
+		[Import]
+		private DialogDictionary MefHost { get; set; }
+
+		public ViewDockPosition ValidDockPosition
+		{
+			// Left is the only dock position allowed for the parameters panel.
+			get { return ViewDockPosition.Left; }
+		}
+
+		public string Caption
+		{
+			// The null-coalescing keeps Caption non-null, giving an empty string when the resource
+			// is missing.
+			get { return GarsaVik.Client.ViewModel.ResourcesLocalization.Resources.Parameters_Title ?? ""; }
+		}
+
+		public string Description
+		{
+			get { return Resources.ToolBlock_Optimization_Parameters_CommandText; }
+		}
+
+		public IViewState CreateNewState()
+		{
+			var viewModel = new OptimizationParametersModel();
+			MefHost.ShowResource(viewModel);
+			return viewModel;
+		}
+
+        public Uri GetIconUri() { return null; }
+
+        public Type GetTypeOfView
+        {
+            get { return typeof(GarsaVik.Client.Components.Components.Optimization.View.OptimizationParametersView); }
+        }
+	}
+}

@@ -1,0 +1,15 @@
+using Model.Client;
+
+namespace Client.Components
+{
+    internal sealed class FunctionOptions
+    {
+        /// <summary>
+        /// A value of another type throws InvalidCastException.
+        /// </summary>
+        internal static PaneDesignerFunctionType Cast(object value)
+        {
+            return (PaneDesignerFunctionType)value;
+        }
+    }
+}

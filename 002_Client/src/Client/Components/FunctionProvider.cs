@@ -1,0 +1,16 @@
+using GarsaVik.Client.ViewModel;
+using Model;
+
+namespace Client.Components
+{
+    internal sealed class FunctionProvider
+    {
+        /// <summary>
+        /// Only this exact generic instantiation or its subclasses match; otherwise null.
+        /// </summary>
+        internal static ViewModelBase<AddinManagerFunctionType> Cast(object value)
+        {
+            return value as ViewModelBase<AddinManagerFunctionType>;
+        }
+    }
+}

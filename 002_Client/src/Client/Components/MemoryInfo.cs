@@ -1,0 +1,15 @@
+using DevExpress.Xpf.Charts;
+
+namespace Client.Components
+{
+    internal sealed class MemoryInfo
+    {
+        /// <summary>
+        /// A non-chart value throws InvalidCastException, while null input returns null.
+        /// </summary>
+        internal static ChartControl Cast(object value)
+        {
+            return (ChartControl)value;
+        }
+    }
+}

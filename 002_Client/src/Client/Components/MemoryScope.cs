@@ -1,0 +1,52 @@
+using System;
+using System.ComponentModel.Composition;
+using GarsaVik.Client.Components.Components.TestingStrategies.Charts;
+using GarsaVik.Client.Contracts;
+
+namespace Client.Components
+{
+    /// <summary>
+    /// The export lets the MEF container find this panel among the other XmlFileConverter parts.
+    /// </summary>
+    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    public sealed class MemoryScope : Client.Contracts.XmlFileConverter
+    {
+        [Import]
+        private Client.Contracts.DialogDictionary MefHost { get; set; }
+
+        public ViewDockPosition ValidDockPosition
+        {
+            // This limits where the testing charts panel may be docked.
+            get { return ViewDockPosition.IsCloud; }
+        }
+
+        public string Caption
+        {
+            get { return AssistantManager.FreeDatabase(5347); }
+        }
+
+        public string Description
+        {
+            // The description uses the same resource as the caption.
+            get { return AssistantManager.FreeDatabase(5347); }
+        }
+
+        public IViewState FreeDatabase()
+        {
+            var charts = new TestingChartsModel();
+            // The model's Control getter reads its imported MefHost, which new alone does not set.
+            MefHost.ShowResource(charts);
+            return charts;
+        }
+
+        public Uri ClearSymbol()
+        {
+            return null;
+        }
+
+        public Type GetTypeOfView
+        {
+            get { return BookmarkSet.FreeDatabase(ToolbarLayout.FreeComponent()); }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Model;
+
+namespace Client.Components
+{
+    internal sealed class MenuInvoker
+    {
+        /// <summary>
+        /// Process-specific handle; Type.GetTypeFromHandle recovers the Type.
+        /// </summary>
+        internal static RuntimeTypeHandle GetTypeHandle()
+        {
+            return typeof(DiskHelperFunctionType).TypeHandle;
+        }
+    }
+}

@@ -1,0 +1,208 @@
+using System;
+using System.ComponentModel.Design;
+using GarsaVik.Client.Contracts;
+using Client.Contracts;
+using GarsaVik.Client.ViewModel.ProgramManagement.Indicators;
+using GarsaVik.Client.ViewModel.Quotes.Grouping;
+using GarsaVik.Client.Components.ViewModels;
+
+
+namespace Client.Components
+{
+    #region BitmapQueue
+
+    /// <summary>
+    /// Exported panel factory for the document area. It creates ModelReports using the
+    /// position-watch caption.
+    /// </summary>
+    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
+    public sealed class BitmapQueue : XmlFileConverter
+    {
+        public ViewDockPosition ValidDockPosition
+        {
+            get { return ViewDockPosition.Document; }
+        }
+
+        public string Caption
+        {
+            // Caption and Description give the same text.
+            get { return GarsaVik.Client.Components.ResourcesLocalization.Resources.PositionWatchFactory_PositionWatchView.CreateTitle(); }
+        }
+
+        public string Description
+        {
+            get { return GarsaVik.Client.Components.ResourcesLocalization.Resources.PositionWatchFactory_PositionWatchView.CreateTitle(); }
+        }
+     
+
+        /// <summary>
+        /// Each call returns a new model, which is passed to MefHost.ShowResource before being
+        /// returned.
+        /// </summary>
+        public IViewState CreateModel()
+        {
+            var newPlane = new GarsaVik.Client.Components.Models.Reports.ModelReports(Caption);
+            MefHost.ShowResource(newPlane);
+            return newPlane;
+        }
+
+        /// <summary>
+        /// Null means no icon is supplied.
+        /// </summary>
+        public Uri GetIcon()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Must name the same type CreateModel returns.
+        /// </summary>
+        public Type GetTypeOfView
+        {
+            get { return typeof(GarsaVik.Client.Components.Models.Reports.ModelReports); }
+        }
+
+        #region Члены MEF
+
+        [System.ComponentModel.Composition.Import]
+        private DialogDictionary MefHost { get; set; }
+
+        #endregion
+    }
+
+    #endregion
+
+    #region PaneFactory
+
+    /// <summary>
+    /// Exported factory for the indicators panel. It may be docked left or right, as the flags are
+    /// combined.
+    /// </summary>
+    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
+    public sealed class PaneFactory : XmlFileConverter
+    {
+        public ViewDockPosition ValidDockPosition
+        {
+            get { return ViewDockPosition.Left | ViewDockPosition.Right; }
+        }
+
+        public string Caption
+        {
+            get { return GarsaVik.Client.Components.ResourcesLocalization.Resources.IndicatorsFactory_IndicatorsView; }
+        }
+
+        public string Description
+        {
+            get { return GarsaVik.Client.Components.ResourcesLocalization.Resources.IndicatorsFactory_IndicatorsView; }
+        }
+
+        /// <summary>
+        /// Each call creates a separate ModelIndicators, so favorites and layout start out unset
+        /// for that instance.
+        /// </summary>
+        public IViewState CreateModel()
+        {
+            var frontPlane = new GarsaVik.Client.Components.Models.ModelIndicators();
+            MefHost.ShowResource(frontPlane);
+            return frontPlane;
+        }
+
+        public Uri GetIcon()
+        {
+            return null;
+        }
+
+        public Type GetTypeOfView
+        {
+            get { return typeof(GarsaVik.Client.Components.Models.ModelIndicators); }
+        }
+
+        #region Члены MEF
+
+        [System.ComponentModel.Composition.Import]
+        private DialogDictionary MefHost { get; set; }
+
+        #endregion
+    }
+    #endregion
+
+    #region FileInvoker
+
+    /// <summary>
+    /// Exported factory for the market-watch panel, dockable left or right.
+    /// </summary>
+    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
+    public sealed class FileInvoker : XmlFileConverter
+    {
+        public ViewDockPosition ValidDockPosition
+        {
+            get { return ViewDockPosition.Left | ViewDockPosition.Right; }
+        }
+
+        public string Caption
+        {
+            get
+            {
+                return GarsaVik.Client.Components.ResourcesLocalization.Resources.MarketWatchFactory_MarketWatchView;
+            }
+        }
+
+        public string Description
+        {
+            get
+            {
+                return GarsaVik.Client.Components.ResourcesLocalization.Resources.MarketWatchFactory_MarketWatchView;
+            }
+        }
+
+        public IViewState CreateModel()
+        {
+            var frontPane = new GarsaVik.Client.Components.Models.ModelMarketWatch();
+            MefHost.ShowResource(frontPane);
+            return frontPane;
+        }
+
+        public Uri GetIcon()
+        {
+            return null;
+        }
+
+        public Type GetTypeOfView
+        {
+            get { return typeof(GarsaVik.Client.Components.Models.ModelMarketWatch); }
+        }
+
+        #region Члены MEF
+
+        [System.ComponentModel.Composition.Import]
+        private DialogDictionary MefHost { get; set; }
+
+        #endregion
+    }
+
+    #endregion
+
+    #region ProjectTable
+
+    /// <summary>
+    /// Exported factory for the position-watch panel. Only model creation and view type are
+    /// overridden, and all other members come from PathResolver.
+    /// </summary>
+    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
+    public sealed class ProjectTable : PathResolver
+    {
+        public override IViewState CreateModel()
+        {
+            var result = new GarsaVik.Client.Components.Models.ModelPositionWatch();
+            MefHost.ShowResource(result);
+            return result;
+        }
+
+        public override Type GetTypeOfView
+        {
+            get { return typeof(GarsaVik.Client.Components.Models.ModelPositionWatch); }
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,23 @@
+namespace Client.Components {
+    using System.ComponentModel.Composition;
+    using GarsaVik.Client.Components.Models;
+    using GarsaVik.Client.Contracts;
+
+    /// <summary>
+    /// Not sealed, because ModelHistoryOrdersReportsFactory derives from it. Caption and
+    /// Description come from ActivityScope.
+    /// </summary>
+    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    public class ModelHistoryOrdersFactory : ActivityScope {
+        public override IViewState FreeDatabase() {
+            var m = new ModelHistoryOrders();
+            MefHost.ShowResource(m);
+            return m;
+        }
+        public override System.Type GetTypeOfView {
+            get {
+                return typeof(HistoryOrdersView);
+            }
+        }
+    }
+}

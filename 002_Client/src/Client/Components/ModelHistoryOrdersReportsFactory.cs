@@ -1,0 +1,24 @@
+namespace Client.Components {
+    using System.ComponentModel.Composition;
+    using GarsaVik.Client.Components.Models.Reports;
+    using GarsaVik.Client.Components.Views.Reports;
+    using GarsaVik.Client.Contracts;
+
+    /// <summary>
+    /// Export is not inherited, so this class and its base are each exported. The contract yields
+    /// two factories.
+    /// </summary>
+    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    public sealed class ModelHistoryOrdersReportsFactory : ModelHistoryOrdersFactory {
+        public override System.Type GetTypeOfView {
+            get {
+                return typeof(MonthLyProfitView);
+            }
+        }
+        public override IViewState FreeDatabase() {
+            var m = new ModelHistoryOrdersReports();
+            MefHost.ShowResource(m);
+            return m;
+        }
+    }
+}

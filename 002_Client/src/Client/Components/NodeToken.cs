@@ -1,0 +1,15 @@
+using Model;
+
+namespace Client.Components
+{
+    internal sealed class NodeToken
+    {
+        /// <summary>
+        /// Forwards left and right in that order and returns the static method's result.
+        /// </summary>
+        internal static bool Invoke(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        {
+            return CommandDesignerFunctionType.ReduceSymbol(left, right);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.ComponentModel.Composition;
+using GarsaVik.Client.ViewModel.ProgramManagement;
+using GarsaVik.Model.Client.Base.Utils;
+
+namespace Client.Components
+{
+    /// <summary>
+    /// Вью модель тулбара АТС.
+    /// </summary>
+    public sealed class OptionsDesigner : GarsaVik.Client.ViewModel.ViewModelBase
+    {
+        /// <summary>
+        /// Создает новый экземпляр класса <see cref="OptionsDesigner" />.
+        /// </summary>
+        public OptionsDesigner()
+        {
+        }
+
+        /// <summary>
+        /// Контекст управления программами.
+        /// </summary>
+        [Import]
+        public GarsaVik.Client.ViewModel.ProgramManagement.IProgramManagementContext ProgramManagementContext { get; set; }
+    }
+}

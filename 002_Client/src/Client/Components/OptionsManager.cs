@@ -1,0 +1,15 @@
+using Model;
+
+namespace Client.Components
+{
+    internal sealed class OptionsManager
+    {
+        /// <summary>
+        /// Elements start at their default value; a negative length throws OverflowException.
+        /// </summary>
+        internal static AddinManagerFunctionType[] CreateArray(int length)
+        {
+            return new AddinManagerFunctionType[length];
+        }
+    }
+}

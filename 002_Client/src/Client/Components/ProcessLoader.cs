@@ -1,0 +1,15 @@
+using Model.Client;
+
+namespace Client.Components
+{
+    internal sealed class ProcessLoader
+    {
+        /// <summary>
+        /// Null input or another type gives null; check before use.
+        /// </summary>
+        internal static DirectoryFactoryFunctionType Cast(object value)
+        {
+            return value as DirectoryFactoryFunctionType;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types;
+
+namespace Client.Components
+{
+    internal sealed class RegistryDictionary
+    {
+        internal static NumberParameter Cast(object value)
+        {
+            // Null input or another parameter type gives null; check before use.
+            return value as NumberParameter;
+        }
+    }
+}

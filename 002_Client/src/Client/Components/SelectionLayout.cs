@@ -1,0 +1,13 @@
+using GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types;
+
+namespace Client.Components
+{
+    internal sealed class SelectionLayout
+    {
+        internal static TextParameter Cast(object value)
+        {
+            // Null input or another parameter type gives null; check before use.
+            return value as TextParameter;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Model.Client;
+
+namespace Client.Components
+{
+    internal sealed class SelectionQueue
+    {
+        internal static SolutionEventArgsFunctionType Cast(object value)
+        {
+            // Null input or another type gives null; check before use.
+            return value as SolutionEventArgsFunctionType;
+        }
+    }
+}

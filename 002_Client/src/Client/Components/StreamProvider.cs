@@ -1,0 +1,11 @@
+namespace Client.Components
+{
+    internal sealed class StreamProvider
+    {
+        internal static string Cast(object value)
+        {
+            // No ToString conversion occurs; a boxed number throws InvalidCastException.
+            return (string)value;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Client.Components
+{
+    internal sealed class StubManager
+    {
+        internal static Type[] CreateArray(int length)
+        {
+            // Elements start null, and a negative length throws OverflowException.
+            return new Type[length];
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Client.Components {
+    using Client.Contracts;
+    using GarsaVik.Client.ViewModel.Common;
+    using GarsaVik.Client.ViewModel.Log;
+    using System.ComponentModel.Composition;
+
+    internal sealed class StubSite : BaseLogsViewModel, IGridSortableViewModel {
+
+        private PartitionQueue settings;
+
+        [Import(typeof(ControlSite))]
+        public PartitionQueue Settings {
+            get {
+                return settings;
+            }
+            private set {
+                settings = value;
+            }
+        }
+    }
+}

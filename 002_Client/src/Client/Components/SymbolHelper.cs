@@ -1,0 +1,14 @@
+using System;
+using GarsaVik.Client.Components.Components.TestingStrategies.Trade.Models;
+
+namespace Client.Components
+{
+    internal sealed class SymbolHelper
+    {
+        internal static RuntimeTypeHandle GetTypeHandle()
+        {
+            // Process-specific handle; Type.GetTypeFromHandle recovers the Type.
+            return typeof(TestingTradeModel).TypeHandle;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using GarsaVik.Client.Components.Components.TestingStrategies.Charts;
+
+namespace Client.Components
+{
+    internal sealed class ToolbarLayout
+    {
+        internal static RuntimeTypeHandle GetTypeHandle()
+        {
+            // Process-specific handle; Type.GetTypeFromHandle recovers the Type.
+            return typeof(TestingChartsModel).TypeHandle;
+        }
+    }
+}

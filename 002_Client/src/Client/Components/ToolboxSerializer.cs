@@ -1,0 +1,13 @@
+using GarsaVik.Client.ViewModel.ProgramManagement.Parameters;
+
+namespace Client.Components
+{
+    internal sealed class ToolboxSerializer
+    {
+        internal static ParametersGroupVm Cast(object value)
+        {
+            // Null input or another type gives null; check before use.
+            return value as ParametersGroupVm;
+        }
+    }
+}

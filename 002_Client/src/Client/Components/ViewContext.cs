@@ -1,0 +1,13 @@
+using GarsaVik.Client.ViewModel.ProgramManagement.Parameters.SubTypes;
+
+namespace Client.Components
+{
+    internal sealed class ViewContext
+    {
+        internal static LineDashStyleSubParameter Cast(object value)
+        {
+            // Null input or another sub-parameter type gives null; check before use.
+            return value as LineDashStyleSubParameter;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Model.Client;
+
+namespace Client.Components
+{
+    internal sealed class WindowCollection
+    {
+        /// <summary>
+        /// A value of another type throws InvalidCastException.
+        /// </summary>
+        internal static ServerConverterFunctionType Cast(object value)
+        {
+            return (ServerConverterFunctionType)value;
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System.Windows;
+using System.Runtime.Serialization;
+using System.ComponentModel.Composition;
+using Client.Contracts;
+using GarsaVik.Client.Components.Components.Optimization.ViewModels;
+using GarsaVik.Client.Components.Components.Optimization.View;
+using GarsaVik.Client.Components.Models;
+using GarsaVik.Client.Contracts;
+using Model;
+using Model.Client;
+
+namespace GarsaVik.Client.Components.Components.Optimization.Models
+{
+    /// <summary>
+    /// Persisted state for the optimization run panel; its control is built once and then reused.
+    /// </summary>
+    [DataContract]
+    sealed class OptimizationModel : ViewStateBase<OptimizationViewModel>
+    {
+        private FrameworkElement _control;
+
+        /// <summary>
+        /// The caption is supplied by the creator rather than read from resources, so each instance
+        /// can carry its own title.
+        /// </summary>
+        public OptimizationModel(string caption)
+            : base(global::Client.Components.AddinSettings.versionList)
+        {
+            Caption = caption;
+        }
+
+        [Import]
+        private DialogDictionary MefHost { get; set; }
+
+        [Import]
+        private MemorySetFunctionType DomainEventManager { get; set; }
+
+        [Import]
+        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+
+        public override string Name
+        {
+            get { return Caption; }
+        }
+
+        public override FrameworkElement Control
+        {
+            get
+            {
+                if (_control != null)
+                {
+                    return _control;
+                }
+
+                // EditMenu is passed as a factory for MefHost to call, and it reads two imported
+                // properties. Both imports must be satisfied before Control is first read.
+                ViewModel = MefHost.FreeComponent(EditMenu);
+                return _control = new OptimizationView(ViewModel);
+            }
+        }
+
+        protected override void HideXmlFile()
+        {
+            base.HideXmlFile();
+        }
+
+        private OptimizationViewModel EditMenu()
+        {
+            return new OptimizationViewModel(ClientTradeProcessor, DomainEventManager);
+        }
+    }
+}

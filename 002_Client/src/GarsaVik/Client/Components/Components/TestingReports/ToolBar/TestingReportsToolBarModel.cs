@@ -1,0 +1,73 @@
+namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
+{
+  using System.ComponentModel.Composition;
+  using System.Runtime.Serialization;
+  using System.Windows;
+
+  using global::Client.Components;
+  using global::Client.Contracts;
+  using global::Client.ProgramSettings;
+
+  using Client.Contracts;
+
+  using GarsaVik.Client.ViewModel.Reports;
+
+  using Model.Client;
+  using Model;
+
+  using GarsaVik.Client.ViewModel.Testing;
+
+  /// <summary>
+  /// Has no data members, so the workspace keeps no toolbar state. The report save folder is saved
+  /// by TestingReportsModel instead.
+  /// </summary>
+  [DataContract]
+  public class TestingReportsToolBarModel : ViewStateBase<TestingReportsToolBarVm>
+  {
+
+    [Import]
+    private ITestingContext TestingContext { get; set; }
+
+    [Import]
+    private MemorySetFunctionType DomainEventManager { get; set; }
+
+    [Import]
+    private DialogDictionary MefHost { get; set; }
+
+    [Import]
+    private IProgramSettings ProgramSettings { get; set; }
+
+    [Import]
+    private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+
+    [Import]
+    private DeploymentQueueFunctionType ClientHistoryPositionProcessor { get; set; }
+
+    [Import]
+    private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+
+    public TestingReportsToolBarModel()
+      : base(AddinSettings.ModuleName) {}
+
+    private FrameworkElement _control;
+
+    public override FrameworkElement Control
+    {
+      get
+      {
+        // InstrumentsProcessor is cast to BitmapTokenFunctionType. Any other runtime type throws
+        // InvalidCastException here.
+        ViewModel = new TestingReportsToolBarVm(
+          DomainEventManager,
+          ProgramSettings,
+          (BitmapTokenFunctionType)InstrumentsProcessor,
+          ClientHistoryPositionProcessor,
+          ClientTradeProcessor,
+          TestingContext);
+        MefHost.ShowResource(ViewModel);
+        // The view is created only on the first read.
+        return _control ?? (_control = new TestingReportsToolBarView(ViewModel));
+      }
+    }
+  }
+}

@@ -1,0 +1,212 @@
+using System;
+
+namespace Client.Contracts
+{
+	/// <summary>
+	/// Price value that keeps its own format string so display text is built once per change, not
+	/// on every ToString.
+	/// </summary>
+	public sealed class BitmapStack : IComparable, IConvertible
+	{
+		private decimal Number;
+
+		private string FormattedNumberValue;
+		private string _fullPrice;
+
+		public static implicit operator decimal(BitmapStack stack)
+		{
+			return stack.Number;
+		}
+
+
+		public static explicit operator double(BitmapStack stack)
+		{
+			return (double)stack.Number;
+		}
+
+		public BitmapStack(decimal value, string format = "", bool hideZero = false)
+		{
+			// Value is assigned before the format, so the format setter below always formats the
+			// final number.
+			ShowResource = value;
+			SplitAddin = format;
+			HideZero = hideZero;
+		}
+
+		public decimal ShowResource
+		{
+			get
+			{
+				return Number;
+			}
+			set
+			{
+				Number = value;
+
+				// Skipped until a format is set; the SplitAddin setter then builds the text from
+				// the stored number.
+				if (_fullPrice != null)
+				{
+					FormattedNumberValue = String.Format(_fullPrice, Number);
+				}
+			}
+		}
+
+		public string SplitAddin
+		{
+			private get
+			{
+				return _fullPrice;
+			}
+			set
+			{
+				_fullPrice = value;
+				// With the default empty format the text is an empty string, so such a value shows
+				// nothing even when HideZero is false.
+				FormattedNumberValue = String.Format(_fullPrice, Number);
+			}
+		}
+
+		public bool HideZero { get; set; }
+
+		public override string ToString()
+		{
+			// HideZero blanks the text whatever the number is; callers decide when to turn it on.
+			return HideZero ? "" : FormattedNumberValue;
+		}
+
+		/// <summary>
+		/// Equality looks at the number only, while GetHashCode also mixes in format and HideZero,
+		/// so equal values can hash differently.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			if (ReferenceEquals(null, obj)) return false;
+			if (obj.GetType() != typeof(BitmapStack)) return false;
+			return ShowPane((BitmapStack)obj);
+		}
+
+		/// <summary>
+		/// Order is descending: a larger other number gives 1. A null or non-BitmapStack argument
+		/// throws.
+		/// </summary>
+		public int CompareTo(object obj)
+		{
+			var other = (BitmapStack)obj;
+			return other.Number == Number
+				? 0
+				: other.Number > Number
+					? 1
+					: -1;
+		}
+
+		public bool ShowPane(BitmapStack other)
+		{
+			return !ReferenceEquals(null, other) && other.Number == Number;
+		}
+
+		public override int GetHashCode()
+		{
+			unchecked
+			{
+				var hashCode = Number.GetHashCode();
+				hashCode = (hashCode * 397) ^ (_fullPrice != null ? _fullPrice.GetHashCode() : 0);
+				hashCode = (hashCode * 397) ^ HideZero.GetHashCode();
+				return hashCode;
+			}
+		}
+
+		#region conversions
+
+		/// <summary>
+		/// Only the decimal and double conversions are supported; every other IConvertible member
+		/// throws.
+		/// </summary>
+		public TypeCode GetTypeCode()
+		{
+			throw new InvalidCastException();
+		}
+
+		public bool ToBoolean(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public char ToChar(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public sbyte ToSByte(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public byte ToByte(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public short ToInt16(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public ushort ToUInt16(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public int ToInt32(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public uint ToUInt32(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public long ToInt64(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public ulong ToUInt64(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public float ToSingle(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public double ToDouble(IFormatProvider provider)
+		{
+			return (double)Number;
+		}
+
+		public decimal ToDecimal(IFormatProvider provider)
+		{
+			return Number;
+		}
+
+		public DateTime ToDateTime(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public string ToString(IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		public object ToType(Type conversionType, IFormatProvider provider)
+		{
+			throw new InvalidCastException();
+		}
+
+		#endregion
+	}
+}

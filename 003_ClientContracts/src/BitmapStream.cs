@@ -1,0 +1,99 @@
+namespace Client.Contracts
+{
+    using System;
+    using System.Collections.Generic;
+
+    public sealed class BitmapStream
+    {
+        private ConfigFactory eventHandler;
+
+        public BitmapStream(Guid id, PaneCollection renderItemMain, PaneCollection renderItemVAxis)
+        {
+            Id = id;
+            RenderItemMain = renderItemMain;
+            RenderItemVAxis = renderItemVAxis;
+            RenderItemHeaders = new List<PaneCollection>();
+        }
+
+        public Guid Id { get; private set; }
+
+        public IList<PaneCollection> RenderItemHeaders { get; private set; }
+
+        public PaneCollection RenderItemMain { get; private set; }
+
+        public PaneCollection RenderItemVAxis { get; private set; }
+
+        public event ConfigFactory RenderItemSelected
+        {
+            add
+            {
+                ConfigFactory prev;
+                ConfigFactory loc = eventHandler;
+                do
+                {
+                    prev = loc;
+                    ConfigFactory handler = (ConfigFactory)Delegate.Combine(prev, value);
+                    loc = System.Threading.Interlocked.CompareExchange<ConfigFactory>(ref eventHandler, handler, prev);
+                } while (loc != prev);
+            }
+            remove
+            {
+                ConfigFactory prev;
+                ConfigFactory loc = eventHandler;
+                do
+                {
+                    prev = loc;
+                    ConfigFactory handler = (ConfigFactory)Delegate.Remove(prev, value);
+                    loc = System.Threading.Interlocked.CompareExchange<ConfigFactory>(ref eventHandler, handler, prev);
+                } while (loc != prev);
+            }
+        }
+
+        public void Invoke(object sender, OutlineToken args)
+        {
+            ConfigFactory handler = eventHandler;
+            if (handler != null)
+                handler(sender, args);
+        }
+    }
+
+    public sealed class OutlineToken: EventArgs
+    {
+        private string owner;
+        private string ma;
+
+        public OutlineToken(string owner, string ma)
+        {
+            this.OwnerIndicatorHeader = owner;
+            this.MaIndicatorHeader = ma;
+        }
+
+        public string OwnerIndicatorHeader
+        {
+            get
+            {
+                return owner;
+            }
+
+            private set
+            {
+                this.owner = value;
+            }
+        }
+
+        public string MaIndicatorHeader
+        {
+            get
+            {
+                return ma;
+            }
+
+            private set
+            {
+                this.ma = value;
+            }
+        }
+    }
+
+    
+}

@@ -1,0 +1,34 @@
+using Client.Contracts.Model;
+using GarsaVik.Client.Contracts;
+using GarsaVik.Client.LayoutControls.Controls.ExTabControl;
+namespace Client.Contracts
+{
+    /// <summary>
+    /// Drag-enter data holding the dragged tab item and the workspace tab it targets.
+    /// </summary>
+    public sealed class EditorDesigner : PathScopeFunctionType
+    {
+private WorkspaceTab _tab;
+public EditorDesigner(ExTabItem item, WorkspaceTab tab)
+{
+ Data = item;
+ Tab = tab;
+}
+public WorkspaceTab Tab
+{
+ get
+ {
+  return _tab;
+ }
+ private set
+ {
+  _tab = value;
+ }
+}
+public ExTabItem Data
+{
+ get;
+ private set;
+}
+}
+}

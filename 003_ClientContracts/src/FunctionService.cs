@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using GarsaVik.Client.Contracts;
+using GarsaVik.Client.Contracts.UI;
+
+namespace Client.Contracts {
+    /// <summary>
+    /// UI host services: dispatching actions, the current theme, and showing or removing docked
+    /// views.
+    /// </summary>
+    public interface FunctionService {
+        void IncreaseXmlFile(Action action);
+        Theme UncheckPage {
+            get;
+        }
+        IEnumerable<Client.Contracts.XmlFileConverter> ViewFactories {
+            get;
+        }
+        /// <summary>
+        /// If no direction is given, the view is placed toward Dock.Bottom.
+        /// </summary>
+        void BatchBuildSelection(IViewState viewState, ViewDockPosition position, Dock direction = Dock.Bottom);
+        void DeleteOptions(IViewState viewState);
+        /// <summary>
+        /// Runs the action through the WPF dispatcher at the given priority.
+        /// </summary>
+        void CopyControl(Action action, DispatcherPriority priority);
+        void SaveStore(Action action);
+        void CloneTreeNode();
+        bool CheckStream {
+            get;
+        }
+        bool InsertEditor();
+        string ReduceBuilder {
+            get;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+using Client.Contracts;
+using GarsaVik.Client.Contracts.TimeFrameControl;
+
+namespace GarsaVik.Client.Contracts.Settings
+{
+	/// <summary>
+	/// No members of its own; everything it stores comes from the base type and interfaces.
+	/// </summary>
+	[DataContract]
+    internal sealed class PositionWatchSettings : GridSortableSettings, PluginLoader, PartitionQueue
+	{
+		public PositionWatchSettings()
+		{
+		}
+	}
+}

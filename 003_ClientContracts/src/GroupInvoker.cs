@@ -1,0 +1,24 @@
+namespace Client.Contracts {
+    /// <summary>
+    /// Settable flags and numbers. ClearSymbol is decimal, so it holds exact values with no binary
+    /// rounding.
+    /// </summary>
+    public interface GroupInvoker {
+        bool FreeComponent {
+            get;
+            set;
+        }
+        bool FreeDatabase {
+            get;
+            set;
+        }
+        decimal ClearSymbol {
+            get;
+            set;
+        }
+        int SortProcess {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using Common.Tools;
+namespace Client.Contracts
+{
+    public static class LineDictionary
+    {
+        /// <summary>
+        /// Lazy, so the exit event is created only when it is first requested.
+        /// </summary>
+        private static readonly Lazy<DockingPaneStackClientScope<CommandType>> _exitEvent =
+EditorStreamClientScope.FreeDatabase<CommandType>(EditorStreamClientScope.FreeComponent());
+[Export]
+private static DockingPaneStackClientScope<CommandType> ExitEvent
+{
+ get
+ {
+  return MenuItemDesigner.FreeDatabase(_exitEvent);
+ }
+}
+}
+}

@@ -1,0 +1,16 @@
+namespace Client.Contracts {
+    /// <summary>
+    /// Static field with no initializer, so it stays null.
+    /// </summary>
+    internal sealed class MenuItemDesigner {
+        protected internal static readonly MenuItemDesigner Instance;
+    }
+}
+
+namespace GarsaVik.Client.Contracts.Chart.Styles {
+    public enum HorizontalAlignment {
+        Left,
+        Center,
+        Right
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Windows;
+
+namespace Client.Contracts {
+    /// <summary>
+    /// Chart surface callbacks. Most of the bool methods take a path together with either a
+    /// reference or a site.
+    /// </summary>
+    public interface MethodFactory {
+        TextFileStream ReplaceProject(TextFileStream stream);
+        TextFileStream DisconnectPartition(TextFileStream stream);
+        /// <summary>
+        /// Receives both the old and the new bounds, so the implementation can compare them.
+        /// </summary>
+        void HideDrive(Rect oldBounds, Rect newBounds, ViewAttribute view);
+        bool UncheckEmulator(PathProvider path, ReferenceHelper reference);
+        bool HideSolution(PathProvider path, ReferenceHelper reference);
+        bool PrintDevice(PathProvider path, ReferenceHelper reference);
+        bool ConnectAddin(PathProvider path, ReferenceHelper reference);
+        bool ConnectTemplate(PathProvider path, ReferenceHelper reference);
+        bool ChangeServer(PathProvider path, TextFileSite site);
+        bool SplitImage(PathProvider path, TextFileSite site);
+        event EventHandler versionList;
+    }
+}

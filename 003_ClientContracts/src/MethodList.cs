@@ -1,0 +1,124 @@
+using System;
+using System.ComponentModel.Composition;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Xml;
+using NLog;
+using GarsaVik.Client.Contracts.Settings;
+using Client.Contracts;
+using Client.ProgramSettings;
+
+namespace Client.Contracts
+{
+	/// <summary>
+	/// Exported through MEF as the ReferenceOptions implementation that reads and writes user
+	/// settings XML.
+	/// </summary>
+	[Export(typeof(ReferenceOptions))]	
+	public sealed class MethodList : ReferenceOptions
+	{
+		public const string SettingsFileName = "Settings.xml";
+		private readonly string _filename;
+		private static readonly Logger LogManager = NLog.LogManager.GetCurrentClassLogger();
+		private GarsaVik.Client.Contracts.Settings.ClientSettingsCollection _actualValue = new GarsaVik.Client.Contracts.Settings.ClientSettingsCollection();
+
+		public MethodList(IProgramSettings settings)
+		{
+            // Path is built once from program settings under the roaming application data folder.
+            string fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Constants.TernLink, PartitionSettings.FreeDatabase(settings));
+
+            _filename = fileName;
+		}
+
+		public GarsaVik.Client.Contracts.Settings.ClientSettingsCollection ConnectBookmark
+		{
+			get { return _actualValue; }
+		}
+
+		public void SplitAddin(string suffix = null)
+		{
+			try
+			{
+                // With a suffix the name gets the suffix plus a trailing dot, the same name
+                // ShowResource writes.
+                var usedFileName = string.IsNullOrEmpty(suffix) ? this._filename : this._filename + suffix + ".";
+				if (File.Exists(usedFileName))
+				{
+					using (var bodyReader = File.OpenRead(usedFileName))
+					{
+                        this._actualValue = Deserialize<GarsaVik.Client.Contracts.Settings.ClientSettingsCollection>(bodyReader);
+					}
+					// Returns right after a read; a file that fails to deserialize still yields a
+					// new empty collection from Deserialize.
+					return;
+				}
+			}
+			catch (IOException ex)
+			{
+				// Only IOException is caught here; other exceptions from opening or reading
+				// propagate.
+				LogManager.ErrorException(Constants.FlashTimeC, ex);
+			}
+
+			// Missing or unreadable file: start from empty settings and write them out at once, so
+			// the file exists next time.
+			this._actualValue = new GarsaVik.Client.Contracts.Settings.ClientSettingsCollection();
+			this.ShowResource(suffix);
+		}
+
+		public void ShowResource(string suffix)
+		{
+			try
+			{
+			    // FileMode.Create truncates an existing file, so a partial write leaves a damaged
+			    // file, not the old one.
+			    using (var fs = File.Open(_filename + suffix + ".", FileMode.Create))
+			    {
+			        fs.Position = 0L;
+			        Serialize(_actualValue, fs);
+			        fs.Close();
+			    }
+			}
+			catch (Exception ex)
+			{
+				LogManager.ErrorException(Constants.Price, ex);
+			}
+		}
+
+		private static void Serialize<T>(T value, Stream stream)
+		{
+			var dataContractSerializer = new DataContractSerializer(typeof(T));
+			try
+			{
+				dataContractSerializer.WriteObject(stream, value);
+			}
+			catch (Exception ex)
+			{
+				// Serialization errors are logged and swallowed; callers get no signal that
+				// nothing was saved.
+				LogManager.ErrorException(Constants.PriceF, ex);
+			}
+		}
+
+		private static T Deserialize<T>(Stream stream) where T : class, new()
+		{
+			var dataContractSerializer = new DataContractSerializer(typeof(T));
+			try
+			{
+				// A root element of another type makes the as cast return null rather than a fresh
+				// object.
+				return dataContractSerializer.ReadObject(stream) as T;
+			}
+			catch (XmlException ex)
+			{
+				LogManager.ErrorException(Constants.TdsProgressA, ex);
+				return new T();
+			}
+			catch (SerializationException ex)
+			{
+				LogManager.ErrorException(Constants.TdsProgressA, ex);
+				return new T();
+			}
+		}
+	}
+}

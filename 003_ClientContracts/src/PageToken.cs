@@ -1,0 +1,21 @@
+using System;
+
+namespace Client.Contracts {
+    /// <summary>
+    /// Static field with no initializer, so it stays null.
+    /// </summary>
+    internal sealed class PageToken {
+        internal static readonly PageToken Instance;
+    }
+}
+
+namespace GarsaVik.Client.Contracts.Chart {
+    [Flags]
+    public enum EventMouseKey {
+        None = 0,
+        Alt = 1,
+        Ctrl = 2,
+        LShift = 3,
+        RShift = 4
+    }
+}

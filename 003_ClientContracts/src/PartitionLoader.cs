@@ -1,0 +1,48 @@
+namespace Client.Contracts
+{
+    using System.Windows;
+
+    public struct PartitionLoader
+    {
+        private Point startPoint;
+        private Point endPoint;
+
+        public PartitionLoader(double startPointX, double startPointY, double endPointX, double endPointY)
+        {
+            startPoint = new Point(startPointX, startPointY);
+            endPoint = new Point(endPointX, endPointY);
+        }
+
+        public PartitionLoader(Point startPoint, Point endPoint)
+        {
+            this.startPoint = startPoint;
+            this.endPoint = endPoint;
+        }
+
+        public Point StartPoint
+        {
+            get
+            {
+                return startPoint;
+            }
+        }
+
+        public Point EndPoint
+        {
+            get
+            {
+                return endPoint;
+            }
+        }
+
+        public void Offset(double offsetX, double offsetY)
+        {
+            ProcessProvider.FreeDatabase(ref startPoint, offsetX, offsetY);
+        }
+
+        public void Extend(double offsetX, double offsetY)
+        {
+            ProcessProvider.FreeDatabase(ref endPoint, offsetX, offsetY);
+        }
+    }
+}

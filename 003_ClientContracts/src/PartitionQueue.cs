@@ -1,0 +1,15 @@
+using System;
+using GarsaVik.Client.Contracts.Settings.Models;
+
+namespace Client.Contracts {
+    public interface PartitionQueue {
+        /// <summary>
+        /// Nullable, so this can hold no sort setting at all.
+        /// </summary>
+        GridSortInfo? ClearSymbol {
+            get;
+            set;
+        }
+        event EventHandler previousOutput;
+    }
+}

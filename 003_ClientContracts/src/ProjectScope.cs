@@ -1,0 +1,16 @@
+using Client.Contracts.Model;
+using GarsaVik.Client.Contracts.UserSetting.Model;
+namespace Client.Contracts
+{
+    /// <summary>
+    /// Carries the user this scope was created for.
+    /// </summary>
+    public sealed class ProjectScope : PathScopeFunctionType
+    {
+public readonly SoundsUser User;
+public ProjectScope(SoundsUser user)
+{
+ this.User = user;
+}
+}
+}

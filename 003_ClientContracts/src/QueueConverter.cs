@@ -1,0 +1,26 @@
+using System;
+namespace Client.Contracts
+{
+    public static class QueueConverter
+    {
+/// <summary>
+/// Creates the instance, hands it to the container, then returns it to the caller.
+/// </summary>
+public static T Create<T>(this DialogDictionary container) where T : class, new()
+{
+ T instance = new T();
+ container.ShowResource(instance);
+ return instance;
+}
+/// <summary>
+/// For types without a default constructor; the factory result is registered as it is returned.
+/// </summary>
+public static T Create<T>(this DialogDictionary container, Func<T> factory) where
+T : class
+{
+ T instance = factory();
+ container.ShowResource(instance);
+ return instance;
+}
+}
+}

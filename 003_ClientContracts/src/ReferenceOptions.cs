@@ -1,0 +1,14 @@
+using GarsaVik.Client.Contracts.Settings;
+
+namespace Client.Contracts {
+    public interface ReferenceOptions {
+        void ShowResource(string name);
+        /// <summary>
+        /// The name may be omitted, in which case null is passed.
+        /// </summary>
+        void SplitAddin(string name = null);
+        ClientSettingsCollection ConnectBookmark {
+            get;
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using GarsaVik.Client.Contracts.UserSetting.Model;
+using GarsaVik.Model.Client.DataAccess;
+
+namespace Client.Contracts {
+    /// <summary>
+    /// Holds user settings data and a list of indicator states, both readable and replaceable
+    /// through this contract.
+    /// </summary>
+    public interface SelectionEventArgs {
+        UserSettingsData ResolveAddin {
+            get;
+        }
+        void SearchStream(UserSettingsData settings);
+        void PublishProject();
+        bool ReduceAssistant {
+            get;
+            set;
+        }
+        bool InsertDatabase {
+            get;
+            set;
+        }
+        /// <summary>
+        /// Returns a bool for the given settings instead of throwing.
+        /// </summary>
+        bool QuoteEditor(UserSettingsData settings);
+        System.Windows.Point CloseDrive {
+            get;
+            set;
+        }
+        List<IndicatorState> OpenQueue {
+            get;
+            set;
+        }
+    }
+}

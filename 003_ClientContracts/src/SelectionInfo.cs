@@ -1,0 +1,8 @@
+namespace Client.Contracts {
+    /// <summary>
+    /// Static field with no initializer, so it stays null.
+    /// </summary>
+    internal sealed class SelectionInfo {
+        protected internal static readonly SelectionInfo Instance;
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.ComponentModel;
+using Model.Client;
+
+namespace Client.Contracts {
+    /// <summary>
+    /// Raises property-change notifications and must be disposed by its owner.
+    /// CanExecuteTradeCommand is read-only, so changes to it are announced through PropertyChanged.
+    /// </summary>
+    public interface WindowList : INotifyPropertyChanged, IDisposable {
+        void AllocateTextFile(object value);
+        void OpenMenuItem(AspectContextFunctionType functionType);
+        void BuildToolbar(Guid index);
+        bool CanExecuteTradeCommand {
+            get;
+        }
+    }
+}

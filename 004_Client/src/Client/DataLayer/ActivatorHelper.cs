@@ -1,0 +1,22 @@
+using System;
+using GarsaVik.Model.Client.MarketData;
+using GarsaVik.Model.MarketData;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Enums are cast to int, like in ContextEditor.
+	/// </summary>
+	internal sealed class ActivatorHelper
+	{
+		public PathStack FreeComponent(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
+		{
+			return new PathStack("DELETE Bars", new
+			{
+				InstrumentId = instrumentId,
+				BarAggregation = (int) barAggregation,
+				MarketSide = (int) marketSide
+			});
+		}
+	}
+}

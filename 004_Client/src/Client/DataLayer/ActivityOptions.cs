@@ -1,0 +1,22 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	internal sealed class ActivityOptions
+	{
+		public ActivityOptions()
+		{
+		}
+
+		/// <summary>
+		/// Looks up a setting by name; the single string is bound as a parameter.
+		/// </summary>
+		public PathStack FreeComponent(string name)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9251), (object)new ConnectionProviderTreeNodeEditor<string>(name));
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Updating by name alone means a call on a missing name changes zero rows.
+	/// </summary>
+	internal sealed class AspectList
+	{
+		public const string versionList = "UPDATE Settings SET ValueSettings = @Value WHERE NameSettings = @Property";
+
+		public AspectList()
+		{
+		}
+
+		/// <summary>
+		/// Bound in the order name, value, to match the two parameters in the statement.
+		/// </summary>
+		public PathStack FreeDatabase(string name, string value)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9383), (object)new PathSettingsTreeNodeEditor<string, string>(name, value));
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Wraps one Guid in a function-type argument holder for its stored statement.
+	/// </summary>
+	internal sealed class AspectSerializer
+	{
+		public AspectSerializer()
+		{
+		}
+
+		public PathStack FreeComponent(Guid id)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3386), (object)new FunctionTypeTreeNodeEditor<Guid>(id));
+		}
+	}
+}

@@ -1,0 +1,50 @@
+using System;
+
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// Factory for the query builders in this file.
+    /// </summary>
+    internal sealed class AssemblyDesigner
+    {
+        public AssemblyDesigner()
+        { }
+
+        public static TextFileDesigner FreeComponent()
+        {
+            return new TextFileDesigner();
+        }
+
+        public static BookmarkProvider FreeDatabase()
+        {
+            return new BookmarkProvider();
+        }
+
+        public static GroupSettings ClearSymbol()
+        {
+            return new GroupSettings();
+        }
+
+        public static ServerQueue SortProcess()
+        {
+            return new ServerQueue();
+        }
+    }
+
+    internal sealed class ServerQueue
+    {
+        public ServerQueue()
+        { }
+
+        public PathStack FreeComponent(Guid id)
+        {
+            // Both queries take an id, but each uses its own text and wrapper type.
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2512), (object) new ClientScopeTreeNodeEditor<Guid>(id));
+        }
+
+        public PathStack FreeDatabase(Guid id)
+        {
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2615), (object) new FunctionTypeTreeNodeEditor<Guid>(id));
+        }
+    }
+}

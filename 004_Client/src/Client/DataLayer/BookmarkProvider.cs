@@ -1,0 +1,23 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	internal sealed class BookmarkProvider
+	{
+		public BookmarkProvider()
+		{
+		}
+
+		/// <summary>
+		/// The tool fields are bound in a fixed order: id, chart id, type name, data, order.
+		/// </summary>
+		public PathStack FreeComponent(Guid chartId, ChartToolDTO tool)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2904), (object)new ActivityEventArgsTreeNodeEditor<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
+		}
+	}
+}

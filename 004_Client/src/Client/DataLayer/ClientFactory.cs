@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	internal sealed class ClientFactory
+	{
+		/// <summary>
+		/// The leading DEFAULT lets the database generate the row key.
+		/// </summary>
+		public PathStack FreeComponent(BarDTO bar, Guid instrumentId)
+		{
+			return new PathStack("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", new
+			{
+				InstrumentId = instrumentId,
+				bar.Time,
+				bar.Open,
+				bar.Close,
+				bar.High,
+				bar.Low,
+				bar.TickCount
+			});
+		}
+
+		/// <summary>
+		/// Passing a sequence as parameters runs the statement once per element.
+		/// </summary>
+		public PathStack FreeDatabase(IEnumerable<BarDTO> bars)
+		{
+			return new PathStack("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", bars);
+		}
+	}
+}

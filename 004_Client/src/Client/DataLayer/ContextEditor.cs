@@ -1,0 +1,23 @@
+using System;
+using GarsaVik.Model.Client.MarketData;
+using GarsaVik.Model.MarketData;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Binds enums as ints so the parameters match integer columns.
+	/// </summary>
+	internal sealed class ContextEditor
+	{
+		public PathStack FreeComponent(Guid id, Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
+		{
+			return new PathStack("DELETE Bars", new
+			{
+				Id = id,
+				InstrumentId = instrumentId,
+				BarAggregation = (int) barAggregation,
+				MarketSide = (int) marketSide
+			});
+		}
+	}
+}

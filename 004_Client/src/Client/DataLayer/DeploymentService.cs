@@ -1,0 +1,50 @@
+using System.ComponentModel.Composition;
+using Model;
+using Model.Client;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Exported through MEF under ConditionAttributeFunctionType so the host can discover it.
+	/// </summary>
+	[Export(typeof(ConditionAttributeFunctionType))]
+	public sealed class DeploymentService : VectorProvider
+	{
+		public DeploymentService(DeviceOptions options, MemorySetFunctionType context)
+			: base(options, context)
+		{
+			ConnectBookmark(options);
+		}
+
+		/// <summary>
+		/// Registers each repository against its interface type at construction, before any
+		/// SplitAddin request.
+		/// </summary>
+		private void ConnectBookmark(DeviceOptions options)
+		{
+			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new TextFileSettings(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(ActivatorManagerFunctionType), new XmlFile(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new FileTree(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(ServerOptionsFunctionType), new ConditionService(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(ConditionManagerFunctionType), new MethodResolver(options, logDisposed));
+		}
+
+		/// <summary>
+		/// Only AssistantFactoryFunctionType is built on demand; every other requested type yields
+		/// default, which is null for reference types.
+		/// </summary>
+		protected override TService SplitAddin<TService, TImplementation>()
+		{
+			var type = typeof(TService);
+			if (type == typeof(AssistantFactoryFunctionType))
+			{
+				// A new PartitionEditor is created and registered on every request for this type.
+				var repository = new PartitionEditor(this.previousOutput, logDisposed);
+				this.versionList.FreeDatabase(typeof(AssistantFactoryFunctionType), repository);
+				return repository as TService;
+			}
+
+			return default(TService);
+		}
+	}
+}

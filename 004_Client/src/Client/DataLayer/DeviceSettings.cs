@@ -1,0 +1,71 @@
+using System;
+using GarsaVik.Client.DataLayer.Infrastructure.Dapper.QueryObjects.Account;
+
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// Factory for the account query builders.
+    /// </summary>
+    internal sealed class DeviceSettings
+    {
+        public DeviceSettings()
+        { }
+
+        public static ViewStream FreeComponent()
+        {
+            return new ViewStream();
+        }
+
+        public static PartitionEventArgs FreeDatabase()
+        {
+            return new PartitionEventArgs();
+        }
+
+        public static DirectoryOptions ClearSymbol()
+        {
+            return new DirectoryOptions();
+        }
+
+        public static GetAllAccountsDTO SortProcess()
+        {
+            return new GetAllAccountsDTO();
+        }
+    }
+
+    internal sealed class DirectoryOptions
+    {
+        public DirectoryOptions()
+        { }
+
+        /// <summary>
+        /// Builds the query with text from FreeDatabase(1913), with the id wrapped as its
+        /// parameter.
+        /// </summary>
+        public PathStack FreeComponent(Guid id)
+        {
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(1913), (object) new ToolbarConverterTreeNodeEditor<Guid>(id));
+        }
+    }
+}
+
+namespace GarsaVik.Client.DataLayer.Infrastructure.Dapper.QueryObjects.Account
+{
+    /// <summary>
+    /// Получить все аккаунты.
+    /// </summary>
+    internal sealed class GetAllAccountsDTO
+    {
+        public GetAllAccountsDTO()
+        { }
+
+        /// <summary>
+        /// A query with no parameters.
+        /// </summary>
+        public global::Client.DataLayer.PathStack GetAll()
+        {
+            return
+              new global::Client.DataLayer.PathStack(
+                global::Client.DataLayer.PackageEditorTreeNodeEditor.FreeDatabase(1984));
+        }
+    }
+}

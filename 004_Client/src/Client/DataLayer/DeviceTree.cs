@@ -1,0 +1,32 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Static factory for the money transfer query builders; each call returns a fresh instance.
+	/// </summary>
+	internal sealed class DeviceTree : OptionsInvoker
+	{
+		public DeviceTree()
+		{
+		}
+
+		public static MemoryList FreeComponent()
+		{
+			return new MemoryList();
+		}
+
+		public static VectorSettings FreeDatabase()
+		{
+			return new VectorSettings();
+		}
+
+		public static MemoryDictionary ClearSymbol()
+		{
+			return new MemoryDictionary();
+		}
+	}
+}

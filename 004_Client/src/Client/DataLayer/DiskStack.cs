@@ -1,0 +1,38 @@
+using System;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	internal sealed class DiskStack
+	{
+		/// <summary>
+		/// Id and IsFollowed are bound as parameters.
+		/// </summary>
+		public PathStack FreeComponent(Guid id, bool isFollowed)
+		{
+			return new PathStack("SELECT * FROM Instruments ORDER BY Name Desc", new
+			{
+				Id = id,
+				IsFollowed = isFollowed
+			});
+		}
+
+		/// <summary>
+		/// Uses INSERT without INTO, unlike ReferenceResolver; both bind the same eight fields.
+		/// </summary>
+		public PathStack FreeDatabase(InstrumentDTO instrument)
+		{
+			return new PathStack("INSERT Instruments VALUES (@Id, @Name, @PriceScale, @Description, @LotSize, @IdFirstCurrency, @IdSecondCurrency, @Number)", new
+			{
+				instrument.Id,
+				instrument.Name,
+				instrument.PriceScale,
+				instrument.Description,
+				instrument.LotSize,
+				instrument.IdFirstCurrency,
+				instrument.IdSecondCurrency,
+				instrument.Number
+			});
+		}
+	}
+}

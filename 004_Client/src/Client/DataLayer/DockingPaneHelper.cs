@@ -1,0 +1,38 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Static factory for the chart and function-type query builders; each call returns a fresh
+	/// instance.
+	/// </summary>
+	internal sealed class DockingPaneHelper
+	{
+		public DockingPaneHelper()
+		{
+		}
+
+		public static EmulatorManager FreeComponent()
+		{
+			return new EmulatorManager();
+		}
+
+		public static ProjectConverter FreeDatabase()
+		{
+			return new ProjectConverter();
+		}
+
+		public static ProcessStack ClearSymbol()
+		{
+			return new ProcessStack();
+		}
+
+		public static AspectSerializer SortProcess()
+		{
+			return new AspectSerializer();
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Two statements share the same single-Guid argument shape and differ only in the text they
+	/// select.
+	/// </summary>
+	internal sealed class EmulatorManager
+	{
+		public EmulatorManager()
+		{
+		}
+
+		public PathStack FreeComponent(Guid id)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3453), (object)new FunctionTypeTreeNodeEditor<Guid>(id));
+		}
+
+		public PathStack FreeDatabase(Guid id)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3621), (object)new FunctionTypeTreeNodeEditor<Guid>(id));
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Builds a single-Guid query through the menu-item argument holder.
+	/// </summary>
+	internal sealed class EmulatorSet
+	{
+		public EmulatorSet()
+		{
+		}
+
+		public PathStack FreeComponent(Guid id)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(7626), (object)new MenuItemTableTreeNodeEditor<Guid>(id));
+		}
+	}
+}

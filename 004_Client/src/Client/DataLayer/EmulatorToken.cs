@@ -1,0 +1,32 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Static factory for the tool style query builders.
+	/// </summary>
+	internal sealed class EmulatorToken : OptionsInvoker
+	{
+		public EmulatorToken()
+		{
+		}
+
+		public static NetworkInvoker ReduceAssistant()
+		{
+			return new NetworkInvoker();
+		}
+
+		public static LineProvider InsertDatabase()
+		{
+			return new LineProvider();
+		}
+
+		public static StubOptions QuoteEditor()
+		{
+			return new StubOptions();
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using GarsaVik.Model;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Factory for the trailing-stop query builders.
+	/// </summary>
+	internal sealed class GroupCollection : OptionsInvoker
+	{
+		public static WindowSerializer CheckCondition()
+		{
+			return new WindowSerializer();
+		}
+
+		public static AssemblyAttribute CheckDisk()
+		{
+			return new AssemblyAttribute();
+		}
+
+		public static SolutionDictionary CheckFile()
+		{
+			return new SolutionDictionary();
+		}
+
+		public static ConnectionSet CheckQueue()
+		{
+			return new ConnectionSet();
+		}
+	}
+}

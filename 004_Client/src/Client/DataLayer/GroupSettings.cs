@@ -1,0 +1,23 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	internal sealed class GroupSettings
+	{
+		public GroupSettings()
+		{
+		}
+
+		/// <summary>
+		/// Same argument order as BookmarkProvider, but a different stored statement is selected.
+		/// </summary>
+		public PathStack FreeComponent(Guid chartId, ChartToolDTO tool)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3146), (object)new ActivityEventArgsTreeNodeEditor<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
+		}
+	}
+}

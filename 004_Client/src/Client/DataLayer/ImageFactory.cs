@@ -1,0 +1,16 @@
+using System;
+
+namespace Client.DataLayer
+{
+    internal sealed class ImageFactory
+    {
+        public ImageFactory()
+        { }
+
+        public PathStack FreeComponent(Guid id, DateTime from, DateTime to)
+        {
+            // The id and the from/to range go in one parameter object in that order.
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2324), (object) new TreeNodeEditorTreeNodeEditor<Guid, DateTime, DateTime>(id, from, to));
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	internal sealed class LineProvider
+	{
+		public LineProvider()
+		{
+		}
+
+		/// <summary>
+		/// Binds type name, property name and data, in that order.
+		/// </summary>
+		public PathStack FreeComponent(ToolStyleDTO style)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9580), (object)new DiskInfoTreeNodeEditor<string, string, string>(style.TypeName, style.TypeNameProp, style.Data));
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Builds a query keyed by one Guid, using the config-service argument holder.
+	/// </summary>
+	internal sealed class MemoryList
+	{
+		public MemoryList()
+		{
+		}
+
+		public PathStack FreeComponent(Guid id)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(4320), (object)new ConfigServiceTreeNodeEditor<Guid>(id));
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Client.DataLayer
+{
+    internal sealed class PageProvider
+    {
+        public PageProvider()
+        { }
+
+        /// <summary>
+        /// The id is wrapped as the single parameter.
+        /// </summary>
+        public PathStack FreeComponent(Guid id)
+        {
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2243), (object) new ToolbarConverterTreeNodeEditor<Guid>(id));
+        }
+    }
+
+
+}

@@ -1,0 +1,20 @@
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+    internal sealed class PartitionEventArgs
+    {
+        public PartitionEventArgs()
+        { }
+
+        /// <summary>
+        /// Same form as ViewStream, with text from FreeDatabase(2140).
+        /// </summary>
+        public PathStack FreeComponent(AccountDTO account)
+        {
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2140), (object) account);
+        }
+    }
+
+
+}

@@ -1,0 +1,23 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Builds a query keyed by a single Guid, using the menu-item argument holder.
+	/// </summary>
+	internal sealed class PartitionLayout
+	{
+		public PartitionLayout()
+		{
+		}
+
+		public PathStack FreeComponent(Guid id)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(5350), (object)new MenuItemTableTreeNodeEditor<Guid>(id));
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using GarsaVik.Client.DataLayer.DTO;
+using Model.Client;
+
+namespace Client.DataLayer
+{
+    internal static class PcitureSite
+    {
+        /// <summary>
+        /// Copies only the id and number of the account into a new DTO.
+        /// </summary>
+        public static AccountDTO FreeComponent(this NetworkResolverFunctionType account)
+        {
+            var dto = new AccountDTO();
+            dto.Id = account.ID;
+            dto.Number = account.Number;
+            return dto;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Data;
+using GarsaVik.Client.DataLayer;
+
+namespace Client.DataLayer
+{
+    public sealed class PluginContext : DeviceOptions
+    {
+        /// <summary>
+        /// Every database type throws NotSupportedException, so no connection is ever returned.
+        /// </summary>
+        public IDbConnection ReduceAssistant(DataBaseType versionList)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Client.DataLayer
+{
+	internal sealed class ProjectContext
+	{
+		/// <summary>
+		/// Public so other code can reuse the settings insert text.
+		/// </summary>
+		public const string InsertQuery = "INSERT INTO Settings (NameSettings, ValueSettings) VALUES (@Property, @Value)";
+
+		public PathStack FreeDatabase(string property, string value)
+		{
+			return new PathStack(InsertQuery, new
+			{
+				Property = property,
+				Value = value
+			});
+		}
+	}
+}

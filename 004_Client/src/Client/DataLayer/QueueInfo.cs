@@ -1,0 +1,22 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Builds a statement that takes no parameters.
+	/// </summary>
+	internal sealed class QueueInfo
+	{
+		public QueueInfo()
+		{
+		}
+
+		public PathStack FreeComponent()
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(5461));
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using GarsaVik.Client.DataLayer.DTO;
+using GarsaVik.Client.DataLayer;
+using Model;
+
+namespace Client.DataLayer
+{
+    internal sealed class ReferenceFactory
+    {
+        /// <summary>
+        /// Each call returns a new query object.
+        /// </summary>
+        public PathStack FreeComponent()
+        {
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(1352));
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Passes the order object directly; the statement differs from DatabaseSettings.
+	/// </summary>
+	internal sealed class ResourceContext
+	{
+		public ResourceContext()
+		{
+		}
+
+		public PathStack FreeComponent(OrderDTO order)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(6574), (object)order);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// From, To and InstrumentId are bound as parameters.
+	/// </summary>
+	internal sealed class ServerSerializer
+	{
+		public PathStack FreeComponent(DateTime from, DateTime to, Guid instrumentId)
+		{
+			return new PathStack("SELECT * FROM Bars ORDER BY Time Desc LIMIT 1;", new
+			{
+				From = from,
+				To = to,
+				InstrumentId = instrumentId
+			});
+		}
+	}
+}

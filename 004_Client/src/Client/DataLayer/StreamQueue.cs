@@ -1,0 +1,26 @@
+using GarsaVik.Client.DataLayer.DTO;
+using GarsaVik.Model;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Factory for the instrument query builders.
+	/// </summary>
+	internal sealed class StreamQueue : OptionsInvoker
+	{
+		public static ActionInfo TestVector()
+		{
+			return new ActionInfo();
+		}
+
+		public static ReferenceResolver UnregisterWindow()
+		{
+			return new ReferenceResolver();
+		}
+
+		public static DiskStack DisposeProject()
+		{
+			return new DiskStack();
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using Client.DataLayer;
+using GarsaVik.Client.DataLayer.DTO;
+using GarsaVik.Model.Client;
+using GarsaVik.Model.Trade;
+using Model.Client;
+using System;
+
+namespace Client.DataLayer
+{
+    internal static class StreamToken
+    {
+        #region TrailingStop - DTO
+
+        public static ToolboxOptionsFunctionType FreeComponent(this TrailingStopDTO dto)
+        {
+            return new ToolboxOptionsFunctionType(dto.PositionId, dto.Pips, dto.Ticks);
+        }
+
+        /// <summary>
+        /// The account id is not part of the trailing stop model, so it comes from the caller.
+        /// </summary>
+        public static TrailingStopDTO FreeDatabase(this ToolboxOptionsFunctionType trailingStop, Guid accountId)
+        {
+            var dto = new TrailingStopDTO
+            {
+                AccountId = accountId,
+                Pips = trailingStop.TrailingStopPips,
+                PositionId = trailingStop.PositionId,
+                Ticks = trailingStop.Ticks
+            };
+            return dto;
+        }
+
+        #endregion
+    }
+}

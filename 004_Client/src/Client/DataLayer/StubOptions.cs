@@ -1,0 +1,22 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	internal sealed class StubOptions
+	{
+		public StubOptions()
+		{
+		}
+
+		/// <summary>
+		/// Binds only the type name and data, without the property name.
+		/// </summary>
+		public PathStack FreeComponent(ToolStyleDTO style)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9768), (object)new WindowStackTreeNodeEditor<string, string>(style.TypeName, style.Data));
+		}
+	}
+}

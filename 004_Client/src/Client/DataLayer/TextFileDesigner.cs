@@ -1,0 +1,24 @@
+using System;
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Builds a query keyed by a single Guid; the statement text is looked up by number at call
+	/// time.
+	/// </summary>
+	internal sealed class TextFileDesigner
+	{
+		public TextFileDesigner()
+		{
+		}
+
+		public PathStack FreeComponent(Guid id)
+		{
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2698), (object)new ClientScopeTreeNodeEditor<Guid>(id));
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using GarsaVik.Model;
+using GarsaVik.Model.Client.MarketData;
+using GarsaVik.Model.MarketData;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Factory for the bar query builders; each call returns a new builder.
+	/// </summary>
+	internal sealed class TreeNodeScope : OptionsInvoker
+	{
+		public static ActivatorHelper CloseDrive()
+		{
+			return new ActivatorHelper();
+		}
+
+		public static PageProvider OpenQueue()
+		{
+			return new PageProvider();
+		}
+
+		public static ServerSerializer SortSolution()
+		{
+			return new ServerSerializer();
+		}
+
+		public static ClientFactory AttachOutline()
+		{
+			return new ClientFactory();
+		}
+
+		public static ContextEditor ExtractAction()
+		{
+			return new ContextEditor();
+		}
+
+		public static BookmarkConverter ExtractMethod()
+		{
+			return new BookmarkConverter();
+		}
+
+		public static ImageFactory DisconnectPciture()
+		{
+			return new ImageFactory();
+		}
+	}
+}

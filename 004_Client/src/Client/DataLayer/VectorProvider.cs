@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Model;
+
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// Base for data providers. It hands out one cached provider per provider type, keyed in
+    /// versionList.
+    /// </summary>
+    public abstract class VectorProvider : ConditionAttributeFunctionType
+    {
+        protected readonly DeviceOptions previousOutput;
+        protected readonly MemorySetFunctionType logDisposed;
+        protected abstract TProvider SplitAddin<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType;
+
+        protected VectorProvider(DeviceOptions deviceOptions, MemorySetFunctionType memorySet)
+        {
+            previousOutput = deviceOptions;
+            logDisposed = memorySet;
+        }
+
+        /// <summary>
+        /// This is a double-checked lookup. A cached provider is returned without taking the lock.
+        /// On a miss the cache is checked again under the lock, so only one thread at a time
+        /// reaches SplitAddin.
+        /// </summary>
+        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType
+        {
+            object lockObject = null;
+            var providerType = typeof(TProvider);
+            if (versionList.ContainsKey(providerType))
+            {
+                return versionList[providerType] as TProvider;
+            }
+            var lockTaken = false;
+            try
+            {
+                // Assigning lockObject in the same call as Enter lets finally release exactly the
+                // object taken, and only when lockTaken reports success.
+                Monitor.Enter(lockObject = @lock, ref lockTaken);
+                if (versionList.ContainsKey(providerType))
+                {
+                    return versionList[providerType] as TProvider;
+                }
+                // The result of SplitAddin is returned as is. This method itself adds nothing to
+                // versionList.
+                return SplitAddin<TProvider, TInstrument>();
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    Monitor.Exit(lockObject);
+                }
+            }
+        }
+
+        protected readonly Dictionary<Type, PageResolverFunctionType<ViewFunctionType>> versionList = new Dictionary<Type, PageResolverFunctionType<ViewFunctionType>>();
+
+        private readonly object @lock = new object();
+
+        /// <summary>
+        /// This overload always throws, whatever processManager holds.
+        /// </summary>
+        public TProvider ShowResource<TProvider, TInstrument>(ProcessManagerFunctionType processManager) where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType
+        {
+            throw new Exception("Объект должен реализовывать интерфейс IInstrumentProvider");
+        }
+    }
+}

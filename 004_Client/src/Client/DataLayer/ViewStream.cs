@@ -1,0 +1,18 @@
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+    internal sealed class ViewStream
+    {
+        public ViewStream()
+        { }
+
+        /// <summary>
+        /// The account record itself is the parameter object.
+        /// </summary>
+        public PathStack FreeComponent(AccountDTO account)
+        {
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2029), (object) account);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Client.DataLayer
+{
+    using Client.ProgramSettings;
+    using Model.Client;
+    using Model.Programming.View;
+    using NLog;
+    using System.Data.SqlServerCe;
+
+    internal sealed class ViewTokenTreeNodeEditor
+    {
+        /// <summary>
+        /// Shared instance for this item kind; the readonly field prevents later reassignment.
+        /// </summary>
+        internal static readonly ViewTokenTreeNodeEditor versionList = new ViewTokenTreeNodeEditor();
+    }
+}

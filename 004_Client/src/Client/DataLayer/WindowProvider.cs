@@ -1,0 +1,51 @@
+using Client.DataLayer;
+using GarsaVik.Client.DataLayer.DTO;
+using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Trade;
+using Model;
+using Model.Client;
+using System;
+
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// Служит для мапинга между портабельными моделями работы с БД и клиентскими моделями вкладки workspace/processing/BackOffice.
+    /// </summary>
+    internal static class WindowProvider
+    {
+        #region Перемещения средств - DTO
+
+        /// <summary>
+        /// Rebuilds a money movement. The stored Timestamp is converted through
+        /// CommandHelperFunctionType both ways, so the two methods must stay paired.
+        /// </summary>
+        public static LineEditorFunctionType FreeComponent(this MoneyTransferLogDTO dto)
+        {
+            var state = new LineEditorFunctionType(dto.Time, dto.Description, dto.Amount, (MoneyTransactionType)dto.Type, dto.Balance, dto.Number);
+            state.Timestamp = CommandHelperFunctionType.FreeDatabase(dto.Timestamp);
+            return state;
+        }
+
+        /// <summary>
+        /// The account id is not part of the model, so the caller passes it in. Type is stored as
+        /// its int value.
+        /// </summary>
+        public static MoneyTransferLogDTO FreeDatabase(this LineEditorFunctionType transfer, Guid accountId)
+        {
+            var dto = new MoneyTransferLogDTO
+            {
+                Amount = transfer.Amount,
+                Balance = transfer.Balance,
+                Description = transfer.Description,
+                Number = transfer.Number,
+                Time = transfer.Time,
+                Type = (int)transfer.Type,
+                Timestamp = CommandHelperFunctionType.FreeDatabase(transfer.Timestamp),
+                AccountId = accountId,
+            };
+            return dto;
+        }
+
+        #endregion
+    }
+}

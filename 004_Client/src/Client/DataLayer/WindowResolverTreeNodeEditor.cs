@@ -1,0 +1,16 @@
+namespace Client.DataLayer
+{
+    using Client.ProgramSettings;
+    using Model.Client;
+    using Model.Programming.Window;
+    using NLog;
+    using System.Data.SqlServerCe;
+
+    internal sealed class WindowResolverTreeNodeEditor
+    {
+        /// <summary>
+        /// Every caller in the assembly gets this same instance, created on first type access.
+        /// </summary>
+        internal static readonly WindowResolverTreeNodeEditor versionList = new WindowResolverTreeNodeEditor();
+    }
+}

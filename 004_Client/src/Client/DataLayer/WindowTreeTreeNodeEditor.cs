@@ -1,0 +1,16 @@
+namespace Client.DataLayer
+{
+    using Client.ProgramSettings;
+    using Model.Client;
+    using Model.Programming.Window;
+    using NLog;
+    using System.Data.SqlServerCe;
+
+    internal sealed class WindowTreeTreeNodeEditor
+    {
+        /// <summary>
+        /// Shared readonly instance; the sealed class means no subclass can replace it.
+        /// </summary>
+        protected internal static readonly WindowTreeTreeNodeEditor versionList = new WindowTreeTreeNodeEditor();
+    }
+}

@@ -1,0 +1,32 @@
+using Model.Client;
+using GarsaVik.Client.DataLayer;
+using Model;
+using GarsaVik.Client.DataLayer.DTO;
+
+namespace Client.DataLayer
+{
+	/// <summary>
+	/// Static factory for the settings read, update and insert builders.
+	/// </summary>
+	internal sealed class XmlFileCollection : OptionsInvoker
+	{
+		public XmlFileCollection()
+		{
+		}
+
+		public static ProjectContext ResolveAddin()
+		{
+			return new ProjectContext();
+		}
+
+		public static AspectList SearchStream()
+		{
+			return new AspectList();
+		}
+
+		public static ActivityOptions PublishProject()
+		{
+			return new ActivityOptions();
+		}
+	}
+}

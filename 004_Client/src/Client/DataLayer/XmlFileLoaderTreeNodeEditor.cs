@@ -1,0 +1,16 @@
+namespace Client.DataLayer
+{
+    using Client.ProgramSettings;
+    using Model.Client;
+    using Model.Programming.XmlFile;
+    using NLog;
+    using System.Data.SqlServerCe;
+
+    internal sealed class XmlFileLoaderTreeNodeEditor
+    {
+        /// <summary>
+        /// Sealed class, so protected internal narrows to assembly access; this instance is shared.
+        /// </summary>
+        protected internal static readonly XmlFileLoaderTreeNodeEditor versionList = new XmlFileLoaderTreeNodeEditor();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.Infrastructure
+{
+	internal sealed class DockingPaneSettingsTreeNodeEditor
+	{
+		/// <summary>
+		/// Starts as null.
+		/// </summary>
+		internal static byte[] versionList;
+	}
+}

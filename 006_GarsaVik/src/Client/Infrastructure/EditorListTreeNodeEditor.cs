@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GarsaVik.Model.Client;
+using GarsaVik.Model.Client.Trade;
+using GarsaVik.PP.Infrastructure.External.Contracts.DTO.Output;
+using GarsaVik.PP.Infrastructure.External.Contracts.DTO.Enums;
+using Model;
+using Model.Client;
+using GarsaVik.PP.Infrastructure.External.Contracts.DTO;
+using GarsaVik.PP.Infrastructure.External.Contracts.DTO.Input;
+
+namespace Client.Infrastructure
+{
+	/// <summary>
+	/// Extension methods that convert server output DTOs into client trade models and map client
+	/// close filters into the server's close request flags.
+	/// </summary>
+	internal static class EditorListTreeNodeEditor
+	{
+		#region Methods
+
+		#region Public Methods and Operators
+
+		public static AspectContextFunctionType FreeDatabase(this PositionOutputDTO position)
+		{
+			// The eighth argument is the position's orders, each converted with the position's id
+			// so every order links back to its owner. Swap comes from the DTO, while the following
+			// value is always passed as zero.
+			var aspectContextFunctionType = new AspectContextFunctionType(
+				position.PositionId,
+				position.PositionNumber,
+				position.AccountId,
+				position.PositionFinancialInstrumentId,
+				position.PositionMagicNumber,
+				position.Swap,
+				0m,
+				position.Orders.Select(order => order.SortProcess(position.PositionId)),
+				position.PositionCommision,
+				position.MinStopLoss);
+			((CommandDesignerFunctionType)aspectContextFunctionType).Timestamp = position.Timestamp.FreeDatabase();
+			return aspectContextFunctionType;
+		}
+
+		/// <summary>
+		/// Converts one order DTO. Dates whose Kind is not Utc are relabelled as UTC without
+		/// shifting the clock value, so 10:00 Local becomes 10:00 UTC.
+		/// </summary>
+		public static StubServiceFunctionType SortProcess(this OrderOutputDTO order, System.Guid positionId)
+		{
+			var orderCreationDate = order.OrderCreationDate;
+			if (orderCreationDate.Kind != DateTimeKind.Utc)
+			{
+				orderCreationDate = DateTime.SpecifyKind(orderCreationDate, DateTimeKind.Utc);
+			}
+
+			var orderExecutionDate = order.OrderExecutionDate;
+			// Execution and expiry dates are optional; null stays null and is not relabelled.
+			if (orderExecutionDate.HasValue && orderExecutionDate.Value.Kind != DateTimeKind.Utc)
+			{
+				orderExecutionDate = DateTime.SpecifyKind(orderExecutionDate.Value, DateTimeKind.Utc);
+			}
+
+			var orderExpiresAt = order.OrderExpiresAt;
+			if (orderExpiresAt.HasValue && orderExpiresAt.Value.Kind != DateTimeKind.Utc)
+			{
+				orderExpiresAt = DateTime.SpecifyKind(orderExpiresAt.Value, DateTimeKind.Utc);
+			}
+
+			// A missing commission becomes zero, and the trade server error code is always NoError
+			// for orders read from the server.
+			var orderStubServiceFunctionType = new StubServiceFunctionType(
+				order.OrderId,
+				positionId,
+				order.ExecutionType,
+				orderCreationDate,
+				order.OrderAskedLot,
+				order.OrderAskedPrice,
+				orderExpiresAt,
+				order.OrderDeviation,
+				order.OrderComment,
+				order.TradeSystemId,
+				order.TradeSystemSessionId,
+				orderExecutionDate,
+				order.OrderExecutionLots,
+				order.OrderExecutionPrice,
+				order.OrderState,
+				order.OrderCommision ?? 0m,
+				order.OrderCloseReason,
+				GarsaVik.Model.Exceptions.TradeServerErrorCode.NoError,
+				order.Swap,
+				order.TradeResult);
+			return orderStubServiceFunctionType;
+		}
+
+		/// <summary>
+		/// Maps the notification's modification kind one to one onto the client enum. Any value not
+		/// listed throws InvalidCastException instead of being silently dropped.
+		/// </summary>
+		public static GarsaVik.Model.Client.Trade.ModificationType ShowPane(this GarsaVik.DTO.NotificationPositionsDTO.ModificationType modificationType)
+		{
+			switch (modificationType)
+			{
+				case GarsaVik.DTO.NotificationPositionsDTO.ModificationType.Opened:
+					return GarsaVik.Model.Client.Trade.ModificationType.Opened;
+				case GarsaVik.DTO.NotificationPositionsDTO.ModificationType.Closed:
+					return GarsaVik.Model.Client.Trade.ModificationType.Closed;
+				case GarsaVik.DTO.NotificationPositionsDTO.ModificationType.Modified:
+					return GarsaVik.Model.Client.Trade.ModificationType.Modified;
+				case GarsaVik.DTO.NotificationPositionsDTO.ModificationType.PendingCreated:
+					return GarsaVik.Model.Client.Trade.ModificationType.PendingCreated;
+				case GarsaVik.DTO.NotificationPositionsDTO.ModificationType.Canceled:
+					return GarsaVik.Model.Client.Trade.ModificationType.Canceled;
+				default:
+					throw new InvalidCastException("Unknown ModificationType: " + modificationType);
+			}
+		}
+
+		/// <summary>
+		/// Throws InvalidOperationException from First when no instrument in the list matches the
+		/// trade conditions' InstrumentId, so the list must hold that instrument.
+		/// </summary>
+		public static TextFileTreeFunctionType ShowResource(
+			this GarsaVik.PP.Infrastructure.External.Contracts.DTO.InstrumentTradeConditionsDTO tradeConditions, MemorySetFunctionType settings, List<InstrumentOutputDTO> instruments)
+		{
+			var instrumentOutputDTO = instruments.First(instrument => instrument.InstrumentId == tradeConditions.InstrumentId);
+			// Both currencies of the pair are built with the flag true. Activation is true only
+			// when the server status is exactly Activated.
+			var pageSetFunctionType = new PageSetFunctionType(
+				instrumentOutputDTO.InstrumentId,
+				instrumentOutputDTO.InstrumentName,
+				new ActivityConverterFunctionType(instrumentOutputDTO.Left.Id, instrumentOutputDTO.Left.Name, true),
+				new ActivityConverterFunctionType(instrumentOutputDTO.Right.Id, instrumentOutputDTO.Right.Name, true),
+				instrumentOutputDTO.Scale,
+				instrumentOutputDTO.LotSize,
+				instrumentOutputDTO.Description,
+				instrumentOutputDTO.OrderNumber,
+				settings,
+				instrumentOutputDTO.LastAsk,
+				instrumentOutputDTO.LastBid,
+				0.0d,
+				instrumentOutputDTO.LastQuoteTime,
+				true,
+				instrumentOutputDTO.Status == ActivationStatus.Activated);
+			var textFileTreeFunctionType = new TextFileTreeFunctionType(
+				tradeConditions.InstrumentId,
+				tradeConditions.Comission,
+				tradeConditions.SwapBuy,
+				tradeConditions.SwapSell,
+				tradeConditions.MaxNetLot,
+				tradeConditions.MaxPendingOrders,
+				tradeConditions.MaxOpenPositions,
+				settings,
+				pageSetFunctionType);
+			return textFileTreeFunctionType;
+		}
+
+		public static LineEditorFunctionType SplitAddin(this MoneyTransferLogOutputDTO transferLog, System.Nullable<System.Int64> timestamp)
+		{
+			return new LineEditorFunctionType(
+				transferLog.ActionDate,
+				transferLog.ActionDescription,
+				transferLog.ActionValue,
+				transferLog.BalanceAction,
+				transferLog.BalanceValue,
+				transferLog.Number) {
+				Timestamp = timestamp.FreeDatabase()
+			};
+		}
+
+		/// <summary>
+		/// When the position has no orders, or every entry is null, the result carries only the
+		/// position id. Otherwise the whole position is converted. The server error is cast
+		/// straight across, so both error enums must keep matching numeric values.
+		/// </summary>
+		public static TreeNodeSettingsFunctionType ConnectBookmark(this ClosePositionsOutputDTO result)
+		{
+			return result.Position.Orders == null || !result.Position.Orders.Any(SearchStream)
+				? new TreeNodeSettingsFunctionType(result.Position.PositionId, (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error)
+				: new TreeNodeSettingsFunctionType(result.Position.FreeDatabase(), (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error);
+		}
+
+		/// <summary>
+		/// Each client flag is copied only when all of its bits are set, so a filter with none of
+		/// the three flags yields zero.
+		/// </summary>
+		public static ClosePositionsInputDTO.PositionsType ResolveAddin(this PositionCloseFilter filter)
+		{
+			ClosePositionsInputDTO.PositionsType positionType = 0;
+			if ((filter & PositionCloseFilter.AllPositive) == PositionCloseFilter.AllPositive)
+			{
+				positionType |= (ClosePositionsInputDTO.PositionsType.AllPositive);
+			}
+
+			if ((filter & PositionCloseFilter.AllNegative) == PositionCloseFilter.AllNegative)
+			{
+				positionType |= ClosePositionsInputDTO.PositionsType.AllNegative;
+			}
+
+			if ((filter & PositionCloseFilter.Pending) == PositionCloseFilter.Pending)
+			{
+				positionType |= ClosePositionsInputDTO.PositionsType.Pending;
+			}
+
+			return positionType;
+		}
+
+		#endregion
+		#region Methods
+
+		/// <summary>
+		/// Predicate for Any in ConnectBookmark: a position counts as having orders only if at
+		/// least one entry is not null.
+		/// </summary>
+		private static bool SearchStream(OrderOutputDTO order)
+		{
+			return order != null;
+		}
+
+		#endregion
+		#endregion
+	}
+}

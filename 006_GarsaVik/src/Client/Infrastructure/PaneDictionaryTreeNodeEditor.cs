@@ -1,0 +1,10 @@
+namespace Client.Infrastructure
+{
+	internal sealed class PaneDictionaryTreeNodeEditor
+	{
+		/// <summary>
+		/// Starts as null.
+		/// </summary>
+		internal static DeploymentResolverTreeNodeEditor versionList;
+	}
+}

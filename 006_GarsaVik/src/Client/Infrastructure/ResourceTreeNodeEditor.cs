@@ -1,0 +1,11 @@
+namespace Client.Infrastructure
+{
+	internal sealed class ResourceTreeNodeEditor
+	{
+		internal static void FreeComponent(ref decimal? value)
+		{
+			// Clears the caller's variable through the ref parameter.
+			value = null;
+		}
+	}
+}

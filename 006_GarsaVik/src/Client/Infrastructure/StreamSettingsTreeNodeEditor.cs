@@ -1,0 +1,13 @@
+using System;
+using GarsaVik.DTO;
+
+namespace Client.Infrastructure {
+	internal sealed class StreamSettingsTreeNodeEditor
+	{
+		internal static RuntimeTypeHandle FreeComponent()
+		{
+			// Fetches the type handle without needing an instance.
+			return typeof(NotificationTradeConditionsDTO).TypeHandle;
+		}
+	}
+}

@@ -1,0 +1,705 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Threading.Tasks;
+using GarsaVik.Client.Infrastructure.Errors;
+using GarsaVik.Model.Client.Login.Enums;
+using GarsaVik.Model.Client.MarketData;
+using GarsaVik.Model.Client.Signals;
+using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Exceptions;
+using GarsaVik.Model.MarketData;
+using GarsaVik.Model.Trade;
+using GarsaVik.PP.Infrastructure.External.Contracts;
+using Model;
+using Model.Client;
+using NLog;
+using Proxy.Api.Bars;
+using Proxy.Api.Common;
+using Proxy.Api.Factory;
+using Proxy.Api.Helpers;
+using Proxy.Api.Login;
+using Proxy.Api.Ouotes;
+using Client.Infrastructure;
+using Client.ProgramSettings;
+using ErrorCode = Proxy.Api.Common.ErrorCode;
+using ErrorStatus = Proxy.Api.Ouotes.Enum.ErrorStatus;
+using Quote = Proxy.Api.Ouotes.DTO.Quote;
+
+namespace GarsaVik.Client.Infrastructure
+{
+    /// <summary>
+    /// Operations adapter and Proxies proxy
+    /// </summary>
+    [Export(typeof(ConfigTokenFunctionType))]
+    [Export(typeof(ComponentSetFunctionType))]
+    [Export(typeof(QueueLoaderFunctionType))]
+    [Export(typeof(DiskProviderFunctionType))]
+    [Export(typeof(PaneProviderFunctionType))]
+    [Export(typeof(IconProviderFunctionType))]
+    public sealed class OperationsDecorator
+        : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, QueueLoaderFunctionType, PaneProviderFunctionType, DiskProviderFunctionType,
+        IconProviderFunctionType
+    {
+        private readonly MemorySetFunctionType syncObjectInitialized;
+        private readonly ConditionAttributeFunctionType handlerInitialized;
+        private readonly ILoginService activeGenerator;
+        private readonly IBarsService previousUri;
+        private readonly ITradeService syncObjectCollection;
+        internal volatile bool queryEnabled;
+        private readonly StoreTypeTreeNodeEditor captionLength;
+        private readonly ComponentSetFunctionType lineDisposed;
+        private readonly QueueLoaderFunctionType rootSyncObject;
+        private readonly SolutionTokenTreeNodeEditor nextSession;
+        private readonly DiskProviderFunctionType addressCount;
+        private readonly IconProviderFunctionType firstPropStore;
+        private readonly SynchronizationContext parentHandler;
+        private readonly IProgramSettings colorCache;
+        private ConnectionStatus managerInstance;
+        private readonly PluginStackTreeNodeEditor idHeader;
+        private readonly PackageEventArgsTreeNodeEditor parentSyncObject;
+        private readonly ComponentSiteTreeNodeEditor wrapperList;
+        private DeploymentQueueFunctionType generatorDisposed;
+        private readonly Logger url = LogManager.GetCurrentClassLogger();
+        private readonly ProxyWrapperCreator nodeCount = new ProxyWrapperCreator();
+
+        [Import]
+        internal DeploymentQueueFunctionType ClientHistoryPositionProcessor
+        {
+            get { return generatorDisposed; }
+            private set { generatorDisposed = value; }
+        }
+
+        #region ctor
+
+        public OperationsDecorator(MemorySetFunctionType domainEventManager, ConditionAttributeFunctionType repositoryFactory, DatabaseCollectionFunctionType systemLog,
+            SynchronizationContext context, IProgramSettings programSettings)
+        {
+            // The parameter names passed to ArgumentNullException differ from the real parameter
+            // names, so the exception's ParamName will not match this signature. Only the bus and
+            // the synchronization context are checked here; the other arguments are stored as
+            // given.
+            if (domainEventManager == null)
+                throw new ArgumentNullException("eventBus");
+            if (context == null)
+                throw new ArgumentNullException("syncContext");
+
+            syncObjectInitialized = domainEventManager;
+            handlerInitialized = repositoryFactory;
+	        parentHandler = context;
+	        colorCache = programSettings;
+
+            // Any failure while building the four service proxies surfaces as
+            // CreateProxyException, so callers see a single exception type no matter which
+            // endpoint failed.
+            try
+            {
+                activeGenerator = nodeCount.GetInstance<ILoginService>(colorCache.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                previousUri = nodeCount.GetInstance<IBarsService>(colorCache.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                syncObjectCollection = nodeCount.GetInstance<ITradeService>(colorCache.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                // This first quotes proxy is created without Init and without event handlers.
+                // Quotes only start flowing once ClonePane replaces it with a fully wired proxy.
+                nextSession = new SolutionTokenTreeNodeEditor
+                {
+                    QuotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec)
+                };
+            }
+            catch (Exception e)
+            {
+                throw new CreateProxyException(e);
+            }
+            var bookmarkSet = handlerInitialized.ShowResource<ActivatorManagerFunctionType, DriveEditorFunctionType>();
+            var errorLogSender = new ErrorLogSender(programSettings.ErrorLogServerAddressPort);
+
+            
+            // A single object serves both the login calls and the signal calls. The gateway passes
+            // itself in, so the flow can call back into it.
+            var flow = new StoreTypeTreeNodeEditor(activeGenerator, syncObjectCollection, nodeCount, domainEventManager, systemLog, bookmarkSet, 
+                                                        this, errorLogSender);
+
+            captionLength = flow;
+            lineDisposed = flow;
+            // Whenever the login flow raises valuesCache with a session id, a new quotes proxy is
+            // built and wired up.
+            flow.valuesCache += ClonePane;
+
+            var group = new SelectionResolverTreeNodeEditor(previousUri);
+
+            rootSyncObject = group;
+
+            var autoFit = new ImageServiceTreeNodeEditor(syncObjectCollection, domainEventManager);
+
+            addressCount = autoFit;
+            firstPropStore = autoFit;
+
+            // The alert handler needs idHeader, so idHeader must be created first. Both receive
+            // this gateway so they can report status changes back through it.
+            idHeader = new PluginStackTreeNodeEditor(this);
+            parentSyncObject = new PackageEventArgsTreeNodeEditor(idHeader, this);
+            wrapperList = new ComponentSiteTreeNodeEditor(this);
+        }
+
+        /// <summary>
+        /// REQ-2.0-9 - Mind Node: "Connecting to Server Leads to Creating Remote Handle and Remote proxy for Server 
+        ///                        and 
+        ///                        Getting Listener for Remote Events from Server" 
+        /// </summary>
+        private void ClonePane(Guid versionList)
+        {
+            try
+            {
+                // While this flag is set, ClosePackage and PrintForm do not mark the connection as
+                // Disconnected. Errors raised during a rebuild therefore do not trigger a second
+                // reconnect. The finally block clears the flag even if building the proxy throws.
+                queryEnabled = true;
+
+                if (DriveSettingsTreeNodeEditor.FreeComponent(versionList, Guid.Empty))
+                {
+                    // A new proxy is created for every call rather than reusing the current one.
+                    // The old proxy's handlers are not detached here.
+                    var quotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec);
+                    quotesProxy.Init(versionList);
+                    quotesProxy.NewAlert += parentSyncObject.SplitAddin;
+                    // Only the main window subscribes to quotes, error status and transport
+                    // errors. A copy window receives alerts through the event bus instead.
+                    if (!MultiWindowSettings.Current.IsCopy)
+                    {
+                        quotesProxy.NewQuotes += BatchBuildOutline;
+                        quotesProxy.NewErrorStatus += SelectFunction;
+                        quotesProxy.Error += PrintForm;
+                        wrapperList.ShowResource = quotesProxy;
+                    }
+                    else
+                    {
+                        syncObjectInitialized.ShowPane<SymbolCollectionFunctionType>(ExitAddin);
+                    }
+                    // The new proxy is stored only after its handlers are attached.
+                    // ActiveInstruments, Subscribe and Unsubscribe then use it.
+                    nextSession.QuotesProxy = quotesProxy;
+                }
+            }
+            finally
+            {
+                queryEnabled = false;
+            }
+        }
+
+        #endregion
+
+        private void ExitAddin(SymbolCollectionFunctionType versionList)
+        {
+            // Bus notifications that do not convert to an alert are dropped.
+            var notification = FunctionContextTreeNodeEditor.FreeComponent(versionList.NotificationDTO);
+            if (notification != null)
+                parentSyncObject.SplitAddin(notification);
+        }
+
+        /// <summary>
+        /// REQ-2.0-10.4 - Mind Node: "Calling Service for requesting OuotesProxy robot".
+        /// REQ-2.0-10.4.4 - Mind Node: "Calling Bars robot for Connection Status change".
+        /// </summary>
+        /// <param name="connectionStatus">Operations.Connection status</param>
+        internal void HideMenu(ConnectionStatus connectionStatus)
+        {
+            // Repeating the same status publishes nothing, so subscribers see only real changes.
+            if (managerInstance == connectionStatus)
+                return;
+
+            // The message is published before the field is updated. The post is asynchronous, so
+            // subscribers run later on the UI context.
+            RemoveControl(new OutlineStreamFunctionType(connectionStatus));
+            managerInstance = connectionStatus;
+        }
+
+        /// <summary>
+        /// REQ-2.0-10.4.2 - Mind Node: "Calling Service for requesting OuotesProxy robot".
+        /// REQ-2.0-10.4.4 - Mind Node: "Calling Bars robot for Close Status change".
+        /// </summary>
+        /// <param name="message">Operations.Closed message</param>
+        internal void RemoveControl<THandler>(THandler message) where THandler : class, PackageSiteFunctionType
+        {
+            // Null messages are dropped. The handler runs on the captured synchronization context,
+            // and idHeader.AccountId is read when the posted delegate runs, not when it is posted.
+            if (message != null)
+            if (parentHandler != null && idHeader != null)
+                parentHandler.Post(state => syncObjectInitialized.SearchStream(idHeader.AccountId, message), null);
+        }
+
+        /// <summary>
+        /// REQ-2.0-9.3 - Mind Node: "Connecting to Server Leads to Creating Remote Handle and Remote proxy for Server 
+        ///                        and 
+        ///                        Getting Listener for Remote Events from Server" .
+        /// </summary>
+        private void ClosePackage(Exception e)
+        {
+            // This method never returns normally. Every path ends in a ServerException, which the
+            // wrappers let propagate out of the returned task.
+            url.TraceException("Bars exception.", e);
+
+            // During a proxy rebuild the status is left alone; see ClonePane.
+            if (!queryEnabled)
+                HideMenu(ConnectionStatus.Disconnected);
+
+            var webEx = ControlContextTreeNodeEditor.FreeComponent(e);
+            if (webEx != null)
+            {
+                // An error with an empty body cannot be parsed, so it is reported as
+                // UnableToProcessRequest rather than Unknown.
+                if (string.IsNullOrWhiteSpace(webEx.Message))
+                {
+                    url.Error("Server exception was thrown but message is empty");
+                    throw new ServerException("Error while handling server response", ServerErrorCode.UnableToProcessRequest, e);
+                }
+
+                // The server is expected to send a JSON Error object as the exception message.
+                // Anything that does not deserialize is reported as UnableToProcessRequest.
+                Error error;
+                try
+                {
+                    error = Serializer<Error>.DeserializeJson(webEx.Message);
+                }
+                catch (SerializationException)
+                {
+                    url.Error("Server exception can not be deserialized from Json server response");
+                    throw new ServerException("Error while handling server response", ServerErrorCode.UnableToProcessRequest, e);
+                }
+
+                var code = error.ErrorCode;
+
+                url.Trace("Botd.Server code {0}", (int)code);
+
+                // simplest way to handle Authorization is handling Transport-level exception here
+                if (code == ErrorCode.Unauthorized)
+                {
+                    // Runs on a separate task so the exception below is still thrown right away.
+                    // Re-authentication does not delay the failing call's result.
+                    Task.Factory.StartNew(idHeader.PublishProject);
+                }
+
+                if (code == ErrorCode.AuthenticationNotAllowed)
+                {
+                    // Unlike the check above, this marks the connection Disconnected even while a
+                    // rebuild is in progress.
+                    HideMenu(ConnectionStatus.Disconnected);
+                }
+
+                url.Trace("Botd handling.Server code {0}", (int)code);
+
+                throw new ServerException("Error while handling server response", code, e);
+            }
+
+            // Exceptions that do not convert to a server error, such as local failures, end up
+            // here with code Unknown.
+            url.Trace("Botd.Server response doesn't contain error");
+            throw new ServerException("Error while handling server response", ServerErrorCode.Unknown, e);
+        }
+
+        /// <summary>
+        /// REQ-2.0-9.16.2 - Mind Node: "Communication between Client and Server Fails because of OuotesProxy Error aborting"
+        /// REQ-2.0-9.16.3 - Mind Node: "Communication between Client and Server Fails because of Timeout expires"
+        /// </summary>
+        /// <param name="e">Operations.Operations exception</param>
+        private void PrintForm(Exception e)
+        {
+            url.TraceException("OuotesProxy error", e);
+            // Transport errors reconnect only when no rebuild is already in progress.
+            if (!queryEnabled)
+            {
+                HideMenu(ConnectionStatus.Disconnected);
+                idHeader.PublishProject();
+            }
+        }
+
+        private void SelectFunction(ErrorStatus errorStatus)
+        {
+            switch (errorStatus)
+            {
+                // None and BadData are deliberately ignored. Any status not listed here throws, so
+                // a new server status must be added to this switch.
+                case ErrorStatus.None:
+                    break;
+                case ErrorStatus.BadData:
+                    break;
+                case ErrorStatus.InvalidInstrument:
+                    RemoveControl(new MenuFactoryFunctionType());
+                    break;
+                case ErrorStatus.ProxyFull:
+                    // The proxy is rebuilt under the current session id, or Guid.Empty if there is
+                    // none yet.
+                    ClonePane(nodeCount.SessionId ?? Guid.Empty);
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException("errorStatus");
+            }
+        }
+
+        /// <summary>
+        /// REQ-2.0-73 - Mind Node: "Server Dispatches Quotes
+        /// 1. comming from MT5,
+        /// 2. comming from QuoteGenerator"
+        /// </summary>
+        /// <param name="quotes">Quotes</param>
+        /// <remarks>Separate Task recommended becouse of editor initialisation</remarks>
+        private void BatchBuildOutline(IList<Quote> quotes)
+        {
+            // REQ-2.0-83 - Client Polls Quotes from MT5 for Individual Requested Instruments
+            var quoteEvents = GroupEventArgsTreeNodeEditor.ConnectBookmark(quotes).GroupBy(ToggleDialog);
+
+            // Copy windows drop the batch entirely. Only the main window publishes quotes.
+            if (!MultiWindowSettings.Current.IsCopy)
+            {
+                // The grouping is lazy and is first enumerated inside this posted delegate, so the
+                // conversion runs on the UI context.
+                parentHandler.Post(state =>
+                {
+                    foreach (var item in quoteEvents)
+                    {
+                        var msg = new DatabaseSerializerFunctionType(item.ToArray());
+                        // Each message goes out on the bus keyed by its instrument id.
+                        syncObjectInitialized.SearchStream(item.Key, msg);
+                    }
+                }, null);
+            }
+        }
+
+        #region Proxy
+
+        /// <summary>
+        /// REQ-2.0-9.13 - Mind Node: "Connection to OuotesProxy Fails because of Wrong Client Version"
+        /// REQ-2.0-9.14 - Mind Node: "Connection to OuotesProxy Fails because of Server-Side Problem" 
+        /// </summary>
+        /// <param name="versionList">Current task</param>
+        /// <typeparam name="TResult">Transition type</typeparam>
+        /// <returns>Task's Transition</returns>
+        private Task<TResult> FreeDisk<TResult>(Task<TResult> versionList)
+        {
+            // Frame 1 is the public wrapper that called this method, for example GetBars, which
+            // makes the trace show which call went out. If the JIT inlines that wrapper, the name
+            // shown may differ.
+            StackTrace stackTrace = new StackTrace();
+
+            // Get calling method name
+            var name = stackTrace.GetFrame(1)
+                                 .GetMethod()
+                                 .Name;
+            url.Trace("Summoned from '{0}'", name);
+
+            // The inner task must not have been started yet, because RunSynchronously throws on a
+            // task that is already running or finished. The wrapping task runs it on a pool
+            // thread.
+            return ComponentFactoryFunctionType.SortProcess<TResult>(Task.Factory, () =>
+            {
+                versionList.RunSynchronously();
+
+                if (versionList.Exception != null)
+                {
+                    // Task.Exception is an AggregateException, so its first inner exception is the
+                    // real service failure. ClosePackage always throws, so Result is never read
+                    // for a faulted task.
+                    ClosePackage(versionList.Exception.InnerException);
+                }
+                return versionList.Result;
+            });
+        }
+
+        /// <summary>
+        /// REQ-2.0-9.13 - Mind Node: "Connection to OuotesProxy Fails because of Wrong Client Version"
+        /// REQ-2.0-9.14 - Mind Node: "Connection to OuotesProxy Fails because of Server-Side Problem" 
+        /// </summary>
+        /// <param name="versionList">Current task</param>
+        /// <returns>Task's Transition</returns>
+        private Task FreeDisk(Task versionList)
+        {
+            // Same scheme as the generic overload, but without a result and without the caller
+            // trace.
+            return ComponentFactoryFunctionType.SortProcess(Task.Factory, () =>
+            {
+                versionList.RunSynchronously();
+
+                if (versionList.Exception != null)
+                {
+                    ClosePackage(versionList.Exception.InnerException);
+                }
+            });
+        }
+
+        /// <summary>
+        /// REQ-2.0-9.13 - Mind Node: "Connection to OuotesProxy Fails because of Wrong Client Version"
+        /// REQ-2.0-9.14 - Mind Node: "Connection to OuotesProxy Fails because of Server-Side Problem" 
+        /// </summary>
+        /// <param name="versionList">Current task</param>
+        /// <typeparam name="TResult">Transition type</typeparam>
+        /// <returns>Task's Transition</returns>
+        private MemorySerializerFunctionType<TResult> FreeDisk<TResult>(MemorySerializerFunctionType<TResult> versionList)
+        {
+            StackTrace stackTrace = new StackTrace();
+
+            // Get calling method name
+            var name = stackTrace.GetFrame(1)
+                                 .GetMethod()
+                                 .Name;
+            url.Trace("Summoned from '{0}'", name);
+
+            // The second delegate is passed to the returned object and forwards to the inner
+            // operation's FreeDatabase.
+            return EmulatorInvokerFunctionType.FreeComponent<TResult>(Task.Factory, () =>
+            {
+                versionList.RunSynchronously();
+
+                if (versionList.Exception != null)
+                {
+                    ClosePackage(versionList.Exception.InnerException);
+                }
+                return versionList.Result;
+            }, () => versionList.FreeDatabase());
+        }
+
+        #endregion
+
+        public Task<DatabaseQueueFunctionType> LoginUserExt(string userName, string hashedPassword)
+        {
+            return FreeDisk(captionLength.LoginUserExt(userName, hashedPassword));
+        }
+
+        public Task LoginUser(string userName, string hashedPassword)
+        {
+            return FreeDisk(captionLength.LoginUser(userName, hashedPassword));
+        }
+
+        public Task LogoutUser()
+        {
+            return FreeDisk(captionLength.LogoutUser());
+        }
+
+        public Task<IList<NetworkResolverFunctionType>> GetAccountsForCurrentUser()
+        {
+            return FreeDisk(captionLength.GetAccountsForCurrentUser());
+        }
+
+        public Task<QueueDictionaryFunctionType> LoginTradeAccount(Guid accountId)
+        {
+            // idHeader receives the wrapped task, so it sees failures after ClosePackage has
+            // already translated them.
+            Task<QueueDictionaryFunctionType> task = FreeDisk(captionLength.LoginTradeAccount(accountId));
+            idHeader.QuoteEditor(task, accountId);
+            return task;
+        }
+
+        public Task<int> GetAllSystemUsers()
+        {
+            return FreeDisk(captionLength.GetAllSystemUsers());
+        }
+
+        public Task<Tuple<Guid, bool>> SendErrorReport(string message, Exception exception)
+        {
+            return FreeDisk(captionLength.SendErrorReport(message, exception));
+        }
+
+        public Task SendErrorLog(string message, Exception exception)
+        {
+            // This call is not wrapped, so its failures reach the caller untranslated and do not
+            // affect the connection status.
+            return captionLength.SendErrorLog(message, exception);
+        }
+
+        public Task SendFile(Guid id, string[] pathToFile)
+        {
+            return FreeDisk(captionLength.SendFile(id, pathToFile));
+        }
+
+        public Task<SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
+            SoundType signalType, int interval, int maxRepeats)
+        {
+            return FreeDisk(lineDisposed.AddSoundSignal(accountId, instrumentId, condition, targetPrice, signalType, interval, maxRepeats));
+        }
+
+        public Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
+        {
+            return FreeDisk(lineDisposed.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
+        }
+
+        public Task<DirectoryLayoutFunctionType> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice
+            , string message, string email)
+        {
+            return FreeDisk(lineDisposed.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
+        }
+
+        public Task RemoveSignal(Guid signalId)
+        {
+            return FreeDisk(lineDisposed.RemoveSignal(signalId));
+        }
+
+        public Task<IEnumerable<SelectionServiceFunctionType>> GetSignals()
+        {
+            return FreeDisk(lineDisposed.GetSignals());
+        }
+
+        public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<PackageListFunctionType> rangeDateTimes)
+        {
+            return FreeDisk(rootSyncObject.GetBars(instrumentId, period, priceType, rangeDateTimes));
+        }
+
+        public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType)
+        {
+            return FreeDisk(rootSyncObject.GetBuildingBar(instrumentId, period, priceType));
+        }
+
+        public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType)
+        {
+            return FreeDisk(rootSyncObject.GetBuildingBars(instrumentId, period, priceType));
+        }
+
+        public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType)
+        {
+            return FreeDisk(rootSyncObject.GetBarChanges(timestamp, priceType));
+        }
+
+        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
+        {
+            return FreeDisk(rootSyncObject.GetBarsPackByPeriod(instrumentId, period, priceType, rangePeriods));
+        }
+
+        public IEnumerable<Guid> ActiveInstruments
+        {
+            get { return nextSession.ActiveInstruments; }
+        }
+
+        public Task Subscribe(Guid[] instrumentId)
+        {
+            return FreeDisk(nextSession.Subscribe(instrumentId));
+        }
+
+        public Task Unsubscribe(Guid[] instrumentId)
+        {
+            return FreeDisk(nextSession.Unsubscribe(instrumentId));
+        }
+
+        public Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price,
+            int deviation, double? stopLoss, double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return FreeDisk(addressCount.OpenMarketPosition(instrumentId, type, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPip,
+                takeProfitPip, magicNumber, strategyId,strategySessionId));
+        }
+
+        public Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation,
+            DateTime? expiresAt, double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return FreeDisk(addressCount.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment,
+                positionStopLossPip, positionTakeProfitPip, magicNumber, strategyId,strategySessionId));
+        }
+
+        public Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return FreeDisk(addressCount.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId));
+        }
+
+        public Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt,
+            double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return FreeDisk(addressCount.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId));
+        }
+
+        public Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price,
+            int deviation, string comment, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return FreeDisk(addressCount.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
+        }
+
+        public MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return FreeDisk(addressCount.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
+        }
+
+        public Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return FreeDisk(addressCount.CancelPendingPositionExContainsAny(positionId, positionTimestamp, strategyId, strategySessionId));
+        }
+
+        public Task<decimal> GetComissionForOneLot(Guid instrumentId)
+        {
+            return FreeDisk(addressCount.GetComissionForOneLot(instrumentId));
+        }
+
+        public Task<List<Tuple<Guid, System.DateTime, System.DateTime?, int>>> GetIpammHistoryStoploss(Guid instrumentId, System.DateTime from, System.DateTime to)
+        {
+            return FreeDisk(addressCount.GetIpammHistoryStoploss(instrumentId, from, to));
+        }
+
+        public Task<AspectContextFunctionType[]> GetActivePositions()
+        {
+            return FreeDisk(firstPropStore.GetActivePositions());
+        }
+
+        public Task<AspectContextFunctionType[]> GetClosedPositions(System.DateTime from, System.DateTime till)
+        {
+            return FreeDisk(firstPropStore.GetClosedPositions(from, till));
+        }
+
+        public Task<AspectContextFunctionType> GetActivePosition(Guid id)
+        {
+            return FreeDisk(firstPropStore.GetActivePosition(id));
+        }
+
+        public Task<LineEditorFunctionType[]> GetMoneyTransferLog(System.DateTime from, System.DateTime till)
+        {
+            return FreeDisk(firstPropStore.GetMoneyTransferLog(from, till));
+        }
+
+        public Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
+        {
+            return FreeDisk(firstPropStore.GetClosedPositionsEx(positionTimestamp, transferLogTimestamp));
+        }
+
+        public Task<AspectContextFunctionType[]> GetClosedPositions(long positionTimestamp)
+        {
+            return FreeDisk(firstPropStore.GetClosedPositions(positionTimestamp));
+        }
+
+        public Task<decimal> GetBalance(DateTime @from)
+        {
+            return FreeDisk(firstPropStore.GetBalance(from));
+        }
+
+        public Task<decimal> GetBalance()
+        {
+            return FreeDisk(firstPropStore.GetBalance());
+        }
+
+        public void Dispose()
+        {
+            // The image service is released first, before the early returns below, so it is
+            // disposed even when no quotes proxy exists.
+            var imageService = ToolbarSerializerTreeNodeEditor.FreeComponent(addressCount);
+            if (imageService != null)
+                imageService.Dispose();
+
+            // Without a quotes proxy there is nothing more to release, and wrapperList and
+            // idHeader are left untouched.
+            if (nextSession == null) return;
+            if (nextSession.QuotesProxy == null) return;
+            // Handlers are removed before the proxy is disposed, so events raised during its
+            // shutdown do not reach this instance. Only the proxy currently stored has its
+            // handlers removed.
+            nextSession.QuotesProxy.NewQuotes -= BatchBuildOutline;
+            nextSession.QuotesProxy.NewErrorStatus -= SelectFunction;
+            nextSession.QuotesProxy.Error -= PrintForm;
+            nextSession.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
+            wrapperList.Dispose();
+            nextSession.QuotesProxy.Dispose();
+            idHeader.AttachOutline();
+        }
+
+        /// <summary>
+        /// Key selector for grouping quotes by instrument.
+        /// </summary>
+        private static Guid ToggleDialog(VectorEditorFunctionType versionList)
+        {
+            return versionList.InstrumentId;
+        }
+    }
+}

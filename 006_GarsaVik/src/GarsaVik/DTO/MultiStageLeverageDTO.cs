@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace GarsaVik.DTO
+{
+    /// <summary>
+    /// A single tier that pairs a balance boundary with a leverage value.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class MultiStageLeverageDTO
+    {
+        [DataMember(Name = "balanceBoundary", Order = 1)]
+        public decimal BalanceBoundary { get; set; }
+        [DataMember(Name = "leverageBoundary", Order = 2)]
+        public int LeverageBoundary { get; set; }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+using Proxy.Api.Bars.DTO;
+
+namespace Proxy.Api.Bars
+{
+	/// <summary>
+	/// REST contract for bar history; every operation returns JSON.
+	/// </summary>
+	[ServiceContract]
+	public interface IBarsService
+	{
+		/// <summary>
+		/// Result is keyed by Guid, one bar list per key.
+		/// </summary>
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-bars-mobile", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		Dictionary<Guid, List<BarDto>> GetBarsMobile(BarGetMobileDto input);
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-ask-bars-mobile", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		Dictionary<Guid, List<BarDto>> GetAskBarsMobile(BarGetMobileDto input);
+
+		/// <summary>
+		/// Returns raw bytes rather than a bar list, so the caller must decode the pack.
+		/// </summary>
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-bars-pack-period", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		byte[] GetBarsPackByPeriod(PeriodBarGetDto input);
+
+		/// <summary>
+		/// Ask-price counterpart of GetBarsPackByPeriod, with the same byte result.
+		/// </summary>
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-ask-bars-pack-period", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		byte[] GetAskBarsPackByPeriod(PeriodBarGetDto input);
+
+		/// <summary>
+		/// Takes an array, so several build requests go in one call.
+		/// </summary>
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-building-bars", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		List<BarsBuildDto> GetBuildingBars(BarBuildDto[] input);
+
+		[WebInvoke(UriTemplate = "/bars-history/get-building-ask-bars", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		[OperationContract]
+		List<BarsBuildDto> GetBuildingAskBars(BarBuildDto[] input);
+
+		/// <summary>
+		/// Ask-price counterpart of GetBarChanges.
+		/// </summary>
+		[WebInvoke(UriTemplate = "/bars-history/get-ask-bar-changes", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		[OperationContract]
+		List<BarChangedDto> GetAskBarChanges(BarChangesItemDto input);
+
+		[WebInvoke(UriTemplate = "/bars-history/get-bar-changes", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		[OperationContract]
+		List<BarChangedDto> GetBarChanges(BarChangesItemDto input);
+
+		/// <summary>
+		/// GET with no body; the only operation here that takes no input.
+		/// </summary>
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-last-change", Method = "GET", ResponseFormat = WebMessageFormat.Json)]
+		BarTimestampDto GetLastChange();
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Windows.Data;
+
+namespace GarsaVik.Client.LayoutControls.Tools.Converters
+{
+    public class MultiBindingInvertBoolConverter : IMultiValueConverter
+    {
+        #region Implementation of IMultiValueConverter
+
+        /// <summary>
+        /// Returns true only when every value is false, and true for an empty array. Values must be
+        /// bools, but once a true is found later values are not cast.
+        /// </summary>
+        public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            var invert = false;
+            foreach (var value in values)
+            {
+                invert = invert || ((bool) value);
+            }
+            return !invert;
+        }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Windows.Threading;
+using Client.Chart;
+using Client.Components;
+using Client.Contracts;
+using Client.DataLayer;
+using Client.ProgramSettings;
+using Client.UIX;
+using Client.View;
+using Common.UI;
+using GarsaVik.Client.Infrastructure;
+using GarsaVik.Client.Infrastructure.Development.Compilation;
+using GarsaVik.Client.UIX.ClientSettings;
+using GarsaVik.Client.ViewModel.ContextMenu;
+using GarsaVik.Client.ViewModel.Factory;
+using GarsaVik.Client.ViewModel.Market;
+using GarsaVik.Client.ViewModel.Optimization;
+using GarsaVik.Client.ViewModel.Programming;
+using GarsaVik.Client.ViewModel.ProgramManagement;
+using GarsaVik.Client.ViewModel.Reports;
+using GarsaVik.Client.ViewModel.Testing;
+using GarsaVik.Client.ViewModel.Trade;
+using GarsaVik.Client.ViewModel.Workspace;
+using GarsaVik.Model.Client.Chart;
+using Model;
+using Model.Client;
+using NLog;
+
+namespace Client.Loader
+{
+    [Export(typeof(DialogDictionary))]
+    internal sealed class SymbolOptionsTreeNodeEditor : DialogDictionary
+    {
+        private static readonly Logger Log = DomainEventArgsTreeNodeEditor.FreeDatabase();
+
+        private readonly CompositionContainer container;
+
+        [Import]
+        private FunctionService UI { get; set; }
+
+        /// <summary>
+        /// Ctor.
+        /// </summary>
+        internal SymbolOptionsTreeNodeEditor(IProgramSettings settings)
+        {
+            container = new CompositionContainer(new TypeCatalog(new[] { StubManagerTreeNodeEditor.FreeDatabase(typeof (LineDictionary).TypeHandle) }));
+
+            var dispatcherContext = new DispatcherSynchronizationContext(PackageTokenTreeNodeEditor.FreeDatabase());
+
+            SqlCeConnectionFactory = new ImageManager(settings);
+
+            var functionType = new TreeNodeDictionaryFunctionType();
+
+            var deploymentService = new DeploymentService(SqlCeConnectionFactory, functionType);
+            var settingsManager = new InstallerSettingsManager(settings, deploymentService);
+            var queueResolver = new QueueResolverFunctionType(settingsManager.CultureName);
+
+            var testerRepository = new TesterRepository(settings, functionType);
+
+            var programManagementRepository = new ProgramManagementRepository(settings, functionType);
+
+            var serverOptions = deploymentService.ShowResource<ServerOptionsFunctionType, ContextTreeFunctionType>();
+            var conditionManager = deploymentService.ShowResource<ConditionManagerFunctionType, IChart>();
+
+            var exampleSourceRepository = new ExampleSourceRepository(settings, functionType);
+            var imageHelper = new ImageHelperFunctionType(functionType, dispatcherContext);
+            var operationsDecorator = new OperationsDecorator(functionType, deploymentService, imageHelper, dispatcherContext, settings);
+            FakeErrorSender.SetLoginService(operationsDecorator);
+
+            var networkManager = new NetworkManagerFunctionType(functionType, operationsDecorator, imageHelper, deploymentService);
+
+            var directoryConverter = new DirectoryConverterFunctionType(operationsDecorator, operationsDecorator, functionType, deploymentService, networkManager);
+
+            var serverSite = new ServerSiteFunctionType(networkManager.Current, functionType, operationsDecorator, deploymentService, operationsDecorator, directoryConverter);
+            var builderTree = new BuilderTreeFunctionType(functionType, directoryConverter, dispatcherContext);
+
+            var templateSerializer = new TemplateSerializerFunctionType(functionType, operationsDecorator, directoryConverter);
+
+            var databaseFactory = new DatabaseFactoryFunctionType(functionType, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
+
+            var emulatorTable = new EmulatorTableFunctionType(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
+
+            var solutionStack = new SolutionStackFunctionType(functionType, directoryConverter, builderTree, emulatorTable);
+            var projectDictionary = new ProjectDictionaryFunctionType(solutionStack,
+                conditionManager, directoryConverter, builderTree, emulatorTable, functionType);
+
+            var directoryDesigner = new DirectoryDesignerFunctionType(functionType, operationsDecorator, deploymentService);
+            var menuItemFactory = new MenuItemFactoryFunctionType(functionType, operationsDecorator);
+
+            var marketVmFactory = new FactoryMarketVm(functionType);
+            var instrumentsVm = new InstrumentsVm(directoryConverter, functionType, marketVmFactory);
+
+            var programsVmManager = new ProgramsVmManager(emulatorTable, functionType);
+            var tradeVmFactory = new FactoryTradeVm(functionType, networkManager, instrumentsVm);
+            var signalVmFactory = new FactorySignalVm(instrumentsVm);
+
+            var editorCollection = new EditorCollection(settingsManager.BatchBuildSelection(), deploymentService);
+            var methodList = new MethodList(settings);
+
+            var reportsToolBarVm = new ReportsToolBarVm(functionType, settings, directoryConverter, serverSite, networkManager);
+            var tradeVm = new TradeVm(networkManager.Current, functionType, tradeVmFactory, networkManager, reportsToolBarVm);
+            var testingContext = new TestingContext();
+            var contextMenuCommands = new ContextMenuCommands();
+            var testingReportsToolBarVm = new TestingReportsToolBarVm(functionType, settings, directoryConverter, serverSite, networkManager, testingContext);
+            var reportsContext = new ReportsContext();
+            var clientInfo = new ClientInfo();
+            ((ReportsContext)clientInfo).IsTester = true;
+            var analyseContext = new AnalyseContext();
+
+            var optimizationContext = new OptimizationContext();
+            var historyOrdersVm = new HistoryOrdersReportsVm(networkManager, new FactoryHistoryTradeVm(networkManager, instrumentsVm), serverSite, reportsToolBarVm, functionType, tradeVm, reportsContext);
+            reportsContext.HistoryOrdersVm = historyOrdersVm;
+            ((ReportsContext)clientInfo).HistoryOrdersVm = historyOrdersVm;
+            analyseContext.HistoryOrdersVm = historyOrdersVm;
+
+            var typeMap = new Dictionary<Type, object>();
+            var programManagementContext = new ProgramManagementContext();
+
+            var activityContext = new ActivityContext(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap, programManagementContext);
+
+            try
+            {
+                CompositionContainer output = container;
+                object[] root = new object[89];
+                root[0] = this;
+
+                root[1] = methodList.ConnectBookmark;
+                root[2] = methodList;
+
+                root[3] = templateSerializer;
+                root[4] = editorCollection;
+                root[5] = new SolutionOptionsClientScope();
+
+                root[6] = new ControlLoaderTreeNodeEditor(settings, SqlCeConnectionFactory);
+
+                root[7] = settings;
+                root[8] = settingsManager;
+                root[9] = new CommandScope(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap);
+
+                root[10] = new TreeNodeEditor();
+                root[11] = new FileInvoker();
+
+                root[12] = new IconList();
+
+                root[13] = new ImageScope();
+
+                root[14] = new ProjectTable();
+
+                root[15] = new DriveStack();
+
+                root[16] = new PaneFactory();
+
+                root[17] = new DriveConverterTreeNodeEditor();
+
+                root[18] = new DriveSerializer();
+
+                root[19] = new BitmapQueue();
+
+                root[20] = new StreamOptions();
+
+                root[21] = new WindowSetClientScope(functionType, editorCollection, methodList);
+
+                root[22] = new DeviceTreeNodeEditor();
+
+                root[23] = new VectorTokenTreeNodeEditor(functionType);
+
+                root[24] = new PartitionList();
+
+                root[25] = new DockingPaneSite();
+
+                root[26] = new TextFileFactory();
+
+                root[27] = new ComponentDictionary();
+
+                root[28] = new ProgrammingContext(settings, templateSerializer);
+
+                root[29] = testingContext;
+                root[30] = contextMenuCommands;
+                root[31] = programManagementContext;
+
+                root[32] = new DatabaseTable(ResourceTokenClientScope.FreeDatabase(), serverOptions, testingContext, typeMap);
+                root[33] = new TesterProgramsVmManager(new FileConverterFunctionType(functionType, testerRepository, exampleSourceRepository), functionType);
+                root[34] = marketVmFactory;
+
+                root[35] = signalVmFactory;
+                root[36] = new MemoryScope();
+
+                root[37] = new DriveLoader();
+
+                root[38] = new PcitureSerializer();
+
+                root[39] = new PackageDesigner();
+
+                root[40] = new DirectoryManager();
+
+                root[41] = new PluginSet();
+
+                root[42] = new EditorAttribute();
+
+                root[43] = new ActionLayoutClientScope();
+
+                root[44] = new PackageStack();
+
+                root[45] = new NetworkEventArgs();
+
+                root[46] = new ResourceProvider();
+
+                root[47] = new ContextConverter();
+
+                root[48] = new TextFileContext();
+
+                root[49] = activityContext;
+                root[50] = new PcitureStreamClientScope(functionType, activityContext, editorCollection, methodList);
+
+                root[51] = new DockingPaneSerializer();
+
+                root[52] = new ProjectManager();
+
+                root[53] = new EditorQueue();
+
+                root[54] = new AssemblyManager();
+
+                root[55] = testingReportsToolBarVm;
+                root[56] = new FunctionEditor();
+
+                root[57] = new CommandInvoker();
+
+                root[58] = new SelectionInvoker();
+
+                root[59] = new FunctionConverter();
+
+                root[60] = new SelectionManager();
+
+                root[61] = optimizationContext;
+                root[62] = functionType;
+                root[63] = operationsDecorator;
+                root[64] = queueResolver;
+                root[65] = directoryConverter;
+                root[66] = networkManager;
+                root[67] = emulatorTable;
+                root[68] = projectDictionary;
+                root[69] = imageHelper;
+                root[70] = directoryDesigner;
+                root[71] = menuItemFactory;
+                root[72] = new PcitureFunctionType();
+
+                root[73] = serverSite;
+                root[74] = builderTree;
+                root[75] = tradeVm;
+                root[76] = instrumentsVm;
+                root[77] = reportsToolBarVm;
+                root[78] = programsVmManager;
+
+                root[79] = new QueueToken(functionType, dispatcherContext, "");
+
+                root[80] = deploymentService;
+                root[81] = programManagementRepository;
+
+                root[82] = new UserSourceRepository(settings, functionType);
+
+                root[83] = exampleSourceRepository;
+                root[84] = testerRepository;
+                root[85] = reportsContext;
+                root[86] = new FormLoader();
+
+                root[87] = analyseContext;
+                root[88] = clientInfo;
+
+                SolutionCollectionTreeNodeEditor.FreeDatabase(output, root);
+            }
+            catch (ChangeRejectedException ex)
+            {
+                BookmarkContextTreeNodeEditor.FreeDatabase(Log, DeploymentManagerTreeNodeEditor.FreeDatabase(1), ex);
+                throw;
+            }
+            ProjectInvokerTreeNodeEditor.FreeDatabase(Log, DeploymentManagerTreeNodeEditor.FreeDatabase(28));
+        }
+
+        public ImageManager SqlCeConnectionFactory { get; private set; }
+
+        public void ShowResource(object part)
+        {
+            NetworkStackTreeNodeEditor.FreeDatabase(container, part);
+        }
+
+        public void SplitAddin(Action action)
+        {
+            UI.IncreaseXmlFile(action);
+        }
+    }
+}

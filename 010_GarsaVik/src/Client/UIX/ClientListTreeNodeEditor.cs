@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.IO;
+using System.Linq;
+using Client.Contracts;
+using GarsaVik.Client.Contracts.UserSetting.Model;
+using GarsaVik.Client.UIX.Properties;
+using GarsaVik.Model.Client.Login.Enums;
+using GarsaVik.Model.Client.Trade.Events;
+using NLog;
+
+using System.Timers;
+using System.Media;
+
+namespace Client.UIX
+{
+	/// <summary>
+	/// Plays notification sounds in response to aggregator events, each only if the user has
+	/// enabled it.
+	/// </summary>
+	internal sealed class ClientListTreeNodeEditor : IDisposable
+	{
+		private static readonly Logger logger = LogManager.GetCurrentClassLogger();
+
+		private readonly object syncRoot;
+		private readonly Model.MemorySetFunctionType eventAggregator;
+
+		private IEnumerable<SoundItem> soundItems;
+		/// <summary>
+		/// Starts as Connected, so the Connect sound plays only when a non-disconnected status
+		/// follows a Disconnected one.
+		/// </summary>
+		private ConnectionStatus connectionStatus = ConnectionStatus.Connected;
+		private readonly Timer marginCallTimer;
+		private bool accountInfoReceived;
+		private SoundPlayer SoundPlayer { get; set; }
+
+		[Import]
+		private SelectionEventArgs UserSettings
+		{
+			set
+			{
+				// Set through MEF composition; PlaySound reads the enabled flags from these items.
+				soundItems = value.ResolveAddin.SoundItems;
+			}
+		}
+
+		public ClientListTreeNodeEditor(Model.MemorySetFunctionType aggregator)
+		{
+			syncRoot = new object();
+
+			eventAggregator = aggregator;
+			SoundPlayer = new SoundPlayer();
+			
+			Subscribe();
+			// Interval is 1000 ms. The timer stays stopped until a margin call is reported.
+			marginCallTimer = new Timer(TimeSpan.FromSeconds(1).TotalMilliseconds);
+			marginCallTimer.Elapsed += OnMarginCallTimerElapsed;
+		}
+
+		private void PlaySound(SoundsUser sound)
+		{
+			// Picks the first item whose flags contain every bit of the requested sound; no such
+			// item, or an unchecked one, means no sound.
+			var item = soundItems.FirstOrDefault(e => (e.SoundsUser & sound) == sound);
+			if (item == null || !item.IsChecked)
+			{
+				return;
+			}
+
+			var lockTaken = false;
+			try
+			{
+				// PlaySync blocks, so the lock makes sounds from event handlers and timer ticks
+				// play one after another instead of overlapping.
+				System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
+
+				System.IO.Stream stream = SearchStream(sound);
+				if (stream != null)
+				{
+					SoundPlayer.Stream = stream;
+					SoundPlayer.PlaySync();
+					// Detach the stream from the player before disposing it.
+					SoundPlayer.Stream = null;
+					stream.Dispose();
+				}
+			}
+			finally
+			{
+				if (lockTaken)
+				{
+					System.Threading.Monitor.Exit(syncRoot);
+				}
+			}
+		}
+
+		public static System.IO.Stream SearchStream(SoundsUser versionList)
+		{
+			System.IO.Stream d;
+			switch (versionList)
+			{
+				case SoundsUser.Disconnect:
+					d = Resources.Disconnect;
+					break;
+				case SoundsUser.Connect:
+					d = Resources.Connect;
+					break;
+				case SoundsUser.OrderAction:
+					d = Resources.OrderAction;
+					break;
+				case SoundsUser.Error:
+					d = Resources.Error;
+					break;
+				case SoundsUser.ChangeAccount:
+					d = Resources.ChangeAccount;
+					break;
+				case SoundsUser.Update:
+					d = Resources.Update;
+					break;
+				case SoundsUser.SystemAlert:
+					d = Resources.SystemAlert;
+					break;
+				case SoundsUser.TrailingStop:
+					d = Resources.TrailingStop;
+					break;
+				case SoundsUser.MarginCall:
+					d = Resources.MarginCall;
+					break;
+				// Any other value falls back to the Error sound.
+				default:
+					d = Resources.Error;
+					break;
+			}
+
+			return d;
+		}
+
+		private void Subscribe()
+		{
+			eventAggregator.ShowPane<Model.Client.AddinAttributeFunctionType>(OnAccountInfo);
+			eventAggregator.ShowPane<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
+			eventAggregator.ShowPane<Client.Contracts.ProjectScope>(OnSoundRequested);
+			eventAggregator.ShowPane<Model.Client.OutlineStreamFunctionType>(OnConnectionStatusChanged);
+			eventAggregator.ShowPane<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
+			eventAggregator.ShowPane<Model.Client.IconQueueFunctionType>(OnAccountChanged);
+			eventAggregator.ShowPane<Model.Client.FunctionFunctionType>(OnMessage);
+		}
+
+		private void Unsubscribe()
+		{
+			eventAggregator.ResolveAddin<Model.Client.AddinAttributeFunctionType>(OnAccountInfo);
+			eventAggregator.ResolveAddin<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
+			eventAggregator.ResolveAddin<Client.Contracts.ProjectScope>(OnSoundRequested);
+			eventAggregator.ResolveAddin<Model.Client.OutlineStreamFunctionType>(OnConnectionStatusChanged);
+			eventAggregator.ResolveAddin<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
+			eventAggregator.ResolveAddin<Model.Client.IconQueueFunctionType>(OnAccountChanged);
+			eventAggregator.ResolveAddin<Model.Client.FunctionFunctionType>(OnMessage);
+		}
+
+		private void OnAccountChanged(Model.Client.IconQueueFunctionType message)
+		{
+			PlaySound(SoundsUser.Update);
+		}
+
+		private void OnMarginCallStatus(Model.Client.ConfigTypeFunctionType message)
+		{
+			// Plays once at once, then the timer repeats the sound every second; any message
+			// without a margin call stops the repetition.
+			if (message.IsMarginCall)
+			{
+				PlaySound(SoundsUser.MarginCall);
+				marginCallTimer.Start();
+				return;
+			}
+
+			marginCallTimer.Stop();
+		}
+
+		private void OnConnectionStatusChanged(Model.Client.OutlineStreamFunctionType message)
+		{
+			if (message.variableCount == ConnectionStatus.Disconnected)
+			{
+				connectionStatus = ConnectionStatus.Disconnected;
+				PlaySound(SoundsUser.Disconnect);
+			}
+			else if (connectionStatus == ConnectionStatus.Disconnected)
+			{
+				connectionStatus = ConnectionStatus.Connected;
+				PlaySound(SoundsUser.Connect);
+			}
+		}
+
+		private static void LogDebug(string text)
+		{
+			logger.Debug(text);
+		}
+
+		private void OnSoundRequested(Client.Contracts.ProjectScope message)
+		{
+			PlaySound(message.versionList);
+		}
+
+		private void OnPositionChanged(Model.Client.DeviceSetFunctionType message)
+		{
+			// Partial deletions are neither logged nor sounded.
+			if (message.Type == GarsaVik.Model.Client.Trade.ModificationType.PartialDeleted)
+			{
+				return;
+			}
+
+			var text = $@"{nameof(message.Position)} = {((Model.CommandDesignerFunctionType)message.Position).Id}; {nameof(message.Type)} = {message.Type}";
+			LogDebug(text);
+
+			if (message.Type == GarsaVik.Model.Client.Trade.ModificationType.Added)
+			{
+				// A position added from an external source gets the TrailingStop sound instead of
+				// OrderAction.
+				if (message.Source == ModificationSource.External)
+				{
+					PlaySound(SoundsUser.TrailingStop);
+					return;
+				}
+			}
+
+			PlaySound(SoundsUser.OrderAction);
+		}
+
+		private void OnAccountInfo(Model.Client.AddinAttributeFunctionType message)
+		{
+			if (message.lastColor)
+			{
+				return;
+			}
+
+			var text = $@"{nameof(message.Time)} = {((Model.PathScopeFunctionType)message).Time}; Color = {message.firstName.Number}";
+			LogDebug(text);
+
+			// The first account info after start plays Connect; every later one plays
+			// ChangeAccount.
+			if (accountInfoReceived)
+			{
+				PlaySound(SoundsUser.ChangeAccount);
+				return;
+			}
+			accountInfoReceived = !accountInfoReceived;
+			PlaySound(SoundsUser.Connect);
+		}
+
+		private void OnMessage(Model.Client.FunctionFunctionType message)
+		{
+			if (message.KeepSilent)
+			{
+				return;
+			}
+
+			// Only warnings and errors have a sound; other message types stay silent.
+			switch (message.Type)
+			{
+				case GarsaVik.Model.Client.Login.Enums.MessageType.Warning:
+					PlaySound(SoundsUser.SystemAlert);
+					break;
+				case GarsaVik.Model.Client.Login.Enums.MessageType.Error:
+					PlaySound(SoundsUser.Error);
+					break;
+			}
+		}
+
+		public void Dispose()
+		{
+			marginCallTimer.Dispose();
+			Unsubscribe();
+		}
+
+		internal void DisconnectPciture()
+		{
+			PlaySound(SoundsUser.Error);
+		}
+
+		private void OnMarginCallTimerElapsed(object sender, ElapsedEventArgs e)
+		{
+			PlaySound(SoundsUser.MarginCall);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using GarsaVik.Client.ViewModel;
+
+
+namespace Client.UIX
+{
+	internal sealed class DockingPaneLayoutTreeNodeEditor : ViewModelBase
+	{
+		public readonly bool captionInstance;
+		public readonly string wrapperCount;
+
+		/// <summary>
+		/// Both fields are set only here and never change afterwards.
+		/// </summary>
+		public DockingPaneLayoutTreeNodeEditor(string text, bool flag)
+		{
+			wrapperCount = text;
+			captionInstance = flag;
+		}
+	}
+}

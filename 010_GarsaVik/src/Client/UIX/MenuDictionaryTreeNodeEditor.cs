@@ -1,0 +1,205 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Threading;
+using NLog;
+using Client.UIX.Properties;
+using Client.Common;
+using GarsaVik.Model.Client.Login.Enums;
+using Model.Client;
+
+namespace Client.UIX
+{
+    internal sealed class MenuDictionaryTreeNodeEditor : ContextAttributeTreeNodeEditor, IDisposable
+    {
+        public const string versionList = "version.zip";
+        public const string previousOutput = "garsaVikMarketplace_Setup_VERSIONNUMBER.exe";
+
+        private static readonly Logger logger = LogManager.GetCurrentClassLogger();
+        private static readonly object syncRoot = new object();
+        private static readonly int retryIntervalSeconds = 60;
+        private static DateTime lastCheckTime = DateTime.MinValue;
+
+        private readonly Model.MemorySetFunctionType eventAggregator;
+        private WebClient webClient;
+        private Timer retryTimer;
+        private static bool isDownloading;
+        private static bool wasOffline;
+        private bool notificationSent;
+
+        public static string BaseUrl { get; private set; }
+
+        public static string AlternativeUrl { get; private set; }
+
+        public MenuDictionaryTreeNodeEditor(Model.MemorySetFunctionType eventAggregator, string alternativeUrl)
+        {
+            this.eventAggregator = eventAggregator;
+            this.eventAggregator.ShowPane<Model.Client.OutlineStreamFunctionType>(this.OnConnectionStatusChanged);
+            AlternativeUrl = alternativeUrl;
+        }
+
+        private void OnConnectionStatusChanged(Model.Client.OutlineStreamFunctionType message)
+        {
+            if (message.variableCount == ConnectionStatus.Offline)
+            {
+                wasOffline = true;
+                if (this.retryTimer == null)
+                {
+                    this.retryTimer = new Timer(OnRetryTimer, null, MenuDictionaryTreeNodeEditor.retryIntervalSeconds * 1000, MenuDictionaryTreeNodeEditor.retryIntervalSeconds * 1000);
+
+                    MenuDictionaryTreeNodeEditor.logger.Trace(Resources.Connecting);
+                    return;
+                }
+            }
+
+            if (this.retryTimer != null)
+            {
+                this.retryTimer.Dispose();
+                this.retryTimer = null;
+            }
+
+            if (message.variableCount != ConnectionStatus.Offline && wasOffline)
+            {
+                if (lastCheckTime != DateTime.MinValue)
+                {
+                    wasOffline = false;
+
+                    if ((DateTime.Now - lastCheckTime).TotalSeconds >= retryIntervalSeconds)
+                    {
+                        if (!string.IsNullOrEmpty(BaseUrl))
+                        {
+                            string versionUrl = string.Format("{0}{1}", BaseUrl, MenuDictionaryTreeNodeEditor.versionList);
+                            string localVersionPath = string.Format("{0}{1}", AlternativeUrl, MenuDictionaryTreeNodeEditor.versionList);
+                            bool? newVersionDownloaded;
+                            Version newVersion;
+                            newVersionDownloaded = PaneContextTreeNodeEditor.ShowResource(out newVersion, ref versionUrl, ref localVersionPath);
+                            if (newVersionDownloaded == true && !this.notificationSent)
+                            {
+                                eventAggregator.SearchStream<Model.Client.IconQueueFunctionType>(new IconQueueFunctionType(NotificationUpdate.None));
+
+                                notificationSent = true;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private static void DownloadSetupIfNecessary()
+        {
+            if (MenuDictionaryTreeNodeEditor.isDownloading)
+            {
+                return;
+            }
+
+            lock (syncRoot)
+            {
+                if (MenuDictionaryTreeNodeEditor.isDownloading)
+                {
+                    return;
+                }
+
+                MenuDictionaryTreeNodeEditor.isDownloading = true;
+
+                try
+                {
+                    string versionUrl = string.Format("{0}{1}", BaseUrl, versionList);
+                    string localVersionPath = string.Format("{0}{1}", AlternativeUrl, versionList);
+                    Version newVersion;
+                    bool? newVersionDownloaded;
+                    newVersionDownloaded = PaneContextTreeNodeEditor.ShowResource(out newVersion, ref versionUrl, ref localVersionPath);
+                    if (newVersionDownloaded == true)
+                    {
+                        ControlLoaderTreeNodeEditor.versionList = true;
+                        MenuTreeClientScope.ClearSymbol(FunctionTreeTreeNodeEditor.FreeDatabase(ResourceTreeTreeNodeEditor.FreeDatabase()));
+                    }
+                }
+                catch (Exception ex)
+                {
+                    logger.Error("DownloadGarsaVikMarketplaceSetupIfNecessary error", ex);
+                }
+
+                MenuDictionaryTreeNodeEditor.isDownloading = false;
+            }
+        }
+
+        private static void DeleteFileIfExists(string path)
+        {
+            if (!File.Exists(path))
+            {
+                return;
+            }
+
+            File.SetAttributes(path, FileAttributes.Normal);
+            File.Delete(path);
+        }
+
+        public WebClient QuoteEditor()
+        {
+            this.webClient = new WebClient();
+
+            return this.webClient;
+        }
+
+        public bool? CloseDrive(ref string url, ref Version version)
+        {
+            if (this.webClient == null)
+            {
+                throw new Exception("CheckDownload must be called first!");
+            }
+
+            if (string.IsNullOrEmpty(url))
+            {
+                throw new Exception("Empty url");
+            }
+
+            MenuDictionaryTreeNodeEditor.BaseUrl = url;
+
+            string versionUrl = string.Format("{0}{1}", BaseUrl, MenuDictionaryTreeNodeEditor.versionList);
+
+            string localVersionPath = string.Format("{0}{1}", AlternativeUrl, MenuDictionaryTreeNodeEditor.versionList);
+
+            Version newVersion;
+            bool? result;
+            result = PaneContextTreeNodeEditor.ShowResource(out newVersion, ref versionUrl, ref localVersionPath);
+
+            lastCheckTime = DateTime.Now;
+            if (result == true)
+            {
+                version = newVersion;
+                url = versionUrl;
+                return true;
+            }
+
+            if (result == null)
+            {
+                return null;
+            }
+
+            return false;
+        }
+
+        public void OpenQueue(string url, Version version)
+        {
+            string versionText = version.ToString();
+            string setupFileName = MenuDictionaryTreeNodeEditor.previousOutput.Replace("VERSIONNUMBER", versionText);
+
+            string tempFile = ViewEditorTreeNodeEditor.FreeDatabase(ToolboxResolverClientScope.FreeDatabase(), setupFileName);
+            DeleteFileIfExists(tempFile);
+
+            string baseUrl = url.Replace(MenuDictionaryTreeNodeEditor.versionList, "");
+
+            this.webClient.DownloadFileAsync(new Uri(string.Format("{0}{1}", baseUrl, setupFileName)), tempFile, tempFile);
+        }
+
+        public void Dispose()
+        {
+            eventAggregator.ResolveAddin<Model.Client.OutlineStreamFunctionType>(OnConnectionStatusChanged);
+        }
+
+        private static void OnRetryTimer(object state)
+        {
+            MenuDictionaryTreeNodeEditor.DownloadSetupIfNecessary();
+        }
+    }
+}

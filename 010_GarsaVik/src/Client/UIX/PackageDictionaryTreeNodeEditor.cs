@@ -1,0 +1,21 @@
+using System;
+
+namespace Client.UIX
+{
+    public sealed class PackageDictionaryTreeNodeEditor : EventArgs
+    {
+        bool _isCollapsed;
+        public PackageDictionaryTreeNodeEditor(bool versionList)
+        {
+            this.IsCollapsed = versionList;
+        }
+
+        public bool IsCollapsed
+        {
+            get { return _isCollapsed; }
+            // Only the constructor assigns this, so the flag never changes afterwards.
+            private set { _isCollapsed = value; }
+        }
+
+    }
+}

@@ -1,0 +1,72 @@
+using GarsaVik.Client.LayoutControls.Tools.Theme;
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Client.UIX
+{
+   public sealed class TreeNodeTreeTreeNodeEditor : Application
+   {
+
+      #region Static constructor
+      /// <summary>
+      /// Overriding on FrameworkElement makes the theme's tooltip timing the default for every
+      /// element that does not set its own value. A static constructor runs once per AppDomain, so
+      /// each override is applied only once.
+      /// </summary>
+      static TreeNodeTreeTreeNodeEditor()
+      {
+         ToolTipService.ShowDurationProperty.OverrideMetadata(typeof(FrameworkElement),
+            new FrameworkPropertyMetadata(GarsaVik.Client.LayoutControls.Tools.Theme.GarsaVikParameters.Common.ToolTipShowDuration));
+
+         ToolTipService.InitialShowDelayProperty.OverrideMetadata(typeof(FrameworkElement),
+            new FrameworkPropertyMetadata(GarsaVik.Client.LayoutControls.Tools.Theme.GarsaVikParameters.Common.ToolTipInitialShowDelay));
+      }
+      #endregion
+
+      public TreeNodeTreeTreeNodeEditor(String skinThemeName)
+      {
+         var version = Environment.OSVersion.Version;
+
+         // Windows 7 taskbar integration
+         if (version.Major > 6 || ( version.Major == 6 && version.Minor >= 1 ) )
+         {
+            // Application ID
+            NativeMethods.SetCurrentProcessExplicitAppUserModelID(TreeNodeTreeTreeNodeEditorResources.GarsaVikTradeStationApplicationID);
+         }
+
+         this.InitializeTheme(skinThemeName);
+      }
+
+      #region Win32 Helper Classes
+
+      internal static class NativeMethods
+      {
+         // Required for Windows7 taskbar integration
+         [DllImport("shell32.dll")]
+         public static extern void SetCurrentProcessExplicitAppUserModelID([MarshalAs(UnmanagedType.LPWStr)] String appId);
+      }
+
+      #endregion
+
+      private void InitializeTheme(String skinThemeName)
+      {
+         // The application theme is applied before the colour scheme, which is chosen on top of
+         // it.
+         ThemeManager.SetApplicationTheme();
+
+         var colorSchemeName = ThemeManager.ColorSchemeName.Default;
+         // Only the command-line constant selects Office2013White. Any other name, including null,
+         // keeps the default scheme.
+         switch (skinThemeName)
+         {
+            case GarsaVikConstants.GarsaVikTradeStationCommandLine:
+               colorSchemeName = ThemeManager.ColorSchemeName.Office2013White;
+                  break;
+         }
+
+         ThemeManager.SetColorScheme(colorSchemeName);
+      }
+   }
+}

@@ -1,0 +1,18 @@
+using Model;
+
+namespace GarsaVik.Client.ViewModel.Factory
+{
+    /// <summary>
+    /// Base for view model factories; it holds the event manager that created view models are
+    /// given.
+    /// </summary>
+    public abstract class BaseFactoryVm
+    {
+        protected readonly MemorySetFunctionType DomainEventManager;
+
+        protected BaseFactoryVm(MemorySetFunctionType domainEventManager)
+        {
+            DomainEventManager = domainEventManager;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using GarsaVik.Client.ViewModel.Signals;
+using GarsaVik.Client.ViewModel.Trade;
+using Model.Client;
+using Model;
+using GarsaVik.Client.ViewModel.Market;
+using GarsaVik.Model.Client.Servers;
+
+namespace GarsaVik.Client.ViewModel.Factory
+{
+    /// <summary>
+    /// One factory method per signal kind; each takes its own model type.
+    /// </summary>
+    public interface IFactorySignalVm
+    {
+        SignalVm CreateSignalVm(SelectionServiceFunctionType model);
+        SignalEmailVm CreateEmailVm(DirectoryLayoutFunctionType model);
+        SignalSoundVm CreateSoundVm(SolutionEventArgsFunctionType model);
+        SignalSmsVm CreateSmsVm(DirectoryFactoryFunctionType model);
+    }
+
+    public interface IFactoryHistoryTradeVm
+    {
+        /// <summary>
+        /// The bool flag is passed through alongside the instrument Guid and the position model.
+        /// </summary>
+        BaseResultHistoryWatchVm CreateClosedPositionViewModel(Guid instrumentIdt, PaneDesignerFunctionType position, bool isIpamm);
+        MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(LineEditorFunctionType moneyTransferLog);
+    }
+
+    public interface IFactoryMarketVm
+    {
+        InstrumentVm CreateInstrumentVm(AddinManagerFunctionType instrument);
+    }
+
+    public interface IFactoryTradeVm
+    {
+        /// <summary>
+        /// The caller supplies an Action as the update callback for the created view model.
+        /// </summary>
+        ActivePositionViewModel CreateActivePositionViewModel(Guid instrumentId, AspectContextFunctionType position, Action updateAcion);
+    }
+}

@@ -1,0 +1,27 @@
+using Client.Contracts;
+using GarsaVik.Client.ViewModel.Chart;
+using GarsaVik.Client.ViewModel.Market;
+using GarsaVik.Model.Client;
+using GarsaVik.Model.Client.Development.ProgramManagement;
+using GarsaVik.Model.Client.Development.Testing;
+
+namespace GarsaVik.Client.ViewModel.Testing.OrderManagement
+{
+    public interface ITesterWindowOrderFactory
+    {
+        /// <summary>
+        /// All dependencies are passed in explicitly, including the trade filter and execution
+        /// controller.
+        /// </summary>
+        WindowList Create(global::Model.MemorySetFunctionType domainEventManager,
+                                 IInstrumentsVm instrumentsVm,
+                                 global::Model.Client.BitmapServiceFunctionType userManager,
+                                 global::Model.Client.DriveLayoutFunctionType clientTradeProcessor,
+                                 IChartManager chartManager,
+                                 TesterTradeVm tradeVm,
+                                 IChartViewManager chartViewManager,
+                                 PositionTradeFilter tradeFilter,
+                                 IExecutionController controller, 
+                                 Component settings);
+    }
+}

@@ -1,0 +1,12 @@
+using System.ComponentModel.Composition;
+
+namespace Common.Tools
+{
+    internal sealed class ActionServiceClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ActionServiceClientScope versionList;
+    }
+}

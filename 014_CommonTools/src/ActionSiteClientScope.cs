@@ -1,0 +1,26 @@
+using System.ComponentModel.Composition;
+using System.Windows;
+
+namespace Common.Tools
+{
+    /// <summary>
+    /// Implementers must also satisfy PaneListClientScope, so an instance can be passed wherever
+    /// that pane list type is expected.
+    /// </summary>
+    public interface ActionSiteClientScope : PaneListClientScope
+    {
+        /// <summary>
+        /// Returns the base pane list type, so callers cannot assume the result is itself an
+        /// ActionSiteClientScope.
+        /// </summary>
+        PaneListClientScope ShowResource();
+
+        PaneListClientScope SplitAddin();
+        
+        /// <summary>
+        /// This is the only member here that yields the tree form of the panes.
+        /// </summary>
+        PaneTreeClientScope ConnectBookmark();
+    }
+    
+}

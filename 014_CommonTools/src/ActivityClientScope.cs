@@ -1,0 +1,13 @@
+using System.Linq.Expressions;
+using System.Windows.Forms;
+
+namespace Common.Tools
+{
+    internal sealed class ActivityClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ActivityClientScope versionList;
+    }
+}

@@ -1,0 +1,13 @@
+using System.ServiceModel;
+using System.ServiceModel.Configuration;
+
+namespace Common.Tools
+{
+    internal sealed class AssistantServiceClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly AssistantServiceClientScope versionList;
+    }
+}

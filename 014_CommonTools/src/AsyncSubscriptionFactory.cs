@@ -1,0 +1,17 @@
+using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
+
+namespace Common.Tools
+{
+    internal sealed class AsyncSubscriptionFactory : PaneListClientScope
+    {
+        public AsyncSubscriptionFactory() { }
+
+        /// <summary>
+        /// Each call returns a new subscription, so nothing is shared between calls.
+        /// </summary>
+        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        {
+            return new AsyncSubscription<T>();
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using GarsaVik.Common.Infrastructure.Interfaces.History;
+using GarsaVik.Common.Infrastructure.Interfaces.Tick;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Common.Tools
+{
+    /// <summary>
+    /// T must be an IBuildingBar with a public parameterless constructor, so implementations can
+    /// create bars themselves. The interface is IDisposable, so the owner must dispose it, and it
+    /// also consumes whole tick sequences through BitmapDesignerClientScope.
+    /// </summary>
+    public interface BitmapFactoryClientScope<T> : IDisposable, BitmapDesignerClientScope<IEnumerable<ITickInfo>> where T : IBuildingBar, new()
+    {
+        /// <summary>
+        /// This overload feeds a single tick.
+        /// </summary>
+        void UnregisterWindow(ITickInfo p0);
+
+        /// <summary>
+        /// This overload feeds a batch of ticks; an empty sequence supplies no ticks.
+        /// </summary>
+        void UnregisterWindow(IEnumerable<ITickInfo> p0);
+
+        /// <summary>
+        /// The Guid selects the item, and the settings object carries the parameters.
+        /// </summary>
+        void DisposeProject(ConfigSettingsClientScope p0, Guid previousOutput);
+
+        /// <summary>
+        /// This overload differs only by accepting an existing bar of type T.
+        /// </summary>
+        void DisposeProject(ConfigSettingsClientScope p0, Guid previousOutput, T logDisposed);
+
+        void CheckCondition(ConfigSettingsClientScope p0, Guid previousOutput);
+
+        /// <summary>
+        /// Note that the Guid comes first here, the reverse of the order in DisposeProject.
+        /// </summary>
+        IBuildingBar CheckDisk(Guid p0, ConfigSettingsClientScope previousOutput);
+        
+        /// <summary>
+        /// Both events carry the bar type T, so a handler sees the concrete bar type and not only
+        /// IBuildingBar.
+        /// </summary>
+        event EventHandler<SolutionProviderClientScope<T>> CheckFile;
+
+        event EventHandler<SolutionProviderClientScope<T>> CheckQueue;
+    }
+}

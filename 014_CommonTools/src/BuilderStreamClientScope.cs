@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    internal sealed class BuilderStreamClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        internal static readonly BuilderStreamClientScope versionList;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    internal sealed class ClientEventArgsClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ClientEventArgsClientScope versionList;
+    }
+}

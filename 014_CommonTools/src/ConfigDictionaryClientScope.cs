@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    internal sealed class ConfigDictionaryClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ConfigDictionaryClientScope versionList;
+    }
+}

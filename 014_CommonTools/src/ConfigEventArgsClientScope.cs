@@ -1,0 +1,13 @@
+using System.ComponentModel.Design;
+using System.Windows;
+
+namespace Common.Tools
+{
+    internal sealed class ConfigEventArgsClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ConfigEventArgsClientScope versionList;
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace Common.Tools
+{
+    internal sealed class ConnectionEditorClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ConnectionEditorClientScope versionList;
+    }
+}

@@ -1,0 +1,12 @@
+using System.ServiceModel;
+
+namespace Common.Tools
+{
+    internal sealed class ConnectionEventArgsClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ConnectionEventArgsClientScope versionList;
+    }
+}

@@ -1,0 +1,12 @@
+using GarsaVik.Common.Contracts.Client.Global;
+
+namespace Common.Tools
+{
+    internal sealed class ControlClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly ControlClientScope versionList;
+    }
+}

@@ -1,0 +1,14 @@
+using GarsaVik.Common.Contracts.Client.Global;
+using System;
+
+namespace Common.Tools
+{
+    public interface ControlInfoClientScope
+    {
+        /// <summary>
+        /// Returns a decimal computed from an amount, two identifiers and the order kind; decimal
+        /// keeps price arithmetic free of binary rounding.
+        /// </summary>
+        decimal ClearSymbol(decimal versionList, Guid previousOutput, Guid logDisposed, OrderKind @lock);
+    }
+}

@@ -1,0 +1,17 @@
+using GarsaVik.Common.Tools.ChangeTracking.Contract;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Common.Tools
+{
+    public interface DiskTableClientScope<versionList, previousOutput>
+    {
+        /// <summary>
+        /// Returns pairs whose first item has the same type as the key passed in; the result may be
+        /// empty, and callers should enumerate it only once unless the implementation says
+        /// otherwise.
+        /// </summary>
+        IEnumerable<Tuple<versionList, previousOutput>> FreeDatabase(versionList p0);
+    }
+}

@@ -1,0 +1,14 @@
+using GarsaVik.Common.Infrastructure.Interfaces.Editor;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Common.Tools
+{
+    internal sealed class DockingPaneDesignerClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        internal static readonly DockingPaneDesignerClientScope versionList;
+    }
+}

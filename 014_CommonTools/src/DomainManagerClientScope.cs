@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace Common.Tools
+{
+    internal sealed class DomainManagerClientScope
+    {
+        /// <summary>
+        /// This settings reference is mutable and starts null.
+        /// </summary>
+        internal static ConfigSettingsClientScope versionList;
+    }
+}

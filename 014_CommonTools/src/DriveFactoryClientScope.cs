@@ -1,0 +1,14 @@
+using GarsaVik.Common.Infrastructure.Interfaces.Application;
+using System.ServiceModel;
+using System.ServiceModel.Configuration;
+
+namespace Common.Tools
+{
+    internal sealed class DriveFactoryClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly DriveFactoryClientScope versionList;
+    }
+}

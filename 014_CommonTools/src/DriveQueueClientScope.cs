@@ -1,0 +1,13 @@
+using System.ServiceModel.Configuration;
+using System.Windows.Forms;
+
+namespace Common.Tools
+{
+    internal sealed class DriveQueueClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        internal static readonly DriveQueueClientScope versionList;
+    }
+}

@@ -1,0 +1,14 @@
+using Microsoft.Win32;
+using System;
+using System.ComponentModel.Composition;
+
+namespace Common.Tools
+{
+    public interface FileDesignerClientScope
+    {
+        /// <summary>
+        /// The IEquatable constraint lets implementations compare values without boxing.
+        /// </summary>
+        DockingPaneStackClientScope<versionList> FreeComponent<versionList>() where versionList : IEquatable<versionList>;
+    }
+}

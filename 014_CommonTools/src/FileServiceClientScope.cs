@@ -1,0 +1,12 @@
+using System.ComponentModel.Composition;
+
+namespace Common.Tools
+{
+    internal sealed class FileServiceClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        internal static readonly FileServiceClientScope versionList;
+    }
+}

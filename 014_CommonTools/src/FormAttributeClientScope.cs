@@ -1,0 +1,16 @@
+using GarsaVik.Common.Contracts.Client.TickService.DTO;
+using System;
+using System.ComponentModel.Composition;
+using System.Windows.Forms;
+
+namespace Common.Tools
+{
+    public interface FormAttributeClientScope
+    {
+        /// <summary>
+        /// Has the same IEquatable constraint as FileDesignerClientScope, so one type argument can
+        /// flow through both.
+        /// </summary>
+        FileManagerClientScope<versionList> FreeComponent<versionList>() where versionList : IEquatable<versionList>;
+    }
+}

@@ -1,0 +1,14 @@
+using GarsaVik.Common.Contracts.Client.Global;
+using System.ComponentModel.Composition;
+using System.Windows.Forms;
+
+namespace Common.Tools
+{
+    internal sealed class FormSiteClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        internal static readonly FormSiteClientScope versionList;
+    }
+}

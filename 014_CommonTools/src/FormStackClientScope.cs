@@ -1,0 +1,13 @@
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+
+namespace Common.Tools
+{
+    internal sealed class FormStackClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly FormStackClientScope versionList;
+    }
+}

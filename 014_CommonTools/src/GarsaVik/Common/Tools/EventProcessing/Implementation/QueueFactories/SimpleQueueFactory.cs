@@ -1,0 +1,18 @@
+using System;
+using Common.Tools;
+
+namespace GarsaVik.Common.Tools.EventProcessing.Implementation.QueueFactories
+{
+    [Serializable]
+    public class SimpleQueueFactory<T, TQ> : FileManagerClientScope<T>
+        where TQ : class, ResourceInvokerClientScope<T>, new()
+    {
+        public SimpleQueueFactory() { }
+
+        public ResourceInvokerClientScope<T> FreeComponent()
+        {
+            // The new() constraint lets each call build a fresh empty queue of type TQ.
+            return new TQ();
+        }
+    }
+}

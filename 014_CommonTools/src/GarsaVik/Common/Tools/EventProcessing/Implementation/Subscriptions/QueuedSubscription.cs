@@ -1,0 +1,138 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Common.Tools;
+using GarsaVik.Common.Tools.Concurrent;
+using GarsaVik.Common.Tools.Helpers;
+using NLog;
+
+namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
+{
+	/// <summary>
+	/// Конкретный подписчик на событие, осуществляющий обработку событий через очереди.
+	/// </summary>
+	/// <typeparam name="TEventData">Тип данных, передаваемых в обработчик</typeparam>
+	[ Serializable ]
+	internal class QueuedSubscription<TEventData> : ISubscription<TEventData>
+	{
+		/// <summary>
+		/// Конструктор подписчика на событие, осуществляющий обработку событий через очереди.
+		/// </summary>
+		/// <param name="queueFactory">Фабрика очередей</param>
+		public QueuedSubscription( IQueueFactory<TEventData> queueFactory )
+			: base()
+		{
+			_queueFactory = queueFactory;
+		} // ctor
+
+		private readonly IQueueFactory<TEventData> _queueFactory;
+		private readonly ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext > _subscribers = new ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext >();
+
+		/// <summary>
+		/// Добавить подписчика
+		/// </summary>
+		public void AddSubscriber( IEventHandler<TEventData> subscriber )
+		{
+			// подписчик хранится как слабая ссылка
+			_subscribers.Add( subscriber );
+		} // AddSubscriber
+
+		/// <summary>
+		/// Удалить подписчика
+		/// </summary>
+		public void RemoveSubscriber( IEventHandler<TEventData> subscriber )
+		{
+			_subscribers.Remove( subscriber );
+		} // RemoveSubscriber
+
+		/// <summary>
+		/// Уведомить подписчиков
+		/// </summary>
+		public void Notify( TEventData eventData )
+		{
+			foreach( var current in EnumeratorEnumerable<SubscriberContext>.Create( _subscribers.GetValueEnumerator ) )
+				current.AddEventToQueue( eventData, _queueFactory );
+		} // Notify
+
+		/// <summary>
+		/// Holds one subscriber's queue and its processing task; the subscriber itself is
+		/// referenced weakly through the base class.
+		/// </summary>
+		private sealed class SubscriberContext : Weak<IEventHandler<TEventData>>
+		{
+			private IEventQueue<TEventData> _queue;
+			private Task _processor;
+			private readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim();
+
+			/// <summary>
+			/// Creates the queue lazily and starts a processor only when none is running, so at
+			/// most one task drains a subscriber's queue at a time.
+			/// </summary>
+			public void AddEventToQueue( TEventData eventData, IQueueFactory<TEventData> queueFactory )
+			{
+				using( ReaderWriterLockScope.Enter( _lock, SlimLockMode.Write ) )
+				{
+					if( _queue == null )
+						_queue = queueFactory.CreateQueue();
+
+					// When the queue refuses the event, no processor is started for it.
+					if( !_queue.Enqueue( eventData ) )
+						return;
+
+					if( _processor == null )
+						_processor = Task.Factory.StartNew( ProcessQueue );
+				}
+			} // AddEventToQueue
+
+			private void ProcessQueue()
+			{
+				try
+				{
+					// обработчик мог быть уже собран сборщиком мусора
+					var handler = Value;
+					if( handler == null )
+						return;
+
+					TEventData eventData;
+					// Dequeue and clearing of _processor happen under the same write lock as
+					// AddEventToQueue, so an enqueue cannot slip in between and be left without a
+					// processor.
+					using( ReaderWriterLockScope.Enter( _lock, SlimLockMode.Write ) )
+					{
+						if( !_queue.TryDequeue( out eventData ) )
+						{
+							// очередь пуста - удаление задачи
+							_processor = null;
+							return;
+						} // if
+					}
+
+					// The handler runs outside the lock, so new events can be queued while it
+					// works.
+					handler.Handle( eventData );
+
+					using( ReaderWriterLockScope.Enter( _lock, SlimLockMode.Write ) )
+					{
+						// если очередь пуста - удаление задачи, иначе запускаем обработку
+						// на новом потоке, чтобы обработать оставшиеся элементы
+						if( _queue.IsEmpty() )
+						{
+							_processor = null;
+							return;
+						} // if
+
+						// Each processed event schedules a fresh task instead of looping, so one
+						// busy subscriber does not hold a thread across many events.
+						_processor = Task.Factory.StartNew( ProcessQueue );
+					}
+				}
+				catch( Exception ex )
+				{
+					// Any failure ends processing without clearing _processor, so later events for
+					// this subscriber are only queued until a new context is made.
+					LogManager.GetCurrentClassLogger().Log( LogLevel.Error, StoreConverterClientScope.FreeDatabase(3625), ex );
+				}
+			} // ProcessQueue
+		} // SubscriberContext
+	} // QueuedSubscription
+} // GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace Common.Tools
+{
+    internal sealed class GroupHelperClientScope
+    {
+        /// <summary>
+        /// Nothing assigns this readonly field, so it always reads null.
+        /// </summary>
+        protected internal static readonly GroupHelperClientScope versionList;
+    }
+}

@@ -1,0 +1,43 @@
+namespace Common.Tools
+{
+    using System;
+
+    using GarsaVik.Common.Contracts.Client.DTO;
+    using GarsaVik.Common.Contracts.Client.Errors;
+    using GarsaVik.Common.Contracts.Client.Global.Trade;
+
+    /// <summary>
+    /// Contract for decimal trade figures keyed by Guids, accounts, positions and trade conditions;
+    /// implementations supply all the calculations.
+    /// </summary>
+    public interface LineInvokerClientScope
+    {
+        /// <summary>
+        /// The nullable decimals let a caller leave those inputs unspecified; the result is a whole
+        /// OrderTotalDTO, not a single figure.
+        /// </summary>
+        OrderTotalDTO ShowPane(Guid versionList, decimal previousOutput, decimal? logDisposed, decimal? @lock);
+
+        decimal ResolveAddin(ITradeCondition versionList, decimal previousOutput, Guid logDisposed);
+
+        decimal SearchStream(DeploymentTypeClientScope versionList, decimal previousOutput, Guid logDisposed, decimal @lock);
+
+        decimal PublishProject(DeploymentTypeClientScope versionList, decimal previousOutput, Guid logDisposed, long @lock);
+
+        decimal ReduceAssistant(ITradeAccount versionList);
+        decimal InsertDatabase(ITradeAccount versionList);
+        decimal QuoteEditor(ITradeAccount versionList);
+        decimal CloseDrive(IPosition versionList, Guid previousOutput);
+        /// <summary>
+        /// This overload takes raw decimals and two Guids rather than an IPosition; childLog
+        /// defaults to null when omitted.
+        /// </summary>
+        decimal CloseDrive(decimal versionList, decimal previousOutput, Guid logDisposed, Guid @lock, decimal? childLog = null);
+
+        /// <summary>
+        /// Returns null where no TradingErrorCode applies, so callers must test HasValue before
+        /// reading the code.
+        /// </summary>
+        TradingErrorCode? OpenQueue(Guid versionList);
+    }
+}

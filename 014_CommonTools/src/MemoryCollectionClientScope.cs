@@ -1,0 +1,46 @@
+using System;
+namespace Common.Tools
+{
+    /// <summary>
+    /// 连接到服务端的范围对象。
+    /// </summary>
+    public sealed class MemoryCollectionClientScope<TChannel> : NetworkSerializerClientScope where TChannel : class
+    {
+        // 连接到服务端的通道附着到此对象上。
+        private readonly DomainTreeClientScope<TChannel> syncObjectInstance;
+
+        /// <summary>
+        /// 创建并打开连接到服务端的通道。
+        /// </summary>
+        /// <param name="f">创建通道的工厂。</param>
+        public MemoryCollectionClientScope(DomainTreeClientScope<TChannel> f)
+        {
+            // The factory is kept so that TestVector can close the same channel through it when
+            // the scope ends.
+            if (f == null)
+            {
+                throw new ArgumentNullException("factory");
+            }
+
+            syncObjectInstance = f;
+            // The channel is created and opened here, so the scope owns an already open channel
+            // from the moment construction returns.
+            this.Proxy = f.ResolveAddin();
+            f.SearchStream(this.Proxy);
+        }
+
+        /// <summary>
+        /// 获取连接到服务端的通道。
+        /// </summary>
+        public TChannel Proxy { get; private set; }
+
+        /// <summary>
+        /// Called when the scope ends; ShowResource closes with abort allowed, so a faulted channel
+        /// is still closed.
+        /// </summary>
+        protected override void TestVector()
+        {
+            syncObjectInstance.ShowResource(this.Proxy);
+        }
+    }
+}

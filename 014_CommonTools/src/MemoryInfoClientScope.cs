@@ -1,0 +1,14 @@
+namespace Common.Tools
+{
+    using Common.Infrastructure.Interfaces;
+
+    /// <summary>
+    /// Mutable static field that starts null; any code in the assembly may assign it.
+    /// </summary>
+    internal sealed class MemoryInfoClientScope
+    {
+        // FIELDS //
+
+        internal static object versionList;
+    }
+}

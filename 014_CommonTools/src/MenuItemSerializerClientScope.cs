@@ -1,0 +1,17 @@
+namespace Common.Tools
+{
+    using System.Xml.Serialization;
+
+    using Common.Infrastructure.Interfaces;
+
+    /// <summary>
+    /// Single shared instance, created at type initialization; the field is readonly and never
+    /// reassigned.
+    /// </summary>
+    internal sealed class MenuItemSerializerClientScope
+    {
+        // FIELDS //
+
+        internal static readonly MenuItemSerializerClientScope versionList = new MenuItemSerializerClientScope();
+    }
+}

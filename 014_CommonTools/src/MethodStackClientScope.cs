@@ -1,0 +1,15 @@
+namespace Common.Tools
+{
+    using System.Collections.Generic;
+
+    using GarsaVik.Common.Contracts;
+
+    /// <summary>
+    /// Extends the try-get lookup, so any implementation must also provide FreeComponent; the key
+    /// parameter is contravariant.
+    /// </summary>
+    public interface MethodStackClientScope<versionList, in previousOutput> : ProjectTypeClientScope<versionList, previousOutput>
+    {
+       AssistantLayoutClientScope<IEnumerable<versionList>> FreeDatabase();
+    }
+}

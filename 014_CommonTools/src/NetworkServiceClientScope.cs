@@ -1,0 +1,14 @@
+namespace Common.Tools
+{
+    using System.ServiceModel;
+
+    /// <summary>
+    /// One shared instance, built when the type is first used and never reassigned.
+    /// </summary>
+    internal sealed class NetworkServiceClientScope
+    {
+        // FIELDS //
+
+        internal static readonly NetworkServiceClientScope versionList = new NetworkServiceClientScope();
+    }
+}

@@ -1,0 +1,219 @@
+namespace Common.Tools
+{
+    using System;
+    using GarsaVik.Common.Contracts.Client;
+    using GarsaVik.Common.Contracts.Client.DTO;
+    using GarsaVik.Common.Contracts.Client.Errors;
+    using GarsaVik.Common.Contracts.Client.Global;
+    using GarsaVik.Common.Contracts.Client.Global.Trade;
+    using System.ComponentModel.Composition;
+    using System.Linq;
+
+    /// <summary>
+    /// Exported as the base scope type so MEF consumers importing that type receive this
+    /// implementation; the four imports below must be satisfied before any method is called.
+    /// </summary>
+    [Export(typeof(LineInvokerClientScope))]
+    public sealed class OptionsStackClientScope : LineInvokerClientScope
+    {
+        [Import]
+        private ProjectTypeClientScope<DeploymentTypeClientScope, Guid> InstrumentsCache { get; set; }
+        [Import]
+        private ControlInfoClientScope CurrencyExchange { get; set; }
+        [Import]
+        private ProjectTypeClientScope<ITradeCondition, Guid> TradeConditionCache { get; set; }
+        [Import]
+        private ResourceManagerClientScope TradeContext { get; set; }
+        /// <summary>
+        /// Fills one order total from a single instrument and its trade condition, both looked up
+        /// by the same id. The profit bid and margin bid are optional, so the profits built from
+        /// them come back null when no price is given.
+        /// </summary>
+        public OrderTotalDTO ShowPane(Guid forID, decimal profitCurrencyAsk, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
+        {
+            var instrument = PcitureStackClientScope.FreeComponent<DeploymentTypeClientScope, Guid>(InstrumentsCache, forID);
+            var tradeCondition = PcitureStackClientScope.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, forID);
+            var lots = GroupHelperClientScope.FreeDatabase(tradeCondition);
+            var currentUser = TradeContext.FreeComponent;
+            var orderTotal = NetworkServiceClientScope.FreeDatabase();
+            DialogStreamClientScope.FreeDatabase(orderTotal, SearchStream(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), lots));
+            VectorResolverClientScope.FreeDatabase(orderTotal, PublishProject(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
+            // The same nullable CalculateProfit overload serves both the order profit here and the
+            // stop profit on the next line. Only the bid price passed in differs.
+            GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, profitCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, marginCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            NetworkOptionsClientScope.FreeDatabase(orderTotal, ResolveAddin(tradeCondition, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            ActionServiceClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(ServerEventArgsClientScope.FreeDatabase(profitCurrencyAsk))), profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            return orderTotal;
+        }
+
+        /// <summary>
+        /// Returns zero when the transaction amount tests as zero, so there is no conversion and no
+        /// division for an empty order. Otherwise one of the two prices on the trade condition is
+        /// picked by the sign test, and the product is divided by 10000 before conversion and
+        /// rounding.
+        /// </summary>
+        public decimal ResolveAddin(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid currencyLastWriteTime)
+        {
+            var instrument = PcitureStackClientScope.FreeComponent<DeploymentTypeClientScope, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
+            var transactionAmount = BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, instrument.LotSize);
+            if (NodeLoaderClientScope.FreeDatabase(transactionAmount, 0m))
+            {
+                return 0m;
+            }
+            var priceBidOrAsk = NodeStackClientScope.FreeDatabase(transactionAmount, 0m) ? DialogEditorClientScope.FreeDatabase(forTradeCondition) : SelectionStackClientScope.FreeDatabase(forTradeCondition);
+            return RoundAmount(CurrencyExchange.ClearSymbol(BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(transactionAmount, priceBidOrAsk), 10000m), instrument.MarginCurrencyID, currencyLastWriteTime, OrderKind.Sell));
+        }
+        /// <summary>
+        /// The instrument and currency arguments are not used, so this amount stays in base
+        /// currency and is only rounded.
+        /// </summary>
+        public decimal SearchStream(DeploymentTypeClientScope instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, decimal lots)
+        {
+            var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, lots));
+            return RoundAmount(amountBaseCurrency);
+        }
+
+        /// <summary>
+        /// Scales the quantity by lot size, divides by the leverage-derived figure, then converts
+        /// into the requested currency. Leverage must not give a zero divisor.
+        /// </summary>
+        public decimal PublishProject(DeploymentTypeClientScope instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, long leverage)
+        {
+            var amountBaseCurrency = BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(MenuOptionsClientScope.FreeDatabase(profitCurrencyAsk), instrument.LotSize), PartitionOptionsClientScope.FreeDatabase(leverage));
+            return RoundAmount(CurrencyExchange.ClearSymbol(amountBaseCurrency, instrument.MarginCurrencyID, currencyLastWriteTime, OrderKind.Sell));
+        }
+        /// <summary>
+        /// Combines the account figure with every position's swap plus its profit. Profit errors
+        /// for missing quotes or unknown instruments are passed in as ignored, with the fallback
+        /// built from 9406, so one unpriced position does not fail the whole total.
+        /// </summary>
+        public decimal ReduceAssistant(ITradeAccount account)
+        {
+            return ProjectSetClientScope.FreeDatabase(BuilderStackClientScope.FreeDatabase(account), QueueTypeClientScope.FreeDatabase(account).Sum(position =>
+            {
+                var swap = ProjectSettingsClientScope.FreeDatabase(position);
+                var ignoredErrors = GroupClientScope.FreeComponent(2);
+                ignoredErrors[0] = TradingErrorCode.NoQuotes;
+                ignoredErrors[1] = TradingErrorCode.InstrumentNotFound;
+                return ProjectSetClientScope.FreeDatabase(swap, LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CloseDrive(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors));
+            }));
+        }
+        /// <summary>
+        /// Sums only position profits, with the same ignored errors and fallback as the method
+        /// above, and no account figure or swap.
+        /// </summary>
+        public decimal InsertDatabase(ITradeAccount account)
+        {
+            return QueueTypeClientScope.FreeDatabase(account).Sum(position =>
+            {
+                var ignoredErrors = GroupClientScope.FreeComponent(2);
+                ignoredErrors[0] = TradingErrorCode.NoQuotes;
+                ignoredErrors[1] = TradingErrorCode.InstrumentNotFound;
+                return LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CloseDrive(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors);
+            });
+        }
+        /// <summary>
+        /// Positions are grouped by instrument so long and short sides of the same instrument are
+        /// combined per group before the totals are joined.
+        /// </summary>
+        public decimal QuoteEditor(ITradeAccount account)
+        {
+            return PackageLayoutClientScope.FreeDatabase(QueueTypeClientScope.FreeDatabase(account).GroupBy(position => GetInstrumentID(position)).Select(group => SumGroup(group)));
+        }
+        public decimal CloseDrive(IPosition position, Guid profitCurrencyId)
+        {
+            return CloseDrive(DeviceResolverClientScope.FreeDatabase(position), ServerEventArgsClientScope.FreeDatabase(DirectorySerializerClientScope.FreeDatabase(position)), PageTableClientScope.FreeDatabase(position), profitCurrencyId, default(decimal?));
+        }
+
+        /// <summary>
+        /// A volume that tests as zero is returned as is, which yields zero profit without looking
+        /// up the instrument. When no current price is supplied, one is taken from the instrument
+        /// using the side derived from the volume.
+        /// </summary>
+        public decimal CloseDrive(decimal openPrice, decimal volume, Guid instrumentID, Guid currencyID, decimal? currentPrice = default(decimal?))
+        {
+            if (NodeLoaderClientScope.FreeDatabase(volume, 0m))
+            {
+                return volume;
+            }
+            var instrument = PcitureStackClientScope.FreeComponent<DeploymentTypeClientScope, Guid>(InstrumentsCache, instrumentID);
+            if (!ProcessClientScope.FreeDatabase(ref currentPrice))
+            {
+                ToolboxTokenClientScope.FreeDatabase(ref currentPrice, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)));
+            }
+            // Profit is volume times the price difference times lot size, then converted from the
+            // profit currency.
+            var gav = BookmarkSerializerClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, DomainTokenClientScope.FreeDatabase(openPrice, MethodEventArgsClientScope.FreeDatabase(ref currentPrice))), instrument.LotSize);
+            return CurrencyExchange.ClearSymbol(gav, instrument.ProfitCurrencyID, currencyID, OrderKind.Buy);
+        }
+        public TradingErrorCode? OpenQueue(Guid marginCallLevel)
+        {
+            return LineDesignerClientScope.ShowResource(TradeContext.FreeComponent, marginCallLevel, TradeConditionCache);
+        }
+        /// <summary>
+        /// Amounts are rounded to two decimal places.
+        /// </summary>
+        private static decimal RoundAmount(decimal amount)
+        {
+            return OutlineSetClientScope.FreeDatabase(amount, 2);
+        }
+
+        private decimal? CalculateProfit(DeploymentTypeClientScope instrument, decimal? price, decimal volume, Guid currencyLastWriteTime)
+        {
+            if (ProcessClientScope.FreeDatabase(ref price))
+            {
+                return CalculateProfit(instrument, MethodEventArgsClientScope.FreeDatabase(ref price), volume, currencyLastWriteTime);
+            }
+            return default(decimal?);
+        }
+        private decimal CalculateProfit(DeploymentTypeClientScope instrument, decimal price, decimal volume, Guid currencyLastWriteTime)
+        {
+            var gav = BookmarkSerializerClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, DomainTokenClientScope.FreeDatabase(price, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)))), instrument.LotSize);
+            var marginCurrency = instrument.MarginCurrencyID;
+            // When the margin currency matches the target currency, the value is divided by price
+            // instead of being converted through the exchange.
+            if (LineLoaderClientScope.FreeDatabase(ref marginCurrency, currencyLastWriteTime))
+            {
+                return BuilderDictionaryClientScope.FreeDatabase(gav, price);
+            }
+            return CurrencyExchange.ClearSymbol(gav, instrument.ProfitCurrencyID, currencyLastWriteTime, OrderKind.Buy);
+        }
+
+        private static Guid GetInstrumentID(IPosition position)
+        {
+            return PageTableClientScope.FreeDatabase(position);
+        }
+
+        private static decimal SumGroup(IGrouping<Guid, IPosition> group)
+        {
+            var longTotal = group.Sum(position => LongPositionValue(position));
+            return FileServiceClientScope.FreeDatabase(longTotal, group.Sum(position => ShortPositionValue(position)));
+        }
+
+        /// <summary>
+        /// Only positions whose quantity passes the sign test count on the long side; all others
+        /// add zero.
+        /// </summary>
+        private static decimal LongPositionValue(IPosition position)
+        {
+            if (!NodeStackClientScope.FreeDatabase(DirectorySerializerClientScope.FreeDatabase(position), 0m))
+            {
+                return 0m;
+            }
+            return AssistantScopeClientScope.FreeDatabase(position);
+        }
+
+        /// <summary>
+        /// Mirror of the long-side test, so that each position falls on at most one side.
+        /// </summary>
+        private static decimal ShortPositionValue(IPosition position)
+        {
+            if (!StubClientScope.FreeDatabase(DirectorySerializerClientScope.FreeDatabase(position), 0m))
+            {
+                return 0m;
+            }
+            return AssistantScopeClientScope.FreeDatabase(position);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Common.Tools
+{
+    /// <summary>
+    /// Single instance created at type initialization; readonly, so it is never replaced.
+    /// </summary>
+    internal sealed class PackageCollectionClientScope
+    {
+        // FIELDS //
+
+        protected internal static readonly PackageCollectionClientScope versionList = new PackageCollectionClientScope();
+
+    }
+}

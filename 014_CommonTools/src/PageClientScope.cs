@@ -1,0 +1,21 @@
+namespace Common.Tools
+{
+    using System;
+
+    /// <summary>
+    /// Keys must implement IEquatable so lookups compare by value; keys are input-only and values
+    /// output-only.
+    /// </summary>
+    public interface PageClientScope<in versionList, out previousOutput> where versionList : IEquatable<versionList>
+     {
+         /// <summary>
+         /// IndexerName sets the metadata name of this indexer, which other .NET languages see
+         /// instead of Item.
+         /// </summary>
+         [System.Runtime.CompilerServices.IndexerName("SplitAddin")]
+         previousOutput this[versionList p0] { get; }
+         void ConnectBookmark(versionList p0);
+         void ShowPane(Func<previousOutput, bool> p0);
+         void ConnectBookmark();
+     }
+}

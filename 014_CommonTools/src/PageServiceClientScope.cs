@@ -1,0 +1,17 @@
+namespace Common.Tools {
+using System.Collections.Generic;
+using GarsaVik.Common.Tools;
+using System;
+public sealed class PageServiceClientScope<TKey, TValue> : DiskTableClientScope<TKey, TValue> { 
+ private readonly Func<TKey, IEnumerable<Tuple<TKey, TValue>>> loadFunction;
+public PageServiceClientScope(Func<TKey, IEnumerable<Tuple<TKey, TValue>>> loadFunction) {
+if (loadFunction == null) {
+throw new ArgumentNullException(StoreConverterClientScope.FreeDatabase(3126));
+}
+this.loadFunction = loadFunction;
+}
+public IEnumerable<Tuple<TKey, TValue>> FreeDatabase(TKey key) {
+return this.loadFunction.Invoke(key);
+}
+}
+}

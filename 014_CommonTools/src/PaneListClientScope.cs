@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    /// <summary>
+    /// The generic method lets each caller pick the element type on every call.
+    /// </summary>
+    public interface PaneListClientScope
+    {
+        DockingPaneStackClientScope<versionList> FreeDatabase<versionList>();
+    }
+}

@@ -1,0 +1,18 @@
+namespace Common.Tools
+{
+    public static class PcitureStackClientScope
+    {
+        public static T FreeComponent<T, TResult>(
+            this ProjectTypeClientScope<T, TResult> source, TResult key)
+        { 
+            T result;
+            // A missing key throws rather than returning a default value.
+            if (source.FreeComponent(key, out result))
+            {
+                return result;
+            }
+
+            throw DomainQueueClientScope.ShowResource<T, TResult>(key);
+        }
+    }
+}

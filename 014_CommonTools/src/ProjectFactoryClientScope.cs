@@ -1,0 +1,14 @@
+namespace Common.Tools
+{
+    using GarsaVik.Common.Contracts;
+
+    /// <summary>
+    /// Readonly static instance created once at type initialization and shared by all callers.
+    /// </summary>
+    internal sealed class ProjectFactoryClientScope
+    {
+        // FIELDS //
+
+        protected internal static readonly ProjectFactoryClientScope versionList = new ProjectFactoryClientScope();
+    }
+}

@@ -1,0 +1,13 @@
+namespace Common.Tools
+{
+    using GarsaVik.Common.Contracts;
+
+    public interface ProjectTypeClientScope<versionList, in previousOutput>
+    {
+         /// <summary>
+         /// Try pattern: returns false on a miss, with the out value left at its default.
+         /// </summary>
+         bool FreeComponent(previousOutput p0, out versionList p1);
+     }
+
+}

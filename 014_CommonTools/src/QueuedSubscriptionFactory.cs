@@ -1,0 +1,28 @@
+using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
+
+namespace Common.Tools
+{
+    internal sealed class QueuedSubscriptionFactory : PaneTreeClientScope, PaneListClientScope
+    {
+        public QueuedSubscriptionFactory() { }
+
+        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        {
+            // The default queued subscription keeps every item in arrival order.
+            return new QueuedSubscription<T, SimpleQueue<T>>();
+        }
+
+        public FileDesignerClientScope ClearSymbol()
+        {
+            return new UniqueQueuedSubscriptionFactory();
+        }
+
+        /// <summary>
+        /// The limit is validated only when the returned factory creates a subscription.
+        /// </summary>
+        public PaneListClientScope SortProcess(int limit)
+        {
+            return new LimitedQueuedSubscriptionFactory(limit);
+        }
+    }
+}

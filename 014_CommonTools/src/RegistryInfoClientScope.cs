@@ -1,0 +1,35 @@
+namespace Common.Tools {
+using System.Collections.Generic;
+using GarsaVik.Common.Tools;
+using System.Linq;
+using System;
+public sealed class RegistryInfoClientScope<TKey, TValue> : ToolboxInvokerClientScope<TKey, TValue> { 
+ private readonly Dictionary<TKey, TValue> items = new Dictionary<TKey, TValue>();
+public RegistryInfoClientScope() {
+}
+public bool ClearSymbol(TKey key, out TValue value) {
+return this.items.TryGetValue(key, out value);
+}
+public IEnumerable<TKey> SortProcess(Func<TValue, bool> predicate) {
+if (predicate == null) {
+throw OptionsOptionsClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(2476));
+}
+return this.items.Where(delegate(KeyValuePair<TKey, TValue> pair)
+{
+return predicate.Invoke(pair.Value);}
+).Select(pair => pair.Key).ToArray();
+}
+public void ShowResource(TKey key, TValue value) {
+this.items.Add(key, value);
+}
+public int SplitAddin { get {
+return items.Count;
+}}
+public bool ConnectBookmark(TKey key) {
+return this.items.Remove(key);
+}
+public void ShowPane() {
+items.Clear();
+}
+}
+}

@@ -1,0 +1,15 @@
+namespace Common.Tools
+{
+    using System.ComponentModel.Composition;
+
+    public interface ResourceInvokerClientScope<versionList>
+    {
+        /// <summary>
+        /// Boolean results report success, so callers branch on them rather than catching
+        /// exceptions.
+        /// </summary>
+        bool ClearSymbol(versionList p0);
+        bool SortProcess(out versionList p0);
+        bool ShowResource();
+    }
+}

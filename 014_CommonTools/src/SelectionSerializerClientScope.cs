@@ -1,0 +1,16 @@
+namespace Common.Tools
+{
+    using System.ComponentModel.Composition;
+    using System.ServiceModel;
+
+    /// <summary>
+    /// One shared instance, created when the type is first used; the field is readonly and never
+    /// reassigned.
+    /// </summary>
+    internal sealed class SelectionSerializerClientScope
+    {
+        // FIELDS //
+
+        protected internal static readonly SelectionSerializerClientScope versionList = new SelectionSerializerClientScope();
+    }
+}

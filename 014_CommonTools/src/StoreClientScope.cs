@@ -1,0 +1,87 @@
+using System;
+using System.Net;
+using System.Reflection;
+using System.ServiceModel.Web;
+
+using Proxy.Api.Login.DTO;
+
+using RestSharp;
+using RestSharp.Deserializers;
+
+namespace Common.Tools
+{
+    public static class StoreClientScope
+    {
+        private static LoginInfoResponseDto credentials;
+
+        /// <summary>
+        /// The HTTP method and URL template come from the WebInvoke attribute on the named method
+        /// of the contract type; any status other than 200 throws.
+        /// </summary>
+        public static void FreeDatabase<versionList>(string f, string previousOutput, object logDisposed = null)
+        {
+            WebInvokeAttribute attribute = DatabaseLoaderClientScope.FreeDatabase(ActionDictionaryClientScope.FreeDatabase(typeof(versionList).TypeHandle), f).GetCustomAttribute<WebInvokeAttribute>();
+            RestRequest request = SortProcess(attribute, logDisposed);
+
+            RestClient client = ClearSymbol(previousOutput);
+            IRestResponse response = PackageInvokerClientScope.FreeDatabase(client, request);
+
+            if (ImageTreeClientScope.FreeDatabase(response) is not HttpStatusCode.OK)
+            {
+                int statusCode = (int)ImageTreeClientScope.FreeDatabase(response);
+                throw BitmapCollectionClientScope.FreeDatabase(PackageQueueClientScope.FreeDatabase(ref statusCode, ImageCollectionClientScope.FreeDatabase()));
+            }
+        }
+
+        private static RestClient ClearSymbol(string baseUrl)
+        {
+            RestClient client = ConnectionDesignerClientScope.FreeDatabase(baseUrl);
+
+            TreeNodeDesignerClientScope.FreeDatabase(client);
+
+            ActivityQueueClientScope.FreeDatabase(client, StoreConverterClientScope.FreeDatabase(8906), new ReferenceClientScope());
+
+            return client;
+        }
+
+        private static RestRequest SortProcess(WebInvokeAttribute attribute, object body)
+        {
+            if (attribute is null)
+            {
+                throw OptionsOptionsClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(8939));
+            }
+
+            RestRequest request = NodeTokenClientScope.FreeDatabase(SelectionSerializerClientScope.FreeDatabase(attribute));
+
+            OptionsManagerClientScope.FreeDatabase(request, (Method)ImageTokenClientScope.FreeDatabase(
+                ActionDictionaryClientScope.FreeDatabase(PathProviderClientScope.FreeComponent()), ResourceLoaderClientScope.FreeDatabase(attribute)));
+
+            ConnectionStackClientScope.FreeDatabase(request, DataFormat.Json);
+            AddinSettingsClientScope.FreeDatabase(request, StoreManagerClientScope.FreeDatabase());
+
+            if (body is not null)
+
+                _ = BitmapInfoClientScope.FreeDatabase(request, body);
+
+            // The auth header is added only after a login has stored credentials; before that,
+            // requests go out without it.
+            if (ShowResource is not null)
+                _ = FormStackClientScope.FreeDatabase(request, ActivityTypeClientScope.FreeDatabase(ShowResource), ServerResolverClientScope.FreeDatabase(ShowResource));
+
+            return request;
+        }
+
+        private static LoginInfoResponseDto Credentials
+        {
+            get => credentials;
+            set => credentials = value;
+        }
+
+        private static Tuple<string, string> ShowResource
+        {
+            get => Credentials is not null
+                ? ImageClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(8960), WindowCollectionClientScope.FreeDatabase(Credentials).ToString())
+                : null;
+        }
+    }
+}

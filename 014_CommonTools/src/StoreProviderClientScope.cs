@@ -1,0 +1,16 @@
+namespace Common.Tools
+{
+    using System.ServiceModel;
+
+    using TAPInfo = GarsaVik.Common.Contracts.Client.Global.TAPInfo;
+
+    /// <summary>
+    /// Static WCF EndpointAddress slot that starts null until some code assigns an endpoint.
+    /// </summary>
+    internal sealed class StoreProviderClientScope
+    {
+        // FIELDS //
+
+        internal static EndpointAddress versionList = null;
+    }
+}

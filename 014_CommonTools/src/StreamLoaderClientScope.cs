@@ -1,0 +1,14 @@
+namespace Common.Tools
+{
+    using System.Collections.Concurrent;
+
+    /// <summary>
+    /// One shared instance, built when the type is first used and never reassigned.
+    /// </summary>
+    internal sealed class StreamLoaderClientScope
+    {
+        // FIELDS //
+
+        internal static readonly StreamLoaderClientScope versionList = new StreamLoaderClientScope();
+    }
+}

@@ -1,0 +1,36 @@
+using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
+
+namespace Common.Tools
+{
+    /// <summary>
+    /// Entry point that hands out the plain subscription and factories for the sync, async and
+    /// queued kinds.
+    /// </summary>
+    internal sealed class SubscriptionFactory : ActionSiteClientScope, PaneListClientScope
+    {
+        public SubscriptionFactory() { }
+
+        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        {
+            return new SimpleSubscription<T>();
+        }
+
+        /// <summary>
+        /// Each of these methods returns a new factory instance.
+        /// </summary>
+        public PaneListClientScope ShowResource()
+        {
+            return new SyncSubscriptionFactory();
+        }
+
+        public PaneListClientScope SplitAddin()
+        {
+            return new AsyncSubscriptionFactory();
+        }
+
+        public PaneTreeClientScope ConnectBookmark()
+        {
+            return new QueuedSubscriptionFactory();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
+
+namespace Common.Tools
+{
+    internal sealed class SyncSubscriptionFactory : PaneListClientScope
+    {
+        public SyncSubscriptionFactory() { }
+
+        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        {
+            // Each call returns a new subscription, so nothing is shared between calls.
+            return new SyncSubscription<T>();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
+
+namespace Common.Tools
+{
+    internal sealed class UniqueQueuedSubscriptionFactory : FileDesignerClientScope
+    {
+        public UniqueQueuedSubscriptionFactory() { }
+
+        /// <summary>
+        /// T must implement IEquatable so the unique queue can find an equal item already queued.
+        /// </summary>
+        public DockingPaneStackClientScope<T> FreeComponent<T>()
+            where T : System.IEquatable<T>
+        {
+            return new QueuedSubscription<T, UniqueQueue<T>>();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Common.Tools
+{
+    using GarsaVik.Common.Contracts;
+
+    /// <summary>
+    /// One shared instance, built when the type is first used and never reassigned.
+    /// </summary>
+    internal sealed class XmlFileFactoryClientScope
+    {
+        // FIELDS //
+
+        protected internal static readonly XmlFileFactoryClientScope versionList = new XmlFileFactoryClientScope();
+    }
+}

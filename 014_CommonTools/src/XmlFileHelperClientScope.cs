@@ -1,0 +1,13 @@
+namespace Common.Tools
+{
+    /// <summary>
+    /// Readonly static instance created once at type initialization and shared by all callers.
+    /// </summary>
+    internal sealed class XmlFileHelperClientScope
+    {
+        // FIELDS //
+
+        protected internal static readonly XmlFileHelperClientScope versionList = new XmlFileHelperClientScope();
+    }
+
+}

@@ -1,0 +1,68 @@
+using GarsaVik.Common.Tools.EventProcessing.Implementation.QueueFactories;
+
+namespace Common.Tools
+{
+    public static class XmlFileProviderClientScope
+    {
+        /// <summary>
+        /// Each call returns a new provider; providers hold no state besides a limit.
+        /// </summary>
+        public static DomainSiteClientScope FreeComponent()
+        {
+            return new QueueFactoryProvider();
+        }
+
+        private sealed class QueueFactoryProvider : DomainSiteClientScope, RegistryTypeClientScope
+        {
+            public QueueFactoryProvider() { }
+
+            public FileManagerClientScope<T> FreeDatabase<T>()
+            {
+                // Unbounded queue: every item is kept in arrival order.
+                return new SimpleQueueFactory<T, SimpleQueue<T>>();
+            }
+
+            public FormAttributeClientScope ClearSymbol()
+            {
+                // Unique queues replace an equal queued item, so T must implement IEquatable.
+                return new UniqueQueueFactoryProvider();
+            }
+
+            public RegistryTypeClientScope SortProcess(int limit)
+            {
+                return new LimitedQueueFactoryProvider(limit);
+            }
+
+            private sealed class UniqueQueueFactoryProvider : FormAttributeClientScope
+            {
+                public UniqueQueueFactoryProvider() { }
+
+                public FileManagerClientScope<T> FreeComponent<T>()
+                    where T : System.IEquatable<T>
+                {
+                    return new SimpleQueueFactory<T, UniqueQueue<T>>();
+                }
+            }
+
+            private sealed class LimitedQueueFactoryProvider : RegistryTypeClientScope
+            {
+                private readonly int _limit;
+
+                /// <summary>
+                /// The limit is not checked here; LimitedQueueFactory throws for values below 1
+                /// when FreeDatabase is called.
+                /// </summary>
+                public LimitedQueueFactoryProvider(int limit)
+                {
+                    this._limit = limit;
+                }
+
+                public FileManagerClientScope<T> FreeDatabase<T>()
+                {
+                    // Every call gets a new factory carrying the same limit.
+                    return new LimitedQueueFactory<T>(this._limit);
+                }
+            }
+        }
+    }
+}

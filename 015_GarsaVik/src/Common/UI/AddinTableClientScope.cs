@@ -1,0 +1,24 @@
+using System;
+
+namespace Common.UI {
+   /// <summary>
+   /// Names a method parameter. The parameterless form leaves ParameterName null.
+   /// </summary>
+   [global::System.AttributeUsage(
+      global::System.AttributeTargets.Method,
+      AllowMultiple = false,
+      Inherited = true)]
+   public sealed class AddinTableClientScope : global::System.Attribute {
+      public AddinTableClientScope() { }
+
+      public AddinTableClientScope(string parameterName) {
+         ParameterName=parameterName;
+      }
+
+      [PaneContextClientScope]
+      public string ParameterName {
+         get;
+         private set;
+      }
+   }
+}

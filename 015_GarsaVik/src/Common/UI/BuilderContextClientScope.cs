@@ -1,0 +1,12 @@
+namespace Common.UI {
+   /// <summary>
+   /// Marker attribute for parameters. It carries no data.
+   /// </summary>
+   [global::System.AttributeUsage(
+      global::System.AttributeTargets.Parameter,
+      AllowMultiple = false,
+      Inherited = true)]
+   public sealed class BuilderContextClientScope : global::System.Attribute {
+      public BuilderContextClientScope() { }
+   }
+}

@@ -1,0 +1,39 @@
+using System;
+
+namespace Common.UI
+{
+	/// <summary>
+	/// Задает версии, которые будут встроены в форму
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true, Inherited = true)]
+	public sealed class MenuItemManagerClientScope : Attribute
+	{
+		/// <summary>
+		/// Leaves ForceFullStates false.
+		/// </summary>
+		public MenuItemManagerClientScope([ComponentLayoutClientScope]string versionList)
+			: this(versionList, false)
+		{
+		}
+
+		public MenuItemManagerClientScope([ComponentLayoutClientScope]string versionList, bool previousOutput)
+		{
+			FDT = versionList;
+			// ForceFullStates comes from previousOutput; the setters are private, so both values
+			// are fixed once the attribute is built.
+			ForceFullStates = previousOutput;
+		}
+
+		public string FDT
+		{
+			get;
+			private set;
+		}
+
+		public bool ForceFullStates
+		{
+			get;
+			private set;
+		}
+	}
+}

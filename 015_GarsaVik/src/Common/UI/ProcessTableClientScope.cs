@@ -1,0 +1,20 @@
+using System;
+
+namespace Common.UI {
+   /// <summary>
+   /// Records the name of a method's format-string parameter. Allowed only on constructors and
+   /// methods.
+   /// </summary>
+   [AttributeUsage(AttributeTargets.Constructor | AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
+   public sealed class ProcessTableClientScope : Attribute {
+      public ProcessTableClientScope(string formatParameterName) {
+         FormatParameterName=formatParameterName;
+      }
+
+      [PaneContextClientScope]
+      public string FormatParameterName {
+         get;
+         private set;
+      }
+   }
+}

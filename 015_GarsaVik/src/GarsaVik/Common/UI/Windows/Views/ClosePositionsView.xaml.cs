@@ -1,0 +1,75 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Markup;
+using GarsaVik.Client.LayoutControls.Windows;
+
+namespace GarsaVik.Common.UI.Windows.Views
+{
+	internal sealed class ClosePositionsView : BaseWindowView, IComponentConnector
+	{
+		private bool _contentLoaded;
+
+		public ClosePositionsView(object viewModel) : base(viewModel)
+		{
+			InitializeComponent();
+		}
+
+		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		[DebuggerNonUserCode]
+		public void InitializeComponent()
+		{
+			if (_contentLoaded)
+				return;
+
+			_contentLoaded = true;
+			var resourceLocater = new Uri("/Common.UI;component/views/dialog/market/closepositionsview.xaml", UriKind.Relative);
+			global::Common.UI.NetworkDictionaryFunctionType.FreeDatabase(this, resourceLocater);
+		}
+
+		[DebuggerNonUserCode]
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		void IComponentConnector.Connect(int connectionId, object target)
+		{
+			int num = connectionId;
+			if (num == 1)
+				global::Common.UI.FileSiteFunctionType.FreeDatabase((global::GarsaVik.Client.LayoutControls.AdvancedButton)
+					target, ButtonOkOnClick);
+			else
+				this._contentLoaded = true;
+		}
+	}
+
+	internal sealed class ClosePositionsConfirmationView : BaseWindowView, IComponentConnector
+	{
+		private bool _contentLoaded;
+
+		public ClosePositionsConfirmationView(object viewModel) : base(viewModel)
+		{
+			InitializeComponent();
+		}
+
+		[DebuggerNonUserCode]
+		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		public void InitializeComponent()
+		{
+			if (_contentLoaded)
+				return;
+
+			_contentLoaded = true;
+			var resourceLocater = new Uri("/Common.UI;component/views/dialog/market/closepositionsconfirmationview.xaml", UriKind.Relative);
+			global::Common.UI.NetworkDictionaryFunctionType.FreeDatabase(this, resourceLocater);
+		}
+
+		[DebuggerNonUserCode]
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		void IComponentConnector.Connect(int connectionId, object target)
+		{
+			this._contentLoaded = true;
+		}
+	}
+}

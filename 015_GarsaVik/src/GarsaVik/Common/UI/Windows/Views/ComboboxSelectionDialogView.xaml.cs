@@ -1,0 +1,55 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Markup;
+using GarsaVik.Client.LayoutControls.Windows;
+
+namespace GarsaVik.Common.UI.Windows.Views
+{
+	public class ComboboxSelectionDialogView : BaseWindowView, IComponentConnector
+	{
+		private bool _contentLoaded;
+
+		public ComboboxSelectionDialogView(object viewModel) : base(viewModel)
+		{
+			InitializeComponent();
+		}
+
+		[DebuggerNonUserCode]
+		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		public void InitializeComponent()
+		{
+			if (_contentLoaded)
+				return;
+
+			_contentLoaded = true;
+			var resourceLocater = new Uri("/Common.UI;component/views/dialog/comboboxselectiondialogview.xaml", UriKind.Relative);
+			global::Common.UI.NetworkDictionaryFunctionType.FreeDatabase(this, resourceLocater);
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		[DebuggerNonUserCode]
+		void IComponentConnector.Connect(int connectionId, object target)
+		{
+			switch (connectionId)
+			{
+				case 1:
+					global::Common.UI.FileSiteFunctionType.FreeDatabase((global::GarsaVik.Client.LayoutControls.AdvancedButton)
+						target, ButtonOkOnClick);
+					break;
+
+				case 2:
+					global::Common.UI.FileSiteFunctionType.FreeDatabase((global::GarsaVik.Client.LayoutControls.AdvancedButton)
+						target, ButtonCancelOnClick);
+					break;
+
+				default:
+					this._contentLoaded = true;
+					break;
+			}
+		}
+	}
+}

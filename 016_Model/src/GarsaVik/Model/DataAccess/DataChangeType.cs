@@ -1,0 +1,8 @@
+namespace GarsaVik.Model.DataAccess
+{
+    public enum DataChangeType
+    {
+        Added,
+        Modified
+    }
+}

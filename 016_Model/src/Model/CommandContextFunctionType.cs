@@ -1,0 +1,12 @@
+namespace Model {
+    using System;
+
+    /// <summary>
+    /// Class is the container of the interval.
+    /// </summary>
+    public sealed class CommandContextFunctionType : BuilderQueueFunctionType
+    {
+        public CommandContextFunctionType(DateTime initial, DateTime finish) : base(initial, finish) {
+        }
+    }
+}

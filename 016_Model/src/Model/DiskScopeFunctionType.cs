@@ -1,0 +1,15 @@
+namespace Model
+{
+    /// <summary>
+    /// Wraps one price tick so it can be passed on as a single object.
+    /// </summary>
+    public sealed class DiskScopeFunctionType : PathScopeFunctionType
+    {
+        public readonly VectorEditorFunctionType messageToken;
+
+        public DiskScopeFunctionType(VectorEditorFunctionType messageToken)
+        {
+            this.messageToken = messageToken;
+        }
+    }
+}

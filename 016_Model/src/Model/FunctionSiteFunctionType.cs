@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+namespace Model
+{
+	public sealed class FunctionSiteFunctionType
+	{
+		private const int BinCount = 100;
+		private static Func<TreeNodeListFunctionType, decimal> maxValueSelector;
+		private static Func<TreeNodeListFunctionType, decimal> minValueSelector;
+		private static Func<TreeNodeListFunctionType, bool> nonEmptyFilter;
+		private static Func<TreeNodeListFunctionType, double> argumentSelector;
+		public static void SplitAddin<TDeal>(ICollection<TDeal> deals, decimal balance, out IList<TreeNodeListFunctionType> profitBins, out IList<TreeNodeListFunctionType> lossBins, out LineTableFunctionType chartSettings) where TDeal : BitmapConverterFunctionType
+		{
+			chartSettings = new LineTableFunctionType();
+			if (FunctionHelperFunctionType.FreeComponent(balance, 0m) || (deals == null || deals.Count == 0))
+			{
+				profitBins = new List<TreeNodeListFunctionType>();
+				lossBins = new List<TreeNodeListFunctionType>();
+				return;
+			}
+			// Holding time is close minus open, so the longest deal picks the duration scale; Max
+			// cannot throw here because empty input already returned.
+			TimeSpan maxDuration = System.Linq.Enumerable.Max<TDeal, TimeSpan>(deals, GetDuration<TDeal>);
+			ActivatorTypeFunctionType scale = DatabaseStackFunctionType.ClearSymbol(maxDuration);
+			// The chosen scale spans ten grid divisions and each division holds ten bins, so 100
+			// bins cover it exactly. Example: a 20-hour scale gives spacing 2.0 h and bins 0.2 h
+			// wide.
+			double spacing = scale.versionList.TotalHours / 10.0;
+			double step = spacing / 10.0;
+			List<TreeNodeListFunctionType> profits = new List<TreeNodeListFunctionType>(BinCount);
+			List<TreeNodeListFunctionType> losses = new List<TreeNodeListFunctionType>(BinCount);
+			for (int index = 0; index < BinCount; index++)
+			{
+				double argument = step * (double)index;
+				MemoryFunctionType profitBin = new MemoryFunctionType(argument);
+				MemoryFunctionType lossBin = new MemoryFunctionType(argument);
+				profits.Add(profitBin);
+				losses.Add(lossBin);
+			}
+			foreach (TDeal deal in deals)
+			{
+				double hours = StreamEventArgsFunctionType.FreeComponent(deal.DateClosed, deal.DateCreated).TotalHours;
+				// Deals closed before they opened have a negative duration and are skipped
+				// entirely, so they change neither the balance nor any bin.
+				if (!(hours < 0.0))
+				{
+					// The balance is advanced before the percentage is taken, so each deal is
+					// measured against the balance including its own profit. Deal order therefore
+					// changes the percentages.
+					balance = EditorDictionaryFunctionType.FreeComponent(balance, deal.Profit);
+					// A zero running balance would divide by zero, so the percentage is forced to
+					// 0. Abs keeps the sign of the percentage equal to the sign of the profit even
+					// when the balance is negative.
+					decimal percent = DeviceCollectionFunctionType.FreeComponent(balance, 0m) ? 0m : NodeSerializerFunctionType.FreeComponent(deal.Profit, System.Math.Abs(balance));
+					// A zero-percent deal is sent by the comparison with 0, not by the sign of its
+					// money profit, so a deal whose percentage rounds to zero goes to the same
+					// side as other zero results.
+					TreeNodeListFunctionType bin = FindBin(hours, step, PageEventArgsFunctionType.FreeComponent(percent, 0m) ? profits : losses);
+					AddDeal(bin.Data, percent, deal);
+				}
+			}
+			// Finalizing drops empty bins and turns totals into averages; it must run before the
+			// chart is configured because the Y range is read from the averaged values.
+			profitBins = FinalizeBins(profits);
+			lossBins = FinalizeBins(losses);
+			ConfigureChart(chartSettings, profitBins, lossBins, step, spacing, scale.previousOutput);
+		}
+		private static void ConfigureChart(LineTableFunctionType chart, IList<TreeNodeListFunctionType> profitBins, IList<TreeNodeListFunctionType> lossBins, double barWidth, double spacing, int precision)
+		{
+			decimal maxProfit = 0m;
+			decimal maxLoss = 0m;
+			if (System.Linq.Enumerable.Any<TreeNodeListFunctionType>(profitBins))
+			{
+				if (maxValueSelector == null)
+				{
+					maxValueSelector = ((TreeNodeListFunctionType bin) => bin.Data.Value);
+				}
+				maxProfit = System.Linq.Enumerable.Max<TreeNodeListFunctionType>(profitBins, maxValueSelector);
+			}
+			if (System.Linq.Enumerable.Any<TreeNodeListFunctionType>(lossBins))
+			{
+				if (minValueSelector == null)
+				{
+					minValueSelector = ((TreeNodeListFunctionType bin) => bin.Data.Value);
+				}
+				maxLoss = System.Math.Abs(System.Linq.Enumerable.Min<TreeNodeListFunctionType>(lossBins, minValueSelector));
+			}
+			chart.BarWidth = barWidth;
+			chart.BarsGridAxisXPrecision = precision;
+			chart.BarsGridAxisXSpacing = spacing;
+			// X runs from -5% to 1005% of one spacing, i.e. a margin of half a tenth of a division
+			// on each side of the ten divisions.
+			chart.BarsGridAxisXMin = -chart.BarsGridAxisXSpacing * 0.05;
+			chart.BarsGridAxisXMax = chart.BarsGridAxisXSpacing * 10.05;
+			// The Y axis is symmetric, so only the larger of the best profit average and the
+			// deepest loss average matters.
+			double value = (double)PluginFactoryFunctionType.FreeComponent(System.Math.Max(maxProfit, maxLoss));
+			OutlineSettingsFunctionType valueScale = DatabaseStackFunctionType.SortProcess(value);
+			// NaN marks the last row of the value table, reached when the value exceeds every
+			// listed bound; the axis is then sized from the raw value with a 5% margin and five
+			// divisions above zero.
+			if (double.IsNaN(valueScale.logDisposed))
+			{
+				chart.BarsGridAxisYMin = -value * 1.05;
+				chart.BarsGridAxisYMax = value * 1.05;
+				chart.BarsGridAxisYSpacing = chart.BarsGridAxisYMax / 5.0;
+			}
+			else
+			{
+				// Table rows store one tenth of the bound as the step, so doubling gives five
+				// divisions per half-axis. Example: bound 0.5 gives spacing 0.1 and limits of
+				// ±0.525.
+				chart.BarsGridAxisYSpacing = valueScale.logDisposed * 2.0;
+				chart.BarsGridAxisYMin = -valueScale.versionList * 1.05;
+				chart.BarsGridAxisYMax = valueScale.versionList * 1.05;
+			}
+			chart.BarsGridAxisYPrecision = valueScale.previousOutput;
+		}
+		private static IList<TreeNodeListFunctionType> FinalizeBins(IEnumerable<TreeNodeListFunctionType> bins)
+		{
+			List<TreeNodeListFunctionType> result = new List<TreeNodeListFunctionType>();
+			if (nonEmptyFilter == null)
+			{
+				nonEmptyFilter = ((TreeNodeListFunctionType bin) => BuilderHelperFunctionType.FreeComponent(bin.Data.Total, 0m));
+			}
+			foreach (TreeNodeListFunctionType current in System.Linq.Enumerable.Where<TreeNodeListFunctionType>(bins, nonEmptyFilter))
+			{
+				GroupStreamFunctionType data = current.Data;
+				// Value is the mean percentage per deal, signed; losses stay negative here so
+				// ConfigureChart can find the deepest loss with Min.
+				data.Value = NodeSerializerFunctionType.FreeComponent(data.TotalPercent, TextFileInvokerFunctionType.FreeComponent(data.DealsCount));
+				data.AverageProfitPercent = System.Math.Abs(data.Value);
+				data.AverageProfit = System.Math.Abs(NodeSerializerFunctionType.FreeComponent(data.Total, TextFileInvokerFunctionType.FreeComponent(data.DealsCount)));
+				// Extremes are stored as magnitudes, so for losing bins MaxProfit and MinProfit
+				// hold absolute amounts rather than signed ones.
+				data.MaxProfit = System.Math.Abs(data.MaxProfit);
+				data.MaxProfitPercent = System.Math.Abs(data.MaxProfitPercent);
+				data.MinProfit = System.Math.Abs(data.MinProfit);
+				data.MinProfitPercent = System.Math.Abs(data.MinProfitPercent);
+				result.Add(current);
+			}
+			return result;
+		}
+		private static void AddDeal(GroupStreamFunctionType data, decimal percent, BitmapConverterFunctionType deal)
+		{
+			data.Total = EditorDictionaryFunctionType.FreeComponent(data.Total, deal.Profit);
+			data.TotalPercent = EditorDictionaryFunctionType.FreeComponent(data.TotalPercent, percent);
+			data.DealsCount += 1;
+			TimeSpan duration = StreamEventArgsFunctionType.FreeComponent(deal.DateClosed, deal.DateCreated);
+			TimeSpan? current = data.TimeMin;
+			if (!current.HasValue)
+			{
+				data.TimeMin = new TimeSpan?(duration);
+			}
+			else
+			{
+				TimeSpan candidate = duration;
+				current = data.TimeMin;
+				// The first deal only seeds TimeMin and TimeMax; later deals widen the range.
+				if (current.HasValue ? SelectionResolverFunctionType.FreeComponent(candidate, current.GetValueOrDefault()) : false)
+				{
+					data.TimeMin = new TimeSpan?(duration);
+				}
+			}
+			if (!data.TimeMax.HasValue)
+			{
+				data.TimeMax = new TimeSpan?(duration);
+			}
+			else
+			{
+				TimeSpan candidate = duration;
+				current = data.TimeMax;
+				if (current.HasValue ? DomainStreamFunctionType.FreeComponent(candidate, current.GetValueOrDefault()) : false)
+				{
+					data.TimeMax = new TimeSpan?(duration);
+				}
+			}
+			if (StubSerializerFunctionType.FreeComponent(data.MaxProfit, deal.Profit))
+			{
+				data.MaxProfit = deal.Profit;
+			}
+			if (StubSerializerFunctionType.FreeComponent(data.MaxProfitPercent, percent))
+			{
+				data.MaxProfitPercent = percent;
+			}
+			if (PageEventArgsFunctionType.FreeComponent(data.MinProfit, deal.Profit))
+			{
+				data.MinProfit = deal.Profit;
+			}
+			if (PageEventArgsFunctionType.FreeComponent(data.MinProfitPercent, percent))
+			{
+				data.MinProfitPercent = percent;
+			}
+		}
+		private static TreeNodeListFunctionType FindBin(double hours, double step, List<TreeNodeListFunctionType> bins)
+		{
+			// The duration is rounded down to a whole multiple of step to get the bin's left edge.
+			// Example: 0.5 h with step 0.2 gives 0.4.
+			double remainder = hours % step;
+			double argument = hours - remainder;
+			TreeNodeListFunctionType bin = FunctionSiteFunctionType.FindBinByArgument(argument, bins);
+			if (bin == null)
+			{
+				if (argumentSelector == null)
+				{
+					argumentSelector = ((TreeNodeListFunctionType c) => c.Argument);
+				}
+				double maxArgument = bins.Max(argumentSelector);
+				// Durations past the last bin fall into the last bin. A floating-point argument
+				// that matches no bin but is not past the end leaves null.
+				if (argument > maxArgument)
+				{
+					bin = FunctionSiteFunctionType.FindBinByArgument(maxArgument, bins);
+				}
+			}
+			return bin;
+		}
+		private static TreeNodeListFunctionType FindBinByArgument(double argument, IEnumerable<TreeNodeListFunctionType> bins)
+		{
+			// Matching needs exact equality, because double.Epsilon is the smallest positive
+			// double, so a bin is found only when the computed edge equals the stored argument bit
+			// for bit.
+			return bins.FirstOrDefault((TreeNodeListFunctionType bin) => System.Math.Abs(bin.Argument - argument) < double.Epsilon);
+		}
+		private static TimeSpan GetDuration<TDeal>(TDeal deal) where TDeal : BitmapConverterFunctionType
+		{
+			return StreamEventArgsFunctionType.FreeComponent(deal.DateClosed, deal.DateCreated);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace Model
+{
+    public interface IChartPoint
+    {
+        /// <summary>
+        /// The point's argument is a double.
+        /// </summary>
+        double Argument { get; }
+
+        GroupStreamFunctionType Data { get; }
+    }
+}

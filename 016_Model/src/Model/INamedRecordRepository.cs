@@ -1,0 +1,10 @@
+namespace Model
+{
+    public interface INamedRecordRepository : IRepository<ActivityConverterFunctionType>, IReadOnlyRepository<ActivityConverterFunctionType>
+    {
+        /// <summary>
+        /// Lookup by name is synchronous and returns one record.
+        /// </summary>
+        ActivityConverterFunctionType FindByName(string name);
+    }
+}

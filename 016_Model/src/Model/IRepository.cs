@@ -1,0 +1,14 @@
+namespace Model
+{
+    public interface IRepository<TEntity> : IReadOnlyRepository<TEntity> where TEntity : class, ViewFunctionType
+    {
+        /// <summary>
+        /// Writes here are synchronous and return nothing.
+        /// </summary>
+        void Add(TEntity item);
+
+        void Update(TEntity item);
+
+        void Remove(TEntity item);
+    }
+}

@@ -1,0 +1,93 @@
+namespace Model {
+    using System;
+    using System.Linq;
+
+    public abstract class MenuSiteFunctionType : CommandDesignerFunctionType {
+        private BuilderProviderFunctionType[] weekdayPolicy;
+
+        private BuilderProviderFunctionType[] holidayPolicy;
+
+        
+        protected MenuSiteFunctionType(Guid id) : 
+                base(id) {
+        }
+
+        public abstract TimeSpan FreeOutline {
+            get;
+        }
+
+        public abstract TimeSpan CloneForm {
+            get;
+        }
+
+        public BuilderProviderFunctionType[] MultiStageLeverageForWeekDay
+        {
+            get { return weekdayPolicy; }
+            protected set { weekdayPolicy = value; }
+        }
+
+        public BuilderProviderFunctionType[] MultiStageLeverageForHoliday
+        {
+            get { return holidayPolicy; }
+            protected set { holidayPolicy = value; }
+        }
+
+        /// <summary>
+        /// Returns the weekday leverage tier for the balance, or null when no tier matches.
+        /// </summary>
+        public int? ExitNode(decimal balance) {
+            return PublishSymbol(balance, MultiStageLeverageForWeekDay);
+            
+        }
+
+        public int? ReplaceSelection(decimal balance) {
+            return PublishSymbol(balance, MultiStageLeverageForHoliday);
+            
+        }
+
+        private int? PublishSymbol(decimal balance, BuilderProviderFunctionType[] policies){
+			BuilderProviderFunctionType appliedPolicy;
+            if (policies == null || ToolboxEditorFunctionType.FreeComponent(policies) == false) {
+                return null;
+            }
+
+            // Sorting by boundary and taking the last match picks the highest qualifying tier.
+            appliedPolicy = policies
+                    .OrderBy(j => j.BalanceBoundary)
+                    .LastOrDefault(j => FunctionHelperFunctionType.FreeComponent(j.BalanceBoundary, balance));
+
+            return appliedPolicy == null ? (int?)null : appliedPolicy.LeverageBoundary;
+        }
+
+        private long ViewMethod(long? leverage, long maxLeverage) {
+            // The result is capped at the maximum. A null leverage falls back to the maximum.
+            return leverage.HasValue && leverage.Value < maxLeverage ? leverage.Value : maxLeverage;
+        }
+
+        public bool BatchBuildToolbar(DateTime currentEvaluationTime = default(DateTime)) {
+            // The default DateTime means "now". The time is taken in UTC, so the day-of-week
+            // checks are in UTC.
+            if (ResourceTableFunctionType.FreeComponent(currentEvaluationTime, default(DateTime))) {
+                currentEvaluationTime = DateTime.UtcNow;
+            }
+
+            var isHoliday = currentEvaluationTime.DayOfWeek == DayOfWeek.Saturday || currentEvaluationTime.DayOfWeek == DayOfWeek.Sunday;
+            // Monday before the CloneForm time and Friday after the FreeOutline time count as
+            // holiday, along with the weekend.
+            var isMondayMorning = currentEvaluationTime.DayOfWeek == DayOfWeek.Monday && SelectionResolverFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, CloneForm);
+            var isFridayNight = currentEvaluationTime.DayOfWeek == DayOfWeek.Friday && DomainStreamFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, FreeOutline);
+            var holiday = isHoliday || isMondayMorning || isFridayNight;
+
+            return holiday;
+        }
+
+        public long DeleteLine(long? weekdayLeverage, long weekdayMaxLeverage, long? holidayLeverage, long holidayMaxLeverage, DateTime currentEvaluationTime = default(DateTime)) {
+            if (BatchBuildToolbar(currentEvaluationTime) == false) {
+                return ViewMethod(weekdayLeverage, weekdayMaxLeverage);
+            
+            }
+            return ViewMethod(holidayLeverage, holidayMaxLeverage);
+
+        }
+    }
+}

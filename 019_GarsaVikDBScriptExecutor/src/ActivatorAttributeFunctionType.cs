@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ActivatorAttributeFunctionType
+    {  
+        #region Private
+        internal static readonly ActivatorAttributeFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ActivatorSettingsFunctionType
+    {  
+        #region Private
+        internal protected static readonly ActivatorSettingsFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class AddinProviderFunctionType
+    {  
+        #region Private
+        internal protected static readonly AddinProviderFunctionType? versionList;
+        #endregion
+    }
+}

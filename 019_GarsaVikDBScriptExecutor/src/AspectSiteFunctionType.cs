@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class AspectSiteFunctionType
+    {  
+        #region Private
+        internal static readonly AspectSiteFunctionType? versionList;
+        #endregion
+    }
+}

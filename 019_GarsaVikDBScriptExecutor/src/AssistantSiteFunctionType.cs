@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class AssistantSiteFunctionType
+    {  
+        #region Private
+        internal protected static readonly AssistantSiteFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class BitmapInvokerFunctionType
+    {  
+        #region Private
+        internal protected static readonly BitmapInvokerFunctionType? versionList;
+        #endregion
+    }
+}

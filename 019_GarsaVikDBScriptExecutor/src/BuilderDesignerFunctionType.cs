@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class BuilderDesignerFunctionType
+    {  
+        #region Private
+        internal static readonly BuilderDesignerFunctionType? versionList;
+        #endregion
+    }
+}

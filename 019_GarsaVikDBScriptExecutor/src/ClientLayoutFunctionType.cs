@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ClientLayoutFunctionType
+    {  
+        #region Private
+        internal protected static readonly ClientLayoutFunctionType? versionList;
+        #endregion
+    }
+}

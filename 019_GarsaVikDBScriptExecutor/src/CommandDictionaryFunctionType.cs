@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class CommandDictionaryFunctionType
+    {  
+        #region Private
+        internal static readonly CommandDictionaryFunctionType? versionList;
+        #endregion
+    }
+}

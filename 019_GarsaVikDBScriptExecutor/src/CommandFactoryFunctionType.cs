@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class CommandFactoryFunctionType
+    {  
+        #region Private
+        internal protected static readonly CommandFactoryFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class CommandQueueFunctionType
+    {  
+        #region Private
+        internal protected static readonly CommandQueueFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class CommandSetFunctionType
+    {  
+        #region Private
+        internal protected static readonly CommandSetFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class CommandSiteFunctionType
+    {  
+        #region Private
+        internal static readonly CommandSiteFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ComponentEventArgsFunctionType
+    {  
+        #region Private
+        internal protected static readonly ComponentEventArgsFunctionType? versionList;
+        #endregion
+    }
+}

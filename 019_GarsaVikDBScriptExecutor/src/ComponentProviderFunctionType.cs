@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ComponentProviderFunctionType
+    {  
+        #region Private
+        internal protected static readonly ComponentProviderFunctionType? versionList;
+        #endregion
+    }
+}

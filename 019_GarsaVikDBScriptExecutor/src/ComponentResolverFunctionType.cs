@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ComponentResolverFunctionType
+    {  
+        #region Private
+        internal protected static readonly ComponentResolverFunctionType? versionList;
+        #endregion
+    }
+}

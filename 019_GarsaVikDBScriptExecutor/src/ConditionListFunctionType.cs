@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ConditionListFunctionType
+    {  
+        #region Private
+        internal static readonly ConditionListFunctionType? versionList;
+        #endregion
+    }
+}

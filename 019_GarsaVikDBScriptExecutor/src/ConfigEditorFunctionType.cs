@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ConfigEditorFunctionType
+    {  
+        #region Private
+        internal protected static readonly ConfigEditorFunctionType? versionList;
+        #endregion
+    }
+}

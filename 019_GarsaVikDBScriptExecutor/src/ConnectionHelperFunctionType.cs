@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ConnectionHelperFunctionType
+    {  
+        #region Private
+        internal static readonly ConnectionHelperFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ConnectionListFunctionType
+    {  
+        #region Private
+        internal protected static readonly ConnectionListFunctionType? versionList;
+        #endregion
+    }
+}

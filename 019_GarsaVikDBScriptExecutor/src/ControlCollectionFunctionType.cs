@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ControlCollectionFunctionType
+    {  
+        #region Private
+        internal protected static readonly ControlCollectionFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ControlManagerFunctionType
+    {  
+        #region Private
+        internal protected static readonly ControlManagerFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class DatabaseContextFunctionType
+    {  
+        #region Private
+        internal static readonly DatabaseContextFunctionType? versionList;
+        #endregion
+    }
+}

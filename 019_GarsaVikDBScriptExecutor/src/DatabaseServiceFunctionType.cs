@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class DatabaseServiceFunctionType
+    {  
+        #region Private
+        internal protected static readonly DatabaseServiceFunctionType? versionList;
+        #endregion
+    }
+}

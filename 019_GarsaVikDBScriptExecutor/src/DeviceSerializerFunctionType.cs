@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class DeviceSerializerFunctionType
+    {  
+        #region Private
+        internal protected static readonly DeviceSerializerFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    sealed class DomainFactoryFunctionType
+    {
+        /// <summary>
+        /// Uses "as", so a mismatched type returns null instead of throwing.
+        /// </summary>
+        internal static ProcessHelperFunctionType? FreeComponent(object versionList)
+        {
+            return versionList as ProcessHelperFunctionType;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class DomainTableFunctionType
+    {  
+        #region Private
+        internal protected static readonly DomainTableFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class DriveDesignerFunctionType
+    {  
+        #region Private
+        internal protected static readonly DriveDesignerFunctionType? versionList;
+        #endregion
+    }
+}

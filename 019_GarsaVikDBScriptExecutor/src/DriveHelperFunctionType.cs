@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class DriveHelperFunctionType
+    {  
+        #region Private
+        internal static readonly DriveHelperFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class DriveSetFunctionType
+    {  
+        #region Private
+        internal protected static readonly DriveSetFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class EmulatorDictionaryFunctionType
+    {  
+        #region Private
+        internal static readonly EmulatorDictionaryFunctionType? versionList;
+        #endregion
+    }
+}

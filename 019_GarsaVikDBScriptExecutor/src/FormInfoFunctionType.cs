@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class FormInfoFunctionType
+    {  
+        #region Private
+        internal protected static readonly FormInfoFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class FormSetFunctionType
+    {  
+        #region Private
+        internal static readonly FormSetFunctionType? versionList;
+        #endregion
+    }
+}

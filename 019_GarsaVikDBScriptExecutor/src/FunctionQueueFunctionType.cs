@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class FunctionQueueFunctionType
+    {  
+        #region Private
+        internal protected static readonly FunctionQueueFunctionType? versionList;
+        #endregion
+    }
+}

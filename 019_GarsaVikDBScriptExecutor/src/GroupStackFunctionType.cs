@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class GroupStackFunctionType
+    {  
+        #region Private
+        internal protected static readonly GroupStackFunctionType? versionList;
+        #endregion
+    }
+}

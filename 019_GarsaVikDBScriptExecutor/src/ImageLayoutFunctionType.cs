@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ImageLayoutFunctionType
+    {  
+        #region Private
+        internal protected static readonly ImageLayoutFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class LineSerializerFunctionType
+    {  
+        #region Private
+        internal protected static readonly LineSerializerFunctionType? versionList;
+        #endregion
+    }
+}

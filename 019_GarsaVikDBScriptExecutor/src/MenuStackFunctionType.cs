@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class MenuStackFunctionType
+    {  
+        #region Private
+        internal static readonly MenuStackFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class NetworkAttributeFunctionType
+    {  
+        #region Private
+        internal protected static readonly NetworkAttributeFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class NetworkDesignerFunctionType
+    {  
+        #region Private
+        internal protected static readonly NetworkDesignerFunctionType? versionList;
+        #endregion
+    }
+}

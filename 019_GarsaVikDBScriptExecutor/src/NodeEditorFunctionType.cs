@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class NodeEditorFunctionType
+    {  
+        #region Private
+        internal protected static readonly NodeEditorFunctionType? versionList;
+        #endregion
+    }
+}

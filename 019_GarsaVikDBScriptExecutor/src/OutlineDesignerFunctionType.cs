@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class OutlineDesignerFunctionType
+    {  
+        #region Private
+        internal static readonly OutlineDesignerFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class PageFactoryFunctionType
+    {  
+        #region Private
+        internal protected static readonly PageFactoryFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class PathDictionaryFunctionType
+    {  
+        #region Private
+        internal protected static readonly PathDictionaryFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class PathTypeFunctionType
+    {  
+        #region Private
+        internal protected static readonly PathTypeFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class PcitureAttributeFunctionType
+    {  
+        #region Private
+        internal protected static readonly PcitureAttributeFunctionType? versionList;
+        #endregion
+    }
+}

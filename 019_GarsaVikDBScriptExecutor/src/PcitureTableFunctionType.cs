@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class PcitureTableFunctionType
+    {  
+        #region Private
+        internal protected static readonly PcitureTableFunctionType? versionList;
+        #endregion
+    }
+}

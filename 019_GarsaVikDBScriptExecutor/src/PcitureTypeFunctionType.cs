@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class PcitureTypeFunctionType
+    {  
+        #region Private
+        internal static readonly PcitureTypeFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class PluginCollectionFunctionType
+    {  
+        #region Private
+        internal protected static readonly PluginCollectionFunctionType? versionList;
+        #endregion
+    }
+}

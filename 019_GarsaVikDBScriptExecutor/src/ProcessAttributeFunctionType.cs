@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ProcessAttributeFunctionType
+    {  
+        #region Private
+        internal protected static readonly ProcessAttributeFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ProcessSettingsFunctionType
+    {  
+        #region Private
+        internal static readonly ProcessSettingsFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class QueueLayoutFunctionType
+    {  
+        #region Private
+        internal static readonly QueueLayoutFunctionType? versionList;
+        #endregion
+    }
+}

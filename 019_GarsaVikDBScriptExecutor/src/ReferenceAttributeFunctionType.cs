@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ReferenceAttributeFunctionType
+    {  
+        #region Private
+        internal protected static readonly ReferenceAttributeFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class RegistryTreeFunctionType
+    {  
+        #region Private
+        internal protected static readonly RegistryTreeFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ResourceConverterFunctionType
+    {  
+        #region Private
+        internal protected static readonly ResourceConverterFunctionType? versionList;
+        #endregion
+    }
+}

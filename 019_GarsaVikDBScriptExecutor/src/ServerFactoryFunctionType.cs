@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class ServerFactoryFunctionType
+    {  
+        #region Private
+        internal protected static readonly ServerFactoryFunctionType? versionList;
+        #endregion
+    }
+}

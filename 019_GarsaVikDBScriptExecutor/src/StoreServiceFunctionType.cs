@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class StoreServiceFunctionType
+    {  
+        #region Private
+        internal static readonly StoreServiceFunctionType? versionList;
+        #endregion
+    }
+}

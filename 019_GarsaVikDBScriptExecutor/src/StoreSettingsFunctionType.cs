@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class StoreSettingsFunctionType
+    {  
+        #region Private
+        internal protected static readonly StoreSettingsFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class StoreStreamFunctionType
+    {  
+        #region Private
+        internal protected static readonly StoreStreamFunctionType? versionList;
+        #endregion
+    }
+}

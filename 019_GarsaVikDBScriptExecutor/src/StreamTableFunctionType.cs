@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class StreamTableFunctionType
+    {  
+        #region Private
+        internal protected static readonly StreamTableFunctionType? versionList;
+        #endregion
+    }
+}

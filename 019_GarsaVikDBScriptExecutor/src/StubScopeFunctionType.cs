@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class StubScopeFunctionType
+    {  
+        #region Private
+        internal protected static readonly StubScopeFunctionType? versionList;
+        #endregion
+    }
+}

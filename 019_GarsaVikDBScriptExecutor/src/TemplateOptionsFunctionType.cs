@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class TemplateOptionsFunctionType
+    {  
+        #region Private
+        internal protected static readonly TemplateOptionsFunctionType? versionList;
+        #endregion
+    }
+}

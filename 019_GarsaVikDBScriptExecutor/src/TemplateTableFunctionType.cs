@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class TemplateTableFunctionType
+    {  
+        #region Private
+        internal static readonly TemplateTableFunctionType? versionList;
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    internal sealed class TextFileDictionaryFunctionType
+    {  
+        #region Private
+        internal protected static readonly TextFileDictionaryFunctionType? versionList;
+        #endregion
+    }
+}

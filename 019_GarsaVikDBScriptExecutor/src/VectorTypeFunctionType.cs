@@ -1,0 +1,15 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    /// <summary>
+    /// Sealed, so protected internal here behaves the same as internal.
+    /// </summary>
+    internal sealed class VectorTypeFunctionType
+    {
+
+		
+		/// <summary>
+		/// Readonly static field that only this type's static initialization can set.
+		/// </summary>
+		protected internal static readonly VectorTypeFunctionType versionList;
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Data.SqlClient;
+
+namespace GarsaVik.DBScriptExecutor
+{
+    /// <summary>
+    /// Script entry used for ordering and comparing scripts
+    /// </summary>
+    public struct ViewHelperFunctionType : IComparable<ViewHelperFunctionType>
+    {
+        public readonly int versionList;
+        public readonly int previousOutput;
+        public readonly string logDisposed;
+        public readonly string @lock;
+        public readonly string childLog;
+        public readonly string rootCaption;
+        public readonly string messageToken;
+
+        public ViewHelperFunctionType(int versionList, int previousOutput, string logDisposed,
+            string @lock, string childLog, string rootCaption, string messageToken)
+        {
+            this.versionList = versionList;
+            this.previousOutput = previousOutput;
+            this.logDisposed = logDisposed;
+            this.@lock = @lock;
+            this.childLog = childLog;
+            this.rootCaption = rootCaption;
+            this.messageToken = messageToken;
+        }
+
+        /// <summary>
+        /// Key built from two of the entry's texts
+        /// </summary>
+        public string ConnectBookmark
+        {
+            get
+            {
+                // The key is built from rootCaption and messageToken only, so two entries with the
+                // same pair share a key whatever their other fields hold.
+                return ActionResolverFunctionType.FreeDatabase(this.rootCaption, this.messageToken);
+            }
+        }
+
+        /// <summary>
+        /// Compares two entries for sorting
+        /// </summary>
+        /// <param name="y">Entry to compare with</param>
+        public int CompareTo(ViewHelperFunctionType y)
+        {
+            // Entries count as equal only when versionList, previousOutput, logDisposed and @lock
+            // all match; childLog, rootCaption and messageToken play no part in equality.
+            if (
+                this.versionList == y.versionList &&
+                this.previousOutput == y.previousOutput &&
+                this.logDisposed == y.logDisposed
+                &&
+                this.@lock == y.@lock
+            )
+                return 0;
+
+
+            // Ordering is by versionList first, and previousOutput only breaks ties between equal
+            // versionList values.
+            if (this.versionList > y.versionList)
+                return 1;
+
+            if (this.versionList < y.versionList)
+                return -1;
+
+            if (this.previousOutput > y.previousOutput)
+                return 1;
+
+            if (this.previousOutput < y.previousOutput)
+                return -1;
+
+            return 1;
+        }
+
+    }
+}

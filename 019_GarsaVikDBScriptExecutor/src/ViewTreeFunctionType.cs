@@ -1,0 +1,16 @@
+namespace GarsaVik.DBScriptExecutor
+{
+    /// <summary>
+    /// Sealed type whose only member is a static field of its own type.
+    /// </summary>
+    internal sealed class ViewTreeFunctionType
+    {
+
+		/// <summary>
+		/// Readonly, so it can be assigned only during this type's static initialization.
+		/// </summary>
+		internal static readonly ViewTreeFunctionType versionList;
+
+		
+    }
+}

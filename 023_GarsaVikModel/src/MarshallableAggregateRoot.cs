@@ -1,0 +1,17 @@
+using System;
+using Model;
+
+namespace GarsaVik.Model
+{
+    public abstract class MarshallableAggregateRoot
+        : MarshallableEntity, ViewFunctionType, DeploymentTokenFunctionType
+    {
+        protected MarshallableAggregateRoot(Guid id, MemorySetFunctionType domainEventManager)
+            : base(id)
+        {
+            DomainEvents = domainEventManager;
+        }
+
+        protected MemorySetFunctionType DomainEvents { get; private set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace GarsaVik.Model.Programming.Indicators
+{
+    /// <summary>
+    /// Non-zero values are character codes; No = 0 draws no character.
+    /// </summary>
+    public enum CharCode
+    {
+        No = 0,
+        Lozenge = 61556,
+        Circle = 61548,
+        ArrowUp = 61657,
+        ArrowDown = 61658
+    }
+}

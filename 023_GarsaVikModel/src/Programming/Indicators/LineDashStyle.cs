@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace GarsaVik.Model.Programming.Indicators
+{
+    /// <summary>
+    /// The explicit values keep serialized styles stable if members are reordered.
+    /// </summary>
+    [DataContract]
+    public enum LineDashStyle
+    {
+        [EnumMember] Solid = 0,
+        [EnumMember] Dash = 1,
+        [EnumMember] Dot = 2,
+        [EnumMember] DashDot = 3,
+        [EnumMember] DashDotDot = 4,
+        [EnumMember] SuperDashDotDot = 5,
+        [EnumMember] LongDash = 6,
+        [EnumMember] LongDashDotDot = 7
+    }
+}
