@@ -1,4 +1,4 @@
-namespace Garsavik.Server.DTO
+namespace GarsaVik.Server.DTO
 {
     /// <summary>
     /// Represents the source of the call (whether the call was from mobile client or desktop one)
