@@ -13,7 +13,7 @@ namespace GarsaVik.Common.Contracts.Client.Resources
             var key = string.Format("{0}_{1}", type.Name, Enum.GetName(type, value));
             try
             {
-                return LocalizableStrings.GetString(key);
+                return LocalizableStrings.GetString(key) ?? throw new System.Resources.MissingManifestResourceException(key);
             }
             catch (System.Resources.MissingManifestResourceException exception)
             {

@@ -44,6 +44,15 @@ namespace GarsaVik.Common.Contracts.Client.DTO.Accounts
 
         [DataMember]
         public decimal Balance { get; set; }
+
+        /// <summary>
+        /// The info carries no demo or real flag (that is TradeAccountTypeDTO.IsReal), and nothing
+        /// calls this.
+        /// </summary>
+        AccountType IAccount.GetAccountType()
+        {
+            throw new NotSupportedException();
+        }
         #endregion
 
         [DataMember]
