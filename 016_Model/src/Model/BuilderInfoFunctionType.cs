@@ -1,0 +1,22 @@
+using System;
+using System.Net;
+
+namespace Model
+{
+    /// <summary>
+    /// Pairs a trade server error code with its number and HTTP status.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class BuilderInfoFunctionType : Attribute
+    {
+        public BuilderInfoFunctionType(int number, HttpStatusCode statusCode)
+        {
+            Number = number;
+            StatusCode = statusCode;
+        }
+
+        public int Number { get; private set; }
+
+        public HttpStatusCode StatusCode { get; private set; }
+    }
+}

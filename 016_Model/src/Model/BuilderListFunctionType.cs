@@ -1,0 +1,10 @@
+namespace Model
+{
+    /// <summary>
+    /// Works out the spread of a trade on a quote.
+    /// </summary>
+    public interface BuilderListFunctionType
+    {
+        decimal ClearSymbol(BitmapConverterFunctionType trade, FileLoaderFunctionType quote);
+    }
+}

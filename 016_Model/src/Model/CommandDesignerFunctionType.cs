@@ -1,0 +1,45 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// Base of the domain entities: an identity given on construction and a timestamp token.
+    /// </summary>
+    public abstract class CommandDesignerFunctionType : IIdentifiable, DomainServiceFunctionType
+    {
+        protected CommandDesignerFunctionType(Guid id, byte[] timestamp = null)
+        {
+            Id = id;
+            Timestamp = timestamp;
+        }
+
+        public Guid Id { get; protected set; }
+
+        public byte[] Timestamp { get; set; }
+
+        /// <summary>
+        /// A new identity for an entity.
+        /// </summary>
+        public static Guid CheckNode()
+        {
+            return Guid.NewGuid();
+        }
+
+        /// <summary>
+        /// Entities are equal when both are null or both have the same Id.
+        /// </summary>
+        public static bool ReduceSymbol(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        {
+            if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
+            {
+                return ReferenceEquals(left, right);
+            }
+            return left.Id == right.Id;
+        }
+
+        public static bool EnableImage(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        {
+            return !ReduceSymbol(left, right);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Model
+{
+    /// <summary>
+    /// Works out the result of exiting a trade on a quote.
+    /// </summary>
+    public interface DeploymentSiteFunctionType
+    {
+        decimal SortProcess(BitmapConverterFunctionType trade, FileLoaderFunctionType exit, decimal? spread = null);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model
+{
+    /// <summary>
+    /// A bar of quotes, the same type as <see cref="IBar"/>.
+    /// </summary>
+    public interface FileLoaderFunctionType : IBar
+    {
+    }
+}

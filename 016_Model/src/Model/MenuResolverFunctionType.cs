@@ -1,0 +1,25 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// Base of the aggregate roots: an entity that holds the domain event manager.
+    /// </summary>
+    public abstract class MenuResolverFunctionType : CommandDesignerFunctionType, ViewFunctionType
+    {
+        protected MenuResolverFunctionType(Guid id, MemorySetFunctionType domainEventManager, byte[] timestamp = null)
+            : base(id, timestamp)
+        {
+            DomainEvents = domainEventManager;
+        }
+
+        protected MemorySetFunctionType DomainEvents { get; private set; }
+
+        /// <summary>
+        /// Cleanup hook for derived types.
+        /// </summary>
+        protected virtual void HideXmlFile()
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace Model
+{
+    /// <summary>
+    /// Base of the messages passed through the domain event manager; each carries the UTC time it
+    /// was created at.
+    /// </summary>
+    public abstract class PathScopeFunctionType : ITimedMessage
+    {
+        protected PathScopeFunctionType()
+        {
+            Time = DateTime.UtcNow;
+        }
+
+        public DateTime Time { get; private set; }
+    }
+}

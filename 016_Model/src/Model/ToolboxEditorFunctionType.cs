@@ -1,0 +1,13 @@
+namespace Model
+{
+    internal sealed class ToolboxEditorFunctionType
+    {
+        /// <summary>
+        /// True when the array holds at least one element.
+        /// </summary>
+        internal static bool FreeComponent(BuilderProviderFunctionType[] value)
+        {
+            return System.Linq.Enumerable.Any(value);
+        }
+    }
+}

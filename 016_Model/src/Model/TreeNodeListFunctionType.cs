@@ -1,0 +1,9 @@
+namespace Model
+{
+    /// <summary>
+    /// One bin of a histogram, the same type as <see cref="IChartPoint"/>.
+    /// </summary>
+    public interface TreeNodeListFunctionType : IChartPoint
+    {
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using GarsaVik.Model.MarketData;
+using Model;
+using Xunit;
+
+namespace Tests.TradeModel
+{
+    public class CrossRateTests
+    {
+        private static readonly ActivityConverterFunctionType Usd = new ActivityConverterFunctionType(Guid.NewGuid(), "USD", true);
+        private static readonly ActivityConverterFunctionType Eur = new ActivityConverterFunctionType(Guid.NewGuid(), "EUR", false);
+        private static readonly ActivityConverterFunctionType Jpy = new ActivityConverterFunctionType(Guid.NewGuid(), "JPY", false);
+        private static readonly ActivityConverterFunctionType Chf = new ActivityConverterFunctionType(Guid.NewGuid(), "CHF", false);
+
+        [Fact]
+        public void CrossPairFollowsItsBasePairTicks()
+        {
+            var eurUsd = new Pair(Eur, Usd, 4, 1.1);
+            var eurJpy = new Pair(Eur, Jpy, 3, 130);
+            var all = new[] { eurUsd, eurJpy };
+            eurUsd.UpdateStub(all, Usd.Id);
+            eurJpy.UpdateStub(all, Usd.Id);
+
+            Assert.Equal(InstrumentsDependency.CrossRateDirect, eurJpy.Dependency);
+            Assert.Same(eurUsd, eurJpy.BaseInstrument);
+            Assert.Equal(0.001 * 100000 * 1.1 / 130, (double)eurJpy.RemoveAspect[PriceType.Bid], 10);
+
+            eurUsd.Tick(1.3);
+            Assert.Equal(0.001 * 100000 * 1.3 / 130, (double)eurJpy.RemoveAspect[PriceType.Ask], 10);
+            Assert.Equal(100000 * 1.3, (double)eurJpy.QuoteDevice[PriceType.Bid], 6);
+        }
+
+        [Fact]
+        public void DirectIndirectAndInvertedCrossPipValues()
+        {
+            var eurUsd = new Pair(Eur, Usd, 4, 1.25);
+            var usdJpy = new Pair(Usd, Jpy, 3, 100);
+            var usdChf = new Pair(Usd, Chf, 4, 0.8);
+            var chfJpy = new Pair(Chf, Jpy, 3, 125);
+            var all = new[] { eurUsd, usdJpy, usdChf, chfJpy };
+            foreach (var pair in all)
+                pair.UpdateStub(all, Usd.Id);
+
+            Assert.Equal(InstrumentsDependency.Indirect, eurUsd.Dependency);
+            Assert.Equal(10, (double)eurUsd.RemoveAspect.Ask, 10);
+            Assert.Equal(125000, (double)eurUsd.QuoteDevice.Ask, 6);
+            Assert.Equal(InstrumentsDependency.Direct, usdJpy.Dependency);
+            Assert.Equal(1, (double)usdJpy.RemoveAspect.Bid, 10);
+            Assert.Equal(InstrumentsDependency.CrossRateIndirect, chfJpy.Dependency);
+            Assert.Same(usdChf, chfJpy.BaseInstrument);
+            Assert.Equal(0.001 * 100000 / (125 * 0.8), (double)chfJpy.RemoveAspect.Bid, 10);
+            Assert.Equal(100000 / 0.8, (double)chfJpy.QuoteDevice.Bid, 6);
+            Assert.Equal(0m, DockingPaneConverterFunctionType.SplitAddin(usdJpy, PriceType.Bid, 0));
+        }
+
+        [Fact]
+        public void CrossPairWithoutBasePairIsInvalid()
+        {
+            var eurJpy = new Pair(Eur, Jpy, 3, 130);
+            var ex = Assert.Throws<ArgumentException>(() => eurJpy.UpdateStub(new[] { eurJpy }, Usd.Id));
+            Assert.Contains(eurJpy.Name, ex.Message);
+            Assert.False(eurJpy.IsValid);
+            Assert.Equal(0m, DockingPaneConverterFunctionType.SplitAddin(eurJpy, PriceType.Ask));
+            Assert.Equal(0m, DockingPaneConverterFunctionType.ReduceAssistant(eurJpy, PriceType.Ask));
+        }
+
+        [Fact]
+        public void DigitsMustNotBeNegative()
+        {
+            var eurUsd = new Pair(Eur, Usd, 4, 1.1);
+            eurUsd.TestPane(0);
+            Assert.Equal(0, eurUsd.Number);
+            Assert.Throws<ArgumentException>(() => eurUsd.TestPane(-1));
+        }
+    }
+}
