@@ -17,6 +17,7 @@ namespace Proxy.Api.Factory
     using System.Diagnostics;
     using RestSharp;
     using NLog;
+    using SocketServiceClient = global::Client.Infrastructure.DeploymentResolverTreeNodeEditor;
 
     /// <summary>
     /// Builds REST clients for the service interfaces and holds the session state they share, so
@@ -148,6 +149,11 @@ namespace Proxy.Api.Factory
 
             return result;
         }
+
+        /// <summary>
+        /// Execute&lt;T&gt; under the name 006's BarsClient calls it by.
+        /// </summary>
+        internal T StartMethod<T>(WebInvokeAttribute attributes, string address, object obj, string startIndex = null) => Execute<T>(attributes, address, obj, startIndex);
 
         /// <summary>
         /// Executes wrapper method's logic in order to get results via REST.

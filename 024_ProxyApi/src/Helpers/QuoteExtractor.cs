@@ -1,3 +1,5 @@
+global using XmlFileDesignerTreeNodeEditor = Proxy.Api.Helpers.QuoteExtractor;
+
 namespace Proxy.Api.Helpers
 {
     using System;
@@ -134,5 +136,10 @@ namespace Proxy.Api.Helpers
 
             return result;
         }
+
+        /// <summary>
+        /// Process under the name the socket client calls it by.
+        /// </summary>
+        public IList<Quote> ShowResource(List<Quote> quotes, List<long> deltas, DateTime etalonTime, long deltaTicks) => Process(quotes, deltas, etalonTime, deltaTicks);
     }
 }

@@ -103,9 +103,14 @@ namespace Proxy.Api.Implementation
             return _proxyWrapperCreator.Execute<TradeConditionOutputDTO>(_myInterface.GetMethod(MethodInfo.GetCurrentMethod().Name).GetCustomAttribute<WebInvokeAttribute>(), _address, instrumentId);
         }
 
+        public IEnumerable<InstrumentComissionOutputDTO> GetMultiComissions()
+        {
+            return _proxyWrapperCreator.Execute<IEnumerable<InstrumentComissionOutputDTO>>(_myInterface.GetMethod(MethodInfo.GetCurrentMethod().Name).GetCustomAttribute<WebInvokeAttribute>(), _address, null);
+        }
+
         public IEnumerable<IPammMinStopLossOutputDTO> GetMinIPammStopLosses()
         {
-            return _proxyWrapperCreator.Execute<IEnumerable<IPammMinStopLossOutputDTO>>(_myInterface.GetMethod(MethodInfo.GetCurrentMethod().Name).GetCustomAttribute<WebInvokeAttribute>(), _address);
+            return _proxyWrapperCreator.Execute<IEnumerable<IPammMinStopLossOutputDTO>>(_myInterface.GetMethod(MethodInfo.GetCurrentMethod().Name).GetCustomAttribute<WebInvokeAttribute>(), _address, null);
         }
 
         public decimal GetComissionForInstrument(Guid instrumentId)
@@ -120,7 +125,7 @@ namespace Proxy.Api.Implementation
 
         public List<AccountInfoShortOutputDTO> GetAllAccountsForCurrentUser()
         {
-            return _proxyWrapperCreator.Execute<List<AccountInfoShortOutputDTO>>(_myInterface.GetMethod(MethodInfo.GetCurrentMethod().Name).GetCustomAttribute<WebInvokeAttribute>(), _address);
+            return _proxyWrapperCreator.Execute<List<AccountInfoShortOutputDTO>>(_myInterface.GetMethod(MethodInfo.GetCurrentMethod().Name).GetCustomAttribute<WebInvokeAttribute>(), _address, null);
         }
 
         public AccountInfoOutputDTO LoginIntoAccount(Guid accountNumber)

@@ -60,10 +60,38 @@ namespace Proxy.Api.Bars
 		List<BarChangedDto> GetBarChanges(BarChangesItemDto input);
 
 		/// <summary>
-		/// GET with no body; the only operation here that takes no input.
+		/// GET with no body.
 		/// </summary>
 		[OperationContract]
 		[WebInvoke(UriTemplate = "/bars-history/get-last-change", Method = "GET", ResponseFormat = WebMessageFormat.Json)]
 		BarTimestampDto GetLastChange();
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-bars-pack", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		byte[] GetBarsPack(BarGetDto input);
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-ask-bars-pack", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		byte[] GetAskBarsPack(BarGetDto input);
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-bars", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		List<BarDto> GetBars(BarGetDto input);
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-ask-bars", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		List<BarDto> GetAskBars(BarGetDto input);
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-building-bar", Method = "POST", ResponseFormat = WebMessageFormat.Json)]
+		BarDto GetBuildingBar(BarBuildDto input);
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-holydays", Method = "GET", ResponseFormat = WebMessageFormat.Json)]
+		List<DateTimeRangeDto> GetHolydays();
+
+		[OperationContract]
+		[WebInvoke(UriTemplate = "/bars-history/get-last-ticks", Method = "GET", ResponseFormat = WebMessageFormat.Json)]
+		List<QuoteDto> GetLastTicks();
 	}
 }

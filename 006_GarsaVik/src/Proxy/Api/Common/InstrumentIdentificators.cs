@@ -98,5 +98,7 @@ namespace Proxy.Api.Common
     EurSek = 43,
     [PriceScale(5)]
     EurNok = 44,
+    USDKZT, USDRUR, EURRUR, MICEX, USIRXBP, CABFRTBX, KASE, NASDAQ, NYSE, RIH5, SiH5, EurUsdTmH5, EurRurTmH5, RusTmH5,
+    Gold, Silver, OIL, Platinum, Palladium, NGAS, GBPUSDMM, GBPJPYMM, EURUSDMM, SI, RI, EURUSDTOD, EURUSDTOM, EURRURTMM,
   }
 }

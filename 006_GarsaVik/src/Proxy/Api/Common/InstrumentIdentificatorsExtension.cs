@@ -15,14 +15,14 @@ namespace Proxy.Api.Common
         private static readonly Dictionary<InstrumentIdentificators, Guid> InstrumentIdentifierGuidPair =
             new Dictionary<InstrumentIdentificators, Guid>
                 {
-                    {InstrumentIdentificators.EURUSD, new Guid("D90E28D4-4B6B-413C-B7F3-555F53CBA844")},
-                    {InstrumentIdentificators.GBPUSD, new Guid("03B9BF44-5A00-4586-BC14-9C225446F8F0")},
-                    {InstrumentIdentificators.USDJPY, new Guid("033356E5-D90E-4096-B97F-F27FBC1F68F5")},
+                    {InstrumentIdentificators.EurUsd, new Guid("D90E28D4-4B6B-413C-B7F3-555F53CBA844")},
+                    {InstrumentIdentificators.GbpUsd, new Guid("03B9BF44-5A00-4586-BC14-9C225446F8F0")},
+                    {InstrumentIdentificators.UsdJpy, new Guid("033356E5-D90E-4096-B97F-F27FBC1F68F5")},
                     {InstrumentIdentificators.USDKZT, new Guid("A0C3B9F2-31BD-4B7A-8E1C-9C4BDEABD13D")},
                     {InstrumentIdentificators.USDRUR, new Guid("B56A2955-C778-4CC9-9261-9C0B70999CA1")},
 
-                    {InstrumentIdentificators.USDCAD, new Guid("433B7E66-21D1-457A-A02E-D3BAB9F92879")},
-                    {InstrumentIdentificators.AUDUSD, new Guid("FAF33EEC-809E-4D27-B530-214B54C313DD")},
+                    {InstrumentIdentificators.UsdCad, new Guid("433B7E66-21D1-457A-A02E-D3BAB9F92879")},
+                    {InstrumentIdentificators.AudUsd, new Guid("FAF33EEC-809E-4D27-B530-214B54C313DD")},
                     {InstrumentIdentificators.EURRUR, new Guid("B7312BF0-52A9-47AA-AFB6-6E637DC6F4F9")},
                     {InstrumentIdentificators.MICEX, new Guid("067D9750-9037-45E9-A414-E01A72D319CD")},
 
@@ -45,7 +45,7 @@ namespace Proxy.Api.Common
                     {InstrumentIdentificators.Platinum, new Guid("5ec3ed9d-03a7-432c-aa53-a8b20ac8354f")},
                     {InstrumentIdentificators.Palladium, new Guid("f365b54a-1adf-4c19-a49e-620e0321c5bc")},
                     {InstrumentIdentificators.NGAS,new Guid("118430e7-8ca7-461d-8611-53a030a0554c")},
-                    {InstrumentIdentificators.GBPJPY,new Guid("2EA12891-B522-4485-AFC4-A0B932603BBB")},
+                    {InstrumentIdentificators.GbpJpy,new Guid("2EA12891-B522-4485-AFC4-A0B932603BBB")},
                     {InstrumentIdentificators.GBPUSDMM,new Guid("64a9ff88-d2dc-4e3e-a304-04f81f031aa0")},
                     {InstrumentIdentificators.GBPJPYMM,new Guid("9058140b-2630-4d95-93d2-fd42a0840c8f")},
                     {InstrumentIdentificators.EURUSDMM,new Guid("f9de69d6-a9f4-47d1-9b18-670e20eea590")},
@@ -65,14 +65,14 @@ namespace Proxy.Api.Common
         private static readonly Dictionary<Guid, InstrumentIdentificators> IdentifierInstrumentIdentifierPair =
             new Dictionary<Guid, InstrumentIdentificators>
                 {
-                    {new Guid("D90E28D4-4B6B-413C-B7F3-555F53CBA844"), InstrumentIdentificators.EURUSD},
-                    {new Guid("03B9BF44-5A00-4586-BC14-9C225446F8F0"), InstrumentIdentificators.GBPUSD},
-                    {new Guid("033356E5-D90E-4096-B97F-F27FBC1F68F5"), InstrumentIdentificators.USDJPY},
+                    {new Guid("D90E28D4-4B6B-413C-B7F3-555F53CBA844"), InstrumentIdentificators.EurUsd},
+                    {new Guid("03B9BF44-5A00-4586-BC14-9C225446F8F0"), InstrumentIdentificators.GbpUsd},
+                    {new Guid("033356E5-D90E-4096-B97F-F27FBC1F68F5"), InstrumentIdentificators.UsdJpy},
                     {new Guid("A0C3B9F2-31BD-4B7A-8E1C-9C4BDEABD13D"), InstrumentIdentificators.USDKZT},
                     {new Guid("B56A2955-C778-4CC9-9261-9C0B70999CA1"), InstrumentIdentificators.USDRUR},
 
-                    {new Guid("433B7E66-21D1-457A-A02E-D3BAB9F92879"), InstrumentIdentificators.USDCAD},
-                    {new Guid("FAF33EEC-809E-4D27-B530-214B54C313DD"), InstrumentIdentificators.AUDUSD},
+                    {new Guid("433B7E66-21D1-457A-A02E-D3BAB9F92879"), InstrumentIdentificators.UsdCad},
+                    {new Guid("FAF33EEC-809E-4D27-B530-214B54C313DD"), InstrumentIdentificators.AudUsd},
                     {new Guid("B7312BF0-52A9-47AA-AFB6-6E637DC6F4F9"), InstrumentIdentificators.EURRUR},
                     {new Guid("067D9750-9037-45E9-A414-E01A72D319CD"), InstrumentIdentificators.MICEX},
 
@@ -95,7 +95,7 @@ namespace Proxy.Api.Common
                     {new Guid("5ec3ed9d-03a7-432c-aa53-a8b20ac8354f"), InstrumentIdentificators.Platinum},
                     {new Guid("f365b54a-1adf-4c19-a49e-620e0321c5bc"), InstrumentIdentificators.Palladium},
                     {new Guid("118430e7-8ca7-461d-8611-53a030a0554c"), InstrumentIdentificators.NGAS},
-                    {new Guid("2EA12891-B522-4485-AFC4-A0B932603BBB"),InstrumentIdentificators.GBPJPY},
+                    {new Guid("2EA12891-B522-4485-AFC4-A0B932603BBB"),InstrumentIdentificators.GbpJpy},
                     {new Guid("9058140b-2630-4d95-93d2-fd42a0840c8f"),InstrumentIdentificators.GBPJPYMM},
                     {new Guid("64a9ff88-d2dc-4e3e-a304-04f81f031aa0"),InstrumentIdentificators.GBPUSDMM},
                     {new Guid("f9de69d6-a9f4-47d1-9b18-670e20eea590"),InstrumentIdentificators.EURUSDMM},

@@ -26,9 +26,9 @@ namespace Proxy.Api.Implementation
         private readonly string _address;
 
         /// <summary>
-        /// Тип текущего класса сервиса
+        /// Интерфейс сервиса, с методов которого читаются атрибуты WebInvoke
         /// </summary>
-        private readonly Type _type = typeof (BarsClient);
+        private readonly Type _type = typeof (IBarsService);
 
         /// <summary>
         /// Конструктор сервиса

@@ -10,7 +10,7 @@ namespace Proxy.Api.Ouotes.DTO
     /// </summary>
     [Serializable]
     [DataContract]
-    public sealed class Quote
+    public sealed class Quote : Common.DTO.BaseObject
     {
         /// <summary>
         ///     Идентификатор инструмента

@@ -8,6 +8,7 @@ namespace Proxy.Api.Ouotes.Enum
     /// Zero is None, so a default status means no error.
     /// </summary>
     None = 0,
+    NoError = None,
     InvalidInstrument = 1,
     ProxyFull = 2,
     BadData = 3,

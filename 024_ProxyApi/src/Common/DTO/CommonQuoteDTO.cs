@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Proxy.Api.Common.DTO
+{
+    [DataContract]
+    public class CommonQuoteDTO : BaseObject
+    {
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
+using Proxy.Api.Common;
+using Proxy.Api.Factory;
+using Proxy.Api.Helpers;
+using Proxy.Api.Ouotes;
+using Proxy.Api.Ouotes.DTO;
+using Xunit;
+
+namespace Tests.ProxyApi
+{
+    public class QuoteFeedTests
+    {
+        private static byte[] ReadExactly(NetworkStream stream, int count)
+        {
+            var data = new byte[count];
+            for (int read = 0; read < count;)
+                read += stream.Read(data, read, count - read);
+            return data;
+        }
+
+        [Fact]
+        public void SessionMessageGoesOutFramedAndQuoteDeltasComeBackDecoded()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var endPoint = (IPEndPoint)listener.LocalEndpoint;
+            var client = new ProxyWrapperCreator().GetInstance<IOuotesProxyOperations>(endPoint.ToString());
+            var received = new TaskCompletionSource<IList<Quote>>();
+            client.NewQuotes += quotes => received.TrySetResult(quotes);
+            Guid sessionId = Guid.NewGuid();
+            try
+            {
+                // Init finds the end point through a pattern that stays in the hidden string table, so
+                // the test hands the client its connected socket and runs the rest of Init's steps.
+                var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket.Connect(endPoint);
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                Type type = client.GetType();
+                type.GetField("socket", flags).SetValue(client, socket);
+                type.GetField("currentSessionId", flags).SetValue(client, sessionId);
+                type.GetMethod("StartReceiving", flags).Invoke(client, null);
+                type.GetMethod("SendSessionId", flags).Invoke(client, null);
+
+                using (var server = listener.AcceptTcpClient())
+                {
+                    var stream = server.GetStream();
+                    int size = BitConverter.ToInt32(ReadExactly(stream, 4), 0);
+                    Assert.Equal(sessionId, Serializer<ClientMessage>.Deserialize(ReadExactly(stream, size)).SessionId);
+
+                    var etalon = new DateTime(2020, 1, 2, 10, 30, 0);
+                    byte[] body = Serializer<ServiceMessage>.Serialize(new ServiceMessage
+                    {
+                        Quotes = new List<Quote>
+                        {
+                            new Quote { InstrumentId = InstrumentIdentificators.EurUsd, Bid = 1.1m },
+                            new Quote { InstrumentId = InstrumentIdentificators.UsdJpy, Ask = 110.5m }
+                        },
+                        // [code, delta] pairs: code 100 + id is an ask; deltas for one key add up.
+                        Deltas = new List<long> { 1, 25, 103, -7, 1, 5 },
+                        EtalonTime = etalon,
+                        DeltaTicks = 10
+                    });
+                    stream.Write(BitConverter.GetBytes(body.Length), 0, 4);
+                    stream.Write(body, 0, body.Length);
+
+                    Assert.True(received.Task.Wait(10000));
+                    var quotes = received.Task.Result;
+                    Assert.Equal(new[] { InstrumentIdentificators.EurUsd, InstrumentIdentificators.UsdJpy, InstrumentIdentificators.EurUsd }, quotes.Select(q => q.InstrumentId).ToArray());
+                    Assert.Equal(new[] { 1.10025m, 0m, 1.1003m }, quotes.Select(q => q.Bid).ToArray());
+                    Assert.Equal(new[] { 0m, 110.493m, 0m }, quotes.Select(q => q.Ask).ToArray());
+                    Assert.All(quotes, q => Assert.Equal(etalon.AddTicks(10).Ticks, q.Time.Ticks));
+                }
+            }
+            finally
+            {
+                client.Dispose();
+                listener.Stop();
+            }
+        }
+    }
+}
