@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly ActionFactoryFunctionType? versionList;
         #endregion
+
+        internal static char FreeDatabase(string versionList, int previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

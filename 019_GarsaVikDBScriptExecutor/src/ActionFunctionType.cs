@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly ActionFunctionType? versionList;
         #endregion
+
+        internal static int FreeDatabase(string versionList, string previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly ActivatorStreamFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(string versionList)
+        {
+            System.IO.File.Delete(versionList);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly AspectSiteFunctionType? versionList;
         #endregion
+
+        internal static bool FreeDatabase(string versionList, string previousOutput)
+        {
+            return versionList == previousOutput;
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly AspectTreeFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(string versionList, char previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly BookmarkManagerFunctionType? versionList;
         #endregion
+
+        internal static System.Security.Cryptography.DESCryptoServiceProvider FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

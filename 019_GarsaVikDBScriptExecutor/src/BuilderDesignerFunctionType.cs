@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly BuilderDesignerFunctionType? versionList;
         #endregion
+
+        internal static byte[] FreeDatabase(long versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

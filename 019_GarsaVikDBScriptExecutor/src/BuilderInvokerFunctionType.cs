@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly BuilderInvokerFunctionType? versionList;
         #endregion
+
+        internal static long FreeDatabase(System.IO.Stream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly CommandEditorFunctionType? versionList;
         #endregion
+
+        internal static System.IO.Stream FreeDatabase(System.Reflection.Assembly versionList, string previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly CommandQueueFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(string versionList)
+        {
+            return versionList.ToLower();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly ComponentAttributeFunctionType? versionList;
         #endregion
+
+        internal static System.IO.MemoryStream FreeDatabase(int versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly ComponentEventArgsFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(Npgsql.NpgsqlConnectionStringBuilder versionList, string previousOutput)
+        {
+            versionList.Database = previousOutput;
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly ComponentTableFunctionType? versionList;
         #endregion
+
+        internal static Microsoft.Data.SqlClient.SqlConnection FreeDatabase(string versionList)
+        {
+            return new Microsoft.Data.SqlClient.SqlConnection(versionList);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly ConditionListFunctionType? versionList;
         #endregion
+
+        internal static System.Reflection.Assembly FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

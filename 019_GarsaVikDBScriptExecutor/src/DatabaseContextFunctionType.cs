@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly DatabaseContextFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(string versionList, object previousOutput)
+        {
+            return string.Format(versionList, previousOutput);
+        }
     }
 }

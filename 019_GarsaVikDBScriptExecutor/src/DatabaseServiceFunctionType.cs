@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly DatabaseServiceFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.Data.IDbCommand versionList, string previousOutput)
+        {
+            versionList.CommandText = previousOutput;
+        }
     }
 }

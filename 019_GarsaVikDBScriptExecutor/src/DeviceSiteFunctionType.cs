@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly DeviceSiteFunctionType? versionList;
         #endregion
+
+        internal static Microsoft.Data.SqlClient.SqlConnectionStringBuilder FreeDatabase(string versionList)
+        {
+            return new Microsoft.Data.SqlClient.SqlConnectionStringBuilder(versionList);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly DialogLayoutFunctionType? versionList;
         #endregion
+
+        internal static System.Reflection.Assembly FreeDatabase(string versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

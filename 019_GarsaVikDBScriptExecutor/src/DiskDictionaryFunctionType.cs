@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly DiskDictionaryFunctionType? versionList;
         #endregion
+
+        internal static byte[] FreeDatabase(System.IO.MemoryStream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

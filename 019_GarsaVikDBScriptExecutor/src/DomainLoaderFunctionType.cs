@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly DomainLoaderFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.IO.StreamWriter versionList, string previousOutput)
+        {
+            versionList.Write(previousOutput);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly DomainResolverFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(string versionList, string previousOutput)
+        {
+            return string.Concat(versionList, previousOutput);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly DriveSetFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, string logDisposed)
+        {
+            versionList.Info(previousOutput, logDisposed);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly DriveTokenFunctionType? versionList;
         #endregion
+
+        internal static System.Data.IDbCommand FreeDatabase(System.Data.IDbConnection versionList)
+        {
+            return versionList.CreateCommand();
+        }
     }
 }

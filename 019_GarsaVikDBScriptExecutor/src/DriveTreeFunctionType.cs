@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly DriveTreeFunctionType? versionList;
         #endregion
+
+        internal static System.IO.MemoryStream FreeDatabase()
+        {
+            return new System.IO.MemoryStream();
+        }
     }
 }

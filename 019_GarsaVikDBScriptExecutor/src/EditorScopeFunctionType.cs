@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly EditorScopeFunctionType? versionList;
         #endregion
+
+        internal static System.AppDomain FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly EmulatorDictionaryFunctionType? versionList;
         #endregion
+
+        internal static object FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly EmulatorServiceFunctionType? versionList;
         #endregion
+
+        internal static System.Security.Cryptography.ICryptoTransform FreeDatabase(System.Security.Cryptography.DESCryptoServiceProvider versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

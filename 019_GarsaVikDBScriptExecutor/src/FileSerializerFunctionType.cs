@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly FileSerializerFunctionType? versionList;
         #endregion
+
+        internal static int FreeDatabase(string versionList, char previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly FormEventArgsFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(Microsoft.SqlServer.Management.Common.ServerConnection versionList)
+        {
+            versionList.CommitTransaction();
+        }
     }
 }

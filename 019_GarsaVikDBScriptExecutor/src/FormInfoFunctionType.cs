@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly FormInfoFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(System.ResolveEventArgs versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly FormSetFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(object versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly FunctionQueueFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.Security.Cryptography.DESCryptoServiceProvider versionList, byte[] previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly ImageInvokerFunctionType? versionList;
         #endregion
+
+        internal static System.Reflection.Assembly FreeDatabase(byte[] versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

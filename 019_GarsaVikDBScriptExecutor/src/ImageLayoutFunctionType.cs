@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly ImageLayoutFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.IO.MemoryStream versionList, int previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

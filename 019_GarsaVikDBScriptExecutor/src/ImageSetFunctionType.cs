@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly ImageSetFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(Microsoft.Data.SqlClient.SqlConnectionStringBuilder versionList)
+        {
+            return versionList.InitialCatalog;
+        }
     }
 }

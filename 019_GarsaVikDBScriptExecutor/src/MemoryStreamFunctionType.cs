@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly MemoryStreamFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.Data.IDbConnection versionList)
+        {
+            versionList.Open();
+        }
     }
 }

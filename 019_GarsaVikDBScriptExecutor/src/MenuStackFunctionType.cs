@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly MenuStackFunctionType? versionList;
         #endregion
+
+        internal static NLog.Logger FreeDatabase()
+        {
+            return NLog.LogManager.GetCurrentClassLogger();
+        }
     }
 }

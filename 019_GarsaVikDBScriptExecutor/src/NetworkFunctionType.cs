@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly NetworkFunctionType? versionList;
         #endregion
+
+        internal static System.NotSupportedException FreeDatabase()
+        {
+            return new System.NotSupportedException();
+        }
     }
 }

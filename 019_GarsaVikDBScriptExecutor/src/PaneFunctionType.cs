@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly PaneFunctionType? versionList;
         #endregion
+
+        internal static bool FreeDatabase(string versionList)
+        {
+            return System.IO.File.Exists(versionList);
+        }
     }
 }

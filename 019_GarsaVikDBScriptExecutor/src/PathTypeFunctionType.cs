@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly PathTypeFunctionType? versionList;
         #endregion
+
+        internal static object FreeDatabase(System.Data.IDbCommand versionList)
+        {
+            return versionList.ExecuteScalar();
+        }
     }
 }

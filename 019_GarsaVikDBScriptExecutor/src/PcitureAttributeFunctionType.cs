@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly PcitureAttributeFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(System.Exception versionList)
+        {
+            return versionList.Message;
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly PcitureTypeFunctionType? versionList;
         #endregion
+
+        internal static System.Data.SqlServerCe.SqlCeEngine FreeDatabase(string versionList)
+        {
+            return new System.Data.SqlServerCe.SqlCeEngine(versionList);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly QueueLayoutFunctionType? versionList;
         #endregion
+
+        internal static string FreeDatabase(string versionList, string previousOutput, string logDisposed, string @lock)
+        {
+            return string.Concat(versionList, previousOutput, logDisposed, @lock);
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly RegistryInvokerFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(Microsoft.SqlServer.TransactSql.ScriptDom.TSqlFragment versionList, Microsoft.SqlServer.TransactSql.ScriptDom.TSqlFragmentVisitor previousOutput)
+        {
+            versionList.Accept(previousOutput);
+        }
     }
 }

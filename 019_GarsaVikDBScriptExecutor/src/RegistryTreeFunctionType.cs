@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly RegistryTreeFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.IO.StreamWriter versionList)
+        {
+            versionList.Flush();
+        }
     }
 }

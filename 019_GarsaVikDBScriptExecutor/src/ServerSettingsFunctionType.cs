@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal static readonly ServerSettingsFunctionType? versionList;
         #endregion
+
+        internal static long FreeDatabase(string versionList, System.Globalization.NumberStyles previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

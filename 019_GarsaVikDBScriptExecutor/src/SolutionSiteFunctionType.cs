@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly SolutionSiteFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.Data.SqlServerCe.SqlCeEngine versionList)
+        {
+            versionList.Dispose();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly StoreSetFunctionType? versionList;
         #endregion
+
+        internal static string[] FreeDatabase(System.Reflection.Assembly versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly StreamTableFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(System.IO.Stream versionList, long previousOutput)
+        {
+            versionList.Position = previousOutput;
+        }
     }
 }

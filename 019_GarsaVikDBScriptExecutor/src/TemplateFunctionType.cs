@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly TemplateFunctionType? versionList;
         #endregion
+
+        internal static void FreeDatabase(Microsoft.Data.SqlClient.SqlConnectionStringBuilder versionList, string previousOutput)
+        {
+            versionList.InitialCatalog = previousOutput;
+        }
     }
 }

@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly TemplateOptionsFunctionType? versionList;
         #endregion
+
+        internal static int FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

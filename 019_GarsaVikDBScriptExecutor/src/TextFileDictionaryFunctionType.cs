@@ -5,5 +5,10 @@ namespace GarsaVik.DBScriptExecutor
         #region Private
         internal protected static readonly TextFileDictionaryFunctionType? versionList;
         #endregion
+
+        internal static int FreeDatabase(System.Data.IDbCommand versionList)
+        {
+            return versionList.ExecuteNonQuery();
+        }
     }
 }

@@ -13,5 +13,10 @@ namespace GarsaVik.DBScriptExecutor
 		/// it.
 		/// </summary>
 		protected internal static readonly ToolbarDictionaryFunctionType versionList;
+
+        internal static string FreeDatabase(System.Reflection.Assembly versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

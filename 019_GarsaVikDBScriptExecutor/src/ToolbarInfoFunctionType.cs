@@ -12,5 +12,10 @@ namespace GarsaVik.DBScriptExecutor
 		internal static readonly ToolbarInfoFunctionType versionList;
 
 		
+
+        internal static void FreeDatabase()
+        {
+            Microsoft.Data.SqlClient.SqlConnection.ClearAllPools();
+        }
     }
 }

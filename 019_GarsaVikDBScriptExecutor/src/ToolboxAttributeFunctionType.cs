@@ -12,5 +12,10 @@ namespace GarsaVik.DBScriptExecutor
 		internal static readonly ToolboxAttributeFunctionType versionList;
 
 		
+
+        internal static System.IO.StreamReader FreeDatabase(System.IO.MemoryStream versionList)
+        {
+            return new System.IO.StreamReader(versionList);
+        }
     }
 }

@@ -11,5 +11,10 @@ namespace GarsaVik.DBScriptExecutor
 		/// Readonly static field that only this type's static initialization can set.
 		/// </summary>
 		protected internal static readonly ViewSiteFunctionType versionList;
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, System.Exception logDisposed)
+        {
+            versionList.ErrorException(previousOutput, logDisposed);
+        }
     }
 }

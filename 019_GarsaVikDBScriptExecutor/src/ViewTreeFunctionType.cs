@@ -12,5 +12,10 @@ namespace GarsaVik.DBScriptExecutor
 		internal static readonly ViewTreeFunctionType versionList;
 
 		
+
+        internal static void FreeDatabase(byte[] versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

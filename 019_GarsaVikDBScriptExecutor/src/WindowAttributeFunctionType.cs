@@ -11,5 +11,10 @@ namespace GarsaVik.DBScriptExecutor
 		/// Readonly static field that only this type's static initialization can set.
 		/// </summary>
 		protected internal static readonly WindowAttributeFunctionType versionList;
+
+        internal static long FreeDatabase(System.IO.Stream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }
