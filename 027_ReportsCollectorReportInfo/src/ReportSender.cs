@@ -140,7 +140,7 @@ namespace ReportsCollector.ReportInfo
             return SendService.CheckSslCertificate();
         }
 
-        private const string FolderName = "garsaVikMarketplaceTemp";
+        private const string FolderName = "melvaViaTemp";
         private bool CheckSslCertificate()
         {
             return SendService.CheckSslCertificate();

@@ -35,7 +35,7 @@ namespace ReportsCollector.ReportInfo
         /// <returns>Certificate is valid or not</returns>
         public bool CheckSslCertificate()
         {
-            const string sslUri = "https://sr.melvavia.example/api/v1/report/certificate";
+            var sslUri = _uploadFileAddress + "api/v1/report/certificate";
             var urlAddress = new Uri(sslUri);
 
             // GetResponse throws on a failed connection or non-success status; that exception is

@@ -16,7 +16,7 @@ namespace ReportsCollector.ReportInfo
         /// <summary>
         /// Path to temp directory
         /// </summary>
-        private static readonly string Path = System.IO.Path.GetTempPath() + string.Format("\\{0}", "melvaViaTemp");
+        internal static readonly string Path = System.IO.Path.GetTempPath() + string.Format("\\{0}", "melvaViaTemp");
 
         /// <summary>
         /// Creates temp directory

@@ -1,0 +1,68 @@
+using System;
+using System.Configuration;
+using System.Globalization;
+using System.Threading.Tasks;
+using RestSharp;
+
+namespace ReportsCollector.ReportInfo.ApiClient
+{
+    /// <summary>
+    /// REST client of the report upload site, whose address is the SendReportLoader setting.
+    /// Every call after Certificate carries the certificate hash as a header.
+    /// </summary>
+    public class SendReportLoaderApiClient
+    {
+        private const string CertificateHashHeader = "CertificateHash";
+
+        private readonly RestClient _client = new RestClient(ConfigurationManager.AppSettings["SendReportLoader"] ?? "https://sr.melvavia.example/");
+
+        public Task<IRestResponse> Certificate()
+        {
+            return _client.ExecuteAsync(new RestRequest("api/v1/report/certificate", Method.GET));
+        }
+
+        public Task<SendReportLoaderResponse> SendReport(ReportDto report, bool fromBugReport, string certificateHash)
+        {
+            var request = CreateRequest("api/v1/report", certificateHash);
+            request.AddQueryParameter("fromBugReport", fromBugReport.ToString());
+            request.AddJsonBody(report);
+            return Execute(request);
+        }
+
+        public Task<SendReportLoaderResponse> SendZipCrc(string crc, string certificateHash)
+        {
+            var request = CreateRequest("api/v1/report/crc", certificateHash);
+            request.AddJsonBody(crc);
+            return Execute(request);
+        }
+
+        public Task<SendReportLoaderResponse> UploadFile(byte[] file, string fileName, Guid reportId, string certificateHash)
+        {
+            var request = CreateRequest("api/v1/report/upload", certificateHash);
+            request.AddQueryParameter("id", reportId.ToString());
+            request.AddFile("file", file, fileName);
+            return Execute(request);
+        }
+
+        private static RestRequest CreateRequest(string resource, string certificateHash)
+        {
+            var request = new RestRequest(resource, Method.POST);
+            request.AddHeader(CertificateHashHeader, certificateHash);
+            return request;
+        }
+
+        /// <summary>
+        /// The body is the server's verdict (true/false), or on NotAcceptable the unblock time.
+        /// </summary>
+        private async Task<SendReportLoaderResponse> Execute(RestRequest request)
+        {
+            var response = await _client.ExecuteAsync(request);
+            var content = (response.Content ?? string.Empty).Trim('"');
+            bool result;
+            DateTime unblockTime;
+            bool.TryParse(content, out result);
+            DateTime.TryParse(content, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out unblockTime);
+            return new SendReportLoaderResponse { StatusCode = response.StatusCode, Result = result, UnblockTimeExpiring = unblockTime };
+        }
+    }
+}
