@@ -28,7 +28,7 @@ namespace GarsaVik.Model.Programming
         {
             this._order = order;
             Name = name;
-            var name1 = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.AddinInfoFunctionType));
+            var name1 = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.StrategyResources));
             if (!string.IsNullOrEmpty(name1))
                 Name = name1;
         }
@@ -55,7 +55,7 @@ namespace GarsaVik.Model.Programming
                 // The raw value is stored first so it remains when no localized form exists;
                 // Postfix follows the same rule.
                 _header = value;
-                var name = ParametersLocalizer.GetLocalizedValue(value, typeof(global::Model.AddinInfoFunctionType));
+                var name = ParametersLocalizer.GetLocalizedValue(value, typeof(global::Model.StrategyResources));
                 if (!string.IsNullOrEmpty(name))
                     _header = name;
             }
@@ -67,7 +67,7 @@ namespace GarsaVik.Model.Programming
             set
             {
                 _postfix = value;
-                var name = ParametersLocalizer.GetLocalizedValue(value, typeof(global::Model.AddinInfoFunctionType));
+                var name = ParametersLocalizer.GetLocalizedValue(value, typeof(global::Model.StrategyResources));
                 if (!string.IsNullOrEmpty(name))
                     _postfix = name;
             }

@@ -41,7 +41,7 @@ namespace GarsaVik.Model.Programming
 		private IChart _chart;
         private ITools _tools;
         private IInstrument _cachedInstrument;
-        private ParametersLocalizer<AddinInfoFunctionType> _localizer;
+        private ParametersLocalizer<StrategyResources> _localizer;
    		#region Constructor
 		/// <summary>
 		/// Конструктор по умолчанию
@@ -53,7 +53,7 @@ namespace GarsaVik.Model.Programming
 		    // domain only while it is alive.
 		    AppDomain.CurrentDomain.UnhandledException += CurrentDomainOnUnhandledException;
 			_series = new SeriesFunctions(this);
-			_localizer = new ParametersLocalizer<AddinInfoFunctionType>();
+			_localizer = new ParametersLocalizer<StrategyResources>();
 		}
 		#endregion
 		#region Properties

@@ -6,6 +6,7 @@ using GarsaVik.Model.Client.Development.ProgramManagement.Trade;
 using GarsaVik.Model.Client.Development.Threading;
 using GarsaVik.Model.Client.MarketData;
 using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Metadata;
 using GarsaVik.Model.Programming.Chart;
 using GarsaVik.Model.Programming.TradeSystems;
 

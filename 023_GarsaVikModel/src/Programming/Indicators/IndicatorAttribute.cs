@@ -34,7 +34,7 @@ namespace GarsaVik.Model.Programming.Indicators
             Name = name;
             // The given name is used as a key for a localized lookup; when no translation is
             // found, the name passed in is kept as it is.
-            string localizedValue = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.AddinInfoFunctionType));
+            string localizedValue = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.StrategyResources));
             if (!string.IsNullOrEmpty(localizedValue))
             {
                 Name = localizedValue;

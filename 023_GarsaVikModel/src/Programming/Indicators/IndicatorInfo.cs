@@ -23,7 +23,7 @@ namespace GarsaVik.Model.Programming.Indicators {
     /// </summary>
     [Intellisense(false)]
     [DebuggerDisplay("{Name}")]
-    public sealed class IndicatorInfo : Marshallable, global::Model.DeploymentTokenFunctionType, IStateful<IndicatorInfoState> {
+    public sealed class IndicatorInfo : Marshallable, global::Model.IIdentifiable, IStateful<IndicatorInfoState> {
         private readonly List<IndicatorLevel> _levels = new List<IndicatorLevel>();
         private IndicatorScale _scales = new IndicatorScale();
         private readonly IdentityList<ParameterSet> _parameterSets = new IdentityList<ParameterSet>(@set => @set.Id);
@@ -162,7 +162,7 @@ namespace GarsaVik.Model.Programming.Indicators {
         /// </summary>
         public bool IsBuiltIn { get { return TypeAssemblyName == GetType().Assembly.FullName; } }
 
-        public global::Model.DeploymentConverterFunctionType<ParameterSet> ParameterSets { get { return _parameterSets; } }
+        public global::Model.IReadOnlyKeyedList<ParameterSet> ParameterSets { get { return _parameterSets; } }
 
         /// <summary>
         /// Adding a set that is already present does nothing, so repeated adds are harmless.
@@ -437,7 +437,7 @@ namespace GarsaVik.Model.Programming.Indicators {
             get { return _name; }
             set {
                 _name = value;
-                string localizedValue = ParametersLocalizer.GetLocalizedValue(value, typeof(global::Model.AddinInfoFunctionType));
+                string localizedValue = ParametersLocalizer.GetLocalizedValue(value, typeof(global::Model.StrategyResources));
                 if (!string.IsNullOrEmpty(localizedValue)) {
                     _name = localizedValue;
                 }

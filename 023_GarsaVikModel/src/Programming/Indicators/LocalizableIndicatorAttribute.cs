@@ -8,9 +8,9 @@ namespace GarsaVik.Model.Programming.Indicators {
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
     public sealed class LocalizableIndicatorAttribute : IndicatorAttribute {
-        public LocalizableIndicatorAttribute(string nameProperty, string descriptionProperty, Type resourcesType) {
-            Name = GetValue(nameProperty, resourcesType);
-            Description = GetValue(descriptionProperty, resourcesType);
+        public LocalizableIndicatorAttribute(string nameKey, string descriptionKey, Type resourcesType) {
+            Name = GetValue(nameKey, resourcesType);
+            Description = GetValue(descriptionKey, resourcesType);
         }
 
         /// <summary>

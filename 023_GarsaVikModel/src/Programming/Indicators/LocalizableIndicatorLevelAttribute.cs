@@ -8,9 +8,9 @@ namespace GarsaVik.Model.Programming.Indicators {
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class LocalizableIndicatorLevelAttribute : IndicatorLevelAttribute {
-        public LocalizableIndicatorLevelAttribute(double value, string nameProperty, Type resourcesType)
-            : base(value) {
-            Name = GetValue(nameProperty, resourcesType);
+        public LocalizableIndicatorLevelAttribute(double level, string nameKey, Type resourceType)
+            : base(level) {
+            Name = GetValue(nameKey, resourceType);
         }
 
         /// <summary>

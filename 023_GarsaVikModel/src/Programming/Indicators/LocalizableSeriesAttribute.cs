@@ -4,8 +4,8 @@ using System.Reflection;
 namespace GarsaVik.Model.Programming.Indicators {
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
     public sealed class LocalizableSeriesAttribute : SeriesAttribute {
-        public LocalizableSeriesAttribute(string nameProperty, Type resourcesType) {
-            Name = GetValue(nameProperty, resourcesType);
+        public LocalizableSeriesAttribute(string nameKey, Type resourcesType) {
+            Name = GetValue(nameKey, resourcesType);
         }
 
         /// <summary>

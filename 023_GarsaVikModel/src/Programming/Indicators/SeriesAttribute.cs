@@ -18,7 +18,7 @@ namespace GarsaVik.Model.Programming.Indicators {
             Name = name;
             // A localized text replaces the given name only when ParametersLocalizer returns a
             // non-empty value.
-            string localizedValue = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.AddinInfoFunctionType));
+            string localizedValue = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.StrategyResources));
             if (!string.IsNullOrEmpty(localizedValue)) {
                 Name = localizedValue;
             }

@@ -16,14 +16,14 @@ namespace GarsaVik.Model.Programming.TradeSystems
         public TradeResult(IPosition position)
         {
             Position = position;
-            Error = ServerErrorCode.None;
+            Error = ServerErrorCode.NoErrors;
         }
 
         [Intellisense(false)]
         public TradeResult(ServerErrorCode code)
         {
             // A failure must carry a real error; None is reserved for the success constructor.
-            if (code == ServerErrorCode.None)
+            if (code == ServerErrorCode.NoErrors)
                 throw new ArgumentException("Error code should contain error");
 
             Error = code;

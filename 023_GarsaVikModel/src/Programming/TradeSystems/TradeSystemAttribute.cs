@@ -17,7 +17,7 @@ namespace GarsaVik.Model.Programming.TradeSystems
             Name = name;
 
             //perform localization for standard name
-            var localizedName = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.AddinInfoFunctionType));
+            var localizedName = ParametersLocalizer.GetLocalizedValue(name, typeof(global::Model.StrategyResources));
             if (!string.IsNullOrEmpty(localizedName))
             {
                 Name = localizedName;

@@ -130,7 +130,7 @@ namespace GarsaVik.Model.Programming.TradeSystems
         }
 
         public ParametersGroups ParametersGroups { get; private set; }
-        public global::Model.IReadOnlyIdentityList<ParameterSet> ParameterSets
+        public global::Model.IReadOnlyKeyedList<ParameterSet> ParameterSets
         {
             get { return _parameterSets; }
         }

@@ -9,10 +9,9 @@ namespace GarsaVik.Model.Client.Development.Threading
 
         public Boolean Queue(Action action)
         {
-            if (_usedFlag == 1)
+            // Checking and taking the flag in one step, so two callers cannot both start an action.
+            if (Interlocked.CompareExchange(ref _usedFlag, 1, 0) == 1)
                 return false;
-
-            Interlocked.Exchange(ref _usedFlag, 1);
 
             ThreadPool.QueueUserWorkItem(state =>
             {

@@ -1,3 +1,4 @@
+using System;
 using GarsaVik.Model.Metadata;
 
 namespace GarsaVik.Model.Programming.Indicators.Standard {

@@ -83,7 +83,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard {
 					int bars = 0;
 					double dTmp = 0.0;
 
-					for (int j = i - Period; j <= i; j++) {
+					for (int j = i - Period + 1; j <= i; j++) {
 						double temp = GetPrice(Bars[j], AppliedPrice);
 						// Non-positive or NaN prices are left out of both the sum and the count.
 						if (temp > 0) {

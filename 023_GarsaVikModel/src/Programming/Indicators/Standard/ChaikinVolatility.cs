@@ -41,7 +41,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard {
             // The range is stored per bar so the averages below can read it back across their
             // window.
             _hlValues[index] = bar.High - bar.Low;
-            double current = Series.Sma(_hlValues, index, EmaPeriod);
+            double current = Series.Ema(_hlValues, index, EmaPeriod);
             // The baseline ends Period bars back, so bars without one plot a flat 100; an average
             // range of 12 against 10 plots 20.
             double previous = Series.Ema(_hlValues, index - Period, EmaPeriod);

@@ -5,8 +5,8 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
     /// <summary>
     /// Williams Percent Range indicator
     /// </summary>
-    [LocalizableIndicatorLevel(0, nameKey: nameof(Client.ResourcesLocalization.IndicatorResources.Indicator_Level_Max), resourcesType: typeof(Client.ResourcesLocalization.IndicatorResources))]
-    [LocalizableIndicatorLevel(-100, nameKey: nameof(Client.ResourcesLocalization.IndicatorResources.Indicator_Level_Min), resourcesType: typeof(Client.ResourcesLocalization.IndicatorResources))]
+    [LocalizableIndicatorLevel(0, nameKey: nameof(Client.ResourcesLocalization.IndicatorResources.Indicator_Level_Max), resourceType: typeof(Client.ResourcesLocalization.IndicatorResources))]
+    [LocalizableIndicatorLevel(-100, nameKey: nameof(Client.ResourcesLocalization.IndicatorResources.Indicator_Level_Min), resourceType: typeof(Client.ResourcesLocalization.IndicatorResources))]
     [LocalizableIndicator(nameKey: nameof(Client.ResourcesLocalization.IndicatorResources.WilliamsPercentRange_Name),
         descriptionKey: nameof(Client.ResourcesLocalization.IndicatorResources.WilliamsPercentRange_Description),
         resourcesType: typeof(Client.ResourcesLocalization.IndicatorResources), LevelsAllowed = true)]

@@ -1,0 +1,12 @@
+namespace GarsaVik.Model.Client.Development.Indicators
+{
+    /// <summary>
+    /// Kind of change made to an indicator or trade system info.
+    /// </summary>
+    public enum InfoUpdateType
+    {
+        Create,
+        Update,
+        Delete
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.Model.Client.Development.ProgramManagement
+{
+    public enum ExecutionMode
+    {
+        BarEnd,
+        Tester,
+        Optimization
+    }
+}

@@ -1,0 +1,18 @@
+namespace GarsaVik.Model.Client.Development.ProgramManagement
+{
+    /// <summary>
+    /// State of an <see cref="IExecutionController"/>; Active is the name trade systems use for
+    /// Started.
+    /// </summary>
+    public enum ExecutionStatus
+    {
+        Idle,
+        Waiting,
+        Started,
+        Paused,
+        Suspended,
+        Stopped,
+
+        Active = Started
+    }
+}

@@ -1,0 +1,7 @@
+namespace GarsaVik.Model.Client.Development.ProgramManagement
+{
+    public interface ILogProvider
+    {
+        void SendLog(string message);
+    }
+}

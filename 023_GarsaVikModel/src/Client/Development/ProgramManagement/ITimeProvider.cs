@@ -1,0 +1,11 @@
+using System;
+
+namespace GarsaVik.Model.Client.Development.ProgramManagement
+{
+    public interface ITimeProvider
+    {
+        DateTime GetClientTime();
+
+        DateTime GetServerTime();
+    }
+}

@@ -1,0 +1,16 @@
+namespace GarsaVik.Model.Client.Trade
+{
+    /// <summary>
+    /// Kind of change reported for a position.
+    /// </summary>
+    public enum ModificationType
+    {
+        Added,
+        AddedFromActive,
+        Partial,
+        PartiallyClose,
+        Close,
+        Closed,
+        DeletedFromActive
+    }
+}

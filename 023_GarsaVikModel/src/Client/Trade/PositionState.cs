@@ -1,0 +1,8 @@
+namespace GarsaVik.Model.Client.Trade
+{
+    public enum PositionState
+    {
+        PartiallyFilled,
+        Closed
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.Model
+{
+    /// <summary>
+    /// An entity that carries metadata.
+    /// </summary>
+    public interface IHaveMetadata
+    {
+    }
+}

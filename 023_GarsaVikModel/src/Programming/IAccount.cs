@@ -1,0 +1,9 @@
+namespace GarsaVik.Model.Programming
+{
+    /// <summary>
+    /// Рабочий торговый счет.
+    /// </summary>
+    public interface IAccount
+    {
+    }
+}
