@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ActionDictionaryClientScope versionList;
+
+        internal static System.Type FreeDatabase(System.RuntimeTypeHandle versionList)
+        {
+            return System.Type.GetTypeFromHandle(versionList);
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ActionInvokerClientScope versionList;
+
+        internal static string FreeDatabase(string versionList, object previousOutput, object logDisposed, object @lock)
+        {
+            return string.Format(versionList, previousOutput, logDisposed, @lock);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ActivatorSetClientScope versionList;
+
+        internal static System.IO.MemoryStream FreeDatabase(int versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

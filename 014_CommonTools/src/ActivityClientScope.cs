@@ -9,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ActivityClientScope versionList;
+
+        internal static byte[] FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList, byte[] previousOutput, int logDisposed, int @lock)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

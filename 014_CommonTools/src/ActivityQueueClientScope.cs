@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ActivityQueueClientScope versionList;
+
+        internal static void FreeDatabase(RestSharp.RestClient versionList, string previousOutput, RestSharp.Deserializers.IDeserializer logDisposed)
+        {
+            versionList.AddHandler(previousOutput, logDisposed);
+        }
     }
 }

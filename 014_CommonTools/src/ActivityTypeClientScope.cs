@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ActivityTypeClientScope versionList;
+
+        internal static string FreeDatabase(System.Tuple<string, string> versionList)
+        {
+            return versionList.Item1;
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly AddinHelperClientScope versionList;
+
+        internal static void FreeDatabase(System.IntPtr versionList)
+        {
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(versionList);
+        }
     }
 }

@@ -6,6 +6,7 @@ namespace Common.Tools
     using System.ServiceModel;
     using System.ServiceModel.Channels;
     using System.ServiceModel.Dispatcher;
+    using System.ServiceModel.Description;
     using GarsaVik.Common.Contracts.Client.Global;
     using GarsaVik.Common.Tools.Session;
     using GarsaVik.Common.Tools.WCF;

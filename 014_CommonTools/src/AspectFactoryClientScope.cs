@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly AspectFactoryClientScope versionList;
+
+        internal static bool FreeDatabase(System.TimeSpan versionList, System.TimeSpan previousOutput)
+        {
+            return versionList > previousOutput;
+        }
     }
 }

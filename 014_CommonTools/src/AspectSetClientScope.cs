@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly AspectSetClientScope versionList;
+
+        internal static System.Array FreeDatabase(System.Type versionList)
+        {
+            return System.Enum.GetValues(versionList);
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly BitmapCollectionClientScope versionList;
+
+        internal static System.Net.WebException FreeDatabase(string versionList)
+        {
+            return new System.Net.WebException(versionList);
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly BitmapResolverClientScope versionList;
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, bool logDisposed)
+        {
+            versionList.Debug(previousOutput, logDisposed);
+        }
     }
 }

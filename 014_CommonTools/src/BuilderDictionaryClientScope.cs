@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly BuilderDictionaryClientScope versionList;
+
+        internal static decimal FreeDatabase(decimal versionList, decimal previousOutput)
+        {
+            return versionList / previousOutput;
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly BuilderSetClientScope versionList;
+
+        internal static System.Security.Cryptography.DESCryptoServiceProvider FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -21,15 +21,15 @@ namespace Common.Tools
 		/// <summary>
 		/// Клиент callback
 		/// </summary>
-		private readonly CallbackLoginClient<TAuthentication> _client;
+		private readonly DomainTreeClientScope<TAuthentication> _client;
 		/// <summary>
 		/// Таймер синхронизации клиента callback
 		/// </summary>
-		private readonly SessionTimer _timer;
+		private readonly ToolboxInfoClientScope _timer;
 
 		private TAuthentication _authentication;
 
-		public CallbackLoginClient<TAuthentication> ProxyLogin
+		public DomainTreeClientScope<TAuthentication> ProxyLogin
 		{
 			get { return _client; }
 		} // ProxyLogin
@@ -46,7 +46,7 @@ namespace Common.Tools
 		{
 			// The timer is created before the argument checks, so it exists even when the
 			// constructor throws on them.
-			_timer = new SessionTimer();
+			_timer = new ToolboxInfoClientScope();
 
 			if( string.IsNullOrEmpty( endpoint ) )
 				throw new ArgumentNullException( StoreConverterClientScope.FreeDatabase(4960) );
@@ -66,30 +66,30 @@ namespace Common.Tools
 
 			// callback
 			var instanceContext = new InstanceContext( callbackInstance );
-			_client = new CallbackLoginClient<TAuthentication>( endpoint, instanceContext, false, loginInfo );
+			_client = new DomainTreeClientScope<TAuthentication>( endpoint, instanceContext, false, loginInfo );
 
 			// дополнительное поведение операций
 			if( operationBehavior != null )
 			{
 				// Inserting at position 1 requires each operation to already have at least one
 				// behavior, or Insert throws.
-				foreach( var operation in _client.Proxy.Endpoint.Contract.Operations )
+				foreach( var operation in _client.ShowPane.Endpoint.Contract.Operations )
 					operation.Behaviors.Insert( 1, operationBehavior );
 			} // if
 
 			// логин
-			_authentication = _client.Login();
+			_authentication = _client.ResolveAddin();
 			// Login must happen before StartSession and the first callback, which all receive the
 			// new authentication.
-			_client.StartSession( _authentication );
+			_client.SearchStream( _authentication );
 
 			_prevActionOnClientError( _authentication );
 
 			// таймер поддержки сессии
-			_timer.Elapsed += Timer_Elapsed;
+			_timer.@lock += Timer_Elapsed;
 			// The timer starts only after a successful login, so Timer_Elapsed always has an
 			// authentication to pass.
-			_timer.Start( DefaultTimerInterval );
+			_timer.ConnectBookmark( DefaultTimerInterval );
 			Log.Trace( StoreConverterClientScope.FreeDatabase(5090), typeof( TAuthentication ) );
 		} // ctor
 
@@ -97,9 +97,9 @@ namespace Common.Tools
 		{
 			// Stopping the timer first keeps a keep-alive from running against a session being
 			// logged out.
-			_timer.Stop();
+			_timer.ShowPane();
 			_reset( _authentication );
-			_client.Logout( _authentication );
+			_client.ShowResource( _authentication );
 			Log.Trace( StoreConverterClientScope.FreeDatabase(4695), typeof( TAuthentication ) );
 		} // Dispose
 
@@ -113,10 +113,10 @@ namespace Common.Tools
 			}
 			catch( CommunicationException ex )
 			{
-				LogHelper.LogException( ex, Log, string.Format( StoreConverterClientScope.FreeDatabase(4861), ex.Message ) );
+				DeploymentTableClientScope.ShowPane( ex, Log, string.Format( StoreConverterClientScope.FreeDatabase(4861), ex.Message ) );
 				// Only communication failures cause a fresh login; any other exception from the
 				// sync action escapes the timer handler.
-				_authentication = _client.Login();
+				_authentication = _client.ResolveAddin();
 			}
 		} // Timer_Elapsed
 

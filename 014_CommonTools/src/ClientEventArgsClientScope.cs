@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ClientEventArgsClientScope versionList;
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput)
+        {
+            versionList.Trace(previousOutput);
+        }
     }
 }

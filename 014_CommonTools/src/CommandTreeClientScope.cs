@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly CommandTreeClientScope versionList;
+
+        internal static System.IO.MemoryStream FreeDatabase(byte[] versionList)
+        {
+            return new System.IO.MemoryStream(versionList);
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ComponentTreeClientScope versionList;
+
+        internal static int FreeDatabase(GarsaVik.Common.Infrastructure.Interfaces.History.BarPeriod versionList, GarsaVik.Common.Infrastructure.Interfaces.History.BarPeriod previousOutput)
+        {
+            return versionList.CompareTo(previousOutput);
+        }
     }
 }

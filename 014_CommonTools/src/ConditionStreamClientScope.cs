@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ConditionStreamClientScope versionList;
+
+        internal static void FreeDatabase(object versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -9,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ConfigEventArgsClientScope versionList;
+
+        internal static double FreeDatabase(GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo versionList)
+        {
+            return versionList.Price;
+        }
     }
 }

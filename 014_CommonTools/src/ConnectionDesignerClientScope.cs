@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ConnectionDesignerClientScope versionList;
+
+        internal static RestSharp.RestClient FreeDatabase(string versionList)
+        {
+            return new RestSharp.RestClient(versionList);
+        }
     }
 }

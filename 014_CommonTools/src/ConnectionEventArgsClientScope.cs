@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ConnectionEventArgsClientScope versionList;
+
+        internal static long FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.ITradeAccount versionList)
+        {
+            return versionList.Leverage;
+        }
     }
 }

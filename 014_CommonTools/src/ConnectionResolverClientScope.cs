@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ConnectionResolverClientScope versionList;
+
+        internal static bool FreeDatabase(System.Guid versionList, System.Guid previousOutput)
+        {
+            return versionList == previousOutput;
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ContextStackClientScope versionList;
+
+        internal static int FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.ITradeCondition versionList)
+        {
+            return versionList.MaxOrders;
+        }
     }
 }

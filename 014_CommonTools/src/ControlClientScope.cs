@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly ControlClientScope versionList;
+
+        internal static decimal FreeDatabase(System.Func<decimal> versionList)
+        {
+            return versionList();
+        }
     }
 }

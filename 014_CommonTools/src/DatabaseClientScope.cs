@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DatabaseClientScope versionList;
+
+        internal static int FreeDatabase(System.IO.Stream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

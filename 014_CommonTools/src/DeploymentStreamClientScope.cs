@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DeploymentStreamClientScope versionList;
+
+        internal static bool FreeDatabase(object versionList, object previousOutput)
+        {
+            return object.Equals(versionList, previousOutput);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DeviceListClientScope versionList;
+
+        internal static double FreeDatabase(double versionList, double previousOutput)
+        {
+            return System.Math.Max(versionList, previousOutput);
+        }
     }
 }

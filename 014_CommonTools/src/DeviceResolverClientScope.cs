@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DeviceResolverClientScope versionList;
+
+        internal static decimal FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.IPosition versionList)
+        {
+            return versionList.Price;
+        }
     }
 }

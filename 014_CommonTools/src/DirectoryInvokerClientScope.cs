@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DirectoryInvokerClientScope versionList;
+
+        internal static void FreeDatabase(System.Timers.Timer versionList)
+        {
+            versionList.Start();
+        }
     }
 }

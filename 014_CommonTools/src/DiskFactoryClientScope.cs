@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DiskFactoryClientScope versionList;
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, System.Exception logDisposed)
+        {
+            versionList.ErrorException(previousOutput, logDisposed);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DiskLoaderClientScope versionList;
+
+        internal static string FreeDatabase(System.Reflection.Assembly versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

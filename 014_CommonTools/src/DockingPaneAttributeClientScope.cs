@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DockingPaneAttributeClientScope versionList;
+
+        internal static void FreeDatabase(System.AppDomain versionList, System.ResolveEventHandler previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -1,4 +1,3 @@
-using GarsaVik.Common.Infrastructure.Interfaces.Editor;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -10,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DockingPaneDesignerClientScope versionList;
+
+        internal static string FreeDatabase(string versionList, object previousOutput)
+        {
+            return string.Format(versionList, previousOutput);
+        }
     }
 }

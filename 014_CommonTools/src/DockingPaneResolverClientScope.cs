@@ -9,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DockingPaneResolverClientScope versionList;
+
+        internal static System.DateTime FreeDatabase()
+        {
+            return System.DateTime.Now;
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DockingPaneServiceClientScope versionList;
+
+        internal static System.Reflection.Assembly FreeDatabase(byte[] versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

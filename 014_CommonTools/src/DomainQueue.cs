@@ -1,6 +1,8 @@
 using System;
 using GarsaVik.Common.Contracts.Client.Errors;
 using GarsaVik.Common.Contracts.Client.Global;
+using GarsaVik.Common.Contracts.Client.Global.Trade;
+using GarsaVik.Common.Contracts.Client.Resources;
 using GarsaVik.Common.Tools.Exceptions;
 
 namespace Common.Tools
@@ -9,7 +11,7 @@ namespace Common.Tools
 	{
 		public static string GetErrorText<TError>( TError error )
 		{
-			return EnumDescriptions.GetText( ErrorCodes.GetCode( (object)error ) );
+			return ErrorCodes.GetCode( (object)error ).GetDescription();
 		}
 
 		/// <summary>
@@ -40,10 +42,10 @@ namespace Common.Tools
 		/// The locked-account text is formatted with the login and the account ID as arguments 0
 		/// and 1.
 		/// </summary>
-		public static ExceptionWithDetail<SecurityError> AccountIsLocked( IEditable account )
+		public static ExceptionWithDetail<SecurityError> AccountIsLocked( IAccount account )
 		{
-			var error = new SecurityError( string.Format( EnumDescriptions.GetText( SecurityErrorCode.AccountIsLocked ), account.Login.ToString(), account.ID ) );
-			return new ExceptionWithDetail<SecurityError>( error, error.Text, null );
+			var error = new SecurityError( string.Format( SecurityErrorCode.AccountIsLocked.GetDescription(), account.Number.ToString(), account.ID ) );
+			return new ExceptionWithDetail<SecurityError>( error, error.Reason, null );
 		}
 
 		#endregion
@@ -66,8 +68,8 @@ namespace Common.Tools
 
 		public static Exception ExceptionByGuid<TEntity, TKey>( TKey entityID )
 		{
-			var error = new EntityNotFound<TKey>( typeof( TEntity ), entityID, EnumDescriptions.GetText( SecurityErrorCode.EntityNotFound ) );
-			return new ExceptionWithDetail<EntityNotFound<TKey>>( error, error.Text, null );
+			var error = new EntityNotFound<TKey>( typeof( TEntity ), entityID, SecurityErrorCode.NotFound.GetDescription() );
+			return new ExceptionWithDetail<EntityNotFound<TKey>>( error, error.ToString(), null );
 		} // ExceptionByGuid
 
 		public static TEntity GetEntity<TEntity>( Func<Guid, TEntity> getEntity, Guid entityID )

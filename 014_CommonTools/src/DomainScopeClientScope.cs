@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DomainScopeClientScope versionList;
+
+        internal static int FreeDatabase(ref System.DateTime versionList)
+        {
+            return versionList.Minute;
+        }
     }
 }

@@ -194,7 +194,7 @@ namespace Common.Tools
 
                 _logger.Debug("Session ID Issue, wait 1 ms and reconnect.");
 
-                DatabaseAttributeClientScope.SplitAddin.ShowPane(ex.NewSessionID, LoginTokenInfo);
+                DatabaseAttributeClientScope.SplitAddin.Login(ex.NewSessionID, LoginTokenInfo);
                 return Duplex<TResult>(f, retryTimes + 1);
             }
             catch (EndpointNotFoundException ex) {

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DriveAttributeClientScope versionList;
+
+        internal static int FreeDatabase(string versionList, string previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

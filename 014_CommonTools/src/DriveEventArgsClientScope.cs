@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DriveEventArgsClientScope versionList;
+
+        internal static double FreeDatabase(double versionList, double previousOutput)
+        {
+            return System.Math.Min(versionList, previousOutput);
+        }
     }
 }

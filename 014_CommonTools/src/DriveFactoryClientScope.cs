@@ -1,4 +1,3 @@
-using GarsaVik.Common.Infrastructure.Interfaces.Application;
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
 
@@ -10,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly DriveFactoryClientScope versionList;
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, int logDisposed)
+        {
+            versionList.Debug(previousOutput, logDisposed);
+        }
     }
 }

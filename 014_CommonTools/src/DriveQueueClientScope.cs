@@ -9,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly DriveQueueClientScope versionList;
+
+        internal static System.Timers.Timer FreeDatabase(double versionList)
+        {
+            return new System.Timers.Timer(versionList);
+        }
     }
 }

@@ -1,7 +1,5 @@
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
-using GarsaVik.Common.Infrastructure.Interfaces.Association;
-using GarsaVik.Common.Infrastructure.Interfaces.Editor;
 
 namespace Common.Tools
 {

@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly FileServiceClientScope versionList;
+
+        internal static decimal FreeDatabase(decimal versionList, decimal previousOutput)
+        {
+            return System.Math.Max(versionList, previousOutput);
+        }
     }
 }

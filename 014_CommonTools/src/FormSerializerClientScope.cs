@@ -11,5 +11,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly FormSerializerClientScope versionList;
+
+        internal static bool FreeDatabase(object versionList, object previousOutput)
+        {
+            return object.ReferenceEquals(versionList, previousOutput);
+        }
     }
 }

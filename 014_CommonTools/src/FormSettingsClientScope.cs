@@ -9,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly FormSettingsClientScope versionList;
+
+        internal static bool FreeDatabase(string versionList, string previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -10,5 +10,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly FormSiteClientScope versionList;
+
+        internal static string FreeDatabase(string versionList, char previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

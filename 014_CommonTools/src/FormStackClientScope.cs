@@ -9,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly FormStackClientScope versionList;
+
+        internal static RestSharp.IRestRequest FreeDatabase(RestSharp.RestRequest versionList, string previousOutput, string logDisposed)
+        {
+            return versionList.AddHeader(previousOutput, logDisposed);
+        }
     }
 }

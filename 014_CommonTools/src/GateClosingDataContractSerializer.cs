@@ -187,12 +187,12 @@ namespace Common.Tools
 
         private static void WriteTick(TickInfoDTO graph, BinaryWriter bw)
         {
-            bw.Write(graph.Instrument.ToByteArray());
-            bw.Write( (int)graph.PriceType );
-            bw.Write(graph.TimeUtc.Ticks);
-            bw.Write(graph.Bid);
-            bw.Write(graph.Ask);
-            bw.Write(graph.ServerTime);
+            bw.Write(graph.InstrumentID.ToByteArray());
+            bw.Write( (int)graph.TickType );
+            bw.Write(graph.Time.Ticks);
+            bw.Write(graph.Price);
+            bw.Write(graph.Volume);
+            bw.Write(graph.Sequence);
         }
 
         private static string SerializeTickCollection(ICollection<TickInfoDTO> collection)

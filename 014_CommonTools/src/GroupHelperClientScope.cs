@@ -8,5 +8,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly GroupHelperClientScope versionList;
+
+        internal static decimal FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.ITradeCondition versionList)
+        {
+            return versionList.Comission;
+        }
     }
 }

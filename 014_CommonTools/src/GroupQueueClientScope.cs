@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly GroupQueueClientScope versionList;
+
+        internal static System.ServiceModel.OperationContext FreeDatabase()
+        {
+            return System.ServiceModel.OperationContext.Current;
+        }
     }
 }

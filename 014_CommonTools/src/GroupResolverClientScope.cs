@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly GroupResolverClientScope versionList;
+
+        internal static void FreeDatabase(GarsaVik.Common.Contracts.Client.DTO.OrderTotalDTO versionList, decimal? previousOutput)
+        {
+            versionList.Profit = previousOutput;
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly IconContextClientScope versionList;
+
+        internal static System.DateTime FreeDatabase(ref System.DateTime versionList, double previousOutput)
+        {
+            return versionList.AddMinutes(previousOutput);
+        }
     }
 }

@@ -94,7 +94,7 @@ namespace Common.Tools
                 case BarPeriod.H:
                     double hours = LineClientScope.FreeDatabase(DriveClientScope.FreeDatabase(ref elapsed)) / settings.PeriodCount * settings.PeriodCount;
                     var hourStart = settings.StartTime;
-                    DateTime hourBar = IconContextClientScope.FreeDatabase(ref hourStart, hours);
+                    DateTime hourBar = hourStart.AddHours(hours);
                     return new DateTime(CommandOptionsClientScope.FreeDatabase(ref hourBar), ReferenceManagerClientScope.FreeDatabase(ref hourBar), FunctionStackClientScope.FreeDatabase(ref hourBar), NodeConverterClientScope.FreeDatabase(ref hourBar), DomainScopeClientScope.FreeDatabase(ref hourBar), 0);
                 case BarPeriod.D:
                     double days = LineClientScope.FreeDatabase(SolutionContextClientScope.FreeDatabase(ref elapsed)) / settings.PeriodCount * settings.PeriodCount;

@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         protected internal static readonly IconTableClientScope versionList;
+
+        internal static char FreeDatabase(string versionList, int previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

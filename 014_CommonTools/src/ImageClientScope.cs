@@ -11,5 +11,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ImageClientScope versionList;
+
+        internal static System.Tuple<string, string> FreeDatabase(string versionList, string previousOutput)
+        {
+            return System.Tuple.Create(versionList, previousOutput);
+        }
     }
 }

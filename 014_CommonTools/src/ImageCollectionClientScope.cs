@@ -6,5 +6,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ImageCollectionClientScope versionList;
+
+        internal static System.Globalization.CultureInfo FreeDatabase()
+        {
+            return System.Globalization.CultureInfo.InvariantCulture;
+        }
     }
 }

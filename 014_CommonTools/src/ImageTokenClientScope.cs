@@ -9,5 +9,10 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly ImageTokenClientScope versionList;
+
+        internal static object FreeDatabase(System.Type versionList, string previousOutput)
+        {
+            return System.Enum.Parse(versionList, previousOutput);
+        }
     }
 }

@@ -6,5 +6,15 @@ namespace Common.Tools
         /// Nothing assigns this readonly field, so it always reads null.
         /// </summary>
         internal static readonly LineClientScope versionList;
+
+        internal static int FreeDatabase(double versionList)
+        {
+            return (int)versionList;
+        }
+
+        internal static void DirectoryProject()
+        {
+            StreamManagerClientScope.FreeDatabase();
+        }
     }
 }

@@ -9,5 +9,10 @@ namespace Common.Tools
     internal sealed class LineLoaderClientScope
     {
         internal static readonly LineLoaderClientScope versionList = new LineLoaderClientScope();
+
+        internal static bool FreeDatabase(ref System.Guid versionList, System.Guid previousOutput)
+        {
+            return versionList.Equals(previousOutput);
+        }
     }
 }

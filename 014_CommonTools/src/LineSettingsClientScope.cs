@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly LineSettingsClientScope versionList = new LineSettingsClientScope();
+
+        internal static long FreeDatabase(System.IO.Stream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

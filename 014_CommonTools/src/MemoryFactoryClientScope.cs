@@ -1,7 +1,5 @@
 namespace Common.Tools
 {
-    using Common.Infrastructure.Interfaces;
-
     /// <summary>
     /// Readonly static instance created once at type initialization and shared by all callers.
     /// </summary>
@@ -10,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly MemoryFactoryClientScope versionList = new MemoryFactoryClientScope();
+
+        internal static void FreeDatabase(System.EventHandler<System.EventArgs> versionList, object previousOutput, System.EventArgs logDisposed)
+        {
+            versionList.Invoke(previousOutput, logDisposed);
+        }
     }
 }

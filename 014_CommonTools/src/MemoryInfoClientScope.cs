@@ -1,7 +1,5 @@
 namespace Common.Tools
 {
-    using Common.Infrastructure.Interfaces;
-
     /// <summary>
     /// Mutable static field that starts null; any code in the assembly may assign it.
     /// </summary>

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly MemoryManagerClientScope versionList = new MemoryManagerClientScope();
+
+        internal static string FreeDatabase(System.ResolveEventArgs versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

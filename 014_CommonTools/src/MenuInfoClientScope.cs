@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly MenuInfoClientScope versionList = new MenuInfoClientScope();
+
+        internal static System.Threading.Thread FreeDatabase()
+        {
+            return System.Threading.Thread.CurrentThread;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly MenuInvokerClientScope versionList = new MenuInvokerClientScope();
+
+        internal static object FreeDatabase(System.Runtime.Serialization.Json.DataContractJsonSerializer versionList, System.IO.Stream previousOutput)
+        {
+            return versionList.ReadObject(previousOutput);
+        }
     }
 }

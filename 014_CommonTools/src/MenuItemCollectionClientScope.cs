@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly MenuItemCollectionClientScope versionList = new MenuItemCollectionClientScope();
+
+        internal static System.Guid FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.ITradeAccount versionList)
+        {
+            return versionList.CurrencyID;
+        }
     }
 }

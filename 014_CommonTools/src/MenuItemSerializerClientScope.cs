@@ -2,7 +2,6 @@ namespace Common.Tools
 {
     using System.Xml.Serialization;
 
-    using Common.Infrastructure.Interfaces;
 
     /// <summary>
     /// Single shared instance, created at type initialization; the field is readonly and never
@@ -13,5 +12,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly MenuItemSerializerClientScope versionList = new MenuItemSerializerClientScope();
+
+        internal static double FreeDatabase(ref System.TimeSpan versionList)
+        {
+            return versionList.TotalMilliseconds;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly MenuOptionsClientScope versionList = new MenuOptionsClientScope();
+
+        internal static decimal FreeDatabase(decimal versionList)
+        {
+            return System.Math.Abs(versionList);
+        }
     }
 }

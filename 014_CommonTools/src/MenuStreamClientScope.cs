@@ -1,7 +1,5 @@
 namespace Common.Tools
 {
-    using GarsaVik.Common.Contracts.Client.Global.Serialization;
-
     /// <summary>
     /// Readonly static instance created once at type initialization and shared by all callers.
     /// </summary>
@@ -9,5 +7,10 @@ namespace Common.Tools
     {
         // FIELDS //
         internal static readonly MenuStreamClientScope versionList = new MenuStreamClientScope();
+
+        internal static int FreeDatabase(ref System.DateTime versionList, System.DateTime previousOutput)
+        {
+            return versionList.CompareTo(previousOutput);
+        }
     }
 }

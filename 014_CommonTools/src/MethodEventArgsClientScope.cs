@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly MethodEventArgsClientScope versionList = new MethodEventArgsClientScope();
+
+        internal static decimal FreeDatabase(ref decimal? versionList)
+        {
+            return versionList.Value;
+        }
     }
 }

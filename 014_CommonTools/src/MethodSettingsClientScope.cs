@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly MethodSettingsClientScope versionList = new MethodSettingsClientScope();
+
+        internal static int FreeDatabase(GarsaVik.Common.Infrastructure.Interfaces.History.BarPeriod versionList)
+        {
+            return versionList.GetHashCode();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly MethodSiteClientScope versionList = new MethodSiteClientScope();
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, double logDisposed)
+        {
+            versionList.Debug(previousOutput, logDisposed);
+        }
     }
 }

@@ -7,5 +7,10 @@ namespace Common.Tools
     {
         // FIELDS //
         internal static readonly MethodStreamClientScope versionList = new MethodStreamClientScope();
+
+        internal static void FreeDatabase(object versionList)
+        {
+            System.GC.SuppressFinalize(versionList);
+        }
     }
 }

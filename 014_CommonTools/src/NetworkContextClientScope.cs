@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly NetworkContextClientScope versionList = new NetworkContextClientScope();
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, bool logDisposed)
+        {
+            versionList.Debug(previousOutput, logDisposed);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly NetworkOptionsClientScope versionList = new NetworkOptionsClientScope();
+
+        internal static void FreeDatabase(GarsaVik.Common.Contracts.Client.DTO.OrderTotalDTO versionList, decimal previousOutput)
+        {
+            versionList.Swap = previousOutput;
+        }
     }
 }

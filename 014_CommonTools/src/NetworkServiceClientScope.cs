@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly NetworkServiceClientScope versionList = new NetworkServiceClientScope();
+
+        internal static GarsaVik.Common.Contracts.Client.DTO.OrderTotalDTO FreeDatabase()
+        {
+            return new GarsaVik.Common.Contracts.Client.DTO.OrderTotalDTO();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly NodeConverterClientScope versionList = new NodeConverterClientScope();
+
+        internal static int FreeDatabase(ref System.DateTime versionList)
+        {
+            return versionList.Hour;
+        }
     }
 }

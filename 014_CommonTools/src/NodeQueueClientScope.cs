@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly NodeQueueClientScope versionList = new NodeQueueClientScope();
+
+        internal static System.DateTime FreeDatabase(ref System.DateTime versionList, double previousOutput)
+        {
+            return versionList.AddDays(previousOutput);
+        }
     }
 }

@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly NodeStackClientScope versionList = new NodeStackClientScope();
+
+        internal static bool FreeDatabase(decimal versionList, decimal previousOutput)
+        {
+            return versionList > previousOutput;
+        }
     }
 }

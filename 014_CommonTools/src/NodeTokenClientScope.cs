@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly NodeTokenClientScope versionList = new NodeTokenClientScope();
+
+        internal static RestSharp.RestRequest FreeDatabase(string versionList)
+        {
+            return new RestSharp.RestRequest(versionList);
+        }
     }
 }

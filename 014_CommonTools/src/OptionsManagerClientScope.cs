@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly OptionsManagerClientScope versionList = new OptionsManagerClientScope();
+
+        internal static void FreeDatabase(RestSharp.RestRequest versionList, RestSharp.Method previousOutput)
+        {
+            versionList.Method = previousOutput;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly OptionsOptionsClientScope versionList = new OptionsOptionsClientScope();
+
+        internal static System.ArgumentNullException FreeDatabase(string versionList)
+        {
+            return new System.ArgumentNullException(versionList);
+        }
     }
 }

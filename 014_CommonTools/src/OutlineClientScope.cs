@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly OutlineClientScope versionList = new OutlineClientScope();
+
+        internal static System.Reflection.Assembly FreeDatabase(string versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly OutlineCollectionClientScope versionList = new OutlineCollectionClientScope();
+
+        internal static int FreeDatabase(ref System.DateTime versionList)
+        {
+            return versionList.Hour;
+        }
     }
 }

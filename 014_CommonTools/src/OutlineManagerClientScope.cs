@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly OutlineManagerClientScope versionList = new OutlineManagerClientScope();
+
+        internal static System.AppDomain FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly OutlineSetClientScope versionList = new OutlineSetClientScope();
+
+        internal static decimal FreeDatabase(decimal versionList, int previousOutput)
+        {
+            return System.Math.Round(versionList, previousOutput);
+        }
     }
 }

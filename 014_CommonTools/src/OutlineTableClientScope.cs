@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly OutlineTableClientScope versionList = new OutlineTableClientScope();
+
+        internal static void FreeDatabase(System.IO.Stream versionList, long previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

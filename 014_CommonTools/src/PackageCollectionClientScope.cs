@@ -9,5 +9,9 @@ namespace Common.Tools
 
         protected internal static readonly PackageCollectionClientScope versionList = new PackageCollectionClientScope();
 
+        internal static int FreeDatabase(System.IO.Stream versionList, byte[] previousOutput, int logDisposed, int @lock)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

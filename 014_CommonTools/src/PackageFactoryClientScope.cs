@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly PackageFactoryClientScope versionList = new PackageFactoryClientScope();
+
+        internal static object FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

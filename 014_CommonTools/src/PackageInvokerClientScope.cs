@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PackageInvokerClientScope versionList = new PackageInvokerClientScope();
+
+        internal static RestSharp.IRestResponse FreeDatabase(RestSharp.RestClient versionList, RestSharp.RestRequest previousOutput)
+        {
+            return versionList.Execute(previousOutput);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly PackageLayoutClientScope versionList = new PackageLayoutClientScope();
+
+        internal static decimal FreeDatabase(System.Collections.Generic.IEnumerable<decimal> versionList)
+        {
+            return System.Linq.Enumerable.Sum(versionList);
+        }
     }
 }

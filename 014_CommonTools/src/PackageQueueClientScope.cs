@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly PackageQueueClientScope versionList = new PackageQueueClientScope();
+
+        internal static string FreeDatabase(ref int versionList, System.IFormatProvider previousOutput)
+        {
+            return versionList.ToString(previousOutput);
+        }
     }
 }

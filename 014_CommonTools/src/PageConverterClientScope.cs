@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PageConverterClientScope versionList = new PageConverterClientScope();
+
+        internal static long FreeDatabase(System.IO.Stream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PageTableClientScope versionList = new PageTableClientScope();
+
+        internal static System.Guid FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.IPosition versionList)
+        {
+            return versionList.InstrumentID;
+        }
     }
 }

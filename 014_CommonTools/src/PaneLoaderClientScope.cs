@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly PaneLoaderClientScope versionList = new PaneLoaderClientScope();
+
+        internal static bool FreeDatabase(System.Guid versionList, System.Guid previousOutput)
+        {
+            return versionList != previousOutput;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PaneStreamClientScope versionList = new PaneStreamClientScope();
+
+        internal static void FreeDatabase(System.Security.Cryptography.SymmetricAlgorithm versionList, byte[] previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly PartitionOptionsClientScope versionList = new PartitionOptionsClientScope();
+
+        internal static decimal FreeDatabase(long versionList)
+        {
+            return (decimal)versionList;
+        }
     }
 }

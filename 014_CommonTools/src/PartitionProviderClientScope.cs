@@ -1,7 +1,5 @@
 namespace Common.Tools
 {
-    using Common.Infrastructure.Interfaces;
-
     using GarsaVik.Common.Contracts.Client.Configuration;
 
     /// <summary>

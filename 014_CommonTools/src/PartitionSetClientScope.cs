@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PartitionSetClientScope versionList = new PartitionSetClientScope();
+
+        internal static System.Collections.Generic.SynchronizedCollection<System.ServiceModel.Dispatcher.IClientMessageInspector> FreeDatabase(System.ServiceModel.Dispatcher.ClientRuntime versionList)
+        {
+            return versionList.MessageInspectors;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PartitionTreeClientScope versionList = new PartitionTreeClientScope();
+
+        internal static System.Collections.Generic.IEnumerable<GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo> FreeDatabase(System.Collections.Generic.IList<GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo> versionList)
+        {
+            return System.Linq.Enumerable.AsEnumerable(versionList);
+        }
     }
 }

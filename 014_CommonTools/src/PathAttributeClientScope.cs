@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PathAttributeClientScope versionList = new PathAttributeClientScope();
+
+        internal static System.Guid FreeDatabase(GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo versionList)
+        {
+            return versionList.InstrumentID;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PathDesignerClientScope versionList = new PathDesignerClientScope();
+
+        internal static void FreeDatabase(System.Timers.Timer versionList)
+        {
+            versionList.Dispose();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PathFactoryClientScope versionList = new PathFactoryClientScope();
+
+        internal static void FreeDatabase(System.ServiceModel.ICommunicationObject versionList)
+        {
+            versionList.Abort();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PcitureScopeClientScope versionList = new PcitureScopeClientScope();
+
+        internal static System.ServiceModel.Dispatcher.DispatchRuntime FreeDatabase(System.ServiceModel.Dispatcher.EndpointDispatcher versionList)
+        {
+            return versionList.DispatchRuntime;
+        }
     }
 }

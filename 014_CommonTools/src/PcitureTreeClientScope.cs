@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly PcitureTreeClientScope versionList = new PcitureTreeClientScope();
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput)
+        {
+            versionList.Info(previousOutput);
+        }
     }
 }

@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly ProcessClientScope versionList = new ProcessClientScope();
+
+        internal static bool FreeDatabase(ref decimal? versionList)
+        {
+            return versionList.HasValue;
+        }
     }
 }

@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly ProjectSetClientScope versionList = new ProjectSetClientScope();
+
+        internal static decimal FreeDatabase(decimal versionList, decimal previousOutput)
+        {
+            return versionList + previousOutput;
+        }
     }
 }

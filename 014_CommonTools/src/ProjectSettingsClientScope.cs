@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly ProjectSettingsClientScope versionList = new ProjectSettingsClientScope();
+
+        internal static decimal FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.IPosition versionList)
+        {
+            return versionList.OverNight;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly QueueContextClientScope versionList = new QueueContextClientScope();
+
+        internal static System.Delegate FreeDatabase(System.Delegate versionList, System.Delegate previousOutput)
+        {
+            return System.Delegate.Remove(versionList, previousOutput);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly QueueEditorClientScope versionList = new QueueEditorClientScope();
+
+        internal static System.Delegate FreeDatabase(System.Delegate versionList, System.Delegate previousOutput)
+        {
+            return System.Delegate.Combine(versionList, previousOutput);
+        }
     }
 }

@@ -12,5 +12,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly QueueTypeClientScope versionList = new QueueTypeClientScope();
+
+        internal static System.Collections.Generic.IEnumerable<GarsaVik.Common.Contracts.Client.Global.Trade.IPosition> FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.ITradeAccount versionList)
+        {
+            return versionList.ActivePositions;
+        }
     }
 }

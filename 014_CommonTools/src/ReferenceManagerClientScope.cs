@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly ReferenceManagerClientScope versionList = new ReferenceManagerClientScope();
+
+        internal static int FreeDatabase(ref System.DateTime versionList)
+        {
+            return versionList.Month;
+        }
     }
 }

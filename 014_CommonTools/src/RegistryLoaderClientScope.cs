@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly RegistryLoaderClientScope versionList = new RegistryLoaderClientScope();
+
+        internal static System.ServiceModel.CommunicationState FreeDatabase(System.ServiceModel.ICommunicationObject versionList)
+        {
+            return versionList.State;
+        }
     }
 }

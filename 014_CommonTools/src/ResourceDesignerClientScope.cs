@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly ResourceDesignerClientScope versionList = new ResourceDesignerClientScope();
+
+        internal static int FreeDatabase(string versionList, char previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

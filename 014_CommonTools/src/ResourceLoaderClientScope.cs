@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly ResourceLoaderClientScope versionList = new ResourceLoaderClientScope();
+
+        internal static string FreeDatabase(System.ServiceModel.Web.WebInvokeAttribute versionList)
+        {
+            return versionList.Method;
+        }
     }
 }

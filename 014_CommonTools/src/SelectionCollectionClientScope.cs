@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly SelectionCollectionClientScope versionList = new SelectionCollectionClientScope();
+
+        internal static System.Security.Cryptography.ICryptoTransform FreeDatabase(System.Security.Cryptography.SymmetricAlgorithm versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

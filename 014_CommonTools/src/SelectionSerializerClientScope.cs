@@ -12,5 +12,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly SelectionSerializerClientScope versionList = new SelectionSerializerClientScope();
+
+        internal static string FreeDatabase(System.ServiceModel.Web.WebInvokeAttribute versionList)
+        {
+            return versionList.UriTemplate;
+        }
     }
 }

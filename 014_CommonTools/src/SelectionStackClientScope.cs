@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly SelectionStackClientScope versionList = new SelectionStackClientScope();
+
+        internal static decimal FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.ITradeCondition versionList)
+        {
+            return versionList.ShortPositionSwap;
+        }
     }
 }

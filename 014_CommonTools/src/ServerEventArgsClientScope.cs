@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly ServerEventArgsClientScope versionList = new ServerEventArgsClientScope();
+
+        internal static decimal FreeDatabase(decimal versionList)
+        {
+            return -versionList;
+        }
     }
 }

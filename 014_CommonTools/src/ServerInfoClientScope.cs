@@ -9,5 +9,9 @@ namespace Common.Tools
 
         internal static readonly ServerInfoClientScope versionList = new ServerInfoClientScope();
 
+        internal static void FreeDatabase(object versionList)
+        {
+            System.Threading.Monitor.Exit(versionList);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly ServerResolverClientScope versionList = new ServerResolverClientScope();
+
+        internal static string FreeDatabase(System.Tuple<string, string> versionList)
+        {
+            return versionList.Item2;
+        }
     }
 }

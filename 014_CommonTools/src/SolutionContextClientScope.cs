@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly SolutionContextClientScope versionList = new SolutionContextClientScope();
+
+        internal static double FreeDatabase(ref System.TimeSpan versionList)
+        {
+            return versionList.TotalDays;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly SolutionEditorClientScope versionList = new SolutionEditorClientScope();
+
+        internal static void FreeDatabase(NLog.Logger versionList, string previousOutput)
+        {
+            versionList.Debug(previousOutput);
+        }
     }
 }

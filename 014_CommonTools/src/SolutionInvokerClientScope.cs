@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly SolutionInvokerClientScope versionList = new SolutionInvokerClientScope();
+
+        internal static System.Guid FreeDatabase(System.Linq.IGrouping<System.Guid, GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo> versionList)
+        {
+            return versionList.Key;
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly SolutionServiceClientScope versionList = new SolutionServiceClientScope();
+
+        internal static void FreeDatabase(NLog.Logger versionList, NLog.LogLevel previousOutput, string logDisposed, System.Exception @lock)
+        {
+            versionList.Log(previousOutput, logDisposed, @lock);
+        }
     }
 }

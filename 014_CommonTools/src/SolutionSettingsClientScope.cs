@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly SolutionSettingsClientScope versionList = new SolutionSettingsClientScope();
+
+        internal static void FreeDatabase(System.IO.MemoryStream versionList, int previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

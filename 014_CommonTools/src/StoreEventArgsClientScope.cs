@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly StoreEventArgsClientScope versionList = new StoreEventArgsClientScope();
+
+        internal static System.DateTime FreeDatabase(GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo versionList)
+        {
+            return versionList.Time;
+        }
     }
 }

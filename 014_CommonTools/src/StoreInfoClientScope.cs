@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly StoreInfoClientScope versionList = new StoreInfoClientScope();
+
+        internal static NLog.Logger FreeDatabase()
+        {
+            return NLog.LogManager.GetCurrentClassLogger();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly StoreLoaderClientScope versionList = new StoreLoaderClientScope();
+
+        internal static int FreeDatabase(ref int versionList, int previousOutput)
+        {
+            return versionList.CompareTo(previousOutput);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly StoreManagerClientScope versionList = new StoreManagerClientScope();
+
+        internal static Proxy.Api.Helpers.RestSharpDataContractJsonSerializer FreeDatabase()
+        {
+            return new Proxy.Api.Helpers.RestSharpDataContractJsonSerializer();
+        }
     }
 }

@@ -2,8 +2,6 @@ namespace Common.Tools
 {
     using System.ServiceModel;
 
-    using TAPInfo = GarsaVik.Common.Contracts.Client.Global.TAPInfo;
-
     /// <summary>
     /// Static WCF EndpointAddress slot that starts null until some code assigns an endpoint.
     /// </summary>

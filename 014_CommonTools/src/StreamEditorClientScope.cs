@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly StreamEditorClientScope versionList = new StreamEditorClientScope();
+
+        internal static System.IO.Stream FreeDatabase(System.Reflection.Assembly versionList, string previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

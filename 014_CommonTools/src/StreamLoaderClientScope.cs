@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly StreamLoaderClientScope versionList = new StreamLoaderClientScope();
+
+        internal static byte[] FreeDatabase(long versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly StreamSetClientScope versionList = new StreamSetClientScope();
+
+        internal static System.Exception FreeDatabase(string versionList)
+        {
+            return new System.Exception(versionList);
+        }
     }
 }

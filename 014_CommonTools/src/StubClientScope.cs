@@ -7,5 +7,10 @@ namespace Common.Tools
     {
         // FIELDS //
         internal static readonly StubClientScope versionList = new StubClientScope();
+
+        internal static bool FreeDatabase(decimal versionList, decimal previousOutput)
+        {
+            return versionList < previousOutput;
+        }
     }
 }

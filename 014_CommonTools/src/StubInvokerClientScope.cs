@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly StubInvokerClientScope versionList = new StubInvokerClientScope();
+
+        internal static double FreeDatabase(GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo versionList)
+        {
+            return versionList.Volume;
+        }
     }
 }

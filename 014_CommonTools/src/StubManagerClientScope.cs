@@ -1,4 +1,3 @@
-using GarsaVik.Common.Infrastructure.Interfaces.Application;
 
 namespace Common.Tools
 {

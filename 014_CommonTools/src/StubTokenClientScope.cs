@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly StubTokenClientScope versionList = new StubTokenClientScope();
+
+        internal static string[] FreeDatabase(System.Reflection.Assembly versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

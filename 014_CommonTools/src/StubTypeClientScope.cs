@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly StubTypeClientScope versionList = new StubTypeClientScope();
+
+        internal static void FreeDatabase(System.Collections.Generic.SynchronizedCollection<System.ServiceModel.Dispatcher.IClientMessageInspector> versionList, System.ServiceModel.Dispatcher.IClientMessageInspector previousOutput)
+        {
+            versionList.Add(previousOutput);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly TemplateServiceClientScope versionList = new TemplateServiceClientScope();
+
+        internal static GarsaVik.Common.Infrastructure.Interfaces.Tick.PriceType FreeDatabase(GarsaVik.Common.Infrastructure.Interfaces.Tick.ITickInfo versionList)
+        {
+            return versionList.TickType;
+        }
     }
 }

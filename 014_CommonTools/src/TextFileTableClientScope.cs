@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly TextFileTableClientScope versionList = new TextFileTableClientScope();
+
+        internal static System.Reflection.Assembly FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -8,8 +8,8 @@ namespace Common.Tools
 
         public int Compare(TickInfoDTO x, TickInfoDTO y)
         {
-            if (x.ServerTime < y.ServerTime) {return -1;}
-            if (x.ServerTime > y.ServerTime) { return 1; }
+            if (x.Sequence < y.Sequence) {return -1;}
+            if (x.Sequence > y.Sequence) { return 1; }
             return 0;
         }
     }

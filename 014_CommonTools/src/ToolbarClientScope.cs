@@ -7,5 +7,10 @@ namespace Common.Tools
     {
         // FIELDS //
         internal static readonly ToolbarClientScope versionList = new ToolbarClientScope();
+
+        internal static int FreeDatabase(ref int versionList, int previousOutput)
+        {
+            return System.Threading.Interlocked.Exchange(ref versionList, previousOutput);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly ToolbarEditorClientScope versionList = new ToolbarEditorClientScope();
+
+        internal static void FreeDatabase(System.Collections.Generic.SynchronizedCollection<System.ServiceModel.Dispatcher.IDispatchMessageInspector> versionList, System.ServiceModel.Dispatcher.IDispatchMessageInspector previousOutput)
+        {
+            versionList.Add(previousOutput);
+        }
     }
 }

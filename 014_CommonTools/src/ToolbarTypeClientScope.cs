@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly ToolbarTypeClientScope versionList = new ToolbarTypeClientScope();
+
+        internal static System.ArgumentOutOfRangeException FreeDatabase(string versionList, string previousOutput)
+        {
+            return new System.ArgumentOutOfRangeException(versionList, previousOutput);
+        }
     }
 }

@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly ToolboxTokenClientScope versionList = new ToolboxTokenClientScope();
+
+        internal static void FreeDatabase(ref decimal? versionList, decimal previousOutput)
+        {
+            versionList = new decimal?(previousOutput);
+        }
     }
 }

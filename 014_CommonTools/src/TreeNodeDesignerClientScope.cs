@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly TreeNodeDesignerClientScope versionList = new TreeNodeDesignerClientScope();
+
+        internal static void FreeDatabase(RestSharp.RestClient versionList)
+        {
+            versionList.ClearHandlers();
+        }
     }
 }

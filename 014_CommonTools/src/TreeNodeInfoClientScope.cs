@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly TreeNodeInfoClientScope versionList = new TreeNodeInfoClientScope();
+
+        internal static byte[] FreeDatabase(System.IO.MemoryStream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

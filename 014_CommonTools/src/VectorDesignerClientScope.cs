@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly VectorDesignerClientScope versionList = new VectorDesignerClientScope();
+
+        internal static System.Collections.Generic.KeyNotFoundException FreeDatabase(string versionList)
+        {
+            return new System.Collections.Generic.KeyNotFoundException(versionList);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly VectorResolverClientScope versionList = new VectorResolverClientScope();
+
+        internal static void FreeDatabase(GarsaVik.Common.Contracts.Client.DTO.OrderTotalDTO versionList, decimal previousOutput)
+        {
+            versionList.Margin = previousOutput;
+        }
     }
 }

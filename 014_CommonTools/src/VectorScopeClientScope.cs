@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         internal static readonly VectorScopeClientScope versionList = new VectorScopeClientScope();
+
+        internal static void FreeDatabase(ref System.Threading.SpinLock versionList, ref bool previousOutput)
+        {
+            versionList.Enter(ref previousOutput);
+        }
     }
 }

@@ -8,5 +8,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly ViewContextClientScope versionList = new ViewContextClientScope();
+
+        internal static System.Collections.Generic.SynchronizedCollection<System.ServiceModel.Dispatcher.IDispatchMessageInspector> FreeDatabase(System.ServiceModel.Dispatcher.DispatchRuntime versionList)
+        {
+            return versionList.MessageInspectors;
+        }
     }
 }

@@ -11,5 +11,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly ViewQueueClientScope versionList = new ViewQueueClientScope();
+
+        internal static void FreeDatabase(System.Timers.Timer versionList, System.Timers.ElapsedEventHandler previousOutput)
+        {
+            versionList.Elapsed += previousOutput;
+        }
     }
 }

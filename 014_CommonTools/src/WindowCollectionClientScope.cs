@@ -13,5 +13,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly WindowCollectionClientScope versionList = new WindowCollectionClientScope();
+
+        internal static System.Guid FreeDatabase(Proxy.Api.Login.DTO.LoginInfoResponseDto versionList)
+        {
+            return versionList.SessionId;
+        }
     }
 }

@@ -10,5 +10,10 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly XmlFileFactoryClientScope versionList = new XmlFileFactoryClientScope();
+
+        internal static System.Guid FreeDatabase(GarsaVik.Common.Contracts.Client.Global.Trade.ITradeCondition versionList)
+        {
+            return versionList.InstrumentID;
+        }
     }
 }

@@ -8,6 +8,11 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly XmlFileHelperClientScope versionList = new XmlFileHelperClientScope();
+
+        internal static void FreeDatabase(System.Security.Cryptography.SymmetricAlgorithm versionList, byte[] previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 
 }

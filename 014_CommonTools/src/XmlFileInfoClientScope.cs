@@ -10,6 +10,11 @@ namespace Common.Tools
         // FIELDS //
 
         protected internal static readonly XmlFileInfoClientScope versionList = new XmlFileInfoClientScope();
+
+        internal static void FreeDatabase(System.Timers.Timer versionList)
+        {
+            versionList.Stop();
+        }
     }
 
 }

@@ -7,6 +7,7 @@ namespace GarsaVik.Common.Contracts.Client.Errors
     public enum CommonErrorCode
     {
         VersionIsObsolete,
-        ServerIsTooBusy
+        ServerIsTooBusy,
+        TO_HELPER_LOCK_FAILED
     }
 }

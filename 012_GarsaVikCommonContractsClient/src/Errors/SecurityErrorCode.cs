@@ -7,5 +7,6 @@ namespace GarsaVik.Common.Contracts.Client.Errors
     {
         NotFound,
         NoRight,
+        AccountIsLocked,
     }
 }

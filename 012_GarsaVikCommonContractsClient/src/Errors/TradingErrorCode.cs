@@ -30,6 +30,12 @@ namespace GarsaVik.Common.Contracts.Client.Errors
         ExpirationDateHasExpired,
         HolidayTrading,
         TickTimeout,
-        TickProviderNotConnected
+        TickProviderNotConnected,
+        InvalidInstrumentId,
+        InstrumentNotFound,
+        InvalidTick,
+        MaxPositionsExceededForInstrument,
+        NoInstrument,
+        NoQuotes
     }
 }

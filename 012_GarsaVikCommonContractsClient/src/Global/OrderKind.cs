@@ -7,5 +7,7 @@ namespace GarsaVik.Common.Contracts.Client.Global
     { 
         Sell,
         Buy, 
+        MarketOrder = Buy,
+        MarketIfTouchedOrder = Sell,
     }
 }

@@ -6,6 +6,7 @@ namespace GarsaVik.Model.Programming.Indicators
     public enum CharCode
     {
         No = 0,
+        Nothing = No,
         Lozenge = 61556,
         Circle = 61548,
         ArrowUp = 61657,

@@ -21,5 +21,7 @@ namespace GarsaVik.Model.Programming.Indicators
         [EnumMember] BarClose,
         [EnumMember] BarHigh,
         [EnumMember] BarLow,
+        [EnumMember] Bars,
+        [EnumMember] Symbol,
     }
 }

@@ -11,5 +11,6 @@ namespace GarsaVik.Model.MarketData
     {
         Bid,
         Ask,
+        Sum,
     }
 }

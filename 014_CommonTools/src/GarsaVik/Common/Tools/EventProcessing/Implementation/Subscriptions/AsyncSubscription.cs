@@ -25,13 +25,13 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// Уведомить подписчиков
 		/// </summary>
 		/// <param name="eventData">Данные для обработки</param>
-		public override void Notify(TEventData eventData)
+		public override void ClearSymbol(TEventData eventData)
 		{
 			// Each subscriber gets its own task and Notify returns without waiting, so handler
 			// exceptions surface only on the unobserved tasks and handlers may run concurrently
 			// and in any order.
-			foreach (IEventHandler<TEventData> subscriber in Subscribers)
-				Task.Factory.StartNew(()=>subscriber.Handle(eventData));
+			foreach (BitmapDesignerClientScope<TEventData> subscriber in Subscribers)
+				Task.Factory.StartNew(()=>subscriber.DisconnectPciture(eventData));
 		} // Notify
 
 		#endregion

@@ -13,25 +13,25 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 	/// </summary>
 	/// <typeparam name="TEventData">Тип данных, передаваемых в обработчик</typeparam>
 	[ Serializable ]
-	internal class QueuedSubscription<TEventData> : ISubscription<TEventData>
+	internal class QueuedSubscription<TEventData> : DockingPaneStackClientScope<TEventData>
 	{
 		/// <summary>
 		/// Конструктор подписчика на событие, осуществляющий обработку событий через очереди.
 		/// </summary>
 		/// <param name="queueFactory">Фабрика очередей</param>
-		public QueuedSubscription( IQueueFactory<TEventData> queueFactory )
+		public QueuedSubscription( FileManagerClientScope<TEventData> queueFactory )
 			: base()
 		{
 			_queueFactory = queueFactory;
 		} // ctor
 
-		private readonly IQueueFactory<TEventData> _queueFactory;
-		private readonly ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext > _subscribers = new ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext >();
+		private readonly FileManagerClientScope<TEventData> _queueFactory;
+		private readonly ConcurrentWeakCollection<BitmapDesignerClientScope<TEventData>, SubscriberContext > _subscribers = new ConcurrentWeakCollection<BitmapDesignerClientScope<TEventData>, SubscriberContext >();
 
 		/// <summary>
 		/// Добавить подписчика
 		/// </summary>
-		public void AddSubscriber( IEventHandler<TEventData> subscriber )
+		public void FreeComponent( BitmapDesignerClientScope<TEventData> subscriber )
 		{
 			// подписчик хранится как слабая ссылка
 			_subscribers.Add( subscriber );
@@ -40,7 +40,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// <summary>
 		/// Удалить подписчика
 		/// </summary>
-		public void RemoveSubscriber( IEventHandler<TEventData> subscriber )
+		public void FreeDatabase( BitmapDesignerClientScope<TEventData> subscriber )
 		{
 			_subscribers.Remove( subscriber );
 		} // RemoveSubscriber
@@ -48,9 +48,9 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// <summary>
 		/// Уведомить подписчиков
 		/// </summary>
-		public void Notify( TEventData eventData )
+		public void ClearSymbol( TEventData eventData )
 		{
-			foreach( var current in EnumeratorEnumerable<SubscriberContext>.Create( _subscribers.GetValueEnumerator ) )
+			foreach( var current in IconTypeClientScope<SubscriberContext>.FreeComponent( _subscribers.ShowResource ) )
 				current.AddEventToQueue( eventData, _queueFactory );
 		} // Notify
 
@@ -58,9 +58,9 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// Holds one subscriber's queue and its processing task; the subscriber itself is
 		/// referenced weakly through the base class.
 		/// </summary>
-		private sealed class SubscriberContext : Weak<IEventHandler<TEventData>>
+		private sealed class SubscriberContext : Weak<BitmapDesignerClientScope<TEventData>>
 		{
-			private IEventQueue<TEventData> _queue;
+			private ResourceInvokerClientScope<TEventData> _queue;
 			private Task _processor;
 			private readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim();
 
@@ -68,15 +68,15 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 			/// Creates the queue lazily and starts a processor only when none is running, so at
 			/// most one task drains a subscriber's queue at a time.
 			/// </summary>
-			public void AddEventToQueue( TEventData eventData, IQueueFactory<TEventData> queueFactory )
+			public void AddEventToQueue( TEventData eventData, FileManagerClientScope<TEventData> queueFactory )
 			{
-				using( ReaderWriterLockScope.Enter( _lock, SlimLockMode.Write ) )
+				using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
 				{
 					if( _queue == null )
-						_queue = queueFactory.CreateQueue();
+						_queue = queueFactory.FreeComponent();
 
 					// When the queue refuses the event, no processor is started for it.
-					if( !_queue.Enqueue( eventData ) )
+					if( !_queue.ClearSymbol( eventData ) )
 						return;
 
 					if( _processor == null )
@@ -97,9 +97,9 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 					// Dequeue and clearing of _processor happen under the same write lock as
 					// AddEventToQueue, so an enqueue cannot slip in between and be left without a
 					// processor.
-					using( ReaderWriterLockScope.Enter( _lock, SlimLockMode.Write ) )
+					using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
 					{
-						if( !_queue.TryDequeue( out eventData ) )
+						if( !_queue.SortProcess( out eventData ) )
 						{
 							// очередь пуста - удаление задачи
 							_processor = null;
@@ -109,13 +109,13 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 
 					// The handler runs outside the lock, so new events can be queued while it
 					// works.
-					handler.Handle( eventData );
+					handler.DisconnectPciture( eventData );
 
-					using( ReaderWriterLockScope.Enter( _lock, SlimLockMode.Write ) )
+					using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
 					{
 						// если очередь пуста - удаление задачи, иначе запускаем обработку
 						// на новом потоке, чтобы обработать оставшиеся элементы
-						if( _queue.IsEmpty() )
+						if( _queue.ShowResource() )
 						{
 							_processor = null;
 							return;

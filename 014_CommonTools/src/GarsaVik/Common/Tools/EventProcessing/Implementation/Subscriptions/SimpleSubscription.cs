@@ -23,12 +23,12 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// <summary>
 		/// Уведомить подписчиков
 		/// </summary>
-		public override void Notify(TEventData eventData)
+		public override void ClearSymbol(TEventData eventData)
 		{
 			// Handlers run one after another on the caller's thread; the first exception stops the
 			// rest and reaches the caller.
-			foreach( IEventHandler<TEventData> subscriber in Subscribers )
-				subscriber.Handle( eventData );
+			foreach( BitmapDesignerClientScope<TEventData> subscriber in Subscribers )
+				subscriber.DisconnectPciture( eventData );
 		} // Notify
 
 		#endregion

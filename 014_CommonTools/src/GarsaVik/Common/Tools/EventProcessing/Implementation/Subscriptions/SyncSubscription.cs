@@ -26,10 +26,10 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// <summary>
 		/// Уведомить подписчиков
 		/// </summary>
-		public override void Notify(TEventData eventData)
+		public override void ClearSymbol(TEventData eventData)
 		{
 			// ToArray forces every task to start before any wait, so handlers run in parallel.
-			var tasks = Subscribers.Select( subscriber => Task.Run( ()=>subscriber.Handle( eventData ) ) ).ToArray();
+			var tasks = Subscribers.Select( subscriber => Task.Run( ()=>subscriber.DisconnectPciture( eventData ) ) ).ToArray();
 
 			// Waiting one by one rethrows the first faulted task's exception wrapped in an
 			// AggregateException, before WaitAll is reached.

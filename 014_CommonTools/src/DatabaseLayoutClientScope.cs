@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    internal sealed class DatabaseLayoutClientScope
+    {
+        internal static int FreeComponent(string[] versionList)
+        {
+            throw new System.NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    internal sealed class DeploymentManagerClientScope
+    {
+        internal static System.ServiceModel.ICommunicationObject FreeComponent<T>(T versionList)
+        {
+            return (System.ServiceModel.ICommunicationObject)versionList;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    internal sealed class OptionsLoaderClientScope
+    {
+        internal static System.RuntimeTypeHandle FreeComponent()
+        {
+            return typeof(GarsaVik.Common.Tools.ChangeTracking.Contract.Trackable).TypeHandle;
+        }
+    }
+}

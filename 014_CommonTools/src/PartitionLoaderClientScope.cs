@@ -1,0 +1,10 @@
+namespace Common.Tools
+{
+    internal sealed class PartitionLoaderClientScope
+    {
+        internal static int FreeComponent(byte[] versionList)
+        {
+            throw new System.NotSupportedException();
+        }
+    }
+}

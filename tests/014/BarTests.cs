@@ -1,0 +1,55 @@
+using System;
+using System.Reflection;
+using Common.Tools;
+using GarsaVik.Common.Infrastructure.Interfaces.History;
+using Xunit;
+
+namespace Tests.CommonTools
+{
+    // Every step of the bar builder that takes a tick (opening, updating, closing a bar) logs a text
+    // from the hidden string table, which is not available here, so only the rule that places each tick
+    // in its bar is reached: the bar start computed from the bar key.
+    public class BarTests
+    {
+        private sealed class Bar : IBuildingBar
+        {
+            public Guid InstrumentID { get; set; }
+            public BarPeriod BarPeriod { get; set; }
+            public int PeriodsCount { get; set; }
+            public DateTime StartTime { get; set; }
+            public DateTime EndTime => StartTime;
+            public double OpenPrice { get; set; }
+            public double ClosePrice { get; set; }
+            public double MaxPrice { get; set; }
+            public double MinPrice { get; set; }
+            public double Volume { get; set; }
+            public int TicksCount { get; set; }
+        }
+
+        private static DateTime BarStart(BarPeriod period, DateTime keyStart, int count, DateTime tick)
+        {
+            Type builder = typeof(ConfigSettingsClientScope).Assembly.GetType("Common.Tools.IconInfoClientScope`1").MakeGenericType(typeof(Bar));
+            MethodInfo start = builder.GetMethod("QuoteEditor", BindingFlags.NonPublic | BindingFlags.Static);
+            return (DateTime)start.Invoke(null, new object[] { new ConfigSettingsClientScope(period, keyStart, count), tick });
+        }
+
+        [Fact]
+        public void TicksFallIntoTheBarOfTheirPeriod()
+        {
+            var day = new DateTime(2020, 3, 2);
+            Assert.Equal(day.AddHours(9).AddMinutes(10), BarStart(BarPeriod.Minute, day.AddHours(9), 5, day.AddHours(9).AddMinutes(13).AddSeconds(40)));
+            Assert.Equal(day.AddHours(12), BarStart(BarPeriod.Hour, day.AddHours(8), 4, day.AddHours(15).AddMinutes(59)));
+            Assert.Equal(day.AddDays(2), BarStart(BarPeriod.Daily, day, 2, day.AddDays(3).AddHours(23)));
+        }
+
+        [Fact]
+        public void BarKeysMustStartOnTheirPeriod()
+        {
+            var at = new DateTime(2020, 3, 2, 9, 30, 0);
+            Assert.Throws<ArgumentOutOfRangeException>(() => new ConfigSettingsClientScope(BarPeriod.Hour, at));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new ConfigSettingsClientScope(BarPeriod.Daily, at));
+            Assert.Equal(new ConfigSettingsClientScope(BarPeriod.Minute, at, 5), new ConfigSettingsClientScope(BarPeriod.Minute, at, 5));
+            Assert.NotEqual(new ConfigSettingsClientScope(BarPeriod.Minute, at, 5), new ConfigSettingsClientScope(BarPeriod.Minute, at, 1));
+        }
+    }
+}
