@@ -65,8 +65,7 @@ namespace SendReport.Settings
             }
             catch (Exception ex)
             {
-                // If the mutex call fails, the logger has not been assigned yet.
-                _log.ErrorException("Program Main", ex);
+                (_log ?? LogManager.GetCurrentClassLogger()).ErrorException("Program Main", ex);
             }
         }
 

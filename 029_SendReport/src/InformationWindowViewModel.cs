@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
-using SendReport.Properties;
+using SendReport.Annotations;
 using SendReport.Resources;
 
 namespace SendReport
