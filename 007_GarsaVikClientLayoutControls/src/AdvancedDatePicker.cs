@@ -121,6 +121,14 @@ namespace GarsaVik.Client.LayoutControls
             get { return _todayBtn; }
         }
 
+        /// <summary>
+        /// True when the enabled date range leaves today out, so the Today button cannot pick it.
+        /// </summary>
+        public bool IsEnabledDateSelected
+        {
+            get { return BlackoutDates.Contains(DateTime.Today); }
+        }
+
         #endregion // Public properties
 
         #region Constructor

@@ -21,8 +21,8 @@ namespace GarsaVik.Client.LayoutControls
         /// </summary>
         public static readonly DependencyProperty UpperValueProperty = DependencyProperty.Register("UpperValue", typeof(double), typeof(HorizontalRangeRuler), new FrameworkPropertyMetadata((double)(0)));
         public static readonly DependencyProperty LowerValueProperty = DependencyProperty.Register("LowerValue", typeof(double), typeof(HorizontalRangeRuler), new FrameworkPropertyMetadata((double)(0)));
-        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(HorizontalRangeRuler), new FrameworkPropertyMetadata((double)(0)));
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(HorizontalRangeRuler), new FrameworkPropertyMetadata((double)(0)));
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("MinimumValue", typeof(double), typeof(HorizontalRangeRuler), new FrameworkPropertyMetadata((double)(0)));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("MaximumValue", typeof(double), typeof(HorizontalRangeRuler), new FrameworkPropertyMetadata((double)(0)));
 
         public double UpperValue
         {

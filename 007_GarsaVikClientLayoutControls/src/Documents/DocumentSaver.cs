@@ -221,7 +221,7 @@ namespace GarsaVik.Client.LayoutControls.Documents
 
             string htmlData = DataHelper.ReplaceTokens(hTemplate.Template, hTemplate.Tokens);
             OnProgressChanged(new ProgressEventArgs() { Progress = progress += renderProgress });
-            using (StreamWriter outputFile = new StreamWriter(Path.Combine(fileName, fileName)))
+            using (StreamWriter outputFile = new StreamWriter(fileName))
             {
                 outputFile.Write(htmlData);
             }

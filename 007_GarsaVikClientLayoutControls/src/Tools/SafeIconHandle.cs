@@ -16,6 +16,11 @@ namespace GarsaVik.Client.LayoutControls.Tools
         /// </summary>
         public SafeIconHandle() : base(ownsHandle: true) { }
 
+        public SafeIconHandle(System.IntPtr handle) : base(ownsHandle: true)
+        {
+            SetHandle(handle);
+        }
+
         /// <summary>
         /// A false result signals that the release failed.
         /// </summary>

@@ -6,4 +6,20 @@ namespace Model
     public interface MemorySetFunctionType : IEventAggregator
     {
     }
+
+    /// <summary>
+    /// <see cref="IEventAggregator"/>'s Subscribe and Publish under the names the callers use.
+    /// </summary>
+    public static class MemorySetFunctionTypeNames
+    {
+        public static void ShowPane<TMessage>(this MemorySetFunctionType events, System.Action<TMessage> handler) where TMessage : ITimedMessage
+        {
+            events.Subscribe(handler);
+        }
+
+        public static void SearchStream<TMessage>(this MemorySetFunctionType events, System.Guid channelId, TMessage message) where TMessage : ITimedMessage
+        {
+            events.Publish(channelId, message);
+        }
+    }
 }

@@ -9,7 +9,6 @@ using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Client.DataAccess;
 using GarsaVik.Model.Client.Development.Indicators;
 using GarsaVik.Model.Client.MarketData;
-using GarsaVik.Model.Client.Periods;
 using GarsaVik.Model.MarketData;
 using GarsaVik.Model.Programming.Indicators;
 using Mappers = GarsaVik.Client.DataLayer.Infrastructure.Dapper.Mappers;
@@ -54,7 +53,7 @@ namespace Client.DataLayer
 					// first series' red channel is below 4. A chart with no indicators or no
 					// series never takes this path.
 					if (state.Indicators.Length > 0 && state.Indicators[0].Series.Length > 0
-					    && (byte) state.Indicators[0].Series[0].Color.R < byte.MinValue + 4)
+					    && (byte) (uint.Parse(state.Indicators[0].Series[0].Color, System.Globalization.NumberStyles.HexNumber) >> 16) < byte.MinValue + 4)
 						isOldFormat = true;
 				}
 				catch (Exception)

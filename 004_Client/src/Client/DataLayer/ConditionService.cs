@@ -7,14 +7,13 @@ using Client.DataLayer;
 using GarsaVik.Client.DataLayer;
 using GarsaVik.Client.DataLayer.DTO;
 using GarsaVik.Model.Client;
-using GarsaVik.Model.Client.Base;
-using GarsaVik.Model.Client.Composite.Strategy;
-using GarsaVik.Model.Client.Strategy;
-using GarsaVik.Model.Client.ValueType;
+using Model;
+using Model.Client;
+using IComponentTreeModel = Model.Client.ContextTreeFunctionType;
 
 namespace Client.DataLayer
 {
-    internal sealed class ConditionService : StubAttribute, IServerOptions, IMethodOptions<IComponentTreeModel>, IPageResolver<IComponentTreeModel>
+    internal sealed class ConditionService : StubAttribute, ServerOptionsFunctionType, MethodOptionsFunctionType<IComponentTreeModel>, PageResolverFunctionType<IComponentTreeModel>
     {
         private readonly object syncRoot = new object();
 
@@ -22,11 +21,11 @@ namespace Client.DataLayer
             : base(settings, memorySet)
         {
         }
-        public Task<IComponentTreeModel[]> LoadAllAsync()
+        public Task<IComponentTreeModel[]> NavigateStore()
         {
             return InventoryOptions.RunAsync(CancellationToken.None, this.LoadAll);
         }
-        public Task SaveAsync(IComponentTreeModel model)
+        public Task ProcessResource(IComponentTreeModel model)
         {
             // Saving runs in the background with no way to cancel it.
             return InventoryOptions.RunAsync<int>(CancellationToken.None, () => this.Save(model));
@@ -57,10 +56,10 @@ namespace Client.DataLayer
 
         private IComponentTreeModel[] LoadAll()
         {
-            using (var dbContext = base.settings.CreateConnection(DataBaseType.Client))
+            using (var dbContext = base.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var queryEditor = ConditionEditorFactory.CreateQueryEditor();
-                var conditionDTOs = DbExecutor.Query<ToolStyleDTO>(dbContext, queryEditor.CreateSelect()).ToArray();
+                var queryEditor = EmulatorToken.ReduceAssistant();
+                var conditionDTOs = MenuItemSet.FreeDatabase<ToolStyleDTO>(dbContext, queryEditor.FreeComponent()).ToArray();
 
                 // The result array is sized from the query, so an empty table gives an empty array
                 // rather than null.
@@ -69,7 +68,7 @@ namespace Client.DataLayer
                 var index = 0;
                 foreach (var condition in conditionDTOs)
                 {
-                    list[index] = condition.ToModel();
+                    list[index] = condition.FreeComponent();
                     index++;
                 }
                 return list;
@@ -79,23 +78,23 @@ namespace Client.DataLayer
         private int Save(IComponentTreeModel model)
         {
             int count = 0;
-            using (var dbContext = base.settings.CreateConnection(DataBaseType.Client))
+            using (var dbContext = base.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var insertEditor = ConditionEditorFactory.CreateInsertEditor();
-                var updateEditor = ConditionEditorFactory.CreateUpdateEditor();
+                var insertEditor = EmulatorToken.InsertDatabase();
+                var updateEditor = EmulatorToken.QuoteEditor();
                 // The lock keeps the update-then-insert pair together, so two saves of the same
                 // condition cannot both find no row and both insert.
                 lock (this.syncRoot)
                 {
 
-                    var conditionDTO = model.ToDTO();
+                    var conditionDTO = model.FreeDatabase();
                     // Update first, then insert only if no row matched, so one call both creates
                     // and overwrites a condition.
-                    int rv = DbExecutor.Execute(dbContext, updateEditor.CreateUpdate(conditionDTO));
+                    int rv = MenuItemSet.ClearSymbol(dbContext, updateEditor.FreeComponent(conditionDTO));
 
                     if (rv == 0)
                     {
-                        count += DbExecutor.Execute(dbContext, insertEditor.CreateInsert(conditionDTO));
+                        count += MenuItemSet.ClearSymbol(dbContext, insertEditor.FreeComponent(conditionDTO));
                     }
                 }
                 // Only inserted rows are counted, so a save that updated an existing row returns

@@ -9,8 +9,6 @@ using System.IO;
 using System.Resources;
 using System.Data.Common;
 using GarsaVik.InterfaceWpf;
-using GarsaVik.Programming.Server;
-using GarsaVik.InterfaceWpf.Controls.Device;
 using GarsaVik.Client.DataLayer;
 using GarsaVik.DBScriptExecutor;
 using Client.ProgramSettings;
@@ -119,8 +117,8 @@ namespace Client.DataLayer
 				CopyControl(versionList, previousOutput);
 				var functionScripts = EditActivity(UpdateFunctionScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true));
 				var queryScripts = EditActivity(UpdateQueryScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true));
-				ReplaceView(versionList, reasonLength, functionScripts, DBScriptExecutor.ScriptMode.sqlce);
-				ReplaceView(versionList, reasonLength, queryScripts, DBScriptExecutor.ScriptMode.sqlce);
+				ReplaceView(versionList, reasonLength, functionScripts, DBScriptExecutor.ScriptMode.Alter);
+				ReplaceView(versionList, reasonLength, queryScripts, DBScriptExecutor.ScriptMode.Alter);
 
 				// удаляем устаревшие guid'ы
 				if (optionsInstance.Count() > 0)
@@ -144,7 +142,7 @@ namespace Client.DataLayer
 
 				// Helper component files are written before the client scripts run.
 				AttachOutline(versionList);
-				ReplaceView(versionList, reasonLength, clientFunctionScripts, DBScriptExecutor.ScriptMode.sqlce); // только для БД Пользователя
+				ReplaceView(versionList, reasonLength, clientFunctionScripts, DBScriptExecutor.ScriptMode.Alter); // только для БД Пользователя
 				SaveStore(reasonLength, clientQueryScripts, DataBaseType.Client);
 			}
 
@@ -316,14 +314,14 @@ namespace Client.DataLayer
 
 		private void CheckDisk(IProgramSettings versionList, string previousOutput, string logDisposed, DataBaseType @lock)
 		{
-			var defaultScriptMode = DBScriptExecutor.ScriptMode.upgrade;
+			var defaultScriptMode = DBScriptExecutor.ScriptMode.Alter;
 
 			// A missing file switches the scripts to createdb. An existing file is upgraded in
 			// place.
 			if (!File.Exists(logDisposed))
 			{
 				rootCaption.Info(@"Database doesn't exist. Creating new");
-				defaultScriptMode = DBScriptExecutor.ScriptMode.createdb;
+				defaultScriptMode = DBScriptExecutor.ScriptMode.Create;
 			}
 
 			var resources = @lock == DataBaseType.Base ? BaseQueryScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true) : ClientQueryScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
@@ -349,7 +347,7 @@ namespace Client.DataLayer
 			}
 
 			var baseFunctionScripts = EditActivity(@lock);
-			ReplaceView(versionList, logDisposed, baseFunctionScripts, DBScriptExecutor.ScriptMode.upgrade);
+			ReplaceView(versionList, logDisposed, baseFunctionScripts, DBScriptExecutor.ScriptMode.Alter);
 		}
 
 		public bool CheckQueue(DataBaseType versionList, string previousOutput, string logDisposed)
@@ -400,7 +398,7 @@ namespace Client.DataLayer
 		private static void ReplaceView(IProgramSettings versionList, string previousOutput, IEnumerable<GarsaVik.DBScriptExecutor.ViewHelperFunctionType> logDisposed, DBScriptExecutor.ScriptMode @lock)
 		{
 			var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), versionList.HomeFolderName);
-			var executor = GarsaVik.DBScriptExecutor.EmulatorTypeFunctionType.FreeDatabase(previousOutput, @"Необходимые данные");
+			var executor = GarsaVik.DBScriptExecutor.ExecutorFactory.Create(previousOutput, DBScriptExecutor.DataProvider.SqlServerCe.ToString());
 			executor.ReduceAssistant(logDisposed, versionList.DatabaseFileName, file, @lock, false);
 		}
 
@@ -446,7 +444,7 @@ namespace Client.DataLayer
 				return;
 			}
 
-			ReplaceView(versionList, previousOutput.ConnectionString, userQueryScripts, DBScriptExecutor.ScriptMode.sqlce);
+			ReplaceView(versionList, previousOutput.ConnectionString, userQueryScripts, DBScriptExecutor.ScriptMode.Alter);
 			SaveStore(previousOutput.ConnectionString, userFunctionsScripts, DataBaseType.Base);
 		}
 
@@ -539,7 +537,7 @@ namespace Client.DataLayer
 
 		private void SaveStore(string versionList, IEnumerable<GarsaVik.DBScriptExecutor.ViewHelperFunctionType> previousOutput, DataBaseType logDisposed)
 		{
-			var executor = GarsaVik.DBScriptExecutor.EmulatorTypeFunctionType.FreeDatabase(versionList, @"Необходимые данные");
+			var executor = GarsaVik.DBScriptExecutor.ExecutorFactory.Create(versionList, DBScriptExecutor.DataProvider.SqlServerCe.ToString());
 			((GarsaVik.DBScriptExecutor.IconConverterFunctionType)executor).UnregisterWindow(ReduceAssistant(logDisposed), previousOutput);
 		}
 	}

@@ -99,7 +99,7 @@ namespace Client.DataLayer
             var queries = DockingPaneHelper.FreeComponent();
             var chartDto = connection.FreeDatabase<ChartDTO>(queries.FreeComponent(chartId)).FirstOrDefault();
             if (chartDto != null)
-                return MethodTree.ShowResource(chartDto, services, period, seriesFactory, indicatorsManager, tools);
+                return ChartStateMapper.ToChartInfo(chartDto, services, period, seriesFactory, indicatorsManager, tools);
             return null;
         }
 
@@ -137,7 +137,7 @@ namespace Client.DataLayer
 
                             var query = amount == 0 ? PackageEditorTreeNodeEditor.FreeDatabase(19700) : PackageEditorTreeNodeEditor.FreeDatabase(19360);
 
-							var state = chart.GetState();
+							var state = ((IStateful<ChartState>)chart).GetState();
 							SqlCeParameter[] parameters;
 							using (var stream = new StringWriter())
 							{

@@ -11,7 +11,7 @@ namespace Client.DataLayer
         public static AccountDTO FreeComponent(this NetworkResolverFunctionType account)
         {
             var dto = new AccountDTO();
-            dto.Id = account.ID;
+            dto.Id = account.Id;
             dto.Number = account.Number;
             return dto;
         }

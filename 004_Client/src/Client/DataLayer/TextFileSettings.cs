@@ -42,7 +42,7 @@ namespace Client.DataLayer
             PartitionContext context = new PartitionContext();
             context.previousOutput = versionList;
             context.versionList = this;
-            task = ComponentFactoryFunctionType.SortProcess<int>(CancellationToken.None, new Func<int>(context.ClearSymbol));
+            task = InventoryOptions.RunAsync<int>(CancellationToken.None, new Func<int>(context.ClearSymbol));
             return task;
         }
 
@@ -99,7 +99,7 @@ namespace Client.DataLayer
             context.previousOutput = versionList;
             context.logDisposed = previousOutput;
             context.versionList = this;
-            task = ComponentFactoryFunctionType.SortProcess<int>(CancellationToken.None, new Func<int>(context.SortProcess));
+            task = InventoryOptions.RunAsync<int>(CancellationToken.None, new Func<int>(context.SortProcess));
             return task;
         }
 
@@ -144,7 +144,7 @@ namespace Client.DataLayer
             VectorList context = new VectorList();
             context.previousOutput = versionList;
             context.versionList = this;
-            return ComponentFactoryFunctionType.SortProcess(CancellationToken.None, new Action(context.ClearSymbol));
+            return InventoryOptions.RunAsync(CancellationToken.None, new Action(context.ClearSymbol));
         }
 
         /// <summary>
@@ -166,11 +166,11 @@ namespace Client.DataLayer
         /// </summary>
         public Task<AddinManagerFunctionType[]> ClearAssembly()
         {
-            Task<AddinManagerFunctionType[]> task = ComponentFactoryFunctionType.SortProcess<AddinManagerFunctionType[]>(CancellationToken.None, new Func<AddinManagerFunctionType[]>(JoinAddin));
+            Task<AddinManagerFunctionType[]> task = InventoryOptions.RunAsync<AddinManagerFunctionType[]>(CancellationToken.None, new Func<AddinManagerFunctionType[]>(JoinAddin));
             return task;
         }
 
-        public Task<AddinManagerFunctionType> SelectContext(Guid versionList, Guid previousOutput)
+        public Task<AddinManagerFunctionType> Find(Guid versionList, Guid previousOutput)
         {
             throw new NotSupportedException();
         }

@@ -2,7 +2,6 @@ namespace Client.DataLayer
 {
     using Client.ProgramSettings;
     using Model.Client;
-    using Model.Programming.View;
     using NLog;
     using System.Data.SqlServerCe;
 

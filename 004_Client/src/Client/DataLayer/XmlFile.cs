@@ -181,7 +181,7 @@ namespace Client.DataLayer
                                 {
                                     // The orders of every position in the chunk go into one batch,
                                     // inside the same transaction as their positions.
-                                    rows.AddRange(chunk[i].OpenDomain.Select(ToOrderDto));
+                                    rows.AddRange(chunk[i].Orders.Select(ToOrderDto));
                                 }
                                 var affectedOrders = PaneLayout.IncreaseXmlFile(connection, orderQuery.FreeComponent().Sql, rows, transaction, null, null);
                                 transaction.Commit();
@@ -415,7 +415,7 @@ namespace Client.DataLayer
                 var alreadyExistingAccountIds = alreadyExistingAccounts.Select(x => x.Id);
                 // Only local accounts whose Id is absent from the incoming list are removed.
                 // Incoming accounts are not added here.
-                var deleteAccountIds = alreadyExistingAccountIds.Except(accounts.Select(x => x.ID)).ToList();
+                var deleteAccountIds = alreadyExistingAccountIds.Except(accounts.Select(x => x.Id)).ToList();
                 if (deleteAccountIds.Count() > 0)
                 {
                     this.HidePath(deleteAccountIds, connection);

@@ -2,7 +2,6 @@ namespace Client.DataLayer
 {
     using Client.ProgramSettings;
     using Model.Client;
-    using Model.Programming.XmlFile;
     using NLog;
     using System.Data.SqlServerCe;
 
@@ -12,5 +11,13 @@ namespace Client.DataLayer
         /// Single shared instance for this kind; readonly keeps it fixed for the process.
         /// </summary>
         internal static readonly XmlFileContextTreeNodeEditor versionList = new XmlFileContextTreeNodeEditor();
+
+        /// <summary>
+        /// Only the unpacking path calls this, so it is not available in this build.
+        /// </summary>
+        internal static void FreeDatabase(object versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

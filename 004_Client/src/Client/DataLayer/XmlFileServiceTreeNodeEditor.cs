@@ -2,7 +2,6 @@ namespace Client.DataLayer
 {
     using Client.ProgramSettings;
     using Model.Client;
-    using Model.Programming.XmlFile;
     using NLog;
     using System.Data.SqlServerCe;
 
@@ -12,5 +11,10 @@ namespace Client.DataLayer
         /// Single instance built at type initialization; protected adds nothing in a sealed class.
         /// </summary>
         protected internal static readonly XmlFileServiceTreeNodeEditor versionList = new XmlFileServiceTreeNodeEditor();
+
+        internal static System.Data.IDbCommand FreeDatabase(System.Data.IDbConnection versionList)
+        {
+            return versionList.CreateCommand();
+        }
     }
 }

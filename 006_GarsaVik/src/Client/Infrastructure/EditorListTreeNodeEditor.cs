@@ -72,7 +72,7 @@ namespace Client.Infrastructure
 			var orderStubServiceFunctionType = new StubServiceFunctionType(
 				order.OrderId,
 				positionId,
-				order.ExecutionType,
+				(GarsaVik.Model.Trade.ExecutionRule)order.ExecutionType,
 				orderCreationDate,
 				order.OrderAskedLot,
 				order.OrderAskedPrice,
@@ -84,9 +84,9 @@ namespace Client.Infrastructure
 				orderExecutionDate,
 				order.OrderExecutionLots,
 				order.OrderExecutionPrice,
-				order.OrderState,
+				(GarsaVik.Model.Trade.OrderState)order.OrderState,
 				order.OrderCommision ?? 0m,
-				order.OrderCloseReason,
+				(GarsaVik.Model.Trade.OrderCloseReason)order.OrderCloseReason,
 				GarsaVik.Model.Exceptions.TradeServerErrorCode.NoError,
 				order.Swap,
 				order.TradeResult);
@@ -114,6 +114,19 @@ namespace Client.Infrastructure
 				default:
 					throw new InvalidCastException("Unknown ModificationType: " + modificationType);
 			}
+		}
+
+		/// <summary>
+		/// The account notification's kinds have the same names on the client.
+		/// </summary>
+		public static GarsaVik.Model.Client.Login.Enums.ModificationType ShowPane(this GarsaVik.DTO.NotificationAccountDTO.ModificationType modificationType)
+		{
+			return (GarsaVik.Model.Client.Login.Enums.ModificationType)Enum.Parse(typeof(GarsaVik.Model.Client.Login.Enums.ModificationType), modificationType.ToString());
+		}
+
+		public static GarsaVik.Model.Client.Login.Enums.NotificationUpdate SplitAddin(this GarsaVik.DTO.NotificationUpdateDTO.UpdateType updateType)
+		{
+			return (GarsaVik.Model.Client.Login.Enums.NotificationUpdate)Enum.Parse(typeof(GarsaVik.Model.Client.Login.Enums.NotificationUpdate), updateType.ToString());
 		}
 
 		/// <summary>
@@ -161,7 +174,7 @@ namespace Client.Infrastructure
 				transferLog.ActionDate,
 				transferLog.ActionDescription,
 				transferLog.ActionValue,
-				transferLog.BalanceAction,
+				(GarsaVik.Model.Client.Trade.MoneyTransactionType)transferLog.BalanceAction,
 				transferLog.BalanceValue,
 				transferLog.Number) {
 				Timestamp = timestamp.FreeDatabase()

@@ -3,6 +3,7 @@ using GarsaVik.DTO;
 using GarsaVik.Model.Client.Login.Enums;
 using GarsaVik.Model.Client.Trade;
 using GarsaVik.Client.Infrastructure;
+using Model;
 using Model.Client;
 using NLog;
 

@@ -3,10 +3,10 @@ using System;
 namespace Client.Infrastructure {
 	internal sealed class WindowFactoryTreeNodeEditor
 	{
-		internal static nuint FreeComponent(string[] items)
+		internal static int FreeComponent(string[] items)
 		{
 			// Throws NullReferenceException on a null array.
-			return (nuint)items.Length;
+			return items.Length;
 		}
 	}
 }

@@ -12,6 +12,7 @@ using GarsaVik.Client.LayoutControls.Tools.DataHelpers;
 using GarsaVik.Client.LayoutControls.Tools.Mathematica;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
+using Parts = GarsaVik.Client.LayoutControls.Controls.Charts.Pie.PieSliceAndLabel;
 
 namespace GarsaVik.Client.LayoutControls.Controls.Charts
 {

@@ -14,6 +14,7 @@ using GarsaVik.Client.LayoutControls.Controls.ExTabControl.Events;
 using GarsaVik.Client.LayoutControls.ResourcesLocalization;
 using GarsaVik.Client.LayoutControls.Tools;
 using GarsaVik.Client.LayoutControls.Tools.Theme;
+using Cursors = System.Windows.Input.Cursors;
 
 namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 {

@@ -159,7 +159,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
         /// Must be called before IsVisible changes or VisualContent is set. Those paths read the
         /// strip without a null check.
         /// </summary>
-        internal void SetBoss(ExTabControl value)
+        internal void SetControl(ExTabControl value)
         {
             _control = value;
         }
@@ -223,7 +223,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
             {
                 if (_control.SelectedTabItem == this)
                 {
-                    _control.OpenQueue(this);
+                    _control.FindAndSetNearTab(this);
                 }
             }
         }

@@ -3,7 +3,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
     using System.Windows;
     using System.Windows.Controls;
 
-    public class ExtendedColumnDefinition : ColumnDefinition
+    public class ExtendedColumnDefinition : ColumnDefinition, ExtendedGridDefinition
     {
         /// <summary>
         /// Defaults to true, so columns can be resized unless this is set to false.

@@ -60,6 +60,14 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
         }
 
         /// <summary>
+        /// True while some column can still shrink, so the overflow has columns to be shared among.
+        /// </summary>
+        private bool TextFileSequence()
+        {
+            return this.ColumnsForceResizableTotalWidth > 0;
+        }
+
+        /// <summary>
         /// Параметр, показывающий восстанавливать ли размеры row и column из layout
         /// </summary>
         public bool RestoreLayoutOptions
@@ -242,7 +250,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
         /// Реализация незамотивированная
         /// </summary>
         /// <param name="columns">Колонки грида для пересчета</param>
-        internal void SearchStream(IEnumerable<ColumnDefinition> columns)
+        internal void SetColumns(IEnumerable<ColumnDefinition> columns)
         {
             // Replaces all columns with the given ones. It then re-reads bindings on every column
             // and row so the bound values reach the new definitions.
@@ -259,7 +267,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
         /// Реализация незамотивированная
         /// </summary>
         /// <param name="rows">Строки грида для пересчета</param>
-        internal void PublishProject(IEnumerable<RowDefinition> rows)
+        internal void SetRows(IEnumerable<RowDefinition> rows)
         {
             this.RowDefinitions.Clear();
             foreach (var rowDefinition in rows)

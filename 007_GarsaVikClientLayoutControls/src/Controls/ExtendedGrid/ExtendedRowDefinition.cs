@@ -7,7 +7,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
     /// Row definition with resize flags. Rows marked as resize areas are left out of
     /// ExtendedGrid.GetRows.
     /// </summary>
-    public class ExtendedRowDefinition : RowDefinition
+    public class ExtendedRowDefinition : RowDefinition, ExtendedGridDefinition
     {
         public static readonly DependencyProperty IsEnableResizeProperty =
             DependencyProperty.Register(

@@ -243,7 +243,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedTreeView
 			System,
 			Strategy,
 			StrategyPlacedOnChart,
-			StrategyActive
+			StrategyActive,
+			Browse,
+			Success
 		}
 	}
 }

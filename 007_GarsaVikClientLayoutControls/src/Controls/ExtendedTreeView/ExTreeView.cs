@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GarsaVik.Framework;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Windows.Controls;
@@ -53,7 +52,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedTreeView
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (SelectedItem != null)
-                SelectedItem.SortProcess();
+                SelectedItem.UpdateIsExpanded();
         }
 
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)

@@ -45,6 +45,11 @@ namespace GarsaVik.Client.LayoutControls.Controls.ToolBar
             this.ItemsSource = new ObservableCollection<ButtonBase>();
         }
 
+        private void SetVisibilityState(Visibility visibility)
+        {
+            this.Visibility = visibility;
+        }
+
         /// <summary>
         /// Identifies the <see cref="AllowFullHiding"/> dependency property.
         /// </summary>

@@ -49,7 +49,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
         public double GetColumnLeftIndent(GridColumn column)
         {
             int i = 0;
-            GridColumn current;
+            DevExpress.Xpf.Grid.GridColumn current;
             double indent = 0d;
             do
             {

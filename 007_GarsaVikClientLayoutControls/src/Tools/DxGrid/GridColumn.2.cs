@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using DevExpress.Xpf.Grid;
-using GarsaVik.Client.LayoutControls.Editors.NestedGrid;
 using NLog;
 
 namespace GarsaVik.Client.LayoutControls.Tools.DxGrid

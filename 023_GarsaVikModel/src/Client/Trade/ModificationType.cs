@@ -11,6 +11,10 @@ namespace GarsaVik.Model.Client.Trade
         PartiallyClose,
         Close,
         Closed,
-        DeletedFromActive
+        DeletedFromActive,
+        Opened,
+        Modified,
+        PendingCreated,
+        Canceled
     }
 }

@@ -124,9 +124,9 @@ namespace GarsaVik.Client.Infrastructure
 
             captionLength = flow;
             lineDisposed = flow;
-            // Whenever the login flow raises valuesCache with a session id, a new quotes proxy is
+            // Whenever the login flow raises SessionIdChanged with a session id, a new quotes proxy is
             // built and wired up.
-            flow.valuesCache += ClonePane;
+            flow.SessionIdChanged += ClonePane;
 
             var group = new SelectionResolverTreeNodeEditor(previousUri);
 
@@ -290,7 +290,7 @@ namespace GarsaVik.Client.Infrastructure
 
                 url.Trace("Botd handling.Server code {0}", (int)code);
 
-                throw new ServerException("Error while handling server response", code, e);
+                throw new ServerException("Error while handling server response", (ServerErrorCode)code, e);
             }
 
             // Exceptions that do not convert to a server error, such as local failures, end up

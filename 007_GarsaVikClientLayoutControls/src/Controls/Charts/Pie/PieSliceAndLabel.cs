@@ -31,6 +31,25 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
 			}
 		}
 
+		public double LabelTopPosition
+		{
+			get { return Canvas.GetTop(Label); }
+		}
+
+		public double LabelBottomPosition
+		{
+			get { return Canvas.GetTop(Label) + Label.DesiredSize.Height; }
+		}
+
+		/// <summary>
+		/// Moves the label and keeps the horizontal line's far end at the label's middle.
+		/// </summary>
+		public void SetLabelTopPosition(double y)
+		{
+			Canvas.SetTop(Label, y);
+			LineToLabel.Y2 = y + Label.DesiredSize.Height / 2;
+		}
+
 		public void SetLabelY(double y)
 		{
 			Canvas.SetTop(Label, y);

@@ -209,7 +209,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
 
         protected override void OnMouseLeave(System.Windows.Input.MouseEventArgs e)
         {
-            base.OnMouseEnter(e);
+            base.OnMouseLeave(e);
 
             if (PushOutValue <= 0.0)
                 return;

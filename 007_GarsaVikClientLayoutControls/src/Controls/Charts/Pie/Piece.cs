@@ -6,12 +6,12 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
 	/// <summary>
 	/// Plain holder without change notification, so bindings won't see later assignments.
 	/// </summary>
-	internal sealed class Piece
+	internal sealed class LabelData
 	{
 		private SolidColorBrush m_Color;
 		private object m_Label;
 
-		public Piece ()
+		public LabelData ()
 		{
 		}
 

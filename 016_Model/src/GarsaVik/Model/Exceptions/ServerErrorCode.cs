@@ -16,6 +16,7 @@ namespace GarsaVik.Model.Exceptions
         NoErrors = 0,
         [ServerScopeFunctionType("UnknownError", typeof(PcitureCollectionFunctionType))]
         UnknownError = 1,
+        Unknown = UnknownError,
         /// <summary>
         /// OperationCanceled keeps the value 69, which sits outside the 1xxxx and 9xxxx ranges used
         /// by the other codes.
@@ -124,6 +125,9 @@ namespace GarsaVik.Model.Exceptions
         AuthorizationNotAllowed = 90007,
         [ServerScopeFunctionType("TradeAccountsNotFound", typeof(PcitureCollectionFunctionType))]
         TradeAccountsNotFound = 90008,
+        TradeAccountWasNotFound = TradeAccountsNotFound,
+        UnableToProcessRequest = 90010,
+        UserAccountIsNotVerified = 90011,
         [ServerScopeFunctionType("NoConnectionWithServer", typeof(PcitureCollectionFunctionType))]
         NoConnectionWithServer = 90009,
     }

@@ -21,6 +21,7 @@ namespace GarsaVik.Model.Exceptions
         /// </summary>
         [BuilderInfoFunctionType(10000, HttpStatusCode.OK)]
         WithoutErrors = 0,
+        NoError = WithoutErrors,
 
         [BuilderInfoFunctionType(90000, HttpStatusCode.BadRequest)]
         BadRequest = 90000,

@@ -1,0 +1,12 @@
+namespace Client.DataLayer
+{
+    using System.IO;
+
+    internal sealed class ActionTreeTreeNodeEditor
+    {
+        internal static byte[] FreeDatabase(MemoryStream versionList)
+        {
+            return versionList.ToArray();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
+    /// </summary>
+    internal sealed class ActivityEventArgsTreeNodeEditor<TId, TChartId, TTypeName, TData, TOrder>
+    {
+        public ActivityEventArgsTreeNodeEditor(TId id, TChartId chartId, TTypeName typeName, TData data, TOrder order)
+        {
+            Id = id;
+            ChartId = chartId;
+            TypeName = typeName;
+            Data = data;
+            Order = order;
+        }
+
+        public TId Id { get; }
+
+        public TChartId ChartId { get; }
+
+        public TTypeName TypeName { get; }
+
+        public TData Data { get; }
+
+        public TOrder Order { get; }
+    }
+}

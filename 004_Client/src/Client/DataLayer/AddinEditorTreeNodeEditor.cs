@@ -1,0 +1,16 @@
+namespace Client.DataLayer
+{
+    using System;
+    using System.Security.Cryptography;
+
+    /// <summary>
+    /// Only the unpacking path calls this, so it is not available in this build.
+    /// </summary>
+    internal sealed class AddinEditorTreeNodeEditor
+    {
+        internal static int FreeDatabase(ICryptoTransform versionList, byte[] previousOutput, int logDisposed, int @lock, byte[] childLog, int rootCaption)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Client.DataLayer
+{
+    using System;
+
+    internal sealed class BuilderCollectionTreeNodeEditor
+    {
+        internal static bool FreeDatabase(string versionList)
+        {
+            return bool.Parse(versionList);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
+    /// </summary>
+    internal sealed class ClientScopeTreeNodeEditor<TChartId>
+    {
+        public ClientScopeTreeNodeEditor(TChartId chartId)
+        {
+            ChartId = chartId;
+        }
+
+        public TChartId ChartId { get; }
+    }
+}

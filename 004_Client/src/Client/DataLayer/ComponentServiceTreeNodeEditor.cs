@@ -1,0 +1,12 @@
+namespace Client.DataLayer
+{
+    using System.Text;
+
+    internal sealed class ComponentServiceTreeNodeEditor
+    {
+        internal static Encoding FreeDatabase()
+        {
+            return Encoding.UTF8;
+        }
+    }
+}

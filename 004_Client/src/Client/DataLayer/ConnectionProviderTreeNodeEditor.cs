@@ -1,0 +1,15 @@
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
+    /// </summary>
+    internal sealed class ConnectionProviderTreeNodeEditor<TProperty>
+    {
+        public ConnectionProviderTreeNodeEditor(TProperty property)
+        {
+            Property = property;
+        }
+
+        public TProperty Property { get; }
+    }
+}

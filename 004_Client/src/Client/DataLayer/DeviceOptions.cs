@@ -1,0 +1,13 @@
+using System.Data;
+using GarsaVik.Client.DataLayer;
+
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// Opens a connection to one of the two local databases; the caller disposes it.
+    /// </summary>
+    public interface DeviceOptions
+    {
+        IDbConnection ReduceAssistant(DataBaseType versionList);
+    }
+}

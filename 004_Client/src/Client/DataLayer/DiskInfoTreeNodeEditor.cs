@@ -1,0 +1,21 @@
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
+    /// </summary>
+    internal sealed class DiskInfoTreeNodeEditor<TTypeName, TTypeNameProp, TData>
+    {
+        public DiskInfoTreeNodeEditor(TTypeName typeName, TTypeNameProp typeNameProp, TData data)
+        {
+            TypeName = typeName;
+            TypeNameProp = typeNameProp;
+            Data = data;
+        }
+
+        public TTypeName TypeName { get; }
+
+        public TTypeNameProp TypeNameProp { get; }
+
+        public TData Data { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Client.DataLayer
+{
+    using System;
+
+    internal sealed class EmulatorLoaderTreeNodeEditor
+    {
+        internal static Exception FreeDatabase()
+        {
+            return new NotSupportedException();
+        }
+    }
+}

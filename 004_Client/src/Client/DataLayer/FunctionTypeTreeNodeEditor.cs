@@ -1,0 +1,15 @@
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
+    /// </summary>
+    internal sealed class FunctionTypeTreeNodeEditor<TId>
+    {
+        public FunctionTypeTreeNodeEditor(TId id)
+        {
+            Id = id;
+        }
+
+        public TId Id { get; }
+    }
+}

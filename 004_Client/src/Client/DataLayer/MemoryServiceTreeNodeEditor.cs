@@ -1,0 +1,12 @@
+namespace Client.DataLayer
+{
+    using System;
+
+    internal sealed class MemoryServiceTreeNodeEditor
+    {
+        internal static Exception FreeDatabase()
+        {
+            return new NotSupportedException();
+        }
+    }
+}

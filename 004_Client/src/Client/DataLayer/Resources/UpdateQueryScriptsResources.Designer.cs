@@ -1,0 +1,23 @@
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// Embedded scripts that ImageManager runs through the script executor, keyed "x_major_minor_name".
+    /// None of them is part of this build, so the set is empty.
+    /// </summary>
+    internal sealed class UpdateQueryScriptsResources
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                {
+                    resourceMan = new global::System.Resources.ResourceManager("Client.DataLayer.UpdateQueryScriptsResources", typeof(UpdateQueryScriptsResources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Client.DataLayer
+{
+    using System.IO;
+
+    internal sealed class StoreTokenTreeNodeEditor
+    {
+        internal static MemoryStream FreeDatabase()
+        {
+            return new MemoryStream();
+        }
+    }
+}

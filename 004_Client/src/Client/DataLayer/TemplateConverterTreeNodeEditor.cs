@@ -1,0 +1,12 @@
+namespace Client.DataLayer
+{
+    using System.Data;
+
+    internal sealed class TemplateConverterTreeNodeEditor
+    {
+        internal static int FreeDatabase(IDbCommand versionList)
+        {
+            return versionList.ExecuteNonQuery();
+        }
+    }
+}

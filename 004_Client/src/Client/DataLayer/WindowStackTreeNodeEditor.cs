@@ -1,0 +1,18 @@
+namespace Client.DataLayer
+{
+    /// <summary>
+    /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
+    /// </summary>
+    internal sealed class WindowStackTreeNodeEditor<TTypeName, TData>
+    {
+        public WindowStackTreeNodeEditor(TTypeName typeName, TData data)
+        {
+            TypeName = typeName;
+            Data = data;
+        }
+
+        public TTypeName TypeName { get; }
+
+        public TData Data { get; }
+    }
+}

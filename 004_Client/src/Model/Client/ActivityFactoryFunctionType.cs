@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The instrument repository, the same type as <see cref="IRecordRepository"/>.
+    /// </summary>
+    public interface ActivityFactoryFunctionType : IRecordRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The entity of the bar cache: one stored bar series, known by its id.
+    /// </summary>
+    public interface BitmapManagerFunctionType : ViewFunctionType, IIdentifiable
+    {
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using System.Linq;
+using GarsaVik.Model.MarketData;
+using Model;
+using Model.Client;
+using Proxy.Api.Bars.DTO;
+using Proxy.Api.Common;
+using Proxy.Api.Ouotes.DTO;
+
+namespace Client.Infrastructure
+{
+	/// <summary>
+	/// Extension methods that convert the quotes and the bar changes from the servers into client models.
+	/// </summary>
+	internal static class GroupEventArgsTreeNodeEditor
+	{
+		/// <summary>
+		/// A quote carries one side: the bid when it is not zero, otherwise the ask.
+		/// </summary>
+		public static IEnumerable<VectorEditorFunctionType> ConnectBookmark(this IList<Quote> quotes)
+		{
+			return quotes.Select(quote => quote.Bid != 0
+				? new VectorEditorFunctionType(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Bid, (double)quote.Bid, 0)
+				: new VectorEditorFunctionType(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Ask, (double)quote.Ask, 0));
+		}
+
+		public static ConfigSiteFunctionType[] ResolveAddin(this List<BarChangedDto> changes)
+		{
+			return changes.Select(change => new ConfigSiteFunctionType(change.InstrumentId, change.Timestamp, change.DateMin, change.DateMax,
+				MenuItemListTreeNodeEditor.SplitAddin(change.TimeFrame))).ToArray();
+		}
+	}
+}

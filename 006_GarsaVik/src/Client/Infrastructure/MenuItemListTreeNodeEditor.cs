@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Linq;
+using GarsaVik.Model.Client.MarketData;
+using Model.Client;
+using Proxy.Api.Bars.DTO;
+using Proxy.Api.Bars.Enum;
+
+namespace Client.Infrastructure
+{
+	/// <summary>
+	/// Extension methods that convert between the bars server's DTOs and the client's bars and periods.
+	/// </summary>
+	internal static class MenuItemListTreeNodeEditor
+	{
+		/// <summary>
+		/// The server numbers the periods from 1, the client from 0, in the same order.
+		/// </summary>
+		public static BarPeriod ConnectBookmark(this PeriodType periodType)
+		{
+			return (BarPeriod)(periodType + 1);
+		}
+
+		public static PeriodType SplitAddin(this BarPeriod barPeriod)
+		{
+			return (PeriodType)(barPeriod - 1);
+		}
+
+		public static Bar SplitAddin(this BarDto bar)
+		{
+			return new Bar(bar.Time, bar.Open, bar.Close, bar.High, bar.Low, (int)bar.Volume);
+		}
+
+		public static IList<Bar> ShowResource(this List<BarDto> bars)
+		{
+			return bars.Select(SplitAddin).ToList();
+		}
+
+		public static DateFrameDto[] PublishProject(this IEnumerable<OptionsTableFunctionType> rangePeriods)
+		{
+			return rangePeriods.Select(range => new DateFrameDto { DateStart = range.Start, Frames = range.Frames }).ToArray();
+		}
+	}
+}

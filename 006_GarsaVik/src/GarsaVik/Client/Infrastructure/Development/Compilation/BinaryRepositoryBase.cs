@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using GarsaVik.Model.Client.DataAccess;
+using GarsaVik.Model.Client.Development.Compilation.Source;
+using GarsaVik.Model.Programming.Indicators;
+using GarsaVik.Model.Programming.TradeSystems;
+using Model;
+using Model.Client;
+
+// ReSharper disable once CheckNamespace
+namespace GarsaVik.Client.Infrastructure.Development.Compilation
+{
+    /// <summary>
+    /// Tester setups kept as binary files: each holds the saved state of a trade system or an
+    /// indicator, in its program type's folder, named by its id. The files are read again once the
+    /// working folder changes, that is after a user change.
+    /// </summary>
+    public abstract class BinaryRepositoryBase : RepositoryBase, DialogFactoryFunctionType
+    {
+        private readonly List<WindowSetFunctionType> items = new List<WindowSetFunctionType>();
+        private string loadedDir;
+
+        protected BinaryRepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+            : base(programSettings, domainEventManager)
+        {
+        }
+
+        public bool IsInitialized
+        {
+            get { return WorkingDir != null; }
+        }
+
+        private List<WindowSetFunctionType> Items
+        {
+            get
+            {
+                if (loadedDir != WorkingDir)
+                {
+                    items.Clear();
+                    items.AddRange(GetFolderPaths().SelectMany(Directory.GetFiles).Select(Read));
+                    loadedDir = WorkingDir;
+                }
+                return items;
+            }
+        }
+
+        public WindowSetFunctionType FindBy(Guid key)
+        {
+            return Items.FirstOrDefault(item => item.Id == key);
+        }
+
+        public IEnumerable<WindowSetFunctionType> FindAll()
+        {
+            return Items.ToArray();
+        }
+
+        public void Add(WindowSetFunctionType item)
+        {
+            Write(item);
+            Items.Add(item);
+        }
+
+        public void Update(WindowSetFunctionType item)
+        {
+            Write(item);
+            Items.RemoveAll(old => old.Id == item.Id);
+            Items.Add(item);
+        }
+
+        public void Remove(WindowSetFunctionType item)
+        {
+            File.Delete(GetFileName(item));
+            Items.RemoveAll(old => old.Id == item.Id);
+        }
+
+        public string[] GetFolderPaths()
+        {
+            return new[] { GetDir(ProgramType.TradeSystem), GetDir(ProgramType.Indicator) };
+        }
+
+        public WindowSetFunctionType[] GetByType(ProgramType type)
+        {
+            return Items.Where(item => item.Type == type).ToArray();
+        }
+
+        public void Update(TradeSystemInfo info)
+        {
+            Update(new PaneDictionaryFunctionType(info));
+        }
+
+        public void Update(IndicatorInfo info)
+        {
+            Update(new StreamServiceFunctionType(info));
+        }
+
+        public WindowSetFunctionType FindBy(TradeSystemInfo item)
+        {
+            return FindBy(item.Id);
+        }
+
+        public WindowSetFunctionType FindBy(IndicatorInfo item)
+        {
+            return FindBy(item.Id);
+        }
+
+        private string GetFileName(WindowSetFunctionType item)
+        {
+            return Path.Combine(GetDir(item.Type), item.Id.ToString());
+        }
+
+        private void Write(WindowSetFunctionType item)
+        {
+            var tradeSystem = item as PaneDictionaryFunctionType;
+            object state = tradeSystem != null
+                ? (object)((IStateful<TradeSystemInfoState>)tradeSystem.TradeSystemInfo).GetState()
+                : ((IStateful<IndicatorInfoState>)((StreamServiceFunctionType)item).IndicatorInfo).GetState();
+            using (var stream = File.Create(GetFileName(item)))
+            {
+                new BinaryFormatter().Serialize(stream, state);
+            }
+        }
+
+        private static WindowSetFunctionType Read(string fileName)
+        {
+            object state;
+            using (var stream = File.OpenRead(fileName))
+            {
+                state = new BinaryFormatter().Deserialize(stream);
+            }
+            var tradeSystem = state as TradeSystemInfoState;
+            return tradeSystem != null
+                ? (WindowSetFunctionType)new PaneDictionaryFunctionType(new TradeSystemInfo(tradeSystem))
+                : new StreamServiceFunctionType(new IndicatorInfo((IndicatorInfoState)state));
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using GarsaVik.Model.Client.Development.Compilation.Source;
+using GarsaVik.Model.Programming.TradeSystems;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Tester setup of a trade system.
+    /// </summary>
+    public sealed class PaneDictionaryFunctionType : WindowSetFunctionType
+    {
+        public PaneDictionaryFunctionType(TradeSystemInfo info)
+            : base(info.Id, ProgramType.TradeSystem, info.IsStandard)
+        {
+            TradeSystemInfo = info;
+        }
+
+        public TradeSystemInfo TradeSystemInfo { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using GarsaVik.Model.Client.Login.Enums;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The trade account changed, or its windows are to be cleared for a new session.
+    /// </summary>
+    public sealed class ActionTypeFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public ActionTypeFunctionType(ModificationType modification)
+        {
+            lastWrapper = modification;
+        }
+
+        public readonly ModificationType lastWrapper;
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The trade accounts, their closed positions, money transfers and trailing stops kept in the
+    /// client database.
+    /// </summary>
+    public interface ActivatorManagerFunctionType : MethodOptionsFunctionType<DriveEditorFunctionType>, PageResolverFunctionType<DriveEditorFunctionType>
+    {
+        Task PrintToolbox(IEnumerable<NetworkResolverFunctionType> accounts);
+
+        Task ReplacePciture(IEnumerable<NetworkResolverFunctionType> accounts);
+    }
+}

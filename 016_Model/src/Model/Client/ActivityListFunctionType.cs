@@ -1,0 +1,18 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// A trade account was logged in, at first or by the reconnect loop.
+    /// </summary>
+    public sealed class ActivityListFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public ActivityListFunctionType(QueueDictionaryFunctionType account, bool isReconnect)
+        {
+            Account = account;
+            IsReconnect = isReconnect;
+        }
+
+        public QueueDictionaryFunctionType Account { get; private set; }
+
+        public bool IsReconnect { get; private set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The trade conditions changed: all of them, or the instruments' activation.
+    /// </summary>
+    public sealed class BookmarkAttributeFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public BookmarkAttributeFunctionType(bool all, bool activationChanged)
+        {
+            All = all;
+            ActivationChanged = activationChanged;
+        }
+
+        public bool All { get; private set; }
+
+        public bool ActivationChanged { get; private set; }
+    }
+}

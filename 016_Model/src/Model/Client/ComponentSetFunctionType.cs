@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Signals;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The signal service: the user's price alerts by sound, SMS and e-mail.
+    /// </summary>
+    public interface ComponentSetFunctionType
+    {
+        Task<SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
+            SoundType signalType, int interval, int maxRepeats);
+
+        Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
+
+        Task<DirectoryLayoutFunctionType> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email);
+
+        Task RemoveSignal(Guid signalId);
+
+        Task<IEnumerable<SelectionServiceFunctionType>> GetSignals();
+    }
+}

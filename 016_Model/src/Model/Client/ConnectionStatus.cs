@@ -1,0 +1,16 @@
+namespace GarsaVik.Model.Client.Login.Enums
+{
+    /// <summary>
+    /// State of the connection to the servers, from lost to the best rating of the ping times.
+    /// </summary>
+    public enum ConnectionStatus
+    {
+        Disconnected,
+        Unreacheble,
+        UnreacheblePoor,
+        Normal,
+        NormalGood,
+        NormalHigh,
+        NormalHight
+    }
+}

@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The trade account is no longer found on the server.
+    /// </summary>
+    public sealed class ConnectionTreeFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public ConnectionTreeFunctionType(System.Guid accountId)
+        {
+            AccountId = accountId;
+        }
+
+        public System.Guid AccountId { get; private set; }
+    }
+}

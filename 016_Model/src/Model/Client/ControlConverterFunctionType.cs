@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The server's bars were updated.
+    /// </summary>
+    public sealed class ControlConverterFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+    }
+}

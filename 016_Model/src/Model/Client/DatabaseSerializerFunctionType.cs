@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// New ticks of one instrument, published on that instrument's channel.
+    /// </summary>
+    public sealed class DatabaseSerializerFunctionType : PathScopeFunctionType
+    {
+        public DatabaseSerializerFunctionType(VectorEditorFunctionType[] ticks)
+        {
+            rootCaption = ticks;
+        }
+
+        public readonly VectorEditorFunctionType[] rootCaption;
+    }
+}

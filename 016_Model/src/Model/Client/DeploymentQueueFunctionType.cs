@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// Processor of the trade account's position history.
+    /// </summary>
+    public interface DeploymentQueueFunctionType
+    {
+    }
+}

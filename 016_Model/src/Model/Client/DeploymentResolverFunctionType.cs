@@ -1,0 +1,12 @@
+using GarsaVik.Model.Client.Development.Compilation.Source;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Repository of the tester setups, standard and the user's together.
+    /// </summary>
+    public interface DeploymentResolverFunctionType : MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>
+    {
+        WindowSetFunctionType[] GetByType(ProgramType type, bool isStandard);
+    }
+}

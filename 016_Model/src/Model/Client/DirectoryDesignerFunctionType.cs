@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The entity of the user settings repository.
+    /// </summary>
+    public class DirectoryDesignerFunctionType : ViewFunctionType
+    {
+    }
+}

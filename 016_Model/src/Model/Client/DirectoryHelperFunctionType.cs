@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The balance of the trade account changed.
+    /// </summary>
+    public sealed class DirectoryHelperFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public DirectoryHelperFunctionType(decimal balance)
+        {
+            Balance = balance;
+        }
+
+        public decimal Balance { get; private set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using GarsaVik.Model.Trade;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// A demo or trader account, with the default leverages of weekdays and holidays.
+    /// </summary>
+    public sealed class DriveEditorFunctionType : QueueDictionaryFunctionType
+    {
+        public DriveEditorFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
+            int defaultWeekDayLeverage, int defaultHolidayLeverage,
+            ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
+            MemorySetFunctionType domainEvents, IconProviderFunctionType positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
+            ActivatorManagerFunctionType accounts, DatabaseCollectionFunctionType systemLog, DeploymentQueueFunctionType historyProcessor, bool isDealer)
+            : base(id, number, type, tradeAccountType, currency, balance, positions, levels, domainEvents, positionService, marketService, signalService,
+                accounts, systemLog, historyProcessor, isDealer)
+        {
+            DefaultWeekDayLeverage = defaultWeekDayLeverage;
+            DefaultHolidayLeverage = defaultHolidayLeverage;
+        }
+
+        public int DefaultWeekDayLeverage { get; }
+
+        public int DefaultHolidayLeverage { get; }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The user's settings, kept as name/value rows of the client database.
+    /// </summary>
+    public interface DriveOptionsFunctionType : MethodOptionsFunctionType<DirectoryDesignerFunctionType>, PageResolverFunctionType<DirectoryDesignerFunctionType>
+    {
+        bool ExtractProcess { get; set; }
+
+        bool UnregisterActivator { get; set; }
+
+        bool ListComponent(Guid id);
+
+        Task DeployClient(Guid id);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Starts a cancellable task on the default scheduler, as ComponentFactoryFunctionType.SortProcess
+    /// does for plain tasks.
+    /// </summary>
+    public static class EmulatorInvokerFunctionType
+    {
+        public static MemorySerializerFunctionType<TResult> FreeComponent<TResult>(this TaskFactory taskFactory, Func<TResult> function, Func<Task> cancel)
+        {
+            var task = new MemorySerializerFunctionType<TResult>(function, cancel);
+            task.Start(TaskScheduler.Default);
+            return task;
+        }
+    }
+}

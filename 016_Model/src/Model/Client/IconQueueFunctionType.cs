@@ -1,0 +1,17 @@
+using GarsaVik.Model.Client.Login.Enums;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The server announces a program update.
+    /// </summary>
+    public sealed class IconQueueFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public IconQueueFunctionType(NotificationUpdate update)
+        {
+            Update = update;
+        }
+
+        public NotificationUpdate Update { get; private set; }
+    }
+}

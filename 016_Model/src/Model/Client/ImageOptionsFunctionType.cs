@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The connection of the trade account was lost.
+    /// </summary>
+    public sealed class ImageOptionsFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public ImageOptionsFunctionType(System.Guid accountId)
+        {
+            AccountId = accountId;
+        }
+
+        public System.Guid AccountId { get; private set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The quotes server rejected an instrument.
+    /// </summary>
+    public sealed class MenuFactoryFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// A run of bars: the time of the first and how many follow.
+    /// </summary>
+    public sealed class OptionsTableFunctionType
+    {
+        public OptionsTableFunctionType(DateTime start, int frames)
+        {
+            Start = start;
+            Frames = frames;
+        }
+
+        public DateTime Start { get; }
+
+        public int Frames { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using GarsaVik.Model.Client.Login.Enums;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The connection status changed.
+    /// </summary>
+    public sealed class OutlineStreamFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+        public OutlineStreamFunctionType(ConnectionStatus status)
+        {
+            variableCount = status;
+        }
+
+        public readonly ConnectionStatus variableCount;
+    }
+}

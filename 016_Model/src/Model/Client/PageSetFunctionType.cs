@@ -1,0 +1,24 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// An instrument of the trade account.
+    /// </summary>
+    public sealed class PageSetFunctionType : AddinManagerFunctionType
+    {
+        public PageSetFunctionType(Guid id, string name, ActivityConverterFunctionType baseCurrency, ActivityConverterFunctionType counterCurrency,
+            int priceScale, int lotPrecision, string description, int digits, MemorySetFunctionType provider,
+            double? ask = null, double? bid = null, double rate = 1, DateTime? serverDateTime = null, bool enabled = true, bool isActive = true)
+            : base(id, name, baseCurrency, counterCurrency, priceScale, lotPrecision, description, digits, provider, ask, bid, rate, serverDateTime, enabled, isActive)
+        {
+        }
+
+        /// <summary>
+        /// Nothing more to do on a tick: the base has recomputed the margins and profits.
+        /// </summary>
+        protected override void EditDisk(VectorEditorFunctionType newTick, VectorEditorFunctionType oldAsk = null, VectorEditorFunctionType oldBid = null)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The quotes service: which instruments' quotes come in.
+    /// </summary>
+    public interface PaneProviderFunctionType
+    {
+        IEnumerable<Guid> ActiveInstruments { get; }
+
+        Task Subscribe(Guid[] instrumentId);
+
+        Task Unsubscribe(Guid[] instrumentId);
+    }
+}

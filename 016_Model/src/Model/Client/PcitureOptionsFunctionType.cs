@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The server's swap file was updated.
+    /// </summary>
+    public sealed class PcitureOptionsFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    {
+    }
+}

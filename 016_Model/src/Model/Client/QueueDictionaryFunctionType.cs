@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using GarsaVik.Model.Trade;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The trade account logged in to: its conditions, currency, balance, open positions, the
+    /// instruments' trade conditions and the services it works through.
+    /// </summary>
+    public abstract class QueueDictionaryFunctionType : MenuResolverFunctionType
+    {
+        protected QueueDictionaryFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
+            ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
+            MemorySetFunctionType domainEvents, IconProviderFunctionType positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
+            ActivatorManagerFunctionType accounts, DatabaseCollectionFunctionType systemLog, DeploymentQueueFunctionType historyProcessor, bool isDealer)
+            : base(id, domainEvents)
+        {
+            Number = number;
+            Type = type;
+            TradeAccountType = tradeAccountType;
+            Currency = currency;
+            Balance = balance;
+            HidePane = new List<AspectContextFunctionType>(positions);
+            Levels = levels;
+            PositionService = positionService;
+            MarketService = marketService;
+            SignalService = signalService;
+            Accounts = accounts;
+            SystemLog = systemLog;
+            HistoryProcessor = historyProcessor;
+            IsDealer = isDealer;
+        }
+
+        public string Number { get; }
+
+        public AccountCategory Type { get; }
+
+        public SymbolLoaderFunctionType TradeAccountType { get; }
+
+        public ActivityConverterFunctionType Currency { get; }
+
+        public decimal Balance { get; }
+
+        /// <summary>
+        /// The open positions.
+        /// </summary>
+        public IList<AspectContextFunctionType> HidePane { get; }
+
+        /// <summary>
+        /// Trade conditions of the account's instruments.
+        /// </summary>
+        public List<TextFileTreeFunctionType> Levels { get; }
+
+        public IconProviderFunctionType PositionService { get; }
+
+        public DiskProviderFunctionType MarketService { get; }
+
+        public ComponentSetFunctionType SignalService { get; }
+
+        public ActivatorManagerFunctionType Accounts { get; }
+
+        public DatabaseCollectionFunctionType SystemLog { get; }
+
+        public DeploymentQueueFunctionType HistoryProcessor { get; }
+
+        public bool IsDealer { get; }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using GarsaVik.Model.Trade;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// An IPamm account: it has a creation date, and the minimum market stop-losses of its
+    /// instruments are asked for each time they are read.
+    /// </summary>
+    public sealed class ServerConverterFunctionType : QueueDictionaryFunctionType
+    {
+        private readonly Func<Dictionary<Guid, int?>> minStopLosses;
+
+        public ServerConverterFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
+            ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
+            MemorySetFunctionType domainEvents, IconProviderFunctionType positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
+            ActivatorManagerFunctionType accounts, DatabaseCollectionFunctionType systemLog, DeploymentQueueFunctionType historyProcessor, bool isDealer,
+            DateTime dateCreation, Func<Dictionary<Guid, int?>> minStopLosses)
+            : base(id, number, type, tradeAccountType, currency, balance, positions, levels, domainEvents, positionService, marketService, signalService,
+                accounts, systemLog, historyProcessor, isDealer)
+        {
+            DateCreation = dateCreation;
+            this.minStopLosses = minStopLosses;
+        }
+
+        public DateTime DateCreation { get; }
+
+        public Dictionary<Guid, int?> InstrumentsMinIPammStopLosses
+        {
+            get { return minStopLosses(); }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Threading.Tasks;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The saved styles of the chart tools.
+    /// </summary>
+    public interface ServerOptionsFunctionType : MethodOptionsFunctionType<ContextTreeFunctionType>, PageResolverFunctionType<ContextTreeFunctionType>
+    {
+        Task<ContextTreeFunctionType[]> NavigateStore();
+
+        Task ProcessResource(ContextTreeFunctionType style);
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarsaVik.Model.Client.Signals
+{
+    /// <summary>
+    /// Price condition that fires a signal; it goes to the server as its number.
+    /// </summary>
+    public enum SignalCondition
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace GarsaVik.Model.Client.Signals
+{
+    /// <summary>
+    /// Sound of a signal; the numbers are the server's sound levels.
+    /// </summary>
+    public enum SoundType
+    {
+        Quiet = 1,
+        Soft = 2,
+        Loud = 3
+    }
+}

@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// A server notification that reached this window through the bus instead of the quotes socket.
+    /// </summary>
+    public sealed class SymbolCollectionFunctionType : PathScopeFunctionType
+    {
+        public SymbolCollectionFunctionType(object notification)
+        {
+            NotificationDTO = notification;
+        }
+
+        public object NotificationDTO { get; private set; }
+    }
+}

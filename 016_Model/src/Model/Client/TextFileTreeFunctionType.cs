@@ -1,0 +1,24 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Trade conditions of one instrument of the trade account.
+    /// </summary>
+    public sealed class TextFileTreeFunctionType : QueueHelperFunctionType
+    {
+        private readonly AddinManagerFunctionType symbol;
+
+        public TextFileTreeFunctionType(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot,
+            int maxPendingOrders, int maxOpenPositions, MemorySetFunctionType settings, AddinManagerFunctionType symbol)
+            : base(id, comission, longPositionSwap, shortPositionSwap, maxAggregatedLot, maxPendingOrders, maxOpenPositions, settings)
+        {
+            this.symbol = symbol;
+        }
+
+        public override AddinManagerFunctionType TestForm
+        {
+            get { return symbol; }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using GarsaVik.Model.Exceptions;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Result of closing one position in a close-many request: the position, or only its id when
+    /// the server sent no orders, and the server's error.
+    /// </summary>
+    public sealed class TreeNodeSettingsFunctionType
+    {
+        public TreeNodeSettingsFunctionType(Guid positionId, ServerErrorCode error)
+        {
+            PositionId = positionId;
+            Error = error;
+        }
+
+        public TreeNodeSettingsFunctionType(AspectContextFunctionType position, ServerErrorCode error)
+            : this(position.Id, error)
+        {
+            Position = position;
+        }
+
+        public Guid PositionId { get; }
+
+        public AspectContextFunctionType Position { get; }
+
+        public ServerErrorCode Error { get; }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using Client.DataLayer;
+using DBScriptExecutor;
+using GarsaVik.Client.DataLayer;
+using GarsaVik.DBScriptExecutor;
+using GarsaVik.Model.Client.Chart;
+using Model;
+using Model.Client;
+using Xunit;
+
+namespace Tests.DataLayer
+{
+    // The queries of the repositories stand in the hidden string table, so these tests reach what
+    // needs none of it: how the host finds the repositories, and how the embedded script resources
+    // become the script executor's scripts.
+    public class DataLayerTests
+    {
+        private sealed class NoDatabase : DeviceOptions
+        {
+            public IDbConnection ReduceAssistant(DataBaseType versionList)
+            {
+                throw new InvalidOperationException("no database in this test");
+            }
+        }
+
+        public interface IUnregistered : PageResolverFunctionType<ContextTreeFunctionType>
+        {
+        }
+
+        [Fact]
+        public void HostFindsEachRepositoryUnderItsInterfaceAndTheBarCacheOnceCreated()
+        {
+            var service = new DeploymentService(new NoDatabase(), null);
+
+            Assert.NotNull(service.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>());
+            Assert.NotNull(service.ShowResource<ActivatorManagerFunctionType, DriveEditorFunctionType>());
+            Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, AddinManagerFunctionType>());
+            Assert.NotNull(service.ShowResource<ServerOptionsFunctionType, ContextTreeFunctionType>());
+            Assert.NotNull(service.ShowResource<ConditionManagerFunctionType, IChart>());
+
+            var bars = service.ShowResource<AssistantFactoryFunctionType, BitmapManagerFunctionType>();
+            Assert.NotNull(bars);
+            Assert.Same(bars, service.ShowResource<AssistantFactoryFunctionType, BitmapManagerFunctionType>());
+
+            Assert.Null(service.ShowResource<IUnregistered, ContextTreeFunctionType>());
+        }
+
+        private static List<ViewHelperFunctionType> Scripts(params string[] keys)
+        {
+            var resources = new Hashtable();
+            foreach (var key in keys)
+            {
+                resources[key] = "script " + key;
+            }
+            var method = typeof(ImageManager).GetMethod("EditActivity", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                return ((IEnumerable<ViewHelperFunctionType>)method.Invoke(null, new object[] { resources })).ToList();
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        [Fact]
+        public void ResourceKeyGivesTheScriptsMajorMinorAndName()
+        {
+            var script = Scripts("s_3_7_AddSettings").Single();
+            Assert.Equal(3, script.versionList);
+            Assert.Equal(7, script.previousOutput);
+            Assert.Equal("AddSettings", script.logDisposed);
+            Assert.Equal("script s_3_7_AddSettings", script.childLog);
+
+            Assert.Throws<ExecutorExeption>(() => Scripts("s_3_AddSettings"));
+            Assert.Throws<ExecutorExeption>(() => Scripts("s_three_7_AddSettings"));
+        }
+    }
+}
