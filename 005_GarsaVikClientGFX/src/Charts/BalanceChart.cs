@@ -1,7 +1,5 @@
 using System.Windows;
 using GarsaVik.Client.GFX.Data;
-using GarsaVik.Client.GFX.Objects;
-using GarsaVik.Client.GFX.Quotes;
 using GarsaVik.Client.GFX.Tools;
 using GarsaVik.Client.LayoutControls.Tools;
 using SharpDX.DirectWrite;

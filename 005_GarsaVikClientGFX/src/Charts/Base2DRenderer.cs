@@ -3,7 +3,6 @@ using System.Windows.Input;
 using GarsaVik.Client.GFX.Interfaces;
 using SharpDX.Direct2D1;
 using SharpDX.DXGI;
-using GarsaVik.Client.GFX.Quotes;
 using SharpDX.DirectWrite;
 
 namespace GarsaVik.Client.GFX.Charts

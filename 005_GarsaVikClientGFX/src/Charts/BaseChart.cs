@@ -187,6 +187,14 @@ namespace GarsaVik.Client.GFX.Charts
             _renderer.InvalidateTheme();
         }
 
+        /// <summary>
+        /// Called on a colour scheme change: the theme's brushes are built again.
+        /// </summary>
+        public void UpdateColors()
+        {
+            InvalidateTheme();
+        }
+
         public ImageSource ForceRender(Size size)
         {
             return _dxEl.ForceRender(size);

@@ -8,7 +8,9 @@ using NLog;
 using SharpDX;
 using SharpDX.Direct2D1;
 using SharpDX.DirectWrite;
+using BitmapRenderTarget = SharpDX.Direct2D1.BitmapRenderTarget;
 using PixelFormat = SharpDX.Direct2D1.PixelFormat;
+using TextAntialiasMode = SharpDX.Direct2D1.TextAntialiasMode;
 using Point = System.Windows.Point;
 
 namespace GarsaVik.Client.GFX.Charts
@@ -64,8 +66,8 @@ namespace GarsaVik.Client.GFX.Charts
             var v = PixelBounds;
             return new RectangleF(v.Left + PixelPadding.Left, 
                 PixelBounds.Top + PixelPadding.Top, 
-                PixelBounds.Width - PixelPadding.Width, 
-                PixelBounds.Height - PixelPadding.Height); } }
+                PixelBounds.Width - PixelPadding.Left - PixelPadding.Right, 
+                PixelBounds.Height - PixelPadding.Top - PixelPadding.Bottom); } }
         public RectangleF PixelPadding { get { return Chart.DrawingAreaPadding.RectangleF(); } }
 
         public RenderTarget RenderTarget { get { return _chartLayer; } }

@@ -9,6 +9,7 @@ using SharpDX;
 using SharpDX.Direct2D1;
 using Brush = SharpDX.Direct2D1.Brush;
 using Color = System.Windows.Media.Color;
+using Cursors = System.Windows.Input.Cursors;
 using Ellipse = SharpDX.Direct2D1.Ellipse;
 using PathGeometry = SharpDX.Direct2D1.PathGeometry;
 using Point = System.Windows.Point;
