@@ -15,6 +15,11 @@ namespace GarsaVik.Model.Programming.Indicators
         [EnumMember] DashDotDot = 4,
         [EnumMember] SuperDashDotDot = 5,
         [EnumMember] LongDash = 6,
-        [EnumMember] LongDashDotDot = 7
+        [EnumMember] LongDashDotDot = 7,
+        [EnumMember] ShortDash = 8,
+        [EnumMember] ShortDot = 9,
+        [EnumMember] ShortDashDot = 10,
+        DotDash = DashDot,
+        DotDotDash = DashDotDot
     }
 }

@@ -52,6 +52,21 @@ namespace GarsaVik.Common.NormeRix.NormeRix
             }
         }
 
+        /// <summary>
+        /// The names callers use for Header and Content.
+        /// </summary>
+        public string Title
+        {
+            get { return Header as string; }
+            set { Header = value; }
+        }
+
+        public object UserControl
+        {
+            get { return Content; }
+            set { Content = value; }
+        }
+
         #endregion Properties
 
         #region Methods
