@@ -49,6 +49,10 @@ namespace Client.Contracts
             }
         }
 
+        public event ConfigFactory versionList { add { RenderItemSelected += value; } remove { RenderItemSelected -= value; } }
+
+        public void SplitAddin(object sender, OutlineToken args) { Invoke(sender, args); }
+
         public void Invoke(object sender, OutlineToken args)
         {
             ConfigFactory handler = eventHandler;

@@ -21,7 +21,7 @@ namespace Client.Contracts
             }
         }
 
-        internal static String ReadString(int pos)
+        internal static String FreeDatabase(int pos)
         {
             //
             // Deserializes a string from the specified offset.

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class DomainSettings {
         internal static readonly DomainSettings Instance;
+
+        internal static void FreeDatabase(byte[] versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -1,6 +1,7 @@
 using Client.Contracts.Model;
 using GarsaVik.Client.Contracts;
 using GarsaVik.Client.LayoutControls.Controls.ExTabControl;
+using Model;
 namespace Client.Contracts
 {
     /// <summary>

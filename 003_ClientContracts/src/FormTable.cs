@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class FormTable {
         protected internal static readonly FormTable Instance;
+
+        internal static void FreeDatabase(System.Reflection.PropertyInfo versionList, object previousOutput, object logDisposed)
+        {
+            versionList.SetValue(previousOutput, logDisposed);
+        }
     }
 }

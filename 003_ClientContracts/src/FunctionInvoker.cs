@@ -43,6 +43,10 @@ public double GetValidLeft(double left, double width)
  }
  return left;
 }
+public double SortProcess(double left, double width)
+{
+ return GetValidLeft(left, width);
+}
 private static int GetLeft(System.Windows.Forms.Screen screen)
 {
  System.Drawing.Rectangle area = BitmapScope.FreeDatabase(screen);

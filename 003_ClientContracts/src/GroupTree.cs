@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class GroupTree {
         internal static readonly GroupTree Instance;
+
+        internal static byte[] FreeDatabase(long versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class MemoryLoader {
         protected internal static readonly MemoryLoader Instance;
+
+        internal static string FreeDatabase(string versionList, int previousOutput, int logDisposed)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

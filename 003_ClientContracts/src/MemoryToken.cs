@@ -38,6 +38,10 @@ namespace GarsaVik.Client.Contracts.UserSetting.Model {
         [EnumMember]
         MarginCall = 256,
         [EnumMember]
-        TrailingStop = 512
+        TrailingStop = 512,
+        // Names the sound player calls; they are no EnumMembers, so saved settings keep the names above.
+        Connect = Conncet,
+        OrderAction = ActionOrder,
+        SystemAlert = SystemInfo
     }
 }

@@ -4,6 +4,11 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class MenuItemDesigner {
         protected internal static readonly MenuItemDesigner Instance;
+
+        internal static T FreeDatabase<T>(System.Lazy<T> versionList)
+        {
+            return versionList.Value;
+        }
     }
 }
 

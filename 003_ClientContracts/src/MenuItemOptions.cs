@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class MenuItemOptions {
         internal static readonly MenuItemOptions Instance;
+
+        internal static bool FreeDatabase(object versionList, object previousOutput)
+        {
+            return ReferenceEquals(versionList, previousOutput);
+        }
     }
 }

@@ -4,6 +4,11 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class MenuItemResolver {
         protected internal static readonly MenuItemResolver Instance;
+
+        internal static void FreeDatabase(System.IO.MemoryStream versionList, byte[] previousOutput, int logDisposed, int @lock)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }
 

@@ -25,7 +25,7 @@ namespace Client.Contracts
 		public MethodList(IProgramSettings settings)
 		{
             // Path is built once from program settings under the roaming application data folder.
-            string fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Constants.TernLink, PartitionSettings.FreeDatabase(settings));
+            string fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), PartitionSettings.FreeDatabase(settings), SettingsFileName);
 
             _filename = fileName;
 		}

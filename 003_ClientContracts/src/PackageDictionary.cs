@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PackageDictionary {
         internal static readonly PackageDictionary Instance;
+
+        internal static System.ComponentModel.PropertyChangedEventArgs FreeDatabase(string versionList)
+        {
+            return new System.ComponentModel.PropertyChangedEventArgs(versionList);
+        }
     }
 }

@@ -6,6 +6,11 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PageToken {
         internal static readonly PageToken Instance;
+
+        internal static GarsaVik.Client.Contracts.Settings.Models.GridSortInfo FreeDatabase(ref GarsaVik.Client.Contracts.Settings.Models.GridSortInfo? versionList)
+        {
+            return versionList.GetValueOrDefault();
+        }
     }
 }
 

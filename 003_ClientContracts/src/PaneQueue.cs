@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PaneQueue {
         internal static readonly PaneQueue Instance;
+
+        internal static long FreeDatabase(string versionList, System.Globalization.NumberStyles previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PartitionCollection {
         protected internal static readonly PartitionCollection Instance;
+
+        internal static int FreeDatabase(System.IO.Stream versionList, byte[] previousOutput, int logDisposed, int @lock)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -44,5 +44,9 @@ namespace Client.Contracts
         {
             ProcessProvider.FreeDatabase(ref endPoint, offsetX, offsetY);
         }
+
+        public Point ClearSymbol { get { return startPoint; } }
+        public Point SortProcess { get { return endPoint; } }
+        public void SplitAddin(double offsetX, double offsetY) { Extend(offsetX, offsetY); }
     }
 }

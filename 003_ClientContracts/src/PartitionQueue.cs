@@ -6,10 +6,10 @@ namespace Client.Contracts {
         /// <summary>
         /// Nullable, so this can hold no sort setting at all.
         /// </summary>
-        GridSortInfo? ClearSymbol {
+        GridSortInfo? SortInfo {
             get;
             set;
         }
-        event EventHandler previousOutput;
+        event EventHandler GridColumnChanged;
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PartitionSettings {
         protected internal static readonly PartitionSettings Instance;
+
+        internal static string FreeDatabase(global::Client.ProgramSettings.IProgramSettings versionList)
+        {
+            return versionList.HomeFolderName;
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PathContext {
         protected internal static readonly PathContext Instance;
+
+        internal static int FreeDatabase(string versionList, char previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

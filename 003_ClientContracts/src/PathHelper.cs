@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PathHelper {
         protected internal static readonly PathHelper Instance;
+
+        internal static void FreeDatabase(System.Security.Cryptography.DESCryptoServiceProvider versionList, byte[] previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

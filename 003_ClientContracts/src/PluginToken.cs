@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PluginToken {
         internal static readonly PluginToken Instance;
+
+        internal static int FreeDatabase(ref System.Drawing.Rectangle versionList)
+        {
+            return versionList.Left;
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class PluginType {
         protected internal static readonly PluginType Instance;
+
+        internal static long FreeDatabase(System.IO.Stream versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

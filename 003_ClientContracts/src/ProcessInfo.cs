@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class ProcessInfo {
         internal static readonly ProcessInfo Instance;
+
+        internal static System.Reflection.Assembly FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class ProcessProvider {
         internal static readonly ProcessProvider Instance;
+
+        internal static void FreeDatabase(ref System.Windows.Point versionList, double previousOutput, double logDisposed)
+        {
+            versionList.Offset(previousOutput, logDisposed);
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class ProcessSet {
         internal static readonly ProcessSet Instance;
+
+        internal static int FreeDatabase(ref System.Drawing.Rectangle versionList)
+        {
+            return versionList.Right;
+        }
     }
 }

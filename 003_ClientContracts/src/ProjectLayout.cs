@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class ProjectLayout {
         protected internal static readonly ProjectLayout Instance;
+
+        internal static bool FreeDatabase(string versionList, string previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

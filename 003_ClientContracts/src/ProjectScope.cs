@@ -1,5 +1,6 @@
 using Client.Contracts.Model;
 using GarsaVik.Client.Contracts.UserSetting.Model;
+using Model;
 namespace Client.Contracts
 {
     /// <summary>
@@ -8,6 +9,7 @@ namespace Client.Contracts
     public sealed class ProjectScope : PathScopeFunctionType
     {
 public readonly SoundsUser User;
+public SoundsUser versionList { get { return User; } }
 public ProjectScope(SoundsUser user)
 {
  this.User = user;

@@ -49,5 +49,10 @@ namespace Client.Contracts
                 return key;
             }
         }
+
+        public Point SplitAddin { get { return startPoint; } }
+        public Point ShowResource { get { return endPoint; } }
+        public EventMouseButton ConnectBookmark { get { return button; } }
+        public EventMouseKey ShowPane { get { return key; } }
     }
 }

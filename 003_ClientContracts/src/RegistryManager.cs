@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class RegistryManager {
         internal static readonly RegistryManager Instance;
+
+        internal static System.Guid FreeDatabase()
+        {
+            return System.Guid.NewGuid();
+        }
     }
 }

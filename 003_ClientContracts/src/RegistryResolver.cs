@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class RegistryResolver {
         protected internal static readonly RegistryResolver Instance;
+
+        internal static int FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

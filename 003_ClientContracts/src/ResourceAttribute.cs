@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class ResourceAttribute {
         protected internal static readonly ResourceAttribute Instance;
+
+        internal static string FreeDatabase(System.Reflection.Assembly versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class ResourceTree {
         protected internal static readonly ResourceTree Instance;
+
+        internal static byte[] FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList, byte[] previousOutput, int logDisposed, int @lock)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class SelectionConverter {
         protected internal static readonly SelectionConverter Instance;
+
+        internal static void FreeDatabase(System.IO.MemoryStream versionList, int previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

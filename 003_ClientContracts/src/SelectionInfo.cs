@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class SelectionInfo {
         protected internal static readonly SelectionInfo Instance;
+
+        internal static System.Security.Cryptography.ICryptoTransform FreeDatabase(System.Security.Cryptography.DESCryptoServiceProvider versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class SolutionScope {
         internal static readonly SolutionScope Instance;
+
+        internal static object FreeDatabase(System.Type versionList)
+        {
+            return System.Activator.CreateInstance(versionList);
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class StoreDesigner {
         internal static readonly StoreDesigner Instance;
+
+        internal static System.Windows.Forms.Screen FreeDatabase()
+        {
+            return System.Windows.Forms.Screen.PrimaryScreen;
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class StreamResolver {
         internal static readonly StreamResolver Instance;
+
+        internal static System.IO.MemoryStream FreeDatabase(int versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

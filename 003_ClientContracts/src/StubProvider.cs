@@ -5,5 +5,10 @@ namespace Client.Contracts {
     internal sealed class StubProvider {
         internal static readonly StubProvider Instance;
         protected internal static readonly StubProvider Shared;
+
+        internal static System.Type ClearSymbol(object versionList)
+        {
+            return versionList.GetType();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class StubStream {
         protected internal static readonly StubStream Instance;
+
+        internal static int FreeDatabase(string versionList, string previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class SymbolContext {
         internal static readonly SymbolContext Instance;
+
+        internal static System.Reflection.Assembly FreeDatabase(string versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

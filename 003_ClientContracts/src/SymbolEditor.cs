@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class SymbolEditor {
         protected internal static readonly SymbolEditor Instance;
+
+        internal static void FreeDatabase(System.IO.Stream versionList, long previousOutput)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

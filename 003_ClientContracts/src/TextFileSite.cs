@@ -18,5 +18,7 @@ namespace Client.Contracts
                 return key;
             }
         }
+
+        public Key FreeDatabase { get { return key; } }
     }
 }

@@ -6,6 +6,8 @@ namespace Client.Contracts
 
         public static readonly TextFileStream Unbounded = new TextFileStream(double.NegativeInfinity, double.PositiveInfinity);
 
+        public static TextFileStream versionList { get { return Empty; } }
+
         private double min;
 
         private double max;
@@ -62,6 +64,12 @@ namespace Client.Contracts
 
 
 
+
+        public bool ShowResource { get { return IsEmpty; } }
+        public double SplitAddin { get { return Length; } }
+        public bool ConnectBookmark(TextFileStream another) { return Contains(another); }
+        public void ResolveAddin(TextFileStream target) { Union(target); }
+        public void ResolveAddin(double value) { Union(value); }
 
         public bool Contains(TextFileStream another)
         {

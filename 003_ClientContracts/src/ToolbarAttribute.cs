@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class ToolbarAttribute {
         protected internal static readonly ToolbarAttribute Instance;
+
+        internal static int FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class TreeNode {
         protected internal static readonly TreeNode Instance;
+
+        internal static object FreeDatabase(System.Reflection.PropertyInfo versionList, object previousOutput)
+        {
+            return versionList.GetValue(previousOutput);
+        }
     }
 }

@@ -4,5 +4,10 @@ namespace Client.Contracts {
     /// </summary>
     internal sealed class Vector {
         internal static readonly Vector Instance;
+
+        internal static System.Windows.Forms.Screen[] FreeDatabase()
+        {
+            return System.Windows.Forms.Screen.AllScreens;
+        }
     }
 }

@@ -14,5 +14,13 @@ namespace ReportsCollector.ReportInfo
 
         [DataMember]
         public List<string> Value { get; set; }
+
+        /// <summary>
+        /// Every entry but a connection check ("HTTP"), which the report shows in its own table.
+        /// </summary>
+        public bool IsError
+        {
+            get { return Name != "HTTP"; }
+        }
     }
 }

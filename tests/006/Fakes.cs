@@ -24,6 +24,16 @@ namespace Tests.Infrastructure
         public string ErrorLogServerAddressPort { get; }
         public ushort? PingIntervalSec => 60;
         public string ProgramDirectoryName => "GarsaVik";
+        public bool DebugMode => false;
+        public string FileNameState => null;
+        public string RootFolderName => null;
+        public bool SkipUseTransitIfPossible => false;
+        public bool CheckUpdates => false;
+        public string UpdateUrl => null;
+        public bool SingleWindowMode => false;
+        public bool IsEditMode => false;
+        public string BrokerType() => null;
+        public string FreeDatabase() => null;
     }
 
     /// <summary>The bus: keeps what is published, with its channel.</summary>

@@ -14,6 +14,11 @@ namespace GarsaVik.Client.LayoutControls.Tools
     /// </summary>
     public class ExToolTipService
     {
+        public static readonly DependencyProperty ContextProperty =
+            DependencyProperty.RegisterAttached("Context", typeof(ExToolTipService), typeof(ExToolTipService));
+
+        public static void SetContext(DependencyObject element, ExToolTipService value) => element.SetValue(ContextProperty, value);
+
         public object Content
         {
             get { return _content.Content; }

@@ -20,6 +20,22 @@ namespace GarsaVik.Client.LayoutControls.Tools
         }
 
         /// <summary>
+        /// A file name is valid when it is not blank and has no invalid file-name character.
+        /// </summary>
+        public static bool IsValidFileName(string name)
+        {
+            return !string.IsNullOrWhiteSpace(name) && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
+        }
+
+        /// <summary>
+        /// A path is valid when it is not blank, has no invalid path character and is rooted.
+        /// </summary>
+        public static bool IsValidPath(string path)
+        {
+            return !string.IsNullOrWhiteSpace(path) && path.IndexOfAny(Path.GetInvalidPathChars()) < 0 && Path.IsPathRooted(path);
+        }
+
+        /// <summary>
         /// Compares two paths as the file system does: full paths, case-insensitively, without
         /// trailing separators.
         /// </summary>

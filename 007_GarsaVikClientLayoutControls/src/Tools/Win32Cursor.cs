@@ -19,10 +19,10 @@ namespace GarsaVik.Client.LayoutControls.Tools
         {
             var image = (BitmapSource)Application.Current.FindResource(imageKey);
             _handle = new SafeIconHandle(CursorHelper.CreateIcon(image));
-            Cursor = CursorInteropHelper.Create(_handle);
+            Cursor = new System.Windows.Forms.Cursor(_handle.DangerousGetHandle());
         }
 
-        public Cursor Cursor { get; private set; }
+        public System.Windows.Forms.Cursor Cursor { get; private set; }
 
         public void Dispose()
         {

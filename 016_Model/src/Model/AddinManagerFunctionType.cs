@@ -98,6 +98,16 @@ namespace Model
         /// <summary>
         /// Any value other than Ask returns Bid.
         /// </summary>
+        /// <summary>
+        /// The quotes by price side (the indexer under the name the callers use).
+        /// </summary>
+        public IPriceValues<VectorEditorFunctionType> Quotes => this;
+
+        public void UpdateNumber(int number)
+        {
+            Number = number;
+        }
+
         public VectorEditorFunctionType this[PriceType priceType]
         {
             get { return priceType == PriceType.Ask ? Ask : Bid; }

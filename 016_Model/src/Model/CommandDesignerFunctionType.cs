@@ -37,6 +37,18 @@ namespace Model
             return left.Id == right.Id;
         }
 
+        /// <summary>
+        /// The same for programs of a repository: equal when both are null or both have the same Id.
+        /// </summary>
+        public static bool ReduceSymbol(global::Model.Client.WindowSetFunctionType left, global::Model.Client.WindowSetFunctionType right)
+        {
+            if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
+            {
+                return ReferenceEquals(left, right);
+            }
+            return left.Id == right.Id;
+        }
+
         public static bool EnableImage(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
         {
             return !ReduceSymbol(left, right);

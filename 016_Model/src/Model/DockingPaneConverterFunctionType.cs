@@ -49,7 +49,7 @@ namespace Model {
         /// <param name="amount">金額</param>
         /// <param name="divisor">除数</param>
         /// <param name="multiplier">乗数</param>
-        public static decimal ShowResource(decimal amount, decimal divisor, decimal multiplier) {
+        public static decimal ShowResource(this decimal amount, decimal divisor, decimal multiplier) {
             // Multiplies before dividing so the product keeps full precision. Only the final
             // result is rounded up to two decimal places.
             return FreeComponent(NodeSerializerFunctionType.FreeComponent(IconDesignerFunctionType.FreeComponent(amount, multiplier), divisor));
@@ -151,7 +151,7 @@ namespace Model {
         /// <param name="executionRule">売買区分</param>
         /// <param name="pipMultiplier">pips換算係数</param>
         /// <returns>差引き </returns>
-        public static int ResolveAddin(double currentPrice, double entryPrice, ExecutionRule executionRule, double pipMultiplier) {
+        public static int ResolveAddin(this double currentPrice, double entryPrice, ExecutionRule executionRule, double pipMultiplier) {
             int direction = executionRule.GetDirection();
             // Convert.ToInt32 rounds half to even, so 2.5 pips becomes 2 and 3.5 becomes 4. It
             // throws OverflowException on values outside the int range.
@@ -182,7 +182,7 @@ namespace Model {
         /// <param name="totalEvaluationProfit">約定代金合計</param>
         /// <param name="entrustmentCommission">委託手数料</param>
         /// <param name="claimsSwapProfit">受渡代金(スワップ)</param>
-        public static decimal PublishProject(decimal totalEvaluationProfit, decimal entrustmentCommission, decimal claimsSwapProfit) {
+        public static decimal PublishProject(this decimal totalEvaluationProfit, decimal entrustmentCommission, decimal claimsSwapProfit) {
             // The proceeds are floored, while the combined commission and swap are rounded up
             // before the two are combined.
             return ActivitySettingsFunctionType.FreeComponent(FreeDatabase(totalEvaluationProfit), FreeComponent(EditorDictionaryFunctionType.FreeComponent(entrustmentCommission, claimsSwapProfit)));

@@ -8,7 +8,7 @@ namespace Model
     }
 
     /// <summary>
-    /// <see cref="IEventAggregator"/>'s Subscribe and Publish under the names the callers use.
+    /// <see cref="IEventAggregator"/>'s Subscribe, Unsubscribe and Publish under the names the callers use.
     /// </summary>
     public static class MemorySetFunctionTypeNames
     {
@@ -20,6 +20,21 @@ namespace Model
         public static void SearchStream<TMessage>(this MemorySetFunctionType events, System.Guid channelId, TMessage message) where TMessage : ITimedMessage
         {
             events.Publish(channelId, message);
+        }
+
+        public static void ShowPane<TMessage>(this MemorySetFunctionType events, System.Guid channelId, System.Action<TMessage> handler) where TMessage : ITimedMessage
+        {
+            events.Subscribe(channelId, handler);
+        }
+
+        public static void ResolveAddin<TMessage>(this MemorySetFunctionType events, System.Action<TMessage> handler) where TMessage : ITimedMessage
+        {
+            events.Unsubscribe(handler);
+        }
+
+        public static void SearchStream<TMessage>(this MemorySetFunctionType events, TMessage message) where TMessage : ITimedMessage
+        {
+            events.Publish(message);
         }
     }
 }

@@ -45,6 +45,17 @@ namespace Model {
             
         }
 
+        /// <summary>
+        /// The leverage tiers and the holiday times under the names the callers use.
+        /// </summary>
+        public int? GetLeverage(decimal balance) => ExitNode(balance);
+
+        public int? GetHolidayLeverage(decimal balance) => ReplaceSelection(balance);
+
+        public TimeSpan HolidayStart => FreeOutline;
+
+        public TimeSpan HolidayEnd => CloneForm;
+
         private int? PublishSymbol(decimal balance, BuilderProviderFunctionType[] policies){
 			BuilderProviderFunctionType appliedPolicy;
             if (policies == null || ToolboxEditorFunctionType.FreeComponent(policies) == false) {

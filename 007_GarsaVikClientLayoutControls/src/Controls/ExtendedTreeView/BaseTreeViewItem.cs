@@ -245,7 +245,15 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedTreeView
 			StrategyPlacedOnChart,
 			StrategyActive,
 			Browse,
-			Success
+			Success,
+			Unknown = Any,
+			Empty = Any,
+			Application = Any,
+			Script = System,
+			Expert = Strategy,
+			Strategies = Strategy,
+			SubRedInnerFull = StrategyActive,
+			SubRedInnerFault = StrategyPlacedOnChart
 		}
 	}
 }

@@ -45,6 +45,19 @@ namespace Common.UI
         }
 
         /// <summary>
+        /// The names DialogsFactory and DialogService stand for in the dialogs and views.
+        /// </summary>
+        public static IDialogMessage CreateMessageDialog(CommonMessage context)
+        {
+            return CreateMessage(context);
+        }
+
+        public static IDialogMessage OpenMessageBox(string text, MessageType type, bool autoClosing)
+        {
+            return CreateMessage(text, type, autoClosing);
+        }
+
+        /// <summary>
         /// Сообщение для информирования.
         /// </summary>
         /// <param name="text">Текст сообщения.</param>

@@ -15,6 +15,18 @@ namespace Common.UI
         /// Контейнер ошибок.
         /// </summary>
         protected readonly NotifyDataErrorInfoHelper Validator = new NotifyDataErrorInfoHelper();
+
+        /// <summary>
+        /// The names the view models deriving from this one use for Validator, ClearBuilder and
+        /// OpenAction.
+        /// </summary>
+        protected NotifyDataErrorInfoHelper versionList => Validator;
+
+        protected NotifyDataErrorInfoHelper errors => Validator;
+
+        protected void RaiseErrorsChanged(string propertyName) => ClearBuilder(propertyName);
+
+        protected void NotifyOfPropertyChange(string propertyName) => OpenAction(propertyName);
         
         /// <summary>
         /// Возвращает ошибки для <paramref name="propertyName"/>.

@@ -1,6 +1,7 @@
 namespace Common.UI
 {
     using GarsaVik.Client.LayoutControls;
+    using ResourcesLocalization = GarsaVik.Client.LayoutControls.ResourcesLocalization;
     using System;
     using System.Globalization;
     using System.Text.RegularExpressions;

@@ -158,12 +158,12 @@ namespace Common.UI
                 else
                 {
                     var template = Resources.IpExceededError;
-                    // The blocked-until value is read and formatted twice, with different format
-                    // strings, to fill the two placeholders of the template.
+                    // The blocked-until value, in local time, is formatted twice, with different
+                    // format strings, to fill the two placeholders of the template.
                     var blockedUntil = AssistantCollectionFunctionType.FreeDatabase(sendService);
                     var localBlockedUntil = ContextListFunctionType.FreeDatabase(ref blockedUntil);
                     var arg1 = XmlFileSettingsClientScope.FreeDatabase(ref localBlockedUntil, ControlOptionsClientScope.FreeDatabase(27120));
-                    var blockedUntilTime = AssistantCollectionFunctionType.FreeDatabase(sendService);
+                    var blockedUntilTime = localBlockedUntil;
                     var arg2 = XmlFileSettingsClientScope.FreeDatabase(ref blockedUntilTime, ControlOptionsClientScope.FreeDatabase(27141));
                     message = StubLoaderClientScope.FreeDatabase(template, arg1, arg2);
                 }

@@ -7,6 +7,17 @@ using System.Windows.Controls;
 namespace Common.UI
 {
     /// <summary>
+    /// Marks an attribute class whose use means the marked code is used implicitly.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+    public sealed class ProcessProviderClientScope : Attribute
+    {
+        public ProcessProviderClientScope()
+        {
+        }
+    }
+
+    /// <summary>
     /// The attribute is applied to itself with typeof(Attribute). AllowMultiple lets a class carry
     /// several instances, and Inherited passes them to derived classes.
     /// </summary>

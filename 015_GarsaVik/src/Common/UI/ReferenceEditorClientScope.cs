@@ -210,14 +210,14 @@ namespace Common.UI
                     long length;
                     DateTime lastWriteTimeUtc;
                     // The provider fills in the length and the UTC write time for
-                    // SelectedFileType. The dialog shows them next to the existing file's name and
-                    // folder.
+                    // SelectedFileType. The dialog shows them next to the existing file's name,
+                    // size and date.
                     fileInfoProvider(SelectedFileType, out length, out lastWriteTimeUtc);
-                    dialog = new ActivityResolverClientScope(FullName, FullName, fileInfo.Name, length, fileInfo.DirectoryName, lastWriteTimeUtc);
+                    dialog = new OverwriteConfirmationDialog(fileInfo.Name, FullName, fileInfo.Length, length, fileInfo.CreationTimeUtc, lastWriteTimeUtc);
                 }
                 else
                 {
-                    dialog = new ActivityResolverClientScope(FullName, fileInfo.Name, fileInfo.DirectoryName);
+                    dialog = new OverwriteConfirmationDialog(fileInfo.Name, fileInfo.Length, fileInfo.CreationTimeUtc);
                 }
                 var queueBase = dialog.OpenQueue();
                 if (queueBase != null && (bool)queueBase)
@@ -230,7 +230,7 @@ namespace Common.UI
                     }
                     catch
                     {
-                        var message = new PaneSetClientScope(string.Format(ResourcesLocalization.Resources.Dialogs_Common_Messages_DeleteFileError, ResourcesLocalization.Resources.Dialogs_Common_Attention,
+                        var message = DialogFactory.CreateMessage(string.Format(ResourcesLocalization.Resources.Dialogs_Common_Messages_DeleteFileError, ResourcesLocalization.Resources.Dialogs_Common_Attention,
                             FullPath), GarsaVik.Model.Client.Login.Enums.MessageType.Error, false);
                         ((ActivityResolverClientScope)message).OpenQueue();
                         return false;
@@ -256,7 +256,7 @@ namespace Common.UI
                 }
                 catch
                 {
-                    var message = new PaneSetClientScope(string.Format(ErrorMessage, ResourcesLocalization.Resources.Dialogs_Common_Attention, Folder), GarsaVik.Model.Client.Login.Enums.MessageType.Warning, false);
+                    var message = DialogFactory.CreateMessage(string.Format(ErrorMessage, ResourcesLocalization.Resources.Dialogs_Common_Attention, Folder), GarsaVik.Model.Client.Login.Enums.MessageType.Warning, false);
                     ((ActivityResolverClientScope)message).OpenQueue();
                     return false;
                 }

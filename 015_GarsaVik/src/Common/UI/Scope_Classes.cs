@@ -1,5 +1,213 @@
 namespace Common.UI
 {
+	#region ActionInfoClientScope function
+
+	internal sealed class ActionInfoClientScope
+	{
+		#region Main
+
+		internal static bool FreeDatabase(ref int? versionList)
+		{
+			return versionList.HasValue;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActionTokenClientScope function
+
+	internal sealed class ActionTokenClientScope
+	{
+		#region Main
+
+		internal static string FreeDatabase(System.Globalization.DateTimeFormatInfo versionList)
+		{
+			return versionList.ShortDatePattern;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActionTreeFunctionType function
+
+	internal sealed class ActionTreeFunctionType
+	{
+		#region Main
+
+		internal static System.Windows.Controls.CalendarBlackoutDatesCollection FreeDatabase(System.Windows.Controls.DatePicker versionList)
+		{
+			return versionList.BlackoutDates;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivatorCollectionClientScope function
+
+	internal sealed class ActivatorCollectionClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Collections.ObjectModel.Collection<System.Windows.Data.BindingBase> versionList, System.Windows.Data.BindingBase previousOutput)
+		{
+			versionList.Add(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivatorEditorFunctionType function
+
+	internal sealed class ActivatorEditorFunctionType
+	{
+		#region Main
+
+		internal static byte[] FreeDatabase(long versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivatorEventArgsFunctionType function
+
+	internal sealed class ActivatorEventArgsFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, object previousOutput)
+		{
+			versionList.DataContext = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivatorHelperClientScope function
+
+	internal sealed class ActivatorHelperClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, bool previousOutput)
+		{
+			versionList.UseLayoutRounding = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivatorLoaderClientScope function
+
+	internal sealed class ActivatorLoaderClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Shell.WindowChrome versionList, double previousOutput)
+		{
+			versionList.CaptionHeight = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivatorTokenClientScope function
+
+	internal sealed class ActivatorTokenClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(System.Windows.Window versionList)
+		{
+			return versionList.Top;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivatorTreeFunctionType function
+
+	internal sealed class ActivatorTreeFunctionType
+	{
+		#region Main
+
+		internal static bool FreeDatabase(ref double? versionList)
+		{
+			return versionList.HasValue;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivityCollectionClientScope function
+
+	internal sealed class ActivityCollectionClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(System.Windows.Controls.ScrollViewer versionList)
+		{
+			return versionList.VerticalOffset;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivityContextFunctionType function
+
+	internal sealed class ActivityContextFunctionType
+	{
+		#region Main
+
+		internal static System.DateTime FreeDatabase(ref System.DateTime versionList, int previousOutput)
+		{
+			return versionList.AddMonths(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ActivityLoaderFunctionType function
+
+	internal sealed class ActivityLoaderFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(object versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
 	#region ActivityManagerClientScope function
 
 	/// <summary>
@@ -20,6 +228,11 @@ namespace Common.UI
         /// as null.
         /// </summary>
         protected internal static readonly ActivityManagerClientScope previousOutput;
+
+		internal static void SortProcess(System.Windows.Window versionList, bool previousOutput)
+		{
+			versionList.Topmost = previousOutput;
+		}
 
 		#endregion
 	}
@@ -44,7 +257,7 @@ namespace Common.UI
     /// same names and types as members a WPF Window already has, so a Window subclass satisfies
     /// them implicitly. The implementer must write the remaining members.
     /// </summary>
-    public interface ActivityResolverClientScope : GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+    public interface ActivityResolverClientScope : GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope, GarsaVik.Common.UI.Windows.Dialogs.IPopupWindow
 	{
 		#region Main
 
@@ -101,6 +314,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ActivityTokenFunctionType versionList;
+
+		internal static System.IO.MemoryStream FreeDatabase(int versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -117,6 +336,11 @@ namespace Common.UI
 		/// field is never assigned here and reads as null.
 		/// </summary>
 		protected internal static readonly AddinDesignerFunctionType versionList;
+
+		internal static byte[] FreeDatabase(System.IO.MemoryStream versionList)
+		{
+			throw new System.NotSupportedException();
+		}
 
 		#endregion
 	}
@@ -191,6 +415,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly AspectEventArgsClientScope versionList;
+
+		internal static object FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.DataContext;
+		}
+
 		#endregion
 	}
 
@@ -201,6 +431,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly AspectListClientScope versionList;
+
+		internal static System.Windows.Controls.ValidationResult FreeDatabase(bool versionList, object previousOutput)
+		{
+			return new System.Windows.Controls.ValidationResult(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -214,6 +450,11 @@ namespace Common.UI
 
 		protected internal static readonly AspectLoaderClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Input.ICommand versionList, object previousOutput)
+		{
+			versionList.Execute(previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -226,6 +467,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly AspectOptionsClientScope versionList;
+
+		internal static System.Drawing.Rectangle FreeDatabase(System.Windows.Forms.Screen versionList)
+		{
+			return versionList.WorkingArea;
+		}
 
 		#endregion
 	}
@@ -253,6 +499,11 @@ namespace Common.UI
 
 		protected internal static readonly AspectStackClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Controls.HeaderedContentControl versionList, object previousOutput)
+		{
+			versionList.Header = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -263,6 +514,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly AspectTokenClientScope versionList;
+
+		internal static System.Windows.PropertyPath FreeDatabase(object versionList)
+		{
+			return new System.Windows.PropertyPath(versionList);
+		}
+
 		#endregion
 	}
 
@@ -274,6 +531,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly AssemblyAttributeClientScope versionList;
+
+		internal static bool FreeDatabase(System.Text.RegularExpressions.Regex versionList, string previousOutput)
+		{
+			return versionList.IsMatch(previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -286,6 +549,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly AssemblyDesignerClientScope versionList;
+
+		internal static void FreeDatabase(NLog.Logger versionList, string previousOutput)
+		{
+			versionList.Error(previousOutput);
+		}
 
 		#endregion
 	}
@@ -316,6 +584,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly AssistantCollectionFunctionType versionList;
+
+		internal static System.DateTime FreeDatabase(ReportsCollector.ReportInfo.SendService versionList)
+		{
+			return versionList.UnblockTimeExpiring;
+		}
+
 		#endregion
 	}
 
@@ -342,6 +616,11 @@ namespace Common.UI
 
 		internal static readonly AssistantOptionsClientScope versionList;
 
+		internal static double FreeDatabase(decimal versionList)
+		{
+			return (double)versionList;
+		}
+
 		#endregion
 	}
 
@@ -354,6 +633,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly AssistantStackFunctionType versionList;
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, string previousOutput)
+		{
+			versionList.UserId = previousOutput;
+		}
 
 		#endregion
 	}
@@ -368,6 +652,11 @@ namespace Common.UI
 
 		protected internal static readonly AssistantStreamClientScope versionList;
 
+		internal static bool FreeDatabase(System.Windows.Window versionList)
+		{
+			return versionList.Activate();
+		}
+
 		#endregion
 	}
 
@@ -379,6 +668,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly AssistantTableClientScope versionList;
+
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Bottom;
+		}
+
 		#endregion
 	}
 
@@ -392,6 +687,11 @@ namespace Common.UI
 
 		protected internal static readonly BitmapEventArgsFunctionType versionList;
 
+		internal static int FreeDatabase(string versionList, char previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -403,6 +703,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly BitmapSetFunctionType versionList;
+
+		internal static string FreeDatabase(ref System.DateTime versionList, string previousOutput, System.IFormatProvider logDisposed)
+		{
+			return versionList.ToString(previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 
@@ -414,6 +720,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly BookmarkConverterClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList, bool previousOutput)
+		{
+			versionList.ShowInTaskbar = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -425,6 +737,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly BookmarkDesignerClientScope versionList;
+
+		internal static double FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.ActualWidth;
+		}
+
 		#endregion
 	}
 
@@ -437,6 +755,11 @@ namespace Common.UI
 		#region Main
 
 		internal static readonly BookmarkHelperClientScope versionList;
+
+		internal static System.Windows.Window FreeDatabase(System.Windows.Window versionList)
+		{
+			return versionList.Owner;
+		}
 
 		#endregion
 	}
@@ -464,6 +787,11 @@ namespace Common.UI
 
 		internal static readonly BookmarkProviderClientScope versionList;
 
+		internal static System.ComponentModel.PropertyDescriptorCollection FreeDatabase(object versionList)
+		{
+			return System.ComponentModel.TypeDescriptor.GetProperties(versionList);
+		}
+
 		#endregion
 	}
 
@@ -477,6 +805,11 @@ namespace Common.UI
 
 		internal static readonly BookmarkSiteClientScope versionList;
 
+		internal static System.Collections.Generic.Dictionary<bool, System.Windows.Input.ICommand> FreeDatabase()
+		{
+			return new System.Collections.Generic.Dictionary<bool, System.Windows.Input.ICommand>();
+		}
+
 		#endregion
 	}
 
@@ -489,6 +822,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly BookmarkTypeClientScope versionList;
+
+		internal static void FreeDatabase(System.EventHandler versionList, object previousOutput, System.EventArgs logDisposed)
+		{
+			versionList(previousOutput, logDisposed);
+		}
 
 		#endregion
 	}
@@ -514,6 +852,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly BuilderEventArgsClientScope versionList;
+
+		internal static System.Windows.Forms.Screen FreeDatabase(System.Drawing.Rectangle versionList)
+		{
+			return System.Windows.Forms.Screen.FromRectangle(versionList);
+		}
+
 		#endregion
 	}
 
@@ -535,6 +879,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly BuilderScopeClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Input.MouseButtonEventHandler previousOutput)
+		{
+			versionList.MouseLeftButtonDown += previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -545,6 +895,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly BuilderTypeClientScope versionList;
+
+		internal static System.Globalization.DateTimeFormatInfo FreeDatabase(System.Globalization.CultureInfo versionList)
+		{
+			return versionList.DateTimeFormat;
+		}
+
 		#endregion
 	}
 
@@ -555,6 +911,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly ClientDictionaryFunctionType versionList;
+
+		internal static bool FreeDatabase(string versionList, string previousOutput)
+		{
+			return versionList.Contains(previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -565,6 +927,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ClientFactoryClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.UIElement versionList, bool previousOutput)
+		{
+			versionList.SnapsToDevicePixels = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -578,6 +946,11 @@ namespace Common.UI
 
 		protected internal static readonly ClientQueueClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Media.Imaging.WriteableBitmap versionList, System.Windows.Int32Rect previousOutput, System.Array logDisposed, int @lock, int childLog)
+		{
+			versionList.WritePixels(previousOutput, logDisposed, @lock, childLog);
+		}
+
 		#endregion
 	}
 
@@ -588,6 +961,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly ClientResolverClientScope versionList;
+
+		internal static object FreeDatabase(System.Windows.Controls.HeaderedContentControl versionList)
+		{
+			return versionList.Header;
+		}
+
 		#endregion
 	}
 
@@ -666,6 +1045,11 @@ namespace Common.UI
 
 		protected internal static readonly ClientStreamFunctionType versionList;
 
+		internal static bool FreeDatabase(System.Windows.Application versionList)
+		{
+			return versionList == null;
+		}
+
 		#endregion
 	}
 
@@ -687,6 +1071,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly CommandCollectionClientScope versionList;
+
+		internal static System.Globalization.CultureInfo FreeDatabase()
+		{
+			return System.Globalization.CultureInfo.CurrentCulture;
+		}
+
 		#endregion
 	}
 
@@ -707,6 +1097,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly CommandListClientScope versionList;
+
+		internal static System.Windows.Controls.DataGridLength FreeDatabase(double versionList)
+		{
+			return new System.Windows.Controls.DataGridLength(versionList);
+		}
+
 		#endregion
 	}
 
@@ -717,6 +1113,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly CommandLoaderClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Controls.Control versionList, System.Windows.Media.FontFamily previousOutput)
+		{
+			versionList.FontFamily = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -730,6 +1132,11 @@ namespace Common.UI
 
 		protected internal static readonly CommandScopeFunctionType versionList;
 
+		internal static bool FreeDatabase(System.Windows.Controls.CalendarBlackoutDatesCollection versionList, System.DateTime previousOutput)
+		{
+			return versionList.Contains(previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -740,6 +1147,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly CommandSettingsFunctionType versionList;
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, string previousOutput)
+		{
+			versionList.UserText = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -750,6 +1163,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly CommandTableFunctionType versionList;
+
+		internal static char FreeDatabase(string versionList, int previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -760,6 +1179,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly ComponentEditorFunctionType versionList;
+
+		internal static void FreeDatabase(System.Windows.Controls.Button versionList, bool previousOutput)
+		{
+			versionList.IsCancel = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -770,6 +1195,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ComponentServiceFunctionType versionList;
+
+		internal static bool FreeDatabase(System.DateTime versionList, System.DateTime previousOutput)
+		{
+			return versionList < previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -782,6 +1213,11 @@ namespace Common.UI
 		#region Main
 
 		internal static readonly ComponentSettingsClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.UIElement versionList, string previousOutput)
+		{
+			versionList.Uid = previousOutput;
+		}
 
 		#endregion
 	}
@@ -796,6 +1232,11 @@ namespace Common.UI
 
 		protected internal static readonly ComponentTypeFunctionType versionList;
 
+		internal static byte[] FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList, byte[] previousOutput, int logDisposed, int @lock)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -809,6 +1250,11 @@ namespace Common.UI
 
 		protected internal static readonly ConditionCollectionFunctionType versionList;
 
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, string previousOutput)
+		{
+			versionList.Locale = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -820,6 +1266,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ConditionInvokerClientScope versionList;
+
+		internal static System.Windows.Data.BindingExpressionBase FreeDatabase(System.Windows.DependencyObject versionList, System.Windows.DependencyProperty previousOutput, System.Windows.Data.BindingBase logDisposed)
+		{
+			return System.Windows.Data.BindingOperations.SetBinding(versionList, previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 
@@ -874,6 +1326,11 @@ namespace Common.UI
 
 		protected internal static readonly ConditionServiceClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Shell.WindowChrome versionList, System.Windows.Thickness previousOutput)
+		{
+			versionList.ResizeBorderThickness = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -885,6 +1342,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ConditionSettingsClientScope versionList;
+
+		internal static System.Windows.Media.Imaging.WriteableBitmap FreeDatabase(System.Windows.Media.Imaging.BitmapSource versionList)
+		{
+			return new System.Windows.Media.Imaging.WriteableBitmap(versionList);
+		}
+
 		#endregion
 	}
 
@@ -896,6 +1359,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ConfigInvokerFunctionType versionList;
+
+		internal static string FreeDatabase()
+		{
+			return System.Windows.Forms.Application.ProductVersion;
+		}
+
 		#endregion
 	}
 
@@ -908,6 +1377,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly ConfigLoaderClientScope versionList;
+
+		internal static System.Windows.Controls.DataGridColumn FreeDatabase(System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn> versionList, int previousOutput)
+		{
+			return versionList[previousOutput];
+		}
 
 		#endregion
 	}
@@ -951,6 +1425,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ConnectionInfoClientScope versionList;
+
+		internal static double FreeDatabase(ref System.Windows.GridLength versionList)
+		{
+			return versionList.Value;
+		}
+
 		#endregion
 	}
 
@@ -962,6 +1442,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ConnectionLoaderClientScope versionList;
+
+		internal static bool? FreeDatabase(System.Windows.Window versionList)
+		{
+			return versionList.ShowDialog();
+		}
+
 		#endregion
 	}
 
@@ -990,6 +1476,16 @@ namespace Common.UI
 		/// </summary>
 		protected internal static readonly ConnectionSetClientScope previousOutput;
 
+		internal static object ClearSymbol(System.Windows.Controls.ContentControl versionList)
+		{
+			return versionList.Content;
+		}
+
+		internal static object SortProcess(System.Windows.Controls.ContentControl versionList)
+		{
+			return versionList.Content;
+		}
+
 		#endregion
 	}
 
@@ -1002,6 +1498,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly ConnectionSiteFunctionType versionList;
+
+		internal static bool? FreeDatabase(System.Windows.Controls.Primitives.ToggleButton versionList)
+		{
+			return versionList.IsChecked;
+		}
 
 		#endregion
 	}
@@ -1026,6 +1527,11 @@ namespace Common.UI
 
 		protected internal static readonly ContextDesignerClientScope versionList;
 
+		internal static object FreeDatabase(System.Windows.RoutedEventArgs versionList)
+		{
+			return versionList.OriginalSource;
+		}
+
 		#endregion
 	}
 
@@ -1036,6 +1542,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ContextEditorClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.DependencyObject versionList, System.Windows.Media.TextFormattingMode previousOutput)
+		{
+			System.Windows.Media.TextOptions.SetTextFormattingMode(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -1048,6 +1560,11 @@ namespace Common.UI
 
 		internal static readonly ContextInvokerClientScope versionList;
 
+		internal static System.Windows.Data.MultiBinding FreeDatabase()
+		{
+			return new System.Windows.Data.MultiBinding();
+		}
+
 		#endregion
 	}
 
@@ -1058,6 +1575,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ContextListFunctionType versionList;
+
+		internal static System.DateTime FreeDatabase(ref System.DateTime versionList)
+		{
+			return versionList.ToLocalTime();
+		}
+
 		#endregion
 	}
 
@@ -1081,6 +1604,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ContextScopeClientScope versionList;
+
+		internal static bool FreeDatabase(object versionList, object previousOutput)
+		{
+			return object.Equals(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -1123,6 +1652,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ControlInvokerFunctionType versionList;
+
+		internal static double FreeDatabase(ref double? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
+
 		#endregion
 	}
 
@@ -1144,6 +1679,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ControlResolverFunctionType versionList;
+
+		internal static bool FreeDatabase(ref bool? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
+
 		#endregion
 	}
 
@@ -1156,6 +1697,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly ControlSettingsClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Data.Binding versionList, System.Windows.Data.BindingMode previousOutput)
+		{
+			versionList.Mode = previousOutput;
+		}
 
 		#endregion
 	}
@@ -1170,6 +1716,11 @@ namespace Common.UI
 
 		protected internal static readonly ControlTreeFunctionType versionList;
 
+		internal static void FreeDatabase(System.Windows.Controls.Primitives.ToggleButton versionList, bool? previousOutput)
+		{
+			versionList.IsChecked = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1181,6 +1732,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DatabaseInvokerClientScope versionList;
+
+		internal static double FreeDatabase(ref System.Windows.Size versionList)
+		{
+			return versionList.Height;
+		}
+
 		#endregion
 	}
 
@@ -1191,6 +1748,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly DatabaseOptionsFunctionType versionList;
+
+		internal static int FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -1212,6 +1775,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DatabaseTableFunctionType versionList;
+
+		internal static string FreeDatabase()
+		{
+			return System.Runtime.InteropServices.RuntimeInformation.OSDescription;
+		}
+
 		#endregion
 	}
 
@@ -1233,6 +1802,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DatabaseTreeClientScope versionList;
+
+		internal static double FreeDatabase(System.Windows.Window versionList)
+		{
+			return versionList.Left;
+		}
+
 		#endregion
 	}
 
@@ -1243,6 +1818,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DeploymentServiceClientScope versionList;
+
+		internal static int FreeDatabase(ref System.Drawing.Rectangle versionList)
+		{
+			return versionList.Height;
+		}
+
 		#endregion
 	}
 
@@ -1253,6 +1834,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly DeploymentSetFunctionType versionList;
+
+		internal static void FreeDatabase(System.Windows.Controls.DatePicker versionList, System.Windows.RoutedEventHandler previousOutput)
+		{
+			versionList.CalendarClosed += previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1290,6 +1877,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DeviceContextClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList)
+		{
+			versionList.Show();
+		}
+
 		#endregion
 	}
 
@@ -1302,6 +1895,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly DeviceDesignerFunctionType versionList;
+
+		internal static void FreeDatabase(System.Windows.Controls.DatePicker versionList, System.Windows.RoutedEventHandler previousOutput)
+		{
+			versionList.CalendarOpened += previousOutput;
+		}
 
 		#endregion
 	}
@@ -1353,6 +1951,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DeviceLoaderClientScope versionList;
+
+		internal static int FreeDatabase(ref int? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
+
 		#endregion
 	}
 
@@ -1363,6 +1967,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DeviceOptionsClientScope versionList;
+
+		internal static void FreeDatabase(ref System.Windows.Point versionList, double previousOutput)
+		{
+			versionList.Y = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1373,6 +1983,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DeviceSettingsClientScope versionList;
+
+		internal static System.ComponentModel.PropertyChangedEventArgs FreeDatabase(string versionList)
+		{
+			return new System.ComponentModel.PropertyChangedEventArgs(versionList);
+		}
+
 		#endregion
 	}
 
@@ -1384,6 +2000,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DeviceStreamFunctionType versionList;
+
+		internal static System.Reflection.Assembly FreeDatabase(string versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -1409,6 +2031,11 @@ namespace Common.UI
 
 		protected internal static readonly DialogEventArgsClientScope versionList;
 
+		internal static int FreeDatabase(System.Windows.WindowCollection versionList)
+		{
+			return versionList.Count;
+		}
+
 		#endregion
 	}
 
@@ -1422,6 +2049,11 @@ namespace Common.UI
 
 		protected internal static readonly DialogHelperClientScope versionList;
 
+		internal static double? FreeDatabase(System.Windows.Media.Animation.Clock versionList)
+		{
+			return versionList.CurrentProgress;
+		}
+
 		#endregion
 	}
 
@@ -1434,6 +2066,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly DialogInvokerClientScope versionList;
+
+		internal static System.Reflection.Assembly FreeDatabase(System.Type versionList)
+		{
+			return versionList.Assembly;
+		}
 
 		#endregion
 	}
@@ -1465,6 +2102,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DialogTableClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.Shell.WindowChrome previousOutput)
+		{
+			System.Windows.Shell.WindowChrome.SetWindowChrome(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -1475,6 +2118,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DirectoryClientScope versionList;
+
+		internal static bool FreeDatabase(ref System.DateTime? versionList)
+		{
+			return versionList.HasValue;
+		}
+
 		#endregion
 	}
 
@@ -1500,6 +2149,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly DirectoryEventArgsFunctionType versionList;
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, string previousOutput)
+		{
+			versionList.ClientTime = previousOutput;
+		}
 
 		#endregion
 	}
@@ -1527,6 +2181,11 @@ namespace Common.UI
 
 		protected internal static readonly DirectoryOptionsClientScope versionList;
 
+		internal static string FreeDatabase(System.Reflection.MemberInfo versionList)
+		{
+			return versionList.Name;
+		}
+
 		#endregion
 	}
 
@@ -1538,6 +2197,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DirectoryQueueClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.Window previousOutput)
+		{
+			versionList.Owner = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1550,6 +2215,11 @@ namespace Common.UI
 
 		protected internal static readonly DirectorySettingsClientScope versionList;
 
+		internal static System.Windows.Input.MouseButtonState FreeDatabase(System.Windows.Input.MouseButtonEventArgs versionList)
+		{
+			return versionList.ButtonState;
+		}
+
 		#endregion
 	}
 
@@ -1560,6 +2230,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DirectoryTypeClientScope versionList;
+
+		internal static System.Resources.ResourceManager FreeDatabase(string versionList, System.Reflection.Assembly previousOutput)
+		{
+			return new System.Resources.ResourceManager(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -1571,6 +2247,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly DiskInfoFunctionType versionList;
+
+		internal static int FreeDatabase(string versionList)
+		{
+			return versionList.Length;
+		}
 
 		#endregion
 	}
@@ -1585,6 +2266,11 @@ namespace Common.UI
 
 		protected internal static readonly DiskOptionsClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.RoutedEventArgs versionList, bool previousOutput)
+		{
+			versionList.Handled = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1598,6 +2284,11 @@ namespace Common.UI
 
 		protected internal static readonly DiskSettingsFunctionType versionList;
 
+		internal static int FreeDatabase(System.IO.Stream versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -1610,6 +2301,11 @@ namespace Common.UI
 
 		protected internal static readonly DiskSiteClientScope versionList;
 
+		internal static double FreeDatabase(System.Windows.Controls.ScrollViewer versionList)
+		{
+			return versionList.HorizontalOffset;
+		}
+
 		#endregion
 	}
 
@@ -1620,6 +2316,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly DiskStackClientScope versionList;
+
+		internal static System.Windows.Size FreeDatabase(System.Windows.UIElement versionList)
+		{
+			return versionList.DesiredSize;
+		}
+
 		#endregion
 	}
 
@@ -1632,6 +2334,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly DiskStreamFunctionType versionList;
+
+		internal static void FreeDatabase(System.Security.Cryptography.DESCryptoServiceProvider versionList, byte[] previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
 
 		#endregion
 	}
@@ -1656,6 +2363,11 @@ namespace Common.UI
 
 		protected internal static readonly DockingPaneSetClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Controls.DataGrid versionList, System.Windows.Controls.ScrollBarVisibility previousOutput)
+		{
+			versionList.HorizontalScrollBarVisibility = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1666,6 +2378,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DockingPaneTokenClientScope versionList;
+
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Left;
+		}
+
 		#endregion
 	}
 
@@ -1677,6 +2395,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly DomainClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, System.Windows.Style previousOutput)
+		{
+			versionList.Style = previousOutput;
+		}
 
 		#endregion
 	}
@@ -1699,6 +2422,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DomainSetFunctionType versionList;
+
+		internal static double FreeDatabase(double versionList, double previousOutput)
+		{
+			return System.Math.Pow(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -1716,6 +2445,16 @@ namespace Common.UI
 		/// </summary>
 		protected internal static readonly DomainSettingsClientScope previousOutput;
 
+		internal static void ClearSymbol(System.Windows.DependencyObject versionList, System.Windows.DependencyProperty previousOutput, object logDisposed)
+		{
+			versionList.SetValue(previousOutput, logDisposed);
+		}
+
+		internal static void SortProcess(System.Windows.DependencyObject versionList, System.Windows.DependencyProperty previousOutput, object logDisposed)
+		{
+			versionList.SetValue(previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 
@@ -1726,6 +2465,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly DomainTypeClientScope versionList;
+
+		internal static double FreeDatabase(System.Windows.Controls.DataGridColumn versionList)
+		{
+			return versionList.ActualWidth;
+		}
+
 		#endregion
 	}
 
@@ -1776,6 +2521,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DriveInfoFunctionType versionList;
+
+		internal static System.Windows.IInputElement FreeDatabase(System.Windows.IInputElement versionList)
+		{
+			return System.Windows.Input.Keyboard.Focus(versionList);
+		}
+
 		#endregion
 	}
 
@@ -1787,6 +2538,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DriveInvokerClientScope versionList;
+
+		internal static System.Windows.Application FreeDatabase()
+		{
+			return System.Windows.Application.Current;
+		}
+
 		#endregion
 	}
 
@@ -1798,6 +2555,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly DriveProviderClientScope versionList;
+
+		internal static void FreeDatabase(ref System.Windows.Point versionList, double previousOutput)
+		{
+			versionList.X = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1820,6 +2583,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly EditorHelperClientScope versionList;
+
+		internal static System.Exception FreeDatabase(string versionList)
+		{
+			return new System.Exception(versionList);
+		}
+
 		#endregion
 	}
 
@@ -1844,6 +2613,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly EditorProviderFunctionType versionList;
+
+		internal static object FreeDatabase()
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -1942,6 +2717,11 @@ namespace Common.UI
 
 		internal static readonly EmulatorStreamFunctionType versionList;
 
+		internal static System.Reflection.Assembly FreeDatabase()
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -1952,6 +2732,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly EmulatorTokenClientScope versionList;
+
+		internal static string FreeDatabase(string versionList)
+		{
+			return System.Text.RegularExpressions.Regex.Escape(versionList);
+		}
+
 		#endregion
 	}
 
@@ -1963,6 +2749,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FileAttributeClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.SizeToContent previousOutput)
+		{
+			versionList.SizeToContent = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -1974,6 +2766,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FileContextClientScope versionList;
+
+		internal static bool FreeDatabase(ref bool? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
+
 		#endregion
 	}
 
@@ -1984,6 +2782,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly FileHelperFunctionType versionList;
+
+		internal static int FreeDatabase(System.IO.Stream versionList, byte[] previousOutput, int logDisposed, int @lock)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -1995,6 +2799,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FileLayoutClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, object previousOutput)
+		{
+			versionList.DataContext = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2006,6 +2816,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FileOptionsFunctionType versionList;
+
+		internal static System.Windows.Controls.ToolTip FreeDatabase()
+		{
+			return new System.Windows.Controls.ToolTip();
+		}
+
 		#endregion
 	}
 
@@ -2041,6 +2857,11 @@ namespace Common.UI
 
 		protected internal static readonly FileSettingsFunctionType versionList;
 
+		internal static long FreeDatabase(System.IO.Stream versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -2054,6 +2875,11 @@ namespace Common.UI
 
 		protected internal static readonly FileSiteFunctionType versionList;
 
+		internal static void FreeDatabase(System.Windows.Controls.Primitives.ButtonBase versionList, System.Windows.RoutedEventHandler previousOutput)
+		{
+			versionList.Click += previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2064,6 +2890,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FileTreeClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.ResizeMode previousOutput)
+		{
+			versionList.ResizeMode = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2098,6 +2930,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FormInvokerClientScope versionList;
+
+		internal static System.Windows.Data.Binding FreeDatabase()
+		{
+			return new System.Windows.Data.Binding();
+		}
+
 		#endregion
 	}
 
@@ -2109,6 +2947,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FormLayoutClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, System.Windows.SizeChangedEventHandler previousOutput)
+		{
+			versionList.SizeChanged += previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2122,6 +2966,11 @@ namespace Common.UI
 
 		protected internal static readonly FormQueueClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Data.Binding versionList, System.Windows.PropertyPath previousOutput)
+		{
+			versionList.Path = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2134,6 +2983,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly FormTypeClientScope versionList;
+
+		internal static System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn> FreeDatabase(System.Windows.Controls.DataGrid versionList)
+		{
+			return versionList.Columns;
+		}
 
 		#endregion
 	}
@@ -2151,6 +3005,16 @@ namespace Common.UI
 		/// sealed class gives no more reach than internal.
 		/// </summary>
 		protected internal static readonly FunctionDesignerClientScope previousOutput;
+
+		internal static System.Windows.WindowCollection ClearSymbol(System.Windows.Window versionList)
+		{
+			return versionList.OwnedWindows;
+		}
+
+		internal static System.Windows.WindowCollection SortProcess(System.Windows.Window versionList)
+		{
+			return versionList.OwnedWindows;
+		}
 
 		#endregion
 	}
@@ -2173,6 +3037,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly FunctionInfoClientScope versionList;
+
+		internal static System.ComponentModel.DataErrorsChangedEventArgs FreeDatabase(string versionList)
+		{
+			return new System.ComponentModel.DataErrorsChangedEventArgs(versionList);
+		}
+
 		#endregion
 	}
 
@@ -2184,6 +3054,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly FunctionLayoutFunctionType versionList;
+
+		internal static string FreeDatabase(string versionList, int previousOutput, int logDisposed)
+		{
+			throw new System.NotSupportedException();
+		}
 
 		#endregion
 	}
@@ -2205,6 +3080,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly FunctionResolverFunctionType versionList;
+
+		internal static System.IO.Stream FreeDatabase(System.Reflection.Assembly versionList, string previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -2241,6 +3122,11 @@ namespace Common.UI
 
 		protected internal static readonly FunctionTreeClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Controls.ScrollViewer versionList, double previousOutput)
+		{
+			versionList.ScrollToHorizontalOffset(previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -2261,6 +3147,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly GroupCollectionClientScope versionList;
+
+		internal static double FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.MaxWidth;
+		}
+
 		#endregion
 	}
 
@@ -2317,6 +3209,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly GroupLayoutFunctionType versionList;
+
+		internal static System.IO.Compression.DeflateStream FreeDatabase(System.IO.Stream versionList, System.IO.Compression.CompressionMode previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -2339,6 +3237,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly GroupTreeClientScope versionList;
+
+		internal static bool FreeDatabase(ref System.Windows.GridLength versionList)
+		{
+			return versionList.IsStar;
+		}
+
 		#endregion
 	}
 
@@ -2351,6 +3255,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly IconClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Freezable versionList)
+		{
+			versionList.Freeze();
+		}
 
 		#endregion
 	}
@@ -2382,6 +3291,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly IconLayoutClientScope versionList;
+
+		internal static object FreeDatabase(System.Windows.FrameworkTemplate versionList, string previousOutput, System.Windows.FrameworkElement logDisposed)
+		{
+			return versionList.FindName(previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 
@@ -2392,6 +3307,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly IconOptionsFunctionType versionList;
+
+		internal static System.Reflection.Assembly FreeDatabase(byte[] versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -2402,6 +3323,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ImageEventArgsFunctionType versionList;
+
+		internal static System.Collections.Generic.IList<ReportsCollector.ReportInfo.ReportDataResult> FreeDatabase()
+		{
+			return new System.Collections.Generic.List<ReportsCollector.ReportInfo.ReportDataResult>();
+		}
+
 		#endregion
 	}
 
@@ -2415,6 +3342,11 @@ namespace Common.UI
 
 		protected internal static readonly ImageFactoryClientScope versionList;
 
+		internal static System.Linq.Expressions.Expression FreeDatabase(System.Linq.Expressions.LambdaExpression versionList)
+		{
+			return versionList.Body;
+		}
+
 		#endregion
 	}
 
@@ -2425,6 +3357,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ImageManagerClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList)
+		{
+			versionList.DragMove();
+		}
+
 		#endregion
 	}
 
@@ -2448,6 +3386,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly ImageResolverFunctionType versionList;
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, System.Windows.RoutedEventHandler previousOutput)
+		{
+			versionList.Loaded += previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2472,6 +3416,11 @@ namespace Common.UI
 
 		protected internal static readonly ImageSerializerFunctionType versionList;
 
+		internal static System.Threading.Tasks.Task<bool> FreeDatabase(ReportsCollector.ReportInfo.IReportSender versionList, System.Collections.Generic.IList<ReportsCollector.ReportInfo.ReportDataResult> previousOutput, ReportsCollector.ReportInfo.ReportDto logDisposed, bool @lock)
+		{
+			return versionList.Send(previousOutput, logDisposed, @lock);
+		}
+
 		#endregion
 	}
 
@@ -2484,6 +3433,12 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly ImageStreamFunctionType versionList;
+
+		internal static string FreeDatabase(string versionList, int previousOutput, int logDisposed)
+		{
+			return versionList.Remove(previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 
@@ -2495,6 +3450,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly LineProviderClientScope versionList;
+
+		internal static string FreeDatabase(string versionList)
+		{
+			return System.IO.Path.GetFullPath(versionList);
+		}
+
 		#endregion
 	}
 
@@ -2517,6 +3478,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly LineStreamClientScope versionList;
+
+		internal static int FreeDatabase(ref System.Windows.Media.PixelFormat versionList)
+		{
+			return versionList.BitsPerPixel;
+		}
+
 		#endregion
 	}
 
@@ -2542,6 +3509,11 @@ namespace Common.UI
 
 		protected internal static readonly MemoryEditorFunctionType versionList;
 
+		internal static string FreeDatabase(System.ResolveEventArgs versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -2563,6 +3535,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly MemoryLoaderClientScope versionList;
+
+		internal static System.Windows.DependencyProperty FreeDatabase(string versionList, System.Type previousOutput, System.Type logDisposed)
+		{
+			return System.Windows.DependencyProperty.Register(versionList, previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 
@@ -2584,6 +3562,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly MenuClientScope versionList;
+
+		internal static int FreeDatabase(System.Windows.Media.Imaging.BitmapSource versionList)
+		{
+			return versionList.PixelHeight;
+		}
+
 		#endregion
 	}
 
@@ -2621,6 +3605,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly MenuItemInvokerFunctionType versionList;
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, string previousOutput)
+		{
+			versionList.Os = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2631,6 +3621,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly MenuItemResolverClientScope versionList;
+
+		internal static string FreeDatabase(string versionList, string previousOutput, string logDisposed)
+		{
+			return string.Concat(versionList, previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 
@@ -2651,6 +3647,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly MenuItemSetClientScope versionList;
+
+		internal static System.Windows.Media.Color FreeDatabase(byte versionList, byte previousOutput, byte logDisposed, byte @lock)
+		{
+			return System.Windows.Media.Color.FromArgb(versionList, previousOutput, logDisposed, @lock);
+		}
+
 		#endregion
 	}
 
@@ -2663,6 +3665,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly MenuItemStackFunctionType versionList;
+
+		internal static bool FreeDatabase(System.Windows.Controls.Button versionList)
+		{
+			return versionList.IsCancel;
+		}
 
 		#endregion
 	}
@@ -2686,6 +3693,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly MenuLayoutFunctionType versionList;
+
+		internal static double FreeDatabase(double versionList)
+		{
+			return System.Math.Abs(versionList);
+		}
+
 		#endregion
 	}
 
@@ -2696,6 +3709,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly MenuManagerClientScope versionList;
+
+		internal static bool FreeDatabase(System.Windows.Input.ICommand versionList, object previousOutput)
+		{
+			return versionList.CanExecute(previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -2708,6 +3727,12 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly MenuScopeFunctionType versionList;
+
+		internal static void FreeDatabase(System.IO.MemoryStream versionList, int previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -2732,6 +3757,11 @@ namespace Common.UI
 
 		protected internal static readonly MethodFunctionType versionList;
 
+		internal static long FreeDatabase(System.IO.Stream versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -2742,6 +3772,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly MethodLayoutClientScope versionList;
+
+		internal static double FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.ActualHeight;
+		}
+
 		#endregion
 	}
 
@@ -2753,6 +3789,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly MethodResolverClientScope versionList;
+
+		internal static double FreeDatabase(ref System.Windows.Point versionList)
+		{
+			return versionList.X;
+		}
+
 		#endregion
 	}
 
@@ -2764,6 +3806,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly MethodTableFunctionType versionList;
+
+		internal static System.DateTime FreeDatabase()
+		{
+			return System.DateTime.Today;
+		}
+
 		#endregion
 	}
 
@@ -2776,6 +3824,11 @@ namespace Common.UI
 
 		protected internal static readonly MethodTreeClientScope versionList;
 
+		internal static void FreeDatabase(System.Windows.Media.Imaging.BitmapSource versionList, System.Array previousOutput, int logDisposed, int @lock)
+		{
+			versionList.CopyPixels(previousOutput, logDisposed, @lock);
+		}
+
 		#endregion
 	}
 
@@ -2786,6 +3839,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly NetworkDictionaryFunctionType versionList;
+
+		internal static void FreeDatabase(object versionList, System.Uri previousOutput)
+		{
+			System.Windows.Application.LoadComponent(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -2796,6 +3855,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly NetworkInvokerClientScope versionList;
+
+		internal static string FreeDatabase(string versionList, object previousOutput)
+		{
+			return string.Format(versionList, previousOutput);
+		}
+
 		#endregion
 	}
 
@@ -2809,6 +3874,11 @@ namespace Common.UI
 
 		internal static readonly NetworkListFunctionType versionList;
 
+		internal static bool FreeDatabase(System.DateTime versionList, System.DateTime previousOutput)
+		{
+			return versionList <= previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2820,6 +3890,12 @@ namespace Common.UI
 	{
 		#region Main
 		protected internal static readonly NetworkLoaderClientScope versionList;
+
+		internal static bool FreeDatabase(System.Windows.UIElement versionList)
+		{
+			return versionList.IsVisible;
+		}
+
 		#endregion
 	}
 
@@ -2832,6 +3908,11 @@ namespace Common.UI
 		#region Main
 
 		internal static readonly NetworkScopeFunctionType versionList;
+
+		internal static System.Windows.Application FreeDatabase()
+		{
+			return System.Windows.Application.Current;
+		}
 
 		#endregion
 	}
@@ -2858,6 +3939,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly NodeAttributeFunctionType versionList;
+
+		internal static void FreeDatabase(System.Windows.Controls.ToolTip versionList, bool previousOutput)
+		{
+			versionList.IsOpen = previousOutput;
+		}
 
 		#endregion
 	}
@@ -2892,6 +3978,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly NodeScopeClientScope versionList;
+
+		internal static System.DateTime FreeDatabase(ref System.DateTime? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
+
 		#endregion
 	}
 
@@ -2935,6 +4027,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly OptionsSettingsFunctionType versionList;
+
+		internal static System.Guid FreeDatabase()
+		{
+			return System.Guid.NewGuid();
+		}
+
 		#endregion
 	}
 
@@ -2945,6 +4043,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly OptionsStreamFunctionType versionList;
+
+		internal static object FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.DataContext;
+		}
+
 		#endregion
 	}
 
@@ -2956,6 +4060,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly OptionsTreeClientScope versionList;
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.WindowStyle previousOutput)
+		{
+			versionList.WindowStyle = previousOutput;
+		}
+
 		#endregion
 	}
 
@@ -2980,6 +4090,12 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly OutlineConverterClientScope versionList;
+
+		internal static bool? FreeDatabase(System.Windows.Window versionList)
+		{
+			return versionList.DialogResult;
+		}
+
 		#endregion
 	}
 
@@ -2992,6 +4108,11 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly OutlineLayoutFunctionType versionList;
+
+		internal static bool FreeDatabase(string versionList, string previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
 
 		#endregion
 	}
@@ -3044,6 +4165,12 @@ namespace Common.UI
 		#region Main
 
 		protected internal static readonly OutlineQueueFunctionType versionList;
+
+		internal static void FreeDatabase(System.IO.Stream versionList, long previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 	}
 
@@ -3054,6 +4181,2123 @@ namespace Common.UI
 	{
 		#region Main
 		internal static readonly OutlineServiceFunctionType versionList;
+
+		internal static System.AppDomain FreeDatabase()
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StoreOptionsFunctionType function
+
+	internal sealed class StoreOptionsFunctionType
+	{
+		#region Main
+
+		internal static string[] FreeDatabase(System.Reflection.Assembly versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StoreSerializerFunctionType function
+
+	internal sealed class StoreSerializerFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, string previousOutput)
+		{
+			versionList.ClientVersion = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StoreTokenFunctionType function
+
+	internal sealed class StoreTokenFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.TextBox versionList, int previousOutput)
+		{
+			versionList.CaretIndex = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StreamAttributeClientScope function
+
+	internal sealed class StreamAttributeClientScope
+	{
+		#region Main
+
+		internal static NLog.Logger FreeDatabase()
+		{
+			return NLog.LogManager.GetCurrentClassLogger();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StreamContextClientScope function
+
+	internal sealed class StreamContextClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Input.MouseButtonEventHandler previousOutput)
+		{
+			versionList.MouseLeftButtonDown -= previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StreamFunctionType function
+
+	internal sealed class StreamFunctionType
+	{
+		#region Main
+
+		internal static System.Security.Cryptography.DESCryptoServiceProvider FreeDatabase()
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StreamInvokerFunctionType function
+
+	internal sealed class StreamInvokerFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(object versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StreamQueueClientScope function
+
+	internal sealed class StreamQueueClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, double previousOutput)
+		{
+			versionList.Height = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StreamResolverClientScope function
+
+	internal sealed class StreamResolverClientScope
+	{
+		#region Main
+
+		internal static System.NotImplementedException FreeDatabase()
+		{
+			return new System.NotImplementedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StreamTokenClientScope function
+
+	internal sealed class StreamTokenClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.ComponentModel.PropertyChangedEventHandler versionList, object previousOutput, System.ComponentModel.PropertyChangedEventArgs logDisposed)
+		{
+			versionList(previousOutput, logDisposed);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StubAttributeClientScope function
+
+	internal sealed class StubAttributeClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Top;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StubLoaderClientScope function
+
+	internal sealed class StubLoaderClientScope
+	{
+		#region Main
+
+		internal static string FreeDatabase(string versionList, object previousOutput, object logDisposed)
+		{
+			return string.Format(versionList, previousOutput, logDisposed);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StubOptionsClientScope function
+
+	internal sealed class StubOptionsClientScope
+	{
+		#region Main
+
+		internal static char[] FreeDatabase()
+		{
+			return System.IO.Path.GetInvalidFileNameChars();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region StubStreamClientScope function
+
+	internal sealed class StubStreamClientScope
+	{
+		#region Main
+
+		/// <summary>
+		/// The base call Attribute.GetHashCode() of an attribute's own override, made without virtual
+		/// dispatch so that it does not come back to the override.
+		/// </summary>
+		private static readonly System.Func<System.Attribute, int> hashCode = CreateHashCode();
+
+		internal static int FreeDatabase(System.Attribute versionList)
+		{
+			return hashCode(versionList);
+		}
+
+		private static System.Func<System.Attribute, int> CreateHashCode()
+		{
+			var method = typeof(System.Attribute).GetMethod("GetHashCode", System.Type.EmptyTypes);
+			var call = new System.Reflection.Emit.DynamicMethod(string.Empty, typeof(int), new[] { typeof(System.Attribute) }, typeof(System.Attribute), true);
+			var il = call.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+			il.Emit(System.Reflection.Emit.OpCodes.Call, method);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			return (System.Func<System.Attribute, int>)call.CreateDelegate(typeof(System.Func<System.Attribute, int>));
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SymbolClientScope function
+
+	internal sealed class SymbolClientScope
+	{
+		#region Main
+
+		internal static void ClearSymbol(System.Windows.Window versionList, System.EventHandler previousOutput)
+		{
+			versionList.Closed += previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SymbolContextClientScope function
+
+	internal sealed class SymbolContextClientScope
+	{
+		#region Main
+
+		internal static System.Collections.ObjectModel.Collection<System.Windows.Data.BindingBase> FreeDatabase(System.Windows.Data.MultiBinding versionList)
+		{
+			return versionList.Bindings;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SymbolEditorClientScope function
+
+	internal sealed class SymbolEditorClientScope
+	{
+		#region Main
+
+		internal static System.Windows.PropertyMetadata FreeDatabase(object versionList, System.Windows.PropertyChangedCallback previousOutput)
+		{
+			return new System.Windows.PropertyMetadata(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SymbolEventArgsClientScope function
+
+	internal sealed class SymbolEventArgsClientScope
+	{
+		#region Main
+
+		internal static System.Windows.DependencyProperty FreeDatabase(string versionList, System.Type previousOutput, System.Type logDisposed, System.Windows.PropertyMetadata @lock)
+		{
+			return System.Windows.DependencyProperty.RegisterAttached(versionList, previousOutput, logDisposed, @lock);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SymbolListClientScope function
+
+	internal sealed class SymbolListClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.ScrollViewer versionList, double previousOutput)
+		{
+			versionList.ScrollToVerticalOffset(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SymbolProviderClientScope function
+
+	internal sealed class SymbolProviderClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.EventHandler versionList)
+		{
+			System.Windows.Input.CommandManager.RequerySuggested += versionList;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SymbolTypeClientScope function
+
+	internal sealed class SymbolTypeClientScope
+	{
+		#region Main
+
+		/// <summary>
+		/// The base call Window.OnClosed(e) that the window's own override makes: a call that is not
+		/// virtual, so it reaches Window's handler (which raises Closed) and not the override again.
+		/// </summary>
+		private static readonly System.Action<System.Windows.Window, System.EventArgs> onClosed = CreateOnClosed();
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.EventArgs previousOutput)
+		{
+			onClosed(versionList, previousOutput);
+		}
+
+		private static System.Action<System.Windows.Window, System.EventArgs> CreateOnClosed()
+		{
+			var method = typeof(System.Windows.Window).GetMethod("OnClosed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			var call = new System.Reflection.Emit.DynamicMethod(string.Empty, null, new[] { typeof(System.Windows.Window), typeof(System.EventArgs) }, typeof(System.Windows.Window), true);
+			var il = call.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+			il.Emit(System.Reflection.Emit.OpCodes.Ldarg_1);
+			il.Emit(System.Reflection.Emit.OpCodes.Call, method);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			return (System.Action<System.Windows.Window, System.EventArgs>)call.CreateDelegate(typeof(System.Action<System.Windows.Window, System.EventArgs>));
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateCollectionFunctionType function
+
+	internal sealed class TemplateCollectionFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.ComboBox versionList, System.EventHandler previousOutput)
+		{
+			versionList.DropDownClosed += previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateConverterFunctionType function
+
+	internal sealed class TemplateConverterFunctionType
+	{
+		#region Main
+
+		internal static System.DateTime FreeDatabase()
+		{
+			return System.DateTime.Now;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateDictionaryClientScope function
+
+	internal sealed class TemplateDictionaryClientScope
+	{
+		#region Main
+
+		internal static bool FreeDatabase(ref bool? versionList)
+		{
+			return versionList.HasValue;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateEditorClientScope function
+
+	internal sealed class TemplateEditorClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Controls.ControlTemplate FreeDatabase(System.Windows.Controls.Control versionList)
+		{
+			return versionList.Template;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateInvokerClientScope function
+
+	internal sealed class TemplateInvokerClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(ref System.Windows.Point versionList)
+		{
+			return versionList.Y;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateProviderClientScope function
+
+	internal sealed class TemplateProviderClientScope
+	{
+		#region Main
+
+		internal static bool FreeDatabase(string versionList, string previousOutput)
+		{
+			return string.Equals(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateResolverFunctionType function
+
+	internal sealed class TemplateResolverFunctionType
+	{
+		#region Main
+
+		internal static decimal FreeDatabase(decimal versionList, decimal previousOutput)
+		{
+			return System.Math.Max(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateSiteClientScope function
+
+	internal sealed class TemplateSiteClientScope
+	{
+		#region Main
+
+		internal static System.Delegate FreeDatabase(System.Delegate versionList, System.Delegate previousOutput)
+		{
+			return System.Delegate.Remove(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateStreamClientScope function
+
+	internal sealed class TemplateStreamClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.RoutedEvent previousOutput, System.Delegate logDisposed)
+		{
+			versionList.RemoveHandler(previousOutput, logDisposed);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TemplateTokenClientScope function
+
+	internal sealed class TemplateTokenClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Action versionList)
+		{
+			versionList();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TextFileDesignerClientScope function
+
+	internal sealed class TextFileDesignerClientScope
+	{
+		#region Main
+
+		internal static System.ComponentModel.PropertyDescriptor FreeDatabase(System.ComponentModel.PropertyDescriptorCollection versionList, string previousOutput)
+		{
+			return versionList[previousOutput];
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ToolbarAttributeClientScope function
+
+	internal sealed class ToolbarAttributeClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.DataGrid versionList, System.Windows.Controls.ScrollBarVisibility previousOutput)
+		{
+			versionList.VerticalScrollBarVisibility = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ToolbarCollectionFunctionType function
+
+	internal sealed class ToolbarCollectionFunctionType
+	{
+		#region Main
+
+		internal static int FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList, byte[] previousOutput, int logDisposed, int @lock, byte[] childLog, int rootCaption)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ToolboxResolverFunctionType function
+
+	internal sealed class ToolboxResolverFunctionType
+	{
+		#region Main
+
+		internal static ReportsCollector.ReportInfo.SendService FreeDatabase(ReportsCollector.ReportInfo.ReportSender versionList)
+		{
+			return versionList.SendService;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TreeNodeLayoutFunctionType function
+
+	internal sealed class TreeNodeLayoutFunctionType
+	{
+		#region Main
+
+		internal static object FreeDatabase(System.Windows.FrameworkElement versionList, object previousOutput)
+		{
+			return versionList.FindResource(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TreeNodeScopeClientScope function
+
+	internal sealed class TreeNodeScopeClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.DependencyObject versionList, System.Windows.Media.TextHintingMode previousOutput)
+		{
+			System.Windows.Media.TextOptions.SetTextHintingMode(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TreeNodeSiteClientScope function
+
+	internal sealed class TreeNodeSiteClientScope
+	{
+		#region Main
+
+		internal static object FreeDatabase(System.Type versionList, object[] previousOutput)
+		{
+			return System.Activator.CreateInstance(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region TreeNodeTableClientScope function
+
+	internal sealed class TreeNodeTableClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Input.Key FreeDatabase(System.Windows.Input.KeyEventArgs versionList)
+		{
+			return versionList.Key;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region VectorAttributeClientScope function
+
+	internal sealed class VectorAttributeClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Input.ICommand FreeDatabase(System.Collections.Generic.Dictionary<bool, System.Windows.Input.ICommand> versionList, bool previousOutput)
+		{
+			return versionList[previousOutput];
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region VectorCollectionFunctionType function
+
+	internal sealed class VectorCollectionFunctionType
+	{
+		#region Main
+
+		internal static bool FreeDatabase(decimal versionList, decimal previousOutput)
+		{
+			return versionList < previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region VectorListClientScope function
+
+	internal sealed class VectorListClientScope
+	{
+		#region Main
+
+		internal static bool FreeDatabase(ref bool versionList, bool previousOutput)
+		{
+			return versionList.Equals(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region VectorProviderClientScope function
+
+	internal sealed class VectorProviderClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.RoutedEvent previousOutput, System.Delegate logDisposed)
+		{
+			versionList.AddHandler(previousOutput, logDisposed);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ViewEditorClientScope function
+
+	internal sealed class ViewEditorClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Data.Binding versionList, object previousOutput)
+		{
+			versionList.Source = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ViewInvokerClientScope function
+
+	internal sealed class ViewInvokerClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Media.PixelFormat FreeDatabase(System.Windows.Media.Imaging.BitmapSource versionList)
+		{
+			return versionList.Format;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ViewStreamClientScope function
+
+	internal sealed class ViewStreamClientScope
+	{
+		#region Main
+
+		internal static System.Reflection.MemberInfo FreeDatabase(System.Linq.Expressions.MemberExpression versionList)
+		{
+			return versionList.Member;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region WindowDictionaryClientScope function
+
+	internal sealed class WindowDictionaryClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.WindowStartupLocation previousOutput)
+		{
+			versionList.WindowStartupLocation = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region WindowEventArgsFunctionType function
+
+	internal sealed class WindowEventArgsFunctionType
+	{
+		#region Main
+
+		internal static string FreeDatabase(System.Reflection.Assembly versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region WindowProviderClientScope function
+
+	internal sealed class WindowProviderClientScope
+	{
+		#region Main
+
+		internal static int FreeDatabase(System.Windows.Media.Imaging.BitmapSource versionList)
+		{
+			return versionList.PixelWidth;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region WindowResolverFunctionType function
+
+	internal sealed class WindowResolverFunctionType
+	{
+		#region Main
+
+		internal static int FreeDatabase(System.Security.Cryptography.ICryptoTransform versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region WindowScopeClientScope function
+
+	internal sealed class WindowScopeClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Media.Brush FreeDatabase(System.Windows.Controls.Control versionList)
+		{
+			return versionList.Background;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region WindowSerializerClientScope function
+
+	internal sealed class WindowSerializerClientScope
+	{
+		#region Main
+
+		internal static void ClearSymbol(System.Windows.FrameworkElement versionList, double previousOutput)
+		{
+			versionList.Width = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region WindowStackFunctionType function
+
+	internal sealed class WindowStackFunctionType
+	{
+		#region Main
+
+		internal static bool FreeDatabase(string versionList)
+		{
+			return string.IsNullOrWhiteSpace(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileClientScope function
+
+	internal sealed class XmlFileClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Shell.WindowChrome versionList, System.Windows.Thickness previousOutput)
+		{
+			versionList.GlassFrameThickness = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileDictionaryClientScope function
+
+	internal sealed class XmlFileDictionaryClientScope
+	{
+		#region Main
+
+		internal static System.Delegate FreeDatabase(System.Delegate versionList, System.Delegate previousOutput)
+		{
+			return System.Delegate.Combine(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileEditorFunctionType function
+
+	internal sealed class XmlFileEditorFunctionType
+	{
+		#region Main
+
+		internal static string FreeDatabase(System.Globalization.CultureInfo versionList)
+		{
+			return versionList.Name;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileEventArgsFunctionType function
+
+	internal sealed class XmlFileEventArgsFunctionType
+	{
+		#region Main
+
+		internal static System.DateTime FreeDatabase()
+		{
+			return System.DateTime.Today;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileListClientScope function
+
+	internal sealed class XmlFileListClientScope
+	{
+		#region Main
+
+		internal static void ClearSymbol(System.Windows.Controls.ContentControl versionList, object previousOutput)
+		{
+			versionList.Content = previousOutput;
+		}
+
+		internal static void SortProcess(System.Windows.Controls.ContentControl versionList, object previousOutput)
+		{
+			versionList.Content = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileOptionsClientScope function
+
+	internal sealed class XmlFileOptionsClientScope
+	{
+		#region Main
+
+		internal static bool FreeDatabase(System.Func<bool> versionList)
+		{
+			return versionList();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileServiceFunctionType function
+
+	internal sealed class XmlFileServiceFunctionType
+	{
+		#region Main
+
+		internal static ReportsCollector.ReportInfo.ReportDto FreeDatabase()
+		{
+			return new ReportsCollector.ReportInfo.ReportDto();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileSettingsClientScope function
+
+	internal sealed class XmlFileSettingsClientScope
+	{
+		#region Main
+
+		internal static string FreeDatabase(ref System.DateTime versionList, string previousOutput)
+		{
+			return versionList.ToString(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region XmlFileStackFunctionType function
+
+	internal sealed class XmlFileStackFunctionType
+	{
+		#region Main
+
+		internal static decimal FreeDatabase(double versionList)
+		{
+			return (decimal)versionList;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region Dialog interfaces without members in this part
+
+	/// <summary>
+	/// The dialogs that DialogFactory and DockingPaneClientScope hand out under these names: the
+	/// message, progress, report progress, spread, pending order, close positions and close
+	/// options dialogs.
+	/// </summary>
+	public interface PaneSetClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+	}
+
+	public interface ActionProviderClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+	}
+
+	public interface PartitionSettingsClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+	}
+
+	public interface PartitionConverterClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+	}
+
+	public interface SolutionListClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+	}
+
+	public interface ActionTableClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+	}
+
+	public interface PackageDictionaryClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+	}
+
+	#endregion
+
+	#region PackageSerializerClientScope function
+
+	internal sealed class PackageSerializerClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.EventHandler versionList)
+		{
+			System.Windows.Input.CommandManager.RequerySuggested -= versionList;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PackageSettingsFunctionType function
+
+	internal sealed class PackageSettingsFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.ToolTip versionList, bool previousOutput)
+		{
+			versionList.StaysOpen = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PageInfoClientScope function
+
+	internal sealed class PageInfoClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.TextBlock versionList, string previousOutput)
+		{
+			versionList.Text = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PageProviderClientScope function
+
+	internal sealed class PageProviderClientScope
+	{
+		#region Main
+
+		internal static System.Reflection.MemberTypes FreeDatabase(System.Reflection.MemberInfo versionList)
+		{
+			return versionList.MemberType;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PaneQueueClientScope function
+
+	internal sealed class PaneQueueClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(ref double? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PaneSettingsClientScope function
+
+	internal sealed class PaneSettingsClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Shell.WindowChrome versionList, System.Windows.CornerRadius previousOutput)
+		{
+			versionList.CornerRadius = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PartitionCollectionClientScope function
+
+	internal sealed class PartitionCollectionClientScope
+	{
+		#region Main
+
+		internal static bool FreeDatabase(object versionList, object previousOutput)
+		{
+			return object.ReferenceEquals(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PartitionContextClientScope function
+
+	internal sealed class PartitionContextClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.EventHandler<System.ComponentModel.DataErrorsChangedEventArgs> versionList, object previousOutput, System.ComponentModel.DataErrorsChangedEventArgs logDisposed)
+		{
+			versionList(previousOutput, logDisposed);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PartitionEditorClientScope function
+
+	internal sealed class PartitionEditorClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.Control versionList, System.Windows.Media.Brush previousOutput)
+		{
+			versionList.Background = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PartitionEventArgsClientScope function
+
+	internal sealed class PartitionEventArgsClientScope
+	{
+		#region Main
+
+		internal static System.ArgumentException FreeDatabase(string versionList)
+		{
+			return new System.ArgumentException(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PartitionInfoFunctionType function
+
+	internal sealed class PartitionInfoFunctionType
+	{
+		#region Main
+
+		internal static long FreeDatabase(string versionList, System.Globalization.NumberStyles previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PartitionStackClientScope function
+
+	internal sealed class PartitionStackClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.Control versionList, double previousOutput)
+		{
+			versionList.FontSize = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PartitionTypeFunctionType function
+
+	internal sealed class PartitionTypeFunctionType
+	{
+		#region Main
+
+		internal static System.Globalization.CultureInfo FreeDatabase(string versionList)
+		{
+			return System.Globalization.CultureInfo.GetCultureInfo(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PathContextClientScope function
+
+	internal sealed class PathContextClientScope
+	{
+		#region Main
+
+		internal static System.Type FreeDatabase(System.RuntimeTypeHandle versionList)
+		{
+			return System.Type.GetTypeFromHandle(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PathHelperClientScope function
+
+	internal sealed class PathHelperClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Controls.DataGridHeadersVisibility FreeDatabase(System.Windows.Controls.DataGrid versionList)
+		{
+			return versionList.HeadersVisibility;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PathLayoutFunctionType function
+
+	internal sealed class PathLayoutFunctionType
+	{
+		#region Main
+
+		internal static bool FreeDatabase(decimal versionList, decimal previousOutput)
+		{
+			return versionList > previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PathManagerFunctionType function
+
+	internal sealed class PathManagerFunctionType
+	{
+		#region Main
+
+		internal static string FreeDatabase(string versionList, object previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PathStackClientScope function
+
+	internal sealed class PathStackClientScope
+	{
+		#region Main
+
+		internal static bool FreeDatabase(ref double versionList, double previousOutput)
+		{
+			return versionList.Equals(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PathTableClientScope function
+
+	internal sealed class PathTableClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Window versionList, System.EventHandler previousOutput)
+		{
+			versionList.Closed -= previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PcitureEditorFunctionType function
+
+	internal sealed class PcitureEditorFunctionType
+	{
+		#region Main
+
+		internal static bool FreeDatabase(decimal versionList, decimal previousOutput)
+		{
+			return versionList == previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PcitureServiceFunctionType function
+
+	internal sealed class PcitureServiceFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(byte[] versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PcitureSettingsFunctionType function
+
+	internal sealed class PcitureSettingsFunctionType
+	{
+		#region Main
+
+		internal static System.Net.HttpStatusCode FreeDatabase(ReportsCollector.ReportInfo.SendService versionList)
+		{
+			return versionList.StatusCode;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PcitureSiteClientScope function
+
+	internal sealed class PcitureSiteClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Right;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PluginContextClientScope function
+
+	internal sealed class PluginContextClientScope
+	{
+		#region Main
+
+		internal static int FreeDatabase(ref int? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PluginStreamClientScope function
+
+	internal sealed class PluginStreamClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Window FreeDatabase(System.Windows.Application versionList)
+		{
+			return versionList.MainWindow;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region PluginTypeClientScope function
+
+	internal sealed class PluginTypeClientScope
+	{
+		#region Main
+
+		internal static System.Configuration.SettingsBase FreeDatabase(System.Configuration.SettingsBase versionList)
+		{
+			return System.Configuration.SettingsBase.Synchronized(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ProcessInfoClientScope function
+
+	internal sealed class ProcessInfoClientScope
+	{
+		#region Main
+
+		internal static int FreeDatabase(System.Collections.ObjectModel.ObservableCollection<System.Windows.Controls.DataGridColumn> versionList)
+		{
+			return versionList.Count;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ProjectContextClientScope function
+
+	internal sealed class ProjectContextClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.MaxHeight;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ProjectEventArgsFunctionType function
+
+	internal sealed class ProjectEventArgsFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Security.Cryptography.DESCryptoServiceProvider versionList, byte[] previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ProjectLayoutClientScope function
+
+	internal sealed class ProjectLayoutClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Data.MultiBinding versionList, System.Windows.Data.IMultiValueConverter previousOutput)
+		{
+			versionList.Converter = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ProjectListFunctionType function
+
+	internal sealed class ProjectListFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.ComboBox versionList, System.EventHandler previousOutput)
+		{
+			versionList.DropDownOpened += previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ProjectLoaderFunctionType function
+
+	internal sealed class ProjectLoaderFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, System.DateTime previousOutput)
+		{
+			versionList.Date = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ProjectResolverFunctionType function
+
+	internal sealed class ProjectResolverFunctionType
+	{
+		#region Main
+
+		internal static bool FreeDatabase(ref decimal versionList, decimal previousOutput)
+		{
+			return versionList.Equals(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region QueueInvokerFunctionType function
+
+	internal sealed class QueueInvokerFunctionType
+	{
+		#region Main
+
+		internal static System.Security.Cryptography.ICryptoTransform FreeDatabase(System.Security.Cryptography.DESCryptoServiceProvider versionList)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region QueueProviderFunctionType function
+
+	internal sealed class QueueProviderFunctionType
+	{
+		#region Main
+
+		internal static System.DateTime FreeDatabase(string versionList)
+		{
+			return System.DateTime.Parse(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region QueueScopeFunctionType function
+
+	internal sealed class QueueScopeFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.AppDomain versionList, System.ResolveEventHandler previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region QueueSerializerClientScope function
+
+	internal sealed class QueueSerializerClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.ComponentModel.CancelEventArgs versionList, bool previousOutput)
+		{
+			versionList.Cancel = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region QueueStackClientScope function
+
+	internal sealed class QueueStackClientScope
+	{
+		#region Main
+
+		internal static string FreeDatabase(string versionList)
+		{
+			return System.IO.Path.GetFileName(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ReferenceFactoryClientScope function
+
+	internal sealed class ReferenceFactoryClientScope
+	{
+		#region Main
+
+		internal static double FreeDatabase(ref System.Windows.Size versionList)
+		{
+			return versionList.Width;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ReferenceInvokerClientScope function
+
+	internal sealed class ReferenceInvokerClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Collections.Generic.Dictionary<bool, System.Windows.Input.ICommand> versionList, bool previousOutput, System.Windows.Input.ICommand logDisposed)
+		{
+			versionList.Add(previousOutput, logDisposed);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ReferenceResolverClientScope function
+
+	internal sealed class ReferenceResolverClientScope
+	{
+		#region Main
+
+		internal static void ClearSymbol(System.Windows.Window versionList)
+		{
+			versionList.Close();
+		}
+
+		internal static bool SortProcess(System.Windows.Window versionList)
+		{
+			return versionList.Activate();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ReferenceServiceFunctionType function
+
+	internal sealed class ReferenceServiceFunctionType
+	{
+		#region Main
+
+		internal static System.DateTime FreeDatabase(ref System.DateTime versionList)
+		{
+			return versionList.ToLocalTime();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region RegistryEditorFunctionType function
+
+	internal sealed class RegistryEditorFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, System.Guid previousOutput)
+		{
+			versionList.Id = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region RegistryResolverClientScope function
+
+	internal sealed class RegistryResolverClientScope
+	{
+		#region Main
+
+		internal static object FreeDatabase(ref System.Windows.DependencyPropertyChangedEventArgs versionList)
+		{
+			return versionList.NewValue;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ReportsCollectorFacade function
+
+	internal sealed class ReportsCollectorFacade
+	{
+		#region Main
+
+		internal static System.Collections.Generic.List<ReportsCollector.ReportInfo.ReportData> GetSortedData(ReportsCollector.ReportInfo.IReportPriority versionList, System.Collections.Generic.IList<ReportsCollector.ReportInfo.ReportDataResult> previousOutput)
+		{
+			return versionList.SortReportsData(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ResourceAttributeClientScope function
+
+	internal sealed class ResourceAttributeClientScope
+	{
+		#region Main
+
+		internal static object ClearSymbol(System.Windows.DependencyObject versionList, System.Windows.DependencyProperty previousOutput)
+		{
+			return versionList.GetValue(previousOutput);
+		}
+
+		internal static object SortProcess(System.Windows.DependencyObject versionList, System.Windows.DependencyProperty previousOutput)
+		{
+			return versionList.GetValue(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ResourceInfoClientScope function
+
+	internal sealed class ResourceInfoClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Window FreeDatabase(System.Windows.WindowCollection versionList, int previousOutput)
+		{
+			return versionList[previousOutput];
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ResourceSiteFunctionType function
+
+	internal sealed class ResourceSiteFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.IO.MemoryStream versionList, byte[] previousOutput, int logDisposed, int @lock)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ResourceTreeClientScope function
+
+	internal sealed class ResourceTreeClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.DataGridColumn versionList, System.Windows.Controls.DataGridLength previousOutput)
+		{
+			versionList.Width = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ResourceTypeClientScope function
+
+	internal sealed class ResourceTypeClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Shell.WindowChrome versionList, bool previousOutput)
+		{
+			versionList.UseAeroCaptionButtons = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SelectionAttributeFunctionType function
+
+	internal sealed class SelectionAttributeFunctionType
+	{
+		#region Main
+
+		internal static int FreeDatabase(string versionList, string previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SelectionConverterClientScope function
+
+	internal sealed class SelectionConverterClientScope
+	{
+		#region Main
+
+		internal static System.Windows.PropertyMetadata FreeDatabase(object versionList)
+		{
+			return new System.Windows.PropertyMetadata(versionList);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SelectionDictionaryClientScope function
+
+	internal sealed class SelectionDictionaryClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, System.Windows.SizeChangedEventHandler previousOutput)
+		{
+			versionList.SizeChanged -= previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SelectionInfoClientScope function
+
+	internal sealed class SelectionInfoClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.Controls.DataGrid versionList, System.Windows.Controls.DataGridHeadersVisibility previousOutput)
+		{
+			versionList.HeadersVisibility = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SelectionListFunctionType function
+
+	internal sealed class SelectionListFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.AppDomain versionList, System.ResolveEventHandler previousOutput)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ServerCollectionClientScope function
+
+	internal sealed class ServerCollectionClientScope
+	{
+		#region Main
+
+		internal static System.Windows.Shell.WindowChrome FreeDatabase()
+		{
+			return new System.Windows.Shell.WindowChrome();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ServerListClientScope function
+
+	internal sealed class ServerListClientScope
+	{
+		#region Main
+
+		internal static int FreeDatabase(ref System.Drawing.Rectangle versionList)
+		{
+			return versionList.Width;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ServerQueueClientScope function
+
+	internal sealed class ServerQueueClientScope
+	{
+		#region Main
+
+		internal static string FreeDatabase(string versionList, string previousOutput)
+		{
+			return string.Concat(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region ServerSerializerClientScope function
+
+	internal sealed class ServerSerializerClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.DependencyObject versionList, System.Windows.Media.TextRenderingMode previousOutput)
+		{
+			System.Windows.Media.TextOptions.SetTextRenderingMode(versionList, previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SolutionDesignerFunctionType function
+
+	internal sealed class SolutionDesignerFunctionType
+	{
+		#region Main
+
+		internal static void FreeDatabase(ReportsCollector.ReportInfo.ReportDto versionList, string previousOutput)
+		{
+			versionList.AccountId = previousOutput;
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SolutionDictionaryClientScope function
+
+	internal sealed class SolutionDictionaryClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Size previousOutput)
+		{
+			versionList.Measure(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SolutionFunctionType function
+
+	internal sealed class SolutionFunctionType
+	{
+		#region Main
+
+		internal static bool FreeDatabase(System.Windows.UIElement versionList)
+		{
+			return versionList.Focus();
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SolutionLayoutClientScope function
+
+	internal sealed class SolutionLayoutClientScope
+	{
+		#region Main
+
+		internal static void FreeDatabase(System.Action<object> versionList, object previousOutput)
+		{
+			versionList(previousOutput);
+		}
+
+		#endregion
+	}
+
+	#endregion
+
+	#region SolutionOptionsClientScope function
+
+	/// <summary>
+	/// DialogFactory as the other parts call it.
+	/// </summary>
+	public sealed class SolutionOptionsClientScope
+	{
+		#region Main
+
+		public static PaneSetClientScope ClearSymbol(object versionList, string previousOutput, GarsaVik.Model.Client.Login.Enums.MessageType logDisposed)
+		{
+			return DialogFactory.CreateMessage(versionList, previousOutput, logDisposed);
+		}
+
+		public static PaneSetClientScope ClearSymbol(string versionList, GarsaVik.Model.Client.Login.Enums.MessageType previousOutput, bool logDisposed)
+		{
+			return DialogFactory.CreateMessage(versionList, previousOutput, logDisposed);
+		}
+
 		#endregion
 	}
 

@@ -29,8 +29,9 @@ namespace Common.UI
         public SelectTradingPlatformVM(IEnumerable<Model.Client.NetworkResolverFunctionType> accounts, int id, AppColor[] avaibleColors)
         {
             // OrderByDescending is deferred, so Accounts re-runs the sort over the source each
-            // time it is enumerated. The highest Category comes first and becomes the selection.
-            Accounts = accounts.OrderByDescending(a => a.Category);
+            // time it is enumerated. The highest account category (Type) comes first and becomes the
+            // selection.
+            Accounts = accounts.OrderByDescending(a => a.Type);
             SelectedAccount = Accounts.First();
             AvaibleColors = avaibleColors;
             Id = id;

@@ -132,10 +132,10 @@ namespace Common.UI
             }
             foreach (var reportXmlElement in dataConnects)
             {
-                // The name must hold at least six comma-separated parts, or indexing throws. For
-                // example, "a,b,c,d,e,f" maps to the six arguments in order, and any seventh part
-                // is ignored.
-                var elements = reportXmlElement.ReportXmlElement.Name.Split(',');
+                // The value of a connection check holds its six comma-separated parts; fewer make
+                // indexing throw. For example, "a,b,c,d,e,f" maps to the six arguments in order, and
+                // any seventh part is ignored.
+                var elements = reportXmlElement.Value.Split(',');
                 var connectionInfo = new ConnectionTestResultInfo(elements[0], elements[1], elements[2], elements[3], elements[4],
                     elements[5]);
                 connectionTestResultInfo.Add(connectionInfo);

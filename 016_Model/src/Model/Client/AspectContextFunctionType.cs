@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account with its orders.
     /// </summary>
-    public sealed class AspectContextFunctionType : CommandDesignerFunctionType
+    public partial class AspectContextFunctionType : CommandDesignerFunctionType
     {
         public AspectContextFunctionType(Guid id, int number, Guid accountId, Guid instrumentId, int? magicNumber, decimal overNight, decimal margin,
             IEnumerable<StubServiceFunctionType> orders, decimal comission, double? minStopLoss)
@@ -40,7 +40,7 @@ namespace Model.Client
         /// </summary>
         public decimal OverNight { get; }
 
-        public decimal Margin { get; }
+        public decimal Margin { get; set; }
 
         public StubServiceFunctionType[] Orders { get; }
 

@@ -14,5 +14,10 @@ namespace Model.Client
         public bool All { get; private set; }
 
         public bool ActivationChanged { get; private set; }
+
+        /// <summary>
+        /// <see cref="ActivationChanged"/> under the name the callers use.
+        /// </summary>
+        public bool InstrumentsActivationStatusChanged => ActivationChanged;
     }
 }

@@ -11,6 +11,10 @@ namespace GarsaVik.Model.Client.Login.Enums
         Normal,
         NormalGood,
         NormalHigh,
-        NormalHight
+        NormalHight,
+        None = Disconnected,
+        Offline = Disconnected,
+        NotConnected = Disconnected,
+        Connected = Normal
     }
 }

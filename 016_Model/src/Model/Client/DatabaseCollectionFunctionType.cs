@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using GarsaVik.Model.Client.Log;
+
 namespace Model.Client
 {
     /// <summary>
@@ -5,5 +8,25 @@ namespace Model.Client
     /// </summary>
     public interface DatabaseCollectionFunctionType
     {
+        /// <summary>
+        /// The entries written so far.
+        /// </summary>
+        IList<LogEntryModel> FormatLine { get; }
+
+        /// <summary>
+        /// Writes an event with the values its text takes.
+        /// </summary>
+        void SortProject(LogEvent logEvent, params object[] parameters);
+    }
+
+    /// <summary>
+    /// <see cref="DatabaseCollectionFunctionType.SortProject"/> under the name the callers use.
+    /// </summary>
+    public static class DatabaseCollectionFunctionTypeNames
+    {
+        public static void Write(this DatabaseCollectionFunctionType log, LogEvent logEvent, params object[] parameters)
+        {
+            log.SortProject(logEvent, parameters);
+        }
     }
 }

@@ -1,9 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
 namespace Model.Client
 {
     /// <summary>
-    /// Processor of the trade account's position history.
+    /// Processor of the trade account's position history: the closed positions and the money
+    /// transfers of the requested period, filtered by instrument and strategy.
     /// </summary>
     public interface DeploymentQueueFunctionType
     {
+        /// <summary>
+        /// The positions of the history.
+        /// </summary>
+        IEnumerable<AspectContextFunctionType> Positions { get; }
+
+        /// <summary>
+        /// The closed positions that pass the instrument and strategy filters.
+        /// </summary>
+        IList<PaneDesignerFunctionType> DeployRegistry { get; }
+
+        /// <summary>
+        /// The records of the history.
+        /// </summary>
+        IList<StreamInfoFunctionType> DisableConnection { get; }
+
+        IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; }
+
+        DateTime FirstMoneyTransferDateTime { get; }
+
+        /// <summary>
+        /// Whether the history is still being requested.
+        /// </summary>
+        bool TestAddin { get; }
+
+        void LoadHistoryPositions(DateTime from, DateTime to, bool ipamm4Weeks);
+
+        Task<decimal> GetBalance(DateTime from);
+
+        /// <summary>
+        /// The date the trade quality period starts from; a default date asks for the default one.
+        /// </summary>
+        DateTime CleanCondition(DateTime from);
+
+        /// <summary>
+        /// The last positions of the history, or all when last is false.
+        /// </summary>
+        IEnumerable<AspectContextFunctionType> ViewFile(bool last);
+
+        /// <summary>
+        /// The positions of an instrument closed on a day.
+        /// </summary>
+        IEnumerable<AspectContextFunctionType> ChangePlugin(DateTime day, Guid instrumentId);
+
+        /// <summary>
+        /// Filters the closed positions by instrument symbols and strategies.
+        /// </summary>
+        void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<PaneDesignerFunctionType> positions, bool notify);
+
+        /// <summary>
+        /// The history records of the parts of a partially closed position.
+        /// </summary>
+        IEnumerable<PaneDesignerFunctionType> OrderReference(IList<AspectContextFunctionType> parts, AspectContextFunctionType position);
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace Model.Client
 {
     /// <summary>
@@ -6,5 +8,20 @@ namespace Model.Client
     public interface DeviceAttributeFunctionType
     {
         IReadOnlyKeyedList<AddinManagerFunctionType> TestPartition { get; }
+
+        /// <summary>
+        /// The instruments under the name the readable callers use.
+        /// </summary>
+        IReadOnlyKeyedList<AddinManagerFunctionType> Instruments { get; }
+
+        /// <summary>
+        /// The time of the last tick of any instrument.
+        /// </summary>
+        DateTime LastTickTime { get; }
+
+        /// <summary>
+        /// The tick history of an instrument.
+        /// </summary>
+        AddinLayoutFunctionType ToggleBitmap(Guid instrumentId);
     }
 }

@@ -11,5 +11,10 @@ namespace Model.Client
         }
 
         public decimal Balance { get; private set; }
+
+        /// <summary>
+        /// <see cref="Balance"/> under the name the callers use.
+        /// </summary>
+        public decimal PublishBookmark => Balance;
     }
 }

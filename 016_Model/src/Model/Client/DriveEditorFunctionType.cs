@@ -24,5 +24,12 @@ namespace Model.Client
         public int DefaultWeekDayLeverage { get; }
 
         public int DefaultHolidayLeverage { get; }
+
+        /// <summary>
+        /// The default leverages under the names the callers use.
+        /// </summary>
+        public int Leverage => DefaultWeekDayLeverage;
+
+        public int HolidayLeverage => DefaultHolidayLeverage;
     }
 }

@@ -12,6 +12,11 @@ namespace Model.Client
 
         bool UnregisterActivator { get; set; }
 
+        /// <summary>
+        /// The folder that reports are saved to.
+        /// </summary>
+        string ListTextFile { get; set; }
+
         bool ListComponent(Guid id);
 
         Task DeployClient(Guid id);

@@ -32,5 +32,25 @@ namespace Client.ProgramSettings
         /// Name of the program's folder under the user's folders.
         /// </summary>
         string ProgramDirectoryName { get; }
+
+        bool DebugMode { get; }
+
+        /// <summary>
+        /// The name of the file the reports' state is saved to.
+        /// </summary>
+        string FileNameState { get; }
+
+        /// <summary>
+        /// The terminal's folder name under the user's documents and temp folders, the layout and
+        /// update settings, and the name of the mutex that marks a running terminal.
+        /// </summary>
+        string RootFolderName { get; }
+        bool SkipUseTransitIfPossible { get; }
+        bool CheckUpdates { get; }
+        string UpdateUrl { get; }
+        bool SingleWindowMode { get; }
+        bool IsEditMode { get; }
+        string BrokerType();
+        string FreeDatabase();
     }
 }

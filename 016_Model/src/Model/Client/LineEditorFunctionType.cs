@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// An entry of the money transfer log.
     /// </summary>
-    public sealed class LineEditorFunctionType : DomainServiceFunctionType
+    public sealed class LineEditorFunctionType : DomainServiceFunctionType, StreamInfoFunctionType
     {
         public LineEditorFunctionType(DateTime time, string description, decimal amount, MoneyTransactionType type, decimal balance, int number)
         {
@@ -31,5 +31,48 @@ namespace Model.Client
         public int Number { get; }
 
         public byte[] Timestamp { get; set; }
+
+        /// <summary>
+        /// The amount, read as the result of the history record.
+        /// </summary>
+        public decimal Profit => Amount;
+
+        // As a record of the trade history the entry has no instrument, prices, lots or costs; its
+        // dates are its time and its comment is its description.
+        Guid IOrder.ID => Guid.Empty;
+
+        string IOrder.PartiallyNumber => null;
+
+        Guid IOrder.InstrumentId => Guid.Empty;
+
+        GarsaVik.Model.Trade.ExecutionRule IOrder.ExecutionRule => default(GarsaVik.Model.Trade.ExecutionRule);
+
+        DateTime IOrder.DateCreated => Time;
+
+        DateTime IOrder.DateClosed => Time;
+
+        decimal IOrder.Lots => 0;
+
+        string IOrder.Comment => Description;
+
+        double IOrder.OpenPrice => 0;
+
+        decimal IOrder.Margin { get { return 0; } set { } }
+
+        double IOrder.StopLoss => 0;
+
+        double IOrder.TakeProfit => 0;
+
+        int IOrder.Pips => 0;
+
+        Guid? IOrder.StrategyId => null;
+
+        double? StreamInfoFunctionType.ClosePrice => null;
+
+        decimal StreamInfoFunctionType.FullCommission => 0;
+
+        decimal StreamInfoFunctionType.FullOvernight => 0;
+
+        decimal StreamInfoFunctionType.Comission => 0;
     }
 }

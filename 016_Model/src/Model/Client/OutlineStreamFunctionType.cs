@@ -13,5 +13,12 @@ namespace Model.Client
         }
 
         public readonly ConnectionStatus variableCount;
+
+        /// <summary>
+        /// <see cref="variableCount"/> under the names the callers use.
+        /// </summary>
+        public ConnectionStatus ConnectionStatus => variableCount;
+
+        public ConnectionStatus Status => variableCount;
     }
 }

@@ -10,6 +10,11 @@ namespace GarsaVik.Model.Client.Trade
     {
         Pending = 0x0001,
         AllPositive = 0x0002,
-        AllNegative = 0x0004
+        AllNegative = 0x0004,
+        None = 0,
+        Winning = AllPositive,
+        Losing = AllNegative,
+        AccountProfitable = AllPositive,
+        AccountUnprofitable = AllNegative
     }
 }

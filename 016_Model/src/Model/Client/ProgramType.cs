@@ -10,6 +10,13 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
         TradeSystem,
         Strategy = TradeSystem,
         Library,
-        Tester
+        Tester,
+        Trade = TradeSystem,
+        ExpertAdvisor = TradeSystem,
+        Script,
+        Custom,
+        Application,
+        Futures,
+        InstallUninstall
     }
 }

@@ -8,7 +8,7 @@ namespace Model.Client
     /// The trade account logged in to: its conditions, currency, balance, open positions, the
     /// instruments' trade conditions and the services it works through.
     /// </summary>
-    public abstract class QueueDictionaryFunctionType : MenuResolverFunctionType
+    public abstract partial class QueueDictionaryFunctionType : MenuResolverFunctionType
     {
         protected QueueDictionaryFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
@@ -45,7 +45,7 @@ namespace Model.Client
         /// <summary>
         /// The open positions.
         /// </summary>
-        public IList<AspectContextFunctionType> HidePane { get; }
+        public List<AspectContextFunctionType> HidePane { get; }
 
         /// <summary>
         /// Trade conditions of the account's instruments.

@@ -29,5 +29,29 @@ namespace Model.Client
         public decimal Price { get; }
 
         public DateTime ServerTime { get; }
+
+        public decimal TargetPrice => Price;
+
+        public NotificationType Type => this is SolutionEventArgsFunctionType ? NotificationType.Sound
+            : this is DirectoryFactoryFunctionType ? NotificationType.Sms : NotificationType.Email;
+
+        /// <summary>
+        /// Whether the signal is still waiting for its price; it is cleared when the signal fires.
+        /// </summary>
+        public bool IsActual
+        {
+            get { return isActual; }
+            set
+            {
+                if (isActual == value)
+                    return;
+                isActual = value;
+                IsActiveChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        private bool isActual = true;
+
+        public event EventHandler IsActiveChanged;
     }
 }

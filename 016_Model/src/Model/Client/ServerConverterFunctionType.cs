@@ -24,7 +24,26 @@ namespace Model.Client
             this.minStopLosses = minStopLosses;
         }
 
-        public DateTime DateCreation { get; }
+        public override DateTime DateCreation { get; }
+
+        /// <summary>
+        /// The result of the last four weeks, set by the history view.
+        /// </summary>
+        public decimal IpammBalance { get; private set; }
+
+        /// <summary>
+        /// The minimum stop-loss of an instrument in pips, null when it has none.
+        /// </summary>
+        public int? FindFile(Guid instrumentId)
+        {
+            int? value;
+            return InstrumentsMinIPammStopLosses.TryGetValue(instrumentId, out value) ? value : null;
+        }
+
+        public void ListRegistry(decimal balance)
+        {
+            IpammBalance = balance;
+        }
 
         public Dictionary<Guid, int?> InstrumentsMinIPammStopLosses
         {

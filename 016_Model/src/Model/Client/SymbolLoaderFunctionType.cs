@@ -69,5 +69,16 @@ namespace Model.Client
         public int MaxManualRequestCount { get; }
 
         public int LotScale { get; }
+
+        /// <summary>
+        /// The lot scale, the lot format and the weekday of the Friday close under the names the callers use.
+        /// </summary>
+        public int DisplayLotScale => LotScale;
+
+        public string LotFormat => "F" + LotScale;
+
+        public string DisableLine => LotFormat;
+
+        public int GenerateBookmark => (int)DayOfWeek.Friday;
     }
 }

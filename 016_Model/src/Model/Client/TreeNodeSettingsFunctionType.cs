@@ -26,5 +26,10 @@ namespace Model.Client
         public AspectContextFunctionType Position { get; }
 
         public ServerErrorCode Error { get; }
+
+        /// <summary>
+        /// <see cref="Error"/> under the name the callers use.
+        /// </summary>
+        public ServerErrorCode ErrorCode => Error;
     }
 }

@@ -15,10 +15,29 @@ namespace Model.Client
             IsStandard = isStandard;
         }
 
-        public Guid Id { get; }
+        public Guid Id { get; private set; }
 
         public ProgramType Type { get; }
 
-        public bool IsStandard { get; }
+        public bool IsStandard { get; private set; }
+
+        public string Name { get; set; }
+
+        public WindowSetFunctionType Clone()
+        {
+            return (WindowSetFunctionType)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// A copy of the program under a new id and name.
+        /// </summary>
+        public WindowSetFunctionType BuildTextFile(Guid id, string name, bool isStandard)
+        {
+            var copy = Clone();
+            copy.Id = id;
+            copy.Name = name;
+            copy.IsStandard = isStandard;
+            return copy;
+        }
     }
 }

@@ -11,6 +11,9 @@ namespace GarsaVik.Model.Client.MarketData
         Day,
         Week,
         Month,
+        Tick,
+        Volume,
+        PreciseMinute,
 
         M1 = Minute,
         Minute1 = Minute,

@@ -15,6 +15,12 @@ namespace GarsaVik.Model.Client.Trade
         Opened,
         Modified,
         PendingCreated,
-        Canceled
+        Canceled,
+        Active = Added,
+        Update = Modified,
+        Inactive = Closed,
+        Delete = Canceled,
+        ClosedPartialy = PartiallyClose,
+        PendingOrder = PendingCreated
     }
 }

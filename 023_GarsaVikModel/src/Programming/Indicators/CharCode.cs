@@ -7,6 +7,7 @@ namespace GarsaVik.Model.Programming.Indicators
     {
         No = 0,
         Nothing = No,
+        None = No,
         Lozenge = 61556,
         Circle = 61548,
         ArrowUp = 61657,

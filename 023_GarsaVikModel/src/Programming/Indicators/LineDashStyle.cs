@@ -19,6 +19,7 @@ namespace GarsaVik.Model.Programming.Indicators
         [EnumMember] ShortDash = 8,
         [EnumMember] ShortDot = 9,
         [EnumMember] ShortDashDot = 10,
+        [EnumMember] None = 11, [EnumMember] Custom = 12, [EnumMember] Triangle = 13, [EnumMember] Horizontal = 14,
         DotDash = DashDot,
         DotDotDash = DashDotDot
     }

@@ -23,5 +23,12 @@ namespace GarsaVik.Model.Programming.Indicators
         [EnumMember] BarLow,
         [EnumMember] Bars,
         [EnumMember] Symbol,
+        BidAsk,
+        PartNumberedZonesType,
+        ChartLine, Fill, UpperBand, LowerBand, LowAboveHigh, HighAboveLow,
+        Dot = Dots,
+        Spots = Chars,
+        Candle = Bars,
+        PartNumberedCloudsType = Cloud,
     }
 }

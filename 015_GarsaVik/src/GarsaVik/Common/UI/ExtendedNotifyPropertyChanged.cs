@@ -30,6 +30,14 @@ namespace GarsaVik.Common.UI
         }
 
         /// <summary>
+        /// The name the derived view models call OnPropertyChanged by.
+        /// </summary>
+        protected void CloneTreeNode(string propertyName)
+        {
+            this.OnPropertyChanged(propertyName);
+        }
+
+        /// <summary>
         /// Expects a lambda such as () =&gt; Property, and the notified name comes from the member
         /// itself. Anything other than a property access throws, but only when there is at least
         /// one subscriber.

@@ -130,5 +130,12 @@ namespace GarsaVik.Model.Exceptions
         UserAccountIsNotVerified = 90011,
         [ServerScopeFunctionType("NoConnectionWithServer", typeof(PcitureCollectionFunctionType))]
         NoConnectionWithServer = 90009,
+        OK = NoErrors,
+        AccountNotLoggedIn = Unauthorized,
+        PositionCloseReject = Reject,
+        ANS_AUTHORIZATIONS_NOT_FOUND = TradeAccountsNotFound,
+        ANS_NO_CONNECTION = NoConnectionWithServer,
+        ANS_DISCONNECTED = Connection,
+        ANS_SESSION_RECONNECT = SessionNotFound,
     }
 }

@@ -12,5 +12,6 @@ namespace GarsaVik.Model.MarketData
         Bid,
         Ask,
         Sum,
+        Both = Sum,
     }
 }

@@ -11,6 +11,10 @@ namespace GarsaVik.Model.Reports
         Low,
         Average,
         High,
-        VeryHigh
+        VeryHigh,
+        WithoutCalculation = None,
+        Minor = VeryLow,
+        Medium = Average,
+        Extreme = VeryHigh
     }
 }

@@ -17,6 +17,14 @@ namespace GarsaVik.Model.Trade
         /// <summary>
         /// ДУ счет - IPamm
         /// </summary>
-        IPamm = 3
+        IPamm = 3,
+        AccountManagement = 2,
+        Mam = AccountManagement,
+        Ipamm = IPamm,
+        IPammTrader = IPamm,
+        Real = Trader,
+        Universal = 4,
+        LimitedRisk = 5,
+        IcEcn = 6
     }
 }

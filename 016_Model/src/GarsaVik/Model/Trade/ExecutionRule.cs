@@ -31,6 +31,12 @@ namespace GarsaVik.Model.Trade
         /// <summary>
         /// Отложенный стоп-ордер на продажу.
         /// </summary>
-        SellStop
+        SellStop,
+        BuyStopLimit,
+        BuyClose,
+        SellClose,
+        Market = Buy,
+        Sale = Sell,
+        StopAndReverse = BuyStop
     }
 }

@@ -163,6 +163,20 @@ namespace GarsaVik.Model.Trade
             return IsBuy(rule);
         }
 
+        /// <summary>
+        /// The price side a position of the rule opens at (a buy at the ask), and the side it
+        /// closes at.
+        /// </summary>
+        public static GarsaVik.Model.MarketData.PriceType ToPriceType(this ExecutionRule rule)
+        {
+            return IsBuy(rule) ? GarsaVik.Model.MarketData.PriceType.Ask : GarsaVik.Model.MarketData.PriceType.Bid;
+        }
+
+        public static GarsaVik.Model.MarketData.PriceType ToOppositePriceType(this ExecutionRule rule)
+        {
+            return IsBuy(rule) ? GarsaVik.Model.MarketData.PriceType.Bid : GarsaVik.Model.MarketData.PriceType.Ask;
+        }
+
         public static bool IsSell(this ExecutionRule type)
         {
             return type == ExecutionRule.Sell || type == ExecutionRule.SellLimit || type == ExecutionRule.SellStop;

@@ -48,6 +48,10 @@ namespace GarsaVik.Model.Trade
         /// <summary>
         /// Отмена торгового ордера вследствие изменения цены во время проведения пост-анализа (To use value <see cref="GarsaVik.Model.Exceptions.ServerErrorCode.PriceChanged"/>)
         /// </summary>
-        PriceChanged
+        PriceChanged,
+        None = NotSupports,
+        ManuallyCanceled = UserCancel,
+        ManuallyCanceledByInit,
+        StopLoss
     }
 }

@@ -18,5 +18,9 @@ namespace GarsaVik.Model.Client.Development.Indicators
         Indicator GetIndicator(string typeName, AppDomain domain, Guid instrumentId, Period period, object[] values);
 
         void UpdateIndicatorInfo(IndicatorInfo info, InfoUpdateType type);
+
+        void RemoveIndicatorInfo(IndicatorInfo info);
+
+        event EventHandler<IndicatorInfoUpdatedEventArgs> IndicatorInfoUpdated;
     }
 }

@@ -7,6 +7,15 @@ namespace GarsaVik.Model.Client.Development.Indicators
     {
         Create,
         Update,
-        Delete
+        Delete,
+        Existing,
+        Metadata,
+        Custom,
+        ArgumentsChanged,
+        BeingInitialized,
+        Add = Create,
+        Added = Create,
+        Updated = Update,
+        Removed = Delete
     }
 }

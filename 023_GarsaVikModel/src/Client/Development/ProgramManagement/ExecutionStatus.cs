@@ -13,6 +13,11 @@ namespace GarsaVik.Model.Client.Development.ProgramManagement
         Suspended,
         Stopped,
 
-        Active = Started
+        Active = Started,
+        Executing = Started,
+        Running = Started,
+        Working = Started,
+        Pause = Paused,
+        Finished = Stopped
     }
 }

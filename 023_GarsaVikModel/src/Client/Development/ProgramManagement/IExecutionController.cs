@@ -12,6 +12,11 @@ namespace GarsaVik.Model.Client.Development.ProgramManagement
 
         void Start();
 
+        /// <summary>
+        /// Starts the run on the quotes modelled beforehand.
+        /// </summary>
+        void Start(global::Model.VectorEditorFunctionType[] quotes);
+
         void Stop();
 
         void Pause();

@@ -171,5 +171,9 @@ public int Deviation
   _deviation = value;
  }
 }
+bool GroupInvoker.FreeComponent { get { return IsSpreadEnabled; } set { IsSpreadEnabled = value; } }
+bool GroupInvoker.FreeDatabase { get { return IsWindowsEnabled; } set { IsWindowsEnabled = value; } }
+decimal GroupInvoker.ClearSymbol { get { return Lot; } set { Lot = value; } }
+int GroupInvoker.SortProcess { get { return Deviation; } set { Deviation = value; } }
 }
 }

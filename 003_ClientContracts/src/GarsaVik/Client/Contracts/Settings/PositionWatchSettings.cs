@@ -1,6 +1,7 @@
 using System.Runtime.Serialization;
 using Client.Contracts;
 using GarsaVik.Client.Contracts.TimeFrameControl;
+using GarsaVik.Client.Contracts.Settings.Model;
 
 namespace GarsaVik.Client.Contracts.Settings
 {

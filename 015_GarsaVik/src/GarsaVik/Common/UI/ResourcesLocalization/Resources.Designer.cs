@@ -322,6 +322,12 @@ namespace GarsaVik.Common.UI.ResourcesLocalization {
             }
         }
         
+        public static string Dialogs_Common_Attention {
+            get {
+                return ResourceManager.GetString("Dialogs_Common_Attention", resourceCulture);
+            }
+        }
+        
         public static string Dialogs_Common_Btn_Apply {
             get {
                 return ResourceManager.GetString("Dialogs_Common_Btn_Apply", resourceCulture);
@@ -379,6 +385,12 @@ namespace GarsaVik.Common.UI.ResourcesLocalization {
         public static string Dialogs_Common_Btn_Yes {
             get {
                 return ResourceManager.GetString("Dialogs_Common_Btn_Yes", resourceCulture);
+            }
+        }
+        
+        public static string Dialogs_Common_DefaultExtension {
+            get {
+                return ResourceManager.GetString("Dialogs_Common_DefaultExtension", resourceCulture);
             }
         }
         

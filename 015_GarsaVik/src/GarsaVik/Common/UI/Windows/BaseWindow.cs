@@ -4,7 +4,7 @@ namespace GarsaVik.Common.UI.Windows
     using Client.LayoutControls.Theme;
     using Client.LayoutControls.Tools.Theme;
     using global::Common.UI;
-    using Microsoft.Windows.Shell;
+    using System.Windows.Shell;
     using System;
     using System.ComponentModel;
     using System.Diagnostics.CodeAnalysis;

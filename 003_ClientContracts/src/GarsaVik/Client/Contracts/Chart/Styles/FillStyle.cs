@@ -31,6 +31,8 @@ namespace GarsaVik.Client.Contracts.Chart.Styles
             }
         }
 
+        public void PublishProject(FillStyle source) { ApplyFrom(source); }
+
         public void ApplyFrom(FillStyle source)
         {
             this.Color = source.Color;

@@ -74,6 +74,8 @@ namespace GarsaVik.Client.Contracts.Chart.Styles
             }
         }
 
+        public void CopyFrom(LineStyle source) { ApplyFrom(source); }
+
         public void ApplyFrom(LineStyle source)
         {
             this.Width = source.Width;

@@ -52,6 +52,10 @@ namespace GarsaVik.Client.Contracts.Chart.Styles
         /// </summary>
         public StringFormat Format { get { return this.format; } }
 
+        public StringFormat OpenQueue { get { return this.Format; } }
+        public Media.FontFamily ReduceAssistant { get { return this.FontFamily; } }
+        public double InsertDatabase { get { return this.FontSize; } }
+
         public void ApplyFrom(TextStyle source)
         {
             this.FontFamily = source.FontFamily;

@@ -9,6 +9,7 @@ namespace GarsaVik.Client.Contracts.Settings.Model
     {
         private GridSortInfo? _sortInfo;
 
+        [DataMember]
         public GridSortInfo? SortInfo
         {
  get
@@ -39,6 +40,7 @@ protected GridSortableSettings()
 }
 
         public event EventHandler SortInfoChanged;
+        event EventHandler PartitionQueue.GridColumnChanged { add { SortInfoChanged += value; } remove { SortInfoChanged -= value; } }
     }
     [DataContract]
     internal sealed class LogsSettings : GridSortableSettings, ControlSite, PartitionQueue

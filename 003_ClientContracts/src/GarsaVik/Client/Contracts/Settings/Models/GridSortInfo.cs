@@ -31,6 +31,11 @@ namespace GarsaVik.Client.Contracts.Settings.Models
 			return !(left == right);
 		}
 
+		internal static bool FreeComponent(GridSortInfo left, GridSortInfo right)
+		{
+			return left == right;
+		}
+
 		/// <summary>
 		/// Same rule as ==: field name and direction must both match.
 		/// </summary>

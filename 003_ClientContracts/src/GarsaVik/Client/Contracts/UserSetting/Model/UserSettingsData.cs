@@ -36,9 +36,7 @@ namespace GarsaVik.Client.Contracts.UserSetting.Model
             private set { _soundItems = value; }
         }
 
-        /// <summary>
-        /// No DataMember here, so MainStyleNumber is not saved and reads back as 0.
-        /// </summary>
+        [DataMember]
         public int MainStyleNumber
         {
             get { return _mainStyleNumber; }

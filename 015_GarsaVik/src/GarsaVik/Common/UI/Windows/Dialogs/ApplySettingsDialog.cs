@@ -28,7 +28,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 			// of scrolling sideways.
 			var scrollBox = new ScrollBox { HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled };
 			var stackPanel = new StackPanel { Children = { _tb } };
-			scrollBox.SetContent(stackPanel);
+			scrollBox.Content = stackPanel;
 			ViewModel.Content = scrollBox;
 		}
 
@@ -104,20 +104,28 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 				switch (Type)
 				{
 					case MessageType.Critical:
-						Title = Resources.Dialogs_Common_Title_Critical;
+						Title = ResourcesLocalization.Resources.Dialogs_Common_Title_Critical;
 						break;
 					case MessageType.Error:
-						Title = Resources.Dialogs_Common_Title_Error;
+						Title = ResourcesLocalization.Resources.Dialogs_Common_Title_Error;
 						break;
 					case MessageType.Info:
-						Title = Resources.Dialogs_Common_Title_Info;
+						Title = ResourcesLocalization.Resources.Dialogs_Common_Title_Info;
 						break;
 					case MessageType.Warning:
-						Title = Resources.Dialogs_Common_Title_Warning;
+						Title = ResourcesLocalization.Resources.Dialogs_Common_Title_Warning;
 						break;
 				}
 			}
 			return base.ExtractAction();
 		}
+
+		#region MenuItemDesignerClientScope: the names its callers use
+		string global::Common.UI.MenuItemDesignerClientScope.CheckDisk { get { return Message; } set { Message = value; } }
+		MessageType global::Common.UI.MenuItemDesignerClientScope.CheckFile { get { return Type; } set { Type = value; } }
+		string global::Common.UI.MenuItemDesignerClientScope.CheckQueue { get { return LaterButtonText; } set { LaterButtonText = value; } }
+		string global::Common.UI.MenuItemDesignerClientScope.EditActivity { get { return RestartButtonText; } set { RestartButtonText = value; } }
+		bool global::Common.UI.MenuItemDesignerClientScope.ReplaceView { get { return IsRestartNow; } set { IsRestartNow = value; } }
+		#endregion
 	}
 }

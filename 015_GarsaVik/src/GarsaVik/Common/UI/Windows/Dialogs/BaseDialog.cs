@@ -75,6 +75,31 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         }
 
         /// <summary>
+        /// The names the readable dialogs use: the title is InsertDatabase (the wrapper's header),
+        /// Open is OpenQueue.
+        /// </summary>
+        public new Object Title
+        {
+            get { return InsertDatabase; }
+            set { InsertDatabase = value; }
+        }
+
+        public Boolean? Open()
+        {
+            return OpenQueue();
+        }
+
+        protected void SetDesiredWidth(double width)
+        {
+            WindowSerializerClientScope.ClearSymbol(this, width);
+        }
+
+        protected void CloseDialogWithResult(Boolean? result)
+        {
+            DialogResult = result;
+        }
+
+        /// <summary>
         /// Results with closing of window.
         /// </summary>
         public Boolean? OpenQueue()

@@ -14,7 +14,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 	{
 		public ChooseAddingIndicatorTypeDialog()
 		{
-			Title = Resources.Dialogs_ChooseAddingIndicatorTypeDialog_Header;
+			Title = ResourcesLocalization.Resources.Dialogs_ChooseAddingIndicatorTypeDialog_Header;
 			ViewModel.Content = new ChooseAddingIndicatorTypeView();
 		}
 
@@ -32,5 +32,9 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 				ViewModel.AddingType = value;
 			}
 		}
+
+		#region DialogProviderClientScope: the names its callers use
+		ChooseAddingIndicatorType global::Common.UI.DialogProviderClientScope.IncreaseXmlFile { get { return IndicatorType; } }
+		#endregion
 	}
 }

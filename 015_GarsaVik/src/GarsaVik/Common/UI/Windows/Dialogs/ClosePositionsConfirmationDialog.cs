@@ -16,7 +16,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 		public ClosePositionsConfirmationDialog(PositionCloseFilter closeFilter, PositionCloseFilter prevCloseFilter)
 			: base(closeFilter, prevCloseFilter)
 		{
-			Title = Resources.Dialogs_Common_Title_Warning;
+			Title = ResourcesLocalization.Resources.Dialogs_Common_Title_Warning;
 			ViewModel.Content = new ClosePositionsConfirmationView(ViewModel);
 			ViewModel.Type = MessageType.Warning;
 			SetDesiredWidth(425);
@@ -24,12 +24,12 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 			if (ViewModel.CanClose)
 			{
 				ViewModel.CancelBtnIsEnabled = true;
-				ViewModel.OkBtnText = Resources.Dialogs_ClosePositionsConfirmation_Btn_ClosePositions;
+				ViewModel.OkBtnText = ResourcesLocalization.Resources.Dialogs_ClosePositionsConfirmation_Btn_ClosePositions;
 			}
 			else
 			{
 				ViewModel.CancelBtnIsEnabled = false;
-				ViewModel.OkBtnText = Resources.Dialogs_Common_Btn_Cancel;
+				ViewModel.OkBtnText = ResourcesLocalization.Resources.Dialogs_Common_Btn_Cancel;
 			}
 		}
 

@@ -12,7 +12,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 	{
 		public ClosePositionsOptionsDialog()
 		{
-			Title = Resources.Dialogs_ClosePositionsOptions_Title;
+			Title = ResourcesLocalization.Resources.Dialogs_ClosePositionsOptions_Title;
 		}
 
 		/// <summary>

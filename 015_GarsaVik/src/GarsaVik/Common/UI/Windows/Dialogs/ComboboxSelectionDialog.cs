@@ -49,5 +49,12 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 			bool? res = Open();
 			return res;
 		}
+
+		#region OutlineProviderClientScope: the names its callers use
+		Tuple<int, string, object> global::Common.UI.OutlineProviderClientScope.IncreaseQueue { get { return SelectedItem; } set { SelectedItem = value; } }
+		string global::Common.UI.OutlineProviderClientScope.ListReference { get { return OkButtonText; } set { OkButtonText = value; } }
+		string global::Common.UI.OutlineProviderClientScope.DisconnectFunction { get { return CancelButtonText; } set { CancelButtonText = value; } }
+		bool? global::Common.UI.OutlineProviderClientScope.OpenQueue(string versionList, string previousOutput) { return Open(versionList, previousOutput); }
+		#endregion
 	}
 }

@@ -17,7 +17,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 		public CreateAppCopyDialog(IEnumerable<Account> accounts, int appNumber, AppColor[] colors)
 			: base(accounts, appNumber, colors)
 		{
-			Title = Resources.Dialogs_CreateAppCopy_Header;
+			Title = ResourcesLocalization.Resources.Dialogs_CreateAppCopy_Header;
 		}
 
 		/// <summary>

@@ -16,7 +16,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// </summary>
         internal CreateParametersSetDialog()
         {
-            InsertDatabase = Resources.Dialogs_CreateParametersSet_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_CreateParametersSet_Title;
             WindowSerializerClientScope.ClearSymbol(this, 424);
         }
 

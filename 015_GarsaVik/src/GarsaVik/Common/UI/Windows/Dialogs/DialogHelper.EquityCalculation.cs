@@ -15,7 +15,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         {
             // The title is the only setup. The three interval flags keep the view model's values
             // until a caller sets them.
-            InsertDatabase = Resources.Dialogs_EquityCalculation_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_EquityCalculation_Title;
         }
 
         /// <summary>

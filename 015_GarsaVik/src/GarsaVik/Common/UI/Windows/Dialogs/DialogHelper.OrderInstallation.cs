@@ -36,7 +36,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             
             // Derived dialogs may replace this title after the base constructor returns, as the
             // modification dialog does.
-            InsertDatabase = Resources.Dialogs_OrderInstallation_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_OrderInstallation_Title;
         }
 
         /// <summary>

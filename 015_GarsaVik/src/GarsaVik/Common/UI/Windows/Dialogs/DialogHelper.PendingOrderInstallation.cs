@@ -33,7 +33,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             WindowSerializerClientScope.ClearSymbol(this, 444);
             // This dialog uses the modification title, the same one the order modification dialog
             // sets.
-            InsertDatabase = Resources.Dialogs_OrderInstallation_Modification_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_OrderInstallation_Modification_Title;
         }
 
         /// <summary>

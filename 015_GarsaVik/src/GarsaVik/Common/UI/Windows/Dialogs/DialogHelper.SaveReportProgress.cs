@@ -19,7 +19,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         public SaveReportProgressDialog()
         {
             WindowSerializerClientScope.ClearSymbol(this, 537);
-            InsertDatabase = Resources.Dialogs_SaveReportProgress_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_SaveReportProgress_Title;
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// </summary>
         public SelectOptimizationDateRangeDialog()
         {
-            InsertDatabase = Resources.Dialogs_SelectOptimizationDateRange_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_SelectOptimizationDateRange_Title;
             WindowSerializerClientScope.ClearSymbol(this, 450);
         }
 

@@ -18,7 +18,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// </summary>
         public SelectTestingDateRangeDialog()
         {
-            InsertDatabase = Resources.Dialogs_SelectTestingDateRange_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_SelectTestingDateRange_Title;
             WindowSerializerClientScope.ClearSymbol(this, 450);
         }
 

@@ -17,7 +17,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         public SpreadDialog()
         {
             WindowSerializerClientScope.ClearSymbol(this, 404);
-            InsertDatabase = Resources.Dialogs_Spread_Title;
+            InsertDatabase = ResourcesLocalization.Resources.Dialogs_Spread_Title;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Common.UI;
 using GarsaVik.Client.LayoutControls;
 using GarsaVik.Client.LayoutControls.Common;
 using GarsaVik.Client.LayoutControls.Tools;
@@ -293,6 +294,11 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         }
 
         /// <summary>
+        /// Показывать окно всегда
+        /// </summary>
+        public bool ShowDialogAlways { get; set; }
+
+        /// <summary>
         /// Чек-бокс нажат
         /// </summary>
         public bool IsCheckBoxChecked
@@ -321,13 +327,13 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 
         #region Переопределённые методы
         /// <summary>
-        /// Нажата кнопка OK
+        /// Перед показом окна
         /// </summary>
-        protected override bool OnOkBtnClick()
+        protected override bool ExtractAction()
         {
-            // A title is derived from the message type only when Title is null, and only at OK. A
-            // caller's title, even an empty one, is kept. Types other than the four listed leave
-            // it null.
+            // A title is derived from the message type only when Title is null, just before the
+            // dialog is shown. A caller's title, even an empty one, is kept. Types other than the
+            // four listed leave it null.
             if (this.Title == null)
             {
                 switch (this.MessageType)
@@ -352,13 +358,13 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 
             if (this.logModel != null)
             {
-                // The entry is written before the base OK handling and carries the message type
-                // and the isWriteLog flag.
+                // The entry is written when the dialog is shown and carries the message type and
+                // the isWriteLog flag.
                 this.logModel.WriteLog(new LogMessage(this.MessageType, this.isWriteLog));
             }
 
             // The base class's result is returned unchanged.
-            return base.OnOkBtnClick();
+            return base.ExtractAction();
         }
 
         #region Реализация IDialog
@@ -398,6 +404,11 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             {
                 this.Closed -= value;
             }
+        }
+
+        void IDialog.Open()
+        {
+            this.Open();
         }
         #endregion
         #endregion

@@ -25,7 +25,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             // become selectable too.
             ViewModel.AllowFileSelect = true;
             ViewModel.IsOpenFile = true;
-            Title = Resources.Dialogs_OpenFile_Title;
+            Title = ResourcesLocalization.Resources.Dialogs_OpenFile_Title;
         }
 
         /// <summary>
@@ -107,6 +107,12 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             add { this.AttachClosedHandler(value); }
             remove { this.DetachClosedHandler(value); }
         }
+        #endregion
+
+        #region ControlAttributeClientScope: the names its callers use
+        string global::Common.UI.ControlAttributeClientScope.GeneratePciture { get { return FolderMask; } set { FolderMask = value; } }
+        string global::Common.UI.ControlAttributeClientScope.ClearCommand { get { return FileMask; } set { FileMask = value; } }
+        bool global::Common.UI.ControlAttributeClientScope.UnregisterOutline { get { return IsDisplayArchive; } set { IsDisplayArchive = value; } }
         #endregion
     }
 }

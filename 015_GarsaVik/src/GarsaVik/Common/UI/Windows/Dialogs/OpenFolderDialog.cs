@@ -23,7 +23,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             // selection on top.
             ViewModel.AllowFolderSelect = true;
             // Subclasses overwrite this title in their own constructor, which runs after this one.
-            Title = Resources.Dialogs_SelectFolder_Title;
+            Title = ResourcesLocalization.Resources.Dialogs_SelectFolder_Title;
         }
 
         /// <summary>
@@ -61,6 +61,10 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             add { this.AttachClosedHandler(value); }
             remove { this.DetachClosedHandler(value); }
         }
+        #endregion
+
+        #region AssemblyHelperClientScope: the names its callers use
+        public string GenerateBitmap { get { return SelectedFolder; } set { SelectedFolder = value; } }
         #endregion
     }
 }

@@ -18,7 +18,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 		public OptimizationRestrictionsDialog()
 		{
 			SetDesiredWidth(750);
-			Title = Resources.Dialogs_OptimizationRestrictions_Title;
+			Title = ResourcesLocalization.Resources.Dialogs_OptimizationRestrictions_Title;
 			// Callers that want other defaults must overwrite both the flag and the value after
 			// construction, because the constructor sets both for every limit.
 			IsMinBalanceChecked = true;
@@ -234,5 +234,24 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 				ViewModel.ContinuousProfitPositionsCount = value;
 			}
 		}
+
+		#region GroupDesignerClientScope: the names its callers use
+		int global::Common.UI.GroupDesignerClientScope.UnregisterActivator { get { return MinBalance; } set { MinBalance = value; } }
+		int global::Common.UI.GroupDesignerClientScope.QuoteStub { get { return MaxProfit; } set { MaxProfit = value; } }
+		int global::Common.UI.GroupDesignerClientScope.ListComponent { get { return MinMargin; } set { MinMargin = value; } }
+		int global::Common.UI.GroupDesignerClientScope.DeployClient { get { return MaxDrawdown; } set { MaxDrawdown = value; } }
+		int global::Common.UI.GroupDesignerClientScope.UpdateDirectory { get { return ContinuousLoss; } set { ContinuousLoss = value; } }
+		int global::Common.UI.GroupDesignerClientScope.RemoveServer { get { return ContinuousLossPositionsCount; } set { ContinuousLossPositionsCount = value; } }
+		int global::Common.UI.GroupDesignerClientScope.PrintFunction { get { return ContinuousProfit; } set { ContinuousProfit = value; } }
+		int global::Common.UI.GroupDesignerClientScope.ProcessPage { get { return ContinuousProfitPositionsCount; } set { ContinuousProfitPositionsCount = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.EditClient { get { return IsMinBalanceChecked; } set { IsMinBalanceChecked = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.SplitAspect { get { return IsMaxProfitChecked; } set { IsMaxProfitChecked = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.CloseContext { get { return IsMinMarginChecked; } set { IsMinMarginChecked = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.QuotePackage { get { return IsMaxDrawdownChecked; } set { IsMaxDrawdownChecked = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.ReplaceTextFile { get { return IsContinuousLossChecked; } set { IsContinuousLossChecked = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.PublishBookmark { get { return IsContinuousLossPositionsCountChecked; } set { IsContinuousLossPositionsCountChecked = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.ListToolbox { get { return IsContinuousProfitChecked; } set { IsContinuousProfitChecked = value; } }
+		bool global::Common.UI.GroupDesignerClientScope.PublishXmlFile { get { return IsContinuousProfitPositionsCountChecked; } set { IsContinuousProfitPositionsCountChecked = value; } }
+		#endregion
 	}
 }

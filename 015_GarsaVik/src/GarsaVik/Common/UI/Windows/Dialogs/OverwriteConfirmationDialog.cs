@@ -19,9 +19,9 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// </summary>
         private OverwriteConfirmationDialog()
         {
-            Title = Resources.Dialogs_Common_Title_Warning;
+            Title = ResourcesLocalization.Resources.Dialogs_Common_Title_Warning;
             ViewModel.Type = MessageType.Warning;
-            ViewModel.OkBtnText = Resources.Dialogs_Common_Btn_Replace;
+            ViewModel.OkBtnText = ResourcesLocalization.Resources.Dialogs_Common_Btn_Replace;
             ViewModel.CancelBtnIsEnabled = true;
         }
 

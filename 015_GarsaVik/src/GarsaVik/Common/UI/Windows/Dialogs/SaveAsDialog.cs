@@ -32,7 +32,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         {
             WindowSerializerClientScope.ClearSymbol(this, 537d);
 
-            Title = Resources.Dialogs_SaveAs_Title;
+            Title = ResourcesLocalization.Resources.Dialogs_SaveAs_Title;
             // This runs after the base constructor, so this Documents subfolder replaces any
             // folder the base set from folderSettings. To use another folder, set CurrentFolder
             // after construction.
@@ -176,9 +176,9 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             set { ViewModel.ErrorMessage = value; }
         }
 
-        protected override bool Save()
+        protected override bool ExtractAction()
         {
-            // A missing target folder is created on save, so a default folder that does not exist
+            // A missing target folder is created before the dialog is shown, so a default folder that does not exist
             // yet is not an error.
             if (!Directory.Exists(CurrentFolder))
             {
@@ -191,12 +191,12 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
                 {
                     ((IPopupWindow)DialogFactory.CreateMessage(CommonMessage.DirectoryCreateError)).ShowDialog();
                     // Any failure to create the folder shows an error and returns false, so
-                    // base.Save never runs for a folder that does not exist.
+                    // the dialog is not shown for a folder that does not exist.
                     return false;
                 }
             }
             // Reached only when the folder exists or was just created.
-            return base.Save();
+            return base.ExtractAction();
         }
 
         Window IPopupWindow.Owner
@@ -215,6 +215,19 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             add { this.AttachClosedHandler(value); }
             remove { this.DetachClosedHandler(value); }
         }
+        #endregion
+
+        #region EmulatorListClientScope: the names its callers use
+        string EmulatorListClientScope.ExitAssembly { get { return FileName; } set { FileName = value; } }
+        FileType EmulatorListClientScope.HideAssembly { get { return SelectedFileType; } set { SelectedFileType = value; } }
+        bool EmulatorListClientScope.SplitWindow { get { return ShowCheckBox; } set { ShowCheckBox = value; } }
+        bool EmulatorListClientScope.ClearAssembly { get { return ShowCheckBoxByCanceledAndExpiredPositions; } set { ShowCheckBoxByCanceledAndExpiredPositions = value; } }
+        string EmulatorListClientScope.SelectContext { get { return CurrentFolder; } set { CurrentFolder = value; } }
+        bool EmulatorListClientScope.CheckEmulator { get { return IsCheckBoxChecked; } set { IsCheckBoxChecked = value; } }
+        bool EmulatorListClientScope.UpdateNode { get { return IsCanceledAndExpiredPositionsCheckBoxChecked; } set { IsCanceledAndExpiredPositionsCheckBoxChecked = value; } }
+        string EmulatorListClientScope.NavigateEditor { get { return FullPath; } }
+        object EmulatorListClientScope.SplitReference { get { return UpperContent; } set { UpperContent = value; } }
+        string EmulatorListClientScope.UpdateClient { get { return ErrorMessageOnTop; } set { ErrorMessageOnTop = value; } }
         #endregion
     }
 }

@@ -17,7 +17,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 			: base(fileName, fileTypes, fileType)
 		{
 			SetDesiredWidth(537);
-			Title = Resources.Dialogs_SaveAs_Title;
+			Title = ResourcesLocalization.Resources.Dialogs_SaveAs_Title;
 		}
 
 		public string FileName
@@ -158,5 +158,18 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 			}
 			return base.ExtractAction();
 		}
+
+		#region EmulatorListClientScope: the names its callers use
+		string global::Common.UI.EmulatorListClientScope.ExitAssembly { get { return FileName; } set { FileName = value; } }
+		FileType global::Common.UI.EmulatorListClientScope.HideAssembly { get { return FileType; } set { FileType = value; } }
+		bool global::Common.UI.EmulatorListClientScope.SplitWindow { get { return CheckBoxIsVisible; } set { CheckBoxIsVisible = value; } }
+		bool global::Common.UI.EmulatorListClientScope.ClearAssembly { get { return CanceledAndExpiredPositionsCheckBoxIsVisible; } set { CanceledAndExpiredPositionsCheckBoxIsVisible = value; } }
+		string global::Common.UI.EmulatorListClientScope.SelectContext { get { return UserFolder; } set { UserFolder = value; } }
+		bool global::Common.UI.EmulatorListClientScope.CheckEmulator { get { return CheckBoxIsChecked; } set { CheckBoxIsChecked = value; } }
+		bool global::Common.UI.EmulatorListClientScope.UpdateNode { get { return CanceledAndExpiredPositionsCheckBoxIsChecked; } set { CanceledAndExpiredPositionsCheckBoxIsChecked = value; } }
+		string global::Common.UI.EmulatorListClientScope.NavigateEditor { get { return FullPath; } }
+		object global::Common.UI.EmulatorListClientScope.SplitReference { get { return TopContent; } set { TopContent = value; } }
+		string global::Common.UI.EmulatorListClientScope.UpdateClient { get { return ErrorMessage; } set { ErrorMessage = value; } }
+		#endregion
 	}
 }

@@ -20,7 +20,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// </summary>
         public SelectDateRangeDialog()
         {
-            Title = Resources.Dialogs_SelectDateRange_Title;
+            Title = ResourcesLocalization.Resources.Dialogs_SelectDateRange_Title;
             WindowSerializerClientScope.ClearSymbol(this, 450d);
         }
         #region Members of IDialogSelectDateRange (реализация интерфейса)
@@ -111,6 +111,13 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             add { this.AttachClosedHandler(value); }
             remove { this.DetachClosedHandler(value); }
         }
+        #endregion
+
+        #region DriveConverterClientScope: the names its callers use
+        DateTime? DriveConverterClientScope.EnableStore { get { return EnabledFrom; } set { EnabledFrom = value; } }
+        DateTime? DriveConverterClientScope.DetachLine { get { return EnabledTo; } set { EnabledTo = value; } }
+        DateTime DriveConverterClientScope.BuildPartition { get { return From; } set { From = value; } }
+        DateTime DriveConverterClientScope.InsertMenuItem { get { return To; } set { To = value; } }
         #endregion
     }
 }

@@ -14,7 +14,7 @@ namespace GarsaVik.Common.UI.Windows.Views
 	{
 		private ToolTip _warningToolTip;
 
-		private readonly global::Common.UI.PartitionSiteClientScope _viewModel;
+		private readonly global::Common.UI.SelectTradingPlatformVM _viewModel;
 
 		internal StackPanel CopySettingsPart;
 
@@ -31,7 +31,7 @@ namespace GarsaVik.Common.UI.Windows.Views
 		public CreateAppCopyView(object viewModel) : base(viewModel)
 		{
 			InitializeComponent();
-			_viewModel = viewModel as global::Common.UI.PartitionSiteClientScope;
+			_viewModel = viewModel as global::Common.UI.SelectTradingPlatformVM;
 		}
 
 		private void OnProgressBarFinished(object sender, RoutedEventArgs e)

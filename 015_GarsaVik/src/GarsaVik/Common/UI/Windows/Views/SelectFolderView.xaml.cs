@@ -75,7 +75,7 @@ namespace GarsaVik.Common.UI.Windows.Views
                 // A failed folder creation is logged and reported in an error box, and the view
                 // stays open.
                 Logger.Error(ex.ToString);
-                ((IDialog) DialogService.OpenMessageBox(Resources.Dialogs_SelectFolder_Error,
+                ((IDialog) DialogService.OpenMessageBox(ResourcesLocalization.Resources.Dialogs_SelectFolder_Error,
                     MessageType.Error, false)).ShowDialog();
             }
         }

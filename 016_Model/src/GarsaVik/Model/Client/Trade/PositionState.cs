@@ -3,6 +3,8 @@ namespace GarsaVik.Model.Client.Trade
     public enum PositionState
     {
         PartiallyFilled,
-        Closed
+        Closed,
+        Pending,
+        Opened
     }
 }

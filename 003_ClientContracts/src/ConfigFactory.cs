@@ -1,0 +1,3 @@
+namespace Client.Contracts {
+    public delegate void ConfigFactory(object sender, OutlineToken e);
+}

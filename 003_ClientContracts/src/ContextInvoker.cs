@@ -1,0 +1,8 @@
+namespace Client.Contracts {
+    internal sealed class ContextInvoker {
+        internal static string FreeDatabase(System.ResolveEventArgs versionList)
+        {
+            throw new System.NotSupportedException();
+        }
+    }
+}

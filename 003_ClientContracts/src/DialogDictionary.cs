@@ -1,0 +1,8 @@
+namespace Client.Contracts {
+    /// <summary>
+    /// The MEF host: composes the imports of a part that was created outside the container.
+    /// </summary>
+    public interface DialogDictionary {
+        void ShowResource(object part);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Client.Contracts {
+    internal sealed class Directory {
+        internal static object FreeDatabase()
+        {
+            throw new System.NotSupportedException();
+        }
+    }
+}

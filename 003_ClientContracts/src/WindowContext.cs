@@ -1,0 +1,7 @@
+namespace Client.Contracts {
+    /// <summary>
+    /// Contract under which the history orders grid's settings are exported.
+    /// </summary>
+    public interface WindowContext {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Common.UI {
+   /// <summary>
+   /// Marks a member as used although no code names it (set by reflection or binding).
+   /// </summary>
+   [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+   public sealed class PaneContextClientScope : Attribute {
+      public PaneContextClientScope() { }
+   }
+}

@@ -1,0 +1,19 @@
+using Common.UI;
+
+namespace GarsaVik.Common.UI.Windows.Dialogs.Interfaces
+{
+    /// <summary>
+    /// The dialogs that DialogFactory hands out and that have no other interface in this part.
+    /// </summary>
+    public interface IDebugDialog : ActivityResolverClientScope
+    {
+    }
+
+    public interface ICreateAppCopyDialog : ActivityResolverClientScope
+    {
+    }
+
+    public interface IProgressWithTextDialog : ActivityResolverClientScope
+    {
+    }
+}

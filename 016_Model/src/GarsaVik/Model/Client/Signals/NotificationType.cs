@@ -1,0 +1,12 @@
+namespace GarsaVik.Model.Client.Signals
+{
+    /// <summary>
+    /// How a signal notifies the user.
+    /// </summary>
+    public enum NotificationType
+    {
+        Sound,
+        Sms,
+        Email
+    }
+}

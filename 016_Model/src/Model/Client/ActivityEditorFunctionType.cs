@@ -1,0 +1,17 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// A chart of the instrument InstrumentId is asked for.
+    /// </summary>
+    public sealed class ActivityEditorFunctionType : PathScopeFunctionType
+    {
+        public ActivityEditorFunctionType(Guid instrumentId)
+        {
+            InstrumentId = instrumentId;
+        }
+
+        public Guid InstrumentId { get; private set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Entries of the money transfer log were loaded or modified; IsLoaded tells that the request is complete.
+    /// </summary>
+    public sealed class ActivityServiceFunctionType : PathScopeFunctionType
+    {
+        public ActivityServiceFunctionType(IEnumerable<LineEditorFunctionType> moneyTransferLogs, bool isLoaded)
+        {
+            MoneyTransferLogs = moneyTransferLogs;
+            IsLoaded = isLoaded;
+        }
+
+        public IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; private set; }
+
+        public bool IsLoaded { get; private set; }
+    }
+}

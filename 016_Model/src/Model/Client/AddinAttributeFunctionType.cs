@@ -1,0 +1,18 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The trade processor logged in to a trade account (at first or again after a reconnect); firstName is the account, lastColor tells whether its instruments are already loaded.
+    /// </summary>
+    public sealed class AddinAttributeFunctionType : PathScopeFunctionType
+    {
+        public AddinAttributeFunctionType(QueueDictionaryFunctionType firstNameValue, bool lastColorValue)
+        {
+            firstName = firstNameValue;
+            lastColor = lastColorValue;
+        }
+
+        public readonly QueueDictionaryFunctionType firstName;
+
+        public readonly bool lastColor;
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The history of one instrument: its last ticks.
+    /// </summary>
+    public interface AddinLayoutFunctionType
+    {
+        IEnumerable<VectorEditorFunctionType> PublishPciture { get; }
+    }
+}

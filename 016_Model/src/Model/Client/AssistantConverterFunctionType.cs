@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using GarsaVik.Model.Client.Log;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Several entries were written to the system log at once.
+    /// </summary>
+    public sealed class AssistantConverterFunctionType : PathScopeFunctionType
+    {
+        public AssistantConverterFunctionType(IEnumerable<LogEntryModel> entries)
+        {
+            Entries = entries;
+        }
+
+        public IEnumerable<LogEntryModel> Entries { get; private set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The server time: the time of the last tick and the start of a new trading day.
+    /// </summary>
+    public interface BitmapTokenFunctionType
+    {
+        DateTime LastTickTime { get; }
+
+        event EventHandler NewDay;
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// An indicator was added to a chart.
+    /// </summary>
+    public sealed class ClientTreeFunctionType : PathScopeFunctionType
+    {
+        public ClientTreeFunctionType(Guid indicatorId, Guid chartId)
+        {
+            IndicatorId = indicatorId;
+            ChartId = chartId;
+        }
+
+        public Guid IndicatorId { get; private set; }
+
+        public Guid ChartId { get; private set; }
+    }
+}

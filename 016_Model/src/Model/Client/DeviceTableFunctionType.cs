@@ -1,0 +1,21 @@
+using GarsaVik.Client.Localization;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// A copy of the terminal started, or changed its colour.
+    /// </summary>
+    public sealed class DeviceTableFunctionType : PathScopeFunctionType
+    {
+        public DeviceTableFunctionType(int processId, AppColor color, bool isColorChanged)
+        {
+            messagePosition = processId;
+            optionsInstance = color;
+            urlToken = isColorChanged;
+        }
+
+        public readonly int messagePosition;
+        public readonly AppColor optionsInstance;
+        public readonly bool urlToken;
+    }
+}

@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The tester went through more ticks of an instrument; logInstance is how many it has tested.
+    /// </summary>
+    public sealed class DirectoryTokenFunctionType : PathScopeFunctionType
+    {
+        public DirectoryTokenFunctionType(ulong logInstanceValue)
+        {
+            logInstance = logInstanceValue;
+        }
+
+        public readonly ulong logInstance;
+    }
+}

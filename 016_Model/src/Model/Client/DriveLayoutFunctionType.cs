@@ -1,0 +1,31 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The client trade processor: the trade account logged in to and the state of its session.
+    /// </summary>
+    public interface DriveLayoutFunctionType
+    {
+        QueueDictionaryFunctionType Current { get; }
+
+        /// <summary>
+        /// Whether a trade account is logged in to.
+        /// </summary>
+        bool ReduceAssistant { get; }
+
+        bool IsLoggedIn { get; }
+
+        bool IsConnected { get; }
+
+        /// <summary>
+        /// Whether the current account is an IPamm one (IsIPammAccount under its other name).
+        /// </summary>
+        bool QuoteEditor { get; }
+
+        bool IsIPammAccount { get; }
+
+        /// <summary>
+        /// The user's settings.
+        /// </summary>
+        DriveOptionsFunctionType CloseDrive { get; }
+    }
+}

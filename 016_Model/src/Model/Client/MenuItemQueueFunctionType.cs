@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// Instruments were removed from the terminal.
+    /// </summary>
+    public sealed class MenuItemQueueFunctionType : PathScopeFunctionType
+    {
+        public MenuItemQueueFunctionType(AddinManagerFunctionType[] instrumments)
+        {
+            Instrumments = instrumments;
+        }
+
+        public AddinManagerFunctionType[] Instrumments { get; private set; }
+    }
+}

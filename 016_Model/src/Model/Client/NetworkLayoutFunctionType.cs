@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The main terminal asks its copies to close.
+    /// </summary>
+    public sealed class NetworkLayoutFunctionType : PathScopeFunctionType
+    {
+    }
+}

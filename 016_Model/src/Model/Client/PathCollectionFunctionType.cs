@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Closed positions of the history were loaded or modified; IsLoaded tells that the request is complete.
+    /// </summary>
+    public sealed class PathCollectionFunctionType : PathScopeFunctionType
+    {
+        public PathCollectionFunctionType(IEnumerable<PaneDesignerFunctionType> positions, bool isLoaded)
+        {
+            Positions = positions;
+            IsLoaded = isLoaded;
+        }
+
+        public IEnumerable<PaneDesignerFunctionType> Positions { get; private set; }
+
+        public bool IsLoaded { get; private set; }
+    }
+}

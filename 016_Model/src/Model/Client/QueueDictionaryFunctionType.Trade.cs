@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Trade;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// What the trade views ask of the trade account: its category under the name they use, its
+    /// equity, its instruments and their conditions, the trailing stops of its positions, and the
+    /// trade requests, which go to its market service.
+    /// </summary>
+    public abstract partial class QueueDictionaryFunctionType
+    {
+        private readonly Dictionary<Guid, int> trailingStops = new Dictionary<Guid, int>();
+
+        public AccountCategory Category => Type;
+
+        /// <summary>
+        /// The date the account was opened; only an IPamm account knows it.
+        /// </summary>
+        public virtual DateTime DateCreation => DateTime.MinValue;
+
+        /// <summary>
+        /// The balance with the current result of the open positions.
+        /// </summary>
+        public decimal Equity => Balance + HidePane.Where(p => p.IsOpened()).Sum(p => p.Total);
+
+        /// <summary>
+        /// The margin of the open positions, what is left of the equity, and the equity as a
+        /// percentage of the margin.
+        /// </summary>
+        public decimal Margin => HidePane.Where(p => p.IsOpened()).Sum(p => p.Margin);
+
+        public decimal FreeMargin => Equity - Margin;
+
+        public decimal MarginLevel => Margin == 0 ? 0 : Equity / Margin * 100;
+
+        /// <summary>
+        /// The trade conditions of the account's instruments, by instrument.
+        /// </summary>
+        public IReadOnlyDictionary<Guid, TextFileTreeFunctionType> SortEditor => Levels.ToDictionary(l => l.Id);
+
+        /// <summary>
+        /// The account's instruments, by id.
+        /// </summary>
+        public IReadOnlyDictionary<Guid, AddinManagerFunctionType> TestPartition => Levels.ToDictionary(l => l.Id, l => l.TestForm);
+
+        /// <summary>
+        /// The account that stands for no account.
+        /// </summary>
+        public bool IsNone() => Id == Guid.Empty;
+
+        /// <summary>
+        /// The trailing stop of a position in pips, -1 when it has none.
+        /// </summary>
+        public int AllocatePartition(Guid positionId)
+        {
+            int value;
+            return trailingStops.TryGetValue(positionId, out value) ? value : -1;
+        }
+
+        public void AddReference(Guid positionId, int trailingStop)
+        {
+            trailingStops[positionId] = trailingStop;
+        }
+
+        public void ExitGroup(Guid positionId)
+        {
+            trailingStops.Remove(positionId);
+        }
+
+        public void RemoveAssembly(AspectContextFunctionType position)
+        {
+            HidePane.Remove(position);
+        }
+
+        /// <summary>
+        /// Opens a market position.
+        /// </summary>
+        public Task<AspectContextFunctionType> SearchDrive(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, double? stopLoss,
+            double? takeProfit, string comment, int? stopLossPips, int? takeProfitPips)
+        {
+            return MarketService.OpenMarketPosition(instrumentId, rule, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPips, takeProfitPips);
+        }
+
+        /// <summary>
+        /// Places a pending order.
+        /// </summary>
+        public Task<AspectContextFunctionType> CopyLine(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+            double? stopLoss, double? takeProfit, string comment, int? stopLossPips, int? takeProfitPips)
+        {
+            return MarketService.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, stopLossPips, takeProfitPips);
+        }
+
+        /// <summary>
+        /// Changes the stop-loss, take-profit and comment of a market position.
+        /// </summary>
+        public Task<AspectContextFunctionType> CloneBookmark(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+            Guid? strategySessionId = null)
+        {
+            return MarketService.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId);
+        }
+
+        /// <summary>
+        /// Closes all or part of a market position; the tester's trade processor passes fromTester.
+        /// </summary>
+        public Task<AspectContextFunctionType> PublishMethod(Guid positionId, decimal lots, double price, int deviation, string comment, Guid? strategyId = null,
+            Guid? strategySessionId = null, bool fromTester = false)
+        {
+            return MarketService.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, PositionTimestamp(positionId), strategyId,
+                strategySessionId).ContinueWith(t => t.Result.Item1, TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        /// <summary>
+        /// Changes a pending order.
+        /// </summary>
+        public Task<AspectContextFunctionType> DetachIcon(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+            double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return MarketService.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId);
+        }
+
+        /// <summary>
+        /// Closes the given positions, or those of the kinds of the filter, in one request.
+        /// </summary>
+        public MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> DetachFunction(Guid[] positionIds, PositionCloseFilter closeFilter)
+        {
+            return MarketService.ClosePositions(positionIds, closeFilter, null);
+        }
+
+        /// <summary>
+        /// Cancels a pending order.
+        /// </summary>
+        public Task<AspectContextFunctionType> CloseResource(Guid positionId, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            return MarketService.CancelPendingPositionExContainsAny(positionId, PositionTimestamp(positionId), strategyId, strategySessionId)
+                .ContinueWith(t => t.Result.Item1, TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        /// <summary>
+        /// The commission of one lot of an instrument.
+        /// </summary>
+        public Task<decimal> ExtractCommand(Guid instrumentId)
+        {
+            return MarketService.GetComissionForOneLot(instrumentId);
+        }
+
+        /// <summary>
+        /// The IPamm stop-loss history of an instrument over a period.
+        /// </summary>
+        public Task<List<Tuple<Guid, DateTime, DateTime?, int>>> UnregisterProject(Guid instrumentId, DateTime from, DateTime to)
+        {
+            return MarketService.GetIpammHistoryStoploss(instrumentId, from, to);
+        }
+
+        private long PositionTimestamp(Guid positionId)
+        {
+            var position = HidePane.FirstOrDefault(p => p.Id == positionId);
+            return position == null ? 0 : position.Timestamp.FreeDatabase() ?? 0;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using GarsaVik.Model.Client.Development.Compilation.Source;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Repository of the example program sources that come with the terminal.
+    /// </summary>
+    public interface SymbolStreamFunctionType : PageResolverFunctionType<ReferenceSiteFunctionType>
+    {
+        IList<ReferenceSiteFunctionType> GetByType(ProgramType type);
+    }
+}

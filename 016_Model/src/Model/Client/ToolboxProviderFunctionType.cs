@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The math report processor: the statistics of the closed positions from the initial deposit.
+    /// </summary>
+    public interface ToolboxProviderFunctionType
+    {
+        PaneStackFunctionType ShowResource(IList<AspectContextFunctionType> positions, decimal initialDeposit, bool isIpamm);
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// An indicator was removed from a chart.
+    /// </summary>
+    public sealed class VectorSerializerFunctionType : PathScopeFunctionType
+    {
+        public VectorSerializerFunctionType(Guid indicatorId, Guid chartId)
+        {
+            IndicatorId = indicatorId;
+            ChartId = chartId;
+        }
+
+        public Guid IndicatorId { get; private set; }
+
+        public Guid ChartId { get; private set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The terminal exits.
+    /// </summary>
+    public sealed class VectorSetFunctionType : PathScopeFunctionType
+    {
+    }
+}

@@ -1,0 +1,18 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// A new bid or ask of an instrument, published on the instrument's channel.
+    /// </summary>
+    public sealed class ViewResolverFunctionType<TInstrument> : PathScopeFunctionType
+    {
+        public ViewResolverFunctionType(TInstrument instrument, VectorEditorFunctionType quote)
+        {
+            Instrument = instrument;
+            Quote = quote;
+        }
+
+        public TInstrument Instrument { get; private set; }
+
+        public VectorEditorFunctionType Quote { get; private set; }
+    }
+}

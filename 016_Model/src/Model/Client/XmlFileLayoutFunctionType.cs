@@ -1,0 +1,15 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// Moving position lines on the charts was switched on or off.
+    /// </summary>
+    public sealed class XmlFileLayoutFunctionType : PathScopeFunctionType
+    {
+        public XmlFileLayoutFunctionType(bool enabled)
+        {
+            Enabled = enabled;
+        }
+
+        public bool Enabled { get; private set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Model
+{
+    public interface StoreLayoutFunctionType<T>
+    {
+        double? MinStopLoss { get; }
+
+        Guid UnregisterPartition { get; }
+    }
+}

@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
+using System.Windows;
+using Client.Contracts;
+using Common.Tools;
+using Xunit;
+
+namespace Tests.ClientContracts
+{
+    /// <summary>The contracts that the terminal's parts share: MEF host, exit event, chart ranges, login.</summary>
+    public class ContractsTests
+    {
+        private sealed class Host : DialogDictionary
+        {
+            public readonly List<object> Parts = new List<object>();
+
+            public void ShowResource(object part)
+            {
+                Parts.Add(part);
+            }
+        }
+
+        private sealed class Exit : BitmapDesignerClientScope<CommandType>
+        {
+            public int Code = -1;
+
+            public void DisconnectPciture(CommandType value)
+            {
+                Code = value.ExitCode;
+            }
+        }
+
+        [Fact]
+        public void HostComposesWhatItCreates()
+        {
+            var host = new Host();
+            var made = host.FreeComponent<List<int>>();
+            var given = new List<int>();
+            Assert.Same(given, QueueConverter.FreeComponent(host, () => given));
+            Assert.Equal(new object[] { made, given }, host.Parts);
+        }
+
+        [Fact]
+        public void ExitEventIsOneSharedSubscriptionFromTheCatalog()
+        {
+            var container = new CompositionContainer(new TypeCatalog(typeof(LineDictionary)));
+            var exit = container.GetExportedValue<DockingPaneStackClientScope<CommandType>>();
+            Assert.Same(exit, container.GetExportedValue<DockingPaneStackClientScope<CommandType>>());
+
+            var listener = new Exit();
+            exit.FreeComponent(listener);
+            exit.ClearSymbol(new CommandType(3));
+            Assert.Equal(3, listener.Code);
+        }
+
+        [Fact]
+        public void ChartRangesGrowFromEmptyAndContainOnlyWholeRanges()
+        {
+            TextFileStream range = TextFileStream.versionList;
+            Assert.True(range.ShowResource);
+            range.ResolveAddin(5);
+            Assert.Equal(new[] { 5d, 5d }, new[] { range.Min, range.Max });
+            range.ResolveAddin(new TextFileStream(1, 3));
+            range.ResolveAddin(TextFileStream.Empty);
+            Assert.Equal(4, range.SplitAddin);
+            Assert.True(range.ConnectBookmark(new TextFileStream(2, 5)));
+            Assert.False(range.ConnectBookmark(new TextFileStream(0, 2)));
+            range.Intersect(new TextFileStream(2, 9));
+            Assert.Equal(new[] { 2d, 5d }, new[] { range.Min, range.Max });
+        }
+
+        [Fact]
+        public void ToolPointExtendMovesOnlyTheOffset()
+        {
+            var location = new PartitionLoader(10, 20, 1, 1);
+            location.SplitAddin(-2, -2);
+            location.Offset(5, 0);
+            Assert.Equal(new Point(15, 20), location.ClearSymbol);
+            Assert.Equal(new Point(-1, -1), location.SortProcess);
+        }
+
+        [Fact]
+        public void CredentialsAreEqualWhenNameAndPasswordMatch()
+        {
+            var login = new ImageAttribute("trader", "secret");
+            Assert.True(login == new ImageAttribute("trader", "secret"));
+            Assert.True(login != new ImageAttribute("trader", "other"));
+            Assert.False(login.Equals(new ImageAttribute("Trader", "secret")));
+            Assert.True(new ImageAttribute("trader", null) == new ImageAttribute("trader", null));
+            Assert.False(login == null);
+            Assert.True((ImageAttribute)null == null);
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using Client.Contracts;
+using Client.ProgramSettings;
+using GarsaVik.Client.Contracts.Settings.Models;
+using Xunit;
+
+namespace Tests.ClientContracts
+{
+    /// <summary>The user settings file of the terminal, read and written by MethodList.</summary>
+    public class SettingsTests
+    {
+        /// <summary>Settings whose home folder is a fresh folder of the test, given as a full path.</summary>
+        private sealed class HomeSettings : IProgramSettings
+        {
+            public HomeSettings()
+            {
+                HomeFolderName = Path.Combine(Path.GetTempPath(), "contracts-" + Path.GetRandomFileName());
+                Directory.CreateDirectory(HomeFolderName);
+            }
+
+            public string HomeFolderName { get; }
+            public string DatabaseFileName => null;
+            public string LoginServiceAddressPort => null;
+            public string BarsServiceAddressPort => null;
+            public string TradeServiceAddressPort => null;
+            public string QuotesServiceAddressPort => null;
+            public string ErrorLogServerAddressPort => null;
+            public ushort? PingIntervalSec => null;
+            public string ProgramDirectoryName => null;
+            public bool DebugMode => false;
+            public string FileNameState => null;
+            public string RootFolderName => null;
+            public bool SkipUseTransitIfPossible => false;
+            public bool CheckUpdates => false;
+            public string UpdateUrl => null;
+            public bool SingleWindowMode => false;
+            public bool IsEditMode => false;
+            public string BrokerType() => null;
+            public string FreeDatabase() => null;
+        }
+
+        /// <summary>The position watch grid as the terminal's view model imports its settings.</summary>
+        private sealed class PositionWatch
+        {
+            [Import(typeof(PluginLoader))]
+            public PartitionQueue Settings { get; private set; }
+        }
+
+        private static PositionWatch Compose(ReferenceOptions options)
+        {
+            var watch = new PositionWatch();
+            new CompositionContainer().ComposeParts(options.ConnectBookmark, watch);
+            return watch;
+        }
+
+        [Fact]
+        public void SettingsAreSavedInTheHomeFolderAndReadBack()
+        {
+            var home = new HomeSettings();
+            ReferenceOptions options = new MethodList(home);
+            GroupInvoker execution = options.ConnectBookmark.ImmediateExecutionSettings;
+            execution.ClearSymbol = 2.5m;
+            execution.FreeComponent = false;
+            execution.SortProcess = 3;
+            Compose(options).Settings.SortInfo = new GridSortInfo("Profit", ListSortDirection.Descending);
+            options.ShowResource("main");
+
+            Assert.True(File.Exists(Path.Combine(home.HomeFolderName, MethodList.SettingsFileName + "main.")));
+            ReferenceOptions loaded = new MethodList(home);
+            loaded.SplitAddin("main");
+            GroupInvoker read = loaded.ConnectBookmark.ImmediateExecutionSettings;
+            Assert.Equal(2.5m, read.ClearSymbol);
+            Assert.False(read.FreeComponent);
+            Assert.True(read.FreeDatabase);
+            Assert.Equal(3, read.SortProcess);
+            Assert.Equal(new GridSortInfo("Profit", ListSortDirection.Descending), Compose(loaded).Settings.SortInfo);
+        }
+
+        [Fact]
+        public void MissingOrDamagedFileGivesDefaultsAndAMissingOneIsWritten()
+        {
+            var home = new HomeSettings();
+            string file = Path.Combine(home.HomeFolderName, MethodList.SettingsFileName + "new.");
+            var options = new MethodList(home);
+            options.SplitAddin("new");
+            Assert.True(File.Exists(file));
+            GroupInvoker defaults = options.ConnectBookmark.ImmediateExecutionSettings;
+            Assert.Equal(-1, defaults.SortProcess);
+            Assert.True(defaults.FreeComponent && defaults.FreeDatabase);
+            Assert.Null(Compose(options).Settings.SortInfo);
+            Assert.NotNull(options.ConnectBookmark.WindowOrderManagementSettings);
+
+            File.WriteAllText(file, "<not settings");
+            options.ConnectBookmark.ImmediateExecutionSettings.Deviation = 7;
+            options.SplitAddin("new");
+            Assert.Equal(-1, options.ConnectBookmark.ImmediateExecutionSettings.Deviation);
+        }
+
+        [Fact]
+        public void GridColumnChangedIsRaisedOnlyWhenTheSortChanges()
+        {
+            PartitionQueue settings = Compose(new MethodList(new HomeSettings())).Settings;
+            int raised = 0;
+            settings.GridColumnChanged += (sender, e) => raised++;
+
+            settings.SortInfo = new GridSortInfo("Symbol", ListSortDirection.Ascending);
+            settings.SortInfo = new GridSortInfo("Symbol", ListSortDirection.Ascending);
+            Assert.Equal(1, raised);
+            settings.SortInfo = new GridSortInfo("Symbol", ListSortDirection.Descending);
+            settings.SortInfo = null;
+            settings.SortInfo = null;
+            Assert.Equal(3, raised);
+        }
+    }
+}
