@@ -81,6 +81,8 @@ namespace GarsaVik.Client.Contracts {
         Programming,
         Testing,
         TestingReports,
-        Optimization
+        Optimization,
+        TradeSystems,
+        RemoteTesting
     }
 }

@@ -42,6 +42,8 @@ namespace GarsaVik.Client.Contracts.UserSetting.Model {
         // Names the sound player calls; they are no EnumMembers, so saved settings keep the names above.
         Connect = Conncet,
         OrderAction = ActionOrder,
-        SystemAlert = SystemInfo
+        SystemAlert = SystemInfo,
+        // The alerts that part 011 raises before its confirmations and at the end of a test.
+        Question = SystemInfo, Indicators = SystemInfo, VaSemesterEnd = SystemInfo, TestingFinished = SystemInfo
     }
 }

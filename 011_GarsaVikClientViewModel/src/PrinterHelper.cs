@@ -36,7 +36,7 @@ namespace GarsaVik.Client.ViewModel
 
             catch (Exception ex)
             {
-                DialogFactory.CreateMessageDialog(ResourcesLocalization.Resources.ChartPreviewViewModel_PrintError, MessageType.Error, false).ShowDialog();
+                DialogFactory.CreateMessage(ResourcesLocalization.Resources.ChartPreviewViewModel_PrintError, MessageType.Error, false).ShowDialog();
                 Logger.ErrorException(ex.Message, ex);
             }
             
@@ -57,8 +57,8 @@ namespace GarsaVik.Client.ViewModel
 
         public static void InstallPrinter()
         {
-            var messageDialog = DialogFactory.CreateMessageDialog(ResourcesLocalization.Resources.ChartPreviewViewModel_AddPrinter, MessageType.Info, false);
-            messageDialog.IsCancelVisible = true;
+            var messageDialog = DialogFactory.CreateMessage(ResourcesLocalization.Resources.ChartPreviewViewModel_AddPrinter, MessageType.Info, false);
+            messageDialog.DetachActivity = true;
             bool? openMessage = messageDialog.ShowDialog();
 
             if (openMessage.HasValue && openMessage.Value)
@@ -69,7 +69,7 @@ namespace GarsaVik.Client.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    DialogFactory.CreateMessageDialog(ResourcesLocalization.Resources.ChartPreviewViewModel_PrintError, MessageType.Error, false).ShowDialog();
+                    DialogFactory.CreateMessage(ResourcesLocalization.Resources.ChartPreviewViewModel_PrintError, MessageType.Error, false).ShowDialog();
                     Logger.ErrorException(ex.Message, ex);
                 }
             }
@@ -90,7 +90,7 @@ namespace GarsaVik.Client.ViewModel
             }
             catch (Exception ex)
             {
-                DialogFactory.CreateMessageDialog(ResourcesLocalization.Resources.ChartPreviewViewModel_PrintError, MessageType.Error, false).ShowDialog();
+                DialogFactory.CreateMessage(ResourcesLocalization.Resources.ChartPreviewViewModel_PrintError, MessageType.Error, false).ShowDialog();
                 Logger.ErrorException(ex.Message, ex);
             }
         }

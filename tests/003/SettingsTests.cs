@@ -41,6 +41,7 @@ namespace Tests.ClientContracts
             public bool IsEditMode => false;
             public string BrokerType() => null;
             public string FreeDatabase() => null;
+            public string ConfigFileName => null;
         }
 
         /// <summary>The position watch grid as the terminal's view model imports its settings.</summary>

@@ -34,6 +34,7 @@ namespace Tests.Infrastructure
         public bool IsEditMode => false;
         public string BrokerType() => null;
         public string FreeDatabase() => null;
+        public string ConfigFileName => null;
     }
 
     /// <summary>The bus: keeps what is published, with its channel.</summary>

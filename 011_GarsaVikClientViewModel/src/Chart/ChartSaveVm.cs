@@ -340,14 +340,14 @@ namespace GarsaVik.Client.ViewModel.Chart
                     return;
                 }
 
-                const FileType standFileFormat = FileType.Jpg;
+                const FileType standFileFormat = FileType.Jpeg;
 
                 var chartName = _defaultTitle.Replace(@":", @"_");
                 var emptyString = "_";
 
                     // The suggested name is the title plus the day as ddMMyy, with JPEG as the
                     // default type. GetNewImageInfo reports the estimated size for each type.
-                    var dialog = SolutionOptionsClientScope.ShowPane(chartName + emptyString + DateTime.Today.ToString(@"ddMMyy"), new List<FileType> { FileType.Jpg, FileType.Png }, standFileFormat, GetNewImageInfo);
+                    var dialog = SolutionOptionsClientScope.ShowPane(chartName + emptyString + DateTime.Today.ToString(@"ddMMyy"), new List<FileType> { FileType.Jpeg, FileType.Png }, standFileFormat, GetNewImageInfo);
                     dialog.SelectContext = SavePath;
                     if (dialog.OpenQueue() == true)
                     {
@@ -372,7 +372,7 @@ namespace GarsaVik.Client.ViewModel.Chart
                         }
                         catch (Exception)
                         {
-                            var message = SolutionOptionsClientScope.ClearSymbol(CommonMessage.PathError);
+                            var message = SolutionOptionsClientScope.ClearSymbol(CommonMessage.DirectoryCreateError);
                             message.OpenQueue();
                             return;
                         }
@@ -382,7 +382,7 @@ namespace GarsaVik.Client.ViewModel.Chart
                         var chartSaveFilename = dialog.SelectContext + "\\" + dialog.ExitAssembly;
                         switch (dialog.HideAssembly)
                         {
-                            case FileType.Jpg:
+                            case FileType.Jpeg:
                                 chartSaveFilename += ".jpg";
                                 break;
                             case FileType.Png:
@@ -393,7 +393,7 @@ namespace GarsaVik.Client.ViewModel.Chart
                         BitmapEncoder encoder;
                         switch (dialog.HideAssembly)
                         {
-                            case FileType.Jpg:
+                            case FileType.Jpeg:
                                 encoder = new JpegBitmapEncoder();
                                 break;
                             case FileType.Png:
@@ -513,7 +513,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             long length = 0;
             switch (fileType)
             {
-                case FileType.Jpg:
+                case FileType.Jpeg:
                     using (var stream = new MemoryStream(0x01F4))
                     {
                         image.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);

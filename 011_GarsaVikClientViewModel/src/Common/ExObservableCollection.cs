@@ -64,6 +64,14 @@ namespace GarsaVik.Client.ViewModel.Common
               AddRange(range);
           }
 
+        /// <summary>
+        /// Whether every item satisfies the condition.
+        /// </summary>
+        public bool TrueForEach(Predicate<T> match)
+        {
+            return Items.All(item => match(item));
+        }
+
 
       }
 

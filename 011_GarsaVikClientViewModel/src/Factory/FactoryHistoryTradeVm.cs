@@ -6,9 +6,7 @@ using GarsaVik.Model.Trade;
 using Model;
 using Model.Client;
 using Model.Programming;
-using OrderDirection = GarsaVik.Model.Trade.OrderDirection;
 using OrderType = GarsaVik.Model.Trade.OrderType;
-using PositionStatus = GarsaVik.Model.Trade.PositionStatus;
 
 namespace GarsaVik.Client.ViewModel.Factory
 {

@@ -14,6 +14,7 @@ using GarsaVik.Client.ViewModel.ResourcesLocalization;
 using GarsaVik.Common.UI;
 using GarsaVik.Model.Client.DataAccess;
 using GarsaVik.Model.Client.Development.ProgramManagement;
+using GarsaVik.Model.Trade;
 using GarsaVik.Model.Client.Development.Testing;
 using GarsaVik.Model.Client.Development.Testing.MarketData.QuoteGeneration;
 using GarsaVik.Model.Client.Login.Enums;

@@ -5,7 +5,6 @@ using GarsaVik.Client.ViewModel.Chart;
 using GarsaVik.Client.ViewModel.Market;
 using GarsaVik.Model.Client.MarketData;
 using MarketPeriod = GarsaVik.Model.Client.MarketData.Period;
-using InstrumentsAddedEvent = Model.Client.DialogCollectionFunctionType;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;

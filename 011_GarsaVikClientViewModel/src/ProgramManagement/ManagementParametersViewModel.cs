@@ -10,6 +10,7 @@ using GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems;
 using Client.Contracts;
 
 using GarsaVik.Client.Contracts.OldContracts.AddinEvents;
+using Model.Client;
 using GarsaVik.Model.Client.MarketData;
 
 namespace GarsaVik.Client.ViewModel.ProgramManagement

@@ -2,9 +2,9 @@ using System.Windows.Input;
 using Common.UI;
 using GarsaVik.Client.LayoutControls.Properties;
 
-using Model = Model.Client.ReferenceSiteFunctionType;
-
 namespace GarsaVik.Client.ViewModel.Programming {
+	using Model = global::Model.Client.ReferenceSiteFunctionType;
+
 	/// <summary>
 	/// Editor state for one function model: cursor position, unsaved and uncompiled flags, and the
 	/// editing commands the view supplies through setters.

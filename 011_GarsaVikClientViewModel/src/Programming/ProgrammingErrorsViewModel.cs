@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 
-using C = Model.CultureConstants;
 using GarsaVik.Client.LayoutControls;
 using GarsaVik.Client.LayoutControls.Icons;
 using GarsaVik.Client.LayoutControls.Properties;

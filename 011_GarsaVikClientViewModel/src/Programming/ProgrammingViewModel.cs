@@ -268,7 +268,7 @@ namespace GarsaVik.Client.ViewModel.Programming
             if (TestingContext.TabControlItems.Any(tab => ((TestingEnvironmentVm)tab.Tag).Infos.Any(x => x.Id == title.Id)))
             {
                 var message = string.Format(ResourcesLocalization.Resources.ReplaceBinariesManager_Cannot_SendToTest_Dialog, program);
-                message.ToMessageBox(MessageType.Information, false).Show();
+                message.ToMessageBox(MessageType.Information, false).SortSolution();
                 _systemLog.Write(endLogEvent, program);
                 return;
             }

@@ -153,9 +153,9 @@ namespace GarsaVik.Client.ViewModel.Reports
         {
             SetInitialCalendarDate();
 
-            var rangeVm = DialogFactory.CreateDateRangeDialog();
-            rangeVm.StartDate = CustomFrom;
-            rangeVm.EndDate = CustomTo;
+            var rangeVm = DialogFactory.CreateSelectDateRange();
+            rangeVm.BuildPartition = CustomFrom;
+            rangeVm.InsertMenuItem = CustomTo;
 
             bool? dialogResult = rangeVm.ShowDialog();
 
@@ -163,17 +163,17 @@ namespace GarsaVik.Client.ViewModel.Reports
             {
                 // The start is never earlier than the first money transfer, since no history
                 // exists before it.
-                CustomFrom = (ClientHistoryPositionProcessor.FirstMoneyTransferDateTime > rangeVm.StartDate.Date) ? ClientHistoryPositionProcessor.FirstMoneyTransferDateTime : rangeVm.StartDate.Date;
+                CustomFrom = (ClientHistoryPositionProcessor.FirstMoneyTransferDateTime > rangeVm.BuildPartition.Date) ? ClientHistoryPositionProcessor.FirstMoneyTransferDateTime : rangeVm.BuildPartition.Date;
 
                 // If clamping pushed the start past the chosen end day, the range collapses to a
                 // single instant at the start.
-                if (CustomFrom > rangeVm.EndDate.Date.AddHours(23).AddMinutes(59).AddSeconds(59))
+                if (CustomFrom > rangeVm.InsertMenuItem.Date.AddHours(23).AddMinutes(59).AddSeconds(59))
                 {
                     CustomTo = CustomFrom;
                 }
                 else
                 {
-                    CustomTo = rangeVm.EndDate.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
+                    CustomTo = rangeVm.InsertMenuItem.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
                 }
 
                 // Switching to Custom makes the base filter use CustomFrom and CustomTo.

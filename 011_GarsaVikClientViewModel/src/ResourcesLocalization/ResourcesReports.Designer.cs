@@ -48,6 +48,15 @@ namespace GarsaVik.Client.ViewModel.ResourcesLocalization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Текущее значение.
+        /// </summary>
+        public static string BalanceChartDataVm_CurrentValue {
+            get {
+                return ResourceManager.GetString("BalanceChartDataVm_CurrentValue" , resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Невозможно подсчитать доходность для выбранного интервала времени. Расчет доходности осуществляется только для закрытых сделок. Попробуйте изменить дату вступления в силу настроек для точности расчета доходности..
         /// </summary>
         public static string BalanceChartDataVm_EquityOnFaulted {

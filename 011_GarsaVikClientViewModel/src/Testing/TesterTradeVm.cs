@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 					// A duplicate Added for the same Id replaces the old entry instead of adding a
 					// second row.
 					if (pm != null) RemoveActivePosition(pm.Model);
-					var appVm = FactoryTradeVm.CreateActivePositionViewModel(((IPositionInfo)e.Position).UnregisterPartition, e.Position, UpdateTotalString);
+					var appVm = FactoryTradeVm.CreateActivePositionViewModel(e.Position.UnregisterPartition, e.Position, UpdateTotalString);
 
 					// The factory may return null, in which case nothing is listed.
 					if (appVm != null)

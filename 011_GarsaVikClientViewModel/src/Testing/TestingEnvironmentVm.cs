@@ -68,8 +68,8 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private bool _isDynamicSpread;
 		private bool _isRealSpread;
 		private double _progressValue;
-		private readonly Common.ExObservableCollection<IProgramInfoVm> _infos = new Common.ExObservableCollection<IProgramInfoVm>();
-		private readonly Common.ExObservableCollection<IProgramInfoVm> _programs = new Common.ExObservableCollection<IProgramInfoVm>();
+		private readonly ViewModel.Common.ExObservableCollection<IProgramInfoVm> _infos = new ViewModel.Common.ExObservableCollection<IProgramInfoVm>();
+		private readonly ViewModel.Common.ExObservableCollection<IProgramInfoVm> _programs = new ViewModel.Common.ExObservableCollection<IProgramInfoVm>();
 		private string _lastKnownInstrSymbol;
 		private IChartView _chartView;
 		private WindowFactoryFunctionType _programEnvironment;
@@ -350,11 +350,11 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			}
 		}
 
-	    public Common.ExObservableCollection<IProgramInfoVm> Infos {
+	    public ViewModel.Common.ExObservableCollection<IProgramInfoVm> Infos {
 			get { return _infos; }
 		}
 
-		public Common.ExObservableCollection<IProgramInfoVm> Programs {
+		public ViewModel.Common.ExObservableCollection<IProgramInfoVm> Programs {
 			get { return _programs; }
 		}
 
@@ -427,6 +427,64 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			foreach (var param in parametersGroup) {
 				CurrentGroups.Add(param);
 			}
+		}
+
+		/// <summary>
+		/// Starts a run over DateFrom..DateTo: a new program environment for the range with the
+		/// programs of Infos in it, the trade, history and order views on its trade processor, the
+		/// price modeling (PrepareDataForTesting), then the execution controller. False when the
+		/// price modeling was cancelled.
+		/// </summary>
+		public bool Start() {
+			var oldEnvironment = ProgramEnvironment;
+			foreach (var program in Programs.ToArray()) StopProgram(program);
+			var environment = ReferenceLoaderFunctionType.SortProcess(Instrument.Id, Period, DateFrom, DateTo,
+				_instrumentsProcessor, _indicatorsManager.Model, _tradeProcessor, _userProcessor, _repository, _programSettings, IsAsk);
+			ProgramEnvironment = environment;
+			if (oldEnvironment != null) {
+				oldEnvironment.SortSolution.Unsubscribe(new[] { oldEnvironment.InstrumentId });
+				TryDispose(oldEnvironment);
+			}
+			if (IsVisual || Infos.Any(i => i.ProgramType == ProgramType.Indicator)) ReplaceChart();
+			foreach (var info in Infos.ToArray()) StartProgramOrAddExisting(info);
+
+			var tradeProcessor = environment.TradeProcessor;
+			TryDispose(TradeVm);
+			TradeVm = new TesterTradeVm(tradeProcessor.Current, environment.EventManager,
+				new Factory.FactoryTradeVm(environment.EventManager, tradeProcessor, _instrumentsVm as InstrumentsVm));
+			TryDispose(HistoryOrdersVm);
+			HistoryOrdersVm = new TestingHistoryOrdersVm(new Factory.FactoryHistoryTradeVm(tradeProcessor, _instrumentsVm), TradeVm, tradeProcessor,
+				environment.EventManager, DateFrom,
+				new Reports.PositionPeriodFilterVm(environment.EventManager, new TesterServerTime(environment), environment.HistoryPositionProcessor, tradeProcessor),
+				_instrumentsProcessor);
+			if (_testerWindowOrderFactory != null) {
+				TryDispose(WindowOrderManagement);
+				WindowOrderManagement = _testerWindowOrderFactory.Create(environment.EventManager, _instrumentsVm, _userProcessor, tradeProcessor,
+					_chartViewManager as IChartManager, TradeVm, _chartViewManager, PositionTradeFilter, environment.ExecutionController, _windowOrderManagementSettings);
+			}
+
+			if (!PrepareDataForTesting(environment, new[] { environment.InstrumentId })) return false;
+			environment.ExecutionController.Speed = TestingSpeed;
+			environment.ExecutionController.StatusChanged += ExecutionControllerOnStatusChanged;
+			environment.ExecutionController.Start();
+			return true;
+		}
+
+		/// <summary>
+		/// The server time of a run: the time the tester has reached.
+		/// </summary>
+		private sealed class TesterServerTime : BitmapTokenFunctionType {
+			private readonly WindowFactoryFunctionType _environment;
+
+			public TesterServerTime(WindowFactoryFunctionType environment) {
+				_environment = environment;
+			}
+
+			public DateTime LastTickTime {
+				get { return _environment.ProgramDataProvider == null ? DateTime.MinValue : _environment.ProgramDataProvider.TimeProvider.GetServerTime(); }
+			}
+
+			public event EventHandler NewDay { add { } remove { } }
 		}
 
 		public void Stop() {

@@ -35,6 +35,7 @@ namespace GarsaVik.Client.ViewModel.Testing
     using Model.Client.Logging;
     using Model.Client.CryptoData;
     using Model.Client.CryptoData.Impl;
+    using FileType = GarsaVik.Client.ViewModel.Programming.Common.FileType;
 
     /// <summary>
     /// Представляет модель представления проводника тестирования.
@@ -54,7 +55,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             _instrumentsProcessor = instrumentsProcessor;
 
             DomainEventManager.ShowPane<OutlineStream>(OnConnectionStatusChanged);
-            DomainEventManager.ShowPane<GarsaVik.Model.DialogCollection>(OnInstrumentsAdded);
+            DomainEventManager.ShowPane<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAdded);
         }
 
         [Import]
@@ -292,8 +293,8 @@ namespace GarsaVik.Client.ViewModel.Testing
             {
                 var chooseItems = new List<Tuple<int, string, object>>
                                   {
-                                      new Tuple<int, string, object>(0, GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_ChooseAddingIndicatorTypeDialog_AddingType_ToExistingChart, ChooseAddingIndicatorType.AddToExistingChart),
-                                      new Tuple<int, string, object>(1, GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_ChooseAddingIndicatorTypeDialog_AddingType_ToNewChart, ChooseAddingIndicatorType.AddToNewChart)
+                                      new Tuple<int, string, object>(0, GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_ChooseAddingIndicatorTypeDialog_AddingType_ToExistingChart, ChooseAddingIndicatorType.ToExistingChart),
+                                      new Tuple<int, string, object>(1, GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_ChooseAddingIndicatorTypeDialog_AddingType_ToNewChart, ChooseAddingIndicatorType.ToNewChart)
                                   };
 
                 var indicatorParametersDialog = SolutionOptionsClientScope.DisconnectPciture(chooseItems);
@@ -306,7 +307,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 {
                     var trAddParams = (ChooseAddingIndicatorType)indicatorParametersDialog.IncreaseQueue.Item3;
                     // The command argument is true for a new chart and false for an existing one.
-                    TestingContext.AddToSessionCommand.Execute(trAddParams == ChooseAddingIndicatorType.AddToNewChart);
+                    TestingContext.AddToSessionCommand.Execute(trAddParams == ChooseAddingIndicatorType.ToNewChart);
                 }
                 else
                 {
@@ -427,7 +428,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 }
                 else
                 {
-                    var binaryIndicatorVm = item as TradeSystemVm;
+                    var binaryIndicatorVm = item as global::Model.Client.PaneDictionaryFunctionType;
                     TestingContext.ProgramsVmManager.Model.UpdateTradeSystemInfo(binaryIndicatorVm.TradeSystemInfo, InfoUpdateType.Metadata);
                     programInfoVm = TestingContext.ProgramsVmManager.GetTradeSystem(binaryIndicatorVm.Id);
                 }
@@ -445,7 +446,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 
         private void InitializeContext()
         {
-            TestingContext.AddProgramCommand = new RelayCommand<IInstrumentData[]>(AddToTestingExecute);
+            TestingContext.AddProgramCommand = new global::Common.UI.PluginLoaderClientScope<IInstrumentData[]>(AddToTestingExecute);
             TestingContext.RemoveProgramCommand = new RelayCommand(RemoveProgramExecute, RemoveProgramCanExecute);
             DeleteCommand = TestingContext.RemoveProgramCommand;
             DoubleClickCommand = new RelayCommand(DoubleClickExecute, DoubleClickCanExecute);
@@ -663,11 +664,11 @@ namespace GarsaVik.Client.ViewModel.Testing
             }
         }
 
-        private void OnInstrumentsAdded(GarsaVik.Model.DialogCollection obj)
+        private void OnInstrumentsAdded(global::Model.Client.DialogCollectionFunctionType obj)
         {
             // Unsubscribes on the first notification, so the default trade system is chosen only
             // once per instance, even if instruments arrive again.
-            DomainEventManager.ResolveAddin<GarsaVik.Model.DialogCollection>(OnInstrumentsAdded);
+            DomainEventManager.ResolveAddin<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAdded);
             SetDefaultTradeSystem();
         }        
         #endregion

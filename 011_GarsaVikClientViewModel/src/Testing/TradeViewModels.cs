@@ -203,7 +203,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 };
                 if (closeDate != null)
                 {
-                    partialClosed.DateClosed = closeDate;
+                    newPositionPartialClosed.DateClosed = closeDate.Value;
                 }
 
                 // The number is incremented for every record, including skipped ones, so it stays

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using GarsaVik.Client.LayoutControls.ComponentModel;
 using GarsaVik.Client.LayoutControls.Controls.EndlessCanvas;
 using GarsaVik.Client.ViewModel.Market;
-using GarsaVik.Client.ViewModel.Model;
 using GarsaVik.Model;
 using GarsaVik.Model.Client;
 using GarsaVik.Model.Client.Mediation.Common.Market;
@@ -62,10 +61,10 @@ namespace GarsaVik.Client.ViewModel.Trade {
             // itself.
             DomainEventManager.Subscribe<PositionUpdatedEvent>(Model.AccountId, OnPositionUpdatedEvent);
             DomainEventManager.Subscribe<PositionUpdateTotalsEvent>(Model.Id, OnPositionUpdateTotalsEvent);
-            DomainEventManager.Subscribe<BidAskChangedEvent<Instrument>>(InstrumentId, OnQuoteOccurred);
+            DomainEventManager.Subscribe<global::Model.Client.ViewResolverFunctionType<Instrument>>(InstrumentId, OnQuoteOccurred);
         }
 
-        private void OnQuoteOccurred(BidAskChangedEvent<Instrument> obj) {
+        private void OnQuoteOccurred(global::Model.Client.ViewResolverFunctionType<Instrument> obj) {
             if (Model == null) return;
             UpdateCurrentPrice();
         }
@@ -73,7 +72,7 @@ namespace GarsaVik.Client.ViewModel.Trade {
         private void UnregisterEvents() {
             DomainEventManager.Unsubscribe<PositionUpdatedEvent>(OnPositionUpdatedEvent);
             DomainEventManager.Unsubscribe<PositionUpdateTotalsEvent>(OnPositionUpdateTotalsEvent);
-            DomainEventManager.Unsubscribe<BidAskChangedEvent<Instrument>>(OnQuoteOccurred);
+            DomainEventManager.Unsubscribe<global::Model.Client.ViewResolverFunctionType<Instrument>>(OnQuoteOccurred);
             DomainEventManager.Unsubscribe<InstrumentsAddedEvent>(OnInstrumentsAdded);
         }
 

@@ -274,6 +274,11 @@ namespace GarsaVik.Client.ViewModel.Trade {
             }
         }
 
+        // The close date and margin of the report positions (IOrder), read from the position.
+        public DateTime DateClosed => Model.DateClosed;
+
+        public decimal Margin { get => Model.Margin; set => Model.Margin = value; }
+
         private void ModelClientPositionDataChanged(object sender, EventArgs e) {
             // Only DateCreated is refreshed when the model data changes. The other fields are
             // refreshed by the subclass.

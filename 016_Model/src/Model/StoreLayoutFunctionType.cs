@@ -7,5 +7,9 @@ namespace Model
         double? MinStopLoss { get; }
 
         Guid UnregisterPartition { get; }
+
+        int Number { get; }
+
+        T ViewDrive();
     }
 }

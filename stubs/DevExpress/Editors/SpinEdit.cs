@@ -2,7 +2,7 @@
 // the text editor whose EditValue follows the typed text.
 namespace DevExpress.Xpf.Editors
 {
-    public class SpinEdit : TextEdit
+    public partial class SpinEdit : TextEdit
     {
     }
 }

@@ -11,7 +11,8 @@ namespace DevExpress.Xpf.Editors
     public enum MaskType
     {
         None,
-        DateTime
+        DateTime,
+        Numeric
     }
 
     public class TextEdit : SingleChildControl

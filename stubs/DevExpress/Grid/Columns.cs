@@ -9,7 +9,7 @@ namespace DevExpress.Xpf.Grid
     /// A grid column: which row value it shows (FieldName or Binding), how wide it is and whether
     /// it is shown.
     /// </summary>
-    public abstract class ColumnBase : FrameworkContentElement
+    public abstract partial class ColumnBase : FrameworkContentElement
     {
         /// <summary>
         /// The default style key, under the name derived columns override it by.
@@ -110,7 +110,7 @@ namespace DevExpress.Xpf.Grid
     {
     }
 
-    public class GridColumnCollection : ObservableCollection<GridColumn>
+    public partial class GridColumnCollection : ObservableCollection<GridColumn>
     {
     }
 }

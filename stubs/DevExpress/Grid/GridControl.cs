@@ -16,7 +16,7 @@ namespace DevExpress.Xpf.Grid
     /// <summary>
     /// A data grid: ItemsSource gives the rows, Columns the columns, and View draws them.
     /// </summary>
-    public class GridControl : SingleChildControl
+    public partial class GridControl : SingleChildControl
     {
         public static readonly DependencyProperty ViewProperty =
             DependencyProperty.Register("View", typeof(DataViewBase), typeof(GridControl),
@@ -112,7 +112,7 @@ namespace DevExpress.Xpf.Grid
         {
             if (View == null)
                 return;
-            View.SetRows(ItemsSource as IEnumerable);
+            View.SetRows(GetShownRows());
             OnUpdateRowsCore();
         }
     }
@@ -121,7 +121,7 @@ namespace DevExpress.Xpf.Grid
     /// Draws the rows of a grid in a scroll viewer: DataPresenter holds the rows, one row per data
     /// item, one cell per shown column.
     /// </summary>
-    public abstract class DataViewBase : SingleChildControl
+    public abstract partial class DataViewBase : SingleChildControl
     {
         private readonly ScrollViewer _scrollViewer;
         private readonly ItemsControl _rows;
@@ -231,7 +231,7 @@ namespace DevExpress.Xpf.Grid
         }
     }
 
-    public class TableView : DataViewBase
+    public partial class TableView : DataViewBase
     {
     }
 }

@@ -59,7 +59,6 @@ namespace GarsaVik.Client.ViewModel.Optimization.OptimizationLibrary
             if (_currentTemperature < 0.001)
             {
                 _currentParameterState = null;
-                System.IO.File.AppendAllText(@"D:\optimizationMatrix.txt", string.Format("\niteration count {0}",_iterationNumber));
                 return;
             }
             double _curevntValue = 0;
@@ -189,8 +188,9 @@ namespace GarsaVik.Client.ViewModel.Optimization.OptimizationLibrary
                 }
                 int min = Math.Max(0, curentIndex - normvalue);
                 int max = Math.Min(curentIndex + normvalue, length - 1);
-                // Random.Next excludes the upper bound, so max itself is never picked.
-                int nextIndex = _random.Next(min, max);
+                // Random.Next excludes its upper bound, hence max + 1: the neighbourhood reaches
+                // up as far as down.
+                int nextIndex = _random.Next(min, max + 1);
                 nextCandidateIndexes.Add(key,nextIndex);
             }
             return nextCandidateIndexes;

@@ -19,13 +19,13 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
     internal sealed class IndicatorStateWatcher : Marshallable
     {
         private readonly IndicatorsViewModel _indicatorsViewModel;
-        private readonly PluginSerializerFunctionType<IndicatorState> _stateFavoriteIndicators;
-        private readonly PluginSerializerFunctionType<IndicatorInfoVm> _indicators;
+        private readonly global::Model.IKeyedList<IndicatorState> _stateFavoriteIndicators;
+        private readonly global::Model.IKeyedList<IndicatorInfoVm> _indicators;
 
         #region Constructor
 
         public IndicatorStateWatcher(IndicatorsViewModel indicatorsViewModel, 
-            PluginSerializerFunctionType<IndicatorState> favoriteIndicators)
+            global::Model.IKeyedList<IndicatorState> favoriteIndicators)
         {
             _indicatorsViewModel = indicatorsViewModel;
             _stateFavoriteIndicators = favoriteIndicators;
@@ -39,7 +39,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
         #region Public fields
 
-        public PluginSerializerFunctionType<IndicatorState> StateFavoriteIndicators
+        public global::Model.IKeyedList<IndicatorState> StateFavoriteIndicators
         {
             get { return _stateFavoriteIndicators; }
         }

@@ -57,7 +57,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
             IChartManager chartManager,
             MemorySetFunctionType domainEventManager,
             IIndicatorsVmManager indicatorsVmManager,
-            PluginSerializerFunctionType<IndicatorState> favoriteIndicators,
+            global::Model.IKeyedList<IndicatorState> favoriteIndicators,
             DatabaseCollectionFunctionType systemLog,
             SelectionEventArgs userSettingsProvider,
             IProgramManagementContext programManagementContext,

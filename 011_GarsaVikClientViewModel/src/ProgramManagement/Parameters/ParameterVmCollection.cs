@@ -7,7 +7,6 @@ using GarsaVik.Model.Client.DataAccess;
 using GarsaVik.Model.Client.MarketData;
 using GarsaVik.Model.Programming;
 using GarsaVik.Model.Programming.Indicators;
-using ConstraintType = GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types.ConstraintType;
 
 namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters
 {

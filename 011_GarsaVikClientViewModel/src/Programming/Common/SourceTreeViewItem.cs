@@ -21,7 +21,7 @@ namespace GarsaVik.Client.ViewModel.Programming.Common {
             Header = file.Name;
             // Standard program files are marked as examples.
             IsExample = file.IsStandard;
-            FileType = file.Type;
+            FileType = (FileType)file.Type;
             switch ( file.Type ) {
                 case ProgramType.Indicator:
                     Icon = BaseTreeViewItem.IconType.Indicator;

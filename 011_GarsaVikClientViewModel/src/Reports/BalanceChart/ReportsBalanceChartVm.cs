@@ -9,6 +9,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
 	using System.Linq;
 	using System.Windows;
 	using global::Model;
+	using IDomainEventManager = global::Model.MemorySetFunctionType;
 	using global::Model.Client;
 	
 

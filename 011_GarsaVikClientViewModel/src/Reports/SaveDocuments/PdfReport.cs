@@ -14,19 +14,19 @@ using GarsaVik.Client.ViewModel.Converters;
 using GarsaVik.Client.ViewModel.Reports.Tools;
 using GarsaVik.Client.ViewModel.ResourcesLocalization;
 using GarsaVik.Client.ViewModel.Trade;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Drawing.Layout;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Drawing.Layout;
+using PdfSharpCore.Pdf;
 using Reports.Views;
-using Color = MigraDoc.DocumentObjectModel.Color;
-using Colors = MigraDoc.DocumentObjectModel.Colors;
-using Style = MigraDoc.DocumentObjectModel.Style;
-using VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment;
+using Color = MigraDocCore.DocumentObjectModel.Color;
+using Colors = MigraDocCore.DocumentObjectModel.Colors;
+using Style = MigraDocCore.DocumentObjectModel.Style;
+using VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment;
 
 namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 {
@@ -274,6 +274,19 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             _progressValue = 0.99 / pageCounter;
         }
 
+        /// <summary>
+        /// A rendered WPF bitmap as a PDF image (PNG-encoded).
+        /// </summary>
+        private static XImage ToXImage(BitmapSource bitmap)
+        {
+            var encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(bitmap));
+            var png = new System.IO.MemoryStream();
+            encoder.Save(png);
+            var bytes = png.ToArray();
+            return XImage.FromStream(() => new System.IO.MemoryStream(bytes));
+        }
+
         private double GetPoints(double pixels)
         {
             // This converts WPF device-independent pixels (96 per inch) to PDF points (72 per
@@ -308,11 +321,15 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 
         private void CreateDocument()
         {
+            // PdfSharpCore reads images through ImageSharp.
+            if (MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl == null)
+                MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+
             // Create a new PDF document
             _document = new PdfDocument();
 
             // Укажем время последнего изменения/редактирования документа
-            _document.Info.Title = ResourcesReports.PdfReport_MainPage_Title + " {AccountNumber}";
+            _document.Info.Title = ResourcesReports.PdfReport_MainPage_Title + " " + _rvm.AccountNumber;
 
             _document.Info.ModificationDate = LocalTime;
 
@@ -340,11 +357,10 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             {
                 //Заливка фона
                 gfx.MUH = PdfFontEncoding.Unicode;
-                gfx.MFEH = PdfFontEmbedding.Always;
                 gfx.DrawRectangle(XBrushes.White, 0, 0, page.Width, page.Height);
 
                 XTextFormatter tf = new XTextFormatter(gfx);
-                XPdfFontOptions option = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Always);
+                XPdfFontOptions option = new XPdfFontOptions(PdfFontEncoding.Unicode);
                 XFont fBigTitleText = new XFont("Verdana", 18, XFontStyle.Regular, option);
                 XFont fBigText = new XFont("Verdana", 12, XFontStyle.Regular, option);
                 _font11 = new XFont("Verdana", 11, XFontStyle.Regular, option);
@@ -360,15 +376,15 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 
                 tf.Alignment = XParagraphAlignment.Center;
                 tf.DrawString(ResourcesReports.PdfReport_MainPage_Header, fBigTitleText, XBrushes.Black,
-                              new XRect(DocMargin.Left, 37.5, 521, 0), XStringFormats.TopLeft);
+                              new XRect(DocMargin.Left, 37.5, 521, 0));
 
                 tf.Alignment = XParagraphAlignment.Right;
                 tf.DrawString("garsaVik Marketplace", fBigText, XBrushes.Black,
-                              new XRect(DocMargin.Left, 43.7, 521, 0), XStringFormats.TopLeft);
+                              new XRect(DocMargin.Left, 43.7, 521, 0));
 
                 tf.DrawString(ResourcesReports.PdfReport_MainPage_Header_AccoutType + ": " + _rvm.AccountTypeName,
                               fSmallerText, XBrushes.Black,
-                              new XRect(DocMargin.Left, 58.2, 521, 0), XStringFormats.TopLeft);
+                              new XRect(DocMargin.Left, 58.2, 521, 0));
 
                 gfx.DrawLine(new XPen(XColor.FromArgb(108, 141, 191), 3), DocMargin.Left, 73, 577.9,
                              73);
@@ -459,7 +475,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                 reportsTable.Rows.VerticalAlignment = VerticalAlignment.Center;
 
                 reportsTable.AddColumn(260.5);
-                MigraDoc.DocumentObjectModel.Tables.Column column = reportsTable.AddColumn(135.25);
+                MigraDocCore.DocumentObjectModel.Tables.Column column = reportsTable.AddColumn(135.25);
                 column.Format.Alignment = ParagraphAlignment.Right;
                 column.Format.Font.Color = new Color(46, 117, 190);
                 column = reportsTable.AddColumn(125.25);
@@ -616,10 +632,10 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                 // The bitmap is drawn at the same pixel size it was laid out at, converted to
                 // points, so it fills the printable width without being stretched. The vertical
                 // position shifts by delta when the testing block is shown.
-                gfx.DrawImage(XImage.FromBitmapSource(image), DocMargin.Left, 336 + delta, GetPoints(695.5), GetPoints(165));
+                gfx.DrawImage(ToXImage(image), DocMargin.Left, 336 + delta, GetPoints(695.5), GetPoints(165));
 
                 var balanceChartRenderTarget =  BalanceChartHelper.GetAsImage(_charts, 696, 189, 300);
-                gfx.DrawImage(XImage.FromBitmapSource(balanceChartRenderTarget), DocMargin.Left, 464 + delta, GetPoints(695.5), GetPoints(189));
+                gfx.DrawImage(ToXImage(balanceChartRenderTarget), DocMargin.Left, 464 + delta, GetPoints(695.5), GetPoints(189));
 
                 // Each symbol row is a triple of all, buy and sell. The symbol list drives the
                 // number of rows; when the buy or sell list is shorter, the gap is filled with the
@@ -816,7 +832,6 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                     if (gfx != null) gfx.Dispose();
                     gfx = XGraphics.FromPdfPage(page);
                     gfx.MUH = PdfFontEncoding.Unicode;
-                    gfx.MFEH = PdfFontEmbedding.Always;
 
                     // Fill background
                     gfx.DrawRectangle(XBrushes.White, 0, 0, gfx.PdfPage.Width, gfx.PdfPage.Height);
@@ -1024,7 +1039,6 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                     if (gfx != null) gfx.Dispose();
                     gfx = XGraphics.FromPdfPage(page);
                     gfx.MUH = PdfFontEncoding.Unicode;
-                    gfx.MFEH = PdfFontEmbedding.Always;
 
                     // Fill background
                     gfx.DrawRectangle(XBrushes.White, 0, 0, gfx.PdfPage.Width, gfx.PdfPage.Height);
@@ -1095,7 +1109,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                             span -= 2;
                         }
                         row.Cells[c].MergeRight = span;
-                        FillCell(gfx, row, c, (string) lotsFormatted);
+                        FillCell(gfx, row, c, lotsFormatted.ToString());
 
                         row.Cells[_rvm.Reports.IsIpamm ? 10 : 13].AddParagraph(string.Format("{0:N2}",
                             DataHelper.ExGetPropValue(position, "Profit")));

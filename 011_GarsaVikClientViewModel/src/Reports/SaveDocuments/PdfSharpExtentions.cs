@@ -1,7 +1,7 @@
 using GarsaVik.Client.LayoutControls.Tools.DataHelpers;
 using System.Reflection;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
 
 namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 {

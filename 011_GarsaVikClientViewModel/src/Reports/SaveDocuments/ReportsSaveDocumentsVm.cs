@@ -311,11 +311,11 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
         /// through the out parameters. An empty or null list returns an empty collection and empty
         /// strings.
         /// </summary>
-        private ObservableCollection<SymbolItemVm> GetKindSymbols(ExecutionRule? kind, List<StreamInfoFunctionType> clearPosition, out string reportOtherSymbols, out string reportSymbolsAmountPercent)
+        private ObservableCollection<SymbolItemVm> GetKindSymbols(ExecutionRule? kind, IEnumerable<StreamInfoFunctionType> clearPosition, out string reportOtherSymbols, out string reportSymbolsAmountPercent)
         {
             reportOtherSymbols = "";
             reportSymbolsAmountPercent = "";
-            var positions = clearPosition;
+            var positions = clearPosition?.ToList();
             var result = new ObservableCollection<SymbolItemVm>();
 
             // Returning here also keeps the share division below from dividing by a zero count.
@@ -463,7 +463,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                     continue;
 
                 var position = transactionLogLine == null ? factory.CreateClosedPositionViewModel(ticket.InstrumentId,
-                    ticket, _isIpamm) :
+                    (PaneDesignerFunctionType)ticket, _isIpamm) :
                     factory.CreateClosedPositionViewModelFromTransactionLog(transactionLogLine);
                 newPos.Add(position);
                 if (string.IsNullOrEmpty(ticket.Comment) || !_dialog.CheckEmulator)

@@ -20,7 +20,7 @@ namespace GarsaVik.Client.ViewModel.Testing.Common
             ProgramInfo = info;
             Header = info.Header;
             IsExample = info.IsStandard;
-            FileType = info.ProgramType;
+            FileType = (FileType)info.ProgramType;
 
             // Only strategies and applications get a specific icon; every other program type falls
             // back to Unknown.

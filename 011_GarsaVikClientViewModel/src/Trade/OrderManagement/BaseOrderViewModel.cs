@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using Component = Client.Contracts.Component;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;

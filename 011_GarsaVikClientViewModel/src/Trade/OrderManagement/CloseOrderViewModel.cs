@@ -8,11 +8,12 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
     using System.Windows.Input;
     using System.Windows.Media;
 
-    using Common.UI;
+    using global::Common.UI;
+    using Component = global::Client.Contracts.Component;
 
     using Contracts;
 
-    using Core.Chart;
+    using Chart;
 
     using Market;
 
@@ -28,7 +29,6 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
     using Trade;
 
-    using OperationResult = Model.OperationResult;
 
     /// <summary>
     /// Dialog for one open position that works in two modes: close all or part of the volume, or

@@ -59,10 +59,10 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         if (Position.ExecutionRule.IsStop())
         {
-          return Position.ExecutionRule.IsBuy() ? DirectionClient.WaitStockUp : DirectionClient.WaitStockDown;
+          return Position.ExecutionRule.IsBuy() ? DirectionClient.BuyStop : DirectionClient.SellStop;
         }
 
-        return Position.ExecutionRule.IsBuy() ? DirectionClient.WaitLimitBuy : DirectionClient.WaitLimitSell;
+        return Position.ExecutionRule.IsBuy() ? DirectionClient.BuyLimit : DirectionClient.SellLimit;
       }       
     }
 

@@ -5233,18 +5233,47 @@ namespace Common.UI
 	/// </summary>
 	public interface PaneSetClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
 	{
+		// The message dialog: cancel button shown, OK and cancel texts, secondary and bottom texts.
+		bool DetachActivity { get; set; }
+		string ProcessTextFile { get; set; }
+		string NavigateStore { get; set; }
+		string JoinAddin { get; set; }
+		string ResolveDevice { get; set; }
 	}
 
 	public interface ActionProviderClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
 	{
+		double BuildDialog { get; set; }
+		string ExitMenu { get; set; }
+		string IncreasePage { get; set; }
+		string QuoteComponent { get; set; }
+		string PrintToolbox { get; set; }
+		bool ReplacePciture { set; }
+		bool IsOkButtonVisible { get; set; }
+		string NavigateStore { set; }
+		string ProcessResource { get; set; }
 	}
 
 	public interface PartitionSettingsClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
 	{
+		string ExitAssembly { set; }
+		System.DateTime ResolveNode { set; }
+		System.DateTime ResolveDockingPane { set; }
+		System.DateTime DisposeFile { set; }
+		string IncreaseServer { get; set; }
+		string CleanActivator { set; }
+		bool HidePath { set; }
+		double BuildDialog { set; }
+		int RebuildSolution { set; }
+		long TestStream { set; }
+		int RebuildDrive { set; }
 	}
 
 	public interface PartitionConverterClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
 	{
+		int SaveQueue { get; set; }
+		bool ClearOutline { get; set; }
+		bool SplitTextFile { get; set; }
 	}
 
 	public interface SolutionListClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
@@ -5253,10 +5282,33 @@ namespace Common.UI
 
 	public interface ActionTableClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
 	{
+		// The close positions progress: progress, counts, current symbol and position, retry and cancel, timer.
+		double CheckStream { set; }
+		int CopyControl { set; }
+		int SaveStore { set; }
+		string CloneTreeNode { set; }
+		int? InsertEditor { set; }
+		int? ReduceBuilder { set; }
+		System.Action CleanSymbol { set; }
+		System.Action SplitDockingPane { set; }
+		void LoadToolbar();
+		void ClearComponent();
+	}
+
+	/// <summary>
+	/// The debug dialog: its top text and progress.
+	/// </summary>
+	public interface ActivityInfoClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
+	{
+		string ChangeActivator { get; set; }
+		double BuildDialog { get; set; }
 	}
 
 	public interface PackageDictionaryClientScope : ActivityResolverClientScope, GarsaVik.Client.LayoutControls.Common.IResultable, AddinStackClientScope
 	{
+		bool UncheckPage { get; }
+		bool BatchBuildSelection { get; }
+		bool DeleteOptions { get; }
 	}
 
 	#endregion
@@ -6297,6 +6349,24 @@ namespace Common.UI
 		{
 			return DialogFactory.CreateMessage(versionList, previousOutput, logDisposed);
 		}
+
+		public static PaneSetClientScope ClearSymbol(GarsaVik.Common.UI.Windows.Models.CommonMessage versionList) { return DialogFactory.CreateMessage(versionList); }
+		public static PaneSetClientScope ConnectBookmark() { return DialogFactory.CreateNoConnectMessage(); }
+		public static PaneSetClientScope SortProcess() { return DialogFactory.CreateMarketClosedMessage(); }
+		public static PaneSetClientScope ShowResource(string versionList) { return DialogFactory.CreateInstrumentNotActiveMessage(versionList); }
+		public static PaneSetClientScope SplitAddin() { return DialogFactory.CreateTradeConditionChangedMessage(); }
+		public static EmulatorListClientScope ShowPane(string versionList, System.Collections.Generic.List<GarsaVik.Common.UI.Windows.Models.FileType> previousOutput, GarsaVik.Common.UI.Windows.Models.FileType logDisposed, GarsaVik.Common.UI.Windows.Dialogs.FileInfoProvider inspectAssistant) { return DialogFactory.CreateSaveAs(versionList, previousOutput, logDisposed, inspectAssistant); }
+		public static DriveConverterClientScope PublishProject() { return DialogFactory.CreateSelectTestingDateRange(); }
+		public static DriveConverterClientScope ReduceAssistant() { return DialogFactory.CreateSelectOptimizationDateRange(); }
+		public static IconEventArgsClientScope InsertDatabase() { return DialogFactory.CreateEquityCalculation(); }
+		public static ActionProviderClientScope CloseDrive() { return DialogFactory.CreateProgress(); }
+		public static ActionProviderClientScope QuoteEditor() { return DialogFactory.CreateProgress(); }
+		public static PartitionSettingsClientScope OpenQueue() { return DialogFactory.CreateSaveReportProgress(); }
+		public static ConditionOptionsClientScope SortSolution() { return DialogFactory.CreateParametersSet(); }
+		public static PartitionConverterClientScope AttachOutline() { return DialogFactory.CreateSpread(); }
+		public static OutlineProviderClientScope DisconnectPciture(System.Collections.Generic.List<System.Tuple<int, string, object>> versionList) { return DialogFactory.CreateComboboxSelection(versionList); }
+		public static ActivityInfoClientScope UnregisterWindow() { return DialogFactory.CreateDebug(); }
+		public static GroupDesignerClientScope DisposeProject() { return DialogFactory.CreateOptimizationRestrictions(); }
 
 		#endregion
 	}

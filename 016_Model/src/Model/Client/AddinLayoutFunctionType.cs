@@ -5,8 +5,10 @@ namespace Model.Client
     /// <summary>
     /// The history of one instrument: its last ticks.
     /// </summary>
-    public interface AddinLayoutFunctionType
+    public interface AddinLayoutFunctionType : System.IDisposable
     {
         IEnumerable<VectorEditorFunctionType> PublishPciture { get; }
+
+        AddinManagerFunctionType TestForm { get; }
     }
 }

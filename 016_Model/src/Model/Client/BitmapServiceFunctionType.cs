@@ -13,6 +13,15 @@ namespace Model.Client
         string Fio { get; }
 
         DateTime GetServerTime();
+
+        /// <summary>
+        /// The logged-in user's login and id, whether support is reached without the report's
+        /// support address, and the logon check of a login and password.
+        /// </summary>
+        string UserName { get; }
+        string UserId { get; }
+        bool OpenQueue { get; }
+        System.Threading.Tasks.Task AttachOutline(string userName, string password);
     }
 
     /// <summary>

@@ -48,6 +48,7 @@ namespace Client.ProgramSettings
         bool SkipUseTransitIfPossible { get; }
         bool CheckUpdates { get; }
         string UpdateUrl { get; }
+        string ConfigFileName { get; }
         bool SingleWindowMode { get; }
         bool IsEditMode { get; }
         string BrokerType();

@@ -21,6 +21,7 @@ namespace GarsaVik.Model.Client.Trade
         Inactive = Closed,
         Delete = Canceled,
         ClosedPartialy = PartiallyClose,
-        PendingOrder = PendingCreated
+        PendingOrder = PendingCreated,
+        PartialDeleted = PartiallyClose
     }
 }

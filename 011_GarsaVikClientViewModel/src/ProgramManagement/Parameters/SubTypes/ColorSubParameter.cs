@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Media;
+using Color = System.Windows.Media.Color;
 using GarsaVik.Client.ViewModel.ProgramManagement.Parameters.SubTypes;
 using GarsaVik.Model.Client.DataAccess;
 using GarsaVik.Model.Programming.Indicators;
@@ -38,7 +39,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.SubTypes
 
 		public override void InitValue(object value)
 		{
-			Color = global::Model.Client.EditorFunctionType.FreeComponent((GarsaVik.Model.Programming.Color)(value));
+			Color = global::Model.Client.EditorFunctionType.FreeComponent((GarsaVik.Model.Programming.Indicators.Color)(value));
 
 		}
 

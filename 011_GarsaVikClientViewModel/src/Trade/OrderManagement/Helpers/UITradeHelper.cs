@@ -327,15 +327,15 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 		public static bool CanOpenOrder(IUserInterface userInterface, double currentPrice)
 		{
 			// A closed stream or a price of zero or below shows a message box, then returns false.
-			if (userInterface.IsStreamClosed)
+			if (userInterface.CheckStream)
 			{
-				MessageBoxFactory.CreateStreamClosedMessage().Show();
+				MessageBoxFactory.CreateNoConnectMessage().SortSolution();
 				return false;
 			}
 			if (currentPrice <= 0)
 			{
 				MessageBoxFactory.CreateMessage(ResourcesOrderManagement.
-																	 BaseOperationOrderViewModel_CurrentPriceErrorMessage, MessageType.Error, false).Show();
+																	 BaseOperationOrderViewModel_CurrentPriceErrorMessage, MessageType.Error, false).SortSolution();
 				return false;
 			}
 			return true;

@@ -34,6 +34,7 @@ namespace GarsaVik.Model.Client.Log
         ReplaceIndicatorInTest,
         ReplaceIndicatorInTestSucceeded,
         ReplaceTradersystemInTest,
-        ReplaceTradersystemInTestSucceeded
+        ReplaceTradersystemInTestSucceeded,
+        ChartClosed, ChartInstrumentChanged, IndicatorAdded, IndicatorAddFailed
     }
 }

@@ -88,6 +88,18 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 			StopTimer();
 		}
 
+		// ActionTableClientScope (IClosePositionsDialog): the names part 011 calls.
+		double IClosePositionsDialog.CheckStream { set { Progress = value; } }
+		int IClosePositionsDialog.CopyControl { set { TotalCount = value; } }
+		int IClosePositionsDialog.SaveStore { set { SelectedCount = value; } }
+		string IClosePositionsDialog.CloneTreeNode { set { Symbol = value; } }
+		int? IClosePositionsDialog.InsertEditor { set { ClosedCount = value; } }
+		int? IClosePositionsDialog.ReduceBuilder { set { ErrorClose = value; } }
+		Action IClosePositionsDialog.CleanSymbol { set { RetryClosing = value; } }
+		Action IClosePositionsDialog.SplitDockingPane { set { CancelClosing = value; } }
+		void IClosePositionsDialog.LoadToolbar() { StartTimer(); }
+		void IClosePositionsDialog.ClearComponent() { StopTimer(); }
+
 		private void TimerOnTick(object sender, EventArgs eventArgs)
 		{
 			// Adds one second per tick, so ProcessingTime counts ticks rather than measuring the

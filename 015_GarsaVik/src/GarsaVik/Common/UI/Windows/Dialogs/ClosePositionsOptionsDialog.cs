@@ -32,5 +32,10 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 		{
 			get { return ViewModel.IsPending; }
 		}
+
+		// PackageDictionaryClientScope (IClosePositionsOptionsDialog): the names part 011 calls.
+		bool IClosePositionsOptionsDialog.UncheckPage { get { return IsMarketPositionsNeedClose; } }
+		bool IClosePositionsOptionsDialog.BatchBuildSelection { get { return IsUnprofitableMarketPositionsNeedClose; } }
+		bool IClosePositionsOptionsDialog.DeleteOptions { get { return IsPendingOrdersNeedClose; } }
 	}
 }

@@ -104,6 +104,12 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             set => ViewModel.CancelBtnText = value;
         }
 
+
+        /// <summary>
+        /// The footer text. ProgressView has no footer, so it is kept and not shown.
+        /// </summary>
+        public string ProcessResource { get; set; }
+
         #endregion
     }
 }

@@ -367,6 +367,14 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             return base.ExtractAction();
         }
 
+        #region PaneSetClientScope (the names part 011 calls)
+        bool PaneSetClientScope.DetachActivity { get { return IsCancelButtonEnabled; } set { IsCancelButtonEnabled = value; } }
+        string PaneSetClientScope.ProcessTextFile { get { return OkButtonText; } set { OkButtonText = value; } }
+        string PaneSetClientScope.NavigateStore { get { return CancelButtonText; } set { CancelButtonText = value; } }
+        string PaneSetClientScope.JoinAddin { get { return SecondaryMessage; } set { SecondaryMessage = value; } }
+        string PaneSetClientScope.ResolveDevice { get { return BottomMessage; } set { BottomMessage = value; } }
+        #endregion
+
         #region Реализация IDialog
         /// <summary>
         /// These explicit IDialog members forward to the window's own Owner, Tag and Closed, so

@@ -38,5 +38,9 @@ namespace GarsaVik.Common.UI.Windows.Dialogs.Interfaces
 				ViewModel.ProgressValue = value;
 			}
 		}
+
+		// ActivityInfoClientScope: the names part 011 calls.
+		string global::Common.UI.ActivityInfoClientScope.ChangeActivator { get { return TopText; } set { TopText = value; } }
+		double global::Common.UI.ActivityInfoClientScope.BuildDialog { get { return ProgressValue; } set { ProgressValue = value; } }
 	}
 }

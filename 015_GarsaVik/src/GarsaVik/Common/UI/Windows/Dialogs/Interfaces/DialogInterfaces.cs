@@ -5,7 +5,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs.Interfaces
     /// <summary>
     /// The dialogs that DialogFactory hands out and that have no other interface in this part.
     /// </summary>
-    public interface IDebugDialog : ActivityResolverClientScope
+    public interface IDebugDialog : ActivityInfoClientScope
     {
     }
 

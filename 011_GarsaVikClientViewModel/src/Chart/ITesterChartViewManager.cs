@@ -1,0 +1,9 @@
+namespace GarsaVik.Client.ViewModel.Chart
+{
+    /// <summary>
+    /// The chart view manager of the tester.
+    /// </summary>
+    public interface ITesterChartViewManager : IChartViewManager
+    {
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GarsaVik.Model.Programming;
+using GarsaVik.Model.Programming.Indicators;
+using GarsaVik.Model.Programming.TradeSystems;
+using Microsoft.CSharp;
+using Model.Client;
+
+namespace GarsaVik.Model.Client.Development.Compilation.Source
+{
+    /// <summary>
+    /// Compiles a user program from its source.
+    /// </summary>
+    public interface IProgramCompiler
+    {
+        ProgramCompilationResult Compile(ReferenceSiteFunctionType source);
+    }
+
+    /// <summary>
+    /// What a compilation gives: the compiler's messages and the programs compiled.
+    /// </summary>
+    public sealed class ProgramCompilationResult
+    {
+        public ProgramCompilationResult(IEnumerable<AddinFactoryFunctionType> outputs, WindowSetFunctionType[] compiledFiles)
+        {
+            Outputs = outputs;
+            CompiledFiles = compiledFiles;
+        }
+
+        public IEnumerable<AddinFactoryFunctionType> Outputs { get; }
+
+        public WindowSetFunctionType[] CompiledFiles { get; }
+    }
+
+    /// <summary>
+    /// Checks what a user program may call.
+    /// </summary>
+    public sealed class CommandVerifier
+    {
+    }
+
+    /// <summary>
+    /// Compiles a source of the user's programs together with the user's libraries into an
+    /// assembly beside the source, and makes a program of each indicator and trade system in it.
+    /// The file is saved first, so the compiler reads the text the user sees.
+    /// </summary>
+    public sealed class ProgramCompiler : IProgramCompiler
+    {
+        private readonly StubLayoutFunctionType _userSources;
+        private readonly Action<ReferenceSiteFunctionType> _saveFile;
+
+        public ProgramCompiler(StubLayoutFunctionType userSources, SymbolStreamFunctionType exampleSources, CommandVerifier verifier,
+            DatabaseCollectionFunctionType systemLog, Action<ReferenceSiteFunctionType> saveFile)
+        {
+            _userSources = userSources;
+            _saveFile = saveFile;
+        }
+
+        public ProgramCompilationResult Compile(ReferenceSiteFunctionType source)
+        {
+            _saveFile(source);
+            var sources = new List<string> { _userSources.GetContent(source) };
+            if (source.Type != ProgramType.Library)
+                sources.AddRange(_userSources.GetByType(ProgramType.Library).Select(_userSources.GetContent));
+
+            var parameters = new CompilerParameters
+            {
+                OutputAssembly = Path.Combine(_userSources.GetLocation(source.Type), source.Name + ".dll"),
+                GenerateInMemory = false
+            };
+            parameters.ReferencedAssemblies.Add("System.dll");
+            parameters.ReferencedAssemblies.Add("System.Core.dll");
+            parameters.ReferencedAssemblies.Add(typeof(Indicator).Assembly.Location);
+            parameters.ReferencedAssemblies.Add(typeof(global::Model.IOrder).Assembly.Location);
+
+            CompilerResults results;
+            using (var provider = new CSharpCodeProvider())
+                results = provider.CompileAssemblyFromSource(parameters, sources.ToArray());
+
+            var outputs = results.Errors.Cast<CompilerError>()
+                .Select(e => new AddinFactoryFunctionType(e.FileName, e.Line, e.Column, e.ErrorNumber, e.ErrorText, e.IsWarning)).ToList();
+            if (results.Errors.HasErrors)
+                return new ProgramCompilationResult(outputs, new WindowSetFunctionType[0]);
+
+            var binaries = new List<WindowSetFunctionType>();
+            foreach (var type in results.CompiledAssembly.GetTypes().Where(t => !t.IsAbstract))
+            {
+                if (typeof(Indicator).IsAssignableFrom(type))
+                    binaries.Add(new StreamServiceFunctionType(new IndicatorInfo(source.Id, false, type)) { Name = type.Name });
+                else if (typeof(TradeSystem).IsAssignableFrom(type))
+                    binaries.Add(new PaneDictionaryFunctionType(new TradeSystemInfo(source.Id, false, type)) { Name = type.Name });
+            }
+            return new ProgramCompilationResult(outputs, binaries.ToArray());
+        }
+    }
+}

@@ -1,0 +1,90 @@
+// The code annotations ([NotNull], [CanBeNull]) are JetBrains.Annotations'.
+global using JetBrains.Annotations;
+
+// Types that the files name under other names (their parameter names and comments tell): the
+// domain event manager, the trade processor, the position service, the instruments processor, the
+// history position processor, the system log, the server time, the user manager, the user
+// interface, the position, the accounts and their trade conditions, the compilation output.
+global using IDomainEventManager = Model.MemorySetFunctionType;
+global using IEventManager = Model.MemorySetFunctionType;
+global using DomainEventManager = Model.MemorySetFunctionType;
+global using IClientTradeProcessor = Model.Client.DriveLayoutFunctionType;
+global using ITradeProcessor = Model.Client.DriveLayoutFunctionType;
+global using ClientTradeProcessorBase = Model.Client.DriveLayoutFunctionType;
+global using ClientTradeProcessor = Model.Client.DriveLayoutFunctionType;
+global using IPositionService = Model.Client.IconProviderFunctionType;
+global using IInstrumentsProcessor = Model.Client.DeviceAttributeFunctionType;
+global using IDeviceAttribute = Model.Client.DeviceAttributeFunctionType;
+global using IClientHistoryPositionProcessor = Model.Client.DeploymentQueueFunctionType;
+global using ISystemLog = Model.Client.DatabaseCollectionFunctionType;
+global using IDatabaseCollection = Model.Client.DatabaseCollectionFunctionType;
+global using IServerTime = Model.Client.BitmapTokenFunctionType;
+global using IUserManager = Model.Client.BitmapServiceFunctionType;
+global using IUserProcessingContext = Model.Client.BitmapServiceFunctionType;
+global using ClientPosition = Model.Client.AspectContextFunctionType;
+global using ClientOrder = Model.Client.AspectContextFunctionType;
+global using ClientAccount = Model.Client.DriveEditorFunctionType;
+global using AccountBase = Model.Client.QueueDictionaryFunctionType;
+global using TradeAccount = Model.Client.QueueDictionaryFunctionType;
+global using IQueue = Model.Client.QueueDictionaryFunctionType;
+global using TradeAccountType = Model.Client.SymbolLoaderFunctionType;
+global using CompilationOutput = Model.Client.AddinFactoryFunctionType;
+global using ICollateralized = Model.IIdentifiable;
+global using IndicatorBinary = Model.Client.StreamServiceFunctionType;
+global using ExIndicatorProcessVm = Model.Client.StreamServiceFunctionType;
+global using TradeSystemBinary = Model.Client.PaneDictionaryFunctionType;
+global using ReportPosition = Model.Client.AspectContextFunctionType;
+global using Position = Model.Client.AspectContextFunctionType;
+global using ClientInstrument = Model.Client.PageSetFunctionType;
+global using ITradeAccountCommon = Model.Client.QueueDictionaryFunctionType;
+global using IUserSettingRepositoryView = Model.Client.DriveOptionsFunctionType;
+global using IUserSettingRepository = Model.Client.DirectoryDesignerFunctionType;
+global using Instrument = Model.AddinManagerFunctionType;
+global using Symbol = Model.AddinManagerFunctionType;
+global using InstrumentsAddedEvent = Model.Client.DialogCollectionFunctionType;
+global using AccountLoggedInEvent = Model.Client.AddinAttributeFunctionType;
+global using AccountLoggedInDomainEvent = Model.Client.AddinAttributeFunctionType;
+global using AccountLoggedOutEvent = Model.Client.ImageOptionsFunctionType;
+global using ConnectionStatusChanged = Model.Client.OutlineStreamFunctionType;
+global using OutlineStream = Model.Client.OutlineStreamFunctionType;
+global using ClientType = Model.Client.BitmapServiceFunctionType;
+global using SymbolInfoType = Model.Client.SymbolLoaderFunctionType;
+global using ISignal = Model.Client.SelectionServiceFunctionType;
+global using ISignalEmail = Model.Client.DirectoryLayoutFunctionType;
+global using ISignalSms = Model.Client.DirectoryFactoryFunctionType;
+global using ISignalSound = Model.Client.SolutionEventArgsFunctionType;
+global using ProgramSourceFile = Model.Client.ReferenceSiteFunctionType;
+global using SourceFile = Model.Client.ReferenceSiteFunctionType;
+global using ProgramBinary = Model.Client.WindowSetFunctionType;
+global using ClientLogBuilder = Model.Client.DatabaseCollectionFunctionType;
+global using IUserSourceRepository = Model.Client.StubLayoutFunctionType;
+global using IExampleSourceRepository = Model.Client.SymbolStreamFunctionType;
+global using IUserInterface = global::Client.Contracts.FunctionService;
+global using UIServices = global::Client.Contracts.FunctionService;
+global using ISettings = global::Client.Contracts.Component;
+global using IRepositoryFactory = Model.ConditionAttributeFunctionType;
+global using IDataRepositoryFactory = Model.ConditionAttributeFunctionType;
+global using IPositionBase = Model.BitmapConverterFunctionType;
+global using IPosition = Model.Client.AspectContextFunctionType;
+global using HistoryPosition = Model.Client.StreamInfoFunctionType;
+global using Tick = Model.VectorEditorFunctionType;
+global using DomainEvent = Model.PathScopeFunctionType;
+global using PositionUpdatedEvent = Model.Client.DeviceSetFunctionType;
+global using ITesterRepository = Model.Client.DeploymentResolverFunctionType;
+global using ITesterRepositoryFactory = Model.Client.DeploymentResolverFunctionType;
+global using IProgramManagementRepository = Model.Client.DeploymentResolverFunctionType;
+global using IInstrumentData = Model.Client.WindowSetFunctionType;
+global using IBinariesRepository = Model.Client.DialogFactoryFunctionType;
+global using MethodScopeFunctionType = Model.Client.DialogFactoryFunctionType;
+global using IPositionModificationInfo = Model.Client.DeviceSetFunctionType;
+global using IOptionsContext = Model.Client.ActionTypeFunctionType;
+
+// The extension methods that the files call without importing their namespaces.
+global using static Model.MemorySetFunctionTypeNames;
+global using static Model.DockingPaneConverterFunctionType;
+global using static Model.Client.BitmapServiceFunctionTypeNames;
+global using static Model.Client.DatabaseCollectionFunctionTypeNames;
+global using DelegateCommand = Common.UI.WindowQueueClientScope;
+global using RelayCommand = Common.UI.WindowQueueClientScope;
+global using MessageBoxFactory = Common.UI.DialogFactory;
+global using NetTradeProcessor = Model.Client.NetTradeProcessor;

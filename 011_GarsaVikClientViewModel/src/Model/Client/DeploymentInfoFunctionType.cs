@@ -1,0 +1,10 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The event manager of a program's windows, which delivers the events it queued.
+    /// </summary>
+    public interface DeploymentInfoFunctionType : MemorySetFunctionType
+    {
+        void ReduceAssistant();
+    }
+}

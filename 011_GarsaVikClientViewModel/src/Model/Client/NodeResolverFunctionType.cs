@@ -1,0 +1,22 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// A loading task that reports its progress.
+    /// </summary>
+    public sealed class NodeResolverFunctionType<TProgress> : Task
+    {
+        public NodeResolverFunctionType(Action action, Progress<TProgress> progress)
+            : base(action)
+        {
+            ClearSymbol = progress;
+        }
+
+        /// <summary>
+        /// The progress of the loading.
+        /// </summary>
+        public Progress<TProgress> ClearSymbol { get; }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// Progress of loading the bars of a test: the bars loaded of all, and the bytes loaded
+    /// (ConnectBookmark) of all (SplitAddin).
+    /// </summary>
+    public sealed class OutlineEditorFunctionType
+    {
+        public OutlineEditorFunctionType(int loadedBars, int totalBars, long connectBookmark, long splitAddin)
+        {
+            LoadedBars = loadedBars;
+            TotalBars = totalBars;
+            ConnectBookmark = connectBookmark;
+            SplitAddin = splitAddin;
+        }
+
+        public int LoadedBars { get; }
+
+        public int TotalBars { get; }
+
+        public long ConnectBookmark { get; }
+
+        public long SplitAddin { get; }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using GarsaVik.Model.Client.Log;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// A system log of its own: each event becomes an entry with the event and its values, and the
+    /// entry is announced on the event manager on the synchronization context the log was made on.
+    /// </summary>
+    public sealed class RegistryConverterFunctionType : DatabaseCollectionFunctionType
+    {
+        private readonly MemorySetFunctionType _eventManager;
+        private readonly List<LogEntryModel> _entries = new List<LogEntryModel>();
+
+        public RegistryConverterFunctionType(MemorySetFunctionType eventManager, SynchronizationContext context)
+        {
+            _eventManager = eventManager;
+            Context = context;
+        }
+
+        public SynchronizationContext Context { get; }
+
+        public IList<LogEntryModel> FormatLine
+        {
+            get
+            {
+                lock (_entries)
+                    return _entries.ToList();
+            }
+        }
+
+        public void SortProject(LogEvent logEvent, params object[] parameters)
+        {
+            var message = parameters == null || parameters.Length == 0
+                ? logEvent.ToString()
+                : logEvent + ": " + string.Join(", ", parameters);
+            var entry = new LogEntryModel(logEvent, LogGroup.Testing, message, System.DateTime.Now);
+            lock (_entries)
+                _entries.Add(entry);
+            if (_eventManager == null)
+                return;
+            if (Context == null)
+                _eventManager.Publish(new BookmarkEditorFunctionType(entry));
+            else
+                Context.Post(state => _eventManager.Publish(new BookmarkEditorFunctionType(entry)), null);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using GarsaVik.Model.Exceptions;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The trade server refused an order because the market is closed.
+    /// </summary>
+    public sealed class DiskHelperFunctionType : Exception
+    {
+    }
+
+    /// <summary>
+    /// The trade server does not know the strategy an order was sent for.
+    /// </summary>
+    public sealed class ServerAttributeFunctionType : Exception
+    {
+        public ServerAttributeFunctionType(Guid? strategyId)
+        {
+            StrategyId = strategyId;
+        }
+
+        public Guid? StrategyId { get; }
+    }
+
+    /// <summary>
+    /// The server error a failed trade request carries: its text and its code.
+    /// </summary>
+    internal static class TextFileLayoutFunctionType
+    {
+        internal static string FreeComponent(AggregateException exception)
+        {
+            return exception.ToServerException().Message;
+        }
+
+        internal static ServerErrorCode FreeDatabase(this AggregateException exception)
+        {
+            return exception.ToServerException().ErrorCode;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using GarsaVik.Model.Client.Chart;
+using GarsaVik.Model.Client.Development.ProgramManagement;
+using GarsaVik.Model.Client.MarketData;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The environment a program runs in, for the tester, the optimizer or program management: its
+    /// instrument, period and chart, the controller that runs it, its quotes, trade processor,
+    /// history, system log and event managers.
+    /// </summary>
+    public interface WindowFactoryFunctionType : IDisposable
+    {
+        Guid InstrumentId { get; }
+
+        Period Period { get; }
+
+        IChart Chart { get; }
+
+        IBarSeries BarSeries { get; }
+
+        IExecutionController ExecutionController { get; }
+
+        IProgramDataProvider ProgramDataProvider { get; }
+
+        /// <summary>
+        /// The quotes the environment subscribes to.
+        /// </summary>
+        PaneProviderFunctionType SortSolution { get; }
+
+        DriveLayoutFunctionType TradeProcessor { get; }
+
+        DeploymentQueueFunctionType HistoryPositionProcessor { get; }
+
+        DatabaseCollectionFunctionType SystemLog { get; }
+
+        MemorySetFunctionType EventManager { get; }
+
+        MemorySetFunctionType UIEventManager { get; }
+    }
+}

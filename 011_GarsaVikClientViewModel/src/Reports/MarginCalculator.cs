@@ -1,0 +1,17 @@
+using Model;
+
+namespace GarsaVik.Client.ViewModel.Reports
+{
+    /// <summary>
+    /// The margin of a position: its volume at the quote's price divided by the leverage.
+    /// </summary>
+    public static class MarginCalculator
+    {
+        public static decimal CalculateMargin(VectorEditorFunctionType quote, decimal lots, long leverage)
+        {
+            if (leverage <= 0)
+                return 0;
+            return (decimal)quote.Price * lots / leverage;
+        }
+    }
+}

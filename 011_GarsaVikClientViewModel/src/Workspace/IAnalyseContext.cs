@@ -1,0 +1,12 @@
+using GarsaVik.Client.ViewModel.Trade;
+
+namespace GarsaVik.Client.ViewModel.Workspace
+{
+    /// <summary>
+    /// The context of the "Analysis" workspace: the history of orders it shows.
+    /// </summary>
+    public interface IAnalyseContext
+    {
+        BaseHistoryOrdersVm HistoryOrdersVm { get; set; }
+    }
+}
