@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Signals;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The signals processor: the price alerts of the current trade account, kept up to date, and
+    /// their creation and removal; it announces them with the signal events.
+    /// </summary>
+    public interface StreamStackFunctionType
+    {
+        IEnumerable<SelectionServiceFunctionType> Signals { get; }
+
+        Task<SolutionEventArgsFunctionType> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
+            int interval, int maxRepeats);
+
+        Task<DirectoryLayoutFunctionType> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email);
+
+        Task<DirectoryFactoryFunctionType> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
+
+        Task DestroyNotification(Guid signalId);
+    }
+}
