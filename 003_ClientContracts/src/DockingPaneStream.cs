@@ -18,6 +18,9 @@ namespace GarsaVik.Client.Contracts {
         Top = 4,
         Bottom = 8,
         Center = 16,
-        ToolBar = 32
+        ToolBar = 32,
+        Divided = 64,
+        Floating = 128,
+        Document = Center
     }
 }

@@ -83,6 +83,11 @@ namespace GarsaVik.Client.Contracts {
         TestingReports,
         Optimization,
         TradeSystems,
-        RemoteTesting
+        RemoteTesting,
+        DiskWorkspace,
+        AccountHistory,
+        // Names the workspace selector and the main window use.
+        NoneWorkspace = None, ReportsWorkspace = Reports, TradingWorkspace = Trade, ProgrammingWorkspace = Programming,
+        AutoTradingWorkspace = TradeSystems, TestingWorkspace = Testing, OptimizationWorkspace = Optimization
     }
 }

@@ -14,6 +14,8 @@ namespace GarsaVik.Client.Contracts.UI {
     public enum Theme {
         None,
         Classic,
-        White
+        White,
+        Dark,
+        Default = None, Studio = White
     }
 }

@@ -39,6 +39,10 @@ namespace GarsaVik.Client.Contracts.UserSetting.Model {
         MarginCall = 256,
         [EnumMember]
         TrailingStop = 512,
+        [EnumMember]
+        General = 1024,
+        [EnumMember]
+        Role = 2048,
         // Names the sound player calls; they are no EnumMembers, so saved settings keep the names above.
         Connect = Conncet,
         OrderAction = ActionOrder,

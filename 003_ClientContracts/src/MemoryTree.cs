@@ -14,6 +14,7 @@ namespace GarsaVik.Client.Contracts.Chart {
     public enum ToolStatus {
         Creating,
         Created,
-        Canceled
+        Canceled,
+        New, Drawing, Selecting, Selected, Move, Rebuilt, Finished, Aborted, AllOrNothing, Removed, OpenRequested
     }
 }

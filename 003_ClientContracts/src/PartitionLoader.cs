@@ -7,7 +7,7 @@ namespace Client.Contracts
         private Point startPoint;
         private Point endPoint;
 
-        public PartitionLoader(double startPointX, double startPointY, double endPointX, double endPointY)
+        public PartitionLoader(double startPointX, double startPointY, double endPointX, double endPointY = 0)
         {
             startPoint = new Point(startPointX, startPointY);
             endPoint = new Point(endPointX, endPointY);

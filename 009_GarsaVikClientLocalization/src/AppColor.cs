@@ -33,5 +33,7 @@ namespace GarsaVik.Client.Localization
         [LocalizableDescription("AppColor_Green",
                                 typeof(ResourcesLocalization.Resources))]
         Green = 8,
+
+        Violet = Purple,
     };
 }

@@ -67,6 +67,11 @@ namespace GarsaVik.Client.ViewModel
                 OnPropertyChanged(propertyName);
         }
 
+        protected void OnUnsafePropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(propertyName, true);
+        }
+
         protected virtual void OnPropertyChanging([CallerMemberName] string propertyName = null)
         {
             PropertyChanging?.Invoke(this, new PropertyChangingEventArgs(propertyName));

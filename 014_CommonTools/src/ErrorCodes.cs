@@ -8,6 +8,8 @@ namespace Common.Tools
 	/// </summary>
 	public static class ErrorCodes
 	{
+		public const GarsaVik.Model.Exceptions.ServerErrorCode UserUnauthenticated = GarsaVik.Model.Exceptions.ServerErrorCode.Unauthorized;
+
 		public static Enum GetCode( object error )
 		{
 			return ( Enum )error;

@@ -27,6 +27,13 @@ namespace GarsaVik.Client.ViewModel.AdditionsToChart
         [LocalizableDescription("Enum_Profile_P7", typeof(Resources))]
         P7,
         [LocalizableDescription("Enum_Profile_P8", typeof(Resources))]
-        P8
+        P8,
+
+        // The layouts of the chart profiles under the names the profile view state uses, in the
+        // order of its switch (two to six panels); the ready-made layouts take the one with as many
+        // panels as they have charts.
+        LeftTop = P1, LeftDouble = P2, LeftTopHorizontalDouble = P3, Left4 = P4, LeftDoubleHorizontalDouble = P5,
+        Left2Horizontal = P6, LeftTopHorizontalTripleTop = P7, LeftRight = P8,
+        OnlyVolumes = LeftTopHorizontalDouble, AllGraphics = LeftRight
     }
 }

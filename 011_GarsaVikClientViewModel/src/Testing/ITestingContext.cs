@@ -24,6 +24,7 @@ namespace GarsaVik.Client.ViewModel.Testing
     public interface ITestingContext : INotifyPropertyChanged, INotifyPropertyChanging
     {
 		IProgramInfoVm SelectedInfo { get; set; }
+        event PropertyChangingEventHandler SelectedEnvProgramChanging;
 
 		IProgramInfoVm SelectedProgram { get; set; }
 

@@ -350,12 +350,15 @@ namespace GarsaVik.Client.ViewModel.Testing
             get { return ClientTradeProcessor != null && ClientTradeProcessor.QuoteEditor; }
         }
 
+        public event PropertyChangingEventHandler SelectedEnvProgramChanging;
+
         public TestingEnvironmentVm SelectedEnvironmentVm
         {
             get { return _selectedEnvironmentVm; }
             set
             {
                 if (ReferenceEquals(_selectedEnvironmentVm, value)) return;
+                SelectedEnvProgramChanging?.Invoke(this, new PropertyChangingEventArgs("SelectedEnvironmentVm"));
                 _selectedEnvironmentVm = value;
                 OnPropertyChanged("SelectedEnvironmentVm");
             }

@@ -6,7 +6,7 @@ using System.Globalization;
 
 namespace DevExpress.Xpf.Charts
 {
-    public class SeriesPoint
+    public partial class SeriesPoint
     {
         public SeriesPoint(object argument, double value)
         {

@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress WPF controls: what a column adds for sorting and grouping (its sort
 // order, group index, sort mode and header), columns by field name, and the header and row
 // elements of a table view.
+using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -77,21 +78,27 @@ namespace DevExpress.Xpf.Grid
     }
 
     /// <summary>
-    /// The header of one column: it shows the column's Header and sorts the grid by the column
-    /// when clicked.
+    /// The header of one column: it shows the column's Header (or its FieldName), sorts the grid by
+    /// the column when clicked, and its right edge thumb resizes the column.
     /// </summary>
     public class GridColumnHeader : ContentControl
     {
         public GridColumnHeader(GridColumn column)
         {
             Column = column;
-            Padding = new Thickness(3, 1, 3, 1);
             SetBinding(WidthProperty, new System.Windows.Data.Binding("ActualDataWidth") { Source = column });
-            SetBinding(ContentProperty, new System.Windows.Data.Binding("Header")
+            var text = new ContentPresenter { Margin = new Thickness(3, 1, 3, 1) };
+            text.SetBinding(ContentPresenter.ContentProperty, new System.Windows.Data.Binding("Header")
             {
                 Source = column,
                 TargetNullValue = column.FieldName
             });
+            var thumb = new GridThumb(column);
+            DockPanel.SetDock(thumb, Dock.Right);
+            var panel = new DockPanel();
+            panel.Children.Add(thumb);
+            panel.Children.Add(text);
+            Content = panel;
         }
 
         public GridColumn Column { get; private set; }
@@ -100,9 +107,37 @@ namespace DevExpress.Xpf.Grid
         {
             base.OnMouseLeftButtonUp(e);
             var grid = Column.View == null ? null : Column.View.DataControl;
-            if (grid != null)
+            if (grid != null && Core.Native.LayoutHelper.FindParentObject<GridThumb>(e.OriginalSource as DependencyObject) == null)
                 grid.SortByColumn(Column);
         }
+    }
+
+    /// <summary>
+    /// The grip at a column header's right edge: dragging it changes the column's width.
+    /// </summary>
+    public class GridThumb : System.Windows.Controls.Primitives.Thumb
+    {
+        private readonly GridColumn _column;
+
+        public GridThumb(GridColumn column)
+        {
+            _column = column;
+            Width = 4;
+            Cursor = Cursors.SizeWE;
+            Template = new ControlTemplate(typeof(GridThumb))
+            {
+                VisualTree = new FrameworkElementFactory(typeof(Border))
+            };
+            Template.VisualTree.SetValue(Border.BackgroundProperty, System.Windows.Media.Brushes.Transparent);
+            DragDelta += (sender, e) => _column.Width = Math.Max(10, _column.Width + e.HorizontalChange);
+        }
+    }
+
+    /// <summary>
+    /// The element of one row of a table view; its content is the row's GridRowContent.
+    /// </summary>
+    public class GridRow : ContentControl
+    {
     }
 
     /// <summary>

@@ -103,7 +103,8 @@ namespace DevExpress.Xpf.Grid
         }
 
         /// <summary>
-        /// Puts a header for each of the columns above the rows, once.
+        /// Puts a header for each of the columns above the rows and the rows into GridRow elements,
+        /// once.
         /// </summary>
         internal void ShowHeaders(GridColumnCollection columns)
         {
@@ -118,6 +119,7 @@ namespace DevExpress.Xpf.Grid
                 panel.Children.Add(_headers);
                 panel.Children.Add(rows);
                 presenter.Content = panel;
+                OnRowStyleChanged();
             }
             if (_headerColumns == columns)
                 return;
@@ -141,12 +143,18 @@ namespace DevExpress.Xpf.Grid
                 DataControl.CurrentItem = _focusedRow.Row;
         }
 
+        /// <summary>
+        /// Each row is a GridRow holding a GridRowContent, which takes RowStyle, holding the cells.
+        /// </summary>
         private void OnRowStyleChanged()
         {
-            var row = new FrameworkElementFactory(typeof(GridRowContent));
+            var content = new FrameworkElementFactory(typeof(GridRowContent));
+            content.SetBinding(ContentControl.ContentProperty, new Binding());
+            content.SetValue(ContentControl.ContentTemplateProperty, CreateRowTemplate());
+            content.SetValue(StyleProperty, RowStyle);
+            var row = new FrameworkElementFactory(typeof(GridRow));
             row.SetBinding(ContentControl.ContentProperty, new Binding());
-            row.SetValue(ContentControl.ContentTemplateProperty, CreateRowTemplate());
-            row.SetValue(StyleProperty, RowStyle);
+            row.SetValue(ContentControl.ContentTemplateProperty, new DataTemplate { VisualTree = content });
             _rows.ItemTemplate = new DataTemplate { VisualTree = row };
         }
     }

@@ -970,7 +970,7 @@ namespace Client.Chart
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift))
                 mouseEventKey |= EventMouseKey.Alt | EventMouseKey.Ctrl;
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift))
-                mouseEventKey |= EventMouseKey.Shift;
+                mouseEventKey |= EventMouseKey.RShift;
             return new Client.Contracts.ReferenceHelper(e.GetPosition(_control), new Point(0, 0), t, mouseEventKey);
         }
 
@@ -997,7 +997,7 @@ namespace Client.Chart
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift))
                 mouseEventKey |= EventMouseKey.Alt | EventMouseKey.Ctrl;
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift))
-                mouseEventKey |= EventMouseKey.Shift;
+                mouseEventKey |= EventMouseKey.RShift;
 
             // The position is taken from the Windows Forms event in the host's client coordinates.
             // The modifiers still come from WPF keyboard state.

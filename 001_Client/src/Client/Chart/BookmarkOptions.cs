@@ -19,6 +19,8 @@ using Symbol = GarsaVik.Client.Chart.ViewModel.Tools.BaseSymbol;
 using HLine = GarsaVik.Client.Chart.ViewModel.Tools.HLine;
 using Text = GarsaVik.Client.Chart.ViewModel.Tools.Text;
 using Shape1 = GarsaVik.Client.Chart.ViewModel.Tools.Shape;
+using Color = System.Windows.Media.Color;
+using Styles = GarsaVik.Client.Contracts.Chart.Styles;
 
 namespace Client.Chart
 {
@@ -100,7 +102,7 @@ namespace Client.Chart
         private LineDashStyle? dashStyle1;
         private LineDashStyle? dashStyle2;
         private LineThickness? lineThickness;
-        private InstrumentType type = InstrumentType.Polyline;
+        private InstrumentType type = InstrumentType.Line;
         private string fontFamily = OutlineService.FreeDatabase(3777);
         private double fontSize;
         private bool isBold;
@@ -266,11 +268,12 @@ namespace Client.Chart
                     LineThickness = null;
                     return;
                 }
-                if (value > (int)GarsaVik.Common.NormeRix.Model.LineThickness.Thick6)
-                    LineThickness = GarsaVik.Common.NormeRix.Model.LineThickness.Thick6;
-                if (value < (int)GarsaVik.Common.NormeRix.Model.LineThickness.Thin1)
-                    LineThickness = GarsaVik.Common.NormeRix.Model.LineThickness.Thin1;
-                LineThickness = (GarsaVik.Common.NormeRix.Model.LineThickness)Enum.ToObject(typeof(GarsaVik.Common.NormeRix.Model.LineThickness), value);
+                if (value > (int)GarsaVik.Common.NormeRix.Model.LineThickness.Thickness6)
+                    LineThickness = GarsaVik.Common.NormeRix.Model.LineThickness.Thickness6;
+                else if (value < (int)GarsaVik.Common.NormeRix.Model.LineThickness.Thickness1)
+                    LineThickness = GarsaVik.Common.NormeRix.Model.LineThickness.Thickness1;
+                else
+                    LineThickness = (GarsaVik.Common.NormeRix.Model.LineThickness)Enum.ToObject(typeof(GarsaVik.Common.NormeRix.Model.LineThickness), value);
             }
             get
             {
@@ -609,7 +612,7 @@ namespace Client.Chart
             Color2 = null;
             DashStyle1 = null;
             DashStyle2 = null;
-            Type = InstrumentType.Polyline;
+            Type = InstrumentType.Line;
             // referenceTool is cleared after IsEnabled so the handler detach above can still find
             // the old line.
             referenceTool = null;
@@ -632,7 +635,7 @@ namespace Client.Chart
                 Type = InstrumentType.FibonacciLevels;
                 if (ControlManager.FreeDatabase(tool.GetType(), typeof(GarsaVik.Client.Chart.ViewModel.Tools.Fibo)))
                 {
-                    Type = InstrumentType.FibonacciExtention;
+                    Type = InstrumentType.Fibonacci;
                 }
                 return;
             }
@@ -641,7 +644,7 @@ namespace Client.Chart
                 tool is GarsaVik.Client.Chart.ViewModel.Tools.Triangle ||
                 tool is GarsaVik.Client.Chart.ViewModel.Tools.Rectangle)
             {
-                Type = InstrumentType.Rectangle;
+                Type = InstrumentType.Shapes;
                 return;
             }
 
@@ -665,7 +668,7 @@ namespace Client.Chart
                 tool is GarsaVik.Client.Chart.ViewModel.Tools.AndrewsPitchfork ||
                 tool is GarsaVik.Client.Chart.ViewModel.Tools.PolyLine)
             {
-                Type = InstrumentType.Polyline;
+                Type = InstrumentType.Line;
                 return;
             }
 
@@ -679,10 +682,10 @@ namespace Client.Chart
             {
                 if (tool is LabelLeftSymbol)
                 {
-                    Type = InstrumentType.LabelLeft;
+                    Type = InstrumentType.PriceSymbol;
                     return;
                 }
-                Type = InstrumentType.Symbol;
+                Type = InstrumentType.Symbols;
                 return;
             }
 
@@ -695,7 +698,7 @@ namespace Client.Chart
             // Shapes reuse the rectangle layout of the panel.
             if (tool is Shape1)
             {
-                Type = InstrumentType.Rectangle;
+                Type = InstrumentType.Shapes;
                 return;
             }
         }

@@ -9,6 +9,10 @@ namespace Client.Chart {
 	/// </summary>
 	internal sealed class ConfigCollection {
 		internal static readonly ConfigCollection Instance;
+		internal static bool FreeDatabase(System.Windows.Point versionList, System.Windows.Point previousOutput)
+		{
+			return versionList != previousOutput;
+		}
 	}
 	internal sealed class ConfigContext {
 		internal static readonly ConfigContext Instance;
@@ -22,6 +26,10 @@ namespace Client.Chart {
 	}
 	internal sealed class ConfigDesigner {
 		internal static readonly ConfigDesigner Instance;
+		internal static void FreeDatabase(ref System.DateTime versionList, int previousOutput, int logDisposed, int childLog)
+		{
+			versionList = new System.DateTime(previousOutput, logDisposed, childLog);
+		}
 	}
 	internal sealed class ConfigEditor {
 		internal static readonly ConfigEditor Instance;
@@ -40,12 +48,20 @@ namespace Client.Chart {
 	}
 	internal sealed class ConfigSite {
 		protected internal static readonly ConfigSite Instance;
+		internal static bool FreeDatabase(System.Windows.ResourceDictionary versionList, object previousOutput)
+		{
+			return versionList.Contains(previousOutput);
+		}
 	}
 	internal sealed class ConfigTable {
 		protected internal static readonly ConfigTable Instance;
 	}
 	internal sealed class ConfigToken {
 		internal static readonly ConfigToken Instance;
+		internal static int FreeDatabase(object versionList)
+		{
+			return System.Convert.ToInt32(versionList);
+		}
 	}
 	internal sealed class ConfigTree {
 		protected internal static readonly ConfigTree Instance;
@@ -55,6 +71,10 @@ namespace Client.Chart {
 	}
 	internal sealed class ConnectionAttribute {
 		protected internal static readonly ConnectionAttribute Instance;
+		internal static void FreeDatabase(System.Windows.Window versionList)
+		{
+			versionList.Show();
+		}
 	}
 	internal sealed class ConnectionCollection {
 		protected internal static readonly ConnectionCollection Instance;
@@ -67,6 +87,10 @@ namespace Client.Chart {
 	}
 	internal sealed class ConnectionList {
 		internal static readonly ConnectionList Instance;
+		internal static bool FreeDatabase(string versionList, string previousOutput)
+		{
+			return versionList == previousOutput;
+		}
 	}
 	internal sealed class ConnectionManager {
 		internal static readonly ConnectionManager Instance;
@@ -76,12 +100,20 @@ namespace Client.Chart {
 	}
 	internal sealed class ConnectionSettings {
 		protected internal static readonly ConnectionSettings Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList, System.EventHandler previousOutput)
+		{
+			versionList.BackColorChanged += previousOutput;
+		}
 	}
 	internal sealed class ConnectionTable {
 		internal static readonly ConnectionTable Instance;
 	}
 	internal sealed class ConnectionTree {
 		protected internal static readonly ConnectionTree Instance;
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Input.MouseButtonEventHandler previousOutput)
+		{
+			versionList.PreviewMouseDown -= previousOutput;
+		}
 	}
 	internal sealed class ContextDictionary {
 		internal static readonly ContextDictionary Instance;
@@ -97,15 +129,27 @@ namespace Client.Chart {
 	}
 	internal sealed class ContextResolver {
 		protected internal static readonly ContextResolver Instance;
+		internal static void FreeDatabase(System.Drawing.Brush versionList)
+		{
+			versionList.Dispose();
+		}
 	}
 	internal sealed class ContextSerializer {
 		protected internal static readonly ContextSerializer Instance;
 	}
 	internal sealed class ContextService {
 		internal static readonly ContextService Instance;
+		internal static void FreeDatabase(ref System.Windows.Rect versionList, double previousOutput)
+		{
+			versionList.Width = previousOutput;
+		}
 	}
 	internal sealed class ContextSet {
 		protected internal static readonly ContextSet Instance;
+		internal static void FreeDatabase(System.EventHandler<SelectionTree> versionList, object previousOutput, SelectionTree logDisposed)
+		{
+			versionList(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class ContextSite {
 		protected internal static readonly ContextSite Instance;
@@ -133,6 +177,10 @@ namespace Client.Chart {
 	}
 	internal sealed class ControlManager {
 		internal static readonly ControlManager Instance;
+		internal static bool FreeDatabase(System.Type versionList, System.Type previousOutput)
+		{
+			return versionList == previousOutput;
+		}
 	}
 	internal sealed class ControlSerializer {
 		protected internal static readonly ControlSerializer Instance;
@@ -148,30 +196,58 @@ namespace Client.Chart {
 	}
 	internal sealed class ControlTable {
 		internal static readonly ControlTable Instance;
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Width;
+		}
 	}
 	internal sealed class DatabaseCollection {
 		protected internal static readonly DatabaseCollection Instance;
+		internal static void FreeDatabase(System.Collections.Generic.List<AddinTable> versionList)
+		{
+			versionList.Clear();
+		}
 	}
 	internal sealed class DatabaseContext {
 		protected internal static readonly DatabaseContext Instance;
+		internal static System.Windows.Window FreeDatabase(System.Windows.Application versionList)
+		{
+			return versionList.MainWindow;
+		}
 	}
 	internal sealed class DatabaseConverter {
 		protected internal static readonly DatabaseConverter Instance;
+		internal static void FreeDatabase(System.Windows.Window versionList, double previousOutput)
+		{
+			versionList.Left = previousOutput;
+		}
 	}
 	internal sealed class DatabaseDesigner {
 		internal static readonly DatabaseDesigner Instance;
+		internal static System.Windows.Size FreeDatabase()
+		{
+			return System.Windows.Size.Empty;
+		}
 	}
 	internal sealed class DatabaseEditor {
 		internal static readonly DatabaseEditor Instance;
 	}
 	internal sealed class DatabaseFactory {
 		internal static readonly DatabaseFactory Instance;
+		internal static System.Windows.FontWeight FreeDatabase()
+		{
+			return System.Windows.FontWeights.Bold;
+		}
 	}
 	internal sealed class DatabaseHelper {
 		internal static readonly DatabaseHelper Instance;
 	}
 	internal sealed class DatabaseInfo {
 		internal static readonly DatabaseInfo Instance;
+		internal static object FreeDatabase(System.Resources.ResourceManager versionList, string previousOutput)
+		{
+			return versionList.GetObject(previousOutput);
+		}
 	}
 	internal sealed class DatabaseManager {
 		protected internal static readonly DatabaseManager Instance;
@@ -184,9 +260,17 @@ namespace Client.Chart {
 	}
 	internal sealed class DatabaseResolver {
 		protected internal static readonly DatabaseResolver Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, System.IntPtr previousOutput)
+		{
+			versionList.ReleaseHdc(previousOutput);
+		}
 	}
 	internal sealed class DatabaseScope {
 		internal static readonly DatabaseScope Instance;
+		internal static bool FreeDatabase(decimal versionList, decimal previousOutput)
+		{
+			return versionList == previousOutput;
+		}
 	}
 	internal sealed class DatabaseSerializer {
 		internal static readonly DatabaseSerializer Instance;
@@ -196,9 +280,17 @@ namespace Client.Chart {
 	}
 	internal sealed class DatabaseSite {
 		protected internal static readonly DatabaseSite Instance;
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Size previousOutput)
+		{
+			versionList.Measure(previousOutput);
+		}
 	}
 	internal sealed class DatabaseStack {
 		protected internal static readonly DatabaseStack Instance;
+		internal static System.Windows.ResourceDictionary FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.Resources;
+		}
 	}
 	internal sealed class DatabaseStream {
 		protected internal static readonly DatabaseStream Instance;
@@ -208,6 +300,10 @@ namespace Client.Chart {
 	}
 	internal sealed class DeploymentAttribute {
 		protected internal static readonly DeploymentAttribute Instance;
+		internal static object FreeDatabase(System.Windows.ResourceDictionary versionList, object previousOutput)
+		{
+			return versionList[previousOutput];
+		}
 	}
 	internal sealed class DeploymentConverter {
 		protected internal static readonly DeploymentConverter Instance;
@@ -220,6 +316,10 @@ namespace Client.Chart {
 	}
 	internal sealed class DeploymentEventArgs {
 		protected internal static readonly DeploymentEventArgs Instance;
+		internal static void FreeDatabase(System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Guid, System.Drawing.Brush>> versionList, System.Collections.Generic.KeyValuePair<System.Guid, System.Drawing.Brush> previousOutput)
+		{
+			versionList.Add(previousOutput);
+		}
 	}
 	internal sealed class DeploymentFactory {
 		protected internal static readonly DeploymentFactory Instance;
@@ -244,24 +344,48 @@ namespace Client.Chart {
 	}
 	internal sealed class DeploymentSettings {
 		internal static readonly DeploymentSettings Instance;
+		internal static double FreeDatabase(double versionList, double previousOutput)
+		{
+			return System.Math.Pow(versionList, previousOutput);
+		}
 	}
 	internal sealed class DeploymentSite {
 		internal static readonly DeploymentSite Instance;
+		internal static object FreeDatabase(string versionList)
+		{
+			return System.Windows.Media.ColorConverter.ConvertFromString(versionList);
+		}
 	}
 	internal sealed class DeploymentToken {
 		protected internal static readonly DeploymentToken Instance;
 	}
 	internal sealed class DeviceAttribute {
 		internal static readonly DeviceAttribute Instance;
+		internal static System.Windows.Vector FreeDatabase(System.Windows.Vector versionList, double previousOutput)
+		{
+			return versionList * previousOutput;
+		}
 	}
 	internal sealed class DeviceCollection {
 		protected internal static readonly DeviceCollection Instance;
+		internal static int FreeDatabase(System.Drawing.Image versionList)
+		{
+			return versionList.Height;
+		}
 	}
 	internal sealed class DeviceConverter {
 		internal static readonly DeviceConverter Instance;
+		internal static System.Windows.FontStyle FreeDatabase()
+		{
+			return System.Windows.FontStyles.Normal;
+		}
 	}
 	internal sealed class DeviceDictionary {
 		internal static readonly DeviceDictionary Instance;
+		internal static void FreeDatabase(ref System.Windows.Vector versionList, double previousOutput, double logDisposed)
+		{
+			versionList = new System.Windows.Vector(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class DeviceLayout {
 		protected internal static readonly DeviceLayout Instance;
@@ -274,9 +398,17 @@ namespace Client.Chart {
 	}
 	internal sealed class DeviceQueue {
 		protected internal static readonly DeviceQueue Instance;
+		internal static void FreeDatabase(System.Drawing.StringFormat versionList, System.Drawing.StringTrimming previousOutput)
+		{
+			versionList.Trimming = previousOutput;
+		}
 	}
 	internal sealed class DeviceSerializer {
 		internal static readonly DeviceSerializer Instance;
+		internal static bool FreeDatabase(string versionList)
+		{
+			return string.IsNullOrEmpty(versionList);
+		}
 	}
 	internal sealed class DeviceService {
 		internal static readonly DeviceService Instance;
@@ -286,6 +418,10 @@ namespace Client.Chart {
 	}
 	internal sealed class DeviceSite {
 		internal static readonly DeviceSite Instance;
+		internal static System.Windows.Forms.Cursor FreeDatabase()
+		{
+			return System.Windows.Forms.Cursors.Cross;
+		}
 	}
 	internal sealed class DeviceStream {
 		/// <summary>
@@ -302,12 +438,20 @@ namespace Client.Chart {
 	}
 	internal sealed class DeviceToken {
 		protected internal static readonly DeviceToken Instance;
+		internal static System.Windows.Input.Key FreeDatabase(System.Windows.Input.KeyEventArgs versionList)
+		{
+			return versionList.Key;
+		}
 	}
 	internal sealed class DialogCollection {
 		protected internal static readonly DialogCollection Instance;
 	}
 	internal sealed class DialogContext {
 		internal static readonly DialogContext Instance;
+		internal static bool FreeDatabase(System.DateTime versionList, System.DateTime previousOutput)
+		{
+			return versionList > previousOutput;
+		}
 	}
 	internal sealed class DialogFactory {
 		internal static readonly DialogFactory Instance;
@@ -317,24 +461,48 @@ namespace Client.Chart {
 	}
 	internal sealed class DialogLayout {
 		protected internal static readonly DialogLayout Instance;
+		internal static void FreeDatabase(System.Windows.Controls.ContextMenu versionList, bool previousOutput)
+		{
+			versionList.IsOpen = previousOutput;
+		}
 	}
 	internal sealed class DialogScope {
 		protected internal static readonly DialogScope Instance;
+		internal static void FreeDatabase(NLog.Logger versionList, string previousOutput)
+		{
+			versionList.Warn(previousOutput);
+		}
 	}
 	internal sealed class DialogSerializer {
 		protected internal static readonly DialogSerializer Instance;
+		internal static void FreeDatabase(System.IDisposable versionList)
+		{
+			versionList.Dispose();
+		}
 	}
 	internal sealed class DialogSet {
 		internal static readonly DialogSet Instance;
+		internal static System.Windows.Media.ScaleTransform FreeDatabase(double versionList, double previousOutput)
+		{
+			return new System.Windows.Media.ScaleTransform(versionList, previousOutput);
+		}
 	}
 	internal sealed class DialogSite {
 		internal static readonly DialogSite Instance;
 	}
 	internal sealed class DialogStack {
 		protected internal static readonly DialogStack Instance;
+		internal static void FreeDatabase(System.Text.StringBuilder versionList, string previousOutput)
+		{
+			versionList.Append(previousOutput);
+		}
 	}
 	internal sealed class DialogTree {
 		internal static readonly DialogTree Instance;
+		internal static System.Text.Encoding FreeDatabase()
+		{
+			return System.Text.Encoding.UTF8;
+		}
 	}
 	internal sealed class DirectoryContext {
 		internal static readonly DirectoryContext Instance;
@@ -344,6 +512,10 @@ namespace Client.Chart {
 	}
 	internal sealed class DirectoryDesigner {
 		internal static readonly DirectoryDesigner Instance;
+		internal static System.Windows.Controls.ContextMenu FreeDatabase()
+		{
+			return new System.Windows.Controls.ContextMenu();
+		}
 	}
 	internal sealed class DirectoryFactory {
 		protected internal static readonly DirectoryFactory Instance;
@@ -353,18 +525,34 @@ namespace Client.Chart {
 	}
 	internal sealed class DirectoryLayout {
 		internal static readonly DirectoryLayout Instance;
+		internal static System.Windows.Forms.Cursor FreeDatabase()
+		{
+			return System.Windows.Forms.Cursors.SizeNS;
+		}
 	}
 	internal sealed class DirectoryList {
 		protected internal static readonly DirectoryList Instance;
 	}
 	internal sealed class DirectoryLoader {
 		internal static readonly DirectoryLoader Instance;
+		internal static double FreeDatabase(int versionList)
+		{
+			throw new System.NotSupportedException();
+		}
 	}
 	internal sealed class DirectoryResolver {
 		protected internal static readonly DirectoryResolver Instance;
+		internal static void FreeDatabase(System.Windows.Controls.ItemsControl versionList, System.Collections.IEnumerable previousOutput)
+		{
+			versionList.ItemsSource = previousOutput;
+		}
 	}
 	internal sealed class DirectorySet {
 		internal static readonly DirectorySet Instance;
+		internal static double FreeDatabase(ref System.Windows.Vector versionList)
+		{
+			return versionList.Y;
+		}
 	}
 	internal sealed class DirectorySite {
 		internal static readonly DirectorySite Instance;
@@ -377,9 +565,17 @@ namespace Client.Chart {
 	}
 	internal sealed class DirectoryToken {
 		protected internal static readonly DirectoryToken Instance;
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Input.KeyEventHandler previousOutput)
+		{
+			versionList.KeyDown += previousOutput;
+		}
 	}
 	internal sealed class DirectoryTree {
 		protected internal static readonly DirectoryTree Instance;
+		internal static System.Collections.Generic.IList<System.Windows.Media.Imaging.BitmapFrame> FreeDatabase(System.Windows.Media.Imaging.BitmapEncoder versionList)
+		{
+			return versionList.Frames;
+		}
 	}
 	internal sealed class DiskAttribute {
 		protected internal static readonly DiskAttribute Instance;
@@ -392,6 +588,10 @@ namespace Client.Chart {
 	}
 	internal sealed class DiskEditor {
 		protected internal static readonly DiskEditor Instance;
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Input.MouseButtonEventHandler previousOutput)
+		{
+			versionList.MouseUp += previousOutput;
+		}
 	}
 	internal sealed class DiskHelper {
 		protected internal static readonly DiskHelper Instance;
@@ -401,9 +601,17 @@ namespace Client.Chart {
 	}
 	internal sealed class DiskProvider {
 		internal static readonly DiskProvider Instance;
+		internal static string FreeDatabase(string versionList, object previousOutput, object logDisposed, object childLog)
+		{
+			return string.Format(versionList, previousOutput, logDisposed, childLog);
+		}
 	}
 	internal sealed class DiskScope {
 		internal static readonly DiskScope Instance;
+		internal static bool FreeDatabase(double versionList)
+		{
+			return double.IsNaN(versionList);
+		}
 	}
 	internal sealed class DiskSerializer {
 		internal static readonly DiskSerializer Instance;
@@ -416,36 +624,68 @@ namespace Client.Chart {
 	}
 	internal sealed class DiskType {
 		protected internal static readonly DiskType Instance;
+		internal static System.Drawing.SizeF FreeDatabase(System.Drawing.Graphics versionList, string previousOutput, System.Drawing.Font logDisposed)
+		{
+			return versionList.MeasureString(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class DockingPaneCollection {
 		internal static readonly DockingPaneCollection Instance;
+		internal static System.TimeSpan FreeDatabase(double versionList)
+		{
+			return System.TimeSpan.FromSeconds(versionList);
+		}
 	}
 	internal sealed class DockingPaneConverter {
 		protected internal static readonly DockingPaneConverter Instance;
 	}
 	internal sealed class DockingPaneEditor {
 		protected internal static readonly DockingPaneEditor Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, System.Drawing.Image previousOutput, int logDisposed, int childLog)
+		{
+			versionList.DrawImage(previousOutput, logDisposed, childLog);
+		}
 	}
 	internal sealed class DockingPaneEventArgs {
 		internal static readonly DockingPaneEventArgs Instance;
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Bottom;
+		}
 	}
 	internal sealed class DockingPaneLoader {
 		protected internal static readonly DockingPaneLoader Instance;
 	}
 	internal sealed class DockingPaneOptions {
 		internal static readonly DockingPaneOptions Instance;
+		internal static int FreeDatabase(int versionList, int previousOutput)
+		{
+			return System.Math.Max(versionList, previousOutput);
+		}
 	}
 	internal sealed class DockingPaneProvider {
 		internal static readonly DockingPaneProvider Instance;
+		internal static System.Guid FreeDatabase(ref System.Guid? versionList)
+		{
+			return versionList.GetValueOrDefault();
+		}
 	}
 	internal sealed class DockingPaneScope {
 		protected internal static readonly DockingPaneScope Instance;
 	}
 	internal sealed class DockingPaneSettings {
 		internal static readonly DockingPaneSettings Instance;
+		internal static double FreeDatabase(ref System.TimeSpan versionList)
+		{
+			return versionList.TotalSeconds;
+		}
 	}
 	internal sealed class DomainDictionary {
 		protected internal static readonly DomainDictionary Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList, System.EventHandler previousOutput)
+		{
+			versionList.ForeColorChanged += previousOutput;
+		}
 	}
 	internal sealed class DomainFactory {
 		protected internal static readonly DomainFactory Instance;
@@ -458,12 +698,20 @@ namespace Client.Chart {
 	}
 	internal sealed class DomainLoader {
 		protected internal static readonly DomainLoader Instance;
+		internal static System.Drawing.Color FreeDatabase(System.Windows.Forms.Control versionList)
+		{
+			return versionList.ForeColor;
+		}
 	}
 	internal sealed class DomainOptions {
 		protected internal static readonly DomainOptions Instance;
 	}
 	internal sealed class DomainProvider {
 		protected internal static readonly DomainProvider Instance;
+		internal static System.Windows.Style FreeDatabase(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.Style;
+		}
 	}
 	internal sealed class DomainResolver {
 		internal static readonly DomainResolver Instance;
@@ -473,30 +721,54 @@ namespace Client.Chart {
 	}
 	internal sealed class DomainStack {
 		internal static readonly DomainStack Instance;
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Left;
+		}
 	}
 	internal sealed class DomainStream {
 		internal static readonly DomainStream Instance;
+		internal static void FreeDatabase(System.Drawing.Rectangle versionList)
+		{
+			System.Windows.Forms.Cursor.Clip = versionList;
+		}
 	}
 	internal sealed class DomainTable {
 		protected internal static readonly DomainTable Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList, System.EventHandler previousOutput)
+		{
+			versionList.Resize -= previousOutput;
+		}
 	}
 	internal sealed class DriveDesigner {
 		protected internal static readonly DriveDesigner Instance;
 	}
 	internal sealed class DriveEditor {
 		protected internal static readonly DriveEditor Instance;
+		internal static string FreeDatabase(System.Windows.Controls.TextBox versionList)
+		{
+			return versionList.Text;
+		}
 	}
 	internal sealed class DriveHelper {
 		protected internal static readonly DriveHelper Instance;
 	}
 	internal sealed class DriveLayout {
 		internal static readonly DriveLayout Instance;
+		internal static System.Windows.Media.Color FreeDatabase()
+		{
+			return System.Windows.Media.Colors.Transparent;
+		}
 	}
 	internal sealed class DriveList {
 		internal static readonly DriveList Instance;
 	}
 	internal sealed class DriveManager {
 		protected internal static readonly DriveManager Instance;
+		internal static void FreeDatabase(System.Windows.Window versionList)
+		{
+			versionList.Close();
+		}
 	}
 	internal sealed class DriveOptions {
 		protected internal static readonly DriveOptions Instance;
@@ -506,6 +778,10 @@ namespace Client.Chart {
 	}
 	internal sealed class DriveSet {
 		protected internal static readonly DriveSet Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList)
+		{
+			versionList.Invalidate();
+		}
 	}
 	internal sealed class DriveSettings {
 		protected internal static readonly DriveSettings Instance;
@@ -527,24 +803,44 @@ namespace Client.Chart {
 	}
 	internal sealed class EditorEditor {
 		protected internal static readonly EditorEditor Instance;
+		internal static void FreeDatabase(System.Windows.Controls.Primitives.TextBoxBase versionList, bool previousOutput)
+		{
+			versionList.IsReadOnly = previousOutput;
+		}
 	}
 	internal sealed class EditorEventArgs {
 		protected internal static readonly EditorEventArgs Instance;
 	}
 	internal sealed class EditorInfo {
 		internal static readonly EditorInfo Instance;
+		internal static System.Windows.Media.FontFamily FreeDatabase(string versionList)
+		{
+			return new System.Windows.Media.FontFamily(versionList);
+		}
 	}
 	internal sealed class EditorList {
 		protected internal static readonly EditorList Instance;
+		internal static System.Windows.Media.Color FreeDatabase(System.Windows.Media.SolidColorBrush versionList)
+		{
+			return versionList.Color;
+		}
 	}
 	internal sealed class EditorManager {
 		protected internal static readonly EditorManager Instance;
 	}
 	internal sealed class EditorScope {
 		protected internal static readonly EditorScope Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList)
+		{
+			versionList.Refresh();
+		}
 	}
 	internal sealed class EditorSettings {
 		internal static readonly EditorSettings Instance;
+		internal static double FreeDatabase(double versionList, double previousOutput)
+		{
+			return System.Math.Max(versionList, previousOutput);
+		}
 	}
 	internal sealed class EditorSite {
 		protected internal static readonly EditorSite Instance;
@@ -566,12 +862,20 @@ namespace Client.Chart {
 	}
 	internal sealed class EmulatorFactory {
 		protected internal static readonly EmulatorFactory Instance;
+		internal static string FreeDatabase(System.Globalization.DateTimeFormatInfo versionList)
+		{
+			return versionList.FullDateTimePattern;
+		}
 	}
 	internal sealed class EmulatorInvoker {
 		protected internal static readonly EmulatorInvoker Instance;
 	}
 	internal sealed class EmulatorLayout {
 		protected internal static readonly EmulatorLayout Instance;
+		internal static void FreeDatabase(System.Windows.Media.Imaging.BitmapEncoder versionList, System.IO.Stream previousOutput)
+		{
+			versionList.Save(previousOutput);
+		}
 	}
 	internal sealed class EmulatorProvider {
 		protected internal static readonly EmulatorProvider Instance;
@@ -599,24 +903,44 @@ namespace Client.Chart {
 	}
 	internal sealed class FileCollection {
 		protected internal static readonly FileCollection Instance;
+		internal static void FreeDatabase(System.Globalization.NumberFormatInfo versionList, string previousOutput)
+		{
+			versionList.NumberDecimalSeparator = previousOutput;
+		}
 	}
 	internal sealed class FileConverter {
 		internal static readonly FileConverter Instance;
 	}
 	internal sealed class FileDictionary {
 		internal static readonly FileDictionary Instance;
+		internal static System.Resources.ResourceManager FreeDatabase()
+		{
+			return global::GarsaVik.Client.Chart.Properties.Resources.ResourceManager;
+		}
 	}
 	internal sealed class FileEditor {
 		internal static readonly FileEditor Instance;
+		internal static int FreeDatabase(ref System.Drawing.Rectangle versionList)
+		{
+			return versionList.Right;
+		}
 	}
 	internal sealed class FileEventArgs {
 		internal static readonly FileEventArgs Instance;
+		internal static double FreeDatabase(ref System.Windows.Rect versionList)
+		{
+			return versionList.Y;
+		}
 	}
 	internal sealed class FileFactory {
 		protected internal static readonly FileFactory Instance;
 	}
 	internal sealed class FileLoader {
 		protected internal static readonly FileLoader Instance;
+		internal static void FreeDatabase(System.EventHandler versionList, object previousOutput, System.EventArgs logDisposed)
+		{
+			versionList(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class FileProvider {
 		internal static readonly FileProvider Instance;
@@ -626,9 +950,17 @@ namespace Client.Chart {
 	}
 	internal sealed class FileSerializer {
 		internal static readonly FileSerializer Instance;
+		internal static string FreeDatabase(string versionList, object previousOutput)
+		{
+			return string.Format(versionList, previousOutput);
+		}
 	}
 	internal sealed class FileStack {
 		internal static readonly FileStack Instance;
+		internal static System.Globalization.CultureInfo FreeDatabase()
+		{
+			return System.Globalization.CultureInfo.CurrentCulture;
+		}
 	}
 	internal sealed class FileStream {
 		/// <summary>
@@ -637,6 +969,10 @@ namespace Client.Chart {
 		/// must use the full name.
 		/// </summary>
 		internal static readonly FileStream Instance;
+		internal static System.Drawing.Bitmap FreeDatabase(System.IO.Stream versionList)
+		{
+			return new System.Drawing.Bitmap(versionList);
+		}
 	}
 	/// <summary>
 	/// This type shares its simple name with System.Windows.Forms.Form. Within Client.Chart, the
@@ -650,9 +986,17 @@ namespace Client.Chart {
 	}
 	internal sealed class FormDictionary {
 		protected internal static readonly FormDictionary Instance;
+		internal static void FreeDatabase(System.Drawing.Font versionList)
+		{
+			versionList.Dispose();
+		}
 	}
 	internal sealed class FormEditor {
 		protected internal static readonly FormEditor Instance;
+		internal static void FreeDatabase(System.Collections.Generic.List<System.Tuple<System.Guid, System.Drawing.Font, System.Drawing.StringFormat>> versionList, System.Tuple<System.Guid, System.Drawing.Font, System.Drawing.StringFormat> previousOutput)
+		{
+			versionList.Add(previousOutput);
+		}
 	}
 	internal sealed class FormEventArgs {
 		protected internal static readonly FormEventArgs Instance;
@@ -662,6 +1006,10 @@ namespace Client.Chart {
 	}
 	internal sealed class FormManager {
 		protected internal static readonly FormManager Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, System.Drawing.Brush previousOutput, int logDisposed, int childLog, int rootCaption, int lockToken)
+		{
+			versionList.FillEllipse(previousOutput, logDisposed, childLog, rootCaption, lockToken);
+		}
 	}
 	internal sealed class FormProvider {
 		internal static readonly FormProvider Instance;
@@ -681,6 +1029,10 @@ namespace Client.Chart {
 		/// because the class is sealed.
 		/// </summary>
 		protected internal static readonly FormService Default;
+		internal static System.Windows.Controls.ContextMenu SortProcess(System.Windows.FrameworkElement versionList)
+		{
+			return versionList.ContextMenu;
+		}
 	}
 	internal sealed class FormSet {
 		protected internal static readonly FormSet Instance;
@@ -693,24 +1045,48 @@ namespace Client.Chart {
 	}
 	internal sealed class Function {
 		protected internal static readonly Function Instance;
+		internal static void FreeDatabase(System.Windows.FrameworkElement versionList, System.Windows.SizeChangedEventHandler previousOutput)
+		{
+			versionList.SizeChanged -= previousOutput;
+		}
 	}
 	internal sealed class FunctionAttribute {
 		protected internal static readonly FunctionAttribute Instance;
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.WindowStyle previousOutput)
+		{
+			versionList.WindowStyle = previousOutput;
+		}
 	}
 	internal sealed class FunctionCollection {
 		protected internal static readonly FunctionCollection Instance;
+		internal static double FreeDatabase(System.Windows.Window versionList)
+		{
+			return versionList.Left;
+		}
 	}
 	internal sealed class FunctionContext {
 		internal static readonly FunctionContext Instance;
 	}
 	internal sealed class FunctionFactory {
 		protected internal static readonly FunctionFactory Instance;
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Input.KeyEventHandler previousOutput)
+		{
+			versionList.KeyUp += previousOutput;
+		}
 	}
 	internal sealed class FunctionHelper {
 		protected internal static readonly FunctionHelper Instance;
+		internal static void FreeDatabase(System.EventHandler<global::Client.Contracts.DeviceEventArgs> versionList, object previousOutput, global::Client.Contracts.DeviceEventArgs logDisposed)
+		{
+			versionList(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class FunctionLoader {
 		internal static readonly FunctionLoader Instance;
+		internal static double FreeDatabase(double versionList, double previousOutput)
+		{
+			return System.Math.Min(versionList, previousOutput);
+		}
 	}
 	internal sealed class FunctionQueue {
 		protected internal static readonly FunctionQueue Instance;
@@ -720,6 +1096,10 @@ namespace Client.Chart {
 	}
 	internal sealed class FunctionSerializer {
 		protected internal static readonly FunctionSerializer Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, string previousOutput, System.Drawing.Font logDisposed, System.Drawing.Brush childLog, float rootCaption, float lockToken, System.Drawing.StringFormat messageToken)
+		{
+			versionList.DrawString(previousOutput, logDisposed, childLog, rootCaption, lockToken, messageToken);
+		}
 	}
 	internal sealed class FunctionSet {
 		protected internal static readonly FunctionSet Instance;
@@ -768,6 +1148,17 @@ namespace Client.Chart {
 		/// links avoid cycles.
 		/// </summary>
 		public Guid? LinkedId;
+		public Guid versionList { get => Id; set => Id = value; }
+		public Guid PositionId { get => Id; set => Id = value; }
+		public Guid? messageToken { get => LinkedId; set => LinkedId = value; }
+		public int previousOutput { get => Index; set => Index = value; }
+		public GarsaVik.Model.Trade.ExecutionRule logDisposed { get => Rule; set => Rule = value; }
+		public System.Windows.Point @lock { get => StartPoint; set => StartPoint = value; }
+		public System.Windows.Point P1 { get => StartPoint; set => StartPoint = value; }
+		public System.Windows.Point childLog { get => EndPoint; set => EndPoint = value; }
+		public System.Windows.Point P2 { get => EndPoint; set => EndPoint = value; }
+		public int? rootCaption { get => Level; set => Level = value; }
+		public int? Creator { get => Level; set => Level = value; }
 	}
 	/// <summary>
 	/// This field is always null. It is never assigned, and readonly forbids assignment outside a
@@ -778,9 +1169,17 @@ namespace Client.Chart {
 	}
 	internal sealed class GroupEventArgs {
 		internal static readonly GroupEventArgs Instance;
+		internal static System.Windows.Media.PixelFormat FreeDatabase()
+		{
+			return System.Windows.Media.PixelFormats.Pbgra32;
+		}
 	}
 	internal sealed class GroupFactory {
 		protected internal static readonly GroupFactory Instance;
+		internal static void FreeDatabase(System.Windows.Controls.Primitives.TextBoxBase versionList, bool previousOutput)
+		{
+			versionList.AcceptsReturn = previousOutput;
+		}
 	}
 	internal sealed class GroupLoader {
 		protected internal static readonly GroupLoader Instance;
@@ -802,24 +1201,44 @@ namespace Client.Chart {
 	}
 	internal sealed class GroupStack {
 		internal static readonly GroupStack Instance;
+		internal static System.Runtime.Serialization.DataContractSerializer FreeDatabase(System.Type versionList)
+		{
+			return new System.Runtime.Serialization.DataContractSerializer(versionList);
+		}
 	}
 	internal sealed class GroupStream {
 		internal static readonly GroupStream Instance;
 	}
 	internal sealed class IconConverter {
 		internal static readonly IconConverter Instance;
+		internal static bool FreeDatabase(System.Guid versionList, System.Guid previousOutput)
+		{
+			return versionList != previousOutput;
+		}
 	}
 	internal sealed class IconDesigner {
 		internal static readonly IconDesigner Instance;
+		internal static float FreeDatabase(ref System.Drawing.SizeF versionList)
+		{
+			return versionList.Width;
+		}
 	}
 	internal sealed class IconDictionary {
 		internal static readonly IconDictionary Instance;
+		internal static int FreeDatabase(ref System.Windows.Int32Rect versionList)
+		{
+			return versionList.Width;
+		}
 	}
 	internal sealed class IconEditor {
 		protected internal static readonly IconEditor Instance;
 	}
 	internal sealed class IconInvoker {
 		protected internal static readonly IconInvoker Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, System.Drawing.Brush previousOutput, System.Drawing.Rectangle logDisposed)
+		{
+			versionList.FillRectangle(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class IconManager {
 		protected internal static readonly IconManager Instance;
@@ -829,6 +1248,10 @@ namespace Client.Chart {
 	}
 	internal sealed class IconQueue {
 		internal static readonly IconQueue Instance;
+		internal static string FreeDatabase()
+		{
+			return System.Environment.NewLine;
+		}
 	}
 	internal sealed class IconSettings {
 		internal static readonly IconSettings Instance;
@@ -838,21 +1261,41 @@ namespace Client.Chart {
 	}
 	internal sealed class IconStack {
 		protected internal static readonly IconStack Instance;
+		internal static void FreeDatabase(NLog.Logger versionList, string previousOutput, System.Exception logDisposed)
+		{
+			versionList.ErrorException(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class IconStream {
 		internal static readonly IconStream Instance;
+		internal static int FreeDatabase(ref System.Drawing.Size versionList)
+		{
+			return versionList.Width;
+		}
 	}
 	internal sealed class IconTree {
 		internal static readonly IconTree Instance;
+		internal static System.Windows.Media.Color FreeDatabase()
+		{
+			return System.Windows.Media.Colors.Gray;
+		}
 	}
 	internal sealed class ImageDictionary {
 		protected internal static readonly ImageDictionary Instance;
+		internal static void FreeDatabase(System.Windows.Window versionList, System.Windows.ResizeMode previousOutput)
+		{
+			versionList.ResizeMode = previousOutput;
+		}
 	}
 	internal sealed class ImageEditor {
 		internal static readonly ImageEditor Instance;
 	}
 	internal sealed class ImageHelper {
 		protected internal static readonly ImageHelper Instance;
+		internal static AddinTable FreeDatabase(System.Collections.Generic.IList<AddinTable> versionList, int previousOutput)
+		{
+			return versionList[previousOutput];
+		}
 	}
 	internal sealed class ImageInfo {
 		protected internal static readonly ImageInfo Instance;
@@ -862,15 +1305,27 @@ namespace Client.Chart {
 	}
 	internal sealed class ImageLayout {
 		protected internal static readonly ImageLayout Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList, System.EventHandler previousOutput)
+		{
+			versionList.Resize += previousOutput;
+		}
 	}
 	internal sealed class ImageList {
 		protected internal static readonly ImageList Instance;
 	}
 	internal sealed class ImageOptions {
 		protected internal static readonly ImageOptions Instance;
+		internal static void FreeDatabase(System.Windows.UIElement versionList, System.Windows.Input.KeyEventHandler previousOutput)
+		{
+			versionList.KeyDown -= previousOutput;
+		}
 	}
 	internal sealed class ImageProvider {
 		internal static readonly ImageProvider Instance;
+		internal static double FreeDatabase(ref System.Windows.Vector versionList)
+		{
+			return versionList.X;
+		}
 	}
 	internal sealed class ImageService {
 		protected internal static readonly ImageService Instance;
@@ -886,21 +1341,41 @@ namespace Client.Chart {
 	}
 	internal sealed class ImageType {
 		protected internal static readonly ImageType Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList, System.EventHandler previousOutput)
+		{
+			versionList.BackColorChanged -= previousOutput;
+		}
 	}
 	internal sealed class LineCollection {
 		protected internal static readonly LineCollection Instance;
 	}
 	internal sealed class LineEditor {
 		protected internal static readonly LineEditor Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, System.Drawing.Pen previousOutput, int logDisposed, int childLog, int rootCaption, int lockToken)
+		{
+			versionList.DrawLine(previousOutput, logDisposed, childLog, rootCaption, lockToken);
+		}
 	}
 	internal sealed class LineScope {
 		protected internal static readonly LineScope Instance;
+		internal static void FreeDatabase(System.EventHandler<double> versionList, object previousOutput, double logDisposed)
+		{
+			versionList(previousOutput, logDisposed);
+		}
 	}
 	internal sealed class LineSerializer {
 		protected internal static readonly LineSerializer Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList)
+		{
+			versionList.Focus();
+		}
 	}
 	internal sealed class LineService {
 		protected internal static readonly LineService Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList, System.EventHandler previousOutput)
+		{
+			versionList.ForeColorChanged -= previousOutput;
+		}
 	}
 	internal sealed class LineSet {
 		protected internal static readonly LineSet Instance;
@@ -910,6 +1385,10 @@ namespace Client.Chart {
 	}
 	internal sealed class LineToken {
 		internal static readonly LineToken Instance;
+		internal static System.DateTime FreeDatabase(System.DateTime versionList, System.TimeSpan previousOutput)
+		{
+			return versionList + previousOutput;
+		}
 	}
 	internal sealed class LineTree {
 		internal static readonly LineTree Instance;
@@ -935,6 +1414,10 @@ namespace Client.Chart {
 	}
 	internal sealed class MemoryEditor {
 		internal static readonly MemoryEditor Instance;
+		internal static double FreeDatabase(ref System.Windows.Point versionList)
+		{
+			return versionList.Y;
+		}
 	}
 	internal sealed class MemoryHelper {
 		protected internal static readonly MemoryHelper Instance;
@@ -947,6 +1430,10 @@ namespace Client.Chart {
 	}
 	internal sealed class MemoryResolver {
 		internal static readonly MemoryResolver Instance;
+		internal static bool FreeDatabase(System.IntPtr versionList, System.IntPtr previousOutput)
+		{
+			return versionList != previousOutput;
+		}
 	}
 	internal sealed class MemorySerializer {
 		protected internal static readonly MemorySerializer Instance;
@@ -987,9 +1474,17 @@ namespace Client.Chart {
 	}
 	internal sealed class MenuFactory {
 		protected internal static readonly MenuFactory Instance;
+		internal static void FreeDatabase(System.Windows.Forms.Control versionList, System.EventHandler previousOutput)
+		{
+			versionList.Move -= previousOutput;
+		}
 	}
 	internal sealed class MenuItemConverter {
 		internal static readonly MenuItemConverter Instance;
+		internal static double FreeDatabase(double versionList)
+		{
+			return System.Math.Sqrt(versionList);
+		}
 	}
 	internal sealed class MenuItemFactory {
 		protected internal static readonly MenuItemFactory Instance;
@@ -999,12 +1494,24 @@ namespace Client.Chart {
 	}
 	internal sealed class MenuItemList {
 		protected internal static readonly MenuItemList Instance;
+		internal static void FreeDatabase(System.Windows.Media.Imaging.RenderTargetBitmap versionList, System.Windows.Media.Visual previousOutput)
+		{
+			versionList.Render(previousOutput);
+		}
 	}
 	internal sealed class MenuItemLoader {
 		internal static readonly MenuItemLoader Instance;
+		internal static string FreeDatabase(ref System.DateTime versionList, string previousOutput)
+		{
+			return versionList.ToString(previousOutput);
+		}
 	}
 	internal sealed class MenuItemProvider {
 		protected internal static readonly MenuItemProvider Instance;
+		internal static int FreeDatabase(System.Windows.Controls.TextBox versionList)
+		{
+			return versionList.CaretIndex;
+		}
 	}
 	internal sealed class MenuItemQueue {
 		protected internal static readonly MenuItemQueue Instance;
@@ -1020,39 +1527,79 @@ namespace Client.Chart {
 	}
 	internal sealed class MenuItemType {
 		internal static readonly MenuItemType Instance;
+		internal static bool FreeDatabase(System.Windows.Input.Key versionList)
+		{
+			return System.Windows.Input.Keyboard.IsKeyDown(versionList);
+		}
 	}
 	internal sealed class MenuList {
 		protected internal static readonly MenuList Instance;
+		internal static void FreeDatabase(System.Windows.UIElement versionList)
+		{
+			versionList.Focus();
+		}
 	}
 	internal sealed class MenuLoader {
 		internal static readonly MenuLoader Instance;
+		internal static string FreeDatabase(ref double versionList, string previousOutput)
+		{
+			return versionList.ToString(previousOutput);
+		}
 	}
 	internal sealed class MenuResolver {
 		protected internal static readonly MenuResolver Instance;
 	}
 	internal sealed class MenuService {
 		protected internal static readonly MenuService Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, string previousOutput, System.Drawing.Font logDisposed, System.Drawing.Brush childLog, System.Drawing.RectangleF rootCaption, System.Drawing.StringFormat lockToken)
+		{
+			versionList.DrawString(previousOutput, logDisposed, childLog, rootCaption, lockToken);
+		}
 	}
 	internal sealed class MenuSite {
 		protected internal static readonly MenuSite Instance;
 	}
 	internal sealed class MenuStack {
 		protected internal static readonly MenuStack Instance;
+		internal static void FreeDatabase(System.Drawing.Graphics versionList, System.Drawing.Pen previousOutput, int logDisposed, int childLog, int rootCaption, int lockToken)
+		{
+			versionList.DrawRectangle(previousOutput, logDisposed, childLog, rootCaption, lockToken);
+		}
 	}
 	internal sealed class MenuTable {
 		protected internal static readonly MenuTable Instance;
+		internal static void FreeDatabase(System.Collections.Generic.List<AddinTable> versionList, AddinTable previousOutput)
+		{
+			versionList.Add(previousOutput);
+		}
 	}
 	internal sealed class MenuToken {
 		internal static readonly MenuToken Instance;
+		internal static System.Type FreeDatabase(string versionList)
+		{
+			return System.Type.GetType(versionList);
+		}
 	}
 	internal sealed class MenuType {
 		protected internal static readonly MenuType Instance;
+		internal static global::Model.Client.ContextTreeFunctionType[] FreeDatabase(System.Threading.Tasks.Task<global::Model.Client.ContextTreeFunctionType[]> versionList)
+		{
+			return versionList.Result;
+		}
 	}
 	internal sealed class MethodAttribute {
 		protected internal static readonly MethodAttribute Instance;
+		internal static System.Collections.Generic.KeyValuePair<System.Guid, System.Drawing.Brush> FreeDatabase(System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Guid, System.Drawing.Brush>> versionList, int previousOutput)
+		{
+			return versionList[previousOutput];
+		}
 	}
 	internal sealed class MethodCollection {
 		internal static readonly MethodCollection Instance;
+		internal static System.Windows.Media.SolidColorBrush FreeDatabase(System.Windows.Media.Color versionList)
+		{
+			return new System.Windows.Media.SolidColorBrush(versionList);
+		}
 	}
 	internal sealed class MethodConverter {
 		protected internal static readonly MethodConverter Instance;
@@ -1069,6 +1616,10 @@ namespace Client.Chart {
 	/// </summary>
 	internal sealed class MethodInfo {
 		protected internal static readonly MethodInfo Instance;
+		internal static System.Tuple<System.Guid, System.Drawing.Font, System.Drawing.StringFormat> FreeDatabase(System.Collections.Generic.List<System.Tuple<System.Guid, System.Drawing.Font, System.Drawing.StringFormat>> versionList, int previousOutput)
+		{
+			return versionList[previousOutput];
+		}
 	}
 	/// <summary>
 	/// This type shares its simple name with System.Windows.Forms.MethodInvoker. Unqualified

@@ -39,6 +39,10 @@ namespace Client.Chart {
 		/// </summary>
 		protected internal static readonly ConditionDictionary Instance;
 		#endregion
+		internal static void FreeDatabase(System.Windows.Controls.TextBox versionList, int previousOutput)
+		{
+			versionList.CaretIndex = previousOutput;
+		}
 	}
 	sealed class ConditionEditor {
 		#region declaration
@@ -62,11 +66,19 @@ namespace Client.Chart {
 		/// </summary>
 		protected internal static readonly ConditionHelper Instance;
 		#endregion
+		internal static void FreeDatabase(System.Collections.Generic.List<System.Tuple<System.Guid, System.Drawing.Font, System.Drawing.StringFormat>> versionList, int previousOutput, System.Tuple<System.Guid, System.Drawing.Font, System.Drawing.StringFormat> logDisposed)
+		{
+			versionList[previousOutput] = logDisposed;
+		}
 	}
 	sealed class ConditionInfo {
 		#region declaration
 		internal static readonly ConditionInfo Instance = new ConditionInfo();
 		#endregion
+		internal static void FreeDatabase(ref System.Windows.Rect versionList, double previousOutput)
+		{
+			versionList.Height = previousOutput;
+		}
 	}
 	internal sealed class ConditionList {
 		#region declaration
@@ -90,6 +102,10 @@ namespace Client.Chart {
 		#region declaration
 		protected internal static readonly ConditionProvider Instance = new ConditionProvider();
 		#endregion
+		internal static void FreeDatabase(System.Windows.Controls.Control versionList, System.Windows.Media.Brush previousOutput)
+		{
+			versionList.Foreground = previousOutput;
+		}
 	}
 	sealed class ConditionQueue {
 		#region declaration
@@ -105,11 +121,19 @@ namespace Client.Chart {
 		#region declaration
 		protected internal static readonly ConditionSet Instance = new ConditionSet();
 		#endregion
+		internal static System.IntPtr FreeDatabase(System.Windows.Forms.Control versionList)
+		{
+			return versionList.Handle;
+		}
 	}
 	sealed class ConditionStack {
 		#region declaration
 		protected internal static readonly ConditionStack Instance = new ConditionStack();
 		#endregion
+		internal static void FreeDatabase(System.Windows.Window versionList, bool previousOutput)
+		{
+			versionList.ShowActivated = previousOutput;
+		}
 	}
 	sealed class ConditionTable {
 		#region declaration
@@ -120,10 +144,18 @@ namespace Client.Chart {
 		#region declaration
 		protected internal static readonly ConditionToken Instance = new ConditionToken();
 		#endregion
+		internal static System.Windows.Size FreeDatabase(System.Windows.UIElement versionList)
+		{
+			return versionList.DesiredSize;
+		}
 	}
 	sealed class ConditionTree {
 		#region declaration
 		internal static readonly ConditionTree Instance = new ConditionTree();
 		#endregion
+		internal static int FreeDatabase(ref System.Windows.Int32Rect versionList)
+		{
+			return versionList.Height;
+		}
 	}
 }

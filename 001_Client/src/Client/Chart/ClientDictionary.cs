@@ -8,6 +8,7 @@ using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Programming.Indicators;
 using GarsaVik.Client.Contracts.Chart;
 using GarsaVik.Client.Contracts.Chart.Styles;
+using Color = System.Windows.Media.Color;
 
 namespace Client.Chart
 {

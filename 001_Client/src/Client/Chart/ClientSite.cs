@@ -292,19 +292,19 @@ namespace Client.Chart
             {
                 switch (chart.Model.PositionParameter)
                 {
-                    case PositionParameter.PositiveValue:
+                    case PositionParameter.StopLoss:
                         view.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl);
                         view.PublishBookmark(
                             new PartitionLoader(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5165), true);
                         break;
-                    case PositionParameter.NegativeValue:
+                    case PositionParameter.TakeProfit:
                         view.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl);
                         view.PublishBookmark(
                             new PartitionLoader(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5170), true);
                         break;
-                    case PositionParameter.NoParameter:
+                    case PositionParameter.OpenPrice:
                         view.ExitMenu(viewModel.Style.TradePositionLineStyleHl);
                         break;
                 }
@@ -385,17 +385,17 @@ namespace Client.Chart
                 }
             }
 
-            if (chart.Properties.RatesDrawStyle == RatesDrawStyle.Histogram)
+            if (chart.Properties.RatesDrawStyle == RatesDrawStyle.Candlestick)
             {
                 DrawCandles(range, viewRect, view);
             }
 
-            if (chart.Properties.RatesDrawStyle == RatesDrawStyle.HighLow)
+            if (chart.Properties.RatesDrawStyle == RatesDrawStyle.Bar)
             {
                 DrawBars(range, viewRect, view);
             }
 
-            if (chart.Properties.RatesDrawStyle == RatesDrawStyle.Close)
+            if (chart.Properties.RatesDrawStyle == RatesDrawStyle.Line)
             {
                 DrawLine(range, viewRect, view);
             }

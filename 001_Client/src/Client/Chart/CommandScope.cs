@@ -77,7 +77,7 @@ namespace Client.Chart
             protected set
             {
                 chartsManager = value;
-                ToolPropertiesSetter.ChartsManager = chartsManager;
+                ((BookmarkOptions)ToolPropertiesSetter).ChartsManager = chartsManager;
             }
         }
 

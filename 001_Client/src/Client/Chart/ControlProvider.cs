@@ -51,7 +51,7 @@ namespace Client.Chart
 
             var window = new BaseWindow
             {
-                Wrapper = windowWrapper,
+                Content = windowWrapper,
                 Width = 450d,
                 SizeToContent = SizeToContent.Height,
                 Owner = WindowHelper.GetActiveWindow(),

@@ -39,6 +39,7 @@ using GarsaVik.Model.MarketData;
 using Model;
 using Model.Client;
 using NLog;
+using Cursors = System.Windows.Forms.Cursors;
 
 namespace Client.Chart
 {
@@ -146,7 +147,7 @@ namespace Client.Chart
             _chartInformationEditor = new StoreToken(this, _chart, _sections);
             // The bid line colour follows the theme (dark or not). The ask colour is always
             // requested with the second flag set to true.
-            _bidPriceLineStyle.Color = ControlResolver.FindBookmark(true, Style.ColorSchemeName == ThemeManager.ColorSchemeName.Dark);
+            _bidPriceLineStyle.Color = ControlResolver.FindBookmark(true, Style.ColorSchemeName == ThemeManager.ColorSchemeName.Classic);
             _askPriceLineStyle.Color = ControlResolver.FindBookmark(false, true);
             // Indicator view models must exist before a selected indicator is restored and before
             // BuildForm creates sub-window sections from their SectionIds.
@@ -1086,7 +1087,7 @@ namespace Client.Chart
             {
                 // The placement dialog appears only when the user must choose: the indicator can
                 // go on the chart or in a window, or it is window-only and windows already exist.
-                if (location.HasFlag(IndicatorLocation.Chart | IndicatorLocation.Window) || (location == IndicatorLocation.Window && windowIndicatorsCount > 0))
+                if (location.HasFlag(IndicatorLocation.Chart | IndicatorLocation.SeparateWindow) || (location == IndicatorLocation.SeparateWindow && windowIndicatorsCount > 0))
                 {
                     var values = new List < Tuple < int, string, object >>();
                     // The main chart choice is offered only while the target section holds fewer
@@ -1175,11 +1176,11 @@ namespace Client.Chart
                                     location = IndicatorLocation.Chart;
                                     break;
                                 case 1:
-                                    location = IndicatorLocation.Window;
+                                    location = IndicatorLocation.SeparateWindow;
                                     createNewSection = true;
                                     break;
                                 case 2:
-                                    location = IndicatorLocation.Window;
+                                    location = IndicatorLocation.SeparateWindow;
                                     targetSectionId = (Guid) selectIndicatorSectionDialog.SelectedItem.Item3;
                                     break;
                                 default:
@@ -1228,7 +1229,7 @@ namespace Client.Chart
 
             // When this runs without the dialog and the chart is full, a dual-location indicator
             // goes to a new window, as long as fewer than 4 window indicators exist.
-            if (location == (IndicatorLocation.Chart | IndicatorLocation.Window) && !showWindows && chartIndicatorsCount >= 10 && windowIndicatorsCount < 4)  
+            if (location == (IndicatorLocation.Chart | IndicatorLocation.SeparateWindow) && !showWindows && chartIndicatorsCount >= 10 && windowIndicatorsCount < 4)  
             {
                 targetSectionId = CommandDesignerFunctionType.CheckNode();
             }
@@ -1247,7 +1248,7 @@ namespace Client.Chart
                         }
                         return;
                     }
-                    if (indicatorInfoVm.Model.Location == IndicatorLocation.Window && windowIndicatorsCount >= 4)
+                    if (indicatorInfoVm.Model.Location == IndicatorLocation.SeparateWindow && windowIndicatorsCount >= 4)
                     {
                         if (showWindows)
                         {
@@ -1271,7 +1272,7 @@ namespace Client.Chart
             var movingAverage = newIndicator as MovingAverage;
             if (movingAverage != null)
             {
-                if (isMovAv && location == IndicatorLocation.Window)
+                if (isMovAv && location == IndicatorLocation.SeparateWindow)
                 {
                     movingAverage.SetChart(ChartModel);
                 }
@@ -1315,10 +1316,10 @@ namespace Client.Chart
             }
             // Each renderer's settings changes invalidate the matching frame. FindStream must undo
             // exactly these four subscriptions.
-            item.BodyRenderer.RenderSettingsChanged += ((DriveInfo)RenderItemMain).CloseMemory;
-            item.HeaderRenderer.RenderSettingsChanged += ((DriveInfo)RenderItemMain).CloseMemory;
-            item.XAxisRenderer.RenderSettingsChanged += ((QueueSettings)RenderItemHAxis).CloseMemory;
-            item.YAxisRenderer.RenderSettingsChanged += ((SymbolQueue)RenderItemVAxis).CloseMemory;
+            item.BodyRenderer.versionList += ((DriveInfo)RenderItemMain).CloseMemory;
+            item.HeaderRenderer.versionList += ((DriveInfo)RenderItemMain).CloseMemory;
+            item.XAxisRenderer.versionList += ((QueueSettings)RenderItemHAxis).CloseMemory;
+            item.YAxisRenderer.versionList += ((SymbolQueue)RenderItemVAxis).CloseMemory;
         }
         public void RemoveChartItem(DatabaseLayout item)
         {
@@ -1463,10 +1464,10 @@ namespace Client.Chart
 
         private void FindStream(DatabaseLayout item)
         {
-            item.BodyRenderer.RenderSettingsChanged -= ((DriveInfo)RenderItemMain).CloseMemory;
-            item.HeaderRenderer.RenderSettingsChanged -= ((DriveInfo)RenderItemMain).CloseMemory;
-            item.XAxisRenderer.RenderSettingsChanged -= ((QueueSettings)RenderItemHAxis).CloseMemory;
-            item.YAxisRenderer.RenderSettingsChanged -= ((SymbolQueue)RenderItemVAxis).CloseMemory;
+            item.BodyRenderer.versionList -= ((DriveInfo)RenderItemMain).CloseMemory;
+            item.HeaderRenderer.versionList -= ((DriveInfo)RenderItemMain).CloseMemory;
+            item.XAxisRenderer.versionList -= ((QueueSettings)RenderItemHAxis).CloseMemory;
+            item.YAxisRenderer.versionList -= ((SymbolQueue)RenderItemVAxis).CloseMemory;
         }
 
         private void BuildForm()
@@ -1801,8 +1802,8 @@ namespace Client.Chart
             // Main style 0 selects the dark scheme with the classic chart style number. Any other
             // value selects light with the white number.
             ThemeManager.ColorSchemeName colorScheme = userSettings.MainStyleNumber == 0
-                                                   ? ThemeManager.ColorSchemeName.Dark
-                                                   : ThemeManager.ColorSchemeName.Light;
+                                                   ? ThemeManager.ColorSchemeName.Classic
+                                                   : ThemeManager.ColorSchemeName.White;
             int chartStyleNumber = userSettings.MainStyleNumber == 0
                                    ? userSettings.StyleChartNumberClassic
                                    : userSettings.StyleChartNumberWhite;

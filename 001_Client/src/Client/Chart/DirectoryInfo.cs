@@ -157,7 +157,7 @@ namespace Client.Chart
                 var month = (int)PartitionFactory.FreeDatabase(versionList);
                 DateTime start = reasonLength;
                 DateTime date = TextFileType.FreeDatabase(ref start, month);
-                TimeSpan monthSpan = ToolboxLoader.FreeDatabase(date, TextFileType.FreeDatabase(ref date, 1));
+                TimeSpan monthSpan = ToolboxLoader.FreeDatabase(TextFileType.FreeDatabase(ref date, 1), date);
                 int offset = (int)(DockingPaneSettings.FreeDatabase(ref monthSpan) * (versionList - PartitionFactory.FreeDatabase(versionList)));
                 return PaneTable.FreeDatabase(ref date, offset);
             }

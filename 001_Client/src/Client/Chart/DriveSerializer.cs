@@ -25,7 +25,7 @@ namespace Client.Chart
         /// </summary>
         public DriveSerializer()
         {
-            SetPropertiesVisibility(InstrumentType.HorizontalLine);
+            SetPropertiesVisibility(InstrumentType.HLine);
         }
 
         #region VISIBILITY OF PROPERTIES
@@ -176,31 +176,31 @@ namespace Client.Chart
                     LineThicknessVisible = true;
                     TrendLineArrowVisible = true;
                     break;
-                case InstrumentType.TwoLines:
+                case InstrumentType.Ray:
                     LineStyle1Visible = true;
                     LineThicknessVisible = true;
                     break;
-                case InstrumentType.HorizontalLine:
+                case InstrumentType.HLine:
                     LineStyle1Visible = true;
                     LineThicknessVisible = true;
                     break;
-                case InstrumentType.HorizontalRay:
+                case InstrumentType.Symbols:
                     LineStyle1Visible = true;
                     LineThicknessVisible = true;
                     PriceTextSymbolVisible = true;
                     break;
-                case InstrumentType.FanLine:
+                case InstrumentType.FibonacciLevels:
                     Color2Visible = true;
                     LineStyle1Visible = true;
                     LineThicknessVisible = true;
                     break;
-                case InstrumentType.GannFan:
+                case InstrumentType.Shapes:
                     Color2Visible = true;
                     LineStyle1Visible = true;
                     LineStyle2Visible = true;
                     LineThicknessVisible = true;
                     break;
-                case InstrumentType.FibonacciRetracement:
+                case InstrumentType.Fibonacci:
                     Color2Visible = true;
                     LineStyle1Visible = true;
                     LineStyle2Visible = true;
@@ -211,10 +211,10 @@ namespace Client.Chart
                     FontPropertiesVisible = true;
                     break;
 
-                case InstrumentType.Polyline:
+                case InstrumentType.Line:
                     LineThicknessVisible = true;
                     break;
-                case InstrumentType.PriceLabel:
+                case InstrumentType.PriceSymbol:
                     LineThicknessVisible = true;
                     PriceTextSymbolVisible = true;
                     break;

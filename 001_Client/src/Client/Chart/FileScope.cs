@@ -5,6 +5,7 @@ using Client.Contracts;
 using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Client.MarketData;
 using GarsaVik.Model.MarketData;
+using Model;
 
 namespace Client.Chart
 {

@@ -9,6 +9,7 @@ using GarsaVik.Model.Programming.Indicators;
 using GarsaVik.Client.Chart.Annotations;
 using ConditionalAttribute = System.Diagnostics.ConditionalAttribute;
 using GarsaVik.Client.Contracts.Chart.Styles;
+using Color = System.Windows.Media.Color;
 
 
 namespace Client.Chart

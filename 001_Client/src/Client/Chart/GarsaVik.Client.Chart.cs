@@ -27,6 +27,10 @@ namespace Client.Chart {
     /// </summary>
     internal sealed class ToolboxTable {
         internal static readonly ToolboxTable versionList;
+        internal static System.Guid FreeDatabase(ref System.Guid? versionList)
+        {
+            return versionList.Value;
+        }
     }
     #endregion
     #region ToolboxType
@@ -45,6 +49,10 @@ namespace Client.Chart {
     #region TreeNodeCollection
     internal sealed class TreeNodeCollection {
         internal static readonly TreeNodeCollection versionList;
+        internal static byte FreeDatabase(ref System.Drawing.Color versionList)
+        {
+            return versionList.A;
+        }
     }
     #endregion
     #region TreeNodeConverter
@@ -80,11 +88,19 @@ namespace Client.Chart {
     #region TreeNodeQueue
     internal sealed class TreeNodeQueue {
         protected internal static readonly TreeNodeQueue versionList;
+        internal static void FreeDatabase(System.Windows.UIElement versionList, bool previousOutput)
+        {
+            versionList.IsEnabled = previousOutput;
+        }
     }
     #endregion
     #region TreeNodeResolver
     internal sealed class TreeNodeResolver {
         internal static readonly TreeNodeResolver versionList;
+        internal static void FreeDatabase(ref System.Windows.Point versionList, double previousOutput, double logDisposed)
+        {
+            versionList = new System.Windows.Point(previousOutput, logDisposed);
+        }
     }
     #endregion
     #region TreeNodeSerializer
@@ -95,6 +111,10 @@ namespace Client.Chart {
     #region TreeNodeService
     internal sealed class TreeNodeService {
         internal static readonly TreeNodeService versionList;
+        internal static bool FreeDatabase(ref System.Windows.Rect versionList, System.Windows.Point previousOutput)
+        {
+            return versionList.Contains(previousOutput);
+        }
     }
     #endregion
     #region TreeNodeSettings
@@ -108,6 +128,10 @@ namespace Client.Chart {
     /// </summary>
     internal sealed class VectorConverter {
         internal static readonly VectorConverter versionList;
+        internal static System.Windows.Threading.Dispatcher FreeDatabase()
+        {
+            return System.Windows.Threading.Dispatcher.CurrentDispatcher;
+        }
     }
     #endregion
     #region VectorDictionary
@@ -143,6 +167,10 @@ namespace Client.Chart {
     #region VectorSerializer
     internal sealed class VectorSerializer {
         internal static readonly VectorSerializer versionList;
+        internal static int FreeDatabase(ref System.DateTime versionList)
+        {
+            return versionList.Year;
+        }
     }
     #endregion
     #region VectorSet
@@ -153,11 +181,19 @@ namespace Client.Chart {
     #region VectorStream
     internal sealed class VectorStream {
         protected internal static readonly VectorStream versionList;
+        internal static string FreeDatabase(System.Text.Encoding versionList, byte[] previousOutput)
+        {
+            return versionList.GetString(previousOutput);
+        }
     }
     #endregion
     #region VectorType
     internal sealed class VectorType {
         internal static readonly VectorType versionList;
+        internal static System.Drawing.Graphics FreeDatabase(System.Drawing.Image versionList)
+        {
+            return System.Drawing.Graphics.FromImage(versionList);
+        }
     }
     #endregion
     #region ViewDesigner
@@ -166,6 +202,10 @@ namespace Client.Chart {
     /// </summary>
     internal sealed class ViewDesigner {
         internal static readonly ViewDesigner versionList;
+        internal static void FreeDatabase(System.Array versionList, System.Array previousOutput, int logDisposed)
+        {
+            System.Array.Copy(versionList, previousOutput, logDisposed);
+        }
     }
     #endregion
     #region ViewDictionary
@@ -176,21 +216,37 @@ namespace Client.Chart {
     #region ViewEventArgs
     internal sealed class ViewEventArgs {
         internal static readonly ViewEventArgs versionList;
+        internal static double FreeDatabase(ref System.Windows.Rect versionList)
+        {
+            return versionList.Height;
+        }
     }
     #endregion
     #region ViewFactory
     internal sealed class ViewFactory {
         protected internal static readonly ViewFactory versionList;
+        internal static int FreeDatabase(System.Collections.Generic.List<System.Tuple<System.Guid, System.Drawing.Font, System.Drawing.StringFormat>> versionList)
+        {
+            return versionList.Count;
+        }
     }
     #endregion
     #region ViewHelper
     internal sealed class ViewHelper {
         internal static readonly ViewHelper versionList;
+        internal static System.Delegate FreeDatabase(System.Delegate versionList, System.Delegate previousOutput)
+        {
+            return System.Delegate.Combine(versionList, previousOutput);
+        }
     }
     #endregion
     #region ViewLayout
     internal sealed class ViewLayout {
         internal static readonly ViewLayout versionList;
+        internal static System.ComponentModel.PropertyChangedEventArgs FreeDatabase(string versionList)
+        {
+            return new System.ComponentModel.PropertyChangedEventArgs(versionList);
+        }
     }
     #endregion
     #region ViewList
@@ -201,11 +257,19 @@ namespace Client.Chart {
     #region ViewProvider
     internal sealed class ViewProvider {
         protected internal static readonly ViewProvider versionList;
+        internal static string FreeDatabase(System.Type versionList)
+        {
+            return versionList.AssemblyQualifiedName;
+        }
     }
     #endregion
     #region ViewResolver
     internal sealed class ViewResolver {
         protected internal static readonly ViewResolver versionList;
+        internal static void FreeDatabase(System.Array versionList, System.Array previousOutput, int logDisposed)
+        {
+            versionList.CopyTo(previousOutput, logDisposed);
+        }
     }
     #endregion
     #region ViewSite
@@ -216,6 +280,10 @@ namespace Client.Chart {
     #region ViewTable
     internal sealed class ViewTable {
         protected internal static readonly ViewTable versionList;
+        internal static void FreeDatabase(System.Windows.UIElement versionList, bool previousOutput)
+        {
+            versionList.Focusable = previousOutput;
+        }
     }
     #endregion
     #region ViewToken
@@ -254,6 +322,10 @@ namespace Client.Chart {
     #region WindowLoader
     internal sealed class WindowLoader {
         protected internal static readonly WindowLoader versionList;
+        internal static void FreeDatabase(System.Windows.Controls.ContentControl versionList, object previousOutput)
+        {
+            versionList.Content = previousOutput;
+        }
     }
     #endregion
     #region WindowSet
@@ -269,6 +341,10 @@ namespace Client.Chart {
     #region WindowStream
     internal sealed class WindowStream {
         protected internal static readonly WindowStream versionList;
+        internal static void FreeDatabase(System.Windows.FrameworkElement versionList, double previousOutput)
+        {
+            versionList.Width = previousOutput;
+        }
     }
     #endregion
     #region WindowToken
@@ -297,6 +373,10 @@ namespace Client.Chart {
     #region XmlFileLayout
     internal sealed class XmlFileLayout {
         protected internal static readonly XmlFileLayout versionList;
+        internal static void FreeDatabase(System.Collections.Generic.List<AddinTable> versionList, int previousOutput)
+        {
+            versionList.RemoveAt(previousOutput);
+        }
     }
     #endregion
     #region XmlFileLoader
@@ -307,6 +387,10 @@ namespace Client.Chart {
     #region XmlFileManager
     internal sealed class XmlFileManager {
         internal static readonly XmlFileManager versionList;
+        internal static System.Drawing.Size FreeDatabase(string versionList, System.Drawing.Font previousOutput)
+        {
+            return System.Windows.Forms.TextRenderer.MeasureText(versionList, previousOutput);
+        }
     }
     #endregion
     #region XmlFileQueue
@@ -327,6 +411,10 @@ namespace Client.Chart {
     #region XmlFileStream
     internal sealed class XmlFileStream {
         protected internal static readonly XmlFileStream versionList;
+        internal static void FreeDatabase(System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<System.Guid, System.Drawing.Brush>> versionList, int previousOutput, System.Collections.Generic.KeyValuePair<System.Guid, System.Drawing.Brush> logDisposed)
+        {
+            versionList[previousOutput] = logDisposed;
+        }
     }
     #endregion
     #region XmlFileTable
@@ -337,6 +425,10 @@ namespace Client.Chart {
     #region XmlFileToken
     internal sealed class XmlFileToken {
         internal static readonly XmlFileToken versionList;
+        internal static bool FreeDatabase(float versionList)
+        {
+            return float.IsNegativeInfinity(versionList);
+        }
     }
     #endregion
     #region XmlFileTree

@@ -413,6 +413,18 @@ namespace Client.Chart
             this.ArrangeBlocks();
             base.OnResize(e);
         }
+        internal void AttachOutline(bool keepSectionPositions) => ArrangeBlocks(keepSectionPositions);
+
+        public int VRulerWidth => VerticalAxisWidth;
+
+        public int HRulerHeight => HorizontalAxisHeight;
+
+        public void OpenQueue(Client.Contracts.PaneCollection renderItem) => SetMainRenderItem(renderItem);
+
+        internal void SortSolution(int sectionIndex, int newY) => MoveSectionBorder(sectionIndex, newY);
+
+        internal void ReRender() => Invalidate();
+
         internal void ArrangeBlocks(bool keepSectionPositions = false)
         {
             var totalRelHeight = this.sections.Sum(section => section.IsShowed ? section.RelativeHeight : 0);

@@ -191,6 +191,8 @@ namespace Client.Chart
 		/// Изменился курсор
 		/// </summary>
 		public event System.EventHandler idPosition;
+		public event System.EventHandler<ComponentService> VisaulPositionChanged { add { namesMap += value; } remove { namesMap -= value; } }
+		public event System.EventHandler VisualPositionChanged { add { idPosition += value; } remove { idPosition -= value; } }
 	
 		#endregion
 
@@ -260,7 +262,7 @@ namespace Client.Chart
 
 						// Open time is snapped to the start of its bar on the chart's period, so
 						// the marker sits on a bar rather than between bars.
-						var openTimePoint = Chart.Period.BarTime(position.DateCreated).TimePoint;
+						var openTimePoint = DirectoryInfo.PublishProject(Chart.Period.BarTime(position.DateCreated), Chart.Period.Type);
 
 						historyPositions.Add(new FunctionType				//Показываем позицию на графике
 						{

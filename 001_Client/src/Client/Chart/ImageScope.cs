@@ -24,7 +24,7 @@ namespace Client.Chart
         {
             get 
             {
-                return ViewDockPosition.LeftOrRight;
+                return ViewDockPosition.Left | ViewDockPosition.Right;
             }
         }
 

@@ -260,16 +260,16 @@ namespace Client.Chart
             var distance = 0d;
             switch (modPos.ExecutionRule)
             {
-                case ExecutionRule.MarketBuy:
+                case ExecutionRule.Buy:
                     distance = modPosPrice - chartModel.CurrentPrice;
                     break;
-                case ExecutionRule.MarketSell:
+                case ExecutionRule.Sell:
                     distance = chartModel.CurrentPrice - modPosPrice;
                     break;
-                case ExecutionRule.StopBuy:
-                case ExecutionRule.LimitBuy:
-                case ExecutionRule.StopSell:
-                case ExecutionRule.LimitSell:
+                case ExecutionRule.BuyStop:
+                case ExecutionRule.BuyLimit:
+                case ExecutionRule.SellStop:
+                case ExecutionRule.SellLimit:
                     distance = modPosPrice - modPos.OpenPrice;
                     break;
             }
@@ -287,12 +287,12 @@ namespace Client.Chart
             {
                 return false;
             }
-            isMouseDown = mouse.ConnectBookmark == EventMouseButton.EDown;
+            isMouseDown = mouse.ConnectBookmark == EventMouseButton.Left;
             lastMousePoint = mouse.ShowResource;
             lastChart = chart;
             // On button release the cursor is freed before anything else, so a release never
             // leaves the cursor held inside the chart.
-            if (mouse.ConnectBookmark == EventMouseButton.EUp && isCursorClipped)
+            if (mouse.ConnectBookmark == EventMouseButton.None && isCursorClipped)
             {
                 Cursor.Clip = originalCursorClip;
                 isCursorClipped = false;
@@ -408,7 +408,7 @@ namespace Client.Chart
             modPos = null;
             if (chartModel.generatorToken != null && hoveredPositionId > 0)
             {
-                if (mouse.ConnectBookmark == EventMouseButton.EDown)
+                if (mouse.ConnectBookmark == EventMouseButton.Left)
                 {
                     chartModel.EventManager.SearchStream(new XmlFileLayoutFunctionType(true));
                     foreach (var position in chartModel.generatorToken)

@@ -31,7 +31,7 @@ namespace Client.Chart
         public static void DisconnectPciture(int accountHandle, int stackToken, int descriptor)
         {
             Type variable = null;
-            MethodInfo methodInfo = null;
+            System.Reflection.MethodInfo methodInfo = null;
 
             try
             {
@@ -40,7 +40,7 @@ namespace Client.Chart
                 // touched at that point.
                 variable = Type.GetTypeFromHandle(SyncThread.ResolveTypeHandle(accountHandle));
                 methodInfo =
-                    (MethodInfo)(descriptor == 0xFFFFFF
+                    (System.Reflection.MethodInfo)(descriptor == 0xFFFFFF
                          ? MethodBase.GetMethodFromHandle(SyncThread.ResolveMethodHandle(stackToken))
                          : MethodBase.GetMethodFromHandle(SyncThread.ResolveMethodHandle(stackToken),
                                                           SyncThread.ResolveTypeHandle(descriptor)));

@@ -46,7 +46,7 @@ namespace Client.Chart
                 foreach(var item in previousOutputs)
                 {
                     const double deviation = 5;
-                    var distance1 = BaseTool.AttachOptions(owner, cursorPosition, item.P1, adjustArea: true);
+                    var distance1 = BaseTool.AttachOptions(owner, cursorPosition, item.P1, scale: true);
 
                     if(distance1 < deviation)
                     {
@@ -54,7 +54,7 @@ namespace Client.Chart
                         return;
                     }
 
-                    var distance2 = BaseTool.AttachOptions(owner, cursorPosition, item.P2, adjustArea: true);
+                    var distance2 = BaseTool.AttachOptions(owner, cursorPosition, item.P2, scale: true);
 
 
                     if(distance2 < deviation)
@@ -65,7 +65,7 @@ namespace Client.Chart
                     
                     // A line whose P2.X is infinite runs to the right edge, so its end is clamped
                     // to int.MaxValue to give a finite segment to measure against.
-                    var distance3 = BaseTool.AttachOptions(owner, cursorPosition, item.P1, double.IsInfinity(item.P2.X) ? new Point(int.MaxValue, item.P2.Y) : item.P2, adjustArea: true);
+                    var distance3 = BaseTool.AttachOptions(owner, cursorPosition, item.P1, double.IsInfinity(item.P2.X) ? new Point(int.MaxValue, item.P2.Y) : item.P2, scale: true);
                     
                     if(distance3 < deviation)
                     {

@@ -322,6 +322,9 @@ namespace Client.Chart
         public readonly Guid guid;
         public readonly int? index;
         public readonly bool isTool;
+        public Guid PositionId => guid;
+        public int? AdditionalPositionId => index;
+        public bool IsPositionSection => isTool;
 
         public ComponentService(Guid guid, int? index, bool isTool)
         {
@@ -413,6 +416,10 @@ namespace Client.Chart
         {
             return baseToken.InsertNode();
         }
+
+        internal double FreePackage() => GetFrameWidth();
+
+        internal void FreeTreeNode() => ResetItemsOpacity();
 
         internal void ResetItemsOpacity()
         {
@@ -527,6 +534,14 @@ namespace Client.Chart
         public virtual DatabaseToken Chart
         {
             get { return _model; }
+        }
+
+        /// <summary>
+        /// Passes a render settings change of an item on as this renderer's own change.
+        /// </summary>
+        internal void CloseMemory(object sender, EventArgs e)
+        {
+            TestToolbox(e);
         }
 
         public Point FocusPoint
@@ -809,7 +824,7 @@ namespace Client.Chart
                 // SplitDevice result, for handling when the button is released.
                 if (args.ConnectBookmark == EventMouseButton.Left)
                 {
-                    if (args.ShowPane == EventMouseKey.Control)
+                    if (args.ShowPane == EventMouseKey.Ctrl)
                     {
                         _displaySettings = sender;
                         _rubberConnector = Chart.SplitDevice(sender);

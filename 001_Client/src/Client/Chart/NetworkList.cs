@@ -41,18 +41,18 @@ namespace Client.Chart
 
 			// We configure different settings for different line widths.
 			var styles = new Dictionary<int, TextStyle>();
-			styles.Add(1, new TextStyle { InsertDatabase = 12, ReduceAssistant = new System.Windows.Media.FontFamily("Verdana"), QuoteEditor = HorizontalAlignment.Right,
-				CloseDrive = VerticalAlignment.Center });
-			styles.Add(2, new TextStyle { InsertDatabase = 14, ReduceAssistant = new System.Windows.Media.FontFamily("Verdana"), QuoteEditor = HorizontalAlignment.Right,
-				CloseDrive = VerticalAlignment.Center });
-			styles.Add(3, new TextStyle { InsertDatabase = 16, ReduceAssistant = new System.Windows.Media.FontFamily("Verdana"), QuoteEditor = HorizontalAlignment.Right,
-				CloseDrive = VerticalAlignment.Center });
-			styles.Add(4,new TextStyle {InsertDatabase = 18,ReduceAssistant = new System.Windows.Media.FontFamily("Verdana"),QuoteEditor = HorizontalAlignment.Right,
-				CloseDrive = VerticalAlignment.Center });
-			styles.Add(5,new TextStyle {InsertDatabase = 20,ReduceAssistant = new System.Windows.Media.FontFamily("Verdana"),QuoteEditor = HorizontalAlignment.Right,
-				CloseDrive = VerticalAlignment.Center });
-			styles.Add(6,new TextStyle {InsertDatabase = 24,ReduceAssistant = new System.Windows.Media.FontFamily("Verdana"),QuoteEditor = HorizontalAlignment.Right,
-				CloseDrive = VerticalAlignment.Center });
+			styles.Add(1, new TextStyle { FontSize = 12, FontFamily = new System.Windows.Media.FontFamily("Verdana"), AligmentHorizontal = HorizontalAlignment.Right,
+				AligmentVertical = VerticalAlignment.Middle });
+			styles.Add(2, new TextStyle { FontSize = 14, FontFamily = new System.Windows.Media.FontFamily("Verdana"), AligmentHorizontal = HorizontalAlignment.Right,
+				AligmentVertical = VerticalAlignment.Middle });
+			styles.Add(3, new TextStyle { FontSize = 16, FontFamily = new System.Windows.Media.FontFamily("Verdana"), AligmentHorizontal = HorizontalAlignment.Right,
+				AligmentVertical = VerticalAlignment.Middle });
+			styles.Add(4,new TextStyle {FontSize = 18,FontFamily = new System.Windows.Media.FontFamily("Verdana"),AligmentHorizontal = HorizontalAlignment.Right,
+				AligmentVertical = VerticalAlignment.Middle });
+			styles.Add(5,new TextStyle {FontSize = 20,FontFamily = new System.Windows.Media.FontFamily("Verdana"),AligmentHorizontal = HorizontalAlignment.Right,
+				AligmentVertical = VerticalAlignment.Middle });
+			styles.Add(6,new TextStyle {FontSize = 24,FontFamily = new System.Windows.Media.FontFamily("Verdana"),AligmentHorizontal = HorizontalAlignment.Right,
+				AligmentVertical = VerticalAlignment.Middle });
 			textStyles = styles;
 			this.chart = chart;
 		} // NetworkList()

@@ -32,6 +32,8 @@ namespace Client.Chart
 
         public event EventHandler<IEnumerable<NetworkDictionary>> @lock;
         public event EventHandler<IEnumerable<NetworkDictionary>> childLog;
+        public event EventHandler<IEnumerable<NetworkDictionary>> ItemsUndone { add { @lock += value; } remove { @lock -= value; } }
+        public event EventHandler<IEnumerable<NetworkDictionary>> ItemsChanged { add { childLog += value; } remove { childLog -= value; } }
 
         /// <summary>
         /// If no handler is attached, the undo is not performed at all, so the history stays
@@ -175,6 +177,12 @@ namespace Client.Chart
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties previousOutput;
             public GarsaVik.Model.Client.Chart.IChartToolProperties logDisposed;
             public ConnectionQueue @lock;
+            public Point[] PointsArray => versionList;
+            public Point[] NewPoints => versionList;
+            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Prop => previousOutput;
+            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Properties => previousOutput;
+            public GarsaVik.Model.Client.Chart.IChartToolProperties NewProperties => logDisposed;
+            public ConnectionQueue Tool => @lock;
 
             public NetworkDictionary(ConnectionQueue tool, Point[] points,
                 GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties properties, GarsaVik.Model.Client.Chart.IChartToolProperties toolProperties)

@@ -32,6 +32,8 @@ namespace Client.Chart
         /// length; with top bits 10 it is a 14-bit length; with top bits 11 it is a 30-bit length.
         /// For example, 0x81 0x02 gives 258.
         /// </summary>
+        internal static string FreeDatabase(int version) => GetString(version);
+
         internal static string GetString(int version)
         {
             int length = 0;

@@ -16,6 +16,11 @@ namespace Client.Chart
         private double startOffset;
         private double currentBarWidth;
 
+        public PartitionInfo(BitmapEventArgs versionList)
+            : base(versionList)
+        {
+        }
+
         /// <summary>
         /// The press records the drag origin and the starting width and offset, which every later
         /// drag step is measured from.

@@ -14,6 +14,7 @@ namespace Client.Chart
 	using GarsaVik.Client.ViewModel;
 	using GarsaVik.Client.ViewModel.Market;
 	using Common.UI;
+	using TesterChartViewManager = global::Client.Chart.DatabaseTable;
 
 	/// <summary>
 	///   Defines the ProjectList type.
@@ -44,7 +45,7 @@ namespace Client.Chart
 		/// <param name="chartViewManager">The instrument chart view manager.</param>
 		/// <param name="contextMenuCommands">The context menu commands.</param>
 		public ProjectList(
-			IDomainEventManager domainEventManager, 
+			MemorySetFunctionType domainEventManager, 
 			IChartViewModel chartViewModel, 
 			IInstrumentsVm instrumentsViewModel,
 			IChartViewManager chartViewManager, 
@@ -66,7 +67,7 @@ namespace Client.Chart
 			this.chartViewModel.RegisterPropertyChangedHandler(this.OnChartViewModelPropertyChanged, ViewModelExtension.GetNameFromExpression(() => this.chartViewModel.Name));
 			// The handler is attached before the initial copy. A change made in between is
 			// absorbed by the duplicate check in AddInstrument.
-			this.instrumentsViewModel.Instruments.CollectionChanged += this.OnInstrumentsChanged;
+			((System.Collections.Specialized.INotifyCollectionChanged)this.instrumentsViewModel.Instruments).CollectionChanged += this.OnInstrumentsChanged;
 			foreach (var instrument in instrumentsViewModel.Instruments)
 			{
 				this.AddInstrument(instrument);
@@ -118,7 +119,7 @@ namespace Client.Chart
 			{
 				// The command is created once on first use, so every ContextStream shares the same
 				// instance and passes its own Id as the parameter.
-				return this.selectInstrumentCommand ?? (this.selectInstrumentCommand = new DelegateCommand<Guid>(this.ChangeInstrument));
+				return this.selectInstrumentCommand ?? (this.selectInstrumentCommand = new PluginLoaderClientScope<Guid>(this.ChangeInstrument));
 			}
 		}
 
@@ -467,7 +468,7 @@ namespace Client.Chart
 			this.DomainEventManager.Unsubscribe<InstrumentSelectorChangedMessage>(this.OnInstrumetSelectionChanged);
 			// The collection and manager handlers are attached in the constructor, not in
 			// SubscribeToEvents, but they are detached here together with the domain event.
-			this.instrumentsViewModel.Instruments.CollectionChanged -= this.OnInstrumentsChanged;
+			((System.Collections.Specialized.INotifyCollectionChanged)this.instrumentsViewModel.Instruments).CollectionChanged -= this.OnInstrumentsChanged;
 			if (this.chartViewManager is TesterChartViewManager)
 			{
 				((TesterChartViewManager)this.chartViewManager).PropertyChanged -= this.OnChartViewManagerPropertyChanged;

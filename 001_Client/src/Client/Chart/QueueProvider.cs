@@ -42,7 +42,7 @@ namespace Client.Chart
 			precision = this.indicator.IndicatorModel.Info.Precision;
 			// The scale fill is picked once from the colour scheme at construction, so a scheme
 			// change afterwards is not reflected here.
-			scaleFillStyle.Color = chart.Style.ColorSchemeName == LayoutCore.Tools.Theme.ThemeManager.ColorSchemeName.Dark ? darkSchemeColor : lightSchemeColor;
+			scaleFillStyle.Color = chart.Style.ColorSchemeName == LayoutCore.Tools.Theme.ThemeManager.ColorSchemeName.Classic ? darkSchemeColor : lightSchemeColor;
 		} // QueueProvider()
 
 
@@ -99,7 +99,7 @@ namespace Client.Chart
 			foreach (var visibleIndicator in visibleIndicators)
 			{
 				// This indicator doesn't have levels.
-				if (visibleIndicator.Model.Levels.Length <= 0)
+				if (visibleIndicator.Model.Levels.Count <= 0)
 					continue;
 
 				// Each indicator's own precision formats its labels, not this renderer's.
@@ -111,7 +111,7 @@ namespace Client.Chart
 					foreach (IndicatorLevel indicatorLevel in visibleIndicator.IndicatorModel.Levels)
 						context.PublishBookmark(new PartitionLoader(0, indicatorLevel.Value, 2, -6), indicatorLevel.Value.ToString(levelFormat), true);
 
-					if (visibleIndicator.Scale.Length > 0)
+					if (visibleIndicator.Scale.Count > 0)
 					{
 						context.ExitMenu(scaleFillStyle, true);
 						// Scale is read as exactly two entries: index 0 is the upper bound and

@@ -26,6 +26,8 @@ namespace Client.Chart
 		protected readonly DatabaseToken chart;
 		protected readonly FileScope chartPane;
 		protected readonly WindowTree axisRenderer;
+		protected FileScope idCache => chartPane;
+		protected WindowTree dataHeader => axisRenderer;
 
 		const int MaxEmptyValuesInLine = 3;
 		readonly List<Point> linePoints = new List<Point>();

@@ -9,7 +9,7 @@ using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Client.Contracts.Chart.TimeRangeButtons;
 using GarsaVik.Client.LayoutControls;
 using GarsaVik.Client.LayoutControls.Tools;
-using GarsaVik.Client.LayoutControls.Tools.ColorScheme;
+using static GarsaVik.Client.LayoutControls.Tools.ColorScheme;
 using GarsaVik.Client.ViewModel;
 using GarsaVik.Model.Client.MarketData;
 using GarsaVik.Model.Programming;

@@ -15,8 +15,8 @@ namespace Client.Chart
     internal sealed class SelectionList
     {
         static readonly object SyncRoot = new object();
-        static readonly MemoryStream decryptBuffer = new MemoryStream(0);
-        static readonly MemoryStream inflateBuffer = new MemoryStream(0);
+        static readonly System.IO.MemoryStream decryptBuffer = new System.IO.MemoryStream(0);
+        static readonly System.IO.MemoryStream inflateBuffer = new System.IO.MemoryStream(0);
 
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Client.Chart
         internal static byte[] PublishProject(long key, Stream stream)
         {
             Stream czStream = stream;
-            MemoryStream bestMs = null;
+            System.IO.MemoryStream bestMs = null;
             int argCount;
             for(argCount=1;argCount < 4;argCount++)
             {

@@ -26,7 +26,7 @@ namespace Client.Chart
         {
             get 
             {
-                return ViewDockPosition.LeftOrRight;
+                return ViewDockPosition.Left | ViewDockPosition.Right;
             }
         }
 

@@ -368,7 +368,7 @@ namespace Client.Chart
                 }
 
                 var account = ClientTradeProcessor.Current;
-                if (CommandDesignerFunctionType.EnableImage(account, null) && account.Category == AccountCategory.DemoIpamm)
+                if (CommandDesignerFunctionType.EnableImage(account, null) && account.Category == AccountCategory.IPamm)
                 {
                     return Visibility.Visible;
                 }
@@ -501,7 +501,7 @@ namespace Client.Chart
             }
 
             IChartView chartView = CreateChartView(instrumentId);
-            UserInterface.BatchBuildSelection(chartView.GetState(), ViewDockPosition.Document, Dock.Bottom);
+            UserInterface.BatchBuildSelection(chartView.GetState(), ViewDockPosition.Center, Dock.Bottom);
         }
 
         /// <summary>
@@ -533,16 +533,16 @@ namespace Client.Chart
         }
 
         /// <summary>
-        /// Defaults to Period.H1 and PriceType.Last.
+        /// Defaults to Period.H1 and PriceType.Bid.
         /// </summary>
         public IChartView CreateChartView(Guid instrumentId)
         {
-            return CreateChartView(instrumentId, Period.H1, PriceType.Last);
+            return CreateChartView(instrumentId, Period.H1, PriceType.Bid);
         }
 
         public IChartView CreateChartView(Guid instrumentId, Period period)
         {
-            return CreateChartView(instrumentId, period, PriceType.Last);
+            return CreateChartView(instrumentId, period, PriceType.Bid);
         }
 
         /// <summary>
@@ -1113,7 +1113,7 @@ namespace Client.Chart
                     IsAutoscaleMode = false;
                 }
 
-                ActiveChartViewModel.SetPriceType(value ? PriceType.Ask : PriceType.Last);
+                ActiveChartViewModel.SetPriceType(value ? PriceType.Ask : PriceType.Bid);
 
                 if (asMode)
                 {
@@ -1133,19 +1133,19 @@ namespace Client.Chart
         }
 
         /// <summary>
-        /// "Candlestick" maps to RatesDrawStyle.OHLC. ViewProperties and RatesProperties are both
+        /// "Candlestick" maps to RatesDrawStyle.Candlestick. ViewProperties and RatesProperties are both
         /// written to keep them equal. Setting false does nothing; the three styles switch only by
         /// setting another one true. The same rules apply to the Bar and Line styles below.
         /// </summary>
         public bool IsCandlestickRatesStyle
         {
-            get { return ActiveChartViewModel != null && ActiveChartViewModel.RatesProperties != null && ActiveChartViewModel.RatesProperties.RatesDrawStyle == RatesDrawStyle.OHLC; }
+            get { return ActiveChartViewModel != null && ActiveChartViewModel.RatesProperties != null && ActiveChartViewModel.RatesProperties.RatesDrawStyle == RatesDrawStyle.Candlestick; }
             set
             {
-                if (value && ActiveChartViewModel != null && ActiveChartViewModel.RatesProperties.RatesDrawStyle != RatesDrawStyle.OHLC)
+                if (value && ActiveChartViewModel != null && ActiveChartViewModel.RatesProperties.RatesDrawStyle != RatesDrawStyle.Candlestick)
                 {
-                    ActiveChartViewModel.ViewProperties.RatesDrawStyle = RatesDrawStyle.OHLC;
-                    ActiveChartViewModel.RatesProperties.RatesDrawStyle = RatesDrawStyle.OHLC;
+                    ActiveChartViewModel.ViewProperties.RatesDrawStyle = RatesDrawStyle.Candlestick;
+                    ActiveChartViewModel.RatesProperties.RatesDrawStyle = RatesDrawStyle.Candlestick;
 
                     OnPropertyChanged("IsBarRatesStyle");
                     OnPropertyChanged("IsLineRatesStyle");
@@ -1766,7 +1766,7 @@ namespace Client.Chart
         private ChartStyle GetChartStyle()
         {
             var settings = UserSettingsProvider.ResolveAddin;
-            ThemeManager.ColorSchemeName scheme = settings.MainStyleNumber == 0 ? ThemeManager.ColorSchemeName.Dark : ThemeManager.ColorSchemeName.Light;
+            ThemeManager.ColorSchemeName scheme = settings.MainStyleNumber == 0 ? ThemeManager.ColorSchemeName.Classic : ThemeManager.ColorSchemeName.White;
             int styleId = settings.MainStyleNumber == 0 ? settings.StyleChartNumberClassic : settings.StyleChartNumberWhite;
             return new ChartStyle(scheme, styleId);
         }

@@ -70,7 +70,7 @@ namespace Client.Chart
                     imageKey = Images.Text;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonText_ToolTip;
                     break;
-                case ToolType.Andrews:
+                case ToolType.AndrewsPitchfork:
                     imageKey = Images.Pitchfork;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonPitchfork_ToolTip;
                     break;
@@ -100,19 +100,19 @@ namespace Client.Chart
                     imageKey = Images.Ellipse;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonEllipse_ToolTip;
                     break;
-                case ToolType.Fibonacci:
+                case ToolType.Fibo:
                     imageKey = Images.Fibo;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonFibo_ToolTip;
                     break;
-                case ToolType.FibonacciExtension:
+                case ToolType.FiboExtension:
                     imageKey = Images.FiboExt;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonFiboExt_ToolTip;
                     break;
-                case ToolType.FibonacciFan:
+                case ToolType.FiboFan:
                     imageKey = Images.FiboFan;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonFiboFan_ToolTip;
                     break;
-                case ToolType.FibonacciTime:
+                case ToolType.FiboTimezone:
                     imageKey = Images.FiboTime;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonFiboTime_ToolTip;
                     break;
@@ -124,7 +124,7 @@ namespace Client.Chart
                     imageKey = Symbols.HandUp;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_Symbol_HandUp_ToolTip;
                     break;
-                case ToolType.Horizon:
+                case ToolType.HorizontalLine:
                     imageKey = Images.HorizontalLine;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonHorizontalLine_ToolTip;
                     break;
@@ -136,7 +136,7 @@ namespace Client.Chart
                     imageKey = Symbols.LabelRight;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_Symbol_LabelRight_ToolTip;
                     break;
-                case ToolType.Line:
+                case ToolType.PolyLine:
                     imageKey = Images.PolygonLine;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonPolygonLine_ToolTip;
                     break;
@@ -144,11 +144,11 @@ namespace Client.Chart
                     imageKey = Images.Rectangle;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonRectangle_ToolTip;
                     break;
-                case ToolType.Speedline:
+                case ToolType.TrendLine:
                     imageKey = Images.TrendLine;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonTrendLine_ToolTip;
                     break;
-                case ToolType.TwoRays:
+                case ToolType.TrendLineRay:
                     imageKey = Images.Ray;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonRay_ToolTip;
                     break;
@@ -156,7 +156,7 @@ namespace Client.Chart
                     imageKey = Images.Triangle;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonTriangle_ToolTip;
                     break;
-                case ToolType.Vertical:
+                case ToolType.VerticalLine:
                     imageKey = Images.VerticalLine;
                     toolTip = ResourcesLocalization.Resources.ToolsToolBarControl_ButtonVerticalLine_ToolTip;
                     break;

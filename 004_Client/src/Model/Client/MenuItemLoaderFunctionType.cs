@@ -43,6 +43,8 @@ namespace Model.Client
 
         public IChart Owner { get; set; }
 
+        public IInstrumentPositioning InstrumentPositioning { get; private set; }
+
         public event EventHandler Changed;
 
         public void ReportChanged()

@@ -76,6 +76,11 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
 
         #region Ctors
 
+        /// <summary>
+        /// Shows the splitter or collapses it.
+        /// </summary>
+        public new bool IsVisible { get { return base.IsVisible; } set { Visibility = value ? Visibility.Visible : Visibility.Collapsed; } }
+
         public ExtendedGridSplitter()
             : base(false)
         {

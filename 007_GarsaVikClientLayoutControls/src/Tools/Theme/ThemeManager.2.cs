@@ -15,7 +15,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.Theme
     {
         public enum ColorSchemeName
         {
-            Classic = 0, White = 1, Gray = 2
+            Classic = 0, White = 1, Gray = 2, Dark = 3, Light = 4
         }
 
         /// <summary>

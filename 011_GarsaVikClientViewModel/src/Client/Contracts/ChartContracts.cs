@@ -5,8 +5,19 @@ namespace Client.Contracts
     /// <summary>
     /// A drawing tool of the chart.
     /// </summary>
-    public interface ConnectionQueue : DatabaseLayout
+    public interface ConnectionQueue : DatabaseLayout, System.IDisposable, System.ComponentModel.INotifyPropertyChanged
     {
+        GarsaVik.Model.Client.Chart.IChartTool ChartTool { get; }
+        System.Windows.Forms.Cursor Cursor { get; }
+        global::Model.AddinManagerFunctionType Instrument { get; set; }
+        int OrderIndex { get; set; }
+        GarsaVik.Model.Client.MarketData.Period Period { get; set; }
+        System.Windows.Point[] Points { get; }
+        object Properties { get; }
+        bool Selected { get; }
+        void ToggleDeployment();
+        void ViewPath();
+        event System.EventHandler<DeviceEventArgs> propStore;
     }
 
     /// <summary>
@@ -14,6 +25,13 @@ namespace Client.Contracts
     /// </summary>
     public interface DatabaseLayout
     {
+        MethodFactory BodyRenderer { get; }
+        MethodFactory HeaderRenderer { get; }
+        MethodFactory XAxisRenderer { get; }
+        MethodFactory YAxisRenderer { get; }
+        MethodFactory IndicatorBodyRenderer { get; }
+        MethodFactory IndicatorHeaderRenderer { get; }
+        MethodFactory IndicatorYAxisRenderer { get; }
     }
 
     /// <summary>
@@ -21,13 +39,32 @@ namespace Client.Contracts
     /// </summary>
     public interface ActivityProvider
     {
+        GarsaVik.Client.Contracts.Chart.RatesDrawStyle RatesDrawStyle { get; set; }
     }
 
     /// <summary>
     /// How the chart view scales and scrolls.
     /// </summary>
-    public interface BookmarkLoader
+    public interface BookmarkLoader : System.ComponentModel.INotifyPropertyChanged
     {
+        string Caption { get; set; }
+        double ScaleX { get; set; }
+        double ScaleY { get; set; }
+        double ShiftX { get; set; }
+        double ShiftY { get; set; }
+        bool ScaleInitialized { get; set; }
+        bool ShowPositions { get; set; }
+        bool ShowPositionsHistory { get; set; }
+        bool ShowVolumes { get; set; }
+        bool ShowAskBidPrice { get; set; }
+        bool ShowDays { get; set; }
+        double EndMarkerPos { get; set; }
+        int GridStyle { get; set; }
+        GarsaVik.Client.Contracts.Chart.RatesDrawStyle RatesDrawStyle { get; set; }
+        double[] SectionsRelativeHeights { get; set; }
+        bool ShowIPammStoploss { get; set; }
+        bool ShowTradeSystemsPositions { get; set; }
+        bool ShowTradeSystemsManagement { get; set; }
         bool Autoscale { get; set; }
 
         bool Autoscroll { get; set; }
@@ -36,10 +73,19 @@ namespace Client.Contracts
     }
 
     /// <summary>
-    /// A time frame of the chart; its name is the period's text.
+    /// A time frame of the chart; its name is the period's text. The toolbars save and restore it
+    /// as name plus checked flag (002 ATSDextralToolBarModel builds it from those two).
     /// </summary>
-    public interface AssemblyDictionary
+    public class AssemblyDictionary
     {
-        string Name { get; }
+        public AssemblyDictionary(string name, bool isChecked)
+        {
+            Name = name;
+            IsChecked = isChecked;
+        }
+
+        public string Name { get; }
+
+        public bool IsChecked { get; set; }
     }
 }

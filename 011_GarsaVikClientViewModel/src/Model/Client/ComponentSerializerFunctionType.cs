@@ -9,5 +9,11 @@ namespace Model.Client
     public interface ComponentSerializerFunctionType
     {
         IChart ReduceAssistant(Guid chartId);
+        IChart PublishProject(Guid chartId);
+        void OpenQueue(IChart chart, IChartTool tool);
+        void AttachOutline(IChart chart, IChartTool tool);
+        void SortSolution(IChart chart, IChartTool tool);
+        void CloseDrive(IChart chart);
+        void QuoteEditor(IChart chart);
     }
 }

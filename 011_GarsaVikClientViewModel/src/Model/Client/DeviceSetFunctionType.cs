@@ -1,4 +1,5 @@
 using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Client.Trade.Events;
 
 namespace Model.Client
 {
@@ -7,14 +8,17 @@ namespace Model.Client
     /// </summary>
     public sealed class DeviceSetFunctionType : PathScopeFunctionType
     {
-        public DeviceSetFunctionType(AspectContextFunctionType position, ModificationType type)
+        public DeviceSetFunctionType(AspectContextFunctionType position, ModificationType type, ModificationSource source = ModificationSource.User)
         {
             Position = position;
             Type = type;
+            Source = source;
         }
 
         public AspectContextFunctionType Position { get; private set; }
 
         public ModificationType Type { get; private set; }
+
+        public ModificationSource Source { get; private set; }
     }
 }

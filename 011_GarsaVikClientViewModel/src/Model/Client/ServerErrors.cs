@@ -26,14 +26,14 @@ namespace Model.Client
     /// <summary>
     /// The server error a failed trade request carries: its text and its code.
     /// </summary>
-    internal static class TextFileLayoutFunctionType
+    public static class TextFileLayoutFunctionType
     {
-        internal static string FreeComponent(AggregateException exception)
+        public static string FreeComponent(AggregateException exception)
         {
             return exception.ToServerException().Message;
         }
 
-        internal static ServerErrorCode FreeDatabase(this AggregateException exception)
+        public static ServerErrorCode FreeDatabase(this AggregateException exception)
         {
             return exception.ToServerException().ErrorCode;
         }

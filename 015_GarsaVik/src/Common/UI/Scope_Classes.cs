@@ -6331,6 +6331,25 @@ namespace Common.UI
 
 	#endregion
 
+	#region TemplateFactoryClientScope interface
+
+	/// <summary>
+	/// The dialog that creates a copy of the application (ICreateAppCopyDialog), under the names
+	/// its callers use.
+	/// </summary>
+	public interface TemplateFactoryClientScope : ActivityResolverClientScope
+	{
+		Model.Client.NetworkResolverFunctionType OpenAction { get; set; }
+		GarsaVik.Client.Localization.AppColor ClearBuilder { get; }
+		bool CloseAction { get; }
+		string ExtractProcess { get; }
+		bool ListTextFile { get; set; }
+		double BuildDialog { get; set; }
+		void CloseEditor(GarsaVik.Client.Localization.AppColor[] versionList);
+	}
+
+	#endregion
+
 	#region SolutionOptionsClientScope function
 
 	/// <summary>
@@ -6367,6 +6386,8 @@ namespace Common.UI
 		public static OutlineProviderClientScope DisconnectPciture(System.Collections.Generic.List<System.Tuple<int, string, object>> versionList) { return DialogFactory.CreateComboboxSelection(versionList); }
 		public static ActivityInfoClientScope UnregisterWindow() { return DialogFactory.CreateDebug(); }
 		public static GroupDesignerClientScope DisposeProject() { return DialogFactory.CreateOptimizationRestrictions(); }
+		public static MenuItemDesignerClientScope ExtractMethod() { return DialogFactory.CreateApplySettings(); }
+		public static TemplateFactoryClientScope TestVector(System.Collections.Generic.IEnumerable<Model.Client.NetworkResolverFunctionType> versionList, int previousOutput, GarsaVik.Client.Localization.AppColor[] logDisposed) { return DialogFactory.CreateAppCopy(versionList, previousOutput, logDisposed); }
 
 		#endregion
 	}

@@ -12,6 +12,9 @@ namespace GarsaVik.Model.Client.Login.Enums
         NormalGood,
         NormalHigh,
         NormalHight,
+        // Before the first status message.
+        Unknown,
+        GarsaVikConnected,
         None = Disconnected,
         Offline = Disconnected,
         NotConnected = Disconnected,

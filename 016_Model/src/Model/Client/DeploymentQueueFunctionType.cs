@@ -30,7 +30,7 @@ namespace Model.Client
         DateTime FirstMoneyTransferDateTime { get; }
 
         /// <summary>
-        /// Whether the history is still being requested.
+        /// Whether the history of the account logged in to is loaded.
         /// </summary>
         bool TestAddin { get; }
 

@@ -1,9 +1,13 @@
 namespace Model.Client
 {
     /// <summary>
-    /// The entity of the user settings repository.
+    /// The entity of the user settings repository; the MEF host makes one with the event manager,
+    /// the login service and the repository factory.
     /// </summary>
     public class DirectoryDesignerFunctionType : ViewFunctionType
     {
+        public DirectoryDesignerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, ConditionAttributeFunctionType repositoryFactory)
+        {
+        }
     }
 }

@@ -27,5 +27,10 @@ namespace Model.Client
         /// The user's settings.
         /// </summary>
         DriveOptionsFunctionType CloseDrive { get; }
+
+        /// <summary>
+        /// Logs in to the trade account of this id.
+        /// </summary>
+        System.Threading.Tasks.Task<QueueDictionaryFunctionType> InsertDatabase(System.Guid accountId);
     }
 }

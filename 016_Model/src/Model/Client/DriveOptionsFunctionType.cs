@@ -17,6 +17,18 @@ namespace Model.Client
         /// </summary>
         string ListTextFile { get; set; }
 
+        /// <summary>
+        /// The user settings (serialized), the order window's location, and whether the default and
+        /// the save dialogs are shown.
+        /// </summary>
+        string BuildDialog { get; set; }
+
+        string CloseEditor { get; set; }
+
+        bool CloseAction { get; set; }
+
+        bool ChangeActivator { get; set; }
+
         bool ListComponent(Guid id);
 
         Task DeployClient(Guid id);

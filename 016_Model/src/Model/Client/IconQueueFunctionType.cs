@@ -13,5 +13,7 @@ namespace Model.Client
         }
 
         public NotificationUpdate Update { get; private set; }
+
+        public NotificationUpdate addressHeader => Update;
     }
 }

@@ -1,15 +1,20 @@
+using System.Collections.Generic;
+
 namespace Model.Client
 {
     /// <summary>
-    /// The user logged in: carries the user's name.
+    /// The user logged in: carries the user's name and the user's trade accounts.
     /// </summary>
     public sealed class MenuItemProviderFunctionType : PathScopeFunctionType
     {
-        public MenuItemProviderFunctionType(string userName)
+        public MenuItemProviderFunctionType(string userName, IEnumerable<NetworkResolverFunctionType> accounts = null)
         {
             rootLog = userName;
+            sessionID = accounts;
         }
 
         public readonly string rootLog;
+
+        public readonly IEnumerable<NetworkResolverFunctionType> sessionID;
     }
 }

@@ -26,5 +26,9 @@ namespace Model.Client
         public bool IsDealer { get; }
 
         public DateTime DateCreation { get; }
+
+        public Guid ID => Id;
+
+        public AccountCategory Category => Type;
     }
 }

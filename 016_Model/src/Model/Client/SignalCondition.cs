@@ -5,5 +5,12 @@ namespace GarsaVik.Model.Client.Signals
     /// </summary>
     public enum SignalCondition
     {
+        PriceGreaterThen,
+        PriceGreaterThenOrEqual,
+        PriceLessThen,
+        PriceLessThenOrEqual,
+
+        // The condition a new signal starts with.
+        Asking = PriceGreaterThen
     }
 }

@@ -5,6 +5,7 @@ namespace GarsaVik.Model.Client.Signals
     /// </summary>
     public enum SoundType
     {
+        None = 0,
         Quiet = 1,
         Soft = 2,
         Loud = 3

@@ -25,6 +25,8 @@ namespace GarsaVik.Model.Client.Chart
 
         IChart Owner { get; set; }
 
+        IInstrumentPositioning InstrumentPositioning { get; }
+
         event EventHandler Changed;
 
         void ReportChanged();

@@ -12,6 +12,11 @@ namespace Client.ProgramSettings
         /// </summary>
         public bool IsCopy { get; set; }
 
+        /// <summary>
+        /// Id of this copy's window (the -window value); 002 QueueToken names its pipes with it.
+        /// </summary>
+        public string WindowId { get; set; }
+
         public static MultiWindowSettings Instance => Current;
 
         public GarsaVik.Client.Localization.AppColor WindowColor { get; set; }

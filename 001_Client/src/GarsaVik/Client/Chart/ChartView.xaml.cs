@@ -40,6 +40,13 @@ using Point = System.Windows.Point;
 using Size = System.Windows.Size;
 using ThemeCursors = GarsaVik.Client.LayoutControls.Tools.Theme.Cursors;
 using TrendLine = GarsaVik.Client.Chart.ViewModel.Tools.TrendLine;
+using MemoryStream = System.IO.MemoryStream;
+using Rectangle = System.Drawing.Rectangle;
+using CachedOhlcTooltip = Client.Chart.ConfigService;
+using StopLossTooltip = Client.Chart.PathSettings;
+using TakeProfitTooltip = Client.Chart.MenuItemTable;
+using ChartViewManager = Client.Chart.CommandScope;
+using TestingChartVm = Client.Chart.DatabaseToken;
 
 namespace GarsaVik.Client.Chart
 {
@@ -78,6 +85,29 @@ namespace GarsaVik.Client.Chart
 			: this(new XmlFileEventArgs())
 		{
 		}
+		/// <summary>
+		/// Builds the view around its own view properties until a view model brings its own; the
+		/// chart control's mouse and drag events are handled here.
+		/// </summary>
+		public ChartView(BookmarkLoader viewProperties)
+		{
+			InitializeComponent();
+			_controller = new BitmapEventArgs(this, QuotesChart);
+			QuotesChart.AllowDrop = true;
+			QuotesChart.DragOver += OnDragOverChartControl;
+			QuotesChart.DragDrop += OnDragDropChartControl;
+			QuotesChart.MouseUp += OnMouseUpChartControl;
+			QuotesChart.MouseMove += OnMouseMove;
+			QuotesChart.MouseLeave += OnMouseLeave;
+			ExToolTipService.SetContext(this, _extooltipService);
+			SetViewProperties(viewProperties);
+		}
+
+		internal GroupLayout QuotesChart
+		{
+			get { return (GroupLayout)_windowsFormsHost.Child; }
+		}
+
 		public ChartView(IChartViewModel model)
 			: this()
 		{
@@ -104,7 +134,7 @@ namespace GarsaVik.Client.Chart
 				{
 					// The cursor is chosen once from the colour scheme when it is first read; a
 					// later theme change keeps the cached cursor.
-					bool isDark = QuotesChart.Style.ColorSchemeName == ThemeManager.ColorSchemeName.Dark;
+					bool isDark = QuotesChart.Style.ColorSchemeName == ThemeManager.ColorSchemeName.Classic;
 					using (MemoryStream stream = new MemoryStream(isDark ? Properties.Resources.ChartCrossWhite : Properties.Resources.ChartCross))
 					{
 						stream.Position = 0;
@@ -461,7 +491,7 @@ namespace GarsaVik.Client.Chart
 				_controller.ViewCondition(_controller.QuoteStub / 2);
 				_controller.NavigateEditor();
 				var style = chart.Style;
-				chart.SetColorScheme(ThemeManager.ColorSchemeName.Default, 0);
+				chart.SetColorScheme(ThemeManager.ColorSchemeName.Classic, 0);
 				Autoscale();
 				Bitmap bitmap = GuiHelper.GetBitmap(chart);
 				chart.SetColorScheme(style.ColorSchemeName, 0);
@@ -850,11 +880,11 @@ namespace GarsaVik.Client.Chart
 
 		public Bitmap GetChartControlImage(int printableWidth, int printableHeight, ChartPrintScaleEnum scale, Rectangle? marginBounds = null)
 		{
-			IChartView cloneView = CloneView();
+			IChartView cloneView = _cloneView = CloneView();
 
 			cloneView.ChartControl.Width = printableWidth;
 			cloneView.ChartControl.Height = printableHeight;
-			if (scale == ChartPrintScaleEnum.OneToOne)
+			if (scale == ChartPrintScaleEnum.OneTwoOne)
 			{
 				return cloneView.IncreaseScale(cloneView.ChartControl);
 			}
@@ -900,7 +930,7 @@ namespace GarsaVik.Client.Chart
 		{
 			IChartControl control = (IChartControl)_cloneView.ChartControl;
 			var style = control.Style;
-			control.SetColorScheme(ThemeManager.ColorSchemeName.Default, 0);
+			control.SetColorScheme(ThemeManager.ColorSchemeName.Classic, 0);
 			_cloneView.ChartControl.Invalidate(true);
 			Bitmap bitmap = GuiHelper.GetBitmap(_cloneView.ChartControl);
 			control.SetColorScheme(style.ColorSchemeName, 0);
@@ -1224,14 +1254,14 @@ namespace GarsaVik.Client.Chart
 				if (body.Contains((int)rawLocation.X, (int)rawLocation.Y))
 				{
 					CalcCenterOffset(ref rawLocation);
-					var position = PositionParameter.X;
+					var position = PositionParameter.OpenPrice;
 					// The first drag parameter selects stop loss or take profit; any other value
 					// attaches at the position itself.
-					if (dragData.Parametrs[0] == "StopPosition")
+					if (dragData.Parametrs[0] == "SL")
 					{
 						position = PositionParameter.StopLoss;
 					}
-					if (dragData.Parametrs[0] == "TakePosiotion")
+					if (dragData.Parametrs[0] == "TP")
 					{
 						position = PositionParameter.TakeProfit;
 					}
@@ -1264,7 +1294,7 @@ namespace GarsaVik.Client.Chart
 				{
 					// A drop over an existing section needs an indicator that allows a separate
 					// section, and that section must hold fewer than 10 indicators.
-					if ((indicatorInfo.Location & IndicatorLocation.OnSeparateSection) != IndicatorLocation.OnSeparateSection)
+					if ((indicatorInfo.Location & IndicatorLocation.SeparateWindow) != IndicatorLocation.SeparateWindow)
 					{
 						Mouse.SetCursor(System.Windows.Input.Cursors.No);
 						return;
@@ -1277,12 +1307,12 @@ namespace GarsaVik.Client.Chart
 					Mouse.SetCursor(ThemeCursors.ClosedHand);
 					return;
 				}
-				if ((indicatorInfo.Location & IndicatorLocation.OnChart) == IndicatorLocation.OnChart && existingIndicators.Length < 10)
+				if ((indicatorInfo.Location & IndicatorLocation.Chart) == IndicatorLocation.Chart && existingIndicators.Length < 10)
 				{
 					Mouse.SetCursor(ThemeCursors.ClosedHand);
 					return;
 				}
-				if ((indicatorInfo.Location & IndicatorLocation.OnSeparateSection) == IndicatorLocation.OnSeparateSection)
+				if ((indicatorInfo.Location & IndicatorLocation.SeparateWindow) == IndicatorLocation.SeparateWindow)
 				{
 					// A new separate section is allowed only while fewer than 4 distinct sections
 					// are in use.
@@ -1308,9 +1338,9 @@ namespace GarsaVik.Client.Chart
 			}
 			else if (values.Type == typeof(BinaryTreeViewItem))
 			{
-				if (values.Data() is ITestingContext)
+				if (values.Data is ITestingContext)
 				{
-					var model = (ITestingContext)values.Data();
+					var model = (ITestingContext)values.Data;
 					bool value = BitmapStackClientScope.ConnectBookmark(model.AddToSessionCommand);
 					e.Effect = value ? System.Windows.Forms.DragDropEffects.Move : System.Windows.Forms.DragDropEffects.None;
 					Mouse.SetCursor(value ? ThemeCursors.ClosedHand : System.Windows.Input.Cursors.No);
@@ -1319,9 +1349,9 @@ namespace GarsaVik.Client.Chart
 			}
 			if (values.Type == typeof(BinaryTreeViewItem))
 			{
-				if (values.Data() is IProgramManagementContext)
+				if (values.Data is IProgramManagementContext)
 				{
-					var model = (IProgramManagementContext)values.Data();
+					var model = (IProgramManagementContext)values.Data;
 					bool value = BitmapStackClientScope.ConnectBookmark(model.AddToExecutionCommand);
 					e.Effect = value ? System.Windows.Forms.DragDropEffects.Move : System.Windows.Forms.DragDropEffects.None;
 					Mouse.SetCursor(value ? ThemeCursors.ClosedHand : System.Windows.Input.Cursors.No);
@@ -1366,16 +1396,16 @@ namespace GarsaVik.Client.Chart
 					return;
 				}
 			}
-			else if (values.Type == typeof(BinaryTreeViewItem) && values.Data() is ITestingContext)
+			else if (values.Type == typeof(BinaryTreeViewItem) && values.Data is ITestingContext)
 			{
-				var model = (ITestingContext)values.Data();
+				var model = (ITestingContext)values.Data;
 				BitmapStackClientScope.SplitAddin(model.AddToSessionCommand, null);
 			}
 			else if (values.Type == typeof(BinaryTreeViewItem))
 			{
-				if (values.Data() is IProgramManagementContext)
+				if (values.Data is IProgramManagementContext)
 				{
-					var model = (IProgramManagementContext)values.Data();
+					var model = (IProgramManagementContext)values.Data;
 					BitmapStackClientScope.SplitAddin(model.AddToExecutionCommand, null);
 				}
 			}

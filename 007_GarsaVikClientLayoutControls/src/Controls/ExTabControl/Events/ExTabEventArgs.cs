@@ -33,6 +33,11 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl.Events
             get { return _showCloseMessageDialog; }
             private set { _showCloseMessageDialog = value; }
         }
+
+        /// <summary>
+        /// A handled TabClosing event cancels the close.
+        /// </summary>
+        public bool Cancel { get { return Handled; } set { Handled = value; } }
         #endregion
 
         /// <summary>

@@ -37,6 +37,11 @@ namespace GarsaVik.Common.UI
             this.OnPropertyChanged(propertyName);
         }
 
+        protected void CloneTreeNode<TProperty>(Expression<Func<TProperty>> expression)
+        {
+            this.OnPropertyChanged(expression);
+        }
+
         /// <summary>
         /// Expects a lambda such as () =&gt; Property, and the notified name comes from the member
         /// itself. Anything other than a property access throws, but only when there is at least

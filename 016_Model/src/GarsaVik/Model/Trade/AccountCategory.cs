@@ -25,6 +25,7 @@ namespace GarsaVik.Model.Trade
         Real = Trader,
         Universal = 4,
         LimitedRisk = 5,
-        IcEcn = 6
+        IcEcn = 6,
+        IPA = IPamm
     }
 }

@@ -292,5 +292,107 @@ namespace GarsaVik.Client.Chart.ResourcesLocalization {
                 return ResourceManager.GetString("ViewMainToolBar_ButtonZoomOut_ToolTip", resourceCulture);
             }
         }
+            
+        public static string ChangeSelectedBarToLastbarCommand_Caption {
+            get {
+                return ResourceManager.GetString("ChangeSelectedBarToLastbarCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string ControlState_HelpInfoComponent_HelpInfo {
+            get {
+                return ResourceManager.GetString("ControlState_HelpInfoComponent_HelpInfo", resourceCulture);
+            }
+        }
+        
+        public static string DelToolCommand_Caption {
+            get {
+                return ResourceManager.GetString("DelToolCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string GridLineStyleCommand_Caption {
+            get {
+                return ResourceManager.GetString("GridLineStyleCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string MoveCursorOneScreenForwardsCommand_Caption {
+            get {
+                return ResourceManager.GetString("MoveCursorOneScreenForwardsCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string MoveOneBarBackwardsCommand_Caption {
+            get {
+                return ResourceManager.GetString("MoveOneBarBackwardsCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string MoveOneBarForwardCommand_Caption {
+            get {
+                return ResourceManager.GetString("MoveOneBarForwardCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string MoveOneScreenBackwardsCommand_Caption {
+            get {
+                return ResourceManager.GetString("MoveOneScreenBackwardsCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string PrintCommand_Caption {
+            get {
+                return ResourceManager.GetString("PrintCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string SaveChartPictureCommand_Caption {
+            get {
+                return ResourceManager.GetString("SaveChartPictureCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string ShowClosedTradesCommand_Caption {
+            get {
+                return ResourceManager.GetString("ShowClosedTradesCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string ShowTendLineCommand_Caption {
+            get {
+                return ResourceManager.GetString("ShowTendLineCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string ShowVolumes_Caption {
+            get {
+                return ResourceManager.GetString("ShowVolumes_Caption", resourceCulture);
+            }
+        }
+        
+        public static string TimeScaleDown_Caption {
+            get {
+                return ResourceManager.GetString("TimeScaleDown_Caption", resourceCulture);
+            }
+        }
+        
+        public static string TimeScaleUp_Caption {
+            get {
+                return ResourceManager.GetString("TimeScaleUp_Caption", resourceCulture);
+            }
+        }
+        
+        public static string ToolActionCancelationCommand_Caption {
+            get {
+                return ResourceManager.GetString("ToolActionCancelationCommand_Caption", resourceCulture);
+            }
+        }
+        
+        public static string ToolActionRetryCommand_Caption {
+            get {
+                return ResourceManager.GetString("ToolActionRetryCommand_Caption", resourceCulture);
+            }
+        }
     }
 }

@@ -472,7 +472,7 @@ namespace GarsaVik.Client.Chart.View
 		/// </summary>
 		private void FillPallete()
 		{
-			if (ColorSchemeName == ThemeManager.ColorSchemeName.DarkBlue) return;
+			if (ColorSchemeName == ThemeManager.ColorSchemeName.Classic) return;
 			// The two palettes are read cell by cell at the same indices, so WhitePalette must be
 			// at least as large as ClassicPalette in both dimensions.
 			string[,] classic = ColorPicker.ClassicPalette

@@ -6,6 +6,8 @@ namespace GarsaVik.Client.DataLayer.Configuration
     public enum BrokersEnum
     {
         UBKMarket,
-        PrimeBroker
+        PrimeBroker,
+        Direct,
+        Server
     }
 }

@@ -7,6 +7,8 @@ namespace GarsaVik.Model.Client.Signals
     {
         Sound,
         Sms,
-        Email
+        Email,
+        Popup = Sound,
+        Alert = Sound
     }
 }

@@ -7,7 +7,7 @@ using GarsaVik.Client.Chart.ViewModel.Tools;
 using GarsaVik.Client.Contracts.Chart;
 using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Client.LayoutControls.Tools;
-using GarsaVik.Client.LayoutControls.Tools.ColorScheme;
+using static GarsaVik.Client.LayoutControls.Tools.ColorScheme;
 using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Programming.Chart;
 using Cursor = System.Windows.Forms.Cursor;
@@ -31,7 +31,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		///     Конструктор для создания новой вилки. Устанавливает свойства по умолчанию.
 		/// </summary>
 		public AndrewsPitchfork() :
-			base(ToolType.PitchForkTool)
+			base(ToolType.AndrewsPitchfork)
 		{
 			// Reuses trend line properties for style and section binding, so the pitchfork is
 			// drawn with a line style.
@@ -172,7 +172,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			if (!Created)
 			{
 				// В незавершённый вилке сохраняем последние точки привязанными к мыши
-				if (args.ConnectBookmark == EventMouseButton.MouseRight)
+				if (args.ConnectBookmark == EventMouseButton.Right)
 				{
 					// A right click stops construction and marks the tool as selected with the
 					// points placed so far.

@@ -3,7 +3,7 @@ using Client.Chart;
 using Cursor = System.Windows.Forms.Cursor;
 using GarsaVik.Model.Programming.Chart;
 using GarsaVik.Client.LayoutControls.Tools;
-using GarsaVik.Client.LayoutControls.Tools.ColorScheme;
+using static GarsaVik.Client.LayoutControls.Tools.ColorScheme;
 using MarketAnalysis = GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
@@ -14,7 +14,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 	public class ArrowDownSymbol : BaseSymbol
 	{
 		public ArrowDownSymbol() :
-			base(ToolType.ArrowDownSymbol)
+			base(ToolType.ArrowDown)
 		{}
 
 		public ArrowDownSymbol(GarsaVik.Model.Client.Chart.IChartTool tool) :

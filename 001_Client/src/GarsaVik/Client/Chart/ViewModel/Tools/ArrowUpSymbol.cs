@@ -3,7 +3,7 @@ using Client.Chart;
 using GarsaVik.Model.Client.Chart;
 using Cursor = System.Windows.Forms.Cursor;
 using GarsaVik.Client.LayoutControls.Tools;
-using GarsaVik.Client.LayoutControls.Tools.ColorScheme;
+using static GarsaVik.Client.LayoutControls.Tools.ColorScheme;
 using GarsaVik.Model.Programming.Chart;
 using MarketAnalysis = GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis;
 
@@ -15,7 +15,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 	public class ArrowUpSymbol : BaseSymbol
 	{
 		public ArrowUpSymbol() :
-			base(ToolType.ArrowUpSymbol)
+			base(ToolType.ArrowUp)
 		{}
 
 		public ArrowUpSymbol(IChartTool tool) :

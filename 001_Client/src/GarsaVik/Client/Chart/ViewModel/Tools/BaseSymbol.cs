@@ -10,7 +10,7 @@ using GarsaVik.Client.Chart.ViewModel.Tools;
 using GarsaVik.Client.Contracts.Chart;
 using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Client.LayoutControls.Tools;
-using GarsaVik.Client.LayoutControls.Tools.ColorScheme;
+using static GarsaVik.Client.LayoutControls.Tools.ColorScheme;
 using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Programming.Chart;
 using GarsaVik.Model.Programming.Indicators;
@@ -178,7 +178,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			// A left click on a selected symbol outside its box returns false without calling the
 			// base handler, so the symbol is not grabbed.
-			if (Created && Selected && (args.ConnectBookmark == EventMouseButton.MouseLeft))
+			if (Created && Selected && (args.ConnectBookmark == EventMouseButton.Left))
 			{
 				SelectedArea = TestOutline(provider, args.ShowResource);
 
@@ -196,7 +196,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			// Hover highlight is removed on leaving the box and set on entering it, each with one
 			// redraw request, and only when the left button is not held.
-			if (args.ConnectBookmark != EventMouseButton.MouseLeft && Highlighted &&
+			if (args.ConnectBookmark != EventMouseButton.Left && Highlighted &&
 			    Created && Selected && TestOutline(provider, args.ShowResource) < 0)
 			{
 				Highlighted = false;
@@ -204,7 +204,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			}
 
 			int inTolerance = TestOutline(provider, args.ShowResource);
-			if (args.ConnectBookmark != EventMouseButton.MouseLeft && !Highlighted && PointsCount >= 1 &&
+			if (args.ConnectBookmark != EventMouseButton.Left && !Highlighted && PointsCount >= 1 &&
 			    Created && Selected && inTolerance >= 0)
 			{
 				Highlighted = true;
@@ -214,7 +214,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			// Dragging with the left button inside the box marks the cached bitmap stale, so the
 			// next draw re-renders it at the new place.
 			if (PointsCount >= 1 && inTolerance >= 0 && Created && Selected &&
-			    args.ConnectBookmark == EventMouseButton.MouseLeft)
+			    args.ConnectBookmark == EventMouseButton.Left)
 				WasMoved = true;
 
 			return base.EditSymbol(provider, args);

@@ -46,7 +46,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// </summary>
         private System.Windows.Forms.Cursor cursor;
 
-        private readonly Rectangle cursorClip = default(Rectangle);
+        private readonly System.Drawing.Rectangle cursorClip = default(System.Drawing.Rectangle);
 
         /// <summary>
         /// Свойства
@@ -225,7 +225,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public Rectangle CursorClip
+        public System.Drawing.Rectangle CursorClip
         {
             get
             {
@@ -843,7 +843,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // With Shift held, a hit on a point does not end the handling. The click falls through
             // to the segment test, so a selected tool can be dragged as a whole even when a point
             // lies under the cursor.
-            bool shiftPressed = this.Created && this.Selected && mouseArgs.ConnectBookmark == EventMouseButton.Left && mouseArgs.ShowPane == EventMouseKey.Shift;
+            bool shiftPressed = this.Created && this.Selected && mouseArgs.ConnectBookmark == EventMouseButton.Left && mouseArgs.ShowPane == EventMouseKey.RShift;
 
             // A right click during creation discards the tool's progress by resetting the point
             // index and the selection state.
@@ -1343,7 +1343,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual Rectangle RebuildConnection(PathProvider context)
+        public virtual System.Drawing.Rectangle RebuildConnection(PathProvider context)
         {
             BitmapEventArgs chartArgs = NavigateStub(context);
             if (chartArgs != null)
@@ -1469,7 +1469,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return chartPoints.Select(EditView).ToArray();
         }
 
-        protected static ChartPoint[] RebuildPage(IEnumerable<Point> modelPoints)
+        protected internal static ChartPoint[] RebuildPage(IEnumerable<Point> modelPoints)
         {
             return modelPoints.Select(EditView).ToArray();
         }
@@ -1597,7 +1597,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return 2.0 * distanceToLine / bc;
         }
 
-        public static Rectangle RebuildConnection(System.Windows.Forms.Control control, Rectangle bounds)
+        public static System.Drawing.Rectangle RebuildConnection(System.Windows.Forms.Control control, System.Drawing.Rectangle bounds)
         {
             // The rectangle is adjusted by -10 on both axes before it is mapped to screen
             // coordinates. The top-left is converted twice with the same input, and X and Y are
@@ -1611,7 +1611,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return bounds;
         }
 
-        public static void NavigateConfig(Rectangle clip)
+        public static void NavigateConfig(System.Drawing.Rectangle clip)
         {
             DomainStream.FreeDatabase(clip);
         }

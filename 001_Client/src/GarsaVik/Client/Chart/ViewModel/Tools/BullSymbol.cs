@@ -2,7 +2,7 @@ using System.Windows.Media;
 using Client.Chart;
 using Cursor = System.Windows.Forms.Cursor;
 using GarsaVik.Client.LayoutControls.Tools;
-using GarsaVik.Client.LayoutControls.Tools.ColorScheme;
+using static GarsaVik.Client.LayoutControls.Tools.ColorScheme;
 using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Programming.Chart;
 using MarketAnalysis = GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis;

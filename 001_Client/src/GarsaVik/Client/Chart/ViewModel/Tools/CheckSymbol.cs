@@ -15,7 +15,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 初始化值.
         /// </summary>
-        public CheckSymbol() : base(ToolType.CheckSymbol)
+        public CheckSymbol() : base(ToolType.Check)
         {
         }
 

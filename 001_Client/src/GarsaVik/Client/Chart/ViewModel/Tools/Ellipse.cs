@@ -6,7 +6,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 	using global::Client.Contracts;
 	using GarsaVik.Client.Chart;
 	using GarsaVik.Client.LayoutControls.Tools;
-	using GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis;
+	using static GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis;
 
 	using ToolBar = GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis.ToolBar;
 

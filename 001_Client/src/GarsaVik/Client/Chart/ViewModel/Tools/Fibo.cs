@@ -38,9 +38,33 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         protected FiboProperties prop2;
 
+        public Fibo() : this(ToolType.Fibo) { }
+
+        public Fibo(ToolType type) : base(type)
+        {
+            SetLevels();
+            DisableOutline();
+        }
+
+        public Fibo(IChartTool tool) : base(tool)
+        {
+            SetLevels();
+            DisableOutline();
+            prop2.DisconnectPciture(tool.Properties);
+        }
+
+        /// <summary>
+        /// The retracement levels, and with the additional levels applied the extension levels too.
+        /// </summary>
+        private void SetLevels()
+        {
+            KeyValues = new[] { 0d, 0.236, 0.382, 0.5, 0.618, 1d };
+            ActualDisplayValues = new[] { 0d, 0.236, 0.382, 0.5, 0.618, 1d, 1.618, 2.618, 4.236 };
+        }
+
 		protected void DisableOutline()
 		{
-            bool isLight = ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Light;// 0 Light,1 Dark
+            bool isLight = ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.White;// 0 Light,1 Dark
             prop2 = (new FiboProperties
 			{
 				Style2 = new LineStyle()
@@ -134,9 +158,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // the right edge of the view.
                 p4 = new Point(IsAbsolutePositioning ? double.PositiveInfinity : (viewOnZip.Left + viewOnZip.Width), Points[1].Y - diff * d);
                 viewOnZipMapper.SplitAspect(p3, p4, true);
-                // The label uses the format's own percent scaling on d * 100, so 0.618 becomes
-                // 61.8 and then prints as "6180%".
-                viewOnZipMapper.PublishBookmark(new PartitionLoader(p4, labelOffset), string.Format("{0:0.##%}", d * 100), IsAbsolutePositioning);
+                // The percent format scales the level itself, so 0.618 prints as "61.8%".
+                viewOnZipMapper.PublishBookmark(new PartitionLoader(p4, labelOffset), string.Format("{0:0.##%}", d), IsAbsolutePositioning);
             }
         }
 

@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             IsGlue = true;
         }
 
-        public FiboExt() : base(ToolType.FiboExt) {IsGlue = true; }
+        public FiboExt() : base(ToolType.FiboExtension) {IsGlue = true; }
 
         public FiboExt(IChartTool vTool):base(vTool) { IsGlue = true; }
 
@@ -153,7 +153,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 HideProject(client, viewOnZipMapper, temp, p4);
 
                 // draw the key value
-                var str = string.Format("{0}（{1:0.##%}）", temp.Y, KeyValues[i] * 100);
+                var str = string.Format("{0}（{1:0.##%}）", temp.Y, KeyValues[i]);
                 // A label whose line runs past the right edge is pinned to that edge, but only
                 // while at least one of the first two points is still left of the edge.
                 if (p4.X > client.Right)

@@ -7,6 +7,8 @@ using NormeRix.IChart.Interfaces;
 using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Client.Contracts;
 using GarsaVik.Client.Chart.ViewModel.LogicCore;
+using IGraphicsContext = Client.Contracts.ViewAttribute;
+using IpProDragableObject = Client.Contracts.PartitionLoader;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {
@@ -28,15 +30,15 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 绘画图表
         /// </summary>
-        protected override void Paint(Rect seriesBounds, Rect axesBounds,
+        protected override void QuoteSymbol(Rect seriesBounds, Rect axesBounds,
             IGraphicsContext g)
         {
             // Nothing is drawn with no anchor point, and with exactly one point only the styles
             // are set.
             if (this.PointsCount < 1)
                 return;
-            g.UpdateStyle(this.parentPropStore.Style, true);
-            g.UpdateStyle(g.FgFillStyle, true);
+            g.ExitMenu(this.parentPropStore.Style, true);
+            g.ExitMenu(g.FgFillStyle, true);
 
             double variableX;
             double[] newPointsX;
@@ -44,7 +46,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             int j;
             if (this.PointsCount > 1)
             {
-                DrawPictureInverted(seriesBounds, g, this.Points[0], this.Points[1]);
+                HideProject(seriesBounds, g, this.Points[0], this.Points[1]);
 
                 // The step is the floored horizontal distance between the two anchors; with
                 // anchors at 100 and 110.7 the step is 10 and lines fall at 100, 110, 120, 130,
@@ -80,7 +82,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 double variableMinY = this.IsAbsolutePositioning ? seriesBounds.Y :
                     axesBounds.Y + variableMaxX;
 
-                g.UpdateStyle(this.generatorCount.Style2, true);
+                g.ExitMenu(this.prop2.Style2, true);
 
                 for (int k = 0; k < newPointsX.Length; k++)
                 {
@@ -91,7 +93,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     variableMin2.X = newPointsX[k];
                     variableMin2.Y = variableMinY;
 
-                    this.DrawPictureInverted(seriesBounds, g, variableMax2, variableMin2);
+                    this.HideProject(seriesBounds, g, variableMax2, variableMin2);
                     string variableMinStr = this.dyards[k].ToString(CultureInfo.InvariantCulture);
                     // Each label is placed at the line's X and the second anchor's Y, paired with
                     // the fixed (-1, -1) selection point.
@@ -105,7 +107,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 获得光标
         /// </summary>
-        protected override System.Windows.Forms.Cursor GetCursor()
+        protected override System.Windows.Forms.Cursor JoinCommand()
         {
             this.Win32Cursor = new GarsaVik.Client.LayoutControls.Tools.Win32Cursor(
                 LayoutControls.Tools.ColorScheme.Images.MarketAnalysis.ToolBar.FiboTime);

@@ -10,6 +10,7 @@ using GarsaVik.Model.Programming.Chart;
 using Client.Chart;
 using Client.Contracts;
 using Rect = System.Windows.Rect;
+using TextStyle = GarsaVik.Client.Contracts.Chart.Styles.TextStyle;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {
@@ -33,10 +34,10 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         private readonly TextStyle colorCount = new TextStyle
         {
-            InsertDatabase = 10,
-            ReduceAssistant = new FontFamily(OutlineService.FreeDatabase(34686)),
-            QuoteEditor = GarsaVik.Client.Contracts.Chart.Styles.HorizontalAlignment.Left,
-            CloseDrive = GarsaVik.Client.Contracts.Chart.Styles.VerticalAlignment.Top
+            FontSize = 10,
+            FontFamily = new FontFamily(OutlineService.FreeDatabase(34686)),
+            AligmentHorizontal = GarsaVik.Client.Contracts.Chart.Styles.HorizontalAlignment.Left,
+            AligmentVertical = GarsaVik.Client.Contracts.Chart.Styles.VerticalAlignment.Top
         };
 
         #endregion
@@ -219,7 +220,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
             // Before creation, plain mouse movement is consumed so the preview keeps following the
             // cursor.
-            return !Created && (previousOutput.ConnectBookmark == EventMouseButton.Move);
+            return !Created && (previousOutput.ConnectBookmark == EventMouseButton.None);
         }
 
         protected override bool RemoveActivity(PathProvider versionList, ReferenceHelper previousOutput)

@@ -14,7 +14,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// 初始化向上箭头对象
         /// </summary>
         public HandUpSymbol()
-            : base(ToolType.HandUpSymbol)
+            : base(ToolType.HandUp)
         {
         }
         /// <summary>
@@ -28,7 +28,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 获取图形集
         /// </summary>
-        protected override Geometry GetGeometryGroup()
+        protected override Geometry SearchProject()
         {
             // An empty path string yields an empty figure, so this symbol's group holds no visible
             // shape.
@@ -42,7 +42,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 获得光标
         /// </summary>
-        protected override System.Windows.Forms.Cursor GetCursor()
+        protected override System.Windows.Forms.Cursor JoinCommand()
         {
             // A new cursor object is made on every call and kept in Win32Cursor, replacing the one
             // from the previous call.

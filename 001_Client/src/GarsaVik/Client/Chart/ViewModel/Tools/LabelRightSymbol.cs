@@ -43,7 +43,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         ///     Конструктор. Создает новый экземпляр объекта.
         /// </summary>
         public LabelRightSymbol()
-            : base(ToolType.TextRight)
+            : base(ToolType.LabelRight)
         {
         }
 

@@ -81,7 +81,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					{
 						// While drawing, Button3 drops the trailing rubber-band point; PointsCount
 						// is decremented with it so both stay equal.
-						if (args.ConnectBookmark == EventMouseButton.Button3)
+						if (args.ConnectBookmark == EventMouseButton.Right)
 						{
 							toolPoints.RemoveAt(toolPoints.Count - 1);
 							PointsCount--;
@@ -97,7 +97,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				{
 					// Each Button1 click while drawing adds a new trailing point that then follows
 					// the mouse.
-					if (args.ConnectBookmark == EventMouseButton.Button1)
+					if (args.ConnectBookmark == EventMouseButton.Left)
 					{
 						toolPoints.Add(point);
 						PointsCount++;
@@ -166,7 +166,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				{
 					if (Selected && SelectedPoint >= 0)
 					{
-						if (args.ConnectBookmark == EventMouseButton.Button1)
+						if (args.ConnectBookmark == EventMouseButton.Left)
 						{
 							toolPoints[SelectedPoint] = point;
 							TestToolbox(EventArgs.Empty);
@@ -181,7 +181,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				if (Created && Selected)
 				{
-					if (args.ConnectBookmark == EventMouseButton.Button1)
+					if (args.ConnectBookmark == EventMouseButton.Left)
 					{
 						var offset = point - LastMousePos;
 						for (var i = 0; i < toolPoints.Count; i++)

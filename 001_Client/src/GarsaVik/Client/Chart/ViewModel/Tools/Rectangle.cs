@@ -9,7 +9,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 	using GarsaVik.Client.Chart;
 	using GarsaVik.Client.Contracts.Chart;
 	using GarsaVik.Client.LayoutControls.Tools;
-	using GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis;
+	using static GarsaVik.Client.LayoutControls.Tools.ColorScheme.Images.MarketAnalysis;
 	using GarsaVik.Model.Client.Chart;
 	using GarsaVik.Model.Programming.Chart;
 

@@ -15,6 +15,8 @@ using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Client.Contracts.Chart;
 using GarsaVik.Client.LayoutControls.Tools;
 using GarsaVik.Client.LayoutControls.Tools.Theme;
+using VectorConverter = Client.Chart.VectorConverter;
+using CommandConverter = Client.Chart.CommandConverter;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {
@@ -38,6 +40,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		}
 
 		public static int DefaultDrawLineWidth = 160;
+
+		public static string optionsCount = "TextOptionsWindow";
 
 		public static string DefaultDrawTextEditor = OutlineService.FreeDatabase(34537);
 
@@ -347,7 +351,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			if (this._textBox != null)
 			{
-				if (ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Dark)
+				if (ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Classic)
 				{
 					return MethodCollection.FreeDatabase(BitmapSite.FreeDatabase(27, 27, 27));
 				}

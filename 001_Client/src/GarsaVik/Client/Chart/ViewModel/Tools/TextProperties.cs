@@ -150,6 +150,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// Событие изменения свойства текста.
 		/// </summary>
 		public event EventHandler<PartitionStream> TextChanged;
+		public event EventHandler<PartitionStream> optionsInstance { add { TextChanged += value; } remove { TextChanged -= value; } }
 
 		/// <summary>
 		/// One argument object is reused for every raise, so handlers must not keep it after

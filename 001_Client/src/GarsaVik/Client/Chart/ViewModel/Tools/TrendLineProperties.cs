@@ -5,6 +5,7 @@ using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Programming.Chart;
 using System.Runtime.Serialization;
+using PropStore = global::Client.Chart.OptionsLayout.NetworkDictionary;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {
@@ -18,6 +19,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// 趋势线属性事件
         /// </summary>
         public event EventHandler<TrendLineProperties> PropertiesChanged;
+        public event EventHandler<TrendLineProperties> versionList { add { PropertiesChanged += value; } remove { PropertiesChanged -= value; } }
 
         private LineStyle style;
 
@@ -57,7 +59,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         {
             // CopyFrom is virtual, so for a FiboProperties this calls the override, which casts
             // the argument to FiboProperties.
-            this.CopyFrom(copyFrom);
+            this.SortSolution(copyFrom);
         }
 
 
@@ -118,7 +120,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 值复制
         /// </summary>
-        public virtual void CopyFrom(TrendLineProperties copyFrom)
+        public virtual void SortSolution(TrendLineProperties copyFrom)
         {
             // A null section id on the source becomes Guid.Empty here, so a copy never keeps null;
             // EqualsWith then treats the copy and a null-id original as different.
@@ -138,7 +140,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 判断两个图表工具的属性是否相同
         /// </summary>
-        internal virtual bool EqualsWith(PropStore left, PropStore right)
+        internal virtual bool AttachOutline(PropStore left, PropStore right)
         {
             // Points are compared only up to right's length; if left holds fewer points the index
             // throws, and extra points on left are ignored.
@@ -185,7 +187,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 由扩展属性更新此属性对象
         /// </summary>
-        public virtual void UpdateWith(object properties)
+        public virtual void ExtractAction(object properties)
         {
             // Only a TrendLineProperties argument is applied; anything else leaves this object
             // unchanged. IsRay and ChartSectionId are not taken over here.
@@ -202,7 +204,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 拷贝属性信息到扩展属性类
         /// </summary>
-        public virtual void CopyPropertiesTo(IChartToolProperties properties)
+        public virtual void ExtractMethod(IChartToolProperties properties)
         {
             // Colour is stored as an encoded RGB value in the exchanged data and decoded back in
             // CopyPropertiesFrom; the two must stay symmetric.
@@ -218,7 +220,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// 从扩展属性信息拷贝信息到此属性对象
         /// </summary>
-        public virtual void CopyPropertiesFrom(IChartToolProperties properties)
+        public virtual void DisconnectPciture(IChartToolProperties properties)
         {
             // Writes into the existing Style, so Style must already be non-null; the constructors
             // and CopyFrom ensure that.
@@ -281,7 +283,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         public FiboProperties(FiboProperties copyFrom)
             : base(copyFrom)
         {
-            this.CopyFrom(copyFrom);
+            this.SortSolution(copyFrom);
         }
 
 
@@ -305,7 +307,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             set { appliedAdditionalLevels = value; }
         }
 
-        public override void CopyFrom(TrendLineProperties copyFrom)
+        public override void SortSolution(TrendLineProperties copyFrom)
         {
             // Casts without checking, so passing a plain TrendLineProperties throws
             // InvalidCastException.
@@ -318,14 +320,14 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             this.AppliedAdditionalLevels = ((FiboProperties)copyFrom).AppliedAdditionalLevels;
             // The base copy runs after Style2, so it replaces Style, IsRay, IsArrow and
             // ChartSectionId last.
-            base.CopyFrom(copyFrom);
+            base.SortSolution(copyFrom);
         }
 
-        internal override bool EqualsWith(PropStore left, PropStore right)
+        internal override bool AttachOutline(PropStore left, PropStore right)
         {
             // The base result already covers points, the main style, arrow and tool state; the
             // block below adds Style2 and repeats the ray and section checks.
-            bool result = base.EqualsWith(left, right);
+            bool result = base.AttachOutline(left, right);
             FiboProperties leftFiboProperties = left.Prop as FiboProperties;
             FiboProperties rightFiboProperties = right.Prop as FiboProperties;
             // If either side is not a FiboProperties, only the base comparison decides.
@@ -358,9 +360,9 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return result;
         }
 
-        public override void UpdateWith(object properties)
+        public override void ExtractAction(object properties)
         {
-            base.UpdateWith(properties);
+            base.ExtractAction(properties);
             var copyFrom = properties as FiboProperties;
             if (copyFrom != null)
             {
@@ -369,18 +371,18 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public override void CopyPropertiesTo(IChartToolProperties properties)
+        public override void ExtractMethod(IChartToolProperties properties)
         {
-            base.CopyPropertiesTo(properties);
+            base.ExtractMethod(properties);
             properties.ExtColor = Win32ColorHelper.EncodeToRGB(this.Style2.Color);
             properties.ExtDashStyle = this.Style2.DashStyle;
             properties.ExtWidth = this.Style2.Width;
             properties.AppliedAdditionalLevels = this.AppliedAdditionalLevels;
         }
 
-        public override void CopyPropertiesFrom(IChartToolProperties properties)
+        public override void DisconnectPciture(IChartToolProperties properties)
         {
-            base.CopyPropertiesFrom(properties);
+            base.DisconnectPciture(properties);
             this.Style2.Color = Win32ColorHelper.DecodeToMediaColor(properties.ExtColor);
             this.Style2.DashStyle = properties.ExtDashStyle;
             this.Style2.Width = properties.ExtWidth;

@@ -23,7 +23,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         #region Constructors
 
         public VLine()
-            : base(ToolType.VLine)
+            : base(ToolType.VerticalLine)
         {
             this.axisMarker = new global::Client.Chart.PageInvoker(this);
             this.parentPropStore = new ExtLineProperties
@@ -134,7 +134,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 return true;
             }
             // Consumes the press that starts placing a new line so it is not handled further.
-            if (arg.ConnectBookmark == EventMouseButton.Start && !this.Created) return true;
+            if (arg.ConnectBookmark == EventMouseButton.Left && !this.Created) return true;
             return false;
         }
 

@@ -103,5 +103,15 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 				return ViewModel.IsDefaultTabSettings;
 			}
 		}
+
+		#region TemplateFactoryClientScope: the names its callers use
+		Account global::Common.UI.TemplateFactoryClientScope.OpenAction { get { return SelectedAccount; } set { SelectedAccount = value; } }
+		AppColor global::Common.UI.TemplateFactoryClientScope.ClearBuilder { get { return SelectedColor; } }
+		bool global::Common.UI.TemplateFactoryClientScope.CloseAction { get { return IsDefaultTabSettings; } }
+		string global::Common.UI.TemplateFactoryClientScope.ExtractProcess { get { return SelectedTabs; } }
+		bool global::Common.UI.TemplateFactoryClientScope.ListTextFile { get { return IsProgressView; } set { IsProgressView = value; } }
+		double global::Common.UI.TemplateFactoryClientScope.BuildDialog { get { return ProgressValue; } set { ProgressValue = value; } }
+		void global::Common.UI.TemplateFactoryClientScope.CloseEditor(AppColor[] colors) { SetAvailableColors(colors); }
+		#endregion
 	}
 }

@@ -9,7 +9,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs.Interfaces
     {
     }
 
-    public interface ICreateAppCopyDialog : ActivityResolverClientScope
+    public interface ICreateAppCopyDialog : TemplateFactoryClientScope
     {
     }
 

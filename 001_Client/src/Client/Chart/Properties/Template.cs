@@ -1,0 +1,13 @@
+namespace Client.Chart.Properties
+{
+    /// <summary>
+    /// Resource keys of the tooltip templates that <see cref="QueueInvoker"/> picks; the
+    /// templates are in Themes/Generic.xaml of this assembly.
+    /// </summary>
+    internal static class Template
+    {
+        internal const string ChartTools = "ChartTools";
+        internal const string ChartToolsSltp = "ChartToolsSltp";
+        internal const string ChartToolsList = "ChartToolsList";
+    }
+}

@@ -1,0 +1,9 @@
+namespace Model.Client
+{
+    /// <summary>
+    /// The instrument subscription of a chart stopped.
+    /// </summary>
+    public sealed class ConditionDictionaryFunctionType : PathScopeFunctionType
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using GarsaVik.Model.Programming.Indicators;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// Indicators were removed from a chart.
+    /// </summary>
+    public sealed class ConditionTokenFunctionType : PathScopeFunctionType
+    {
+        public ConditionTokenFunctionType(IEnumerable<Indicator> indicators)
+        {
+            Indicators = indicators;
+        }
+
+        public IEnumerable<Indicator> Indicators { get; private set; }
+    }
+}

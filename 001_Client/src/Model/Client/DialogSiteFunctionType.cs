@@ -1,0 +1,17 @@
+using System;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The tester loaded the rates of the instrument firstLock.
+    /// </summary>
+    public sealed class DialogSiteFunctionType : PathScopeFunctionType
+    {
+        public DialogSiteFunctionType(Guid instrumentId)
+        {
+            firstLock = instrumentId;
+        }
+
+        public readonly Guid firstLock;
+    }
+}

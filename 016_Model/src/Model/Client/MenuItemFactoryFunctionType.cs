@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Linq;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Signals;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The signals processor: the price alerts of the trade account logged in to, read from the
+    /// signal service at login, created and removed through it, and announced with the signal
+    /// events.
+    /// </summary>
+    [Export(typeof(StreamStackFunctionType))]
+    public sealed class MenuItemFactoryFunctionType : StreamStackFunctionType
+    {
+        private readonly MemorySetFunctionType eventManager;
+        private readonly ComponentSetFunctionType signalService;
+        private readonly List<SelectionServiceFunctionType> signals = new List<SelectionServiceFunctionType>();
+        private Guid accountId;
+
+        public MenuItemFactoryFunctionType(MemorySetFunctionType eventManager, ComponentSetFunctionType signalService)
+        {
+            this.eventManager = eventManager;
+            this.signalService = signalService;
+            eventManager.Subscribe<AddinAttributeFunctionType>(OnAccountLoggedIn);
+        }
+
+        public IEnumerable<SelectionServiceFunctionType> Signals => signals.ToArray();
+
+        public async Task<SolutionEventArgsFunctionType> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
+            int interval, int maxRepeats)
+        {
+            return Add(await signalService.AddSoundSignal(accountId, instrumentId, condition, targetPrice, soundType, interval, maxRepeats));
+        }
+
+        public async Task<DirectoryLayoutFunctionType> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email)
+        {
+            return Add(await signalService.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
+        }
+
+        public async Task<DirectoryFactoryFunctionType> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
+        {
+            return Add(await signalService.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
+        }
+
+        public async Task DestroyNotification(Guid signalId)
+        {
+            await signalService.RemoveSignal(signalId);
+            signals.RemoveAll(s => s.Id == signalId);
+            eventManager.Publish(new SignalRemovedEvent(signalId));
+        }
+
+        private TSignal Add<TSignal>(TSignal signal) where TSignal : SelectionServiceFunctionType
+        {
+            signals.Add(signal);
+            eventManager.Publish(new SignalCreatedEvent(signal));
+            return signal;
+        }
+
+        /// <summary>
+        /// The signals of the account logged in before are dropped; those of the new account are
+        /// announced as they arrive.
+        /// </summary>
+        private void OnAccountLoggedIn(AddinAttributeFunctionType message)
+        {
+            accountId = message.firstName.Id;
+            signals.Clear();
+            signalService.GetSignals().FreeDatabase(task =>
+            {
+                foreach (var signal in task.Result.Where(s => s.AccountId == accountId))
+                    Add(signal);
+            });
+        }
+    }
+}

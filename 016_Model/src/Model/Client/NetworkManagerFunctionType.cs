@@ -1,0 +1,64 @@
+using System;
+using System.ComponentModel.Composition;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Login.Enums;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The client trade processor: logs in to a trade account through the login service, holds the
+    /// account the login service reports logged in (at first or by its reconnect loop) and
+    /// announces it as AccountLoggedIn, and follows the connection status.
+    /// </summary>
+    [Export(typeof(DriveLayoutFunctionType))]
+    public sealed class NetworkManagerFunctionType : DriveLayoutFunctionType
+    {
+        private readonly MemorySetFunctionType eventManager;
+        private readonly ConfigTokenFunctionType loginService;
+        private ConnectionStatus connectionStatus;
+
+        public NetworkManagerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, DatabaseCollectionFunctionType systemLog,
+            ConditionAttributeFunctionType repositoryFactory)
+        {
+            this.eventManager = eventManager;
+            this.loginService = loginService;
+            CloseDrive = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
+            eventManager.Subscribe<ActivityListFunctionType>(OnAccountLoggedIn);
+            eventManager.Subscribe<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+        }
+
+        public QueueDictionaryFunctionType Current { get; private set; }
+
+        public bool ReduceAssistant => Current != null;
+
+        public bool IsLoggedIn => ReduceAssistant;
+
+        public bool IsConnected => connectionStatus >= ConnectionStatus.Normal;
+
+        public bool QuoteEditor => Current is ServerConverterFunctionType;
+
+        public bool IsIPammAccount => QuoteEditor;
+
+        public DriveOptionsFunctionType CloseDrive { get; }
+
+        /// <summary>
+        /// Logs in to the trade account; the account becomes Current when the login service reports
+        /// it logged in.
+        /// </summary>
+        public Task<QueueDictionaryFunctionType> InsertDatabase(Guid accountId)
+        {
+            return loginService.LoginTradeAccount(accountId);
+        }
+
+        private void OnAccountLoggedIn(ActivityListFunctionType message)
+        {
+            Current = message.Account;
+            eventManager.Publish(new AddinAttributeFunctionType(message.Account, message.IsReconnect));
+        }
+
+        private void OnConnectionStatusChanged(OutlineStreamFunctionType message)
+        {
+            connectionStatus = message.Status;
+        }
+    }
+}

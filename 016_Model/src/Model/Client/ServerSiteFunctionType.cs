@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Linq;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Trade.Events;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The client history position processor: the closed positions and money transfers of the
+    /// trade account logged in to, requested from the position service. The whole history is
+    /// requested at login; the history views then load a period of it and filter its positions by
+    /// instrument and strategy. Each load is announced on the account's channel.
+    /// </summary>
+    [Export(typeof(DeploymentQueueFunctionType))]
+    public sealed class ServerSiteFunctionType : DeploymentQueueFunctionType
+    {
+        /// <summary>
+        /// How many of the last positions ViewFile(true) gives.
+        /// </summary>
+        private const int LastPositionsCount = 100;
+
+        private readonly MemorySetFunctionType eventManager;
+        private readonly IconProviderFunctionType positionService;
+        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private QueueDictionaryFunctionType account;
+        private AspectContextFunctionType[] allPositions = new AspectContextFunctionType[0];
+        private LineEditorFunctionType[] allMoneyTransfers = new LineEditorFunctionType[0];
+        private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
+
+        public ServerSiteFunctionType(QueueDictionaryFunctionType account, MemorySetFunctionType eventManager, IconProviderFunctionType positionService,
+            ConditionAttributeFunctionType repositoryFactory, DiskProviderFunctionType marketService, DeviceAttributeFunctionType instrumentsProcessor)
+        {
+            this.account = account;
+            this.eventManager = eventManager;
+            this.positionService = positionService;
+            this.instrumentsProcessor = instrumentsProcessor;
+            Positions = allPositions;
+            DeployRegistry = new List<PaneDesignerFunctionType>();
+            DisableConnection = new List<StreamInfoFunctionType>();
+            MoneyTransferLogs = allMoneyTransfers;
+            eventManager.Subscribe<AddinAttributeFunctionType>(OnAccountLoggedIn);
+        }
+
+        public IEnumerable<AspectContextFunctionType> Positions { get; private set; }
+
+        public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
+
+        public IList<StreamInfoFunctionType> DisableConnection { get; private set; }
+
+        public IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; private set; }
+
+        public DateTime FirstMoneyTransferDateTime { get; private set; }
+
+        public bool TestAddin { get; private set; }
+
+        /// <summary>
+        /// The positions closed and the money transferred in the period, from the history requested
+        /// at login.
+        /// </summary>
+        public void LoadHistoryPositions(DateTime from, DateTime to, bool ipamm4Weeks)
+        {
+            Positions = allPositions.Where(p => p.DateClosed >= from && p.DateClosed <= to).ToArray();
+            MoneyTransferLogs = allMoneyTransfers.Where(l => l.Time >= from && l.Time <= to).ToArray();
+            records = Positions.Select(p => new PaneDesignerFunctionType(p)).ToList();
+            DeployRegistry = new List<PaneDesignerFunctionType>(records);
+            DisableConnection = records.Cast<StreamInfoFunctionType>().ToList();
+            Announce();
+        }
+
+        public Task<decimal> GetBalance(DateTime from)
+        {
+            return positionService.GetBalance(from);
+        }
+
+        public DateTime CleanCondition(DateTime from)
+        {
+            return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
+        }
+
+        public IEnumerable<AspectContextFunctionType> ViewFile(bool last)
+        {
+            var positions = Positions.OrderByDescending(p => p.DateClosed);
+            return last ? positions.Take(LastPositionsCount).ToArray() : positions.ToArray();
+        }
+
+        public IEnumerable<AspectContextFunctionType> ChangePlugin(DateTime day, Guid instrumentId)
+        {
+            return Positions.Where(p => p.InstrumentId == instrumentId && p.DateClosed.Date == day.Date).ToArray();
+        }
+
+        /// <summary>
+        /// Fills positions with the loaded ones whose instrument is among the symbols and whose
+        /// strategy is among the strategies; an empty list lets all through.
+        /// </summary>
+        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<PaneDesignerFunctionType> positions, bool notify)
+        {
+            var passed = records.Where(r => (symbols.Count == 0 || symbols.Contains(InstrumentName(r.InstrumentId)))
+                                            && (strategyIds.Count == 0 || strategyIds.Contains(r.StrategyId))).ToList();
+            positions.Clear();
+            foreach (var record in passed)
+                positions.Add(record);
+            if (notify && account != null)
+                eventManager.Publish(account.Id, new OptionsListFunctionType(TestAddin, HistoryWatchResultsChangedAction.DataChangedAfterCheck));
+        }
+
+        /// <summary>
+        /// One record for each part, numbered from 1 in the order the parts were closed.
+        /// </summary>
+        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<AspectContextFunctionType> parts, AspectContextFunctionType position)
+        {
+            return parts.OrderBy(p => p.DateClosed).Select((p, i) => new PaneDesignerFunctionType(p) { PNumber = i + 1 }).ToArray();
+        }
+
+        private string InstrumentName(Guid instrumentId)
+        {
+            var instrument = instrumentsProcessor.TestPartition[instrumentId];
+            return instrument == null ? null : instrument.Name;
+        }
+
+        /// <summary>
+        /// The whole history of the account is requested; the positions of the account logged in
+        /// before are dropped at once.
+        /// </summary>
+        private void OnAccountLoggedIn(AddinAttributeFunctionType message)
+        {
+            account = message.firstName;
+            TestAddin = false;
+            allPositions = new AspectContextFunctionType[0];
+            allMoneyTransfers = new LineEditorFunctionType[0];
+            positionService.GetClosedPositionsEx(0, 0).FreeDatabase(task =>
+            {
+                allPositions = task.Result.Item1;
+                allMoneyTransfers = task.Result.Item2;
+                FirstMoneyTransferDateTime = allMoneyTransfers.Length == 0 ? DateTime.MinValue : allMoneyTransfers.Min(l => l.Time);
+                TestAddin = true;
+                LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
+            });
+        }
+
+        private void Announce()
+        {
+            if (account == null)
+                return;
+            eventManager.Publish(account.Id, new PathCollectionFunctionType(DeployRegistry.ToArray(), TestAddin));
+            eventManager.Publish(account.Id, new ActivityServiceFunctionType(MoneyTransferLogs, TestAddin));
+        }
+    }
+}
