@@ -7,6 +7,7 @@ namespace Model
     /// The domain event manager: hands each published message to the handlers subscribed to its
     /// type, on all channels or on the message's channel, in the order they subscribed.
     /// </summary>
+    [System.ComponentModel.Composition.Export(typeof(MemorySetFunctionType))]
     public sealed class TreeNodeDictionaryFunctionType : MemorySetFunctionType
     {
         private readonly object syncRoot = new object();

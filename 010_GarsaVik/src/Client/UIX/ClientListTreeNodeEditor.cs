@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 using Client.Contracts;
+using Model;
 using GarsaVik.Client.Contracts.UserSetting.Model;
 using GarsaVik.Client.UIX.Properties;
 using GarsaVik.Model.Client.Login.Enums;

@@ -347,10 +347,10 @@ namespace Client.UIX
                 if (childView != null)
                 {
                     // The entries are updated before the view is moved, so the target side's entry
-                    // is already disabled when QuoteDeployment runs.
+                    // is already disabled when ExchangePartViewWithFileTab runs.
                     UnregisterActivator(position);
 
-                    ModelTab.QuoteDeployment(childView, position);
+                    ModelTab.ExchangePartViewWithFileTab(childView, position);
                 }
             }
         }

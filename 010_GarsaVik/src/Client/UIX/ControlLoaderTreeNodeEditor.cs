@@ -237,7 +237,7 @@ namespace Client.UIX
             InstrumentProcessorFactory,
             CultureManager,
             ReduceBuilder,
-            root.QuotePackage,
+            root.ShowPendingModalWindows,
             RepositoryFactory,
             this.ProgramSettings);
 
@@ -336,17 +336,17 @@ namespace Client.UIX
             MefHost.ShowResource(viewState);
          }
 
-         _mainWindow.PublishBookmark(collection, position);
+         _mainWindow.AddView(collection, position);
       }
 
       public void DeleteOptions(IViewState viewState)
       {
-         _mainWindow.ListToolbox(viewState);
+         _mainWindow.RemoveView(viewState);
       }
 
       public bool InsertEditor()
       {
-         return _mainWindow.PublishXmlFile();
+         return _mainWindow.CanOpenChartTab();
       }
 
       /// <summary>

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using Client.Contracts;
 using Common.UI;
 using GarsaVik.Client.Chart;
+using Model;
 using GarsaVik.Client.ViewModel;
 using GarsaVik.Client.ViewModel.Market;
 

@@ -4,8 +4,8 @@ using System.Net;
 using System.Threading;
 using NLog;
 using Client.UIX.Properties;
-using Client.Common;
 using GarsaVik.Model.Client.Login.Enums;
+using Model;
 using Model.Client;
 
 namespace Client.UIX
@@ -72,7 +72,7 @@ namespace Client.UIX
                             string localVersionPath = string.Format("{0}{1}", AlternativeUrl, MenuDictionaryTreeNodeEditor.versionList);
                             bool? newVersionDownloaded;
                             Version newVersion;
-                            newVersionDownloaded = PaneContextTreeNodeEditor.ShowResource(out newVersion, ref versionUrl, ref localVersionPath);
+                            newVersionDownloaded = VersionReader.IsUpdate(out newVersion, ref versionUrl, ref localVersionPath);
                             if (newVersionDownloaded == true && !this.notificationSent)
                             {
                                 eventAggregator.SearchStream<Model.Client.IconQueueFunctionType>(new IconQueueFunctionType(NotificationUpdate.None));
@@ -107,7 +107,7 @@ namespace Client.UIX
                     string localVersionPath = string.Format("{0}{1}", AlternativeUrl, versionList);
                     Version newVersion;
                     bool? newVersionDownloaded;
-                    newVersionDownloaded = PaneContextTreeNodeEditor.ShowResource(out newVersion, ref versionUrl, ref localVersionPath);
+                    newVersionDownloaded = VersionReader.IsUpdate(out newVersion, ref versionUrl, ref localVersionPath);
                     if (newVersionDownloaded == true)
                     {
                         ControlLoaderTreeNodeEditor.versionList = true;
@@ -161,7 +161,7 @@ namespace Client.UIX
 
             Version newVersion;
             bool? result;
-            result = PaneContextTreeNodeEditor.ShowResource(out newVersion, ref versionUrl, ref localVersionPath);
+            result = VersionReader.IsUpdate(out newVersion, ref versionUrl, ref localVersionPath);
 
             lastCheckTime = DateTime.Now;
             if (result == true)

@@ -194,7 +194,7 @@ namespace Client.UIX
             this.settingsManager = settingsManager;
 
             // 언어 콤보 박스 아이템소스 등록
-            this.selectedLanguage = FillLanguages(this.languages, SettingsLayout.Instance.ActivitySet.Workspaces.ActivityLaunch.Addin.Start.File.UICulture);
+            this.selectedLanguage = FillLanguages(this.languages, CultureInfo.CurrentUICulture);
             this.lastLanguage = this.selectedLanguage;
 
             // 리본 메뉴 탭, 워크 스페이스 탭 목록 초기화
@@ -619,7 +619,7 @@ namespace Client.UIX
                     byte[] agreement = GarsaVik.Client.UIX.ResourcesLocalization.Resources.LicenseAgreement;
 
                     // 영문
-                    if (SettingsLayout.Instance.ActivitySet.Workspaces.ActivityLaunch.Addin.Start.File.UICulture.ToString().Equals(Help.Settings_System_CultureName))
+                    if (CultureInfo.CurrentUICulture.ToString().Equals(Help.Settings_System_CultureName))
                     {
                         // GetObject의 string은 리소스 이름
                         agreement = (byte[])GarsaVik.Client.UIX.ResourcesLocalization.Resources.ResourceManager

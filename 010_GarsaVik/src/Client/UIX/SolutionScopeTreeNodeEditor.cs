@@ -128,7 +128,7 @@ namespace Client.UIX
 		public SolutionScopeTreeNodeEditor(LoginWindowControl view, ContextAttributeTreeNodeEditor updateService, FunctionFactoryFunctionType links, IProgramSettings programSettings, string version)
 		{
 			this.currentStatus = "";
-			this.synchronizationContext = new DispatcherSynchronizationContext(Application.Current.Dispatcher);
+			this.synchronizationContext = new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher);
 			certificateByWho = MemoryTreeTreeNodeEditor.FreeDatabase(2883);
 			certificateName = MemoryTreeTreeNodeEditor.FreeDatabase(2908);
 			retryTimer = new DispatcherTimer();

@@ -25,6 +25,31 @@ namespace Client.UIX
       }
       #endregion
 
+      /// <summary>
+      /// How this process was started: as the main terminal or as one of its copies.
+      /// </summary>
+      public static CopyInfo CopyInfo { get; } = new CopyInfo
+      {
+         IsCopy = Client.ProgramSettings.MultiWindowSettings.Current.IsCopy,
+         Color = Client.ProgramSettings.MultiWindowSettings.Current.WindowColor
+      };
+
+      /// <summary>
+      /// A copy keeps its layout beside the main one, numbered: Layout.xml gives Layout2.xml.
+      /// </summary>
+      public static String GetCopyLayoutFilePath(String layoutFilePath)
+      {
+         return String.Concat(layoutFilePath.Replace(".xml", ""), CopyInfo.Number, ".xml");
+      }
+
+      /// <summary>
+      /// The icon the taskbar shows over a copy's button.
+      /// </summary>
+      public static System.Windows.Media.Imaging.BitmapImage GetAppIcon()
+      {
+         return new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Client.LayoutControls;component/Themes/Images/Blank.png"));
+      }
+
       public TreeNodeTreeTreeNodeEditor(String skinThemeName)
       {
          var version = Environment.OSVersion.Version;
@@ -56,13 +81,13 @@ namespace Client.UIX
          // it.
          ThemeManager.SetApplicationTheme();
 
-         var colorSchemeName = ThemeManager.ColorSchemeName.Default;
-         // Only the command-line constant selects Office2013White. Any other name, including null,
+         var colorSchemeName = ThemeManager.ColorSchemeName.Classic;
+         // Only the command-line constant selects White. Any other name, including null,
          // keeps the default scheme.
          switch (skinThemeName)
          {
             case GarsaVikConstants.GarsaVikTradeStationCommandLine:
-               colorSchemeName = ThemeManager.ColorSchemeName.Office2013White;
+               colorSchemeName = ThemeManager.ColorSchemeName.White;
                   break;
          }
 

@@ -175,7 +175,7 @@ namespace Client.UIX
                     return false;
                 }
             }
-            ClientTopRatingInfoDTO content;
+            DateTime content;
             try
             {
                 using (var client = MenuTreeNodeEditor.FreeDatabase())

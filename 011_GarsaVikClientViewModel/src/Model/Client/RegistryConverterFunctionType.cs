@@ -9,6 +9,7 @@ namespace Model.Client
     /// A system log of its own: each event becomes an entry with the event and its values, and the
     /// entry is announced on the event manager on the synchronization context the log was made on.
     /// </summary>
+    [System.ComponentModel.Composition.Export(typeof(DatabaseCollectionFunctionType))]
     public sealed class RegistryConverterFunctionType : DatabaseCollectionFunctionType
     {
         private readonly MemorySetFunctionType _eventManager;

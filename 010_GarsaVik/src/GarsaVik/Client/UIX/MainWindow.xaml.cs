@@ -28,6 +28,7 @@ namespace GarsaVik.Client.UIX
     using global::Client.DataLayer;
     using global::Client.ProgramSettings;
     using global::Client.UIX;
+    using App = global::Client.UIX.TreeNodeTreeTreeNodeEditor;
     using global::Client.View;
     using global::Common.Tools;
     using global::Common.UI;
@@ -274,7 +275,7 @@ namespace GarsaVik.Client.UIX
             ThemeManager.SetThemeName(this, DialogList.DxTheme);
 
             _windowStates = new WindowStates(this);
-            _windowStates.nodeHeader += OnWindowStateChanged;
+            _windowStates.StateChanged += OnWindowStateChanged;
             SourceInitialized += OnSourceInitialized;
             // Flushes modal windows queued before the window was loaded; the null argument adds
             // nothing.
@@ -306,7 +307,7 @@ namespace GarsaVik.Client.UIX
             MergeViewResources(_appContext.ViewFactories, ref proApplicationResources);
             Logger.Trace("_mainWindowWrapper created");
 
-            _loginContext = new MenuDictionaryTreeNodeEditor(_eventAggregator, _programSettings);
+            _loginContext = new MenuDictionaryTreeNodeEditor(_eventAggregator, _programSettings.UpdateUrl);
             _loginWindowManager = new MemoryProviderTreeNodeEditor(appContext, session, programSettings, appSettings, loginServiceFactory, _loginContext);
             InitializeContextMenuCommands();
 
@@ -364,7 +365,7 @@ namespace GarsaVik.Client.UIX
                 mmi.ptMaxPosition.y = Math.Abs(rcWorkArea.top - rcMonitorArea.top);
                 mmi.ptMaxSize.x = Math.Abs(rcWorkArea.right - rcWorkArea.left);
                 mmi.ptMaxSize.y = Math.Abs(rcWorkArea.bottom - rcWorkArea.top);
-                _windowStates.InsertEditor(mmi);
+                _windowStates.ApplyMinMaxInfo(mmi);
             }
         }
 
@@ -411,7 +412,7 @@ namespace GarsaVik.Client.UIX
 
         private void UpdateFullScreenButtonStyle()
         {
-            if (_windowStates.SortSolution == WindowStates.States.FullScreen)
+            if (_windowStates.State == WindowStates.States.FullScreen)
             {
                 FullScreenButton.Style = (Style)Application.Current.Resources["FullScreenMnemonicSymbol"];
                 return;
@@ -422,7 +423,7 @@ namespace GarsaVik.Client.UIX
 
         private void UpdateMaximizeButtonStyle()
         {
-            if (_windowStates.SortSolution == WindowStates.States.Maximized)
+            if (_windowStates.State == WindowStates.States.Maximized)
             {
                 MaximizeButton.Style = (Style)Application.Current.Resources["RestoreDownMnemonic"];
                 return;
@@ -473,7 +474,7 @@ namespace GarsaVik.Client.UIX
             {
                 RegisterViews(_mainForm);
                 FillTabs(_mainForm);
-                _mainForm.WindowStates = _windowStates.CloneTreeNode(_mainForm.WindowStates);
+                _mainForm.WindowStates = _windowStates.Restore(_mainForm.WindowStates);
 
                 // Aligns the domain context's workspace with the tab that FillTabs selected.
                 OnWorkspaceChanged(PartMainTab.SelectedTabItem);
@@ -862,9 +863,9 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private void OnLoadingStarted(object sender)
         {
-            InitializeState();
+            UpdateViewModel();
             Task bg = _viewModel.PublishMemory();
-            _appContext.AppCreated.Set();
+            _appContext.AppCreated();
             DispatcherOperation dispatcherOperation = Dispatcher.BeginInvoke(new Action(ShowMainWindow), new object[0]);
         }
 
@@ -880,7 +881,7 @@ namespace GarsaVik.Client.UIX
 
             var mainWindow = (MainWindow)Application.Current.MainWindow;
 
-            mainWindow._windowStates.CheckStream(_layoutFilePath);
+            mainWindow._windowStates.ApplyStartupParameter(_layoutFilePath);
 
             mainWindow.Show();
         }
@@ -986,22 +987,22 @@ namespace GarsaVik.Client.UIX
 
         private void OnMainEmptyBorderMouseDown(object sender, MouseButtonEventArgs e)
         {
-            _windowStates.BatchBuildSelection(e);
+            _windowStates.HandleMouseDown(e);
         }
 
         private void OnMainEmptyBorderMouseUp(object sender, MouseButtonEventArgs e)
         {
-            _windowStates.DeleteOptions(e);
+            _windowStates.HandleMouseUp(e);
         }
 
         private void OnButtonMaximazeClick(object sender, RoutedEventArgs e)
         {
-            _windowStates.UncheckPage();
+            _windowStates.ToggleMaximize();
         }
 
         private void OnButtonMinimazeClick(object sender, RoutedEventArgs e)
         {
-            _windowStates.IncreaseXmlFile();
+            _windowStates.Minimize();
         }
 
         private void OnButtonTwoMonitorsClick(object sender, RoutedEventArgs e)
@@ -1016,27 +1017,27 @@ namespace GarsaVik.Client.UIX
 
         private void OnButtonFullScreenClick(object sender, RoutedEventArgs e)
         {
-            _windowStates.ReplaceView();
+            _windowStates.ToggleFullScreen();
         }
 
         private void OnMainEmptyBorderMouseMove(object sender, MouseEventArgs e)
         {
-            _windowStates.CopyControl(e);
+            _windowStates.HandleMouseMove(e);
         }
 
         private void TabsPanel_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _windowStates.BatchBuildSelection(e);
+            _windowStates.HandleMouseDown(e);
         }
 
         private void TabsPanel_OnMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            _windowStates.DeleteOptions(e);
+            _windowStates.HandleMouseUp(e);
         }
 
         private void TabsPanel_OnMouseMove(object sender, MouseEventArgs e)
         {
-            _windowStates.CopyControl(e);
+            _windowStates.HandleMouseMove(e);
         }
 
         /// <summary>
@@ -1076,7 +1077,7 @@ namespace GarsaVik.Client.UIX
         {
             Logger.Trace("=> WindowClosed");
 
-            _appSettings.DeviceName = _windowStates.EditActivity().ToString();
+            _appSettings.DeviceName = _windowStates.CheckCurrentScreen().DeviceName;
             EditClient();
 
             if (_autoSaveTimer != null)
@@ -1180,7 +1181,7 @@ namespace GarsaVik.Client.UIX
             // The process list includes this process, so more than one means another copy exists.
             // Example: main plus two copies gives 3, so the result is true.
             bool hasOtherCopies = processes.Count(IsSameApplication) > 1;
-            var closeApplicationVm = new TreeNodeTreeNodeEditor(hasOtherCopies);
+            var closeApplicationVm = new CloseApplicationViewModel(hasOtherCopies);
 
             var confirmViewWrapper = new BaseWindowWrapper();
             confirmViewWrapper.Content = new CloseApplicationView(closeApplicationVm);
@@ -1344,7 +1345,7 @@ namespace GarsaVik.Client.UIX
             {
                 if (trg.ViewDockPosition == ViewDockPosition.Document)
                 {
-                    return trg.ToggleAspect();
+                    return trg.CanToggle();
                 }
             }
 
@@ -2534,9 +2535,9 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private void OnAutoLogOnCompleted(Task logOnTask)
         {
-            InitializeState();
+            UpdateViewModel();
             Task bg = _viewModel.PublishMemory();
-            _appContext.AppCreated.Set();
+            _appContext.AppCreated();
             ShowMainWindow();
             ActivateMainWindow();
             IsNeedShutdown = false;

@@ -19,7 +19,6 @@ using Common.UI;
 using Common.Tools;
 using GarsaVik.Client.DataLayer.Configuration;
 using GarsaVik.Client.DataLayer.Interfaces;
-using GarsaVik.Client.Resources;
 using Client.Localization;
 using Client.Contracts;
 using Client.ProgramSettings;
@@ -116,8 +115,8 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
             // Closing or Cancel, which Escape also triggers through IsCancel, shuts down the whole
             // application rather than just this control.
-            CloseBtn.Click += (sender, args) => Application.Current.Shutdown();
-            buttonCancelLogin.Click += (sender, args) => Application.Current.Shutdown();
+            CloseBtn.Click += (sender, args) => Application.Current.Dispatcher.BeginInvoke(new Action(Application.Current.Shutdown));
+            buttonCancelLogin.Click += (sender, args) => Application.Current.Dispatcher.BeginInvoke(new Action(Application.Current.Shutdown));
 
             LoginBox.GotKeyboardFocus += LoginBoxOnGotKeyboardFocus;
             LoginBox.LostKeyboardFocus += LoginBoxOnLostKeyboardFocus;
@@ -253,7 +252,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             // are reused.
             if (LoginInfoClient == null)
             {
-                using (var s = new ImageContextClientScope(PasswordBox.Password))
+                using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                 {
                     LoginInfoClient = new ImageAttribute(
                         address,
@@ -264,7 +263,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             else if (LoginInfoClient.UserName != address || _passwordChanged)
             {
                 var password = "";
-                using (var s = new ImageContextClientScope(PasswordBox.Password))
+                using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                 {
                     password = StubHelperClientScope.FreeComponent(s.DecriptedString);
                 }
@@ -272,7 +271,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             }
             else if (string.IsNullOrEmpty(LoginInfoClient.UserPassword))
             {
-                using (var s = new ImageContextClientScope(PasswordBox.Password))
+                using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                 {
                     LoginInfoClient = new ImageAttribute(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                 }
@@ -294,7 +293,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                 case BrokersEnum.Direct:
                     if (LoginInfoClient == null)
                     {
-                        using (var s = new ImageContextClientScope(PasswordBox.Password))
+                        using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                         {
                             LoginInfoClient = new ImageAttribute(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                         }
@@ -302,7 +301,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                     else if (LoginInfoClient.UserName != address || _passwordChanged)
                     {
                         string stubPassword;
-                        using (var s = new ImageContextClientScope(PasswordBox.Password))
+                        using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                         {
                             stubPassword = StubHelperClientScope.FreeComponent(s.DecriptedString);
                         }
@@ -310,7 +309,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                     }
                     else if (string.IsNullOrEmpty(LoginInfoClient.UserPassword))
                     {
-                        using (var s = new ImageContextClientScope(PasswordBox.Password))
+                        using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                         {
                             LoginInfoClient = new ImageAttribute(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                         }
@@ -340,7 +339,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             // SHA-512 over UTF-8 of the trimmed login followed directly by the password text, with
             // no separator. The 64 hash bytes are written as lowercase hex, giving 128 characters,
             // so the same password yields a different hash under another login.
-            using (var s = new ImageContextClientScope(PasswordBox.Password))
+            using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
             {
                 var address = LoginBox.Text.Trim();
                 var password = "";
@@ -437,7 +436,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         {
             SetLoginFormVisible();
 
-            var window = Parent as SolutionScopeTreeNodeEditor;
+            var window = DataContext as SolutionScopeTreeNodeEditor;
             if (window != null)
             {
                 window.fontID += OnUpdateChecked;
@@ -446,7 +445,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         }
 
         /// <summary>
-        /// If an update is available, the host window takes over and the form waits for
+        /// If an update is available, the update model takes over and the form waits for
         /// OnUpdateFinished.
         /// </summary>
         private void OnUpdateChecked(bool updateAvailable, System.Version version)
@@ -454,7 +453,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             VisualLoader.FreeDatabase();
             if (updateAvailable)
             {
-                var window = (SolutionScopeTreeNodeEditor)Parent;
+                var window = (SolutionScopeTreeNodeEditor)DataContext;
                 window.outputSet += OnUpdateFinished;
                 window.OpenAction(version);
                 return;
@@ -483,14 +482,14 @@ namespace GarsaVik.Client.UIX.LoginWindow
         {
             Logger.Debug("");
 
-            // Once loading has started, only the host window's status and progress are reset.
+            // Once loading has started, only the update model's status and progress are reset.
             if (!_unauthorizedExit)
             {
                 SetLoginFormVisible(true);
                 VisualLoader.FreeDatabase();
             }
             
-            var window = Parent as SolutionScopeTreeNodeEditor;
+            var window = DataContext as SolutionScopeTreeNodeEditor;
             if (window == null)
             {
                 return;
@@ -513,13 +512,13 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         private void StartLoading()
         {
-            // LoadingStarted is raised even when the parent is not the host window and no timers
+            // LoadingStarted is raised even when the data context is not the update model and no timers
             // start.
             if (LoadingStarted != null)
             {
                 LoadingStarted(this);
             }
-            var window = Parent as SolutionScopeTreeNodeEditor;
+            var window = DataContext as SolutionScopeTreeNodeEditor;
             if (window == null)
             {
                 return;
@@ -660,7 +659,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         private void FinishLoading()
         {
-            // Both timers exist only after StartLoading has reached the host window, so each is
+            // Both timers exist only after StartLoading has reached the update model, so each is
             // checked for null before it is stopped.
             if (_actionLoader != null)
             {

@@ -1243,5 +1243,212 @@ namespace GarsaVik.Client.UIX.ResourcesLocalization {
                 return ResourceManager.GetString("WorkspaceManagement_ButtonWorkSpaceNews_Content", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Version {0} {1} {2}.
+        /// </summary>
+        public static string PluginMain_AboutProTradeStation {
+            get {
+                return ResourceManager.GetString("PluginMain_AboutProTradeStation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  is unknown.
+        /// </summary>
+        public static string RISArguments_Unknown {
+            get {
+                return ResourceManager.GetString("RISArguments_Unknown", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No accounts to select.
+        /// </summary>
+        public static string ViewModelMainWindow_MessageNoAccountsToSelect {
+            get {
+                return ResourceManager.GetString("ViewModelMainWindow_MessageNoAccountsToSelect", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to args.
+        /// </summary>
+        public static string Settings_UserControls_Setting {
+            get {
+                return ResourceManager.GetString("Settings_UserControls_Setting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to settingsManager.
+        /// </summary>
+        public static string Settings_SettingFile {
+            get {
+                return ResourceManager.GetString("Settings_SettingFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Classic.
+        /// </summary>
+        public static string Settings_DocumentStyle_Classic {
+            get {
+                return ResourceManager.GetString("Settings_DocumentStyle_Classic", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to White.
+        /// </summary>
+        public static string Settings_DocumentStyle_White {
+            get {
+                return ResourceManager.GetString("Settings_DocumentStyle_White", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Classic.
+        /// </summary>
+        public static string Settings_RibbonSchemes_Classic {
+            get {
+                return ResourceManager.GetString("Settings_RibbonSchemes_Classic", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to White.
+        /// </summary>
+        public static string Settings_RibbonSchemes_White {
+            get {
+                return ResourceManager.GetString("Settings_RibbonSchemes_White", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Setting.
+        /// </summary>
+        public static string Settings_DocumentStyle_Setting {
+            get {
+                return ResourceManager.GetString("Settings_DocumentStyle_Setting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Windows.
+        /// </summary>
+        public static string Settings_Windows_Setting {
+            get {
+                return ResourceManager.GetString("Settings_Windows_Setting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OptionMenu.
+        /// </summary>
+        public static string Settings_MdiArea_OptionMenu {
+            get {
+                return ResourceManager.GetString("Settings_MdiArea_OptionMenu", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to IsChecked.
+        /// </summary>
+        public static string Settings_Tools_Menu_Selected {
+            get {
+                return ResourceManager.GetString("Settings_Tools_Menu_Selected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Classic.
+        /// </summary>
+        public static string Settings_Tools_StyleNameClassic {
+            get {
+                return ResourceManager.GetString("Settings_Tools_StyleNameClassic", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to White.
+        /// </summary>
+        public static string Settings_Tools_StyleNameWhite {
+            get {
+                return ResourceManager.GetString("Settings_Tools_StyleNameWhite", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to LicenseAgreement.
+        /// </summary>
+        public static string Settings_UserControls_Split {
+            get {
+                return ResourceManager.GetString("Settings_UserControls_Split", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to zh-CN.
+        /// </summary>
+        public static string Settings_System_China {
+            get {
+                return ResourceManager.GetString("Settings_System_China", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to zh-TW.
+        /// </summary>
+        public static string Settings_System_Taiw {
+            get {
+                return ResourceManager.GetString("Settings_System_Taiw", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ko-KR.
+        /// </summary>
+        public static string Settings_System_Korea {
+            get {
+                return ResourceManager.GetString("Settings_System_Korea", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ja-JP.
+        /// </summary>
+        public static string Settings_System_Japan {
+            get {
+                return ResourceManager.GetString("Settings_System_Japan", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ru-RU.
+        /// </summary>
+        public static string Settings_System_Rusia {
+            get {
+                return ResourceManager.GetString("Settings_System_Rusia", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to es-ES.
+        /// </summary>
+        public static string Settings_System_Espna {
+            get {
+                return ResourceManager.GetString("Settings_System_Espna", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to en-US.
+        /// </summary>
+        public static string Settings_System_CultureName {
+            get {
+                return ResourceManager.GetString("Settings_System_CultureName", resourceCulture);
+            }
+        }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using Microsoft.Windows.Shell;
+using System.Windows.Shell;
 using System.Windows.Interop;
 using System.Windows.Input;
 using System.Windows.Media;

@@ -931,7 +931,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				var tab = topMenu.Tag as ModelTab;
 				if (tab != null)
 				{
-					tab.RebuildConfig(true);
+					tab.SetIsCollapsed(true);
 				}
 			}
 		}

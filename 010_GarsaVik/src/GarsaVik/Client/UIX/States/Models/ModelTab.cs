@@ -37,6 +37,7 @@ namespace GarsaVik.Client.UIX.States.Models
     public class ModelTab : ViewStateBase<ViewModelTab>, ICollapsibleViewState
     {
         public event EventHandler<EventArgs<bool>> IsCollapsedChanged;
+        public event EventHandler<global::Client.UIX.PackageDictionaryTreeNodeEditor> firstTimer;
 
         [DataMember]
         protected int _selectedIndexViewState;
@@ -355,7 +356,7 @@ namespace GarsaVik.Client.UIX.States.Models
             ViewModel = new ViewModelTab(collapsed, DockTab, IsCollapsed, ViewDockPosition);
             ViewModel.PropertyChanged += HandleIsCollapsed;
 
-            _menuItemCommand = new DelegateCommand<MenuTree>(HandleMenuItemCommand);
+            _menuItemCommand = new global::Common.UI.PluginLoaderClientScope<MenuTree>(HandleMenuItemCommand);
             var menus = MenuHelpers.CreateViewListMenu();
 
             if (ChangeVector.Count > 0)
@@ -590,6 +591,7 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 IsCollapsedChanged(this, new EventArgs<bool>(IsCollapsed));
             }
+            firstTimer?.Invoke(this, new global::Client.UIX.PackageDictionaryTreeNodeEditor(IsCollapsed));
         }
 
         public override void Add(IViewState viewState)

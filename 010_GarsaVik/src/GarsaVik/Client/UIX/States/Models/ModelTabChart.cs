@@ -98,7 +98,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 // Created once and cached, so the popup's view model always gets the same
                 // instance.
                 return _addChartCommand ?? (_addChartCommand 
-                    = new RelayCommand<Guid>(OpenChart, null));
+                    = new PluginLoaderClientScope<Guid>(OpenChart, null));
             }
         }
 
@@ -108,7 +108,7 @@ namespace GarsaVik.Client.UIX.States.Models
             get 
             {
                 return _createProfileCommand ?? (_createProfileCommand
-                    = new RelayCommand<Profile>(CreateProfile, null));
+                    = new PluginLoaderClientScope<Profile>(CreateProfile, null));
             }
         }
 
@@ -328,7 +328,7 @@ namespace GarsaVik.Client.UIX.States.Models
         }
 
         /// <summary> Производится добавление новой вкладки. </summary>
-        internal override bool ToggleAspect()
+        internal override bool CanToggle()
         {
             // Allows another tab while Count is below the limit. With a limit of 10, a tab may be
             // added at 9 open tabs but not at 10.
@@ -337,9 +337,9 @@ namespace GarsaVik.Client.UIX.States.Models
 
         #endregion
 
-        protected override void UpdateStub()
+        protected override void UpdateContent()
         {
-            base.UpdateStub();
+            base.UpdateContent();
 
             _tabControl.RART_MainTab.Style
                 = (Style)Application.Current.Resources[StringTable.Get(8047)];
@@ -391,7 +391,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// Only a ModelProfile reopens its dialog, in edit mode with its current caption. Other
         /// states are ignored.
         /// </summary>
-        protected override void ConnectDockingPane(IViewState viewState)
+        protected override void HandleDoubleClickView(IViewState viewState)
         {
             if (viewState is ModelProfile)
             {
@@ -403,8 +403,8 @@ namespace GarsaVik.Client.UIX.States.Models
         #region Событие после добавления графика
 
         /// <summary>
-        /// The popup created in UpdateStub is closed even when ChartViewManager is null, so this
-        /// must not run before UpdateStub.
+        /// The popup created in UpdateContent is closed even when ChartViewManager is null, so this
+        /// must not run before UpdateContent.
         /// </summary>
         private void OpenChart(Guid instrumentId)
         {
@@ -442,7 +442,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 item.ProfileItemViewModel.IsEditMode = false;
                 // The handler is detached so that a finished layout no longer reports template
                 // changes here.
-                item.ProfileItemViewModel.TemplateChanged -= OnTemplateChanged;
+                item.ProfileItemViewModel.IsEditModeChanged -= OnTemplateChanged;
             }
         }
 
@@ -451,7 +451,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// Keeps the popup's edit mode in step with the selected tab. When no tab is selected, edit
         /// mode is cleared along with the active chart.
         /// </summary>
-        protected override void ViewXmlFile()
+        protected override void HandleActiveViewChanged()
         {
             if (Equals(_profilesViewModel, null)) { return; }
             if (OpenConnection < 0)

@@ -149,7 +149,7 @@ namespace GarsaVik.Client.UIX.States.Models
             DragCompletedEventHandler completedEventHandler = this.OnSplitterDragCompleted;
             // The tag links the splitter to the two views it separates and to its grid, so the
             // drag handler can find the grid definitions.
-            PartitionSiteTreeNodeEditor tag1 = new PartitionSiteTreeNodeEditor(changedChild, childViewState, grid1);
+            SplitViewStates tag1 = new SplitViewStates(changedChild, childViewState, grid1);
             gridSplitter.Tag = tag1;
             gridSplitter.DragCompleted += completedEventHandler;
             UIElement element = CreateHeader(childViewState.Caption, dockPanel);
@@ -231,7 +231,7 @@ namespace GarsaVik.Client.UIX.States.Models
         private void OnSplitterDragCompleted(object send, DragCompletedEventArgs e)
         {
             GridSplitter tag = (GridSplitter)e.Source;
-            PartitionSiteTreeNodeEditor splitterViewState = (PartitionSiteTreeNodeEditor)tag.Tag;
+            SplitViewStates splitterViewState = (SplitViewStates)tag.Tag;
             // Only the Top/Bottom layout adds column definitions, so having no columns means panes
             // are stacked in rows. The splitter's row or column index is also its slot in
             // _sizeChildren. The panes on either side of it sit at index - 1 and index + 1.

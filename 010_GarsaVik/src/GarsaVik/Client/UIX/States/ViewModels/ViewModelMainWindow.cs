@@ -494,7 +494,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 logger.Debug("pageUrlToOpenIfButtonClicked " + pageUrlToOpenIfButtonClicked);
                 // Both URLs are passed by ref, so the call may replace them. A null or false
                 // result adds nothing.
-                bool? haveNewVersion = PaneContextTreeNodeEditor.ShowResource(out notificationVersion, ref pageUrlToOpenIfButtonClicked, ref altpageUrlToOpenIfButtonClicked);
+                bool? haveNewVersion = VersionReader.IsUpdate(out notificationVersion, ref pageUrlToOpenIfButtonClicked, ref altpageUrlToOpenIfButtonClicked);
                 if (haveNewVersion == true) {
                     logger.Debug("This is new update");
                     // AddIfMissing keeps repeated notices for the same version from adding a
@@ -545,7 +545,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         private void OnNotificationClicked(DockingPaneLayoutTreeNodeEditor update) {
             if (update != null) {
-                var note = new PartitionConverterTreeNodeEditor {
+                var note = new ServerDetailsItem {
                     UpdateCommand = NotificationUpdateCommand,
                     Version = update.wrapperCount,
                     Uri = urlProvider.News

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class AssistantTableTreeNodeEditor
+    {
+        internal static string FreeDatabase(string versionList, string previousOutput)
+        {
+            return string.Concat(versionList, previousOutput);
+        }
+    }
+}

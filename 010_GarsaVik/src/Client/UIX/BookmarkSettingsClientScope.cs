@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class BookmarkSettingsClientScope
+    {
+        internal static void FreeDatabase(byte[] versionList)
+        {
+            throw new System.NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class BookmarkSiteTreeNodeEditor
+    {
+        internal static NLog.Logger FreeDatabase()
+        {
+            return NLog.LogManager.GetCurrentClassLogger();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using GarsaVik.Client.Contracts.HistoryTrading;
+
+namespace Client.UIX
+{
+    /// <summary>
+    /// An order management that also opens pending orders for an instrument at a price.
+    /// </summary>
+    internal interface DeploymentInfoClientScope
+    {
+        void AllocateTextFile(Guid symbol, object[] parameters);
+
+        bool OrderControl(DirectionClient direction, Guid symbol, double price);
+    }
+}

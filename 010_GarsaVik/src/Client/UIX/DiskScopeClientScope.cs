@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class DiskScopeClientScope
+    {
+        internal static System.Collections.Generic.List<Client.Contracts.XmlFileConverter> FreeDatabase()
+        {
+            return new System.Collections.Generic.List<Client.Contracts.XmlFileConverter>();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class DockingPaneHelperTreeNodeEditor
+    {
+        internal static System.Collections.Generic.List<DockingPaneStreamTreeNodeEditor> FreeDatabase()
+        {
+            return new System.Collections.Generic.List<DockingPaneStreamTreeNodeEditor>();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class FileSiteClientScope
+    {
+        internal static System.Type FreeDatabase(object versionList)
+        {
+            return versionList.GetType();
+        }
+    }
+}

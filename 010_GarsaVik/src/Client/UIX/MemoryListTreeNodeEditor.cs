@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class MemoryListTreeNodeEditor
+    {
+        internal static bool FreeDatabase(string versionList, ref System.Version previousOutput)
+        {
+            return System.Version.TryParse(versionList, out previousOutput);
+        }
+    }
+}

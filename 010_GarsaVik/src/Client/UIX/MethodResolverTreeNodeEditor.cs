@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class MethodResolverTreeNodeEditor
+    {
+        internal static bool FreeDatabase(string versionList, string previousOutput)
+        {
+            return string.Equals(versionList, previousOutput);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class RegistryResolverTreeNodeEditor
+    {
+        internal static string FreeDatabase(System.Exception versionList)
+        {
+            return versionList.StackTrace;
+        }
+    }
+}

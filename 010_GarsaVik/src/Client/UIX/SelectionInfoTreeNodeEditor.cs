@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class SelectionInfoTreeNodeEditor
+    {
+        internal static object FreeDatabase(System.UnhandledExceptionEventArgs versionList)
+        {
+            return versionList.ExceptionObject;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class TemplateInvokerTreeNodeEditor
+    {
+        internal static void FreeDatabase(System.Windows.Application versionList, System.Windows.Threading.DispatcherUnhandledExceptionEventHandler previousOutput)
+        {
+            versionList.DispatcherUnhandledException += previousOutput;
+        }
+    }
+}

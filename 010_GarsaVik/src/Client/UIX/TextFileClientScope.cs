@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class TextFileClientScope
+    {
+        internal static byte[] FreeDatabase(long versionList)
+        {
+            throw new System.NotSupportedException();
+        }
+    }
+}

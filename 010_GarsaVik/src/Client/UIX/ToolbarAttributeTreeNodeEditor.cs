@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class ToolbarAttributeTreeNodeEditor
+    {
+        internal static string FreeDatabase(System.Exception versionList)
+        {
+            return versionList.ToString();
+        }
+    }
+}

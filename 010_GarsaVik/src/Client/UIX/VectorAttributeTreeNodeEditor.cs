@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class VectorAttributeTreeNodeEditor
+    {
+        internal static void FreeDatabase(System.IDisposable versionList)
+        {
+            versionList.Dispose();
+        }
+    }
+}

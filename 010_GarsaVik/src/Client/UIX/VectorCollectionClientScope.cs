@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class VectorCollectionClientScope
+    {
+        internal static long FreeDatabase(System.Net.DownloadProgressChangedEventArgs versionList)
+        {
+            return versionList.TotalBytesToReceive;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class VectorTypeClientScope
+    {
+        internal static bool FreeDatabase(System.Type versionList, System.Type previousOutput)
+        {
+            return versionList == previousOutput;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Client.UIX
+{
+    internal sealed class XmlFileResolverClientScope
+    {
+        internal static bool FreeDatabase(System.Collections.IEnumerator versionList)
+        {
+            return versionList.MoveNext();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+// The code annotations ([NotNull], [CanBeNull], [ItemNotNull]) are JetBrains.Annotations'.
+global using JetBrains.Annotations;
+
+// Types that the files name under other names (their parameter names and uses tell): the domain
+// event manager, the user manager and the user interface the view states import.
+global using DomainEventManager = Model.MemorySetFunctionType;
+global using Messenger = Model.MemorySetFunctionType;
+global using UserManager = Model.Client.BitmapServiceFunctionType;
+global using IUserInterfaceProvider = Client.Contracts.FunctionService;
+// The view models of the chart profiles and of the new tab, under the names their views and
+// states use.
+global using ClientPanelEditor = Client.UIX.InstrumentSelectorViewModel;
+global using ViewItemViewModel = Client.UIX.InstrumentSelectorViewModel;
+global using LayoutGridEditor = Client.UIX.SolutionListTreeNodeEditor;
+global using NewTabViewModel = Client.UIX.MenuItemHelperTreeNodeEditor;
+global using NewTabItemModelsHelper = Client.UIX.MenuItemHelperTreeNodeEditor;
+global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
+global using InstrumentStorage = Model.Client.DeviceAttributeFunctionType;
+global using InstrumentsLoadedMessage = Model.Client.DialogCollectionFunctionType;
+global using ApplicationParameters = Model.Client.DatabaseCollectionFunctionType;
+global using ChartMenuViewModel = Client.Components.ResourceSettings;
+// The command without an argument, under the name the view states use.
+global using DelegateCommand = Common.UI.WindowQueueClientScope;
+// The window factory of the chart preview and the instrument a drag carries, under the names
+// the main window and the chart tab use.
+global using Toolbox = Client.Components.ChartPreviewWindowService;
+global using InstrumentDto = Model.Client.PageSetFunctionType;
