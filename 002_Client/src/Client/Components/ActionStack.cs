@@ -6,5 +6,10 @@ namespace Client.Components
         /// On a sealed class, protected internal grants no more than internal access.
         /// </summary>
         protected internal static readonly ActionStack Instance;
+
+        internal static object FreeDatabase(System.Globalization.CultureInfo versionList)
+        {
+            return versionList.DateTimeFormat;
+        }
     }
 }

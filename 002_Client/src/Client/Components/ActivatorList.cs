@@ -6,14 +6,14 @@ namespace Client.Components
 {
     internal sealed class ActivatorList
     {
-        private static readonly Assembly _resourceAssembly;
+        private static readonly System.Reflection.Assembly _resourceAssembly;
 
         static ActivatorList()
         {
             PackageInvoker.FreeDatabase(ImageTree.FreeDatabase(), ResolveFromResourceAssembly);
             ImageCollection.FreeDatabase(ImageTree.FreeDatabase(), ResolveEmbeddedAssembly);
 
-            Assembly rootAssembly = IconToken.FreeDatabase();
+            System.Reflection.Assembly rootAssembly = IconToken.FreeDatabase();
 
             // Get the assembly name
             string toPath = GetResourceName(rootAssembly);
@@ -25,9 +25,9 @@ namespace Client.Components
         {
         }
 
-        private static Assembly ResolveEmbeddedAssembly(object sender, ResolveEventArgs args)
+        private static System.Reflection.Assembly ResolveEmbeddedAssembly(object sender, ResolveEventArgs args)
         {
-            Assembly rootAssembly = IconToken.FreeDatabase();
+            System.Reflection.Assembly rootAssembly = IconToken.FreeDatabase();
             string path = GetResourceName(rootAssembly);
 
             if (TreeNodeDesigner.FreeDatabase(ConnectionDesigner.FreeDatabase(args), path))
@@ -40,7 +40,7 @@ namespace Client.Components
             return null;
         }
 
-        private static string GetResourceName(Assembly assembly)
+        private static string GetResourceName(System.Reflection.Assembly assembly)
         {
             string text = NetworkStream.FreeDatabase(assembly);
             int num = PcitureStack.FreeDatabase(text, ',');
@@ -51,7 +51,7 @@ namespace Client.Components
             return FormStack.FreeDatabase(text, '&');
         }
 
-        private static Assembly ResolveFromResourceAssembly(object sender, ResolveEventArgs args)
+        private static System.Reflection.Assembly ResolveFromResourceAssembly(object sender, ResolveEventArgs args)
         {
             if (_resourceAssembly == null)
                 return _resourceAssembly;

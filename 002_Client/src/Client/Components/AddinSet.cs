@@ -6,5 +6,10 @@ namespace Client.Components
         /// No subclass can exist, so protected internal here behaves as internal.
         /// </summary>
         protected internal static readonly AddinSet Instance;
+
+        internal static void FreeDatabase(System.Windows.Window versionList, bool? previousOutput)
+        {
+            versionList.DialogResult = previousOutput;
+        }
     }
 }

@@ -8,5 +8,7 @@ namespace Client.Components
         /// Calling this before it is assigned throws NullReferenceException because it starts null.
         /// </summary>
         internal static Func<bool> Condition;
+
+        internal static Func<bool> AddinName { get { return Condition; } }
     }
 }

@@ -7,11 +7,11 @@ namespace Client.Components {
 
     public sealed class ChartPreviewWindowService : Client.Contracts.ServerSet {
         public BaseWindow CreateWindow(Object vm, bool isAreaChartSize, Size previewSize, Point previewPosition) {
-            // Only the area-chart path casts vm to IChartViewModel and uses the size and position;
+            // Only the area-chart path casts vm to ChartSavePreviewVm and uses the size and position;
             // the cast throws if vm is not one. The other path gets vm unchanged.
             var association = isAreaChartSize
                                       ? new ChartSavePreviewView(
-                                            (IChartViewModel)vm, previewSize, previewPosition)
+                                            (ChartSavePreviewVm)vm, previewSize, previewPosition)
                                       : new ChartSavePreviewView(vm);
 
             var view = new GarsaVik.Common.NormeRix.NormeRix.BaseWindowWrapper {

@@ -18,7 +18,7 @@ namespace Client.Components
         /// <summary>
         /// This panel opens as a floating popup window.
         /// </summary>
-        public ViewDockPosition ValidDockPosition { get { return ViewDockPosition.PopupWindowFloat; } }
+        public ViewDockPosition ValidDockPosition { get { return ViewDockPosition.Floating; } }
 
         #region IViewModel
 

@@ -14,7 +14,7 @@ namespace Client.Components
             // default value, which every token lookup in ExtractMethod depends on.
             if (Type.GetTypeFromHandle(NetworkStack.FreeComponent()) != null)
             {
-                _moduleHandle = Assembly.GetExecutingAssembly().GetModules()[0].ModuleHandle;
+                _moduleHandle = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].ModuleHandle;
             }
         }
 

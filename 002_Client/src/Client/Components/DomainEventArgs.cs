@@ -8,9 +8,9 @@ namespace Client.Components
         /// <summary>
         /// A null array throws NullReferenceException; three fields yield 3.
         /// </summary>
-        internal static UIntPtr GetLength(FieldInfo[] array)
+        internal static int FreeComponent(FieldInfo[] array)
         {
-            return (UIntPtr)(uint)array.Length;
+            return array.Length;
         }
     }
 }

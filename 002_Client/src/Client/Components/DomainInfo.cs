@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class DomainInfo
     {
-        internal static RuntimeTypeHandle GetTypeHandle()
+        internal static RuntimeTypeHandle FreeComponent()
         {
             // Type.GetTypeFromHandle turns this handle back into typeof(bool).
             return typeof(bool).TypeHandle;

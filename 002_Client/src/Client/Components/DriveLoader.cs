@@ -83,7 +83,7 @@ namespace Client.Components
         /// </summary>
         public Type GetTypeOfView
         {
-            get { return typeof(TestingExplorerView); }
+            get { return typeof(TestingExplorerModel); }
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using GarsaVik.Client.Components.Components.Optimization.Models;
 using GarsaVik.Client.Contracts;
-using GarsaVik.Client.ViewModel.ResourcesLocalization;
+using GarsaVik.Client.Components.ResourcesLocalization;
 using Client.Contracts;
 
 namespace Client.Components
@@ -39,18 +39,18 @@ namespace Client.Components
 			get { return Resources.ToolBlock_Optimization_Parameters_CommandText; }
 		}
 
-		public IViewState CreateNewState()
+		public IViewState FreeDatabase()
 		{
 			var viewModel = new OptimizationParametersModel();
 			MefHost.ShowResource(viewModel);
 			return viewModel;
 		}
 
-        public Uri GetIconUri() { return null; }
+        public Uri ClearSymbol() { return null; }
 
         public Type GetTypeOfView
         {
-            get { return typeof(GarsaVik.Client.Components.Components.Optimization.View.OptimizationParametersView); }
+            get { return typeof(OptimizationParametersModel); }
         }
 	}
 }

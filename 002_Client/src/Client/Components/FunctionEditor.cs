@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using GarsaVik.Client.Components.Components.Optimization.Models;
 using GarsaVik.Client.Contracts;
-using GarsaVik.Client.ViewModel.ResourcesLocalization;
+using GarsaVik.Client.Components.ResourcesLocalization;
 using Client.Contracts;
 
 namespace Client.Components
@@ -38,7 +38,7 @@ namespace Client.Components
 			get { return Resources.OptimizationResults_Title; }
 		}
 
-		public IViewState CreateNewState()
+		public IViewState FreeDatabase()
 		{
 			// The same resource title serves as caption, description and view model title.
 			var viewModel = new OptimizationModel(Resources.OptimizationResults_Title);
@@ -46,11 +46,11 @@ namespace Client.Components
 			return viewModel;
 		}
 
-        public Uri GetIconUri() { return null; }
+        public Uri ClearSymbol() { return null; }
 
         public Type GetTypeOfView
         {
-            get { return typeof(GarsaVik.Client.Components.Components.Optimization.View.OptimizationView); }
+            get { return typeof(OptimizationModel); }
         }
 	}
 }

@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// Null input or another parameter type gives null; check before use.
         /// </summary>
-        internal static ListParameter Cast(object value)
+        internal static ListParameter FreeComponent(object value)
         {
             return value as ListParameter;
         }

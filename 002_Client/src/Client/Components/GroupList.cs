@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// Subclasses also match, while anything else, including null, gives null.
         /// </summary>
-        internal static SymbolItemVm Cast(object value)
+        internal static SymbolItemVm FreeComponent(object value)
         {
             return value as SymbolItemVm;
         }

@@ -9,7 +9,7 @@ namespace Client.Components {
     /// Exported under the same contract as the other view factories.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class LogModelFactory : IconService {
+    public sealed class EditorAttribute : IconService {
         public override string Caption {
             get { return string.Format(AssistantManager.FreeDatabase(3110), Resources.TestingLogDebug_Title); }
         }
@@ -31,7 +31,7 @@ namespace Client.Components {
 
         public override System.Type GetTypeOfView {
             get {
-                return typeof(TestingLogsView);
+                return typeof(TestingLogsModel);
             }
         }
     }

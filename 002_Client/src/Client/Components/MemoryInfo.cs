@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// A non-chart value throws InvalidCastException, while null input returns null.
         /// </summary>
-        internal static ChartControl Cast(object value)
+        internal static ChartControl FreeComponent(object value)
         {
             return (ChartControl)value;
         }

@@ -17,7 +17,7 @@ namespace Client.Components
         public ViewDockPosition ValidDockPosition
         {
             // This limits where the testing charts panel may be docked.
-            get { return ViewDockPosition.IsCloud; }
+            get { return ViewDockPosition.Document; }
         }
 
         public string Caption

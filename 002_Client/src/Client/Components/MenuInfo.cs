@@ -8,7 +8,7 @@ namespace Client.Components
         /// <summary>
         /// Equal handles mean the same runtime type; compare them with Equals.
         /// </summary>
-        internal static RuntimeTypeHandle GetTypeHandle()
+        internal static RuntimeTypeHandle FreeComponent()
         {
             return typeof(TradeSystemManagementModel).TypeHandle;
         }

@@ -1,5 +1,5 @@
 using System;
-using Model;
+using Model.Client;
 
 namespace Client.Components
 {

@@ -39,7 +39,7 @@ namespace Client.Components
         /// Each call returns a new model, which is passed to MefHost.ShowResource before being
         /// returned.
         /// </summary>
-        public IViewState CreateModel()
+        public IViewState FreeDatabase()
         {
             var newPlane = new GarsaVik.Client.Components.Models.Reports.ModelReports(Caption);
             MefHost.ShowResource(newPlane);
@@ -49,7 +49,7 @@ namespace Client.Components
         /// <summary>
         /// Null means no icon is supplied.
         /// </summary>
-        public Uri GetIcon()
+        public Uri ClearSymbol()
         {
             return null;
         }
@@ -100,14 +100,14 @@ namespace Client.Components
         /// Each call creates a separate ModelIndicators, so favorites and layout start out unset
         /// for that instance.
         /// </summary>
-        public IViewState CreateModel()
+        public IViewState FreeDatabase()
         {
             var frontPlane = new GarsaVik.Client.Components.Models.ModelIndicators();
             MefHost.ShowResource(frontPlane);
             return frontPlane;
         }
 
-        public Uri GetIcon()
+        public Uri ClearSymbol()
         {
             return null;
         }
@@ -155,14 +155,14 @@ namespace Client.Components
             }
         }
 
-        public IViewState CreateModel()
+        public IViewState FreeDatabase()
         {
             var frontPane = new GarsaVik.Client.Components.Models.ModelMarketWatch();
             MefHost.ShowResource(frontPane);
             return frontPane;
         }
 
-        public Uri GetIcon()
+        public Uri ClearSymbol()
         {
             return null;
         }
@@ -191,7 +191,7 @@ namespace Client.Components
     [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
     public sealed class ProjectTable : PathResolver
     {
-        public override IViewState CreateModel()
+        public override IViewState FreeDatabase()
         {
             var result = new GarsaVik.Client.Components.Models.ModelPositionWatch();
             MefHost.ShowResource(result);

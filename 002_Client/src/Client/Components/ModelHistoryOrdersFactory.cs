@@ -4,11 +4,11 @@ namespace Client.Components {
     using GarsaVik.Client.Contracts;
 
     /// <summary>
-    /// Not sealed, because ModelHistoryOrdersReportsFactory derives from it. Caption and
+    /// Not sealed, because FormLoader derives from it. Caption and
     /// Description come from ActivityScope.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public class ModelHistoryOrdersFactory : ActivityScope {
+    public class DriveStack : ActivityScope {
         public override IViewState FreeDatabase() {
             var m = new ModelHistoryOrders();
             MefHost.ShowResource(m);
@@ -16,7 +16,7 @@ namespace Client.Components {
         }
         public override System.Type GetTypeOfView {
             get {
-                return typeof(HistoryOrdersView);
+                return typeof(ModelHistoryOrders);
             }
         }
     }

@@ -9,10 +9,10 @@ namespace Client.Components {
     /// two factories.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class ModelHistoryOrdersReportsFactory : ModelHistoryOrdersFactory {
+    public sealed class FormLoader : DriveStack {
         public override System.Type GetTypeOfView {
             get {
-                return typeof(MonthLyProfitView);
+                return typeof(ModelHistoryOrdersReports);
             }
         }
         public override IViewState FreeDatabase() {

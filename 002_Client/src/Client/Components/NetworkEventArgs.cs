@@ -52,7 +52,7 @@ namespace Client.Components
 
         public Type GetTypeOfView
         {
-            get { return typeof(MResources); }
+            get { return typeof(ManagementChartsModel); }
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class NetworkStack
     {
-        internal static RuntimeTypeHandle GetTypeHandle()
+        internal static RuntimeTypeHandle FreeComponent()
         {
             // This is the handle of the delegate base type, not of any specific delegate.
             return typeof(MulticastDelegate).TypeHandle;

@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// Forwards left and right in that order and returns the static method's result.
         /// </summary>
-        internal static bool Invoke(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        internal static bool FreeComponent(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
         {
             return CommandDesignerFunctionType.ReduceSymbol(left, right);
         }

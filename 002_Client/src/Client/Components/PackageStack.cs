@@ -51,7 +51,7 @@ namespace Client.Components
        /// Each call makes a fresh state and passes it to MefHost.ShowResource before returning it
        /// to the host.
        /// </summary>
-       public IViewState CreateViewState()
+       public IViewState FreeDatabase()
        {
            var viewState = new ModelManagementMarketWatch();
            MefHost.ShowResource(viewState);
@@ -61,7 +61,7 @@ namespace Client.Components
         /// <summary>
         /// Null means the panel has no 16x16 logo.
         /// </summary>
-        public Uri Logo16x16Url()
+        public Uri ClearSymbol()
         {
             return null;
         }
@@ -70,7 +70,7 @@ namespace Client.Components
        {
            get
            {
-               return typeof(MarketWatchView);
+               return typeof(ModelManagementMarketWatch);
            }
        }
        #endregion

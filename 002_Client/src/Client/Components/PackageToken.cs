@@ -8,9 +8,9 @@ namespace Client.Components
         /// <summary>
         /// For a MethodInfo.GetParameters() result such as (int, string), this yields 2.
         /// </summary>
-        internal static UIntPtr GetLength(ParameterInfo[] array)
+        internal static int FreeComponent(ParameterInfo[] array)
         {
-            return (UIntPtr)(uint)array.Length;
+            return array.Length;
         }
     }
 }

@@ -203,7 +203,7 @@ namespace Client.Components
                 // selected. Allowed range is 0 to 28 inclusive.
                 if (_selectedMaximumRepetition < 0 || _selectedMaximumRepetition > 28)
                 {
-                    _timeoutValidationInfoHelper.AddError(NotifyDataErrorInfoHelper.GetMethodName("SelectedMaximumRepetition"), "Error", false);
+                    _timeoutValidationInfoHelper.AddError(NotifyDataErrorInfoHelper.GetMethodName("SelectedMaximumRepetition"), "Error", null);
                 }
                 else
                 {
@@ -289,7 +289,7 @@ namespace Client.Components
                 // Allowed range is 0 to 120 inclusive. The offered values 10, 30 and 60 all pass.
                 if (_selectedTimeout < 0 || _selectedTimeout > 120)
                 {
-                    _timeoutValidationInfoHelper.AddError(NotifyDataErrorInfoHelper.GetMethodName("SelectedTimeout"), "Error", false);
+                    _timeoutValidationInfoHelper.AddError(NotifyDataErrorInfoHelper.GetMethodName("SelectedTimeout"), "Error", null);
                 }
                 else
                 {
@@ -327,7 +327,7 @@ namespace Client.Components
                 // Only digits are accepted, with no '+', spaces or dashes.
                 if (_smsPhone != null && !Regex.IsMatch(_smsPhone, @"^[0-9]*$"))
                 {
-                    _smsPhoneValidationInfoHelper.AddError(NotifyDataErrorInfoHelper.GetMethodName("SmsPhone"), "Error", false);
+                    _smsPhoneValidationInfoHelper.AddError(NotifyDataErrorInfoHelper.GetMethodName("SmsPhone"), "Error", null);
                 }
                 else
                 {
@@ -390,7 +390,7 @@ namespace Client.Components
             // which is an error.
             if (Math.Abs(Value - _symbolValue) < (double) Step)
             {
-                _valueValidationInfoHelper.AddError("Value", "Too close to market price", false);
+                _valueValidationInfoHelper.AddError("Value", "Too close to market price", null);
             }
             else
             {
@@ -403,7 +403,7 @@ namespace Client.Components
             {
                 if (_symbolValue < Value)
                 {
-                    _valueValidationInfoHelper.AddError("Value", "Error", false);
+                    _valueValidationInfoHelper.AddError("Value", "Error", null);
                 }
                 else
                 {
@@ -414,7 +414,7 @@ namespace Client.Components
             {
                 if (_symbolValue > Value)
                 {
-                    _valueValidationInfoHelper.AddError("Value", "Error", false);
+                    _valueValidationInfoHelper.AddError("Value", "Error", null);
                 }
                 else
                 {

@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// Another type throws InvalidCastException instead of returning null.
         /// </summary>
-        internal static ProgrammingView Cast(object value)
+        internal static ProgrammingView FreeComponent(object value)
         {
             return (ProgrammingView)value;
         }

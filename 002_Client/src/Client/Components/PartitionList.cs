@@ -78,7 +78,7 @@ namespace Client.Components
         /// </summary>
         public Type GetTypeOfView
         {
-            get { return typeof(ProgrammingView); }
+            get { return typeof(ModelProgramming); }
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// Null input or another sub-parameter type gives null; check before use.
         /// </summary>
-        internal static LineThicknessSubParameter Cast(object value)
+        internal static LineThicknessSubParameter FreeComponent(object value)
         {
             return value as LineThicknessSubParameter;
         }

@@ -25,7 +25,7 @@ namespace Client.Components
         public ViewDockPosition ValidDockPosition
         {
             // This limits where the balance chart panel may be docked.
-            get { return ViewDockPosition.IsSetup; }
+            get { return ViewDockPosition.Bottom | ViewDockPosition.Top; }
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// Subclasses also match, while anything else, including null, gives null.
         /// </summary>
-        internal static TestingReportsVm Cast(object value)
+        internal static TestingReportsVm FreeComponent(object value)
         {
             return value as TestingReportsVm;
         }

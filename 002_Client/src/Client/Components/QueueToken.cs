@@ -13,6 +13,7 @@ using GarsaVik.DTO;
 using GarsaVik.Model.Client.Login.Enums;
 using Model;
 using Model.Client;
+using QuoteDTO = GarsaVik.Client.Components.Tools.QuoteDTO;
 
 #endregion
 
@@ -189,7 +190,7 @@ namespace Client.Components {
                 while (true) {
                     if (needInitialStatus) {
                         needInitialStatus = false;
-                        ProcessPipeMessage(new PipeDTO(ConnectionStatus.InitializeRequest));
+                        ProcessPipeMessage(new PipeDTO(ConnectionStatus.Unknown));
                     }
 
                     Thread.Sleep(PipeTimeout);

@@ -51,7 +51,7 @@ namespace Client.Components
 
         // The handler is attached before the initial copy so later changes are not missed.
         // OnDispose detaches it, and the shared list would keep this object alive otherwise.
-        _instrumentsVm.Instruments.CollectionChanged += OnInstrumentsCollectionChanged;
+        ((INotifyCollectionChanged)_instrumentsVm.Instruments).CollectionChanged += OnInstrumentsCollectionChanged;
         foreach (InstrumentVm instrument in _instrumentsVm.Instruments)
         {
             AddInstrument(instrument);
@@ -228,7 +228,7 @@ namespace Client.Components
 
     protected override void OnDispose()
     {
-      _instrumentsVm.Instruments.CollectionChanged -= OnInstrumentsCollectionChanged;
+      ((INotifyCollectionChanged)_instrumentsVm.Instruments).CollectionChanged -= OnInstrumentsCollectionChanged;
       base.OnDispose();
     }
 

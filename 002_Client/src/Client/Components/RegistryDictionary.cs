@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class RegistryDictionary
     {
-        internal static NumberParameter Cast(object value)
+        internal static NumberParameter FreeComponent(object value)
         {
             // Null input or another parameter type gives null; check before use.
             return value as NumberParameter;

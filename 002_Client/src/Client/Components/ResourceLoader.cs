@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class ResourceLoader
     {
-        internal static bool Invoke(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        internal static bool FreeComponent(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
         {
             // Forwards left and right in that order and returns the static method's result.
             return CommandDesignerFunctionType.EnableImage(left, right);

@@ -52,7 +52,7 @@ namespace Client.Components
         /// A new ManagementParametersModel per call goes through MefHost.ShowResource before it is
         /// returned. Its Control getter later reads _mefHost, which is set only through its import.
         /// </summary>
-        public IViewState CreateViewState()
+        public IViewState FreeDatabase()
         {
             var viewState = new ManagementParametersModel();
 
@@ -61,7 +61,7 @@ namespace Client.Components
             return viewState;
         }
 
-        public Uri Logo16x16Url()
+        public Uri ClearSymbol()
         {
             return null;
         }
@@ -70,7 +70,7 @@ namespace Client.Components
         {
             get
             {
-                return typeof (ParametersView);
+                return typeof (ManagementParametersModel);
             }
         }
 

@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class SelectionLayout
     {
-        internal static TextParameter Cast(object value)
+        internal static TextParameter FreeComponent(object value)
         {
             // Null input or another parameter type gives null; check before use.
             return value as TextParameter;

@@ -16,7 +16,7 @@ namespace Client.Components
         public ViewDockPosition ValidDockPosition
         {
             // Chart panels are only offered in the documents area.
-            get { return ViewDockPosition.Documents; }
+            get { return ViewDockPosition.Document; }
         }
 
         public string Caption

@@ -2,7 +2,7 @@ namespace Client.Components
 {
     internal sealed class StreamProvider
     {
-        internal static string Cast(object value)
+        internal static string FreeComponent(object value)
         {
             // No ToString conversion occurs; a boxed number throws InvalidCastException.
             return (string)value;

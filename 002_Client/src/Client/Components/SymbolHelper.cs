@@ -5,7 +5,7 @@ namespace Client.Components
 {
     internal sealed class SymbolHelper
     {
-        internal static RuntimeTypeHandle GetTypeHandle()
+        internal static RuntimeTypeHandle FreeComponent()
         {
             // Process-specific handle; Type.GetTypeFromHandle recovers the Type.
             return typeof(TestingTradeModel).TypeHandle;

@@ -65,7 +65,7 @@ namespace Client.Components {
             base.ClearChartData();
             // The Cast throws InvalidCastException if any history item is not a
             // BitmapConverterFunctionType. The balance starts from zero.
-            base.FillBalanceData(this.historyPositions.Cast<BitmapConverterFunctionType>().ToList(), new decimal(0), DatabaseDesignerFunctionType.FreeComponent, AssistantManager.FreeDatabase(3790));
+            base.FillBalanceData(this.historyPositions.Cast<BitmapConverterFunctionType>().ToList(), new decimal(0), ProfitCalculator.AddProfit, AssistantManager.FreeDatabase(3790));
             this.RefreshData();
 
             // Null until a view assigns it, so history can load before any view exists.

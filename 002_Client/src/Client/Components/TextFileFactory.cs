@@ -80,7 +80,7 @@ namespace Client.Components
         /// </summary>
         public Type GetTypeOfView
         {
-            get { return typeof(ProgrammingExplorerView); }
+            get { return typeof(ModelProgrammingExplorer); }
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class ToolbarEditor
     {
-        internal static ColorSubParameter Cast(object value)
+        internal static ColorSubParameter FreeComponent(object value)
         {
             // Null input or another sub-parameter type gives null; check before use.
             return value as ColorSubParameter;

@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class ToolboxSerializer
     {
-        internal static ParametersGroupVm Cast(object value)
+        internal static ParametersGroupVm FreeComponent(object value)
         {
             // Null input or another type gives null; check before use.
             return value as ParametersGroupVm;

@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class ToolboxSite
     {
-        internal static ScaleParameter Cast(object value)
+        internal static ScaleParameter FreeComponent(object value)
         {
             // Null input or another parameter type gives null; check before use.
             return value as ScaleParameter;

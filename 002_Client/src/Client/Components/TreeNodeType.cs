@@ -7,7 +7,7 @@ namespace Client.Components
         /// <summary>
         /// Null input or another parameter type gives null; check before use.
         /// </summary>
-        internal static DoubleNumberParameter Cast(object value)
+        internal static DoubleNumberParameter FreeComponent(object value)
         {
             return value as DoubleNumberParameter;
         }

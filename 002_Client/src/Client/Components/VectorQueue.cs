@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class VectorQueue
     {
-        internal static ReportsVm Cast(object value)
+        internal static ReportsVm FreeComponent(object value)
         {
             // A value of another type throws InvalidCastException.
             return (ReportsVm)value;

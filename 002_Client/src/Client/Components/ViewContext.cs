@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class ViewContext
     {
-        internal static LineDashStyleSubParameter Cast(object value)
+        internal static LineDashStyleSubParameter FreeComponent(object value)
         {
             // Null input or another sub-parameter type gives null; check before use.
             return value as LineDashStyleSubParameter;

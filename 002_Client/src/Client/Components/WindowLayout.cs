@@ -4,7 +4,7 @@ namespace Client.Components
 {
     internal sealed class WindowLayout
     {
-        internal static INotifyPropertyChanged Cast(object value)
+        internal static INotifyPropertyChanged FreeComponent(object value)
         {
             // Null when the value cannot raise PropertyChanged; skip subscribing then.
             return value as INotifyPropertyChanged;

@@ -24,7 +24,7 @@ namespace Client.Components
     {
       get
       {
-        return ViewDockPosition.BottomOrTop;
+        return ViewDockPosition.Bottom | ViewDockPosition.Top;
       }
     }
 

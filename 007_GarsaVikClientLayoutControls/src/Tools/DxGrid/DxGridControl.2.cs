@@ -13,6 +13,37 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
     {
         internal GridColumnCollection SourceColumns { get; private set; }
 
+        /// <summary>
+        /// The grid's view as a table view (002 PositionWatchView reads rows and focus through it).
+        /// </summary>
+        public TableView GridView
+        {
+            get { return (TableView)View; }
+        }
+
+        /// <summary>
+        /// The popup that is open inside the grid (a cell's popup), null when none is.
+        /// </summary>
+        public System.Windows.Controls.Primitives.Popup ActivePopup
+        {
+            get { return FindOpenPopup(this); }
+        }
+
+        private static System.Windows.Controls.Primitives.Popup FindOpenPopup(System.Windows.DependencyObject parent)
+        {
+            for (int i = 0; i < System.Windows.Media.VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                var child = System.Windows.Media.VisualTreeHelper.GetChild(parent, i);
+                var popup = child as System.Windows.Controls.Primitives.Popup;
+                if (popup != null && popup.IsOpen)
+                    return popup;
+                popup = FindOpenPopup(child);
+                if (popup != null)
+                    return popup;
+            }
+            return null;
+        }
+
         public DxGridControl()
         {
             // A weak event manager is used so the handler does not keep the grid alive.

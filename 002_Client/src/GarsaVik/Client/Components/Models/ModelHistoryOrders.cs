@@ -37,7 +37,7 @@ namespace GarsaVik.Client.Components.Models
         /// </summary>
         public ModelHistoryOrders()
         {
-            Title.VisibleContent = Visibility.Visible;
+            ExtractComponent.VisibleContent = Visibility.Visible;
         }
         #endregion
 
@@ -75,7 +75,7 @@ namespace GarsaVik.Client.Components.Models
 		/// The new view model is also put into AnalyseContext.HistoryOrdersVm, so other code that
 		/// reads it there gets the instance shown in this panel.
 		/// </summary>
-		protected override BaseHistoryOrdersVm CreateViewModel()
+		protected override BaseHistoryOrdersVm DeleteTextFile()
         {
             var viewModel = new HistoryOrdersViewModel(ClientTradeProcessor,
                 new FactoryHistoryTradeVm(ClientTradeProcessor, InstrumentsVm),

@@ -70,7 +70,7 @@ namespace GarsaVik.Client.Components.Models
         protected GarsaVik.Client.ViewModel.ProgramManagement.IProgramManagementContext ProgramManagementContext { get; set; }
 
         [Import]
-        private global::Model.Client.MethodScopeFunctionType ProgramManagementRepository { get; set; }
+        private MethodScopeFunctionType ProgramManagementRepository { get; set; }
         #endregion MEF Mechanism
         #endregion
 

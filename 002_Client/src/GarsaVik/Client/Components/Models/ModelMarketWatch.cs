@@ -68,11 +68,11 @@ namespace GarsaVik.Client.Components.Models
             get { return ResourcesLocalization.Resources.MarketWatchFactory_MarketWatchView; }
         }
 
-        protected override void ListAssistant()
+        protected override void CreateViewAndViewModel()
         {
             // The builder gets the stored flag first. The view model is then built, and the view
             // is created last because it takes that view model.
-            GenerateBuilder(_isLight);
+            SetIsLight(_isLight);
             ViewModel = new MarketWatchViewModel(DomainEventManager,
                                                  InstrumentsVm,
                                                  RepositoryFactory,
@@ -87,7 +87,7 @@ namespace GarsaVik.Client.Components.Models
         }
 
 
-        protected override void QuoteSolution(bool isLight)
+        protected override void OnIsLightChanged(bool isLight)
         {
             // This only records the flag. It takes effect the next time ListAssistant runs and is
             // kept with the serialized state.

@@ -313,6 +313,15 @@ namespace GarsaVik.Client.Components.ResourcesLocalization {
         /// <summary>
         ///   Ищет локализованную строку, похожую на История ордеров.
         /// </summary>
+        public static string HistoryOrdersFactory_Description {
+            get {
+                return ResourceManager.GetString("HistoryOrdersFactory_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на История ордеров.
+        /// </summary>
         public static string HistoryOrdersFactory_HistoryOrdersView {
             get {
                 return ResourceManager.GetString("HistoryOrdersFactory_HistoryOrdersView", resourceCulture);
@@ -695,6 +704,15 @@ namespace GarsaVik.Client.Components.ResourcesLocalization {
         public static string OptimizationPeriodMessage {
             get {
                 return ResourceManager.GetString("OptimizationPeriodMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Результаты оптимизации.
+        /// </summary>
+        public static string OptimizationResults_Title {
+            get {
+                return ResourceManager.GetString("OptimizationResults_Title", resourceCulture);
             }
         }
         
@@ -1128,6 +1146,15 @@ namespace GarsaVik.Client.Components.ResourcesLocalization {
         public static string PositionOrdersView_Button_DatePeriod {
             get {
                 return ResourceManager.GetString("PositionOrdersView_Button_DatePeriod", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Позиции.
+        /// </summary>
+        public static string PositionWatchFactory_Description {
+            get {
+                return ResourceManager.GetString("PositionWatchFactory_Description", resourceCulture);
             }
         }
         
@@ -1740,6 +1767,15 @@ namespace GarsaVik.Client.Components.ResourcesLocalization {
         /// <summary>
         ///   Ищет локализованную строку, похожую на Поиск ошибок кода.
         /// </summary>
+        public static string TestingLogDebug_Description {
+            get {
+                return ResourceManager.GetString("TestingLogDebug_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Поиск ошибок кода.
+        /// </summary>
         public static string TestingLogDebug_Title {
             get {
                 return ResourceManager.GetString("TestingLogDebug_Title", resourceCulture);
@@ -1812,6 +1848,15 @@ namespace GarsaVik.Client.Components.ResourcesLocalization {
         public static string TestingReportsToolBar_TextBlock_SelectRangeTitle {
             get {
                 return ResourceManager.GetString("TestingReportsToolBar_TextBlock_SelectRangeTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Параметры оптимизации.
+        /// </summary>
+        public static string ToolBlock_Optimization_Parameters_CommandText {
+            get {
+                return ResourceManager.GetString("ToolBlock_Optimization_Parameters_CommandText", resourceCulture);
             }
         }
         

@@ -56,8 +56,8 @@ namespace GarsaVik.Client.Components.ViewModels
         {
             _newChartCommand = new Lazy<ICommand>(CreateNewCommand);
 
-            CreateSignalCommand = new DelegateCommand<InstrumentVm>(CreateSignal, CreateSignalCanExecute);
-            DeleteSignalCommand = new DelegateCommand<SignalVm>(OnDeleteSignal, CanDeleteSignal);
+            CreateSignalCommand = new PluginLoaderClientScope<InstrumentVm>(CreateSignal, CreateSignalCanExecute);
+            DeleteSignalCommand = new PluginLoaderClientScope<SignalVm>(OnDeleteSignal, CanDeleteSignal);
             _factorySignalVm = factorySignalVm;
             MefHost = mefHost;
             _accountOptions = accountOptions;
@@ -84,7 +84,7 @@ namespace GarsaVik.Client.Components.ViewModels
 
         private bool IsSelectAccount
         {
-            get { return _accountOptions != null && _accountOptions.IsAccountSelected; }
+            get { return _accountOptions != null && _accountOptions.ReduceAssistant; }
         }
 
         public bool IsSignalsGridVisible
@@ -279,7 +279,7 @@ namespace GarsaVik.Client.Components.ViewModels
             // instead of a disabled command.
             if (CanCreateSignal == false)
             {
-                MessageBoxFactory.Create(Resources.Popups_SignalWarningView_Text, MessageType.Warning, false).ShowDialog();
+                MessageBoxFactory.CreateMessage(Resources.Popups_SignalWarningView_Text, MessageType.Warning, false).ShowDialog();
                 return;
             }
 
@@ -336,7 +336,7 @@ namespace GarsaVik.Client.Components.ViewModels
             {
                 _signalHelper.SelectedSymbol = _signalToEdid.InstrumentVm;
                 _signalHelper.SelectedConditionType = _signalToEdid.Model.Condition;
-                _signalHelper.Value = _signalToEdid.Model.TargetPrice;
+                _signalHelper.Value = (double)_signalToEdid.Model.TargetPrice;
                 _signalHelper.IsEdit = true;
 
                 // The notification type comes from the DTO's runtime type, checked as popup, then
@@ -345,9 +345,9 @@ namespace GarsaVik.Client.Components.ViewModels
                 if (popupSignal != null)
                 {
                     _signalHelper.SelectedType = NotificationType.Popup;
-                    _signalHelper.SelectedTimeout = popupSignal.RepeatInterval;
-                    _signalHelper.SelectedMaximumRepetition = popupSignal.MaximumRepeats;
-                    _signalHelper.SelectedSoundType = popupSignal.SignalType;
+                    _signalHelper.SelectedTimeout = popupSignal.Interval;
+                    _signalHelper.SelectedMaximumRepetition = popupSignal.MaxRepeats;
+                    _signalHelper.SelectedSoundType = popupSignal.Sound;
                     _signalHelper.Email = _userSettings.UserName;
                 }
                 else
@@ -367,7 +367,7 @@ namespace GarsaVik.Client.Components.ViewModels
                         if (smsSignal != null)
                         {
                             _signalHelper.SelectedType = NotificationType.Sms;
-                            _signalHelper.SmsPhone = smsSignal.PhoneNumber;
+                            _signalHelper.SmsPhone = smsSignal.Phone;
                             _signalHelper.SmsMessage = smsSignal.Message;
                             _signalHelper.SelectedMaximumRepetition = 1;
                         }
@@ -416,7 +416,7 @@ namespace GarsaVik.Client.Components.ViewModels
 
                 if (_signalToEdid != null && _signalToEdid.Completed)
                 {
-                    MessageBoxFactory.Create(Resources.MarketWatchView_MessageWarning_CompetedSignalModiy, MessageType.Warning, false).ShowDialog();
+                    MessageBoxFactory.CreateMessage(Resources.MarketWatchView_MessageWarning_CompetedSignalModiy, MessageType.Warning, false).ShowDialog();
                     return;
                 }
 
@@ -506,15 +506,15 @@ namespace GarsaVik.Client.Components.ViewModels
             if (signal.Completed == false)
             {
                 string message = string.Format(Resources.MarketWatchViewModel_Signals_DeleteConfirmation, signal.Type, signal.InstrumentVm.Symbol, signal.Condition, signal.TargetPrice);
-                var messageBox = MessageBoxFactory.Create(message, MessageType.Warning, false);
-                messageBox.CanCloseByEsc = true;
+                var messageBox = MessageBoxFactory.CreateMessage(message, MessageType.Warning, false);
+                messageBox.DetachActivity = true;
                 bool? result = messageBox.ShowDialog();
                 if (!result.HasValue || !result.Value)
                     return;
 
                 if (signal.Model == null)
                 {
-                    MessageBoxFactory.Create(ErrorMessages.SignalRemoveError, MessageType.Error, false).ShowDialog();
+                    MessageBoxFactory.CreateMessage(ErrorMessages.SignalRemoveError, MessageType.Error, false).ShowDialog();
                     _userActionLogger.Log(LogEvent.UserLogged_MarketAnalysis_SignalDeleteErrored, new object[0]);
                     return;
                 }
@@ -617,7 +617,7 @@ namespace GarsaVik.Client.Components.ViewModels
 
         private ICommand CreateNewCommand()
         {
-            return new DelegateCommand<InstrumentVm>(OpenChart, CanOpenChart);
+            return new PluginLoaderClientScope<InstrumentVm>(OpenChart, CanOpenChart);
         }
 
         private bool CreateSignalCanExecute(InstrumentVm symbol)

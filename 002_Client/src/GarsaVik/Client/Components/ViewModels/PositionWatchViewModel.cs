@@ -743,7 +743,7 @@ namespace GarsaVik.Client.Components.ViewModels
                 var task = func();
                 // The success continuation gets the instrument model, the account value and the
                 // operation kind. The kind follows the same DisposeActivator test used to pick the
-                // close call: true gives ClosePosition, false gives ReducePosition.
+                // close call: true gives PendingClosed, false gives Closed.
                 ComponentFactoryFunctionType.FreeDatabase(
                     task,
                     this.OnOrderIsClosed,
@@ -751,8 +751,8 @@ namespace GarsaVik.Client.Components.ViewModels
                         position.InstrumentVm.Model,
                         this.ClientTradeProcessor.Current.TradeAccountType.DisableLine,
                         position.Model.DisposeActivator()
-                            ? OrderOperation.ClosePosition
-                            : OrderOperation.ReducePosition));
+                            ? OrderOperation.PendingClosed
+                            : OrderOperation.Closed));
                 // The position is passed so the error handler can clear its IsClosingProcess flag.
                 ComponentFactoryFunctionType.ClearSymbol(task, OnClosingOrderError, position);
             }
@@ -788,7 +788,7 @@ namespace GarsaVik.Client.Components.ViewModels
                     {
                         if (this.ClientTradeProcessor.Current != null)
                         {
-                            this.ClientTradeProcessor.Current.RemoveAssistant(task.Result, ModificationType.Update, ModificationSource.User);
+                            this.DomainEventManager.SearchStream(this.ClientTradeProcessor.Current.Id, new DeviceSetFunctionType(task.Result, GarsaVik.Model.Client.Trade.ModificationType.Update, ModificationSource.User));
                         }
                     };
             confirmation.SortSolution();

@@ -39,7 +39,7 @@ namespace GarsaVik.Client.Components.Views
             // One binding per column present now; columns added later are not watched.
             foreach (var column in columns)
             {
-                var binding = new Binding("#Generator.Line.v7.-!!");
+                var binding = new Binding("ActualDataWidth");
                 binding.Mode = BindingMode.OneWay;
                 binding.Source = column;
                 multiBinding.Bindings.Add(binding);

@@ -7,6 +7,7 @@ using GarsaVik.Client.ViewModel.Trade;
 using GarsaVik.Client.ViewModel.Trade.Common;
 using NLog;
 using DxGridControl = GarsaVik.Client.LayoutControls.Tools.DxGrid.DxGridControl;
+using GridColumn = GarsaVik.Client.LayoutControls.Tools.DxGrid.GridColumn;
 
 namespace GarsaVik.Client.Components.Views
 {
@@ -40,7 +41,7 @@ namespace GarsaVik.Client.Components.Views
             }
             InitializeComponent();
             GridControl.CustomColumnSort += GridControlOnCustomColumnSort;
-            AttachOutline(GridControl.View);
+            AttachColumnsWidthBinding(GridControl.Columns);
         }
 
         public HistoryOrdersView() : this(null)
@@ -104,7 +105,7 @@ namespace GarsaVik.Client.Components.Views
             }
         }
 
-        protected override void InsertDatabase()
+        protected override void OnColumnsWidthChanged()
         {
             AlignToColumn(ColumnPips, TextBlockPips);
             AlignToColumn(ColumnProfit, TextBlockProfit);
@@ -129,7 +130,7 @@ namespace GarsaVik.Client.Components.Views
             }
         }
 
-        protected override void ReduceAssistant()
+        protected override void DetachColumnsWidthBinding()
         {
             GridControl.CustomColumnSort -= GridControlOnCustomColumnSort;
         }

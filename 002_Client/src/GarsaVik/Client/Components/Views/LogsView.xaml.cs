@@ -111,7 +111,7 @@ namespace GarsaVik.Client.Components.Views
         {
             // The old source is unbound first so it stops receiving this view's layout.
             BindingOperations.ClearBinding(_layoutHelper, GridLayoutHelper.SerializedLayoutProperty);
-            Binding binding = new Binding("#Generator.Line.v7.");
+            Binding binding = new Binding("Layout");
             binding.Mode = BindingMode.TwoWay;
             // Explicit Source because the helper sits outside the visual tree and has no
             // DataContext of its own. TwoWay lets saved layouts flow back to the view model.
@@ -155,6 +155,14 @@ namespace GarsaVik.Client.Components.Views
         private void LogFocusedRowOnHandleChanged(object sender, FocusedRowHandleChangedEventArgs e)
         {
             DisconnectPciture();
+        }
+
+        /// <summary>
+        /// The copy button works only while a row is focused.
+        /// </summary>
+        private void DisconnectPciture()
+        {
+            CopyBtn.IsEnabled = GridControl.GetFocusedRow() != null;
         }
 
         public override void Dispose()

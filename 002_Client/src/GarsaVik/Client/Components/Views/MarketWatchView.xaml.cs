@@ -76,9 +76,10 @@ namespace GarsaVik.Client.Components.Views
             if (fav != null)
             {
                 var model = fav.Model;
+                // The chart, the tab panel and the profile take an instrument drag by this type.
                 var data = new DragDTO(((CommandDesignerFunctionType)model).Id,
-                                       model.Symbol,
-                                       QuoteDirection.Any);
+                                       typeof(global::Model.Client.PageSetFunctionType),
+                                       model.Name);
                 _dragablePreviewHelper.OnMouseMove(sender, e, data);
             }
         }

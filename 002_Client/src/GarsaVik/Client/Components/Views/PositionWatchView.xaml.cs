@@ -28,7 +28,7 @@ namespace GarsaVik.Client.Components.Views
             
             // Grouping is rebuilt on every sort, so users cannot change it.
             GridControl.StartSorting += GridControlOnStartSorting;
-            AttachOutline(GridControl.Columns);
+            AttachColumnsWidthBinding(GridControl.Columns);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace GarsaVik.Client.Components.Views
             base.GridControlOnStartSorting(sender, e);
         }
 
-        protected override void UpdateProfitPosition()
+        protected override void OnColumnsWidthChanged()
         {
             var margin = TextBlockProfit.Margin;
             // Keeps the profit text 10 px left of the profit column. For example, an indent of 300

@@ -201,7 +201,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         {
             // FirstOrDefault yields null when no project of this type exists. The result goes
             // through the check below before it is used.
-            ReferenceSiteFunctionType project = System.Linq.Enumerable.FirstOrDefault<ReferenceSiteFunctionType>(ExampleSourceRepository.GetByType(ProgramType.Garsavik));
+            ReferenceSiteFunctionType project = System.Linq.Enumerable.FirstOrDefault<ReferenceSiteFunctionType>(ExampleSourceRepository.GetByType(ProgramType.Library));
 
             if (global::Client.Components.ResourceLoader.FreeComponent(project, global::Client.Components.ImageToken.versionList))
             {

@@ -184,21 +184,21 @@ namespace GarsaVik.Client.Components.Models.Programming
         }
 
         /// <summary>
-        /// Reacts only to DisableNewDeleteFileCommand notifications. The selected item is cast to
-        /// FileTreeViewItem, so any other selection type throws here.
+        /// Reacts only to SelectedFileTreeView notifications. The selected item is cast to
+        /// SourceTreeViewItem, so any other selection type throws here.
         /// </summary>
         private void DisableNewDeleteFileCommand(object sender, PropertyChangedEventArgs eventArgs)
         {
-            if (eventArgs.PropertyName.Equals(ViewModel.GetName(() => ViewModel.DisableNewDeleteFileCommand)))
+            if (eventArgs.PropertyName.Equals(ViewModel.GetName(() => ViewModel.SelectedFileTreeView)))
             {
                 if (ViewModel != null)
                 {
                     if (ViewModel.SelectedFileTreeView != null)
                     {
-                        if (((FileTreeViewItem)ViewModel.SelectedFileTreeView).TestTradeSystem != null)
+                        if (((SourceTreeViewItem)ViewModel.SelectedFileTreeView).SourceFile != null)
                         {
-                            if (ViewModel == null || ((FileTreeViewItem)ViewModel.SelectedFileTreeView).TestTradeSystem == null) return;
-                            SelectedTradeSystemName = ((FileTreeViewItem)ViewModel.SelectedFileTreeView).TestTradeSystem.Name;
+                            if (ViewModel == null || ((SourceTreeViewItem)ViewModel.SelectedFileTreeView).SourceFile == null) return;
+                            SelectedTradeSystemName = ((SourceTreeViewItem)ViewModel.SelectedFileTreeView).SourceFile.Name;
                         }
                     }
                 }

@@ -10,7 +10,7 @@ using Model.Client20.DataAccess;
 
 namespace GarsaVik.Client.Components.Models.Reports
 {
-    using Model.Client20.Representations;
+    using global::Model.Client20.Representations;
 
     /// <summary>
     /// Reports variant of the order-history panel. It reuses the inherited imports and adds
@@ -38,7 +38,7 @@ namespace GarsaVik.Client.Components.Models.Reports
 		/// Replaces the base body rather than calling it. The view model is registered in
 		/// ReportsContext only, and AnalyseContext.HistoryOrdersVm is not touched here.
 		/// </summary>
-		protected override BaseHistoryOrdersVm CreateViewModel()
+		protected override BaseHistoryOrdersVm DeleteTextFile()
         {
             var viewModel = new HistoryOrdersReportsVm(ClientTradeProcessor,
                                                        new FactoryHistoryTradeVm(ClientTradeProcessor, InstrumentsVm),

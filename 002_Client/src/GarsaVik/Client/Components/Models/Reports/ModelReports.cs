@@ -22,7 +22,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using FunctionService = global::Client.Contracts.FunctionService;
     using MemorySetFunctionType = global::Model.MemorySetFunctionType;
-    using ToolboxProviderFunctionType = global::Model.ToolboxProviderFunctionType;
+    using ToolboxProviderFunctionType = global::Model.Client.ToolboxProviderFunctionType;
     using DatabaseCollectionFunctionType = global::Model.Client.DatabaseCollectionFunctionType;
     using DriveLayoutFunctionType = global::Model.Client.DriveLayoutFunctionType;
     using IconProviderFunctionType = global::Model.Client.IconProviderFunctionType;

@@ -32,6 +32,12 @@ namespace GarsaVik.Client.Components.Views.Popups
 		/// </summary>
 		readonly DispatcherTimer _timer;
 
+		/// <summary>
+		/// The view's own caption, set in the constructor; the window around the view takes its
+		/// title from the wrapper that 010 builds.
+		/// </summary>
+		public string Title { get; set; }
+
         /// <summary>
         /// Создаёт Toottip и таймер на 10 секунд,
         /// по истечении которых вызывается мтеод ActiveChartWidth_OnLostFocus, чтоба скрыть Toottip.

@@ -314,8 +314,8 @@ namespace Client.Components {
         }
     }
     internal sealed class BookmarkContext {
-        internal static nuint FreeComponent(string[] versionList) {
-            return (nuint)versionList.Length;
+        internal static int FreeComponent(string[] versionList) {
+            return versionList.Length;
         }
     }
     internal sealed class BookmarkFactory {
@@ -499,8 +499,8 @@ namespace Client.Components {
         }
     }
     internal sealed class DialogLoader {
-        internal static global::Model.ServerAttributeFunctionType FreeComponent(object versionList) {
-            return versionList as global::Model.ServerAttributeFunctionType;
+        internal static global::Model.Client.ServerAttributeFunctionType FreeComponent(object versionList) {
+            return versionList as global::Model.Client.ServerAttributeFunctionType;
         }
     }
     internal sealed class DialogStream {

@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.ToolBar
                 // A new view model is built on every read of Control. The view is created only
                 // once and cached in _control, so it keeps the first view model as its
                 // DataContext.
-                ViewModel = new OptimizationToolBarVm(DomainEventManager, ProgramSettings, InstrumentsProcessor, ClientHistoryPositionProcessor,
+                ViewModel = new OptimizationToolBarVm(DomainEventManager, ProgramSettings, (BitmapTokenFunctionType)InstrumentsProcessor, ClientHistoryPositionProcessor,
                     ClientTradeProcessor, TestingContext);
 
                 MefHost.ShowResource(ViewModel);

@@ -93,7 +93,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.ViewModels
         private string GetInfoMessage()
         {
             TimeSpan durationFrom, durationTo;
-            // This stays 0 unless the status is Execution or Completed.
+            // This stays 0 unless the status is Started or Stopped.
             uint iterationCount = 0;
             int totalIterationCount = OptimizationContext.GetTotalIterationCount();
 
@@ -102,16 +102,16 @@ namespace GarsaVik.Client.Components.Components.Optimization.ViewModels
             {
                 switch (OptimizationContext.ActualOptimizationEnvironment.Status)
                 {
-                    case ExecutionStatus.NonExecuted:
+                    case ExecutionStatus.Idle:
                             durationFrom = new TimeSpan();
                             durationTo = new TimeSpan();
                         break;
-                    case ExecutionStatus.Execution:
+                    case ExecutionStatus.Started:
                         durationFrom = new TimeSpan(0, 12, 43);
                         iterationCount = OptimizationContext.ActualOptimizationEnvironment.IterationCount;
                         durationTo = new TimeSpan(1, 56, 57);
                         break;
-                    case ExecutionStatus.Completed:
+                    case ExecutionStatus.Stopped:
                         durationFrom = new TimeSpan();
                         iterationCount = OptimizationContext.ActualOptimizationEnvironment.IterationCount;
                         durationTo = new TimeSpan(1, 56, 57);

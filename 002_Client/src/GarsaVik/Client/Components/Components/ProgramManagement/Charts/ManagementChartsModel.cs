@@ -15,6 +15,7 @@ using GarsaVik.Client.ViewModel.Chart;
 using GarsaVik.Client.ViewModel.Market;
 using GarsaVik.Client.ViewModel.ProgramManagement.Charts;
 using GarsaVik.Model.Client.DataAccess;
+using global::Model;
 
 namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
 {
@@ -115,14 +116,13 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
 
                 _control = new ManagementChartsView(ViewModel);
 
-                // Each saved chart gets its imports and the shared chart view manager before its
-                // Control is read, because that read builds the chart view.
+                // Each saved chart gets its imports, then the shared chart view manager builds its
+                // view from the saved state (001 ChartViewState has no view of its own).
                 if (_charts != null)
                     foreach (var chart in _charts)
                     {
                         MefHost.ShowResource(chart);
-                        chart.ViewManager = ManagementChartViewManager;
-                        var chartView = (IChartView)chart.Control;
+                        var chartView = ManagementChartViewManager.CreateChartView(chart);
                         ViewModel.Charts.Add(chartView);
                     }
 

@@ -104,7 +104,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Explorer
             // previous name in place.
             if (e.PropertyName == global::Client.Components.AssistantManager.FreeDatabase(1177))
                 if (ViewModel.SelectedFileTreeView != null)
-                    SelectedTradeSystemName = (string)ViewModel.SelectedFileTreeView.Source;
+                    SelectedTradeSystemName = (string)ViewModel.SelectedFileTreeView.Header;
         }
 
         private void SaveExpandedStates(object sender, System.Windows.RoutedEventArgs e)
@@ -126,7 +126,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Explorer
                     ViewModel.Items[i].IsExpanded = IsExpandedList[i];
             else
                 foreach (var item in ViewModel.Items)
-                    item.IsExpanded = item.Source.ToString() == GarsaVik.Client.ViewModel.ResourcesLocalization.Resources.ManagementExplorerViewModel_Folder_StandardTradeSystems;
+                    item.IsExpanded = item.Header.ToString() == GarsaVik.Client.ViewModel.ResourcesLocalization.Resources.ManagementExplorerViewModel_Folder_StandardTradeSystems;
 
             // Runs once. After the first pass with two or more items, later changes leave the
             // user's expansion alone.

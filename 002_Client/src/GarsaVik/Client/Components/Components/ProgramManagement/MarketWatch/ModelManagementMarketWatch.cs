@@ -119,9 +119,9 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        /// Instruments are created first because the view model constructor takes InstrumentsVm. The
        /// view is built last, around the finished view model.
        /// </summary>
-       protected  override void BaseInitialize()
+       protected  override void CreateViewAndViewModel()
        {
-           CreateInstruments(_isLight);
+           SetIsLight(_isLight);
 
            ViewModel = new MarketWatchViewModel(
                DomainEventManager,
@@ -143,7 +143,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        /// This only stores the flag. It takes effect when BaseInitialize passes it to
        /// CreateInstruments.
        /// </summary>
-       protected override void SetIsLight(bool value)
+       protected override void OnIsLightChanged(bool value)
        {
            _isLight = value;
        }

@@ -15,8 +15,8 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
   using GarsaVik.Client.ViewModel.Trade;
   using GarsaVik.Client.ViewModel.Workspace;
 
-  using Model.Client;
-  using Model;
+  using global::Model.Client;
+  using global::Model;
 
   using NLog;
 

@@ -12,8 +12,8 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
 
   using GarsaVik.Client.ViewModel.Reports;
 
-  using Model.Client;
-  using Model;
+  using global::Model.Client;
+  using global::Model;
 
   using GarsaVik.Client.ViewModel.Testing;
 

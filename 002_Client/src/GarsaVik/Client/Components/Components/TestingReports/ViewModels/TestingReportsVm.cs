@@ -7,6 +7,7 @@ using Common.UI;
 using GarsaVik.Client.ViewModel.Market;
 using GarsaVik.Client.ViewModel.Programming;
 using GarsaVik.Client.ViewModel.Reports;
+using GarsaVik.Client.ViewModel.Reports.SaveDocuments;
 using GarsaVik.Client.ViewModel.ResourcesLocalization;
 using GarsaVik.Client.ViewModel.Testing;
 using GarsaVik.Client.ViewModel.Trade;
@@ -14,6 +15,7 @@ using GarsaVik.Client.ViewModel.Workspace;
 using Model.Client;
 using GarsaVik.Model.Base;
 using GarsaVik.Model.MarketData;
+using GarsaVik.Model.Trade;
 using GarsaVik.Server.DTO;
 using Model;
 
@@ -166,7 +168,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
             if (TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor)
                 initBalance = TestingContext.SelectedTestingResault.TradeProcessor.Current.Balance;
 
-            var et = TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor ? ResourcesLocalization.Resources.DatePeriod_Intervals_IPamm4Weeks : ResourcesLocalization.Resources.PositionWatchViewModel_BalancePW;
+            var et = TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor ? GarsaVik.Client.ViewModel.ResourcesLocalization.Resources.DatePeriod_Intervals_IPamm4Weeks : ResourcesLocalization.Resources.PositionWatchViewModel_BalancePW;
             var tradeVm = _tradeVm.CloneForTestingReports(TestingContext.SelectedTestingResault.TradeProcessor.Current);            
             // In QuoteEditor mode the balance is taken as is, without adding profit. Otherwise it
             // is the initial balance plus the profit summed in Init, e.g. 1000 + 250 = 1250.
@@ -212,28 +214,28 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
 
             Guid strategyId = Guid.Empty;
 
-            foreach (var position in ClientHistoryPositionProcessor.DisableConnection)
+            foreach (var position in ClientHistoryPositionProcessor.DisableConnection.OfType<PaneDesignerFunctionType>())
             {
                 var closeInstrument = _instrumentsVm.Instruments.FirstOrDefault(instr => instr.Id == position.InstrumentId);
                 // Only closed positions with a known instrument get pips, profit and lots. Open
                 // ones keep their earlier values and add nothing to the total.
-                if (position.PositionClosingTime != null && position.ClosePrice != null && closeInstrument != null)
+                if (position.LoadOptions != null && position.ClosePrice != null && closeInstrument != null)
                 {
 
-                    var price = closeInstrument.Model.PriceForBaseCurrency(position.ExecutionRule.ToOppositePriceType(), position.ClosePrice);
+                    var price = DockingPaneConverterFunctionType.SplitAddin(closeInstrument.Model, position.ExecutionRule.ToOppositePriceType(), position.ClosePrice);
 
-                    var lots = position.Instrument.Model.FullLots;
+                    var lots = position.Model.FullLots;
 
                     int pips;
-                    var profit = UIFormatHelper.CalcProfit(position.OpenPrice, position.ClosePrice, position.ExecutionRule, lots,
+                    var profit = DockingPaneConverterFunctionType.SearchStream(position.ClosePrice.Value, position.OpenPrice, position.ExecutionRule, lots,
                         price, closeInstrument.Model.PricePower, out pips);
 
                     // In QuoteEditor mode profit is counted in pips rather than money. Commission
-                    // and overnight are still applied by TotalProfit.
+                    // and overnight are still applied by PublishProject.
                     if (TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor)
                         profit = (decimal) pips;
 
-                    var totalProfit = UIFormatHelper.TotalProfit(profit, position.FullCommission, position.FullOvernight);
+                    var totalProfit = DockingPaneConverterFunctionType.PublishProject(profit, position.FullCommission, position.FullOvernight);
                     _selectedResaultProfit += totalProfit;
 
                     position.Pips = pips;
@@ -259,14 +261,23 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
             TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.DisableConnection, true);
 
             // Only closed positions feed the currency pair view.
-            CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.DisableConnection.Where(t => t.PositionClosingTime != null),
-                TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor, current: true, valueFormat: ValueFormat);
+            CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.DisableConnection.OfType<PaneDesignerFunctionType>().Where(t => t.LoadOptions != null),
+                TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor, allSymbolslChecked: true, valueFormat: ValueFormat);
 
             ReportsBalanceChartVm.TradeProcessor = TestingContext.SelectedTestingResault.TradeProcessor;
             GetReports();
             // Refresh stays disabled after a full rebuild until something enables it again.
             IsRefreshButtonEnabled = false;
         }        
+
+        /// <summary>
+        /// A report position without an instrument is a balance entry; the first one holds the
+        /// initial balance.
+        /// </summary>
+        private static bool IsInitialBalancePosition(AspectContextFunctionType position)
+        {
+            return position.InstrumentId == Guid.Empty;
+        }
 
         private void ShowPartialReport()
         {
@@ -286,7 +297,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                     strategy.Checked = true;
                 }                
 
-                foreach (var reportPosition in ClientHistoryPositionProcessor.DisableConnection)
+                foreach (var reportPosition in ClientHistoryPositionProcessor.DisableConnection.OfType<AspectContextFunctionType>())
                 {
                     if (reportPosition.StrategyId == selectedStrategyId)
                     {

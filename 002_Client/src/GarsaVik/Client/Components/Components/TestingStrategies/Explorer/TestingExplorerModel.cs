@@ -154,7 +154,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
             {
                 //Запоминаем выбранную Ts.
                 if (ViewModel.SelectedFileTreeView != null)
-                    SelectedTradeSystemName = ViewModel.SelectedFileTreeView.Value as string;
+                    SelectedTradeSystemName = ViewModel.SelectedFileTreeView.Header as string;
             }
         }
 
@@ -189,9 +189,9 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
                 foreach (FileTreeViewItem item in ViewModel.Items)
                 {
                     // With no saved state, only the standard trade systems and standard indicators
-                    // folders start expanded. They are matched by the localized text of Value.
-                    item.IsExpanded = item.Value.ToString() == Resources.TesterExplorerViewModel_Folder_StandardTradeSystems
-                                      || item.Value.ToString() == Resources.TesterExplorerViewModel_Folder_StandardIndicators;
+                    // folders start expanded. They are matched by the localized text of Header.
+                    item.IsExpanded = item.Header.ToString() == Resources.TesterExplorerViewModel_Folder_StandardTradeSystems
+                                      || item.Header.ToString() == Resources.TesterExplorerViewModel_Folder_StandardIndicators;
                 }
 
             // Detaching after the first restore stops later changes to Items from overwriting the

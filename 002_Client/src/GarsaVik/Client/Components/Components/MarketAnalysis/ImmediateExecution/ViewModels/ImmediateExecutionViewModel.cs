@@ -19,6 +19,8 @@ using GarsaVik.Model.Client.Events;
 using GarsaVik.Model.Client.Login.Enums;
 using GarsaVik.Model.Trade;
 using GarsaVik.Server.DTO;
+using global::Model;
+using global::Model.Client;
 
 namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecution.ViewModels
 {
@@ -65,7 +67,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       {
         if (sellCommand == null)
         {
-          sellCommand = new BindCommand<InstrumentVm>(SellCommandExecute, CanExecuteSellCommand);
+          sellCommand = new PluginLoaderClientScope<InstrumentVm>(SellCommandExecute, CanExecuteSellCommand);
         }
 
         return sellCommand;
@@ -78,7 +80,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       {
         if (buyCommand == null)
         {
-          buyCommand = new BindCommand<InstrumentVm>(BuyCommandExecute, CanExecuteBuyCommand);
+          buyCommand = new PluginLoaderClientScope<InstrumentVm>(BuyCommandExecute, CanExecuteBuyCommand);
         }
 
         return buyCommand;
@@ -205,7 +207,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
 
     private string ValidateSelectedLot(bool isIpamm)
     {
-      var result = UITradeHelper.VerifyLotSize(settings.ClearSymbol, clientTradeProcessor.Current.TradeAccountType, isIpamm, userInterface.MarketRosterManager);
+      var result = UITradeHelper.VerifyLotSize(settings.ClearSymbol, clientTradeProcessor.Current.TradeAccountType, isIpamm);
 
       if (null == result)
       {
@@ -213,7 +215,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       }
       else
       {
-        ErrorsHelper.AddError("SelectedLot", result, userInterface.MiniStatement);
+        ErrorsHelper.AddError("SelectedLot", result);
       }
 
       OnErrorsChanged("SelectedLot");
@@ -307,12 +309,12 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
 
     private void SellCommandExecute(InstrumentVm instrument)
     {
-      OpenOrder(instrument, ExecutionRule.Sale);
+      OpenOrder(instrument, ExecutionRule.Sell);
     }
 
     private void BuyCommandExecute(InstrumentVm instrument)
     {
-      OpenOrder(instrument, ExecutionRule.Purchase);
+      OpenOrder(instrument, ExecutionRule.Buy);
     }
 
     private void OpenOrder(InstrumentVm instrument, ExecutionRule rule)
@@ -395,7 +397,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
 
       // The position is opened on the current account with the values captured in data, not with
       // the panel's present values.
-      var task = clientTradeProcessor.Current.SearchDrive(data.Instrument.Id, data.ExecutionRule, data.Lot, data.Price, data.Deviation, null, null, "", data.SL, data.TP, null, null, null);
+      var task = clientTradeProcessor.Current.SearchDrive(data.Instrument.Id, data.ExecutionRule, data.Lot, data.Price, data.Deviation, null, null, "", data.SL, data.TP);
 
       // SelectedInstrument is passed as it is at send time. OnOrderIsOpened therefore reports that
       // instrument even if the selection changes before the reply arrives.
@@ -558,7 +560,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
         return result;
       }
 
-      return clientTradeProcessor.Current.FindFile(instrumetnId);
+      return ((ServerConverterFunctionType)clientTradeProcessor.Current).FindFile(instrumetnId);
     }
 
     /// <summary>
@@ -585,7 +587,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
           if (clientTradeProcessor.Current.Category == AccountCategory.Ipamm)
           {
             var ipammMinSlPips = MinIpammSlPips(SelectedInstrument.Id);
-            StopsHelper.ValidateIpammStopLossInPips(ErrorsHelper, value, ipammMinSlPips, propName, userInterface.MiniStatement);
+            StopsHelper.ValidateIpammStopLossInPips(ErrorsHelper, value, ipammMinSlPips, propName);
           }
         }
       }

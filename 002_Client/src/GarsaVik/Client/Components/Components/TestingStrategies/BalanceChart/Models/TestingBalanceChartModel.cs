@@ -10,7 +10,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.BalanceChart.M
     /// again.
     /// </summary>
     [DataContract]
-    internal sealed class TestingBalanceChartModel : ViewStateBase<global::Client.Components.DockingPaneInfo>
+    internal sealed class TestingBalanceChartModel : ViewStateBase<global::Client.Components.TestingBalanceChartVm>
     {
         /// <summary>
         /// Представление модели.
@@ -56,7 +56,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.BalanceChart.M
                 // of this model.
                 if (_control == null)
                 {
-                    ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<global::Client.Components.DockingPaneInfo>(MefHost);
+                    ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<global::Client.Components.TestingBalanceChartVm>(MefHost);
                     _control = new Views.TestingBalanceChartView(ViewModel);
                 }
 

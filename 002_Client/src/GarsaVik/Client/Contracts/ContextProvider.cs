@@ -1,0 +1,12 @@
+using GarsaVik.Client.Contracts;
+
+namespace Client.Contracts
+{
+    /// <summary>
+    /// A pane or view model that is told where it is docked.
+    /// </summary>
+    public interface ContextProvider
+    {
+        ViewDockPosition DockPosition { get; set; }
+    }
+}

@@ -1,0 +1,54 @@
+// Types that the files name under other names (their parameter names, the arguments passed for
+// them and the comments tell), joined to the declared types as 011 joins them: the domain event
+// manager, the trade processor, the instruments processor, the history position processor, the
+// system log, the user manager, the repository factory, the program repositories, the user
+// interface, and the market watch's signal, settings and log services.
+global using IDomainEventManager = Model.MemorySetFunctionType;
+global using IMarkets = Model.MemorySetFunctionType;
+global using IClientTradeProcessor = Model.Client.DriveLayoutFunctionType;
+global using ClientTradeProcessor = Model.Client.DriveLayoutFunctionType;
+global using ITradeServerProcessor = Model.Client.DriveLayoutFunctionType;
+global using AccountOptions = Model.Client.DriveLayoutFunctionType;
+global using IInstrumentsProcessor = Model.Client.DeviceAttributeFunctionType;
+global using IClientHistoryPositionProcessor = Model.Client.DeploymentQueueFunctionType;
+global using IHistoryPositionProcessor = Model.Client.DeploymentQueueFunctionType;
+global using ISystemLog = Model.Client.DatabaseCollectionFunctionType;
+global using IDatabaseHandler = Model.Client.DatabaseCollectionFunctionType;
+global using UserActionLogger = Model.Client.DatabaseCollectionFunctionType;
+global using IUserManager = Model.Client.BitmapServiceFunctionType;
+global using UserSettings = Model.Client.BitmapServiceFunctionType;
+global using IRepositoryFactory = Model.ConditionAttributeFunctionType;
+global using SubscribeOptions = Model.ConditionAttributeFunctionType;
+global using IProgramManagementRepository = Model.Client.DialogFactoryFunctionType;
+global using MethodScopeFunctionType = Model.Client.DialogFactoryFunctionType;
+global using IUserInterface = global::Client.Contracts.FunctionService;
+global using IPositionService = Model.Client.IconProviderFunctionType;
+global using SignalDto = Model.Client.SelectionServiceFunctionType;
+global using IQuoteEditor = global::Client.Contracts.FunctionService;
+global using NotificationsManager = Model.Client.StreamStackFunctionType;
+global using ServerModifiableOrderDTO = Model.Client.AspectContextFunctionType;
+global using AccountLoggedInEvent = Model.Client.AddinAttributeFunctionType;
+global using WindowCommand = Common.UI.WindowQueueClientScope;
+
+// Types that the files name without importing their namespaces.
+global using GroupInvoker = global::Client.Contracts.GroupInvoker;
+global using SymbolLoaderFunctionType = Model.Client.SymbolLoaderFunctionType;
+global using InstrumentActivateEvent = Model.Client.ActivityEditorFunctionType;
+global using AccountSelectedEvent = Model.Client.ActionTypeFunctionType;
+global using IClientTradeModel = Model.Client.QueueDictionaryFunctionType;
+global using ILoginService = Model.Client.ConfigTokenFunctionType;
+global using IMathReportProcessor = Model.Client.ToolboxProviderFunctionType;
+global using IPositionProcessor = Model.Client.DeploymentQueueFunctionType;
+global using ChartStyleType = Client.Components.BuilderLayout;
+global using MessageBoxFactory = Common.UI.DialogFactory;
+global using PopupSignalDto = Model.Client.SolutionEventArgsFunctionType;
+global using EmailSignalDto = Model.Client.DirectoryLayoutFunctionType;
+global using SmsSignalDto = Model.Client.DirectoryFactoryFunctionType;
+
+// The extension methods of this part (CallerNames), for the files outside its namespace.
+global using GarsaVik.Client.Components;
+// The strategy-not-found error (its StrategyId is read), the market watch's commands and its rows.
+global using ServerException = global::Model.Client.ServerAttributeFunctionType;
+global using ClientService = global::Client.Components.MainCommands;
+global using MessageBoxWindow = global::Common.UI.MessageBox;
+global using UserFavoriteInstrumentType = global::GarsaVik.Client.ViewModel.Market.InstrumentVm;
