@@ -24,6 +24,17 @@ namespace Model.Client
             ((IStateful<ChartToolState>)this).SetState(state);
         }
 
+        public MenuItemLoaderFunctionType(ToolType type)
+        {
+            Id = Guid.NewGuid();
+            Type = type;
+        }
+
+        public MenuItemLoaderFunctionType(Guid id, IChartTool tool)
+            : this(id, ((IStateful<ChartToolState>)tool).GetState())
+        {
+        }
+
         public Guid Id { get; private set; }
 
         public int Order { get; set; }
