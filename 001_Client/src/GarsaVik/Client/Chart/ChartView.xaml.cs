@@ -81,6 +81,15 @@ namespace GarsaVik.Client.Chart
 		private bool _isDisposed;
 		private bool _isMarkerDrawn;
 
+		/// <summary>
+		/// Lets the element bring its children into view only when allowed, so that a chart getting
+		/// the focus does not scroll the workspace that holds it.
+		/// </summary>
+		public static void RequestBringIntoView(FrameworkElement element, bool allow)
+		{
+			element.RequestBringIntoView += (sender, e) => e.Handled = !allow;
+		}
+
 		public ChartView()
 			: this(new XmlFileEventArgs())
 		{

@@ -20,7 +20,7 @@ namespace GarsaVik.Client.Contracts
         }
 
         [DataMember]
-        public string Caption { get; protected set; }
+        public virtual string Caption { get; set; }
 
         public virtual string Name
         {
@@ -39,12 +39,20 @@ namespace GarsaVik.Client.Contracts
             get { return _childViews; }
         }
 
-        public void Add(IViewState viewState)
+        /// <summary>
+        /// The child views themselves, for derived states that rearrange them.
+        /// </summary>
+        protected IList<IViewState> ChangeVector
+        {
+            get { return _childViews; }
+        }
+
+        public virtual void Add(IViewState viewState)
         {
             _childViews.Add(viewState);
         }
 
-        public void Remove(IViewState viewState)
+        public virtual void Remove(IViewState viewState)
         {
             _childViews.Remove(viewState);
         }
@@ -61,6 +69,13 @@ namespace GarsaVik.Client.Contracts
             return _childViews[number];
         }
 
+        /// <summary>
+        /// Cleanup hook for derived states, run when the state is disposed.
+        /// </summary>
+        protected virtual void HideXmlFile()
+        {
+        }
+
         public virtual void CopyState()
         {
         }
@@ -71,6 +86,7 @@ namespace GarsaVik.Client.Contracts
 
         public virtual void Dispose()
         {
+            HideXmlFile();
             foreach (IViewState child in _childViews)
             {
                 child.Dispose();

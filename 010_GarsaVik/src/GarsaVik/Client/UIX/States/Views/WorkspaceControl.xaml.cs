@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ChartView = GarsaVik.Client.Chart.Views.ChartView;
+using ChartView = GarsaVik.Client.Chart.ChartView;
 
 namespace GarsaVik.Client.UIX.States.Views
 {
