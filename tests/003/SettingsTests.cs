@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using Client.Contracts;
-using Client.ProgramSettings;
+using Tests.Infrastructure;
 using GarsaVik.Client.Contracts.Settings.Models;
 using Xunit;
 
@@ -14,34 +14,11 @@ namespace Tests.ClientContracts
     public class SettingsTests
     {
         /// <summary>Settings whose home folder is a fresh folder of the test, given as a full path.</summary>
-        private sealed class HomeSettings : IProgramSettings
+        private static LoopbackSettings HomeSettings()
         {
-            public HomeSettings()
-            {
-                HomeFolderName = Path.Combine(Path.GetTempPath(), "contracts-" + Path.GetRandomFileName());
-                Directory.CreateDirectory(HomeFolderName);
-            }
-
-            public string HomeFolderName { get; }
-            public string DatabaseFileName => null;
-            public string LoginServiceAddressPort => null;
-            public string BarsServiceAddressPort => null;
-            public string TradeServiceAddressPort => null;
-            public string QuotesServiceAddressPort => null;
-            public string ErrorLogServerAddressPort => null;
-            public ushort? PingIntervalSec => null;
-            public string ProgramDirectoryName => null;
-            public bool DebugMode => false;
-            public string FileNameState => null;
-            public string RootFolderName => null;
-            public bool SkipUseTransitIfPossible => false;
-            public bool CheckUpdates => false;
-            public string UpdateUrl => null;
-            public bool SingleWindowMode => false;
-            public bool IsEditMode => false;
-            public string BrokerType() => null;
-            public string FreeDatabase() => null;
-            public string ConfigFileName => null;
+            var settings = new LoopbackSettings(null) { HomeFolderName = Path.Combine(Path.GetTempPath(), "contracts-" + Path.GetRandomFileName()) };
+            Directory.CreateDirectory(settings.HomeFolderName);
+            return settings;
         }
 
         /// <summary>The position watch grid as the terminal's view model imports its settings.</summary>
@@ -61,7 +38,7 @@ namespace Tests.ClientContracts
         [Fact]
         public void SettingsAreSavedInTheHomeFolderAndReadBack()
         {
-            var home = new HomeSettings();
+            var home = HomeSettings();
             ReferenceOptions options = new MethodList(home);
             GroupInvoker execution = options.ConnectBookmark.ImmediateExecutionSettings;
             execution.ClearSymbol = 2.5m;
@@ -84,7 +61,7 @@ namespace Tests.ClientContracts
         [Fact]
         public void MissingOrDamagedFileGivesDefaultsAndAMissingOneIsWritten()
         {
-            var home = new HomeSettings();
+            var home = HomeSettings();
             string file = Path.Combine(home.HomeFolderName, MethodList.SettingsFileName + "new.");
             var options = new MethodList(home);
             options.SplitAddin("new");
@@ -104,7 +81,7 @@ namespace Tests.ClientContracts
         [Fact]
         public void GridColumnChangedIsRaisedOnlyWhenTheSortChanges()
         {
-            PartitionQueue settings = Compose(new MethodList(new HomeSettings())).Settings;
+            PartitionQueue settings = Compose(new MethodList(HomeSettings())).Settings;
             int raised = 0;
             settings.GridColumnChanged += (sender, e) => raised++;
 

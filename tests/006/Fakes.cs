@@ -6,7 +6,8 @@ using Model;
 
 namespace Tests.Infrastructure
 {
-    /// <summary>Settings with every server address pointed at the test's loopback host.</summary>
+    /// <summary>Settings with every server address pointed at the test's loopback host, and the home
+    /// folder a test may give.</summary>
     internal sealed class LoopbackSettings : IProgramSettings
     {
         public LoopbackSettings(string rest, string quotes = "127.0.0.1:1")
@@ -15,7 +16,7 @@ namespace Tests.Infrastructure
             QuotesServiceAddressPort = quotes;
         }
 
-        public string HomeFolderName => null;
+        public string HomeFolderName { get; set; }
         public string DatabaseFileName => null;
         public string LoginServiceAddressPort { get; }
         public string BarsServiceAddressPort { get; }
