@@ -28,6 +28,8 @@ using GarsaVik.Model.Client.Chart;
 using Model;
 using Model.Client;
 using NLog;
+using ImageHelperFunctionType = Model.Client.RegistryConverterFunctionType;
+using SolutionOptionsClientScope = Common.UI.DialogFactory;
 
 namespace Client.Loader
 {

@@ -1,0 +1,23 @@
+using GarsaVik.Model.Client.Development.ProgramManagement;
+using Model;
+using Model.Client;
+
+namespace Client.Loader
+{
+    /// <summary>
+    /// The programs manager of the tester: the programs of the tester setups, made into indicators
+    /// on the data provider of the test environment selected.
+    /// </summary>
+    internal sealed class FileConverterFunctionType : EmulatorTableFunctionType, Model.Client.FileConverterFunctionType
+    {
+        public FileConverterFunctionType(MemorySetFunctionType eventManager, DialogFactoryFunctionType testerRepository, SymbolStreamFunctionType examples)
+            : base(eventManager, testerRepository)
+        {
+        }
+
+        public void CloneMethod(IProgramDataProvider dataProvider)
+        {
+            DataProvider = dataProvider;
+        }
+    }
+}

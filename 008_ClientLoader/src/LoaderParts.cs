@@ -1,0 +1,13 @@
+namespace Client.Loader
+{
+    /// <summary>
+    /// Parts of the MEF host's composition; no member of them is called in the build.
+    /// </summary>
+    internal sealed class TreeNodeEditor
+    {
+    }
+
+    internal sealed class DriveConverterTreeNodeEditor
+    {
+    }
+}

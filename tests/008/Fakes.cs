@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Signals;
+using GarsaVik.Model.Collections;
+using GarsaVik.Model.Exceptions;
+using GarsaVik.Model.Trade;
+using Model;
+using Model.Client;
+
+namespace Tests.ClientLoader
+{
+    /// <summary>The login service: answers at once with what the test set, and records the accounts asked for.</summary>
+    internal sealed class LoginService : ConfigTokenFunctionType
+    {
+        public DatabaseQueueFunctionType Profile;
+        public Exception Failure;
+        public readonly List<Guid> AccountsAsked = new List<Guid>();
+
+        public Task<DatabaseQueueFunctionType> LoginUserExt(string userName, string hashedPassword) =>
+            Failure == null ? Task.FromResult(Profile) : Task.FromException<DatabaseQueueFunctionType>(Failure);
+
+        public Task<QueueDictionaryFunctionType> LoginTradeAccount(Guid accountId)
+        {
+            AccountsAsked.Add(accountId);
+            return Task.FromResult<QueueDictionaryFunctionType>(null);
+        }
+
+        public Task LoginUser(string userName, string hashedPassword) => throw new NotSupportedException();
+        public Task LogoutUser() => throw new NotSupportedException();
+        public Task<IList<NetworkResolverFunctionType>> GetAccountsForCurrentUser() => throw new NotSupportedException();
+        public Task<int> GetAllSystemUsers() => throw new NotSupportedException();
+        public Task<Tuple<Guid, bool>> SendErrorReport(string message, Exception exception) => throw new NotSupportedException();
+        public Task SendErrorLog(string message, Exception exception) => throw new NotSupportedException();
+        public Task SendFile(Guid id, string[] pathToFile) => throw new NotSupportedException();
+    }
+
+    /// <summary>The position service: the whole history the test set.</summary>
+    internal sealed class PositionService : IconProviderFunctionType
+    {
+        public AspectContextFunctionType[] Positions = new AspectContextFunctionType[0];
+        public LineEditorFunctionType[] Transfers = new LineEditorFunctionType[0];
+
+        public Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
+            Task.FromResult(Tuple.Create(Positions, Transfers));
+
+        public Task<AspectContextFunctionType[]> GetActivePositions() => throw new NotSupportedException();
+        public Task<AspectContextFunctionType[]> GetClosedPositions(DateTime from, DateTime till) => throw new NotSupportedException();
+        public Task<AspectContextFunctionType> GetActivePosition(Guid id) => throw new NotSupportedException();
+        public Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till) => throw new NotSupportedException();
+        public Task<AspectContextFunctionType[]> GetClosedPositions(long positionTimestamp) => throw new NotSupportedException();
+        public Task<decimal> GetBalance(DateTime from) => throw new NotSupportedException();
+        public Task<decimal> GetBalance() => throw new NotSupportedException();
+    }
+
+    /// <summary>The signal service: keeps the signals added, by the id it gives them.</summary>
+    internal sealed class SignalService : ComponentSetFunctionType
+    {
+        public readonly List<SelectionServiceFunctionType> Signals = new List<SelectionServiceFunctionType>();
+
+        public Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
+        {
+            var signal = new DirectoryFactoryFunctionType(Guid.NewGuid(), accountId, instrumentId, condition, (decimal)targetPrice, DateTime.UtcNow, message, phone);
+            Signals.Add(signal);
+            return Task.FromResult(signal);
+        }
+
+        public Task RemoveSignal(Guid signalId)
+        {
+            Signals.RemoveAll(s => s.Id == signalId);
+            return Task.FromResult(0);
+        }
+
+        public Task<IEnumerable<SelectionServiceFunctionType>> GetSignals() => Task.FromResult<IEnumerable<SelectionServiceFunctionType>>(Signals.ToArray());
+
+        public Task<SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
+            SoundType signalType, int interval, int maxRepeats) => throw new NotSupportedException();
+
+        public Task<DirectoryLayoutFunctionType> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message,
+            string email) => throw new NotSupportedException();
+    }
+
+    /// <summary>The instruments processor: the instruments the test made, and no ticks.</summary>
+    internal sealed class InstrumentList : DeviceAttributeFunctionType
+    {
+        private readonly IdentityList<AddinManagerFunctionType> list = new IdentityList<AddinManagerFunctionType>(i => i.Id);
+
+        public InstrumentList(params string[] names)
+        {
+            foreach (var name in names)
+                list.Add(new PageSetFunctionType(Guid.NewGuid(), name, null, null, 5, 2, name, 5, null));
+        }
+
+        public IReadOnlyKeyedList<AddinManagerFunctionType> TestPartition => list;
+        public IReadOnlyKeyedList<AddinManagerFunctionType> Instruments => list;
+        public DateTime LastTickTime => DateTime.MinValue;
+        public AddinLayoutFunctionType ToggleBitmap(Guid instrumentId) => null;
+    }
+
+    internal sealed class NoRepositories : ConditionAttributeFunctionType
+    {
+        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType => null;
+    }
+
+    internal static class Make
+    {
+        public static QueueDictionaryFunctionType Account(MemorySetFunctionType events) =>
+            new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new AspectContextFunctionType[0],
+                new List<TextFileTreeFunctionType>(), events, null, null, null, null, null, null, false);
+
+        /// <summary>A closed position of the instrument and strategy.</summary>
+        public static AspectContextFunctionType Position(Guid instrumentId, Guid? strategyId, DateTime closed)
+        {
+            var id = Guid.NewGuid();
+            var order = new StubServiceFunctionType(Guid.NewGuid(), id, ExecutionRule.Buy, closed.AddHours(-1), 1m, 1.1, null, 0, null, strategyId, null,
+                closed.AddHours(-1), 1m, 1.1, default(OrderState), null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
+            return new AspectContextFunctionType(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null) { DateClosed = closed };
+        }
+    }
+}
