@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.MarketData;
+using GarsaVik.Model.MarketData;
+using GarsaVik.Model.Trade;
+using Model;
+using Model.Client;
+using Xunit;
+
+namespace Tests.ClientLoader
+{
+    /// <summary>The instruments processor and server time that the MEF host makes (part 008).</summary>
+    public class InstrumentsTests
+    {
+        private sealed class QuoteService : PaneProviderFunctionType
+        {
+            public readonly List<Guid> Subscribed = new List<Guid>();
+            public IEnumerable<Guid> ActiveInstruments => Subscribed;
+
+            public Task Subscribe(Guid[] instrumentId)
+            {
+                Subscribed.AddRange(instrumentId);
+                return Task.FromResult(0);
+            }
+
+            public Task Unsubscribe(Guid[] instrumentId) => throw new NotSupportedException();
+        }
+
+        private sealed class BarsService : QueueLoaderFunctionType
+        {
+            public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType) =>
+                Task.FromResult<IReadOnlyDictionary<Guid, Bar>>(new Dictionary<Guid, Bar>());
+
+            public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<BuilderQueueFunctionType> rangeDateTimes) =>
+                throw new NotSupportedException();
+            public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
+            public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();
+            public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods) =>
+                throw new NotSupportedException();
+        }
+
+        [Fact]
+        public void InstrumentsOfTheAccountAreSubscribedAndTheirTicksKeptAcrossANewDay()
+        {
+            var events = new TreeNodeDictionaryFunctionType();
+            var quotes = new QuoteService();
+            var processor = new DirectoryConverterFunctionType(quotes, new BarsService(), events, null, null);
+            var usd = new ActivityConverterFunctionType(Guid.NewGuid(), "USD", true);
+            var eurusd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new ActivityConverterFunctionType(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
+            var account = new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new AspectContextFunctionType[0],
+                new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
+                null, null, null, null, null, null, false);
+            DialogCollectionFunctionType added = null;
+            events.Subscribe<DialogCollectionFunctionType>(m => added = m);
+            var newDays = 0;
+            processor.NewDay += (sender, e) => newDays++;
+
+            events.Publish(new AddinAttributeFunctionType(account, false));
+            Assert.Same(eurusd, processor.Instruments[eurusd.Id]);
+            Assert.Equal(new[] { eurusd.Id }, quotes.Subscribed);
+            Assert.Same(eurusd, added.Instrumments.Single());
+
+            var evening = new DateTime(2024, 1, 1, 23, 59, 0);
+            events.Publish(eurusd.Id, new DatabaseSerializerFunctionType(new[] { new VectorEditorFunctionType(eurusd.Id, evening, PriceType.Bid, 1.1, 1) }));
+            Assert.Equal(0, newDays);
+            events.Publish(eurusd.Id, new DatabaseSerializerFunctionType(new[] { new VectorEditorFunctionType(eurusd.Id, evening.AddMinutes(2), PriceType.Bid, 1.2, 1) }));
+            Assert.Equal(1, newDays);
+            Assert.Equal(evening.AddMinutes(2), processor.LastTickTime);
+            Assert.Equal(new[] { 1.1, 1.2 }, processor.ToggleBitmap(eurusd.Id).PublishPciture.Select(t => t.Price));
+            Assert.Null(processor.ToggleBitmap(Guid.NewGuid()));
+        }
+    }
+}
