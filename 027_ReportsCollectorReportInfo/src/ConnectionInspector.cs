@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Diagnostics;
 using System.Net;
 
@@ -14,7 +13,7 @@ namespace ReportsCollector.ReportInfo
     {
         protected override void Collect(List<ReportData> result)
         {
-            var address = new Uri(ConfigurationManager.AppSettings["SendReportLoader"] ?? "https://sr.melvavia.example/");
+            var address = new Uri(ApiClient.SendReportLoaderApiClient.SiteAddress);
             var watch = Stopwatch.StartNew();
             var status = 0;
             var state = "Not OK";

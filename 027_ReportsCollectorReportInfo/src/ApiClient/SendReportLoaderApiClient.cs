@@ -14,7 +14,13 @@ namespace ReportsCollector.ReportInfo.ApiClient
     {
         private const string CertificateHashHeader = "CertificateHash";
 
-        private readonly RestClient _client = new RestClient(ConfigurationManager.AppSettings["SendReportLoader"] ?? "https://sr.melvavia.example/");
+        /// <summary>The upload site's address: the SendReportLoader setting, read anew each time.</summary>
+        internal static string SiteAddress
+        {
+            get { return ConfigurationManager.AppSettings["SendReportLoader"] ?? "https://sr.melvavia.example/"; }
+        }
+
+        private readonly RestClient _client = new RestClient(SiteAddress);
 
         public Task<IRestResponse> Certificate()
         {

@@ -23,7 +23,7 @@ namespace GarsaVik.Model
         /// </summary>
         public static uint ToUint(System.Windows.Media.Color color)
         {
-            return (uint)color.A << 24 | (uint)color.R << 16 | (uint)color.G << 8 | color.B;
+            return global::Model.Client.EditorFunctionType.FreeComponent(color);
         }
 
         /// <summary>
