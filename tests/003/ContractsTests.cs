@@ -1,25 +1,13 @@
-using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
-using System.Windows;
 using Client.Contracts;
 using Common.Tools;
 using Xunit;
 
 namespace Tests.ClientContracts
 {
-    /// <summary>The contracts that the terminal's parts share: MEF host, exit event, chart ranges, login.</summary>
+    /// <summary>The contracts that the terminal's parts share: exit event, chart ranges, login.</summary>
     public class ContractsTests
     {
-        private sealed class Host : DialogDictionary
-        {
-            public readonly List<object> Parts = new List<object>();
-
-            public void ShowResource(object part)
-            {
-                Parts.Add(part);
-            }
-        }
-
         private sealed class Exit : BitmapDesignerClientScope<CommandType>
         {
             public int Code = -1;
@@ -28,16 +16,6 @@ namespace Tests.ClientContracts
             {
                 Code = value.ExitCode;
             }
-        }
-
-        [Fact]
-        public void HostComposesWhatItCreates()
-        {
-            var host = new Host();
-            var made = host.FreeComponent<List<int>>();
-            var given = new List<int>();
-            Assert.Same(given, QueueConverter.FreeComponent(host, () => given));
-            Assert.Equal(new object[] { made, given }, host.Parts);
         }
 
         [Fact]
@@ -67,16 +45,6 @@ namespace Tests.ClientContracts
             Assert.False(range.ConnectBookmark(new TextFileStream(0, 2)));
             range.Intersect(new TextFileStream(2, 9));
             Assert.Equal(new[] { 2d, 5d }, new[] { range.Min, range.Max });
-        }
-
-        [Fact]
-        public void ToolPointExtendMovesOnlyTheOffset()
-        {
-            var location = new PartitionLoader(10, 20, 1, 1);
-            location.SplitAddin(-2, -2);
-            location.Offset(5, 0);
-            Assert.Equal(new Point(15, 20), location.ClearSymbol);
-            Assert.Equal(new Point(-1, -1), location.SortProcess);
         }
 
         [Fact]

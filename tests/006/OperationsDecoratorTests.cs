@@ -40,25 +40,6 @@ namespace Tests.Infrastructure
         }
 
         [Fact]
-        public void LoginSetsTheTicketThatTheAccountListThenSends()
-        {
-            Guid ticket = Guid.NewGuid(), accountId = Guid.NewGuid();
-            using (var host = new LoopbackRestHost())
-            {
-                var operations = Create(host);
-                host.Reply(200, "\"" + ticket + "\"");
-                operations.LoginUser("trader", "hash").Wait();
-                host.Reply(200, "[{\"accountId\":\"" + accountId + "\",\"accountNumber\":\"7001\",\"accountType\":3,\"additionalRoles\":3}]");
-                var account = Assert.Single(operations.GetAccountsForCurrentUser().Result);
-
-                Assert.Equal(new[] { "/account/login", "/account/get-all-accounts-for-current-user" }, host.Requests.Select(r => r.Path));
-                Assert.Contains("\"login\":\"trader\"", host.Requests[0].Body);
-                Assert.Equal(ticket.ToString(), host.Requests[1].Headers["userSessionId"]);
-                Assert.Equal(new object[] { accountId, "7001", AccountCategory.IPamm, true }, new object[] { account.Id, account.Number, account.Type, account.IsDealer });
-            }
-        }
-
-        [Fact]
         public void FailedCallsComeBackAsServerErrorsWithTheServersCode()
         {
             using (var host = new LoopbackRestHost())

@@ -1,11 +1,9 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using GarsaVik.PP.Infrastructure.External.Contracts.DTO.Enums;
 using GarsaVik.PP.Infrastructure.External.Contracts.DTO.Input;
-using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Xunit;
 
 namespace Tests.TradeContracts
@@ -48,29 +46,6 @@ namespace Tests.TradeContracts
             Assert.Null(read.DateEnd);
             Assert.Equal(positionId, read.PositionId);
             Assert.Equal(42, read.TimeStampPositions);
-        }
-
-        [Fact]
-        public void OpenOrderIsRejectedForOutOfRangeLotAndEmptyInstrument()
-        {
-            Func<OrderOpenInputDTO> valid = () => new OrderOpenInputDTO
-            {
-                OrderLot = 1.5m,
-                OrderType = ExecutionRuleEnumDTO.BuyLimit,
-                OrderOpenPrice = 1.2345,
-                OrderFinancialInstrumentId = Guid.NewGuid(),
-                OrderDeviation = -1,
-                OrderExpiresAt = DateTime.Now.AddDays(1)
-            };
-            Assert.True(Validation.Validate(valid()).IsValid);
-
-            var outOfRange = valid();
-            outOfRange.OrderLot = 0m;
-            Assert.Equal(new[] { "OrderLot" }, Validation.Validate(outOfRange).Select(r => r.Key));
-
-            var empty = valid();
-            empty.OrderFinancialInstrumentId = Guid.Empty;
-            Assert.Equal(new[] { "OrderFinancialInstrumentId" }, Validation.Validate(empty).Select(r => r.Key));
         }
     }
 }

@@ -1,9 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading.Tasks;
 using ReportsCollector.ReportInfo;
-using Tests.ReportsCollector;
 using Xunit;
 
 namespace Tests.Sender
@@ -12,7 +11,6 @@ namespace Tests.Sender
     /// The sender's start and its report view model; MainViewModel and the windows need WPF, which
     /// does not load under Mono.
     /// </summary>
-    [Collection("SendReportLoader")]
     public class SendReportTests
     {
         [Fact]
@@ -32,19 +30,20 @@ namespace Tests.Sender
         }
 
         [Fact]
-        public async Task CollectedReportsShowTheConnectionCheckApartFromTheOtherData()
+        public void TheConnectionCheckIsShownApartFromTheOtherDataInPriorityOrder()
         {
-            using (var site = new LoopbackSite(path => LoopbackSite.Answer(200, "")))
+            Func<string, string, ReportData> entry = (name, value) => new ReportData { Name = name, Value = new List<string> { value } };
+            var reports = new List<ReportDataResult>
             {
-                var reports = await new ReportModelCreator(new ReportsFactory()).PrepareReports();
-                var view = new SendReport.ReportViewModel(reports, new ReportPriorityProcessor());
+                new ReportDataResult { ReportName = "ConnectionInspector", Result = new List<ReportData> { entry("HTTP", "SendReportLoader,localhost,8080,200,15,OK") } },
+                new ReportDataResult { ReportName = "GarsavikReportInfo", Result = new List<ReportData> { entry("garsaVik Marketplace works", "True") } },
+                new ReportDataResult { ReportName = "Diagnostics", Result = new List<ReportData> { entry("Client Time", "10:00") } }
+            };
+            var view = new SendReport.ReportViewModel(reports, new ReportPriorityProcessor());
 
-                var check = Assert.Single(view.ConnectionTestResultInfo);
-                Assert.Equal(new[] { "localhost", new Uri(site.Address).Port.ToString(), "200", "OK" },
-                    new[] { check.Host, check.Port, check.Status, check.Result });
-                Assert.DoesNotContain(view.Data, d => d.Name == "HTTP");
-                Assert.Equal("Client Time", view.Data.First().Name);
-            }
+            var check = Assert.Single(view.ConnectionTestResultInfo);
+            Assert.Equal(new[] { "localhost", "8080", "200", "OK" }, new[] { check.Host, check.Port, check.Status, check.Result });
+            Assert.Equal(new[] { "Client Time", "garsaVik Marketplace works" }, view.Data.Select(d => d.Name));
         }
     }
 }
