@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -103,6 +104,41 @@ namespace Tests.ReportsCollector
                 Assert.Contains("user text", site.Requests[1].Body);
                 Assert.Matches("^\"?[0-9a-f]{32}\"?$", site.Requests[2].Body);
                 Assert.Contains("zip bytes", site.Requests[3].Body);
+            }
+        }
+
+        /// <summary>One thread that runs what is posted to it, as the UI thread does; the send starts on it.</summary>
+        private sealed class UiThreadContext : SynchronizationContext
+        {
+            private readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => posted.Add(() => d(state));
+
+            public static Task<T> Run<T>(Func<Task<T>> start)
+            {
+                var result = new TaskCompletionSource<Task<T>>();
+                new Thread(() =>
+                {
+                    var context = new UiThreadContext();
+                    SetSynchronizationContext(context);
+                    var task = start();
+                    task.ContinueWith(t => context.posted.CompleteAdding());
+                    foreach (var action in context.posted.GetConsumingEnumerable()) action();
+                    result.SetResult(task);
+                }) { IsBackground = true }.Start();
+                return result.Task.Unwrap();
+            }
+        }
+
+        [Fact]
+        public void SendStartedOnTheUiThreadReachesTheUpload()
+        {
+            using (var site = new LoopbackSite(path => path.EndsWith("certificate") ? Answer(200, "", "ExecutedTime", "12345") : Answer(200, "true")))
+            {
+                var send = UiThreadContext.Run(() => new SendService().Send(new ReportDto { Id = Guid.NewGuid() }, new byte[] { 1 }, "a.zip", null));
+                Assert.True(send.Wait(10000), "the send hangs on the UI thread");
+                Assert.True(send.Result);
+                Assert.Equal("/api/v1/report/upload", site.Requests.Last().Path);
             }
         }
 

@@ -59,10 +59,11 @@ namespace ReportsCollector.ReportInfo.ApiClient
 
         /// <summary>
         /// The body is the server's verdict (true/false), or on NotAcceptable the unblock time.
+        /// It is read off the caller's thread, which SendService blocks while the checksum goes out.
         /// </summary>
         private async Task<SendReportLoaderResponse> Execute(RestRequest request)
         {
-            var response = await _client.ExecuteAsync(request);
+            var response = await _client.ExecuteAsync(request).ConfigureAwait(false);
             var content = (response.Content ?? string.Empty).Trim('"');
             bool result;
             DateTime unblockTime;
