@@ -2,8 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Resources;
 using Client.DataLayer;
 using DBScriptExecutor;
 using GarsaVik.Client.DataLayer;
@@ -57,6 +59,11 @@ namespace Tests.DataLayer
             {
                 resources[key] = "script " + key;
             }
+            return Scripts(resources);
+        }
+
+        private static List<ViewHelperFunctionType> Scripts(IEnumerable resources)
+        {
             var method = typeof(ImageManager).GetMethod("EditActivity", BindingFlags.NonPublic | BindingFlags.Static);
             try
             {
@@ -79,6 +86,29 @@ namespace Tests.DataLayer
 
             Assert.Throws<ExecutorExeption>(() => Scripts("s_3_AddSettings"));
             Assert.Throws<ExecutorExeption>(() => Scripts("s_three_7_AddSettings"));
+        }
+
+        private static ResourceManager Resources(string name)
+        {
+            return (ResourceManager)typeof(ImageManager).Assembly.GetType("Client.DataLayer." + name)
+                .GetProperty("ResourceManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        [Fact]
+        public void ClientDatabaseIsCreatedFromTheSchemaThatServerCollectionGives()
+        {
+            // The set that the create path (CheckDisk for the client database) reads, as it reads it.
+            var scripts = Scripts(Resources("ClientQueryScriptsResources").GetResourceSet(CultureInfo.CurrentUICulture, true, true))
+                .OrderBy(s => s.versionList).ThenBy(s => s.previousOutput).ToList();
+            Assert.Equal(new[]
+            {
+                "CreateVersionScript", "CreateSettings", "CreateInstrument", "CreateCharts", "CreateChartItems", "CreateAccounts",
+                "CreateClosedPositions", "AlterClosedPositions", "CreateClosedOrders", "CreateToolsStyle",
+                "CreateTrailingStops", "AlterTrailingStops", "CreateMoneyTransferLogs", "AlterMoneyTransferLogs"
+            }, scripts.Select(s => s.logDisposed));
+
+            var given = Resources("ServerCollection");
+            Assert.All(scripts, s => Assert.Equal(given.GetString("_" + s.versionList + " " + s.previousOutput + " " + s.logDisposed), s.childLog));
         }
     }
 }

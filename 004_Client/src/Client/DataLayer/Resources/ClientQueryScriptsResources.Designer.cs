@@ -1,8 +1,8 @@
 namespace Client.DataLayer
 {
     /// <summary>
-    /// Embedded scripts that ImageManager runs through the script executor, keyed "x_major_minor_name".
-    /// None of them is part of this build, so the set is empty.
+    /// Embedded scripts that ImageManager runs through the script executor, keyed "x_major_minor_name":
+    /// the client database's tables, as ServerCollection gives them.
     /// </summary>
     internal sealed class ClientQueryScriptsResources
     {
