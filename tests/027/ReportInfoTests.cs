@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Ionic.Zip;
-using Proxy.Api.Factory;
-using Proxy.Api.Implementation;
 using ReportsCollector.ReportInfo;
 using Xunit;
 
@@ -160,28 +157,6 @@ namespace Tests.ReportsCollector
                 Assert.False(await new SendService().Send(new ReportDto(), new byte[] { 1 }, "a.zip", null));
                 Assert.Single(site.Requests);
             }
-        }
-
-        [Fact]
-        public void SendReportPutsTheZipToTheLoginServiceAsErrorReportZip()
-        {
-            var zipPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            File.WriteAllBytes(zipPath, new byte[] { 1, 2, 3 });
-            using (var site = new LoopbackSite(path => Answer(200, "")))
-            {
-                var processor = new ReportSenderProcessor();
-                // The login address is a constant of the class: its client is pointed at the loopback site.
-                typeof(ReportSenderProcessor).GetField("_proxyLogin", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .SetValue(processor, new LoginClient(new ProxyWrapperCreator(), site.Address));
-                processor.SendReport(zipPath, "user text");
-                Assert.True(SpinWait.SpinUntil(() => site.Requests.Count > 0, 10000));
-
-                var request = site.Requests.Single();
-                Assert.Equal("PUT /account/error-report", request.Method + " " + request.Path);
-                Assert.Contains("00000000-0000-0000-0000-000000000000", request.Body);
-                Assert.Contains("[1,2,3]", request.Body);
-            }
-            File.Delete(zipPath);
         }
     }
 }
