@@ -10,7 +10,8 @@ namespace Model.Client
 {
     /// <summary>
     /// Makes the programs of a repository for an environment: an indicator through the indicators
-    /// manager; a trade system needs the program runtime, which is not among the parts.
+    /// manager; a trade system from its type, initialised on the environment's bars, data and
+    /// execution controller as the manager initialises an indicator.
     /// </summary>
     public sealed class DriveSettingsFunctionType
     {
@@ -30,7 +31,9 @@ namespace Model.Client
         public TradeSystem SortProcess(TradeSystemInfo info, IBarSeries barSeries, IChart chart, IProgramDataProvider dataProvider,
             IIndicatorsManager indicatorsManager, IExecutionController executionController)
         {
-            throw new NotSupportedException("The program runtime that runs a trade system is not part of this build.");
+            var tradeSystem = (TradeSystem)Activator.CreateInstance(Type.GetType(info.TypeName + ", " + info.TypeAssemblyName, true));
+            tradeSystem.Init(info, barSeries, null, dataProvider, indicatorsManager, executionController, chart);
+            return tradeSystem;
         }
     }
 }
