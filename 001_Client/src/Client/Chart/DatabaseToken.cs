@@ -147,7 +147,7 @@ namespace Client.Chart
             _chartInformationEditor = new StoreToken(this, _chart, _sections);
             // The bid line colour follows the theme (dark or not). The ask colour is always
             // requested with the second flag set to true.
-            _bidPriceLineStyle.Color = ControlResolver.FindBookmark(true, Style.ColorSchemeName == ThemeManager.ColorSchemeName.Classic);
+            _bidPriceLineStyle.Color = ControlResolver.FindBookmark(true, Style.ColorSchemeName == ThemeManager.ColorSchemeName.Dark);
             _askPriceLineStyle.Color = ControlResolver.FindBookmark(false, true);
             // Indicator view models must exist before a selected indicator is restored and before
             // BuildForm creates sub-window sections from their SectionIds.
@@ -1802,8 +1802,8 @@ namespace Client.Chart
             // Main style 0 selects the dark scheme with the classic chart style number. Any other
             // value selects light with the white number.
             ThemeManager.ColorSchemeName colorScheme = userSettings.MainStyleNumber == 0
-                                                   ? ThemeManager.ColorSchemeName.Classic
-                                                   : ThemeManager.ColorSchemeName.White;
+                                                   ? ThemeManager.ColorSchemeName.Dark
+                                                   : ThemeManager.ColorSchemeName.Light;
             int chartStyleNumber = userSettings.MainStyleNumber == 0
                                    ? userSettings.StyleChartNumberClassic
                                    : userSettings.StyleChartNumberWhite;

@@ -588,7 +588,7 @@ namespace Client.Chart
             ratesRendererVAxis = new NetworkScope(chartViewModel.ChartModel, style, true){ OffsetPriceRectangle = true };
             // Only the bid colour depends on the scheme; the ask colour is the same in every
             // theme.
-            bidLineStyle.Color = chartViewModel.Style.ColorSchemeName == ThemeManager.ColorSchemeName.Classic ? ControlResolver.FindBookmark(true) : ControlResolver.FindBookmark(true, false);
+            bidLineStyle.Color = chartViewModel.Style.ColorSchemeName == ThemeManager.ColorSchemeName.Dark ? ControlResolver.FindBookmark(true) : ControlResolver.FindBookmark(true, false);
             askLineStyle.Color = ControlResolver.FindBookmark(false);
         }
 

@@ -42,7 +42,7 @@ namespace Client.Chart
 			precision = this.indicator.IndicatorModel.Info.Precision;
 			// The scale fill is picked once from the colour scheme at construction, so a scheme
 			// change afterwards is not reflected here.
-			scaleFillStyle.Color = chart.Style.ColorSchemeName == LayoutCore.Tools.Theme.ThemeManager.ColorSchemeName.Classic ? darkSchemeColor : lightSchemeColor;
+			scaleFillStyle.Color = chart.Style.ColorSchemeName == LayoutCore.Tools.Theme.ThemeManager.ColorSchemeName.Dark ? darkSchemeColor : lightSchemeColor;
 		} // QueueProvider()
 
 

@@ -42,7 +42,7 @@ namespace Client.Chart
             this.source = source;
             // The initial text color uses the same scheme test as TextColor, which is re-read on
             // each draw in case the theme changes.
-            this.textStyle.Color = ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Classic ? AddinEditor.FreeDatabase() : Color.FromRgb(215, 215, 215);
+            this.textStyle.Color = ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Dark ? AddinEditor.FreeDatabase() : Color.FromRgb(215, 215, 215);
         }
 
         private Color TextColor
@@ -50,7 +50,7 @@ namespace Client.Chart
             get
             {
                 // In the dark scheme the text color does not depend on the order kind.
-                if (ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Classic)
+                if (ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Dark)
                 {
                     return AddinEditor.FreeDatabase();
                 }

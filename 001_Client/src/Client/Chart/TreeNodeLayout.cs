@@ -1766,7 +1766,7 @@ namespace Client.Chart
         private ChartStyle GetChartStyle()
         {
             var settings = UserSettingsProvider.ResolveAddin;
-            ThemeManager.ColorSchemeName scheme = settings.MainStyleNumber == 0 ? ThemeManager.ColorSchemeName.Classic : ThemeManager.ColorSchemeName.White;
+            ThemeManager.ColorSchemeName scheme = settings.MainStyleNumber == 0 ? ThemeManager.ColorSchemeName.Dark : ThemeManager.ColorSchemeName.Light;
             int styleId = settings.MainStyleNumber == 0 ? settings.StyleChartNumberClassic : settings.StyleChartNumberWhite;
             return new ChartStyle(scheme, styleId);
         }

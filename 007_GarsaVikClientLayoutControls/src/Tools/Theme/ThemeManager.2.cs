@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 
@@ -13,15 +14,22 @@ namespace GarsaVik.Client.LayoutControls.Tools.Theme
     /// </summary>
     public static class ThemeManager
     {
+        /// <summary>
+        /// The names after Gray are other names of the schemes above them: the dark look is the
+        /// Classic one (main style 0, the classic chart style numbers, the classic palette as it
+        /// is), the light look the White one, and Default the scheme that stands when none is set.
+        /// Each scheme's dictionaries are named after its first name.
+        /// </summary>
         public enum ColorSchemeName
         {
-            Classic = 0, White = 1, Gray = 2, Dark = 3, Light = 4
+            Classic = 0, White = 1, Gray = 2,
+            Default = Classic, DarkBlue = Classic, Dark = Classic, Light = White
         }
 
         /// <summary>
-        /// Filled by the static constructor with one entry per enum value. Each ColorSchemeName
-        /// therefore needs Themes/ColorSchemes/&lt;name&gt;/&lt;name&gt;.xaml, for example
-        /// Themes/ColorSchemes/White/White.xaml.
+        /// Filled by the static constructor with one entry per enum value. Each scheme therefore
+        /// needs Themes/ColorSchemes/&lt;name&gt;/&lt;name&gt;.xaml under its first name, for
+        /// example Themes/ColorSchemes/White/White.xaml.
         /// </summary>
         private static readonly Dictionary<ColorSchemeName, ResourceDictionary> LoadedColorSchemes =
             new Dictionary<ColorSchemeName, ResourceDictionary>();
@@ -113,7 +121,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.Theme
             {
                 Source =
                     new Uri("pack://application:,,,/Client.Chart;component/Themes/" +
-                            colorScheme + styleIndex +
+                            GetSchemeName(colorScheme) + styleIndex +
                             ".xaml")
             };
             LoadedChartColorSchemes.Add(colorScheme, resourceDictionary);
@@ -185,15 +193,26 @@ namespace GarsaVik.Client.LayoutControls.Tools.Theme
         private static void LoadColorSchemes()
         {
             string colorSchemeAssemblyName = GetColorSchemeAssemblyName();
-            foreach (var colorScheme in (ColorSchemeName[])Enum.GetValues(typeof(ColorSchemeName)))
+            foreach (var colorScheme in ((ColorSchemeName[])Enum.GetValues(typeof(ColorSchemeName))).Distinct())
             {
+                string name = GetSchemeName(colorScheme);
                 var colorSchemeResourceDictionary = new ResourceDictionary
                 {
                     Source = new Uri("pack://application:,,,/" + colorSchemeAssemblyName + ";component/Themes/ColorSchemes/" +
-                                     colorScheme + '/' + colorScheme + ".xaml")
+                                     name + '/' + name + ".xaml")
                 };
                 LoadedColorSchemes.Add(colorScheme, colorSchemeResourceDictionary);
             }
+        }
+
+        /// <summary>
+        /// The first name declared for the scheme; the enum's ToString may give any of a value's
+        /// names.
+        /// </summary>
+        private static string GetSchemeName(ColorSchemeName colorScheme)
+        {
+            return typeof(ColorSchemeName).GetFields(BindingFlags.Public | BindingFlags.Static)
+                .First(field => (ColorSchemeName)field.GetValue(null) == colorScheme).Name;
         }
     }
 }

@@ -143,7 +143,7 @@ namespace GarsaVik.Client.Chart
 				{
 					// The cursor is chosen once from the colour scheme when it is first read; a
 					// later theme change keeps the cached cursor.
-					bool isDark = QuotesChart.Style.ColorSchemeName == ThemeManager.ColorSchemeName.Classic;
+					bool isDark = QuotesChart.Style.ColorSchemeName == ThemeManager.ColorSchemeName.Dark;
 					using (MemoryStream stream = new MemoryStream(isDark ? Properties.Resources.ChartCrossWhite : Properties.Resources.ChartCross))
 					{
 						stream.Position = 0;
@@ -500,7 +500,7 @@ namespace GarsaVik.Client.Chart
 				_controller.ViewCondition(_controller.QuoteStub / 2);
 				_controller.NavigateEditor();
 				var style = chart.Style;
-				chart.SetColorScheme(ThemeManager.ColorSchemeName.Classic, 0);
+				chart.SetColorScheme(ThemeManager.ColorSchemeName.Default, 0);
 				Autoscale();
 				Bitmap bitmap = GuiHelper.GetBitmap(chart);
 				chart.SetColorScheme(style.ColorSchemeName, 0);
@@ -939,7 +939,7 @@ namespace GarsaVik.Client.Chart
 		{
 			IChartControl control = (IChartControl)_cloneView.ChartControl;
 			var style = control.Style;
-			control.SetColorScheme(ThemeManager.ColorSchemeName.Classic, 0);
+			control.SetColorScheme(ThemeManager.ColorSchemeName.Default, 0);
 			_cloneView.ChartControl.Invalidate(true);
 			Bitmap bitmap = GuiHelper.GetBitmap(_cloneView.ChartControl);
 			control.SetColorScheme(style.ColorSchemeName, 0);

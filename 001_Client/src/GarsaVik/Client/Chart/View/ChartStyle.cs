@@ -468,11 +468,12 @@ namespace GarsaVik.Client.Chart.View
 
 		/// <summary>
 		/// Builds the classic-to-white remapping that the indexer uses. Under the DarkBlue scheme
-		/// it returns at once, so the palette stays empty and the indexer maps nothing.
+		/// (the Classic one, whose colours are the classic palette itself) it returns at once, so
+		/// the palette stays empty and the indexer maps nothing.
 		/// </summary>
 		private void FillPallete()
 		{
-			if (ColorSchemeName == ThemeManager.ColorSchemeName.Classic) return;
+			if (ColorSchemeName == ThemeManager.ColorSchemeName.DarkBlue) return;
 			// The two palettes are read cell by cell at the same indices, so WhitePalette must be
 			// at least as large as ClassicPalette in both dimensions.
 			string[,] classic = ColorPicker.ClassicPalette

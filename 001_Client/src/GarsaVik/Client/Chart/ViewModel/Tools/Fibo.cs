@@ -64,7 +64,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
 		protected void DisableOutline()
 		{
-            bool isLight = ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.White;// 0 Light,1 Dark
+            bool isLight = ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Light;// 0 Light,1 Dark
             prop2 = (new FiboProperties
 			{
 				Style2 = new LineStyle()

@@ -79,7 +79,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				{
 					if (!Created)
 					{
-						// While drawing, Button3 drops the trailing rubber-band point; PointsCount
+						// While drawing, the right button drops the trailing rubber-band point; PointsCount
 						// is decremented with it so both stay equal.
 						if (args.ConnectBookmark == EventMouseButton.Right)
 						{
@@ -95,7 +95,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				if (!Created)
 				{
-					// Each Button1 click while drawing adds a new trailing point that then follows
+					// Each left click while drawing adds a new trailing point that then follows
 					// the mouse.
 					if (args.ConnectBookmark == EventMouseButton.Left)
 					{

@@ -351,7 +351,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			if (this._textBox != null)
 			{
-				if (ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Classic)
+				if (ThemeManager.CurrentColorScheme == ThemeManager.ColorSchemeName.Dark)
 				{
 					return MethodCollection.FreeDatabase(BitmapSite.FreeDatabase(27, 27, 27));
 				}
