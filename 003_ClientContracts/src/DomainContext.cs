@@ -86,8 +86,10 @@ namespace GarsaVik.Client.Contracts {
         RemoteTesting,
         DiskWorkspace,
         AccountHistory,
-        // Names the workspace selector and the main window use.
+        // Names the workspace selector and the main window use. The selector calls the strategy
+        // testing workspace (the testing charts) AutoTradingWorkspace and the testing reports one
+        // TestingWorkspace.
         NoneWorkspace = None, ReportsWorkspace = Reports, TradingWorkspace = Trade, ProgrammingWorkspace = Programming,
-        AutoTradingWorkspace = TradeSystems, TestingWorkspace = Testing, OptimizationWorkspace = Optimization
+        AutoTradingWorkspace = Testing, TestingWorkspace = TestingReports, OptimizationWorkspace = Optimization
     }
 }

@@ -25,3 +25,5 @@ global using DelegateCommand = Common.UI.WindowQueueClientScope;
 // the main window and the chart tab use.
 global using Toolbox = Client.Components.ChartPreviewWindowService;
 global using InstrumentDto = Model.Client.PageSetFunctionType;
+// The chart's time frame, under the name the time-frame toolbar restores it by.
+global using TimeFrame = Client.Contracts.AssemblyDictionary;

@@ -86,6 +86,10 @@ namespace GarsaVik.Client.ViewModel.Testing
 		bool IsConnected { get; }
         
         bool IsTestingTab {get;}
+        /// <summary>
+        /// The name of the strategy testing workspace, the one IsTestingTab stands for.
+        /// </summary>
+        string TestingViewName { get; }
         bool IsIpamm {get;}
 		ITesterChartViewManager ChartViewManager { get; }
 		IProgramsVmManager ProgramsVmManager { get; }

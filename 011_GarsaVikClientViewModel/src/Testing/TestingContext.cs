@@ -345,6 +345,14 @@ namespace GarsaVik.Client.ViewModel.Testing
             get { return WorkspaceManagement != null && WorkspaceManagement.SelectedWorkspace == WorkspaceTab.Testing; }
         }
 
+        /// <summary>
+        /// As 010's domain context names the strategy testing workspace.
+        /// </summary>
+        public string TestingViewName
+        {
+            get { return "TestingStrategy"; }
+        }
+
         public bool IsIpamm
         {
             get { return ClientTradeProcessor != null && ClientTradeProcessor.QuoteEditor; }

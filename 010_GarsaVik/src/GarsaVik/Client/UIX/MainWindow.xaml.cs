@@ -78,6 +78,12 @@ namespace GarsaVik.Client.UIX
 
         private const string TempFolderName = "Temp";
 
+        // The workspaces whose tabs are marked as the programming group's: programming and the
+        // testing reports (the testing context names the strategy testing one).
+        private const string ProgrammingTab = VectorTokenTreeNodeEditor.rootCaption;
+
+        private const string EditorsTab = VectorTokenTreeNodeEditor.reasonLength;
+
         #endregion
 
         #region Static Fields
