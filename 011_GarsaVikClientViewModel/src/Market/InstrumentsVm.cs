@@ -135,7 +135,7 @@ namespace GarsaVik.Client.ViewModel.Market
             {
               // Items already present by this comparison are not added again, but their bid time
               // still counts toward LastUpdateTick.
-              if (_sortableCollection.All(i => !AddinManagerFunctionType.EnableImage(i.Model, instrument)))
+              if (_sortableCollection.All(i => AddinManagerFunctionType.EnableImage(i.Model, instrument)))
               {
                   _sortableCollection.Add(_factoryMarket.CreateInstrumentVm(instrument));
               }
