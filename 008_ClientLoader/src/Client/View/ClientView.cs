@@ -8,29 +8,6 @@ using Model;
 namespace Client.View
 {
     /// <summary>
-    /// Made by the MEF host with the event manager, the user settings provider and the settings
-    /// file; no member of it is called in the build.
-    /// </summary>
-    public sealed class WindowSetClientScope
-    {
-        public WindowSetClientScope(MemorySetFunctionType eventManager, SelectionEventArgs userSettingsProvider, MethodList clientSettings)
-        {
-        }
-    }
-
-    /// <summary>
-    /// Made by the MEF host with the event manager, the program management's chart view manager,
-    /// the user settings provider and the settings file; no member of it is called in the build.
-    /// </summary>
-    public sealed class PcitureStreamClientScope
-    {
-        public PcitureStreamClientScope(MemorySetFunctionType eventManager, IManagementChartViewManager chartViewManager, SelectionEventArgs userSettingsProvider,
-            MethodList clientSettings)
-        {
-        }
-    }
-
-    /// <summary>
     /// A part of the MEF host's composition; no member of it is called in the build.
     /// </summary>
     public sealed class ActionLayoutClientScope
