@@ -30,13 +30,6 @@ namespace Client.View
         }
     }
 
-    /// <summary>
-    /// A part of the MEF host's composition; no member of it is called in the build.
-    /// </summary>
-    public sealed class ActionLayoutClientScope
-    {
-    }
-
     public static class ResourceTokenClientScope
     {
         /// <summary>

@@ -1,10 +1,16 @@
+using System.ComponentModel.Composition;
+using System.Globalization;
+using GarsaVik.Common.Contracts.Client.Global;
+
 namespace Model.Client
 {
     /// <summary>
     /// The culture the program runs in; previousOutput holds its name for the code that formats
-    /// dates and numbers with it.
+    /// dates and numbers with it. Exported as the localization context, whose LCID selects the
+    /// culture of the contracts' localized strings.
     /// </summary>
-    public sealed class QueueResolverFunctionType
+    [Export(typeof(ILocalizationContext))]
+    public sealed class QueueResolverFunctionType : ILocalizationContext
     {
         public QueueResolverFunctionType(string cultureName)
         {
@@ -12,5 +18,10 @@ namespace Model.Client
         }
 
         public static string previousOutput;
+
+        public int GetLCID()
+        {
+            return CultureInfo.GetCultureInfo(previousOutput).LCID;
+        }
     }
 }
