@@ -1,7 +1,7 @@
 namespace Client.Loader
 {
     /// <summary>
-    /// Parts of the MEF host's composition; no member of them is called in the build.
+    /// A part of the MEF host's composition; no member of it is called in the build.
     /// </summary>
     internal sealed class DriveConverterTreeNodeEditor
     {
