@@ -1,19 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Client.Contracts;
-using GarsaVik.Client.ViewModel.Chart;
 using GarsaVik.Model.Client.MarketData;
 using Model;
 
 namespace Client.View
 {
-    /// <summary>
-    /// A part of the MEF host's composition; no member of it is called in the build.
-    /// </summary>
-    public sealed class ActionLayoutClientScope
-    {
-    }
-
     public static class ResourceTokenClientScope
     {
         /// <summary>
