@@ -107,6 +107,24 @@ namespace Client.Loader
         }
     }
 
+    internal sealed class PathProviderTreeNodeEditor
+    {
+        internal static string FreeDatabase()
+        {
+            return Client.ProgramSettings.MultiWindowSettings.CopyArgument;
+        }
+    }
+
+    internal sealed class BuilderManagerTreeNodeEditor
+    {
+        internal static void FreeDatabase(string windowColor, string accountId, string windowId, string useDefaultLayout,
+            string hasOwnLayout, string number, string userName, string password, string enabledTabs)
+        {
+            Client.ProgramSettings.MultiWindowSettings.ReadCommandLineParameters(windowColor, accountId, windowId, useDefaultLayout,
+                hasOwnLayout, number, userName, password, enabledTabs);
+        }
+    }
+
     internal sealed class PartitionLoaderTreeNodeEditor
     {
         internal static string FreeDatabase(Exception versionList)

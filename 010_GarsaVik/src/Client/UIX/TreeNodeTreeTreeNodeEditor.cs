@@ -26,13 +26,10 @@ namespace Client.UIX
       #endregion
 
       /// <summary>
-      /// How this process was started: as the main terminal or as one of its copies.
+      /// How this process was started: as the main terminal or as one of its copies (Main reads a
+      /// copy's command line into it).
       /// </summary>
-      public static CopyInfo CopyInfo { get; } = new CopyInfo
-      {
-         IsCopy = Client.ProgramSettings.MultiWindowSettings.Current.IsCopy,
-         Color = Client.ProgramSettings.MultiWindowSettings.Current.WindowColor
-      };
+      public static Client.ProgramSettings.MultiWindowSettings CopyInfo => Client.ProgramSettings.MultiWindowSettings.Current;
 
       /// <summary>
       /// A copy keeps its layout beside the main one, numbered: Layout.xml gives Layout2.xml.

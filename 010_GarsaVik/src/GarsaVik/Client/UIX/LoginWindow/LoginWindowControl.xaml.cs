@@ -393,6 +393,10 @@ namespace GarsaVik.Client.UIX.LoginWindow
             // time.
             _settingsManager.ResolveAddin(_logins);
 
+            // The copies this terminal starts log on with the same credentials, written into their
+            // command line.
+            MultiWindowSettings.Current.Credentials = new[] { LoginInfoClient.UserName, LoginInfoClient.UserPassword };
+
             StartLoading();
         }
 
