@@ -5,8 +5,8 @@ namespace Client.ProgramSettings
 {
     /// <summary>
     /// The terminal's program settings, read from the appSettings of its configuration file
-    /// (Client.Loader.exe.config). A malformed file throws ConfigurationErrorsException, which Main
-    /// reports.
+    /// (garsaVikMarketplace.exe.config, App.config). A malformed file throws
+    /// ConfigurationErrorsException, which Main reports.
     /// </summary>
     [Export(typeof(IProgramSettings))]
     public sealed class ProgramSettings : IProgramSettings
