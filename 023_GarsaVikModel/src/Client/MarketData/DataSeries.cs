@@ -437,11 +437,11 @@ namespace GarsaVik.Model.Client.MarketData
                         }
                         else if (range.IsIncludes(currentRange.From))
                         {
-                            resultList.AddRange(Items.GetRange(_ranges[currentRange], range.To - currentRange.From));
+                            resultList.AddRange(Items.GetRange(_ranges[currentRange], range.To - currentRange.From + 1));
                         }
                         else if (range.IsIncludes(currentRange.To))
                         {
-                            resultList.AddRange(Items.GetRange(_ranges[currentRange] + range.From - currentRange.From, currentRange.To - range.From));
+                            resultList.AddRange(Items.GetRange(_ranges[currentRange] + range.From - currentRange.From, currentRange.To - range.From + 1));
                         }
                     }
                 }
