@@ -126,7 +126,7 @@ namespace Client.Loader
             try
             {
                 CompositionContainer output = container;
-                object[] root = new object[89];
+                object[] root = new object[90];
                 root[0] = this;
 
                 root[1] = methodList.ConnectBookmark;
@@ -270,6 +270,7 @@ namespace Client.Loader
 
                 root[87] = analyseContext;
                 root[88] = clientInfo;
+                root[89] = solutionStack;
 
                 SolutionCollectionTreeNodeEditor.FreeDatabase(output, root);
             }

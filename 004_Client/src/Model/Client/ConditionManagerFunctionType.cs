@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using GarsaVik.Model.Client.Chart;
+using GarsaVik.Model.Client.Development.Indicators;
 
 namespace Model.Client
 {
@@ -10,5 +11,20 @@ namespace Model.Client
     public interface ConditionManagerFunctionType : MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
     {
         Task<int> ClearComponent(Guid chartId, IChartTool tool);
+
+        /// <summary>
+        /// The stored chart with its tools, on a bar series of the factory; null when none is stored.
+        /// </summary>
+        IChart ReduceBuilder(Guid chartId, DeviceAttributeFunctionType instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager);
+
+        /// <summary>
+        /// Deletes the chart and its tools.
+        /// </summary>
+        Task SplitDockingPane(Guid chartId);
+
+        /// <summary>
+        /// Deletes one tool, by the tool's id.
+        /// </summary>
+        Task LoadToolbar(Guid toolId);
     }
 }

@@ -1,16 +1,105 @@
+using System;
+using System.ComponentModel.Composition;
+using System.Linq;
+using GarsaVik.Model.Client.Chart;
+using GarsaVik.Model.Client.DataAccess;
 using GarsaVik.Model.Client.Development.ProgramManagement;
+using GarsaVik.Model.Client.MarketData;
+using GarsaVik.Model.MarketData;
 
 namespace Model.Client
 {
     /// <summary>
-    /// Made by the MEF host with the charts repository, the instruments processor and the programs
-    /// manager; no member of it is called in the build.
+    /// The charts manager: opens the charts kept in the charts repository on the bar series of the
+    /// factory and the indicators of the programs manager, makes new ones, and saves and deletes
+    /// charts and their tools there. The repository's writes run in the background.
     /// </summary>
-    public sealed class ProjectDictionaryFunctionType
+    [Export(typeof(ComponentSerializerFunctionType))]
+    public sealed class ProjectDictionaryFunctionType : ComponentSerializerFunctionType
     {
+        private readonly IBarSeriesFactory barSeriesFactory;
+        private readonly ConditionManagerFunctionType chartsRepository;
+        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IProgramsManager programsManager;
+        private readonly MemorySetFunctionType eventManager;
+
         public ProjectDictionaryFunctionType(SolutionStackFunctionType solutionStack, ConditionManagerFunctionType chartsRepository,
             DeviceAttributeFunctionType instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, MemorySetFunctionType eventManager)
         {
+            barSeriesFactory = solutionStack;
+            this.chartsRepository = chartsRepository;
+            this.instrumentsProcessor = instrumentsProcessor;
+            this.programsManager = programsManager;
+            this.eventManager = eventManager;
+        }
+
+        /// <summary>
+        /// Null when the repository keeps no chart with the id.
+        /// </summary>
+        public IChart ReduceAssistant(Guid chartId)
+        {
+            return chartsRepository.ReduceBuilder(chartId, instrumentsProcessor, barSeriesFactory, programsManager);
+        }
+
+        /// <summary>
+        /// A new chart under the id given (a new id for an empty one), on the first instrument at
+        /// H1 bid; the repository saves it once it has settled.
+        /// </summary>
+        public IChart PublishProject(Guid chartId)
+        {
+            var instrument = instrumentsProcessor.Instruments.FirstOrDefault();
+            var state = new ChartState
+            {
+                Id = chartId == Guid.Empty ? Guid.NewGuid() : chartId,
+                InstrumentId = instrument == null ? Guid.Empty : instrument.Id,
+                PeriodType = Period.H1.Type,
+                PeriodCount = Period.H1.Count,
+                PriceType = PriceType.Bid,
+                Name = instrument == null ? null : instrument.Name
+            };
+            var chart = new ChartInfo(state, eventManager, instrumentsProcessor, barSeriesFactory, programsManager);
+            chartsRepository.Update(chart);
+            return chart;
+        }
+
+        /// <summary>
+        /// A tool added to the chart.
+        /// </summary>
+        public void OpenQueue(IChart chart, IChartTool tool)
+        {
+            chartsRepository.ClearComponent(chart.Id, tool);
+        }
+
+        /// <summary>
+        /// A tool removed from the chart.
+        /// </summary>
+        public void AttachOutline(IChart chart, IChartTool tool)
+        {
+            chartsRepository.LoadToolbar(tool.Id);
+        }
+
+        /// <summary>
+        /// A tool of the chart changed.
+        /// </summary>
+        public void SortSolution(IChart chart, IChartTool tool)
+        {
+            chartsRepository.ClearComponent(chart.Id, tool);
+        }
+
+        /// <summary>
+        /// The chart and its tools leave the repository.
+        /// </summary>
+        public void CloseDrive(IChart chart)
+        {
+            chartsRepository.SplitDockingPane(chart.Id);
+        }
+
+        /// <summary>
+        /// The chart changed.
+        /// </summary>
+        public void QuoteEditor(IChart chart)
+        {
+            chartsRepository.Update(chart);
         }
     }
 }
