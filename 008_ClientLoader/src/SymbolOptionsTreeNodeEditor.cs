@@ -126,7 +126,7 @@ namespace Client.Loader
             try
             {
                 CompositionContainer output = container;
-                object[] root = new object[90];
+                object[] root = new object[91];
                 root[0] = this;
 
                 root[1] = methodList.ConnectBookmark;
@@ -271,6 +271,7 @@ namespace Client.Loader
                 root[87] = analyseContext;
                 root[88] = clientInfo;
                 root[89] = solutionStack;
+                root[90] = new TradeToolBarViewModel();
 
                 SolutionCollectionTreeNodeEditor.FreeDatabase(output, root);
             }

@@ -25,3 +25,5 @@ global using DelegateCommand = Common.UI.WindowQueueClientScope;
 // the main window and the chart tab use.
 global using Toolbox = Client.Components.ChartPreviewWindowService;
 global using InstrumentDto = Model.Client.PageSetFunctionType;
+// The view model of the tool properties' (style) toolbar, under the name its state imports.
+global using IStyleViewModel = Client.Chart.DriveSerializer;
