@@ -27,3 +27,5 @@ global using Toolbox = Client.Components.ChartPreviewWindowService;
 global using InstrumentDto = Model.Client.PageSetFunctionType;
 // The chart's time frame, under the name the time-frame toolbar restores it by.
 global using TimeFrame = Client.Contracts.AssemblyDictionary;
+// The view model of the tool properties' (style) toolbar, under the name its state imports.
+global using IStyleViewModel = Client.Chart.DriveSerializer;
