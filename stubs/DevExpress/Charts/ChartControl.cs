@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress WPF controls: a chart of DevExpress.Xpf.Charts that draws bar series
 // of points side by side and tells which bar a point of the control is over.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -52,6 +53,34 @@ namespace DevExpress.Xpf.Charts
         {
             get { return (Brush)GetValue(BrushProperty); }
             set { SetValue(BrushProperty, value); }
+        }
+
+        public static readonly DependencyProperty DataSourceProperty =
+            DependencyProperty.Register("DataSource", typeof(IEnumerable), typeof(Series),
+                new PropertyMetadata(null, (d, e) => ((Series)d).OnDataSourceChanged()));
+
+        /// <summary>
+        /// Data items that become the points: each keeps its item as its Tag.
+        /// </summary>
+        public IEnumerable DataSource
+        {
+            get { return (IEnumerable)GetValue(DataSourceProperty); }
+            set { SetValue(DataSourceProperty, value); }
+        }
+
+        /// <summary>
+        /// The data items' properties that give a point's argument and value.
+        /// </summary>
+        public string ArgumentDataMember { get; set; }
+
+        public string ValueDataMember { get; set; }
+
+        private void OnDataSourceChanged()
+        {
+            Func<object, string, object> member = (item, name) => item.GetType().GetProperty(name).GetValue(item);
+            Points = DataSource == null ? null : DataSource.Cast<object>()
+                .Select(item => new SeriesPoint(member(item, ArgumentDataMember), Convert.ToDouble(member(item, ValueDataMember))) { Tag = item })
+                .ToList();
         }
 
         internal ChartControl Chart { get; set; }
