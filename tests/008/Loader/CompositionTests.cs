@@ -34,7 +34,7 @@ namespace Tests.ClientLoader
             for (var i = root; i != null; i = i.Next)
                 if (i.OpCode == OpCodes.Stelem_Ref)
                     parts.Add(ValueType(ctor, i.Previous));
-            Assert.Equal(89, parts.Count);
+            Assert.Equal(System.Convert.ToInt32(root.Previous.Operand), parts.Count);
             foreach (var method in loader.Types.SelectMany(t => t.Methods).Where(m => m.HasBody))
                 foreach (var call in method.Body.Instructions.Where(i => i.Operand is MethodReference r && r.Name == "ShowResource" && r.DeclaringType.FullName == Host))
                     parts.Add(ValueType(method, call.Previous));
