@@ -7,55 +7,29 @@ using GarsaVik.Model.Reports;
 using GarsaVik.Model.Trade;
 using Model;
 using Model.Client;
+using Tests.TradeModel;
 using Xunit;
 
 namespace Tests.ViewModel
 {
-    /// <summary>A closed deal as the reports read it.</summary>
-    internal sealed class ClosedDeal : StreamInfoFunctionType
-    {
-        public ClosedDeal(DateTime opened, double hours, decimal profit)
-        {
-            DateCreated = opened;
-            DateClosed = opened.AddHours(hours);
-            Profit = profit;
-        }
-
-        public Guid ID { get; set; } = Guid.NewGuid();
-        public int Number { get; set; }
-        public Guid InstrumentId { get; set; }
-        public string PartiallyNumber { get; set; }
-        public ExecutionRule ExecutionRule { get; set; }
-        public DateTime DateCreated { get; set; }
-        public decimal Lots { get; set; }
-        public decimal Profit { get; set; }
-        public string Comment { get; set; }
-        public double OpenPrice { get; set; }
-        public DateTime DateClosed { get; set; }
-        public decimal Margin { get; set; }
-        public double StopLoss { get; set; }
-        public double TakeProfit { get; set; }
-        public int Pips { get; set; }
-        public Guid? StrategyId { get; set; }
-        public double? ClosePrice { get; set; }
-        public decimal FullCommission { get; set; }
-        public decimal FullOvernight { get; set; }
-        public decimal Comission { get; set; }
-    }
-
     public class ReportMathsTests
     {
         private static readonly DateTime Monday = new DateTime(2024, 3, 4, 10, 0, 0, DateTimeKind.Utc);
 
+        private static Deal ClosedDeal(DateTime opened, double hours, decimal profit)
+        {
+            return new Deal { DateCreated = opened, DateClosed = opened.AddHours(hours), Profit = profit };
+        }
+
         [Fact]
         public void ProfitabilitySplitsDealsByHoursHeldAndBySign()
         {
-            var deals = new List<ClosedDeal>
+            var deals = new List<Deal>
             {
-                new ClosedDeal(Monday, 0.5, 10),
-                new ClosedDeal(Monday, 1.5, -5),
-                new ClosedDeal(Monday, 2, 30),
-                new ClosedDeal(Monday, 25, 20),
+                ClosedDeal(Monday, 0.5, 10),
+                ClosedDeal(Monday, 1.5, -5),
+                ClosedDeal(Monday, 2, 30),
+                ClosedDeal(Monday, 25, 20),
             };
 
             ProfitabilityCalculator.SplitByProfitability(deals, 1000m, out var positive, out var negative, out var settings);
@@ -75,7 +49,7 @@ namespace Tests.ViewModel
             Assert.Equal(40, settings.BarsGridAxisYMax);
             Assert.Equal(-5, settings.BarsGridAxisYMin);
 
-            ProfitabilityCalculator.SplitByProfitability(new List<ClosedDeal>(), 0m, out positive, out negative, out settings);
+            ProfitabilityCalculator.SplitByProfitability(new List<Deal>(), 0m, out positive, out negative, out settings);
             Assert.Empty(positive);
             Assert.Empty(negative);
         }
@@ -86,9 +60,9 @@ namespace Tests.ViewModel
             var calculator = new TradingQualityCalculator();
             var deals = new List<StreamInfoFunctionType>
             {
-                new ClosedDeal(Monday, 2, 10),
-                new ClosedDeal(Monday, 4, 0),
-                new ClosedDeal(Monday, 6, -8),
+                ClosedDeal(Monday, 2, 10),
+                ClosedDeal(Monday, 4, 0),
+                ClosedDeal(Monday, 6, -8),
             };
 
             Assert.Equal(4.0, calculator.GetTimeHoldingAllPositions(deals));
@@ -107,9 +81,9 @@ namespace Tests.ViewModel
         {
             var deals = new List<BitmapConverterFunctionType>
             {
-                new ClosedDeal(Monday, 1, 100),
-                new ClosedDeal(Monday.AddDays(1), 1, -300),
-                new ClosedDeal(Monday.AddDays(2), 1, 50),
+                ClosedDeal(Monday, 1, 100),
+                ClosedDeal(Monday.AddDays(1), 1, -300),
+                ClosedDeal(Monday.AddDays(2), 1, 50),
             };
             Assert.Equal(-50m, PcitureFunctionType.DisconnectPciture(deals));
             Assert.Equal(0m, PcitureFunctionType.DisconnectPciture(new BitmapConverterFunctionType[0]));

@@ -26,7 +26,8 @@ namespace Tests.TradeModel
         }
     }
 
-    internal sealed class Deal : BitmapConverterFunctionType
+    /// <summary>A deal, closed or open, as the model and the reports read it.</summary>
+    internal sealed class Deal : Model.Client.StreamInfoFunctionType
     {
         public Guid ID { get; set; } = Guid.NewGuid();
         public int Number { get; set; }
@@ -44,6 +45,10 @@ namespace Tests.TradeModel
         public double TakeProfit { get; set; }
         public int Pips { get; set; }
         public Guid? StrategyId { get; set; }
+        public double? ClosePrice { get; set; }
+        public decimal FullCommission { get; set; }
+        public decimal FullOvernight { get; set; }
+        public decimal Comission { get; set; }
     }
 
     internal sealed class Quote : FileLoaderFunctionType
