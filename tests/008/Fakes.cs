@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.Threading.Tasks;
 using GarsaVik.Model.Client.Signals;
 using GarsaVik.Model.Collections;
+using GarsaVik.Model.MarketData;
+using GarsaVik.Model.Client.MarketData;
 using GarsaVik.Model.Exceptions;
 using GarsaVik.Model.Trade;
 using Model;
@@ -116,5 +119,42 @@ namespace Tests.ClientLoader
                 closed.AddHours(-1), 1m, 1.1, default(OrderState), null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
             return new AspectContextFunctionType(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null) { DateClosed = closed };
         }
+    }
+
+    /// <summary>The bars service: the bars the test set, and the frames asked for.</summary>
+    [Export(typeof(QueueLoaderFunctionType))]
+    internal sealed class BarsService : QueueLoaderFunctionType
+    {
+        public Task<IList<Bar>> Answer;
+        public readonly List<OptionsTableFunctionType> Asked = new List<OptionsTableFunctionType>();
+
+        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
+        {
+            Asked.AddRange(rangePeriods);
+            return Answer;
+        }
+
+        public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType) =>
+            Task.FromResult<IReadOnlyDictionary<Guid, Bar>>(new Dictionary<Guid, Bar>());
+
+        public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<BuilderQueueFunctionType> rangeDateTimes) =>
+            throw new NotSupportedException();
+        public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
+        public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();
+    }
+
+    /// <summary>The quote service: records the instruments subscribed to.</summary>
+    internal sealed class QuoteService : PaneProviderFunctionType
+    {
+        public readonly List<Guid> Subscribed = new List<Guid>();
+        public IEnumerable<Guid> ActiveInstruments => Subscribed;
+
+        public Task Subscribe(Guid[] instrumentId)
+        {
+            Subscribed.AddRange(instrumentId);
+            return Task.FromResult(0);
+        }
+
+        public Task Unsubscribe(Guid[] instrumentId) => throw new NotSupportedException();
     }
 }

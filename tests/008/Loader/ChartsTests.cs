@@ -20,35 +20,6 @@ namespace Tests.ClientLoader
     /// <summary>The bar-series factory and the charts manager that the MEF host makes (part 008).</summary>
     public class ChartsTests
     {
-        /// <summary>The bars service: the bars the test set, and the frames asked for.</summary>
-        [Export(typeof(QueueLoaderFunctionType))]
-        private sealed class BarsService : QueueLoaderFunctionType
-        {
-            public Task<IList<Bar>> Answer;
-            public readonly List<OptionsTableFunctionType> Asked = new List<OptionsTableFunctionType>();
-
-            public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
-            {
-                Asked.AddRange(rangePeriods);
-                return Answer;
-            }
-
-            public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType) =>
-                Task.FromResult<IReadOnlyDictionary<Guid, Bar>>(new Dictionary<Guid, Bar>());
-
-            public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<BuilderQueueFunctionType> rangeDateTimes) =>
-                throw new NotSupportedException();
-            public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
-            public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();
-        }
-
-        private sealed class QuoteService : PaneProviderFunctionType
-        {
-            public IEnumerable<Guid> ActiveInstruments => new Guid[0];
-            public Task Subscribe(Guid[] instrumentId) => Task.FromResult(0);
-            public Task Unsubscribe(Guid[] instrumentId) => throw new NotSupportedException();
-        }
-
         /// <summary>
         /// A trend line of its type and text only (the terminal's tool class holds WPF colours, which
         /// do not load under Mono).

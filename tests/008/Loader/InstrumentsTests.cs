@@ -14,33 +14,6 @@ namespace Tests.ClientLoader
     /// <summary>The instruments processor and server time that the MEF host makes (part 008).</summary>
     public class InstrumentsTests
     {
-        private sealed class QuoteService : PaneProviderFunctionType
-        {
-            public readonly List<Guid> Subscribed = new List<Guid>();
-            public IEnumerable<Guid> ActiveInstruments => Subscribed;
-
-            public Task Subscribe(Guid[] instrumentId)
-            {
-                Subscribed.AddRange(instrumentId);
-                return Task.FromResult(0);
-            }
-
-            public Task Unsubscribe(Guid[] instrumentId) => throw new NotSupportedException();
-        }
-
-        private sealed class BarsService : QueueLoaderFunctionType
-        {
-            public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType) =>
-                Task.FromResult<IReadOnlyDictionary<Guid, Bar>>(new Dictionary<Guid, Bar>());
-
-            public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<BuilderQueueFunctionType> rangeDateTimes) =>
-                throw new NotSupportedException();
-            public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
-            public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();
-            public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods) =>
-                throw new NotSupportedException();
-        }
-
         [Fact]
         public void InstrumentsOfTheAccountAreSubscribedAndTheirTicksKeptAcrossANewDay()
         {
