@@ -124,9 +124,8 @@ namespace Model.Client
             report.NegativeVariance = Variance(losses, amount);
             // The mean result over its standard deviation; none when the results do not spread.
             var results = deals.Select(d => (double)d.Profit).ToList();
-            var mean = results.DefaultIfEmpty().Average();
-            var deviation = Math.Sqrt(results.Select(r => (r - mean) * (r - mean)).DefaultIfEmpty().Average());
-            report.SharpeRatio = deviation == 0 ? double.NaN : mean / deviation;
+            var deviation = Math.Sqrt(Variance(results));
+            report.SharpeRatio = deviation == 0 ? double.NaN : results.Average() / deviation;
             // The share of the deals whose result was foreseen right, that is, that won.
             report.EstimationAccuracy = (double)Share(wins.Count, deals.Count);
             return report;
@@ -195,11 +194,18 @@ namespace Model.Client
         /// </summary>
         private static double Variance(IList<IOrder> deals, decimal amount)
         {
-            if (amount == 0 || deals.Count == 0)
+            return amount == 0 ? 0 : Variance(deals.Select(d => (double)(d.Profit / amount * 100)).ToList());
+        }
+
+        /// <summary>
+        /// The mean square of the values' distances from their mean; none for no values.
+        /// </summary>
+        private static double Variance(IList<double> values)
+        {
+            if (values.Count == 0)
                 return 0;
-            var percents = deals.Select(d => (double)(d.Profit / amount * 100)).ToList();
-            var mean = percents.Average();
-            return percents.Average(p => (p - mean) * (p - mean));
+            var mean = values.Average();
+            return values.Average(v => (v - mean) * (v - mean));
         }
     }
 }
