@@ -181,6 +181,21 @@ namespace Model
         }
 
         /// <summary>
+        /// A tick of the instrument replaces the quote of its side; the margins and profits are
+        /// then worked from it.
+        /// </summary>
+        public void UpdateQuote(VectorEditorFunctionType tick)
+        {
+            var oldAsk = Ask;
+            var oldBid = Bid;
+            if (tick.Type == PriceType.Ask)
+                Ask = tick;
+            else
+                Bid = tick;
+            CloneXmlFile(tick, oldAsk, oldBid);
+        }
+
+        /// <summary>
         /// Only the side named by the tick's Type is updated; the other side keeps its last value.
         /// </summary>
         protected void SortResource(VectorEditorFunctionType value)

@@ -99,8 +99,8 @@ namespace Model.Client
         }
 
         /// <summary>
-        /// Each tick goes into its instrument's history and is announced as a bid/ask change; a tick
-        /// of a later date than the last one starts a new day.
+        /// Each tick goes into its instrument's history and quote and is announced as a bid/ask change
+        /// on the instrument's channel; a tick of a later date than the last one starts a new day.
         /// </summary>
         private void OnQuotes(DatabaseSerializerFunctionType message)
         {
@@ -117,7 +117,8 @@ namespace Model.Client
                 var previous = LastTickTime;
                 if (tick.Time > previous)
                     LastTickTime = tick.Time;
-                eventManager.Publish(new ViewResolverFunctionType<AddinManagerFunctionType>(history.TestForm, tick));
+                history.TestForm.UpdateQuote(tick);
+                eventManager.Publish(tick.InstrumentId, new ViewResolverFunctionType<AddinManagerFunctionType>(history.TestForm, tick));
                 if (previous != DateTime.MinValue && tick.Time.Date > previous.Date)
                     NewDay?.Invoke(this, EventArgs.Empty);
             }
