@@ -8,7 +8,8 @@ namespace Model.Client
     /// <summary>
     /// The client trade processor: logs in to a trade account through the login service, holds the
     /// account the login service reports logged in (at first or by its reconnect loop) and
-    /// announces it as AccountLoggedIn, and follows the connection status.
+    /// announces it as AccountLoggedIn, drops it when it is logged out or its connection is lost,
+    /// and follows the connection status.
     /// </summary>
     [Export(typeof(DriveLayoutFunctionType))]
     public sealed class NetworkManagerFunctionType : DriveLayoutFunctionType
@@ -25,6 +26,7 @@ namespace Model.Client
             CloseDrive = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
             eventManager.Subscribe<ActivityListFunctionType>(OnAccountLoggedIn);
             eventManager.Subscribe<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+            eventManager.Subscribe<ImageOptionsFunctionType>(OnAccountLoggedOut);
         }
 
         public QueueDictionaryFunctionType Current { get; private set; }
@@ -54,6 +56,15 @@ namespace Model.Client
         {
             Current = message.Account;
             eventManager.Publish(new AddinAttributeFunctionType(message.Account, message.IsReconnect));
+        }
+
+        /// <summary>
+        /// The account's connection was lost or closed at logout: no account is Current until the
+        /// login service reports one logged in again.
+        /// </summary>
+        private void OnAccountLoggedOut(ImageOptionsFunctionType message)
+        {
+            Current = null;
         }
 
         private void OnConnectionStatusChanged(OutlineStreamFunctionType message)
