@@ -37,7 +37,10 @@ namespace Model.Client
             var message = parameters == null || parameters.Length == 0
                 ? logEvent.ToString()
                 : logEvent + ": " + string.Join(", ", parameters);
-            var entry = new LogEntryModel(logEvent, LogGroup.Testing, message, System.DateTime.Now);
+            // An event's group is the one whose name its own name holds (V_304_C_ErrorOccurred:
+            // Error, TradePermitted: Trade, StartTesting: Testing); any other is Info.
+            var group = ((LogGroup[])System.Enum.GetValues(typeof(LogGroup))).FirstOrDefault(g => logEvent.ToString().Contains(g.ToString()));
+            var entry = new LogEntryModel(logEvent, group, message, System.DateTime.Now);
             lock (_entries)
                 _entries.Add(entry);
             if (_eventManager == null)

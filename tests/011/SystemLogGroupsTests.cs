@@ -1,0 +1,26 @@
+using System.Linq;
+using GarsaVik.Client.ViewModel.Log;
+using GarsaVik.Model.Client.Log;
+using Model.Client;
+using Xunit;
+
+namespace Tests.ViewModel
+{
+    /// <summary>The groups of the system log's entries, by which the log view's filters keep rows.</summary>
+    public class SystemLogGroupsTests
+    {
+        [Fact]
+        public void EachEntryTakesTheGroupThatItsEventNames()
+        {
+            var systemLog = new RegistryConverterFunctionType(null, null);
+            systemLog.SortProject(LogEvent.V_304_C_ErrorOccurred);
+            systemLog.SortProject(LogEvent.TradePermitted, "EURUSD");
+            systemLog.SortProject(LogEvent.StartTesting, "MA cross", "2024");
+            systemLog.SortProject(LogEvent.ReportSaved, "report.pdf");
+
+            // The rows of the log view, whose Group the Error, Trade, Testing and Info filters compare.
+            var groups = systemLog.FormatLine.Select(e => new LogEntryViewModel(e).Group).ToArray();
+            Assert.Equal(new[] { LogGroup.Error, LogGroup.Trade, LogGroup.Testing, LogGroup.Info }, groups);
+        }
+    }
+}
