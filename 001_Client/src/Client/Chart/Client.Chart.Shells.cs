@@ -188,7 +188,7 @@ namespace Client.Chart {
 		internal static readonly AspectContext Instance;
 		internal static void FreeDatabase(System.Windows.Window versionList, string previousOutput)
 		{
-			versionList.Title = previousOutput;
+			versionList.Name = previousOutput;
 		}
 	}
 	internal sealed class AspectDictionary {
@@ -202,7 +202,7 @@ namespace Client.Chart {
 		internal static readonly AspectLayout Instance;
 		internal static string FreeDatabase(System.Windows.Window versionList)
 		{
-			return versionList.Title;
+			return versionList.Name;
 		}
 	}
 	internal sealed class AspectQueue {

@@ -41,7 +41,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
 		public static int DefaultDrawLineWidth = 160;
 
-		public static string optionsCount = "TextOptionsWindow";
+		public static string optionsCount = OutlineService.FreeDatabase(34537);
 
 		public static string DefaultDrawTextEditor = OutlineService.FreeDatabase(34537);
 
@@ -221,7 +221,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			foreach (Window wnd in StoreService.FreeDatabase(DatabaseContext.FreeDatabase(NodeEventArgs.FreeDatabase())))
 			{
-				// Open editor windows are matched by the shared title in DefaultDrawTextEditor, so
+				// Open editor windows are matched by the shared name in DefaultDrawTextEditor, so
 				// this closes the editors of every Text tool, not only this one's.
 				if (ConnectionList.FreeDatabase(AspectLayout.FreeDatabase(wnd), Text.DefaultDrawTextEditor))
 				{
