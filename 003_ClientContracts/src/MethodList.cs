@@ -72,7 +72,8 @@ namespace Client.Contracts
 			{
 			    // FileMode.Create truncates an existing file, so a partial write leaves a damaged
 			    // file, not the old one.
-			    using (var fs = File.Open(_filename + suffix + ".", FileMode.Create))
+			    // Without a suffix this is the file that SplitAddin reads when its name is omitted.
+			    using (var fs = File.Open(string.IsNullOrEmpty(suffix) ? _filename : _filename + suffix + ".", FileMode.Create))
 			    {
 			        fs.Position = 0L;
 			        Serialize(_actualValue, fs);

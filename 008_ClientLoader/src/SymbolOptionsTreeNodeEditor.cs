@@ -101,6 +101,7 @@ namespace Client.Loader
 
             var editorCollection = new EditorCollection(settingsManager.BatchBuildSelection(), deploymentService);
             var methodList = new MethodList(settings);
+            methodList.SplitAddin();
 
             var reportsToolBarVm = new ReportsToolBarVm(functionType, settings, directoryConverter, serverSite, networkManager);
             var tradeVm = new TradeVm(networkManager.Current, functionType, tradeVmFactory, networkManager, reportsToolBarVm);

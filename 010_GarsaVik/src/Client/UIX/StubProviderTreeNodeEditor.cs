@@ -53,8 +53,9 @@ namespace Client.UIX
             {
                 SolutionClientScope.FreeDatabase(lockObject = syncRoot, ref lockTaken);
                 isSaving = true;
-                options.ShowResource(
-                    AspectTokenTreeNodeEditor.FreeDatabase(Path));
+                // The user's settings sit in the layout's own folder, beside the layout and its
+                // copies, so they are saved under no suffix: the file that the start reads back.
+                options.ShowResource(null);
                 try
                 {
                     if (!BookmarkTypeTreeNodeEditor.FreeDatabase(OldPath) &&

@@ -1,0 +1,29 @@
+using System.IO;
+using Client.Contracts;
+using Tests.Infrastructure;
+using Xunit;
+
+namespace Tests.ClientContracts
+{
+    /// <summary>The user's settings as the layout's save writes them and the host reads them at the start.</summary>
+    public class SettingsReadAtStartTests
+    {
+        [Fact]
+        public void SettingsThatTheLayoutSaveWritesAreReadAtTheNextStart()
+        {
+            var home = new LoopbackSettings(null) { HomeFolderName = Path.Combine(Path.GetTempPath(), "contracts-" + Path.GetRandomFileName()) };
+            Directory.CreateDirectory(home.HomeFolderName);
+            ReferenceOptions running = new MethodList(home);
+            running.ConnectBookmark.ImmediateExecutionSettings.Lot = 0.3m;
+            running.ConnectBookmark.ImmediateExecutionSettings.Deviation = 4;
+            // StubProviderTreeNodeEditor.ConnectBookmark saves them under no suffix.
+            running.ShowResource(null);
+
+            // The host reads them before it composes the collection (SymbolOptionsTreeNodeEditor).
+            ReferenceOptions started = new MethodList(home);
+            started.SplitAddin();
+            Assert.Equal(0.3m, started.ConnectBookmark.ImmediateExecutionSettings.Lot);
+            Assert.Equal(4, started.ConnectBookmark.ImmediateExecutionSettings.Deviation);
+        }
+    }
+}
