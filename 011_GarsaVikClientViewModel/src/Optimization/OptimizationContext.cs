@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
         private ModelingType _modelingType;
         private bool _isDynamicSpread;
         private bool _isRealSpread;
-        private PositionTradeFilter _positionTradeFilter;
+        private PositionTradeFilter _positionTradeFilter = PositionTradeFilter.All;
         private int _balance;
         private bool _isOptimizationInProgress;
         private OptimizationResultData _selectedData;
