@@ -303,6 +303,13 @@ namespace GarsaVik.Client.UIX
             // Example: with RootFolderName "Term" this is "<AppData>\Temp\Term".
             _tempFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), TempFolderName, _programSettings.RootFolderName);
 
+            // The layout and its backup ("Old" before its name) sit in the program's folder, as the
+            // reports toolbar looks for it.
+            var programFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), _programSettings.ProgramDirectoryName);
+            _layoutFilePath = Path.Combine(programFolderPath, _programSettings.FileNameState);
+            _backupLayoutFilePath = Path.Combine(programFolderPath, OldStateMain + _programSettings.FileNameState);
+            _layoutStorage = new StubProviderTreeNodeEditor(_layoutFilePath, _backupLayoutFilePath);
+
             var rd = new ResourceDictionary();
             rd.Source = new Uri(GarsaVikApplicationResources.Source);
             ResourceDictionary proApplicationResources = rd;
