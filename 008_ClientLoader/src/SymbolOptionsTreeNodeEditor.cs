@@ -86,6 +86,7 @@ namespace Client.Loader
             var emulatorTable = new EmulatorTableFunctionType(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
 
             var solutionStack = new SolutionStackFunctionType(functionType, directoryConverter, builderTree, emulatorTable);
+            databaseFactory.BarSeriesFactory = solutionStack;
             var projectDictionary = new ProjectDictionaryFunctionType(solutionStack,
                 conditionManager, directoryConverter, builderTree, emulatorTable, functionType);
 

@@ -5,5 +5,9 @@ namespace GarsaVik.Model.Programming
     /// </summary>
     public interface IAccount
     {
+        /// <summary>
+        /// Номер счета.
+        /// </summary>
+        string Number { get; }
     }
 }

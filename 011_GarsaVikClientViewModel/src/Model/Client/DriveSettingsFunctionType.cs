@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Client.Development.Indicators;
 using GarsaVik.Model.Client.Development.ProgramManagement;
@@ -31,9 +33,19 @@ namespace Model.Client
         public TradeSystem SortProcess(TradeSystemInfo info, IBarSeries barSeries, IChart chart, IProgramDataProvider dataProvider,
             IIndicatorsManager indicatorsManager, IExecutionController executionController)
         {
-            var tradeSystem = (TradeSystem)Activator.CreateInstance(Type.GetType(info.TypeName + ", " + info.TypeAssemblyName, true));
+            var tradeSystem = (TradeSystem)Activator.CreateInstance(FindType(info.TypeName, info.TypeAssemblyName));
             tradeSystem.Init(info, barSeries, null, dataProvider, indicatorsManager, executionController, chart);
             return tradeSystem;
+        }
+
+        /// <summary>
+        /// A program's type by its name and its assembly's; a compiled program's assembly, loaded
+        /// from its path, is found among those loaded, the last loaded first.
+        /// </summary>
+        internal static Type FindType(string typeName, string assemblyName)
+        {
+            return Type.GetType(typeName + ", " + assemblyName,
+                name => AppDomain.CurrentDomain.GetAssemblies().LastOrDefault(a => a.FullName == name.FullName) ?? Assembly.Load(name), null, true);
         }
     }
 }

@@ -34,6 +34,7 @@ namespace Model.Client
             DialogFactoryFunctionType binaries, SymbolStreamFunctionType examples)
             : this(eventManager, binaries)
         {
+            DataProvider = programEnvironmentFactory;
         }
 
         protected EmulatorTableFunctionType(MemorySetFunctionType eventManager, DialogFactoryFunctionType binaries)
@@ -61,7 +62,7 @@ namespace Model.Client
         public Indicator Create(Guid indicatorInfoId, IBarSeries barSeries, IChart chart)
         {
             var info = indicatorInfos[indicatorInfoId];
-            var indicator = (Indicator)Activator.CreateInstance(Type.GetType(info.TypeName + ", " + info.TypeAssemblyName, true));
+            var indicator = (Indicator)Activator.CreateInstance(DriveSettingsFunctionType.FindType(info.TypeName, info.TypeAssemblyName));
             indicator.Init(info, barSeries, null, DataProvider, this, chart);
             return indicator;
         }

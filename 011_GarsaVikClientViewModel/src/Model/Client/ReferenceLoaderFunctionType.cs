@@ -39,7 +39,12 @@ namespace Model.Client
             ComponentSerializerFunctionType chartsManager, BitmapServiceFunctionType userProcessor, DialogFactoryFunctionType repository,
             IProgramSettings programSettings)
         {
-            throw NoRuntime();
+            var chart = chartsManager.PublishProject(Guid.Empty);
+            chart.SetInstrument(instrumentId, period, GarsaVik.Model.MarketData.PriceType.Bid);
+            var dataProvider = new DatabaseFactoryFunctionType(eventManager, tradeProcessor, historyProcessor, systemLog, instrumentsProcessor,
+                () => userProcessor.GetServerTime(), barSeriesFactory, ExecutionMode.BarEnd);
+            return new ProgramEnvironment(instrumentId, period, chart, chart.BarSeries, new LiveExecutionController(eventManager), dataProvider, null,
+                tradeProcessor, historyProcessor, systemLog, eventManager, eventManager, instrumentsProcessor, chartsManager);
         }
 
         private static NotSupportedException NoRuntime()

@@ -1,0 +1,73 @@
+using System;
+using GarsaVik.Model.Client.Chart;
+using GarsaVik.Model.Client.Development.ProgramManagement;
+using GarsaVik.Model.Client.MarketData;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// An environment made of the parts given. Disposing it releases its controller and its data
+    /// provider, and its chart, which leaves the charts manager given.
+    /// </summary>
+    internal sealed class ProgramEnvironment : WindowFactoryFunctionType
+    {
+        public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
+            IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, DriveLayoutFunctionType tradeProcessor,
+            DeploymentQueueFunctionType historyPositionProcessor, DatabaseCollectionFunctionType systemLog, MemorySetFunctionType eventManager,
+            MemorySetFunctionType uiEventManager, DeviceAttributeFunctionType instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
+        {
+            InstrumentId = instrumentId;
+            Period = period;
+            Chart = chart;
+            BarSeries = barSeries;
+            ExecutionController = executionController;
+            ProgramDataProvider = programDataProvider;
+            SortSolution = quotes;
+            TradeProcessor = tradeProcessor;
+            HistoryPositionProcessor = historyPositionProcessor;
+            SystemLog = systemLog;
+            EventManager = eventManager;
+            UIEventManager = uiEventManager;
+            InstrumentsProcessor = instrumentsProcessor;
+            ChartsManager = chartsManager;
+        }
+
+        public Guid InstrumentId { get; }
+
+        public Period Period { get; }
+
+        public IChart Chart { get; }
+
+        public IBarSeries BarSeries { get; }
+
+        public IExecutionController ExecutionController { get; }
+
+        public IProgramDataProvider ProgramDataProvider { get; }
+
+        public PaneProviderFunctionType SortSolution { get; }
+
+        public DriveLayoutFunctionType TradeProcessor { get; }
+
+        public DeploymentQueueFunctionType HistoryPositionProcessor { get; }
+
+        public DatabaseCollectionFunctionType SystemLog { get; }
+
+        public MemorySetFunctionType EventManager { get; }
+
+        public MemorySetFunctionType UIEventManager { get; }
+
+        public DeviceAttributeFunctionType InstrumentsProcessor { get; }
+
+        public ComponentSerializerFunctionType ChartsManager { get; }
+
+        public void Dispose()
+        {
+            (ExecutionController as IDisposable)?.Dispose();
+            (ProgramDataProvider as IDisposable)?.Dispose();
+            if (Chart == null)
+                return;
+            ChartsManager?.CloseDrive(Chart);
+            Chart.Dispose();
+        }
+    }
+}
