@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using System.Threading.Tasks;
+using GarsaVik.Model.Client.Chart;
+using GarsaVik.Model.Client.DataAccess;
+using GarsaVik.Model.Client.Development.Indicators;
+using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Exceptions;
+using GarsaVik.Model.Trade;
+using Model;
+using Model.Client;
+using Tests.ClientLoader;
+
+namespace Tests.ViewModel
+{
+    /// <summary>The market service of the trade server: opens the positions asked for with the order's strategy and magic number.</summary>
+    internal sealed class MarketService : DiskProviderFunctionType
+    {
+        public Exception Failure;
+
+        public Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
+            double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
+        {
+            if (Failure != null)
+                return Task.FromException<AspectContextFunctionType>(Failure);
+            var id = Guid.NewGuid();
+            var order = new StubServiceFunctionType(Guid.NewGuid(), id, type, DateTime.UtcNow, lots, price, null, deviation, comment, strategyId, strategySessionId,
+                DateTime.UtcNow, lots, price, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
+            return Task.FromResult(new AspectContextFunctionType(id, 1, Guid.Empty, instrumentId, magicNumber, 0m, 0m, new[] { order }, 0m, null));
+        }
+
+        public Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+            double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null,
+            Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
+        public Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+            Guid? strategySessionId = null) => throw new NotSupportedException();
+        public Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+            double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
+        public Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
+            long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
+        public MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
+            Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
+        public Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
+            Guid? strategySessionId = null) => throw new NotSupportedException();
+        public Task<decimal> GetComissionForOneLot(Guid instrumentId) => throw new NotSupportedException();
+        public Task<List<Tuple<Guid, DateTime, DateTime?, int>>> GetIpammHistoryStoploss(Guid instrumentId, DateTime from, DateTime to) =>
+            throw new NotSupportedException();
+    }
+
+    /// <summary>The charts repository: keeps the charts' states by id.</summary>
+    internal sealed class ChartStore : ConditionManagerFunctionType
+    {
+        public readonly Dictionary<Guid, ChartState> Charts = new Dictionary<Guid, ChartState>();
+
+        public void Update(IChart item) => Charts[item.Id] = ((IStateful<ChartState>)item).GetState();
+
+        public Task SplitDockingPane(Guid chartId)
+        {
+            Charts.Remove(chartId);
+            return Task.FromResult(0);
+        }
+
+        public Task<int> ClearComponent(Guid chartId, IChartTool tool) => throw new NotSupportedException();
+        public IChart ReduceBuilder(Guid chartId, DeviceAttributeFunctionType instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager) =>
+            throw new NotSupportedException();
+        public Task LoadToolbar(Guid toolId) => throw new NotSupportedException();
+        public void Add(IChart item) => throw new NotSupportedException();
+        public void Remove(IChart item) => throw new NotSupportedException();
+        public IChart FindBy(Guid key) => throw new NotSupportedException();
+        public IEnumerable<IChart> FindAll() => throw new NotSupportedException();
+    }
+
+    /// <summary>
+    /// The terminal's parts that programs run on, made as the MEF host makes them, logged in to an
+    /// account that trades EURUSD through the market service. The programs manager is left out: its
+    /// indicator infos hold a WPF image, which does not load under Mono.
+    /// </summary>
+    internal sealed class Terminal
+    {
+        public readonly TreeNodeDictionaryFunctionType Events = new TreeNodeDictionaryFunctionType();
+        public readonly BarsService Bars = new BarsService();
+        public readonly MarketService Market = new MarketService();
+        public readonly RegistryConverterFunctionType Log;
+        public readonly DirectoryConverterFunctionType Instruments;
+        public readonly NetworkManagerFunctionType TradeProcessor;
+        public readonly ServerSiteFunctionType History;
+        public readonly DatabaseFactoryFunctionType Provider;
+        public readonly SolutionStackFunctionType BarSeriesFactory;
+        public readonly ProjectDictionaryFunctionType ChartsManager;
+        public readonly PageSetFunctionType EurUsd;
+        public readonly QueueDictionaryFunctionType Account;
+
+        public Terminal()
+        {
+            Log = new RegistryConverterFunctionType(Events, null);
+            Instruments = new DirectoryConverterFunctionType(new QuoteService(), Bars, Events, null, null);
+            TradeProcessor = new NetworkManagerFunctionType(Events, new LoginService(), Log, new NoRepositories());
+            History = new ServerSiteFunctionType(null, Events, new PositionService(), null, null, Instruments);
+            var builderTree = new BuilderTreeFunctionType(Events, Instruments, null);
+            Provider = new DatabaseFactoryFunctionType(Events, TradeProcessor, History, Log, builderTree, null, null, null);
+            BarSeriesFactory = new SolutionStackFunctionType(Events, Instruments, builderTree, null);
+            Provider.BarSeriesFactory = BarSeriesFactory;
+            new CompositionContainer().ComposeParts(BarSeriesFactory, Bars);
+            ChartsManager = new ProjectDictionaryFunctionType(BarSeriesFactory, new ChartStore(), Instruments, builderTree, null, Events);
+
+            var usd = new ActivityConverterFunctionType(Guid.NewGuid(), "USD", true);
+            EurUsd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new ActivityConverterFunctionType(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, Events,
+                1.1002, 1.1);
+            Account = new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 1000m, new AspectContextFunctionType[0],
+                new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(EurUsd.Id, 0, 0, 0, 0, 0, 0, Events, EurUsd) }, Events,
+                null, Market, null, null, Log, History, false);
+            Events.Publish(new ActivityListFunctionType(Account, false));
+        }
+
+        public void Tick(DateTime time, double price) =>
+            Events.Publish(EurUsd.Id, new DatabaseSerializerFunctionType(new[] { new VectorEditorFunctionType(EurUsd.Id, time, GarsaVik.Model.MarketData.PriceType.Bid, price, 1) }));
+
+        /// <summary>A position of the account, open or pending, of the magic number and strategy.</summary>
+        public AspectContextFunctionType Position(bool pending, int? magicNumber, Guid? strategyId)
+        {
+            var id = Guid.NewGuid();
+            var rule = pending ? ExecutionRule.BuyLimit : ExecutionRule.Buy;
+            var order = new StubServiceFunctionType(Guid.NewGuid(), id, rule, DateTime.UtcNow, 1m, 1.1, null, 0, null, strategyId, null,
+                pending ? (DateTime?)null : DateTime.UtcNow, 1m, 1.1, pending ? OrderState.PendingOpen : OrderState.Executed, null, default(OrderCloseReason),
+                default(TradeServerErrorCode), null, null);
+            var position = new AspectContextFunctionType(id, 1, Account.Id, EurUsd.Id, magicNumber, 0m, 0m, new[] { order }, 0m, null);
+            Account.HidePane.Add(position);
+            return position;
+        }
+    }
+}
