@@ -438,8 +438,9 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		public bool Start() {
 			var oldEnvironment = ProgramEnvironment;
 			foreach (var program in Programs.ToArray()) StopProgram(program);
-			var environment = ReferenceLoaderFunctionType.SortProcess(Instrument.Id, Period, DateFrom, DateTo,
-				_instrumentsProcessor, _indicatorsManager.Model, _tradeProcessor, _userProcessor, _repository, _programSettings, IsAsk);
+			var environment = ReferenceLoaderFunctionType.ClearSymbol(Instrument.Id, Period, DateFrom, DateTo, DateTo, Balance, false,
+				PositionTradeFilter, ModelingType, Spread, IsDynamicSpread, IsRealSpread, new[] { Period }, _instrumentsProcessor, _indicatorsManager.Model,
+				_tradeProcessor, _userProcessor, _repository, null, _programSettings, ReferenceLoaderFunctionType.HistoryDepth, IsAsk, null, ExecutionMode.Tester);
 			ProgramEnvironment = environment;
 			if (oldEnvironment != null) {
 				oldEnvironment.SortSolution.Unsubscribe(new[] { oldEnvironment.InstrumentId });
@@ -471,7 +472,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		}
 
 		/// <summary>
-		/// The server time of a run: the time the tester has reached.
+		/// The server time of a run: the time the tester has reached, and its new days.
 		/// </summary>
 		private sealed class TesterServerTime : BitmapTokenFunctionType {
 			private readonly WindowFactoryFunctionType _environment;
@@ -484,7 +485,10 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				get { return _environment.ProgramDataProvider == null ? DateTime.MinValue : _environment.ProgramDataProvider.TimeProvider.GetServerTime(); }
 			}
 
-			public event EventHandler NewDay { add { } remove { } }
+			public event EventHandler NewDay {
+				add { ((BitmapTokenFunctionType)_environment.ExecutionController).NewDay += value; }
+				remove { ((BitmapTokenFunctionType)_environment.ExecutionController).NewDay -= value; }
+			}
 		}
 
 		public void Stop() {

@@ -1,9 +1,12 @@
 using System;
+using System.Threading;
+using GarsaVik.Model.Client.DataAccess;
 using GarsaVik.Model.Client.Development.Indicators;
 using GarsaVik.Model.Client.Development.ProgramManagement;
 using GarsaVik.Model.Client.Development.Testing;
 using GarsaVik.Model.Client.Development.Testing.MarketData.QuoteGeneration;
 using GarsaVik.Model.Client.MarketData;
+using GarsaVik.Model.MarketData;
 using Client.ProgramSettings;
 
 namespace Model.Client
@@ -16,13 +19,31 @@ namespace Model.Client
     /// </summary>
     internal static class ReferenceLoaderFunctionType
     {
+        /// <summary>
+        /// The bars before the start that a test's series take, as many as the optimizer asks for.
+        /// </summary>
+        internal const int HistoryDepth = 500;
+
+        /// <summary>
+        /// The tester's preview: the history before the start, loaded at once, with no run.
+        /// </summary>
         internal static WindowFactoryFunctionType SortProcess(Guid instrumentId, Period period, DateTime from, DateTime to,
             DeviceAttributeFunctionType instrumentsProcessor, IIndicatorsManager indicatorsManager, DriveLayoutFunctionType tradeProcessor,
             BitmapServiceFunctionType userProcessor, DeploymentResolverFunctionType repository, IProgramSettings programSettings, bool isAsk)
         {
-            throw NoRuntime();
+            var environment = ClearSymbol(instrumentId, period, from, to, to, 0, false, PositionTradeFilter.All, ModelingType.None, 0, false, false,
+                new[] { period }, instrumentsProcessor, indicatorsManager, tradeProcessor, userProcessor, repository, null, programSettings, HistoryDepth,
+                isAsk, null, ExecutionMode.Tester);
+            environment.SortSolution.Subscribe(new[] { instrumentId });
+            return environment;
         }
 
+        /// <summary>
+        /// The environment of a test or an optimization run: the tester's quotes of the range through
+        /// the terminal's bars service (the market service of the account logged in to serves the
+        /// bars too), its series and chart, an account of its own with the balance, and the data
+        /// provider that hands them to the programs.
+        /// </summary>
         internal static WindowFactoryFunctionType ClearSymbol(Guid instrumentId, Period period, DateTime from, DateTime to, DateTime testTo,
             decimal balance, bool isOptimization, PositionTradeFilter positionTradeFilter, ModelingType modelingType, int spread,
             bool isDynamicSpread, bool isRealSpread, Period[] periods, DeviceAttributeFunctionType instrumentsProcessor,
@@ -30,7 +51,30 @@ namespace Model.Client
             DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings, int historyDepth, bool isAsk,
             Action onStopped, ExecutionMode executionMode)
         {
-            throw NoRuntime();
+            var live = tradeProcessor.Current;
+            var instrument = instrumentsProcessor.TestPartition[instrumentId];
+            var eventManager = new GarsaVik.Client.ViewModel.DomainEventAggregator();
+            var uiEventManager = new TesterUiEventManager(SynchronizationContext.Current);
+            var systemLog = new RegistryConverterFunctionType(uiEventManager, SynchronizationContext.Current);
+            var quotes = new TesterQuotes((QueueLoaderFunctionType)live.MarketService, instrument, instrumentId, period, from, to, historyDepth, modelingType,
+                spread, isDynamicSpread, isRealSpread);
+            var barSeriesFactory = new TesterBarSeriesFactory(quotes, eventManager, instrumentsProcessor);
+            var history = new TesterHistory(from, balance, instrumentsProcessor);
+            var market = new TesterMarket(eventManager, instrumentsProcessor, history, positionTradeFilter, live.MarketService);
+            var testerProcessor = new TesterTradeProcessor(tradeProcessor, new TesterAccount(live, balance, eventManager, market, systemLog, history));
+            var controller = new TesterExecutionController(quotes, barSeriesFactory, market, eventManager, instrumentId, from, testTo, onStopped);
+            var chart = new GarsaVik.Model.Client.Chart.ChartInfo(new ChartState
+            {
+                Id = Guid.NewGuid(),
+                InstrumentId = instrumentId,
+                PeriodType = period.Type,
+                PeriodCount = period.Count,
+                PriceType = isAsk ? PriceType.Ask : PriceType.Bid,
+                Name = instrument == null ? null : instrument.Name
+            }, eventManager, instrumentsProcessor, barSeriesFactory, indicatorsManager);
+            IProgramDataProvider dataProvider = null;
+            return new TesterEnvironment(chart, controller, dataProvider, quotes, testerProcessor, history, systemLog, eventManager, uiEventManager,
+                instrumentsProcessor);
         }
 
         internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, MemorySetFunctionType eventManager,

@@ -40,7 +40,7 @@ namespace Model.Client
 
         public ActivityConverterFunctionType Currency { get; }
 
-        public decimal Balance { get; }
+        public decimal Balance { get; protected set; }
 
         /// <summary>
         /// The open positions.

@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using GarsaVik.Model.Client.Development.ProgramManagement;
+using GarsaVik.Model.MarketData;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The tester's execution controller and clock: plays the modelled ticks on a worker thread, with
+    /// a pause of 1024 / Speed milliseconds after each, up to the test's end. Each tick moves the
+    /// clock, goes to the tester's market and then to the bar series, and the count of ticks played
+    /// is published on the instrument's channel. Started, Paused and the resumed Started are raised
+    /// where they are asked for; Stopped and a new day of the clock on the thread that started the
+    /// run.
+    /// </summary>
+    public sealed class TesterExecutionController : IExecutionController, ITimeProvider, BitmapTokenFunctionType
+    {
+        private readonly TesterQuotes quotes;
+        private readonly TesterBarSeriesFactory barSeriesFactory;
+        private readonly TesterMarket market;
+        private readonly MemorySetFunctionType eventManager;
+        private readonly Guid instrumentId;
+        private readonly DateTime testTo;
+        private readonly Action onStopped;
+        private readonly ManualResetEventSlim running = new ManualResetEventSlim(true);
+        private SynchronizationContext context;
+        private volatile bool stopping;
+        private DateTime time;
+
+        public TesterExecutionController(TesterQuotes quotes, TesterBarSeriesFactory barSeriesFactory, TesterMarket market, MemorySetFunctionType eventManager,
+            Guid instrumentId, DateTime from, DateTime testTo, Action onStopped)
+        {
+            this.quotes = quotes;
+            this.barSeriesFactory = barSeriesFactory;
+            this.market = market;
+            this.eventManager = eventManager;
+            this.instrumentId = instrumentId;
+            this.testTo = testTo;
+            this.onStopped = onStopped;
+            time = from;
+            Speed = 1;
+        }
+
+        public ExecutionStatus Status { get; private set; }
+
+        public int Speed { get; set; }
+
+        public event EventHandler StatusChanged;
+
+        public event EventHandler NewDay;
+
+        public DateTime LastTickTime => time;
+
+        public DateTime GetServerTime()
+        {
+            return time;
+        }
+
+        /// <summary>
+        /// A test knows no other time than its own.
+        /// </summary>
+        public DateTime GetClientTime()
+        {
+            return time;
+        }
+
+        public void Start()
+        {
+            Start(quotes.ConnectAssembly());
+        }
+
+        public void Start(VectorEditorFunctionType[] ticks)
+        {
+            context = SynchronizationContext.Current;
+            stopping = false;
+            running.Set();
+            SetStatus(ExecutionStatus.Started, false);
+            new Thread(() => Run(ticks)) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            stopping = true;
+            running.Set();
+        }
+
+        public void Pause()
+        {
+            if (Status != ExecutionStatus.Started)
+                return;
+            running.Reset();
+            SetStatus(ExecutionStatus.Paused, false);
+        }
+
+        public void Resume()
+        {
+            if (Status != ExecutionStatus.Paused)
+                return;
+            SetStatus(ExecutionStatus.Started, false);
+            running.Set();
+        }
+
+        private void Run(VectorEditorFunctionType[] ticks)
+        {
+            ulong count = 0;
+            double bid = 0, ask = 0;
+            for (var i = 0; i < ticks.Length && ticks[i].Time < testTo; count++)
+            {
+                running.Wait();
+                if (stopping)
+                    break;
+                var previous = time;
+                time = ticks[i].Time;
+                var tick = new List<VectorEditorFunctionType>();
+                while (i < ticks.Length && ticks[i].Time == time)
+                    tick.Add(ticks[i++]);
+                if (time.Date != previous.Date)
+                    Post(NewDay);
+                bid = tick.LastOrDefault(q => q.Type == PriceType.Bid)?.Price ?? bid;
+                ask = tick.LastOrDefault(q => q.Type == PriceType.Ask)?.Price ?? ask;
+                market.OnQuotes(instrumentId, time, bid, ask);
+                foreach (var quote in tick)
+                    barSeriesFactory.Add(quote);
+                eventManager.Publish(instrumentId, new DirectoryTokenFunctionType(count + 1));
+                Thread.Sleep(1024 / Math.Max(1, Speed));
+            }
+            if (!stopping)
+                time = testTo;
+            eventManager.Publish(instrumentId, new DirectoryTokenFunctionType(count));
+            SetStatus(ExecutionStatus.Stopped, true);
+        }
+
+        private void SetStatus(ExecutionStatus status, bool post)
+        {
+            Status = status;
+            if (!post)
+            {
+                StatusChanged?.Invoke(this, EventArgs.Empty);
+                return;
+            }
+            Post(StatusChanged);
+            if (onStopped != null)
+                Post((sender, args) => onStopped());
+        }
+
+        private void Post(EventHandler handler)
+        {
+            if (handler == null)
+                return;
+            if (context == null)
+                handler(this, EventArgs.Empty);
+            else
+                context.Post(state => handler(this, EventArgs.Empty), null);
+        }
+    }
+}

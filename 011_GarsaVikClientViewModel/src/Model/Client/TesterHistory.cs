@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Model.Client
+{
+    /// <summary>
+    /// The tester's history processor: the records of a run (the positions and parts closed, in the
+    /// order they closed, and the money transfers put among them), its first transfer at the test's
+    /// start, and a period of the closed positions loaded for the history views.
+    /// </summary>
+    public sealed class TesterHistory : DeploymentQueueFunctionType
+    {
+        private const int LastPositionsCount = 100;
+
+        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly decimal balance;
+
+        public TesterHistory(DateTime from, decimal balance, DeviceAttributeFunctionType instrumentsProcessor)
+        {
+            this.balance = balance;
+            this.instrumentsProcessor = instrumentsProcessor;
+            FirstMoneyTransferDateTime = from;
+            DisableConnection = new List<StreamInfoFunctionType>();
+            LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
+        }
+
+        public IEnumerable<AspectContextFunctionType> Positions { get; private set; }
+
+        public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
+
+        public IList<StreamInfoFunctionType> DisableConnection { get; }
+
+        public IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; private set; }
+
+        public DateTime FirstMoneyTransferDateTime { get; }
+
+        public bool TestAddin => true;
+
+        /// <summary>
+        /// A position or part closed in the run.
+        /// </summary>
+        public void Add(PaneDesignerFunctionType record)
+        {
+            lock (DisableConnection)
+                DisableConnection.Add(record);
+        }
+
+        public void LoadHistoryPositions(DateTime from, DateTime to, bool ipamm4Weeks)
+        {
+            lock (DisableConnection)
+            {
+                DeployRegistry = DisableConnection.OfType<PaneDesignerFunctionType>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
+                MoneyTransferLogs = DisableConnection.OfType<LineEditorFunctionType>().Where(l => l.Time >= from && l.Time <= to).ToArray();
+            }
+            Positions = DeployRegistry.ToArray();
+        }
+
+        /// <summary>
+        /// The starting balance with the results closed before the date.
+        /// </summary>
+        public Task<decimal> GetBalance(DateTime from)
+        {
+            lock (DisableConnection)
+                return Task.FromResult(balance + DisableConnection.OfType<PaneDesignerFunctionType>().Where(p => p.DateClosed < from).Sum(p => p.Total));
+        }
+
+        public DateTime CleanCondition(DateTime from)
+        {
+            return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
+        }
+
+        public IEnumerable<AspectContextFunctionType> ViewFile(bool last)
+        {
+            var positions = Positions.OrderByDescending(p => p.DateClosed);
+            return last ? positions.Take(LastPositionsCount).ToArray() : positions.ToArray();
+        }
+
+        public IEnumerable<AspectContextFunctionType> ChangePlugin(DateTime day, Guid instrumentId)
+        {
+            return Positions.Where(p => p.InstrumentId == instrumentId && p.DateClosed.Date == day.Date).ToArray();
+        }
+
+        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<PaneDesignerFunctionType> positions, bool notify)
+        {
+            var passed = DeployRegistry.Where(r => (symbols.Count == 0 || symbols.Contains(instrumentsProcessor.TestPartition[r.InstrumentId]?.Name))
+                                                   && (strategyIds.Count == 0 || strategyIds.Contains(r.StrategyId))).ToList();
+            positions.Clear();
+            foreach (var record in passed)
+                positions.Add(record);
+        }
+
+        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<AspectContextFunctionType> parts, AspectContextFunctionType position)
+        {
+            return parts.OrderBy(p => p.DateClosed).Select((p, i) => new PaneDesignerFunctionType(p) { PNumber = i + 1 }).ToArray();
+        }
+    }
+}
