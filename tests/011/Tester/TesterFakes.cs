@@ -49,7 +49,7 @@ namespace Tests.ViewModel.Tester
             return this;
         }
 
-        public static double P(int points) => 1.1 + points / 10000.0;
+        public static double P(int points) => Math.Round(1.1 + points / 10000.0, 4);
 
         /// <summary>The environment of a test from 10:00 to the end of the bars.</summary>
         public WindowFactoryFunctionType Environment(ModelingType modeling = ModelingType.None, int spread = 2, bool isRealSpread = false,

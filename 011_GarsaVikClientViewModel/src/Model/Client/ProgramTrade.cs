@@ -213,7 +213,8 @@ namespace Model.Client
         }
 
         /// <summary>
-        /// Sends a request to the account logged in to and waits for its answer.
+        /// Sends a request to the account logged in to, waits for its answer and announces the
+        /// position changed; the tester's market announces its positions itself.
         /// </summary>
         private TradeResult Request(Func<QueueDictionaryFunctionType, Task<AspectContextFunctionType>> request, Func<AspectContextFunctionType, ModificationType> change)
         {
@@ -223,7 +224,8 @@ namespace Model.Client
             try
             {
                 var position = request(account).Result;
-                eventManager.Publish(account.Id, new DeviceSetFunctionType(position, change(position)));
+                if (!(tradeProcessor is SymbolTokenFunctionType))
+                    eventManager.Publish(account.Id, new DeviceSetFunctionType(position, change(position)));
                 return new TradeResult(new ProgramPosition(position));
             }
             catch (AggregateException e)

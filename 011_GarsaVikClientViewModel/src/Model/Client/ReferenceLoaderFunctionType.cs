@@ -12,10 +12,8 @@ using Client.ProgramSettings;
 namespace Model.Client
 {
     /// <summary>
-    /// Makes the environment a program runs in: for the tester's preview, for an optimization run
-    /// and for program management. The environment (its execution controller, tester quotes, trade
-    /// and history processors) is the program runtime, which is not among the parts, so it cannot
-    /// be made here.
+    /// Makes the environment a program runs in: for the tester's preview, for a test or an
+    /// optimization run, and for program management.
     /// </summary>
     internal static class ReferenceLoaderFunctionType
     {
@@ -72,9 +70,10 @@ namespace Model.Client
                 PriceType = isAsk ? PriceType.Ask : PriceType.Bid,
                 Name = instrument == null ? null : instrument.Name
             }, eventManager, instrumentsProcessor, barSeriesFactory, indicatorsManager);
-            IProgramDataProvider dataProvider = null;
-            return new TesterEnvironment(chart, controller, dataProvider, quotes, testerProcessor, history, systemLog, eventManager, uiEventManager,
-                instrumentsProcessor);
+            var dataProvider = new DatabaseFactoryFunctionType(eventManager, testerProcessor, history, systemLog, instrumentsProcessor, controller.GetServerTime,
+                barSeriesFactory, executionMode);
+            return new ProgramEnvironment(instrumentId, period, chart, chart.BarSeries, controller, dataProvider, quotes, testerProcessor, history, systemLog,
+                eventManager, uiEventManager, instrumentsProcessor, new TesterChartsManager(chart));
         }
 
         internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, MemorySetFunctionType eventManager,
@@ -89,11 +88,6 @@ namespace Model.Client
                 () => userProcessor.GetServerTime(), barSeriesFactory, ExecutionMode.BarEnd);
             return new ProgramEnvironment(instrumentId, period, chart, chart.BarSeries, new LiveExecutionController(eventManager), dataProvider, null,
                 tradeProcessor, historyProcessor, systemLog, eventManager, eventManager, instrumentsProcessor, chartsManager);
-        }
-
-        private static NotSupportedException NoRuntime()
-        {
-            return new NotSupportedException("The program runtime that makes a program's environment is not part of this build.");
         }
     }
 }

@@ -8,14 +8,14 @@ using GarsaVik.Model.MarketData;
 namespace Model.Client
 {
     /// <summary>
-    /// The tester's execution controller and clock: plays the modelled ticks on a worker thread, with
+    /// The tester's execution controller and its clock: plays the modelled ticks on a worker thread, with
     /// a pause of 1024 / Speed milliseconds after each, up to the test's end. Each tick moves the
     /// clock, goes to the tester's market and then to the bar series, and the count of ticks played
     /// is published on the instrument's channel. Started, Paused and the resumed Started are raised
     /// where they are asked for; Stopped and a new day of the clock on the thread that started the
     /// run.
     /// </summary>
-    public sealed class TesterExecutionController : IExecutionController, ITimeProvider, BitmapTokenFunctionType
+    public sealed class TesterExecutionController : IExecutionController, BitmapTokenFunctionType, IDisposable
     {
         private readonly TesterQuotes quotes;
         private readonly TesterBarSeriesFactory barSeriesFactory;
@@ -58,14 +58,6 @@ namespace Model.Client
             return time;
         }
 
-        /// <summary>
-        /// A test knows no other time than its own.
-        /// </summary>
-        public DateTime GetClientTime()
-        {
-            return time;
-        }
-
         public void Start()
         {
             Start(quotes.ConnectAssembly());
@@ -100,6 +92,15 @@ namespace Model.Client
                 return;
             SetStatus(ExecutionStatus.Started, false);
             running.Set();
+        }
+
+        /// <summary>
+        /// A run still going stops.
+        /// </summary>
+        public void Dispose()
+        {
+            if (Status == ExecutionStatus.Started || Status == ExecutionStatus.Paused)
+                Stop();
         }
 
         private void Run(VectorEditorFunctionType[] ticks)

@@ -16,6 +16,7 @@ namespace Model.Client
 
         private readonly DeviceAttributeFunctionType instrumentsProcessor;
         private readonly decimal balance;
+        private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
         public TesterHistory(DateTime from, decimal balance, DeviceAttributeFunctionType instrumentsProcessor)
         {
@@ -39,16 +40,19 @@ namespace Model.Client
         public bool TestAddin => true;
 
         /// <summary>
-        /// A position or part closed in the run.
+        /// A position or part closed in the run; it joins the period loaded when it falls in it.
         /// </summary>
         public void Add(PaneDesignerFunctionType record)
         {
             lock (DisableConnection)
                 DisableConnection.Add(record);
+            LoadHistoryPositions(loadedFrom, loadedTo, false);
         }
 
         public void LoadHistoryPositions(DateTime from, DateTime to, bool ipamm4Weeks)
         {
+            loadedFrom = from;
+            loadedTo = to;
             lock (DisableConnection)
             {
                 DeployRegistry = DisableConnection.OfType<PaneDesignerFunctionType>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();

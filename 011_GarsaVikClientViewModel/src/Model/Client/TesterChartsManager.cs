@@ -4,74 +4,33 @@ using System.Linq;
 using System.Threading;
 using GarsaVik.Client.ViewModel;
 using GarsaVik.Model.Client.Chart;
-using GarsaVik.Model.Client.Development.ProgramManagement;
-using GarsaVik.Model.Client.MarketData;
 
 namespace Model.Client
 {
     /// <summary>
-    /// The environment of a test, a preview or an optimization run: one chart on the tester's bar
-    /// series, which is also all its charts manager holds (a tool stays on it for the environment's
-    /// life), and the tester's quotes, controller, trade and history processors.
+    /// The charts manager of a test's environment: its one chart, on which a tool stays for the
+    /// environment's life.
     /// </summary>
-    public sealed class TesterEnvironment : WindowFactoryFunctionType, ComponentSerializerFunctionType
+    public sealed class TesterChartsManager : ComponentSerializerFunctionType
     {
-        public TesterEnvironment(IChart chart, IExecutionController executionController, IProgramDataProvider programDataProvider,
-            PaneProviderFunctionType quotes, DriveLayoutFunctionType tradeProcessor, DeploymentQueueFunctionType historyPositionProcessor,
-            DatabaseCollectionFunctionType systemLog, MemorySetFunctionType eventManager, MemorySetFunctionType uiEventManager,
-            DeviceAttributeFunctionType instrumentsProcessor)
+        private IChart chart;
+
+        public TesterChartsManager(IChart chart)
         {
-            Chart = chart;
-            ExecutionController = executionController;
-            ProgramDataProvider = programDataProvider;
-            SortSolution = quotes;
-            TradeProcessor = tradeProcessor;
-            HistoryPositionProcessor = historyPositionProcessor;
-            SystemLog = systemLog;
-            EventManager = eventManager;
-            UIEventManager = uiEventManager;
-            InstrumentsProcessor = instrumentsProcessor;
+            this.chart = chart;
         }
-
-        public Guid InstrumentId => Chart.InstrumentId;
-
-        public Period Period => Chart.Period;
-
-        public IChart Chart { get; private set; }
-
-        public IBarSeries BarSeries => Chart.BarSeries;
-
-        public IExecutionController ExecutionController { get; }
-
-        public IProgramDataProvider ProgramDataProvider { get; }
-
-        public PaneProviderFunctionType SortSolution { get; }
-
-        public DriveLayoutFunctionType TradeProcessor { get; }
-
-        public DeploymentQueueFunctionType HistoryPositionProcessor { get; }
-
-        public DatabaseCollectionFunctionType SystemLog { get; }
-
-        public MemorySetFunctionType EventManager { get; }
-
-        public MemorySetFunctionType UIEventManager { get; }
-
-        public DeviceAttributeFunctionType InstrumentsProcessor { get; }
-
-        public ComponentSerializerFunctionType ChartsManager => this;
 
         /// <summary>
         /// Null for another chart's id.
         /// </summary>
         public IChart ReduceAssistant(Guid chartId)
         {
-            return chartId == Chart.Id ? Chart : null;
+            return chartId == chart.Id ? chart : null;
         }
 
         public IChart PublishProject(Guid chartId)
         {
-            return Chart;
+            return chart;
         }
 
         public void OpenQueue(IChart chart, IChartTool tool)
@@ -85,7 +44,7 @@ namespace Model.Client
             chart.RemoveTool(tool);
         }
 
-        void ComponentSerializerFunctionType.SortSolution(IChart chart, IChartTool tool)
+        public void SortSolution(IChart chart, IChartTool tool)
         {
             OpenQueue(chart, tool);
         }
@@ -97,21 +56,11 @@ namespace Model.Client
         }
 
         /// <summary>
-        /// The chart changed: it is the one the environment gives from now on.
+        /// The chart changed: it is the one the manager gives from now on.
         /// </summary>
         public void QuoteEditor(IChart chart)
         {
-            Chart = chart;
-        }
-
-        /// <summary>
-        /// A run still going is stopped; the chart leaves its series.
-        /// </summary>
-        public void Dispose()
-        {
-            if (ExecutionController.Status == ExecutionStatus.Started || ExecutionController.Status == ExecutionStatus.Paused)
-                ExecutionController.Stop();
-            Chart.Dispose();
+            this.chart = chart;
         }
     }
 
