@@ -8,12 +8,12 @@ using GarsaVik.Model.MarketData;
 namespace Model.Client
 {
     /// <summary>
-    /// The tester's execution controller and its clock: plays the modelled ticks on a worker thread, with
-    /// a pause of 1024 / Speed milliseconds after each, up to the test's end. Each tick moves the
-    /// clock, goes to the tester's market and then to the bar series, and the count of ticks played
-    /// is published on the instrument's channel. Started, Paused and the resumed Started are raised
-    /// where they are asked for; Stopped and a new day of the clock on the thread that started the
-    /// run.
+    /// The tester's execution controller and its clock: plays the modelled ticks on a worker thread,
+    /// with a pause of 1024 / Speed - 1 milliseconds after each (none at the optimizer's 1024), up to
+    /// the test's end. Each tick moves the clock, goes to the tester's market and then to the bar
+    /// series, and the count of ticks played is published on the instrument's channel. Started,
+    /// Paused and the resumed Started are raised where they are asked for; Stopped and a new day of
+    /// the clock on the thread that started the run.
     /// </summary>
     public sealed class TesterExecutionController : IExecutionController, BitmapTokenFunctionType, IDisposable
     {
@@ -125,7 +125,9 @@ namespace Model.Client
                 foreach (var quote in tick)
                     barSeriesFactory.Add(quote);
                 eventManager.Publish(instrumentId, new DirectoryTokenFunctionType(count + 1));
-                Thread.Sleep(1024 / Math.Max(1, Speed));
+                var delay = 1024 / Math.Max(1, Speed) - 1;
+                if (delay > 0)
+                    Thread.Sleep(delay);
             }
             if (!stopping)
                 time = testTo;
