@@ -230,8 +230,7 @@ namespace Model.Client
             }
             catch (AggregateException e)
             {
-                var error = e.InnerException as ServerException;
-                return new TradeResult(error == null ? ServerErrorCode.UnknownError : error.ErrorCode);
+                return new TradeResult(e.FreeDatabase());
             }
         }
 

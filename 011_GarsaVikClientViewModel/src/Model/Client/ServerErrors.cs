@@ -24,18 +24,20 @@ namespace Model.Client
     }
 
     /// <summary>
-    /// The server error a failed trade request carries: its text and its code.
+    /// The error a failed task carries: its text, and its server error code (UnknownError when the
+    /// failure is no server error).
     /// </summary>
     public static class TextFileLayoutFunctionType
     {
         public static string FreeComponent(AggregateException exception)
         {
-            return exception.ToServerException().Message;
+            return exception.InnerException.Message;
         }
 
         public static ServerErrorCode FreeDatabase(this AggregateException exception)
         {
-            return exception.ToServerException().ErrorCode;
+            var error = exception.InnerException.ToServerException();
+            return error == null ? ServerErrorCode.UnknownError : error.ErrorCode;
         }
     }
 }
