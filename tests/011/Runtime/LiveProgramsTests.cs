@@ -30,9 +30,7 @@ using GarsaVik.Model.Client.Trade;
 using GarsaVik.Model.Programming;
 using GarsaVik.Model.Programming.Indicators;
 using GarsaVik.Model.Programming.Chart;
-using GarsaVik.Model.Programming;
 using GarsaVik.Model.Programming.TradeSystems;
-using Microsoft.CSharp;
 
 namespace GarsaVik.TradeSystems
 {
