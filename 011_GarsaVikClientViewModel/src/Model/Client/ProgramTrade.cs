@@ -213,8 +213,9 @@ namespace Model.Client
         }
 
         /// <summary>
-        /// Sends a request to the account logged in to, waits for its answer and announces the
-        /// position changed; the tester's market announces its positions itself.
+        /// Sends a request to the account logged in to, waits for its answer, keeps the position
+        /// among the account's open ones while it is open or pending, and announces the position
+        /// changed; the tester's market keeps and announces its positions itself.
         /// </summary>
         private TradeResult Request(Func<QueueDictionaryFunctionType, Task<AspectContextFunctionType>> request, Func<AspectContextFunctionType, ModificationType> change)
         {
@@ -225,7 +226,12 @@ namespace Model.Client
             {
                 var position = request(account).Result;
                 if (!(tradeProcessor is SymbolTokenFunctionType))
+                {
+                    account.RemoveAssembly(account.HidePane.FirstOrDefault(p => p.Id == position.Id));
+                    if (position.IsOpened() || position.IsPendingOrder())
+                        account.HidePane.Add(position);
                     eventManager.Publish(account.Id, new DeviceSetFunctionType(position, change(position)));
+                }
                 return new TradeResult(new ProgramPosition(position));
             }
             catch (AggregateException e)
