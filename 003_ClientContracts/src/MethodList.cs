@@ -39,9 +39,7 @@ namespace Client.Contracts
 		{
 			try
 			{
-                // With a suffix the name gets the suffix plus a trailing dot, the same name
-                // ShowResource writes.
-                var usedFileName = string.IsNullOrEmpty(suffix) ? this._filename : this._filename + suffix + ".";
+                var usedFileName = FileName(suffix);
 				if (File.Exists(usedFileName))
 				{
 					using (var bodyReader = File.OpenRead(usedFileName))
@@ -72,8 +70,7 @@ namespace Client.Contracts
 			{
 			    // FileMode.Create truncates an existing file, so a partial write leaves a damaged
 			    // file, not the old one.
-			    // Without a suffix this is the file that SplitAddin reads when its name is omitted.
-			    using (var fs = File.Open(string.IsNullOrEmpty(suffix) ? _filename : _filename + suffix + ".", FileMode.Create))
+			    using (var fs = File.Open(FileName(suffix), FileMode.Create))
 			    {
 			        fs.Position = 0L;
 			        Serialize(_actualValue, fs);
@@ -84,6 +81,14 @@ namespace Client.Contracts
 			{
 				LogManager.ErrorException(Constants.Price, ex);
 			}
+		}
+
+		/// <summary>
+		/// The settings file; with a suffix the name gets the suffix plus a trailing dot.
+		/// </summary>
+		private string FileName(string suffix)
+		{
+			return string.IsNullOrEmpty(suffix) ? _filename : _filename + suffix + ".";
 		}
 
 		private static void Serialize<T>(T value, Stream stream)
