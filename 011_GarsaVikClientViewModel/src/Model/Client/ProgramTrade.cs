@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using GarsaVik.Model.Client.Development.ProgramManagement.Trade;
 using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Client.Trade.Events;
 using GarsaVik.Model.Exceptions;
 using GarsaVik.Model.Programming.TradeSystems;
 using GarsaVik.Model.Trade;
@@ -213,9 +214,9 @@ namespace Model.Client
         }
 
         /// <summary>
-        /// Sends a request to the account logged in to, waits for its answer, keeps the position
-        /// among the account's open ones while it is open or pending, and announces the position
-        /// changed; the tester's market keeps and announces its positions itself.
+        /// Sends a request to the account logged in to, waits for its answer, and has the account
+        /// record and announce the change of the position; the tester's market keeps and announces
+        /// its positions itself.
         /// </summary>
         private TradeResult Request(Func<QueueDictionaryFunctionType, Task<AspectContextFunctionType>> request, Func<AspectContextFunctionType, ModificationType> change)
         {
@@ -226,12 +227,7 @@ namespace Model.Client
             {
                 var position = request(account).Result;
                 if (!(tradeProcessor is SymbolTokenFunctionType))
-                {
-                    account.RemoveAssembly(account.HidePane.FirstOrDefault(p => p.Id == position.Id));
-                    if (position.IsOpened() || position.IsPendingOrder())
-                        account.HidePane.Add(position);
-                    eventManager.Publish(account.Id, new DeviceSetFunctionType(position, change(position)));
-                }
+                    account.RemoveAssistant(position, change(position), ModificationSource.User);
                 return new TradeResult(new ProgramPosition(position));
             }
             catch (AggregateException e)

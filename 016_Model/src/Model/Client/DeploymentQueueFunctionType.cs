@@ -36,6 +36,11 @@ namespace Model.Client
 
         void LoadHistoryPositions(DateTime from, DateTime to, bool ipamm4Weeks);
 
+        /// <summary>
+        /// A position closed since the history was requested.
+        /// </summary>
+        void Add(PaneDesignerFunctionType record);
+
         Task<decimal> GetBalance(DateTime from);
 
         /// <summary>

@@ -7,9 +7,9 @@ namespace Model.Client
 {
     /// <summary>
     /// The client trade processor: logs in to a trade account through the login service, holds the
-    /// account the login service reports logged in (at first or by its reconnect loop) and
-    /// announces it as AccountLoggedIn, drops it when it is logged out or its connection is lost,
-    /// and follows the connection status.
+    /// account the login service reports logged in (at first or by its reconnect loop), which then
+    /// follows the server's notifications, and announces it as AccountLoggedIn, drops it when it is
+    /// logged out or its connection is lost, and follows the connection status.
     /// </summary>
     [Export(typeof(DriveLayoutFunctionType))]
     public sealed class NetworkManagerFunctionType : DriveLayoutFunctionType
@@ -54,7 +54,9 @@ namespace Model.Client
 
         private void OnAccountLoggedIn(ActivityListFunctionType message)
         {
+            Current?.StopFollowing();
             Current = message.Account;
+            Current.StartFollowing();
             eventManager.Publish(new AddinAttributeFunctionType(message.Account, message.IsReconnect));
         }
 
@@ -64,6 +66,7 @@ namespace Model.Client
         /// </summary>
         private void OnAccountLoggedOut(ImageOptionsFunctionType message)
         {
+            Current?.StopFollowing();
             Current = null;
         }
 

@@ -1,16 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using GarsaVik.Model.Client.Trade;
+using GarsaVik.Model.Client.Trade.Events;
 using GarsaVik.Model.Trade;
 
 namespace Model.Client
 {
     /// <summary>
     /// What the trade views ask of the trade account: its category under the name they use, its
-    /// equity, its instruments and their conditions, the trailing stops of its positions, and the
-    /// trade requests, which go to its market service.
+    /// equity, its instruments and their conditions, the trailing stops of its positions, the
+    /// trade requests, which go to its market service, and the changes of its positions and balance
+    /// that the server reports while it is logged in.
     /// </summary>
     public abstract partial class QueueDictionaryFunctionType
     {
@@ -75,6 +78,58 @@ namespace Model.Client
         public void RemoveAssembly(AspectContextFunctionType position)
         {
             HidePane.Remove(position);
+        }
+
+        /// <summary>
+        /// Records a change of one of the positions and announces it on the account's channel: an
+        /// added position is kept (in place of one with its id), a modified one takes the place of
+        /// the one kept, a closed or canceled one is taken out, and a closed one joins the history.
+        /// </summary>
+        public void RemoveAssistant(AspectContextFunctionType position, ModificationType type, ModificationSource source)
+        {
+            var index = HidePane.FindIndex(p => p.Id == position.Id);
+            switch (type)
+            {
+                case ModificationType.Added:
+                case ModificationType.AddedFromActive:
+                case ModificationType.Opened:
+                case ModificationType.PendingCreated:
+                    if (index < 0)
+                        HidePane.Add(position);
+                    else
+                        HidePane[index] = position;
+                    break;
+                case ModificationType.Closed:
+                case ModificationType.Canceled:
+                case ModificationType.DeletedFromActive:
+                    if (index >= 0)
+                        HidePane.RemoveAt(index);
+                    if (type == ModificationType.Closed)
+                        HistoryProcessor.Add(new PaneDesignerFunctionType(position));
+                    break;
+                default:
+                    if (index >= 0)
+                        HidePane[index] = position;
+                    break;
+            }
+            DomainEvents.Publish(Id, new DeviceSetFunctionType(position, type, source));
+        }
+
+        /// <summary>
+        /// The account follows the server's notifications on its channel: its positions' changes and
+        /// its balance. The trade processor starts this when the account is logged in and stops it
+        /// when the account is no longer the one logged in.
+        /// </summary>
+        internal void StartFollowing()
+        {
+            DomainEvents.Subscribe<AspectHelperFunctionType>(Id, OnServerPositionChanged);
+            DomainEvents.Subscribe<DirectoryHelperFunctionType>(Id, OnBalanceChanged);
+        }
+
+        internal void StopFollowing()
+        {
+            DomainEvents.Unsubscribe<AspectHelperFunctionType>(OnServerPositionChanged);
+            DomainEvents.Unsubscribe<DirectoryHelperFunctionType>(OnBalanceChanged);
         }
 
         /// <summary>
@@ -154,6 +209,41 @@ namespace Model.Client
         public Task<List<Tuple<Guid, DateTime, DateTime?, int>>> UnregisterProject(Guid instrumentId, DateTime from, DateTime to)
         {
             return MarketService.GetIpammHistoryStoploss(instrumentId, from, to);
+        }
+
+        /// <summary>
+        /// Reads the position the server reports changed through the position service (an opened or
+        /// modified one among the active positions, a closed one among those closed since the one
+        /// kept, else the one kept; a canceled one is the one kept) and records the change; a closed or
+        /// canceled one that is no longer kept (its own request took it out) changes nothing. The change
+        /// is posted to the current context, never made inside this delivery, so the handlers that
+        /// hear the notification after the account still find the position kept as it was; a failed
+        /// request changes nothing.
+        /// </summary>
+        private void OnServerPositionChanged(AspectHelperFunctionType message)
+        {
+            var held = HidePane.FirstOrDefault(p => p.Id == message.PositionId);
+            var type = message.Type == ModificationType.Opened || message.Type == ModificationType.PendingCreated ? ModificationType.Added : message.Type;
+            if (held == null && (type == ModificationType.Closed || type == ModificationType.Canceled))
+                return;
+            Task<AspectContextFunctionType> read;
+            if (type == ModificationType.Closed)
+                read = PositionService.GetClosedPositions(PositionTimestamp(message.PositionId)).ContinueWith(
+                    t => t.Result.FirstOrDefault(p => p.Id == message.PositionId) ?? held, TaskContinuationOptions.ExecuteSynchronously);
+            else if (type == ModificationType.Canceled)
+                read = Task.FromResult(held);
+            else
+                read = PositionService.GetActivePosition(message.PositionId);
+            read.ContinueWith(t =>
+            {
+                if (t.Result != null)
+                    RemoveAssistant(t.Result, type, ModificationSource.External);
+            }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, ComponentFactoryFunctionType.ConnectBookmark());
+        }
+
+        private void OnBalanceChanged(DirectoryHelperFunctionType message)
+        {
+            Balance = message.Balance;
         }
 
         private long PositionTimestamp(Guid positionId)

@@ -10,8 +10,9 @@ namespace Model.Client
     /// <summary>
     /// The client history position processor: the closed positions and money transfers of the
     /// trade account logged in to, requested from the position service. The whole history is
-    /// requested at login; the history views then load a period of it and filter its positions by
-    /// instrument and strategy. Each load is announced on the account's channel.
+    /// requested at login, and the positions the account reports closed since join it; the history
+    /// views then load a period of it and filter its positions by instrument and strategy. Each load
+    /// is announced on the account's channel.
     /// </summary>
     [Export(typeof(DeploymentQueueFunctionType))]
     public sealed class ServerSiteFunctionType : DeploymentQueueFunctionType
@@ -28,6 +29,7 @@ namespace Model.Client
         private AspectContextFunctionType[] allPositions = new AspectContextFunctionType[0];
         private LineEditorFunctionType[] allMoneyTransfers = new LineEditorFunctionType[0];
         private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
+        private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
         public ServerSiteFunctionType(QueueDictionaryFunctionType account, MemorySetFunctionType eventManager, IconProviderFunctionType positionService,
             ConditionAttributeFunctionType repositoryFactory, DiskProviderFunctionType marketService, DeviceAttributeFunctionType instrumentsProcessor)
@@ -61,12 +63,24 @@ namespace Model.Client
         /// </summary>
         public void LoadHistoryPositions(DateTime from, DateTime to, bool ipamm4Weeks)
         {
+            loadedFrom = from;
+            loadedTo = to;
             Positions = allPositions.Where(p => p.DateClosed >= from && p.DateClosed <= to).ToArray();
             MoneyTransferLogs = allMoneyTransfers.Where(l => l.Time >= from && l.Time <= to).ToArray();
             records = Positions.Select(p => new PaneDesignerFunctionType(p)).ToList();
             DeployRegistry = new List<PaneDesignerFunctionType>(records);
             DisableConnection = records.Cast<StreamInfoFunctionType>().ToList();
             Announce();
+        }
+
+        /// <summary>
+        /// A position the account reports closed since login: it takes the place of one of the same
+        /// position in the history, and the period loaded last is loaded and announced again.
+        /// </summary>
+        public void Add(PaneDesignerFunctionType record)
+        {
+            allPositions = allPositions.Where(p => p.Id != record.Id).Concat(new[] { record.Model }).ToArray();
+            LoadHistoryPositions(loadedFrom, loadedTo, false);
         }
 
         public Task<decimal> GetBalance(DateTime from)

@@ -25,6 +25,7 @@ namespace GarsaVik.Client.Components.ViewModels
     using GarsaVik.Model.Client.Login.Enums;
     using GarsaVik.Model.Client.Trade;
     using GarsaVik.Model.Client.Trade.Events;
+    using ModificationType = GarsaVik.Model.Client.Trade.ModificationType;
 
     using NLog;
 
@@ -788,7 +789,7 @@ namespace GarsaVik.Client.Components.ViewModels
                     {
                         if (this.ClientTradeProcessor.Current != null)
                         {
-                            this.DomainEventManager.SearchStream(this.ClientTradeProcessor.Current.Id, new DeviceSetFunctionType(task.Result, GarsaVik.Model.Client.Trade.ModificationType.Update, ModificationSource.User));
+                            this.ClientTradeProcessor.Current.RemoveAssistant(task.Result, ModificationType.Update, ModificationSource.User);
                         }
                     };
             confirmation.SortSolution();
