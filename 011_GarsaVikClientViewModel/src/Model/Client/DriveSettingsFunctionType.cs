@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using GarsaVik.Model.Client.Chart;
+using GarsaVik.Model.Client.Development.Compilation.Source;
 using GarsaVik.Model.Client.Development.Indicators;
 using GarsaVik.Model.Client.Development.ProgramManagement;
 using GarsaVik.Model.Programming;
@@ -39,13 +41,31 @@ namespace Model.Client
         }
 
         /// <summary>
+        /// The user's source repository, handed on by the host at start: the compiler writes a
+        /// program's assembly into the folder of its source's type.
+        /// </summary>
+        public static StubLayoutFunctionType UserSources { get; set; }
+
+        /// <summary>
         /// A program's type by its name and its assembly's; a compiled program's assembly, loaded
-        /// from its path, is found among those loaded, the last loaded first.
+        /// from its path, is found among those loaded, the last loaded first, and one not loaded yet
+        /// (after a restart) is loaded from the user's source folder the compiler wrote it to.
         /// </summary>
         internal static Type FindType(string typeName, string assemblyName)
         {
             return Type.GetType(typeName + ", " + assemblyName,
-                name => AppDomain.CurrentDomain.GetAssemblies().LastOrDefault(a => a.FullName == name.FullName) ?? Assembly.Load(name), null, true);
+                name => AppDomain.CurrentDomain.GetAssemblies().LastOrDefault(a => a.FullName == name.FullName) ?? LoadCompiled(name) ?? Assembly.Load(name), null, true);
+        }
+
+        /// <summary>
+        /// A compiled program's assembly, named as the compiler names it after its source, from the
+        /// folder of whichever type of source it was compiled from; null when none holds it.
+        /// </summary>
+        private static Assembly LoadCompiled(AssemblyName name)
+        {
+            var path = new[] { ProgramType.Indicator, ProgramType.TradeSystem, ProgramType.Library }
+                .Select(type => Path.Combine(UserSources.GetLocation(type), name.Name + ".dll")).FirstOrDefault(File.Exists);
+            return path == null ? null : Assembly.LoadFrom(path);
         }
     }
 }
