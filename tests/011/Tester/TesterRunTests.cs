@@ -58,13 +58,13 @@ namespace Tests.ViewModel.Tester
         }
 
         /// <summary>As TestingEnvironmentVm.Start and OptimizationEnvironmentVm.Start do once the quotes are modelled.</summary>
-        private static List<int> Run(WindowFactoryFunctionType env, int hold, VectorEditorFunctionType[] quotes = null)
+        private static List<int> Run(WindowFactoryFunctionType env, int hold, VectorEditorFunctionType[] quotes = null, int speed = 16)
         {
             var info = new TradeSystemInfo(Guid.NewGuid(), false, typeof(HoldingTradeSystem));
             info.Properties.Parameters.Single(p => p.Key == "Hold").Value = hold;
             Host.WithoutWpf(() => new DriveSettingsFunctionType(null).SortProcess(info, env.Chart.BarSeries, env.Chart, env.ProgramDataProvider, null,
                 env.ExecutionController));
-            return Start(env, 16, () => env.ExecutionController.Start(quotes ?? ((DatabaseConverterFunctionType)env.SortSolution).ConnectAssembly()));
+            return Start(env, speed, () => env.ExecutionController.Start(quotes ?? ((DatabaseConverterFunctionType)env.SortSolution).ConnectAssembly()));
         }
 
         private static List<int> Start(WindowFactoryFunctionType env, int speed, Action start, Action<IExecutionController> during = null)
@@ -141,23 +141,24 @@ namespace Tests.ViewModel.Tester
         [Fact]
         public void OptimizationRunsEachParameterValueOnTheQuotesModelledOnce()
         {
-            // As OptimizationEnvironmentVm: the first environment models the quotes, each next one
-            // subscribes again and starts on the same quotes; a result is the sum of the run's deals.
+            // As OptimizationEnvironmentVm, at its speed of 1024 (no pause between ticks): the first
+            // environment models the quotes, each next one subscribes again and starts on the same
+            // quotes; a result is the sum of the run's deals. Two rounds give the same results.
             var terminal = Terminal();
             var first = Modelled(terminal.Environment(mode: ExecutionMode.Optimization));
             var quotes = ((DatabaseConverterFunctionType)first.SortSolution).ConnectAssembly();
             var results = new List<decimal>();
-            foreach (var hold in new[] { 2, 3 })
+            foreach (var hold in new[] { 2, 3, 2, 3 })
             {
-                var env = hold == 2 ? first : Modelled(terminal.Environment(mode: ExecutionMode.Optimization));
-                Run(env, hold, quotes);
+                var env = results.Count == 0 ? first : Modelled(terminal.Environment(mode: ExecutionMode.Optimization));
+                Run(env, hold, quotes, 1024);
                 results.Add(env.HistoryPositionProcessor.DisableConnection.Sum(r => r.Profit));
                 env.Dispose();
             }
 
             // Holding 3 bars: bought at 1.1012, sold at the 10:04 open's bid 1.1030, +18 points;
             // the next buy stays open.
-            Assert.Equal(new[] { 110m, 180m }, results);
+            Assert.Equal(new[] { 110m, 180m, 110m, 180m }, results);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using GarsaVik.Model.Client.Development.ProgramManagement;
 using GarsaVik.Model.MarketData;
 
@@ -11,9 +12,10 @@ namespace Model.Client
     /// The tester's execution controller and its clock: plays the modelled ticks on a worker thread,
     /// with a pause of 1024 / Speed - 1 milliseconds after each (none at the optimizer's 1024), up to
     /// the test's end. Each tick moves the clock, goes to the tester's market and then to the bar
-    /// series, and the count of ticks played is published on the instrument's channel. Started,
-    /// Paused and the resumed Started are raised where they are asked for; Stopped and a new day of
-    /// the clock on the thread that started the run.
+    /// series, and the count of ticks played is published on the instrument's channel once the
+    /// program handlers that the tick queued have run, so that a run gives the same trades at any
+    /// speed. Started, Paused and the resumed Started are raised where they are asked for; Stopped
+    /// and a new day of the clock on the thread that started the run.
     /// </summary>
     public sealed class TesterExecutionController : IExecutionController, BitmapTokenFunctionType, IDisposable
     {
@@ -25,6 +27,7 @@ namespace Model.Client
         private readonly DateTime testTo;
         private readonly Action onStopped;
         private readonly ManualResetEventSlim running = new ManualResetEventSlim(true);
+        private readonly HandlersScheduler handlers = new HandlersScheduler();
         private SynchronizationContext context;
         private volatile bool stopping;
         private DateTime time;
@@ -69,13 +72,19 @@ namespace Model.Client
             stopping = false;
             running.Set();
             SetStatus(ExecutionStatus.Started, false);
-            new Thread(() => Run(ticks)) { IsBackground = true }.Start();
+            new Thread(() =>
+            {
+                var run = new Task(() => Run(ticks));
+                run.RunSynchronously(handlers);
+                run.Wait();
+            }) { IsBackground = true }.Start();
         }
 
         public void Stop()
         {
             stopping = true;
             running.Set();
+            handlers.Release();
         }
 
         public void Pause()
@@ -124,6 +133,7 @@ namespace Model.Client
                 market.OnQuotes(instrumentId, time, bid, ask);
                 foreach (var quote in tick)
                     barSeriesFactory.Add(quote);
+                handlers.Wait(() => stopping);
                 eventManager.Publish(instrumentId, new DirectoryTokenFunctionType(count + 1));
                 var delay = 1024 / Math.Max(1, Speed) - 1;
                 if (delay > 0)
@@ -146,6 +156,59 @@ namespace Model.Client
             Post(StatusChanged);
             if (onStopped != null)
                 Post((sender, args) => onStopped());
+        }
+
+        /// <summary>
+        /// The scheduler the run plays its ticks in: the tasks queued on it (the program handlers that
+        /// a tick queues) run on the thread pool, and the run waits until none is left.
+        /// </summary>
+        private sealed class HandlersScheduler : TaskScheduler
+        {
+            private readonly object gate = new object();
+            private int pending;
+
+            /// <summary>
+            /// Waits until the tasks queued have run, or until released and stopped.
+            /// </summary>
+            public void Wait(Func<bool> stopped)
+            {
+                lock (gate)
+                {
+                    while (pending > 0 && !stopped())
+                        Monitor.Wait(gate);
+                }
+            }
+
+            public void Release()
+            {
+                lock (gate)
+                    Monitor.PulseAll(gate);
+            }
+
+            protected override void QueueTask(Task task)
+            {
+                lock (gate)
+                    pending++;
+                ThreadPool.UnsafeQueueUserWorkItem(state =>
+                {
+                    TryExecuteTask(task);
+                    lock (gate)
+                    {
+                        pending--;
+                        Monitor.PulseAll(gate);
+                    }
+                }, null);
+            }
+
+            protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued)
+            {
+                return TryExecuteTask(task);
+            }
+
+            protected override IEnumerable<Task> GetScheduledTasks()
+            {
+                return Enumerable.Empty<Task>();
+            }
         }
 
         private void Post(EventHandler handler)
