@@ -103,6 +103,16 @@ namespace Tests.TradeModel
             Assert.Equal(ModificationType.Canceled, announced[4].Type);
             Assert.Single(history.Positions);
 
+            // A position that its own request closed is no longer kept: the server's Closed asks nothing.
+            var own = Guid.NewGuid();
+            account.RemoveAssistant(Position(own, 11), ModificationType.Added, ModificationSource.User);
+            account.RemoveAssistant(Position(own, 12), ModificationType.Closed, ModificationSource.User);
+            Notify(own, ModificationType.Closed);
+            ui.Drain();
+            Assert.Equal(new long[] { 8 }, service.ClosedAsked);
+            Assert.Equal(7, announced.Count);
+            Assert.Equal(2, history.Positions.Count());
+
             events.Publish(account.Id, new DirectoryHelperFunctionType(1250m));
             Assert.Equal(1250m, account.Balance);
             Assert.Equal(1250m, account.Equity);
