@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
+using GarsaVik.DTO;
 using Proxy.Api.Common;
 using Proxy.Api.Factory;
 using Proxy.Api.Helpers;
@@ -75,6 +77,56 @@ namespace Tests.ProxyApi
                     Assert.Equal(new[] { 1.10025m, 0m, 1.1003m }, quotes.Select(q => q.Bid).ToArray());
                     Assert.Equal(new[] { 0m, 110.493m, 0m }, quotes.Select(q => q.Ask).ToArray());
                     Assert.All(quotes, q => Assert.Equal(etalon.AddTicks(10).Ticks, q.Time.Ticks));
+                }
+            }
+            finally
+            {
+                client.Dispose();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void PositionAndBalanceAlertsComeBackAsTheirNotifications()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var endPoint = (IPEndPoint)listener.LocalEndpoint;
+            var client = new ProxyWrapperCreator().GetInstance<IOuotesProxyOperations>(endPoint.ToString());
+            var alerts = new BlockingCollection<NotificationBaseDTO>();
+            var errors = new ConcurrentQueue<Exception>();
+            client.NewAlert += alerts.Add;
+            client.Error += errors.Enqueue;
+            try
+            {
+                // As above, the test hands the client its connected socket.
+                var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket.Connect(endPoint);
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                client.GetType().GetField("socket", flags).SetValue(client, socket);
+                client.GetType().GetMethod("StartReceiving", flags).Invoke(client, null);
+
+                using (var server = listener.AcceptTcpClient())
+                {
+                    var position = new NotificationPositionsDTO { Id = Guid.NewGuid(), AccountNumbers = new[] { "100", "200" }, Type = NotificationPositionsDTO.ModificationType.Closed, PositionId = Guid.NewGuid(), Timestamp = 1577961000000 };
+                    var balance = new NotificationBalanceDTO { Id = Guid.NewGuid(), IsExclude = true, AccountNumbers = new[] { "100" }, AccountId = Guid.NewGuid(), ModificationType = NotificationBalanceDTO.ModificationReasone.MoneyTransactions };
+                    var stream = server.GetStream();
+                    foreach (var alert in new NotificationBaseDTO[] { position, balance })
+                    {
+                        byte[] body = Serializer<ServiceMessage>.Serialize(new ServiceMessage { Alert = alert });
+                        stream.Write(BitConverter.GetBytes(body.Length), 0, 4);
+                        stream.Write(body, 0, body.Length);
+                    }
+
+                    Assert.True(alerts.TryTake(out var first, 10000));
+                    Assert.True(alerts.TryTake(out var second, 10000));
+                    Assert.Empty(errors);
+                    var gotPosition = Assert.IsType<NotificationPositionsDTO>(first);
+                    Assert.Equal(new object[] { position.Id, false, position.Type, position.PositionId, position.Timestamp }, new object[] { gotPosition.Id, gotPosition.IsExclude, gotPosition.Type, gotPosition.PositionId, gotPosition.Timestamp });
+                    Assert.Equal(position.AccountNumbers, gotPosition.AccountNumbers);
+                    var gotBalance = Assert.IsType<NotificationBalanceDTO>(second);
+                    Assert.Equal(new object[] { balance.Id, true, balance.AccountId, balance.ModificationType }, new object[] { gotBalance.Id, gotBalance.IsExclude, gotBalance.AccountId, gotBalance.ModificationType });
+                    Assert.Equal(balance.AccountNumbers, gotBalance.AccountNumbers);
                 }
             }
             finally

@@ -1,3 +1,4 @@
+using GarsaVik.DTO;
 using Proxy.Api.Common.DTO;
 using Proxy.Api.Ouotes.DTO;
 using ProtoBuf.Meta;
@@ -15,7 +16,7 @@ namespace Proxy.Api.Ouotes
         ///</summary>
         public static void Initialize()
         {
-            // Subtype tags 101 to 107 go into the binary stream, so client and service must
+            // Subtype tags 101 to 116 go into the binary stream, so client and service must
             // register the same numbers. Renumbering or reusing one breaks decoding of existing
             // messages. Adding the same type to the default model twice is not supported, so call
             // this only once.
@@ -27,6 +28,17 @@ namespace Proxy.Api.Ouotes
                 .AddSubType(105, typeof (CommonQuoteDTO))
                 .AddSubType(106, typeof (EtalonQuoteDTO))
                 .AddSubType(107, typeof (MarketDepthCub));
+            RuntimeTypeModel.Default.Add(typeof (NotificationDTO), true)
+                .AddSubType(108, typeof (NotificationBaseDTO));
+            RuntimeTypeModel.Default.Add(typeof (NotificationBaseDTO), true)
+                .AddSubType(109, typeof (NotificationSwapDTO))
+                .AddSubType(110, typeof (NotificationReportStateChanged))
+                .AddSubType(111, typeof (NotificationPositionsDTO))
+                .AddSubType(112, typeof (NotificationTradeConditionsDTO))
+                .AddSubType(113, typeof (NotificationBarsDTO))
+                .AddSubType(114, typeof (NotificationBalanceDTO))
+                .AddSubType(115, typeof (NotificationAccountDTO))
+                .AddSubType(116, typeof (NotificationUpdateDTO));
         }
     }
 }
