@@ -145,6 +145,34 @@ namespace Tests.TradeModel
             Assert.Equal(700m, other.Balance);
         }
 
+        [Fact]
+        public void AClosedOrCanceledThatArrivesWhileThePositionIsReadIsDecidedOnceItIsHeld()
+        {
+            events.Publish(account.Id, new ActivityListFunctionType(account, false));
+            var id = Guid.NewGuid();
+            service.Reading = new TaskCompletionSource<AspectContextFunctionType>();
+            Notify(id, ModificationType.Opened);
+            ui.Drain();
+            Notify(id, ModificationType.Closed);
+            ui.Drain();
+            service.Reading.SetResult(Position(id, 7));
+            ui.Drain();
+            Assert.Empty(account.HidePane);
+            Assert.Equal(id, history.Positions.Single().Id);
+
+            var pending = Guid.NewGuid();
+            service.Reading = new TaskCompletionSource<AspectContextFunctionType>();
+            Notify(pending, ModificationType.PendingCreated);
+            Notify(pending, ModificationType.Canceled);
+            ui.Drain();
+            service.Reading.SetResult(Position(pending, 8));
+            ui.Drain();
+            Assert.Empty(account.HidePane);
+            Assert.Single(history.Positions);
+            Assert.Equal(new[] { ModificationType.Added, ModificationType.Closed, ModificationType.Added, ModificationType.Canceled },
+                announced.Select(a => a.Type).ToArray());
+        }
+
         private QueueDictionaryFunctionType Account() =>
             new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new AspectContextFunctionType[0],
                 new List<TextFileTreeFunctionType>(), events, service, null, null, null, null, history, false);
@@ -183,15 +211,21 @@ namespace Tests.TradeModel
             }
         }
 
-        /// <summary>The position service: the active positions and the closed ones the test set, and the timestamps asked for.</summary>
+        /// <summary>
+        /// The position service: the active positions and the closed ones the test set, and the timestamps asked for;
+        /// an active position is read from Reading, when the test sets it, once the test completes it.
+        /// </summary>
         private sealed class Positions : IconProviderFunctionType
         {
             public readonly Dictionary<Guid, AspectContextFunctionType> Active = new Dictionary<Guid, AspectContextFunctionType>();
             public readonly List<AspectContextFunctionType> Closed = new List<AspectContextFunctionType>();
             public readonly List<long> ClosedAsked = new List<long>();
+            public TaskCompletionSource<AspectContextFunctionType> Reading;
 
             public Task<AspectContextFunctionType> GetActivePosition(Guid id)
             {
+                if (Reading != null)
+                    return Reading.Task;
                 AspectContextFunctionType position;
                 return Active.TryGetValue(id, out position)
                     ? Task.FromResult(position)

@@ -18,6 +18,7 @@ namespace Model.Client
     public abstract partial class QueueDictionaryFunctionType
     {
         private readonly Dictionary<Guid, int> trailingStops = new Dictionary<Guid, int>();
+        private Task following = Task.CompletedTask;
 
         public AccountCategory Category => Type;
 
@@ -215,30 +216,36 @@ namespace Model.Client
         /// Reads the position the server reports changed through the position service (an opened or
         /// modified one among the active positions, a closed one among those closed since the one
         /// kept, else the one kept; a canceled one is the one kept) and records the change; a closed or
-        /// canceled one that is no longer kept (its own request took it out) changes nothing. The change
-        /// is posted to the current context, never made inside this delivery, so the handlers that
-        /// hear the notification after the account still find the position kept as it was; a failed
-        /// request changes nothing.
+        /// canceled one that is not kept (its own request took it out) changes nothing. The
+        /// notifications are taken in the order they arrive: each one is decided, read and recorded on
+        /// the context current at its delivery, once the one before has been recorded or has failed, so
+        /// a closed or canceled one that arrives while its opening is still read finds the position
+        /// kept; never inside this delivery, so the handlers that hear the notification after the
+        /// account still find the position kept as it was. A failed request changes nothing.
         /// </summary>
         private void OnServerPositionChanged(AspectHelperFunctionType message)
         {
-            var held = HidePane.FirstOrDefault(p => p.Id == message.PositionId);
-            var type = message.Type == ModificationType.Opened || message.Type == ModificationType.PendingCreated ? ModificationType.Added : message.Type;
-            if (held == null && (type == ModificationType.Closed || type == ModificationType.Canceled))
-                return;
-            Task<AspectContextFunctionType> read;
-            if (type == ModificationType.Closed)
-                read = PositionService.GetClosedPositions(PositionTimestamp(message.PositionId)).ContinueWith(
-                    t => t.Result.FirstOrDefault(p => p.Id == message.PositionId) ?? held, TaskContinuationOptions.ExecuteSynchronously);
-            else if (type == ModificationType.Canceled)
-                read = Task.FromResult(held);
-            else
-                read = PositionService.GetActivePosition(message.PositionId);
-            read.ContinueWith(t =>
+            var scheduler = ComponentFactoryFunctionType.ConnectBookmark();
+            following = following.ContinueWith(_ =>
             {
-                if (t.Result != null)
-                    RemoveAssistant(t.Result, type, ModificationSource.External);
-            }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, ComponentFactoryFunctionType.ConnectBookmark());
+                var held = HidePane.FirstOrDefault(p => p.Id == message.PositionId);
+                var type = message.Type == ModificationType.Opened || message.Type == ModificationType.PendingCreated ? ModificationType.Added : message.Type;
+                if (held == null && (type == ModificationType.Closed || type == ModificationType.Canceled))
+                    return Task.CompletedTask;
+                Task<AspectContextFunctionType> read;
+                if (type == ModificationType.Closed)
+                    read = PositionService.GetClosedPositions(PositionTimestamp(message.PositionId)).ContinueWith(
+                        t => t.Result.FirstOrDefault(p => p.Id == message.PositionId) ?? held, TaskContinuationOptions.ExecuteSynchronously);
+                else if (type == ModificationType.Canceled)
+                    read = Task.FromResult(held);
+                else
+                    read = PositionService.GetActivePosition(message.PositionId);
+                return read.ContinueWith(t =>
+                {
+                    if (t.Result != null)
+                        RemoveAssistant(t.Result, type, ModificationSource.External);
+                }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, scheduler);
+            }, CancellationToken.None, TaskContinuationOptions.None, scheduler).Unwrap();
         }
 
         private void OnBalanceChanged(DirectoryHelperFunctionType message)
