@@ -26,6 +26,27 @@ namespace Tests.ProxyApi
             return data;
         }
 
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        /// <summary>
+        /// Init finds the end point through a pattern that stays in the hidden string table, so the
+        /// test hands the client its connected socket and starts its receiving, as Init does.
+        /// </summary>
+        private static void HandSocket(IOuotesProxyOperations client, IPEndPoint endPoint)
+        {
+            var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            socket.Connect(endPoint);
+            client.GetType().GetField("socket", Private).SetValue(client, socket);
+            client.GetType().GetMethod("StartReceiving", Private).Invoke(client, null);
+        }
+
+        private static void WriteFrame(NetworkStream stream, ServiceMessage message)
+        {
+            byte[] body = Serializer<ServiceMessage>.Serialize(message);
+            stream.Write(BitConverter.GetBytes(body.Length), 0, 4);
+            stream.Write(body, 0, body.Length);
+        }
+
         [Fact]
         public void SessionMessageGoesOutFramedAndQuoteDeltasComeBackDecoded()
         {
@@ -38,16 +59,9 @@ namespace Tests.ProxyApi
             Guid sessionId = Guid.NewGuid();
             try
             {
-                // Init finds the end point through a pattern that stays in the hidden string table, so
-                // the test hands the client its connected socket and runs the rest of Init's steps.
-                var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                socket.Connect(endPoint);
-                const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                Type type = client.GetType();
-                type.GetField("socket", flags).SetValue(client, socket);
-                type.GetField("currentSessionId", flags).SetValue(client, sessionId);
-                type.GetMethod("StartReceiving", flags).Invoke(client, null);
-                type.GetMethod("SendSessionId", flags).Invoke(client, null);
+                client.GetType().GetField("currentSessionId", Private).SetValue(client, sessionId);
+                HandSocket(client, endPoint);
+                client.GetType().GetMethod("SendSessionId", Private).Invoke(client, null);
 
                 using (var server = listener.AcceptTcpClient())
                 {
@@ -56,7 +70,7 @@ namespace Tests.ProxyApi
                     Assert.Equal(sessionId, Serializer<ClientMessage>.Deserialize(ReadExactly(stream, size)).SessionId);
 
                     var etalon = new DateTime(2020, 1, 2, 10, 30, 0);
-                    byte[] body = Serializer<ServiceMessage>.Serialize(new ServiceMessage
+                    WriteFrame(stream, new ServiceMessage
                     {
                         Quotes = new List<Quote>
                         {
@@ -68,8 +82,6 @@ namespace Tests.ProxyApi
                         EtalonTime = etalon,
                         DeltaTicks = 10
                     });
-                    stream.Write(BitConverter.GetBytes(body.Length), 0, 4);
-                    stream.Write(body, 0, body.Length);
 
                     Assert.True(received.Task.Wait(10000));
                     var quotes = received.Task.Result;
@@ -99,24 +111,15 @@ namespace Tests.ProxyApi
             client.Error += errors.Enqueue;
             try
             {
-                // As above, the test hands the client its connected socket.
-                var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                socket.Connect(endPoint);
-                const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                client.GetType().GetField("socket", flags).SetValue(client, socket);
-                client.GetType().GetMethod("StartReceiving", flags).Invoke(client, null);
+                HandSocket(client, endPoint);
 
                 using (var server = listener.AcceptTcpClient())
                 {
                     var position = new NotificationPositionsDTO { Id = Guid.NewGuid(), AccountNumbers = new[] { "100", "200" }, Type = NotificationPositionsDTO.ModificationType.Closed, PositionId = Guid.NewGuid(), Timestamp = 1577961000000 };
                     var balance = new NotificationBalanceDTO { Id = Guid.NewGuid(), IsExclude = true, AccountNumbers = new[] { "100" }, AccountId = Guid.NewGuid(), ModificationType = NotificationBalanceDTO.ModificationReasone.MoneyTransactions };
                     var stream = server.GetStream();
-                    foreach (var alert in new NotificationBaseDTO[] { position, balance })
-                    {
-                        byte[] body = Serializer<ServiceMessage>.Serialize(new ServiceMessage { Alert = alert });
-                        stream.Write(BitConverter.GetBytes(body.Length), 0, 4);
-                        stream.Write(body, 0, body.Length);
-                    }
+                    WriteFrame(stream, new ServiceMessage { Alert = position });
+                    WriteFrame(stream, new ServiceMessage { Alert = balance });
 
                     Assert.True(alerts.TryTake(out var first, 10000));
                     Assert.True(alerts.TryTake(out var second, 10000));
