@@ -44,10 +44,13 @@ namespace Client.Chart
 				return;
 
 			// Only strategies on the chart's own instrument are listed; with none, nothing is
-			// drawn and the old buttons are left in place, so they still take mouse events.
+			// drawn and the old buttons are dropped, so they take no mouse events.
 			var tssInWork = chartViewModel.ProgramManagementContext.TradeSystemsInWork.Where(IsSameInstrument).ToArray();
 			if (tssInWork.Length == 0)
+			{
+				buttons.Clear();
 				return;
+			}
 			// The button pool must hold exactly one button per strategy before drawing, because
 			// ConnectBookmark fills buttons by row index.
 			AllocateVector(tssInWork);
