@@ -891,9 +891,12 @@ namespace Client.Chart
                 var toolType = tool.GetType();
                 // The cache is keyed by the exact runtime type, so a subclass does not receive its
                 // base type's defaults.
-                if (propertiesCache.ContainsKey(toolType))
+                lock (propertiesCache)
                 {
-                    trendLineProps.ExtractAction(propertiesCache[toolType]);
+                    if (propertiesCache.ContainsKey(toolType))
+                    {
+                        trendLineProps.ExtractAction(propertiesCache[toolType]);
+                    }
                 }
             }
         }
@@ -907,10 +910,13 @@ namespace Client.Chart
             // Latest properties replace the cached entry for this runtime type, so the newest edit
             // becomes the default for that tool type.
             var toolType = tool.GetType();
-            if (!propertiesCache.ContainsKey(toolType))
-                propertiesCache.Add(toolType, tool.Properties);
-            else
-                propertiesCache[toolType] = tool.Properties;
+            lock (propertiesCache)
+            {
+                if (!propertiesCache.ContainsKey(toolType))
+                    propertiesCache.Add(toolType, tool.Properties);
+                else
+                    propertiesCache[toolType] = tool.Properties;
+            }
 
             // Persisting runs after the in-memory update. A storage failure is only logged, so the
             // cache can hold values the store lacks.
