@@ -140,6 +140,7 @@ namespace Client.Chart
                     // drawing and the name list, so they paint over both. Moving this earlier
                     // changes what ends up on top.
                     p.IndicatorBodyRenderer.HideDrive(headerBounds, plotBounds, renderer);
+                    p.IndicatorHeaderRenderer.HideDrive(headerBounds, plotBounds, renderer);
                 }
             }
 
