@@ -85,8 +85,7 @@ namespace Client.Chart
 
         public double LastAskPrice
         {
-            // Returns 0 without an instrument, but HideDrive still reads chart.Instrument
-            // directly.
+            // Returns 0 without an instrument; HideDrive draws nothing in that case.
             get { return chart.Instrument != null ? chart.Instrument.Ask.Price : 0; }
         }
 
@@ -96,6 +95,8 @@ namespace Client.Chart
         }
         public override void HideDrive(Rect clipRect, Rect bounds, ViewAttribute view)
         {
+            if (chart.Instrument == null)
+                return;
             double lastVisibleBarTime = chart.BarSeries.MaxRange.To.IndexToDateTime(chart.Period).ConvertToNumber(chart.Period.Type);
             // One tick is 10^-PriceScale; with PriceScale 5 and tickValue 2, a bid of 1.10000 is
             // drawn at 1.10002, and the ask is lowered by the same amount.
