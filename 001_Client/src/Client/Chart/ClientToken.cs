@@ -25,6 +25,7 @@ namespace Client.Chart
         {
             // An applied line with a section id only labels the price in that section; a VLine
             // never gets a label here.
+            if (_owner is VLine) return;
             if (_owner.IsApplyHline)
             {
                 Guid? sectionId = _owner.ExtLineProperties.ChartSectionId;
@@ -32,8 +33,6 @@ namespace Client.Chart
                 {
                     return;
                 }
-
-                if (_owner is VLine) return;
             }
 
             SearchDeployment(logDisposed);
