@@ -263,6 +263,11 @@ namespace Client.Chart
             ResolveDevice.CloseDrive(rectangle);
 
             // 重构图表矩阵位图
+            if (this.mediaPixels != null)
+            {
+                this.mediaPixels.Dispose();
+            }
+
             this.mediaPixels = ReferenceLayout.FreeDatabase(
                 (int)ControlTable.FreeDatabase(ref rectangle),
                 (int)ViewEventArgs.FreeDatabase(ref rectangle));
