@@ -60,9 +60,9 @@ namespace Client.Chart
 
             var result = window.ShowDialog();
 
-            // The selection is copied back whatever the result, so a cancelled dialog can still
-            // change SelectedItem.
-            SelectedItem = vm.SelectedItem;
+            // The selection is copied back only when the dialog is accepted.
+            if (result == true)
+                SelectedItem = vm.SelectedItem;
 
             return result;
         }
