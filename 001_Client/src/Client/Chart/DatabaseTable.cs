@@ -91,6 +91,11 @@ namespace Client.Chart
             // Pulls the processors and contexts from whatever environment is already selected,
             // since no change event will arrive for it.
             this.RefreshEnvironment();
+
+            if (this.testingContext.SelectedEnvironmentVm != null)
+            {
+                this.testingContext.SelectedEnvironmentVm.PropertyChanged += this.OnEnvironmentPropertyChanged;
+            }
         }
 
         internal override DeviceAttributeFunctionType InstrumentsProcessor
@@ -177,20 +182,17 @@ namespace Client.Chart
         private void OnTestingContextPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Runs after the selection has changed: the new environment is read first, then
-            // watched only if it has no program environment yet.
+            // watched for as long as it stays selected.
             if (e.PropertyName == OutlineService.FreeDatabase(10412))
             {
                 this.RefreshEnvironment();
 
                 if (this.testingContext.SelectedEnvironmentVm != null)
                 {
-                    if (this.testingContext.SelectedEnvironmentVm.ProgramEnvironment == null)
-                    {
-                        // The handler is added only while ProgramEnvironment is null; it then
-                        // waits for the environment to be created and calls RefreshEnvironment
-                        // when it arrives.
-                        this.testingContext.SelectedEnvironmentVm.PropertyChanged += this.OnEnvironmentPropertyChanged;
-                    }
+                    // The handler waits for the program environment to be created or replaced and
+                    // calls RefreshEnvironment when it arrives; it also forwards status changes.
+                    this.testingContext.SelectedEnvironmentVm.PropertyChanged -= this.OnEnvironmentPropertyChanged;
+                    this.testingContext.SelectedEnvironmentVm.PropertyChanged += this.OnEnvironmentPropertyChanged;
                 }
 
                 return;
@@ -500,6 +502,11 @@ namespace Client.Chart
 
             this.testingContext.SelectedEnvProgramChanging -= this.OnSelectedEnvProgramChanging;
             this.testingContext.PropertyChanged -= this.OnTestingContextPropertyChanged;
+
+            if (this.testingContext.SelectedEnvironmentVm != null)
+            {
+                this.testingContext.SelectedEnvironmentVm.PropertyChanged -= this.OnEnvironmentPropertyChanged;
+            }
 
             base.OnDispose();
         }
