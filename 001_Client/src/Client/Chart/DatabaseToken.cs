@@ -732,6 +732,7 @@ namespace Client.Chart
                     IsShowDays = ViewProperties.ShowDays,
                     IsShowVolumes = ViewProperties.ShowVolumes,
                     IsShowiPammStoploss = ViewProperties.ShowIPammStoploss,
+                    IsShowAskBidPrice = ViewProperties.ShowAskBidPrice,
                     Indicaotrs = _chart == null ? null : Indicators.Select(i => ((IStateful<IndicatorState>)i.IndicatorModel).GetState()).ToArray()
                 };
 
@@ -799,7 +800,7 @@ namespace Client.Chart
             {
                 if (_itemsInternal.Contains(tool))
                 {
-                    _itemsInternal.Remove(tool);
+                    ChartModel.RemoveTool(tool.ChartTool);
                 }
             }
             foreach (var toolState in toolStates)
@@ -1990,8 +1991,8 @@ namespace Client.Chart
         {
             NavigatePath("Instrument subscription stopped");
             Instrument = _chart.Instrument;
-            // Unlike SetInstrument, this reads Current without a null check.
-            if (_chartPropertyManager.Current.Category == AccountCategory.Demo)
+            // As in SetInstrument, Current is checked for null before its category is read.
+            if (_chartPropertyManager.Current != null && _chartPropertyManager.Current.Category == AccountCategory.Demo)
             {
                 if (Instrument != null)
                 {
