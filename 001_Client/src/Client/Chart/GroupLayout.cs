@@ -218,9 +218,8 @@ namespace Client.Chart
         }
         public GroupLayout CopyBlocksTo(GroupLayout source, GroupLayout target)
         {
-            // The number of blocks removed from the target is taken from this instance's block
-            // count.
-            target.renderBlocks.RemoveRange(0, this.renderBlocks.Count);
+            // All of the target's blocks are removed before the source blocks are added.
+            target.renderBlocks.Clear();
             target.renderBlocks.AddRange(source.renderBlocks);
             target.Style = this.Style;
             return target;
@@ -548,6 +547,7 @@ namespace Client.Chart
                     var flag3 = this.renderBlocks.Remove(subRender);
                 }
             }
+            this.sections.Clear();
         }
         private void AddSection(Client.Contracts.BitmapStream renderSection)
         {
@@ -719,12 +719,16 @@ namespace Client.Chart
 
         protected override void Dispose(bool disposing)
         {
-            this.mainBlock.Dispose();
-            this.headerBlock.Dispose();
-            this.tradeSystemsBlock.Dispose();
-            this.horizontalAxisBlock.Dispose();
-            this.verticalAxisBlock.Dispose();
-            this.controller.Dispose();
+            if (this.blocksInitialized)
+            {
+                this.mainBlock.Dispose();
+                this.headerBlock.Dispose();
+                this.tradeSystemsBlock.Dispose();
+                this.horizontalAxisBlock.Dispose();
+                this.verticalAxisBlock.Dispose();
+            }
+            if (this.controller != null)
+                this.controller.Dispose();
             foreach (MenuScope e in this.renderBlocks)
             {
                 e.Dispose();
