@@ -187,12 +187,12 @@ namespace Client.Chart
         {
             if (Show)
             {
+                DrawPositions(area, painter);
                 if (chartModel.HistoryPosition != null)
                 {
                     // Without ShowAtsPositions, history entries that carry a messageToken are left
                     // out.
                     var historyPositions = ShowAtsPositions ? chartModel.HistoryPosition : chartModel.HistoryPosition.Where(position => !position.messageToken.HasValue).ToList();
-                    DrawPositions(area, painter);
                     if (historyPositions != null)
                     {
                         if (historyPositions.Count() > 0)
@@ -711,7 +711,7 @@ namespace Client.Chart
                 }
             }
             hoveredPositionId = candidatePositionId;
-            if (hoveredPositionId > 0)
+            if (hoveredPositionId > 0 && chartModel.HistoryPosition != null)
             {
                 // Matches history entries by previousOutput. The mouse is tested against a
                 // circle's bounding box around the entry point, and the stream call depends on
@@ -730,7 +730,7 @@ namespace Client.Chart
                     }
                 }
             }
-            if (Show)
+            if (Show && chartModel.HistoryPosition != null)
             {
                 positionTracker.SortProcess(lastChart, chartModel.HistoryPosition, lastMousePoint);
             }
