@@ -169,9 +169,9 @@ namespace Client.Chart
 			}
 			var rc = default(System.Drawing.Rectangle);
 			// The rectangle is rebuilt from the two corners, so the corner order does not decide
-			// which y becomes the top. The width x2 - x1 is used as it stands, so an end left of
-			// the start gives a negative width.
-			StubStack.FreeDatabase(ref rc, x1, CommandHelper.FreeDatabase(y1, y2), x2 - x1, DockingPaneOptions.FreeDatabase(OptionsScope.FreeDatabase(y1 - y2), 1));
+			// which y becomes the top. The left edge and width likewise come from x1 and x2
+			// together, so an end left of the start still gives a positive width.
+			StubStack.FreeDatabase(ref rc, CommandHelper.FreeDatabase(x1, x2), CommandHelper.FreeDatabase(y1, y2), OptionsScope.FreeDatabase(x2 - x1), DockingPaneOptions.FreeDatabase(OptionsScope.FreeDatabase(y1 - y2), 1));
 			if (brush != null)
 			{
 				IconInvoker.FreeDatabase(graphics, brush, rc);
@@ -315,7 +315,7 @@ namespace Client.Chart
 				y2 = coordinateConverter.ExtractMethod(end);
 			}
 			var rc = default(System.Drawing.Rectangle);
-			// Unlike the rectangle overload, both the left edge and the width here are derived
+			// As in the rectangle overload, both the left edge and the width here are derived
 			// from x1 and x2 together, so the corners may be given in either order.
 			StubStack.FreeDatabase(ref rc, CommandHelper.FreeDatabase(x1, x2), CommandHelper.FreeDatabase(y1, y2), OptionsScope.FreeDatabase(x2 - x1), DockingPaneOptions.FreeDatabase(OptionsScope.FreeDatabase(y1 - y2), 1));
 			if (brush != null)
