@@ -147,11 +147,11 @@ namespace Client.Chart
 
 					double indicatorMax = visibleIndicator.MaxDisplayLimit;
 					double indicatorMin = visibleIndicator.MinDisplayLimit;
-					var indicatorMinScale = chartMin - indicatorMin;
+					var indicatorMinScale = chartMin - indicatorMin * (chartMax - chartMin) / (indicatorMax - indicatorMin);
 					// Example: this range 0..100 and the other -1..1 give a ratio of 100 / 2 = 50
-					// and an offset of 0 - (-1) = 1, so level 0.5 is placed at 1 + 25 = 26. The
-					// offset is not scaled by the ratio, so only the ratio carries the mapping
-					// when ranges differ in size. Equal max and min on the other indicator divide
+					// and an offset of 0 - (-1) * 50 = 50, so level 0.5 is placed at 50 + 25 = 75. The
+					// offset is scaled by the ratio, so the mapping holds when ranges differ in
+					// size. Equal max and min on the other indicator divide
 					// by zero.
 					var indicatorDisplayRange = (chartMax - chartMin) / (indicatorMax - indicatorMin);
 
