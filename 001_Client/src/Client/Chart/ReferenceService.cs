@@ -126,9 +126,10 @@ namespace Client.Chart
 
 		private void UpdateMovingAverageHeader(MovingAverage movingAverage)
 		{
-			// First throws unless a chart indicator whose model is the moving average's
+			// The header is updated only when a chart indicator whose model is the moving average's
 			// DataIndicator exists.
-			var contentViewModel = chart.Indicators.First(header => header.IndicatorModel == movingAverage.DataIndicator);
+			var contentViewModel = chart.Indicators.FirstOrDefault(header => header.IndicatorModel == movingAverage.DataIndicator);
+			if (contentViewModel == null) return;
 
 			BitmapStream priceStream = Chart.RenderSections.FirstOrDefault(IsIndicatorSection);
 			if (priceStream != null) priceStream.SplitAddin(indicator.IndicatorModel, 
