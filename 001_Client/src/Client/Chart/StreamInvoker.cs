@@ -51,6 +51,8 @@ namespace Client.Chart
             this.versionList.SplitAssembly(false);
             // A new press halts any inertia still running from an earlier fling.
             inertiaTimer.Stop();
+            velocityX = 0;
+            velocityY = 0;
             lastPoint = args.ShowResource;
             isDraggingEndMarker = CheckFile(lastPoint);
             if (isDraggingEndMarker)
