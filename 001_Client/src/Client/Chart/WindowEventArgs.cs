@@ -56,6 +56,7 @@ namespace Client.Chart
 		/// </summary>
 		private bool _skipPage = true;
 		private readonly IndicatorVm _indicator;
+		private readonly System.Threading.SynchronizationContext _uiContext;
 
 		// ***************************
 
@@ -67,6 +68,7 @@ namespace Client.Chart
 		{
 			_renderControl = renderControl;
 			_synchronizer = synchronizer;
+			_uiContext = System.Threading.SynchronizationContext.Current;
 			Blocks = new List<MenuScope>();
 			RenderSection = viewport;
 			RelativeHeight = panelWidth;
@@ -138,7 +140,8 @@ namespace Client.Chart
 					continue;
 				}
 				var model = ((ReferenceService)serieItem.UnregisterFunction).Indicator;
-				model.PropertyChanged += OnIndicatorPropertyChanged;
+				if (model != null)
+					model.PropertyChanged += OnIndicatorPropertyChanged;
 			}
 			// Sets the starting IsShowed value. Its return value is not needed here.
 			UpdateIsShowed();
@@ -359,7 +362,8 @@ namespace Client.Chart
 				{
 					continue;
 				}
-				if (((ReferenceService)serieItem.UnregisterFunction).Indicator.IsShowed)
+				if (((ReferenceService)serieItem.UnregisterFunction).Indicator != null &&
+					((ReferenceService)serieItem.UnregisterFunction).Indicator.IsShowed)
 				{
 					if (IsShowed)
 					{
@@ -550,31 +554,45 @@ namespace Client.Chart
 		/// </summary>
 		private void OnResetTimerElapsed(object block, ElapsedEventArgs arguments)
 		{
-			MainRenderBlock.NavigatePartition(true);
-			if (Math.Abs(CurrentBottom - 0.0) > Double.Epsilon &&
-				Math.Abs(CurrentTop - 0.0) > Double.Epsilon)
+			RunOnUi(() =>
 			{
-				_resetTimer.Stop();
-			}
+				MainRenderBlock.NavigatePartition(true);
+				if (Math.Abs(CurrentBottom - 0.0) > Double.Epsilon &&
+					Math.Abs(CurrentTop - 0.0) > Double.Epsilon)
+				{
+					_resetTimer.Stop();
+				}
+			});
 		}
 
 		private void OnResetDelayTimerElapsed(object block, ElapsedEventArgs arguments)
 		{
-			MainRenderBlock.NavigatePartition(true);
-			// A zero snapshot means there is nothing to wait for, so the timer stops.
-			if (Math.Abs(_downToMinimum - 0.0) < Double.Epsilon && Math.Abs(_upToMaximum - 0.0) < Double.Epsilon)
+			RunOnUi(() =>
 			{
-				_resetDelayTimer.Stop();
-			}
-			// Stops only after both bounds have moved away from the snapshot, then clears the
-			// snapshot.
-			if (Math.Abs(CurrentBottom - _upToMaximum) > Double.Epsilon &&
-				Math.Abs(CurrentTop - _downToMinimum) > Double.Epsilon)
-			{
-				_resetDelayTimer.Stop();
-				_upToMaximum = 0;
-				_downToMinimum = 0;
-			}
+				MainRenderBlock.NavigatePartition(true);
+				// A zero snapshot means there is nothing to wait for, so the timer stops.
+				if (Math.Abs(_downToMinimum - 0.0) < Double.Epsilon && Math.Abs(_upToMaximum - 0.0) < Double.Epsilon)
+				{
+					_resetDelayTimer.Stop();
+				}
+				// Stops only after both bounds have moved away from the snapshot, then clears the
+				// snapshot.
+				if (Math.Abs(CurrentBottom - _upToMaximum) > Double.Epsilon &&
+					Math.Abs(CurrentTop - _downToMinimum) > Double.Epsilon)
+				{
+					_resetDelayTimer.Stop();
+					_upToMaximum = 0;
+					_downToMinimum = 0;
+				}
+			});
+		}
+
+		private void RunOnUi(Action action)
+		{
+			if (_uiContext != null)
+				_uiContext.Send(_ => action(), null);
+			else
+				action();
 		}
 
 		private void SetScalingEnabled(bool use)
@@ -888,7 +906,8 @@ namespace Client.Chart
 					continue;
 				}
 				var model = ((ReferenceService)serieItem.UnregisterFunction).Indicator;
-				model.PropertyChanged -= OnIndicatorPropertyChanged;
+				if (model != null)
+					model.PropertyChanged -= OnIndicatorPropertyChanged;
 			}
 			foreach (var blockItem in Blocks)
 			{
