@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // 150, 180 and so on.
                 variableX = Math.Floor(this.Points[1].X - this.Points[0].X);
                 // When the second anchor lies left of the first, the step is negative and
-                // subtracting it still moves the lines right of the first point; equal X gives a
+                // adding it moves the lines left of the first point; equal X gives a
                 // zero step and all lines stack at one X.
                 if (this.Points[0].X < this.Points[1].X)
                 {
@@ -68,7 +68,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     newPointsX = new double[this.dyards.Length];
                     for (j = 0; j < newPointsX.Length; j++)
                     {
-                        newPointsX[j] = this.Points[0].X - variableX * this.dyards[j];
+                        newPointsX[j] = this.Points[0].X + variableX * this.dyards[j];
                     }
                 }
 
