@@ -91,12 +91,12 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             var drawing = new GeometryGroup();
             var gc = drawing.Children;
             // This is the mirrored shape, with the arrow point on the left and the body extending
-            // to the right. Its width is the measured textHeight rather than symbolWidth.
+            // to the right. Its width is the measured symbolWidth.
             var pathData = string.Concat(
                 "-0,100l10,-11,30r", 
-                this.textHeight, 
+                this.symbolWidth, 
                 ",12r-10,-11l", 
-                this.textHeight * -1, 
+                this.symbolWidth * -1, 
                 "z");
             gc.Add(Geometry.Parse(pathData));
             drawing.Freeze();
