@@ -142,10 +142,10 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// </summary>
         internal virtual bool AttachOutline(PropStore left, PropStore right)
         {
-            // Points are compared only up to right's length; if left holds fewer points the index
-            // throws, and extra points on left are ignored.
-            bool isEqual = true;
-            for (int i = 0; i < right.PointsArray.Length; i++)
+            // Points are compared one by one only when both sides hold the same number of points;
+            // differing counts make the tools unequal.
+            bool isEqual = left.PointsArray.Length == right.PointsArray.Length;
+            for (int i = 0; isEqual && i < right.PointsArray.Length; i++)
             {
                 if (!left.PointsArray[i].Equals(right.PointsArray[i]))
                 { isEqual = false; break; }
