@@ -121,13 +121,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 && (this.uriList || this.MouseDirectOver))
             {
                 this.Points[0].X = arg.ShowResource.X;
-                // Snaps the dragged line to a bar boundary. A remainder of at least 0.75 rounds up
-                // to the next boundary, otherwise down; with BarWidth 1 and X 10.8 the line goes
-                // to 11, with X 10.3 it goes to 10.
+                // Snaps the dragged line to a bar boundary. A remainder of at least 0.75 of a bar
+                // rounds up to the next boundary, otherwise down; with BarWidth 1 and X 10.8 the
+                // line goes to 11, with X 10.3 it goes to 10.
                 width = arg.ShowResource.X % BarWidth;
                 if (Math.Abs(width - 0.0) > Double.Epsilon)
                 {
-                    if (width >= 0.75) this.Points[0].X = arg.ShowResource.X + BarWidth - width;
+                    if (width >= 0.75 * BarWidth) this.Points[0].X = arg.ShowResource.X + BarWidth - width;
                     else this.Points[0].X = arg.ShowResource.X - width;
                 }
                 this.TestToolbox(EventArgs.Empty);
@@ -227,6 +227,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 index = TimeConverter.DateTimeToIndex(this.anchorTime, Period);
                 time = TimeConverter.IndexToDateTime(index, Period);
                 this.Points[0].X = global::Client.Chart.DirectoryInfo.PublishProject(time, Period.Type);
+                this.lastPeriod = new Period(Period.Type, Period.Count);
+                this.anchorX = this.Points[0].X;
                 this.hasDirty = false;
             }
             // Workplace changed: load the anchor locaiton from X. 
