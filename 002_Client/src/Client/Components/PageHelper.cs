@@ -118,6 +118,10 @@ namespace Client.Components
                     _selectedSymbol.PropertyChanged -= _selectedSymbol_PropertyChanged;
                 }
                 _selectedSymbol = value;
+                if (_selectedSymbol == null)
+                {
+                    return;
+                }
                 _selectedSymbol.PropertyChanged += _selectedSymbol_PropertyChanged;
 
                 // Less-than conditions start from Ask and the rest from Bid.
@@ -355,6 +359,15 @@ namespace Client.Components
             set
             {
                 _email = value;
+                if (_email != null && !Regex.IsMatch(_email, InputEmailPattern, RegexOptions.IgnoreCase))
+                {
+                    _emailValidationInfoHelper.AddError(NotifyDataErrorInfoHelper.GetMethodName("Email"), "Error", null);
+                }
+                else
+                {
+                    _emailValidationInfoHelper.RemoveErrors(NotifyDataErrorInfoHelper.GetMethodName("Email"));
+                }
+
                 // ErrorsChanged is raised so bindings query GetErrors("Email") again.
                 OnErrorsChanged();
                 OnPropertyChanged("Email");
@@ -399,7 +412,7 @@ namespace Client.Components
 
             // Each message is added or removed separately, so "Too close to market price" and
             // "Error" can both be present on Value at once.
-            if (SelectedConditionType == SignalCondition.PriceLessThen || SelectedConditionType == SignalCondition.PriceGreaterThen)
+            if (SelectedConditionType == SignalCondition.PriceLessThen || SelectedConditionType == SignalCondition.PriceLessThenOrEqual)
             {
                 if (_symbolValue < Value)
                 {
