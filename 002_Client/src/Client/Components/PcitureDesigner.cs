@@ -348,6 +348,10 @@ namespace Client.Components
         /// </summary>
         protected override void OnDispose()
         {
+            if (_optimizationContext != null)
+            {
+                _optimizationContext.OptimizationResults.CollectionChanged -= OptimizationResults_CollectionChanged;
+            }
             base.OnDispose();
         }
     }
