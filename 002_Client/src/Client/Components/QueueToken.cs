@@ -343,9 +343,34 @@ namespace Client.Components {
         private bool disposed;
 
 
-        private IFormatter pipeFormatter = new BinaryFormatter();
-        private IFormatter quotesFormatter = new BinaryFormatter();
+        private IFormatter pipeFormatter = new BinaryFormatter { Binder = new DtoBinder() };
+        private IFormatter quotesFormatter = new BinaryFormatter { Binder = new DtoBinder() };
         #endregion
+
+        private sealed class DtoBinder : SerializationBinder {
+            public override Type BindToType(string assemblyName, string typeName) {
+                var type = Type.GetType(string.Concat(typeName, ", ", assemblyName));
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException(string.Concat("Type is not permitted: ", typeName));
+                return type;
+            }
+
+            private static bool IsAllowed(Type type) {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                    return IsAllowed(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(IsAllowed);
+                if (type.IsPrimitive || type.IsEnum)
+                    return true;
+                if (type.Assembly == typeof(PipeDTO).Assembly || type.Assembly == typeof(NotificationBaseDTO).Assembly)
+                    return true;
+                if (type.Assembly != typeof(object).Assembly)
+                    return false;
+                return type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) ||
+                       type == typeof(TimeSpan) || type == typeof(DateTimeOffset) || type == typeof(Guid) ||
+                       type == typeof(Nullable<>) || type.Namespace == "System.Collections.Generic";
+            }
+        }
     }
 
 }
