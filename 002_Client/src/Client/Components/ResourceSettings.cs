@@ -47,6 +47,7 @@ namespace Client.Components
             e.PropertyName == "IsUpdateTimeFrameEnable")
         {
             OnPropertyChanged("ReplaceBtnVisibility");
+            OnPropertyChanged("IsReplaceBtnEnable");
         }
     }
 
