@@ -150,8 +150,8 @@ namespace Client.Components {
         }
 
         /// <summary>
-        /// Only Add and Reset change historyPositions. Remove, Replace and Move leave it as is, but
-        /// the chart is still rebuilt.
+        /// Add appends to historyPositions. Any other action refills it from the collection, and
+        /// the chart is rebuilt.
         /// </summary>
         void HistoryWatchResultsOnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) {
             if (e.Action == NotifyCollectionChangedAction.Add) {
@@ -160,7 +160,7 @@ namespace Client.Components {
                 }
             }
 
-            if (e.Action == NotifyCollectionChangedAction.Reset) {
+            if (e.Action != NotifyCollectionChangedAction.Add) {
                 this.historyPositions.Clear();
                 foreach (BaseResultHistoryWatchVm historyWatchResult in this.historyOrdersVm.HistoryWatchResults) {
                     this.historyPositions.Add(historyWatchResult);
@@ -171,9 +171,15 @@ namespace Client.Components {
         }
 
         /// <summary>
-        /// Removes the two handlers the TestingContext setter added.
+        /// Removes the handlers this view model added.
         /// </summary>
         protected override void OnDispose() {
+            if (this.historyOrdersVm != null) {
+                this.historyOrdersVm.HistoryWatchResults.CollectionChanged -= this.HistoryWatchResultsOnCollectionChanged;
+            }
+            if (this.testingContext.SelectedEnvironmentVm != null) {
+                this.testingContext.SelectedEnvironmentVm.PropertyChanged -= this.SelectedEnvironmentOnPropertyChanged;
+            }
             this.testingContext.PropertyChanging -= this.TestingContextOnPropertyChanging;
             this.testingContext.PropertyChanged -= this.TestingContextOnPropertyChanged;
 
