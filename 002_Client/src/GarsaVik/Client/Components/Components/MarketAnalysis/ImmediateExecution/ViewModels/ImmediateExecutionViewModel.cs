@@ -399,10 +399,10 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       // the panel's present values.
       var task = clientTradeProcessor.Current.SearchDrive(data.Instrument.Id, data.ExecutionRule, data.Lot, data.Price, data.Deviation, null, null, "", data.SL, data.TP);
 
-      // SelectedInstrument is passed as it is at send time. OnOrderIsOpened therefore reports that
+      // The ordered instrument is passed along. OnOrderIsOpened therefore reports that
       // instrument even if the selection changes before the reply arrives.
-      task.ContinueWithSynchronizationContext(OnOrderIsOpened, SelectedInstrument);
-      task.ContinueWithSynchronizationContext(OnOpeningOrderError);
+      task.ContinueWithSynchronizationContext(OnOrderIsOpened, data.Instrument);
+      task.ContinueWithSynchronizationContext(t => OnOpeningOrderError(t, data.Instrument));
     }
 
     private void ConfirmationDialogOnClosed(object sender, EventArgs e)
@@ -441,7 +441,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       SolutionOptionsClientScope.ClearSymbol(ResourcesLocalization.Resources.ImmediateExecution_Title, message, MessageType.Confirmation).SortSolution();
     }
 
-    private void OnOpeningOrderError(Task<ServerModifiableOrderDTO> task)
+    private void OnOpeningOrderError(Task<ServerModifiableOrderDTO> task, InstrumentVm instrument)
     {
       if (task.Exception != null)
       {
@@ -462,7 +462,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
         var serverException = innerException as ServerException;
         if (serverException != null && !serverException.StrategyId.HasValue)
         {
-          SolutionOptionsClientScope.ShowResource(SelectedInstrument.Symbol).OpenQueue();
+          SolutionOptionsClientScope.ShowResource(instrument.Symbol).OpenQueue();
           return;
         }
       }
