@@ -122,7 +122,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Explorer
             // A saved list is applied by position. Without one, only the standard trade systems
             // folder starts expanded.
             if (IsExpandedList != null && IsExpandedList.Count > 0)
-                for (int i = 0; i < IsExpandedList.Count; i++)
+                for (int i = 0; i < IsExpandedList.Count && i < ViewModel.Items.Count; i++)
                     ViewModel.Items[i].IsExpanded = IsExpandedList[i];
             else
                 foreach (var item in ViewModel.Items)
