@@ -55,6 +55,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
     {
       get
       {
+        if (_control != null) return _control;
         // InstrumentsProcessor is cast to BitmapTokenFunctionType. Any other runtime type throws
         // InvalidCastException here.
         ViewModel = new TestingReportsToolBarVm(
