@@ -45,11 +45,14 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.ToolBar
         {
             get
             {
-                // Every read of Control creates a new view model and passes it to
+                // The first read of Control creates the view model and passes it to
                 // MefHost.ShowResource. The view is created only once, so it keeps the view model
                 // from the first read.
-                ViewModel = new TestingStrategyToolBarViewModel(DomainEventManager);
-                MefHost.ShowResource(ViewModel);
+                if (_control == null)
+                {
+                    ViewModel = new TestingStrategyToolBarViewModel(DomainEventManager);
+                    MefHost.ShowResource(ViewModel);
+                }
 
                 // The null-coalescing assignment creates the view on the first read only.
                 return _control ?? (_control = new TestingStrategyToolBarView(ViewModel));
