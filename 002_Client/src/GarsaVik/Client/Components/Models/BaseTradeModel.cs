@@ -83,6 +83,7 @@ namespace GarsaVik.Client.Components.Models
         ViewModel.PositionsTableViewSettingsVm.IsPipsColumnVisible = _isPipsColumnVisible;
         ViewModel.PositionsTableViewSettingsVm.PropertyChanged += PositionsTableViewSettingsVmOnPropertyChanged;
         ViewModel.IsATSBinded = _isBinded;
+        ViewModel.IsVisibleColumnCloseOrder = _isVisibleColumnCloseOrder;
         ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
         return _control = new PositionWatchView(ViewModel);
       }
