@@ -719,11 +719,16 @@ namespace GarsaVik.Client.Components.ViewModels
                         position);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // The exception is dropped after the flag is cleared, so the trader can try the
-                // same position again.
+                // The exception is logged and shown after the flag is cleared, so the trader can
+                // try the same position again.
                 position.IsClosingProcess = false;
+                Logger.ErrorException(GarsaVik.Client.Components.ResourcesLocalization.Resources.PositionWatchView_ClosePositionError_Message, ex);
+                SolutionOptionsClientScope.ClearSymbol(
+                    string.Format(GarsaVik.Client.Components.ResourcesLocalization.Resources.PositionWatchView_ClosePositionError_Message, position.Number),
+                    MessageType.Error,
+                    false).OpenQueue();
             }
         }
 
