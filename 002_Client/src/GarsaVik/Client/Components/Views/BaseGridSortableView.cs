@@ -42,7 +42,7 @@ namespace GarsaVik.Client.Components.Views
         {
             if (viewModel != null)
             {
-                viewModel.Settings.SortInfo = GetLastSortInfo();
+                viewModel.Settings.SortInfo = GridControl.SortInfo.Count > 0 ? GetLastSortInfo() : (GridSortInfo?)null;
             }
         }
 
@@ -65,7 +65,8 @@ namespace GarsaVik.Client.Components.Views
             // With nothing stored, the grid's current sort seeds the settings.
             if (!viewModel.Settings.SortInfo.HasValue)
             {
-                viewModel.Settings.SortInfo = GetLastSortInfo();
+                if (GridControl.SortInfo.Count > 0)
+                    viewModel.Settings.SortInfo = GetLastSortInfo();
                 return;
             }
 
