@@ -30,6 +30,8 @@ namespace GarsaVik.Client.Components.Views
 
             _layoutHelper = new GridLayoutHelper {Grid = _gridControl};
             DataContextChanged += (LogsViewDataContextChanged);
+            if (DataContext != null)
+                LogsViewDataContextChanged(this, default(DependencyPropertyChangedEventArgs));
             GridControl.View.PreviewKeyDown += GridViewOnKeyDown;
             GridControl.View.FocusedRowHandleChanged += LogFocusedRowOnHandleChanged;
             CopyBtn.Click += (CopyBtnOnClick);
