@@ -112,6 +112,7 @@ namespace GarsaVik.Client.Components.Views.Popups
 
 		private void MediaPlayerOnMediaEnded(object sender, System.EventArgs eventArgs)
 		{
+			MediaPlayer.Close();
 			StopPlaying();
 		}
 
