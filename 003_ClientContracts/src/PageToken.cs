@@ -20,7 +20,7 @@ namespace GarsaVik.Client.Contracts.Chart {
         None = 0,
         Alt = 1,
         Ctrl = 2,
-        LShift = 3,
+        LShift = 8,
         RShift = 4
     }
 }
