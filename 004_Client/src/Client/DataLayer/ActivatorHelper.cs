@@ -11,7 +11,7 @@ namespace Client.DataLayer
 	{
 		public PathStack FreeComponent(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
-			return new PathStack("DELETE Bars", new
+			return new PathStack("SELECT Id FROM Bars WHERE InstrumentId = @InstrumentId AND BarAggregation = @BarAggregation AND MarketSide = @MarketSide", new
 			{
 				InstrumentId = instrumentId,
 				BarAggregation = (int) barAggregation,
