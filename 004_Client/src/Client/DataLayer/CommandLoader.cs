@@ -9,7 +9,7 @@ namespace Client.DataLayer
 	{
 		public PathStack FreeComponent(BarChangedDTO barChanged)
 		{
-			return new PathStack("DELETE Bars", new
+			return new PathStack("DELETE Bars WHERE InstrumentId = @InstrumentId AND Time >= @From AND Time <= @To", new
 			{
 				barChanged.InstrumentId,
 				barChanged.Timestamp,
