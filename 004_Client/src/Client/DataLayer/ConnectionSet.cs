@@ -9,7 +9,7 @@ namespace Client.DataLayer
 	{
 		public PathStack FreeComponent(TrailingStopDTO trailingStop)
 		{
-			return new PathStack("SELECT * FROM TrailingStops ORDER BY Time Desc", new
+			return new PathStack("UPDATE TrailingStops SET Pips = @Pips, Ticks = @Ticks WHERE PositionId = @PositionId AND AccountId = @AccountId", new
 			{
 				trailingStop.Pips,
 				trailingStop.Ticks,
