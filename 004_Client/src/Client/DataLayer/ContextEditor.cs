@@ -11,7 +11,7 @@ namespace Client.DataLayer
 	{
 		public PathStack FreeComponent(Guid id, Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
-			return new PathStack("DELETE Bars", new
+			return new PathStack("DELETE FROM Bars WHERE InstrumentId = @InstrumentId AND BarAggregation = @BarAggregation AND MarketSide = @MarketSide", new
 			{
 				Id = id,
 				InstrumentId = instrumentId,
