@@ -9,7 +9,7 @@ namespace Client.DataLayer
 	{
 		public PathStack FreeComponent(DateTime from, DateTime to, Guid instrumentId)
 		{
-			return new PathStack("SELECT * FROM Bars ORDER BY Time Desc LIMIT 1;", new
+			return new PathStack("SELECT * FROM Bars WHERE InstrumentId = @InstrumentId AND Time >= @From AND Time <= @To ORDER BY Time Desc LIMIT 1;", new
 			{
 				From = from,
 				To = to,
