@@ -3,15 +3,15 @@ using System;
 namespace Client.DataLayer
 {
 	/// <summary>
-	/// Builds the delete query for a single position id.
+	/// Builds the query for the trailing stops of one account.
 	/// </summary>
 	internal sealed class SolutionDictionary
 	{
-		public PathStack FreeComponent(Guid positionId)
+		public PathStack FreeComponent(Guid accountId)
 		{
-			return new PathStack("DELETE TrailingStops WHERE PositionId=@PositionId AND AccountId=@AccountId", new
+			return new PathStack("SELECT * FROM TrailingStops WHERE AccountId=@AccountId", new
 			{
-				PositionId = positionId
+				AccountId = accountId
 			});
 		}
 	}
