@@ -100,8 +100,9 @@ namespace Client.DataLayer
                                 continue;
                             }
 
-                            // Array and by-ref parameters are compared by their element type.
-                            Type parameterType = parameters[index].ParameterType.GetElementType() ?? parameters[index].ParameterType;
+                            // By-ref parameters are compared by their element type, nullable ones by their underlying type.
+                            Type parameterType = parameters[index].ParameterType.IsByRef ? parameters[index].ParameterType.GetElementType() : parameters[index].ParameterType;
+                            parameterType = Nullable.GetUnderlyingType(parameterType) ?? parameterType;
                             if (parameterType != previousOutput[index])
                             {
                                 if (parameterType.IsEnum && parameterType.GetEnumUnderlyingType() == previousOutput[index])
