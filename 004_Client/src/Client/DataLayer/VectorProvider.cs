@@ -22,7 +22,7 @@ namespace Client.DataLayer
         }
 
         /// <summary>
-        /// This is a double-checked lookup. A cached provider is returned without taking the lock.
+        /// This is a double-checked lookup. A cached provider is returned from a short check under the lock.
         /// On a miss the cache is checked again under the lock, so only one thread at a time
         /// reaches SplitAddin.
         /// </summary>
@@ -30,9 +30,12 @@ namespace Client.DataLayer
         {
             object lockObject = null;
             var providerType = typeof(TProvider);
-            if (versionList.ContainsKey(providerType))
+            lock (@lock)
             {
-                return versionList[providerType] as TProvider;
+                if (versionList.ContainsKey(providerType))
+                {
+                    return versionList[providerType] as TProvider;
+                }
             }
             var lockTaken = false;
             try
