@@ -105,7 +105,7 @@ namespace GarsaVik.Client.GFX.Charts
             Color4 rgb = ThemeManager.CurrentColorScheme != default(ThemeManager.ColorSchemeName)
                 ? new Color4(0.9137255f, 0.50980395f, 0.50980395f, 1f)
                 : new Color4(1f, 0.8f, 0f, 1f);
-            // The brush is bound to the current render target and is not released in
+            // The brush is bound to the current render target and is released in
             // OnReleaseResources.
             return new SolidColorBrush(Renderer.DXManager.D2DRenderTarget, rgb);
         }
@@ -359,6 +359,7 @@ namespace GarsaVik.Client.GFX.Charts
         internal override void OnReleaseResources()
         {
             Disposer.RemoveAndDispose(ref _areaBrush);
+            Disposer.RemoveAndDispose(ref _markerBrush);
             base.OnReleaseResources();
         }
 
