@@ -62,7 +62,12 @@ namespace Client.Infrastructure
                 currentSessionId = sessionId;
             }
 
-            CheckPermissions().Connect().SendSessionId();
+            var connection = CheckPermissions().Connect();
+            if (connection == null)
+            {
+                return;
+            }
+            connection.SendSessionId();
             pingTimer = new Timer(OnPingTimer, null, pingIntervalSeconds * 1000, pingIntervalSeconds * 1000);
         }
         #endregion
@@ -266,6 +271,10 @@ namespace Client.Infrastructure
             try
             {
                 var length = socket.EndReceive(result);
+                if (length == 0)
+                {
+                    return;
+                }
                 var messageBytes = DialogScopeTreeNodeEditor.FreeComponent(result.AsyncState);
                 Array.Resize(ref messageBytes, length);
                 receivedBuffer.AddRange(messageBytes);
