@@ -24,7 +24,7 @@ namespace Client.Infrastructure
 
 		public static AspectContextFunctionType FreeDatabase(this PositionOutputDTO position)
 		{
-			// The eighth argument is the position's orders, each converted with the position's id
+			// The eighth argument is the position's non-null orders, each converted with the position's id
 			// so every order links back to its owner. Swap comes from the DTO, while the following
 			// value is always passed as zero.
 			var aspectContextFunctionType = new AspectContextFunctionType(
@@ -35,7 +35,7 @@ namespace Client.Infrastructure
 				position.PositionMagicNumber,
 				position.Swap,
 				0m,
-				position.Orders.Select(order => order.SortProcess(position.PositionId)),
+				position.Orders.Where(SearchStream).Select(order => order.SortProcess(position.PositionId)),
 				position.PositionCommision,
 				position.MinStopLoss);
 			((CommandDesignerFunctionType)aspectContextFunctionType).Timestamp = position.Timestamp.FreeDatabase();
