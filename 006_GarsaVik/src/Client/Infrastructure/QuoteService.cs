@@ -44,12 +44,11 @@ namespace Client.Infrastructure
 
         public IList<Quote> UpdateQuotes(List<Quote> response, List<long> quotesToken, DateTime time, long serverTime)
         {
-            if (time > this._lastQuotesTime)
-                this._lastQuotesTime = time;
-
-            // The server tick offset is added on every call, on top of the larger of the stored
-            // and passed times.
-            _lastQuotesTime = _lastQuotesTime.AddTicks(serverTime);
+            // The server tick offset is applied to the passed time, and the stored time keeps the
+            // larger of the stored and adjusted times.
+            var adjustedTime = time.AddTicks(serverTime);
+            if (adjustedTime > this._lastQuotesTime)
+                this._lastQuotesTime = adjustedTime;
 
             if (response != null)
             {
