@@ -82,12 +82,11 @@ namespace Client.Infrastructure
 
         private bool IsSameSubscription(IList<Guid> current, IList<Guid> subscribed)
         {
-            // Only counts are compared exactly; membership is then checked for any shared id, not
-            // all.
+            // Counts are compared first; membership is then checked for every id.
             if (current.Count != subscribed.Count)
                 return false;
 
-            return current.Any(subscribed.Contains);
+            return current.All(subscribed.Contains);
         }
 
         public Task Unsubscribe(Guid[] instrumentId)
@@ -96,13 +95,13 @@ namespace Client.Infrastructure
             {
                 lock (instrumentIds)
                 {
-                    // With no proxy the ids are not removed either, so the request is lost rather
-                    // than deferred.
-                    if (QuotesProxy == null)
-                        return;
-
                     foreach (var item in instrumentId)
                         instrumentIds.Remove(item);
+
+                    // With no proxy the ids are still removed, so the request is deferred rather
+                    // than lost.
+                    if (QuotesProxy == null)
+                        return;
 
                     // Cleared first so the branches below rebuild it from what is actually sent.
                     subscribedInstruments.Clear();
