@@ -36,7 +36,16 @@ namespace Client.Infrastructure
         public IOuotesProxyOperations QuotesProxy
         {
             get { return quotesProxy; }
-            set { quotesProxy = value; }
+            set
+            {
+                // What was sent went to the previous proxy, so the next request sends the whole set
+                // to this one.
+                lock (instrumentIds)
+                {
+                    quotesProxy = value;
+                    subscribedInstruments.Clear();
+                }
+            }
         }
 
         public IEnumerable<Guid> ActiveInstruments

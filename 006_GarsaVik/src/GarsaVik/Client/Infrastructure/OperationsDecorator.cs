@@ -161,7 +161,7 @@ namespace GarsaVik.Client.Infrastructure
                 if (DriveSettingsTreeNodeEditor.FreeComponent(versionList, Guid.Empty))
                 {
                     // A new proxy is created for every call rather than reusing the current one.
-                    // The old proxy's handlers are not detached here.
+                    // The old proxy's handlers are detached and it is disposed once the new one is stored.
                     var quotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec);
                     quotesProxy.Init(versionList);
                     quotesProxy.NewAlert += parentSyncObject.SplitAddin;
@@ -180,7 +180,18 @@ namespace GarsaVik.Client.Infrastructure
                     }
                     // The new proxy is stored only after its handlers are attached.
                     // ActiveInstruments, Subscribe and Unsubscribe then use it.
+                    var oldProxy = nextSession.QuotesProxy;
                     nextSession.QuotesProxy = quotesProxy;
+                    if (oldProxy != null && !ReferenceEquals(oldProxy, quotesProxy))
+                    {
+                        oldProxy.NewQuotes -= BatchBuildOutline;
+                        oldProxy.NewErrorStatus -= SelectFunction;
+                        oldProxy.Error -= PrintForm;
+                        oldProxy.NewAlert -= parentSyncObject.SplitAddin;
+                        oldProxy.Dispose();
+                    }
+                    // The instruments the old proxy carried are subscribed again on the new one.
+                    Subscribe(new Guid[0]);
                 }
             }
             finally
