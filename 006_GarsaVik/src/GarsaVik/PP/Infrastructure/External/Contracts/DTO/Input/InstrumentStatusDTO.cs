@@ -7,6 +7,7 @@ namespace GarsaVik.PP.Infrastructure.External.Contracts.DTO.Input
     /// <summary>
     /// Pairs an instrument id with its activation status.
     /// </summary>
+    [DataContract]
     public class InstrumentStatusDTO
     {
         public InstrumentStatusDTO()
