@@ -64,9 +64,9 @@ namespace Proxy.Api.Bars.DTO
                 throw new RestProxyException { ErrorCode = ErrorCode.InstrumentNotFound };
             }
 
-            // If either date is unset (MinValue), only the start/end order is checked and the
-            // range array is ignored; with both dates set, the range array is required instead.
-            if (DateEnd == DateTime.MinValue || DateStart == DateTime.MinValue)
+            // If both dates are set, only the start/end order is checked and the range array is
+            // ignored; with either date unset (MinValue), the range array is required instead.
+            if (DateEnd != DateTime.MinValue && DateStart != DateTime.MinValue)
             {
                 if (DateStart > DateEnd)
                 {
