@@ -182,6 +182,9 @@ namespace GarsaVik.Client.LayoutControls
             }
             _calendar.DisplayDateChanged += CalendarOnDisplayDateChanged;
             _calendar.PreviewKeyDown += OnCalendarPreviewKeyDown;
+            // Set as soon as the calendar handlers are attached, so the next load doesn't attach
+            // them again.
+            isTemplateApplied = true;
 
             var todayBtn = _calendar.Template.FindName("PART_TodayButton", _calendar) as Button;
             if(todayBtn == null)
@@ -190,9 +193,6 @@ namespace GarsaVik.Client.LayoutControls
             }
             _todayBtn = todayBtn;
             _todayBtn.Click += OnTodayBtnClick;
-            // Set only after the today button is found. Without it, the next load attaches the
-            // calendar handlers again.
-            isTemplateApplied = true;
         }
 
         private void OnCalendarPreviewKeyDown(object sender, KeyEventArgs e)
@@ -298,7 +298,8 @@ namespace GarsaVik.Client.LayoutControls
                 if (args.OldValue != null)
                 {
                     // we want to remove EnabledDate at Start
-                    var oldDisableTo = ((DateTime)args.OldValue).AddDays(-1);
+                    var oldStart = (DateTime)args.OldValue;
+                    var oldDisableTo = oldStart != DateTime.MinValue ? oldStart.AddDays(-1) : DateTime.MinValue;
                     // The start range is identified only by its End being one day before the old
                     // start. If no range matches, nothing is removed.
                     var disableStart = datePicker.BlackoutDates.FirstOrDefault(x => x.End == oldDisableTo);
