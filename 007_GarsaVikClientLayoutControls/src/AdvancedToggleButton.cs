@@ -13,6 +13,7 @@ namespace GarsaVik.Client.LayoutControls {
     public class AdvancedToggleButton : ToggleButton {
         private Decorator _contentDefault;
         private Decorator _contentActive;
+        private bool _isToggling;
 
         #region Cached values for Apply Template
 
@@ -156,8 +157,21 @@ namespace GarsaVik.Client.LayoutControls {
         /// </summary>
         protected override void OnChecked( RoutedEventArgs e ) {
             base.OnChecked( e );
+            if ( _isToggling ) {
+                return;
+            }
             var re = new RoutedEventArgs( ClickEvent, this );
             RaiseEvent( re );
+        }
+
+        protected override void OnClick() {
+            _isToggling = true;
+            try {
+                base.OnClick();
+            }
+            finally {
+                _isToggling = false;
+            }
         }
 
         #endregion //Protected Methods
