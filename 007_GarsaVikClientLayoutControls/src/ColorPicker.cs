@@ -234,7 +234,8 @@ namespace GarsaVik.Client.LayoutControls
                 selected.B);
             var schemeColor = ToSchemeColor(withOpacity);
             UpdateAppearance(schemeColor);
-            SetSelectedColor(schemeColor.Value);
+            if (schemeColor != null)
+                SetSelectedColor(schemeColor.Value);
             // The snapshot takes the new opacity too, so reverting on mouse leave or right click
             // keeps it.
             if (_savedColor != null)
@@ -315,11 +316,12 @@ namespace GarsaVik.Client.LayoutControls
         /// </summary>
         private void SetSelectedColor(System.Windows.Media.Color color)
         {
-            if (IsDropDownOpen)
+            var classicColor = ToClassicColor(color);
+            if (IsDropDownOpen && classicColor != SelectedColor)
             {
                 _suppressColorChanged = true;
             }
-            SelectedColor = ToClassicColor(color);
+            SelectedColor = classicColor;
         }
 
         private void UpdateAppearance(Color? color)
@@ -432,6 +434,8 @@ namespace GarsaVik.Client.LayoutControls
             UpdateAppearance(_savedColor);
             if (_savedColor != null)
                 SetSelectedColor(_savedColor.Value);
+            else
+                SelectedColor = null;
         }
 
         private void ColorItemOnClick(object sender, RoutedEventArgs routedEventArgs)
