@@ -26,8 +26,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
 		{
 			get
 			{
-				var size = Label.DesiredSize;
-				return LabelWidth + size.Width;
+				var margin = Label.Margin;
+				return LabelWidth + margin.Left + margin.Right;
 			}
 		}
 
