@@ -122,7 +122,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
             // figure starts at the centre as a plain wedge.
             bool doWhole = InnerRadius > 0.0;
 
-            Point innerArcStartPoint = new Point();
+            Point innerArcStartPoint = new Point(CenterX, CenterY);
             Point innerArcEndPoint = new Point();
             
             if (doWhole)
@@ -153,7 +153,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
                 innerArcEndPoint.Offset(offset.X, offset.Y);
             }
 
-            context.BeginFigure(doWhole ? innerArcStartPoint : new Point(CenterX, CenterY), true, true);
+            context.BeginFigure(innerArcStartPoint, true, true);
 
             context.LineTo(outerArcStartPoint, true, true);
 
