@@ -327,7 +327,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts
                 // to form the other column. A negative angle leaves a negative remainder, which
                 // counts as below 180.
                 if (middleAngle % 360 < 180)
-                    label.SetValue(Canvas.LeftProperty, 0.0);
+                    label.SetValue(Canvas.LeftProperty, ActualWidth - label.DesiredSize.Width);
 
                 // Starts as a zero-length line at the leader end. X2 is set below, and Y2 is set
                 // by ReDrawLabelLine when the label moves.
