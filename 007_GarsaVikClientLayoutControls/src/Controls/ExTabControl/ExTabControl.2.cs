@@ -514,6 +514,10 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
                 case NotifyCollectionChangedAction.Remove:
                     RemoveItems(e.OldItems, e.OldStartingIndex);
                     break;
+                case NotifyCollectionChangedAction.Replace:
+                    AddItems(e.NewItems, e.NewStartingIndex);
+                    RemoveItems(e.OldItems, e.OldStartingIndex);
+                    break;
                 case NotifyCollectionChangedAction.Reset:
                     ResetItems(e.OldItems);
                     break;
@@ -521,7 +525,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
         }
 
         /// <summary>
-        /// Header and content are appended at the end of their panels. Each header binds the tab's
+        /// Headers are inserted at their Items index, or appended when the index is unknown, and
+        /// content is appended at the end of its panel. Each header binds the tab's
         /// Header, IsEnabled and ToolTip, and each content presenter binds Content.
         /// </summary>
         protected virtual void AddItems(IEnumerable newItems, int newStartingIndex)
@@ -559,7 +564,14 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
                 tab.VisualHeader = header;
                 tab.VisualContent = content;
 
-                _headerPanel.Children.Add(header);
+                if (newStartingIndex >= 0)
+                {
+                    _headerPanel.Children.Insert(newStartingIndex++, header);
+                }
+                else
+                {
+                    _headerPanel.Children.Add(header);
+                }
                 _contentPanel.Children.Add(content);
 
                 newTab = tab;
@@ -634,14 +646,26 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
         protected virtual void ResetItems(IEnumerable oldItems)
         {
-            foreach (ExTabItem item in Items)
+            var selectedIndex = SelectedIndex;
+            foreach (ExTabItemHeader header in _headerPanel.Children)
             {
+                var item = (ExTabItem) BindingOperations.GetBinding(header, ContentControl.ContentProperty).Source;
                 RemoveLogicalChild(item);
+                item.Dispose();
+                BindingOperations.ClearAllBindings(header);
+                BindingOperations.ClearAllBindings(item.VisualContent);
             }
 
             _headerPanel.Children.Clear();
             _contentPanel.Children.Clear();
             SetSelectedTab(null);
+            if (_populateItems)
+            {
+                // The index is kept so the new source gets the same initial selection.
+                _internalUpdate = true;
+                SelectedIndex = selectedIndex;
+                _internalUpdate = false;
+            }
         }
 
         /// <summary>
@@ -892,7 +916,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
         /// </summary>
         private void CheckAddButtonPlacement()
         {
-            if (AddButton == null || _fixedAddButton == null)
+            if (AddButton == null || _fixedAddButton == null || _scrollViewer == null)
             {
                 return;
             }
@@ -1035,7 +1059,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
             content.Opacity = 0;
             content.Visibility = Visibility.Visible;
 
-            // Created once and frozen, using the duration in effect at first use.
+            // Created and frozen on first use, and again after the duration changes.
             if (_showContentAnimation == null)
             {
                 _showContentAnimation = new DoubleAnimation(0, 1, new Duration(ShowContentAnimationDuration));
@@ -1349,7 +1373,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
         {
             if (_showContentAnimation != null)
             {
-                _showContentAnimation.Duration = new Duration((TimeSpan) newValue);
+                _showContentAnimation = null;
             }
         }
 
@@ -1544,7 +1568,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
             {
                 _dragDecoratorAnimation.Completed -= DragDecoratorAnimationOnCompleted;
             }
-            if (_showContentAnimation != null)
+            if (_showContentAnimation != null && !_showContentAnimation.IsFrozen)
             {
                 _showContentAnimation.Completed -= ShowContentAnimationOnCompleted;
             }
