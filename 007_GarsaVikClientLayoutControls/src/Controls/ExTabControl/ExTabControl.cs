@@ -1060,7 +1060,6 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
             {
                 _showContentAnimation = new DoubleAnimation(0d, 1, new Duration(ShowContentAnimationDuration));
                 _showContentAnimation.Completed += ShowContentAnimationOnCompleted;
-                _showContentAnimation.Freeze();
             }
 
             // A duration under 0.01 ms counts as zero: content is shown at once and the others are
@@ -1345,6 +1344,11 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
             foreach (ExTabItem ib in Items.Where(tabItem => newValue == tabItem.DataContext))
             {
+                if (ib.VisualHeader == null)
+                {
+                    SelectedIndex = Items.IndexOf(ib);
+                    break;
+                }
                 SelectTab(ib);
                 break;
             }
