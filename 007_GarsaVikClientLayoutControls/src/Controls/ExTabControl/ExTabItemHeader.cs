@@ -129,7 +129,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
             if (this.sizeAnimation == null)
             {
                 // Grows from 0 to the measured size over 0.3 s, easing out.
-                this.sizeAnimation = new DoubleAnimation(0d, this.ActualWidth, new Duration(TimeSpan.FromSeconds(0.3)));
+                this.sizeAnimation = new DoubleAnimation(0d, isHor ? this.ActualWidth : this.ActualHeight, new Duration(TimeSpan.FromSeconds(0.3)));
                 this.sizeAnimation.EasingFunction = new CubicEase { EasingMode = EasingMode.EaseOut };
                 
                 this.sizeAnimation.Completed += this.AnimationOnCompleted;
@@ -146,8 +146,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
             if (this.sizeAnimation == null)
             {
-                // Shrinks from the current width to 0 over 0.3 s.
-                this.sizeAnimation = new DoubleAnimation(this.ActualWidth, 0d, new Duration(TimeSpan.FromSeconds(0.3)));
+                // Shrinks from the current size to 0 over 0.3 s.
+                this.sizeAnimation = new DoubleAnimation(isHor ? this.ActualWidth : this.ActualHeight, 0d, new Duration(TimeSpan.FromSeconds(0.3)));
                 this.sizeAnimation.EasingFunction = new CubicEase { EasingMode = EasingMode.EaseOut };
                 
                 this.sizeAnimation.Completed += this.AnimationOnCompleted;
@@ -176,6 +176,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
         private void OnIsCheckedChanged(bool oldValue, bool newValue)
         {
+            // Without a parent panel the state is applied later by OnApplyTemplate.
+            if (this.Panel == null) return;
 
             this.UpdateCheckedState(newValue);
             if (this.IsChecked)
