@@ -42,7 +42,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
             {
                 return
                     this.ColumnDefinitions
-                    .Where(clmn => this.IsForceResizable((ExtendedColumnDefinition)clmn))
+                    .OfType<ExtendedColumnDefinition>()
+                    .Where(clmn => this.IsForceResizable(clmn))
                     .Sum(clmn => clmn.Width.Value);
             }
         }
@@ -190,8 +191,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
 
         private void ApplyLayout(GridLayout layout)
         {
-            // If either array is null, nothing changes and measure is not invalidated.
-            if (layout.Columns == null || layout.Rows == null)
+            // If the layout or either array is null, nothing changes and measure is not invalidated.
+            if (layout == null || layout.Columns == null || layout.Rows == null)
             {
                 return;
             }
@@ -329,16 +330,16 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
                     var percentToRedistribute = widthToRedistribute / this.ColumnsForceResizableTotalWidth;
                     foreach (var column in this.ColumnDefinitions)
                     {
-                        var eColumn = (ExtendedColumnDefinition)column;
-                        if (this.IsForceResizable(eColumn))
+                        var eColumn = column as ExtendedColumnDefinition;
+                        if (eColumn != null && this.IsForceResizable(eColumn))
                         {
                             double widthToDistribute = column.Width.Value * percentToRedistribute;
                             // A column that would fall below MinWidth is set to MinWidth, and the
                             // rate is recomputed over the columns that can still shrink.
                             if (column.Width.Value - widthToDistribute < column.MinWidth)
                             {
+                                widthToRedistribute -= column.Width.Value - column.MinWidth;
                                 column.Width = new GridLength(column.MinWidth);
-                                widthToRedistribute -= widthToDistribute;
                                 percentToRedistribute = widthToRedistribute / this.ColumnsForceResizableTotalWidth;
                             }
                             else
