@@ -245,13 +245,13 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
             double offsetNextWidth;
             if (_offset < 0)
             {
-              offsetPrevWidth = (_prevColumn.ActualWidth + _offset) * scale;
-              offsetNextWidth = (_nextColumn.ActualWidth - _offset) * scale;
+              offsetPrevWidth = (_prevColumn.ActualWidth + (_offset * CommonHelper.DpiXScale)) * scale;
+              offsetNextWidth = (_nextColumn.ActualWidth - (_offset * CommonHelper.DpiXScale)) * scale;
             }
             else
             {
-              offsetPrevWidth = (_prevColumn.ActualWidth + _offset) * scale;
-              offsetNextWidth = (_nextColumn.ActualWidth - _offset) * scale;
+              offsetPrevWidth = (_prevColumn.ActualWidth + (_offset * CommonHelper.DpiXScale)) * scale;
+              offsetNextWidth = (_nextColumn.ActualWidth - (_offset * CommonHelper.DpiXScale)) * scale;
             }
             _prevColumn.Width = new GridLength(Math.Max(0, offsetPrevWidth), GridUnitType.Star);
             _nextColumn.Width = new GridLength(Math.Max(0, offsetNextWidth), GridUnitType.Star);
@@ -280,13 +280,13 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
             double offsetNextHeight;
             if (_offset < 0)
             {
-              offsetPrevHeight = (_prevRow.ActualHeight + _offset) * scale;
-              offsetNextHeight = (_nextRow.ActualHeight - _offset) * scale;
+              offsetPrevHeight = (_prevRow.ActualHeight + (_offset * CommonHelper.DpiYScale)) * scale;
+              offsetNextHeight = (_nextRow.ActualHeight - (_offset * CommonHelper.DpiYScale)) * scale;
             }
             else
             {
-              offsetPrevHeight = (_prevRow.ActualHeight + _offset) * scale;
-              offsetNextHeight = (_nextRow.ActualHeight - _offset) * scale;
+              offsetPrevHeight = (_prevRow.ActualHeight + (_offset * CommonHelper.DpiYScale)) * scale;
+              offsetNextHeight = (_nextRow.ActualHeight - (_offset * CommonHelper.DpiYScale)) * scale;
             }
             _prevRow.Height = new GridLength(Math.Max(0, offsetPrevHeight), GridUnitType.Star);
             _nextRow.Height = new GridLength(Math.Max(0, offsetNextHeight), GridUnitType.Star);
