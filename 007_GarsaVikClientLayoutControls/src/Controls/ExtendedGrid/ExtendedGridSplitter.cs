@@ -304,6 +304,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
             // fire; the hook is still removed first.
             if (_aborner == null) return;
             _aborner.Close();
+            _aborner = null;
 
             if (ResizeDirection == Orientation.Horizontal)
             {
@@ -322,7 +323,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
                         _nextColumn.Width = new GridLength(Math.Max(0.0, _nextColumn.ActualWidth - _delta * CommonHelper.DpiXScale));
                     }
 
-                    if (!_nextColumn.Width.IsAbsolute && !_prevColumn.Width.IsAbsolute)
+                    if (_nextColumn.Width.IsStar && _prevColumn.Width.IsStar)
                     {
                         // If both neighbours are star-sized, they are re-expressed with the same
                         // star-per-pixel ratio as all star columns. Example: two 1* columns of 300
@@ -338,13 +339,13 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
                         double nextWidthAsStar;
                         if (_delta < 0)
                         {
-                            prevWidthAsStar = (_prevColumn.ActualWidth + _delta) * factor;
-                            nextWidthAsStar = (_nextColumn.ActualWidth - _delta) * factor;
+                            prevWidthAsStar = (_prevColumn.ActualWidth + _delta * CommonHelper.DpiXScale) * factor;
+                            nextWidthAsStar = (_nextColumn.ActualWidth - _delta * CommonHelper.DpiXScale) * factor;
                         }
                         else
                         {
-                            prevWidthAsStar = (_prevColumn.ActualWidth + _delta) * factor;
-                            nextWidthAsStar = (_nextColumn.ActualWidth - _delta) * factor;
+                            prevWidthAsStar = (_prevColumn.ActualWidth + _delta * CommonHelper.DpiXScale) * factor;
+                            nextWidthAsStar = (_nextColumn.ActualWidth - _delta * CommonHelper.DpiXScale) * factor;
                         }
 
                         _prevColumn.Width = new GridLength(Math.Max(0, prevWidthAsStar), GridUnitType.Star);
@@ -379,13 +380,13 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
                         double nextHeightAsStar;
                         if (_delta < 0)
                         {
-                            prevHeightAsStar = (_prevRow.ActualHeight + _delta) * factor;
-                            nextHeightAsStar = (_nextRow.ActualHeight - _delta) * factor;
+                            prevHeightAsStar = (_prevRow.ActualHeight + _delta * CommonHelper.DpiYScale) * factor;
+                            nextHeightAsStar = (_nextRow.ActualHeight - _delta * CommonHelper.DpiYScale) * factor;
                         }
                         else
                         {
-                            prevHeightAsStar = (_prevRow.ActualHeight + _delta) * factor;
-                            nextHeightAsStar = (_nextRow.ActualHeight - _delta) * factor;
+                            prevHeightAsStar = (_prevRow.ActualHeight + _delta * CommonHelper.DpiYScale) * factor;
+                            nextHeightAsStar = (_nextRow.ActualHeight - _delta * CommonHelper.DpiYScale) * factor;
                         }
 
                         _prevRow.Height = new GridLength(Math.Max(0, prevHeightAsStar), GridUnitType.Star);
