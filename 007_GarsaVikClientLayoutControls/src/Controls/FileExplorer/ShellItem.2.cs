@@ -271,6 +271,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.FileExplorer
                     Icon = IconUtilities.ToImageSource(System.Drawing.Icon.FromHandle(shFile.hIcon));
                     _fileExplorer.CacheImage.Add(shFile.iIcon, Icon);
                 }
+                NativeMethods.DestroyIcon(shFile.hIcon);
             }
         }
 
@@ -700,6 +701,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.FileExplorer
 
             if (e.Key == Key.Escape && IsInEditMode)
             {
+                _editableTextBox.TextChanged -= EditableTextBoxOnTextChanged;
+                _editableTextBox.LostFocus -= EditableTextBoxOnLostFocus;
+                _editableTextBox.KeyDown -= EditableTextBoxOnKeyDown;
                 IsInEditMode = false;
                 e.Handled = true;
             }
