@@ -278,6 +278,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.FileExplorer {
           Icon = Tools.IconUtilities.ToImageSource(System.Drawing.Icon.FromHandle(shinfo.hIcon));
           _fileExplorer._iconCache.Add(shinfo.iIcon, Icon);
         }
+        NativeMethods.DestroyIcon(shinfo.hIcon);
       }
     }
     private NativeMethods.SHFILEINFO ExtractShellIcon(NativeMethods.SHFILEINFO shinfo) {
@@ -504,7 +505,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.FileExplorer {
           // TryRename re-listed the parent, so the renamed folder is a new node found by its new
           // name.
           var child = _parent.GetChildByHeader(_editableTextBox.Text);
-          child.IsSelected = true;
+          if (child != null) {
+            child.IsSelected = true;
+          }
         }
       }
     }
@@ -558,6 +561,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.FileExplorer {
 
       if (e.Key == Key.Escape) {
         if (IsInEditMode) {
+          _editableTextBox.TextChanged -= EditableTextBoxOnTextChanged;
+          _editableTextBox.LostFocus -= EditableTextBoxOnLostFocus;
+          _editableTextBox.PreviewKeyDown -= EditableTextBoxOnKeyDown;
           IsInEditMode = false;
           e.Handled = true;
         }
