@@ -70,7 +70,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.MovableControl
 
         public MovableControl()
         {
-            // The interval is read from InitialDelay once, here. The timer then waits stopped
+            // The interval is read again from InitialDelay on each mouse enter. The timer then waits stopped
             // until the mouse enters.
             this.dragReadinessTimer = new DispatcherTimer(this.InitialDelay, DispatcherPriority.Background, this.TimerOnTick, Dispatcher.CurrentDispatcher);
             this.dragReadinessTimer.Stop();
@@ -163,6 +163,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.MovableControl
                 return;
             }
 
+            this.dragReadinessTimer.Interval = this.InitialDelay;
             this.dragReadinessTimer.Start();
         }
 
