@@ -78,6 +78,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ToolBar
 				return;
 
 			groups = GetGroups();
+			InvalidateMeasure();
 			Measure(lastKnownSize);
 		}
 
