@@ -192,6 +192,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ToolBar
 
             if (this.ItemsSource.Count == 0)
             {
+                this.childLog = false;
                 return;
             }
 
@@ -205,9 +206,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.ToolBar
             else
             {
                 var indexSelect = this.SelectedIndex;
-                // An index past the end falls back to the first button, so a stale SelectedIndex
+                // An index out of range falls back to the first button, so a stale SelectedIndex
                 // still leaves one button visible.
-                if (indexSelect >= this.ItemsSource.Count)
+                if (indexSelect < 0 || indexSelect >= this.ItemsSource.Count)
                 {
                     indexSelect = 0;
                 }
