@@ -83,7 +83,7 @@ namespace GarsaVik.Client.LayoutControls.Documents
                 });
             }
 
-            var fullFileName = Path.Combine(fileName, fileName);
+            var fullFileName = Path.GetFullPath(fileName);
 
             // Counts as the first 0.3 of the HTML share; writing the file is the remaining 0.7.
             var html = DataHelper.ReplaceTokens(hTemplate.Template, hTemplate.Tokens);
