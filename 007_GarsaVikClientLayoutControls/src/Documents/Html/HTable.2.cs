@@ -145,17 +145,15 @@ namespace GarsaVik.Client.LayoutControls.Documents.Html {
                                 colSpan--;
                             }
                         }
-                        var hasHidenCol = 0;
                         // A merged cell is still rendered when its own column is hidden, with the
                         // colspan lowered by one.
                         if (!column.IsVisible) {
                             colSpan--;
-                            hasHidenCol = 1;
                         }
                         tagAttributes.AppendAttribute("colspan", colSpan);
                         // This holds an absolute column index, not a count. Columns below it are
                         // skipped in this row because the merged cell already covers them.
-                        skipColumnsCount = i + mergeableCellValue.ColumnSpan + hasHidenCol;
+                        skipColumnsCount = i + mergeableCellValue.ColumnSpan;
                         tdAttributes.Append(" merged");
                     }
                     else if (!column.IsVisible) {
@@ -172,7 +170,7 @@ namespace GarsaVik.Client.LayoutControls.Documents.Html {
                             column.DisplayConverter.ConverterParameter, CultureInfo.CurrentCulture) ?? editValue;
                     }
                     var value = string.IsNullOrEmpty(column.DisplayFormat)
-                        ? editValue.ToString()
+                        ? Convert.ToString(editValue)
                         : string.Format(column.DisplayFormat, editValue);
                     // This runs before MultiDisplayFormat and Template, and either of those
                     // replaces the value entirely.
