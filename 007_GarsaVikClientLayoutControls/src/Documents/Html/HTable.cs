@@ -272,14 +272,11 @@ namespace GarsaVik.Client.LayoutControls.Documents.Html
                                     }
                                 }
 
-                                var colSpanDecrease = 0;
                                 // A merged cell is still emitted when its own column is hidden.
-                                // colspan loses one more and the covered range is pushed one
-                                // column further.
+                                // colspan loses one more.
                                 if (!column.IsVisible)
                                 {
                                     setColumnSpanTo--;
-                                    colSpanDecrease = 1;
                                 }
 
                                 tdAttributes.AppendAttribute("colspan", setColumnSpanTo);
@@ -287,7 +284,7 @@ namespace GarsaVik.Client.LayoutControls.Documents.Html
                                 // Columns below this index are skipped for the row because the
                                 // merged cell covers them. In the example above it is 4, so
                                 // columns 2 and 3 emit nothing.
-                                columnSpanExhausted = i + iV2.ColumnSpan + colSpanDecrease;
+                                columnSpanExhausted = i + iV2.ColumnSpan;
 
                                 tdAttributeValue.Append(" merged");
                                 isMerged = true;
@@ -356,7 +353,7 @@ namespace GarsaVik.Client.LayoutControls.Documents.Html
                                 kv => kv.Key, kv =>
                                 !string.IsNullOrWhiteSpace(column.DisplayFormat)
                                     ? string.Format(column.DisplayFormat, DataHelper.ExGetPropValue(value, kv.Value))
-                                    : DataHelper.ExGetPropValue(value, kv.Value).ToString());
+                                    : (DataHelper.ExGetPropValue(value, kv.Value) ?? "").ToString());
                             displayValue = DataHelper.ReplaceTokens(column.Template, tokens);
                         }
 
