@@ -38,11 +38,11 @@ namespace GarsaVik.Client.LayoutControls
 		public double UpperValue
 		{
 			get { return (double)GetValue(UpperValueProperty); }
-			// The CLR setter only writes when the current values satisfy this comparison. Bindings
+			// The CLR setter only writes when the new value keeps the range ordered. Bindings
 			// write through the dependency property directly and bypass it.
 			set
 			{
-				if (UpperValue < LowerValue)
+				if (value >= LowerValue)
 					SetValue(UpperValueProperty, value);
 			}
 		}
@@ -52,7 +52,7 @@ namespace GarsaVik.Client.LayoutControls
 			get { return (double)GetValue(LowerValueProperty); }
 			set
 			{
-				if (LowerValue > UpperValue)
+				if (value <= UpperValue)
 					SetValue(LowerValueProperty, value);
 			}
 		}
