@@ -247,7 +247,7 @@ namespace GarsaVik.Client.LayoutControls {
 
             // compute available space
             var gridRequiredSpace = gridColumns.Sum( t => t.MinWidth );
-            if ( sizeInfo.NewSize.Width >= gridRequiredSpace ) {
+            if ( sizeInfo.NewSize.Width < gridRequiredSpace ) {
                 return;
             }
 
@@ -326,7 +326,9 @@ namespace GarsaVik.Client.LayoutControls {
         protected override void OnRenderSizeChanged( SizeChangedInfo sizeInfo ) {
             base.OnRenderSizeChanged( sizeInfo );
 
-            UpdateGridRows( sizeInfo, Grid );
+            if ( Grid != null ) {
+                UpdateGridRows( sizeInfo, Grid );
+            }
         }
 
         #endregion //RenderSizeChange
