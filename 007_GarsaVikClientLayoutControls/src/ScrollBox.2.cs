@@ -223,6 +223,11 @@ namespace GarsaVik.Client.LayoutControls
         private double _change;
 
         /// <summary>
+        /// Частное значение, задано ли расстояние уже в единицах смещения.
+        /// </summary>
+        private bool _changeInOffsetUnits;
+
+        /// <summary>
         /// Геттер и сеттер свойства FramesPerSecondProperty.
         /// </summary>
         public int FramesPerSecond
@@ -280,7 +285,9 @@ namespace GarsaVik.Client.LayoutControls
 
             // write=false clears any accumulated wheel state, so this glide replaces a wheel
             // glide.
+            _changeInOffsetUnits = true;
             Scroll(false);
+            _changeInOffsetUnits = false;
         }
 
         /// <summary>
@@ -378,6 +385,7 @@ namespace GarsaVik.Client.LayoutControls
             if (GetIsPreviewMouseEnabled(this) == false)
             {
                 ScrollWheel(e);
+                e.Handled = true;
             }
         }
 
@@ -629,18 +637,21 @@ namespace GarsaVik.Client.LayoutControls
 
             _change = _totalDistance - Begin;
 
-            if (CanContentScroll)
+            if (CanContentScroll && _changeInOffsetUnits == false)
             {
                 // Logical (item) scrolling converts the pixel distance into offset units by the
-                // pixel-per-unit ratio. Only the height ratio is used here, for both axes.
-                _change /= _contentPresenter.ActualHeight/ViewportHeight;
+                // pixel-per-unit ratio of each axis.
+                double changeX = _change*Math.Cos(_angle)/(_contentPresenter.ActualWidth/ViewportWidth);
+                double changeY = _change*Math.Sin(_angle)/(_contentPresenter.ActualHeight/ViewportHeight);
+                _change = Math.Sqrt(changeX*changeX + changeY*changeY);
+                _angle = Math.Atan2(changeY, changeX);
             }
 
             _startTime = DateTime.UtcNow;
 
-            // A NaN distance, for example from a zero-time zero-length step, starts no animation.
+            // A NaN or infinite distance, for example from a zero-time step, starts no animation.
             // _startTime has already been reset, but no frame handler is attached.
-            if(double.IsNaN(_change))
+            if(double.IsNaN(_change) || double.IsInfinity(_change))
             {
                 return;
             }
