@@ -170,6 +170,7 @@ namespace GarsaVik.Client.LayoutControls
         public void ScrollToOffsetSmoothly(double offsetX, double offsetY)
         {
             _distance = Math.Sqrt(Math.Pow(HorizontalOffset - offsetX, 2) + Math.Pow(VerticalOffset - offsetY, 2));
+            if (CanContentScroll) _distance = _distance * (_contentPresenter.ActualHeight / ExtentHeight);
             _angle = Math.Atan2(offsetY - VerticalOffset, offsetX - HorizontalOffset);
             _lastMoveTime = DateTime.Now;
             Animate(false);
@@ -222,6 +223,7 @@ namespace GarsaVik.Client.LayoutControls
             if (!GetIsPreviewMouseEnabled(this))
             {
                 Scroll(e);
+                e.Handled = true;
             }
         }
 
@@ -421,8 +423,8 @@ namespace GarsaVik.Client.LayoutControls
 
             _animationStartTime = DateTime.Now;
 
-            // This returns after the stop above, so a NaN distance leaves no animation running.
-            if (double.IsNaN(_animationDistance)) return;
+            // This returns after the stop above, so a NaN or infinite distance leaves no animation running.
+            if (double.IsNaN(_animationDistance) || double.IsInfinity(_animationDistance)) return;
 
             // Frames offset from these captured starts. Each wheel notch therefore eases on from
             // wherever the last one left the content.
