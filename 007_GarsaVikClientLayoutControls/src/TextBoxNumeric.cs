@@ -61,6 +61,8 @@ namespace GarsaVik.Client.LayoutControls
 
         protected override void OnTextChanged(TextChangedEventArgs e)
         {
+            base.OnTextChanged(e);
+
             if (updating)
             {
                 return;
