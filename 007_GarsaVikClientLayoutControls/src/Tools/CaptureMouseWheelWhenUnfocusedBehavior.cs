@@ -84,6 +84,11 @@ namespace GarsaVik.Client.LayoutControls.Tools
             [SuppressUnmanagedCodeSecurity]
             private static extern IntPtr WindowFromPoint(System.Drawing.Point point);
 
+            [DllImport("User32.dll")]
+            [SuppressUnmanagedCodeSecurity]
+            [return: MarshalAs(UnmanagedType.Bool)]
+            private static extern bool IsChild(IntPtr hWndParent, IntPtr hWnd);
+
             private static System.Drawing.Point PointFromLParam(IntPtr lParam)
             {
                 // The low word is x and the high word is y, in screen coordinates as
@@ -141,7 +146,7 @@ namespace GarsaVik.Client.LayoutControls.Tools
                             captureControl = NativeMethods.FindWindowEx(((System.Windows.Forms.WebBrowser) host.Child)
                                 .Handle, captureControl, null, null);
                         while (captureControl != IntPtr.Zero && captureControl != control);
-                        capture = captureControl != IntPtr.Zero;
+                        capture = captureControl != IntPtr.Zero || IsChild(((System.Windows.Forms.WebBrowser) host.Child).Handle, control);
                     }
                     else
                         capture = control == host.Child.Handle;
