@@ -39,6 +39,9 @@ namespace GarsaVik.Client.LayoutControls.Tools
                 return;
             }
 
+            if (image != null && !image.IsFrozen && image.CanFreeze)
+                image = (BitmapImage)image.GetAsFrozen();
+
             // Clipboard calls need a single-threaded apartment, so the copy runs on its own STA
             // thread. Join makes the caller wait, so the caller's own apartment does not matter.
             var copyThread = new Thread(() =>
