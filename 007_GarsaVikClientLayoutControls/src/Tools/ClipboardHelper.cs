@@ -37,6 +37,13 @@ namespace GarsaVik.Client.LayoutControls.Tools
                 Log.Warn("Попытка скопировать в буфер пустое значение");
                 return;
             }
+            // A frozen copy of the image can be read from the STA thread.
+            if (image != null && !image.IsFrozen)
+            {
+                image = image.Clone();
+                if (image.CanFreeze)
+                    image.Freeze();
+            }
             // The WPF clipboard calls need a single-threaded apartment, so the work runs on a
             // dedicated STA thread.
             var thread = new Thread(() =>
