@@ -46,11 +46,16 @@ namespace GarsaVik.Client.LayoutControls.Tools.Converters
             return DependencyProperty.UnsetValue;
         }
         /// <summary>
-        /// The parameter is returned whatever the value, so the source receives it in the form it
-        /// was given.
+        /// The parameter is returned only when the value is true; a member name given as a string
+        /// is parsed to the target enum type.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
+            if (!true.Equals(value))
+                return Binding.DoNothing;
+            var enumType = Nullable.GetUnderlyingType(targetType) ?? targetType;
+            if (parameter is string && enumType.IsEnum)
+                return Enum.Parse(enumType, (string)parameter, true);
             return parameter;
         }
 
