@@ -15,7 +15,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.Converters
             // Visibility.
             if (values == null || values.Length != 2) return false;
             // Uses the first value's Equals, so boxed int 1 and long 1 compare unequal.
-            bool equals =  values[0].Equals(values[1]);
+            bool equals =  object.Equals(values[0], values[1]);
 
             // For a Visibility target, true maps to Visible and false to Collapsed.
             if (targetType == typeof(Visibility))
