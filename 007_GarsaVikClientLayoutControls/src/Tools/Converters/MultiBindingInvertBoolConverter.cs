@@ -9,14 +9,14 @@ namespace GarsaVik.Client.LayoutControls.Tools.Converters
 
         /// <summary>
         /// Returns true only when every value is false, and true for an empty array. Values must be
-        /// bools, but once a true is found later values are not cast.
+        /// bools or are counted as false, and once a true is found later values are not cast.
         /// </summary>
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var invert = false;
             foreach (var value in values)
             {
-                invert = invert || ((bool) value);
+                invert = invert || (value is bool && (bool) value);
             }
             return !invert;
         }
