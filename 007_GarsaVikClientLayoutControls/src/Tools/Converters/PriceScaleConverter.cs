@@ -21,7 +21,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.Converters
                 values[0] == null || values[0] == DependencyProperty.UnsetValue ||
                 values[1] == DependencyProperty.UnsetValue)
             {
-                return FormatValue("{0}", targetType);
+                return FormatValue(string.Empty, targetType);
             }
             // Builds e.g. "{0:e3}", so 1234.5 becomes "1.235e+003" in the current culture.
             string str = @"{0:e" + values[1] + @"}";
