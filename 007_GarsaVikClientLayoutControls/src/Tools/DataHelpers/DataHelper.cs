@@ -73,7 +73,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.DataHelpers
         Regex.Replace( "<[^<]:tagsToReplace[^Target]*>", ":tagsToReplace",
           string.Join( "|", tags.Keys ) );
 
-      return Regex.Replace( templatedValue, @regexForHtml, m => tags[m.Value] );
+      return Regex.Replace( templatedValue, @regexForHtml, m => tags.First( t => Regex.IsMatch( m.Value, t.Key ) ).Value );
     }
   }
 }
