@@ -76,6 +76,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.Drag
             mouseDown = true;
             previousOutput = e.GetPosition(_parent);
             var focus = Focus();
+            CaptureMouse();
             e.Handled = true;
         }
         protected virtual void OnMouseMove(object sender, MouseEventArgs e)
