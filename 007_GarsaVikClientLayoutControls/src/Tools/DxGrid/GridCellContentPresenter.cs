@@ -299,6 +299,8 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
                 item.IsLastVisible = false;
             }
             RefreshView();
+            if (_rowPanel.Children.Count > 0)
+                ((GridCellContentPresenter)_rowPanel.Children[_rowPanel.Children.Count - 1]).UpdateIsLastVisible();
         }
 
         internal void ReInitGridCell()
