@@ -198,14 +198,14 @@ namespace GarsaVik.Client.LayoutControls.Tools
 
 			var cursorPos = this.Control.PointToClient(System.Windows.Forms.Cursor.Position);
 			// The negative offsets move the popup up or left by its own size. For example, cursor
-			// Y 500 with a 120-high tooltip gives 380. If the host is only 300 high, the popup
+			// Y 250 with a 120-high tooltip needs 370. If the host is only 300 high, the popup
 			// shifts up by 120.
-			if (this.Control.Height < cursorPos.Y + this._verticalToolTipOffset.Value)
+			if (this.Control.Height < cursorPos.Y - this._verticalToolTipOffset.Value)
 			{
 				this._popup.Placement = PlacementMode.MousePoint;
 				this._popup.VerticalOffset = this._verticalToolTipOffset.Value;
 			}
-			if (this.Control.Width < cursorPos.X + this._horizontalToolTipOffset.Value)
+			if (this.Control.Width < cursorPos.X - this._horizontalToolTipOffset.Value)
 			{
 				this._popup.Placement = PlacementMode.MousePoint;
 				this._popup.HorizontalOffset = this._horizontalToolTipOffset.Value;
