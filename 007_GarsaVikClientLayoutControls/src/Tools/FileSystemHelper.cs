@@ -109,11 +109,13 @@ namespace GarsaVik.Client.LayoutControls.Tools
         /// <returns>True if 1 file system entity is existing</returns>
         public static bool DirectoryHasChild(this string sourceDirName, Entity type = Entity.Both, bool allowHidden = false)
         {
-            // Any entry counts, file or folder, and hidden entries count only when allowHidden is
-            // true. Files are wrapped in DirectoryInfo too, since only Attributes is read. A
+            // Only entries of the given type count, and hidden entries count only when allowHidden
+            // is true. Files are wrapped in DirectoryInfo too, since only Attributes is read. A
             // missing folder throws from GetFileSystemEntries.
             return
-                Directory.GetFileSystemEntries(sourceDirName)
+                (type == Entity.File ? Directory.GetFiles(sourceDirName)
+                 : type == Entity.Folder ? Directory.GetDirectories(sourceDirName)
+                 : Directory.GetFileSystemEntries(sourceDirName))
                          .Select(itemPath => new DirectoryInfo(itemPath))
                          .Any(d => (allowHidden || ((d.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden)));
         }
