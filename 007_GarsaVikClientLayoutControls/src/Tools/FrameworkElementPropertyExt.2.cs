@@ -154,14 +154,14 @@ namespace GarsaVik.Client.LayoutControls.Tools
         private const int CursorDelayMs = 300;
 
         /// <summary>
-        /// One timer per element whose IsCursorDelay is true. The enter and leave handlers look the
-        /// element up here and rely on its entry existing.
+        /// One timer per element whose IsCursorDelay is true, dropped on Unloaded and recreated on
+        /// Loaded. The enter and leave handlers look the element up here and rely on its entry existing.
         /// </summary>
         static readonly IDictionary<FrameworkElement, DispatcherTimer> CursorDelayTimers =
             new Dictionary<FrameworkElement, DispatcherTimer>();
 
         /// <summary>
-        /// An old value of true means a timer is registered for fe. It is unhooked, stopped and
+        /// An old value of true means a timer may be registered for fe. It is unhooked, stopped and
         /// removed first, so turning the property back on cannot hit a duplicate key in Add.
         /// </summary>
         private static void IsCursorDelayPropertyChangedCallback(DependencyObject obj,
@@ -175,19 +175,26 @@ namespace GarsaVik.Client.LayoutControls.Tools
             {
                 fe.MouseEnter -= CursorDelayOnMouseEnter;
                 fe.MouseLeave -= CursorDelayOnMouseLeave;
+                fe.Loaded -= CursorDelayOnLoaded;
+                fe.Unloaded -= CursorDelayOnUnloaded;
 
-                var oldTimer = CursorDelayTimers[fe];
-                oldTimer.Tick -= TimerOnTick;
-                oldTimer.Stop();
-                oldTimer.Tag = null;
+                DispatcherTimer oldTimer;
+                if (CursorDelayTimers.TryGetValue(fe, out oldTimer))
+                {
+                    oldTimer.Tick -= TimerOnTick;
+                    oldTimer.Stop();
+                    oldTimer.Tag = null;
 
-                CursorDelayTimers.Remove(fe);
+                    CursorDelayTimers.Remove(fe);
+                }
             }
 
             if ((bool)e.NewValue)
             {
                 fe.MouseEnter += CursorDelayOnMouseEnter;
                 fe.MouseLeave += CursorDelayOnMouseLeave;
+                fe.Loaded += CursorDelayOnLoaded;
+                fe.Unloaded += CursorDelayOnUnloaded;
 
                 // Tag carries the element, so the shared Tick handler knows whose cursor to set.
                 var newTimer = new DispatcherTimer
@@ -209,6 +216,36 @@ namespace GarsaVik.Client.LayoutControls.Tools
             var timer = (DispatcherTimer)sender;
             var fe = (FrameworkElement)timer.Tag;
             fe.Cursor = GetCursorIconDelay(fe);
+        }
+
+        private static void CursorDelayOnUnloaded(object sender, RoutedEventArgs e)
+        {
+            var fe = (FrameworkElement)sender;
+            DispatcherTimer timer;
+            if (!CursorDelayTimers.TryGetValue(fe, out timer))
+                return;
+            fe.MouseEnter -= CursorDelayOnMouseEnter;
+            fe.MouseLeave -= CursorDelayOnMouseLeave;
+            timer.Tick -= TimerOnTick;
+            timer.Stop();
+            timer.Tag = null;
+            CursorDelayTimers.Remove(fe);
+        }
+
+        private static void CursorDelayOnLoaded(object sender, RoutedEventArgs e)
+        {
+            var fe = (FrameworkElement)sender;
+            if (CursorDelayTimers.ContainsKey(fe))
+                return;
+            fe.MouseEnter += CursorDelayOnMouseEnter;
+            fe.MouseLeave += CursorDelayOnMouseLeave;
+            var timer = new DispatcherTimer
+            {
+                Interval = TimeSpan.FromMilliseconds(CursorDelayMs),
+                Tag = fe
+            };
+            timer.Tick += TimerOnTick;
+            CursorDelayTimers.Add(fe, timer);
         }
 
         private static void CursorDelayOnMouseEnter(object sender, MouseEventArgs mouseEventArgs)
