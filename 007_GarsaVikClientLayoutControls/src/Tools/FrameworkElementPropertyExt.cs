@@ -49,7 +49,7 @@ namespace GarsaVik.Client.LayoutControls.Tools
                 new PropertyMetadata(PropertyVariant.None, AttachedIsPressedChanged));
 
 		/// <summary>
-		/// Holds one timer per element exactly while IsCursorDelay is true on it. The enter and
+		/// Holds one timer per element exactly while IsCursorDelay is true on it and it is loaded. The enter and
 		/// leave handlers index it directly, so a missing entry throws KeyNotFoundException.
 		/// </summary>
 		private static readonly Dictionary<FrameworkElement, DispatcherTimer> CursorDelayTimers = new Dictionary<FrameworkElement, DispatcherTimer>();
@@ -198,19 +198,26 @@ namespace GarsaVik.Client.LayoutControls.Tools
             // leave handler can run and look up a key that is already gone.
             if (wasEnabled)
             {
+                formattedControl.Loaded -= OnCursorDelayLoaded;
+                formattedControl.Unloaded -= OnCursorDelayUnloaded;
                 formattedControl.MouseEnter -= OnCursorDelayMouseEnter;
                 formattedControl.MouseLeave -= OnCursorDelayMouseLeave;
-                var showCursor = CursorDelayTimers[formattedControl];
-                showCursor.Tick -= OnCursorDelayTick;
-                showCursor.Stop();
-                // Clearing Tag drops the timer's reference to the element.
-                showCursor.Tag = null;
-                CursorDelayTimers.Remove(formattedControl);
+                DispatcherTimer showCursor;
+                if (CursorDelayTimers.TryGetValue(formattedControl, out showCursor))
+                {
+                    showCursor.Tick -= OnCursorDelayTick;
+                    showCursor.Stop();
+                    // Clearing Tag drops the timer's reference to the element.
+                    showCursor.Tag = null;
+                    CursorDelayTimers.Remove(formattedControl);
+                }
 			}
 
             var isEnabled = (bool)e.NewValue;
             if (isEnabled)
             {
+                formattedControl.Loaded += OnCursorDelayLoaded;
+                formattedControl.Unloaded += OnCursorDelayUnloaded;
                 formattedControl.MouseEnter += OnCursorDelayMouseEnter;
                 formattedControl.MouseLeave += OnCursorDelayMouseLeave;
                 var showCursor = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(CursorDelayMs) };
@@ -248,6 +255,37 @@ namespace GarsaVik.Client.LayoutControls.Tools
 			// Null lets the element fall back to its inherited cursor.
 			ownerElement.Cursor = null;
 		}
+
+        private static void OnCursorDelayUnloaded(object sender, RoutedEventArgs e)
+        {
+            var ownerElement = (FrameworkElement)sender;
+            DispatcherTimer showCursor;
+            if (!CursorDelayTimers.TryGetValue(ownerElement, out showCursor))
+            {
+                return;
+            }
+            ownerElement.MouseEnter -= OnCursorDelayMouseEnter;
+            ownerElement.MouseLeave -= OnCursorDelayMouseLeave;
+            showCursor.Tick -= OnCursorDelayTick;
+            showCursor.Stop();
+            showCursor.Tag = null;
+            CursorDelayTimers.Remove(ownerElement);
+        }
+
+        private static void OnCursorDelayLoaded(object sender, RoutedEventArgs e)
+        {
+            var ownerElement = (FrameworkElement)sender;
+            if (CursorDelayTimers.ContainsKey(ownerElement))
+            {
+                return;
+            }
+            ownerElement.MouseEnter += OnCursorDelayMouseEnter;
+            ownerElement.MouseLeave += OnCursorDelayMouseLeave;
+            var showCursor = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(CursorDelayMs) };
+            showCursor.Tag = ownerElement;
+            showCursor.Tick += OnCursorDelayTick;
+            CursorDelayTimers[ownerElement] = showCursor;
+        }
 
 
     }
