@@ -60,9 +60,12 @@ namespace GarsaVik.Client.LayoutControls.Tools
       {
         encoder.Frames.Add(BitmapFrame.Create(bmp));
         encoder.Save(outStream);
-        // The Bitmap is created from a stream that is disposed straight after, while GDI+ Bitmaps
-        // generally need their stream for their lifetime.
-        im = new Bitmap(outStream);
+        // GDI+ Bitmaps generally need their stream for their lifetime, so the decoded image is
+        // copied into a Bitmap that does not depend on the stream.
+        using (var decoded = new Bitmap(outStream))
+        {
+          im = new Bitmap(decoded);
+        }
       }
       return im;
     }
