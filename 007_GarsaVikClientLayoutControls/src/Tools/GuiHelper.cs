@@ -94,7 +94,11 @@ namespace GarsaVik.Client.LayoutControls.Tools
                 // be saved only once.
                 encoder.Frames.Add(BitmapFrame.Create(bmp));
                 encoder.Save(ms);
-                source = System.Drawing.Image.FromStream(ms);
+                using (System.Drawing.Image loaded = System.Drawing.Image.FromStream(ms))
+                {
+                    // Copy the pixels so the returned image no longer depends on the stream.
+                    source = new Bitmap(loaded);
+                }
             }
             finally
             {
