@@ -90,7 +90,14 @@ namespace GarsaVik.Client.LayoutControls.Tools
                 {
                     // The dispatcher for this new thread, which Close and the parent's event
                     // handlers use to reach _window.
-                    _dispatcher = Dispatcher.CurrentDispatcher;
+                    lock (SyncLock)
+                    {
+                        if (!_isOpen)
+                        {
+                            return;
+                        }
+                        _dispatcher = Dispatcher.CurrentDispatcher;
+                    }
 
                     var progressRing = new ProgressRing();
                     if (_color.HasValue)
@@ -135,7 +142,10 @@ namespace GarsaVik.Client.LayoutControls.Tools
             {
                 return;
             }
-            _isOpen = false;
+            lock (SyncLock)
+            {
+                _isOpen = false;
+            }
             _parent.LocationChanged -= ParentOnLocationChanged;
             _parent.StateChanged -= OnParentStateChanged;
             _parent = null;
@@ -240,15 +250,16 @@ namespace GarsaVik.Client.LayoutControls.Tools
                         _window.WindowState = WindowState.Minimized;
                     }));
             }
-            else if (parentWindow.WindowState == WindowState.Maximized && _dispatcher != null)
+            else if (_dispatcher != null)
             {
+                WindowState state = parentWindow.WindowState;
                 _dispatcher.Invoke(DispatcherPriority.Send, (Action) (() =>
                     {
                         if (_window == null)
                         {
                             return;
                         }
-                        _window.WindowState = WindowState.Maximized;
+                        _window.WindowState = state;
                     }));
             }
         }
