@@ -81,7 +81,12 @@ namespace GarsaVik.Client.LayoutControls.Tools
 
             _thread = new System.Threading.Thread(delegate()
             {
-                _dispatcher = Dispatcher.CurrentDispatcher;
+                lock (_lock)
+                {
+                    if (!_isStarted)
+                        return;
+                    _dispatcher = Dispatcher.CurrentDispatcher;
+                }
 
                 ProgressRing progressRing = new ProgressRing();
                 // The fill colour is read only when the window is built, so SetFillColor must be
@@ -126,7 +131,10 @@ namespace GarsaVik.Client.LayoutControls.Tools
         {
             if (!_isStarted)
                 return;
-            _isStarted = false;
+            lock (_lock)
+            {
+                _isStarted = false;
+            }
 
             _parent.LocationChanged -= _parentWindow_LocationChanged;
             _parent.StateChanged -= _parentWindow_StateChanged;
@@ -182,6 +190,11 @@ namespace GarsaVik.Client.LayoutControls.Tools
                 if (this._dispatcher != null)
                     this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Send, new Action(WindowStateMaximized_InvokeHandler));
             }
+            else if (window.WindowState == System.Windows.WindowState.Normal)
+            {
+                if (this._dispatcher != null)
+                    this._dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Send, new Action(WindowStateNormal_InvokeHandler));
+            }
         }
 
         private void CloseWindow_InvokeHandler()
@@ -233,6 +246,12 @@ namespace GarsaVik.Client.LayoutControls.Tools
         {
             if (this._window != null)
                 this._window.WindowState = System.Windows.WindowState.Maximized;
+        }
+
+        private void WindowStateNormal_InvokeHandler()
+        {
+            if (this._window != null)
+                this._window.WindowState = System.Windows.WindowState.Normal;
         }
     }
 }
