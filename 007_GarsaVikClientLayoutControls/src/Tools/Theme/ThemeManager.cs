@@ -149,14 +149,14 @@ public static class ThemeManager
         }
 
         var resources = new ResourceDictionary();
-        // The enum name is used as text. White with index 2 gives ".../Styles/Chart/White2.xaml".
+        // The enum name is used as text. White with index 2 gives ".../Themes/White2.xaml".
         var source = string.Concat(
-            "/GarsaVik.Client.LayoutControls;component/Resources/Styles/Chart/",
+            "/Client.Chart;component/Themes/",
             colorScheme,
             styleIndex,
             ".xaml");
 
-        resources.Source = new Uri(source);
+        resources.Source = new Uri(source, UriKind.Relative);
 
         dictionary = resources;
 
@@ -173,16 +173,13 @@ public static class ThemeManager
 
     private static void InitializeColorSchemes()
     {
-        var viewPath = GetDefaultResourceAssembly();
-        // Each enum value needs its own file. White reads ".../Colors/White/White.xaml".
+        // Each enum value needs its own file. White reads ".../ColorSchemes/White/White.xaml".
         foreach (ColorSchemeName colorScheme in Enum.GetValues(typeof(ColorSchemeName)))
         {
             var resources = new ResourceDictionary();
 
             var addinPath = string.Concat(
-                "/GarsaVik.Client.LayoutControls;v",
-                viewPath,
-                "Resources/Styles/Colors/",
+                "/Client.LayoutControls;component/Themes/ColorSchemes/",
                 colorScheme,
                 '/',
                 colorScheme,
@@ -190,7 +187,7 @@ public static class ThemeManager
 
             // A load failure here happens in the static constructor and surfaces as
             // TypeInitializationException on any use of ThemeManager.
-            resources.Source = new Uri(addinPath);
+            resources.Source = new Uri(addinPath, UriKind.Relative);
 
             ColorSchemes[colorScheme] = resources;
         }
@@ -202,7 +199,7 @@ public static class ThemeManager
         {
             try
             {
-                Assembly.Load(resourcePath);
+                Assembly.Load(resourcePath.Substring(1, resourcePath.IndexOf(';') - 1));
             }
             catch (FileNotFoundException)
             {
@@ -213,8 +210,7 @@ public static class ThemeManager
             var destination = Application.Current.Resources.MergedDictionaries;
 
             var resources = new ResourceDictionary();
-            resources.Source = new Uri(
-                string.Concat("/GarsaVik.Client.LayoutControls;v", resourcePath, "Resources/Styles/Charts/ChartStyle.xaml"));
+            resources.Source = new Uri(resourcePath, UriKind.Relative);
 
             // Nothing checks for an earlier call, so calling SetApplicationTheme again merges
             // duplicate dictionaries.
