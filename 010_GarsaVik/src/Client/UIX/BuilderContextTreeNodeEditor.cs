@@ -121,6 +121,7 @@ namespace Client.UIX
         private void OnDispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs args)
         {
             if (PluginTypeTreeNodeEditor.FreeDatabase(DirectoryTypeTreeNodeEditor.FreeDatabase(args)) is UnauthorizedAccessException
+                && UserManager != null
                 && PartitionCollectionTreeNodeEditor.FreeDatabase(MenuManagerTreeNodeEditor.FreeDatabase(PluginTypeTreeNodeEditor.FreeDatabase(DirectoryTypeTreeNodeEditor.FreeDatabase(args))), UserManager.UserName))
             {
                 SolutionOptionsClientScope.ClearSymbol(GarsaVik.Common.UI.ResourcesLocalization.Resources.ShowError_UnauthorizedAccessException_Dialog_Text, GarsaVik.Model.Client.Login.Enums.MessageType.Message, false).OpenQueue();
