@@ -111,7 +111,7 @@ namespace Client.UIX
                 {
                     // Matches only this exact assembly name, and returns at once even if the
                     // lookup gave null.
-                    if (assemblyName2 == "Client.Contracts.dll" && typeName == "Client.UIX.ModelMainForm")
+                    if (GetShortAssemblyName(assemblyName2) == "Client.Contracts" && typeName == "Client.UIX.ModelMainForm")
                     {
                         type = loadedAssembly.GetType("Fix.Client.UIX.States.Models.ModelMainForm");
                         return type;
