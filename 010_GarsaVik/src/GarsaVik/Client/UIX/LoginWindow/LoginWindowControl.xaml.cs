@@ -97,14 +97,11 @@ namespace GarsaVik.Client.UIX.LoginWindow
             _logins = _settingsManager.SearchStream().ToList();
             if (_logins.Count > 0)
             {
-                // The dropdown is filled only when at least two logins are saved. Inserting each
+                // The dropdown is filled with every saved login. Inserting each
                 // at index 0 reverses the order, so the most recent appears on top.
-                if (_logins.Count > 1)
+                foreach (var login in _logins)
                 {
-                    foreach (var login in _logins)
-                    {
-                        LoginBox.Items.Insert(0, login);
-                    }
+                    LoginBox.Items.Insert(0, login);
                 }
 
                 LoginBox.SelectedItem = _logins[_logins.Count - 1];
