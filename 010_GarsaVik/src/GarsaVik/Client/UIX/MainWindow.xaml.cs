@@ -1310,8 +1310,22 @@ namespace GarsaVik.Client.UIX
             }
         }
 
+        /// <summary>
+        /// The stored index counts tabs, and a workspace that is unchecked has no tab, so the
+        /// layout child is found by the caption that FillTabs gave its tab.
+        /// </summary>
         private int GetSelectedTabIndex()
         {
+            ExTabItem tab = PartMainTab.SelectedTabItem;
+            if (tab != null)
+            {
+                int childIndex = _mainForm.ChildViews.ToList().FindIndex(view => view != null && Equals(view.Caption, tab.Header));
+                if (childIndex != -1)
+                {
+                    return childIndex;
+                }
+            }
+
             return _mainForm.SelectedChildIndex;
         }
 
@@ -1334,7 +1348,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         internal bool CanOpenChartTab()
         {
-            bool flag = HasFreeDocumentSlot(_mainForm.ChildViews.ElementAt(_mainForm.SelectedChildIndex));
+            bool flag = HasFreeDocumentSlot(_mainForm.ChildViews.ElementAt(GetSelectedTabIndex()));
 
             if (flag)
             {
@@ -2301,7 +2315,10 @@ namespace GarsaVik.Client.UIX
         {
             if (IsTradeWorkspace())
             {
-                _tradeChartViewManager.ActiveChartViewModel.DeleteSelectedTools();
+                if (_tradeChartViewManager.ActiveChartViewModel != null)
+                {
+                    _tradeChartViewManager.ActiveChartViewModel.DeleteSelectedTools();
+                }
             }
 
             if (IsTestingWorkspace())
