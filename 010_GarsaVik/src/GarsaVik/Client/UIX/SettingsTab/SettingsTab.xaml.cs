@@ -215,6 +215,7 @@ namespace GarsaVik.Client.UIX.SettingsTab
 
                 try
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(fileName));
                     using (Stream file = File.Create(fileName))
                     {
                         stream.CopyTo(file);
@@ -232,8 +233,8 @@ namespace GarsaVik.Client.UIX.SettingsTab
 
         /// <summary>
         /// Plays the file at the head of the queue without removing it, so the head is always the
-        /// file in use until StopPlayback dequeues it. Peek throws if the queue is empty, for
-        /// example when the first stream could not be saved.
+        /// file in use until StopPlayback dequeues it. Peek throws if the queue is empty, so the
+        /// callers play only when a file is queued.
         /// </summary>
         private void PlayNext()
         {
@@ -300,7 +301,10 @@ namespace GarsaVik.Client.UIX.SettingsTab
 
             SaveSoundFiles(sounds);
 
-            PlayNext();
+            if (_soundFiles.Count > 0)
+            {
+                PlayNext();
+            }
         }
     }
 }
