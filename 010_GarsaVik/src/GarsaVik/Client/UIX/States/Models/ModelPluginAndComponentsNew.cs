@@ -635,7 +635,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			_gsRight.SetColumn(3);
 			_gsBottom.SetRow(1);
 			_gsBottom.SetColumnSpan(5);
-			FormatConfig.Control.SetRow(2);
+			FormatConfig.Control.SetColumn(2);
 			CloneTemplate.Control.SetColumn(4);
 			BatchBuildBitmap.Control.SetRow(2);
 			BatchBuildBitmap.Control.SetColumnSpan(5);
