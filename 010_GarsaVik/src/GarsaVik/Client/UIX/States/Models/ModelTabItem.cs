@@ -49,17 +49,18 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 // Each extra pane halves the last pane's share and appends a splitter slot plus
                 // the other half, so the list tracks grid slots as pane, splitter, pane. For
-                // example [100] becomes [50, 1, 50].
+                // example [100] becomes [50, 1, 50]. A tab whose first view came before its
+                // control has no sizes yet, so that view gets [100] first.
+                if (_sizeChildren.Count() == 0)
+                {
+                    _sizeChildren.Add(100);
+                }
                 if (ChangeVector.Count() > 1)
                 {
                     double item = _sizeChildren[_sizeChildren.Count()-1]/2;
                     _sizeChildren[_sizeChildren.Count()-1] = item;
                     _sizeChildren.Add(1);
                     _sizeChildren.Add(item);
-                }
-                else
-                {
-                    _sizeChildren.Add(100);
                 }
             }
             UIElement newControl = BuildView(DockLayout);
@@ -126,7 +127,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 ++zIndex;
                 for (int index = 1; index <= ChangeVector.Count() - 2; ++index)
                 {
-                    AddSplitView((ChangeVector[index - 1]), (ChangeVector[index]), dockLayout, grid1, ref zIndex, new GridLength(_sizeChildren[index], GridUnitType.Star));
+                    AddSplitView((ChangeVector[index - 1]), (ChangeVector[index]), dockLayout, grid1, ref zIndex, new GridLength(_sizeChildren[2 * index], GridUnitType.Star));
                 }
                 AddSplitView((ChangeVector[ChangeVector.Count() - 2]), (ChangeVector[ChangeVector.Count() - 1]), dockLayout, grid1, ref zIndex, new GridLength(_sizeChildren[_sizeChildren.Count() - 1], GridUnitType.Star));
                 element = grid1;
@@ -366,7 +367,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
                 if (_isSelected)
                 {
-                    if (ChangeVector.Count() > _selectedIndex)
+                    if (ChangeVector.Count() > _selectedIndex && _selectedIndex >= 0)
                     {
                         ChartViewState chartViewState = ChangeVector[_selectedIndex] as ChartViewState;
                         if (chartViewState != null)
@@ -386,22 +387,35 @@ namespace GarsaVik.Client.UIX.States.Models
             // The new view's index equals the count before it is added, so it becomes the selected
             // view. With two views already present, it becomes index 2.
             _selectedIndex = ChangeVector.Count();
+            base.Add(viewState);
+            INotifyPropertyChanged childViewState = viewState as INotifyPropertyChanged;
+            if (childViewState != null)
+                childViewState.PropertyChanged += OnChildPropertyChanged;
             if (_control != null)
             {
                 RebuildLayout(true);
-            }
-            else
-            {
-                base.Add(viewState);
-                INotifyPropertyChanged childViewState = viewState as INotifyPropertyChanged;
-                if (childViewState != null)
-                    childViewState.PropertyChanged += OnChildPropertyChanged;
             }
         }
 
         public override void Remove(IViewState viewState)
         {
+            int removedIndex = -1;
+            for (int i = 0; i < ChangeVector.Count(); i++)
+            {
+                if (ReferenceEquals(ChangeVector[i], viewState))
+                {
+                    removedIndex = i;
+                    break;
+                }
+            }
             base.Remove(viewState);
+            if (removedIndex >= 0 && _sizeChildren.Count() > 2 * removedIndex)
+            {
+                int start = removedIndex > 0 ? 2 * removedIndex - 1 : 0;
+                _sizeChildren.RemoveRange(start, Math.Min(2, _sizeChildren.Count() - start));
+            }
+            if (_selectedIndex >= ChangeVector.Count())
+                _selectedIndex = ChangeVector.Count() - 1;
             
             
             INotifyPropertyChanged childViewState = viewState as INotifyPropertyChanged;
