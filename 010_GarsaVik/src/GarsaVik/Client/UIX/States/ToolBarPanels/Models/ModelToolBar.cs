@@ -225,9 +225,9 @@ namespace GarsaVik.Client.UIX.States.ToolBarPanels.Models
 
         private void OnChartViewManagerPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only a change named ChartBaseTemplateNew copies the manager's template back into the
+            // Only a change named ChartBaseTemplate copies the manager's template back into the
             // serialized property; other notifications are ignored.
-            if (e.PropertyName == "ChartBaseTemplateNew")
+            if (e.PropertyName == "ChartBaseTemplate")
                 ChartBaseTemplateNew = _chartViewManager.ChartBaseTemplate;
         }
     }
