@@ -19,9 +19,11 @@ namespace GarsaVik.Client.UIX.States.ToolBarPanels.Views.Testing
 
             InitializeComponent();
 
-            // Starts hidden whatever the context currently says. It only updates when IsTesting
+            // Starts from what the context currently says. It then updates when IsTesting
             // next changes.
-            _openOrderButton.Visibility = Visibility.Collapsed;
+            _openOrderButton.Visibility = m_TestingContext.IsTesting && m_TestingContext.IsVisual && m_TestingContext.ModelingType != ModelingType.None
+                ? Visibility.Visible
+                : Visibility.Collapsed;
         }
 
         private void OnTestingContextPropertyChanged(object sender, PropertyChangedEventArgs e)
