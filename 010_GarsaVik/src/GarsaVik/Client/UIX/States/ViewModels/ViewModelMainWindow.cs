@@ -213,8 +213,9 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             set {
                 applicationInstances = value;
                 OnPropertyChanged("ApplicationInstances");
-                // Invoke is needed because this setter is also called from the Exited handler on a
-                // worker thread, and the command's CanExecute refresh must run on the UI thread.
+                OnPropertyChanged("LaunchApplicationCopyVisibility");
+                // Invoke is needed because this setter may be called off the UI thread, and the
+                // command's CanExecute refresh must run on the UI thread.
                 Application.Current.Dispatcher.Invoke(RefreshLaunchCopyCommand);
             }
         }
@@ -244,6 +245,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             set {
                 isCopyLoadingInProgress = value;
                 OnPropertyChanged("IsCopyLoadingInProgress");
+                OnPropertyChanged("LaunchApplicationCopyVisibility");
                 OnPropertyChanged("ApplicationInstances");
                 OnPropertyChanged("IsNotificationsVisible");
             }
@@ -948,10 +950,15 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         /// <summary>
-        /// Runs on the thread that raises Process.Exited, not on the UI thread. The
-        /// ApplicationInstances setter therefore refreshes the command through Dispatcher.Invoke.
+        /// Process.Exited is raised on a worker thread, so the handler re-posts itself to the UI
+        /// thread before touching the shared pool and maps.
         /// </summary>
         private void OnCopyProcessExited(object sender, EventArgs e) {
+            if (!Application.Current.Dispatcher.CheckAccess()) {
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => OnCopyProcessExited(sender, e)));
+                return;
+            }
+
             var process = sender as Process;
             if (process != null) {
                 AppColor processColor;
@@ -1222,7 +1229,13 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             // A copy still loading when the main instance exits is killed, so it does not outlive
             // the main instance.
             if (loadingCopyProcessId != 0) {
-                Process.GetProcessById(loadingCopyProcessId).Kill();
+                try {
+                    Process.GetProcessById(loadingCopyProcessId).Kill();
+                }
+                catch (ArgumentException) {
+                }
+                catch (InvalidOperationException) {
+                }
             }
         }
 
@@ -1274,7 +1287,15 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private static bool IsSameExecutable(Process process) {
             // Both the processes found and the current one are compared by full module path, so a
             // same-named program elsewhere is not counted.
-            return process.MainModule.FileName == Process.GetCurrentProcess().MainModule.FileName;
+            try {
+                return process.MainModule.FileName == Process.GetCurrentProcess().MainModule.FileName;
+            }
+            catch (Win32Exception) {
+                return false;
+            }
+            catch (InvalidOperationException) {
+                return false;
+            }
         }
 
         private bool IsSelectedAccount(NetworkResolverFunctionType account) {
