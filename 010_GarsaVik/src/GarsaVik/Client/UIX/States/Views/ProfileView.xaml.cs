@@ -45,7 +45,7 @@ namespace GarsaVik.Client.UIX.States.Views
                 var data = (DragDTO)e.Data.GetData(typeof(DragDTO));
                 if (data.Type == typeof(PageSetFunctionType))
                 {
-                    e.Effects = DragDropEffects.None;
+                    e.Effects = e.AllowedEffects;
                     Mouse.SetCursor(Cursors.ClosedHand);
                     return;
                 }
