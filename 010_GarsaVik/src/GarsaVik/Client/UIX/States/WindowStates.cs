@@ -384,10 +384,10 @@ namespace GarsaVik.Client.UIX.States
         public Screen CheckCurrentScreen()
         {
             var mousePosition = System.Windows.Forms.Control.MousePosition;
-            // Only the mouse X is used and Y is fixed at 0, so the screen is chosen by horizontal
-            // position alone. Screen.FromPoint returns the nearest screen when the point lies on
+            // Both the mouse X and Y are used, so the screen under the cursor is chosen.
+            // Screen.FromPoint returns the nearest screen when the point lies on
             // none.
-            windowPos = new Point(mousePosition.X, 0);
+            windowPos = new Point(mousePosition.X, mousePosition.Y);
             return Screen.FromPoint(windowPos);
         }
 
