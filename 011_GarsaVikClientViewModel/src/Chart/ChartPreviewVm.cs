@@ -677,12 +677,14 @@ namespace GarsaVik.Client.ViewModel.Chart
             await _chartView.PrepareCloneView(
                 (Int32)PrintableWidth,
                 (Int32)(PrintableHeight - CommonHelper.GetSizeRelativeToDpiX(ImageOffset)));
-            // Unlike UpdateImage, neither the screenshot nor the generated image is disposed here.
-            Bitmap screenShot = _chartView.GetControlImage();
-            var resultImage = ChartPreviewImage.GenerateImage(screenShot,
-                _header as String, PageSize, PageMargins);
-            _image = new Bitmap(resultImage);
-            PreviewImage = resultImage.ConvertToBitmapImage();
+            // As in UpdateImage, the screenshot and the generated image are disposed after copying.
+            using (Bitmap screenShot = _chartView.GetControlImage())
+            using (var resultImage = ChartPreviewImage.GenerateImage(screenShot,
+                _header as String, PageSize, PageMargins))
+            {
+                _image = new Bitmap(resultImage);
+                PreviewImage = resultImage.ConvertToBitmapImage();
+            }
             IsShowProgressRing = false;
             IsEnabledControls = true;
             OnPropertyChanged("IsDisablePrintButon");
@@ -699,7 +701,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             _systemLog.SortProject(LogEvent.ReportsChart, ViewManager.ChartManager.ActiveChart.Name);
             if (WasPrintButtonClicked)
             {
-                OnDispose();           
+                base.OnDispose();           
             }
         }
 
