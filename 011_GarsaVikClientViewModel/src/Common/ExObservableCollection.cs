@@ -55,13 +55,19 @@ namespace GarsaVik.Client.ViewModel.Common
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
         /// <summary>
-        /// Items.Clear raises no notification of its own. If the range is empty, no event is raised
-        /// and bound views stay stale.
+        /// Items.Clear raises no notification of its own. If the range is empty, a Reset is still
+        /// raised so bound views refresh.
         /// </summary>
         public void Reset(IEnumerable<T> range)
           {
               Items.Clear();
               AddRange(range);
+              if (Items.Count == 0)
+              {
+                  OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+                  OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+                  OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+              }
           }
 
         /// <summary>
