@@ -149,11 +149,12 @@ namespace GarsaVik.Client.ViewModel.Common
                     {
                         var handler = (NotifyCollectionChangedEventHandler) @delegate;
                         // Handlers owned by a DispatcherObject on another thread are queued
-                        // asynchronously at DataBind priority; all others run inline on the
-                        // calling thread.
+                        // asynchronously at DataBind priority as a Reset, since indexes may be
+                        // stale by then; all others run inline on the calling thread.
                         var dispatcherObject = handler.Target as DispatcherObject;
                         if (dispatcherObject != null && !dispatcherObject.CheckAccess())
-                            dispatcherObject.Dispatcher.BeginInvoke(DispatcherPriority.DataBind, handler, this, e);
+                            dispatcherObject.Dispatcher.BeginInvoke(DispatcherPriority.DataBind, handler, this,
+                                new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                         else
                             handler(this, e);
                     }
