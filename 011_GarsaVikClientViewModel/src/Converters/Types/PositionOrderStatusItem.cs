@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.Converters.Types
         public int CompareTo(object obj)
         {
             var val1 = Value as IComparable;
-            var val2 = obj as IComparable;
+            var val2 = obj is PositionOrderStatusItem ? ((PositionOrderStatusItem)obj).Value as IComparable : obj as IComparable;
 
             // If either side is not IComparable the two count as equal.
             if (val1 == null || val2 == null)
