@@ -64,7 +64,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             if (tpOrders.Any())
             {
                 var lastTpOrder = tpOrders.ElementAt(0);
-                if (lastTpOrder.CloseReason == OrderCloseReason.StopLoss ||
+                if (lastTpOrder.CloseReason == OrderCloseReason.PositionClosed ||
                     lastTpOrder.CloseReason == OrderCloseReason.None)
                     askedTp = lastTpOrder.AskedPrice;
             }
