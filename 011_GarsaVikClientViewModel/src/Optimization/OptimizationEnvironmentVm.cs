@@ -595,6 +595,11 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			IterationCount += 1;
 
 			ParametersMagic(_tradeSystem.Parameters);
+			if (_isStopCommand)
+			{
+				UnsubscribeQuotes();
+				return;
+			}
 
 			var oldEnv = ProgramEnvironment;
 			var newEnv = CreateNewProgramEnvironment();
@@ -660,16 +665,15 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
 		/// <summary>
 		/// Sets the parameter values for the next run. In evolution mode the optimizer supplies the
-		/// values on a worker thread. Because the method is async void, callers continue before the
-		/// values are applied, and any exception is not observed by the caller. A null result means
+		/// values before the method returns, so the run uses them. A null result means
 		/// the optimizer has nothing left to propose, so the iteration limit is cut to the current
 		/// count and the run is stopped.
 		/// </summary>
-		private async void ParametersMagic(ParameterVmCollection parameters)
+		private void ParametersMagic(ParameterVmCollection parameters)
 		{
 		    if (_isCheckedEvolutionAlgorithm)
 			{
-				var results = await Task.Run(() => _optimizator.GetParameters());
+				var results = _optimizator.GetParameters();
 
 				if (results == null)
 				{
