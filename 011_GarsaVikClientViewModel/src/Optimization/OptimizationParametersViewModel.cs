@@ -45,6 +45,9 @@ namespace GarsaVik.Client.ViewModel.Optimization
             {
                 _managementContext = value;
 
+                _managementContext.PropertyChanged += ManagementContextOnPropertyChanged;
+                _managementContext.PropertyChanging += ManagementContextOnPropertyChanging;
+
                 UpdateIsParametersEnabled();
             }
         }
