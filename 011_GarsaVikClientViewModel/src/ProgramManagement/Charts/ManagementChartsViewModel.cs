@@ -466,13 +466,18 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
                 }
             }
 
-            // Systems already on the chart leave the working list, but they are not disposed here.
-            foreach (var ts in chart.ViewModel.TradeSystems) // удаляем старые торговые системы с графика
+            // Systems already on the chart leave the working list and are disposed once they have left the chart.
+            var oldTradeSystems = chart.ViewModel.TradeSystems.ToArray();
+            foreach (var ts in oldTradeSystems) // удаляем старые торговые системы с графика
             {
                 ProgramManagementContext.TradeSystemsInWork.Remove((TradeSystemExVm)ts);
             }
 
             chart.ViewModel.TradeSystems.Clear();
+            foreach (var ts in oldTradeSystems)
+            {
+                ts.Dispose();
+            }
 
             // The state indicator is bound before the system is added, so the chart shows its
             // trading icon from the start.
