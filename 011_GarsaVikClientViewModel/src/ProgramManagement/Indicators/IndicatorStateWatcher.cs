@@ -150,7 +150,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
         /// <summary>
         /// Added levels trigger a state update and get a property handler; removed levels lose it.
-        /// Removal alone triggers no state update.
+        /// Removal also triggers a state update.
         /// </summary>
         private void OnCollectionChangedLevels(Object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -164,10 +164,20 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
                     { 
                         i.PropertyChanged += OnChangedLevel;
                     }
+                    LevelsParameter lp = item as LevelsParameter;
+                    if(lp != null)
+                    {
+                        lp.Levels.CollectionChanged += OnCollectionChangedLevels;
+                        foreach(IndicatorLevelViewModel info in lp.Levels)
+                        {
+                            info.PropertyChanged += OnChangedLevel;
+                        }
+                    }
                 }
             }
             if(e.OldItems != null)
             {
+                OnChangedLevel(sender, EventArgs.Empty);
                 foreach(Object item in e.OldItems)
                 {
                     IndicatorLevelViewModel i = item as IndicatorLevelViewModel;
@@ -320,9 +330,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
             {
                 IndicatorState state = _indicatorsViewModel.SelectedIndicator.IndicatorModel.GetState();
                 IndicatorInfoVm vmToUpdate = _indicatorsViewModel.FavoriteIndicatorsTabVm.Indicators.FirstOrDefault(i => i.Model.Id == id);
-                // Both a favourite-tab entry and a watched view model with this Id must exist;
-                // otherwise nothing is updated.
-                if (vmToUpdate != null && _indicators[id] != null)
+                // Both a favourite-tab entry and a watched view model with this Id must exist, and
+                // the Id must be the running indicator's; otherwise nothing is updated.
+                if (vmToUpdate != null && _indicatorsViewModel.SelectedIndicator.IndicatorModel.Info.Id == id && _indicators[id] != null)
                 {
                     // The name, type, location and limits are kept from the existing model, while
                     // levels, series, parameters and groups come from the running indicator.
