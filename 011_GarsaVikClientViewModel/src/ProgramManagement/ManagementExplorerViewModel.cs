@@ -811,8 +811,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
         private void AccountLoggedOutEventHandler(ImageOptionsFunctionType obj)
         {
-            // On log out, the paused record is dropped. Every active strategy is marked not
-            // suspended and its pause or resume command is raised.
+            // On log out, the paused record is kept for the next log in and then cleared. Every
+            // active strategy is marked not suspended and its pause or resume command is raised.
+            _pausedBeforeLogOut = new List<Guid>(_pausedStrategiesId);
             _pausedStrategiesId.Clear();
             foreach (var tssWork in ProgramManagementContext.TradeSystemsInWork.Where(ts => ts.IsActive).ToArray())
             {
