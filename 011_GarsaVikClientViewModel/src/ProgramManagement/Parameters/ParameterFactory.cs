@@ -78,8 +78,8 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters
             if (statefuleParam != null)
             {
                 var state = statefuleParam.GetState();
-                // Every state returned from here is marked IsLot, whatever the parameter is.
-                state.IsLot = true;
+                // A state returned from here is marked IsLot only for a lots parameter.
+                state.IsLot = parameterVm is LotsParameter;
                 return state;
             }
 
