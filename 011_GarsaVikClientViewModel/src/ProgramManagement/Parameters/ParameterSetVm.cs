@@ -99,10 +99,10 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters
         {
             // Shallow copy: the same item instances become shared with the source, unlike the copy
             // constructor.
-            Items.Clear();
+            Clear();
             foreach (object item in parameterVm)
             {
-                Items.Add(item);
+                Add(item);
             }
         }
 
