@@ -49,9 +49,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.SubTypes
 
 				OnPropertyChanged("SelectedItem");
 
-				// A null value would throw here, and SingleOrDefault returns null for a code
-				// missing from Items.
-				SetValue(_selectedItem.Value);
+				// SingleOrDefault returns null for a code missing from Items, such as None; a null
+				// selection writes None to the model.
+				SetValue(_selectedItem != null ? _selectedItem.Value : CharCode.None);
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.SubTypes
 
 		protected override void SetValue(object value)
 		{
-			Model.CharCode = (CharCode)_selectedItem.Value;
+			Model.CharCode = (CharCode)value;
 		}
 
 		#endregion
