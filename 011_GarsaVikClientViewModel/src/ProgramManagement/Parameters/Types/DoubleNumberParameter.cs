@@ -85,7 +85,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 
 					// Repeated double addition can drift, so the last step may fall just above the
 					// stop and be left out.
-					while (startState.Value + startState.Increment.Value <= OptimizationStop.Value)
+					while (startState.Increment.Value > 0 && startState.Value + startState.Increment.Value <= OptimizationStop.Value)
 					{
 						var state = (Model.Client.DataAccess.OptimizationParameterState<double>)startState.Clone();
 						state.Value += state.Increment.Value;
