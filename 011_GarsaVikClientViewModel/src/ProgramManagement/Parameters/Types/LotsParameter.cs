@@ -48,6 +48,8 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
             {
                 // Reads are clamped to the first and last lots, so the list is assumed to be
                 // sorted ascending.
+                if (LotsList.Count == 0)
+                    return base.Value;
                 if (base.Value < LotsList.FirstOrDefault())
                     return LotsList.FirstOrDefault();
                 if (base.Value > LotsList.LastOrDefault())
