@@ -84,8 +84,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 				var states = new System.Collections.Generic.List<Model.Client.DataAccess.OptimizationParameterState<int>>() { startState };
 
 
-				// Near int.MaxValue the sum wraps negative, so the loop never ends.
-				while (startState.Value + startState.Increment.Value <= OptimizationStop.Value)
+				// The sum is taken as long so that it cannot wrap near int.MaxValue.
+				while (startState.Increment.Value > 0
+					&& (long)startState.Value + startState.Increment.Value <= OptimizationStop.Value)
 				{
 					var state = (Model.Client.DataAccess.OptimizationParameterState<int>)startState.Clone();
 					state.Value += state.Increment.Value;
