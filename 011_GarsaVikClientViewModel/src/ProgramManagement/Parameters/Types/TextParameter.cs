@@ -68,8 +68,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 		public void SetState(ParameterState state)
 		{
 			((IStateful<ParameterState>)Model).SetState(state);
-			// Only the field changes, so bound views get no Value notification.
-			_value = Model.Value as string;
+			// The field keeps the text form of the model value and bound views are notified.
+			_value = Model.Value == null ? null : Model.Value.ToString();
+			OnPropertyChanged("Value");
 		}
 		#endregion
 
