@@ -191,16 +191,12 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
             }
             set
             {
-                // The value is stored when the tolerance check passes, or otherwise when it lies
-                // within the optimisation limits; it is rejected only if both checks fail. With
-                // the base CheckToleranceValue always returning true, the limit check is reached
-                // only in overrides.
-                if (!CheckToleranceValue(_value, value))
+                // The value is stored only when the tolerance check passes and it lies within the
+                // optimisation limits; it is rejected if either check fails. With the base
+                // CheckToleranceValue always returning true, only the limit check applies.
+                if (!CheckToleranceValue(_value, value) || !CheckValidValue(value))
                 {
-                    if (!CheckValidValue(value))
-                    {
-                        return;
-                    }
+                    return;
                 }
 
                 _value = value;
@@ -557,7 +553,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
             // Builds the sweep by cloning the previous state and adding the increment until the
             // next value would pass the stop, so the stop is included when it is hit exactly.
             // Example: value 1, increment 0.5, stop 2 gives 1, 1.5, 2.
-            while (state.Value + state.Increment.Value <= OptimizationStop.Value)
+            while (state.Increment.Value > 0 && state.Value + state.Increment.Value <= OptimizationStop.Value)
             {
                 var clone = (OptimizationParameterState<decimal>)state.Clone();
                 clone.Value += clone.Increment.Value;
@@ -593,8 +589,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
         protected override bool CheckToleranceValue(float value, float targetValue)
         {
             // True when the new value differs from the current one by more than float.Epsilon; a
-            // change smaller than that falls through to the optimisation limit check in the Value
-            // setter.
+            // change smaller than that is ignored by the Value setter.
             return Math.Abs(targetValue - value) > float.Epsilon;
         }
 
@@ -634,7 +629,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
             var results = new List<OptimizationParameterState<float>> { state };
             // Same sweep as the decimal version, but float addition accumulates rounding, so a
             // stop that should be hit exactly may be skipped or reached one step differently.
-            while (state.Value + state.Increment.Value <= OptimizationStop.Value)
+            while (state.Increment.Value > 0 && state.Value + state.Increment.Value <= OptimizationStop.Value)
             {
                 var clone = (OptimizationParameterState<float>)state.Clone();
                 clone.Value += clone.Increment.Value;
