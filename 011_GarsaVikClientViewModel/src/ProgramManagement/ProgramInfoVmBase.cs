@@ -191,11 +191,16 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         public void RebuildParametersGroups()
         {
             var paramsGroupsCol = ModelGetParametersGroups();
-            // If the model has no groups, the existing group list is kept and the minimum-one
+            foreach (var groupVm in _parametersGroupVms)
+            {
+                groupVm.OptionalHeader.Changed -= OptionalHeaderChanged;
+            }
+            _parametersGroupVms.Clear();
+            _parametersGroups.Clear();
+            // If the model has no groups, the group list is left empty and the minimum-one
             // check is not run.
             if (paramsGroupsCol != null)
             {
-                _parametersGroups.Clear();
                 BuildParametersGroups(_parametersGroups, paramsGroupsCol.Children.OrderBy(x => x.Order).ToArray());
                 CheckAtLeastOneParameter();
             }
