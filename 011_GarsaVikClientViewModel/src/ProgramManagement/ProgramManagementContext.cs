@@ -198,10 +198,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             }
             set
             {
-                // With a chart selected the stored period is left untouched and the chart view
-                // model is assumed non-null; an unparsable string throws from Period.Parse before
-                // any notification is raised.
-                if (SelectedChart != null) SelectedChart.ViewModel.SetTimeframe(Period.Parse(value));
+                // With a chart view model selected the stored period is left untouched; an
+                // unparsable string throws from Period.Parse before any notification is raised.
+                if (SelectedChart != null && SelectedChart.ViewModel != null) SelectedChart.ViewModel.SetTimeframe(Period.Parse(value));
                 else
                     SelectedPeriod = Period.Parse(value);
                 OnPropertyChanged();
@@ -233,7 +232,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
                 _selectedChart = value;
                 
-                if (_selectedChart != null)
+                if (_selectedChart != null && _selectedChart.ViewModel != null)
                 {
                     // The most recently added trade system on the new chart becomes the selected
                     // program; if the chart has none, the previous selection stays as it was.
