@@ -52,6 +52,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         /// <summary>
         /// Инициализирует новый экземпляр класса ProgrammingContext.
         /// </summary>
+        [ImportingConstructor]
         public ProgrammingContext(IProgramSettings programSettings, IUserProcessingContext userProcessor)
         {
             _programSettings = programSettings;
