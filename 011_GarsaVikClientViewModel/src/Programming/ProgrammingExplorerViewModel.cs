@@ -756,15 +756,19 @@ namespace GarsaVik.Libralies
         private FileTreeViewItem AddNew(ReferenceSiteFunctionType file)
         {
             FileTreeViewItem item = CreateItem(file);
+            // At most one root folder matches the example flag and type; a library has none,
+            // since BuildRootItems creates no library folder, so it is not shown in the tree.
+            FileTreeViewItem folder = Items.SingleOrDefault(i => i.IsExample == file.IsStandard && i.ProgramType == file.Type);
+
             // CreateItem runs first, so an unsupported object throws before anything is added to
             // the repository.
             UserSourceRepository.Add(file);
 
-            // Exactly one root folder must match the example flag and type; Single throws for a
-            // library, since BuildRootItems creates no library folder.
-            FileTreeViewItem folder = Items.Single(i => i.IsExample == file.IsStandard && i.ProgramType == file.Type);
-            folder.Items.Add(item);
-            SortItems(folder.Items);
+            if (folder != null)
+            {
+                folder.Items.Add(item);
+                SortItems(folder.Items);
+            }
 
             SetFolderVisibility();
 
