@@ -97,7 +97,9 @@ namespace GarsaVik.Client.ViewModel.Reports
         private void OnAccountLoggeIn(AddinAttributeFunctionType obj)
         {
             ClearAll();
+            _allOptionsChecked = true;
             Update(true);
+            OnPropertyChanged(nameof(AllOptionsChecked));
         }
         
         /// <summary>
