@@ -287,6 +287,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                                                 ? Resources.ReportsView_DepositAmount
                                                 : Resources.ReportsView_WithdrawalAmount,
                         AmountOfDepositOrWithdrawal = isAmoutn,
+                        Balance = balance,
                         ValueStringFormat = valueStringFormat
                     };
                 }
