@@ -113,12 +113,16 @@ namespace GarsaVik.Client.ViewModel.Reports
             // The continuation runs only if GetBalance completes without fault or cancel, so on
             // failure calculateMainData is never invoked; it runs on the captured UI context, so
             // this must be called from a thread that has one.
-            PositionService.GetBalance(from).ContinueWith(
+            var balanceTask = PositionService.GetBalance(from);
+            balanceTask.ContinueWith(
                 GetBalanceCompletion,
                 calculateMainData,
                 System.Threading.CancellationToken.None,
                 TaskContinuationOptions.OnlyOnRanToCompletion,
                 TaskScheduler.FromCurrentSynchronizationContext());
+            balanceTask.ContinueWith(
+                t => _logger.Error("Balance request failed: " + t.Exception),
+                TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void GetBalanceCompletion(Task<decimal> task, object param)
