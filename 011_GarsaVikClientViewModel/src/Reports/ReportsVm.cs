@@ -706,6 +706,9 @@ namespace GarsaVik.Client.ViewModel.Reports
       // series is announced changed so bound charts empty.
       if (!last100PositionsByInstrument.Any())
       {
+        // A calculation still running for the previous instrument must not fill the cleared charts.
+        if (_cancellationTokenSource != null)
+          _cancellationTokenSource.Cancel();
         IsLoadingTradingQualityData = false;
         TradeQualityTooltip = ResourcesLocalization.ResourcesReports.ReportsViewModel_TradeQualityTooltip;
 
@@ -745,13 +748,19 @@ namespace GarsaVik.Client.ViewModel.Reports
       }
 
       // Cancels the previous calculation's token before starting a new one, so overlapping symbol
-      // changes do not both start. The token is only checked before StartNew runs the delegate.
+      // changes do not both start. The token is checked before StartNew runs the delegate and again
+      // before results are applied on the UI dispatcher.
       if (_cancellationTokenSource != null)
         _cancellationTokenSource.Cancel();
       _cancellationTokenSource = new System.Threading.CancellationTokenSource();
+      var token = _cancellationTokenSource.Token;
       System.Threading.Tasks.Task.Factory.StartNew(() => Model.UnregisterProject(firstSymbolInstrumentId, dateFrom, serverTime)
                                                  .ContinueWith(t =>
                                                                {
+                                                                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                                                 {
+                                                                 if (token.IsCancellationRequested)
+                                                                   return;
                                                                  // A failed or cancelled stop-loss request degrades
                                                                  // to an empty list, so the indicators are still
                                                                  // computed with only the per-instrument reference
@@ -781,6 +790,7 @@ namespace GarsaVik.Client.ViewModel.Reports
                                                                  CalculateTradingQualityChartValues(firstSymbolInstrumentId,
                                                                                                     durationOfAccountExistingInDays);
                                                                  IsLoadingTradingQualityData = false;
+                                                                 }));
                                                                }), _cancellationTokenSource.Token);
     }
 
