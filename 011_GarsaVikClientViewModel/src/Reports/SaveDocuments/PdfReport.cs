@@ -1102,7 +1102,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                     {
                         // The span is computed over all columns, so with IsIpamm it is reduced by
                         // the two hidden ones. The profit is still written into the last column,
-                        // index 10 or 13.
+                        // index 11 or 13.
                         int span = lotsFormatted.ColumnSpan - 1;
                         if (_rvm.Reports.IsIpamm)
                         {
@@ -1111,7 +1111,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                         row.Cells[c].MergeRight = span;
                         FillCell(gfx, row, c, lotsFormatted.ToString());
 
-                        row.Cells[_rvm.Reports.IsIpamm ? 10 : 13].AddParagraph(string.Format("{0:N2}",
+                        row.Cells[_rvm.Reports.IsIpamm ? 11 : 13].AddParagraph(string.Format("{0:N2}",
                             DataHelper.ExGetPropValue(position, "Profit")));
                     }
                     else
