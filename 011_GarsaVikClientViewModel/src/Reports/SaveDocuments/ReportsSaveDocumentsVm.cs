@@ -230,7 +230,18 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             // The worker runs in STA because the report builders may create WPF objects, which
             // require a single-threaded apartment; it is a background thread so it cannot keep the
             // process alive.
-            _saveReportThread = new Thread(() => StartDocumentSave(_saveReportProgressDialog.IncreaseServer))
+            _pdfReport = null;
+            _saveReportThread = new Thread(() =>
+            {
+                try
+                {
+                    StartDocumentSave(_saveReportProgressDialog.IncreaseServer);
+                }
+                catch (Exception ex)
+                {
+                    _logger.Error(ex, "Failed to save report");
+                }
+            })
             {IsBackground = true, Priority = ThreadPriority.Highest};
             _saveReportThread.SetApartmentState(ApartmentState.STA);
             
@@ -244,7 +255,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                 {
                     if (_dialog.HideAssembly == FileType.Pdf)
                     {
-                        _pdfReport.Stop();
+                        _pdfReport?.Stop();
                     }
 
                     _saveReportThread.Join();
