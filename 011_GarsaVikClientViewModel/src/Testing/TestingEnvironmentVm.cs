@@ -164,7 +164,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				// be resolved.
 				if (Instrument != null) {
 					_lastKnownInstrSymbol = Instrument.Symbol;
-					UpdatePreview(IsAsk);
+					UpdatePreview(true);
 				}
 			}
 		}
