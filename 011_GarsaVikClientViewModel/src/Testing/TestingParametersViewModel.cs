@@ -113,7 +113,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 isParamSetEnabled = false;
             }
             else if (!_testingContext.SelectedProgram.IsInfo && _testingContext.SelectedEnvironmentVm != null && _testingContext.SelectedEnvironmentVm.WasStarted
-                && _testingContext.SelectedEnvironmentVm.Infos.Any(x => x.Id == _testingContext.SelectedInfo.Id)
+                && _testingContext.SelectedInfo != null && _testingContext.SelectedEnvironmentVm.Infos.Any(x => x.Id == _testingContext.SelectedInfo.Id)
                 && !_testingContext.IsPaused && _testingContext.IsTesting)
             {
                 isParamSetEnabled = false;
