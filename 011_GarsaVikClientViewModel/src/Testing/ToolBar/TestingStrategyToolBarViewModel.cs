@@ -657,7 +657,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
             // The parent is rebuilt first, then every running instance whose parent is this
             // binary, so copies are rebuilt after the program they derive from.
             ProgramManagementContext.RebuildTradeSystemCommand.SplitAddin(bin.Id);
-            var trad = ProgramManagementContext.TradeSystemsInWork.Where(t => t.Model.Model.ParentId == bin.Id).Select(t=>t.Id).ToList();
+            var trad = ProgramManagementContext.TradeSystemsInWork.Where(t => t.Model != null && t.Model.Model.ParentId == bin.Id).Select(t=>t.Id).ToList();
             foreach (var guid in trad)
             {
                 ProgramManagementContext.RebuildTradeSystemCommand.SplitAddin(guid);
