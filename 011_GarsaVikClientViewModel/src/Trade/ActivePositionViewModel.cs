@@ -127,7 +127,7 @@ namespace GarsaVik.Client.ViewModel.Trade {
             // Model is cleared first, so handlers that run during unregistering see null and
             // return early.
             Model = null;
-            UnregisterEvents();
+            if (DomainEventManager != null) UnregisterEvents();
             base.OnDispose();
         }
 
