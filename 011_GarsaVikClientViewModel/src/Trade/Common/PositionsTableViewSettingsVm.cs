@@ -80,11 +80,29 @@ namespace GarsaVik.Client.ViewModel.Trade.Common {
 		}
 
 		/// <summary>
-		/// These auto-properties raise no PropertyChanged, so bindings pick up only values set
-		/// before they bind.
+		/// These properties raise PropertyChanged, so bindings pick up values set after they bind.
 		/// </summary>
-		public Visibility VisibleContent { get; set; }
-		public Visibility TrailingButtonVisibility { get; set; }
+		private Visibility _visibleContent;
+		public Visibility VisibleContent {
+			get { return _visibleContent; }
+			set {
+				if (_visibleContent == value)
+					return;
+				_visibleContent = value;
+				OnPropertyChanged();
+			}
+		}
+
+		private Visibility _trailingButtonVisibility;
+		public Visibility TrailingButtonVisibility {
+			get { return _trailingButtonVisibility; }
+			set {
+				if (_trailingButtonVisibility == value)
+					return;
+				_trailingButtonVisibility = value;
+				OnPropertyChanged();
+			}
+		}
 
 		private void OnPropertyChanged([CallerMemberName] string name = "") {
 			// The local copy stops an unsubscribe between the null check and the call from leaving
