@@ -300,6 +300,10 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 					// enabled, arms the expiry timer.
 					ExpiresAtDate = UserManager.GetServerTime().AddMinutes(1);
 				}
+				else
+				{
+					ExpiresAtDate = _expiresAtDate;
+				}
 			}
 			else
 			{
