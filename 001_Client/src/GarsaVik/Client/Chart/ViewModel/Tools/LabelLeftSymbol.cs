@@ -508,10 +508,10 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                                     point.X = store.ShowResource.X - this.offsetX;
                                 }
 
-                                // This compares the remainder with a fixed 0.75, not with half of
-                                // BarWidth as creation and period change do. Any remainder of 0.75
-                                // or more rounds up to the next bar.
-                                if (delta >= 0.75)
+                                // This compares the remainder with 0.75 of BarWidth, not with half
+                                // of it as creation and period change do. Any remainder of 0.75 of
+                                // a bar or more rounds up to the next bar.
+                                if (delta >= 0.75 * this.BarWidth)
                                 {
                                     ref var point = ref this.Points[this.SelectedSymbolPricePoint];
                                     point.X = store.ShowResource.X + this.BarWidth - delta
