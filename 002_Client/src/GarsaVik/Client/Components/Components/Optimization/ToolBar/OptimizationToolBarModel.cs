@@ -50,9 +50,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.ToolBar
 		{
 			get
 			{
-                // A new view model is built on every read of Control. The view is created only
-                // once and cached in _control, so it keeps the first view model as its
-                // DataContext.
+                if (_control != null) return _control;
                 ViewModel = new OptimizationToolBarVm(DomainEventManager, ProgramSettings, (BitmapTokenFunctionType)InstrumentsProcessor, ClientHistoryPositionProcessor,
                     ClientTradeProcessor, TestingContext);
 
