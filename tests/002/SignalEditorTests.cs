@@ -42,5 +42,16 @@ namespace Tests.Components
             Set(editor, "SelectedTimeout", 120);
             Assert.False(editor.HasErrors);
         }
+
+        [Fact]
+        public void AClearedSymbolIsTaken()
+        {
+            // The symbol list's selection is cleared.
+            var editor = Editor();
+            Set(editor, "SelectedSymbol", null);
+
+            Assert.Null(editor.GetType().GetProperty("SelectedSymbol").GetValue(editor));
+            Assert.False(editor.HasErrors);
+        }
     }
 }
