@@ -74,14 +74,14 @@ namespace Proxy.Api.Helpers
         /// </returns>
         public IList<Quote> Process(List<Quote> quotes, List<long> deltas, DateTime etalonTime, long deltaTicks)
         {
-            // A default etalonTime means the time is not reset; the new delta is added to the last
-            // known time.
+            // A default etalonTime keeps the last known etalon time; the delta is added to that
+            // etalon time, not to the time of the previous call.
             if (etalonTime != default(DateTime))
             {
                 _etalonTime = etalonTime;
             }
 
-            _etalonTime = _etalonTime.AddTicks(deltaTicks);
+            DateTime time = _etalonTime.AddTicks(deltaTicks);
             int i;
             Quote q;
 
@@ -124,7 +124,7 @@ namespace Proxy.Api.Helpers
                         Ask = (type == EtalonPriceType.Ask) ? _quotes[new EtalonKey(identificator, type)].Ask + ((decimal)delta) / multiplier : 0,
                         Bid = (type == EtalonPriceType.Bid) ? _quotes[new EtalonKey(identificator, type)].Bid + ((decimal)delta) / multiplier : 0,
                         InstrumentId = identificator,
-                        Time = _etalonTime
+                        Time = time
                     };
 
                     result.Add(quote);
