@@ -4,8 +4,9 @@ using System.Runtime.Serialization;
 namespace GarsaVik.PP.Infrastructure.External.Contracts.DTO.Input
 {
     /// <summary>
-    /// The class lacks [DataContract], so DataContractSerializer ignores these DataMember names.
+    /// Pairs an instrument id with its activation status.
     /// </summary>
+    [DataContract]
     public class InstrumentStatusDTO
     {
         [DataMember(Order = 1, Name = "instrumentId")]
