@@ -119,6 +119,18 @@ namespace Tests.Infrastructure
             }
         }
 
+        [Fact]
+        public void CloseResultWithANullOrderEntryKeepsItsOtherOrders()
+        {
+            Guid closed = Guid.NewGuid(), orderId = Guid.NewGuid();
+            using (var host = new LoopbackRestHost())
+            {
+                host.Reply(200, "[{\"position\":{\"positionId\":\"" + closed + "\",\"orders\":[null,{\"orderId\":\"" + orderId + "\"}]},\"error\":0}]");
+                var result = Assert.Single(Create(host).ClosePositions(new[] { closed }, PositionCloseFilter.AllPositive, "all").Result);
+                Assert.Equal(orderId, Assert.Single(result.Position.Orders).Id);
+            }
+        }
+
         private static byte[] ReadExactly(NetworkStream stream, int count)
         {
             var data = new byte[count];
@@ -170,6 +182,14 @@ namespace Tests.Infrastructure
                     listener.Stop();
                 }
             }
+        }
+
+        [Fact]
+        public void AnEmptySelectionOverNoSubscriptionSendsNothing()
+        {
+            // The quotes proxy is not connected, so anything sent to it fails the call.
+            using (var host = new LoopbackRestHost())
+                Create(host).Subscribe(new Guid[0]).Wait();
         }
 
         [Fact]
