@@ -138,5 +138,44 @@ namespace Tests.ProxyApi
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void TickOffsetOfAFrameWithoutEtalonTimeCountsFromTheLastEtalonTime()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var endPoint = (IPEndPoint)listener.LocalEndpoint;
+            var client = new ProxyWrapperCreator().GetInstance<IOuotesProxyOperations>(endPoint.ToString());
+            var received = new BlockingCollection<IList<Quote>>();
+            client.NewQuotes += received.Add;
+            try
+            {
+                HandSocket(client, endPoint);
+
+                using (var server = listener.AcceptTcpClient())
+                {
+                    var stream = server.GetStream();
+                    var etalon = new DateTime(2020, 1, 2, 10, 30, 0);
+                    WriteFrame(stream, new ServiceMessage
+                    {
+                        Quotes = new List<Quote> { new Quote { InstrumentId = InstrumentIdentificators.EurUsd, Bid = 1.1m } },
+                        Deltas = new List<long> { 1, 25 },
+                        EtalonTime = etalon,
+                        DeltaTicks = 10
+                    });
+                    WriteFrame(stream, new ServiceMessage { Deltas = new List<long> { 1, 5 }, DeltaTicks = 20 });
+
+                    Assert.True(received.TryTake(out var first, 10000));
+                    Assert.True(received.TryTake(out var second, 10000));
+                    Assert.Equal(etalon.AddTicks(10).Ticks, Assert.Single(first).Time.Ticks);
+                    Assert.Equal(etalon.AddTicks(20).Ticks, Assert.Single(second).Time.Ticks);
+                }
+            }
+            finally
+            {
+                client.Dispose();
+                listener.Stop();
+            }
+        }
     }
 }
