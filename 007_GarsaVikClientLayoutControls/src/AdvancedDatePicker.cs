@@ -415,7 +415,8 @@ namespace GarsaVik.Client.LayoutControls
             {
                 if (datePicker.EnabledDateStart.HasValue)
                 {
-                    var startDisableTo = datePicker.EnabledDateStart.Value.AddDays(-1);
+                    var enabledStart = datePicker.EnabledDateStart.Value;
+                    var startDisableTo = enabledStart != DateTime.MinValue ? enabledStart.AddDays(-1) : DateTime.MinValue;
                     var disableStart = datePicker.BlackoutDates.FirstOrDefault(x => x.End == startDisableTo);
                     // Reads as "newEnd on or before EnabledDateStart". The selection stays cleared
                     // then.
