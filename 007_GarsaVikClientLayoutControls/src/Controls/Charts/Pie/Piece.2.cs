@@ -260,7 +260,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
             // A positive inner radius draws a donut segment with an inner arc. Zero or a negative
             // value draws a plain wedge from the centre.
             var isSmallerEndAngle = InnerRadius > 0;
-            var ptInnerEnd = new Point();
+            var ptInnerEnd = new Point(CenterX, CenterY);
             var ptInnerStart = new Point();
             if (isSmallerEndAngle)
             {
@@ -300,10 +300,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts.Pie
             // The figure is closed, so the last segment back to the first point is added
             // automatically. For a wedge that is the edge back to the centre; for a donut segment
             // the inner arc already ends there.
-            streamGeometryContext.BeginFigure(
-                isSmallerEndAngle
-                    ? ptInnerEnd
-                    : new Point(CenterX, CenterY), true, true);
+            streamGeometryContext.BeginFigure(ptInnerEnd, true, true);
 
             streamGeometryContext.LineTo(startExt, true, true);
             // The large-arc flag is needed for wedges wider than 180°. Without it the shorter arc
