@@ -1358,6 +1358,11 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
             foreach (var item in Items.Where(item => ReferenceEquals(newValue, item.DataContext)))
             {
+                if (item.VisualHeader == null)
+                {
+                    SelectedIndex = Items.IndexOf(item);
+                    break;
+                }
                 SetSelectedTab(item);
                 break;
             }
