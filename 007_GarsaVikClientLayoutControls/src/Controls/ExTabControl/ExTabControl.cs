@@ -508,7 +508,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
         /// <summary>
         /// Changes made before the template exists are dropped here; InitializeTabs replays the
-        /// current items later. Replace is not handled.
+        /// current items later.
         /// </summary>
         private void ItemsOnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -528,6 +528,10 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
                 case NotifyCollectionChangedAction.Remove:
                     RemoveItems(e.OldItems, e.OldStartingIndex);
                     break;
+                case NotifyCollectionChangedAction.Replace:
+                    AddItems(e.NewItems, e.NewStartingIndex);
+                    RemoveItems(e.OldItems, e.OldStartingIndex);
+                    break;
                 case NotifyCollectionChangedAction.Reset:
                     ResetItems(e.OldItems);
                     break;
@@ -536,8 +540,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
         /// <summary>
         /// Each tab gets a header bound to its Header, IsEnabled and ToolTip, and a
-        /// ContentPresenter bound to its Content. Both are appended to the end of their panels, so
-        /// panel order follows Items only while tabs are added at the end.
+        /// ContentPresenter bound to its Content. The header is inserted at its Items index, or
+        /// appended when the index is unknown, and the content is appended to its panel.
         /// </summary>
         protected virtual void AddItems(IEnumerable newItems, int newStartingIndex)
         {
@@ -573,7 +577,14 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
                 version.VisualHeader = header;
                 version.VisualContent = content;
-                _headerPanel.Children.Add(header);
+                if (newStartingIndex >= 0)
+                {
+                    _headerPanel.Children.Insert(newStartingIndex++, header);
+                }
+                else
+                {
+                    _headerPanel.Children.Add(header);
+                }
                 _contentPanel.Children.Add(content);
 
                 lastAdded = version;
@@ -647,19 +658,32 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
         }
 
         /// <summary>
-        /// Clears all headers and content and leaves nothing selected.
+        /// Clears all headers and content and leaves nothing selected. While ItemsSource rebuilds
+        /// the tabs, SelectedIndex keeps its value for RestoreSelection.
         /// </summary>
         protected virtual void ResetItems(IEnumerable oldItems)
         {
-            foreach (ExTabItem version in Items)
+            int selectedIndex = SelectedIndex;
+            foreach (ExTabItemHeader header in _headerPanel.Children)
             {
+                var version = (ExTabItem)BindingOperations.GetBinding(header, ContentControl.ContentProperty).Source;
                 RemoveLogicalChild(version);
+                version.Dispose();
+                BindingOperations.ClearAllBindings(header);
+                BindingOperations.ClearAllBindings(version.VisualContent);
             }
 
             _headerPanel.Children.Clear();
             _contentPanel.Children.Clear();
 
             SelectTab(null);
+            if (_isInitializing)
+            {
+                // The index is kept so the new source gets the same initial selection.
+                _isSelectionUpdating = true;
+                SelectedIndex = selectedIndex;
+                _isSelectionUpdating = false;
+            }
         }
 
         #endregion
@@ -908,11 +932,11 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
         /// The inline button is hidden in favour of the fixed one when the headers plus the inline
         /// button are wider than the scroll viewer. It returns when the header width is at most the
         /// viewer width plus the button width. AddButtonIsVisible only gates showing a button,
-        /// never hiding. When both buttons exist, the scroll viewer is required.
+        /// never hiding.
         /// </summary>
         private void UpdateAddButtonPosition()
         {
-            if (AddButton == null || _fixedAddButton == null) 
+            if (AddButton == null || _fixedAddButton == null || _scrollViewer == null) 
             {
                 return;
             }
