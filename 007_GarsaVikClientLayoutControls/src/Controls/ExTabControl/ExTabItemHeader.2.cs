@@ -122,8 +122,8 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 		#region Methods
 
 		/// <summary>
-		/// Measures at infinite size and arranges first so that ActualWidth holds the natural width
-		/// used as the animation target.
+		/// Measures at infinite size and arranges first so that ActualWidth and ActualHeight hold
+		/// the natural size used as the animation target.
 		/// </summary>
 		internal void RunOpenAnimation()
 		{
@@ -134,13 +134,12 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 			{
 				// The animation is cached until it completes, so a second call during a running
 				// animation reuses the same from/to values.
-				_animation = new DoubleAnimation(0, ActualWidth, new Duration(TimeSpan.FromSeconds(0.3)));
+				_animation = new DoubleAnimation(0, horizontal ? ActualWidth : ActualHeight, new Duration(TimeSpan.FromSeconds(0.3)));
 				_animation.EasingFunction = new CubicEase() { EasingMode = EasingMode.EaseOut };
 				_animation.Completed += AnimationOnCompleted;
 			}
 
-			// The animation's values come from ActualWidth, but in a vertical panel they are
-			// applied to Height.
+			// A horizontal panel animates Width and a vertical one animates Height.
 			var prop = horizontal ? WidthProperty : HeightProperty;
 			BeginAnimation(prop, _animation);
 		}
@@ -150,7 +149,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 			var horizontal = Panel.Orientation == Orientation.Horizontal;
 			if (_animation == null)
 			{
-				_animation = new DoubleAnimation(ActualWidth, 0, new Duration(TimeSpan.FromSeconds(0.3)));
+				_animation = new DoubleAnimation(horizontal ? ActualWidth : ActualHeight, 0, new Duration(TimeSpan.FromSeconds(0.3)));
 				_animation.EasingFunction = new CubicEase() { EasingMode = EasingMode.EaseOut };
 				_animation.Completed += AnimationOnCompleted;
 			}
@@ -178,6 +177,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExTabControl
 
 		private void OnIsCheckedChanged(object oldValue, object newValue)
 		{
+			// Without a parent panel the state is applied later by OnApplyTemplate.
+			if (Panel == null) return;
+
 			SetCheckedState((bool)newValue);
 
 			// A newly checked tab is scrolled into view within its panel.
