@@ -368,7 +368,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
                         _nextRow.Height = new GridLength(Math.Max(0.0, _nextRow.ActualHeight - _delta * CommonHelper.DpiYScale));
                     }
 
-                    if (!_nextRow.Height.IsAbsolute && !_prevRow.Height.IsAbsolute)
+                    if (_nextRow.Height.IsStar && _prevRow.Height.IsStar)
                     {
                         var star = _grid.RowDefinitions.Where(r => r.Height.IsStar).ToArray();
                         var sum = star.Sum(r => r.ActualHeight);
