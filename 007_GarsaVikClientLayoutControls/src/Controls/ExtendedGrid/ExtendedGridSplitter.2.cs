@@ -215,6 +215,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
         return;
       }
       _aborner.Close();
+      _aborner = null;
 
       if (ResizeDirection == Orientation.Horizontal)
       {
@@ -230,9 +231,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
           {
             _nextColumn.Width = new GridLength(Math.Max(0, _nextColumn.ActualWidth - (_offset * CommonHelper.DpiXScale)));
           }
-          // Runs only when neither neighbour is absolute. When only one is absolute, just that one
+          // Runs only when both neighbours are star-sized. When only one is absolute, just that one
           // is set above and the rest of the layout absorbs the change.
-          if (!_nextColumn.Width.IsAbsolute && !_prevColumn.Width.IsAbsolute)
+          if (_nextColumn.Width.IsStar && _prevColumn.Width.IsStar)
           {
             var columns = _grid.ColumnDefinitions.Where(x => x.Width.IsStar).ToArray();
             var sumWidth = columns.Sum(x => x.ActualWidth);
@@ -270,7 +271,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.ExtendedGrid
           {
             _nextRow.Height = new GridLength(Math.Max(0, _nextRow.ActualHeight - (_offset * CommonHelper.DpiYScale)));
           }
-          if (!_nextRow.Height.IsAbsolute && !_prevRow.Height.IsAbsolute)
+          if (_nextRow.Height.IsStar && _prevRow.Height.IsStar)
           {
             var rows = _grid.RowDefinitions.Where(x => x.Height.IsStar).ToArray();
             var sumHeight = rows.Sum(x => x.ActualHeight);
