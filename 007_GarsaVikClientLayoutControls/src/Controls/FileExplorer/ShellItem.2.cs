@@ -622,7 +622,10 @@ namespace GarsaVik.Client.LayoutControls.Controls.FileExplorer
                 // Rename refreshed the parent, which replaced this node, so the new child is found
                 // by its new header.
                 ShellItem child = _parent.GetChildByHeader(_editableTextBox.Text);
-                child.IsSelected = true;
+                if (child != null)
+                {
+                    child.IsSelected = true;
+                }
             }
         }
 
