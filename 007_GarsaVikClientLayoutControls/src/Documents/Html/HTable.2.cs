@@ -205,7 +205,7 @@ namespace GarsaVik.Client.LayoutControls.Documents.Html {
                         // DisplayFormat, when set, is applied to every token value.
                         var tokens = column.TemplateTokens.ToDictionary(templateToken => templateToken.Key,
                             templateToken => string.IsNullOrEmpty(column.DisplayFormat) ?
-                                DataHelper.ExGetPropValue(editValue, templateToken.Value).ToString() :
+                                Convert.ToString(DataHelper.ExGetPropValue(editValue, templateToken.Value)) :
                                 string.Format(column.DisplayFormat, DataHelper.ExGetPropValue(editValue, templateToken.Value)));
                         value = DataHelper.ReplaceTokens(column.Template, tokens);
                     }
