@@ -42,6 +42,7 @@ namespace GarsaVik.Client.LayoutControls
         private double _angle;
         private double _distance;
         private double _animationDistance;
+        private bool _distanceInOffsetUnits;
 
 
         static ScrollBox()
@@ -170,10 +171,11 @@ namespace GarsaVik.Client.LayoutControls
         public void ScrollToOffsetSmoothly(double offsetX, double offsetY)
         {
             _distance = Math.Sqrt(Math.Pow(HorizontalOffset - offsetX, 2) + Math.Pow(VerticalOffset - offsetY, 2));
-            if (CanContentScroll) _distance = _distance * (_contentPresenter.ActualHeight / ExtentHeight);
             _angle = Math.Atan2(offsetY - VerticalOffset, offsetX - HorizontalOffset);
             _lastMoveTime = DateTime.Now;
+            _distanceInOffsetUnits = true;
             Animate(false);
+            _distanceInOffsetUnits = false;
         }
 
         /// <summary>
@@ -416,9 +418,13 @@ namespace GarsaVik.Client.LayoutControls
 
             _animationDistance = _distance - Begin;
 
-            if (CanContentScroll)
+            if (CanContentScroll && !_distanceInOffsetUnits)
             {
-                _animationDistance = _animationDistance / (_contentPresenter.ActualHeight / ExtentHeight);
+                // Each axis converts by its own ratio, as the drag does.
+                double changeX = _animationDistance * Math.Cos(_angle) / (_contentPresenter.ActualWidth / ExtentWidth);
+                double changeY = _animationDistance * Math.Sin(_angle) / (_contentPresenter.ActualHeight / ExtentHeight);
+                _animationDistance = Math.Sqrt(changeX * changeX + changeY * changeY);
+                _angle = Math.Atan2(changeY, changeX);
             }
 
             _animationStartTime = DateTime.Now;
