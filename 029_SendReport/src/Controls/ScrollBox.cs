@@ -168,6 +168,7 @@ namespace SendReport.Controls
 		private double _startOffsetX;
 		private double _startOffsetY;
 		private double _change;
+		private bool _changeInOffsetUnits;
 
 		#endregion
 
@@ -184,7 +185,9 @@ namespace SendReport.Controls
 
 			_lastTime = DateTime.UtcNow;
 
+			_changeInOffsetUnits = true;
 			Scroll(false);
+			_changeInOffsetUnits = false;
 		}
 
 		/// <summary>
@@ -275,7 +278,11 @@ namespace SendReport.Controls
 
 		protected override void OnMouseWheel(MouseWheelEventArgs e)
 		{
-			if (!GetIsPreviewMouseEnabled(this)) ScrollWheel(e);
+			if (!GetIsPreviewMouseEnabled(this))
+			{
+				ScrollWheel(e);
+				e.Handled = true;
+			}
 		}
 
 		protected override void OnPreviewMouseWheel(MouseWheelEventArgs e)
@@ -457,15 +464,21 @@ namespace SendReport.Controls
 
 			_change = _totalDistance - Begin;
 
-			// The height ratio is applied to both axes.
-			if (CanContentScroll) _change /= (_contentPresenter.ActualHeight / ViewportHeight);
+			// Each axis converts by its own pixel-per-unit ratio.
+			if (CanContentScroll && !_changeInOffsetUnits)
+			{
+				double changeX = _change * Math.Cos(_angle) / (_contentPresenter.ActualWidth / ViewportWidth);
+				double changeY = _change * Math.Sin(_angle) / (_contentPresenter.ActualHeight / ViewportHeight);
+				_change = Math.Sqrt(changeX * changeX + changeY * changeY);
+				_angle = Math.Atan2(changeY, changeX);
+			}
 
 			// initialize for the unnoticeable animation
 			_startTime = DateTime.UtcNow;
 
-			// A NaN from the inverse easing or a zero viewport means no animation. The previous
-			// animation has already been stopped.
-			if (Double.IsNaN(_change)) return;
+			// A NaN or infinite distance from the inverse easing or a zero viewport means no
+			// animation. The previous animation has already been stopped.
+			if (Double.IsNaN(_change) || Double.IsInfinity(_change)) return;
 
 			_startOffsetX = HorizontalOffset;
 			_startOffsetY = VerticalOffset;
