@@ -59,6 +59,12 @@ namespace GarsaVik.Client.LayoutControls.Tools.Converters
             object parameter,
             CultureInfo culture)
         {
+            // Only the button being checked writes back; a member name is parsed to the enum.
+            if (!true.Equals(value))
+                return Binding.DoNothing;
+            var enumType = Nullable.GetUnderlyingType(targetType) ?? targetType;
+            if (parameter is string && enumType.IsEnum)
+                return Enum.Parse(enumType, ((string)parameter).Trim(), true);
             return parameter;
         }
     }
