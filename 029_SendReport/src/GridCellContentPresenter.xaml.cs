@@ -319,6 +319,10 @@ namespace SendReport
             foreach (GridCellContentPresenter cell in _rowPanel.Children)
                 cell.IsLastVisible = false;
             CellDataChanged();
+            // The rescan runs only from the last slot, so that cell runs it once the flags are cleared.
+            int lastSlot = _view.VisibleColumns.Count - 1;
+            if (lastSlot >= 0 && lastSlot < _rowPanel.Children.Count)
+                ((GridCellContentPresenter)_rowPanel.Children[lastSlot]).UpdateLastVisibleIndex();
         }
         #endregion
 

@@ -350,6 +350,10 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
 			}
 
 		    CellDataChanged();
+		    // The rescan runs only from the last slot, so that cell runs it once the flags are cleared.
+		    int lastSlot = _view.VisibleColumns.Count - 1;
+		    if (lastSlot >= 0 && lastSlot < _rowPanel.Children.Count)
+		        ((GridCellContentPresenter)_rowPanel.Children[lastSlot]).UpdateLastVisibleIndex();
 		}
 
         internal void OnRowChanged()
