@@ -94,7 +94,7 @@ namespace GarsaVik.Client.LayoutControls.Tools
     }
 
 	  /// <summary>
-	  ///  Получает информацию о наличии дочерних папок
+	  ///  Получает информацию о наличии дочерних элементов заданного типа
 	  /// </summary>
 	  /// <param name="sourceDirName"></param>
 	  /// <param name="type"></param>
@@ -102,8 +102,10 @@ namespace GarsaVik.Client.LayoutControls.Tools
 	  /// <returns></returns>
 	  public static bool DirectoryHasChild(this string sourceDirName, Entity type = Entity.Both, bool allowHidden = false)
 	  {
-			// The type argument is not used; only subfolders are counted, and files are ignored.
-			return Directory.GetDirectories(sourceDirName)
+			// Only entries of the given type count: files, subfolders or both.
+			return (type == Entity.File ? Directory.GetFiles(sourceDirName)
+				: type == Entity.Folder ? Directory.GetDirectories(sourceDirName)
+				: Directory.GetFileSystemEntries(sourceDirName))
 				.Select(x => new DirectoryInfo(x))
 				.Any(info => allowHidden || (info.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden);
 	  }
