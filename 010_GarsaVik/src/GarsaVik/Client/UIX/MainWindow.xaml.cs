@@ -2648,7 +2648,18 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private static bool IsSameApplication(Process process)
         {
-            return string.Equals(process.MainModule.FileName, Process.GetCurrentProcess().MainModule.FileName);
+            try
+            {
+                return string.Equals(process.MainModule.FileName, Process.GetCurrentProcess().MainModule.FileName);
+            }
+            catch (Win32Exception)
+            {
+                return false;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
 
         private static bool IsTrue(bool value)
@@ -2662,7 +2673,18 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private static bool IsApplicationInstance(Process process)
         {
-            return string.Equals(process.MainModule.FileName, Process.GetCurrentProcess().MainModule.FileName);
+            try
+            {
+                return string.Equals(process.MainModule.FileName, Process.GetCurrentProcess().MainModule.FileName);
+            }
+            catch (Win32Exception)
+            {
+                return false;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
 
         private void UpdateCopyTaskbarDescription()
