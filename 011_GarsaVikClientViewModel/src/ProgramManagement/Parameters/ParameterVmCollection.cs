@@ -27,23 +27,22 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters
 
         public void CopyParameters(ParameterVmCollection parameterVm)
         {
-            Items.Clear();
+            Clear();
             foreach (var valueViewModel in parameterVm)
             {
-                Items.Add(valueViewModel);
+                Add(valueViewModel);
             }
         }
 
         /// <summary>
-        /// Replaces the contents through Items, so no CollectionChanged is raised for the clear or
-        /// the additions.
+        /// Replaces the contents, raising CollectionChanged for the clear and the additions.
         /// </summary>
         public void CopyParameters(IEnumerable<IBaseParameter> parameterVm)
         {
-            Items.Clear();
+            Clear();
             foreach (var valueViewModel in parameterVm)
             {
-                Items.Add(valueViewModel);
+                Add(valueViewModel);
             }
         }
 
