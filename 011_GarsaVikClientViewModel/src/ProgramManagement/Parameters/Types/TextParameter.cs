@@ -61,8 +61,6 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 		{
 			var par = parameter as TextParameter;
 			SetState(par.GetState());
-			// SetState has already set the field; a non-string model value turns into null here.
-			_value = Model.Value as string;
 		}
 
 		public void SetState(ParameterState state)
