@@ -706,7 +706,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             // The trade positions handler is attached outside the event subscription pair, so it
             // is removed here separately.
             TradeVm.ActivePositions.CollectionChanged -= ActivePositionsOnCollectionChanged;
-            if (_selectedChart != null)
+            if (_selectedChart != null && _selectedChart.ViewModel != null)
             {
                 ((INotifyCollectionChanged)_selectedChart.ViewModel.TradeSystems).CollectionChanged -= OnSelectedChartTsCollectionChanged;
             }
