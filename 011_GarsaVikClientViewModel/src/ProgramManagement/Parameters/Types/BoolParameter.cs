@@ -63,9 +63,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 		public void SetState(ParameterState state)
 		{
 			((IStateful<ParameterState>)Model).SetState(state);
-			// Updates only the field, so no IsChecked notification is raised after a state is
-			// restored.
+			// The field follows the restored model value and bound views are notified.
 			_isChecked = (bool)Model.Value;
+			OnPropertyChanged("IsChecked");
 		}
 
 		public override void SynchronizeOptimizationParameters(ParameterViewModel parameter)
