@@ -19,9 +19,13 @@ namespace Tests.ViewModel
             public IIndicatorSeries Series { get; set; }
         }
 
-        private static Parameter Model(Type type, object value, bool isLot = false)
+        private static Parameter Model(Type type, object value, bool isLot = false, object min = null, object max = null, object increment = null)
         {
-            var state = new ParameterState { Key = "P", Name = "P", TypeName = type.FullName, Value = value.ToString(), DefaultValue = value, IsLot = isLot };
+            var state = new ParameterState
+            {
+                Key = "P", Name = "P", TypeName = type.FullName, Value = value.ToString(), DefaultValue = value, IsLot = isLot,
+                MinValue = min, MaxValue = max, Increment = increment
+            };
             return new Parameter(state);
         }
 
@@ -68,6 +72,29 @@ namespace Tests.ViewModel
             };
 
             Assert.Single(Sweep(parameter));
+        }
+
+        [Fact]
+        public void AFloatSweepWithAZeroIncrementGivesTheStartOnly()
+        {
+            var parameter = new FloatNumberParameter(Model(typeof(float), 1f, increment: 0f))
+            {
+                IsCheckedInOptimization = true, OptimizationStop = 5f
+            };
+
+            Assert.Single(Sweep(parameter));
+        }
+
+        [Fact]
+        public void AValueOutsideTheLimitsIsRefused()
+        {
+            var model = Model(typeof(decimal), 5m, min: 1m, max: 10m, increment: 1m);
+            var parameter = new DecimalNumberParameter(model);
+
+            parameter.Value = 15m;
+
+            Assert.Equal(5m, parameter.Value);
+            Assert.Equal(5m, model.Value);
         }
 
         [Fact]
