@@ -2673,18 +2673,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private static bool IsApplicationInstance(Process process)
         {
-            try
-            {
-                return string.Equals(process.MainModule.FileName, Process.GetCurrentProcess().MainModule.FileName);
-            }
-            catch (Win32Exception)
-            {
-                return false;
-            }
-            catch (InvalidOperationException)
-            {
-                return false;
-            }
+            return IsSameApplication(process);
         }
 
         private void UpdateCopyTaskbarDescription()
