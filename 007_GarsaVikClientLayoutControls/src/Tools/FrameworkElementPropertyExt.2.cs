@@ -173,37 +173,16 @@ namespace GarsaVik.Client.LayoutControls.Tools
 
             if ((bool)e.OldValue)
             {
-                fe.MouseEnter -= CursorDelayOnMouseEnter;
-                fe.MouseLeave -= CursorDelayOnMouseLeave;
                 fe.Loaded -= CursorDelayOnLoaded;
                 fe.Unloaded -= CursorDelayOnUnloaded;
-
-                DispatcherTimer oldTimer;
-                if (CursorDelayTimers.TryGetValue(fe, out oldTimer))
-                {
-                    oldTimer.Tick -= TimerOnTick;
-                    oldTimer.Stop();
-                    oldTimer.Tag = null;
-
-                    CursorDelayTimers.Remove(fe);
-                }
+                CursorDelayOnUnloaded(fe, null);
             }
 
             if ((bool)e.NewValue)
             {
-                fe.MouseEnter += CursorDelayOnMouseEnter;
-                fe.MouseLeave += CursorDelayOnMouseLeave;
                 fe.Loaded += CursorDelayOnLoaded;
                 fe.Unloaded += CursorDelayOnUnloaded;
-
-                // Tag carries the element, so the shared Tick handler knows whose cursor to set.
-                var newTimer = new DispatcherTimer
-                {
-                    Interval = TimeSpan.FromMilliseconds(CursorDelayMs),
-                    Tag = fe
-                };
-                newTimer.Tick += TimerOnTick;
-                CursorDelayTimers.Add(fe, newTimer);
+                CursorDelayOnLoaded(fe, null);
             }
         }
 
@@ -239,6 +218,7 @@ namespace GarsaVik.Client.LayoutControls.Tools
                 return;
             fe.MouseEnter += CursorDelayOnMouseEnter;
             fe.MouseLeave += CursorDelayOnMouseLeave;
+            // Tag carries the element, so the shared Tick handler knows whose cursor to set.
             var timer = new DispatcherTimer
             {
                 Interval = TimeSpan.FromMilliseconds(CursorDelayMs),

@@ -200,17 +200,7 @@ namespace GarsaVik.Client.LayoutControls.Tools
             {
                 formattedControl.Loaded -= OnCursorDelayLoaded;
                 formattedControl.Unloaded -= OnCursorDelayUnloaded;
-                formattedControl.MouseEnter -= OnCursorDelayMouseEnter;
-                formattedControl.MouseLeave -= OnCursorDelayMouseLeave;
-                DispatcherTimer showCursor;
-                if (CursorDelayTimers.TryGetValue(formattedControl, out showCursor))
-                {
-                    showCursor.Tick -= OnCursorDelayTick;
-                    showCursor.Stop();
-                    // Clearing Tag drops the timer's reference to the element.
-                    showCursor.Tag = null;
-                    CursorDelayTimers.Remove(formattedControl);
-                }
+                OnCursorDelayUnloaded(formattedControl, null);
 			}
 
             var isEnabled = (bool)e.NewValue;
@@ -218,14 +208,7 @@ namespace GarsaVik.Client.LayoutControls.Tools
             {
                 formattedControl.Loaded += OnCursorDelayLoaded;
                 formattedControl.Unloaded += OnCursorDelayUnloaded;
-                formattedControl.MouseEnter += OnCursorDelayMouseEnter;
-                formattedControl.MouseLeave += OnCursorDelayMouseLeave;
-                var showCursor = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(CursorDelayMs) };
-                showCursor.Tag = formattedControl;
-                showCursor.Tick += OnCursorDelayTick;
-                // The indexer replaces any entry left for this element instead of throwing on a
-                // duplicate key.
-                CursorDelayTimers[formattedControl] = showCursor;
+                OnCursorDelayLoaded(formattedControl, null);
             }
 		}
 			
@@ -268,6 +251,7 @@ namespace GarsaVik.Client.LayoutControls.Tools
             ownerElement.MouseLeave -= OnCursorDelayMouseLeave;
             showCursor.Tick -= OnCursorDelayTick;
             showCursor.Stop();
+            // Clearing Tag drops the timer's reference to the element.
             showCursor.Tag = null;
             CursorDelayTimers.Remove(ownerElement);
         }
@@ -284,6 +268,8 @@ namespace GarsaVik.Client.LayoutControls.Tools
             var showCursor = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(CursorDelayMs) };
             showCursor.Tag = ownerElement;
             showCursor.Tick += OnCursorDelayTick;
+            // The indexer replaces any entry left for this element instead of throwing on a
+            // duplicate key.
             CursorDelayTimers[ownerElement] = showCursor;
         }
 
