@@ -524,11 +524,15 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         }
 
         /// <summary>
-        /// Rescales the commission from the cached per-lot value without asking the server.
+        /// Rescales the commission from the cached per-lot value without asking the server. An IPamm
+        /// account's commission does not depend on the lot, so it stays as fetched.
         /// </summary>
         protected override void OnLotChanged()
         {
-            Comission = _comissionForOneLot * _lot;
+            if (!IsIPamm)
+            {
+                Comission = _comissionForOneLot * _lot;
+            }
             InvalidateTotals();
         }
 
