@@ -58,7 +58,9 @@ namespace GarsaVik.Common.Contracts.Client.Configuration
 
         public override int GetHashCode()
         {
-            return Timestamp != null ? Timestamp.GetHashCode() : 0;
+            // Equals treats arrays that match over the shorter length as equal (an empty array
+            // matches any other), so every non-null timestamp must share one hash code.
+            return Timestamp != null ? 1 : 0;
         }
 
 
