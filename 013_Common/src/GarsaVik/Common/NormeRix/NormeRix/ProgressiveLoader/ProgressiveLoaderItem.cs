@@ -125,8 +125,8 @@ namespace GarsaVik.Common.NormeRix.NormeRix.ProgressiveLoader
 
                 case State.Loading:
                     stateName = BitmapOptionsClientScope.FreeDatabase(254);
-                    // Each move into Loading starts a new timer, and the field keeps only the
-                    // latest one.
+                    // Each move into Loading stops the earlier timer and starts a new one, which
+                    // the field keeps.
                     StartEllipsisAnimation();
                     break;
 
@@ -151,6 +151,7 @@ namespace GarsaVik.Common.NormeRix.NormeRix.ProgressiveLoader
             }
 
             var newThis = this;
+            StopEllipsisAnimation();
             DispatcherTimer timer = WindowOptionsClientScope.FreeDatabase();
             // Ticks every 0.2 seconds, so a full cycle of four frames takes 0.8 seconds.
             MenuItemStreamClientScope.FreeDatabase(timer, ReferenceTreeClientScope.FreeDatabase(0.2));
