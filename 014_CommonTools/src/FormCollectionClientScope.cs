@@ -16,23 +16,26 @@ namespace Common.Tools
 
         public static void ShowResource(SynchronizationContext syncContext, Action callback)
         {
-            // The check and the creation run without syncRoot, so two first calls can race.
-            if(timer == null)
+            // The check and the creation run under syncRoot, so two first calls cannot race.
+            lock (syncRoot)
             {
-                // First time: Create the dictionary and timer
-                Dictionary<SynchronizationContext, Action> dict = new Dictionary<SynchronizationContext, Action>();
-                dict[syncContext] = callback;
-                FormCollectionClientScope.pendingWork = dict;
-                // The timer fires at once and then every 3000 ms, but OnTimer disposes it on the
-                // first run, so each batch is posted once.
-                timer = new Timer(OnTimer,
-                    FormCollectionClientScope.pendingWork, 0, 3000);
-            }
-            else
-            {
-                // Dictionary and timer already exist.  Add the new info to the dictionary, except don't update the timer.  Changing
-                // the timer interval for each new call would cause a burst of concurrent timer operations.
-                FormCollectionClientScope.pendingWork[syncContext] = callback;
+                if(timer == null)
+                {
+                    // First time: Create the dictionary and timer
+                    Dictionary<SynchronizationContext, Action> dict = new Dictionary<SynchronizationContext, Action>();
+                    dict[syncContext] = callback;
+                    FormCollectionClientScope.pendingWork = dict;
+                    // The timer fires at once and then every 3000 ms, but OnTimer disposes it on the
+                    // first run, so each batch is posted once.
+                    timer = new Timer(OnTimer,
+                        FormCollectionClientScope.pendingWork, 0, 3000);
+                }
+                else
+                {
+                    // Dictionary and timer already exist.  Add the new info to the dictionary, except don't update the timer.  Changing
+                    // the timer interval for each new call would cause a burst of concurrent timer operations.
+                    FormCollectionClientScope.pendingWork[syncContext] = callback;
+                }
             }
         }
 
@@ -66,8 +69,8 @@ namespace Common.Tools
                 if (dict != null)
                 {
 
-                    // The dictionary passed as the timer's state is enumerated; a ShowResource
-                    // call made while this runs can change it at the same time.
+                    // The dictionary passed as the timer's state is enumerated; once the timer is
+                    // cleared under syncRoot, ShowResource no longer changes it.
                     foreach (KeyValuePair<SynchronizationContext, Action> pair in dict)
                     {
                         // The pair is copied into a local so each posted delegate captures its own
