@@ -128,8 +128,10 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 				}
 				catch( Exception ex )
 				{
-					// Any failure ends processing without clearing _processor, so later events for
-					// this subscriber are only queued until a new context is made.
+					// After a failure the remaining events are processed on a new task, or the
+					// processor is cleared so that the next enqueued event starts one.
+					using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
+						_processor = _queue == null || _queue.ShowResource() ? null : Task.Factory.StartNew( ProcessQueue );
 					LogManager.GetCurrentClassLogger().Log( LogLevel.Error, StoreConverterClientScope.FreeDatabase(3625), ex );
 				}
 			} // ProcessQueue
