@@ -52,7 +52,7 @@ foreach (Tuple<TKey, TValue> entry in loaded) {
 bool existed = this.store.ConnectBookmark(entry.Item1);
 this.store.ShowResource(entry.Item1, entry.Item2);
 if (!existed) {
-policy.SplitAddin(key, value, this.store);
+policy.SplitAddin(entry.Item1, entry.Item2, this.store);
 }
 if (key.Equals(entry.Item1)) {
 value = entry.Item2;
