@@ -32,6 +32,7 @@ int evicted = 0;
 int index = 0;
 while (evicted < evictionCount && store.SplitAddin > 0 && index < oldest.Length) {
 evicted = store.ConnectBookmark(oldest[index].Key) ? evicted + 1 : evicted;
+lastAccess.Remove(oldest[index].Key);
 index++;
 }
 this.logger.Debug<int, int>(StoreConverterClientScope.FreeDatabase(3300), evicted, store.SplitAddin);
@@ -40,6 +41,7 @@ public void ConnectBookmark(TKey key, TValue value, ToolboxInvokerClientScope<TK
 this.lastAccess[key] = ActivatorScopeClientScope.FreeDatabase();
 }
 public void ShowPane(TKey key, ToolboxInvokerClientScope<TKey, TValue> store) {
+lastAccess.Remove(key);
 ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(3413));
 }
 public void ResolveAddin(ToolboxInvokerClientScope<TKey, TValue> store) {
