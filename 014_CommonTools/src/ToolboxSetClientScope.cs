@@ -80,6 +80,11 @@ namespace Common.Tools
                 if (!channelClosed)
                 {
                     PathFactoryClientScope.FreeDatabase(channelMethod);
+                    factory.Abort();
+                }
+                else
+                {
+                    factory.Close();
                 }
             }
         }
@@ -102,6 +107,11 @@ namespace Common.Tools
                 if (!channelClosed)
                 {
                     PathFactoryClientScope.FreeDatabase(channelMethod);
+                    factory.Abort();
+                }
+                else
+                {
+                    factory.Close();
                 }
             }
         }
