@@ -113,8 +113,6 @@ namespace Common.UI
             ConditionCollectionFunctionType.FreeDatabase(reportDto,
                                   ImageStreamFunctionType.FreeDatabase(XmlFileEditorFunctionType.FreeDatabase(CommandCollectionClientScope.FreeDatabase()), 0, 3));
             SolutionDesignerFunctionType.FreeDatabase(reportDto, reportDetails);
-            StoreSerializerFunctionType.FreeDatabase(reportDto, ConfigInvokerFunctionType.FreeDatabase());
-            MenuItemInvokerFunctionType.FreeDatabase(reportDto, DatabaseTableFunctionType.FreeDatabase());
             ReportDto = reportDto;
             // If reading either value throws, that field is set to null and the report is still
             // sent.
@@ -170,6 +168,8 @@ namespace Common.UI
                 ((ActivityResolverClientScope) SolutionOptionsClientScope.ClearSymbol(Resources.Dialogs_Common_Title_Error, message, MessageType.Error))
                     .OpenQueue();
             }
+
+            isSending = false;
 
             // Runs after both success and failure, so the last window regains focus either way.
             FocusLastWindow();
