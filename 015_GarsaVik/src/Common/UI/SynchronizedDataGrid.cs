@@ -177,7 +177,7 @@ namespace Common.UI
                     // callback applies as the width.
                     MultiBinding widthBinding = ContextInvokerClientScope.FreeDatabase();
                     ProjectLayoutClientScope.FreeDatabase(widthBinding, columnWidthSumConverter);
-                    for (int j = 0; j < columnSpan; j++)
+                    for (int j = 0; j < columnSpan && sourceIndex < ProcessInfoClientScope.FreeDatabase(FormTypeClientScope.FreeDatabase(source)); j++)
                     {
                         DataGridColumn spannedColumn = ConfigLoaderClientScope.FreeDatabase(FormTypeClientScope.FreeDatabase(source), sourceIndex);
                         // The Width binding only makes the MultiBinding re-evaluate when a source
