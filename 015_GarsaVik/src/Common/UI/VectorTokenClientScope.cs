@@ -100,7 +100,7 @@ namespace Common.UI
             if (!ActivatorTreeFunctionType.FreeDatabase(ref roundedValue))
                 Pips = 0;
             else
-                Pips = ApplyDirection((int)((Value - basePrice) * DomainSetFunctionType.FreeDatabase(10d, ValueScale)));
+                Pips = ApplyDirection((int)Math.Round((Value - basePrice) * DomainSetFunctionType.FreeDatabase(10d, ValueScale)));
             isUpdating = false;
         }
 
