@@ -19,12 +19,11 @@ namespace Model
             // When the task is already complete, the action runs inline. Any exception it throws
             // is returned as a faulted task rather than thrown.
             if (task.IsCompleted) {
-                if (!task.IsFaulted) {
+                if (!task.IsFaulted && !task.IsCanceled) {
                     return ShowResource(() => continuationAction(task));
                 }
 
-                // A faulted or canceled task skips the action. Note that a canceled task passes
-                // the IsFaulted check above and so still runs the action.
+                // A faulted or canceled task skips the action, as on the pending path.
                 return CompletedTask;
             }
 
@@ -37,7 +36,7 @@ namespace Model
         public static Task FreeDatabase<T>(this Task<T> task, Action<Task<T>> continuationAction)
         {
             if (task.IsCompleted) {
-                if (!task.IsFaulted) {
+                if (!task.IsFaulted && !task.IsCanceled) {
                     return ShowResource(() => continuationAction(task));
                 }
 
@@ -53,7 +52,7 @@ namespace Model
         public static Task FreeDatabase<T>(this Task<T> task, Action<Task<T>, object> continuationAction, object state)
         {
             if (task.IsCompleted) {
-                if (!task.IsFaulted) {
+                if (!task.IsFaulted && !task.IsCanceled) {
                     return ShowResource(() => continuationAction(task, state));
                 }
 
