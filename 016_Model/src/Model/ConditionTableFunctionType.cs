@@ -161,9 +161,12 @@ namespace Model
                         // The spread is taken from the first trade of the group, and only the
                         // first spread per quote is kept.
                         decimal spread = spreadCalculator.ClearSymbol(group.First(), quote);
-                        if (!spreads.ContainsKey(quote))
+                        lock (spreads)
                         {
-                            spreads.Add(quote, spread);
+                            if (!spreads.ContainsKey(quote))
+                            {
+                                spreads.Add(quote, spread);
+                            }
                         }
                     }
                     result.Add(new KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>(quote, group));
@@ -185,7 +188,10 @@ namespace Model
                 decimal? spread;
                 if (!noSpread)
                 {
-                    spread = spreads[quote];
+                    lock (spreads)
+                    {
+                        spread = spreads[quote];
+                    }
                 }
                 else
                 {
@@ -203,14 +209,17 @@ namespace Model
                         label = EmulatorSiteFunctionType.FreeComponent(label, WindowTypeFunctionType.FreeDatabase(476));
                     }
                     object[] parts = MenuDesignerFunctionType.FreeComponent(5);
-                    parts[0] = previousAddress[trade.ID];
-                    parts[1] = label;
-                    parts[2] = WindowTypeFunctionType.FreeDatabase(479);
-                    parts[3] = profit;
-                    parts[4] = WindowTypeFunctionType.FreeDatabase(498);
-                    // Report lines are appended per related trade; background tasks write to this
-                    // shared dictionary.
-                    previousAddress[trade.ID] = string.Concat(parts);
+                    lock (previousAddress)
+                    {
+                        parts[0] = previousAddress[trade.ID];
+                        parts[1] = label;
+                        parts[2] = WindowTypeFunctionType.FreeDatabase(479);
+                        parts[3] = profit;
+                        parts[4] = WindowTypeFunctionType.FreeDatabase(498);
+                        // Report lines are appended per related trade; background tasks write to this
+                        // shared dictionary.
+                        previousAddress[trade.ID] = string.Concat(parts);
+                    }
                     total = EditorDictionaryFunctionType.FreeComponent(total, profit);
                 }
             }
