@@ -196,8 +196,13 @@ namespace Model
 		private static TreeNodeListFunctionType FindBin(double hours, double step, List<TreeNodeListFunctionType> bins)
 		{
 			// The duration is rounded down to a whole multiple of step to get the bin's left edge.
-			// Example: 0.5 h with step 0.2 gives 0.4.
+			// Example: 0.5 h with step 0.2 gives 0.4. A remainder short of a whole step only by
+			// rounding (0.6 h % 0.2 gives 0.19999999999999996) means the duration is on an edge.
 			double remainder = hours % step;
+			if (step - remainder < step * 1e-9)
+			{
+				remainder = 0;
+			}
 			double argument = hours - remainder;
 			TreeNodeListFunctionType bin = FunctionSiteFunctionType.FindBinByArgument(argument, bins);
 			if (bin == null)
@@ -208,10 +213,14 @@ namespace Model
 				}
 				double maxArgument = bins.Max(argumentSelector);
 				// Durations past the last bin fall into the last bin. A floating-point argument
-				// that matches no bin but is not past the end leaves null.
+				// that matches no bin but is not past the end takes the nearest bin edge.
 				if (argument > maxArgument)
 				{
 					bin = FunctionSiteFunctionType.FindBinByArgument(maxArgument, bins);
+				}
+				else
+				{
+					bin = bins[(int)System.Math.Round(argument / step)];
 				}
 			}
 			return bin;
