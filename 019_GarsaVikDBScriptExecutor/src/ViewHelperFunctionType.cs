@@ -59,8 +59,7 @@ namespace GarsaVik.DBScriptExecutor
                 return 0;
 
 
-            // Ordering is by versionList first, and previousOutput only breaks ties between equal
-            // versionList values.
+            // Ordering is by versionList first, then previousOutput, then name and extension.
             if (this.versionList > y.versionList)
                 return 1;
 
@@ -73,7 +72,11 @@ namespace GarsaVik.DBScriptExecutor
             if (this.previousOutput < y.previousOutput)
                 return -1;
 
-            return 1;
+            int textOrder = string.CompareOrdinal(this.logDisposed, y.logDisposed);
+            if (textOrder != 0)
+                return textOrder;
+
+            return string.CompareOrdinal(this.@lock, y.@lock);
         }
 
     }
