@@ -5,8 +5,9 @@ namespace GarsaVik.DTO
 {
     /// <summary>
     /// Every concrete subtype sent through a base-typed member must be listed here;
-    /// NotificationUpdateDTO derives from this class but is not listed.
+    /// NotificationUpdateDTO derives from this class and is listed.
     /// </summary>
+    [KnownType(typeof(NotificationUpdateDTO))]
     [KnownType(typeof(NotificationSwapDTO))]
     [KnownType(typeof(NotificationReportStateChanged))]
     [KnownType(typeof(NotificationPositionsDTO))]
