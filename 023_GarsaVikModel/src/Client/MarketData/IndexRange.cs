@@ -47,9 +47,8 @@ namespace GarsaVik.Model.Client.MarketData
         /// </summary>
         public bool IsEmpty
         {
-            // Besides From > To, the range 0..0 also counts as empty, so the single index 0 can
-            // never be expressed. For example, FromIndex(0) is empty and has Length 0.
-            get { return From > To || (From == 0 && To == 0); }
+            // Only From > To counts as empty. For example, FromIndex(0) holds index 0 and has Length 1.
+            get { return From > To; }
         }
 
         /// <summary>
@@ -119,7 +118,7 @@ namespace GarsaVik.Model.Client.MarketData
 
         /// <summary>
         /// An empty operand returns the other range unchanged rather than an empty one. Disjoint
-        /// ranges return default(IndexRange), which is 0..0 and therefore empty.
+        /// ranges return Empty.
         /// </summary>
         public IndexRange Intersect(IndexRange range)
         {
@@ -127,7 +126,7 @@ namespace GarsaVik.Model.Client.MarketData
             if (IsEmpty) return new IndexRange(range.From, range.To);
             if (IsIncludes(range)) return range;
             var result = new IndexRange(Math.Max(From, range.From), Math.Min(To, range.To));
-            return !result.IsEmpty ? result : new IndexRange();
+            return !result.IsEmpty ? result : Empty;
         }
 
         /// <summary>
