@@ -182,16 +182,19 @@ namespace GarsaVik.Model.Programming.Indicators
 			// Requests are stacked, so the newest range is calculated first. A single worker
 			// drains the stack. Any later call only pushes its task, as long as that worker is
 			// still marked busy.
-			_tasksStack.Push(task);
+			lock (_tasksStack)
+			{
+				_tasksStack.Push(task);
 
-			if (_isCalculatingThreadInWork
-			    || _tasksStack.Count <= 0)
-				return;
+				if (_isCalculatingThreadInWork
+				    || _tasksStack.Count <= 0)
+					return;
 
-		    _isCalculatingThreadInWork = true;
+			    _isCalculatingThreadInWork = true;
+			}
 		    Task.Factory
 		        .StartNew(RunCalculatingTasksFromStack, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default)
-		        .ContinueWith((t) => { _isCalculatingThreadInWork = false; }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.Current);
+		        .ContinueWith((t) => { lock (_tasksStack) { _isCalculatingThreadInWork = false; } }, CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.Current);
 		}
 
 		private void RunCalculatingTasksFromStack()
@@ -200,9 +203,18 @@ namespace GarsaVik.Model.Programming.Indicators
 			// Tasks that have already completed are skipped rather than started a second time.
 			lock (_syncObj)
 			{
-				while (_tasksStack.Count > 0)
+				while (true)
 				{
-					var task = _tasksStack.Pop();
+					Task task;
+					lock (_tasksStack)
+					{
+						if (_tasksStack.Count == 0)
+						{
+							_isCalculatingThreadInWork = false;
+							return;
+						}
+						task = _tasksStack.Pop();
+					}
 					if (task != null && !task.IsCompleted)
 					{
 						task.Start();
@@ -444,7 +456,14 @@ namespace GarsaVik.Model.Programming.Indicators
 				// A single-bar update runs in the background so the caller is not blocked.
 				if (rangeToCalc.From == rangeToCalc.To)
 				{
-					SafeExecute(() => Task.Factory.StartNew(() => Calculate(rangeToCalc.To)));
+					SafeExecute(() => Task.Factory.StartNew(() => SafeExecute(() =>
+					{
+						lock (_syncObj)
+						{
+							if (!IsCorruptedBar(rangeToCalc.To))
+								Calculate(rangeToCalc.To);
+						}
+					})));
 				}
 				else
 				{
