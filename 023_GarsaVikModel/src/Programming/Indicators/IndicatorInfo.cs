@@ -203,6 +203,7 @@ namespace GarsaVik.Model.Programming.Indicators {
                 _parameterSets.Add(this.GetDefaultSet());
             else {
                 _parameterSets.Clear();
+                _parameterSets.Add(this.GetDefaultSet());
                 foreach (ParameterSetState set in parameterSets)
                     _parameterSets.Add(new ParameterSet(set));
             }
