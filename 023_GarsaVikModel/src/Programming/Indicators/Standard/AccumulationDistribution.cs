@@ -46,7 +46,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard {
 				return;
 			}
 
-			MainSeries[index] = ValueOrDefault(currValue + prevValue, 0);
+			MainSeries[index] = ValueOrDefault(ValueOrDefault(currValue, 0) + prevValue, 0);
 		}
 	}
 }
