@@ -38,7 +38,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard {
         /// written.
         /// </summary>
         protected override void Calculate(int fromIndex, int toIndex) {
-            for (int index = fromIndex; index <= toIndex && index <= Bars.Range.To; index++) {
+            for (int index = fromIndex; index <= toIndex + Period && index <= Bars.Range.To; index++) {
                 // Per-bar average of the chosen price; the deviation and the distance below are
                 // both measured from it.
                 _maValues[index] = Series.Sma(index, Period, PriceMode);
