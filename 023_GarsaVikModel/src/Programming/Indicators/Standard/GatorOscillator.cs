@@ -99,9 +99,9 @@ namespace GarsaVik.Model.Programming.Indicators.Standard {
                 _negativeValues[index] = -System.Math.Abs(_teethValues[index] - _lipsValues[index]);
                 current = _negativeValues[index];
                 previous = _negativeValues[index - 1];
-                // Because these values are negative, current > previous means the gap narrowed;
-                // -0.0004 after -0.0006 goes to the Up series.
-                if (double.IsNaN(previous) || current > previous) {
+                // Because these values are negative, current < previous means the gap widened;
+                // -0.0006 after -0.0004 goes to the Up series.
+                if (double.IsNaN(previous) || current < previous) {
                     ((ISeries<double>)NegativeSeriesUp)[index] = current;
                     ((ISeries<double>)NegativeSeriesDown)[index] = double.NaN;
                 } else {
