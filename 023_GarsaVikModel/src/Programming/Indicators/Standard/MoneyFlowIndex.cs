@@ -56,12 +56,12 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
             for (var i = index - 1; i >= index - Period; i--)
             {
                 var valuePrev = GetPrice(Bars[i], PriceMode.Typical);
-                // Each step is weighted by the older bar's tick count times the newer price; equal
+                // Each step is weighted by the newer bar's tick count times its price; equal
                 // prices add to neither sum.
                 if (valueCurr > valuePrev)
-                    sm1 += Bars[i].TickCount * valueCurr;
+                    sm1 += Bars[i + 1].TickCount * valueCurr;
                 else if (valueCurr < valuePrev)
-                    sm2 += Bars[i].TickCount * valueCurr;
+                    sm2 += Bars[i + 1].TickCount * valueCurr;
                 valueCurr = valuePrev;
             }
 
