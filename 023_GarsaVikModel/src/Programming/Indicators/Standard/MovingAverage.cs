@@ -196,8 +196,8 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
                 _maSeries = null;
             else
             {
-                // With several sources, the merge below copies into _maSeries in place, and a
-                // later non-NaN series overwrites earlier ones at the same index.
+                // With several sources, the merge below copies into _maSeries in place, and the
+                // first non-NaN series wins at each index.
                 if (_maSeries == null) _maSeries = new DataSeries<double>();
                 var from = int.MaxValue;
                 foreach (var s in _propertiesList)
@@ -210,6 +210,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
                         if (!double.IsNaN(s[i]))
                         {
                             _maSeries[i] = s[i];
+                            break;
                         }
                 }
             }
