@@ -74,11 +74,12 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
 			var lastLow = double.MaxValue;
 			var lastSar = 0d;
 			var index = fromIndex - 1;
+			var resumed = false;
 
-			// With no snapshot, or one whose Sar is a number, the starting trend is found again by
-			// scanning back from one bar before fromIndex; only a NaN Sar resumes from the stored
-			// state.
-			if (_data == null || !double.IsNaN(_data.Sar))
+			// With no snapshot, or one whose Sar is NaN, that lies after fromIndex or whose bar
+			// before has no point (the series was cleared), the starting trend is found again by
+			// scanning back from one bar before fromIndex; otherwise the stored state resumes.
+			if (_data == null || double.IsNaN(_data.Sar) || _data.Index > fromIndex || double.IsNaN(SarSeries[_data.Index - 1]))
 			{
 				isTrendUp = true;
 				for (; index <= toIndex; index++)
@@ -126,6 +127,8 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
 				lastLow = _data.LastLow;
 				coef = _data.Coef;
 				lastSar = _data.Sar;
+				index = _data.Index;
+				resumed = true;
 			}
 
 			while (index <= toIndex)
@@ -168,7 +171,9 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
 							var prevBar = Bars[index - 1];
 							if (!prevBar.IsEmpty)
 							{
-								if ((currBar.High < prevBar.High) && (index - fromIndex == 2))
+								// Only a calculation that scanned for its trend holds the point on its second bar;
+								// one resumed from the snapshot carries on as the earlier pass did.
+								if ((currBar.High < prevBar.High) && !resumed && (index - fromIndex == 2))
 									lastSar = SarSeries[index - 1];
 								// In an up trend the point may never sit above the lows of the two
 								// previous bars, so it is clamped down to them.
@@ -204,7 +209,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
 							var prevBar = Bars[index - 1];
 							if (!prevBar.IsEmpty)
 							{
-								if (currBar.Low < prevBar.Low && (index - fromIndex == 2))
+								if (currBar.Low < prevBar.Low && !resumed && (index - fromIndex == 2))
 									lastSar = SarSeries[index - 1];
 								// Mirror of the up-trend clamp: in a down trend the point may not
 								// sit below the highs of the two previous bars.
