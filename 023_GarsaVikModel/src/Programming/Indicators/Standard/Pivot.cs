@@ -250,17 +250,17 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
         private void CamarillaPivot(int i, double h, double l, double c)
         {
             // Levels are offsets from the close, not from the pivot. Example: C=100 with range 20
-            // gives R3=125 and S4=70.
+            // gives R3=105.5 and S4=89.
             var range = h - l;
             ((ISeries<double>)PivotSeries)[i] = (h + l + c) / 3d;
-            ((ISeries<double>)R1)[i] = c + range * 1.0833;
-            ((ISeries<double>)R2)[i] = c + range * 1.1666;
-            ((ISeries<double>)R3)[i] = c + range * 1.25;
-            ((ISeries<double>)R4)[i] = c + range * 1.5;
-            ((ISeries<double>)S1)[i] = c - range * 1.0833;
-            ((ISeries<double>)S2)[i] = c - range * 1.1666;
-            ((ISeries<double>)S3)[i] = c - range * 1.25;
-            ((ISeries<double>)S4)[i] = c - range * 1.5;
+            ((ISeries<double>)R1)[i] = c + range * 1.1 / 12d;
+            ((ISeries<double>)R2)[i] = c + range * 1.1 / 6d;
+            ((ISeries<double>)R3)[i] = c + range * 1.1 / 4d;
+            ((ISeries<double>)R4)[i] = c + range * 1.1 / 2d;
+            ((ISeries<double>)S1)[i] = c - range * 1.1 / 12d;
+            ((ISeries<double>)S2)[i] = c - range * 1.1 / 6d;
+            ((ISeries<double>)S3)[i] = c - range * 1.1 / 4d;
+            ((ISeries<double>)S4)[i] = c - range * 1.1 / 2d;
         }
 
         private void FibonacciPivot(int i, double h, double l, double c)
