@@ -68,7 +68,8 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
 			var a = (Period * sumXY - sumX * sumY) / det;
 			var b = (sumY - a * sumX) / Period;
 			// Because x = 0 at the current bar, the intercept b is the fitted value for that bar.
-			var forecast = b;
+			// The next bar lies at x = -1, so the forecast one bar ahead is b - a.
+			var forecast = b - a;
 
 			return forecast;
 		}
