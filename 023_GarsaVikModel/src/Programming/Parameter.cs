@@ -244,9 +244,21 @@ namespace GarsaVik.Model.Programming
             }
             if (state.TypeName != null)
             {
-                // If the type name cannot be resolved, the short name after the last dot is looked
-                // up among the indicator types of the Model.Programming assembly.
+                // If the type name cannot be resolved, it is looked up in the loaded assemblies,
+                // then the short name after the last dot among the indicator types of the
+                // Model.Programming assembly.
                 Type = Type.GetType(state.TypeName);
+                if (Type == null)
+                {
+                    foreach (var loadedAssembly in AppDomain.CurrentDomain.GetAssemblies())
+                    {
+                        Type = loadedAssembly.GetType(state.TypeName);
+                        if (Type != null)
+                        {
+                            break;
+                        }
+                    }
+                }
                 if (Type == null)
                 {
                     var arr = state.TypeName.Split('.');
@@ -309,19 +321,14 @@ namespace GarsaVik.Model.Programming
         }
 
         /// <summary>
-        /// Mixes in members that Equals ignores, so two equal parameters can hash differently.
+        /// Uses the same members as Equals: Value, Type and Key.
         /// </summary>
         public override int GetHashCode()
         {
             unchecked
             {
-                var hashCode = (MinValue != null ? MinValue.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (DefaultValue != null ? DefaultValue.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (MaxValue != null ? MaxValue.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (Mask != null ? Mask.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (Increment != null ? Increment.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ Order;
-                hashCode = (hashCode * 397) ^ (Key.GetHashCode());
+                var hashCode = (Value != null ? Value.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (Key != null ? Key.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (Type != null ? Type.GetHashCode() : 0);
                 return hashCode;
             }
