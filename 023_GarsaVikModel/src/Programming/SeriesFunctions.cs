@@ -148,9 +148,8 @@ namespace GarsaVik.Model.Programming
         {
             var emaValue = double.NaN;
 
-            // _maxPeriod only grows, so after a call with period 20 a later call with period 5
-            // still warms up over 20 earlier indexes.
-            _maxPeriod = Math.Max(_maxPeriod, period);
+            // The warm-up covers period earlier indexes, independent of earlier calls.
+            _maxPeriod = period;
             // Warm-up walks SmmaInternal once per index before the target, each call covering its
             // own period window, seeding from NaN.
             for (var i = index - _maxPeriod; i < index; i++)
