@@ -181,6 +181,13 @@ namespace Proxy.Api.Factory
             {
                 throw new WebException(response.Content ?? ((int)response.StatusCode).ToString(CultureInfo.InvariantCulture));
             }
+
+            Parameter session = response.Headers.FirstOrDefault(x => x.Name == "sessionId");
+
+            if (session != null)
+            {
+                SessionId = new Guid(session.Value.ToString());
+            }
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace Proxy.Api.Implementation
 
         public void Logout()
         {
-            // Uses the void Execute, so a session id that the server returns here is not stored.
+            // Uses the void Execute, which also stores a session id that the server returns here.
             _proxyWrapperCreator.Execute(
                 _myInterface.GetMethod(MethodBase.GetCurrentMethod().Name).GetCustomAttribute<System.ServiceModel.Web.WebInvokeAttribute>(),
                 _address,
