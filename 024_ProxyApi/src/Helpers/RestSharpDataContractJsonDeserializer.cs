@@ -32,7 +32,7 @@ namespace Proxy.Api.Helpers
 
         public T Deserialize<T>(IRestResponse response)
         {
-            if (response == null || response.Content == null)
+            if (response == null || string.IsNullOrEmpty(response.Content))
             {
                 return default(T);
             }
