@@ -34,9 +34,9 @@ namespace Proxy.Api.Login.DTO
             }
             set 
             { 
-                // Whatever the string holds, the parsed value is stamped as UTC without any
-                // conversion, so clients must send UTC.
-                Time = DateTime.SpecifyKind(DateTime.Parse(value, CultureInfo.InvariantCulture), DateTimeKind.Utc); 
+                // A value with an explicit offset or designator is converted to UTC; a value
+                // without one is taken as UTC as is.
+                Time = DateTime.SpecifyKind(DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal), DateTimeKind.Utc); 
             }
         }
 
