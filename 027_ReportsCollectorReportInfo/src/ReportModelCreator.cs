@@ -77,7 +77,8 @@ namespace ReportsCollector.ReportInfo
         {
             try
             {
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 var reportsFactoryList = _reportsFactory.CreateReports();
                 var taskList = new List<Task<ReportDataResult>>();
                 var result = new List<ReportDataResult>();
