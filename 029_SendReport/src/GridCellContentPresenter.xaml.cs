@@ -270,12 +270,14 @@ namespace SendReport
                     var cell = (GridCellContentPresenter)_rowPanel.Children[k + 1];
                     int visibleIndex = _grid.SourceColumns.IndexOf((GridColumn)cell.EditGridCellData.Column);
                     // Cells whose column index falls inside [current, current + span) are hidden;
-                    // the others are shown again. A span of 0 or 1 hides none.
+                    // the others are shown again unless their column is hidden and their value
+                    // spans no more than one column. A span of 0 or 1 hides none.
                     if (_columnSpan > 0 && visibleIndex < currentIndex + _columnSpan)
                         cell.Visibility = Visibility.Collapsed;
                     else
                     {
-                        cell.Visibility = Visibility.Visible;
+                        var m = cell.EditValue as IMergeableCellValue;
+                        cell.Visibility = cell.Visible || (m != null && m.ColumnSpan > 1) ? Visibility.Visible : Visibility.Collapsed;
                     }
                 }
                 // The width is recomputed only when the span actually changes, which avoids
