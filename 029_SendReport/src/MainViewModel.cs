@@ -461,6 +461,7 @@ namespace SendReport
                     var result = windowDelete.ShowDialog();
                     if (!result.HasValue || !result.Value)
                     {
+                        _isSendButtonPressedOnce = false;
                         return;
                     }                    
                 }
