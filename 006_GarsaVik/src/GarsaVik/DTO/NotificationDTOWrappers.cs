@@ -19,6 +19,7 @@ namespace GarsaVik.DTO
     [KnownType(typeof(NotificationBarsDTO))]
     [KnownType(typeof(NotificationSwapDTO))]
     [KnownType(typeof(NotificationReportStateChanged))]
+    [KnownType(typeof(NotificationUpdateDTO))]
     [Serializable]
     public abstract class NotificationBaseDTO : NotificationDTO
     {

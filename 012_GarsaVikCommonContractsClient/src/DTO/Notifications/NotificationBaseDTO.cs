@@ -15,6 +15,7 @@ namespace GarsaVik.Common.Contracts.Client.DTO.Notifications
     [DataContract(IsReference = false)]
     [KnownType(typeof(NotificationTradeConditionsDTO))]
     [KnownType(typeof(NotificationBarsDTO))]
+    [KnownType(typeof(NotificationUpdateDTO))]
     public abstract class NotificationBaseDTO : NotificationDTO
     {
         protected NotificationBaseDTO()
