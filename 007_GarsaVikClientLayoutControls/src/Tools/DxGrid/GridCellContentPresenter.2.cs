@@ -280,8 +280,8 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
 	            _columnSpan = (mergeableCellValue != null) ? mergeableCellValue.ColumnSpan : 0;
 
 	            var firstIndex = _grid.SourceColumns.IndexOf((GridColumn)EditGridCellData.Column);
-	            // Every later cell is reset, so cells freed by a shrinking span become visible
-	            // again.
+	            // Every later cell is reset, so cells freed by a shrinking span show again unless
+	            // their column is hidden and their value spans no more than one column.
 	            for (var i = visibleIndex; i < _rowPanel.Children.Count - 1; i++)
 	            {
 	                var nextCell = (GridCellContentPresenter) _rowPanel.Children[i + 1];
@@ -293,7 +293,8 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
 	                }
 	                else
 	                {
-	                    nextCell.Visibility = Visibility.Visible;
+	                    var nextValue = nextCell.EditValue as IMergeableCellValue;
+	                    nextCell.Visibility = nextCell.Visible || (nextValue != null && nextValue.ColumnSpan > 1) ? Visibility.Visible : Visibility.Collapsed;
 	                }
 	            }
             

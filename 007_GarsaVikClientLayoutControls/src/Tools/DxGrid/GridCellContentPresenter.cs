@@ -246,7 +246,8 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
                     GridCellContentPresenter next = (GridCellContentPresenter)_rowPanel.Children[(i + 1)];
                     int nextIndex = _grid.SourceColumns.IndexOf((GridColumn)next.Data.Column);
                     // Collapses following cells whose column falls inside the span and shows the
-                    // rest. For column 2 with span 3, columns 3 and 4 collapse and 5 onward show.
+                    // rest, except a hidden column's cell whose value spans no more than one
+                    // column. For column 2 with span 3, columns 3 and 4 collapse and 5 onward show.
                     // A span of 0 or 1 collapses none.
                     if (_columnSpan > 0 && nextIndex < (range + _columnSpan))
                     {
@@ -254,7 +255,8 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
                     }
                     else
                     {
-                        next.Visibility = Visibility.Visible;
+                        IMergeableCellValue nextValue = next.EditValue as IMergeableCellValue;
+                        next.Visibility = next.Visible || (nextValue != null && nextValue.ColumnSpan > 1) ? Visibility.Visible : Visibility.Collapsed;
                     }
                 }
                 // Width is recomputed only when the span changed since the last pass.
