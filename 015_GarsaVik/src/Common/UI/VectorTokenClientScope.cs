@@ -274,7 +274,7 @@ namespace Common.UI
         private void UpdateOldPips()
         {
             var basePrice = GarsaVik.Model.Trade.ExecutionRuleExtensions.IsMarket(order.ExecutionRule) ? CurrentPrice : order.OpenPrice;
-            OldPips = ApplyDirection((int)((OldValue - basePrice) * DomainSetFunctionType.FreeDatabase(10d, ValueScale)));
+            OldPips = ApplyDirection((int)Math.Round((OldValue - basePrice) * DomainSetFunctionType.FreeDatabase(10d, ValueScale)));
         }
 
         /// <summary>
