@@ -31,7 +31,7 @@ namespace Proxy.Api.Helpers
         {
             // A missing response or body yields the default of T, which is null for reference
             // types, instead of an exception.
-            if (response == null || response.Content == null)
+            if (response == null || string.IsNullOrEmpty(response.Content))
                 return default(T);
 
             return Deserialize<T>(response.Content);
