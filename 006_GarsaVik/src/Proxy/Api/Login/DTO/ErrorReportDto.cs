@@ -36,9 +36,9 @@ namespace Proxy.Api.Login.DTO
             // Written with the invariant culture so the text does not depend on the client's
             // regional settings; the reading side parses it back with the same culture.
             get { return Time.ToString(CultureInfo.InvariantCulture); }
-            // The parsed value is marked as UTC whatever kind the text carried, so callers always
-            // get a Utc DateTime back from the wire.
-            set { Time = DateTime.SpecifyKind(DateTime.Parse(value, CultureInfo.InvariantCulture), DateTimeKind.Utc); }
+            // A value with an explicit offset or designator is converted to UTC; a value without
+            // one is taken as UTC as is, so callers always get a Utc DateTime back from the wire.
+            set { Time = DateTime.SpecifyKind(DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal), DateTimeKind.Utc); }
         }
 
         /// <summary>
