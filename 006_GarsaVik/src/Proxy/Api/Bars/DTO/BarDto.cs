@@ -19,13 +19,14 @@ namespace Proxy.Api.Bars.DTO
 
         /// <summary>
         /// Time is marked UTC both when written and when read, without converting the clock value,
-        /// so a local time is sent unchanged but labelled UTC.
+        /// so a local time is sent unchanged but labelled UTC; only text read with an explicit offset
+        /// or designator is converted to UTC.
         /// </summary>
         [DataMember(Name = "time", Order = 1)]
         private string TimeJson
         {
             get { return DateTime.SpecifyKind(Time, DateTimeKind.Utc).ToString(CultureInfo.InvariantCulture); }
-            set { Time = DateTime.SpecifyKind(DateTime.Parse(value, CultureInfo.InvariantCulture), DateTimeKind.Utc); }
+            set { Time = DateTime.SpecifyKind(DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal), DateTimeKind.Utc); }
         }
 
         [RangeValidator(0d, RangeBoundaryType.Inclusive, 1000000d, RangeBoundaryType.Inclusive)]
