@@ -134,6 +134,23 @@ namespace Tests.ProxyApi
         }
 
         [Fact]
+        public void SessionRotatedOnResultlessCallIsSentNext()
+        {
+            var creator = new ProxyWrapperCreator { SessionId = Guid.NewGuid() };
+            Guid rotated = Guid.NewGuid();
+            using (var host = new LoopbackRestHost())
+            {
+                var trade = creator.GetInstance<ITradeService>(host.Address);
+                host.Reply(200, "", rotated.ToString());
+                trade.CancelOperation(Guid.NewGuid());
+                host.Reply(200, "[]");
+                trade.GetMultiComissions();
+
+                Assert.Equal(rotated.ToString(), host.Requests[1].Headers["sessionId"]);
+            }
+        }
+
+        [Fact]
         public void BarsPackByPeriodIsReadFromDeflatedJson()
         {
             const string json = "[{\"time\":\"01/02/2020 10:30:00\",\"barOpenPrice\":1.1,\"barClosePrice\":1.2,\"barHighPrice\":1.3,\"barLowPrice\":1.0,\"volume\":42}]";
