@@ -57,9 +57,9 @@ namespace GarsaVik.PP.Infrastructure.External.Contracts.DTO.Input
                 {
                     // Text that does not parse throws FormatException, and deserialization of the
                     // message fails.
-                    DateStart = DateTime.Parse(value, CultureInfo.InvariantCulture) ;
-                    // The parsed value is relabelled as UTC without shifting its clock time, so
-                    // incoming text is read as UTC.
+                    DateStart = DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal) ;
+                    // Text with an offset or designator is converted to UTC; other text is relabelled
+                    // as UTC without shifting its clock time, so incoming text is read as UTC.
                     DateStart = DateTime.SpecifyKind(DateStart.Value, DateTimeKind.Utc);
                 }
             }
@@ -86,8 +86,8 @@ namespace GarsaVik.PP.Infrastructure.External.Contracts.DTO.Input
                 // Null or empty input leaves DateEnd as it was.
                 if (!String.IsNullOrEmpty(value))
                 {
-                    DateEnd = DateTime.Parse(value, CultureInfo.InvariantCulture);
-                    // The value is relabelled as UTC without conversion, matching DateStart so
+                    DateEnd = DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+                    // The value is relabelled as UTC as DateStart is, so
                     // both period bounds share one kind.
                     DateEnd = DateTime.SpecifyKind(DateEnd.Value, DateTimeKind.Utc);
                 }
