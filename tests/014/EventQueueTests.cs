@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using Common.Tools;
@@ -13,8 +14,11 @@ namespace Tests.CommonTools
             public readonly CountdownEvent Done;
             public Handler(int expected) { Done = new CountdownEvent(expected); }
 
+            public int FailOn = -1;
+
             public void DisconnectPciture(int eventData)
             {
+                if (eventData == FailOn) throw new InvalidOperationException();
                 lock (Received) Received.Add(eventData);
                 Done.Signal();
             }
@@ -34,6 +38,21 @@ namespace Tests.CommonTools
 
             Assert.True(handler.Done.Wait(10000));
             Assert.Equal(new[] { 1, 2, 3 }, handler.Received);
+        }
+
+        [Fact]
+        public void EventsAfterAFailingHandlerStillReachTheSubscriber()
+        {
+            DockingPaneStackClientScope<int> subscription = EditorStreamClientScope.FreeComponent().ConnectBookmark().FreeDatabase<int>();
+            var handler = new Handler(2) { FailOn = 1 };
+            subscription.FreeComponent(handler);
+
+            subscription.ClearSymbol(1);
+            subscription.ClearSymbol(2);
+            subscription.ClearSymbol(3);
+
+            Assert.True(handler.Done.Wait(10000));
+            Assert.Equal(new[] { 2, 3 }, handler.Received);
         }
 
         [Fact]
