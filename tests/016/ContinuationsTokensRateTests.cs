@@ -22,6 +22,11 @@ namespace Tests.TradeModel
             ComponentFactoryFunctionType.ClearSymbol(failed, t => ran += 10);
             Assert.Equal(11, ran);
 
+            var canceled = new TaskCompletionSource<int>();
+            canceled.SetCanceled();
+            ComponentFactoryFunctionType.FreeDatabase(canceled.Task, t => ran = 100);
+            Assert.Equal(11, ran);
+
             var source = new TaskCompletionSource<int>();
             var later = ComponentFactoryFunctionType.FreeDatabase(source.Task, t => ran = t.Result);
             source.SetResult(42);

@@ -50,6 +50,16 @@ namespace Tests.TradeModel
         }
 
         [Fact]
+        public void DurationOnABinEdgeFallsInTheBinThatStartsThere()
+        {
+            IList<TreeNodeListFunctionType> profits, losses;
+            LineTableFunctionType chart;
+            // a 20 hour scale gives bins of 0.2 h; in doubles 0.6 % 0.2 is just under 0.2
+            FunctionSiteFunctionType.SplitAddin(new List<Deal> { Held(0.6, 10m), Held(12.1, -10m) }, 1000m, out profits, out losses, out chart);
+            Assert.Equal(0.6, Assert.Single(profits).Argument, 9);
+        }
+
+        [Fact]
         public void NoBalanceOrNoDealsGivesEmptyBins()
         {
             IList<TreeNodeListFunctionType> profits, losses;
