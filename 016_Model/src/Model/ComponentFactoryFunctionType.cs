@@ -199,7 +199,7 @@ namespace Model
                     if (onFaulted != null) {
                         onFaulted(task);
                     }
-                } else {
+                } else if (!task.IsCanceled) {
                     if (onCompleted != null) {
                         onCompleted(task);
                     }
