@@ -415,9 +415,12 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                     (equity, position) =>
                     {
                         // Each position may report only once. A second report for the same
-                        // position would throw here.
-                        arrayData.Add(position, equity);
-                        progressDialog.BuildDialog += stepSize;
+                        // position would throw here. The calculation tasks report at the same time.
+                        lock (arrayData)
+                        {
+                            arrayData.Add(position, equity);
+                            progressDialog.BuildDialog += stepSize;
+                        }
                     }, faulted =>
                     {
                         // When the points match the positions one to one, a trailing point with
