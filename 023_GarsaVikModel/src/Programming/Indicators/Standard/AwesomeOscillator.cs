@@ -51,10 +51,10 @@ namespace GarsaVik.Model.Programming.Indicators.Standard {
 		/// <param name="toIndex">Индекс последнего расчитанного бара.</param>
 		protected override void Calculate(int fromIndex, int toIndex) {
 
-			int i = fromIndex;
+			int i = fromIndex > 0 ? fromIndex : 1;
 
-			// Draw reads index - 1, so i must be positive. A fromIndex of 0 or less computes
-			// nothing, and the loop stops at the last existing bar.
+			// Draw reads index - 1, so i must be positive. A fromIndex of 0 or less starts the
+			// calculation at bar 1, and the loop stops at the last existing bar.
 			while (i > 0 && i <= toIndex && i <= Bars.Range.To) {
 				// A corrupted bar gets no values, and the next bar compares against whatever its
 				// slot holds.
