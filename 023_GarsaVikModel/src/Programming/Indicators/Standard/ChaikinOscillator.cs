@@ -72,8 +72,9 @@ namespace GarsaVik.Model.Programming.Indicators.Standard {
 			}
 
 			// This is the same close-location term as in Accumulation/Distribution. When High
-			// equals Low, the double division gives NaN or infinity.
-			var currValue = (bar.Close - bar.Low - (bar.High - bar.Close)) * bar.TickCount / (bar.High - bar.Low);
+			// equals Low, the double division gives NaN or infinity, which counts as 0 so that the
+			// sum carries on.
+			var currValue = ValueOrDefault((bar.Close - bar.Low - (bar.High - bar.Close)) * bar.TickCount / (bar.High - bar.Low), 0);
 			var prevValue = _adValues[index - 1];
 			// A NaN previous value restarts the running A/D sum from this bar.
 			if (Double.IsNaN(prevValue)) {
