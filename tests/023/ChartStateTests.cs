@@ -25,6 +25,14 @@ namespace Tests.GarsaVikModel
         public IIndicatorSeries Line { get; set; }
     }
 
+    public enum ProbeSide { Buy, Sell }
+
+    public class SideProbe
+    {
+        [Parameter("Side", DefaultValue = ProbeSide.Buy)]
+        public ProbeSide Side { get; set; }
+    }
+
     public class ChartStateTests
     {
         private static T RoundTrip<T>(T value)
@@ -95,6 +103,17 @@ namespace Tests.GarsaVikModel
             Assert.Equal(LineDashStyle.Dot, series.DashStyle);
             Assert.Equal("Max", level.Name);
             Assert.Equal(70, level.Value);
+        }
+
+        [Fact]
+        public void ParameterOfATypeFromAnotherAssemblyLoads()
+        {
+            var parameters = new ParameterCollection(typeof(SideProbe));
+            parameters.Parameters[0].Value = ProbeSide.Sell;
+
+            var restored = new ParameterCollection(((IStateful<ParameterState[]>)parameters).GetState());
+
+            Assert.Equal(ProbeSide.Sell, restored.Parameters[0].Value);
         }
     }
 }

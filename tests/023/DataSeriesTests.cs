@@ -14,5 +14,16 @@ namespace Tests.GarsaVikModel
             Assert.Equal(new[] { 2.0, 3.0, double.NaN }, series.ExportRange(new IndexRange(11, 13)).Values);
             Assert.Equal(new[] { double.NaN, 1.0, 2.0 }, series.ExportRange(new IndexRange(9, 11)).Values);
         }
+
+        [Fact]
+        public void ValueAtIndexZeroIsKept()
+        {
+            var series = new DataSeries<double>();
+            series[0] = 1.0;
+            series[1] = 2.0;
+
+            Assert.Equal(1.0, series[0]);
+            Assert.Equal(2, series.Range.Length);
+        }
     }
 }

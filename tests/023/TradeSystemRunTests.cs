@@ -18,6 +18,10 @@ namespace Tests.GarsaVikModel
         [Parameter("Method", DefaultValue = MaMethods.Sma)]
         public MaMethods Method { get; set; }
 
+        /// <summary>When above 0, an average of this period is taken first.</summary>
+        [Parameter("Before", DefaultValue = 0)]
+        public int Before { get; set; }
+
         public readonly List<string> Calls = new List<string>();
         public double Average;
         public int Highest, Lowest;
@@ -31,6 +35,8 @@ namespace Tests.GarsaVikModel
         {
             Calls.Add("Bar");
             var index = Bars.Range.To - 1;
+            if (Before > 0)
+                Series.Ma(index, Before, PriceMode.Close, Method);
             Average = Series.Ma(index, Period, PriceMode.Close, Method);
             Highest = Series.Highest(index, Period, PriceMode.High);
             Lowest = Series.Lowest(index, Period, PriceMode.Low);
@@ -82,6 +88,14 @@ namespace Tests.GarsaVikModel
             // highs 15, 17, 19 and lows 13, 15, 17 over bars 6..8
             Assert.Equal(8, probe.Highest);
             Assert.Equal(6, probe.Lowest);
+        }
+
+        [Fact]
+        public void SmmaDoesNotDependOnALongerOneTakenBefore()
+        {
+            var probe = Run("Period", 3, "Method", MaMethods.Smma, "Before", 6);
+
+            Assert.Equal(1238.0 / 81, probe.Average, 9);
         }
     }
 }
