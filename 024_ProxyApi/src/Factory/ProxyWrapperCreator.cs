@@ -120,16 +120,7 @@ namespace Proxy.Api.Factory
                 throw new WebException(response.Content ?? ((int)response.StatusCode).ToString(CultureInfo.InvariantCulture));
             }
 
-            // The server may rotate the session on any successful response; the new value replaces
-            // SessionId for all later requests from this instance.
-            Parameter session = response.Headers.FirstOrDefault(x => x.Name == "sessionId");
-
-            if (session != null)
-            {
-                // Throws a FormatException if the header value is not a Guid, after the call
-                // itself succeeded.
-                SessionId = new Guid(session.Value.ToString());
-            }
+            ReadSessionId(response);
 
             RestSharpDataContractJsonDeserializer restSharpDataContractJsonDeserializer = new RestSharpDataContractJsonDeserializer();
 
@@ -182,10 +173,21 @@ namespace Proxy.Api.Factory
                 throw new WebException(response.Content ?? ((int)response.StatusCode).ToString(CultureInfo.InvariantCulture));
             }
 
+            ReadSessionId(response);
+        }
+
+        /// <summary>
+        /// The server may rotate the session on any successful response; the new value replaces
+        /// SessionId for all later requests from this instance.
+        /// </summary>
+        private void ReadSessionId(IRestResponse response)
+        {
             Parameter session = response.Headers.FirstOrDefault(x => x.Name == "sessionId");
 
             if (session != null)
             {
+                // Throws a FormatException if the header value is not a Guid, after the call
+                // itself succeeded.
                 SessionId = new Guid(session.Value.ToString());
             }
         }
