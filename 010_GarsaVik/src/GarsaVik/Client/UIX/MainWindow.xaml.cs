@@ -2648,18 +2648,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private static bool IsSameApplication(Process process)
         {
-            try
-            {
-                return string.Equals(process.MainModule.FileName, Process.GetCurrentProcess().MainModule.FileName);
-            }
-            catch (Win32Exception)
-            {
-                return false;
-            }
-            catch (InvalidOperationException)
-            {
-                return false;
-            }
+            return ViewModelMainWindow.IsSameExecutable(process);
         }
 
         private static bool IsTrue(bool value)

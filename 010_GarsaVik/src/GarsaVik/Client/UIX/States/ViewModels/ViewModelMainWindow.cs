@@ -1284,7 +1284,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             LaunchApplicationCopy.SortProcess();
         }
 
-        private static bool IsSameExecutable(Process process) {
+        internal static bool IsSameExecutable(Process process) {
             // Both the processes found and the current one are compared by full module path, so a
             // same-named program elsewhere is not counted.
             try {
