@@ -862,7 +862,7 @@ namespace Client.UIX
         {
             // 실행 중인 같은 프로그램의 프로세스 갯수
             int loaderCount = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName)
-                .Count(p => p.MainModule.FileName.Equals(Process.GetCurrentProcess().MainModule.FileName));
+                .Count(GarsaVik.Client.UIX.States.ViewModels.ViewModelMainWindow.IsSameExecutable);
 
             // Processes are matched by name and then by main module path, so only copies of this
             // executable count. The count only picks the message. Writing the file and restarting
@@ -947,7 +947,7 @@ namespace Client.UIX
         {
             // 실행 중인 같은 프로그램의 프로세스 갯수
             int loaderCount = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName)
-                .Count(p => p.MainModule.FileName.Equals(Process.GetCurrentProcess().MainModule.FileName));
+                .Count(GarsaVik.Client.UIX.States.ViewModels.ViewModelMainWindow.IsSameExecutable);
 
             bool isCopiesExist = loaderCount > 1;
             PaneSetClientScope copyMessage;
