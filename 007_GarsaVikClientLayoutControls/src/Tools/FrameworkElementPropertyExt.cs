@@ -268,8 +268,6 @@ namespace GarsaVik.Client.LayoutControls.Tools
             var showCursor = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(CursorDelayMs) };
             showCursor.Tag = ownerElement;
             showCursor.Tick += OnCursorDelayTick;
-            // The indexer replaces any entry left for this element instead of throwing on a
-            // duplicate key.
             CursorDelayTimers[ownerElement] = showCursor;
         }
 
