@@ -1,4 +1,4 @@
-// Types that the files name under other names (PLAN rule 3): each name points at the one declaration.
+// Types that the files name under other names: each name points at the one declaration.
 // View models of the dialogs.
 global using ApplySettingsViewModel = Common.UI.RegistryTokenClientScope;
 global using BaseInfoViewModel = Common.UI.SimpleTextVM;

@@ -1,4 +1,4 @@
-// Proxies (PLAN rule 1) that only this part calls, beside the Common.UI ones of part 015.
+// Proxies that only this part calls, beside the Common.UI ones of part 015.
 namespace Common.UI
 {
 	#region ActionAttributeClientScope function
