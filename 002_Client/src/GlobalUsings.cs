@@ -5,10 +5,10 @@
 // interface, and the market watch's signal, settings and log services.
 global using IDomainEventManager = Model.MemorySetFunctionType;
 global using IMarkets = Model.MemorySetFunctionType;
-global using IClientTradeProcessor = Model.Client.DriveLayoutFunctionType;
-global using ClientTradeProcessor = Model.Client.DriveLayoutFunctionType;
-global using ITradeServerProcessor = Model.Client.DriveLayoutFunctionType;
-global using AccountOptions = Model.Client.DriveLayoutFunctionType;
+global using IClientTradeProcessor = Model.Client.IClientTradeProcessor;
+global using ClientTradeProcessor = Model.Client.IClientTradeProcessor;
+global using ITradeServerProcessor = Model.Client.IClientTradeProcessor;
+global using AccountOptions = Model.Client.IClientTradeProcessor;
 global using IInstrumentsProcessor = Model.Client.DeviceAttributeFunctionType;
 global using IClientHistoryPositionProcessor = Model.Client.DeploymentQueueFunctionType;
 global using IHistoryPositionProcessor = Model.Client.DeploymentQueueFunctionType;

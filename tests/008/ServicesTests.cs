@@ -131,7 +131,7 @@ namespace Tests.ClientLoader
         private sealed class Importer
         {
             [Import] public MemorySetFunctionType Events { get; set; }
-            [Import] public DriveLayoutFunctionType TradeProcessor { get; set; }
+            [Import] public IClientTradeProcessor TradeProcessor { get; set; }
             [Import] public DeploymentQueueFunctionType HistoryProcessor { get; set; }
             [Import] public BitmapServiceFunctionType UserManager { get; set; }
             [Import] public StreamStackFunctionType SignalsProcessor { get; set; }

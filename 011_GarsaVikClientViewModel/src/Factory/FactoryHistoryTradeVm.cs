@@ -13,10 +13,10 @@ namespace GarsaVik.Client.ViewModel.Factory
     public class FactoryHistoryTradeVm : IFactoryHistoryTradeVm
     {
         private readonly string _uiLotFormat;
-        private readonly DriveLayoutFunctionType _clientTradeProcessor;
+        private readonly IClientTradeProcessor _clientTradeProcessor;
         private readonly IInstrumentsVm _instrumentsVm;
 
-        public FactoryHistoryTradeVm(DriveLayoutFunctionType clientTradeProcessor, IInstrumentsVm instrumentsVm)
+        public FactoryHistoryTradeVm(IClientTradeProcessor clientTradeProcessor, IInstrumentsVm instrumentsVm)
         {
             _clientTradeProcessor = clientTradeProcessor;
             _instrumentsVm = instrumentsVm;
@@ -71,7 +71,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         }
 
         private ClosedPositionViewModel CreatePositionsFromClosedOrder(PaneDesignerFunctionType position, System.Guid instrumentId,
-                                                                        DriveLayoutFunctionType clientTradeProcessor, IInstrumentsVm instrumentsVm, 
+                                                                        IClientTradeProcessor clientTradeProcessor, IInstrumentsVm instrumentsVm, 
                                                                         bool isIPamm)
         {
             var openingOrder = position.ViewDrive();

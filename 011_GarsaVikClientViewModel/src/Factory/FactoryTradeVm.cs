@@ -9,10 +9,10 @@ namespace GarsaVik.Client.ViewModel.Factory
 {
     public sealed class FactoryTradeVm : BaseFactoryVm, IFactoryTradeVm
     {
-        private readonly DriveLayoutFunctionType _clientTradeProcessor;
+        private readonly IClientTradeProcessor _clientTradeProcessor;
         private readonly InstrumentsVm _instrumentsVm;
 
-        public FactoryTradeVm(MemorySetFunctionType domainEventManager, DriveLayoutFunctionType clientTradeProcessor, InstrumentsVm instrumentsVm)
+        public FactoryTradeVm(MemorySetFunctionType domainEventManager, IClientTradeProcessor clientTradeProcessor, InstrumentsVm instrumentsVm)
             : base(domainEventManager)
         {
             _clientTradeProcessor = clientTradeProcessor;

@@ -64,7 +64,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private int _spread;
 		private bool _isDynamicSpread;
 		private bool _isRealSpread;
-		private readonly DriveLayoutFunctionType _tradeProcessor;
+		private readonly IClientTradeProcessor _tradeProcessor;
 		private readonly BitmapServiceFunctionType _userProcessor;
 		private bool _isCheckedEvolutionAlgorithm;
 		private OptimizationProblem _optimizator;
@@ -73,7 +73,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		public OptimizationEnvironmentVm(IOptimizationContext optimizationContext, Guid instrumentId, Period period,
 			DateTime from, DateTime to, decimal balance, DeviceAttributeFunctionType instrumentsProcessor,
 			ModelingType modelingType, int spread, bool isDynamicSpread, bool isRealSpread,
-			DriveLayoutFunctionType tradeProcessor, BitmapServiceFunctionType userProcessor,
+			IClientTradeProcessor tradeProcessor, BitmapServiceFunctionType userProcessor,
 			DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings,
 			int historyDepth, bool isAsk, PositionTradeFilter positionTradeFilter,
 			IIndicatorsVmManager indicatorsManager, IProgramInfoVm tradeSystem, bool isCheckedEvolutionAlgorithm

@@ -90,7 +90,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         private TradeVm TradeVm { get; set; }
 
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         [Import]
         private DatabaseCollectionFunctionType SystemLog { get; set; }

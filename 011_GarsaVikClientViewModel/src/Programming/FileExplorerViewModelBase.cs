@@ -122,7 +122,7 @@ namespace GarsaVik.Client.ViewModel.Programming
 		#region Private Properties
 
 		[Import]
-		DriveLayoutFunctionType ClientTradeProcessor
+		IClientTradeProcessor ClientTradeProcessor
 		{
 			set
 			{

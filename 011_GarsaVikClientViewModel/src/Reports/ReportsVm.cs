@@ -74,7 +74,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     #endregion
 
     public ReportsVm(
-      [NotNull] DriveLayoutFunctionType clientTradeProcessor,
+      [NotNull] IClientTradeProcessor clientTradeProcessor,
       [NotNull] MemorySetFunctionType domainEventManager,
       [NotNull] DatabaseCollectionFunctionType systemLog,
       [NotNull] IReportsToolBarVm reportsToolBarVm,
@@ -314,7 +314,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     private BitmapServiceFunctionType UserManager { get; set; }
 
     [NotNull]
-    private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+    private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
     [NotNull]
     public DeviceAttributeFunctionType InstrumentsProcessor { get; set; }

@@ -60,7 +60,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         [Import]
         private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
         [Import]
         private BitmapServiceFunctionType UserProcessor { get; set; }
         [Import]

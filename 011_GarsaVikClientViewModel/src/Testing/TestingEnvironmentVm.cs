@@ -43,7 +43,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private readonly DispatcherTimer _timer;
 		private readonly IIndicatorsVmManager _indicatorsManager;
 		private readonly DeviceAttributeFunctionType _instrumentsProcessor;
-		private readonly DriveLayoutFunctionType _tradeProcessor;
+		private readonly IClientTradeProcessor _tradeProcessor;
 		private readonly BitmapServiceFunctionType _userProcessor;
 		private readonly DeploymentResolverFunctionType _repository;
 		private readonly ITesterWindowOrderFactory _testerWindowOrderFactory;
@@ -89,7 +89,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			IIndicatorsVmManager indicatorsManager, 
 			ITesterChartViewManager chartViewManager,
 			DeviceAttributeFunctionType instrumentsProcessor, 
-			DriveLayoutFunctionType tradeProcessor, 
+			IClientTradeProcessor tradeProcessor, 
 			BitmapServiceFunctionType userProcessor, 
 			DeploymentResolverFunctionType repository,
 			ITesterWindowOrderFactory testerWindowOrderFactory,

@@ -12,7 +12,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             Guid environmentId,
             string caption,
             DeploymentQueueFunctionType positionProcessor,
-            DriveLayoutFunctionType tradeProcessor,
+            IClientTradeProcessor tradeProcessor,
             string strategyName,
             DateTime from,
             DateTime to, 
@@ -40,6 +40,6 @@ namespace GarsaVik.Client.ViewModel.Testing
         public DateTime From { get; set; }
         public DateTime To { get; set; }
         public DeploymentQueueFunctionType PositionProcessor { get; set; }
-        public DriveLayoutFunctionType TradeProcessor { get; set; }
+        public IClientTradeProcessor TradeProcessor { get; set; }
     }
 }

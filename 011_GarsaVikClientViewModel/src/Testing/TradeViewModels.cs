@@ -29,7 +29,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <param name="positionPeriodFilter">Фильтр временного отрезка</param>
         /// <param name="instrumentsProcessor">Процессор данных для инструментов</param>
         public TestingHistoryOrdersVm(IFactoryHistoryTradeVm factory, TradeViewModelBase tradeVm,
-            DriveLayoutFunctionType tradeProcessor, MemorySetFunctionType eventManager, 
+            IClientTradeProcessor tradeProcessor, MemorySetFunctionType eventManager, 
             DateTime startDate, IPositionPeriodFilterVm positionPeriodFilter, DeviceAttributeFunctionType instrumentsProcessor)
             :base(factory)
         {

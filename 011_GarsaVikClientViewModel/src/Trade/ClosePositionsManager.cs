@@ -34,7 +34,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// <param name="systemLog">Лог для логгирования.</param>
         /// <param name="guidsToClose">Guids открытых позиций, которые требуется закрыть.</param>
         /// <param name="tradeSystemName">Наименование торговой системы для закрытия (если это требуется).</param>
-        public static void CloseAll(DriveLayoutFunctionType tradeProcessor, MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, DatabaseCollectionFunctionType systemLog, Guid[] guidsToClose = null, string tradeSystemName = null)
+        public static void CloseAll(IClientTradeProcessor tradeProcessor, MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, DatabaseCollectionFunctionType systemLog, Guid[] guidsToClose = null, string tradeSystemName = null)
         {
             var manager = new ClosePositionsManager();
             // The trade system name is not passed on, so Process always receives its default.
@@ -49,7 +49,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private readonly List<Guid> _idsClosed = new List<Guid>();
         private readonly ManualResetEvent _loginResetEvent = new ManualResetEvent(false);
 
-        private DriveLayoutFunctionType _tradeProcessor;
+        private IClientTradeProcessor _tradeProcessor;
         private MemorySetFunctionType _domainEventManager;
         private IInstrumentsVm _instrumentsVm;
         private DatabaseCollectionFunctionType _systemLog;
@@ -57,7 +57,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private PositionCloseFilter _closeFilter;
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
-        private void Process(DriveLayoutFunctionType tradeProcessor, MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, DatabaseCollectionFunctionType systemLog, Guid[] guidsToClose, string tradeSystemName = null)
+        private void Process(IClientTradeProcessor tradeProcessor, MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, DatabaseCollectionFunctionType systemLog, Guid[] guidsToClose, string tradeSystemName = null)
         {
             var filterDialog = DockingPaneClientScope.ShowResource();
             var openResult = filterDialog.OpenQueue();

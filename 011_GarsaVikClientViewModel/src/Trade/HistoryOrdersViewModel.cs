@@ -26,7 +26,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// types in the group do not count toward it.
         /// </summary>
         private const int IPammMaxPos = 100;
-        protected readonly DriveLayoutFunctionType ClientTradeProcessor;
+        protected readonly IClientTradeProcessor ClientTradeProcessor;
         protected readonly DeploymentQueueFunctionType ClientHistoryPositionProcessor;
         private bool _historyIsLoading;
 
@@ -50,7 +50,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         public global::Client.Contracts.PartitionQueue Settings { get; private set; }
         public bool IsFullHistoryDisplayed { get; protected set; }
 
-        public HistoryOrdersViewModel(DriveLayoutFunctionType clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, DeploymentQueueFunctionType clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, MemorySetFunctionType domainEventManager, TradeVm tradeVm)
+        public HistoryOrdersViewModel(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, DeploymentQueueFunctionType clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, MemorySetFunctionType domainEventManager, TradeVm tradeVm)
             : base(factoryHistoryTradeVm)
         {
             ClientTradeProcessor = clientTradeProcessor;

@@ -42,7 +42,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         #region Fields
         private readonly MemorySetFunctionType _domainEventManager;
         private readonly IFactoryTradeVm _factoryTradeVm;
-        private readonly DriveLayoutFunctionType _clientTradeProcessor;
+        private readonly IClientTradeProcessor _clientTradeProcessor;
 
         private bool _isLoadedInstrument;
         private bool _isLoadedActivePosition;
@@ -60,7 +60,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// the fields still null.
         /// </summary>
         public TradeVm(QueueDictionaryFunctionType model, MemorySetFunctionType domainEventManager,
-            IFactoryTradeVm factoryTradeVm, DriveLayoutFunctionType clientTradeProcessor, IReportsToolBarVm reportsToolBarVm)
+            IFactoryTradeVm factoryTradeVm, IClientTradeProcessor clientTradeProcessor, IReportsToolBarVm reportsToolBarVm)
             : base(model, domainEventManager, factoryTradeVm)
         {
             ReportsToolBarVm = reportsToolBarVm;

@@ -29,7 +29,7 @@ namespace Client.Chart
         private DeviceAttributeFunctionType instrumentsProcessor;
         private TradeViewModelBase tradeVm;
         private IProgramManagementContext programManagementContext;
-        private DriveLayoutFunctionType clientTradeProcessor;
+        private IClientTradeProcessor clientTradeProcessor;
         private IAnalyseContext analyseContext;
         private DatabaseCollectionFunctionType systemLog;
 
@@ -106,7 +106,7 @@ namespace Client.Chart
         }
 
         [Import]
-        protected override DriveLayoutFunctionType ClientTradeProcessor
+        protected override IClientTradeProcessor ClientTradeProcessor
         {
             get { return clientTradeProcessor; }
             set { clientTradeProcessor = value; }

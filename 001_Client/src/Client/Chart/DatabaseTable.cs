@@ -57,7 +57,7 @@ namespace Client.Chart
         /// <summary>
         /// Processor for client-server communication.
         /// </summary>
-        private DriveLayoutFunctionType clientTradeProcessor;
+        private IClientTradeProcessor clientTradeProcessor;
 
         /// <summary>
         /// Trade control
@@ -116,7 +116,7 @@ namespace Client.Chart
             set { this.systemLog = value; }
         }
 
-        protected override DriveLayoutFunctionType ClientTradeProcessor
+        protected override IClientTradeProcessor ClientTradeProcessor
         {
             get { return this.clientTradeProcessor; }
             set { this.clientTradeProcessor = value; }

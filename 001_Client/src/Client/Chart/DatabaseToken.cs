@@ -58,7 +58,7 @@ namespace Client.Chart
         private bool _actionDo;
         private readonly IIndicatorsVmManager _indicatorsVmManager;
         private readonly TradeViewModelBase _tradeVm;
-        private readonly DriveLayoutFunctionType _chartPropertyManager;
+        private readonly IClientTradeProcessor _chartPropertyManager;
         private readonly SelectionEventArgs _userSettingsProvider;
         private int _currentToolIndex;
         private readonly ObservableCollection<BitmapStream> _sections = new ObservableCollection<BitmapStream>();
@@ -124,7 +124,7 @@ namespace Client.Chart
             _layoutPropertyManager.ItemsUndone += ReduceWindow;
         }
         
-        public DatabaseToken(MemorySetFunctionType messageServiceClient, DatabaseCollectionFunctionType globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, DriveLayoutFunctionType chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, SelectionEventArgs userSettingsProvider): this()
+        public DatabaseToken(MemorySetFunctionType messageServiceClient, DatabaseCollectionFunctionType globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, SelectionEventArgs userSettingsProvider): this()
         {
             _messageServiceClient = messageServiceClient;
             _globalAppService = globalAppService;

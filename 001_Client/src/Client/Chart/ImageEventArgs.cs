@@ -17,7 +17,7 @@ namespace Client.Chart
 		readonly ImageSerializer _positionsRenderer;
 		readonly ConfigOptions _historyRenderer;
 
-        readonly Model.Client.DriveLayoutFunctionType _clientState;
+        readonly Model.Client.IClientTradeProcessor _clientState;
 
 		System.Guid _instrumentId;
 
@@ -42,7 +42,7 @@ namespace Client.Chart
 
 		#region  Конструктор
 
-		public ImageEventArgs(Model.MemorySetFunctionType context, IChartViewModel chart, Model.Client.DriveLayoutFunctionType clientState, GarsaVik.Client.ViewModel.Workspace.IAnalyseContext analyseContext)
+		public ImageEventArgs(Model.MemorySetFunctionType context, IChartViewModel chart, Model.Client.IClientTradeProcessor clientState, GarsaVik.Client.ViewModel.Workspace.IAnalyseContext analyseContext)
 		{
 			_context = context;
 			_positionsRenderer = new ImageSerializer(this, chart, clientState);

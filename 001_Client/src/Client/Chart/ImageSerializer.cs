@@ -37,7 +37,7 @@ namespace Client.Chart
         private readonly Timer hoverTimer;
         private readonly ImageEventArgs chartModel;
         private readonly IChartViewModel viewModel;
-        private readonly DriveLayoutFunctionType userSession;
+        private readonly IClientTradeProcessor userSession;
         private bool show;
         private bool showAtsPositions;
         private bool isMouseDown;
@@ -72,7 +72,7 @@ namespace Client.Chart
         /// The timer delays hover selection by 150 ms, so a line is only highlighted once the
         /// pointer stays near it.
         /// </summary>
-        public ImageSerializer(ImageEventArgs chartModel, IChartViewModel viewModel, DriveLayoutFunctionType userSession)
+        public ImageSerializer(ImageEventArgs chartModel, IChartViewModel viewModel, IClientTradeProcessor userSession)
         {
             hoverTimer = new Timer();
             hoverPrice = double.NaN;

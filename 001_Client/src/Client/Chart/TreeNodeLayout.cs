@@ -80,7 +80,7 @@ namespace Client.Chart
 
         protected abstract IAnalyseContext AnalyseContext { get; set; }
         protected abstract DatabaseCollectionFunctionType SystemLog { get; set; }
-        protected abstract DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        protected abstract IClientTradeProcessor ClientTradeProcessor { get; set; }
         protected abstract TradeViewModelBase TradeVm { get; set; }
         public abstract IProgramManagementContext ProgramManagementContext { get; set; }
         public abstract ComponentSerializerFunctionType ChartsManager { get; protected set; }

@@ -29,7 +29,7 @@ namespace Client.View
         private FunctionService UserInterface { get; set; }
 
         public WindowList Create(MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, BitmapServiceFunctionType userManager,
-            DriveLayoutFunctionType clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm, IChartViewManager chartViewManager,
+            IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm, IChartViewManager chartViewManager,
             PositionTradeFilter tradeFilter, IExecutionController controller, Component settings)
         {
             var orderManagement = new TesterWindowOrderManagement(domainEventManager, userSettingsProvider, instrumentsVm, userManager, clientTradeProcessor,

@@ -51,7 +51,7 @@ namespace Client.View
         public event PropertyChangedEventHandler PropertyChanged;
 
         [Import]
-        protected DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        protected IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         [Import]
         protected BitmapServiceFunctionType UserManager { get; set; }

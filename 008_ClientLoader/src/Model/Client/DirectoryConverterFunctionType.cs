@@ -29,7 +29,7 @@ namespace Model.Client
         private readonly Dictionary<Guid, InstrumentHistory> histories = new Dictionary<Guid, InstrumentHistory>();
 
         public DirectoryConverterFunctionType(PaneProviderFunctionType quoteService, QueueLoaderFunctionType barsService, MemorySetFunctionType eventManager,
-            ConditionAttributeFunctionType repositoryFactory, DriveLayoutFunctionType tradeProcessor)
+            ConditionAttributeFunctionType repositoryFactory, IClientTradeProcessor tradeProcessor)
         {
             this.quoteService = quoteService;
             this.barsService = barsService;

@@ -36,7 +36,7 @@ namespace Client.UIX
         private MemorySetFunctionType domainEventManager;
         private Client.Contracts.DialogDictionary mefHost;
         private ConfigTokenFunctionType loginService;
-        private DriveLayoutFunctionType clientTradeProcessor;
+        private IClientTradeProcessor clientTradeProcessor;
         private BitmapServiceFunctionType userManager;
         private IProgramSettings programSettings;
         // ReSharper restore InconsistentNaming
@@ -62,8 +62,8 @@ namespace Client.UIX
             get { return loginService; }
             set { loginService = value; }
         }
-        [Import(typeof(DriveLayoutFunctionType))]
-        private DriveLayoutFunctionType ClientTradeProcessor
+        [Import(typeof(IClientTradeProcessor))]
+        private IClientTradeProcessor ClientTradeProcessor
         {
             get { return clientTradeProcessor; }
             set { clientTradeProcessor = value; }

@@ -114,8 +114,8 @@ namespace Client.UIX
       [Import]
       private IManagementChartViewManager ManagementChartViewManager { get; set; }
 
-      [Import(typeof(DriveLayoutFunctionType))]
-      private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+      [Import(typeof(IClientTradeProcessor))]
+      private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
       [Import(typeof(FunctionFactoryFunctionType))]
       private FunctionFactoryFunctionType CultureManager { get; set; }

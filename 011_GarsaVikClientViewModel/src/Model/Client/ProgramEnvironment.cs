@@ -12,7 +12,7 @@ namespace Model.Client
     internal sealed class ProgramEnvironment : WindowFactoryFunctionType
     {
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
-            IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, DriveLayoutFunctionType tradeProcessor,
+            IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,
             DeploymentQueueFunctionType historyPositionProcessor, DatabaseCollectionFunctionType systemLog, MemorySetFunctionType eventManager,
             MemorySetFunctionType uiEventManager, DeviceAttributeFunctionType instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
         {
@@ -46,7 +46,7 @@ namespace Model.Client
 
         public PaneProviderFunctionType SortSolution { get; }
 
-        public DriveLayoutFunctionType TradeProcessor { get; }
+        public IClientTradeProcessor TradeProcessor { get; }
 
         public DeploymentQueueFunctionType HistoryPositionProcessor { get; }
 

@@ -10,9 +10,9 @@ namespace Model.Client
     /// </summary>
     internal sealed class ProgramAccount : IAccount
     {
-        private readonly DriveLayoutFunctionType tradeProcessor;
+        private readonly IClientTradeProcessor tradeProcessor;
 
-        public ProgramAccount(DriveLayoutFunctionType tradeProcessor)
+        public ProgramAccount(IClientTradeProcessor tradeProcessor)
         {
             this.tradeProcessor = tradeProcessor;
         }
@@ -108,9 +108,9 @@ namespace Model.Client
     internal sealed class ProgramConnection : IConnectionProvider, IDisposable
     {
         private readonly MemorySetFunctionType eventManager;
-        private readonly DriveLayoutFunctionType tradeProcessor;
+        private readonly IClientTradeProcessor tradeProcessor;
 
-        public ProgramConnection(MemorySetFunctionType eventManager, DriveLayoutFunctionType tradeProcessor)
+        public ProgramConnection(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor)
         {
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;

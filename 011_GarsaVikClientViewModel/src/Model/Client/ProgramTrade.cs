@@ -23,10 +23,10 @@ namespace Model.Client
     internal sealed class ProgramTrade : ITrade, ITradeProvider
     {
         private readonly MemorySetFunctionType eventManager;
-        private readonly DriveLayoutFunctionType tradeProcessor;
+        private readonly IClientTradeProcessor tradeProcessor;
         private readonly DeploymentQueueFunctionType historyProcessor;
 
-        public ProgramTrade(MemorySetFunctionType eventManager, DriveLayoutFunctionType tradeProcessor, DeploymentQueueFunctionType historyProcessor)
+        public ProgramTrade(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, DeploymentQueueFunctionType historyProcessor)
         {
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;

@@ -37,9 +37,9 @@ namespace Model.Client
     /// </summary>
     public sealed class TesterTradeProcessor : SymbolTokenFunctionType
     {
-        private readonly DriveLayoutFunctionType live;
+        private readonly IClientTradeProcessor live;
 
-        public TesterTradeProcessor(DriveLayoutFunctionType live, TesterAccount account)
+        public TesterTradeProcessor(IClientTradeProcessor live, TesterAccount account)
         {
             this.live = live;
             Current = account;

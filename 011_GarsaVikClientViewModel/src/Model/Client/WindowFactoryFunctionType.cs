@@ -29,7 +29,7 @@ namespace Model.Client
         /// </summary>
         PaneProviderFunctionType SortSolution { get; }
 
-        DriveLayoutFunctionType TradeProcessor { get; }
+        IClientTradeProcessor TradeProcessor { get; }
 
         DeploymentQueueFunctionType HistoryPositionProcessor { get; }
 

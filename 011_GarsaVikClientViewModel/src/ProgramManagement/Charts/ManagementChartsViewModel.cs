@@ -49,7 +49,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 
 
         [Import]
-        DriveLayoutFunctionType ClientTradeProcessor
+        IClientTradeProcessor ClientTradeProcessor
         {
             get;
             set;

@@ -174,7 +174,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
 
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         [Import]
         private IIndicatorsVmManager IndicatorsVmManager { get; set; }

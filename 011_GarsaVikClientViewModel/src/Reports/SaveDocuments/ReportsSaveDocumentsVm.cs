@@ -48,7 +48,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 
         #region Properties
 
-        internal DriveLayoutFunctionType ClientTradeProcessor { get; private set; }
+        internal IClientTradeProcessor ClientTradeProcessor { get; private set; }
         internal TradeVm TradeVm { get; private set; }
         internal ReportsVm Reports { get; private set; }
         internal BitmapServiceFunctionType UserProcessor { get; private set; }
@@ -107,7 +107,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
         }
         #endregion
 
-        public ReportsSaveDocumentsVm(DriveLayoutFunctionType clientTradeProcessor,
+        public ReportsSaveDocumentsVm(IClientTradeProcessor clientTradeProcessor,
             AccountCategory accountCategory,
             BitmapServiceFunctionType userProcessor,
             ReportsPositionsManager reportsPositionsManager,

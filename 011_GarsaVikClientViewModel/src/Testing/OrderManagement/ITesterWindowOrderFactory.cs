@@ -16,7 +16,7 @@ namespace GarsaVik.Client.ViewModel.Testing.OrderManagement
         WindowList Create(global::Model.MemorySetFunctionType domainEventManager,
                                  IInstrumentsVm instrumentsVm,
                                  global::Model.Client.BitmapServiceFunctionType userManager,
-                                 global::Model.Client.DriveLayoutFunctionType clientTradeProcessor,
+                                 global::Model.Client.IClientTradeProcessor clientTradeProcessor,
                                  IChartManager chartManager,
                                  TesterTradeVm tradeVm,
                                  IChartViewManager chartViewManager,

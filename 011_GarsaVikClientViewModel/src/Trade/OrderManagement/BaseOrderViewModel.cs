@@ -84,7 +84,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         #region Constructors
 
         protected BaseOrderViewModel(InstrumentVm instrumntVm, BitmapServiceFunctionType userManager, ReadOnlyObservableCollection<InstrumentVm> instruments,
-            DriveLayoutFunctionType clientTradeProcessor, IChartManager chartManager,
+            IClientTradeProcessor clientTradeProcessor, IChartManager chartManager,
             FunctionService userInterface, Logger logger, Component settings)
         {
             UserInterface = userInterface;
@@ -131,7 +131,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         protected IChartManager ChartManager { private get; set; }
         private FunctionService UserInterface { get; set; }
-        protected DriveLayoutFunctionType ClientTradeProcessor { get; private set; }
+        protected IClientTradeProcessor ClientTradeProcessor { get; private set; }
         protected BitmapServiceFunctionType UserManager { get; private set; }
         protected Component Settings { get; private set; }
         public ReadOnlyObservableCollection<InstrumentVm> Instruments { get; private set; }

@@ -34,7 +34,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
     #region Methods
 
     public ModificationPendingOrderViewModel(AspectContextFunctionType position, BitmapServiceFunctionType userManager, InstrumentVm instrumentVm, 
-      ReadOnlyObservableCollection<InstrumentVm> instruments, DriveLayoutFunctionType clientTradeProcessor, 
+      ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
       IChartManager chartManager, FunctionService userInterface, Logger logger, Component settings)
       : base(
         instrumentVm, userManager, instruments,

@@ -46,7 +46,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// refresh timer started here.
         /// </summary>
         public OpenOrderViewModel(InstrumentVm instrumntVm, BitmapServiceFunctionType userManager, 
-            System.Collections.ObjectModel.ReadOnlyObservableCollection<InstrumentVm> instruments, DriveLayoutFunctionType clientTradeProcessor, 
+            System.Collections.ObjectModel.ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
             decimal previewLot, IChartManager chartManager, FunctionService userInterface, 
             PositionTradeFilter tradeFilter, Logger logger, Component settings)
             : base(instrumntVm, userManager, instruments, clientTradeProcessor, chartManager, userInterface, logger, settings)

@@ -4,7 +4,7 @@ namespace Model.Client
     /// The trade processor of a netting account (one net position per instrument). Its requests take
     /// the strategy id and tag that the plain processor does without.
     /// </summary>
-    public interface NetTradeProcessor : DriveLayoutFunctionType
+    public interface NetTradeProcessor : IClientTradeProcessor
     {
     }
 }

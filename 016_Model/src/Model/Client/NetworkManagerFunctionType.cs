@@ -11,8 +11,8 @@ namespace Model.Client
     /// follows the server's notifications, and announces it as AccountLoggedIn, drops it when it is
     /// logged out or its connection is lost, and follows the connection status.
     /// </summary>
-    [Export(typeof(DriveLayoutFunctionType))]
-    public sealed class NetworkManagerFunctionType : DriveLayoutFunctionType
+    [Export(typeof(IClientTradeProcessor))]
+    public sealed class NetworkManagerFunctionType : IClientTradeProcessor
     {
         private readonly MemorySetFunctionType eventManager;
         private readonly ConfigTokenFunctionType loginService;

@@ -47,7 +47,7 @@ namespace GarsaVik.Client.Components.Models
         private IFactorySignalVm FactorySignalVm { get; set; }
 
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
         
         [Import]
         private DatabaseCollectionFunctionType SystemLog { get; set; }

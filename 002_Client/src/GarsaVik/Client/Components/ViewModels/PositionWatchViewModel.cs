@@ -211,7 +211,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// Obtiene o establece un valor del tipo ICachedTradeProcessor.
         /// </summary>
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         /// <summary>
         /// Obtiene o establece el vm del chart.

@@ -24,7 +24,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using MemorySetFunctionType = global::Model.MemorySetFunctionType;
     using ToolboxProviderFunctionType = global::Model.Client.ToolboxProviderFunctionType;
     using DatabaseCollectionFunctionType = global::Model.Client.DatabaseCollectionFunctionType;
-    using DriveLayoutFunctionType = global::Model.Client.DriveLayoutFunctionType;
+    using IClientTradeProcessor = global::Model.Client.IClientTradeProcessor;
     using IconProviderFunctionType = global::Model.Client.IconProviderFunctionType;
     using BitmapServiceFunctionType = global::Model.Client.BitmapServiceFunctionType;
     using DeviceAttributeFunctionType = global::Model.Client.DeviceAttributeFunctionType;
@@ -61,7 +61,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private DialogDictionary _mefHost;
         private MemorySetFunctionType _domainEventManager;
         private DatabaseCollectionFunctionType _systemLog;
-        private DriveLayoutFunctionType _clientTradeProcessor;
+        private IClientTradeProcessor _clientTradeProcessor;
         private IReportsToolBarVm _reportsToolBarVm;
         private ToolboxProviderFunctionType _mathReportProcessor;
         private IconProviderFunctionType _positionService;
@@ -129,7 +129,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor
+        private IClientTradeProcessor ClientTradeProcessor
         {
             get
             {

@@ -67,7 +67,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private MenuItemDesignerTreeNodeEditor settingsTabViewModel;
 
         private readonly DatabaseCollectionFunctionType eventLogger;
-        private readonly DriveLayoutFunctionType tradeProcessor;
+        private readonly IClientTradeProcessor tradeProcessor;
 
         private ICommand setAccountCommand;
         private ICommand notificationClickedCommand;
@@ -122,7 +122,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         public ViewModelMainWindow(MemorySetFunctionType context, ConfigTokenFunctionType connection,
             DatabaseCollectionFunctionType eventLog,
-            DriveLayoutFunctionType processor, IChartViewManager chartManager, DeviceAttributeFunctionType instruments,
+            IClientTradeProcessor processor, IChartViewManager chartManager, DeviceAttributeFunctionType instruments,
             FunctionFactoryFunctionType urls, string applicationVersion,
             Action<ActivityResolverClientScope> messageHandler, ConditionAttributeFunctionType repositories,
             IProgramSettings settings) : base(context) {

@@ -36,7 +36,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Models
         private MemorySetFunctionType DomainEventManager { get; set; }
 
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         public override string Name
         {

@@ -69,7 +69,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
         private global::Client.Contracts.DialogDictionary MefHost { get; set; }
         
         [Import]
-        private global::Model.Client.DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private global::Model.Client.IClientTradeProcessor ClientTradeProcessor { get; set; }
         
         [Import]
         private global::Model.MemorySetFunctionType DomainEventManager { get; set; }

@@ -42,7 +42,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        private DialogDictionary _mefHost;
        private StreamStackFunctionType _signalsProcessor;
        private IFactorySignalVm _factorySignals;
-        private DriveLayoutFunctionType clientTradeProcessor;
+        private IClientTradeProcessor clientTradeProcessor;
        private DatabaseCollectionFunctionType systemLog;
         private IManagementChartViewManager chartViewManager;
         private BitmapServiceFunctionType userProcessor;
@@ -73,7 +73,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        }
 
        [Import]
-       private DriveLayoutFunctionType ClientTradeProcessor
+       private IClientTradeProcessor ClientTradeProcessor
        {
            set { clientTradeProcessor = value; }
            get { return clientTradeProcessor; }

@@ -41,7 +41,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private DatabaseCollectionFunctionType SystemLog { get; set; }
 
     [Import]
-    private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+    private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
     [Import]
     private ITestingReportsToolBarVm TestingReportsToolBarVm { get; set; }

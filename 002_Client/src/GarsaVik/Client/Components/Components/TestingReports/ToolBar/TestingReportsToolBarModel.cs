@@ -44,7 +44,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
     private DeploymentQueueFunctionType ClientHistoryPositionProcessor { get; set; }
 
     [Import]
-    private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+    private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
     public TestingReportsToolBarModel()
       : base(AddinSettings.ModuleName) {}

@@ -54,7 +54,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
         private ReferenceOptions ClientSettingsProvider { get; set; }
 
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         [Import]
         private FunctionService UserInterface { get; set; }

@@ -75,7 +75,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         /// Рабочий стол клиента.
         /// </summary>
         [Import]
-        private DriveLayoutFunctionType ClientTradeProcessor { get; set; }
+        private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         /// <summary>
         /// Сервис уведомлений.

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The client trade processor: the trade account logged in to and the state of its session.
     /// </summary>
-    public interface DriveLayoutFunctionType
+    public interface IClientTradeProcessor
     {
         QueueDictionaryFunctionType Current { get; }
 
