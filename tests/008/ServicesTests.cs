@@ -132,7 +132,7 @@ namespace Tests.ClientLoader
         {
             [Import] public MemorySetFunctionType Events { get; set; }
             [Import] public IClientTradeProcessor TradeProcessor { get; set; }
-            [Import] public DeploymentQueueFunctionType HistoryProcessor { get; set; }
+            [Import] public IClientHistoryPositionProcessor HistoryProcessor { get; set; }
             [Import] public BitmapServiceFunctionType UserManager { get; set; }
             [Import] public StreamStackFunctionType SignalsProcessor { get; set; }
         }

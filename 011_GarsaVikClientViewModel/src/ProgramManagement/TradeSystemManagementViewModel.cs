@@ -111,7 +111,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         private MethodScopeFunctionType ProgramManagementRepository { get; set; }
 
         [Import]
-        private DeploymentQueueFunctionType ClientHistoryPositionProcessor { get; set; }
+        private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }
 
         /// <summary>
         /// Gets the trade systems.

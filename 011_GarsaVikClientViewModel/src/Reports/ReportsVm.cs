@@ -87,7 +87,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       [NotNull] ConfigTokenFunctionType loginService,
       [CanBeNull] ReportsStateDso dso,
       [NotNull] IReportsContext reportsContext,
-      [NotNull] DeploymentQueueFunctionType сlientHistoryPositionProcessor,
+      [NotNull] IClientHistoryPositionProcessor сlientHistoryPositionProcessor,
       [NotNull] IInstrumentsVm instrumentsVm)
       : base(clientTradeProcessor.Current, domainEventManager)
     {
@@ -293,7 +293,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     public IReportsToolBarVm ReportsToolBarVm { get; private set; }
 
     [NotNull]
-    public DeploymentQueueFunctionType ClientHistoryPositionProcessor { get; set; }
+    public IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }
 
     [NotNull]
     public IInstrumentsVm InstrumentsVm

@@ -11,7 +11,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         public TestingResault(
             Guid environmentId,
             string caption,
-            DeploymentQueueFunctionType positionProcessor,
+            IClientHistoryPositionProcessor positionProcessor,
             IClientTradeProcessor tradeProcessor,
             string strategyName,
             DateTime from,
@@ -39,7 +39,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         public string AccountNumber { get; set; }
         public DateTime From { get; set; }
         public DateTime To { get; set; }
-        public DeploymentQueueFunctionType PositionProcessor { get; set; }
+        public IClientHistoryPositionProcessor PositionProcessor { get; set; }
         public IClientTradeProcessor TradeProcessor { get; set; }
     }
 }

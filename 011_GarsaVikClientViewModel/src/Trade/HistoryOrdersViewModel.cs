@@ -27,7 +27,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// </summary>
         private const int IPammMaxPos = 100;
         protected readonly IClientTradeProcessor ClientTradeProcessor;
-        protected readonly DeploymentQueueFunctionType ClientHistoryPositionProcessor;
+        protected readonly IClientHistoryPositionProcessor ClientHistoryPositionProcessor;
         private bool _historyIsLoading;
 
         public bool HistoryIsLoading
@@ -50,7 +50,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         public global::Client.Contracts.PartitionQueue Settings { get; private set; }
         public bool IsFullHistoryDisplayed { get; protected set; }
 
-        public HistoryOrdersViewModel(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, DeploymentQueueFunctionType clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, MemorySetFunctionType domainEventManager, TradeVm tradeVm)
+        public HistoryOrdersViewModel(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, MemorySetFunctionType domainEventManager, TradeVm tradeVm)
             : base(factoryHistoryTradeVm)
         {
             ClientTradeProcessor = clientTradeProcessor;

@@ -13,7 +13,7 @@ namespace Model.Client
     {
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
             IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,
-            DeploymentQueueFunctionType historyPositionProcessor, DatabaseCollectionFunctionType systemLog, MemorySetFunctionType eventManager,
+            IClientHistoryPositionProcessor historyPositionProcessor, DatabaseCollectionFunctionType systemLog, MemorySetFunctionType eventManager,
             MemorySetFunctionType uiEventManager, DeviceAttributeFunctionType instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
         {
             InstrumentId = instrumentId;
@@ -48,7 +48,7 @@ namespace Model.Client
 
         public IClientTradeProcessor TradeProcessor { get; }
 
-        public DeploymentQueueFunctionType HistoryPositionProcessor { get; }
+        public IClientHistoryPositionProcessor HistoryPositionProcessor { get; }
 
         public DatabaseCollectionFunctionType SystemLog { get; }
 

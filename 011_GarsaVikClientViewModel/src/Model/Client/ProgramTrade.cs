@@ -24,9 +24,9 @@ namespace Model.Client
     {
         private readonly MemorySetFunctionType eventManager;
         private readonly IClientTradeProcessor tradeProcessor;
-        private readonly DeploymentQueueFunctionType historyProcessor;
+        private readonly IClientHistoryPositionProcessor historyProcessor;
 
-        public ProgramTrade(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, DeploymentQueueFunctionType historyProcessor)
+        public ProgramTrade(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor)
         {
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;

@@ -77,7 +77,7 @@ namespace Model.Client
         }
 
         internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, MemorySetFunctionType eventManager,
-            DeviceAttributeFunctionType instrumentsProcessor, IClientTradeProcessor tradeProcessor, DeploymentQueueFunctionType historyProcessor,
+            DeviceAttributeFunctionType instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, DatabaseCollectionFunctionType systemLog,
             ComponentSerializerFunctionType chartsManager, BitmapServiceFunctionType userProcessor, DialogFactoryFunctionType repository,
             IProgramSettings programSettings)

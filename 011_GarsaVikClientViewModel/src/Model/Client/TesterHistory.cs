@@ -10,7 +10,7 @@ namespace Model.Client
     /// order they closed, and the money transfers put among them), its first transfer at the test's
     /// start, and a period of the closed positions loaded for the history views.
     /// </summary>
-    public sealed class TesterHistory : DeploymentQueueFunctionType
+    public sealed class TesterHistory : IClientHistoryPositionProcessor
     {
         private const int LastPositionsCount = 100;
 

@@ -31,7 +31,7 @@ namespace Model.Client
 
         IClientTradeProcessor TradeProcessor { get; }
 
-        DeploymentQueueFunctionType HistoryPositionProcessor { get; }
+        IClientHistoryPositionProcessor HistoryPositionProcessor { get; }
 
         DatabaseCollectionFunctionType SystemLog { get; }
 

@@ -105,7 +105,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 
 
         [Import]
-        DeploymentQueueFunctionType ClientHistoryPositionProcessor
+        IClientHistoryPositionProcessor ClientHistoryPositionProcessor
         {
             get;
             set;

@@ -189,7 +189,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private MethodScopeFunctionType ProgramManagementRepository { get; set; }
 
         [Import]
-        private DeploymentQueueFunctionType ClientHistoryPositionProcessor { get; set; }
+        private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }
 
         [Import]
         private IBarSeriesFactory BarSeriesFactory { get; set; }

@@ -20,7 +20,7 @@ namespace Model.Client
         private readonly ProgramTrade trade;
         private readonly ProgramConnection connection;
 
-        public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, DeploymentQueueFunctionType historyProcessor,
+        public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             DatabaseCollectionFunctionType systemLog, BuilderTreeFunctionType builderTree, BitmapServiceFunctionType userManager, MethodOptionsFunctionType<WindowSetFunctionType> binaries,
             IProgramSettings programSettings)
             : this(eventManager, tradeProcessor, historyProcessor, systemLog, builderTree.InstrumentsProcessor, () => userManager.GetServerTime(), null, ExecutionMode.BarEnd)
@@ -31,7 +31,7 @@ namespace Model.Client
         /// A provider on the parts given: the trade processor's account and the history are traded
         /// and read, position changes are heard on the event manager, Print goes into the system log.
         /// </summary>
-        public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, DeploymentQueueFunctionType historyProcessor,
+        public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             DatabaseCollectionFunctionType systemLog, DeviceAttributeFunctionType instrumentsProcessor, Func<DateTime> serverTime, IBarSeriesFactory barSeriesFactory,
             ExecutionMode executionMode)
         {

@@ -13,7 +13,7 @@ namespace Model.Client
         protected QueueDictionaryFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IconProviderFunctionType positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
-            ActivatorManagerFunctionType accounts, DatabaseCollectionFunctionType systemLog, DeploymentQueueFunctionType historyProcessor, bool isDealer)
+            ActivatorManagerFunctionType accounts, DatabaseCollectionFunctionType systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
         {
             Number = number;
@@ -62,7 +62,7 @@ namespace Model.Client
 
         public DatabaseCollectionFunctionType SystemLog { get; }
 
-        public DeploymentQueueFunctionType HistoryProcessor { get; }
+        public IClientHistoryPositionProcessor HistoryProcessor { get; }
 
         public bool IsDealer { get; }
     }

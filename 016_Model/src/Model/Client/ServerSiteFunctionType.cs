@@ -14,8 +14,8 @@ namespace Model.Client
     /// views then load a period of it and filter its positions by instrument and strategy. Each load
     /// is announced on the account's channel.
     /// </summary>
-    [Export(typeof(DeploymentQueueFunctionType))]
-    public sealed class ServerSiteFunctionType : DeploymentQueueFunctionType
+    [Export(typeof(IClientHistoryPositionProcessor))]
+    public sealed class ServerSiteFunctionType : IClientHistoryPositionProcessor
     {
         /// <summary>
         /// How many of the last positions ViewFile(true) gives.

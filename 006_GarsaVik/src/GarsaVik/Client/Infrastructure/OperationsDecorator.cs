@@ -64,12 +64,12 @@ namespace GarsaVik.Client.Infrastructure
         private readonly PluginStackTreeNodeEditor idHeader;
         private readonly PackageEventArgsTreeNodeEditor parentSyncObject;
         private readonly ComponentSiteTreeNodeEditor wrapperList;
-        private DeploymentQueueFunctionType generatorDisposed;
+        private IClientHistoryPositionProcessor generatorDisposed;
         private readonly Logger url = LogManager.GetCurrentClassLogger();
         private readonly ProxyWrapperCreator nodeCount = new ProxyWrapperCreator();
 
         [Import]
-        internal DeploymentQueueFunctionType ClientHistoryPositionProcessor
+        internal IClientHistoryPositionProcessor ClientHistoryPositionProcessor
         {
             get { return generatorDisposed; }
             private set { generatorDisposed = value; }

@@ -29,7 +29,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using BitmapServiceFunctionType = global::Model.Client.BitmapServiceFunctionType;
     using DeviceAttributeFunctionType = global::Model.Client.DeviceAttributeFunctionType;
     using ConfigTokenFunctionType = global::Model.Client.ConfigTokenFunctionType;
-    using DeploymentQueueFunctionType = global::Model.Client.DeploymentQueueFunctionType;
+    using IClientHistoryPositionProcessor = global::Model.Client.IClientHistoryPositionProcessor;
 
     #endregion
 
@@ -71,7 +71,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private DeviceAttributeFunctionType _instrumentsProcessor;
         private ConfigTokenFunctionType _loginService;
         private IReportsContext _reportsContext;
-        private DeploymentQueueFunctionType _clientHistoryPositionProcessor;
+        private IClientHistoryPositionProcessor _clientHistoryPositionProcessor;
         private IInstrumentsVm _instrumentsVm;
         #endregion
 
@@ -269,7 +269,7 @@ namespace GarsaVik.Client.Components.Models.Reports
 		}
 
 		[Import]
-		private DeploymentQueueFunctionType ClientHistoryPositionProcessor
+		private IClientHistoryPositionProcessor ClientHistoryPositionProcessor
 		{
 			get
 			{

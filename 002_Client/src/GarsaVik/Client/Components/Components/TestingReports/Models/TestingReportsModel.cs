@@ -71,7 +71,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private AssemblyProvider TestingReportsContext { get; set; }
 
     [Import]
-    private DeploymentQueueFunctionType ClientHistoryPositionProcessor { get; set; }
+    private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }
 
     [Import]
     private IInstrumentsVm InstrumentsVm { get; set; }

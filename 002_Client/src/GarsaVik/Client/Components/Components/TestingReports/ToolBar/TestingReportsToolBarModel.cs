@@ -41,7 +41,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
     private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
 
     [Import]
-    private DeploymentQueueFunctionType ClientHistoryPositionProcessor { get; set; }
+    private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }
 
     [Import]
     private IClientTradeProcessor ClientTradeProcessor { get; set; }

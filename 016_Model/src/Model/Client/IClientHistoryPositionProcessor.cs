@@ -8,7 +8,7 @@ namespace Model.Client
     /// Processor of the trade account's position history: the closed positions and the money
     /// transfers of the requested period, filtered by instrument and strategy.
     /// </summary>
-    public interface DeploymentQueueFunctionType
+    public interface IClientHistoryPositionProcessor
     {
         /// <summary>
         /// The positions of the history.
