@@ -84,7 +84,7 @@ namespace Tests.ClientLoader
     }
 
     /// <summary>The instruments processor: the instruments the test made, and no ticks.</summary>
-    internal sealed class InstrumentList : DeviceAttributeFunctionType
+    internal sealed class InstrumentList : IInstrumentsProcessor
     {
         private readonly IdentityList<AddinManagerFunctionType> list = new IdentityList<AddinManagerFunctionType>(i => i.Id);
 

@@ -23,7 +23,7 @@ namespace GarsaVik.Client.ViewModel.Market
     /// and is re-sorted after every add, remove or OrderNumber change.
     /// </summary>
     [Export(typeof(IInstrumentsVm))]
-    public sealed class InstrumentsVm : ViewModelBase<DeviceAttributeFunctionType>, IInstrumentsVm
+    public sealed class InstrumentsVm : ViewModelBase<IInstrumentsProcessor>, IInstrumentsVm
     {
         private readonly SortableObservableCollection<InstrumentVm> _sortableCollection = new SortableObservableCollection<InstrumentVm>(new InstrumentVmComparer());
         private readonly System.Collections.ObjectModel.ReadOnlyObservableCollection<InstrumentVm> _readOnlyCollection;
@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.Market
         private readonly IFactoryMarketVm _factoryMarket;
 
         public InstrumentsVm(
-            DeviceAttributeFunctionType model, MemorySetFunctionType domainEventManager,
+            IInstrumentsProcessor model, MemorySetFunctionType domainEventManager,
             IFactoryMarketVm factoryMarket) :
             base(model, domainEventManager)
         {

@@ -56,7 +56,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
         private int _initialBalance = 10000;
 
         [Import]
-        private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        private IInstrumentsProcessor InstrumentsProcessor { get; set; }
         [Import]
         private IClientTradeProcessor ClientTradeProcessor { get; set; }
         [Import]

@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private Guid _instrumentId;
 		private decimal _balance;
 		private int _initialBalance;
-		private readonly DeviceAttributeFunctionType _instrumentsProcessor;
+		private readonly IInstrumentsProcessor _instrumentsProcessor;
 		private ModelingType _modelingType;
 		private int _spread;
 		private bool _isDynamicSpread;
@@ -71,7 +71,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private int _paramIndex;
 
 		public OptimizationEnvironmentVm(IOptimizationContext optimizationContext, Guid instrumentId, Period period,
-			DateTime from, DateTime to, decimal balance, DeviceAttributeFunctionType instrumentsProcessor,
+			DateTime from, DateTime to, decimal balance, IInstrumentsProcessor instrumentsProcessor,
 			ModelingType modelingType, int spread, bool isDynamicSpread, bool isRealSpread,
 			IClientTradeProcessor tradeProcessor, BitmapServiceFunctionType userProcessor,
 			DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings,

@@ -96,7 +96,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         private DatabaseCollectionFunctionType SystemLog { get; set; }
 
         [Import]
-        private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
         [Import]
         private ComponentSerializerFunctionType ChartsManager { get; set; }

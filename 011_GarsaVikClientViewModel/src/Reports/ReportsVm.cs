@@ -83,7 +83,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       [NotNull] FunctionService userInterface,
       [NotNull] TradeVm tradeVm,
       [NotNull] BitmapServiceFunctionType userManager,
-      [NotNull] DeviceAttributeFunctionType instrumentsProcessor,
+      [NotNull] IInstrumentsProcessor instrumentsProcessor,
       [NotNull] ConfigTokenFunctionType loginService,
       [CanBeNull] ReportsStateDso dso,
       [NotNull] IReportsContext reportsContext,
@@ -317,7 +317,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
     [NotNull]
-    public DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+    public IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
     public decimal Balance { get; set; }
 

@@ -58,7 +58,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         private ObservableCollection<TestingResault> _testingResaults = new ObservableCollection<TestingResault>();
 
         [Import]
-        private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        private IInstrumentsProcessor InstrumentsProcessor { get; set; }
         [Import]
         private IClientTradeProcessor ClientTradeProcessor { get; set; }
         [Import]

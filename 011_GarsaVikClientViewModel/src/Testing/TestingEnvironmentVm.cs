@@ -42,7 +42,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 	public sealed class TestingEnvironmentVm : ViewModelBase, IAnalyseContext, IWorkspaceContext {
 		private readonly DispatcherTimer _timer;
 		private readonly IIndicatorsVmManager _indicatorsManager;
-		private readonly DeviceAttributeFunctionType _instrumentsProcessor;
+		private readonly IInstrumentsProcessor _instrumentsProcessor;
 		private readonly IClientTradeProcessor _tradeProcessor;
 		private readonly BitmapServiceFunctionType _userProcessor;
 		private readonly DeploymentResolverFunctionType _repository;
@@ -88,7 +88,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			MemorySetFunctionType domainEventManager,
 			IIndicatorsVmManager indicatorsManager, 
 			ITesterChartViewManager chartViewManager,
-			DeviceAttributeFunctionType instrumentsProcessor, 
+			IInstrumentsProcessor instrumentsProcessor, 
 			IClientTradeProcessor tradeProcessor, 
 			BitmapServiceFunctionType userProcessor, 
 			DeploymentResolverFunctionType repository,

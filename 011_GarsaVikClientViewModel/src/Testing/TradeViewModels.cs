@@ -30,7 +30,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <param name="instrumentsProcessor">Процессор данных для инструментов</param>
         public TestingHistoryOrdersVm(IFactoryHistoryTradeVm factory, TradeViewModelBase tradeVm,
             IClientTradeProcessor tradeProcessor, MemorySetFunctionType eventManager, 
-            DateTime startDate, IPositionPeriodFilterVm positionPeriodFilter, DeviceAttributeFunctionType instrumentsProcessor)
+            DateTime startDate, IPositionPeriodFilterVm positionPeriodFilter, IInstrumentsProcessor instrumentsProcessor)
             :base(factory)
         {
             DomainEventManager = eventManager;
@@ -258,7 +258,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         private readonly Dictionary<int, List<int?>> _isPartiallyPositionAlreadyExistsInList =
             new Dictionary<int, List<int?>>();
 
-        private readonly DeviceAttributeFunctionType _instrumentsProcessor;
+        private readonly IInstrumentsProcessor _instrumentsProcessor;
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ namespace Client.Chart
         /// </summary>
         [Import]
         private IIndicatorsVmManager indicatorsManager;
-        private DeviceAttributeFunctionType instrumentsProcessor;
+        private IInstrumentsProcessor instrumentsProcessor;
         private TradeViewModelBase tradeVm;
         private IProgramManagementContext programManagementContext;
         private IClientTradeProcessor clientTradeProcessor;
@@ -43,7 +43,7 @@ namespace Client.Chart
         }
 
         [Import]
-        internal override DeviceAttributeFunctionType InstrumentsProcessor
+        internal override IInstrumentsProcessor InstrumentsProcessor
         {
             get { return instrumentsProcessor; }
             set { instrumentsProcessor = value; }

@@ -42,7 +42,7 @@ namespace Client.Chart
         /// <summary>
         /// Instruments processor
         /// </summary>
-        private DeviceAttributeFunctionType instrumentsProcessor;
+        private IInstrumentsProcessor instrumentsProcessor;
 
         /// <summary>
         /// Analyse context to for charts and indicators.
@@ -98,7 +98,7 @@ namespace Client.Chart
             }
         }
 
-        internal override DeviceAttributeFunctionType InstrumentsProcessor
+        internal override IInstrumentsProcessor InstrumentsProcessor
         {
             get { return this.instrumentsProcessor; }
             set { this.instrumentsProcessor = value; }

@@ -44,7 +44,7 @@ namespace Client.Chart
     {
         #region Fields
 
-        internal abstract DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        internal abstract IInstrumentsProcessor InstrumentsProcessor { get; set; }
         private readonly NLog.Logger _logger = LogManager.GetCurrentClassLogger();
         /// <summary>
         /// One tool manager shared by all charts. It is attached to at most one chart view model at

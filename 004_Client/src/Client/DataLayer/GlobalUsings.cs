@@ -3,4 +3,4 @@
 // their instrument pool is the instruments processor.
 global using FileEditorFunctionType = GarsaVik.Model.Client.Chart.IChart;
 global using MemorySet = Model.MemorySetFunctionType;
-global using IInstrumentPool = Model.Client.DeviceAttributeFunctionType;
+global using IInstrumentPool = Model.Client.IInstrumentsProcessor;

@@ -63,7 +63,7 @@ namespace Client.DataLayer
     	/// Blocks the caller until the background task finishes. Tools are read first, on the same
     	/// connection, because the chart is built with them; a missing chart row yields null.
     	/// </summary>
-    	public FileEditorFunctionType ReduceBuilder(Guid chartId, DeviceAttributeFunctionType period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
+    	public FileEditorFunctionType ReduceBuilder(Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
         {
             var task = ComponentFactoryFunctionType.SortProcess<FileEditorFunctionType>(
     			ImageScopeTreeNodeEditor.FreeDatabase(),
@@ -94,7 +94,7 @@ namespace Client.DataLayer
             return result;
         }
 
-        private FileEditorFunctionType LoadChart(IDbConnection connection, Guid chartId, DeviceAttributeFunctionType period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager, IEnumerable<IChartTool> tools)
+        private FileEditorFunctionType LoadChart(IDbConnection connection, Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager, IEnumerable<IChartTool> tools)
         {
             var queries = DockingPaneHelper.FreeComponent();
             var chartDto = connection.FreeDatabase<ChartDTO>(queries.FreeComponent(chartId)).FirstOrDefault();

@@ -13,9 +13,9 @@ namespace Model.Client
     /// in to, their quotes subscribed to and kept as tick histories, the time of the last tick and
     /// the start of a new trading day.
     /// </summary>
-    [Export(typeof(DeviceAttributeFunctionType))]
+    [Export(typeof(IInstrumentsProcessor))]
     [Export(typeof(BitmapTokenFunctionType))]
-    public sealed class DirectoryConverterFunctionType : DeviceAttributeFunctionType, BitmapTokenFunctionType
+    public sealed class DirectoryConverterFunctionType : IInstrumentsProcessor, BitmapTokenFunctionType
     {
         /// <summary>
         /// Ticks kept per instrument.

@@ -19,12 +19,12 @@ namespace Model.Client
     {
         private readonly IBarSeriesFactory barSeriesFactory;
         private readonly ConditionManagerFunctionType chartsRepository;
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly IProgramsManager programsManager;
         private readonly MemorySetFunctionType eventManager;
 
         public ProjectDictionaryFunctionType(SolutionStackFunctionType solutionStack, ConditionManagerFunctionType chartsRepository,
-            DeviceAttributeFunctionType instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, MemorySetFunctionType eventManager)
+            IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, MemorySetFunctionType eventManager)
         {
             barSeriesFactory = solutionStack;
             this.chartsRepository = chartsRepository;

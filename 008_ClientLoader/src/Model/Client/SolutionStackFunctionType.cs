@@ -20,14 +20,14 @@ namespace Model.Client
     public sealed class SolutionStackFunctionType : IBarSeriesFactory
     {
         private readonly MemorySetFunctionType eventManager;
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
 
         /// <summary>
         /// Held weakly: a series stays current while its users hold it, whoever disposes it.
         /// </summary>
         private readonly List<WeakReference<BarSeries>> series = new List<WeakReference<BarSeries>>();
 
-        public SolutionStackFunctionType(MemorySetFunctionType eventManager, DeviceAttributeFunctionType instrumentsProcessor, BuilderTreeFunctionType builderTree,
+        public SolutionStackFunctionType(MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree,
             IProgramsManager programsManager)
         {
             this.eventManager = eventManager;

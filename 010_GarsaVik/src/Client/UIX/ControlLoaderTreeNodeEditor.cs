@@ -120,8 +120,8 @@ namespace Client.UIX
       [Import(typeof(FunctionFactoryFunctionType))]
       private FunctionFactoryFunctionType CultureManager { get; set; }
 
-      [Import(typeof(DeviceAttributeFunctionType))]
-      private DeviceAttributeFunctionType InstrumentProcessorFactory { get; set; }
+      [Import(typeof(IInstrumentsProcessor))]
+      private IInstrumentsProcessor InstrumentProcessorFactory { get; set; }
 
       #region Imports
       [ImportMany]

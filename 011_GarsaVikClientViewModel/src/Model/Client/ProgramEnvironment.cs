@@ -14,7 +14,7 @@ namespace Model.Client
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
             IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,
             IClientHistoryPositionProcessor historyPositionProcessor, DatabaseCollectionFunctionType systemLog, MemorySetFunctionType eventManager,
-            MemorySetFunctionType uiEventManager, DeviceAttributeFunctionType instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
+            MemorySetFunctionType uiEventManager, IInstrumentsProcessor instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
         {
             InstrumentId = instrumentId;
             Period = period;
@@ -56,7 +56,7 @@ namespace Model.Client
 
         public MemorySetFunctionType UIEventManager { get; }
 
-        public DeviceAttributeFunctionType InstrumentsProcessor { get; }
+        public IInstrumentsProcessor InstrumentsProcessor { get; }
 
         public ComponentSerializerFunctionType ChartsManager { get; }
 

@@ -25,9 +25,9 @@ namespace Model.Client
     /// </summary>
     internal sealed class ProgramInstruments : IInstrumentCollection
     {
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
 
-        public ProgramInstruments(DeviceAttributeFunctionType instrumentsProcessor)
+        public ProgramInstruments(IInstrumentsProcessor instrumentsProcessor)
         {
             this.instrumentsProcessor = instrumentsProcessor;
         }

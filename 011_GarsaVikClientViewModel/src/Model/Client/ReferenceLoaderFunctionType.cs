@@ -26,7 +26,7 @@ namespace Model.Client
         /// The tester's preview: the history before the start, loaded at once, with no run.
         /// </summary>
         internal static WindowFactoryFunctionType SortProcess(Guid instrumentId, Period period, DateTime from, DateTime to,
-            DeviceAttributeFunctionType instrumentsProcessor, IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor,
+            IInstrumentsProcessor instrumentsProcessor, IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor,
             BitmapServiceFunctionType userProcessor, DeploymentResolverFunctionType repository, IProgramSettings programSettings, bool isAsk)
         {
             var environment = ClearSymbol(instrumentId, period, from, to, to, 0, false, PositionTradeFilter.All, ModelingType.None, 0, false, false,
@@ -44,7 +44,7 @@ namespace Model.Client
         /// </summary>
         internal static WindowFactoryFunctionType ClearSymbol(Guid instrumentId, Period period, DateTime from, DateTime to, DateTime testTo,
             decimal balance, bool isOptimization, PositionTradeFilter positionTradeFilter, ModelingType modelingType, int spread,
-            bool isDynamicSpread, bool isRealSpread, Period[] periods, DeviceAttributeFunctionType instrumentsProcessor,
+            bool isDynamicSpread, bool isRealSpread, Period[] periods, IInstrumentsProcessor instrumentsProcessor,
             IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor, BitmapServiceFunctionType userProcessor,
             DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings, int historyDepth, bool isAsk,
             Action onStopped, ExecutionMode executionMode)
@@ -77,7 +77,7 @@ namespace Model.Client
         }
 
         internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, MemorySetFunctionType eventManager,
-            DeviceAttributeFunctionType instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
+            IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, DatabaseCollectionFunctionType systemLog,
             ComponentSerializerFunctionType chartsManager, BitmapServiceFunctionType userProcessor, DialogFactoryFunctionType repository,
             IProgramSettings programSettings)

@@ -77,7 +77,7 @@ namespace Model.Client
     public sealed class TesterMarket : DiskProviderFunctionType
     {
         private readonly MemorySetFunctionType eventManager;
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly TesterHistory history;
         private readonly PositionTradeFilter filter;
         private readonly DiskProviderFunctionType liveMarket;
@@ -85,7 +85,7 @@ namespace Model.Client
         private readonly object syncRoot = new object();
         private int number;
 
-        public TesterMarket(MemorySetFunctionType eventManager, DeviceAttributeFunctionType instrumentsProcessor, TesterHistory history,
+        public TesterMarket(MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor, TesterHistory history,
             PositionTradeFilter filter, DiskProviderFunctionType liveMarket)
         {
             this.eventManager = eventManager;

@@ -17,10 +17,10 @@ namespace Model.Client
     {
         private readonly TesterQuotes quotes;
         private readonly MemorySetFunctionType eventManager;
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly List<TesterBarSeries> series = new List<TesterBarSeries>();
 
-        public TesterBarSeriesFactory(TesterQuotes quotes, MemorySetFunctionType eventManager, DeviceAttributeFunctionType instrumentsProcessor)
+        public TesterBarSeriesFactory(TesterQuotes quotes, MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor)
         {
             this.quotes = quotes;
             this.eventManager = eventManager;

@@ -14,11 +14,11 @@ namespace Model.Client
     {
         private const int LastPositionsCount = 100;
 
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly decimal balance;
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
-        public TesterHistory(DateTime from, decimal balance, DeviceAttributeFunctionType instrumentsProcessor)
+        public TesterHistory(DateTime from, decimal balance, IInstrumentsProcessor instrumentsProcessor)
         {
             this.balance = balance;
             this.instrumentsProcessor = instrumentsProcessor;

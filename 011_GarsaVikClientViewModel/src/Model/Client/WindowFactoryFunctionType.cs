@@ -38,7 +38,7 @@ namespace Model.Client
         MemorySetFunctionType EventManager { get; }
 
         MemorySetFunctionType UIEventManager { get; }
-        DeviceAttributeFunctionType InstrumentsProcessor { get; }
+        IInstrumentsProcessor InstrumentsProcessor { get; }
         ComponentSerializerFunctionType ChartsManager { get; }
     }
 }

@@ -65,7 +65,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 
 
         [Import]
-        DeviceAttributeFunctionType InstrumentsProcessor
+        IInstrumentsProcessor InstrumentsProcessor
         {
             get;
             set;

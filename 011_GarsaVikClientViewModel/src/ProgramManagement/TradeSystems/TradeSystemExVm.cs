@@ -171,7 +171,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         #region import
 
         [Import]
-        private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
         [Import]
         private IClientTradeProcessor ClientTradeProcessor { get; set; }

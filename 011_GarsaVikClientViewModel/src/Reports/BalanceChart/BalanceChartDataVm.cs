@@ -337,7 +337,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
         /// Вычисляет динамически коллекции  по доходности инструментов
         /// используя транзакции: открытые,закрытыве и пополнения счета
         /// </summary>
-        protected void GetEquityData(ICollection<BitmapConverterFunctionType> activePositionsFrozen, ICollection<BitmapConverterFunctionType> closedPositions, DeviceAttributeFunctionType instrumentsProcessor, IClientTradeProcessor clientTradeProcessor, DateTime to, decimal initDeposit)
+        protected void GetEquityData(ICollection<BitmapConverterFunctionType> activePositionsFrozen, ICollection<BitmapConverterFunctionType> closedPositions, IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor clientTradeProcessor, DateTime to, decimal initDeposit)
         {
             // Without closed positions there is nothing to base the band on. The period dialog is
             // not shown.

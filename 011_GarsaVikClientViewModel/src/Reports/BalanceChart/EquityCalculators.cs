@@ -14,9 +14,9 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     public sealed class LineSetFunctionType : ReferenceEventArgsFunctionType
     {
         private readonly Period _period;
-        private readonly DeviceAttributeFunctionType _instrumentsProcessor;
+        private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public LineSetFunctionType(Period period, DeviceAttributeFunctionType instrumentsProcessor)
+        public LineSetFunctionType(Period period, IInstrumentsProcessor instrumentsProcessor)
         {
             _period = period;
             _instrumentsProcessor = instrumentsProcessor;
@@ -66,9 +66,9 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     public sealed class BookmarkStackFunctionType : DeploymentSiteFunctionType
     {
         private readonly QueueDictionaryFunctionType _account;
-        private readonly DeviceAttributeFunctionType _instrumentsProcessor;
+        private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public BookmarkStackFunctionType(QueueDictionaryFunctionType account, DeviceAttributeFunctionType instrumentsProcessor)
+        public BookmarkStackFunctionType(QueueDictionaryFunctionType account, IInstrumentsProcessor instrumentsProcessor)
         {
             _account = account;
             _instrumentsProcessor = instrumentsProcessor;
@@ -91,9 +91,9 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     public sealed class TextFileAttributeFunctionType : BuilderListFunctionType
     {
         private readonly QueueDictionaryFunctionType _account;
-        private readonly DeviceAttributeFunctionType _instrumentsProcessor;
+        private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public TextFileAttributeFunctionType(QueueDictionaryFunctionType account, DeviceAttributeFunctionType instrumentsProcessor)
+        public TextFileAttributeFunctionType(QueueDictionaryFunctionType account, IInstrumentsProcessor instrumentsProcessor)
         {
             _account = account;
             _instrumentsProcessor = instrumentsProcessor;

@@ -35,7 +35,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
     public sealed class ReportsSaveDocumentsVm : ViewModelBase
     {
         private readonly ReportsPositionsManager _reportsPositionsManager;
-        private readonly DeviceAttributeFunctionType _instrumentsProcessor;
+        private readonly IInstrumentsProcessor _instrumentsProcessor;
         private readonly DatabaseCollectionFunctionType _systemLog;
         private readonly ConfigTokenFunctionType _loginService;
         private readonly bool _isIpamm;
@@ -111,7 +111,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             AccountCategory accountCategory,
             BitmapServiceFunctionType userProcessor,
             ReportsPositionsManager reportsPositionsManager,
-            DeviceAttributeFunctionType instrumentsProcessor,
+            IInstrumentsProcessor instrumentsProcessor,
             TradeVm tradeVm,
             DatabaseCollectionFunctionType systemLog, ConfigTokenFunctionType loginService, ReportsVm reports, string accountNumber, bool isIpamm, decimal balance, bool isTestingReport = false, string strategyName = "", string modelingType = "")
         {

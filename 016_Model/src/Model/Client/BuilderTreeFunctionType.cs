@@ -9,11 +9,11 @@ namespace Model.Client
     /// </summary>
     public sealed class BuilderTreeFunctionType
     {
-        public BuilderTreeFunctionType(MemorySetFunctionType eventManager, DeviceAttributeFunctionType instrumentsProcessor, SynchronizationContext context)
+        public BuilderTreeFunctionType(MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor, SynchronizationContext context)
         {
             InstrumentsProcessor = instrumentsProcessor;
         }
 
-        public DeviceAttributeFunctionType InstrumentsProcessor { get; }
+        public IInstrumentsProcessor InstrumentsProcessor { get; }
     }
 }

@@ -32,7 +32,7 @@ namespace Model.Client
         /// and read, position changes are heard on the event manager, Print goes into the system log.
         /// </summary>
         public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
-            DatabaseCollectionFunctionType systemLog, DeviceAttributeFunctionType instrumentsProcessor, Func<DateTime> serverTime, IBarSeriesFactory barSeriesFactory,
+            DatabaseCollectionFunctionType systemLog, IInstrumentsProcessor instrumentsProcessor, Func<DateTime> serverTime, IBarSeriesFactory barSeriesFactory,
             ExecutionMode executionMode)
         {
             this.tradeProcessor = tradeProcessor;

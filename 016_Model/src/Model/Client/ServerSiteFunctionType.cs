@@ -24,7 +24,7 @@ namespace Model.Client
 
         private readonly MemorySetFunctionType eventManager;
         private readonly IconProviderFunctionType positionService;
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
         private QueueDictionaryFunctionType account;
         private AspectContextFunctionType[] allPositions = new AspectContextFunctionType[0];
         private LineEditorFunctionType[] allMoneyTransfers = new LineEditorFunctionType[0];
@@ -32,7 +32,7 @@ namespace Model.Client
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
         public ServerSiteFunctionType(QueueDictionaryFunctionType account, MemorySetFunctionType eventManager, IconProviderFunctionType positionService,
-            ConditionAttributeFunctionType repositoryFactory, DiskProviderFunctionType marketService, DeviceAttributeFunctionType instrumentsProcessor)
+            ConditionAttributeFunctionType repositoryFactory, DiskProviderFunctionType marketService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.account = account;
             this.eventManager = eventManager;

@@ -12,10 +12,10 @@ namespace Model.Client
     public sealed class TemplateSerializerFunctionType : BitmapServiceFunctionType
     {
         private readonly ConfigTokenFunctionType loginService;
-        private readonly DeviceAttributeFunctionType instrumentsProcessor;
+        private readonly IInstrumentsProcessor instrumentsProcessor;
         private DatabaseQueueFunctionType profile;
 
-        public TemplateSerializerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, DeviceAttributeFunctionType instrumentsProcessor)
+        public TemplateSerializerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.loginService = loginService;
             this.instrumentsProcessor = instrumentsProcessor;

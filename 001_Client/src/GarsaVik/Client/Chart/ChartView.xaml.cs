@@ -372,7 +372,7 @@ namespace GarsaVik.Client.Chart
 		}
 
 		[Import]
-		internal DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+		internal IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
 		private void SetViewProperties(BookmarkLoader viewProperties)
 		{

@@ -18,13 +18,13 @@ namespace GarsaVik.Model.Client.Chart
     /// </summary>
     public sealed class ChartInfo : IChart, IStateful<ChartState>
     {
-        private readonly DeviceAttributeFunctionType instrumentPool;
+        private readonly IInstrumentsProcessor instrumentPool;
         private readonly IBarSeriesFactory barSeriesFactory;
         private readonly IIndicatorsManager indicatorsManager;
         private readonly List<Indicator> indicators = new List<Indicator>();
         private readonly List<IChartTool> tools = new List<IChartTool>();
 
-        public ChartInfo(ChartState state, MemorySetFunctionType memorySet, DeviceAttributeFunctionType instrumentPool,
+        public ChartInfo(ChartState state, MemorySetFunctionType memorySet, IInstrumentsProcessor instrumentPool,
             IBarSeriesFactory barSeriesFactory, IIndicatorsManager indicatorsManager, IEnumerable<IChartTool> tools = null)
         {
             this.instrumentPool = instrumentPool;

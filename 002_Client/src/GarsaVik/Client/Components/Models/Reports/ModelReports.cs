@@ -27,7 +27,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using IClientTradeProcessor = global::Model.Client.IClientTradeProcessor;
     using IconProviderFunctionType = global::Model.Client.IconProviderFunctionType;
     using BitmapServiceFunctionType = global::Model.Client.BitmapServiceFunctionType;
-    using DeviceAttributeFunctionType = global::Model.Client.DeviceAttributeFunctionType;
+    using IInstrumentsProcessor = global::Model.Client.IInstrumentsProcessor;
     using ConfigTokenFunctionType = global::Model.Client.ConfigTokenFunctionType;
     using IClientHistoryPositionProcessor = global::Model.Client.IClientHistoryPositionProcessor;
 
@@ -68,7 +68,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private FunctionService _userInterface;
         private TradeVm _tradeVm;
         private BitmapServiceFunctionType _userManager;
-        private DeviceAttributeFunctionType _instrumentsProcessor;
+        private IInstrumentsProcessor _instrumentsProcessor;
         private ConfigTokenFunctionType _loginService;
         private IReportsContext _reportsContext;
         private IClientHistoryPositionProcessor _clientHistoryPositionProcessor;
@@ -227,7 +227,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private DeviceAttributeFunctionType InstrumentsProcessor
+        private IInstrumentsProcessor InstrumentsProcessor
         {
             get
             {

@@ -79,7 +79,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private readonly IChartViewManager chartViewManager;
         private bool isNotificationsVisible;
         private AddinManagerFunctionType selectedInstrument;
-        private readonly DeviceAttributeFunctionType instrumentsProvider;
+        private readonly IInstrumentsProcessor instrumentsProvider;
         private readonly FunctionFactoryFunctionType urlProvider;
         private readonly Action<ActivityResolverClientScope> showMessage;
         private bool isStatusBarMinimal;
@@ -122,7 +122,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         public ViewModelMainWindow(MemorySetFunctionType context, ConfigTokenFunctionType connection,
             DatabaseCollectionFunctionType eventLog,
-            IClientTradeProcessor processor, IChartViewManager chartManager, DeviceAttributeFunctionType instruments,
+            IClientTradeProcessor processor, IChartViewManager chartManager, IInstrumentsProcessor instruments,
             FunctionFactoryFunctionType urls, string applicationVersion,
             Action<ActivityResolverClientScope> messageHandler, ConditionAttributeFunctionType repositories,
             IProgramSettings settings) : base(context) {

@@ -22,7 +22,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ChartMenu
         private readonly IChartViewManager _chartViewManager;
         private readonly string _templatesPath;
 
-        public ChartTemplateCommands(IChartViewManager chartViewManager, DeviceAttributeFunctionType instrumentsProcessor, string templatesPath,
+        public ChartTemplateCommands(IChartViewManager chartViewManager, IInstrumentsProcessor instrumentsProcessor, string templatesPath,
             DatabaseCollectionFunctionType systemLog, BitmapServiceFunctionType userManager, IProgramSettings programSettings)
         {
             _chartViewManager = chartViewManager;

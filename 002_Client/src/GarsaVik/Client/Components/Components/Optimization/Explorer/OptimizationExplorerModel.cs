@@ -39,7 +39,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Explorer
         private DatabaseCollectionFunctionType SystemLog { get; set; }
 
         [Import]
-        private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
         public override string Caption
         {

@@ -81,7 +81,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
         private global::Model.Client.DatabaseCollectionFunctionType SystemLog { get; set; }
         
         [Import]
-        private global::Model.Client.DeviceAttributeFunctionType InstrumentProcessorFactory { get; set; }
+        private global::Model.Client.IInstrumentsProcessor InstrumentProcessorFactory { get; set; }
 
         [Import]
         private global::Client.ProgramSettings.IProgramSettings ProgramSettings { get; set; }

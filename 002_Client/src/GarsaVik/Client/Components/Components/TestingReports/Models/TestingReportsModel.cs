@@ -62,7 +62,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     internal BitmapServiceFunctionType UserManager { get; set; }
 
     [Import]
-    private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+    private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
     [Import]
     private ConfigTokenFunctionType LoginService { get; set; }

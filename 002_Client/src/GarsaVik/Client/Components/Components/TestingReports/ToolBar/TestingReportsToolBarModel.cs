@@ -38,7 +38,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
     private IProgramSettings ProgramSettings { get; set; }
 
     [Import]
-    private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+    private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
     [Import]
     private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }

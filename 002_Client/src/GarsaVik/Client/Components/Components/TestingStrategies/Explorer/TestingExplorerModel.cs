@@ -60,7 +60,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
         private DatabaseCollectionFunctionType SystemLog { get; set; }
 
         [Import]
-        public DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        public IInstrumentsProcessor InstrumentsProcessor { get; set; }
         #endregion
 
         #region Constructor

@@ -93,7 +93,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         /// Сервис бенчмарков.
         /// </summary>
         [Import]
-        private DeviceAttributeFunctionType InstrumentsProcessor { get; set; }
+        private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
         /// <summary>
         /// Возвращает заголовок представления.

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The instruments processor: the instruments of the terminal, by id.
     /// </summary>
-    public interface DeviceAttributeFunctionType
+    public interface IInstrumentsProcessor
     {
         IReadOnlyKeyedList<AddinManagerFunctionType> TestPartition { get; }
 
