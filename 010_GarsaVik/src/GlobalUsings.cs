@@ -17,7 +17,7 @@ global using NewTabItemModelsHelper = Client.UIX.MenuItemHelperTreeNodeEditor;
 global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
 global using InstrumentStorage = Model.Client.IInstrumentsProcessor;
 global using InstrumentsLoadedMessage = Model.Client.DialogCollectionFunctionType;
-global using ApplicationParameters = Model.Client.DatabaseCollectionFunctionType;
+global using ApplicationParameters = Model.Client.ISystemLog;
 global using ChartMenuViewModel = Client.Components.ResourceSettings;
 // The command without an argument, under the name the view states use.
 global using DelegateCommand = Common.UI.WindowQueueClientScope;

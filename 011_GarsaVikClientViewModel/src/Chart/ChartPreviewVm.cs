@@ -77,7 +77,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         private readonly IChartView _chartView;
         private ChartPrintScaleEnum _selectedSCale;
         private ICommand _showPrintSettingsCommand;
-        private readonly DatabaseCollectionFunctionType _systemLog;
+        private readonly ISystemLog _systemLog;
         private readonly Boolean _intialized;
         private BitmapImage _previewImage;
         private Bitmap _image;
@@ -99,7 +99,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         #endregion
 
         public ChartPreviewVm(IChartViewManager chartViewManager, IChartView chartView, 
-			DatabaseCollectionFunctionType systemLog, BitmapServiceFunctionType userProcessor, 
+			ISystemLog systemLog, BitmapServiceFunctionType userProcessor, 
 			String tradeSystemHeader)
         {
             // Margins start at zero so the page size alone defines the area until the ruler

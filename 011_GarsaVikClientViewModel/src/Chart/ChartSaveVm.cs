@@ -32,7 +32,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         /// IsSavePictureDialog on the chart view model.
         /// </summary>
         public ChartSaveVm(ServerSet chartPreviewViewFactory, IChartViewManager chartViewManager, IChartView chartView,
-            DatabaseCollectionFunctionType systemLog, bool isGrayColorSchemeSelected, int activeChartWidth, int activeChartHeight,
+            ISystemLog systemLog, bool isGrayColorSchemeSelected, int activeChartWidth, int activeChartHeight,
             Point previewPosition, int areaChartWidth, int areaChartHeight, bool isSaveToFile, bool isActiveChartSize, bool isAreaChartSize, string savePath, string tradeSystemHeader)
         {
             ChartPreviewViewFactory = chartPreviewViewFactory;
@@ -615,7 +615,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         private string _defaultTitle;
         private ICommand _previewCommand;
         private readonly IChartView _chartView;
-        private readonly DatabaseCollectionFunctionType _systemLog;
+        private readonly ISystemLog _systemLog;
         private BitmapImage _modifiedBitmapImage;
         private int _previewAreaMaxWidth;
         private int _previewAreaMaxHeight;

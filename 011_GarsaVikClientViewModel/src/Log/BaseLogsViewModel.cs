@@ -18,7 +18,7 @@ namespace GarsaVik.Client.ViewModel.Log
         /// MEF import; each time the system log is set, the Logs list is rebuilt from its entries.
         /// </summary>
         [System.ComponentModel.Composition.Import]
-        private DatabaseCollectionFunctionType SystemLog
+        private ISystemLog SystemLog
         {
             get { return _systemLog; }
             set
@@ -28,7 +28,7 @@ namespace GarsaVik.Client.ViewModel.Log
             }
         }
 
-        private DatabaseCollectionFunctionType _systemLog;
+        private ISystemLog _systemLog;
 
         protected BaseLogsViewModel()
         {
@@ -54,7 +54,7 @@ namespace GarsaVik.Client.ViewModel.Log
         /// </summary>
         protected virtual MemorySetFunctionType DomainEventManagerLocal => DomainEventManager;
 
-        protected virtual DatabaseCollectionFunctionType SystemLogLocal => SystemLog;
+        protected virtual ISystemLog SystemLogLocal => SystemLog;
 
         protected override void SubscribeToEvents()
         {

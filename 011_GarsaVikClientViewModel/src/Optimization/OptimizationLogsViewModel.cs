@@ -67,7 +67,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
         /// Chosen by the same rules as DomainEventManagerLocal, so the log and the event manager
         /// always come from the same source.
         /// </summary>
-        protected override DatabaseCollectionFunctionType SystemLogLocal
+        protected override ISystemLog SystemLogLocal
         {
             get
             {

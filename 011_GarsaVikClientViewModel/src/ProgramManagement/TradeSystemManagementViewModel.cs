@@ -93,7 +93,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         [Import]
-        private DatabaseCollectionFunctionType SystemLog { get; set; }
+        private ISystemLog SystemLog { get; set; }
 
         [Import]
         private IInstrumentsProcessor InstrumentsProcessor { get; set; }

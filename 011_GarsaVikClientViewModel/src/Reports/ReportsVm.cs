@@ -64,7 +64,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     [NotNull] private readonly MemorySetFunctionType _domainEventManager;
     private bool? _isUpdateStateChanged;
     private ReportsStateDso _reportsStateDso;
-    [NotNull] private readonly DatabaseCollectionFunctionType _systemLog;
+    [NotNull] private readonly ISystemLog _systemLog;
     [NotNull] private readonly ConfigTokenFunctionType _loginService;
     [NotNull] private readonly IReportsContext _reportsContext;
     private bool _isFullResultOfTrade;
@@ -76,7 +76,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     public ReportsVm(
       [NotNull] IClientTradeProcessor clientTradeProcessor,
       [NotNull] MemorySetFunctionType domainEventManager,
-      [NotNull] DatabaseCollectionFunctionType systemLog,
+      [NotNull] ISystemLog systemLog,
       [NotNull] IReportsToolBarVm reportsToolBarVm,
       [NotNull] ToolboxProviderFunctionType mathReportProcessor,
       [NotNull] IconProviderFunctionType positionService,

@@ -114,7 +114,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// </summary>
         List<System.Tuple<System.Guid, System.DateTime, System.DateTime, object>> IpaHistoryStoplossList { get; }
 
-        global::Model.Client.DatabaseCollectionFunctionType TestingSystemLog { get; set; }
+        global::Model.Client.ISystemLog TestingSystemLog { get; set; }
         bool IsNeedToShowParamsDialog { get; set; }
         System.Guid DefaultTradeSystemId { get; set; }
         bool IsSelectedExplorerInChart { get; }

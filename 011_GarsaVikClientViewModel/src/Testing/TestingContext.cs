@@ -421,7 +421,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 
         public List<Tuple<Guid, DateTime, DateTime, object>> IpaHistoryStoplossList { get; private set; }
 
-        public DatabaseCollectionFunctionType TestingSystemLog { get; set; }
+        public ISystemLog TestingSystemLog { get; set; }
         public bool IsNeedToShowParamsDialog { get; set; }
         public Guid DefaultTradeSystemId { get; set; }
 

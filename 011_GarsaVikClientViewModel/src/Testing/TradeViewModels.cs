@@ -507,7 +507,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// SystemLog
         /// </summary>
-        protected override DatabaseCollectionFunctionType SystemLogLocal
+        protected override ISystemLog SystemLogLocal
         {
             get
             {

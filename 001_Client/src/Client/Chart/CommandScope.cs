@@ -31,7 +31,7 @@ namespace Client.Chart
         private IProgramManagementContext programManagementContext;
         private IClientTradeProcessor clientTradeProcessor;
         private IAnalyseContext analyseContext;
-        private DatabaseCollectionFunctionType systemLog;
+        private ISystemLog systemLog;
 
         /// <summary>
         /// The base constructor takes the dictionaries, account manager and command map as given,
@@ -120,7 +120,7 @@ namespace Client.Chart
         }
 
         [Import]
-        protected override DatabaseCollectionFunctionType SystemLog
+        protected override ISystemLog SystemLog
         {
             get { return systemLog; }
             set { systemLog = value; }

@@ -52,7 +52,7 @@ namespace Client.Chart
         /// <summary>
         /// Hosting event log for all control
         /// </summary>
-        private DatabaseCollectionFunctionType systemLog;
+        private ISystemLog systemLog;
 
         /// <summary>
         /// Processor for client-server communication.
@@ -110,7 +110,7 @@ namespace Client.Chart
             set { this.analyseContext = value; }
         }
 
-        protected override DatabaseCollectionFunctionType SystemLog
+        protected override ISystemLog SystemLog
         {
             get { return this.systemLog; }
             set { this.systemLog = value; }

@@ -51,7 +51,7 @@ namespace Client.Chart
         private readonly SyncObservableCollection<DatabaseLayout> _itemsInternal = new SyncObservableCollection<DatabaseLayout>();
         private readonly List<BitmapSet> _logs = new List<BitmapSet>();
         private readonly MemorySetFunctionType _messageServiceClient;
-        private readonly DatabaseCollectionFunctionType _globalAppService;
+        private readonly ISystemLog _globalAppService;
         private readonly AddinLayoutFunctionType _chartClient;
         private bool _instrumentSubscriptionNeeded;
         private bool _isSettingInstrument;
@@ -124,7 +124,7 @@ namespace Client.Chart
             _layoutPropertyManager.ItemsUndone += ReduceWindow;
         }
         
-        public DatabaseToken(MemorySetFunctionType messageServiceClient, DatabaseCollectionFunctionType globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, SelectionEventArgs userSettingsProvider): this()
+        public DatabaseToken(MemorySetFunctionType messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, SelectionEventArgs userSettingsProvider): this()
         {
             _messageServiceClient = messageServiceClient;
             _globalAppService = globalAppService;

@@ -79,7 +79,7 @@ namespace Client.Chart
         private ChartTemplate _chartBaseTemplate;
 
         protected abstract IAnalyseContext AnalyseContext { get; set; }
-        protected abstract DatabaseCollectionFunctionType SystemLog { get; set; }
+        protected abstract ISystemLog SystemLog { get; set; }
         protected abstract IClientTradeProcessor ClientTradeProcessor { get; set; }
         protected abstract TradeViewModelBase TradeVm { get; set; }
         public abstract IProgramManagementContext ProgramManagementContext { get; set; }

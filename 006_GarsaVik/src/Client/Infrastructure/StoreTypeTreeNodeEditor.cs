@@ -40,7 +40,7 @@ namespace Client.Infrastructure
         private readonly ITradeService tradeService;
         private readonly ProxyWrapperCreator proxyWrapperCreator;
         private readonly Model.MemorySetFunctionType memorySet;
-        private readonly Model.Client.DatabaseCollectionFunctionType databaseCollection;
+        private readonly Model.Client.ISystemLog databaseCollection;
         private readonly Model.Client.ActivatorManagerFunctionType activatorManager;
         private readonly GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator;
         private readonly GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender;
@@ -56,7 +56,7 @@ namespace Client.Infrastructure
             ITradeService tradeService,
             ProxyWrapperCreator proxyWrapperCreator,
             Model.MemorySetFunctionType memorySet,
-            Model.Client.DatabaseCollectionFunctionType databaseCollection,
+            Model.Client.ISystemLog databaseCollection,
             Model.Client.ActivatorManagerFunctionType activatorManager,
             GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator,
             GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender)

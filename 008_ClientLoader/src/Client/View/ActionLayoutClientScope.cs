@@ -16,7 +16,7 @@ namespace Client.View
     public sealed class ActionLayoutClientScope : IMessageService
     {
         [Import]
-        private DatabaseCollectionFunctionType SystemLog { get; set; }
+        private ISystemLog SystemLog { get; set; }
 
         public void WriteLog(LogMessage message)
         {

@@ -85,7 +85,7 @@ namespace Client.UIX
       private ConfigTokenFunctionType LoginService { get; set; }
 
       [Import]
-      private DatabaseCollectionFunctionType SystemLog { get; set; }
+      private ISystemLog SystemLog { get; set; }
 
       [Import]
       private ReferenceOptions ClientSettingsProvider { get; set; }

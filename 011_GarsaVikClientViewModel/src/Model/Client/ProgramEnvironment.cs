@@ -13,7 +13,7 @@ namespace Model.Client
     {
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
             IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,
-            IClientHistoryPositionProcessor historyPositionProcessor, DatabaseCollectionFunctionType systemLog, MemorySetFunctionType eventManager,
+            IClientHistoryPositionProcessor historyPositionProcessor, ISystemLog systemLog, MemorySetFunctionType eventManager,
             MemorySetFunctionType uiEventManager, IInstrumentsProcessor instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
         {
             InstrumentId = instrumentId;
@@ -50,7 +50,7 @@ namespace Model.Client
 
         public IClientHistoryPositionProcessor HistoryPositionProcessor { get; }
 
-        public DatabaseCollectionFunctionType SystemLog { get; }
+        public ISystemLog SystemLog { get; }
 
         public MemorySetFunctionType EventManager { get; }
 

@@ -88,9 +88,9 @@ namespace Model.Client
     /// </summary>
     internal sealed class ProgramLog : ILogProvider
     {
-        private readonly DatabaseCollectionFunctionType systemLog;
+        private readonly ISystemLog systemLog;
 
-        public ProgramLog(DatabaseCollectionFunctionType systemLog)
+        public ProgramLog(ISystemLog systemLog)
         {
             this.systemLog = systemLog;
         }

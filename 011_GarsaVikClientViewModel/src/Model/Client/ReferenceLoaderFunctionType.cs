@@ -78,7 +78,7 @@ namespace Model.Client
 
         internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, MemorySetFunctionType eventManager,
             IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
-            GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, DatabaseCollectionFunctionType systemLog,
+            GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, ISystemLog systemLog,
             ComponentSerializerFunctionType chartsManager, BitmapServiceFunctionType userProcessor, DialogFactoryFunctionType repository,
             IProgramSettings programSettings)
         {

@@ -9,8 +9,8 @@ namespace Model.Client
     /// A system log of its own: each event becomes an entry with the event and its values, and the
     /// entry is announced on the event manager on the synchronization context the log was made on.
     /// </summary>
-    [System.ComponentModel.Composition.Export(typeof(DatabaseCollectionFunctionType))]
-    public sealed class RegistryConverterFunctionType : DatabaseCollectionFunctionType
+    [System.ComponentModel.Composition.Export(typeof(ISystemLog))]
+    public sealed class RegistryConverterFunctionType : ISystemLog
     {
         private readonly MemorySetFunctionType _eventManager;
         private readonly List<LogEntryModel> _entries = new List<LogEntryModel>();

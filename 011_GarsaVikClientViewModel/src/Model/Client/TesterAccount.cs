@@ -18,7 +18,7 @@ namespace Model.Client
     public sealed class TesterAccount : QueueDictionaryFunctionType
     {
         public TesterAccount(QueueDictionaryFunctionType live, decimal balance, MemorySetFunctionType eventManager, TesterMarket market,
-            DatabaseCollectionFunctionType systemLog, IClientHistoryPositionProcessor historyProcessor)
+            ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor)
             : base(Guid.NewGuid(), live.Number, live.Type, live.TradeAccountType, live.Currency, balance, new AspectContextFunctionType[0], live.Levels,
                 eventManager, live.PositionService, market, live.SignalService, live.Accounts, systemLog, historyProcessor, live.IsDealer)
         {

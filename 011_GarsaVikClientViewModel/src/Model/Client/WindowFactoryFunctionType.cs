@@ -33,7 +33,7 @@ namespace Model.Client
 
         IClientHistoryPositionProcessor HistoryPositionProcessor { get; }
 
-        DatabaseCollectionFunctionType SystemLog { get; }
+        ISystemLog SystemLog { get; }
 
         MemorySetFunctionType EventManager { get; }
 

@@ -57,7 +57,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 
 
         [Import]
-        DatabaseCollectionFunctionType SystemLog
+        ISystemLog SystemLog
         {
             get;
             set;

@@ -47,7 +47,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
         private IndicatorsTabViewModel _userIndicatorsTabVm;
         private IndicatorsTabViewModel _favoriteIndicatorsTabVm;
         private readonly IndicatorStateWatcher _indicatorStateWatcher;
-        private readonly DatabaseCollectionFunctionType _systemLog;
+        private readonly ISystemLog _systemLog;
         private GridLayout _gridLayout;
         private readonly SelectionEventArgs _userSettingsProvider;
         private IProgramManagementContext _programManagementContext;
@@ -58,7 +58,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
             MemorySetFunctionType domainEventManager,
             IIndicatorsVmManager indicatorsVmManager,
             global::Model.IKeyedList<IndicatorState> favoriteIndicators,
-            DatabaseCollectionFunctionType systemLog,
+            ISystemLog systemLog,
             SelectionEventArgs userSettingsProvider,
             IProgramManagementContext programManagementContext,
             MethodScopeFunctionType programManagementRepository)

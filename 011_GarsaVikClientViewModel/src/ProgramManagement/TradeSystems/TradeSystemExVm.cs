@@ -231,7 +231,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         }
 
         [Import]
-        private DatabaseCollectionFunctionType SystemLog { get; set; }
+        private ISystemLog SystemLog { get; set; }
 
         [Import]
         private TradeVm TradeVm { get; set; }

@@ -36,7 +36,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
     {
         private readonly ReportsPositionsManager _reportsPositionsManager;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
-        private readonly DatabaseCollectionFunctionType _systemLog;
+        private readonly ISystemLog _systemLog;
         private readonly ConfigTokenFunctionType _loginService;
         private readonly bool _isIpamm;
 
@@ -113,7 +113,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             ReportsPositionsManager reportsPositionsManager,
             IInstrumentsProcessor instrumentsProcessor,
             TradeVm tradeVm,
-            DatabaseCollectionFunctionType systemLog, ConfigTokenFunctionType loginService, ReportsVm reports, string accountNumber, bool isIpamm, decimal balance, bool isTestingReport = false, string strategyName = "", string modelingType = "")
+            ISystemLog systemLog, ConfigTokenFunctionType loginService, ReportsVm reports, string accountNumber, bool isIpamm, decimal balance, bool isTestingReport = false, string strategyName = "", string modelingType = "")
         {
             ClientTradeProcessor = clientTradeProcessor;
             UserProcessor = userProcessor;

@@ -102,7 +102,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         public ITesterChartViewManager ChartViewManager { get; set; }
 
         [Import]
-        public DatabaseCollectionFunctionType SystemLog { get; set; }
+        public ISystemLog SystemLog { get; set; }
 
         #region Navigation buttons
 

@@ -21,7 +21,7 @@ namespace Model.Client
         private readonly ProgramConnection connection;
 
         public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
-            DatabaseCollectionFunctionType systemLog, BuilderTreeFunctionType builderTree, BitmapServiceFunctionType userManager, MethodOptionsFunctionType<WindowSetFunctionType> binaries,
+            ISystemLog systemLog, BuilderTreeFunctionType builderTree, BitmapServiceFunctionType userManager, MethodOptionsFunctionType<WindowSetFunctionType> binaries,
             IProgramSettings programSettings)
             : this(eventManager, tradeProcessor, historyProcessor, systemLog, builderTree.InstrumentsProcessor, () => userManager.GetServerTime(), null, ExecutionMode.BarEnd)
         {
@@ -32,7 +32,7 @@ namespace Model.Client
         /// and read, position changes are heard on the event manager, Print goes into the system log.
         /// </summary>
         public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
-            DatabaseCollectionFunctionType systemLog, IInstrumentsProcessor instrumentsProcessor, Func<DateTime> serverTime, IBarSeriesFactory barSeriesFactory,
+            ISystemLog systemLog, IInstrumentsProcessor instrumentsProcessor, Func<DateTime> serverTime, IBarSeriesFactory barSeriesFactory,
             ExecutionMode executionMode)
         {
             this.tradeProcessor = tradeProcessor;

@@ -13,7 +13,7 @@ namespace Model.Client
             int defaultWeekDayLeverage, int defaultHolidayLeverage,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IconProviderFunctionType positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
-            ActivatorManagerFunctionType accounts, DatabaseCollectionFunctionType systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
+            ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, number, type, tradeAccountType, currency, balance, positions, levels, domainEvents, positionService, marketService, signalService,
                 accounts, systemLog, historyProcessor, isDealer)
         {

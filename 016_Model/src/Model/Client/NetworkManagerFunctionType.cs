@@ -18,7 +18,7 @@ namespace Model.Client
         private readonly ConfigTokenFunctionType loginService;
         private ConnectionStatus connectionStatus;
 
-        public NetworkManagerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, DatabaseCollectionFunctionType systemLog,
+        public NetworkManagerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, ISystemLog systemLog,
             ConditionAttributeFunctionType repositoryFactory)
         {
             this.eventManager = eventManager;

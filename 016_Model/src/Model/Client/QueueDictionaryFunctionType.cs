@@ -13,7 +13,7 @@ namespace Model.Client
         protected QueueDictionaryFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IconProviderFunctionType positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
-            ActivatorManagerFunctionType accounts, DatabaseCollectionFunctionType systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
+            ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
         {
             Number = number;
@@ -60,7 +60,7 @@ namespace Model.Client
 
         public ActivatorManagerFunctionType Accounts { get; }
 
-        public DatabaseCollectionFunctionType SystemLog { get; }
+        public ISystemLog SystemLog { get; }
 
         public IClientHistoryPositionProcessor HistoryProcessor { get; }
 

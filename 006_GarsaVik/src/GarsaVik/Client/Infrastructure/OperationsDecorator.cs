@@ -77,7 +77,7 @@ namespace GarsaVik.Client.Infrastructure
 
         #region ctor
 
-        public OperationsDecorator(MemorySetFunctionType domainEventManager, ConditionAttributeFunctionType repositoryFactory, DatabaseCollectionFunctionType systemLog,
+        public OperationsDecorator(MemorySetFunctionType domainEventManager, ConditionAttributeFunctionType repositoryFactory, ISystemLog systemLog,
             SynchronizationContext context, IProgramSettings programSettings)
         {
             // The parameter names passed to ArgumentNullException differ from the real parameter

@@ -146,7 +146,7 @@ namespace GarsaVik.Client.UIX
 
         private ModelMainForm _mainForm;
 
-        private readonly DatabaseCollectionFunctionType _chartDataProvider;
+        private readonly ISystemLog _chartDataProvider;
 
         private readonly ContextAttributeTreeNodeEditor _loginContext;
 
@@ -216,7 +216,7 @@ namespace GarsaVik.Client.UIX
         internal MainWindow(ControlLoaderTreeNodeEditor appContext, BitmapServiceFunctionType session, DomainContext domainContext,
             IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, SelectionEventArgs workspaceSettings, MemorySetFunctionType eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
-            FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, DatabaseCollectionFunctionType chartDataProvider, ReferenceOptions layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
+            FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, ReferenceOptions layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {
             Logger.Trace("Client.UIX.MainWindow.ctor");
 

@@ -61,7 +61,7 @@ namespace GarsaVik.Client.Components.Models
         protected GarsaVik.Client.ViewModel.ProgramManagement.Indicators.IIndicatorsVmManager IndicatorsVmManager { get; set; }
 
         [Import]
-        private global::Model.Client.DatabaseCollectionFunctionType SystemLog { get; set; }
+        private global::Model.Client.ISystemLog SystemLog { get; set; }
 
         [Import]
         protected global::Client.Contracts.SelectionEventArgs UserSettingsProvider { get; set; }

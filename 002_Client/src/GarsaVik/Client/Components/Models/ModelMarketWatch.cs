@@ -50,7 +50,7 @@ namespace GarsaVik.Client.Components.Models
         private IClientTradeProcessor ClientTradeProcessor { get; set; }
         
         [Import]
-        private DatabaseCollectionFunctionType SystemLog { get; set; }
+        private ISystemLog SystemLog { get; set; }
 
         [Import]
         private IChartViewManager ChartViewManager { get; set; }

@@ -45,7 +45,7 @@ namespace GarsaVik.Client.Components
             return element.FindVisualParent<T>();
         }
 
-        internal static void Log(this DatabaseCollectionFunctionType log, LogEvent logEvent, object[] parameters)
+        internal static void Log(this ISystemLog log, LogEvent logEvent, object[] parameters)
         {
             log.SortProject(logEvent, parameters);
         }

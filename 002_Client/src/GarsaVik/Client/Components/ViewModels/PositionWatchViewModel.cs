@@ -205,7 +205,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// Obtiene o establece el servicio de System Log.
         /// </summary>
         [Import]
-        private DatabaseCollectionFunctionType SystemLog { get; set; }
+        private ISystemLog SystemLog { get; set; }
 
         /// <summary>
         /// Obtiene o establece un valor del tipo ICachedTradeProcessor.

@@ -14,7 +14,7 @@ namespace GarsaVik.Client.View.Programming
     {
         private readonly ProgrammingViewModel _viewModel;
 
-        public ProgrammingView(ProgrammingViewModel viewModel, DatabaseCollectionFunctionType systemLog, AddinFactoryClientScope owner,
+        public ProgrammingView(ProgrammingViewModel viewModel, ISystemLog systemLog, AddinFactoryClientScope owner,
             MemorySetFunctionType domainEventManager)
         {
             _viewModel = viewModel;

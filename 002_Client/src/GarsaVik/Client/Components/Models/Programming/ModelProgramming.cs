@@ -15,7 +15,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using AddinFactoryClientScope = global::Client.View.AddinFactoryClientScope;
     using DialogDictionary = global::Client.Contracts.DialogDictionary;
     using QueueConverter = global::Client.Contracts.QueueConverter;
-    using DatabaseCollectionFunctionType = global::Model.Client.DatabaseCollectionFunctionType;
+    using ISystemLog = global::Model.Client.ISystemLog;
     using SymbolStreamFunctionType = global::Model.Client.SymbolStreamFunctionType;
     using ReferenceSiteFunctionType = global::Model.Client.ReferenceSiteFunctionType;
     using MemorySetFunctionType = global::Model.MemorySetFunctionType;
@@ -51,7 +51,7 @@ namespace GarsaVik.Client.Components.Models.Programming
 
         private DialogDictionary _mefHost;
 
-        private DatabaseCollectionFunctionType _systemLog;
+        private ISystemLog _systemLog;
 
         private SymbolStreamFunctionType _sourceRepository;
 
@@ -107,7 +107,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         }
 
         [Import]
-        private DatabaseCollectionFunctionType SystemLog
+        private ISystemLog SystemLog
         {
             get
             {

@@ -23,7 +23,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using FunctionService = global::Client.Contracts.FunctionService;
     using MemorySetFunctionType = global::Model.MemorySetFunctionType;
     using ToolboxProviderFunctionType = global::Model.Client.ToolboxProviderFunctionType;
-    using DatabaseCollectionFunctionType = global::Model.Client.DatabaseCollectionFunctionType;
+    using ISystemLog = global::Model.Client.ISystemLog;
     using IClientTradeProcessor = global::Model.Client.IClientTradeProcessor;
     using IconProviderFunctionType = global::Model.Client.IconProviderFunctionType;
     using BitmapServiceFunctionType = global::Model.Client.BitmapServiceFunctionType;
@@ -60,7 +60,7 @@ namespace GarsaVik.Client.Components.Models.Reports
 
         private DialogDictionary _mefHost;
         private MemorySetFunctionType _domainEventManager;
-        private DatabaseCollectionFunctionType _systemLog;
+        private ISystemLog _systemLog;
         private IClientTradeProcessor _clientTradeProcessor;
         private IReportsToolBarVm _reportsToolBarVm;
         private ToolboxProviderFunctionType _mathReportProcessor;
@@ -115,7 +115,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private DatabaseCollectionFunctionType SystemLog
+        private ISystemLog SystemLog
         {
             get
             {

@@ -66,7 +66,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private readonly ConfigTokenFunctionType connectionService;
         private MenuItemDesignerTreeNodeEditor settingsTabViewModel;
 
-        private readonly DatabaseCollectionFunctionType eventLogger;
+        private readonly ISystemLog eventLogger;
         private readonly IClientTradeProcessor tradeProcessor;
 
         private ICommand setAccountCommand;
@@ -121,7 +121,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private ObservableCollection<FrameworkElement> notifications;
 
         public ViewModelMainWindow(MemorySetFunctionType context, ConfigTokenFunctionType connection,
-            DatabaseCollectionFunctionType eventLog,
+            ISystemLog eventLog,
             IClientTradeProcessor processor, IChartViewManager chartManager, IInstrumentsProcessor instruments,
             FunctionFactoryFunctionType urls, string applicationVersion,
             Action<ActivityResolverClientScope> messageHandler, ConditionAttributeFunctionType repositories,

@@ -36,7 +36,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Explorer
         private MemorySetFunctionType DomainEventManager { get; set; }
 
         [Import]
-        private DatabaseCollectionFunctionType SystemLog { get; set; }
+        private ISystemLog SystemLog { get; set; }
 
         [Import]
         private IInstrumentsProcessor InstrumentsProcessor { get; set; }

@@ -78,7 +78,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
         private global::Model.Client.BitmapServiceFunctionType UserManager { get; set; }
 
         [Import]
-        private global::Model.Client.DatabaseCollectionFunctionType SystemLog { get; set; }
+        private global::Model.Client.ISystemLog SystemLog { get; set; }
         
         [Import]
         private global::Model.Client.IInstrumentsProcessor InstrumentProcessorFactory { get; set; }

@@ -43,7 +43,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        private StreamStackFunctionType _signalsProcessor;
        private IFactorySignalVm _factorySignals;
         private IClientTradeProcessor clientTradeProcessor;
-       private DatabaseCollectionFunctionType systemLog;
+       private ISystemLog systemLog;
         private IManagementChartViewManager chartViewManager;
         private BitmapServiceFunctionType userProcessor;
 
@@ -80,7 +80,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        }
 
        [Import]
-       private DatabaseCollectionFunctionType SystemLog
+       private ISystemLog SystemLog
        {
            set { systemLog = value; }
            get { return systemLog; }

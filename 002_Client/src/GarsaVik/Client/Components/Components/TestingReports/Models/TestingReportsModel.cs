@@ -38,7 +38,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private MemorySetFunctionType DomainEventManager { get; set; }
 
     [Import]
-    private DatabaseCollectionFunctionType SystemLog { get; set; }
+    private ISystemLog SystemLog { get; set; }
 
     [Import]
     private IClientTradeProcessor ClientTradeProcessor { get; set; }

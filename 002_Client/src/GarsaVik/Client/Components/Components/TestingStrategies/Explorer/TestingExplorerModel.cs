@@ -57,7 +57,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
         /// Журнал.
         /// </summary>
         [Import]
-        private DatabaseCollectionFunctionType SystemLog { get; set; }
+        private ISystemLog SystemLog { get; set; }
 
         [Import]
         public IInstrumentsProcessor InstrumentsProcessor { get; set; }

@@ -53,7 +53,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
         private readonly Action<ReferenceSiteFunctionType> _saveFile;
 
         public ProgramCompiler(StubLayoutFunctionType userSources, SymbolStreamFunctionType exampleSources, CommandVerifier verifier,
-            DatabaseCollectionFunctionType systemLog, Action<ReferenceSiteFunctionType> saveFile)
+            ISystemLog systemLog, Action<ReferenceSiteFunctionType> saveFile)
         {
             _userSources = userSources;
             _saveFile = saveFile;

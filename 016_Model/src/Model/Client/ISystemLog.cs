@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The system log that the trade account writes its events to.
     /// </summary>
-    public interface DatabaseCollectionFunctionType
+    public interface ISystemLog
     {
         /// <summary>
         /// The entries written so far.
@@ -20,11 +20,11 @@ namespace Model.Client
     }
 
     /// <summary>
-    /// <see cref="DatabaseCollectionFunctionType.SortProject"/> under the name the callers use.
+    /// <see cref="ISystemLog.SortProject"/> under the name the callers use.
     /// </summary>
     public static class DatabaseCollectionFunctionTypeNames
     {
-        public static void Write(this DatabaseCollectionFunctionType log, LogEvent logEvent, params object[] parameters)
+        public static void Write(this ISystemLog log, LogEvent logEvent, params object[] parameters)
         {
             log.SortProject(logEvent, parameters);
         }
