@@ -5,7 +5,7 @@ global using JetBrains.Annotations;
 // event manager, the user manager and the user interface the view states import.
 global using DomainEventManager = Model.MemorySetFunctionType;
 global using Messenger = Model.MemorySetFunctionType;
-global using UserManager = Model.Client.BitmapServiceFunctionType;
+global using UserManager = Model.Client.IUserManager;
 global using IUserInterfaceProvider = Client.Contracts.FunctionService;
 // The view models of the chart profiles and of the new tab, under the names their views and
 // states use.

@@ -133,7 +133,7 @@ namespace Tests.ClientLoader
             [Import] public MemorySetFunctionType Events { get; set; }
             [Import] public IClientTradeProcessor TradeProcessor { get; set; }
             [Import] public IClientHistoryPositionProcessor HistoryProcessor { get; set; }
-            [Import] public BitmapServiceFunctionType UserManager { get; set; }
+            [Import] public IUserManager UserManager { get; set; }
             [Import] public StreamStackFunctionType SignalsProcessor { get; set; }
         }
 

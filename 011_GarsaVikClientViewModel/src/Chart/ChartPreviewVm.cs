@@ -99,7 +99,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         #endregion
 
         public ChartPreviewVm(IChartViewManager chartViewManager, IChartView chartView, 
-			ISystemLog systemLog, BitmapServiceFunctionType userProcessor, 
+			ISystemLog systemLog, IUserManager userProcessor, 
 			String tradeSystemHeader)
         {
             // Margins start at zero so the page size alone defines the area until the ruler

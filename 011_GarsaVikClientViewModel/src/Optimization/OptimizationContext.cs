@@ -60,7 +60,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
         [Import]
         private IClientTradeProcessor ClientTradeProcessor { get; set; }
         [Import]
-        private BitmapServiceFunctionType UserProcessor { get; set; }
+        private IUserManager UserProcessor { get; set; }
         [Import]
         private FunctionService UserInterface { get; set; }
         [Import]

@@ -65,7 +65,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private bool _isDynamicSpread;
 		private bool _isRealSpread;
 		private readonly IClientTradeProcessor _tradeProcessor;
-		private readonly BitmapServiceFunctionType _userProcessor;
+		private readonly IUserManager _userProcessor;
 		private bool _isCheckedEvolutionAlgorithm;
 		private OptimizationProblem _optimizator;
 		private int _paramIndex;
@@ -73,7 +73,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		public OptimizationEnvironmentVm(IOptimizationContext optimizationContext, Guid instrumentId, Period period,
 			DateTime from, DateTime to, decimal balance, IInstrumentsProcessor instrumentsProcessor,
 			ModelingType modelingType, int spread, bool isDynamicSpread, bool isRealSpread,
-			IClientTradeProcessor tradeProcessor, BitmapServiceFunctionType userProcessor,
+			IClientTradeProcessor tradeProcessor, IUserManager userProcessor,
 			DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings,
 			int historyDepth, bool isAsk, PositionTradeFilter positionTradeFilter,
 			IIndicatorsVmManager indicatorsManager, IProgramInfoVm tradeSystem, bool isCheckedEvolutionAlgorithm

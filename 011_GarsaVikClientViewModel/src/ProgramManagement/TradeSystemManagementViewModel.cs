@@ -102,7 +102,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         private ComponentSerializerFunctionType ChartsManager { get; set; }
 
         [Import]
-        private BitmapServiceFunctionType UserProcessor { get; set; }
+        private IUserManager UserProcessor { get; set; }
 
         [Import]
         private Model.Client.Chart.IBarSeriesFactory BarSeriesFactory { get; set; }

@@ -35,7 +35,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         global::Model.Client.ReferenceSiteFunctionType SelectedSource { get; set; }
 
         IProgramSettings ProgramSettings { get; }
-        global::Model.Client.BitmapServiceFunctionType UserProcessor { get; }
+        global::Model.Client.IUserManager UserProcessor { get; }
         ICommand OpenFindWindowCommand { get; set; }
     }
 }

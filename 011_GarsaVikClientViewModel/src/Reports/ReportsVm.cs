@@ -82,7 +82,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       [NotNull] IconProviderFunctionType positionService,
       [NotNull] FunctionService userInterface,
       [NotNull] TradeVm tradeVm,
-      [NotNull] BitmapServiceFunctionType userManager,
+      [NotNull] IUserManager userManager,
       [NotNull] IInstrumentsProcessor instrumentsProcessor,
       [NotNull] ConfigTokenFunctionType loginService,
       [CanBeNull] ReportsStateDso dso,
@@ -311,7 +311,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     private TradeVm TradeVm { get; set; }
 
     [NotNull]
-    private BitmapServiceFunctionType UserManager { get; set; }
+    private IUserManager UserManager { get; set; }
 
     [NotNull]
     private IClientTradeProcessor ClientTradeProcessor { get; set; }

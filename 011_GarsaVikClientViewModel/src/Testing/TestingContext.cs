@@ -62,7 +62,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         [Import]
         private IClientTradeProcessor ClientTradeProcessor { get; set; }
         [Import]
-        private BitmapServiceFunctionType UserProcessor { get; set; }
+        private IUserManager UserProcessor { get; set; }
         [Import]
         private FunctionService UserInterface { get; set; }
         [Import]

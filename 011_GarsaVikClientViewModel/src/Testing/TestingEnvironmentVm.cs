@@ -44,7 +44,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private readonly IIndicatorsVmManager _indicatorsManager;
 		private readonly IInstrumentsProcessor _instrumentsProcessor;
 		private readonly IClientTradeProcessor _tradeProcessor;
-		private readonly BitmapServiceFunctionType _userProcessor;
+		private readonly IUserManager _userProcessor;
 		private readonly DeploymentResolverFunctionType _repository;
 		private readonly ITesterWindowOrderFactory _testerWindowOrderFactory;
 		private readonly FunctionService _userInterface;
@@ -90,7 +90,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			ITesterChartViewManager chartViewManager,
 			IInstrumentsProcessor instrumentsProcessor, 
 			IClientTradeProcessor tradeProcessor, 
-			BitmapServiceFunctionType userProcessor, 
+			IUserManager userProcessor, 
 			DeploymentResolverFunctionType repository,
 			ITesterWindowOrderFactory testerWindowOrderFactory,
 			FunctionService userInterface,

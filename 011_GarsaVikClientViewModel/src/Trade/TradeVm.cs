@@ -35,7 +35,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         protected override WindowList WindowOrderManagement { get; set; }
 
         [Import]
-        private BitmapServiceFunctionType UserProcessor { get; set; }
+        private IUserManager UserProcessor { get; set; }
 
         #endregion Properties
 

@@ -213,7 +213,7 @@ namespace Tests.ClientLoader
             var batch = new CompositionBatch();
             foreach (var part in new object[] { trade, programming, tester, importer, trading.Processor, trading.Instruments, trading.TradeVm })
                 batch.AddPart(AttributedModelServices.CreatePart(part));
-            batch.AddExportedValue<BitmapServiceFunctionType>(null);
+            batch.AddExportedValue<IUserManager>(null);
             batch.AddExportedValue<FunctionService>(null);
             batch.AddExportedValue<IChartManager>(null);
             new CompositionContainer().Compose(batch);

@@ -25,7 +25,7 @@ namespace Client.View
         private readonly Component settings;
 
         public TesterWindowOrderManagement(MemorySetFunctionType eventManager, SelectionEventArgs userSettingsProvider, IInstrumentsVm instrumentsVm,
-            BitmapServiceFunctionType userManager, IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm,
+            IUserManager userManager, IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm,
             IChartViewManager chartViewManager, PositionTradeFilter tradeFilter, IExecutionController controller, Component settings,
             FunctionService userInterface)
             : base(eventManager, userSettingsProvider, null)

@@ -54,7 +54,7 @@ namespace Client.View
         protected IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         [Import]
-        protected BitmapServiceFunctionType UserManager { get; set; }
+        protected IUserManager UserManager { get; set; }
 
         [Import]
         protected IInstrumentsVm InstrumentsVm { get; set; }

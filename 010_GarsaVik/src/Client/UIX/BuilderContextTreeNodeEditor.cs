@@ -37,7 +37,7 @@ namespace Client.UIX
         private Client.Contracts.DialogDictionary mefHost;
         private ConfigTokenFunctionType loginService;
         private IClientTradeProcessor clientTradeProcessor;
-        private BitmapServiceFunctionType userManager;
+        private IUserManager userManager;
         private IProgramSettings programSettings;
         // ReSharper restore InconsistentNaming
         #endregion
@@ -73,7 +73,7 @@ namespace Client.UIX
         /// null.
         /// </summary>
         [Import(AllowDefault = true)]
-        private BitmapServiceFunctionType UserManager
+        private IUserManager UserManager
         {
             get { return userManager; }
             set { userManager = value; }

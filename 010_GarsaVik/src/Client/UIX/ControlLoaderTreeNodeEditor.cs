@@ -64,7 +64,7 @@ namespace Client.UIX
 
       #region Properties imported
       [Import(AllowDefault = true)]
-      private BitmapServiceFunctionType UserManager { get; set; }
+      private IUserManager UserManager { get; set; }
 
       [Import]
       private DomainContext WorkspaceManagement { get; set; }

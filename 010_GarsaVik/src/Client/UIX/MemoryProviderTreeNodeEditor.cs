@@ -26,7 +26,7 @@ namespace Client.UIX
 
     #region Fields
     private readonly ControlLoaderTreeNodeEditor _controlLoader;
-    private readonly BitmapServiceFunctionType _bitmapService;
+    private readonly IUserManager _bitmapService;
     private readonly IProgramSettings _programSettings;
     private readonly EditorCollectionTreeNodeEditor _displaySettings;
     private readonly FunctionFactoryFunctionType _functionFactory;
@@ -35,7 +35,7 @@ namespace Client.UIX
 
     #region Public methods
 
-    public MemoryProviderTreeNodeEditor(ControlLoaderTreeNodeEditor controlLoader, BitmapServiceFunctionType bitmapService, 
+    public MemoryProviderTreeNodeEditor(ControlLoaderTreeNodeEditor controlLoader, IUserManager bitmapService, 
       IProgramSettings programSettings, EditorCollectionTreeNodeEditor displaySettings, FunctionFactoryFunctionType functionFactory, 
       ContextAttributeTreeNodeEditor contextAttribute)
     {

@@ -27,7 +27,7 @@ namespace Model.Client
         /// </summary>
         internal static WindowFactoryFunctionType SortProcess(Guid instrumentId, Period period, DateTime from, DateTime to,
             IInstrumentsProcessor instrumentsProcessor, IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor,
-            BitmapServiceFunctionType userProcessor, DeploymentResolverFunctionType repository, IProgramSettings programSettings, bool isAsk)
+            IUserManager userProcessor, DeploymentResolverFunctionType repository, IProgramSettings programSettings, bool isAsk)
         {
             var environment = ClearSymbol(instrumentId, period, from, to, to, 0, false, PositionTradeFilter.All, ModelingType.None, 0, false, false,
                 new[] { period }, instrumentsProcessor, indicatorsManager, tradeProcessor, userProcessor, repository, null, programSettings, HistoryDepth,
@@ -45,7 +45,7 @@ namespace Model.Client
         internal static WindowFactoryFunctionType ClearSymbol(Guid instrumentId, Period period, DateTime from, DateTime to, DateTime testTo,
             decimal balance, bool isOptimization, PositionTradeFilter positionTradeFilter, ModelingType modelingType, int spread,
             bool isDynamicSpread, bool isRealSpread, Period[] periods, IInstrumentsProcessor instrumentsProcessor,
-            IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor, BitmapServiceFunctionType userProcessor,
+            IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor, IUserManager userProcessor,
             DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings, int historyDepth, bool isAsk,
             Action onStopped, ExecutionMode executionMode)
         {
@@ -79,7 +79,7 @@ namespace Model.Client
         internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, MemorySetFunctionType eventManager,
             IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, ISystemLog systemLog,
-            ComponentSerializerFunctionType chartsManager, BitmapServiceFunctionType userProcessor, DialogFactoryFunctionType repository,
+            ComponentSerializerFunctionType chartsManager, IUserManager userProcessor, DialogFactoryFunctionType repository,
             IProgramSettings programSettings)
         {
             var chart = chartsManager.PublishProject(Guid.Empty);

@@ -81,7 +81,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 
 
         [Import]
-        BitmapServiceFunctionType UserProcessor
+        IUserManager UserProcessor
 		{
 			get;
 			set;

@@ -183,7 +183,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private ComponentSerializerFunctionType ChartsManager { get; set; }
 
         [Import]
-        private BitmapServiceFunctionType UserProcessor { get; set; }
+        private IUserManager UserProcessor { get; set; }
 
         [Import]
         private MethodScopeFunctionType ProgramManagementRepository { get; set; }

@@ -51,7 +51,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
         internal IClientTradeProcessor ClientTradeProcessor { get; private set; }
         internal TradeVm TradeVm { get; private set; }
         internal ReportsVm Reports { get; private set; }
-        internal BitmapServiceFunctionType UserProcessor { get; private set; }
+        internal IUserManager UserProcessor { get; private set; }
         internal string AccountNumber { get; private set; }
         internal AccountCategory AccountCategory { get; private set; }
         internal string StrategyName { get; private set; }
@@ -109,7 +109,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 
         public ReportsSaveDocumentsVm(IClientTradeProcessor clientTradeProcessor,
             AccountCategory accountCategory,
-            BitmapServiceFunctionType userProcessor,
+            IUserManager userProcessor,
             ReportsPositionsManager reportsPositionsManager,
             IInstrumentsProcessor instrumentsProcessor,
             TradeVm tradeVm,

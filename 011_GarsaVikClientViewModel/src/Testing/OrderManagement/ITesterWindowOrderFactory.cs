@@ -15,7 +15,7 @@ namespace GarsaVik.Client.ViewModel.Testing.OrderManagement
         /// </summary>
         WindowList Create(global::Model.MemorySetFunctionType domainEventManager,
                                  IInstrumentsVm instrumentsVm,
-                                 global::Model.Client.BitmapServiceFunctionType userManager,
+                                 global::Model.Client.IUserManager userManager,
                                  global::Model.Client.IClientTradeProcessor clientTradeProcessor,
                                  IChartManager chartManager,
                                  TesterTradeVm tradeVm,

@@ -83,7 +83,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         #region Constructors
 
-        protected BaseOrderViewModel(InstrumentVm instrumntVm, BitmapServiceFunctionType userManager, ReadOnlyObservableCollection<InstrumentVm> instruments,
+        protected BaseOrderViewModel(InstrumentVm instrumntVm, IUserManager userManager, ReadOnlyObservableCollection<InstrumentVm> instruments,
             IClientTradeProcessor clientTradeProcessor, IChartManager chartManager,
             FunctionService userInterface, Logger logger, Component settings)
         {
@@ -132,7 +132,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         protected IChartManager ChartManager { private get; set; }
         private FunctionService UserInterface { get; set; }
         protected IClientTradeProcessor ClientTradeProcessor { get; private set; }
-        protected BitmapServiceFunctionType UserManager { get; private set; }
+        protected IUserManager UserManager { get; private set; }
         protected Component Settings { get; private set; }
         public ReadOnlyObservableCollection<InstrumentVm> Instruments { get; private set; }
 

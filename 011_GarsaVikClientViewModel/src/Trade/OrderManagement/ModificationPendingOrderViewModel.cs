@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
     #region Methods
 
-    public ModificationPendingOrderViewModel(AspectContextFunctionType position, BitmapServiceFunctionType userManager, InstrumentVm instrumentVm, 
+    public ModificationPendingOrderViewModel(AspectContextFunctionType position, IUserManager userManager, InstrumentVm instrumentVm, 
       ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
       IChartManager chartManager, FunctionService userInterface, Logger logger, Component settings)
       : base(

@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// tradeFilter allows are enabled, and in market mode the commission is fetched and the
         /// refresh timer started here.
         /// </summary>
-        public OpenOrderViewModel(InstrumentVm instrumntVm, BitmapServiceFunctionType userManager, 
+        public OpenOrderViewModel(InstrumentVm instrumntVm, IUserManager userManager, 
             System.Collections.ObjectModel.ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
             decimal previewLot, IChartManager chartManager, FunctionService userInterface, 
             PositionTradeFilter tradeFilter, Logger logger, Component settings)

@@ -8,8 +8,8 @@ namespace Model.Client
     /// The user manager: logs the user on through the login service and holds the profile the
     /// login server returns; the server's time is the time of the last tick.
     /// </summary>
-    [Export(typeof(BitmapServiceFunctionType))]
-    public sealed class TemplateSerializerFunctionType : BitmapServiceFunctionType
+    [Export(typeof(IUserManager))]
+    public sealed class TemplateSerializerFunctionType : IUserManager
     {
         private readonly ConfigTokenFunctionType loginService;
         private readonly IInstrumentsProcessor instrumentsProcessor;

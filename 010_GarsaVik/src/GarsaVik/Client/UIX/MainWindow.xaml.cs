@@ -150,7 +150,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly ContextAttributeTreeNodeEditor _loginContext;
 
-        private readonly BitmapServiceFunctionType _session;
+        private readonly IUserManager _session;
 
         private readonly IProgramSettings _programSettings;
 
@@ -213,7 +213,7 @@ namespace GarsaVik.Client.UIX
         /// Throws ArgumentNullException for the dependencies checked below; the remaining ones are
         /// stored as given.
         /// </summary>
-        internal MainWindow(ControlLoaderTreeNodeEditor appContext, BitmapServiceFunctionType session, DomainContext domainContext,
+        internal MainWindow(ControlLoaderTreeNodeEditor appContext, IUserManager session, DomainContext domainContext,
             IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, SelectionEventArgs workspaceSettings, MemorySetFunctionType eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, ReferenceOptions layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)

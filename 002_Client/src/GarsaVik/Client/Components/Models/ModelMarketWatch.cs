@@ -56,7 +56,7 @@ namespace GarsaVik.Client.Components.Models
         private IChartViewManager ChartViewManager { get; set; }
         
         [Import]
-        private BitmapServiceFunctionType UserProcessor { get; set; }
+        private IUserManager UserProcessor { get; set; }
         
         protected override string Header
         {

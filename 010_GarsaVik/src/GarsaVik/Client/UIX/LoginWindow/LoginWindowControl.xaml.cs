@@ -46,7 +46,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         /// </summary>
         private bool _passwordChanged;
 
-        private readonly BitmapServiceFunctionType _bitmapService;
+        private readonly IUserManager _bitmapService;
 
         private readonly IProgramSettings _programSettings;
 
@@ -78,7 +78,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         #region Other Constructors
 
-        public LoginWindowControl(BitmapServiceFunctionType bitmapService, IProgramSettings programSettings)
+        public LoginWindowControl(IUserManager bitmapService, IProgramSettings programSettings)
         {
             InitializeComponent();
             _bitmapService = bitmapService;
@@ -356,7 +356,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             }
         }
 
-        private void CheckUser(BitmapServiceFunctionType bitmapService)
+        private void CheckUser(IUserManager bitmapService)
         {
             // The check runs asynchronously. OnUserChecked handles success and OnUserCheckFailed
             // handles a fault.

@@ -26,7 +26,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using ISystemLog = global::Model.Client.ISystemLog;
     using IClientTradeProcessor = global::Model.Client.IClientTradeProcessor;
     using IconProviderFunctionType = global::Model.Client.IconProviderFunctionType;
-    using BitmapServiceFunctionType = global::Model.Client.BitmapServiceFunctionType;
+    using IUserManager = global::Model.Client.IUserManager;
     using IInstrumentsProcessor = global::Model.Client.IInstrumentsProcessor;
     using ConfigTokenFunctionType = global::Model.Client.ConfigTokenFunctionType;
     using IClientHistoryPositionProcessor = global::Model.Client.IClientHistoryPositionProcessor;
@@ -67,7 +67,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private IconProviderFunctionType _positionService;
         private FunctionService _userInterface;
         private TradeVm _tradeVm;
-        private BitmapServiceFunctionType _userManager;
+        private IUserManager _userManager;
         private IInstrumentsProcessor _instrumentsProcessor;
         private ConfigTokenFunctionType _loginService;
         private IReportsContext _reportsContext;
@@ -213,7 +213,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        internal BitmapServiceFunctionType UserManager
+        internal IUserManager UserManager
         {
             get
             {

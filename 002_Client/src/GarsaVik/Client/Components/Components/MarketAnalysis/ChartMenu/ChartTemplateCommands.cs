@@ -23,7 +23,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ChartMenu
         private readonly string _templatesPath;
 
         public ChartTemplateCommands(IChartViewManager chartViewManager, IInstrumentsProcessor instrumentsProcessor, string templatesPath,
-            ISystemLog systemLog, BitmapServiceFunctionType userManager, IProgramSettings programSettings)
+            ISystemLog systemLog, IUserManager userManager, IProgramSettings programSettings)
         {
             _chartViewManager = chartViewManager;
             _templatesPath = templatesPath;

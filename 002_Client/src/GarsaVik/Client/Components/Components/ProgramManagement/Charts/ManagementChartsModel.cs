@@ -75,7 +75,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
         private global::Model.MemorySetFunctionType DomainEventManager { get; set; }
 
         [Import]
-        private global::Model.Client.BitmapServiceFunctionType UserManager { get; set; }
+        private global::Model.Client.IUserManager UserManager { get; set; }
 
         [Import]
         private global::Model.Client.ISystemLog SystemLog { get; set; }

@@ -45,7 +45,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
         private IClientTradeProcessor clientTradeProcessor;
        private ISystemLog systemLog;
         private IManagementChartViewManager chartViewManager;
-        private BitmapServiceFunctionType userProcessor;
+        private IUserManager userProcessor;
 
         #endregion
 
@@ -94,7 +94,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
         }
 
        [Import]
-       private BitmapServiceFunctionType UserProcessor
+       private IUserManager UserProcessor
        {
            set { userProcessor = value; }
            get { return userProcessor; }

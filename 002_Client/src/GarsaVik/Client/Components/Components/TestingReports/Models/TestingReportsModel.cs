@@ -59,7 +59,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     internal TradeVm TradeVm { get; set; }
 
     [Import]
-    internal BitmapServiceFunctionType UserManager { get; set; }
+    internal IUserManager UserManager { get; set; }
 
     [Import]
     private IInstrumentsProcessor InstrumentsProcessor { get; set; }

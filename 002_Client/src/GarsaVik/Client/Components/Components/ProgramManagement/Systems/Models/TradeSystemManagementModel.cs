@@ -69,7 +69,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         /// Сервис торговых систем пользователя.
         /// </summary>
         [Import]
-        private BitmapServiceFunctionType UserProcessor { get; set; }
+        private IUserManager UserProcessor { get; set; }
 
         /// <summary>
         /// Рабочий стол клиента.

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The user manager: the logged-in user and the server's time.
     /// </summary>
-    public interface BitmapServiceFunctionType
+    public interface IUserManager
     {
         /// <summary>
         /// The user's full name.
@@ -25,11 +25,11 @@ namespace Model.Client
     }
 
     /// <summary>
-    /// <see cref="BitmapServiceFunctionType.GetServerTime"/> under the name the callers use.
+    /// <see cref="IUserManager.GetServerTime"/> under the name the callers use.
     /// </summary>
     public static class BitmapServiceFunctionTypeNames
     {
-        public static DateTime SortSolution(this BitmapServiceFunctionType userManager)
+        public static DateTime SortSolution(this IUserManager userManager)
         {
             return userManager.GetServerTime();
         }
