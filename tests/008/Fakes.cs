@@ -39,7 +39,7 @@ namespace Tests.ClientLoader
     }
 
     /// <summary>The position service: the whole history the test set.</summary>
-    internal sealed class PositionService : IconProviderFunctionType
+    internal sealed class PositionService : IPositionService
     {
         public AspectContextFunctionType[] Positions = new AspectContextFunctionType[0];
         public LineEditorFunctionType[] Transfers = new LineEditorFunctionType[0];

@@ -215,7 +215,7 @@ namespace Tests.TradeModel
         /// The position service: the active positions and the closed ones the test set, and the timestamps asked for;
         /// an active position is read from Reading, when the test sets it, once the test completes it.
         /// </summary>
-        private sealed class Positions : IconProviderFunctionType
+        private sealed class Positions : IPositionService
         {
             public readonly Dictionary<Guid, AspectContextFunctionType> Active = new Dictionary<Guid, AspectContextFunctionType>();
             public readonly List<AspectContextFunctionType> Closed = new List<AspectContextFunctionType>();

@@ -79,7 +79,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       [NotNull] ISystemLog systemLog,
       [NotNull] IReportsToolBarVm reportsToolBarVm,
       [NotNull] ToolboxProviderFunctionType mathReportProcessor,
-      [NotNull] IconProviderFunctionType positionService,
+      [NotNull] IPositionService positionService,
       [NotNull] FunctionService userInterface,
       [NotNull] TradeVm tradeVm,
       [NotNull] IUserManager userManager,

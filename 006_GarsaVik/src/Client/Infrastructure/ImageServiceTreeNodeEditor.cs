@@ -18,7 +18,7 @@ namespace Client.Infrastructure
 	/// Trading through the trade server: market and position operations. Like the login flow, every
 	/// method returns a task that is created but not started; the decorator runs it.
 	/// </summary>
-	internal sealed class ImageServiceTreeNodeEditor : DiskProviderFunctionType, IconProviderFunctionType, IDisposable
+	internal sealed class ImageServiceTreeNodeEditor : DiskProviderFunctionType, IPositionService, IDisposable
 	{
 		private readonly ITradeService tradeService;
 
@@ -160,7 +160,7 @@ namespace Client.Infrastructure
 
 		#endregion
 
-		#region IconProviderFunctionType
+		#region IPositionService
 
 		public Task<AspectContextFunctionType[]> GetActivePositions()
 		{

@@ -12,7 +12,7 @@ namespace Model.Client
     {
         protected QueueDictionaryFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
-            MemorySetFunctionType domainEvents, IconProviderFunctionType positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
+            MemorySetFunctionType domainEvents, IPositionService positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
         {
@@ -52,7 +52,7 @@ namespace Model.Client
         /// </summary>
         public List<TextFileTreeFunctionType> Levels { get; }
 
-        public IconProviderFunctionType PositionService { get; }
+        public IPositionService PositionService { get; }
 
         public DiskProviderFunctionType MarketService { get; }
 

@@ -23,7 +23,7 @@ namespace Model.Client
         private const int LastPositionsCount = 100;
 
         private readonly MemorySetFunctionType eventManager;
-        private readonly IconProviderFunctionType positionService;
+        private readonly IPositionService positionService;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private QueueDictionaryFunctionType account;
         private AspectContextFunctionType[] allPositions = new AspectContextFunctionType[0];
@@ -31,7 +31,7 @@ namespace Model.Client
         private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
-        public ServerSiteFunctionType(QueueDictionaryFunctionType account, MemorySetFunctionType eventManager, IconProviderFunctionType positionService,
+        public ServerSiteFunctionType(QueueDictionaryFunctionType account, MemorySetFunctionType eventManager, IPositionService positionService,
             ConditionAttributeFunctionType repositoryFactory, DiskProviderFunctionType marketService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.account = account;

@@ -41,10 +41,10 @@ namespace GarsaVik.Client.Infrastructure
     [Export(typeof(QueueLoaderFunctionType))]
     [Export(typeof(DiskProviderFunctionType))]
     [Export(typeof(PaneProviderFunctionType))]
-    [Export(typeof(IconProviderFunctionType))]
+    [Export(typeof(IPositionService))]
     public sealed class OperationsDecorator
         : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, QueueLoaderFunctionType, PaneProviderFunctionType, DiskProviderFunctionType,
-        IconProviderFunctionType
+        IPositionService
     {
         private readonly MemorySetFunctionType syncObjectInitialized;
         private readonly ConditionAttributeFunctionType handlerInitialized;
@@ -57,7 +57,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly QueueLoaderFunctionType rootSyncObject;
         private readonly SolutionTokenTreeNodeEditor nextSession;
         private readonly DiskProviderFunctionType addressCount;
-        private readonly IconProviderFunctionType firstPropStore;
+        private readonly IPositionService firstPropStore;
         private readonly SynchronizationContext parentHandler;
         private readonly IProgramSettings colorCache;
         private ConnectionStatus managerInstance;

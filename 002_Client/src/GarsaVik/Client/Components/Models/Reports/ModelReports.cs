@@ -25,7 +25,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using ToolboxProviderFunctionType = global::Model.Client.ToolboxProviderFunctionType;
     using ISystemLog = global::Model.Client.ISystemLog;
     using IClientTradeProcessor = global::Model.Client.IClientTradeProcessor;
-    using IconProviderFunctionType = global::Model.Client.IconProviderFunctionType;
+    using IPositionService = global::Model.Client.IPositionService;
     using IUserManager = global::Model.Client.IUserManager;
     using IInstrumentsProcessor = global::Model.Client.IInstrumentsProcessor;
     using ConfigTokenFunctionType = global::Model.Client.ConfigTokenFunctionType;
@@ -64,7 +64,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private IClientTradeProcessor _clientTradeProcessor;
         private IReportsToolBarVm _reportsToolBarVm;
         private ToolboxProviderFunctionType _mathReportProcessor;
-        private IconProviderFunctionType _positionService;
+        private IPositionService _positionService;
         private FunctionService _userInterface;
         private TradeVm _tradeVm;
         private IUserManager _userManager;
@@ -171,7 +171,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private IconProviderFunctionType PositionService
+        private IPositionService PositionService
         {
             get
             {

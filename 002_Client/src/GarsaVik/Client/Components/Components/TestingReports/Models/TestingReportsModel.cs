@@ -50,7 +50,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private ToolboxProviderFunctionType MathReportProcessor { get; set; }
 
     [Import]
-    private IconProviderFunctionType PositionService { get; set; }
+    private IPositionService PositionService { get; set; }
 
     [Import]
     private FunctionService UserInterface { get; set; }

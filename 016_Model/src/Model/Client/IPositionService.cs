@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The position service: open and closed positions, the money transfer log and the balance.
     /// </summary>
-    public interface IconProviderFunctionType
+    public interface IPositionService
     {
         Task<AspectContextFunctionType[]> GetActivePositions();
 
