@@ -33,7 +33,7 @@ namespace Tests.TradeModel
             // reports import it.
             var container = new CompositionContainer();
             container.ComposeParts(new PcitureFunctionType());
-            var processor = container.GetExportedValue<ToolboxProviderFunctionType>();
+            var processor = container.GetExportedValue<IMathReportProcessor>();
 
             // Results less commission: +100, -50, -150, +290 (300 less 10), +60, from a deposit of 1000.
             var positions = new List<AspectContextFunctionType>

@@ -78,7 +78,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       [NotNull] MemorySetFunctionType domainEventManager,
       [NotNull] ISystemLog systemLog,
       [NotNull] IReportsToolBarVm reportsToolBarVm,
-      [NotNull] ToolboxProviderFunctionType mathReportProcessor,
+      [NotNull] IMathReportProcessor mathReportProcessor,
       [NotNull] IPositionService positionService,
       [NotNull] FunctionService userInterface,
       [NotNull] TradeVm tradeVm,
@@ -302,7 +302,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     }
 
     [NotNull]
-    private ToolboxProviderFunctionType MathReportProcessor { get; set; }
+    private IMathReportProcessor MathReportProcessor { get; set; }
 
     [NotNull]
     private FunctionService UserInterface { get; set; }

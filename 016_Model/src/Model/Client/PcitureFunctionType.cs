@@ -16,8 +16,8 @@ namespace Model.Client
     /// cent, or more; a negative expectation makes the risk at least high) serve the trade systems
     /// and the optimizer too.
     /// </summary>
-    [Export(typeof(ToolboxProviderFunctionType))]
-    public sealed class PcitureFunctionType : ToolboxProviderFunctionType, IOrderAnalyzer
+    [Export(typeof(IMathReportProcessor))]
+    public sealed class PcitureFunctionType : IMathReportProcessor, IOrderAnalyzer
     {
         /// <summary>
         /// The deposit the reports measure a managed-investment account against (its profitability

@@ -22,7 +22,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using FunctionService = global::Client.Contracts.FunctionService;
     using MemorySetFunctionType = global::Model.MemorySetFunctionType;
-    using ToolboxProviderFunctionType = global::Model.Client.ToolboxProviderFunctionType;
+    using IMathReportProcessor = global::Model.Client.IMathReportProcessor;
     using ISystemLog = global::Model.Client.ISystemLog;
     using IClientTradeProcessor = global::Model.Client.IClientTradeProcessor;
     using IPositionService = global::Model.Client.IPositionService;
@@ -63,7 +63,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private ISystemLog _systemLog;
         private IClientTradeProcessor _clientTradeProcessor;
         private IReportsToolBarVm _reportsToolBarVm;
-        private ToolboxProviderFunctionType _mathReportProcessor;
+        private IMathReportProcessor _mathReportProcessor;
         private IPositionService _positionService;
         private FunctionService _userInterface;
         private TradeVm _tradeVm;
@@ -157,7 +157,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private ToolboxProviderFunctionType MathReportProcessor
+        private IMathReportProcessor MathReportProcessor
         {
             get
             {

@@ -47,7 +47,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private ITestingReportsToolBarVm TestingReportsToolBarVm { get; set; }
 
     [Import]
-    private ToolboxProviderFunctionType MathReportProcessor { get; set; }
+    private IMathReportProcessor MathReportProcessor { get; set; }
 
     [Import]
     private IPositionService PositionService { get; set; }

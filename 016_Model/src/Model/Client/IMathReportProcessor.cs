@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The math report processor: the statistics of the closed positions from the initial deposit.
     /// </summary>
-    public interface ToolboxProviderFunctionType
+    public interface IMathReportProcessor
     {
         PaneStackFunctionType ShowResource(IList<AspectContextFunctionType> positions, decimal initialDeposit, bool isIpamm);
     }
