@@ -7,7 +7,7 @@ namespace Client.Contracts
     /// <summary>
     /// Drag-enter data holding the dragged tab item and the workspace tab it targets.
     /// </summary>
-    public sealed class EditorDesigner : PathScopeFunctionType
+    public sealed class EditorDesigner : DomainEvent
     {
 private WorkspaceTab _tab;
 public EditorDesigner(ExTabItem item, WorkspaceTab tab)

@@ -6,7 +6,7 @@ namespace Client.Contracts
     /// <summary>
     /// Carries the user this scope was created for.
     /// </summary>
-    public sealed class ProjectScope : PathScopeFunctionType
+    public sealed class ProjectScope : DomainEvent
     {
 public readonly SoundsUser User;
 public SoundsUser versionList { get { return User; } }

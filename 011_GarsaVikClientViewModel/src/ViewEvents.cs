@@ -11,7 +11,7 @@ namespace GarsaVik.Client.ViewModel
     /// <summary>
     /// A window became the one being edited.
     /// </summary>
-    public sealed class EditWindowActualType : global::Model.PathScopeFunctionType
+    public sealed class EditWindowActualType : global::Model.DomainEvent
     {
         public EditWindowActualType(WhatWindowActualType window)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The trade systems that run on a chart changed.
     /// </summary>
-    public sealed class AssistantHelperFunctionType : PathScopeFunctionType
+    public sealed class AssistantHelperFunctionType : DomainEvent
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// Indicators were removed from a chart.
     /// </summary>
-    public sealed class ConditionTokenFunctionType : PathScopeFunctionType
+    public sealed class ConditionTokenFunctionType : DomainEvent
     {
         public ConditionTokenFunctionType(IEnumerable<Indicator> indicators)
         {

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// Indicators were added to a chart.
     /// </summary>
-    public sealed class DatabaseInfoFunctionType : PathScopeFunctionType
+    public sealed class DatabaseInfoFunctionType : DomainEvent
     {
         public DatabaseInfoFunctionType(IEnumerable<Indicator> indicators)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The tester loaded the rates of the instrument firstLock.
     /// </summary>
-    public sealed class DialogSiteFunctionType : PathScopeFunctionType
+    public sealed class DialogSiteFunctionType : DomainEvent
     {
         public DialogSiteFunctionType(Guid instrumentId)
         {

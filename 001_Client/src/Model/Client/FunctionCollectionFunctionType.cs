@@ -6,7 +6,7 @@ namespace Model.Client
     /// Bars of a chart's instrument are needed in Range but not yet subscribed; the chart shows
     /// progress until they arrive.
     /// </summary>
-    public sealed class FunctionCollectionFunctionType : PathScopeFunctionType
+    public sealed class FunctionCollectionFunctionType : DomainEvent
     {
         public FunctionCollectionFunctionType(IndexRange range)
         {

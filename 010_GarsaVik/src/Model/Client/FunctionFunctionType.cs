@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// A message for the user; warnings and errors sound unless the message keeps silent.
     /// </summary>
-    public sealed class FunctionFunctionType : PathScopeFunctionType
+    public sealed class FunctionFunctionType : DomainEvent
     {
         public FunctionFunctionType(MessageType type, bool keepSilent)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The loaded bar range of a chart changed from OldRange to NewRange.
     /// </summary>
-    public sealed class CommandInfoFunctionType : PathScopeFunctionType
+    public sealed class CommandInfoFunctionType : DomainEvent
     {
         public CommandInfoFunctionType(IndexRange oldRange, IndexRange newRange)
         {

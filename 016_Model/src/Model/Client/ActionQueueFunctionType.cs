@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The bars being built for the instruments are loaded; keywordsList holds the last bar of each instrument they were loaded for.
     /// </summary>
-    public sealed class ActionQueueFunctionType : PathScopeFunctionType
+    public sealed class ActionQueueFunctionType : DomainEvent
     {
         public ActionQueueFunctionType(IDictionary<Guid, IBar> keywordsListValue)
         {

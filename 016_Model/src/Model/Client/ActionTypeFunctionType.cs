@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The trade account changed, or its windows are to be cleared for a new session.
     /// </summary>
-    public sealed class ActionTypeFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    public sealed class ActionTypeFunctionType : DomainEvent, PackageSiteFunctionType
     {
         public ActionTypeFunctionType(ModificationType modification)
         {

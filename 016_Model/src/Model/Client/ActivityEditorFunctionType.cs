@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// A chart of the instrument InstrumentId is asked for.
     /// </summary>
-    public sealed class ActivityEditorFunctionType : PathScopeFunctionType
+    public sealed class ActivityEditorFunctionType : DomainEvent
     {
         public ActivityEditorFunctionType(Guid instrumentId)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// A trade account was logged in, at first or by the reconnect loop.
     /// </summary>
-    public sealed class ActivityListFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    public sealed class ActivityListFunctionType : DomainEvent, PackageSiteFunctionType
     {
         public ActivityListFunctionType(QueueDictionaryFunctionType account, bool isReconnect)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// Entries of the money transfer log were loaded or modified; IsLoaded tells that the request is complete.
     /// </summary>
-    public sealed class ActivityServiceFunctionType : PathScopeFunctionType
+    public sealed class ActivityServiceFunctionType : DomainEvent
     {
         public ActivityServiceFunctionType(IEnumerable<LineEditorFunctionType> moneyTransferLogs, bool isLoaded)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The trade processor logged in to a trade account (at first or again after a reconnect); firstName is the account, lastColor tells whether its instruments are already loaded.
     /// </summary>
-    public sealed class AddinAttributeFunctionType : PathScopeFunctionType
+    public sealed class AddinAttributeFunctionType : DomainEvent
     {
         public AddinAttributeFunctionType(QueueDictionaryFunctionType firstNameValue, bool lastColorValue)
         {

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account changed on the server.
     /// </summary>
-    public sealed class AspectHelperFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    public sealed class AspectHelperFunctionType : DomainEvent, PackageSiteFunctionType
     {
         public AspectHelperFunctionType(Guid accountId, Guid positionId, byte[] timestamp, ModificationType type)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// Instruments of the terminal changed (their conditions or activation).
     /// </summary>
-    public sealed class AssemblyInfoFunctionType : PathScopeFunctionType
+    public sealed class AssemblyInfoFunctionType : DomainEvent
     {
         public AssemblyInfoFunctionType(AddinManagerFunctionType[] instrumments)
         {

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// Several entries were written to the system log at once.
     /// </summary>
-    public sealed class AssistantConverterFunctionType : PathScopeFunctionType
+    public sealed class AssistantConverterFunctionType : DomainEvent
     {
         public AssistantConverterFunctionType(IEnumerable<LogEntryModel> entries)
         {

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The colours still free for copies of the terminal changed, and whether a copy closed.
     /// </summary>
-    public sealed class AssistantListFunctionType : PathScopeFunctionType
+    public sealed class AssistantListFunctionType : DomainEvent
     {
         public AssistantListFunctionType(List<AppColor> freeColors, bool isCopyClosed)
         {

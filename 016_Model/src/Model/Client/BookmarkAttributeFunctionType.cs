@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The trade conditions changed: all of them, or the instruments' activation.
     /// </summary>
-    public sealed class BookmarkAttributeFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    public sealed class BookmarkAttributeFunctionType : DomainEvent, PackageSiteFunctionType
     {
         public BookmarkAttributeFunctionType(bool all, bool activationChanged)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// An entry was written to the system log.
     /// </summary>
-    public sealed class BookmarkEditorFunctionType : PathScopeFunctionType
+    public sealed class BookmarkEditorFunctionType : DomainEvent
     {
         public BookmarkEditorFunctionType(LogEntryModel entry)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// An indicator was added to a chart.
     /// </summary>
-    public sealed class ClientTreeFunctionType : PathScopeFunctionType
+    public sealed class ClientTreeFunctionType : DomainEvent
     {
         public ClientTreeFunctionType(Guid indicatorId, Guid chartId)
         {

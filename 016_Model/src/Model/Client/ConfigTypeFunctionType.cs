@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The margin call state of the trade account changed.
     /// </summary>
-    public sealed class ConfigTypeFunctionType : PathScopeFunctionType
+    public sealed class ConfigTypeFunctionType : DomainEvent
     {
         public ConfigTypeFunctionType(bool isMarginCall)
         {

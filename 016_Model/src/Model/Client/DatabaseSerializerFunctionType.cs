@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// New ticks of one instrument, published on that instrument's channel.
     /// </summary>
-    public sealed class DatabaseSerializerFunctionType : PathScopeFunctionType
+    public sealed class DatabaseSerializerFunctionType : DomainEvent
     {
         public DatabaseSerializerFunctionType(VectorEditorFunctionType[] ticks)
         {

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account was modified, published on the account's channel.
     /// </summary>
-    public sealed class DeviceSetFunctionType : PathScopeFunctionType
+    public sealed class DeviceSetFunctionType : DomainEvent
     {
         public DeviceSetFunctionType(AspectContextFunctionType position, ModificationType type, ModificationSource source = ModificationSource.User)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// A copy of the terminal started, or changed its colour.
     /// </summary>
-    public sealed class DeviceTableFunctionType : PathScopeFunctionType
+    public sealed class DeviceTableFunctionType : DomainEvent
     {
         public DeviceTableFunctionType(int processId, AppColor color, bool isColorChanged)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// Instruments were added to the terminal.
     /// </summary>
-    public sealed class DialogCollectionFunctionType : PathScopeFunctionType
+    public sealed class DialogCollectionFunctionType : DomainEvent
     {
         public DialogCollectionFunctionType(AddinManagerFunctionType[] instrumments)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The balance of the trade account changed.
     /// </summary>
-    public sealed class DirectoryHelperFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    public sealed class DirectoryHelperFunctionType : DomainEvent, PackageSiteFunctionType
     {
         public DirectoryHelperFunctionType(decimal balance)
         {

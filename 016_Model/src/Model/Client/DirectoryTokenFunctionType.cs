@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The tester went through more ticks of an instrument; logInstance is how many it has tested.
     /// </summary>
-    public sealed class DirectoryTokenFunctionType : PathScopeFunctionType
+    public sealed class DirectoryTokenFunctionType : DomainEvent
     {
         public DirectoryTokenFunctionType(ulong logInstanceValue)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The connection of the trade account was lost.
     /// </summary>
-    public sealed class ImageOptionsFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    public sealed class ImageOptionsFunctionType : DomainEvent, PackageSiteFunctionType
     {
         public ImageOptionsFunctionType(System.Guid accountId)
         {

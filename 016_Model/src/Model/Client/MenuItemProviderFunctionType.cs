@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The user logged in: carries the user's name and the user's trade accounts.
     /// </summary>
-    public sealed class MenuItemProviderFunctionType : PathScopeFunctionType
+    public sealed class MenuItemProviderFunctionType : DomainEvent
     {
         public MenuItemProviderFunctionType(string userName, IEnumerable<NetworkResolverFunctionType> accounts = null)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// Instruments were removed from the terminal.
     /// </summary>
-    public sealed class MenuItemQueueFunctionType : PathScopeFunctionType
+    public sealed class MenuItemQueueFunctionType : DomainEvent
     {
         public MenuItemQueueFunctionType(AddinManagerFunctionType[] instrumments)
         {

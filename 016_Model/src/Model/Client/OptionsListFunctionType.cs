@@ -6,7 +6,7 @@ namespace Model.Client
     /// The history positions of the trade account were loaded or changed; messageSet tells whether
     /// the history is still being requested, windowDisposed what changed.
     /// </summary>
-    public sealed class OptionsListFunctionType : PathScopeFunctionType
+    public sealed class OptionsListFunctionType : DomainEvent
     {
         public OptionsListFunctionType(bool messageSetValue, HistoryWatchResultsChangedAction windowDisposedValue)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The connection status changed.
     /// </summary>
-    public sealed class OutlineStreamFunctionType : PathScopeFunctionType, PackageSiteFunctionType
+    public sealed class OutlineStreamFunctionType : DomainEvent, PackageSiteFunctionType
     {
         public OutlineStreamFunctionType(ConnectionStatus status)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// Closed positions of the history were loaded or modified; IsLoaded tells that the request is complete.
     /// </summary>
-    public sealed class PathCollectionFunctionType : PathScopeFunctionType
+    public sealed class PathCollectionFunctionType : DomainEvent
     {
         public PathCollectionFunctionType(IEnumerable<PaneDesignerFunctionType> positions, bool isLoaded)
         {

@@ -7,7 +7,7 @@ namespace Model.Client
     /// The connection of an account to the server failed; a null error means the account was not
     /// found.
     /// </summary>
-    public sealed class ServerTypeFunctionType : PathScopeFunctionType
+    public sealed class ServerTypeFunctionType : DomainEvent
     {
         public ServerTypeFunctionType(Guid accountId, AggregateException error, ConnectionStatus status)
         {

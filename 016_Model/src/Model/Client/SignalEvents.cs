@@ -7,7 +7,7 @@ namespace GarsaVik.Model.Client.Signals
     /// <summary>
     /// A signal was created (or replaced an edited one).
     /// </summary>
-    public sealed class SignalCreatedEvent : PathScopeFunctionType
+    public sealed class SignalCreatedEvent : DomainEvent
     {
         public SignalCreatedEvent(SelectionServiceFunctionType signal)
         {
@@ -20,7 +20,7 @@ namespace GarsaVik.Model.Client.Signals
     /// <summary>
     /// A signal was removed.
     /// </summary>
-    public sealed class SignalRemovedEvent : PathScopeFunctionType
+    public sealed class SignalRemovedEvent : DomainEvent
     {
         public SignalRemovedEvent(Guid signalId)
         {
@@ -33,7 +33,7 @@ namespace GarsaVik.Model.Client.Signals
     /// <summary>
     /// A signal is being set up: its editor is to come forward.
     /// </summary>
-    public sealed class SignalSetupEvent : PathScopeFunctionType
+    public sealed class SignalSetupEvent : DomainEvent
     {
     }
 }

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// A server notification that reached this window through the bus instead of the quotes socket.
     /// </summary>
-    public sealed class SymbolCollectionFunctionType : PathScopeFunctionType
+    public sealed class SymbolCollectionFunctionType : DomainEvent
     {
         public SymbolCollectionFunctionType(object notification)
         {

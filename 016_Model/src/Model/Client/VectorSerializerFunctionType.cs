@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// An indicator was removed from a chart.
     /// </summary>
-    public sealed class VectorSerializerFunctionType : PathScopeFunctionType
+    public sealed class VectorSerializerFunctionType : DomainEvent
     {
         public VectorSerializerFunctionType(Guid indicatorId, Guid chartId)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The terminal exits.
     /// </summary>
-    public sealed class VectorSetFunctionType : PathScopeFunctionType
+    public sealed class VectorSetFunctionType : DomainEvent
     {
     }
 }

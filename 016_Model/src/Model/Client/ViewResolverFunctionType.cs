@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// A new bid or ask of an instrument, published on the instrument's channel.
     /// </summary>
-    public sealed class ViewResolverFunctionType<TInstrument> : PathScopeFunctionType
+    public sealed class ViewResolverFunctionType<TInstrument> : DomainEvent
     {
         public ViewResolverFunctionType(TInstrument instrument, VectorEditorFunctionType quote)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// Moving position lines on the charts was switched on or off.
     /// </summary>
-    public sealed class XmlFileLayoutFunctionType : PathScopeFunctionType
+    public sealed class XmlFileLayoutFunctionType : DomainEvent
     {
         public XmlFileLayoutFunctionType(bool enabled)
         {

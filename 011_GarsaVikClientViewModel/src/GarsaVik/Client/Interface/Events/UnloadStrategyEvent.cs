@@ -11,7 +11,7 @@ namespace GarsaVik.Client.Interface.Events
     /// <summary>
     /// A program is to be unloaded from where it runs, because of what the user did.
     /// </summary>
-    public sealed class UnloadStrategyEvent : global::Model.PathScopeFunctionType
+    public sealed class UnloadStrategyEvent : global::Model.DomainEvent
     {
         public UnloadStrategyEvent(UserActionType action)
         {

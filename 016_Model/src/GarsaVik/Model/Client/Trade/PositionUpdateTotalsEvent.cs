@@ -4,7 +4,7 @@ namespace GarsaVik.Model.Client.Trade
     /// The totals of a position (its pips and result) changed, published on the position's
     /// channel.
     /// </summary>
-    public sealed class PositionUpdateTotalsEvent : global::Model.PathScopeFunctionType
+    public sealed class PositionUpdateTotalsEvent : global::Model.DomainEvent
     {
     }
 }

@@ -6,9 +6,9 @@ namespace Model
     /// Base of the messages passed through the domain event manager; each carries the UTC time it
     /// was created at.
     /// </summary>
-    public abstract class PathScopeFunctionType : ITimedMessage
+    public abstract class DomainEvent : ITimedMessage
     {
-        protected PathScopeFunctionType()
+        protected DomainEvent()
         {
             Time = DateTime.UtcNow;
         }
