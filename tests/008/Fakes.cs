@@ -23,10 +23,10 @@ namespace Tests.ClientLoader
         public Task<DatabaseQueueFunctionType> LoginUserExt(string userName, string hashedPassword) =>
             Failure == null ? Task.FromResult(Profile) : Task.FromException<DatabaseQueueFunctionType>(Failure);
 
-        public Task<QueueDictionaryFunctionType> LoginTradeAccount(Guid accountId)
+        public Task<TradeAccount> LoginTradeAccount(Guid accountId)
         {
             AccountsAsked.Add(accountId);
-            return Task.FromResult<QueueDictionaryFunctionType>(null);
+            return Task.FromResult<TradeAccount>(null);
         }
 
         public Task LoginUser(string userName, string hashedPassword) => throw new NotSupportedException();
@@ -107,7 +107,7 @@ namespace Tests.ClientLoader
 
     internal static class Make
     {
-        public static QueueDictionaryFunctionType Account(MemorySetFunctionType events) =>
+        public static TradeAccount Account(MemorySetFunctionType events) =>
             new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new AspectContextFunctionType[0],
                 new List<TextFileTreeFunctionType>(), events, null, null, null, null, null, null, false);
 

@@ -27,7 +27,7 @@ namespace Tests.TradeModel
         private readonly Positions service = new Positions();
         private readonly ServerSiteFunctionType history;
         private readonly NetworkManagerFunctionType processor;
-        private readonly QueueDictionaryFunctionType account;
+        private readonly TradeAccount account;
         private readonly List<DeviceSetFunctionType> announced = new List<DeviceSetFunctionType>();
 
         public AccountFollowsServerTests()
@@ -173,7 +173,7 @@ namespace Tests.TradeModel
                 announced.Select(a => a.Type).ToArray());
         }
 
-        private QueueDictionaryFunctionType Account() =>
+        private TradeAccount Account() =>
             new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new AspectContextFunctionType[0],
                 new List<TextFileTreeFunctionType>(), events, service, null, null, null, null, history, false);
 

@@ -29,7 +29,7 @@ using NLog;
 
 namespace GarsaVik.Client.ViewModel.Reports
 {
-  public class ReportsVm : ViewModelBase<QueueDictionaryFunctionType>
+  public class ReportsVm : ViewModelBase<TradeAccount>
   {
     #region Fields
 

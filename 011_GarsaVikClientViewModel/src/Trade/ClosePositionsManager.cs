@@ -289,7 +289,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             _dialog.CheckStream = _idsClosed.Count / (double)_idsToClose.Count;
         }
 
-        private PositionCloseFilter GetAvailableFilter(QueueDictionaryFunctionType account, Guid[] guids)
+        private PositionCloseFilter GetAvailableFilter(TradeAccount account, Guid[] guids)
         {
             var hasNonProfitablePositions = false;
             var hasProfitablePositions = false;
@@ -332,7 +332,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             return result;
         }
 
-        private Guid[] GetMatchingPositions(QueueDictionaryFunctionType account, PositionCloseFilter closeFilter)
+        private Guid[] GetMatchingPositions(TradeAccount account, PositionCloseFilter closeFilter)
         {
             var result = new List<Guid>();
             var isReal = account.Category == AccountCategory.Real;

@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// Events are registered before the fields are set, so a handler fired at once would see
         /// the fields still null.
         /// </summary>
-        public TradeVm(QueueDictionaryFunctionType model, MemorySetFunctionType domainEventManager,
+        public TradeVm(TradeAccount model, MemorySetFunctionType domainEventManager,
             IFactoryTradeVm factoryTradeVm, IClientTradeProcessor clientTradeProcessor, IReportsToolBarVm reportsToolBarVm)
             : base(model, domainEventManager, factoryTradeVm)
         {
@@ -363,7 +363,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// Builds a separate instance on the same services for report testing; its constructor
         /// registers its own event handlers.
         /// </summary>
-        public new TradeVm CloneForTestingReports(QueueDictionaryFunctionType baseTradeAccount)
+        public new TradeVm CloneForTestingReports(TradeAccount baseTradeAccount)
         {
             return new TradeVm(baseTradeAccount, _domainEventManager, _factoryTradeVm, _clientTradeProcessor, ReportsToolBarVm)
             {

@@ -82,7 +82,7 @@ namespace Tests.ClientLoader
             public readonly InstrumentsVm Instruments;
             public readonly FactoryTradeVm Factory;
             public readonly TradeVm TradeVm;
-            public readonly QueueDictionaryFunctionType Account;
+            public readonly TradeAccount Account;
             public readonly AspectContextFunctionType Open, Pending;
 
             public Trading()

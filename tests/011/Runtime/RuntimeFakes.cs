@@ -91,7 +91,7 @@ namespace Tests.ViewModel
         public readonly SolutionStackFunctionType BarSeriesFactory;
         public readonly ProjectDictionaryFunctionType ChartsManager;
         public readonly PageSetFunctionType EurUsd;
-        public readonly QueueDictionaryFunctionType Account;
+        public readonly TradeAccount Account;
 
         public Terminal()
         {

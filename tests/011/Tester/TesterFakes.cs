@@ -65,14 +65,14 @@ namespace Tests.ViewModel.Tester
         public DateTime LastTickTime => DateTime.MinValue;
         public AddinLayoutFunctionType ToggleBitmap(Guid instrumentId) => null;
 
-        public QueueDictionaryFunctionType Current { get; }
+        public TradeAccount Current { get; }
         public bool ReduceAssistant => true;
         public bool IsLoggedIn => true;
         public bool IsConnected => true;
         public bool QuoteEditor => false;
         public bool IsIPammAccount => false;
         public DriveOptionsFunctionType CloseDrive => null;
-        public Task<QueueDictionaryFunctionType> InsertDatabase(Guid accountId) => Task.FromResult(Current);
+        public Task<TradeAccount> InsertDatabase(Guid accountId) => Task.FromResult(Current);
 
         public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
         {

@@ -169,7 +169,7 @@ namespace Client.Infrastructure
             return reconnectDelay = reconnectDelay + ReconnectDelayStep;
         }
 
-        internal void QuoteEditor(Task<QueueDictionaryFunctionType> loginTask, Guid tradeAccountId)
+        internal void QuoteEditor(Task<TradeAccount> loginTask, Guid tradeAccountId)
         {
             AccountId = tradeAccountId;
 
@@ -184,12 +184,12 @@ namespace Client.Infrastructure
             Logger.ErrorException(string.Format(ContextLoaderTreeNodeEditor.FreeDatabase(5060), tradeAccountId), exception);
         }
 
-        private void OnLoginCompleted(Task<QueueDictionaryFunctionType> loginTask)
+        private void OnLoginCompleted(Task<TradeAccount> loginTask)
         {
             ApplyTradeAccount(loginTask.Result);
         }
 
-        private void ApplyTradeAccount(QueueDictionaryFunctionType tradeAccount)
+        private void ApplyTradeAccount(TradeAccount tradeAccount)
         {
             AccountId = tradeAccount.Id;
             Logger.Info(string.Format(ContextLoaderTreeNodeEditor.FreeDatabase(5107), tradeAccount.Number));

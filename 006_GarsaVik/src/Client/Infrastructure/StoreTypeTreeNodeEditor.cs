@@ -258,11 +258,11 @@ namespace Client.Infrastructure
         /// Запланированная задача, которая по своему выполнению возвращает
         /// данные торгового счета.
         /// </returns>
-        public Task<Model.Client.QueueDictionaryFunctionType> LoginTradeAccount(Guid accountId)
+        public Task<Model.Client.TradeAccount> LoginTradeAccount(Guid accountId)
         {
             // This trace runs when the task is created, not when it is executed.
             logger.Trace("Вход на торговый сервер");
-            return new Task<Model.Client.QueueDictionaryFunctionType>(() =>
+            return new Task<Model.Client.TradeAccount>(() =>
                 {
                     // The decorator is disposed before the new account is loaded, so data from a
                     // previously opened account is dropped first. The same instance is then handed

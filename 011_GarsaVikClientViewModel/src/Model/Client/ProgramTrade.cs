@@ -218,7 +218,7 @@ namespace Model.Client
         /// record and announce the change of the position; the tester's market keeps and announces
         /// its positions itself.
         /// </summary>
-        private TradeResult Request(Func<QueueDictionaryFunctionType, Task<AspectContextFunctionType>> request, Func<AspectContextFunctionType, ModificationType> change)
+        private TradeResult Request(Func<TradeAccount, Task<AspectContextFunctionType>> request, Func<AspectContextFunctionType, ModificationType> change)
         {
             var account = tradeProcessor.Current;
             if (account == null)
@@ -239,7 +239,7 @@ namespace Model.Client
         /// <summary>
         /// The ask of the instrument to buy at, its bid to sell at.
         /// </summary>
-        private static double MarketPrice(QueueDictionaryFunctionType account, Guid instrumentId, bool buy)
+        private static double MarketPrice(TradeAccount account, Guid instrumentId, bool buy)
         {
             AddinManagerFunctionType instrument;
             if (account == null || !account.TestPartition.TryGetValue(instrumentId, out instrument))

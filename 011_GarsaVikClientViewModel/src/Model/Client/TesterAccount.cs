@@ -15,9 +15,9 @@ namespace Model.Client
     /// The tester's account: the conditions of the account logged in to, the balance a test starts
     /// with, and the tester's market as its market service.
     /// </summary>
-    public sealed class TesterAccount : QueueDictionaryFunctionType
+    public sealed class TesterAccount : TradeAccount
     {
-        public TesterAccount(QueueDictionaryFunctionType live, decimal balance, MemorySetFunctionType eventManager, TesterMarket market,
+        public TesterAccount(TradeAccount live, decimal balance, MemorySetFunctionType eventManager, TesterMarket market,
             ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor)
             : base(Guid.NewGuid(), live.Number, live.Type, live.TradeAccountType, live.Currency, balance, new AspectContextFunctionType[0], live.Levels,
                 eventManager, live.PositionService, market, live.SignalService, live.Accounts, systemLog, historyProcessor, live.IsDealer)
@@ -45,7 +45,7 @@ namespace Model.Client
             Current = account;
         }
 
-        public QueueDictionaryFunctionType Current { get; }
+        public TradeAccount Current { get; }
 
         public bool ReduceAssistant => true;
 
@@ -62,7 +62,7 @@ namespace Model.Client
         /// <summary>
         /// A test trades on its own account only.
         /// </summary>
-        public Task<QueueDictionaryFunctionType> InsertDatabase(Guid accountId)
+        public Task<TradeAccount> InsertDatabase(Guid accountId)
         {
             return Task.FromResult(Current);
         }

@@ -65,10 +65,10 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// </summary>
     public sealed class BookmarkStackFunctionType : DeploymentSiteFunctionType
     {
-        private readonly QueueDictionaryFunctionType _account;
+        private readonly TradeAccount _account;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public BookmarkStackFunctionType(QueueDictionaryFunctionType account, IInstrumentsProcessor instrumentsProcessor)
+        public BookmarkStackFunctionType(TradeAccount account, IInstrumentsProcessor instrumentsProcessor)
         {
             _account = account;
             _instrumentsProcessor = instrumentsProcessor;
@@ -90,10 +90,10 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// </summary>
     public sealed class TextFileAttributeFunctionType : BuilderListFunctionType
     {
-        private readonly QueueDictionaryFunctionType _account;
+        private readonly TradeAccount _account;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public TextFileAttributeFunctionType(QueueDictionaryFunctionType account, IInstrumentsProcessor instrumentsProcessor)
+        public TextFileAttributeFunctionType(TradeAccount account, IInstrumentsProcessor instrumentsProcessor)
         {
             _account = account;
             _instrumentsProcessor = instrumentsProcessor;

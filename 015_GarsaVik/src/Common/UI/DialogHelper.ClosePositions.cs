@@ -18,7 +18,7 @@ namespace Common.UI
             double currentPrice,
             AspectContextFunctionType orderType,
             AddinManagerFunctionType directionType,
-            QueueDictionaryFunctionType priceType,
+            TradeAccount priceType,
             bool isEnabled,
             string title)
         {
@@ -42,7 +42,7 @@ namespace Common.UI
             double currentPrice,
             AspectContextFunctionType orderType,
             AddinManagerFunctionType directionType,
-            QueueDictionaryFunctionType priceType,
+            TradeAccount priceType,
             bool isEnabled,
             string title)
         {
@@ -66,7 +66,7 @@ namespace Common.UI
             double currentPrice,
             AspectContextFunctionType orderType,
             AddinManagerFunctionType directionType,
-            QueueDictionaryFunctionType priceType,
+            TradeAccount priceType,
             string title,
             double volume)
         {

@@ -29,7 +29,7 @@ namespace Common.UI
 
 		private readonly Model.AddinManagerFunctionType instrument;
 
-		private readonly Model.Client.QueueDictionaryFunctionType account;
+		private readonly Model.Client.TradeAccount account;
 
 		private readonly decimal minPriceStep;
 
@@ -57,7 +57,7 @@ namespace Common.UI
 
 		private decimal volumeIncrement;
 
-		public MemoryStackClientScope(double value, double currentPrice, Model.Client.AspectContextFunctionType position, Model.AddinManagerFunctionType instrument, Model.Client.QueueDictionaryFunctionType account, string positionInfo, double difference)
+		public MemoryStackClientScope(double value, double currentPrice, Model.Client.AspectContextFunctionType position, Model.AddinManagerFunctionType instrument, Model.Client.TradeAccount account, string positionInfo, double difference)
 		{
 			minPriceStep = XmlFileStackFunctionType.FreeDatabase((double)DomainSetFunctionType.FreeDatabase(instrument.PricePower, -instrument.PriceScale));
 			ValueScale = instrument.PriceScale;

@@ -17,7 +17,7 @@ namespace Common.UI
     {
         private readonly AspectContextFunctionType order;
         private readonly AddinManagerFunctionType symbol;
-        private readonly QueueDictionaryFunctionType account;
+        private readonly TradeAccount account;
         private readonly NotifyDataErrorInfoHelper errorsHelper = new NotifyDataErrorInfoHelper();
 
         private double levelValue;
@@ -37,7 +37,7 @@ namespace Common.UI
         /// IsStopLoss and CurrentPrice are set before Value because its setter validates and
         /// converts to pips using them.
         /// </summary>
-        public VectorTokenClientScope(double value, double currentPrice, AspectContextFunctionType order, AddinManagerFunctionType symbol, QueueDictionaryFunctionType account,
+        public VectorTokenClientScope(double value, double currentPrice, AspectContextFunctionType order, AddinManagerFunctionType symbol, TradeAccount account,
             bool isStopLoss, string positionInfo)
         {
             this.order = order;

@@ -5,13 +5,13 @@ namespace Model.Client
     /// </summary>
     public sealed class ActivityListFunctionType : DomainEvent, PackageSiteFunctionType
     {
-        public ActivityListFunctionType(QueueDictionaryFunctionType account, bool isReconnect)
+        public ActivityListFunctionType(TradeAccount account, bool isReconnect)
         {
             Account = account;
             IsReconnect = isReconnect;
         }
 
-        public QueueDictionaryFunctionType Account { get; private set; }
+        public TradeAccount Account { get; private set; }
 
         public bool IsReconnect { get; private set; }
     }

@@ -5,13 +5,13 @@ namespace Model.Client
     /// </summary>
     public sealed class AddinAttributeFunctionType : DomainEvent
     {
-        public AddinAttributeFunctionType(QueueDictionaryFunctionType firstNameValue, bool lastColorValue)
+        public AddinAttributeFunctionType(TradeAccount firstNameValue, bool lastColorValue)
         {
             firstName = firstNameValue;
             lastColor = lastColorValue;
         }
 
-        public readonly QueueDictionaryFunctionType firstName;
+        public readonly TradeAccount firstName;
 
         public readonly bool lastColor;
     }

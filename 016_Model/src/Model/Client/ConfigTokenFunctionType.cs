@@ -17,7 +17,7 @@ namespace Model.Client
 
         Task<IList<NetworkResolverFunctionType>> GetAccountsForCurrentUser();
 
-        Task<QueueDictionaryFunctionType> LoginTradeAccount(Guid accountId);
+        Task<TradeAccount> LoginTradeAccount(Guid accountId);
 
         Task<int> GetAllSystemUsers();
 

@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// A demo or trader account, with the default leverages of weekdays and holidays.
     /// </summary>
-    public sealed class DriveEditorFunctionType : QueueDictionaryFunctionType
+    public sealed class DriveEditorFunctionType : TradeAccount
     {
         public DriveEditorFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
             int defaultWeekDayLeverage, int defaultHolidayLeverage,

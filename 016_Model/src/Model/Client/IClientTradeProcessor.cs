@@ -5,7 +5,7 @@ namespace Model.Client
     /// </summary>
     public interface IClientTradeProcessor
     {
-        QueueDictionaryFunctionType Current { get; }
+        TradeAccount Current { get; }
 
         /// <summary>
         /// Whether a trade account is logged in to.
@@ -31,6 +31,6 @@ namespace Model.Client
         /// <summary>
         /// Logs in to the trade account of this id.
         /// </summary>
-        System.Threading.Tasks.Task<QueueDictionaryFunctionType> InsertDatabase(System.Guid accountId);
+        System.Threading.Tasks.Task<TradeAccount> InsertDatabase(System.Guid accountId);
     }
 }

@@ -29,7 +29,7 @@ namespace Model.Client
             eventManager.Subscribe<ImageOptionsFunctionType>(OnAccountLoggedOut);
         }
 
-        public QueueDictionaryFunctionType Current { get; private set; }
+        public TradeAccount Current { get; private set; }
 
         public bool ReduceAssistant => Current != null;
 
@@ -47,7 +47,7 @@ namespace Model.Client
         /// Logs in to the trade account; the account becomes Current when the login service reports
         /// it logged in.
         /// </summary>
-        public Task<QueueDictionaryFunctionType> InsertDatabase(Guid accountId)
+        public Task<TradeAccount> InsertDatabase(Guid accountId)
         {
             return loginService.LoginTradeAccount(accountId);
         }

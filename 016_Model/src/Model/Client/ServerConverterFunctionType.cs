@@ -8,7 +8,7 @@ namespace Model.Client
     /// An IPamm account: it has a creation date, and the minimum market stop-losses of its
     /// instruments are asked for each time they are read.
     /// </summary>
-    public sealed class ServerConverterFunctionType : QueueDictionaryFunctionType
+    public sealed class ServerConverterFunctionType : TradeAccount
     {
         private readonly Func<Dictionary<Guid, int?>> minStopLosses;
 

@@ -25,13 +25,13 @@ namespace Model.Client
         private readonly MemorySetFunctionType eventManager;
         private readonly IPositionService positionService;
         private readonly IInstrumentsProcessor instrumentsProcessor;
-        private QueueDictionaryFunctionType account;
+        private TradeAccount account;
         private AspectContextFunctionType[] allPositions = new AspectContextFunctionType[0];
         private LineEditorFunctionType[] allMoneyTransfers = new LineEditorFunctionType[0];
         private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
-        public ServerSiteFunctionType(QueueDictionaryFunctionType account, MemorySetFunctionType eventManager, IPositionService positionService,
+        public ServerSiteFunctionType(TradeAccount account, MemorySetFunctionType eventManager, IPositionService positionService,
             ConditionAttributeFunctionType repositoryFactory, DiskProviderFunctionType marketService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.account = account;

@@ -492,11 +492,11 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(captionLength.GetAccountsForCurrentUser());
         }
 
-        public Task<QueueDictionaryFunctionType> LoginTradeAccount(Guid accountId)
+        public Task<TradeAccount> LoginTradeAccount(Guid accountId)
         {
             // idHeader receives the wrapped task, so it sees failures after ClosePackage has
             // already translated them.
-            Task<QueueDictionaryFunctionType> task = FreeDisk(captionLength.LoginTradeAccount(accountId));
+            Task<TradeAccount> task = FreeDisk(captionLength.LoginTradeAccount(accountId));
             idHeader.QuoteEditor(task, accountId);
             return task;
         }

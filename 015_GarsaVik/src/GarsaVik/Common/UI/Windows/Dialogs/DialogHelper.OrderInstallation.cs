@@ -27,7 +27,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             double currentPrice,
             AspectContextFunctionType orderType,
             AddinManagerFunctionType directionType,
-            QueueDictionaryFunctionType priceType,
+            TradeAccount priceType,
             bool isEnabled,
             string title)
             : base(value, currentPrice, orderType, directionType, priceType, isEnabled, title)

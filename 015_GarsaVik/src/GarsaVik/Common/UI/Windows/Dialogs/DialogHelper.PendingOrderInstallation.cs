@@ -25,7 +25,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             double currentPrice,
             AspectContextFunctionType orderType,
             AddinManagerFunctionType directionType,
-            QueueDictionaryFunctionType priceType,
+            TradeAccount priceType,
             string title,
             double volume)
             : base(value, currentPrice, orderType, directionType, priceType, title, volume)

@@ -15,7 +15,7 @@ namespace Model.Client
     /// trade requests, which go to its market service, and the changes of its positions and balance
     /// that the server reports while it is logged in.
     /// </summary>
-    public abstract partial class QueueDictionaryFunctionType
+    public abstract partial class TradeAccount
     {
         private readonly Dictionary<Guid, int> trailingStops = new Dictionary<Guid, int>();
         private Task following = Task.CompletedTask;

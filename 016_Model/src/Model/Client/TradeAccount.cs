@@ -8,9 +8,9 @@ namespace Model.Client
     /// The trade account logged in to: its conditions, currency, balance, open positions, the
     /// instruments' trade conditions and the services it works through.
     /// </summary>
-    public abstract partial class QueueDictionaryFunctionType : MenuResolverFunctionType
+    public abstract partial class TradeAccount : MenuResolverFunctionType
     {
-        protected QueueDictionaryFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
+        protected TradeAccount(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IPositionService positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
