@@ -26,7 +26,7 @@ global using IPositionService = Model.Client.IPositionService;
 global using SignalDto = Model.Client.SelectionServiceFunctionType;
 global using IQuoteEditor = global::Client.Contracts.FunctionService;
 global using NotificationsManager = Model.Client.StreamStackFunctionType;
-global using ServerModifiableOrderDTO = Model.Client.AspectContextFunctionType;
+global using ServerModifiableOrderDTO = Model.Client.ClientPosition;
 global using AccountLoggedInEvent = Model.Client.AddinAttributeFunctionType;
 global using WindowCommand = Common.UI.WindowQueueClientScope;
 

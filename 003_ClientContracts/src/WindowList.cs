@@ -9,7 +9,7 @@ namespace Client.Contracts {
     /// </summary>
     public interface WindowList : INotifyPropertyChanged, IDisposable {
         void AllocateTextFile(object value);
-        void OpenMenuItem(AspectContextFunctionType functionType);
+        void OpenMenuItem(ClientPosition functionType);
         void BuildToolbar(Guid index);
         bool CanExecuteTradeCommand {
             get;

@@ -41,17 +41,17 @@ namespace Tests.ClientLoader
     /// <summary>The position service: the whole history the test set.</summary>
     internal sealed class PositionService : IPositionService
     {
-        public AspectContextFunctionType[] Positions = new AspectContextFunctionType[0];
+        public ClientPosition[] Positions = new ClientPosition[0];
         public LineEditorFunctionType[] Transfers = new LineEditorFunctionType[0];
 
-        public Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
+        public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
             Task.FromResult(Tuple.Create(Positions, Transfers));
 
-        public Task<AspectContextFunctionType[]> GetActivePositions() => throw new NotSupportedException();
-        public Task<AspectContextFunctionType[]> GetClosedPositions(DateTime from, DateTime till) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType> GetActivePosition(Guid id) => throw new NotSupportedException();
+        public Task<ClientPosition[]> GetActivePositions() => throw new NotSupportedException();
+        public Task<ClientPosition[]> GetClosedPositions(DateTime from, DateTime till) => throw new NotSupportedException();
+        public Task<ClientPosition> GetActivePosition(Guid id) => throw new NotSupportedException();
         public Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType[]> GetClosedPositions(long positionTimestamp) => throw new NotSupportedException();
+        public Task<ClientPosition[]> GetClosedPositions(long positionTimestamp) => throw new NotSupportedException();
         public Task<decimal> GetBalance(DateTime from) => throw new NotSupportedException();
         public Task<decimal> GetBalance() => throw new NotSupportedException();
     }
@@ -108,16 +108,16 @@ namespace Tests.ClientLoader
     internal static class Make
     {
         public static TradeAccount Account(MemorySetFunctionType events) =>
-            new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new AspectContextFunctionType[0],
+            new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new ClientPosition[0],
                 new List<TextFileTreeFunctionType>(), events, null, null, null, null, null, null, false);
 
         /// <summary>A closed position of the instrument and strategy.</summary>
-        public static AspectContextFunctionType Position(Guid instrumentId, Guid? strategyId, DateTime closed)
+        public static ClientPosition Position(Guid instrumentId, Guid? strategyId, DateTime closed)
         {
             var id = Guid.NewGuid();
             var order = new StubServiceFunctionType(Guid.NewGuid(), id, ExecutionRule.Buy, closed.AddHours(-1), 1m, 1.1, null, 0, null, strategyId, null,
                 closed.AddHours(-1), 1m, 1.1, default(OrderState), null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
-            return new AspectContextFunctionType(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null) { DateClosed = closed };
+            return new ClientPosition(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null) { DateClosed = closed };
         }
     }
 

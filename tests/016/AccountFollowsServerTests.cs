@@ -47,7 +47,7 @@ namespace Tests.TradeModel
             events.Publish(account.Id, new ActivityListFunctionType(account, false));
             // A dialog that subscribes after the login, as ClosePositionsManager does, reads the
             // closed position from the account when it hears it closed.
-            AspectContextFunctionType heldAtClose = null;
+            ClientPosition heldAtClose = null;
             events.Subscribe<AspectHelperFunctionType>(account.Id, m =>
             {
                 if (m.Type == ModificationType.Closed)
@@ -150,7 +150,7 @@ namespace Tests.TradeModel
         {
             events.Publish(account.Id, new ActivityListFunctionType(account, false));
             var id = Guid.NewGuid();
-            service.Reading = new TaskCompletionSource<AspectContextFunctionType>();
+            service.Reading = new TaskCompletionSource<ClientPosition>();
             Notify(id, ModificationType.Opened);
             ui.Drain();
             Notify(id, ModificationType.Closed);
@@ -161,7 +161,7 @@ namespace Tests.TradeModel
             Assert.Equal(id, history.Positions.Single().Id);
 
             var pending = Guid.NewGuid();
-            service.Reading = new TaskCompletionSource<AspectContextFunctionType>();
+            service.Reading = new TaskCompletionSource<ClientPosition>();
             Notify(pending, ModificationType.PendingCreated);
             Notify(pending, ModificationType.Canceled);
             ui.Drain();
@@ -174,21 +174,21 @@ namespace Tests.TradeModel
         }
 
         private TradeAccount Account() =>
-            new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new AspectContextFunctionType[0],
+            new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new ClientPosition[0],
                 new List<TextFileTreeFunctionType>(), events, service, null, null, null, null, history, false);
 
         private void Notify(Guid positionId, ModificationType type) =>
             events.Publish(account.Id, new AspectHelperFunctionType(account.Id, positionId, null, type));
 
         /// <summary>A market position of the account whose timestamp is the one given.</summary>
-        private AspectContextFunctionType Position(Guid id, long timestamp)
+        private ClientPosition Position(Guid id, long timestamp)
         {
             var order = new StubServiceFunctionType(Guid.NewGuid(), id, ExecutionRule.Buy, DateTime.UtcNow, 1m, 1.1, null, 0, null, null, null,
                 DateTime.UtcNow, 1m, 1.1, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
             var stamp = BitConverter.GetBytes(timestamp);
             if (BitConverter.IsLittleEndian)
                 Array.Reverse(stamp);
-            return new AspectContextFunctionType(id, 1, account == null ? Guid.Empty : account.Id, Guid.NewGuid(), null, 0m, 0m, new[] { order }, 0m, null)
+            return new ClientPosition(id, 1, account == null ? Guid.Empty : account.Id, Guid.NewGuid(), null, 0m, 0m, new[] { order }, 0m, null)
             {
                 Timestamp = stamp
             };
@@ -217,32 +217,32 @@ namespace Tests.TradeModel
         /// </summary>
         private sealed class Positions : IPositionService
         {
-            public readonly Dictionary<Guid, AspectContextFunctionType> Active = new Dictionary<Guid, AspectContextFunctionType>();
-            public readonly List<AspectContextFunctionType> Closed = new List<AspectContextFunctionType>();
+            public readonly Dictionary<Guid, ClientPosition> Active = new Dictionary<Guid, ClientPosition>();
+            public readonly List<ClientPosition> Closed = new List<ClientPosition>();
             public readonly List<long> ClosedAsked = new List<long>();
-            public TaskCompletionSource<AspectContextFunctionType> Reading;
+            public TaskCompletionSource<ClientPosition> Reading;
 
-            public Task<AspectContextFunctionType> GetActivePosition(Guid id)
+            public Task<ClientPosition> GetActivePosition(Guid id)
             {
                 if (Reading != null)
                     return Reading.Task;
-                AspectContextFunctionType position;
+                ClientPosition position;
                 return Active.TryGetValue(id, out position)
                     ? Task.FromResult(position)
-                    : Task.FromException<AspectContextFunctionType>(new InvalidOperationException("no such position"));
+                    : Task.FromException<ClientPosition>(new InvalidOperationException("no such position"));
             }
 
-            public Task<AspectContextFunctionType[]> GetClosedPositions(long positionTimestamp)
+            public Task<ClientPosition[]> GetClosedPositions(long positionTimestamp)
             {
                 ClosedAsked.Add(positionTimestamp);
                 return Task.FromResult(Closed.ToArray());
             }
 
-            public Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
-                Task.FromResult(Tuple.Create(new AspectContextFunctionType[0], new LineEditorFunctionType[0]));
+            public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
+                Task.FromResult(Tuple.Create(new ClientPosition[0], new LineEditorFunctionType[0]));
 
-            public Task<AspectContextFunctionType[]> GetActivePositions() => throw new NotSupportedException();
-            public Task<AspectContextFunctionType[]> GetClosedPositions(DateTime from, DateTime till) => throw new NotSupportedException();
+            public Task<ClientPosition[]> GetActivePositions() => throw new NotSupportedException();
+            public Task<ClientPosition[]> GetClosedPositions(DateTime from, DateTime till) => throw new NotSupportedException();
             public Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till) => throw new NotSupportedException();
             public Task<decimal> GetBalance(DateTime from) => throw new NotSupportedException();
             public Task<decimal> GetBalance() => throw new NotSupportedException();

@@ -15,7 +15,7 @@ namespace Tests.TradeModel
         private static readonly DateTime Monday = new DateTime(2024, 3, 4, 10, 0, 0, DateTimeKind.Utc);
 
         /// <summary>A position opened and closed by two executed orders, the closing one with the result.</summary>
-        private static AspectContextFunctionType Closed(ExecutionRule rule, int day, int hours, decimal lots, decimal result, int pips, decimal commission = 0)
+        private static ClientPosition Closed(ExecutionRule rule, int day, int hours, decimal lots, decimal result, int pips, decimal commission = 0)
         {
             var id = Guid.NewGuid();
             var opened = Monday.AddDays(day);
@@ -23,7 +23,7 @@ namespace Tests.TradeModel
                 opened, lots, 1.1, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
             var close = new StubServiceFunctionType(Guid.NewGuid(), id, rule == ExecutionRule.Buy ? ExecutionRule.Sell : ExecutionRule.Buy, opened.AddHours(hours), lots, 1.2, null, 0, null, null, null,
                 opened.AddHours(hours), lots, 1.2, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, result);
-            return new AspectContextFunctionType(id, 1, Guid.Empty, Guid.NewGuid(), null, 0m, 0m, new[] { open, close }, commission, null) { Pips = pips };
+            return new ClientPosition(id, 1, Guid.Empty, Guid.NewGuid(), null, 0m, 0m, new[] { open, close }, commission, null) { Pips = pips };
         }
 
         [Fact]
@@ -36,7 +36,7 @@ namespace Tests.TradeModel
             var processor = container.GetExportedValue<IMathReportProcessor>();
 
             // Results less commission: +100, -50, -150, +290 (300 less 10), +60, from a deposit of 1000.
-            var positions = new List<AspectContextFunctionType>
+            var positions = new List<ClientPosition>
             {
                 Closed(ExecutionRule.Buy, 0, 2, 1m, 100m, 10),
                 Closed(ExecutionRule.Sell, 1, 1, 2m, -50m, -5),
@@ -101,7 +101,7 @@ namespace Tests.TradeModel
             Assert.Equal(2.9m, ipamm.TheBiggestProfitabilityDealPercent);
             Assert.Equal(RiskValue.VeryLow, ipamm.RiskAssessment);
 
-            var none = processor.ShowResource(new List<AspectContextFunctionType>(), 1000m, false);
+            var none = processor.ShowResource(new List<ClientPosition>(), 1000m, false);
             Assert.Equal(0, none.CountOfAllTrades);
             Assert.Equal(0m, none.MaximumDrawdown);
             Assert.True(double.IsNaN(none.SharpeRatio));

@@ -23,7 +23,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// Returns null while the processor flag is off, so callers must handle a missing view
         /// model.
         /// </summary>
-        public ActivePositionViewModel CreateActivePositionViewModel(Guid instrumentId, AspectContextFunctionType position, Action updateAcion)
+        public ActivePositionViewModel CreateActivePositionViewModel(Guid instrumentId, ClientPosition position, Action updateAcion)
         {
             if (!_clientTradeProcessor.ReduceAssistant) return null;
             // Lot scale and the line setting are taken from the current account type when the view

@@ -38,6 +38,6 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// <summary>
         /// The caller supplies an Action as the update callback for the created view model.
         /// </summary>
-        ActivePositionViewModel CreateActivePositionViewModel(Guid instrumentId, AspectContextFunctionType position, Action updateAcion);
+        ActivePositionViewModel CreateActivePositionViewModel(Guid instrumentId, ClientPosition position, Action updateAcion);
     }
 }

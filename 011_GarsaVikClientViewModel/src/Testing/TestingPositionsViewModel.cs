@@ -120,7 +120,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             if (!_testingContext.SelectedEnvironmentVm.ProgramEnvironment.TradeProcessor.Current.HidePane.Any(p => p.Id == position.ID))
                 return;
             OrderOperation orderOperation = OrderOperation.Closed;
-            Task<AspectContextFunctionType> task = null;
+            Task<ClientPosition> task = null;
 
             if (position.Model.DisposeActivator())
             {

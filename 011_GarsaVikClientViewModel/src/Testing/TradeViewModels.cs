@@ -137,7 +137,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// Создание новой закрытой позиции "parcially" из позиции
         /// </summary>
-        private IEnumerable<PaneDesignerFunctionType> CreatePartiallyPosition(IList<AspectContextFunctionType> partiallyPositions, AspectContextFunctionType clientPosition)
+        private IEnumerable<PaneDesignerFunctionType> CreatePartiallyPosition(IList<ClientPosition> partiallyPositions, ClientPosition clientPosition)
         {
             var parcializeResult = new List<PaneDesignerFunctionType>();
             // для учёта "частичности" используем последующие номера - начиная с 1

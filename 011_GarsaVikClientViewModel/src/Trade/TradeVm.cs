@@ -78,7 +78,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// Clears both load flags at the end, so the next login or instrument event must set both
         /// again before positions are filled.
         /// </summary>
-        private void FillActivePosition(IReadOnlyCollection<AspectContextFunctionType> positions)
+        private void FillActivePosition(IReadOnlyCollection<ClientPosition> positions)
         {
             Logger.Info($"Fill Active Position positions.Count in model{positions.Count}");
             foreach (var position in positions)
@@ -326,7 +326,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             }
         }
 
-        private void ReloadActivePositions(IReadOnlyCollection<AspectContextFunctionType> positions)
+        private void ReloadActivePositions(IReadOnlyCollection<ClientPosition> positions)
         {
             ClearActivePositions();
             FillActivePosition(positions);

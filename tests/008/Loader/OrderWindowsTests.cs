@@ -46,7 +46,7 @@ namespace Tests.ClientLoader
 
             protected override void ClosePosition(ActivePositionViewModel position) => Opened.Add(new object[] { "close", position });
 
-            protected override void ModifyPendingOrder(AspectContextFunctionType position, InstrumentVm instrument) =>
+            protected override void ModifyPendingOrder(ClientPosition position, InstrumentVm instrument) =>
                 Opened.Add(new object[] { "modify", position, instrument });
         }
 
@@ -83,7 +83,7 @@ namespace Tests.ClientLoader
             public readonly FactoryTradeVm Factory;
             public readonly TradeVm TradeVm;
             public readonly TradeAccount Account;
-            public readonly AspectContextFunctionType Open, Pending;
+            public readonly ClientPosition Open, Pending;
 
             public Trading()
             {
@@ -108,12 +108,12 @@ namespace Tests.ClientLoader
                 Events.Publish(new DialogCollectionFunctionType(Model.TestPartition.ToArray()));
             }
 
-            private static AspectContextFunctionType Position(Guid instrumentId, ExecutionRule rule)
+            private static ClientPosition Position(Guid instrumentId, ExecutionRule rule)
             {
                 var id = Guid.NewGuid();
                 var order = new StubServiceFunctionType(Guid.NewGuid(), id, rule, DateTime.UtcNow, 1m, 1.1, null, 0, null, null, null,
                     null, null, null, default(OrderState), null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
-                return new AspectContextFunctionType(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null);
+                return new ClientPosition(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null);
             }
         }
 

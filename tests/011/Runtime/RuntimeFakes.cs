@@ -21,29 +21,29 @@ namespace Tests.ViewModel
     {
         public Exception Failure;
 
-        public Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
+        public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
             double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             if (Failure != null)
-                return Task.FromException<AspectContextFunctionType>(Failure);
+                return Task.FromException<ClientPosition>(Failure);
             var id = Guid.NewGuid();
             var order = new StubServiceFunctionType(Guid.NewGuid(), id, type, DateTime.UtcNow, lots, price, null, deviation, comment, strategyId, strategySessionId,
                 DateTime.UtcNow, lots, price, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
-            return Task.FromResult(new AspectContextFunctionType(id, 1, Guid.Empty, instrumentId, magicNumber, 0m, 0m, new[] { order }, 0m, null));
+            return Task.FromResult(new ClientPosition(id, 1, Guid.Empty, instrumentId, magicNumber, 0m, 0m, new[] { order }, 0m, null));
         }
 
-        public Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+        public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null,
             Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+        public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
             Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+        public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
             double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
+        public Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
             long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
         public MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
             Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
+        public Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
             Guid? strategySessionId = null) => throw new NotSupportedException();
         public Task<decimal> GetComissionForOneLot(Guid instrumentId) => throw new NotSupportedException();
         public Task<List<Tuple<Guid, DateTime, DateTime?, int>>> GetIpammHistoryStoploss(Guid instrumentId, DateTime from, DateTime to) =>
@@ -109,7 +109,7 @@ namespace Tests.ViewModel
             var usd = new ActivityConverterFunctionType(Guid.NewGuid(), "USD", true);
             EurUsd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new ActivityConverterFunctionType(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, Events,
                 1.1002, 1.1);
-            Account = new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 1000m, new AspectContextFunctionType[0],
+            Account = new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 1000m, new ClientPosition[0],
                 new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(EurUsd.Id, 0, 0, 0, 0, 0, 0, Events, EurUsd) }, Events,
                 null, Market, null, null, Log, History, false);
             Events.Publish(new ActivityListFunctionType(Account, false));
@@ -119,14 +119,14 @@ namespace Tests.ViewModel
             Events.Publish(EurUsd.Id, new DatabaseSerializerFunctionType(new[] { new VectorEditorFunctionType(EurUsd.Id, time, GarsaVik.Model.MarketData.PriceType.Bid, price, 1) }));
 
         /// <summary>A position of the account, open or pending, of the magic number and strategy.</summary>
-        public AspectContextFunctionType Position(bool pending, int? magicNumber, Guid? strategyId)
+        public ClientPosition Position(bool pending, int? magicNumber, Guid? strategyId)
         {
             var id = Guid.NewGuid();
             var rule = pending ? ExecutionRule.BuyLimit : ExecutionRule.Buy;
             var order = new StubServiceFunctionType(Guid.NewGuid(), id, rule, DateTime.UtcNow, 1m, 1.1, null, 0, null, strategyId, null,
                 pending ? (DateTime?)null : DateTime.UtcNow, 1m, 1.1, pending ? OrderState.PendingOpen : OrderState.Executed, null, default(OrderCloseReason),
                 default(TradeServerErrorCode), null, null);
-            var position = new AspectContextFunctionType(id, 1, Account.Id, EurUsd.Id, magicNumber, 0m, 0m, new[] { order }, 0m, null);
+            var position = new ClientPosition(id, 1, Account.Id, EurUsd.Id, magicNumber, 0m, 0m, new[] { order }, 0m, null);
             Account.HidePane.Add(position);
             return position;
         }

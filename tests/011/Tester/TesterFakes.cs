@@ -35,7 +35,7 @@ namespace Tests.ViewModel.Tester
             instrument.UpdateStub(new[] { instrument }, usd.Id);
             instruments.Add(instrument);
             Current = new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 500m,
-                new AspectContextFunctionType[0], new List<TextFileTreeFunctionType>(), new TreeNodeDictionaryFunctionType(), null, this, null, null, null, null,
+                new ClientPosition[0], new List<TextFileTreeFunctionType>(), new TreeNodeDictionaryFunctionType(), null, this, null, null, null, null,
                 false);
         }
 
@@ -87,20 +87,20 @@ namespace Tests.ViewModel.Tester
         public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
         public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
         public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
+        public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
             double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+        public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null,
             Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+        public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
             Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+        public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
             double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
+        public Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
             long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
         public MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
             Guid? strategyId = null, Guid? strategySessionId = null) => throw new NotSupportedException();
-        public Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
+        public Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
             Guid? strategySessionId = null) => throw new NotSupportedException();
         public Task<decimal> GetComissionForOneLot(Guid instrumentId) => throw new NotSupportedException();
     }

@@ -19,15 +19,15 @@ namespace Client.DataLayer
         /// The orders are loaded apart from the position and passed in, because the record holds no
         /// orders.
         /// </summary>
-        public static AspectContextFunctionType FreeComponent(this PositionDTO dto, IEnumerable<StubServiceFunctionType> orders)
+        public static ClientPosition FreeComponent(this PositionDTO dto, IEnumerable<StubServiceFunctionType> orders)
         {
-            var state = new AspectContextFunctionType(dto.Id, dto.Number, dto.AccountId, dto.InstrumentId,
+            var state = new ClientPosition(dto.Id, dto.Number, dto.AccountId, dto.InstrumentId,
                 dto.MagicNumber, dto.OverNight, dto.Margin, orders, dto.Comission, null);
             state.Timestamp = CommandHelperFunctionType.FreeDatabase(dto.Timestamp);
             return state;
         }
 
-        public static PositionDTO FreeDatabase(this AspectContextFunctionType position)
+        public static PositionDTO FreeDatabase(this ClientPosition position)
         {
             var dto = new PositionDTO
             {

@@ -5,7 +5,7 @@ namespace Client.DataLayer
 
     internal sealed class OutlineQueueTreeNodeEditor
     {
-        internal static int FreeDatabase(IList<AspectContextFunctionType> versionList)
+        internal static int FreeDatabase(IList<ClientPosition> versionList)
         {
             return versionList.Count;
         }

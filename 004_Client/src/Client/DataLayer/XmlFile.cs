@@ -70,10 +70,10 @@ namespace Client.DataLayer
                 .ToArray();
         }
 
-        public Task<AspectContextFunctionType[]> PublishBookmark(Guid serviceId, int n, int size, string orderBy, string sortOrder, Action<AspectContextFunctionType[], Guid, bool> forceLogin = null)
+        public Task<ClientPosition[]> PublishBookmark(Guid serviceId, int n, int size, string orderBy, string sortOrder, Action<ClientPosition[], Guid, bool> forceLogin = null)
             => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
-                var results = new List<AspectContextFunctionType>();
+                var results = new List<ClientPosition>();
                 var dictionary = new Dictionary<Guid, PositionDTO>();
                 // 抽出
                 var query = ProjectCollection.SortProcess();
@@ -126,12 +126,12 @@ namespace Client.DataLayer
             });
 
         /// <summary>
-        /// 抽出引数から<see cref="PositionDTO"/>コレクションを、<see cref="AspectContextFunctionType"/>コレクションへ変換して返却する
+        /// 抽出引数から<see cref="PositionDTO"/>コレクションを、<see cref="ClientPosition"/>コレクションへ変換して返却する
         /// </summary>
         /// <param name="forceLogin"></param>
         /// <param name="dictionary">Key: PositionDTO.Id</param>
         /// <returns></returns>
-        private static IEnumerable<AspectContextFunctionType> CleanActivator(Action<AspectContextFunctionType[], Guid, bool> forceLogin, Dictionary<Guid, PositionDTO> dictionary, Guid serviceId, bool isLast)
+        private static IEnumerable<ClientPosition> CleanActivator(Action<ClientPosition[], Guid, bool> forceLogin, Dictionary<Guid, PositionDTO> dictionary, Guid serviceId, bool isLast)
         {
             // The batch follows the dictionary's value order, which is not guaranteed to match the
             // query's orderBy.
@@ -140,7 +140,7 @@ namespace Client.DataLayer
             return results;
         }
 
-        public Task ListToolbox(Guid serviceId, IEnumerable<AspectContextFunctionType> updated)
+        public Task ListToolbox(Guid serviceId, IEnumerable<ClientPosition> updated)
             => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 // This lock serialises position writes with the account sync below, since both may
@@ -444,7 +444,7 @@ namespace Client.DataLayer
         /// <summary>
         /// ポジションの一括アップロード
         /// </summary>
-        public static void TestStream(string connectionString, string tableName, IList<AspectContextFunctionType> alreadyExistingTrailings)
+        public static void TestStream(string connectionString, string tableName, IList<ClientPosition> alreadyExistingTrailings)
         {
             using (SqlBulkCopy bulkCopy = new SqlBulkCopy(connectionString))
             {
@@ -452,7 +452,7 @@ namespace Client.DataLayer
                 // バルクコピーの書込先テーブルを設定
                 bulkCopy.DestinationTableName = tableName;
                 var serverTable = new DataTable();
-                var structureProperties = TypeDescriptor.GetProperties(typeof(AspectContextFunctionType));
+                var structureProperties = TypeDescriptor.GetProperties(typeof(ClientPosition));
                 foreach (PropertyDescriptor propertyDescriptor in structureProperties)
                 {
                     var columns = serverTable.Columns;
@@ -489,11 +489,11 @@ namespace Client.DataLayer
             => StreamToken.FreeComponent(dto);
 
         /// <summary>
-        /// <see cref="PositionDTO"/>から<see cref="AspectContextFunctionType"/>へ変換
+        /// <see cref="PositionDTO"/>から<see cref="ClientPosition"/>へ変換
         /// </summary>
         /// <param name="dto"></param>
         /// <returns></returns>
-        private static AspectContextFunctionType ToPosition(PositionDTO dto)
+        private static ClientPosition ToPosition(PositionDTO dto)
         {
             // Assumes Orders is set. Positions built by the paged loader always get a list before
             // any order is added.

@@ -22,12 +22,12 @@ namespace Client.Infrastructure
 
 		#region Public Methods and Operators
 
-		public static AspectContextFunctionType FreeDatabase(this PositionOutputDTO position)
+		public static ClientPosition FreeDatabase(this PositionOutputDTO position)
 		{
 			// The eighth argument is the position's non-null orders, each converted with the position's id
 			// so every order links back to its owner. Swap comes from the DTO, while the following
 			// value is always passed as zero.
-			var aspectContextFunctionType = new AspectContextFunctionType(
+			var aspectContextFunctionType = new ClientPosition(
 				position.PositionId,
 				position.PositionNumber,
 				position.AccountId,

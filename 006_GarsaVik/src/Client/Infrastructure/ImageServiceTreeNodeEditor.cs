@@ -29,18 +29,18 @@ namespace Client.Infrastructure
 
 		#region DiskProviderFunctionType
 
-		public Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
+		public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
 			double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
 		{
 			return OpenPendingPosition(instrumentId, type, lots, price, deviation, null, stopLoss, takeProfit, comment, stopLossPip, takeProfitPip, magicNumber,
 				strategyId, strategySessionId);
 		}
 
-		public Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+		public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
 			double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null,
 			Guid? strategyId = null, Guid? strategySessionId = null)
 		{
-			return new Task<AspectContextFunctionType>(() => tradeService.Open(new OrderOpenInputDTO
+			return new Task<ClientPosition>(() => tradeService.Open(new OrderOpenInputDTO
 			{
 				OrderFinancialInstrumentId = instrumentId,
 				OrderType = (ExecutionRuleEnumDTO)rule,
@@ -59,10 +59,10 @@ namespace Client.Infrastructure
 			}).FreeDatabase());
 		}
 
-		public Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+		public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
 			Guid? strategySessionId = null)
 		{
-			return new Task<AspectContextFunctionType>(() => tradeService.Modify(new OrderModifyInputDTO
+			return new Task<ClientPosition>(() => tradeService.Modify(new OrderModifyInputDTO
 			{
 				PositionId = positionId,
 				PositionStopLoss = stopLoss,
@@ -73,10 +73,10 @@ namespace Client.Infrastructure
 			}).FreeDatabase());
 		}
 
-		public Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+		public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
 			double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
 		{
-			return new Task<AspectContextFunctionType>(() => tradeService.ModifyPendingOrder(new OrderPendingModifyInputDTO
+			return new Task<ClientPosition>(() => tradeService.ModifyPendingOrder(new OrderPendingModifyInputDTO
 			{
 				PositionId = positionId,
 				OrderLot = lots,
@@ -94,10 +94,10 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// The flag of the result tells whether the server still holds anything of the position.
 		/// </summary>
-		public Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
+		public Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
 			long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
 		{
-			return new Task<Tuple<AspectContextFunctionType, bool>>(() => ToResult(tradeService.CloseExt(new OrderCloseInputDTO
+			return new Task<Tuple<ClientPosition, bool>>(() => ToResult(tradeService.CloseExt(new OrderCloseInputDTO
 			{
 				PositionId = positionId,
 				PositionLot = lots,
@@ -130,10 +130,10 @@ namespace Client.Infrastructure
 				() => Task.Factory.StartNew(() => tradeService.CancelOperation(transactionId)));
 		}
 
-		public Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
+		public Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
 			Guid? strategySessionId = null)
 		{
-			return new Task<Tuple<AspectContextFunctionType, bool>>(() => ToResult(tradeService.CancelExt(new OrderPendingCancelDTO
+			return new Task<Tuple<ClientPosition, bool>>(() => ToResult(tradeService.CancelExt(new OrderPendingCancelDTO
 			{
 				PositionId = positionId,
 				Timestamp = positionTimestamp,
@@ -162,19 +162,19 @@ namespace Client.Infrastructure
 
 		#region IPositionService
 
-		public Task<AspectContextFunctionType[]> GetActivePositions()
+		public Task<ClientPosition[]> GetActivePositions()
 		{
-			return new Task<AspectContextFunctionType[]>(() => GetOpenPositions(null));
+			return new Task<ClientPosition[]>(() => GetOpenPositions(null));
 		}
 
-		public Task<AspectContextFunctionType> GetActivePosition(Guid id)
+		public Task<ClientPosition> GetActivePosition(Guid id)
 		{
-			return new Task<AspectContextFunctionType>(() => GetOpenPositions(id).SingleOrDefault());
+			return new Task<ClientPosition>(() => GetOpenPositions(id).SingleOrDefault());
 		}
 
-		public Task<AspectContextFunctionType[]> GetClosedPositions(DateTime from, DateTime till)
+		public Task<ClientPosition[]> GetClosedPositions(DateTime from, DateTime till)
 		{
-			return new Task<AspectContextFunctionType[]>(() => ToPositions(GetClosed(new PositionCloseInfoInputDTO
+			return new Task<ClientPosition[]>(() => ToPositions(GetClosed(new PositionCloseInfoInputDTO
 			{
 				DateStart = from,
 				DateEnd = till,
@@ -182,9 +182,9 @@ namespace Client.Infrastructure
 			})));
 		}
 
-		public Task<AspectContextFunctionType[]> GetClosedPositions(long positionTimestamp)
+		public Task<ClientPosition[]> GetClosedPositions(long positionTimestamp)
 		{
-			return new Task<AspectContextFunctionType[]>(() => ToPositions(GetClosed(new PositionCloseInfoInputDTO
+			return new Task<ClientPosition[]>(() => ToPositions(GetClosed(new PositionCloseInfoInputDTO
 			{
 				TimeStampPositions = positionTimestamp,
 				ServerAnswerType = PositionCloseInfoInputDTO.Includes.Position
@@ -204,9 +204,9 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Positions and transfers changed since the two timestamps, in one request.
 		/// </summary>
-		public Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
+		public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
 		{
-			return new Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>>(() =>
+			return new Task<Tuple<ClientPosition[], LineEditorFunctionType[]>>(() =>
 			{
 				var closed = GetClosed(new PositionCloseInfoInputDTO
 				{
@@ -247,7 +247,7 @@ namespace Client.Infrastructure
 		{
 		}
 
-		private AspectContextFunctionType[] GetOpenPositions(Guid? positionId)
+		private ClientPosition[] GetOpenPositions(Guid? positionId)
 		{
 			return tradeService.GetOpenPositions(new PositionOpenInfoInputDTO
 			{
@@ -261,7 +261,7 @@ namespace Client.Infrastructure
 			return tradeService.GetClosedPositions(request, null);
 		}
 
-		private static AspectContextFunctionType[] ToPositions(ResponsePositionsCloseOutputDTO closed)
+		private static ClientPosition[] ToPositions(ResponsePositionsCloseOutputDTO closed)
 		{
 			return closed.Positions.Select(position => position.FreeDatabase()).ToArray();
 		}
@@ -271,7 +271,7 @@ namespace Client.Infrastructure
 			return closed.MoneyTransferLog.Select(log => log.SplitAddin(closed.TimeStampMoneyTransferLogs)).ToArray();
 		}
 
-		private static Tuple<AspectContextFunctionType, bool> ToResult(PositionOutputInfoDTO result)
+		private static Tuple<ClientPosition, bool> ToResult(PositionOutputInfoDTO result)
 		{
 			return Tuple.Create(result.Position.FreeDatabase(), result.IsContainsAny);
 		}

@@ -141,7 +141,7 @@ namespace Client.View
         /// <summary>
         /// The modification or cancellation of the pending order.
         /// </summary>
-        public void OpenMenuItem(AspectContextFunctionType functionType)
+        public void OpenMenuItem(ClientPosition functionType)
         {
             ModifyPendingOrder(functionType, InstrumentsVm.GetInstrumentVm(functionType.InstrumentId));
         }
@@ -181,7 +181,7 @@ namespace Client.View
                 UserInterface, Log, Settings));
         }
 
-        protected virtual void ModifyPendingOrder(AspectContextFunctionType position, InstrumentVm instrument)
+        protected virtual void ModifyPendingOrder(ClientPosition position, InstrumentVm instrument)
         {
             Show(new ModificationPendingOrderViewModel(position, UserManager, instrument, InstrumentsVm.Instruments, ClientTradeProcessor, ChartManager,
                 UserInterface, Log, Settings));

@@ -218,7 +218,7 @@ namespace Model.Client
         /// record and announce the change of the position; the tester's market keeps and announces
         /// its positions itself.
         /// </summary>
-        private TradeResult Request(Func<TradeAccount, Task<AspectContextFunctionType>> request, Func<AspectContextFunctionType, ModificationType> change)
+        private TradeResult Request(Func<TradeAccount, Task<ClientPosition>> request, Func<ClientPosition, ModificationType> change)
         {
             var account = tradeProcessor.Current;
             if (account == null)
@@ -247,13 +247,13 @@ namespace Model.Client
             return buy ? instrument.Ask.Price : instrument.Bid.Price;
         }
 
-        private IEnumerable<AspectContextFunctionType> OpenPositions()
+        private IEnumerable<ClientPosition> OpenPositions()
         {
             var account = tradeProcessor.Current;
-            return account == null ? Enumerable.Empty<AspectContextFunctionType>() : account.HidePane.ToArray();
+            return account == null ? Enumerable.Empty<ClientPosition>() : account.HidePane.ToArray();
         }
 
-        private AspectContextFunctionType Find(Guid positionId)
+        private ClientPosition Find(Guid positionId)
         {
             return OpenPositions().Concat(historyProcessor.Positions).FirstOrDefault(p => p.Id == positionId);
         }
@@ -261,7 +261,7 @@ namespace Model.Client
         /// <summary>
         /// The positions of the magic number, if one is given, and of this trade system, if asked.
         /// </summary>
-        private IPosition[] Select(IEnumerable<AspectContextFunctionType> positions, int? magicNumber, bool isOpenedByMe)
+        private IPosition[] Select(IEnumerable<ClientPosition> positions, int? magicNumber, bool isOpenedByMe)
         {
             return positions.Where(p => (magicNumber == null || p.MagicNumber == magicNumber) && (!isOpenedByMe || p.StrategyId == StrategyId))
                 .Select(p => (IPosition)new ProgramPosition(p)).ToArray();
@@ -278,9 +278,9 @@ namespace Model.Client
     /// </summary>
     internal sealed class ProgramPosition : IPosition
     {
-        private readonly AspectContextFunctionType position;
+        private readonly ClientPosition position;
 
-        public ProgramPosition(AspectContextFunctionType position)
+        public ProgramPosition(ClientPosition position)
         {
             this.position = position;
         }

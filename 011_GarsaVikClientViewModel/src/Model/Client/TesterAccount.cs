@@ -19,7 +19,7 @@ namespace Model.Client
     {
         public TesterAccount(TradeAccount live, decimal balance, MemorySetFunctionType eventManager, TesterMarket market,
             ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor)
-            : base(Guid.NewGuid(), live.Number, live.Type, live.TradeAccountType, live.Currency, balance, new AspectContextFunctionType[0], live.Levels,
+            : base(Guid.NewGuid(), live.Number, live.Type, live.TradeAccountType, live.Currency, balance, new ClientPosition[0], live.Levels,
                 eventManager, live.PositionService, market, live.SignalService, live.Accounts, systemLog, historyProcessor, live.IsDealer)
         {
             market.Account = this;
@@ -102,61 +102,61 @@ namespace Model.Client
         /// </summary>
         public DateTime Time { get; private set; }
 
-        public Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation,
+        public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation,
             double? stopLoss, double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null,
             Guid? strategySessionId = null)
         {
             lock (syncRoot)
             {
                 if (!Allows(type))
-                    return Refused<AspectContextFunctionType>();
+                    return Refused<ClientPosition>();
                 var id = Guid.NewGuid();
                 var fill = Quote(instrumentId, type);
                 var orders = new List<StubServiceFunctionType> { Order(id, type, lots, fill, null, deviation, comment, strategyId, strategySessionId, fill) };
                 Protect(orders, id, type, lots, Level(instrumentId, type, fill, stopLoss, stopLossPip, -1), Level(instrumentId, type, fill, takeProfit, takeProfitPip, 1),
                     strategyId, strategySessionId);
-                return Task.FromResult(Add(new AspectContextFunctionType(id, ++number, Account.Id, instrumentId, magicNumber, 0, 0, orders, 0, null)));
+                return Task.FromResult(Add(new ClientPosition(id, ++number, Account.Id, instrumentId, magicNumber, 0, 0, orders, 0, null)));
             }
         }
 
-        public Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation,
+        public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation,
             DateTime? expiresAt, double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip,
             int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             lock (syncRoot)
             {
                 if (!Allows(rule))
-                    return Refused<AspectContextFunctionType>();
+                    return Refused<ClientPosition>();
                 var id = Guid.NewGuid();
                 var orders = new List<StubServiceFunctionType> { Order(id, rule, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId, null) };
                 Protect(orders, id, rule, lots, Level(instrumentId, rule, price, stopLoss, positionStopLossPip, -1),
                     Level(instrumentId, rule, price, takeProfit, positionTakeProfitPip, 1), strategyId, strategySessionId);
-                return Task.FromResult(Add(new AspectContextFunctionType(id, ++number, Account.Id, instrumentId, magicNumber, 0, 0, orders, 0, null)));
+                return Task.FromResult(Add(new ClientPosition(id, ++number, Account.Id, instrumentId, magicNumber, 0, 0, orders, 0, null)));
             }
         }
 
-        public Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment,
+        public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment,
             Guid? strategyId = null, Guid? strategySessionId = null)
         {
             lock (syncRoot)
             {
                 var position = Find(positionId);
                 if (position == null)
-                    return Refused<AspectContextFunctionType>();
+                    return Refused<ClientPosition>();
                 var orders = position.Orders.Where(o => !IsProtection(position, o)).ToList();
                 Protect(orders, positionId, position.ExecutionRule, position.Lots, stopLoss, takeProfit, strategyId, strategySessionId);
                 return Task.FromResult(Replace(position, orders, ModificationType.Modified));
             }
         }
 
-        public Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt,
+        public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             lock (syncRoot)
             {
                 var position = Find(positionId);
                 if (position == null || !position.IsPendingOrder())
-                    return Refused<AspectContextFunctionType>();
+                    return Refused<ClientPosition>();
                 var rule = position.ExecutionRule;
                 var orders = new List<StubServiceFunctionType> { Order(positionId, rule, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId, null) };
                 Protect(orders, positionId, rule, lots, stopLoss, takeProfit, strategyId, strategySessionId);
@@ -167,14 +167,14 @@ namespace Model.Client
         /// <summary>
         /// Closes the lots at the last quote of the closing side.
         /// </summary>
-        public Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation,
+        public Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation,
             string comment, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             lock (syncRoot)
             {
                 var position = Find(positionId);
                 if (position == null || !position.IsOpened())
-                    return Refused<Tuple<AspectContextFunctionType, bool>>();
+                    return Refused<Tuple<ClientPosition, bool>>();
                 var closed = Close(position, lots, Quote(position.InstrumentId, position.ExecutionRule.ToOppositeMarketRule()), OrderCloseReason.PositionClosed);
                 return Task.FromResult(Tuple.Create(closed, true));
             }
@@ -202,14 +202,14 @@ namespace Model.Client
             return task;
         }
 
-        public Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp,
+        public Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp,
             Guid? strategyId = null, Guid? strategySessionId = null)
         {
             lock (syncRoot)
             {
                 var position = Find(positionId);
                 if (position == null || !position.IsPendingOrder())
-                    return Refused<Tuple<AspectContextFunctionType, bool>>();
+                    return Refused<Tuple<ClientPosition, bool>>();
                 Account.RemoveAssembly(position);
                 Publish(position, ModificationType.DeletedFromActive);
                 return Task.FromResult(Tuple.Create(position, true));
@@ -271,7 +271,7 @@ namespace Model.Client
             }
         }
 
-        private AspectContextFunctionType Close(AspectContextFunctionType position, decimal lots, double price, OrderCloseReason reason)
+        private ClientPosition Close(ClientPosition position, decimal lots, double price, OrderCloseReason reason)
         {
             lots = Math.Min(lots, position.Lots);
             int pips;
@@ -279,7 +279,7 @@ namespace Model.Client
             var origin = position.GetOrigin();
             var deal = new StubServiceFunctionType(Guid.NewGuid(), position.Id, position.ExecutionRule.ToOppositeMarketRule(), Time, lots, price, null, 0,
                 origin.Comment, origin.StrategyId, origin.StrategySessionId, Time, lots, price, OrderState.Executed, 0, reason, TradeServerErrorCode.NoError, 0, profit);
-            var closed = new AspectContextFunctionType(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
+            var closed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, position.Orders.Concat(new[] { deal }), position.Comission, position.MinStopLoss);
             Account.AddToBalance(DockingPaneConverterFunctionType.PublishProject(profit, 0, 0));
             var parts = closed.SortProcess();
@@ -303,7 +303,7 @@ namespace Model.Client
         /// <summary>
         /// The result of closing the lots at the price, as the optimizer counts it.
         /// </summary>
-        private decimal Result(AspectContextFunctionType position, decimal lots, double price, out int pips)
+        private decimal Result(ClientPosition position, decimal lots, double price, out int pips)
         {
             var instrument = instrumentsProcessor.TestPartition[position.InstrumentId];
             var pipValue = DockingPaneConverterFunctionType.SplitAddin(instrument, position.ExecutionRule.ToOppositePriceType(), price);
@@ -365,33 +365,33 @@ namespace Model.Client
                 orders.Add(Order(positionId, rule.ToOppositeRuleForTakeProfit(), lots, takeProfit.Value, null, 0, null, strategyId, strategySessionId, null));
         }
 
-        private static bool IsProtection(AspectContextFunctionType position, StubServiceFunctionType order)
+        private static bool IsProtection(ClientPosition position, StubServiceFunctionType order)
         {
             return order.ExecutionRule.IsPending() && !order.DateExecuted.HasValue && order.ExecutionRule.IsBuy() != position.GetOrigin().ExecutionRule.IsBuy();
         }
 
-        private AspectContextFunctionType Find(Guid positionId)
+        private ClientPosition Find(Guid positionId)
         {
             return Account.HidePane.FirstOrDefault(p => p.Id == positionId);
         }
 
-        private AspectContextFunctionType Add(AspectContextFunctionType position)
+        private ClientPosition Add(ClientPosition position)
         {
             Account.HidePane.Add(position);
             Publish(position, ModificationType.Added);
             return position;
         }
 
-        private AspectContextFunctionType Replace(AspectContextFunctionType position, IEnumerable<StubServiceFunctionType> orders, ModificationType type)
+        private ClientPosition Replace(ClientPosition position, IEnumerable<StubServiceFunctionType> orders, ModificationType type)
         {
-            var changed = new AspectContextFunctionType(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
+            var changed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, orders, position.Comission, position.MinStopLoss);
             Account.HidePane[Account.HidePane.IndexOf(position)] = changed;
             Publish(changed, type);
             return changed;
         }
 
-        private void Publish(AspectContextFunctionType position, ModificationType type)
+        private void Publish(ClientPosition position, ModificationType type)
         {
             eventManager.Publish(Account.Id, new DeviceSetFunctionType(position, type));
         }

@@ -27,7 +27,7 @@ namespace Model.Client
             LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
         }
 
-        public IEnumerable<AspectContextFunctionType> Positions { get; private set; }
+        public IEnumerable<ClientPosition> Positions { get; private set; }
 
         public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
 
@@ -75,13 +75,13 @@ namespace Model.Client
             return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
         }
 
-        public IEnumerable<AspectContextFunctionType> ViewFile(bool last)
+        public IEnumerable<ClientPosition> ViewFile(bool last)
         {
             var positions = Positions.OrderByDescending(p => p.DateClosed);
             return last ? positions.Take(LastPositionsCount).ToArray() : positions.ToArray();
         }
 
-        public IEnumerable<AspectContextFunctionType> ChangePlugin(DateTime day, Guid instrumentId)
+        public IEnumerable<ClientPosition> ChangePlugin(DateTime day, Guid instrumentId)
         {
             return Positions.Where(p => p.InstrumentId == instrumentId && p.DateClosed.Date == day.Date).ToArray();
         }
@@ -95,7 +95,7 @@ namespace Model.Client
                 positions.Add(record);
         }
 
-        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<AspectContextFunctionType> parts, AspectContextFunctionType position)
+        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<ClientPosition> parts, ClientPosition position)
         {
             return parts.OrderBy(p => p.DateClosed).Select((p, i) => new PaneDesignerFunctionType(p) { PNumber = i + 1 }).ToArray();
         }

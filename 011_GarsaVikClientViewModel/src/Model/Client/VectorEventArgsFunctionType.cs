@@ -7,7 +7,7 @@ namespace Model.Client
     /// </summary>
     internal static class VectorEventArgsFunctionType
     {
-        internal static IList<AspectContextFunctionType> SortProcess(AspectContextFunctionType position)
+        internal static IList<ClientPosition> SortProcess(ClientPosition position)
         {
             return position.SortProcess();
         }

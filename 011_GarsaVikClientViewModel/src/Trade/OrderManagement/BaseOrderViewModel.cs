@@ -52,7 +52,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         private bool _isCompleted;
         protected bool OrderButtonWasClicked;
         protected bool IsSecondClick;
-        private AspectContextFunctionType _position;
+        private ClientPosition _position;
         private string _title;
         private int _lotScale;
         protected decimal _lot;
@@ -615,7 +615,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         protected Logger Logger { get; private set; }
 
-        internal AspectContextFunctionType Position
+        internal ClientPosition Position
         {
             get { return _position; }
             set
@@ -693,7 +693,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// Re-enables the window before any message is shown, so the user can retry after a failed
         /// request.
         /// </summary>
-        private void OnFaulted(Task<AspectContextFunctionType> task)
+        private void OnFaulted(Task<ClientPosition> task)
         {
             IsOrderButtonDoubleClicked(true);
             string errorString = "Error";
@@ -756,7 +756,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// Runs on success. The result message is shown only when param parses as an
         /// OrderOperation; IsCompleted is set either way.
         /// </summary>
-        private void CloseWindow(Task<AspectContextFunctionType> task, object param)
+        private void CloseWindow(Task<ClientPosition> task, object param)
         {
             Logger.Info("Successful last operation" + task.Result.Number);
             IsCompleted = true;
@@ -764,7 +764,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             bool result = Enum.TryParse(param.ToString(), out orderOperation);
             if (result)
             {
-                AspectContextFunctionType apect = task.Result;
+                ClientPosition apect = task.Result;
                 AddinManagerFunctionType instrumentInfo = ClientTradeProcessor.Current.TestPartition[apect.UnregisterPartition];
                 string message = UITradeHelper.GetResultMessageOfSuccessOrderOperation(apect, instrumentInfo, LotFormat, orderOperation);
                 ShowConfirmationWindow(message, MessageType.Info, Application.Current.MainWindow);
@@ -962,9 +962,9 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// Continuations are attached for success and for failure; exactly which one runs depends
         /// on the task's outcome.
         /// </summary>
-        protected void Complete(Func<Task<AspectContextFunctionType>> command, OrderOperation param)
+        protected void Complete(Func<Task<ClientPosition>> command, OrderOperation param)
         {
-            Task<AspectContextFunctionType> task = command.Invoke();
+            Task<ClientPosition> task = command.Invoke();
             ComponentFactoryFunctionType.FreeDatabase(task, CloseWindow, param);
             ComponentFactoryFunctionType.ClearSymbol(task, OnFaulted);
         }

@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
     #region Methods
 
-    public ModificationPendingOrderViewModel(AspectContextFunctionType position, IUserManager userManager, InstrumentVm instrumentVm, 
+    public ModificationPendingOrderViewModel(ClientPosition position, IUserManager userManager, InstrumentVm instrumentVm, 
       ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
       IChartManager chartManager, FunctionService userInterface, Logger logger, Component settings)
       : base(
@@ -199,7 +199,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
       {
         try
         {
-          Func<System.Threading.Tasks.Task<AspectContextFunctionType>> func = () =>
+          Func<System.Threading.Tasks.Task<ClientPosition>> func = () =>
                                                                     {
                                                                       return ClientTradeProcessor.Current.CloseResource(Position.Id,
                                                                           null, null);
@@ -241,7 +241,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
           return;
 
         
-        Func<System.Threading.Tasks.Task<AspectContextFunctionType>> func = () =>
+        Func<System.Threading.Tasks.Task<ClientPosition>> func = () =>
                                                                   {
                                                                     return ClientTradeProcessor.Current
                                                                             .DetachIcon(

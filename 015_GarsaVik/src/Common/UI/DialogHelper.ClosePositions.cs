@@ -16,7 +16,7 @@ namespace Common.UI
         public static ClientSetClientScope FreeComponent(
             double value,
             double currentPrice,
-            AspectContextFunctionType orderType,
+            ClientPosition orderType,
             AddinManagerFunctionType directionType,
             TradeAccount priceType,
             bool isEnabled,
@@ -40,7 +40,7 @@ namespace Common.UI
             double value,
             double oldValue,
             double currentPrice,
-            AspectContextFunctionType orderType,
+            ClientPosition orderType,
             AddinManagerFunctionType directionType,
             TradeAccount priceType,
             bool isEnabled,
@@ -64,7 +64,7 @@ namespace Common.UI
         public static SolutionListClientScope ClearSymbol(
             double value,
             double currentPrice,
-            AspectContextFunctionType orderType,
+            ClientPosition orderType,
             AddinManagerFunctionType directionType,
             TradeAccount priceType,
             string title,

@@ -25,7 +25,7 @@ namespace Common.UI
 
 		private double currentPrice;
 
-		private Model.Client.AspectContextFunctionType position;
+		private Model.Client.ClientPosition position;
 
 		private readonly Model.AddinManagerFunctionType instrument;
 
@@ -57,7 +57,7 @@ namespace Common.UI
 
 		private decimal volumeIncrement;
 
-		public MemoryStackClientScope(double value, double currentPrice, Model.Client.AspectContextFunctionType position, Model.AddinManagerFunctionType instrument, Model.Client.TradeAccount account, string positionInfo, double difference)
+		public MemoryStackClientScope(double value, double currentPrice, Model.Client.ClientPosition position, Model.AddinManagerFunctionType instrument, Model.Client.TradeAccount account, string positionInfo, double difference)
 		{
 			minPriceStep = XmlFileStackFunctionType.FreeDatabase((double)DomainSetFunctionType.FreeDatabase(instrument.PricePower, -instrument.PriceScale));
 			ValueScale = instrument.PriceScale;
@@ -352,7 +352,7 @@ namespace Common.UI
 			}
 		}
 
-		public Model.Client.AspectContextFunctionType Position
+		public Model.Client.ClientPosition Position
 		{
 			get
 			{

@@ -8,14 +8,14 @@ namespace Model.Client
     /// </summary>
     public sealed class DeviceSetFunctionType : DomainEvent
     {
-        public DeviceSetFunctionType(AspectContextFunctionType position, ModificationType type, ModificationSource source = ModificationSource.User)
+        public DeviceSetFunctionType(ClientPosition position, ModificationType type, ModificationSource source = ModificationSource.User)
         {
             Position = position;
             Type = type;
             Source = source;
         }
 
-        public AspectContextFunctionType Position { get; private set; }
+        public ClientPosition Position { get; private set; }
 
         public ModificationType Type { get; private set; }
 

@@ -11,26 +11,26 @@ namespace Model.Client
     /// </summary>
     public interface DiskProviderFunctionType
     {
-        Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
+        Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
             double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null);
 
-        Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+        Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null,
             Guid? strategyId = null, Guid? strategySessionId = null);
 
-        Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+        Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
             Guid? strategySessionId = null);
 
-        Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+        Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
             double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null);
 
-        Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
+        Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price, int deviation, string comment,
             long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null);
 
         MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
             Guid? strategyId = null, Guid? strategySessionId = null);
 
-        Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
+        Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null,
             Guid? strategySessionId = null);
 
         Task<decimal> GetComissionForOneLot(Guid instrumentId);

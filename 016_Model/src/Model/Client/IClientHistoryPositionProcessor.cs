@@ -13,7 +13,7 @@ namespace Model.Client
         /// <summary>
         /// The positions of the history.
         /// </summary>
-        IEnumerable<AspectContextFunctionType> Positions { get; }
+        IEnumerable<ClientPosition> Positions { get; }
 
         /// <summary>
         /// The closed positions that pass the instrument and strategy filters.
@@ -51,12 +51,12 @@ namespace Model.Client
         /// <summary>
         /// The last positions of the history, or all when last is false.
         /// </summary>
-        IEnumerable<AspectContextFunctionType> ViewFile(bool last);
+        IEnumerable<ClientPosition> ViewFile(bool last);
 
         /// <summary>
         /// The positions of an instrument closed on a day.
         /// </summary>
-        IEnumerable<AspectContextFunctionType> ChangePlugin(DateTime day, Guid instrumentId);
+        IEnumerable<ClientPosition> ChangePlugin(DateTime day, Guid instrumentId);
 
         /// <summary>
         /// Filters the closed positions by instrument symbols and strategies.
@@ -66,6 +66,6 @@ namespace Model.Client
         /// <summary>
         /// The history records of the parts of a partially closed position.
         /// </summary>
-        IEnumerable<PaneDesignerFunctionType> OrderReference(IList<AspectContextFunctionType> parts, AspectContextFunctionType position);
+        IEnumerable<PaneDesignerFunctionType> OrderReference(IList<ClientPosition> parts, ClientPosition position);
     }
 }

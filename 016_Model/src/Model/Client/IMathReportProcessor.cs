@@ -7,6 +7,6 @@ namespace Model.Client
     /// </summary>
     public interface IMathReportProcessor
     {
-        PaneStackFunctionType ShowResource(IList<AspectContextFunctionType> positions, decimal initialDeposit, bool isIpamm);
+        PaneStackFunctionType ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm);
     }
 }

@@ -8,17 +8,17 @@ namespace Model.Client
     /// </summary>
     public interface IPositionService
     {
-        Task<AspectContextFunctionType[]> GetActivePositions();
+        Task<ClientPosition[]> GetActivePositions();
 
-        Task<AspectContextFunctionType[]> GetClosedPositions(DateTime from, DateTime till);
+        Task<ClientPosition[]> GetClosedPositions(DateTime from, DateTime till);
 
-        Task<AspectContextFunctionType> GetActivePosition(Guid id);
+        Task<ClientPosition> GetActivePosition(Guid id);
 
         Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till);
 
-        Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp);
+        Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp);
 
-        Task<AspectContextFunctionType[]> GetClosedPositions(long positionTimestamp);
+        Task<ClientPosition[]> GetClosedPositions(long positionTimestamp);
 
         Task<decimal> GetBalance(DateTime from);
 

@@ -7,9 +7,9 @@ namespace Model.Client
     /// A closed position (or one part of it) as the history shows it: a copy of the position with
     /// its own comment, part number, result and lots.
     /// </summary>
-    public sealed class PaneDesignerFunctionType : AspectContextFunctionType
+    public sealed class PaneDesignerFunctionType : ClientPosition
     {
-        public PaneDesignerFunctionType(AspectContextFunctionType position)
+        public PaneDesignerFunctionType(ClientPosition position)
             : base(position)
         {
             Model = position;
@@ -30,6 +30,6 @@ namespace Model.Client
         /// <summary>
         /// The position this record was made from.
         /// </summary>
-        public AspectContextFunctionType Model { get; }
+        public ClientPosition Model { get; }
     }
 }

@@ -25,7 +25,7 @@ namespace Model.Client
         /// </summary>
         private const decimal IpammInitialDeposit = 10000;
 
-        public PaneStackFunctionType ShowResource(IList<AspectContextFunctionType> positions, decimal initialDeposit, bool isIpamm)
+        public PaneStackFunctionType ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm)
         {
             var deals = positions.Select(p =>
             {

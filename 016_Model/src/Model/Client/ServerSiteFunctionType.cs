@@ -26,7 +26,7 @@ namespace Model.Client
         private readonly IPositionService positionService;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private TradeAccount account;
-        private AspectContextFunctionType[] allPositions = new AspectContextFunctionType[0];
+        private ClientPosition[] allPositions = new ClientPosition[0];
         private LineEditorFunctionType[] allMoneyTransfers = new LineEditorFunctionType[0];
         private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
@@ -45,7 +45,7 @@ namespace Model.Client
             eventManager.Subscribe<AddinAttributeFunctionType>(OnAccountLoggedIn);
         }
 
-        public IEnumerable<AspectContextFunctionType> Positions { get; private set; }
+        public IEnumerable<ClientPosition> Positions { get; private set; }
 
         public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
 
@@ -93,13 +93,13 @@ namespace Model.Client
             return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
         }
 
-        public IEnumerable<AspectContextFunctionType> ViewFile(bool last)
+        public IEnumerable<ClientPosition> ViewFile(bool last)
         {
             var positions = Positions.OrderByDescending(p => p.DateClosed);
             return last ? positions.Take(LastPositionsCount).ToArray() : positions.ToArray();
         }
 
-        public IEnumerable<AspectContextFunctionType> ChangePlugin(DateTime day, Guid instrumentId)
+        public IEnumerable<ClientPosition> ChangePlugin(DateTime day, Guid instrumentId)
         {
             return Positions.Where(p => p.InstrumentId == instrumentId && p.DateClosed.Date == day.Date).ToArray();
         }
@@ -122,7 +122,7 @@ namespace Model.Client
         /// <summary>
         /// One record for each part, numbered from 1 in the order the parts were closed.
         /// </summary>
-        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<AspectContextFunctionType> parts, AspectContextFunctionType position)
+        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<ClientPosition> parts, ClientPosition position)
         {
             return parts.OrderBy(p => p.DateClosed).Select((p, i) => new PaneDesignerFunctionType(p) { PNumber = i + 1 }).ToArray();
         }
@@ -141,7 +141,7 @@ namespace Model.Client
         {
             account = message.firstName;
             TestAddin = false;
-            allPositions = new AspectContextFunctionType[0];
+            allPositions = new ClientPosition[0];
             allMoneyTransfers = new LineEditorFunctionType[0];
             positionService.GetClosedPositionsEx(0, 0).FreeDatabase(task =>
             {

@@ -76,7 +76,7 @@ namespace Model.Client
             trailingStops.Remove(positionId);
         }
 
-        public void RemoveAssembly(AspectContextFunctionType position)
+        public void RemoveAssembly(ClientPosition position)
         {
             HidePane.Remove(position);
         }
@@ -86,7 +86,7 @@ namespace Model.Client
         /// added position is kept (in place of one with its id), a modified one takes the place of
         /// the one kept, a closed or canceled one is taken out, and a closed one joins the history.
         /// </summary>
-        public void RemoveAssistant(AspectContextFunctionType position, ModificationType type, ModificationSource source)
+        public void RemoveAssistant(ClientPosition position, ModificationType type, ModificationSource source)
         {
             var index = HidePane.FindIndex(p => p.Id == position.Id);
             switch (type)
@@ -136,7 +136,7 @@ namespace Model.Client
         /// <summary>
         /// Opens a market position.
         /// </summary>
-        public Task<AspectContextFunctionType> SearchDrive(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, double? stopLoss,
+        public Task<ClientPosition> SearchDrive(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, double? stopLoss,
             double? takeProfit, string comment, int? stopLossPips, int? takeProfitPips)
         {
             return MarketService.OpenMarketPosition(instrumentId, rule, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPips, takeProfitPips);
@@ -145,7 +145,7 @@ namespace Model.Client
         /// <summary>
         /// Places a pending order.
         /// </summary>
-        public Task<AspectContextFunctionType> CopyLine(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+        public Task<ClientPosition> CopyLine(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, int? stopLossPips, int? takeProfitPips)
         {
             return MarketService.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, stopLossPips, takeProfitPips);
@@ -154,7 +154,7 @@ namespace Model.Client
         /// <summary>
         /// Changes the stop-loss, take-profit and comment of a market position.
         /// </summary>
-        public Task<AspectContextFunctionType> CloneBookmark(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+        public Task<ClientPosition> CloneBookmark(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
             Guid? strategySessionId = null)
         {
             return MarketService.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId);
@@ -163,7 +163,7 @@ namespace Model.Client
         /// <summary>
         /// Closes all or part of a market position; the tester's trade processor passes fromTester.
         /// </summary>
-        public Task<AspectContextFunctionType> PublishMethod(Guid positionId, decimal lots, double price, int deviation, string comment, Guid? strategyId = null,
+        public Task<ClientPosition> PublishMethod(Guid positionId, decimal lots, double price, int deviation, string comment, Guid? strategyId = null,
             Guid? strategySessionId = null, bool fromTester = false)
         {
             return MarketService.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, PositionTimestamp(positionId), strategyId,
@@ -173,7 +173,7 @@ namespace Model.Client
         /// <summary>
         /// Changes a pending order.
         /// </summary>
-        public Task<AspectContextFunctionType> DetachIcon(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+        public Task<ClientPosition> DetachIcon(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
             double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return MarketService.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId);
@@ -190,7 +190,7 @@ namespace Model.Client
         /// <summary>
         /// Cancels a pending order.
         /// </summary>
-        public Task<AspectContextFunctionType> CloseResource(Guid positionId, Guid? strategyId = null, Guid? strategySessionId = null)
+        public Task<ClientPosition> CloseResource(Guid positionId, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return MarketService.CancelPendingPositionExContainsAny(positionId, PositionTimestamp(positionId), strategyId, strategySessionId)
                 .ContinueWith(t => t.Result.Item1, TaskContinuationOptions.ExecuteSynchronously);
@@ -232,7 +232,7 @@ namespace Model.Client
                 var type = message.Type == ModificationType.Opened || message.Type == ModificationType.PendingCreated ? ModificationType.Added : message.Type;
                 if (held == null && (type == ModificationType.Closed || type == ModificationType.Canceled))
                     return Task.CompletedTask;
-                Task<AspectContextFunctionType> read;
+                Task<ClientPosition> read;
                 if (type == ModificationType.Closed)
                     read = PositionService.GetClosedPositions(PositionTimestamp(message.PositionId)).ContinueWith(
                         t => t.Result.FirstOrDefault(p => p.Id == message.PositionId) ?? held, TaskContinuationOptions.ExecuteSynchronously);

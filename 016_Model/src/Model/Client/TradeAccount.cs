@@ -11,7 +11,7 @@ namespace Model.Client
     public abstract partial class TradeAccount : MenuResolverFunctionType
     {
         protected TradeAccount(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
-            ActivityConverterFunctionType currency, decimal balance, IEnumerable<AspectContextFunctionType> positions, List<TextFileTreeFunctionType> levels,
+            ActivityConverterFunctionType currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IPositionService positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
@@ -21,7 +21,7 @@ namespace Model.Client
             TradeAccountType = tradeAccountType;
             Currency = currency;
             Balance = balance;
-            HidePane = new List<AspectContextFunctionType>(positions);
+            HidePane = new List<ClientPosition>(positions);
             Levels = levels;
             PositionService = positionService;
             MarketService = marketService;
@@ -45,7 +45,7 @@ namespace Model.Client
         /// <summary>
         /// The open positions.
         /// </summary>
-        public List<AspectContextFunctionType> HidePane { get; }
+        public List<ClientPosition> HidePane { get; }
 
         /// <summary>
         /// Trade conditions of the account's instruments.

@@ -15,7 +15,7 @@ namespace Model.Client
             Error = error;
         }
 
-        public TreeNodeSettingsFunctionType(AspectContextFunctionType position, ServerErrorCode error)
+        public TreeNodeSettingsFunctionType(ClientPosition position, ServerErrorCode error)
             : this(position.Id, error)
         {
             Position = position;
@@ -23,7 +23,7 @@ namespace Model.Client
 
         public Guid PositionId { get; }
 
-        public AspectContextFunctionType Position { get; }
+        public ClientPosition Position { get; }
 
         public ServerErrorCode Error { get; }
 

@@ -1339,7 +1339,7 @@ namespace GarsaVik.Client.Chart
 				e.Effect = System.Windows.Forms.DragDropEffects.Move;
 				Mouse.SetCursor(ThemeCursors.ClosedHand);
 			}
-			else if (values.Type == typeof(AspectContextFunctionType) || values.Type == typeof(TextFileScopeFunctionType))
+			else if (values.Type == typeof(ClientPosition) || values.Type == typeof(TextFileScopeFunctionType))
 			{
 				e.Effect = System.Windows.Forms.DragDropEffects.Move;
 				bool value = TryAttachTool(values, e, true);
@@ -1388,7 +1388,7 @@ namespace GarsaVik.Client.Chart
 				ScrollToEnd();
 				SetInstrument(values.Id);
 			}
-			else if (values.Type == typeof(AspectContextFunctionType))
+			else if (values.Type == typeof(ClientPosition))
 			{
 				var tvm = ViewModel as TestingChartVm;
 				if (tvm != null)

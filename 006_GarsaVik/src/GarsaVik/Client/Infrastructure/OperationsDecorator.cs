@@ -590,32 +590,32 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(nextSession.Unsubscribe(instrumentId));
         }
 
-        public Task<AspectContextFunctionType> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price,
+        public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price,
             int deviation, double? stopLoss, double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.OpenMarketPosition(instrumentId, type, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPip,
                 takeProfitPip, magicNumber, strategyId,strategySessionId));
         }
 
-        public Task<AspectContextFunctionType> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation,
+        public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation,
             DateTime? expiresAt, double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment,
                 positionStopLossPip, positionTakeProfitPip, magicNumber, strategyId,strategySessionId));
         }
 
-        public Task<AspectContextFunctionType> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
+        public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId));
         }
 
-        public Task<AspectContextFunctionType> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt,
+        public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId));
         }
 
-        public Task<Tuple<AspectContextFunctionType, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price,
+        public Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price,
             int deviation, string comment, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
@@ -626,7 +626,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(addressCount.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
         }
 
-        public Task<Tuple<AspectContextFunctionType, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
+        public Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.CancelPendingPositionExContainsAny(positionId, positionTimestamp, strategyId, strategySessionId));
         }
@@ -641,17 +641,17 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(addressCount.GetIpammHistoryStoploss(instrumentId, from, to));
         }
 
-        public Task<AspectContextFunctionType[]> GetActivePositions()
+        public Task<ClientPosition[]> GetActivePositions()
         {
             return FreeDisk(firstPropStore.GetActivePositions());
         }
 
-        public Task<AspectContextFunctionType[]> GetClosedPositions(System.DateTime from, System.DateTime till)
+        public Task<ClientPosition[]> GetClosedPositions(System.DateTime from, System.DateTime till)
         {
             return FreeDisk(firstPropStore.GetClosedPositions(from, till));
         }
 
-        public Task<AspectContextFunctionType> GetActivePosition(Guid id)
+        public Task<ClientPosition> GetActivePosition(Guid id)
         {
             return FreeDisk(firstPropStore.GetActivePosition(id));
         }
@@ -661,12 +661,12 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(firstPropStore.GetMoneyTransferLog(from, till));
         }
 
-        public Task<Tuple<AspectContextFunctionType[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
+        public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
         {
             return FreeDisk(firstPropStore.GetClosedPositionsEx(positionTimestamp, transferLogTimestamp));
         }
 
-        public Task<AspectContextFunctionType[]> GetClosedPositions(long positionTimestamp)
+        public Task<ClientPosition[]> GetClosedPositions(long positionTimestamp)
         {
             return FreeDisk(firstPropStore.GetClosedPositions(positionTimestamp));
         }

@@ -738,7 +738,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// <param name="func">La función.</param>
         /// <param name="position">La posición.</param>
         private void ClosePosition(
-            Func<Task<AspectContextFunctionType>> func,
+            Func<Task<ClientPosition>> func,
             PositionViewModel position)
         {
             try
@@ -777,7 +777,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// </summary>
         /// <param name="task">La tarea.</param>
         /// <param name="param">El param.</param>
-        private void OnOrderIsClosed(Task<AspectContextFunctionType> task, object param)
+        private void OnOrderIsClosed(Task<ClientPosition> task, object param)
         {
             // The tuple element types must stay exactly those built in ClosePosition. Otherwise
             // the as cast yields null and the next line throws.
@@ -805,7 +805,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// </summary>
         /// <param name="task">La tarea.</param>
         /// <param name="param">El elemento.</param>
-        private static void OnClosingOrderError(Task<AspectContextFunctionType> task, object param)
+        private static void OnClosingOrderError(Task<ClientPosition> task, object param)
         {
             var positionViewModel = param as PositionViewModel;
             if (positionViewModel != null)

@@ -25,7 +25,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         public OrderInstallationDialog(
             double value,
             double currentPrice,
-            AspectContextFunctionType orderType,
+            ClientPosition orderType,
             AddinManagerFunctionType directionType,
             TradeAccount priceType,
             bool isEnabled,

@@ -13,7 +13,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             double value,
             double oldValue,
             double currentPrice,
-            AspectContextFunctionType orderType,
+            ClientPosition orderType,
             AddinManagerFunctionType directionType,
             TradeAccount priceType,
             bool isEnabled,

@@ -23,7 +23,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         public PendingOrderInstallationDialog(
             double value,
             double currentPrice,
-            AspectContextFunctionType orderType,
+            ClientPosition orderType,
             AddinManagerFunctionType directionType,
             TradeAccount priceType,
             string title,

@@ -274,7 +274,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
         /// A report position without an instrument is a balance entry; the first one holds the
         /// initial balance.
         /// </summary>
-        private static bool IsInitialBalancePosition(AspectContextFunctionType position)
+        private static bool IsInitialBalancePosition(ClientPosition position)
         {
             return position.InstrumentId == Guid.Empty;
         }
@@ -297,7 +297,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                     strategy.Checked = true;
                 }                
 
-                foreach (var reportPosition in ClientHistoryPositionProcessor.DisableConnection.OfType<AspectContextFunctionType>())
+                foreach (var reportPosition in ClientHistoryPositionProcessor.DisableConnection.OfType<ClientPosition>())
                 {
                     if (reportPosition.StrategyId == selectedStrategyId)
                     {

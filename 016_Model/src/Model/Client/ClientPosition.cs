@@ -7,9 +7,9 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account with its orders.
     /// </summary>
-    public partial class AspectContextFunctionType : CommandDesignerFunctionType
+    public partial class ClientPosition : CommandDesignerFunctionType
     {
-        public AspectContextFunctionType(Guid id, int number, Guid accountId, Guid instrumentId, int? magicNumber, decimal overNight, decimal margin,
+        public ClientPosition(Guid id, int number, Guid accountId, Guid instrumentId, int? magicNumber, decimal overNight, decimal margin,
             IEnumerable<StubServiceFunctionType> orders, decimal comission, double? minStopLoss)
             : base(id)
         {

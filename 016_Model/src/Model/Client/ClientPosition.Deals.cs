@@ -12,7 +12,7 @@ namespace Model.Client
     /// take-profit orders. An order of the other direction than the opening order closes the
     /// position. The result (profit, pips) of an open position is set by whoever prices it.
     /// </summary>
-    public partial class AspectContextFunctionType : StreamInfoFunctionType, BitmapConverterFunctionType
+    public partial class ClientPosition : StreamInfoFunctionType, BitmapConverterFunctionType
     {
         private decimal? lots;
         private decimal? profit;
@@ -22,7 +22,7 @@ namespace Model.Client
         /// <summary>
         /// Copies a position with its orders and the values set on it.
         /// </summary>
-        protected AspectContextFunctionType(AspectContextFunctionType source)
+        protected ClientPosition(ClientPosition source)
             : this(source.Id, source.Number, source.AccountId, source.UnregisterPartition, source.MagicNumber, source.OverNight,
                 source.Margin, source.Orders, source.Comission, source.MinStopLoss)
         {
@@ -222,18 +222,18 @@ namespace Model.Client
         /// The parts a position was closed in: for each closing deal, the position made of its
         /// opening order and that deal.
         /// </summary>
-        public IList<AspectContextFunctionType> SortProcess()
+        public IList<ClientPosition> SortProcess()
         {
             var origin = GetOrigin();
             return Closing().Where(IsDeal).OrderBy(o => o.DateExecuted)
-                .Select(deal => new AspectContextFunctionType(Id, Number, AccountId, UnregisterPartition, MagicNumber, OverNight, Margin,
+                .Select(deal => new ClientPosition(Id, Number, AccountId, UnregisterPartition, MagicNumber, OverNight, Margin,
                     new[] { origin, deal }, Comission, MinStopLoss))
                 .ToList();
         }
 
-        public AspectContextFunctionType Copy()
+        public ClientPosition Copy()
         {
-            return new AspectContextFunctionType(this);
+            return new ClientPosition(this);
         }
 
         Guid IOrder.ID => Id;

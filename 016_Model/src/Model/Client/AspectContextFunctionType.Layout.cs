@@ -1,6 +1,0 @@
-namespace Model.Client
-{
-    public partial class AspectContextFunctionType : StoreLayoutFunctionType<StubServiceFunctionType>
-    {
-    }
-}

@@ -1,0 +1,6 @@
+namespace Model.Client
+{
+    public partial class ClientPosition : StoreLayoutFunctionType<StubServiceFunctionType>
+    {
+    }
+}
