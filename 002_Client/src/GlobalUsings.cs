@@ -32,7 +32,7 @@ global using WindowCommand = Common.UI.WindowQueueClientScope;
 
 // Types that the files name without importing their namespaces.
 global using GroupInvoker = global::Client.Contracts.GroupInvoker;
-global using SymbolLoaderFunctionType = Model.Client.SymbolLoaderFunctionType;
+global using TradeAccountType = Model.Client.TradeAccountType;
 global using InstrumentActivateEvent = Model.Client.ActivityEditorFunctionType;
 global using AccountSelectedEvent = Model.Client.ActionTypeFunctionType;
 global using IClientTradeModel = Model.Client.TradeAccount;

@@ -289,7 +289,7 @@ namespace Client.Infrastructure
                         IEnumerable<Model.BuilderProviderFunctionType> ipmmDtos = tradeConditionOutputDto.MultiStageHolidayLeverages.Select(item => new Model.BuilderProviderFunctionType(false, item.LeverageBoundary, item.BalanceBoundary, accountId));
                         multiStageHolidayLeverages = new List<Model.BuilderProviderFunctionType>(ipmmDtos);
                     }
-                    var commonTradeConditions = new SymbolLoaderFunctionType(
+                    var commonTradeConditions = new TradeAccountType(
                         accountId,
                         accountTradeConditions.MaxLot,
                         accountTradeConditions.MinLot,

@@ -1029,7 +1029,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                 return;
             }
             LotVolumeToolTip = null;
-            SymbolLoaderFunctionType accountType = ClientTradeProcessor.Current.TradeAccountType;
+            TradeAccountType accountType = ClientTradeProcessor.Current.TradeAccountType;
             bool isValid = true;
             if (lot < 0)
             {
@@ -1078,7 +1078,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// On managed accounts the min-lot error reuses the same formatted tooltip text as the max
         /// check.
         /// </summary>
-        protected virtual bool VerifyMinLot(SymbolLoaderFunctionType accountType, decimal lot, bool isValidLotSize)
+        protected virtual bool VerifyMinLot(TradeAccountType accountType, decimal lot, bool isValidLotSize)
         {
             if (accountType != null && lot < accountType.MinLot)
             {

@@ -9,7 +9,7 @@ namespace Model.Client
     /// </summary>
     public sealed class DriveEditorFunctionType : TradeAccount
     {
-        public DriveEditorFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
+        public DriveEditorFunctionType(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             int defaultWeekDayLeverage, int defaultHolidayLeverage,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IPositionService positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,

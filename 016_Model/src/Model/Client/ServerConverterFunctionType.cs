@@ -12,7 +12,7 @@ namespace Model.Client
     {
         private readonly Func<Dictionary<Guid, int?>> minStopLosses;
 
-        public ServerConverterFunctionType(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
+        public ServerConverterFunctionType(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IPositionService positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer,

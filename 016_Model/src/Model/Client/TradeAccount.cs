@@ -10,7 +10,7 @@ namespace Model.Client
     /// </summary>
     public abstract partial class TradeAccount : MenuResolverFunctionType
     {
-        protected TradeAccount(Guid id, string number, AccountCategory type, SymbolLoaderFunctionType tradeAccountType,
+        protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IPositionService positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
@@ -36,7 +36,7 @@ namespace Model.Client
 
         public AccountCategory Type { get; }
 
-        public SymbolLoaderFunctionType TradeAccountType { get; }
+        public TradeAccountType TradeAccountType { get; }
 
         public ActivityConverterFunctionType Currency { get; }
 

@@ -522,7 +522,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       }
     }
 
-    private void SetRightLotValue(decimal currentLotValue, SymbolLoaderFunctionType accountType)
+    private void SetRightLotValue(decimal currentLotValue, TradeAccountType accountType)
     {
       if (currentLotValue > accountType.MaxLot)
       {

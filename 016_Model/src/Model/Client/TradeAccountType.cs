@@ -7,12 +7,12 @@ namespace Model.Client
     /// Trade conditions common to all instruments of a trade account. The Friday and Monday margin
     /// times bound the holiday leverage period.
     /// </summary>
-    public sealed class SymbolLoaderFunctionType : MenuSiteFunctionType
+    public sealed class TradeAccountType : MenuSiteFunctionType
     {
         private readonly TimeSpan fridayMarginTime;
         private readonly TimeSpan mondayMarginTime;
 
-        public SymbolLoaderFunctionType(Guid accountId, decimal maxLot, decimal minLot, decimal stepLotChange, int freezeLevel, int marginCallLevel,
+        public TradeAccountType(Guid accountId, decimal maxLot, decimal minLot, decimal stepLotChange, int freezeLevel, int marginCallLevel,
             int stopOutLevel, int maxOpenPositions, int maxPendingOrders, bool autotradingState, TimeSpan fridayMarginTime, TimeSpan mondayMarginTime,
             List<BuilderProviderFunctionType> weekDayLeverages, List<BuilderProviderFunctionType> holidayLeverages,
             int maxAutoRequestCount, int maxManualRequestCount, int lotScale)
