@@ -17,7 +17,7 @@ using Tests.ClientLoader;
 namespace Tests.ViewModel
 {
     /// <summary>The market service of the trade server: opens the positions asked for with the order's strategy and magic number.</summary>
-    internal sealed class MarketService : DiskProviderFunctionType
+    internal sealed class MarketService : IMarketService
     {
         public Exception Failure;
 

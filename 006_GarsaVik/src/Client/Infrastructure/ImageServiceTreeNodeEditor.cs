@@ -18,7 +18,7 @@ namespace Client.Infrastructure
 	/// Trading through the trade server: market and position operations. Like the login flow, every
 	/// method returns a task that is created but not started; the decorator runs it.
 	/// </summary>
-	internal sealed class ImageServiceTreeNodeEditor : DiskProviderFunctionType, IPositionService, IDisposable
+	internal sealed class ImageServiceTreeNodeEditor : IMarketService, IPositionService, IDisposable
 	{
 		private readonly ITradeService tradeService;
 
@@ -27,7 +27,7 @@ namespace Client.Infrastructure
 			this.tradeService = tradeService;
 		}
 
-		#region DiskProviderFunctionType
+		#region IMarketService
 
 		public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
 			double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)

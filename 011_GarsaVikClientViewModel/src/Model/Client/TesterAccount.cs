@@ -74,19 +74,19 @@ namespace Model.Client
     /// or in part into the balance and the test's history; lets only the directions of the trade
     /// filter open. The results are 016's trade maths without commission and swap.
     /// </summary>
-    public sealed class TesterMarket : DiskProviderFunctionType
+    public sealed class TesterMarket : IMarketService
     {
         private readonly MemorySetFunctionType eventManager;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly TesterHistory history;
         private readonly PositionTradeFilter filter;
-        private readonly DiskProviderFunctionType liveMarket;
+        private readonly IMarketService liveMarket;
         private readonly Dictionary<Guid, Tuple<double, double>> quotes = new Dictionary<Guid, Tuple<double, double>>();
         private readonly object syncRoot = new object();
         private int number;
 
         public TesterMarket(MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor, TesterHistory history,
-            PositionTradeFilter filter, DiskProviderFunctionType liveMarket)
+            PositionTradeFilter filter, IMarketService liveMarket)
         {
             this.eventManager = eventManager;
             this.instrumentsProcessor = instrumentsProcessor;

@@ -32,7 +32,7 @@ namespace Model.Client
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
         public ServerSiteFunctionType(TradeAccount account, MemorySetFunctionType eventManager, IPositionService positionService,
-            ConditionAttributeFunctionType repositoryFactory, DiskProviderFunctionType marketService, IInstrumentsProcessor instrumentsProcessor)
+            ConditionAttributeFunctionType repositoryFactory, IMarketService marketService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.account = account;
             this.eventManager = eventManager;

@@ -12,7 +12,7 @@ namespace Model.Client
     {
         protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
-            MemorySetFunctionType domainEvents, IPositionService positionService, DiskProviderFunctionType marketService, ComponentSetFunctionType signalService,
+            MemorySetFunctionType domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
         {
@@ -54,7 +54,7 @@ namespace Model.Client
 
         public IPositionService PositionService { get; }
 
-        public DiskProviderFunctionType MarketService { get; }
+        public IMarketService MarketService { get; }
 
         public ComponentSetFunctionType SignalService { get; }
 

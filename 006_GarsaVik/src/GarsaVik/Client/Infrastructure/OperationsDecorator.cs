@@ -39,11 +39,11 @@ namespace GarsaVik.Client.Infrastructure
     [Export(typeof(ConfigTokenFunctionType))]
     [Export(typeof(ComponentSetFunctionType))]
     [Export(typeof(QueueLoaderFunctionType))]
-    [Export(typeof(DiskProviderFunctionType))]
+    [Export(typeof(IMarketService))]
     [Export(typeof(PaneProviderFunctionType))]
     [Export(typeof(IPositionService))]
     public sealed class OperationsDecorator
-        : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, QueueLoaderFunctionType, PaneProviderFunctionType, DiskProviderFunctionType,
+        : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, QueueLoaderFunctionType, PaneProviderFunctionType, IMarketService,
         IPositionService
     {
         private readonly MemorySetFunctionType syncObjectInitialized;
@@ -56,7 +56,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly ComponentSetFunctionType lineDisposed;
         private readonly QueueLoaderFunctionType rootSyncObject;
         private readonly SolutionTokenTreeNodeEditor nextSession;
-        private readonly DiskProviderFunctionType addressCount;
+        private readonly IMarketService addressCount;
         private readonly IPositionService firstPropStore;
         private readonly SynchronizationContext parentHandler;
         private readonly IProgramSettings colorCache;

@@ -9,7 +9,7 @@ namespace Model.Client
     /// <summary>
     /// The market service: opens, modifies, closes and cancels positions.
     /// </summary>
-    public interface DiskProviderFunctionType
+    public interface IMarketService
     {
         Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price, int deviation, double? stopLoss,
             double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null);
