@@ -51,7 +51,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         #region User and Example Source Repository
 
         [Import]
-        private StubLayoutFunctionType UserSourceRepository { get; set; }
+        private IUserSourceRepository UserSourceRepository { get; set; }
 
         [Import]
         private SymbolStreamFunctionType ExampleSourceRepository { get; set; }

@@ -66,7 +66,7 @@ namespace GarsaVik.TradeSystems
         }
 
         /// <summary>The user's source repository: a folder of its own for each type of source, under a temp folder.</summary>
-        private sealed class UserSources : StubLayoutFunctionType
+        private sealed class UserSources : IUserSourceRepository
         {
             private readonly string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 

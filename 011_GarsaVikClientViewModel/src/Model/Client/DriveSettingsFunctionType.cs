@@ -44,7 +44,7 @@ namespace Model.Client
         /// The user's source repository, handed on by the host at start: the compiler writes a
         /// program's assembly into the folder of its source's type.
         /// </summary>
-        public static StubLayoutFunctionType UserSources { get; set; }
+        public static IUserSourceRepository UserSources { get; set; }
 
         /// <summary>
         /// A program's type by its name and its assembly's; a compiled program's assembly, loaded

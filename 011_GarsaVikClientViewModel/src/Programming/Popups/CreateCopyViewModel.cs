@@ -13,7 +13,7 @@ namespace GarsaVik.Client.ViewModel.Programming.Popups
         private readonly ReferenceSiteFunctionType _source;
         private string _newName;
 
-        public CreateCopyViewModel(string targetDir, ReferenceSiteFunctionType source, StubLayoutFunctionType repository)
+        public CreateCopyViewModel(string targetDir, ReferenceSiteFunctionType source, IUserSourceRepository repository)
         {
             _targetDir = targetDir;
             _source = source;

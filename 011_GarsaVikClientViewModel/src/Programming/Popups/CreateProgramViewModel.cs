@@ -14,7 +14,7 @@ namespace GarsaVik.Client.ViewModel.Programming.Popups
         private string _title;
         private ProgramType _selectedProgramType;
 
-        public CreateProgramViewModel(StubLayoutFunctionType repository)
+        public CreateProgramViewModel(IUserSourceRepository repository)
         {
             ProgramTypes = new[] { ProgramType.Indicator, ProgramType.TradeSystem, ProgramType.Library };
             _selectedProgramType = ProgramTypes.First();

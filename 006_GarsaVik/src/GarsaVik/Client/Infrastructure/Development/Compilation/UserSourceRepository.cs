@@ -15,8 +15,8 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// Source files of user-written indicators, trading systems and testers, kept as plain files
     /// under a per-user folder in the Personal (Documents) folder.
     /// </summary>
-    [Export(typeof(StubLayoutFunctionType))]
-    public sealed class UserSourceRepository : SourceRepositoryBase, StubLayoutFunctionType, MethodOptionsFunctionType<ReferenceSiteFunctionType>, PageResolverFunctionType<ReferenceSiteFunctionType>
+    [Export(typeof(IUserSourceRepository))]
+    public sealed class UserSourceRepository : SourceRepositoryBase, IUserSourceRepository, MethodOptionsFunctionType<ReferenceSiteFunctionType>, PageResolverFunctionType<ReferenceSiteFunctionType>
     {
         private const string SourceDirectoryName = "Development";
 

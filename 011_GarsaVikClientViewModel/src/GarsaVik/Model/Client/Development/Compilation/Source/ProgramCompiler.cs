@@ -49,10 +49,10 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
     /// </summary>
     public sealed class ProgramCompiler : IProgramCompiler
     {
-        private readonly StubLayoutFunctionType _userSources;
+        private readonly IUserSourceRepository _userSources;
         private readonly Action<ReferenceSiteFunctionType> _saveFile;
 
-        public ProgramCompiler(StubLayoutFunctionType userSources, SymbolStreamFunctionType exampleSources, CommandVerifier verifier,
+        public ProgramCompiler(IUserSourceRepository userSources, SymbolStreamFunctionType exampleSources, CommandVerifier verifier,
             ISystemLog systemLog, Action<ReferenceSiteFunctionType> saveFile)
         {
             _userSources = userSources;

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// Repository of the user's program sources and their contents.
     /// </summary>
-    public interface StubLayoutFunctionType : MethodOptionsFunctionType<ReferenceSiteFunctionType>, PageResolverFunctionType<ReferenceSiteFunctionType>
+    public interface IUserSourceRepository : MethodOptionsFunctionType<ReferenceSiteFunctionType>, PageResolverFunctionType<ReferenceSiteFunctionType>
     {
         IList<ReferenceSiteFunctionType> GetByType(ProgramType type);
 
