@@ -3,7 +3,7 @@ using Common.UI;
 using GarsaVik.Client.LayoutControls.Properties;
 
 namespace GarsaVik.Client.ViewModel.Programming {
-	using Model = global::Model.Client.ReferenceSiteFunctionType;
+	using Model = global::Model.Client.ProgramSourceFile;
 
 	/// <summary>
 	/// Editor state for one function model: cursor position, unsaved and uncompiled flags, and the

@@ -32,7 +32,7 @@ namespace GarsaVik.Client.ViewModel.Programming
 
         global::Model.Client.WindowSetFunctionType[] CompiledBinaries { get; set; }
 
-        global::Model.Client.ReferenceSiteFunctionType SelectedSource { get; set; }
+        global::Model.Client.ProgramSourceFile SelectedSource { get; set; }
 
         IProgramSettings ProgramSettings { get; }
         global::Model.Client.IUserManager UserProcessor { get; }

@@ -283,7 +283,7 @@ namespace GarsaVik.Client.ViewModel.Programming
             SourceTreeViewItem item = SelectedFileTreeView as SourceTreeViewItem;
             if (item == null)
                 return;
-            BitmapStackClientScope.SplitAddin<ReferenceSiteFunctionType, bool>(ProgrammingContext.OpenFileCommand, item.SourceFile, false);
+            BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, item.SourceFile, false);
         }
         
         private void NewScriptFromExistingCommand(string codeFromFile, string fileName)
@@ -294,13 +294,13 @@ namespace GarsaVik.Client.ViewModel.Programming
             if (codeFromFile.Contains(IndicatorAttr))
                 programType = ProgramType.Indicator;
 
-            ReferenceSiteFunctionType newSource = new ReferenceSiteFunctionType(fileName, programType, false);
+            ProgramSourceFile newSource = new ProgramSourceFile(fileName, programType, false);
             FileTreeViewItem treeViewItem = AddNew(newSource);
 
             UserSourceRepository.SetContent(newSource, codeFromFile);
 
             SelectedFileTreeView = treeViewItem;
-            BitmapStackClientScope.SplitAddin<ReferenceSiteFunctionType, bool>(ProgrammingContext.OpenFileCommand, newSource, false);
+            BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, newSource, false);
         }
 
         /// <summary>
@@ -326,8 +326,8 @@ namespace GarsaVik.Client.ViewModel.Programming
                 // Trimmed before the name lookup so that names differing only by surrounding
                 // spaces are found as duplicates.
                 viewModel.Title = viewModel.Title.Trim();
-                ReferenceSiteFunctionType existingSource = UserSourceRepository.GetByName(viewModel.Title, viewModel.SelectedProgramType);
-                ReferenceSiteFunctionType newSource = new ReferenceSiteFunctionType(viewModel.Title, viewModel.SelectedProgramType, false);
+                ProgramSourceFile existingSource = UserSourceRepository.GetByName(viewModel.Title, viewModel.SelectedProgramType);
+                ProgramSourceFile newSource = new ProgramSourceFile(viewModel.Title, viewModel.SelectedProgramType, false);
                 // When the name already exists, a warning is shown and the dialog is reopened
                 // recursively; this repeats until the user picks a free name or cancels.
                 if (CommandDesignerFunctionType.EnableImage(existingSource, null))
@@ -458,13 +458,13 @@ namespace GarsaVik.Libralies
                 UserSourceRepository.SetContent(newSource, String.Format(content, newSource.Name, shortName));
 
                 SelectedFileTreeView = treeViewItem;
-                BitmapStackClientScope.SplitAddin<ReferenceSiteFunctionType, bool>(ProgrammingContext.OpenFileCommand, newSource, true);
+                BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, newSource, true);
 
                 _systemLog.SortProject(LogEvent.PtSourceFileCreated, newSource.FileInfo.Name);
             }
         }
 
-        private bool ShowReplaceMessage(ReferenceSiteFunctionType oldFile, ReferenceSiteFunctionType newFile)
+        private bool ShowReplaceMessage(ProgramSourceFile oldFile, ProgramSourceFile newFile)
         {
             string oldName = oldFile.Name;
             string newName = newFile.Name;
@@ -530,7 +530,7 @@ namespace GarsaVik.Libralies
         /// prefix; if no line has it, the content is returned unchanged. Anything that is not a
         /// TradeSystem is searched for the Indicator prefix.
         /// </summary>
-        private string ChangeCopy(ReferenceSiteFunctionType source, string contentToCopy, string newName)
+        private string ChangeCopy(ProgramSourceFile source, string contentToCopy, string newName)
         {
             // The stream is read from the file on disk, while the replacement is applied to the
             // content string passed in, so the two must match line for line for Replace to find
@@ -574,7 +574,7 @@ namespace GarsaVik.Libralies
             if (item == null) // Если нет файла, ничего не делать.
                 return;
 
-            ReferenceSiteFunctionType source = item.SourceFile;
+            ProgramSourceFile source = item.SourceFile;
             string targetDir = UserSourceRepository.GetLocation(source.Type); // Формирую директорию для копирования.
 
             // Non-greedy match, so "Name (2) (3)" splits at the first "(" and every parenthesised
@@ -584,7 +584,7 @@ namespace GarsaVik.Libralies
             int maxCopyNumber = 0;
             // Only user scripts of the same type are counted; bundled examples never raise the
             // number.
-            foreach (ReferenceSiteFunctionType s in UserSourceRepository.GetByType(source.Type).Where(s => reg.Split(s.Name)[0].Trim() == itemHeaderTrimmed).ToList())
+            foreach (ProgramSourceFile s in UserSourceRepository.GetByType(source.Type).Where(s => reg.Split(s.Name)[0].Trim() == itemHeaderTrimmed).ToList())
             {
                 // Takes the number in the last "(n" plus one trailing character of the name; only
                 // names ending that way take part, e.g. "MA (3)" yields 3, and a bare name yields
@@ -621,7 +621,7 @@ namespace GarsaVik.Libralies
             if (result == true)
             {
                 viewModel.NewName = viewModel.NewName.Trim();
-                ReferenceSiteFunctionType newSource = new ReferenceSiteFunctionType(viewModel.NewName, source.Type, false);
+                ProgramSourceFile newSource = new ProgramSourceFile(viewModel.NewName, source.Type, false);
 
                 // The old content is read before AddNew so the repository still holds only the
                 // source when it is read.
@@ -742,7 +742,7 @@ namespace GarsaVik.Libralies
         /// </summary>
         protected override FileTreeViewItem CreateItem(object item)
         {
-            var fileEntity = item as ReferenceSiteFunctionType;
+            var fileEntity = item as ProgramSourceFile;
             // Anything other than a source file is rejected with an exception rather than shown as
             // an empty item.
             if (CommandDesignerFunctionType.ReduceSymbol(fileEntity, null))
@@ -753,7 +753,7 @@ namespace GarsaVik.Libralies
         /// <summary>
         /// Добавляет.
         /// </summary>
-        private FileTreeViewItem AddNew(ReferenceSiteFunctionType file)
+        private FileTreeViewItem AddNew(ProgramSourceFile file)
         {
             FileTreeViewItem item = CreateItem(file);
             // At most one root folder matches the example flag and type; a library has none,
@@ -778,7 +778,7 @@ namespace GarsaVik.Libralies
         /// <summary>
         /// Удаляет.
         /// </summary>
-        private void Delete(ReferenceSiteFunctionType file)
+        private void Delete(ProgramSourceFile file)
         {
             // Получить папку.
             FileTreeViewItem folder = Items.Single(i => i.IsExample == file.IsStandard && i.ProgramType == file.Type);
@@ -794,10 +794,10 @@ namespace GarsaVik.Libralies
         /// <param name="item"></param>
         private void Delete(SourceTreeViewItem item)
         {
-            ReferenceSiteFunctionType file = item.SourceFile;
+            ProgramSourceFile file = item.SourceFile;
 
             // Закрыть файл.
-            BitmapStackClientScope.SplitAddin<ReferenceSiteFunctionType, bool>(ProgrammingContext.CloseFileCommand, file, false);
+            BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.CloseFileCommand, file, false);
 
             SourceTreeViewItem parent = (item.Parent) as SourceTreeViewItem;
             UserSourceRepository.Remove(file);

@@ -37,7 +37,7 @@ namespace GarsaVik.TradeSystems
         public void ProgramNotLoadedYetIsFoundInTheFolderTheCompilerWroteItTo(ProgramType sourceType)
         {
             var sources = new UserSources();
-            var source = new ReferenceSiteFunctionType("Probe" + Guid.NewGuid().ToString("N") + ".cs", sourceType, false);
+            var source = new ProgramSourceFile("Probe" + Guid.NewGuid().ToString("N") + ".cs", sourceType, false);
             var parameters = new CompilerParameters { OutputAssembly = Path.Combine(sources.GetLocation(source.Type), source.Name + ".dll") };
             parameters.ReferencedAssemblies.AddRange(new[] { "System.dll", "System.Core.dll", typeof(TradeSystem).Assembly.Location, typeof(Model.IOrder).Assembly.Location });
             CompilerResults compiled;
@@ -75,15 +75,15 @@ namespace GarsaVik.TradeSystems
                 return Directory.CreateDirectory(Path.Combine(root, type.ToString())).FullName;
             }
 
-            public ReferenceSiteFunctionType FindBy(Guid key) => throw new NotSupportedException();
-            public IEnumerable<ReferenceSiteFunctionType> FindAll() => throw new NotSupportedException();
-            public void Add(ReferenceSiteFunctionType item) => throw new NotSupportedException();
-            public void Update(ReferenceSiteFunctionType item) => throw new NotSupportedException();
-            public void Remove(ReferenceSiteFunctionType item) => throw new NotSupportedException();
-            public IList<ReferenceSiteFunctionType> GetByType(ProgramType type) => throw new NotSupportedException();
-            public ReferenceSiteFunctionType GetByName(string name, ProgramType type) => throw new NotSupportedException();
-            public string GetContent(ReferenceSiteFunctionType file) => throw new NotSupportedException();
-            public void SetContent(ReferenceSiteFunctionType file, string content) => throw new NotSupportedException();
+            public ProgramSourceFile FindBy(Guid key) => throw new NotSupportedException();
+            public IEnumerable<ProgramSourceFile> FindAll() => throw new NotSupportedException();
+            public void Add(ProgramSourceFile item) => throw new NotSupportedException();
+            public void Update(ProgramSourceFile item) => throw new NotSupportedException();
+            public void Remove(ProgramSourceFile item) => throw new NotSupportedException();
+            public IList<ProgramSourceFile> GetByType(ProgramType type) => throw new NotSupportedException();
+            public ProgramSourceFile GetByName(string name, ProgramType type) => throw new NotSupportedException();
+            public string GetContent(ProgramSourceFile file) => throw new NotSupportedException();
+            public void SetContent(ProgramSourceFile file, string content) => throw new NotSupportedException();
         }
     }
 }

@@ -10,10 +10,10 @@ namespace GarsaVik.Client.ViewModel.Programming.Popups
     public sealed class CreateCopyViewModel : ViewModelBase
     {
         private readonly string _targetDir;
-        private readonly ReferenceSiteFunctionType _source;
+        private readonly ProgramSourceFile _source;
         private string _newName;
 
-        public CreateCopyViewModel(string targetDir, ReferenceSiteFunctionType source, IUserSourceRepository repository)
+        public CreateCopyViewModel(string targetDir, ProgramSourceFile source, IUserSourceRepository repository)
         {
             _targetDir = targetDir;
             _source = source;

@@ -6,16 +6,16 @@ namespace Model.Client
     /// <summary>
     /// Repository of the user's program sources and their contents.
     /// </summary>
-    public interface IUserSourceRepository : MethodOptionsFunctionType<ReferenceSiteFunctionType>, PageResolverFunctionType<ReferenceSiteFunctionType>
+    public interface IUserSourceRepository : MethodOptionsFunctionType<ProgramSourceFile>, PageResolverFunctionType<ProgramSourceFile>
     {
-        IList<ReferenceSiteFunctionType> GetByType(ProgramType type);
+        IList<ProgramSourceFile> GetByType(ProgramType type);
 
-        ReferenceSiteFunctionType GetByName(string name, ProgramType type);
+        ProgramSourceFile GetByName(string name, ProgramType type);
 
         string GetLocation(ProgramType type);
 
-        string GetContent(ReferenceSiteFunctionType file);
+        string GetContent(ProgramSourceFile file);
 
-        void SetContent(ReferenceSiteFunctionType file, string content);
+        void SetContent(ProgramSourceFile file, string content);
     }
 }

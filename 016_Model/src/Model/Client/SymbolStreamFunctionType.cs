@@ -6,8 +6,8 @@ namespace Model.Client
     /// <summary>
     /// Repository of the example program sources that come with the terminal.
     /// </summary>
-    public interface SymbolStreamFunctionType : PageResolverFunctionType<ReferenceSiteFunctionType>
+    public interface SymbolStreamFunctionType : PageResolverFunctionType<ProgramSourceFile>
     {
-        IList<ReferenceSiteFunctionType> GetByType(ProgramType type);
+        IList<ProgramSourceFile> GetByType(ProgramType type);
     }
 }

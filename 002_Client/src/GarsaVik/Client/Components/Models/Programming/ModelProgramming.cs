@@ -17,7 +17,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using ISystemLog = global::Model.Client.ISystemLog;
     using SymbolStreamFunctionType = global::Model.Client.SymbolStreamFunctionType;
-    using ReferenceSiteFunctionType = global::Model.Client.ReferenceSiteFunctionType;
+    using ProgramSourceFile = global::Model.Client.ProgramSourceFile;
     using MemorySetFunctionType = global::Model.MemorySetFunctionType;
 
     /// <summary>
@@ -201,7 +201,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         {
             // FirstOrDefault yields null when no project of this type exists. The result goes
             // through the check below before it is used.
-            ReferenceSiteFunctionType project = System.Linq.Enumerable.FirstOrDefault<ReferenceSiteFunctionType>(ExampleSourceRepository.GetByType(ProgramType.Library));
+            ProgramSourceFile project = System.Linq.Enumerable.FirstOrDefault<ProgramSourceFile>(ExampleSourceRepository.GetByType(ProgramType.Library));
 
             if (global::Client.Components.ResourceLoader.FreeComponent(project, global::Client.Components.ImageToken.versionList))
             {

@@ -19,14 +19,14 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         {
         }
 
-        protected IList<ReferenceSiteFunctionType> LoadAll(ProgramType type)
+        protected IList<ProgramSourceFile> LoadAll(ProgramType type)
         {
             return Directory.GetFiles(GetDir(type))
-                .Select(file => new ReferenceSiteFunctionType(Path.GetFileName(file), type, IsStandard) { FileInfo = new FileInfo(file) })
+                .Select(file => new ProgramSourceFile(Path.GetFileName(file), type, IsStandard) { FileInfo = new FileInfo(file) })
                 .ToList();
         }
 
-        protected ReferenceSiteFunctionType Load(ProgramType type, string name)
+        protected ProgramSourceFile Load(ProgramType type, string name)
         {
             return LoadAll(type).SingleOrDefault(source => source.Name == name);
         }
@@ -34,7 +34,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         /// <summary>
         /// Creates the source's file empty, replacing a file of that name.
         /// </summary>
-        protected void SaveEmpty(ReferenceSiteFunctionType item)
+        protected void SaveEmpty(ProgramSourceFile item)
         {
             var fileName = Path.Combine(GetDir(item.Type), item.Name);
             File.WriteAllText(fileName, string.Empty);

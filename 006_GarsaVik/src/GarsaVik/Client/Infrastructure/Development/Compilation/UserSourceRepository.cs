@@ -16,7 +16,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// under a per-user folder in the Personal (Documents) folder.
     /// </summary>
     [Export(typeof(IUserSourceRepository))]
-    public sealed class UserSourceRepository : SourceRepositoryBase, IUserSourceRepository, MethodOptionsFunctionType<ReferenceSiteFunctionType>, PageResolverFunctionType<ReferenceSiteFunctionType>
+    public sealed class UserSourceRepository : SourceRepositoryBase, IUserSourceRepository, MethodOptionsFunctionType<ProgramSourceFile>, PageResolverFunctionType<ProgramSourceFile>
     {
         private const string SourceDirectoryName = "Development";
 
@@ -46,7 +46,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             get { return workingDirectory; }
         }
 
-        public ReferenceSiteFunctionType FindBy(Guid key)
+        public ProgramSourceFile FindBy(Guid key)
         {
             // SingleOrDefault throws if two loaded files match the key, and returns null when none
             // does.
@@ -57,29 +57,29 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         /// Every call reloads all three program types from disk, so results are never cached and
         /// each call costs a full directory read.
         /// </summary>
-        public IEnumerable<ReferenceSiteFunctionType> FindAll()
+        public IEnumerable<ProgramSourceFile> FindAll()
         {
-            var result = new List<ReferenceSiteFunctionType>();
+            var result = new List<ProgramSourceFile>();
             result.AddRange(LoadAll(ProgramType.Indicator));
             result.AddRange(LoadAll(ProgramType.TradeSystem));
             result.AddRange(LoadAll(ProgramType.Tester));
             return result;
         }
 
-        public void Add(ReferenceSiteFunctionType item)
+        public void Add(ProgramSourceFile item)
         {
             // Only an empty file is created here; content is written afterwards through
             // SetContent.
             SaveEmpty(item);
         }
 
-        public void Update(ReferenceSiteFunctionType item)
+        public void Update(ProgramSourceFile item)
         {
             // Files are edited through SetContent, so updating the item itself always throws.
             throw new NotSupportedException(ContextLoaderTreeNodeEditor.FreeDatabase(524));
         }
 
-        public void Remove(ReferenceSiteFunctionType item)
+        public void Remove(ProgramSourceFile item)
         {
             var fileName = item.FileInfo.FullName;
             // File.Delete does not throw when the file is already gone, so removing twice only
@@ -90,12 +90,12 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             item.FileInfo = ResourceSetTreeNodeEditor.versionList;
         }
 
-        public IList<ReferenceSiteFunctionType> GetByType(ProgramType type)
+        public IList<ProgramSourceFile> GetByType(ProgramType type)
         {
             return LoadAll(type);
         }
 
-        public ReferenceSiteFunctionType GetByName(string name, ProgramType type)
+        public ProgramSourceFile GetByName(string name, ProgramType type)
         {
             return Load(type, name);
         }
@@ -106,7 +106,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             return Path.GetFullPath(GetDir(type));
         }
 
-        public string GetContent(ReferenceSiteFunctionType file)
+        public string GetContent(ProgramSourceFile file)
         {
             // An item with no FileInfo has no file on disk, for example after Remove.
             if (file.FileInfo == null)
@@ -117,7 +117,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             return File.ReadAllText(fileName);
         }
 
-        public void SetContent(ReferenceSiteFunctionType file, string content)
+        public void SetContent(ProgramSourceFile file, string content)
         {
             if (file.FileInfo == null)
             {

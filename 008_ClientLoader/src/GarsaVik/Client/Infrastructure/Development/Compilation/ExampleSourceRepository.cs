@@ -33,12 +33,12 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ExamplesDirectory); }
         }
 
-        public ReferenceSiteFunctionType FindBy(Guid key)
+        public ProgramSourceFile FindBy(Guid key)
         {
             return FindAll().SingleOrDefault(e => e.Id == key);
         }
 
-        public IEnumerable<ReferenceSiteFunctionType> FindAll()
+        public IEnumerable<ProgramSourceFile> FindAll()
         {
             return GetByType(ProgramType.Indicator).Concat(GetByType(ProgramType.TradeSystem)).ToList();
         }
@@ -46,9 +46,9 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         /// <summary>
         /// Empty for a type no example is shipped for.
         /// </summary>
-        public IList<ReferenceSiteFunctionType> GetByType(ProgramType type)
+        public IList<ProgramSourceFile> GetByType(ProgramType type)
         {
-            return Directory.Exists(GetDir(type)) ? LoadAll(type) : new List<ReferenceSiteFunctionType>();
+            return Directory.Exists(GetDir(type)) ? LoadAll(type) : new List<ProgramSourceFile>();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
     /// </summary>
     public interface IProgramCompiler
     {
-        ProgramCompilationResult Compile(ReferenceSiteFunctionType source);
+        ProgramCompilationResult Compile(ProgramSourceFile source);
     }
 
     /// <summary>
@@ -50,16 +50,16 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
     public sealed class ProgramCompiler : IProgramCompiler
     {
         private readonly IUserSourceRepository _userSources;
-        private readonly Action<ReferenceSiteFunctionType> _saveFile;
+        private readonly Action<ProgramSourceFile> _saveFile;
 
         public ProgramCompiler(IUserSourceRepository userSources, SymbolStreamFunctionType exampleSources, CommandVerifier verifier,
-            ISystemLog systemLog, Action<ReferenceSiteFunctionType> saveFile)
+            ISystemLog systemLog, Action<ProgramSourceFile> saveFile)
         {
             _userSources = userSources;
             _saveFile = saveFile;
         }
 
-        public ProgramCompilationResult Compile(ReferenceSiteFunctionType source)
+        public ProgramCompilationResult Compile(ProgramSourceFile source)
         {
             _saveFile(source);
             var sources = new List<string> { _userSources.GetContent(source) };

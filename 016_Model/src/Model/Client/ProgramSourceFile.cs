@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A source file of a user program, kept on disk.
     /// </summary>
-    public sealed class ReferenceSiteFunctionType : CommandDesignerFunctionType, ViewFunctionType
+    public sealed class ProgramSourceFile : CommandDesignerFunctionType, ViewFunctionType
     {
-        public ReferenceSiteFunctionType(string name, ProgramType type, bool isStandard)
+        public ProgramSourceFile(string name, ProgramType type, bool isStandard)
             : base(CheckNode())
         {
             Name = name;
