@@ -61,7 +61,7 @@ namespace GarsaVik.Client.ViewModel.Converters
 
             // Rows that are not positions, or that ReduceSymbol rejects, show their raw commission
             // value with no merging.
-            if (position == null || CommandDesignerFunctionType.ReduceSymbol(position.Model, null))
+            if (position == null || DomainEntity.ReduceSymbol(position.Model, null))
                 return values[0];
 
             // Market positions take no span. Any other execution rule spans the number of cells

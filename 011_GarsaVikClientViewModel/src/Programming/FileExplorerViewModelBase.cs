@@ -128,7 +128,7 @@ namespace GarsaVik.Client.ViewModel.Programming
 			{
                 // The tree is rebuilt only when EnableImage accepts the imported processor's
                 // Current value.
-                if (CommandDesignerFunctionType.EnableImage(value.Current, null))
+                if (DomainEntity.EnableImage(value.Current, null))
                     RebuildTree();
 			}
 		}

@@ -158,10 +158,10 @@ namespace GarsaVik.Client.ViewModel.Programming
 
                 // The active editor model and the tree items are both cast to the same type, and
                 // their Id is compared to find the file to select.
-                Guid sourceId = ((CommandDesignerFunctionType)ProgrammingContext.ActiveEditor.Model).Id;
+                Guid sourceId = ((DomainEntity)ProgrammingContext.ActiveEditor.Model).Id;
                 foreach (SourceTreeViewItem child in EnumeratePrograms<SourceTreeViewItem>())
                 {
-                    if (CommandDesignerFunctionType.EnableImage(child.SourceFile, null) && ((CommandDesignerFunctionType)child.SourceFile).Id == sourceId)
+                    if (DomainEntity.EnableImage(child.SourceFile, null) && ((DomainEntity)child.SourceFile).Id == sourceId)
                     {
                         SelectedFileTreeView = child;
                         break;
@@ -188,7 +188,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         protected override void OnItemSelected()
         {
             SourceTreeViewItem item = SelectedFileTreeView as SourceTreeViewItem;
-            if (item != null && !item.IsFolder && CommandDesignerFunctionType.EnableImage(item.SourceFile, null))
+            if (item != null && !item.IsFolder && DomainEntity.EnableImage(item.SourceFile, null))
             {
                 ProgrammingContext.SelectedSource = item.SourceFile;
                 // A source type outside the three cases leaves IsSelectedStrategy at its previous
@@ -330,7 +330,7 @@ namespace GarsaVik.Client.ViewModel.Programming
                 ProgramSourceFile newSource = new ProgramSourceFile(viewModel.Title, viewModel.SelectedProgramType, false);
                 // When the name already exists, a warning is shown and the dialog is reopened
                 // recursively; this repeats until the user picks a free name or cancels.
-                if (CommandDesignerFunctionType.EnableImage(existingSource, null))
+                if (DomainEntity.EnableImage(existingSource, null))
                 {
                     _systemLog.SortProject(LogEvent.PtOverwritingQueried, viewModel.Title);
 
@@ -745,7 +745,7 @@ namespace GarsaVik.Libralies
             var fileEntity = item as ProgramSourceFile;
             // Anything other than a source file is rejected with an exception rather than shown as
             // an empty item.
-            if (CommandDesignerFunctionType.ReduceSymbol(fileEntity, null))
+            if (DomainEntity.ReduceSymbol(fileEntity, null))
                 throw new NotSupportedException("Only source files are supported");
             return new SourceTreeViewItem(fileEntity);
         }

@@ -177,7 +177,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                     var sumProfit = partialClosed.CopyDisk()[0].TradeResult;
                     var profitFinal = sumProfit.HasValue ? sumProfit.Value : 0;
                     var positionInstrumentInfo = _instrumentsProcessor.TestPartition[partialClosed.UnregisterPartition];
-                    if (CommandDesignerFunctionType.EnableImage(positionInstrumentInfo, null))
+                    if (DomainEntity.EnableImage(positionInstrumentInfo, null))
                         if (partialClosed.ClosePrice != null)
                             pips = partialClosed.ClosePrice.Value.ResolveAddin(partialClosed.OpenPrice,
                                 partialClosed.ExecutionRule, positionInstrumentInfo.PricePower);

@@ -276,7 +276,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // Positions outside the current request still update the dialog and are added to the
             // closed list.
             var p = _tradeProcessor.Current.HidePane.FirstOrDefault(x => x.Id == e.PositionId);
-            if (CommandDesignerFunctionType.ReduceSymbol(p, null))
+            if (DomainEntity.ReduceSymbol(p, null))
                 return;
 
             var instrument = _instrumentsVm.GetInstrumentVm(p.UnregisterPartition);

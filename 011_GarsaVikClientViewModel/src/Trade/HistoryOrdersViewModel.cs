@@ -79,7 +79,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             // History events are keyed by the current account id, so nothing is subscribed while
             // there is no current account.
-            if (!CommandDesignerFunctionType.ReduceSymbol(ClientTradeProcessor.Current, null))
+            if (!DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null))
             {
                 DomainEventManager.ShowPane<PathCollectionFunctionType>(ClientTradeProcessor.Current.Id, OnClosedPositionModified);
                 DomainEventManager.ShowPane<ActivityServiceFunctionType>(ClientTradeProcessor.Current.Id, OnMoneyTransferLogsModified);
@@ -107,7 +107,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // при входе/выходе сбрасываем историю ордеров
             ClearHistoryPositions();
             // только для активного аккаунта
-            if (CommandDesignerFunctionType.EnableImage(e.firstName, ClientTradeProcessor.Current))
+            if (DomainEntity.EnableImage(e.firstName, ClientTradeProcessor.Current))
                 return;
             // Loading stays on until a history event reports the load as complete.
             this.HistoryIsLoading = true;
@@ -150,7 +150,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 foreach (var item in e.NewItems)
                 {
                     var position = item as ActivePositionViewModel;
-                    if (position == null || !CommandDesignerFunctionType.EnableImage(position.Model, null)) continue;
+                    if (position == null || !DomainEntity.EnableImage(position.Model, null)) continue;
                     // This returns from the whole handler, so later items in the same batch are
                     // not examined.
                     if (position.Model.DisposeActivator()) return;
@@ -322,7 +322,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
            
             ClearHistoryPositions();
-            if (CommandDesignerFunctionType.ReduceSymbol(ClientTradeProcessor.Current, null))
+            if (DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null))
                 return;
             // This value is computed and not used further.
             var hasHistory = ClientHistoryPositionProcessor.DeployRegistry.Any();

@@ -150,7 +150,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void OnTradeConditionChanged(BookmarkAttributeFunctionType e)
         {
-            if (CommandDesignerFunctionType.ReduceSymbol(Model, null))
+            if (DomainEntity.ReduceSymbol(Model, null))
                 return;
 
             if (e.InstrumentsActivationStatusChanged)
@@ -172,7 +172,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             // A login for the account already shown is ignored, so its positions and timer are not
             // built twice.
-            if (CommandDesignerFunctionType.EnableImage(e.firstName, _clientTradeProcessor.Current))
+            if (DomainEntity.EnableImage(e.firstName, _clientTradeProcessor.Current))
                 return;
 
             // Clearing first drops the previous account's handlers and rows before the new model
@@ -345,10 +345,10 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         public void SetTralingStop(int trailingStop)
         {
-            if (SelectedPosition == null || CommandDesignerFunctionType.ReduceSymbol(SelectedPosition.Model, null))
+            if (SelectedPosition == null || DomainEntity.ReduceSymbol(SelectedPosition.Model, null))
                 return;
 
-            if (CommandDesignerFunctionType.ReduceSymbol(Model, null))
+            if (DomainEntity.ReduceSymbol(Model, null))
                 return;
 
             // Both 0 and -1 clear the trailing stop; any other value sets it.

@@ -5,6 +5,6 @@ namespace Model
         /// <summary>
         /// The static designer reference is shared by all callers.
         /// </summary>
-        internal static CommandDesignerFunctionType Designer;
+        internal static DomainEntity Designer;
     }
 }

@@ -5,7 +5,7 @@ namespace Model
     /// <summary>
     /// Base of the aggregate roots: an entity that holds the domain event manager.
     /// </summary>
-    public abstract class MenuResolverFunctionType : CommandDesignerFunctionType, ViewFunctionType
+    public abstract class MenuResolverFunctionType : DomainEntity, ViewFunctionType
     {
         protected MenuResolverFunctionType(Guid id, MemorySetFunctionType domainEventManager, byte[] timestamp = null)
             : base(id, timestamp)

@@ -2,7 +2,7 @@ namespace Model {
     using System;
     using System.Linq;
 
-    public abstract class MenuSiteFunctionType : CommandDesignerFunctionType {
+    public abstract class MenuSiteFunctionType : DomainEntity {
         private BuilderProviderFunctionType[] weekdayPolicy;
 
         private BuilderProviderFunctionType[] holidayPolicy;

@@ -807,7 +807,7 @@ namespace Client.Chart
             {
                 // Each stored tool state is recreated under a fresh id before it is added to the
                 // model. ToolAdded then builds its view model through DeployPartition.
-                var connectionQueue = FormatDomain(new MenuItemLoaderFunctionType(CommandDesignerFunctionType.CheckNode(), toolState));
+                var connectionQueue = FormatDomain(new MenuItemLoaderFunctionType(DomainEntity.CheckNode(), toolState));
                 ChartModel.AddTool(connectionQueue.ChartTool);
             }
             // Tools that come back selected are asked to refresh their visuals so the selection is
@@ -1232,7 +1232,7 @@ namespace Client.Chart
             // goes to a new window, as long as fewer than 4 window indicators exist.
             if (location == (IndicatorLocation.Chart | IndicatorLocation.SeparateWindow) && !showWindows && chartIndicatorsCount >= 10 && windowIndicatorsCount < 4)  
             {
-                targetSectionId = CommandDesignerFunctionType.CheckNode();
+                targetSectionId = DomainEntity.CheckNode();
             }
            
             if (checkLimits)
@@ -1719,7 +1719,7 @@ namespace Client.Chart
             items.ToggleDeployment();
             // The split copy is registered with a new id. The original then takes a fresh order
             // index, and the two items swap positions, so the copy sits where the original was.
-            var splitTool = new MenuItemLoaderFunctionType(CommandDesignerFunctionType.CheckNode(), items.ChartTool);
+            var splitTool = new MenuItemLoaderFunctionType(DomainEntity.CheckNode(), items.ChartTool);
             ChartModel.AddTool(splitTool);
             var newItem = FreeDrive(splitTool);
             if (newItem != null)

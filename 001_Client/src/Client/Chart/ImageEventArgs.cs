@@ -233,7 +233,7 @@ namespace Client.Chart
 		{
 			//Если грпфику нельзя предоставить информацию из за отсутствия настроек не выводим позиции
 
-            if (Model.CommandDesignerFunctionType.EnableImage((Model.CommandDesignerFunctionType)_clientState.Current, (Model.CommandDesignerFunctionType)null))
+            if (Model.DomainEntity.EnableImage((Model.DomainEntity)_clientState.Current, (Model.DomainEntity)null))
 			{
                 var positions = new List<Client.Contracts.PackageScope>();
                 var historyPositions = new List<FunctionType>();
@@ -248,7 +248,7 @@ namespace Client.Chart
 
                         positions.Add(new Client.Contracts.PackageScope
                         {
-							PositionId = ((Model.CommandDesignerFunctionType)position).Id,
+							PositionId = ((Model.DomainEntity)position).Id,
                             StrategyId = ((Model.DriveTypeFunctionType)((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).ViewDrive()).StrategyId,
 							Volume = AssistantFactory.FreeDatabase(position.Lots),
 							Kind = BuilderQueue.FreeDatabase((object)position.ExecutionRule),
@@ -266,7 +266,7 @@ namespace Client.Chart
 
 						historyPositions.Add(new FunctionType				//Показываем позицию на графике
 						{
-							versionList = ((Model.CommandDesignerFunctionType)position).Id,
+							versionList = ((Model.DomainEntity)position).Id,
 							messageToken = ((Model.DriveTypeFunctionType)((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).ViewDrive()).StrategyId,
                             previousOutput = ((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).Number,
 							logDisposed = position.ExecutionRule,

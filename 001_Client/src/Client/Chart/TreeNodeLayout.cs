@@ -368,7 +368,7 @@ namespace Client.Chart
                 }
 
                 var account = ClientTradeProcessor.Current;
-                if (CommandDesignerFunctionType.EnableImage(account, null) && account.Category == AccountCategory.IPamm)
+                if (DomainEntity.EnableImage(account, null) && account.Category == AccountCategory.IPamm)
                 {
                     return Visibility.Visible;
                 }

@@ -7,9 +7,9 @@ namespace Client.Components
         /// <summary>
         /// Forwards left and right in that order and returns the static method's result.
         /// </summary>
-        internal static bool FreeComponent(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        internal static bool FreeComponent(DomainEntity left, DomainEntity right)
         {
-            return CommandDesignerFunctionType.ReduceSymbol(left, right);
+            return DomainEntity.ReduceSymbol(left, right);
         }
     }
 }

@@ -234,7 +234,7 @@ namespace Client.Components
 
     internal sealed class ImageToken
     {
-        internal static readonly global::Model.CommandDesignerFunctionType versionList;
+        internal static readonly global::Model.DomainEntity versionList;
     }
 
     internal sealed class LineQueue

@@ -4,10 +4,10 @@ namespace Client.Components
 {
     internal sealed class ResourceLoader
     {
-        internal static bool FreeComponent(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        internal static bool FreeComponent(DomainEntity left, DomainEntity right)
         {
             // Forwards left and right in that order and returns the static method's result.
-            return CommandDesignerFunctionType.EnableImage(left, right);
+            return DomainEntity.EnableImage(left, right);
         }
     }
 }

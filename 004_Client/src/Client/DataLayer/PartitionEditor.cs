@@ -90,7 +90,7 @@ namespace Client.DataLayer
 						Log.Warn(string.Empty);
 						// When an existing row is found, the returned id is the value from
 						// CheckNode, not the id that was found.
-						id = CommandDesignerFunctionType.CheckNode();
+						id = DomainEntity.CheckNode();
 						var query = TreeNodeScope.ExtractAction();
 						connection.ClearSymbol(query.FreeComponent(id, instrumentId, barAggregation, marketSide), null, true, null, null);
 					}

@@ -38,7 +38,7 @@ namespace Client.Infrastructure
 				position.Orders.Where(SearchStream).Select(order => order.SortProcess(position.PositionId)),
 				position.PositionCommision,
 				position.MinStopLoss);
-			((CommandDesignerFunctionType)aspectContextFunctionType).Timestamp = position.Timestamp.FreeDatabase();
+			((DomainEntity)aspectContextFunctionType).Timestamp = position.Timestamp.FreeDatabase();
 			return aspectContextFunctionType;
 		}
 

@@ -210,7 +210,7 @@ namespace Client.UIX
 				return;
 			}
 
-			var text = $@"{nameof(message.Position)} = {((Model.CommandDesignerFunctionType)message.Position).Id}; {nameof(message.Type)} = {message.Type}";
+			var text = $@"{nameof(message.Position)} = {((Model.DomainEntity)message.Position).Id}; {nameof(message.Type)} = {message.Type}";
 			LogDebug(text);
 
 			if (message.Type == GarsaVik.Model.Client.Trade.ModificationType.Added)

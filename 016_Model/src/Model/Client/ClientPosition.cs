@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account with its orders.
     /// </summary>
-    public partial class ClientPosition : CommandDesignerFunctionType
+    public partial class ClientPosition : DomainEntity
     {
         public ClientPosition(Guid id, int number, Guid accountId, Guid instrumentId, int? magicNumber, decimal overNight, decimal margin,
             IEnumerable<StubServiceFunctionType> orders, decimal comission, double? minStopLoss)

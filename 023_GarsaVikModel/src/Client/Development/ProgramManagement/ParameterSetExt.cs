@@ -99,7 +99,7 @@ namespace GarsaVik.Model.Client.Development.ProgramManagement
         /// </summary>
         private static ParameterSet CreateParameterSet(string name, string description, ParameterCollection collection)
         {
-            return new ParameterSet(global::Model.CommandDesignerFunctionType.CheckNode(), name, description, DateTime.UtcNow, 
+            return new ParameterSet(global::Model.DomainEntity.CheckNode(), name, description, DateTime.UtcNow, 
                 (ParameterCollection)collection.Clone());
         }
     }

@@ -71,13 +71,13 @@ namespace GarsaVik.Client.Components.Views
         {
             var grid = (GridControl)sender;
             // A drag payload is built only when the current item is a favourite view model. Its
-            // model must also be a CommandDesignerFunctionType, or the cast throws.
+            // model must also be a DomainEntity, or the cast throws.
             var fav = grid.CurrentItem as ViewModelBase<AddinManagerFunctionType>;
             if (fav != null)
             {
                 var model = fav.Model;
                 // The chart, the tab panel and the profile take an instrument drag by this type.
-                var data = new DragDTO(((CommandDesignerFunctionType)model).Id,
+                var data = new DragDTO(((DomainEntity)model).Id,
                                        typeof(global::Model.Client.PageSetFunctionType),
                                        model.Name);
                 _dragablePreviewHelper.OnMouseMove(sender, e, data);

@@ -395,7 +395,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         public AddinManagerFunctionType SelectedInstrument {
             get { return selectedInstrument; }
             private set {
-                if (CommandDesignerFunctionType.ReduceSymbol((CommandDesignerFunctionType)selectedInstrument, (CommandDesignerFunctionType)value)) {
+                if (DomainEntity.ReduceSymbol((DomainEntity)selectedInstrument, (DomainEntity)value)) {
                     return;
                 }
 
@@ -1000,7 +1000,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             // && binds tighter than ||. A TimeScaleUnit change always refreshes, and an
             // InstrumentId change refreshes only when the ReduceSymbol check on SelectedInstrument
             // and null passes.
-            if (CommandDesignerFunctionType.ReduceSymbol((CommandDesignerFunctionType)SelectedInstrument, null) && (e.PropertyName == "InstrumentId") ||
+            if (DomainEntity.ReduceSymbol((DomainEntity)SelectedInstrument, null) && (e.PropertyName == "InstrumentId") ||
                 (e.PropertyName == "TimeScaleUnit")) {
                 UpdateSelectedInstrument();
             }
@@ -1201,7 +1201,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// the processor's five-digit setting for that account.
         /// </summary>
         private void OnAccountSelected(AddinAttributeFunctionType message) {
-            var targetAccount = popupAccountItems.FirstOrDefault(popup => popup.Id == ((CommandDesignerFunctionType)message.firstName).Id);
+            var targetAccount = popupAccountItems.FirstOrDefault(popup => popup.Id == ((DomainEntity)message.firstName).Id);
             if (targetAccount == null) {
                 HandleMissingAccount();
                 return;
@@ -1311,7 +1311,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         private bool IsChartInstrument(AddinManagerFunctionType instrument) {
-            return ((CommandDesignerFunctionType)instrument).Id == ChartViewModel.InstrumentId;
+            return ((DomainEntity)instrument).Id == ChartViewModel.InstrumentId;
         }
 
         private void ShowNoAccountMessage() {

@@ -5,9 +5,9 @@ namespace Model
     /// <summary>
     /// Base of the domain entities: an identity given on construction and a timestamp token.
     /// </summary>
-    public abstract class CommandDesignerFunctionType : IIdentifiable, DomainServiceFunctionType
+    public abstract class DomainEntity : IIdentifiable, DomainServiceFunctionType
     {
-        protected CommandDesignerFunctionType(Guid id, byte[] timestamp = null)
+        protected DomainEntity(Guid id, byte[] timestamp = null)
         {
             Id = id;
             Timestamp = timestamp;
@@ -28,7 +28,7 @@ namespace Model
         /// <summary>
         /// Entities are equal when both are null or both have the same Id.
         /// </summary>
-        public static bool ReduceSymbol(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        public static bool ReduceSymbol(DomainEntity left, DomainEntity right)
         {
             if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
             {
@@ -49,7 +49,7 @@ namespace Model
             return left.Id == right.Id;
         }
 
-        public static bool EnableImage(CommandDesignerFunctionType left, CommandDesignerFunctionType right)
+        public static bool EnableImage(DomainEntity left, DomainEntity right)
         {
             return !ReduceSymbol(left, right);
         }
