@@ -5,7 +5,7 @@ namespace Model
     /// <summary>
     /// Represents financial instrument of currency type
     /// </summary>
-    public sealed class ActivityConverterFunctionType : MenuResolverFunctionType
+    public sealed class ActivityConverterFunctionType : AggregateRoot
     {
         /// <summary>
         /// Currency instrument identified by id, with its symbol and whether it is the account base

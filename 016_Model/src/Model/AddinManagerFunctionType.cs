@@ -10,7 +10,7 @@ namespace Model
     /// Currency pair with live bid and ask ticks, margin and profit values per price side, and
     /// links to the pairs it depends on for cross-rate calculation.
     /// </summary>
-    public abstract class AddinManagerFunctionType : MenuResolverFunctionType, IPriceValues<VectorEditorFunctionType>
+    public abstract class AddinManagerFunctionType : AggregateRoot, IPriceValues<VectorEditorFunctionType>
     {
         private readonly PriceValues margins = new PriceValues();
 

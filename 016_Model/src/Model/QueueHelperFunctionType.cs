@@ -2,7 +2,7 @@ namespace Model {
     using System;
     using GarsaVik.Model.MarketData;
 
-    public abstract class QueueHelperFunctionType : MenuResolverFunctionType {
+    public abstract class QueueHelperFunctionType : AggregateRoot {
 
         /// <summary>
         /// The swap values set here are the ones that ConnectBookmark reads for buy and sell

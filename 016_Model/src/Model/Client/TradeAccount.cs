@@ -8,7 +8,7 @@ namespace Model.Client
     /// The trade account logged in to: its conditions, currency, balance, open positions, the
     /// instruments' trade conditions and the services it works through.
     /// </summary>
-    public abstract partial class TradeAccount : MenuResolverFunctionType
+    public abstract partial class TradeAccount : AggregateRoot
     {
         protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             ActivityConverterFunctionType currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,

@@ -5,9 +5,9 @@ namespace Model
     /// <summary>
     /// Base of the aggregate roots: an entity that holds the domain event manager.
     /// </summary>
-    public abstract class MenuResolverFunctionType : DomainEntity, ViewFunctionType
+    public abstract class AggregateRoot : DomainEntity, ViewFunctionType
     {
-        protected MenuResolverFunctionType(Guid id, MemorySetFunctionType domainEventManager, byte[] timestamp = null)
+        protected AggregateRoot(Guid id, MemorySetFunctionType domainEventManager, byte[] timestamp = null)
             : base(id, timestamp)
         {
             DomainEvents = domainEventManager;
