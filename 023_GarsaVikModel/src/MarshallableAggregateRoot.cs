@@ -4,7 +4,7 @@ using Model;
 namespace GarsaVik.Model
 {
     public abstract class MarshallableAggregateRoot
-        : MarshallableEntity, ViewFunctionType, IIdentifiable
+        : MarshallableEntity, IAggregateRoot, IIdentifiable
     {
         protected MarshallableAggregateRoot(Guid id, MemorySetFunctionType domainEventManager)
             : base(id)

@@ -56,7 +56,7 @@ namespace Tests.Infrastructure
 
     internal sealed class NoRepositories : ConditionAttributeFunctionType
     {
-        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType => null;
+        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot => null;
     }
 
     /// <summary>Runs posted work at once, on the posting thread.</summary>

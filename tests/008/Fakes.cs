@@ -102,7 +102,7 @@ namespace Tests.ClientLoader
 
     internal sealed class NoRepositories : ConditionAttributeFunctionType
     {
-        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType => null;
+        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot => null;
     }
 
     internal static class Make

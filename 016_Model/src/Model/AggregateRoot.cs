@@ -5,7 +5,7 @@ namespace Model
     /// <summary>
     /// Base of the aggregate roots: an entity that holds the domain event manager.
     /// </summary>
-    public abstract class AggregateRoot : DomainEntity, ViewFunctionType
+    public abstract class AggregateRoot : DomainEntity, IAggregateRoot
     {
         protected AggregateRoot(Guid id, MemorySetFunctionType domainEventManager, byte[] timestamp = null)
             : base(id, timestamp)

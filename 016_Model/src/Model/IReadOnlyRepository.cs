@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Model
 {
-    public interface IReadOnlyRepository<out TEntity> where TEntity : class, ViewFunctionType
+    public interface IReadOnlyRepository<out TEntity> where TEntity : class, IAggregateRoot
     {
         /// <summary>
         /// Entities are looked up by their Guid key.

@@ -1,6 +1,6 @@
 namespace Model
 {
-    public interface IRepository<TEntity> : IReadOnlyRepository<TEntity> where TEntity : class, ViewFunctionType
+    public interface IRepository<TEntity> : IReadOnlyRepository<TEntity> where TEntity : class, IAggregateRoot
     {
         /// <summary>
         /// Writes here are synchronous and return nothing.

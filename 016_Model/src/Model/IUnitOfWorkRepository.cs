@@ -1,9 +1,9 @@
 namespace Model
 {
     /// <summary>
-    /// Entities must be reference types that implement ViewFunctionType.
+    /// Entities must be reference types that implement IAggregateRoot.
     /// </summary>
-    public interface IUnitOfWorkRepository<TEntity> where TEntity : class, ViewFunctionType
+    public interface IUnitOfWorkRepository<TEntity> where TEntity : class, IAggregateRoot
     {
         IUnitOfWork UnitOfWork { get; }
 

@@ -9,7 +9,7 @@ namespace Client.DataLayer
         /// <summary>
         /// Registers the repository under its interface type, replacing one registered before.
         /// </summary>
-        internal static void FreeDatabase(this Dictionary<Type, PageResolverFunctionType<ViewFunctionType>> versionList, Type previousOutput, PageResolverFunctionType<ViewFunctionType> logDisposed)
+        internal static void FreeDatabase(this Dictionary<Type, PageResolverFunctionType<IAggregateRoot>> versionList, Type previousOutput, PageResolverFunctionType<IAggregateRoot> logDisposed)
         {
             versionList[previousOutput] = logDisposed;
         }

@@ -13,7 +13,7 @@ namespace Client.DataLayer
     {
         protected readonly DeviceOptions previousOutput;
         protected readonly MemorySetFunctionType logDisposed;
-        protected abstract TProvider SplitAddin<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType;
+        protected abstract TProvider SplitAddin<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
 
         protected VectorProvider(DeviceOptions deviceOptions, MemorySetFunctionType memorySet)
         {
@@ -26,7 +26,7 @@ namespace Client.DataLayer
         /// On a miss the cache is checked again under the lock, so only one thread at a time
         /// reaches SplitAddin.
         /// </summary>
-        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType
+        public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot
         {
             object lockObject = null;
             var providerType = typeof(TProvider);
@@ -60,14 +60,14 @@ namespace Client.DataLayer
             }
         }
 
-        protected readonly Dictionary<Type, PageResolverFunctionType<ViewFunctionType>> versionList = new Dictionary<Type, PageResolverFunctionType<ViewFunctionType>>();
+        protected readonly Dictionary<Type, PageResolverFunctionType<IAggregateRoot>> versionList = new Dictionary<Type, PageResolverFunctionType<IAggregateRoot>>();
 
         private readonly object @lock = new object();
 
         /// <summary>
         /// This overload always throws, whatever processManager holds.
         /// </summary>
-        public TProvider ShowResource<TProvider, TInstrument>(ProcessManagerFunctionType processManager) where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType
+        public TProvider ShowResource<TProvider, TInstrument>(ProcessManagerFunctionType processManager) where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot
         {
             throw new Exception("Объект должен реализовывать интерфейс IInstrumentProvider");
         }

@@ -5,6 +5,6 @@ namespace Model
     /// </summary>
     public interface ConditionAttributeFunctionType
     {
-        TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, ViewFunctionType;
+        TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
     }
 }

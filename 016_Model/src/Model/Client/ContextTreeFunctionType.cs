@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// A saved style of one property of a chart tool type.
     /// </summary>
-    public class ContextTreeFunctionType : ViewFunctionType
+    public class ContextTreeFunctionType : IAggregateRoot
     {
         public ContextTreeFunctionType(string typeName, string typeNameProp, string data)
         {

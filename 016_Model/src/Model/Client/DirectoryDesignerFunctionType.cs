@@ -4,7 +4,7 @@ namespace Model.Client
     /// The entity of the user settings repository; the MEF host makes one with the event manager,
     /// the login service and the repository factory.
     /// </summary>
-    public class DirectoryDesignerFunctionType : ViewFunctionType
+    public class DirectoryDesignerFunctionType : IAggregateRoot
     {
         public DirectoryDesignerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, ConditionAttributeFunctionType repositoryFactory)
         {

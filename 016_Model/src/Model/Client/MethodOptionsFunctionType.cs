@@ -3,7 +3,7 @@ namespace Model
     /// <summary>
     /// The writable repository, the same type as <see cref="IRepository{TEntity}"/>.
     /// </summary>
-    public interface MethodOptionsFunctionType<TEntity> : IRepository<TEntity> where TEntity : class, ViewFunctionType
+    public interface MethodOptionsFunctionType<TEntity> : IRepository<TEntity> where TEntity : class, IAggregateRoot
     {
     }
 }

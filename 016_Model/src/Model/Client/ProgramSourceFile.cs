@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A source file of a user program, kept on disk.
     /// </summary>
-    public sealed class ProgramSourceFile : DomainEntity, ViewFunctionType
+    public sealed class ProgramSourceFile : DomainEntity, IAggregateRoot
     {
         public ProgramSourceFile(string name, ProgramType type, bool isStandard)
             : base(CheckNode())

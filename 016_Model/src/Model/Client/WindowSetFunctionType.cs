@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A tester setup of a program, standard or made by the user.
     /// </summary>
-    public abstract class WindowSetFunctionType : ViewFunctionType
+    public abstract class WindowSetFunctionType : IAggregateRoot
     {
         protected WindowSetFunctionType(Guid id, ProgramType type, bool isStandard)
         {

@@ -13,7 +13,7 @@ namespace GarsaVik.Model.Client.Chart
     /// <summary>
     /// A chart: its instrument, period and price type, its bars, indicators and tools.
     /// </summary>
-    public interface IChart : IDisposable, global::Model.ViewFunctionType
+    public interface IChart : IDisposable, global::Model.IAggregateRoot
     {
         Guid Id { get; }
 
