@@ -249,7 +249,7 @@ namespace Client.Loader
                 root[69] = imageHelper;
                 root[70] = directoryDesigner;
                 root[71] = menuItemFactory;
-                root[72] = new PcitureFunctionType();
+                root[72] = new MathReportProcessor();
 
                 root[73] = serverSite;
                 root[74] = builderTree;

@@ -85,15 +85,15 @@ namespace Tests.ViewModel
                 ClosedDeal(Monday.AddDays(1), 1, -300),
                 ClosedDeal(Monday.AddDays(2), 1, 50),
             };
-            Assert.Equal(-50m, PcitureFunctionType.DisconnectPciture(deals));
-            Assert.Equal(0m, PcitureFunctionType.DisconnectPciture(new BitmapConverterFunctionType[0]));
+            Assert.Equal(-50m, MathReportProcessor.DisconnectPciture(deals));
+            Assert.Equal(0m, MathReportProcessor.DisconnectPciture(new BitmapConverterFunctionType[0]));
 
             // The deepest fall, 300 of 1000, is 30 %: an average risk.
-            Assert.Equal(RiskValue.Average, PcitureFunctionType.ExtractMethod(deals, 1m, 1000m));
+            Assert.Equal(RiskValue.Average, MathReportProcessor.ExtractMethod(deals, 1m, 1000m));
             // A losing expectation is at least a high risk.
-            Assert.Equal(RiskValue.High, PcitureFunctionType.ExtractMethod(deals, -50m, 1000m));
-            Assert.Equal(RiskValue.VeryLow, PcitureFunctionType.ExtractMethod(deals, 1m, 100000m));
-            Assert.Equal(RiskValue.WithoutCalculation, PcitureFunctionType.ExtractMethod(deals, 1m, 0m));
+            Assert.Equal(RiskValue.High, MathReportProcessor.ExtractMethod(deals, -50m, 1000m));
+            Assert.Equal(RiskValue.VeryLow, MathReportProcessor.ExtractMethod(deals, 1m, 100000m));
+            Assert.Equal(RiskValue.WithoutCalculation, MathReportProcessor.ExtractMethod(deals, 1m, 0m));
         }
     }
 }

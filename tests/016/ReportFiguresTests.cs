@@ -32,7 +32,7 @@ namespace Tests.TradeModel
             // The processor as the MEF host composes it (008 puts it in its root list) and the
             // reports import it.
             var container = new CompositionContainer();
-            container.ComposeParts(new PcitureFunctionType());
+            container.ComposeParts(new MathReportProcessor());
             var processor = container.GetExportedValue<IMathReportProcessor>();
 
             // Results less commission: +100, -50, -150, +290 (300 less 10), +60, from a deposit of 1000.

@@ -1069,7 +1069,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
 #region calculation risk
         private void CalculateRisk(ICollection<IReportPositionVm> closedPositions)
         {
-            var risk = PcitureFunctionType.ExtractMethod(closedPositions, PcitureFunctionType.DisconnectPciture(closedPositions), _initialBalance);
+            var risk = MathReportProcessor.ExtractMethod(closedPositions, MathReportProcessor.DisconnectPciture(closedPositions), _initialBalance);
             SetRisk(risk);
         }
 

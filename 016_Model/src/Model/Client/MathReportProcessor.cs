@@ -17,7 +17,7 @@ namespace Model.Client
     /// and the optimizer too.
     /// </summary>
     [Export(typeof(IMathReportProcessor))]
-    public sealed class PcitureFunctionType : IMathReportProcessor, IOrderAnalyzer
+    public sealed class MathReportProcessor : IMathReportProcessor, IOrderAnalyzer
     {
         /// <summary>
         /// The deposit the reports measure a managed-investment account against (its profitability
