@@ -76,7 +76,7 @@ namespace Client.Loader
 
             var directoryConverter = new DirectoryConverterFunctionType(operationsDecorator, operationsDecorator, functionType, deploymentService, networkManager);
 
-            var serverSite = new ServerSiteFunctionType(networkManager.Current, functionType, operationsDecorator, deploymentService, operationsDecorator, directoryConverter);
+            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, functionType, operationsDecorator, deploymentService, operationsDecorator, directoryConverter);
             var builderTree = new BuilderTreeFunctionType(functionType, directoryConverter, dispatcherContext);
 
             var templateSerializer = new TemplateSerializerFunctionType(functionType, operationsDecorator, directoryConverter);

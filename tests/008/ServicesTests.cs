@@ -55,7 +55,7 @@ namespace Tests.ClientLoader
                 Positions = new[] { Make.Position(eur, null, day.AddHours(10)), Make.Position(gbp, strategy, day.AddDays(1).AddHours(10)) },
                 Transfers = new[] { new LineEditorFunctionType(day.AddDays(-7), "deposit", 1000m, default(MoneyTransactionType), 1000m, 1) }
             };
-            var history = new ServerSiteFunctionType(null, events, positions, null, null, instruments);
+            var history = new ClientHistoryPositionProcessor(null, events, positions, null, null, instruments);
             var account = Make.Account(events);
             var announced = new List<PathCollectionFunctionType>();
             events.Subscribe<PathCollectionFunctionType>(account.Id, announced.Add);
@@ -144,7 +144,7 @@ namespace Tests.ClientLoader
             object[] parts =
             {
                 events, new NetworkManagerFunctionType(events, login, null, new NoRepositories()),
-                new ServerSiteFunctionType(null, events, new PositionService(), null, null, new InstrumentList()),
+                new ClientHistoryPositionProcessor(null, events, new PositionService(), null, null, new InstrumentList()),
                 new TemplateSerializerFunctionType(events, login, new InstrumentList()), new MenuItemFactoryFunctionType(events, new SignalService())
             };
             var importer = new Importer();

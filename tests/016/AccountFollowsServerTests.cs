@@ -25,7 +25,7 @@ namespace Tests.TradeModel
         private readonly QueueContext ui = new QueueContext();
         private readonly TreeNodeDictionaryFunctionType events = new TreeNodeDictionaryFunctionType();
         private readonly Positions service = new Positions();
-        private readonly ServerSiteFunctionType history;
+        private readonly ClientHistoryPositionProcessor history;
         private readonly NetworkManagerFunctionType processor;
         private readonly TradeAccount account;
         private readonly List<DeviceSetFunctionType> announced = new List<DeviceSetFunctionType>();
@@ -33,7 +33,7 @@ namespace Tests.TradeModel
         public AccountFollowsServerTests()
         {
             SynchronizationContext.SetSynchronizationContext(ui);
-            history = new ServerSiteFunctionType(null, events, service, null, null, null);
+            history = new ClientHistoryPositionProcessor(null, events, service, null, null, null);
             processor = new NetworkManagerFunctionType(events, null, null, new Tests.ClientLoader.NoRepositories());
             account = Account();
             events.Subscribe<DeviceSetFunctionType>(account.Id, announced.Add);

@@ -86,7 +86,7 @@ namespace Tests.ViewModel
         public readonly RegistryConverterFunctionType Log;
         public readonly DirectoryConverterFunctionType Instruments;
         public readonly NetworkManagerFunctionType TradeProcessor;
-        public readonly ServerSiteFunctionType History;
+        public readonly ClientHistoryPositionProcessor History;
         public readonly DatabaseFactoryFunctionType Provider;
         public readonly SolutionStackFunctionType BarSeriesFactory;
         public readonly ProjectDictionaryFunctionType ChartsManager;
@@ -98,7 +98,7 @@ namespace Tests.ViewModel
             Log = new RegistryConverterFunctionType(Events, null);
             Instruments = new DirectoryConverterFunctionType(new QuoteService(), Bars, Events, null, null);
             TradeProcessor = new NetworkManagerFunctionType(Events, new LoginService(), Log, new NoRepositories());
-            History = new ServerSiteFunctionType(null, Events, new PositionService(), null, null, Instruments);
+            History = new ClientHistoryPositionProcessor(null, Events, new PositionService(), null, null, Instruments);
             var builderTree = new BuilderTreeFunctionType(Events, Instruments, null);
             Provider = new DatabaseFactoryFunctionType(Events, TradeProcessor, History, Log, builderTree, null, null, null);
             BarSeriesFactory = new SolutionStackFunctionType(Events, Instruments, builderTree, null);

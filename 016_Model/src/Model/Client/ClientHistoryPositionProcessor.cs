@@ -15,7 +15,7 @@ namespace Model.Client
     /// is announced on the account's channel.
     /// </summary>
     [Export(typeof(IClientHistoryPositionProcessor))]
-    public sealed class ServerSiteFunctionType : IClientHistoryPositionProcessor
+    public sealed class ClientHistoryPositionProcessor : IClientHistoryPositionProcessor
     {
         /// <summary>
         /// How many of the last positions ViewFile(true) gives.
@@ -31,7 +31,7 @@ namespace Model.Client
         private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
-        public ServerSiteFunctionType(TradeAccount account, MemorySetFunctionType eventManager, IPositionService positionService,
+        public ClientHistoryPositionProcessor(TradeAccount account, MemorySetFunctionType eventManager, IPositionService positionService,
             ConditionAttributeFunctionType repositoryFactory, IMarketService marketService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.account = account;
