@@ -134,7 +134,7 @@ namespace Tests.ClientLoader
             [Import] public IClientTradeProcessor TradeProcessor { get; set; }
             [Import] public IClientHistoryPositionProcessor HistoryProcessor { get; set; }
             [Import] public IUserManager UserManager { get; set; }
-            [Import] public StreamStackFunctionType SignalsProcessor { get; set; }
+            [Import] public ISignalsProcessor SignalsProcessor { get; set; }
         }
 
         [Fact]

@@ -12,8 +12,8 @@ namespace Model.Client
     /// signal service at login, created and removed through it, and announced with the signal
     /// events.
     /// </summary>
-    [Export(typeof(StreamStackFunctionType))]
-    public sealed class MenuItemFactoryFunctionType : StreamStackFunctionType
+    [Export(typeof(ISignalsProcessor))]
+    public sealed class MenuItemFactoryFunctionType : ISignalsProcessor
     {
         private readonly MemorySetFunctionType eventManager;
         private readonly ComponentSetFunctionType signalService;

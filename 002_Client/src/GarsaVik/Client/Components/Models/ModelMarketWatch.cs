@@ -41,7 +41,7 @@ namespace GarsaVik.Client.Components.Models
         private DialogDictionary MefHost { get; set; }
 
         [Import]
-        private StreamStackFunctionType SignalsProcessor { get; set; }
+        private ISignalsProcessor SignalsProcessor { get; set; }
 
         [Import]
         private IFactorySignalVm FactorySignalVm { get; set; }

@@ -40,7 +40,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        #region Aggregation Fields
 
        private DialogDictionary _mefHost;
-       private StreamStackFunctionType _signalsProcessor;
+       private ISignalsProcessor _signalsProcessor;
        private IFactorySignalVm _factorySignals;
         private IClientTradeProcessor clientTradeProcessor;
        private ISystemLog systemLog;
@@ -59,7 +59,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
        }
 
        [Import]
-       private StreamStackFunctionType SignalsProcessor
+       private ISignalsProcessor SignalsProcessor
        {
            set { _signalsProcessor = value; }
            get { return _signalsProcessor; }

@@ -9,7 +9,7 @@ namespace Model.Client
     /// The signals processor: the price alerts of the current trade account, kept up to date, and
     /// their creation and removal; it announces them with the signal events.
     /// </summary>
-    public interface StreamStackFunctionType
+    public interface ISignalsProcessor
     {
         IEnumerable<SelectionServiceFunctionType> Signals { get; }
 
