@@ -91,7 +91,7 @@ namespace Client.Loader
                 conditionManager, directoryConverter, builderTree, emulatorTable, functionType);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(functionType, operationsDecorator, deploymentService);
-            var menuItemFactory = new MenuItemFactoryFunctionType(functionType, operationsDecorator);
+            var menuItemFactory = new SignalsProcessor(functionType, operationsDecorator);
 
             var marketVmFactory = new FactoryMarketVm(functionType);
             var instrumentsVm = new InstrumentsVm(directoryConverter, functionType, marketVmFactory);

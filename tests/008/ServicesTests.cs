@@ -109,7 +109,7 @@ namespace Tests.ClientLoader
             var account = Make.Account(events);
             service.AddSmsSignal(Guid.NewGuid(), Guid.NewGuid(), default(SignalCondition), 1.2, "other account", "1");
             var own = service.AddSmsSignal(account.Id, Guid.NewGuid(), default(SignalCondition), 1.3, "own", "2").Result;
-            var signals = new MenuItemFactoryFunctionType(events, service);
+            var signals = new SignalsProcessor(events, service);
             var created = new List<SelectionServiceFunctionType>();
             var removed = new List<Guid>();
             events.Subscribe<SignalCreatedEvent>(e => created.Add(e.Signal));
@@ -145,7 +145,7 @@ namespace Tests.ClientLoader
             {
                 events, new NetworkManagerFunctionType(events, login, null, new NoRepositories()),
                 new ClientHistoryPositionProcessor(null, events, new PositionService(), null, null, new InstrumentList()),
-                new TemplateSerializerFunctionType(events, login, new InstrumentList()), new MenuItemFactoryFunctionType(events, new SignalService())
+                new TemplateSerializerFunctionType(events, login, new InstrumentList()), new SignalsProcessor(events, new SignalService())
             };
             var importer = new Importer();
 

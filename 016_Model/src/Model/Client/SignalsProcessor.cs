@@ -13,14 +13,14 @@ namespace Model.Client
     /// events.
     /// </summary>
     [Export(typeof(ISignalsProcessor))]
-    public sealed class MenuItemFactoryFunctionType : ISignalsProcessor
+    public sealed class SignalsProcessor : ISignalsProcessor
     {
         private readonly MemorySetFunctionType eventManager;
         private readonly ComponentSetFunctionType signalService;
         private readonly List<SelectionServiceFunctionType> signals = new List<SelectionServiceFunctionType>();
         private Guid accountId;
 
-        public MenuItemFactoryFunctionType(MemorySetFunctionType eventManager, ComponentSetFunctionType signalService)
+        public SignalsProcessor(MemorySetFunctionType eventManager, ComponentSetFunctionType signalService)
         {
             this.eventManager = eventManager;
             this.signalService = signalService;
