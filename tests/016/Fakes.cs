@@ -13,14 +13,14 @@ namespace Tests.TradeModel
         {
         }
 
-        protected override void EditDisk(VectorEditorFunctionType newTick, VectorEditorFunctionType oldAsk = null, VectorEditorFunctionType oldBid = null)
+        protected override void EditDisk(Tick newTick, Tick oldAsk = null, Tick oldBid = null)
         {
         }
 
         public void Tick(double price)
         {
-            Ask = new VectorEditorFunctionType(Ask.InstrumentId, DateTime.UtcNow, PriceType.Ask, price, 1);
-            Bid = new VectorEditorFunctionType(Ask.InstrumentId, DateTime.UtcNow, PriceType.Bid, price, 1);
+            Ask = new Tick(Ask.InstrumentId, DateTime.UtcNow, PriceType.Ask, price, 1);
+            Bid = new Tick(Ask.InstrumentId, DateTime.UtcNow, PriceType.Bid, price, 1);
             CloneXmlFile(Ask);
             CloneXmlFile(Bid);
         }

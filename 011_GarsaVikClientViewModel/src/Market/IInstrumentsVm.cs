@@ -21,6 +21,6 @@ namespace GarsaVik.Client.ViewModel.Market
         /// <summary>
         /// ticksLimit is a signed int; this contract sets no lower bound.
         /// </summary>
-        VectorEditorFunctionType[] GetTicksHistory(Guid instrumentId, int ticksLimit);
+        Tick[] GetTicksHistory(Guid instrumentId, int ticksLimit);
     }
 }

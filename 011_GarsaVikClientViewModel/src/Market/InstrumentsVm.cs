@@ -105,20 +105,20 @@ namespace GarsaVik.Client.ViewModel.Market
         /// Returns at most ticksLimit of the newest ticks, or an empty array when the model has no
         /// history for the instrument.
         /// </summary>
-        public VectorEditorFunctionType[] GetTicksHistory(Guid instrumentId, int ticksLimit)
+        public Tick[] GetTicksHistory(Guid instrumentId, int ticksLimit)
         {
             AddinLayoutFunctionType instrumentHistory = Model.ToggleBitmap(instrumentId);
             if (instrumentHistory == null)
             {
-                return new VectorEditorFunctionType[0];
+                return new Tick[0];
             }
 
-            VectorEditorFunctionType[] ticks = instrumentHistory.PublishPciture.ToArray();
+            Tick[] ticks = instrumentHistory.PublishPciture.ToArray();
             if (ticks.Length <= ticksLimit)
             {
                 return ticks;
             }
-            VectorEditorFunctionType[] limitedTicks = new VectorEditorFunctionType[ticksLimit];
+            Tick[] limitedTicks = new Tick[ticksLimit];
             // Keeps the tail of the array; for example, 10 ticks with a limit of 3 copy from index
             // 7, which is ticks 7, 8 and 9.
             Array.Copy(ticks, ticks.Length - limitedTicks.Length, limitedTicks, 0, limitedTicks.Length);

@@ -37,7 +37,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private uint _iterationCount;
 		private decimal _currentProfit;
 		private DispatcherTimer _timer;
-		private VectorEditorFunctionType[] _quotes;
+		private Tick[] _quotes;
 		private DateTime _dateFrom;
 		private DateTime _dateTo;
 		private bool _isStopCommand;

@@ -7,7 +7,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     /// </summary>
     public static class MarginCalculator
     {
-        public static decimal CalculateMargin(VectorEditorFunctionType quote, decimal lots, long leverage)
+        public static decimal CalculateMargin(Tick quote, decimal lots, long leverage)
         {
             if (leverage <= 0)
                 return 0;

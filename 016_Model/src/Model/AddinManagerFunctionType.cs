@@ -10,7 +10,7 @@ namespace Model
     /// Currency pair with live bid and ask ticks, margin and profit values per price side, and
     /// links to the pairs it depends on for cross-rate calculation.
     /// </summary>
-    public abstract class AddinManagerFunctionType : AggregateRoot, IPriceValues<VectorEditorFunctionType>
+    public abstract class AddinManagerFunctionType : AggregateRoot, IPriceValues<Tick>
     {
         private readonly PriceValues margins = new PriceValues();
 
@@ -40,8 +40,8 @@ namespace Model
             // A missing server time falls back to the current UTC time, and missing prices fall
             // back to zero; both ticks share the same time and rate.
             DateTime serverTime = serverDateTime.GetValueOrDefault(DateTime.UtcNow);
-            Ask = new VectorEditorFunctionType(id, serverTime, PriceType.Ask, ask.GetValueOrDefault(), rate);
-            Bid = new VectorEditorFunctionType(id, serverTime, PriceType.Bid, bid.GetValueOrDefault(), rate);
+            Ask = new Tick(id, serverTime, PriceType.Ask, ask.GetValueOrDefault(), rate);
+            Bid = new Tick(id, serverTime, PriceType.Bid, bid.GetValueOrDefault(), rate);
             PriceFormat = string.Format(Resources.PriceFormat, PriceScale);
 
             Number = digits;
@@ -77,9 +77,9 @@ namespace Model
         /// </summary>
         public int LotSize { get; protected set; }
 
-        public VectorEditorFunctionType Bid { get; protected set; }
+        public Tick Bid { get; protected set; }
 
-        public VectorEditorFunctionType Ask { get; protected set; }
+        public Tick Ask { get; protected set; }
 
         public string Description { get; private set; }
 
@@ -101,14 +101,14 @@ namespace Model
         /// <summary>
         /// The quotes by price side (the indexer under the name the callers use).
         /// </summary>
-        public IPriceValues<VectorEditorFunctionType> Quotes => this;
+        public IPriceValues<Tick> Quotes => this;
 
         public void UpdateNumber(int number)
         {
             Number = number;
         }
 
-        public VectorEditorFunctionType this[PriceType priceType]
+        public Tick this[PriceType priceType]
         {
             get { return priceType == PriceType.Ask ? Ask : Bid; }
         }
@@ -150,7 +150,7 @@ namespace Model
         /// Recomputes this pair's values for the tick's side, then those of every pair that depends
         /// on it, so dependents see the new price.
         /// </summary>
-        private void ResolveAspect(VectorEditorFunctionType value)
+        private void ResolveAspect(Tick value)
         {
             SortResource(value);
             foreach (AddinManagerFunctionType dependentInstrument in DependentInstruments)
@@ -167,14 +167,14 @@ namespace Model
             base.HideXmlFile();
         }
 
-        protected abstract void EditDisk(VectorEditorFunctionType newTick, VectorEditorFunctionType oldAsk = null, VectorEditorFunctionType oldBid = null);
+        protected abstract void EditDisk(Tick newTick, Tick oldAsk = null, Tick oldBid = null);
 
 
         /// <summary>
         /// Values must be recomputed before EditDisk runs, so the derived class sees current margin
         /// and profit values.
         /// </summary>
-        protected void CloneXmlFile(VectorEditorFunctionType value, VectorEditorFunctionType oldAsk = null, VectorEditorFunctionType oldBid = null)
+        protected void CloneXmlFile(Tick value, Tick oldAsk = null, Tick oldBid = null)
         {
             ResolveAspect(value);
             EditDisk(value, oldAsk, oldBid);
@@ -184,7 +184,7 @@ namespace Model
         /// A tick of the instrument replaces the quote of its side; the margins and profits are
         /// then worked from it.
         /// </summary>
-        public void UpdateQuote(VectorEditorFunctionType tick)
+        public void UpdateQuote(Tick tick)
         {
             var oldAsk = Ask;
             var oldBid = Bid;
@@ -198,7 +198,7 @@ namespace Model
         /// <summary>
         /// Only the side named by the tick's Type is updated; the other side keeps its last value.
         /// </summary>
-        protected void SortResource(VectorEditorFunctionType value)
+        protected void SortResource(Tick value)
         {
             var margin = DockingPaneConverterFunctionType.SplitAddin(this, value.Type);
             margins[value.Type] = margin;

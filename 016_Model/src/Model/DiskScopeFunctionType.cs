@@ -5,9 +5,9 @@ namespace Model
     /// </summary>
     public sealed class DiskScopeFunctionType : DomainEvent
     {
-        public readonly VectorEditorFunctionType messageToken;
+        public readonly Tick messageToken;
 
-        public DiskScopeFunctionType(VectorEditorFunctionType messageToken)
+        public DiskScopeFunctionType(Tick messageToken)
         {
             this.messageToken = messageToken;
         }

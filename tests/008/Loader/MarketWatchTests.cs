@@ -30,7 +30,7 @@ namespace Tests.ClientLoader
             var now = DateTime.UtcNow;
             events.Publish(eurusd.Id, new DatabaseSerializerFunctionType(new[]
             {
-                new VectorEditorFunctionType(eurusd.Id, now, PriceType.Bid, 1.2, 1), new VectorEditorFunctionType(eurusd.Id, now, PriceType.Ask, 1.3, 1)
+                new Tick(eurusd.Id, now, PriceType.Bid, 1.2, 1), new Tick(eurusd.Id, now, PriceType.Ask, 1.3, 1)
             }));
 
             var instrument = marketWatch.GetInstrumentVm(eurusd.Id);

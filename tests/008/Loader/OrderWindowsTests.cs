@@ -63,7 +63,7 @@ namespace Tests.ClientLoader
             public int Speed { get; set; }
             public event EventHandler StatusChanged;
             public void Start() => throw new NotSupportedException();
-            public void Start(VectorEditorFunctionType[] quotes) => throw new NotSupportedException();
+            public void Start(Tick[] quotes) => throw new NotSupportedException();
             public void Stop() => throw new NotSupportedException();
             public void Pause() => throw new NotSupportedException();
             public void Resume() => throw new NotSupportedException();

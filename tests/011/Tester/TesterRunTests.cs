@@ -58,7 +58,7 @@ namespace Tests.ViewModel.Tester
         }
 
         /// <summary>As TestingEnvironmentVm.Start and OptimizationEnvironmentVm.Start do once the quotes are modelled.</summary>
-        private static List<int> Run(WindowFactoryFunctionType env, int hold, VectorEditorFunctionType[] quotes = null, int speed = 16)
+        private static List<int> Run(WindowFactoryFunctionType env, int hold, Tick[] quotes = null, int speed = 16)
         {
             var info = new TradeSystemInfo(Guid.NewGuid(), false, typeof(HoldingTradeSystem));
             info.Properties.Parameters.Single(p => p.Key == "Hold").Value = hold;

@@ -169,7 +169,7 @@ namespace Client.Chart
             // which the drawing code skips as "no price".
             double bid = 0.0;
             double ask = 0.0;
-            foreach (VectorEditorFunctionType zoneList in volumeSeries.PublishPciture)
+            foreach (Tick zoneList in volumeSeries.PublishPciture)
             {
                 // Any type other than Ask is treated as a bid.
                 if (zoneList.Type == PriceType.Ask)

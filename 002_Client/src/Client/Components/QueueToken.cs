@@ -242,10 +242,10 @@ namespace Client.Components {
         #endregion
 
         #region methods Data
-        private static VectorEditorFunctionType ToQuote(QuoteDTO quoteDTO) {
-            return new VectorEditorFunctionType(quoteDTO.InstrumentId, quoteDTO.Time, quoteDTO.Type, quoteDTO.Price, quoteDTO.Volume);
+        private static Tick ToQuote(QuoteDTO quoteDTO) {
+            return new Tick(quoteDTO.InstrumentId, quoteDTO.Time, quoteDTO.Type, quoteDTO.Price, quoteDTO.Volume);
         }
-        private static QuoteDTO ToQuoteDTO(VectorEditorFunctionType quote) {
+        private static QuoteDTO ToQuoteDTO(Tick quote) {
             return new QuoteDTO(quote);
         }
         #endregion

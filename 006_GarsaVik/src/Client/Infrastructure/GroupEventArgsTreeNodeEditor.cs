@@ -17,11 +17,11 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// A quote carries one side: the bid when it is not zero, otherwise the ask.
 		/// </summary>
-		public static IEnumerable<VectorEditorFunctionType> ConnectBookmark(this IList<Quote> quotes)
+		public static IEnumerable<Tick> ConnectBookmark(this IList<Quote> quotes)
 		{
 			return quotes.Select(quote => quote.Bid != 0
-				? new VectorEditorFunctionType(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Bid, (double)quote.Bid, 0)
-				: new VectorEditorFunctionType(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Ask, (double)quote.Ask, 0));
+				? new Tick(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Bid, (double)quote.Bid, 0)
+				: new Tick(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Ask, (double)quote.Ask, 0));
 		}
 
 		public static ConfigSiteFunctionType[] ResolveAddin(this List<BarChangedDto> changes)

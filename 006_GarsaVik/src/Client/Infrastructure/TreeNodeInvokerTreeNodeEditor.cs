@@ -7,6 +7,6 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Starts at the enum's zero value.
 		/// </summary>
-		internal static VectorEditorFunctionType versionList;
+		internal static Tick versionList;
 	}
 }

@@ -126,7 +126,7 @@ namespace Model.Client
 
         private sealed class InstrumentHistory : AddinLayoutFunctionType
         {
-            private readonly Queue<VectorEditorFunctionType> ticks = new Queue<VectorEditorFunctionType>();
+            private readonly Queue<Tick> ticks = new Queue<Tick>();
 
             public InstrumentHistory(AddinManagerFunctionType instrument)
             {
@@ -135,7 +135,7 @@ namespace Model.Client
 
             public AddinManagerFunctionType TestForm { get; }
 
-            public IEnumerable<VectorEditorFunctionType> PublishPciture
+            public IEnumerable<Tick> PublishPciture
             {
                 get
                 {
@@ -144,7 +144,7 @@ namespace Model.Client
                 }
             }
 
-            public void Add(VectorEditorFunctionType tick)
+            public void Add(Tick tick)
             {
                 lock (ticks)
                 {

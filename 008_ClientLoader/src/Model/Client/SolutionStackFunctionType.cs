@@ -187,7 +187,7 @@ namespace Model.Client
             /// A tick of the series' price type (of either for Both) goes into the bar of its time;
             /// a bar that the service gave is carried on as the bar being built.
             /// </summary>
-            internal void Add(VectorEditorFunctionType quote)
+            internal void Add(Tick quote)
             {
                 if (PriceType != PriceType.Both && quote.Type != PriceType)
                     return;

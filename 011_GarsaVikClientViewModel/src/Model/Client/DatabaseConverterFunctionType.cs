@@ -5,7 +5,7 @@ namespace Model.Client
     /// </summary>
     public interface DatabaseConverterFunctionType
     {
-        VectorEditorFunctionType[] ConnectAssembly();
+        Tick[] ConnectAssembly();
 
         /// <summary>
         /// The IPamm stop-loss history the modelled quotes follow.

@@ -35,7 +35,7 @@ namespace Model.Client
         /// <summary>
         /// A live run has no quotes modelled beforehand: it runs on those that come.
         /// </summary>
-        public void Start(VectorEditorFunctionType[] quotes)
+        public void Start(Tick[] quotes)
         {
             Start();
         }

@@ -41,7 +41,7 @@ namespace Model.Client
         /// <summary>
         /// A tick of the run.
         /// </summary>
-        public void Add(VectorEditorFunctionType quote)
+        public void Add(Tick quote)
         {
             Each(s => s.Add(quote));
         }
@@ -164,13 +164,13 @@ namespace Model.Client
                             bars[TimeConverter.DateTimeToIndex(bar.Time, Period)] = bar;
                         else
                             foreach (var price in new[] { bar.Open, bar.High, bar.Low, bar.Close })
-                                Build(new VectorEditorFunctionType(InstrumentId, bar.Time, PriceType, price, 1));
+                                Build(new Tick(InstrumentId, bar.Time, PriceType, price, 1));
                     }
                 }
                 OnChanged(Range, before);
             }
 
-            internal void Add(VectorEditorFunctionType quote)
+            internal void Add(Tick quote)
             {
                 if (quote.InstrumentId != InstrumentId || quote.Type != PriceType)
                     return;
@@ -190,7 +190,7 @@ namespace Model.Client
                     factory.series.Remove(this);
             }
 
-            private int Build(VectorEditorFunctionType quote)
+            private int Build(Tick quote)
             {
                 var index = TimeConverter.DateTimeToIndex(quote.Time, Period);
                 var stored = bars[index];

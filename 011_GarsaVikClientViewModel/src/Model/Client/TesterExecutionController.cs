@@ -66,7 +66,7 @@ namespace Model.Client
             Start(quotes.ConnectAssembly());
         }
 
-        public void Start(VectorEditorFunctionType[] ticks)
+        public void Start(Tick[] ticks)
         {
             context = SynchronizationContext.Current;
             stopping = false;
@@ -112,7 +112,7 @@ namespace Model.Client
                 Stop();
         }
 
-        private void Run(VectorEditorFunctionType[] ticks)
+        private void Run(Tick[] ticks)
         {
             ulong count = 0;
             double bid = 0, ask = 0;
@@ -123,7 +123,7 @@ namespace Model.Client
                     break;
                 var previous = time;
                 time = ticks[i].Time;
-                var tick = new List<VectorEditorFunctionType>();
+                var tick = new List<Tick>();
                 while (i < ticks.Length && ticks[i].Time == time)
                     tick.Add(ticks[i++]);
                 if (time.Date != previous.Date)

@@ -37,7 +37,7 @@ namespace Model.Client
         private readonly double point;
         private readonly List<Guid> active = new List<Guid>();
         private readonly Random random = new Random();
-        private VectorEditorFunctionType[] quotes = new VectorEditorFunctionType[0];
+        private Tick[] quotes = new Tick[0];
 
         public TesterQuotes(QueueLoaderFunctionType barsService, AddinManagerFunctionType instrument, Guid instrumentId, Period period, DateTime from,
             DateTime to, int historyDepth, ModelingType modelingType, int spread, bool isDynamicSpread, bool isRealSpread)
@@ -79,7 +79,7 @@ namespace Model.Client
 
         public List<Tuple<Guid, DateTime, DateTime?, int>> UncheckRegistry { get; }
 
-        public VectorEditorFunctionType[] ConnectAssembly()
+        public Tick[] ConnectAssembly()
         {
             return quotes;
         }
@@ -126,7 +126,7 @@ namespace Model.Client
         /// <summary>
         /// The ticks of a bid bar, spread evenly over its period.
         /// </summary>
-        private IEnumerable<VectorEditorFunctionType> Ticks(Bar bar, Bar askBar)
+        private IEnumerable<Tick> Ticks(Bar bar, Bar askBar)
         {
             var highFirst = bar.High - bar.Open <= bar.Open - bar.Low;
             var path = new List<double> { bar.Open, highFirst ? bar.High : bar.Low, highFirst ? bar.Low : bar.High, bar.Close };
@@ -142,8 +142,8 @@ namespace Model.Client
             {
                 var time = bar.Time + TimeSpan.FromTicks(length.Ticks * i / prices.Count);
                 var ask = prices[i] + Spread(bar, askBar);
-                yield return new VectorEditorFunctionType(instrumentId, time, PriceType.Bid, prices[i], 1);
-                yield return new VectorEditorFunctionType(instrumentId, time, PriceType.Ask, ask, 1);
+                yield return new Tick(instrumentId, time, PriceType.Bid, prices[i], 1);
+                yield return new Tick(instrumentId, time, PriceType.Ask, ask, 1);
             }
         }
 

@@ -28,14 +28,14 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             var start = new DateTime(time.Ticks - time.Ticks % length.Ticks, time.Kind);
             var history = _instrumentsProcessor.ToggleBitmap(instrumentId);
             var ticks = history == null
-                ? new VectorEditorFunctionType[0]
+                ? new Tick[0]
                 : history.PublishPciture.Where(t => t.Time >= start && t.Time < start + length).OrderBy(t => t.Time).ToArray();
             return ticks.Length == 0 ? null : new QuoteBar(start, ticks);
         }
 
         private sealed class QuoteBar : FileLoaderFunctionType
         {
-            public QuoteBar(DateTime time, VectorEditorFunctionType[] ticks)
+            public QuoteBar(DateTime time, Tick[] ticks)
             {
                 Time = time;
                 Open = ticks[0].Price;

@@ -1459,7 +1459,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         {
             if (Instrument == null)
                 return 0;
-            VectorEditorFunctionType type = Instrument.Model.Ask;
+            Tick type = Instrument.Model.Ask;
             if (direction == -1)
                 type = Instrument.Model.Bid;
             return type.Price;

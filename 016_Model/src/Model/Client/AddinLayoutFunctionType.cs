@@ -7,7 +7,7 @@ namespace Model.Client
     /// </summary>
     public interface AddinLayoutFunctionType : System.IDisposable
     {
-        IEnumerable<VectorEditorFunctionType> PublishPciture { get; }
+        IEnumerable<Tick> PublishPciture { get; }
 
         AddinManagerFunctionType TestForm { get; }
     }

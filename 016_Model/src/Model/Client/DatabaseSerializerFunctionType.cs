@@ -5,11 +5,11 @@ namespace Model.Client
     /// </summary>
     public sealed class DatabaseSerializerFunctionType : DomainEvent
     {
-        public DatabaseSerializerFunctionType(VectorEditorFunctionType[] ticks)
+        public DatabaseSerializerFunctionType(Tick[] ticks)
         {
             rootCaption = ticks;
         }
 
-        public readonly VectorEditorFunctionType[] rootCaption;
+        public readonly Tick[] rootCaption;
     }
 }

@@ -17,7 +17,7 @@ namespace Model.Client
         /// <summary>
         /// Nothing more to do on a tick: the base has recomputed the margins and profits.
         /// </summary>
-        protected override void EditDisk(VectorEditorFunctionType newTick, VectorEditorFunctionType oldAsk = null, VectorEditorFunctionType oldBid = null)
+        protected override void EditDisk(Tick newTick, Tick oldAsk = null, Tick oldBid = null)
         {
         }
     }

@@ -5,7 +5,7 @@ namespace Model.Client
     /// </summary>
     public sealed class ViewResolverFunctionType<TInstrument> : DomainEvent
     {
-        public ViewResolverFunctionType(TInstrument instrument, VectorEditorFunctionType quote)
+        public ViewResolverFunctionType(TInstrument instrument, Tick quote)
         {
             Instrument = instrument;
             Quote = quote;
@@ -13,6 +13,6 @@ namespace Model.Client
 
         public TInstrument Instrument { get; private set; }
 
-        public VectorEditorFunctionType Quote { get; private set; }
+        public Tick Quote { get; private set; }
     }
 }

@@ -708,7 +708,7 @@ namespace GarsaVik.Client.Infrastructure
         /// <summary>
         /// Key selector for grouping quotes by instrument.
         /// </summary>
-        private static Guid ToggleDialog(VectorEditorFunctionType versionList)
+        private static Guid ToggleDialog(Tick versionList)
         {
             return versionList.InstrumentId;
         }

@@ -15,7 +15,7 @@ namespace GarsaVik.Model.Client.Development.ProgramManagement
         /// <summary>
         /// Starts the run on the quotes modelled beforehand.
         /// </summary>
-        void Start(global::Model.VectorEditorFunctionType[] quotes);
+        void Start(global::Model.Tick[] quotes);
 
         void Stop();
 

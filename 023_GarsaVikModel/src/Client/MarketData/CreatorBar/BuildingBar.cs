@@ -24,7 +24,7 @@ namespace GarsaVik.Model.Client.MarketData.CreatorBar
         {
         }
 
-        public bool UpdateFrom(VectorEditorFunctionType quote)
+        public bool UpdateFrom(Tick quote)
         {
             if (quote.Time < Time)
                 return false;

@@ -10,7 +10,7 @@ namespace GarsaVik.Client.Components.Tools {
         public double Price;
         public double Volume;
 
-        public QuoteDTO(global::Model.VectorEditorFunctionType q) {
+        public QuoteDTO(global::Model.Tick q) {
             InstrumentId = q.InstrumentId;
             Time = q.Time;
             Type = q.Type;

@@ -8,12 +8,12 @@ namespace Model
     /// <see cref="PriceType" /> indicates, to what type of currency rate belongs (e.g bid, ask)
     /// </summary>
     [DebuggerDisplay("{Time} {Type} {Price}")]
-    public sealed class VectorEditorFunctionType : ServerDesignerFunctionType
+    public sealed class Tick : ServerDesignerFunctionType
     {
         /// <summary>
         /// Immutable price tick: every property is set once here.
         /// </summary>
-        public VectorEditorFunctionType(Guid instrumentId, DateTime time, PriceType type, double price, double volume)
+        public Tick(Guid instrumentId, DateTime time, PriceType type, double price, double volume)
         {
             InstrumentId = instrumentId;
             Time = time;
