@@ -41,7 +41,7 @@ namespace Tests.DataLayer
 
             Assert.NotNull(service.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>());
             Assert.NotNull(service.ShowResource<ActivatorManagerFunctionType, DriveEditorFunctionType>());
-            Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, AddinManagerFunctionType>());
+            Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, Instrument>());
             Assert.NotNull(service.ShowResource<ServerOptionsFunctionType, ContextTreeFunctionType>());
             Assert.NotNull(service.ShowResource<ConditionManagerFunctionType, IChart>());
 

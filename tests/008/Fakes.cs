@@ -86,7 +86,7 @@ namespace Tests.ClientLoader
     /// <summary>The instruments processor: the instruments the test made, and no ticks.</summary>
     internal sealed class InstrumentList : IInstrumentsProcessor
     {
-        private readonly IdentityList<AddinManagerFunctionType> list = new IdentityList<AddinManagerFunctionType>(i => i.Id);
+        private readonly IdentityList<Instrument> list = new IdentityList<Instrument>(i => i.Id);
 
         public InstrumentList(params string[] names)
         {
@@ -94,8 +94,8 @@ namespace Tests.ClientLoader
                 list.Add(new PageSetFunctionType(Guid.NewGuid(), name, null, null, 5, 2, name, 5, null));
         }
 
-        public IReadOnlyKeyedList<AddinManagerFunctionType> TestPartition => list;
-        public IReadOnlyKeyedList<AddinManagerFunctionType> Instruments => list;
+        public IReadOnlyKeyedList<Instrument> TestPartition => list;
+        public IReadOnlyKeyedList<Instrument> Instruments => list;
         public DateTime LastTickTime => DateTime.MinValue;
         public AddinLayoutFunctionType ToggleBitmap(Guid instrumentId) => null;
     }

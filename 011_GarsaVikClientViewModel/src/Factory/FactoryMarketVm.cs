@@ -15,7 +15,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// <summary>
         /// Each call creates a new view model; the result is not cached.
         /// </summary>
-        public InstrumentVm CreateInstrumentVm(AddinManagerFunctionType instrument)
+        public InstrumentVm CreateInstrumentVm(Instrument instrument)
         {
             return new InstrumentVm(instrument, DomainEventManager);
         }

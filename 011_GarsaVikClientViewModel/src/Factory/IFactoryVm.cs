@@ -30,7 +30,7 @@ namespace GarsaVik.Client.ViewModel.Factory
 
     public interface IFactoryMarketVm
     {
-        InstrumentVm CreateInstrumentVm(AddinManagerFunctionType instrument);
+        InstrumentVm CreateInstrumentVm(Instrument instrument);
     }
 
     public interface IFactoryTradeVm

@@ -125,17 +125,17 @@ namespace GarsaVik.Client.ViewModel.Market
             return limitedTicks;
         }
 
-        private void Add(IEnumerable<AddinManagerFunctionType> instruments)
+        private void Add(IEnumerable<Instrument> instruments)
         {
             // Materialised once so the sequence is not enumerated twice, by the loop and by the
             // count in the log.
-            AddinManagerFunctionType[] instrumentsArray = instruments as AddinManagerFunctionType[] ?? instruments.ToArray();
+            Instrument[] instrumentsArray = instruments as Instrument[] ?? instruments.ToArray();
             DateTime lastUpdateTick = DateTime.MinValue;
             foreach (var instrument in instrumentsArray)
             {
               // Items already present by this comparison are not added again, but their bid time
               // still counts toward LastUpdateTick.
-              if (_sortableCollection.All(i => AddinManagerFunctionType.EnableImage(i.Model, instrument)))
+              if (_sortableCollection.All(i => Instrument.EnableImage(i.Model, instrument)))
               {
                   _sortableCollection.Add(_factoryMarket.CreateInstrumentVm(instrument));
               }
@@ -151,13 +151,13 @@ namespace GarsaVik.Client.ViewModel.Market
             _sortableCollection.Sort();
         }
 
-        private void Remove(IEnumerable<AddinManagerFunctionType> instruments)
+        private void Remove(IEnumerable<Instrument> instruments)
         {
-            AddinManagerFunctionType[] instrumentsArray =
-                instruments as AddinManagerFunctionType[] ?? instruments.ToArray();
+            Instrument[] instrumentsArray =
+                instruments as Instrument[] ?? instruments.ToArray();
             foreach (var instrument in instrumentsArray)
             {
-                var instrumentVm = _sortableCollection.SingleOrDefault(i => AddinManagerFunctionType.ReduceSymbol(i.Model, instrument));
+                var instrumentVm = _sortableCollection.SingleOrDefault(i => Instrument.ReduceSymbol(i.Model, instrument));
                 if (instrumentVm != null)
                 {
                     _sortableCollection.Remove(instrumentVm);
@@ -174,7 +174,7 @@ namespace GarsaVik.Client.ViewModel.Market
         #region event handlers
         private void RegisterEvents()
         {
-            DomainEventManager.ShowPane<ViewResolverFunctionType<AddinManagerFunctionType>>(OnBidAskChanged);
+            DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<AssemblyInfoFunctionType>(OnInstrumentsChanged);
             DomainEventManager.ShowPane<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
@@ -198,7 +198,7 @@ namespace GarsaVik.Client.ViewModel.Market
 
         private void UnRegisterEvents()
         {
-            DomainEventManager.ResolveAddin<ViewResolverFunctionType<AddinManagerFunctionType>>(OnBidAskChanged);
+            DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<AssemblyInfoFunctionType>(OnInstrumentsChanged);
             DomainEventManager.ResolveAddin<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
@@ -223,7 +223,7 @@ namespace GarsaVik.Client.ViewModel.Market
             Add(e.Instrumments);
         }
 
-        private void OnBidAskChanged(ViewResolverFunctionType<AddinManagerFunctionType> e)
+        private void OnBidAskChanged(ViewResolverFunctionType<Instrument> e)
         {
             LastUpdateTick = Model.LastTickTime;
         }

@@ -5,7 +5,7 @@ namespace Model
         /// <summary>
         /// Equality of two instruments.
         /// </summary>
-        internal static bool FreeComponent(AddinManagerFunctionType left, AddinManagerFunctionType right)
+        internal static bool FreeComponent(Instrument left, Instrument right)
         {
             return left == right;
         }

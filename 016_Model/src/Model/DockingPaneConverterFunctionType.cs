@@ -61,7 +61,7 @@ namespace Model {
         /// <param name="instrument">派生商品</param>
         /// <param name="priceType">価格区分</param>
         /// <param name="price">レート（未指定時は現在値）</param>
-        public static decimal SplitAddin(AddinManagerFunctionType instrument, PriceType priceType, double? price = null) {
+        public static decimal SplitAddin(Instrument instrument, PriceType priceType, double? price = null) {
             // An invalid instrument yields 0 rather than throwing, so callers cannot tell it apart
             // from a real zero value.
             if (!instrument.IsValid) {
@@ -193,7 +193,7 @@ namespace Model {
         /// </summary>
         /// <param name="instrument">派生商品</param>
         /// <param name="priceType">価格区分</param>
-        public static decimal ReduceAssistant(AddinManagerFunctionType instrument, PriceType priceType) {
+        public static decimal ReduceAssistant(Instrument instrument, PriceType priceType) {
             if (!instrument.IsValid) {
                 return 0;
             }

@@ -3,11 +3,11 @@ using System.Threading.Tasks;
 
 namespace Model
 {
-    public interface IRecordRepository : IRepository<AddinManagerFunctionType>, IReadOnlyRepository<AddinManagerFunctionType>
+    public interface IRecordRepository : IRepository<Instrument>, IReadOnlyRepository<Instrument>
     {
         /// <summary>
         /// The lookup takes two Guids and completes asynchronously.
         /// </summary>
-        Task<AddinManagerFunctionType> Find(System.Guid firstId, Guid secondId);
+        Task<Instrument> Find(System.Guid firstId, Guid secondId);
     }
 }

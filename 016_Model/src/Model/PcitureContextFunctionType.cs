@@ -5,6 +5,6 @@ namespace Model
         /// <summary>
         /// Never assigned, so it stays null.
         /// </summary>
-        internal static readonly AddinManagerFunctionType versionList;
+        internal static readonly Instrument versionList;
     }
 }

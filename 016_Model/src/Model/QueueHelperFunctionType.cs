@@ -53,6 +53,6 @@ namespace Model {
         /// <summary>
         /// 対象銘柄
         /// </summary>
-        public abstract AddinManagerFunctionType TestForm { get; }
+        public abstract Instrument TestForm { get; }
     }
 }

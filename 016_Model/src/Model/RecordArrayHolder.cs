@@ -7,6 +7,6 @@ namespace Model
         /// <summary>
         /// The static array of records is shared across the process.
         /// </summary>
-        internal static AddinManagerFunctionType[] Records;
+        internal static Instrument[] Records;
     }
 }

@@ -5,6 +5,6 @@ namespace Model
         /// <summary>
         /// The field is static and is shared by every user of this holder.
         /// </summary>
-        internal static AddinManagerFunctionType Record;
+        internal static Instrument Record;
     }
 }

@@ -34,7 +34,7 @@ namespace Model
         public double Price { get; private set; }
 
         /// <summary>
-        /// For the initial ticks built in AddinManagerFunctionType this holds the rate argument,
+        /// For the initial ticks built in Instrument this holds the rate argument,
         /// which defaults to 1.
         /// </summary>
         public double Volume { get; private set; }

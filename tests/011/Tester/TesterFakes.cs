@@ -24,7 +24,7 @@ namespace Tests.ViewModel.Tester
     internal sealed class Terminal : IInstrumentsProcessor, IClientTradeProcessor, QueueLoaderFunctionType, IMarketService
     {
         public static readonly DateTime Monday = new DateTime(2024, 1, 8, 10, 0, 0);
-        private readonly IdentityList<AddinManagerFunctionType> instruments = new IdentityList<AddinManagerFunctionType>(i => i.Id);
+        private readonly IdentityList<Instrument> instruments = new IdentityList<Instrument>(i => i.Id);
         public readonly List<Bar> Bars = new List<Bar>();
 
         public Terminal()
@@ -60,8 +60,8 @@ namespace Tests.ViewModel.Tester
                 new[] { Period.M1 }, this, null, this, null, null, null, null, 2, false, null, mode);
         }
 
-        public IReadOnlyKeyedList<AddinManagerFunctionType> TestPartition => instruments;
-        public IReadOnlyKeyedList<AddinManagerFunctionType> Instruments => instruments;
+        public IReadOnlyKeyedList<Instrument> TestPartition => instruments;
+        public IReadOnlyKeyedList<Instrument> Instruments => instruments;
         public DateTime LastTickTime => DateTime.MinValue;
         public AddinLayoutFunctionType ToggleBitmap(Guid instrumentId) => null;
 

@@ -27,7 +27,7 @@ namespace Client.Chart
         private Guid rootPath;
         private readonly PcitureSettings lockEnabled;
         private readonly ToolboxResolver filterDisposed;
-        private AddinManagerFunctionType fontHeader;
+        private Instrument fontHeader;
 
         /// <summary>
         /// Set by PrintDevice and cleared by ConnectAddin; Shift+C opens the context menu only
@@ -91,7 +91,7 @@ namespace Client.Chart
 
         public Period Period { get { return firstQuery; } set { firstQuery = value; } }
 
-        public AddinManagerFunctionType Instrument
+        public Instrument Instrument
         {
             get { return fontHeader; }
             set

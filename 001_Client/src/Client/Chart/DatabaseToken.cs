@@ -77,7 +77,7 @@ namespace Client.Chart
         private readonly StoreToken _chartInformationEditor;
         private readonly ImageEventArgs _chartItem;
         private readonly ConditionCollection _combinedChartItem;
-        private AddinManagerFunctionType _instrument;
+        private Instrument _instrument;
         private ClientDictionary _klineHostView;
         private ControlResolver _askBidChartItem;
         private bool _askBidChartItemVisible;
@@ -210,7 +210,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<FunctionCollectionFunctionType>(_chart.Id, BuildPackage);
             messageServiceClient.ShowPane<CommandInfoFunctionType>(_chart.Id, OpenRegistry);
             messageServiceClient.ShowPane<ConditionDictionaryFunctionType>(_chart.Id, DisposeDirectory);
-            messageServiceClient.ShowPane<ViewResolverFunctionType<AddinManagerFunctionType>>(ConnectOutline);
+            messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
             messageServiceClient.ShowPane<AddinAttributeFunctionType>(IncreaseRegistry);
             messageServiceClient.ShowPane<ImageOptionsFunctionType>(ReplaceDatabase);
             messageServiceClient.ShowPane<DeviceSetFunctionType>(DetachAspect);
@@ -261,7 +261,7 @@ namespace Client.Chart
             _chartClient = chart;
             // Only the quote message is subscribed here. OnDispose removes exactly this one
             // subscription when IsTickChartMode is set.
-            _messageServiceClient.ShowPane<ViewResolverFunctionType<AddinManagerFunctionType>>(ConnectOutline);
+            _messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
         }
         
         public event Action OnForceRefresh;
@@ -588,7 +588,7 @@ namespace Client.Chart
             }
         }
         
-        public AddinManagerFunctionType Instrument
+        public Instrument Instrument
         {
             get { return _instrument; }
             private set
@@ -2020,7 +2020,7 @@ namespace Client.Chart
             SaveControl();
         }
 
-        private void ConnectOutline(ViewResolverFunctionType<AddinManagerFunctionType> message)
+        private void ConnectOutline(ViewResolverFunctionType<Instrument> message)
         {
             if (_tickChart != null)
             {
@@ -2205,7 +2205,7 @@ namespace Client.Chart
             
             if (IsTickChartMode)
             {
-                _messageServiceClient.ResolveAddin<ViewResolverFunctionType < AddinManagerFunctionType >> (ConnectOutline);
+                _messageServiceClient.ResolveAddin<ViewResolverFunctionType < Instrument >> (ConnectOutline);
             }
             else
             {
@@ -2222,7 +2222,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<FunctionCollectionFunctionType>(BuildPackage);
                 _messageServiceClient.ResolveAddin<CommandInfoFunctionType>(OpenRegistry);
                 _messageServiceClient.ResolveAddin<ConditionDictionaryFunctionType>(DisposeDirectory);
-                _messageServiceClient.ResolveAddin<ViewResolverFunctionType <AddinManagerFunctionType >> (ConnectOutline);
+                _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);
                 _messageServiceClient.ResolveAddin<AddinAttributeFunctionType>(IncreaseRegistry);
                 _messageServiceClient.ResolveAddin<ImageOptionsFunctionType>(ReplaceDatabase);
                 _messageServiceClient.ResolveAddin<DeviceSetFunctionType>(DetachAspect);

@@ -32,7 +32,7 @@ namespace Client.Chart
 
 		private double _currentPrice;
 
-		private Model.AddinManagerFunctionType _instrument;
+		private Model.Instrument _instrument;
 
 		private IChartViewModel _chart;
 
@@ -96,7 +96,7 @@ namespace Client.Chart
 		/// <summary>
 		/// Инструмент для которого в данный момент отображаются данные
 		/// </summary>
-		internal Model.AddinManagerFunctionType Instrument
+		internal Model.Instrument Instrument
 		{
 			get { return _instrument; }
 			set { _instrument = value; }

@@ -195,7 +195,7 @@ namespace Client.Chart
         /// 使用独立的价格更新记录.
         /// </summary>
         /// <param name="quote">买价与卖价.</param>
-        public void GenerateDeployment(AddinManagerFunctionType quote)
+        public void GenerateDeployment(Instrument quote)
         {
             // Only replaces the stored price format when the quote brings a different one.
             if (!ActivitySerializer.FreeDatabase(quote.PriceFormat, reasonEnabled))

@@ -605,7 +605,7 @@ namespace Client.Chart
 		/// The enabled-change handlers are detached first, so that resetting and disabling scaling
 		/// does not call back into this class. UpdateInitialScale attaches them again later.
 		/// </summary>
-		private void OnInstrumentChanged(object sender, AddinManagerFunctionType e)
+		private void OnInstrumentChanged(object sender, Instrument e)
 		{
 			if (_indicator != null)
 			{

@@ -8,9 +8,9 @@ namespace Client.Components
         /// <summary>
         /// Only this exact generic instantiation or its subclasses match; otherwise null.
         /// </summary>
-        internal static ViewModelBase<AddinManagerFunctionType> Cast(object value)
+        internal static ViewModelBase<Instrument> Cast(object value)
         {
-            return value as ViewModelBase<AddinManagerFunctionType>;
+            return value as ViewModelBase<Instrument>;
         }
     }
 }

@@ -7,9 +7,9 @@ namespace Client.Components
         /// <summary>
         /// Elements start at their default value; a negative length throws OverflowException.
         /// </summary>
-        internal static AddinManagerFunctionType[] CreateArray(int length)
+        internal static Instrument[] CreateArray(int length)
         {
-            return new AddinManagerFunctionType[length];
+            return new Instrument[length];
         }
     }
 }

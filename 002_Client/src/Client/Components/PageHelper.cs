@@ -388,7 +388,7 @@ namespace Client.Components
 
         #region Methods
 
-        private static decimal GetStep(AddinManagerFunctionType instrument)
+        private static decimal GetStep(Instrument instrument)
         {
             // Step is 1 scaled to PriceScale - 1 decimal places, e.g. PriceScale 5 gives 0.0001.
             // PriceScale must be 1 to 29. At 0 the byte cast wraps to 255, and the decimal

@@ -17,7 +17,7 @@ namespace Client.DataLayer
     /// Only the bulk operations work, and the single-item members throw NotSupportedException.
     /// Background work runs with CancellationToken.None and cannot be cancelled.
     /// </summary>
-    internal sealed class TextFileSettings : StubAttribute, XmlFileAttributeFunctionType, ActivityFactoryFunctionType, MethodOptionsFunctionType<AddinManagerFunctionType>, PageResolverFunctionType<AddinManagerFunctionType>
+    internal sealed class TextFileSettings : StubAttribute, XmlFileAttributeFunctionType, ActivityFactoryFunctionType, MethodOptionsFunctionType<Instrument>, PageResolverFunctionType<Instrument>
     {
         /// <summary>
         /// Serialises upserts within this instance. The switch and copy paths do not take this
@@ -36,7 +36,7 @@ namespace Client.DataLayer
         /// Upserts into the base database first, then into the client database. The result is the
         /// number of rows inserted into the client database, and the base count is dropped.
         /// </summary>
-        public Task<int> ExitAssembly(IEnumerable<AddinManagerFunctionType> versionList)
+        public Task<int> ExitAssembly(IEnumerable<Instrument> versionList)
         {
             Task<int> task;
             PartitionContext context = new PartitionContext();
@@ -52,7 +52,7 @@ namespace Client.DataLayer
         /// only switched on, not rewritten. Returns the inserted count. Any failure rolls back
         /// every add-in in this database and is rethrown as ClientDbException.
         /// </summary>
-        private int ExitAssembly(IEnumerable<AddinManagerFunctionType> versionList, DataBaseType previousOutput)
+        private int ExitAssembly(IEnumerable<Instrument> versionList, DataBaseType previousOutput)
         {
             int affected = 0;
             ReferenceResolver insertQueries = StreamQueue.UnregisterWindow();
@@ -64,7 +64,7 @@ namespace Client.DataLayer
                     IDbTransaction transaction = connection.BeginTransaction();
                     try
                     {
-                        foreach (AddinManagerFunctionType addin in versionList)
+                        foreach (Instrument addin in versionList)
                         {
                             int updated = MenuItemSet.ClearSymbol(connection, updateQueries.FreeComponent(addin.Id, true), transaction);
                             if (updated == 0)
@@ -92,7 +92,7 @@ namespace Client.DataLayer
         /// Switches the client database first, then the base database, and returns the base count.
         /// If the base step throws, the client changes are already committed.
         /// </summary>
-        public Task<int> HideAssembly(IEnumerable<AddinManagerFunctionType> versionList, bool previousOutput)
+        public Task<int> HideAssembly(IEnumerable<Instrument> versionList, bool previousOutput)
         {
             Task<int> task;
             FunctionInfo context = new FunctionInfo();
@@ -107,7 +107,7 @@ namespace Client.DataLayer
         /// The count is the number of add-ins processed, not rows changed, so an Id with no row
         /// still adds one. All switches in one database commit together or roll back together.
         /// </summary>
-        public int HideAssembly(IEnumerable<AddinManagerFunctionType> versionList, bool previousOutput, DataBaseType logDisposed)
+        public int HideAssembly(IEnumerable<Instrument> versionList, bool previousOutput, DataBaseType logDisposed)
         {
             int count = 0;
             using (IDbConnection connection = this.versionList.ReduceAssistant(logDisposed))
@@ -116,7 +116,7 @@ namespace Client.DataLayer
                 DiskStack updateQueries = new DiskStack();
                 try
                 {
-                    foreach (AddinManagerFunctionType addin in versionList)
+                    foreach (Instrument addin in versionList)
                     {
                         MenuItemSet.ClearSymbol(connection, updateQueries.FreeComponent(addin.Id, previousOutput), transaction);
                         count++;
@@ -139,7 +139,7 @@ namespace Client.DataLayer
         /// Writes the add-ins to both databases, each in its own transaction. Both sets of writes
         /// finish before either transaction commits.
         /// </summary>
-        public Task SplitWindow(IEnumerable<AddinManagerFunctionType> versionList)
+        public Task SplitWindow(IEnumerable<Instrument> versionList)
         {
             VectorList context = new VectorList();
             context.previousOutput = versionList;
@@ -151,9 +151,9 @@ namespace Client.DataLayer
         /// Runs inside the caller's connection and transaction and never commits. Rows affected are
         /// not checked.
         /// </summary>
-        public void SplitWindow(IEnumerable<AddinManagerFunctionType> versionList, IDbConnection previousOutput, IDbTransaction logDisposed)
+        public void SplitWindow(IEnumerable<Instrument> versionList, IDbConnection previousOutput, IDbTransaction logDisposed)
         {
-            foreach (AddinManagerFunctionType addin in versionList)
+            foreach (Instrument addin in versionList)
             {
                 InstrumentDTO instrument = ViewInvoker.FreeDatabase(addin);
                 PathStack query = StreamQueue.DisposeProject().FreeDatabase(instrument);
@@ -164,38 +164,38 @@ namespace Client.DataLayer
         /// <summary>
         /// Loads from the client database only.
         /// </summary>
-        public Task<AddinManagerFunctionType[]> ClearAssembly()
+        public Task<Instrument[]> ClearAssembly()
         {
-            Task<AddinManagerFunctionType[]> task = InventoryOptions.RunAsync<AddinManagerFunctionType[]>(CancellationToken.None, new Func<AddinManagerFunctionType[]>(JoinAddin));
+            Task<Instrument[]> task = InventoryOptions.RunAsync<Instrument[]>(CancellationToken.None, new Func<Instrument[]>(JoinAddin));
             return task;
         }
 
-        public Task<AddinManagerFunctionType> Find(Guid versionList, Guid previousOutput)
+        public Task<Instrument> Find(Guid versionList, Guid previousOutput)
         {
             throw new NotSupportedException();
         }
 
-        public void Add(AddinManagerFunctionType item)
+        public void Add(Instrument item)
         {
             throw new NotSupportedException();
         }
 
-        public void Update(AddinManagerFunctionType item)
+        public void Update(Instrument item)
         {
             throw new NotSupportedException();
         }
 
-        public void Remove(AddinManagerFunctionType item)
+        public void Remove(Instrument item)
         {
             throw new NotSupportedException();
         }
 
-        public AddinManagerFunctionType FindBy(Guid key)
+        public Instrument FindBy(Guid key)
         {
             throw new NotSupportedException();
         }
 
-        public IEnumerable<AddinManagerFunctionType> FindAll()
+        public IEnumerable<Instrument> FindAll()
         {
             throw new NotSupportedException();
         }
@@ -203,13 +203,13 @@ namespace Client.DataLayer
         /// <summary>
         /// The result keeps the query's order, and an empty table gives an empty array.
         /// </summary>
-        private AddinManagerFunctionType[] JoinAddin()
+        private Instrument[] JoinAddin()
         {
             using (IDbConnection connection = versionList.ReduceAssistant(DataBaseType.Client))
             {
                 PathStack query = StreamQueue.TestVector().FreeDatabase();
                 List<InstrumentDTO> instruments = MenuItemSet.FreeDatabase<InstrumentDTO>(connection, query, null, true, null, null).ToList();
-                AddinManagerFunctionType[] result = new AddinManagerFunctionType[instruments.Count];
+                Instrument[] result = new Instrument[instruments.Count];
                 int index = 0;
                 foreach (InstrumentDTO instrument in instruments)
                 {
@@ -225,7 +225,7 @@ namespace Client.DataLayer
         {
             public TextFileSettings versionList;
 
-            public IEnumerable<AddinManagerFunctionType> previousOutput;
+            public IEnumerable<Instrument> previousOutput;
             public PartitionContext()
             {
             }
@@ -245,7 +245,7 @@ namespace Client.DataLayer
         {
             public TextFileSettings versionList;
 
-            public IEnumerable<AddinManagerFunctionType> previousOutput;
+            public IEnumerable<Instrument> previousOutput;
 
             public bool logDisposed;
             public FunctionInfo()
@@ -263,7 +263,7 @@ namespace Client.DataLayer
         {
             public TextFileSettings versionList;
 
-            public IEnumerable<AddinManagerFunctionType> previousOutput;
+            public IEnumerable<Instrument> previousOutput;
             public VectorList()
             {
             }

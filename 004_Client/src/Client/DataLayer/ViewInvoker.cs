@@ -39,7 +39,7 @@ namespace Client.DataLayer
         /// <summary>
         /// The record is always written with State = true, whatever the model holds.
         /// </summary>
-        public static InstrumentDTO FreeDatabase(this AddinManagerFunctionType instrument)
+        public static InstrumentDTO FreeDatabase(this Instrument instrument)
         {
             return new InstrumentDTO
             {

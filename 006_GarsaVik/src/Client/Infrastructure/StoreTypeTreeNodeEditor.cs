@@ -343,9 +343,9 @@ namespace Client.Infrastructure
 
                     // The loop runs over this snapshot array and not over levels. That is what
                     // lets levels be changed inside the loop without invalidating the enumeration.
-                    Model.AddinManagerFunctionType[] addins = levels.Select(item => ((Model.QueueHelperFunctionType)item).TestForm).ToArray();
+                    Model.Instrument[] addins = levels.Select(item => ((Model.QueueHelperFunctionType)item).TestForm).ToArray();
 
-                    foreach (Model.AddinManagerFunctionType symbol in addins)
+                    foreach (Model.Instrument symbol in addins)
                     {
                         try
                         {

@@ -25,7 +25,7 @@ namespace Model.Client
         private readonly PaneProviderFunctionType quoteService;
         private readonly QueueLoaderFunctionType barsService;
         private readonly MemorySetFunctionType eventManager;
-        private readonly IdentityList<AddinManagerFunctionType> instruments = new IdentityList<AddinManagerFunctionType>(i => i.Id);
+        private readonly IdentityList<Instrument> instruments = new IdentityList<Instrument>(i => i.Id);
         private readonly Dictionary<Guid, InstrumentHistory> histories = new Dictionary<Guid, InstrumentHistory>();
 
         public DirectoryConverterFunctionType(PaneProviderFunctionType quoteService, QueueLoaderFunctionType barsService, MemorySetFunctionType eventManager,
@@ -38,9 +38,9 @@ namespace Model.Client
             eventManager.Subscribe<DatabaseSerializerFunctionType>(OnQuotes);
         }
 
-        public IReadOnlyKeyedList<AddinManagerFunctionType> TestPartition => instruments;
+        public IReadOnlyKeyedList<Instrument> TestPartition => instruments;
 
-        public IReadOnlyKeyedList<AddinManagerFunctionType> Instruments => instruments;
+        public IReadOnlyKeyedList<Instrument> Instruments => instruments;
 
         public DateTime LastTickTime { get; private set; }
 
@@ -118,7 +118,7 @@ namespace Model.Client
                 if (tick.Time > previous)
                     LastTickTime = tick.Time;
                 history.TestForm.UpdateQuote(tick);
-                eventManager.Publish(tick.InstrumentId, new ViewResolverFunctionType<AddinManagerFunctionType>(history.TestForm, tick));
+                eventManager.Publish(tick.InstrumentId, new ViewResolverFunctionType<Instrument>(history.TestForm, tick));
                 if (previous != DateTime.MinValue && tick.Time.Date > previous.Date)
                     NewDay?.Invoke(this, EventArgs.Empty);
             }
@@ -128,12 +128,12 @@ namespace Model.Client
         {
             private readonly Queue<Tick> ticks = new Queue<Tick>();
 
-            public InstrumentHistory(AddinManagerFunctionType instrument)
+            public InstrumentHistory(Instrument instrument)
             {
                 TestForm = instrument;
             }
 
-            public AddinManagerFunctionType TestForm { get; }
+            public Instrument TestForm { get; }
 
             public IEnumerable<Tick> PublishPciture
             {

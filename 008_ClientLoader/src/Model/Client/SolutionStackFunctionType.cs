@@ -32,7 +32,7 @@ namespace Model.Client
         {
             this.eventManager = eventManager;
             this.instrumentsProcessor = instrumentsProcessor;
-            eventManager.Subscribe<ViewResolverFunctionType<AddinManagerFunctionType>>(OnQuote);
+            eventManager.Subscribe<ViewResolverFunctionType<Instrument>>(OnQuote);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Model.Client
             return created;
         }
 
-        private void OnQuote(ViewResolverFunctionType<AddinManagerFunctionType> message)
+        private void OnQuote(ViewResolverFunctionType<Instrument> message)
         {
             var targets = new List<BarSeries>();
             lock (series)

@@ -9,7 +9,7 @@ namespace Client.Contracts
     {
         GarsaVik.Model.Client.Chart.IChartTool ChartTool { get; }
         System.Windows.Forms.Cursor Cursor { get; }
-        global::Model.AddinManagerFunctionType Instrument { get; set; }
+        global::Model.Instrument Instrument { get; set; }
         int OrderIndex { get; set; }
         GarsaVik.Model.Client.MarketData.Period Period { get; set; }
         System.Windows.Point[] Points { get; }

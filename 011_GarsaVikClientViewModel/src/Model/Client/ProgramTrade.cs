@@ -241,7 +241,7 @@ namespace Model.Client
         /// </summary>
         private static double MarketPrice(TradeAccount account, Guid instrumentId, bool buy)
         {
-            AddinManagerFunctionType instrument;
+            Instrument instrument;
             if (account == null || !account.TestPartition.TryGetValue(instrumentId, out instrument))
                 return 0;
             return buy ? instrument.Ask.Price : instrument.Bid.Price;

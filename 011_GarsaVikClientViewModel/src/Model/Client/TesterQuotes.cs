@@ -39,7 +39,7 @@ namespace Model.Client
         private readonly Random random = new Random();
         private Tick[] quotes = new Tick[0];
 
-        public TesterQuotes(QueueLoaderFunctionType barsService, AddinManagerFunctionType instrument, Guid instrumentId, Period period, DateTime from,
+        public TesterQuotes(QueueLoaderFunctionType barsService, Instrument instrument, Guid instrumentId, Period period, DateTime from,
             DateTime to, int historyDepth, ModelingType modelingType, int spread, bool isDynamicSpread, bool isRealSpread)
         {
             this.barsService = barsService;

@@ -635,7 +635,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
-            DomainEventManager.ShowPane<ViewResolverFunctionType<AddinManagerFunctionType>>(OnBidAskChanged);
+            DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged += ActivePositionsCollectionChanged;
             AnalyseContext.HistoryOrdersVm.HistoryWatchResults.CollectionChanged += HistoryWatchResultsOnCollectionChanged;
             ActivePositionsChanged();
@@ -647,7 +647,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
-            DomainEventManager.ResolveAddin<ViewResolverFunctionType<AddinManagerFunctionType>>(OnBidAskChanged);
+            DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged -= ActivePositionsCollectionChanged;
             AnalyseContext.HistoryOrdersVm.HistoryWatchResults.CollectionChanged -=
                 HistoryWatchResultsOnCollectionChanged;
@@ -951,7 +951,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
                 ReceivedBalance, _strategyHistoryPositions);
         }
 
-        private void OnBidAskChanged(ViewResolverFunctionType<AddinManagerFunctionType> e)
+        private void OnBidAskChanged(ViewResolverFunctionType<Instrument> e)
         {
             CalculateTotal();
             if (Instrument != null && DomainEntity.EnableImage(Instrument.Model, null) && Instrument.Model.Id == e.Instrument.Id)
@@ -982,7 +982,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             ReInitializeBalanceChart();
         }
 
-        private double CalculateTrend(AddinManagerFunctionType instrument)
+        private double CalculateTrend(Instrument instrument)
         {
             var trend = 0d;
             if (DomainEntity.ReduceSymbol(instrument, null) || _series == null)
@@ -1045,7 +1045,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             OnPropertyChanged("__tickChart", true);
         }
 
-        private IBarSeries SetBarSeries(IBarSeriesFactory barSeriesFactory, AddinManagerFunctionType instrument)
+        private IBarSeries SetBarSeries(IBarSeriesFactory barSeriesFactory, Instrument instrument)
         {
             // Returns null until the factory has been imported and an instrument is known. Trend
             // then stays 0 because CalculateTrend also checks for a null series.

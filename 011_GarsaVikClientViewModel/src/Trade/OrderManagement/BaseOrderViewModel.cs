@@ -765,7 +765,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             if (result)
             {
                 ClientPosition apect = task.Result;
-                AddinManagerFunctionType instrumentInfo = ClientTradeProcessor.Current.TestPartition[apect.UnregisterPartition];
+                Instrument instrumentInfo = ClientTradeProcessor.Current.TestPartition[apect.UnregisterPartition];
                 string message = UITradeHelper.GetResultMessageOfSuccessOrderOperation(apect, instrumentInfo, LotFormat, orderOperation);
                 ShowConfirmationWindow(message, MessageType.Info, Application.Current.MainWindow);
             }

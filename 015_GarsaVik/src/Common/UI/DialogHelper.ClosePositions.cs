@@ -17,7 +17,7 @@ namespace Common.UI
             double value,
             double currentPrice,
             ClientPosition orderType,
-            AddinManagerFunctionType directionType,
+            Instrument directionType,
             TradeAccount priceType,
             bool isEnabled,
             string title)
@@ -41,7 +41,7 @@ namespace Common.UI
             double oldValue,
             double currentPrice,
             ClientPosition orderType,
-            AddinManagerFunctionType directionType,
+            Instrument directionType,
             TradeAccount priceType,
             bool isEnabled,
             string title)
@@ -65,7 +65,7 @@ namespace Common.UI
             double value,
             double currentPrice,
             ClientPosition orderType,
-            AddinManagerFunctionType directionType,
+            Instrument directionType,
             TradeAccount priceType,
             string title,
             double volume)

@@ -27,7 +27,7 @@ namespace Common.UI
 
 		private Model.Client.ClientPosition position;
 
-		private readonly Model.AddinManagerFunctionType instrument;
+		private readonly Model.Instrument instrument;
 
 		private readonly Model.Client.TradeAccount account;
 
@@ -57,7 +57,7 @@ namespace Common.UI
 
 		private decimal volumeIncrement;
 
-		public MemoryStackClientScope(double value, double currentPrice, Model.Client.ClientPosition position, Model.AddinManagerFunctionType instrument, Model.Client.TradeAccount account, string positionInfo, double difference)
+		public MemoryStackClientScope(double value, double currentPrice, Model.Client.ClientPosition position, Model.Instrument instrument, Model.Client.TradeAccount account, string positionInfo, double difference)
 		{
 			minPriceStep = XmlFileStackFunctionType.FreeDatabase((double)DomainSetFunctionType.FreeDatabase(instrument.PricePower, -instrument.PriceScale));
 			ValueScale = instrument.PriceScale;
@@ -365,7 +365,7 @@ namespace Common.UI
 			}
 		}
 
-		public Model.AddinManagerFunctionType Instrument
+		public Model.Instrument Instrument
 		{
 			get
 			{

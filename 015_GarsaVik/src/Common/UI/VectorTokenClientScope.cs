@@ -16,7 +16,7 @@ namespace Common.UI
     internal sealed class VectorTokenClientScope : INotifyPropertyChanged, INotifyDataErrorInfo 
     {
         private readonly ClientPosition order;
-        private readonly AddinManagerFunctionType symbol;
+        private readonly Instrument symbol;
         private readonly TradeAccount account;
         private readonly NotifyDataErrorInfoHelper errorsHelper = new NotifyDataErrorInfoHelper();
 
@@ -37,7 +37,7 @@ namespace Common.UI
         /// IsStopLoss and CurrentPrice are set before Value because its setter validates and
         /// converts to pips using them.
         /// </summary>
-        public VectorTokenClientScope(double value, double currentPrice, ClientPosition order, AddinManagerFunctionType symbol, TradeAccount account,
+        public VectorTokenClientScope(double value, double currentPrice, ClientPosition order, Instrument symbol, TradeAccount account,
             bool isStopLoss, string positionInfo)
         {
             this.order = order;

@@ -9,6 +9,6 @@ namespace Model.Client
     {
         IEnumerable<Tick> PublishPciture { get; }
 
-        AddinManagerFunctionType TestForm { get; }
+        Instrument TestForm { get; }
     }
 }

@@ -5,11 +5,11 @@ namespace Model.Client
     /// </summary>
     public sealed class AssemblyInfoFunctionType : DomainEvent
     {
-        public AssemblyInfoFunctionType(AddinManagerFunctionType[] instrumments)
+        public AssemblyInfoFunctionType(Instrument[] instrumments)
         {
             Instrumments = instrumments;
         }
 
-        public AddinManagerFunctionType[] Instrumments { get; private set; }
+        public Instrument[] Instrumments { get; private set; }
     }
 }

@@ -5,11 +5,11 @@ namespace Model.Client
     /// </summary>
     public sealed class DialogCollectionFunctionType : DomainEvent
     {
-        public DialogCollectionFunctionType(AddinManagerFunctionType[] instrumments)
+        public DialogCollectionFunctionType(Instrument[] instrumments)
         {
             Instrumments = instrumments;
         }
 
-        public AddinManagerFunctionType[] Instrumments { get; private set; }
+        public Instrument[] Instrumments { get; private set; }
     }
 }

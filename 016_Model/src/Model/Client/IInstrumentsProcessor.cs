@@ -7,12 +7,12 @@ namespace Model.Client
     /// </summary>
     public interface IInstrumentsProcessor
     {
-        IReadOnlyKeyedList<AddinManagerFunctionType> TestPartition { get; }
+        IReadOnlyKeyedList<Instrument> TestPartition { get; }
 
         /// <summary>
         /// The instruments under the name the readable callers use.
         /// </summary>
-        IReadOnlyKeyedList<AddinManagerFunctionType> Instruments { get; }
+        IReadOnlyKeyedList<Instrument> Instruments { get; }
 
         /// <summary>
         /// The time of the last tick of any instrument.

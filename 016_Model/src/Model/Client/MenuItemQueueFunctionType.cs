@@ -5,11 +5,11 @@ namespace Model.Client
     /// </summary>
     public sealed class MenuItemQueueFunctionType : DomainEvent
     {
-        public MenuItemQueueFunctionType(AddinManagerFunctionType[] instrumments)
+        public MenuItemQueueFunctionType(Instrument[] instrumments)
         {
             Instrumments = instrumments;
         }
 
-        public AddinManagerFunctionType[] Instrumments { get; private set; }
+        public Instrument[] Instrumments { get; private set; }
     }
 }

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// An instrument of the trade account.
     /// </summary>
-    public sealed class PageSetFunctionType : AddinManagerFunctionType
+    public sealed class PageSetFunctionType : Instrument
     {
         public PageSetFunctionType(Guid id, string name, ActivityConverterFunctionType baseCurrency, ActivityConverterFunctionType counterCurrency,
             int priceScale, int lotPrecision, string description, int digits, MemorySetFunctionType provider,

@@ -7,16 +7,16 @@ namespace Model.Client
     /// </summary>
     public sealed class TextFileTreeFunctionType : QueueHelperFunctionType
     {
-        private readonly AddinManagerFunctionType symbol;
+        private readonly Instrument symbol;
 
         public TextFileTreeFunctionType(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot,
-            int maxPendingOrders, int maxOpenPositions, MemorySetFunctionType settings, AddinManagerFunctionType symbol)
+            int maxPendingOrders, int maxOpenPositions, MemorySetFunctionType settings, Instrument symbol)
             : base(id, comission, longPositionSwap, shortPositionSwap, maxAggregatedLot, maxPendingOrders, maxOpenPositions, settings)
         {
             this.symbol = symbol;
         }
 
-        public override AddinManagerFunctionType TestForm
+        public override Instrument TestForm
         {
             get { return symbol; }
         }

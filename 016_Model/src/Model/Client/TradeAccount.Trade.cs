@@ -50,7 +50,7 @@ namespace Model.Client
         /// <summary>
         /// The account's instruments, by id.
         /// </summary>
-        public IReadOnlyDictionary<Guid, AddinManagerFunctionType> TestPartition => Levels.ToDictionary(l => l.Id, l => l.TestForm);
+        public IReadOnlyDictionary<Guid, Instrument> TestPartition => Levels.ToDictionary(l => l.Id, l => l.TestForm);
 
         /// <summary>
         /// The account that stands for no account.

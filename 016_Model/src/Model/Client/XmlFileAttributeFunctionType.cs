@@ -6,8 +6,8 @@ namespace Model.Client
     /// <summary>
     /// The instrument add-ins kept in both local databases.
     /// </summary>
-    public interface XmlFileAttributeFunctionType : MethodOptionsFunctionType<AddinManagerFunctionType>, PageResolverFunctionType<AddinManagerFunctionType>
+    public interface XmlFileAttributeFunctionType : MethodOptionsFunctionType<Instrument>, PageResolverFunctionType<Instrument>
     {
-        Task SplitWindow(IEnumerable<AddinManagerFunctionType> instruments);
+        Task SplitWindow(IEnumerable<Instrument> instruments);
     }
 }

@@ -21,7 +21,7 @@ namespace GarsaVik.Model.Client.Chart
 
         Guid InstrumentId { get; }
 
-        AddinManagerFunctionType Instrument { get; }
+        Instrument Instrument { get; }
 
         Period Period { get; }
 

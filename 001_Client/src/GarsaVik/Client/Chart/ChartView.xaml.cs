@@ -466,19 +466,19 @@ namespace GarsaVik.Client.Chart
 
 		public void SetInstrument(Guid instrumentId, Period period, PriceType priceType)
 		{
-			AddinManagerFunctionType instrument = ViewModel.ChartManager.GetInstrumentProcessor(instrumentId).TestForm;
+			Instrument instrument = ViewModel.ChartManager.GetInstrumentProcessor(instrumentId).TestForm;
 
 			OnInstrumentChanged(instrument);
 
 			ViewModel.SetInstrument(instrumentId, period, priceType);
-			AddinManagerFunctionType newInstrument = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).TestForm;
+			Instrument newInstrument = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).TestForm;
 
 			// A price scale of 5 allows a Y zoom factor of 1000000; any other scale, or no
 			// instrument, allows 10000.
 			_maxYZoomFactor = newInstrument != null && newInstrument.PriceScale == DefaultPriceScale ? 1000000 : 10000;
 		}
 
-		public event EventHandler<AddinManagerFunctionType> InstrumentChanged;
+		public event EventHandler<Instrument> InstrumentChanged;
 
 		#region Управление  графиком
 
@@ -1244,9 +1244,9 @@ namespace GarsaVik.Client.Chart
 			}
 		}
 
-		private void OnInstrumentChanged(AddinManagerFunctionType instrument)
+		private void OnInstrumentChanged(Instrument instrument)
 		{
-			EventHandler<AddinManagerFunctionType> handler = InstrumentChanged;
+			EventHandler<Instrument> handler = InstrumentChanged;
 			if (handler != null)
 			{
 				handler(this, instrument);

@@ -781,7 +781,7 @@ namespace GarsaVik.Client.Components.ViewModels
         {
             // The tuple element types must stay exactly those built in ClosePosition. Otherwise
             // the as cast yields null and the next line throws.
-            var paramObject = param as Tuple<AddinManagerFunctionType, string, OrderOperation>;
+            var paramObject = param as Tuple<Instrument, string, OrderOperation>;
 
             var result = UITradeHelper.GetResultMessageOfSuccessOrderOperation(task.Result, paramObject.Item1, paramObject.Item2, paramObject.Item3);
 

@@ -72,7 +72,7 @@ namespace GarsaVik.Client.Components.Views
             var grid = (GridControl)sender;
             // A drag payload is built only when the current item is a favourite view model. Its
             // model must also be a DomainEntity, or the cast throws.
-            var fav = grid.CurrentItem as ViewModelBase<AddinManagerFunctionType>;
+            var fav = grid.CurrentItem as ViewModelBase<Instrument>;
             if (fav != null)
             {
                 var model = fav.Model;

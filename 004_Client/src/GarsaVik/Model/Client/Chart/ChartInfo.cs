@@ -47,7 +47,7 @@ namespace GarsaVik.Model.Client.Chart
 
         public Guid InstrumentId { get; private set; }
 
-        public AddinManagerFunctionType Instrument
+        public Instrument Instrument
         {
             get { return instrumentPool == null ? null : instrumentPool.TestPartition[InstrumentId]; }
         }

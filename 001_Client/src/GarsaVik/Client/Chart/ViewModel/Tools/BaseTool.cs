@@ -82,7 +82,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         private Period period;
 
-        private AddinManagerFunctionType instrument;
+        private Instrument instrument;
 
         #endregion
 
@@ -258,7 +258,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// Тэг позволяет ассоциировать этот инструмент с определенным инструментом 
         /// </summary>
-        public virtual AddinManagerFunctionType Instrument
+        public virtual Instrument Instrument
         {
             get
             {

@@ -364,8 +364,8 @@ namespace Client.Components {
         }
     }
     internal sealed class ConditionLayout {
-        internal static global::System.Tuple<global::Model.AddinManagerFunctionType, string, global::GarsaVik.Client.ViewModel.Trade.OrderManagement.OrderOperation> FreeComponent(object versionList) {
-            return ((global::System.Tuple<global::Model.AddinManagerFunctionType, string, global::GarsaVik.Client.ViewModel.Trade.OrderManagement.OrderOperation>)(versionList));
+        internal static global::System.Tuple<global::Model.Instrument, string, global::GarsaVik.Client.ViewModel.Trade.OrderManagement.OrderOperation> FreeComponent(object versionList) {
+            return ((global::System.Tuple<global::Model.Instrument, string, global::GarsaVik.Client.ViewModel.Trade.OrderManagement.OrderOperation>)(versionList));
         }
     }
     internal sealed class ConditionStream {

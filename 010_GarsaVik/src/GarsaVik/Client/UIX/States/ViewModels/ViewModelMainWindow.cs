@@ -78,7 +78,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private IChartViewModel chartViewModel;
         private readonly IChartViewManager chartViewManager;
         private bool isNotificationsVisible;
-        private AddinManagerFunctionType selectedInstrument;
+        private Instrument selectedInstrument;
         private readonly IInstrumentsProcessor instrumentsProvider;
         private readonly FunctionFactoryFunctionType urlProvider;
         private readonly Action<ActivityResolverClientScope> showMessage;
@@ -392,7 +392,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        public AddinManagerFunctionType SelectedInstrument {
+        public Instrument SelectedInstrument {
             get { return selectedInstrument; }
             private set {
                 if (DomainEntity.ReduceSymbol((DomainEntity)selectedInstrument, (DomainEntity)value)) {
@@ -1310,7 +1310,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             InsertStore(pendingCopies);
         }
 
-        private bool IsChartInstrument(AddinManagerFunctionType instrument) {
+        private bool IsChartInstrument(Instrument instrument) {
             return ((DomainEntity)instrument).Id == ChartViewModel.InstrumentId;
         }
 

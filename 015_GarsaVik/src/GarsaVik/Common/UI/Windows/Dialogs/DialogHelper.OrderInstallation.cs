@@ -26,7 +26,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             double value,
             double currentPrice,
             ClientPosition orderType,
-            AddinManagerFunctionType directionType,
+            Instrument directionType,
             TradeAccount priceType,
             bool isEnabled,
             string title)

@@ -14,7 +14,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             double oldValue,
             double currentPrice,
             ClientPosition orderType,
-            AddinManagerFunctionType directionType,
+            Instrument directionType,
             TradeAccount priceType,
             bool isEnabled,
             string title) :

@@ -24,7 +24,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             double value,
             double currentPrice,
             ClientPosition orderType,
-            AddinManagerFunctionType directionType,
+            Instrument directionType,
             TradeAccount priceType,
             string title,
             double volume)

@@ -194,7 +194,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.ViewM
                 int num = instrument1.OrderNumber;
                 instrument1.OrderNumber = selectedInstrument.OrderNumber;
                 selectedInstrument.OrderNumber = num;
-                _repositoryFactory.ShowResource<XmlFileAttributeFunctionType, AddinManagerFunctionType>().SplitWindow(new AddinManagerFunctionType[] { selectedInstrument.Model, instrument1.Model });
+                _repositoryFactory.ShowResource<XmlFileAttributeFunctionType, Instrument>().SplitWindow(new Instrument[] { selectedInstrument.Model, instrument1.Model });
             }
             SelectedInstrument = selectedInstrument;
             StartHighlightTimer();
@@ -209,7 +209,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.ViewM
                 int num = instrument1.OrderNumber;
                 instrument1.OrderNumber = selectedInstrument.OrderNumber;
                 selectedInstrument.OrderNumber = num;
-                _repositoryFactory.ShowResource<XmlFileAttributeFunctionType, AddinManagerFunctionType>().SplitWindow(new AddinManagerFunctionType[] { selectedInstrument.Model, instrument1.Model });
+                _repositoryFactory.ShowResource<XmlFileAttributeFunctionType, Instrument>().SplitWindow(new Instrument[] { selectedInstrument.Model, instrument1.Model });
             }
             SelectedInstrument = selectedInstrument;
             StartHighlightTimer();

@@ -10,13 +10,13 @@ namespace Model
     /// Currency pair with live bid and ask ticks, margin and profit values per price side, and
     /// links to the pairs it depends on for cross-rate calculation.
     /// </summary>
-    public abstract class AddinManagerFunctionType : AggregateRoot, IPriceValues<Tick>
+    public abstract class Instrument : AggregateRoot, IPriceValues<Tick>
     {
         private readonly PriceValues margins = new PriceValues();
 
         private readonly PriceValues profits = new PriceValues();
 
-        protected AddinManagerFunctionType(Guid id, string name, ActivityConverterFunctionType baseCurrency, ActivityConverterFunctionType counterCurrency,
+        protected Instrument(Guid id, string name, ActivityConverterFunctionType baseCurrency, ActivityConverterFunctionType counterCurrency,
             int priceScale,
             int lotPrecision,
             string description,
@@ -35,7 +35,7 @@ namespace Model
             Description = description;
             // Starts empty so ResolveAspect can loop over it before UpdateStub has linked any
             // dependents.
-            DependentInstruments = new AddinManagerFunctionType[0];
+            DependentInstruments = new Instrument[0];
 
             // A missing server time falls back to the current UTC time, and missing prices fall
             // back to zero; both ticks share the same time and rate.
@@ -113,9 +113,9 @@ namespace Model
             get { return priceType == PriceType.Ask ? Ask : Bid; }
         }
 
-        public AddinManagerFunctionType[] DependentInstruments { get; private set; }
+        public Instrument[] DependentInstruments { get; private set; }
 
-        public AddinManagerFunctionType BaseInstrument { get; private set; }
+        public Instrument BaseInstrument { get; private set; }
 
         public InstrumentsDependency Dependency { get; private set; }
 
@@ -153,7 +153,7 @@ namespace Model
         private void ResolveAspect(Tick value)
         {
             SortResource(value);
-            foreach (AddinManagerFunctionType dependentInstrument in DependentInstruments)
+            foreach (Instrument dependentInstrument in DependentInstruments)
                 dependentInstrument.SortResource(value);
         }
 
@@ -224,7 +224,7 @@ namespace Model
         /// instrument list is known.
         /// </summary>
         public void UpdateStub<T>(IEnumerable<T> instruments, Guid baseCurrencyId)
-            where T : AddinManagerFunctionType
+            where T : Instrument
         {
             // Neither currency is the account currency, so this is a cross rate that needs a base
             // pair to convert.
@@ -264,7 +264,7 @@ namespace Model
                 Dependency = InstrumentsDependency.Indirect;
                 // An indirect pair collects every other pair with the same base currency. Those
                 // pairs are recomputed whenever this pair's price changes.
-                DependentInstruments = instruments.Where(RebuildStore<T>).Cast<AddinManagerFunctionType>().ToArray();
+                DependentInstruments = instruments.Where(RebuildStore<T>).Cast<Instrument>().ToArray();
             }
             else if (BaseCurrency.Id == baseCurrencyId)
             {
@@ -280,7 +280,7 @@ namespace Model
         }
 
         private bool RebuildStore<T>(T instrument)
-            where T : AddinManagerFunctionType
+            where T : Instrument
         {
             // Excludes this pair itself, so it is not recomputed twice on each tick.
             return instrument != this && instrument.BaseCurrency == BaseCurrency;
