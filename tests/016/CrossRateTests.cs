@@ -7,10 +7,10 @@ namespace Tests.TradeModel
 {
     public class CrossRateTests
     {
-        private static readonly ActivityConverterFunctionType Usd = new ActivityConverterFunctionType(Guid.NewGuid(), "USD", true);
-        private static readonly ActivityConverterFunctionType Eur = new ActivityConverterFunctionType(Guid.NewGuid(), "EUR", false);
-        private static readonly ActivityConverterFunctionType Jpy = new ActivityConverterFunctionType(Guid.NewGuid(), "JPY", false);
-        private static readonly ActivityConverterFunctionType Chf = new ActivityConverterFunctionType(Guid.NewGuid(), "CHF", false);
+        private static readonly Currency Usd = new Currency(Guid.NewGuid(), "USD", true);
+        private static readonly Currency Eur = new Currency(Guid.NewGuid(), "EUR", false);
+        private static readonly Currency Jpy = new Currency(Guid.NewGuid(), "JPY", false);
+        private static readonly Currency Chf = new Currency(Guid.NewGuid(), "CHF", false);
 
         [Fact]
         public void CrossPairFollowsItsBasePairTicks()

@@ -8,7 +8,7 @@ namespace Tests.TradeModel
     /// <summary>A currency pair as the program's instruments derive it: ticks come in through CloneXmlFile.</summary>
     internal sealed class Pair : Instrument
     {
-        public Pair(ActivityConverterFunctionType b, ActivityConverterFunctionType c, int scale, double price)
+        public Pair(Currency b, Currency c, int scale, double price)
             : base(Guid.NewGuid(), b.Symbol + c.Symbol, b, c, scale, 100000, "", scale, null, price, price)
         {
         }

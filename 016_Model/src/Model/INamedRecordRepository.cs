@@ -1,10 +1,10 @@
 namespace Model
 {
-    public interface INamedRecordRepository : IRepository<ActivityConverterFunctionType>, IReadOnlyRepository<ActivityConverterFunctionType>
+    public interface INamedRecordRepository : IRepository<Currency>, IReadOnlyRepository<Currency>
     {
         /// <summary>
         /// Lookup by name is synchronous and returns one record.
         /// </summary>
-        ActivityConverterFunctionType FindByName(string name);
+        Currency FindByName(string name);
     }
 }

@@ -16,7 +16,7 @@ namespace Model
 
         private readonly PriceValues profits = new PriceValues();
 
-        protected Instrument(Guid id, string name, ActivityConverterFunctionType baseCurrency, ActivityConverterFunctionType counterCurrency,
+        protected Instrument(Guid id, string name, Currency baseCurrency, Currency counterCurrency,
             int priceScale,
             int lotPrecision,
             string description,
@@ -53,9 +53,9 @@ namespace Model
 
         public string Name { get; private set; }
 
-        public ActivityConverterFunctionType BaseCurrency { get; private set; }
+        public Currency BaseCurrency { get; private set; }
 
-        public ActivityConverterFunctionType CounterCurrency { get; private set; }
+        public Currency CounterCurrency { get; private set; }
 
         /// <summary>
         /// Prices scale e.g. 5

@@ -110,8 +110,8 @@ namespace Tests.ClientLoader
             factory = new SolutionStackFunctionType(events, instruments, null, null);
             new CompositionContainer().ComposeParts(factory, bars);
 
-            var usd = new ActivityConverterFunctionType(Guid.NewGuid(), "USD", true);
-            eurusd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new ActivityConverterFunctionType(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
+            var usd = new Currency(Guid.NewGuid(), "USD", true);
+            eurusd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
             var account = new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],
                 new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
                 null, null, null, null, null, null, false);

@@ -29,8 +29,8 @@ namespace Tests.ViewModel.Tester
 
         public Terminal()
         {
-            var usd = new ActivityConverterFunctionType(Guid.NewGuid(), "USD", true);
-            var instrument = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new ActivityConverterFunctionType(Guid.NewGuid(), "EUR", false), usd, 4,
+            var usd = new Currency(Guid.NewGuid(), "USD", true);
+            var instrument = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 4,
                 100000, "EURUSD", 4, null);
             instrument.UpdateStub(new[] { instrument }, usd.Id);
             instruments.Add(instrument);

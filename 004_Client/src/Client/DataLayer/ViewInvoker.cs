@@ -21,8 +21,8 @@ namespace Client.DataLayer
         public static PageSetFunctionType FreeComponent(this InstrumentDTO dto, MemorySetFunctionType context)
         {
             return new PageSetFunctionType(dto.Id, dto.Name,
-                new ActivityConverterFunctionType(dto.IdFirstCurrency, dto.Name.Substring(0, 3), true),
-                new ActivityConverterFunctionType(dto.IdSecondCurrency, dto.Name.Substring(3), true),
+                new Currency(dto.IdFirstCurrency, dto.Name.Substring(0, 3), true),
+                new Currency(dto.IdSecondCurrency, dto.Name.Substring(3), true),
                 dto.PriceScale,
                 dto.LotSize,
                 dto.Description,

@@ -142,8 +142,8 @@ namespace Client.Infrastructure
 			var pageSetFunctionType = new PageSetFunctionType(
 				instrumentOutputDTO.InstrumentId,
 				instrumentOutputDTO.InstrumentName,
-				new ActivityConverterFunctionType(instrumentOutputDTO.Left.Id, instrumentOutputDTO.Left.Name, true),
-				new ActivityConverterFunctionType(instrumentOutputDTO.Right.Id, instrumentOutputDTO.Right.Name, true),
+				new Currency(instrumentOutputDTO.Left.Id, instrumentOutputDTO.Left.Name, true),
+				new Currency(instrumentOutputDTO.Right.Id, instrumentOutputDTO.Right.Name, true),
 				instrumentOutputDTO.Scale,
 				instrumentOutputDTO.LotSize,
 				instrumentOutputDTO.Description,

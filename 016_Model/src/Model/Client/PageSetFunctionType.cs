@@ -7,7 +7,7 @@ namespace Model.Client
     /// </summary>
     public sealed class PageSetFunctionType : Instrument
     {
-        public PageSetFunctionType(Guid id, string name, ActivityConverterFunctionType baseCurrency, ActivityConverterFunctionType counterCurrency,
+        public PageSetFunctionType(Guid id, string name, Currency baseCurrency, Currency counterCurrency,
             int priceScale, int lotPrecision, string description, int digits, MemorySetFunctionType provider,
             double? ask = null, double? bid = null, double rate = 1, DateTime? serverDateTime = null, bool enabled = true, bool isActive = true)
             : base(id, name, baseCurrency, counterCurrency, priceScale, lotPrecision, description, digits, provider, ask, bid, rate, serverDateTime, enabled, isActive)

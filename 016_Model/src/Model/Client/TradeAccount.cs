@@ -11,7 +11,7 @@ namespace Model.Client
     public abstract partial class TradeAccount : AggregateRoot
     {
         protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
-            ActivityConverterFunctionType currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
+            Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
@@ -38,7 +38,7 @@ namespace Model.Client
 
         public TradeAccountType TradeAccountType { get; }
 
-        public ActivityConverterFunctionType Currency { get; }
+        public Currency Currency { get; }
 
         public decimal Balance { get; protected set; }
 

@@ -5,13 +5,13 @@ namespace Model
     /// <summary>
     /// Represents financial instrument of currency type
     /// </summary>
-    public sealed class ActivityConverterFunctionType : AggregateRoot
+    public sealed class Currency : AggregateRoot
     {
         /// <summary>
         /// Currency instrument identified by id, with its symbol and whether it is the account base
         /// currency.
         /// </summary>
-        public ActivityConverterFunctionType(Guid id, string symbol, bool isBase)
+        public Currency(Guid id, string symbol, bool isBase)
             : base(id, DialogSetFunctionType.versionList)
         {
             Symbol = symbol;
