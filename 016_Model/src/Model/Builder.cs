@@ -6,7 +6,7 @@ namespace Model
 	/// Immutable record of one account-type threshold: the balance, the leverage and whether it
 	/// applies on weekdays. Values are fixed in the constructor and have private setters.
 	/// </summary>
-	public sealed class BuilderProviderFunctionType : ServerDesignerFunctionType
+	public sealed class BuilderProviderFunctionType : IValueObject
 	{
 		public BuilderProviderFunctionType(bool isWeekDay, int leverage, decimal balance, System.Guid tradeAccountTypeId)
 		{

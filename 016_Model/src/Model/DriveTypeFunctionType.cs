@@ -8,7 +8,7 @@ namespace Model
     /// Details common to all trade orders: what was requested, what was executed, and how the order
     /// ended.
     /// </summary>
-    public abstract class DriveTypeFunctionType : ServerDesignerFunctionType
+    public abstract class DriveTypeFunctionType : IValueObject
     {
         /// <summary>
         /// Execution fields are nullable because they have no values until the order is executed.

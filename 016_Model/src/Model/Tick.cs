@@ -8,7 +8,7 @@ namespace Model
     /// <see cref="PriceType" /> indicates, to what type of currency rate belongs (e.g bid, ask)
     /// </summary>
     [DebuggerDisplay("{Time} {Type} {Price}")]
-    public sealed class Tick : ServerDesignerFunctionType
+    public sealed class Tick : IValueObject
     {
         /// <summary>
         /// Immutable price tick: every property is set once here.

@@ -17,7 +17,7 @@ namespace GarsaVik.Model.Client.MarketData
     [DebuggerDisplay ("{Time} O:{Open} L:{Low} H:{High} C:{Close}")]
     [GarsaVik.Model.Metadata.Intellisense(true)]
     [ProtoInclude (100, typeof(BuildingBar))]
-    public class Bar : ServerDesignerFunctionType, IComparable<Bar>, ISerializable, FileLoaderFunctionType
+    public class Bar : IValueObject, IComparable<Bar>, ISerializable, FileLoaderFunctionType
     {
         #region  Constructors
 

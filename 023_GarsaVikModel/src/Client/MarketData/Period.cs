@@ -11,7 +11,7 @@ namespace GarsaVik.Model.Client.MarketData {
     /// </summary>
     [Serializable]
     [Metadata.Intellisense(true)]
-    public struct Period : global::Model.ServerDesignerFunctionType, IXmlSerializable {
+    public struct Period : global::Model.IValueObject, IXmlSerializable {
         /// <summary>
         /// Core constructor
         /// </summary>

@@ -302,7 +302,7 @@ namespace GarsaVik.Model.Programming.Indicators {
     /// supported culture are mapped to the current culture's text on load.
     /// </summary>
     [Intellisense(false)]
-    public sealed class IndicatorLevel : Marshallable, global::Model.ServerDesignerFunctionType, IStateful<IndicatorLevelState> {
+    public sealed class IndicatorLevel : Marshallable, global::Model.IValueObject, IStateful<IndicatorLevelState> {
         /// <summary>
         /// These are the only cultures checked when translating a saved Max/Min name. A name saved
         /// in any other culture stays unchanged.
