@@ -81,7 +81,7 @@ global using IOptionsContext = Model.Client.ActionTypeFunctionType;
 
 // The extension methods that the files call without importing their namespaces.
 global using static Model.MemorySetFunctionTypeNames;
-global using static Model.DockingPaneConverterFunctionType;
+global using static Model.TradeMath;
 global using static Model.Client.BitmapServiceFunctionTypeNames;
 global using static Model.Client.DatabaseCollectionFunctionTypeNames;
 global using DelegateCommand = Common.UI.WindowQueueClientScope;

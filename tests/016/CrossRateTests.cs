@@ -50,7 +50,7 @@ namespace Tests.TradeModel
             Assert.Same(usdChf, chfJpy.BaseInstrument);
             Assert.Equal(0.001 * 100000 / (125 * 0.8), (double)chfJpy.RemoveAspect.Bid, 10);
             Assert.Equal(100000 / 0.8, (double)chfJpy.QuoteDevice.Bid, 6);
-            Assert.Equal(0m, DockingPaneConverterFunctionType.SplitAddin(usdJpy, PriceType.Bid, 0));
+            Assert.Equal(0m, TradeMath.SplitAddin(usdJpy, PriceType.Bid, 0));
         }
 
         [Fact]
@@ -60,8 +60,8 @@ namespace Tests.TradeModel
             var ex = Assert.Throws<ArgumentException>(() => eurJpy.UpdateStub(new[] { eurJpy }, Usd.Id));
             Assert.Contains(eurJpy.Name, ex.Message);
             Assert.False(eurJpy.IsValid);
-            Assert.Equal(0m, DockingPaneConverterFunctionType.SplitAddin(eurJpy, PriceType.Ask));
-            Assert.Equal(0m, DockingPaneConverterFunctionType.ReduceAssistant(eurJpy, PriceType.Ask));
+            Assert.Equal(0m, TradeMath.SplitAddin(eurJpy, PriceType.Ask));
+            Assert.Equal(0m, TradeMath.ReduceAssistant(eurJpy, PriceType.Ask));
         }
 
         [Fact]

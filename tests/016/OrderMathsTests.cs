@@ -10,45 +10,45 @@ namespace Tests.TradeModel
         public void ProfitCountsPipsBySideAndFloorsTheAmount()
         {
             int pips;
-            Assert.Equal(22.47m, DockingPaneConverterFunctionType.SearchStream(1.2345, 1.2300, ExecutionRule.Buy, 1.5m, 0.333m, 10000, out pips));
+            Assert.Equal(22.47m, TradeMath.SearchStream(1.2345, 1.2300, ExecutionRule.Buy, 1.5m, 0.333m, 10000, out pips));
             Assert.Equal(45, pips);
-            Assert.Equal(-22.48m, DockingPaneConverterFunctionType.SearchStream(1.2345, 1.2300, ExecutionRule.SellLimit, 1.5m, 0.333m, 10000, out pips));
+            Assert.Equal(-22.48m, TradeMath.SearchStream(1.2345, 1.2300, ExecutionRule.SellLimit, 1.5m, 0.333m, 10000, out pips));
             Assert.Equal(-45, pips);
         }
 
         [Fact]
         public void RoundingUpDownAndToFourPlaces()
         {
-            Assert.Equal(12.35m, DockingPaneConverterFunctionType.FreeComponent(12.341m));
-            Assert.Equal(-12.34m, DockingPaneConverterFunctionType.FreeComponent(-12.341m));
-            Assert.Equal(-12.35m, DockingPaneConverterFunctionType.FreeDatabase(-12.341m));
-            Assert.Equal(1.2345m, DockingPaneConverterFunctionType.ClearSymbol(1.23456m));
-            Assert.Equal(33.34m, DockingPaneConverterFunctionType.ShowResource(100m, 3m, 1m));
+            Assert.Equal(12.35m, TradeMath.FreeComponent(12.341m));
+            Assert.Equal(-12.34m, TradeMath.FreeComponent(-12.341m));
+            Assert.Equal(-12.35m, TradeMath.FreeDatabase(-12.341m));
+            Assert.Equal(1.2345m, TradeMath.ClearSymbol(1.23456m));
+            Assert.Equal(33.34m, TradeMath.ShowResource(100m, 3m, 1m));
             // proceeds floored, commission and swap together rounded up, then taken off
-            Assert.Equal(97.11m, DockingPaneConverterFunctionType.PublishProject(100.129m, 1.001m, 2m));
+            Assert.Equal(97.11m, TradeMath.PublishProject(100.129m, 1.001m, 2m));
         }
 
         [Fact]
         public void CommissionTradingAmountAndSwap()
         {
-            Assert.Equal(0.34m, DockingPaneConverterFunctionType.InsertDatabase(1000m, 0.001m, 3));
-            Assert.Equal(0m, DockingPaneConverterFunctionType.InsertDatabase(1000m, 0.001m, 0));
-            Assert.Equal(33333.33m, DockingPaneConverterFunctionType.ShowPane(3m, 1000m));
-            Assert.Equal(0m, DockingPaneConverterFunctionType.ShowPane(0m, 1000m));
+            Assert.Equal(0.34m, TradeMath.InsertDatabase(1000m, 0.001m, 3));
+            Assert.Equal(0m, TradeMath.InsertDatabase(1000m, 0.001m, 0));
+            Assert.Equal(33333.33m, TradeMath.ShowPane(3m, 1000m));
+            Assert.Equal(0m, TradeMath.ShowPane(0m, 1000m));
         }
 
         [Fact]
         public void PriceToleranceAndEntryTrigger()
         {
-            Assert.True(DockingPaneConverterFunctionType.CloseDrive(1.5, null, null, 100));
-            Assert.False(DockingPaneConverterFunctionType.CloseDrive(1.5, 0, 2, 100));
-            Assert.True(DockingPaneConverterFunctionType.CloseDrive(1.0234, 1.0, 2, 100));
-            Assert.False(DockingPaneConverterFunctionType.CloseDrive(1.03, 1.0, 2, 100));
+            Assert.True(TradeMath.CloseDrive(1.5, null, null, 100));
+            Assert.False(TradeMath.CloseDrive(1.5, 0, 2, 100));
+            Assert.True(TradeMath.CloseDrive(1.0234, 1.0, 2, 100));
+            Assert.False(TradeMath.CloseDrive(1.03, 1.0, 2, 100));
 
-            Assert.True(DockingPaneConverterFunctionType.OpenQueue(1.1, 1.1, true));
-            Assert.False(DockingPaneConverterFunctionType.OpenQueue(1.0, 1.1, true));
-            Assert.True(DockingPaneConverterFunctionType.OpenQueue(1.0, 1.1, false));
-            Assert.False(DockingPaneConverterFunctionType.OpenQueue(0, 1.1, false));
+            Assert.True(TradeMath.OpenQueue(1.1, 1.1, true));
+            Assert.False(TradeMath.OpenQueue(1.0, 1.1, true));
+            Assert.True(TradeMath.OpenQueue(1.0, 1.1, false));
+            Assert.False(TradeMath.OpenQueue(0, 1.1, false));
         }
     }
 }

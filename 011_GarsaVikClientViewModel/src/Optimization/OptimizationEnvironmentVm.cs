@@ -785,10 +785,10 @@ namespace GarsaVik.Client.ViewModel.Optimization
 					if (current is LineEditorFunctionType || DomainEntity.ReduceSymbol(instrument, null) || !current.ClosePrice.HasValue) 
 						continue;
 
-					decimal execPrice = DockingPaneConverterFunctionType.SplitAddin(instrument, current.ExecutionRule.ToOppositePriceType(), current.ClosePrice);
+					decimal execPrice = TradeMath.SplitAddin(instrument, current.ExecutionRule.ToOppositePriceType(), current.ClosePrice);
 					decimal size = ((PaneDesignerFunctionType)current).Model.FullLots;
-					decimal dealProfit = DockingPaneConverterFunctionType.SearchStream(current.ClosePrice.Value, current.OpenPrice, current.ExecutionRule, size, execPrice, instrument.PricePower, out int termType);
-					decimal profit = DockingPaneConverterFunctionType.PublishProject(dealProfit, current.FullCommission, current.FullOvernight);
+					decimal dealProfit = TradeMath.SearchStream(current.ClosePrice.Value, current.OpenPrice, current.ExecutionRule, size, execPrice, instrument.PricePower, out int termType);
+					decimal profit = TradeMath.PublishProject(dealProfit, current.FullCommission, current.FullOvernight);
 					((PaneDesignerFunctionType)current).Profit = profit;
 					totalProfitability += profit;
 					if (profit > 0) sumProfit += profit;

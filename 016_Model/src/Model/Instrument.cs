@@ -200,10 +200,10 @@ namespace Model
         /// </summary>
         protected void SortResource(Tick value)
         {
-            var margin = DockingPaneConverterFunctionType.SplitAddin(this, value.Type);
+            var margin = TradeMath.SplitAddin(this, value.Type);
             margins[value.Type] = margin;
 
-            var profit = DockingPaneConverterFunctionType.ReduceAssistant(this, value.Type);
+            var profit = TradeMath.ReduceAssistant(this, value.Type);
             profits[value.Type] = profit;
         }
 

@@ -281,7 +281,7 @@ namespace Model.Client
                 origin.Comment, origin.StrategyId, origin.StrategySessionId, Time, lots, price, OrderState.Executed, 0, reason, TradeServerErrorCode.NoError, 0, profit);
             var closed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, position.Orders.Concat(new[] { deal }), position.Comission, position.MinStopLoss);
-            Account.AddToBalance(DockingPaneConverterFunctionType.PublishProject(profit, 0, 0));
+            Account.AddToBalance(TradeMath.PublishProject(profit, 0, 0));
             var parts = closed.SortProcess();
             var part = parts.Last();
             part.Pips = pips;
@@ -306,8 +306,8 @@ namespace Model.Client
         private decimal Result(ClientPosition position, decimal lots, double price, out int pips)
         {
             var instrument = instrumentsProcessor.TestPartition[position.InstrumentId];
-            var pipValue = DockingPaneConverterFunctionType.SplitAddin(instrument, position.ExecutionRule.ToOppositePriceType(), price);
-            return DockingPaneConverterFunctionType.SearchStream(price, position.OpenPrice, position.ExecutionRule, lots, pipValue, instrument.PricePower, out pips);
+            var pipValue = TradeMath.SplitAddin(instrument, position.ExecutionRule.ToOppositePriceType(), price);
+            return TradeMath.SearchStream(price, position.OpenPrice, position.ExecutionRule, lots, pipValue, instrument.PricePower, out pips);
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace Model.Client
         /// </summary>
         private bool Reached(Guid instrumentId, ExecutionRule rule, double price)
         {
-            return DockingPaneConverterFunctionType.OpenQueue(Quote(instrumentId, rule), price, rule.IsStop() == rule.IsBuy());
+            return TradeMath.OpenQueue(Quote(instrumentId, rule), price, rule.IsStop() == rule.IsBuy());
         }
 
         /// <summary>

@@ -78,9 +78,9 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
         {
             var instrument = _instrumentsProcessor.TestPartition[trade.InstrumentId];
             var exitPrice = MethodTypeFunctionType.ShowResource(exit, trade.ExecutionRule.IsBuy());
-            var pipValue = DockingPaneConverterFunctionType.SplitAddin(instrument, trade.ExecutionRule.ToOppositePriceType(), exitPrice);
+            var pipValue = TradeMath.SplitAddin(instrument, trade.ExecutionRule.ToOppositePriceType(), exitPrice);
             int pips;
-            return DockingPaneConverterFunctionType.SearchStream(exitPrice, trade.OpenPrice, trade.ExecutionRule, trade.Lots, pipValue,
+            return TradeMath.SearchStream(exitPrice, trade.OpenPrice, trade.ExecutionRule, trade.Lots, pipValue,
                 instrument.PricePower, out pips);
         }
     }

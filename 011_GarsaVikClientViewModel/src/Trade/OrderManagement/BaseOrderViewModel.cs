@@ -1225,8 +1225,8 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                                                         (Math.Abs(CurrentPrice - 0) > double.Epsilon) &&
                                                         Math.Abs(CurrentPrice - Position.OpenPrice) <
                                                         double.Epsilon))
-                ? DockingPaneConverterFunctionType.OpenQueue(StopLoss, Position.MinStopLoss, Position.ExecutionRule.IsBuy())
-                : DockingPaneConverterFunctionType.CloseDrive(CurrentPrice, StopLoss,
+                ? TradeMath.OpenQueue(StopLoss, Position.MinStopLoss, Position.ExecutionRule.IsBuy())
+                : TradeMath.CloseDrive(CurrentPrice, StopLoss,
                     GetMinIPammStopLossInPips(Instrument.Id), Math.Pow(10, Instrument.PriceScale));
 
             return result;
@@ -1473,13 +1473,13 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             decimal moneyRate = Instrument.Model.RemoveAspect[ExecutionRule.ToOppositePriceType()];
 
             int difference;
-            return DockingPaneConverterFunctionType.SearchStream(currentPrice, openPrice, ExecutionRule, lot, moneyRate,
+            return TradeMath.SearchStream(currentPrice, openPrice, ExecutionRule, lot, moneyRate,
                 Instrument.Model.PricePower, out difference);
         }
 
         protected int GetPips(double currentPrice, double openPrice)
         {
-            return DockingPaneConverterFunctionType.ResolveAddin(currentPrice, openPrice, ExecutionRule, Instrument.Model.PricePower);
+            return TradeMath.ResolveAddin(currentPrice, openPrice, ExecutionRule, Instrument.Model.PricePower);
         }
 
         /// <summary>

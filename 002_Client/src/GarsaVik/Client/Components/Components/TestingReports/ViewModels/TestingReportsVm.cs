@@ -222,12 +222,12 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                 if (position.LoadOptions != null && position.ClosePrice != null && closeInstrument != null)
                 {
 
-                    var price = DockingPaneConverterFunctionType.SplitAddin(closeInstrument.Model, position.ExecutionRule.ToOppositePriceType(), position.ClosePrice);
+                    var price = TradeMath.SplitAddin(closeInstrument.Model, position.ExecutionRule.ToOppositePriceType(), position.ClosePrice);
 
                     var lots = position.Model.FullLots;
 
                     int pips;
-                    var profit = DockingPaneConverterFunctionType.SearchStream(position.ClosePrice.Value, position.OpenPrice, position.ExecutionRule, lots,
+                    var profit = TradeMath.SearchStream(position.ClosePrice.Value, position.OpenPrice, position.ExecutionRule, lots,
                         price, closeInstrument.Model.PricePower, out pips);
 
                     // In QuoteEditor mode profit is counted in pips rather than money. Commission
@@ -235,7 +235,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                     if (TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor)
                         profit = (decimal) pips;
 
-                    var totalProfit = DockingPaneConverterFunctionType.PublishProject(profit, position.FullCommission, position.FullOvernight);
+                    var totalProfit = TradeMath.PublishProject(profit, position.FullCommission, position.FullOvernight);
                     _selectedResaultProfit += totalProfit;
 
                     position.Pips = pips;

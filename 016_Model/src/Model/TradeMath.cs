@@ -3,7 +3,7 @@ namespace Model {
     using GarsaVik.Model.MarketData;
     using GarsaVik.Model.Trade;
 
-    public static class DockingPaneConverterFunctionType {
+    public static class TradeMath {
         /// <summary>
         /// 小数点以下2桁で切り上げ
         /// </summary>
