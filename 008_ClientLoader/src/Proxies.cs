@@ -145,7 +145,7 @@ namespace Client.Loader
     {
         internal static TaskScheduler FreeDatabase()
         {
-            return Model.ComponentFactoryFunctionType.ConnectBookmark();
+            return Model.TaskContinuations.ConnectBookmark();
         }
     }
 

@@ -13,22 +13,22 @@ namespace Tests.TradeModel
         public void SuccessAndFailureContinuations()
         {
             var ran = 0;
-            Assert.True(ComponentFactoryFunctionType.FreeDatabase(Task.FromResult(1), t => ran += t.Result).IsCompleted);
+            Assert.True(TaskContinuations.FreeDatabase(Task.FromResult(1), t => ran += t.Result).IsCompleted);
             Assert.Equal(1, ran);
 
-            var failed = ComponentFactoryFunctionType.ShowResource(new Action(() => { throw new InvalidOperationException(); }));
+            var failed = TaskContinuations.ShowResource(new Action(() => { throw new InvalidOperationException(); }));
             Assert.True(failed.IsFaulted);
-            ComponentFactoryFunctionType.FreeDatabase(failed, t => ran = 100);
-            ComponentFactoryFunctionType.ClearSymbol(failed, t => ran += 10);
+            TaskContinuations.FreeDatabase(failed, t => ran = 100);
+            TaskContinuations.ClearSymbol(failed, t => ran += 10);
             Assert.Equal(11, ran);
 
             var canceled = new TaskCompletionSource<int>();
             canceled.SetCanceled();
-            ComponentFactoryFunctionType.FreeDatabase(canceled.Task, t => ran = 100);
+            TaskContinuations.FreeDatabase(canceled.Task, t => ran = 100);
             Assert.Equal(11, ran);
 
             var source = new TaskCompletionSource<int>();
-            var later = ComponentFactoryFunctionType.FreeDatabase(source.Task, t => ran = t.Result);
+            var later = TaskContinuations.FreeDatabase(source.Task, t => ran = t.Result);
             source.SetResult(42);
             Assert.True(later.Wait(10000));
             Assert.Equal(42, ran);

@@ -550,7 +550,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			var tAdd = (NodeResolverFunctionType<OutlineEditorFunctionType>)
 				ProgramEnvironment.SortSolution.Subscribe(new[] { _instrumentId });
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
-            ComponentFactoryFunctionType.FreeDatabase(tAdd, (t1) =>
+            TaskContinuations.FreeDatabase(tAdd, (t1) =>
 			{
 				tAdd.ClearSymbol.ProgressChanged -= ehAdd;
 				// The result is still null while the dialog is open, so this runs only if the

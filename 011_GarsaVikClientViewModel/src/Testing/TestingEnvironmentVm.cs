@@ -1076,7 +1076,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			tAdd = (NodeResolverFunctionType<OutlineEditorFunctionType>) env.SortSolution.Subscribe(instruments);
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
 
-			ComponentFactoryFunctionType.FreeDatabase(tAdd, t1 => {
+			TaskContinuations.FreeDatabase(tAdd, t1 => {
 				tAdd.ClearSymbol.ProgressChanged -= ehAdd;
 				// The dialog was closed with a negative result, so the countdown is not started.
 				if (result[0].HasValue && !result[0].Value)

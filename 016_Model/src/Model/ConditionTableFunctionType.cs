@@ -70,9 +70,9 @@ namespace Model
         {
             // The first continuation reports false only when no cancel was requested; on cancel it
             // clears the flag instead. The outer continuation then always reports true.
-            ComponentFactoryFunctionType.ClearSymbol(
-                ComponentFactoryFunctionType.FreeDatabase(
-                    ComponentFactoryFunctionType.SortProcess(Task.Factory, new Action(() => QuoteEditor(onResult))),
+            TaskContinuations.ClearSymbol(
+                TaskContinuations.FreeDatabase(
+                    TaskContinuations.SortProcess(Task.Factory, new Action(() => QuoteEditor(onResult))),
                     new Action<Task>(task =>
                     {
                         if (cancelRequested)

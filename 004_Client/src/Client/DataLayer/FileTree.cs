@@ -89,7 +89,7 @@ namespace Client.DataLayer
 			work.name = name;
 			work.value = value;
 			work.options = options;
-			Task task = Model.ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
+			Task task = Model.TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
 		}
 
 		/// <summary>
@@ -117,7 +117,7 @@ namespace Client.DataLayer
 			work.name = name;
 			work.value = value;
 			work.options = options;
-			Model.ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
+			Model.TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
 		}
 
 		internal static int SplitTextFile(string name, string value, IDbConnection connection)
@@ -202,7 +202,7 @@ namespace Client.DataLayer
 				key = PackageEditorTreeNodeEditor.FreeDatabase(10065);
 			}
 			work.key = key;
-			return Model.ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
+			return Model.TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
 		}
 
 		public Guid OpenAction
@@ -393,7 +393,7 @@ namespace Client.DataLayer
 			FileTree.SaveFlagWork work = new FileTree.SaveFlagWork();
 			work.id = id;
 			work.owner = this;
-			return Model.ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
+			return Model.TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
 		}
 
 		/// <summary>

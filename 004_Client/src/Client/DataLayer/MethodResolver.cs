@@ -65,7 +65,7 @@ namespace Client.DataLayer
     	/// </summary>
     	public FileEditorFunctionType ReduceBuilder(Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
         {
-            var task = ComponentFactoryFunctionType.SortProcess<FileEditorFunctionType>(
+            var task = TaskContinuations.SortProcess<FileEditorFunctionType>(
     			ImageScopeTreeNodeEditor.FreeDatabase(),
     			() =>
     				{
@@ -122,7 +122,7 @@ namespace Client.DataLayer
         /// </summary>
         public Task<int> CleanSymbol(FileEditorFunctionType chart)
 		{
-            return ComponentFactoryFunctionType.SortProcess<int>(
+            return TaskContinuations.SortProcess<int>(
 				ImageScopeTreeNodeEditor.FreeDatabase(),
 				() =>
 					{
@@ -175,7 +175,7 @@ namespace Client.DataLayer
         /// </summary>
         public Task SplitDockingPane(Guid chartId)
         {
-            return ComponentFactoryFunctionType.SortProcess(
+            return TaskContinuations.SortProcess(
                 ImageScopeTreeNodeEditor.FreeDatabase(),
                 () =>
                 {
@@ -225,7 +225,7 @@ namespace Client.DataLayer
 
         public Task LoadToolbar(Guid chartId)
         {
-            return ComponentFactoryFunctionType.SortProcess(
+            return TaskContinuations.SortProcess(
                 ImageScopeTreeNodeEditor.FreeDatabase(),
                 () =>
                 {
@@ -251,7 +251,7 @@ namespace Client.DataLayer
         {
             if (tool.Properties.IsIndicator) return Task.FromResult(0);
 
-            return ComponentFactoryFunctionType.SortProcess<int>(
+            return TaskContinuations.SortProcess<int>(
             ImageScopeTreeNodeEditor.FreeDatabase(),
             () =>
             {

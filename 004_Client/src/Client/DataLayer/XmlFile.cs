@@ -71,7 +71,7 @@ namespace Client.DataLayer
         }
 
         public Task<ClientPosition[]> PublishBookmark(Guid serviceId, int n, int size, string orderBy, string sortOrder, Action<ClientPosition[], Guid, bool> forceLogin = null)
-            => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+            => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 var results = new List<ClientPosition>();
                 var dictionary = new Dictionary<Guid, PositionDTO>();
@@ -141,7 +141,7 @@ namespace Client.DataLayer
         }
 
         public Task ListToolbox(Guid serviceId, IEnumerable<ClientPosition> updated)
-            => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+            => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 // This lock serialises position writes with the account sync below, since both may
                 // run on background tasks at once.
@@ -206,7 +206,7 @@ namespace Client.DataLayer
         /// Update内部処理
         /// </summary>
         public Task PublishXmlFile(Guid serviceId, long timestamp)
-            => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+            => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                 {
@@ -228,7 +228,7 @@ namespace Client.DataLayer
             });
 
         public Task<LineEditorFunctionType[]> ExitMenu(Guid serviceId)
-            => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+            => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 var results = new List<LineEditorFunctionType>();
                 var query = DeviceTree.FreeComponent();
@@ -243,7 +243,7 @@ namespace Client.DataLayer
             });
 
         public Task IncreasePage(Guid serviceId, IEnumerable<LineEditorFunctionType> logs)
-        => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+        => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             var command = DeviceTree.ClearSymbol();
             var command2 = DeviceTree.FreeDatabase();
@@ -289,7 +289,7 @@ namespace Client.DataLayer
         });
 
         public Task<Tuple<long, long>> QuoteComponent(Guid serviceId)
-        => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+        => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
@@ -350,7 +350,7 @@ namespace Client.DataLayer
         });
 
         public Task PrintToolbox(IEnumerable<NetworkResolverFunctionType> accounts)
-        => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+        => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             lock (syncRoot)
             {
@@ -400,7 +400,7 @@ namespace Client.DataLayer
         }
 
         public Task ReplacePciture(IEnumerable<NetworkResolverFunctionType> accounts)
-        => ComponentFactoryFunctionType.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
+        => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             // An empty input returns early. Without this, every stored account would be selected
             // for deletion.

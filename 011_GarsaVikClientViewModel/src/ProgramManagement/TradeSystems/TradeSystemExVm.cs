@@ -947,7 +947,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
 
             _minDate = minDate;
 
-            ComponentFactoryFunctionType.FreeDatabase(ClientHistoryPositionProcessor.GetBalance(minDate),
+            TaskContinuations.FreeDatabase(ClientHistoryPositionProcessor.GetBalance(minDate),
                 ReceivedBalance, _strategyHistoryPositions);
         }
 

@@ -965,8 +965,8 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         protected void Complete(Func<Task<ClientPosition>> command, OrderOperation param)
         {
             Task<ClientPosition> task = command.Invoke();
-            ComponentFactoryFunctionType.FreeDatabase(task, CloseWindow, param);
-            ComponentFactoryFunctionType.ClearSymbol(task, OnFaulted);
+            TaskContinuations.FreeDatabase(task, CloseWindow, param);
+            TaskContinuations.ClearSymbol(task, OnFaulted);
         }
 
         protected bool VerifyCurrentPrice(double currentPrice)

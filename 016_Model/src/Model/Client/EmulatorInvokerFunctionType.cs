@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 namespace Model.Client
 {
     /// <summary>
-    /// Starts a cancellable task on the default scheduler, as ComponentFactoryFunctionType.SortProcess
+    /// Starts a cancellable task on the default scheduler, as TaskContinuations.SortProcess
     /// does for plain tasks.
     /// </summary>
     public static class EmulatorInvokerFunctionType

@@ -225,7 +225,7 @@ namespace Model.Client
         /// </summary>
         private void OnServerPositionChanged(AspectHelperFunctionType message)
         {
-            var scheduler = ComponentFactoryFunctionType.ConnectBookmark();
+            var scheduler = TaskContinuations.ConnectBookmark();
             following = following.ContinueWith(_ =>
             {
                 var held = HidePane.FirstOrDefault(p => p.Id == message.PositionId);

@@ -403,7 +403,7 @@ namespace GarsaVik.Client.Infrastructure
             // The inner task must not have been started yet, because RunSynchronously throws on a
             // task that is already running or finished. The wrapping task runs it on a pool
             // thread.
-            return ComponentFactoryFunctionType.SortProcess<TResult>(Task.Factory, () =>
+            return TaskContinuations.SortProcess<TResult>(Task.Factory, () =>
             {
                 versionList.RunSynchronously();
 
@@ -428,7 +428,7 @@ namespace GarsaVik.Client.Infrastructure
         {
             // Same scheme as the generic overload, but without a result and without the caller
             // trace.
-            return ComponentFactoryFunctionType.SortProcess(Task.Factory, () =>
+            return TaskContinuations.SortProcess(Task.Factory, () =>
             {
                 versionList.RunSynchronously();
 

@@ -342,8 +342,8 @@ namespace GarsaVik.Client.UIX
                 Task logOnTask = _session.AttachOutline(credential.UserName, credential.UserPassword);
                 // Two continuations are attached to the same logon task. One builds and shows the
                 // window on completion, and the other shuts the application down on failure.
-                Task completedTask = ComponentFactoryFunctionType.FreeDatabase(logOnTask, OnAutoLogOnCompleted);
-                Task failedTask = ComponentFactoryFunctionType.ClearSymbol(logOnTask, OnAutoLogOnFailed);
+                Task completedTask = TaskContinuations.FreeDatabase(logOnTask, OnAutoLogOnCompleted);
+                Task failedTask = TaskContinuations.ClearSymbol(logOnTask, OnAutoLogOnFailed);
             }
         }
 

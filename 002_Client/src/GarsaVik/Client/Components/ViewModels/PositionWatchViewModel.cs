@@ -750,7 +750,7 @@ namespace GarsaVik.Client.Components.ViewModels
                 // The success continuation gets the instrument model, the account value and the
                 // operation kind. The kind follows the same DisposeActivator test used to pick the
                 // close call: true gives PendingClosed, false gives Closed.
-                ComponentFactoryFunctionType.FreeDatabase(
+                TaskContinuations.FreeDatabase(
                     task,
                     this.OnOrderIsClosed,
                     Tuple.Create(
@@ -760,7 +760,7 @@ namespace GarsaVik.Client.Components.ViewModels
                             ? OrderOperation.PendingClosed
                             : OrderOperation.Closed));
                 // The position is passed so the error handler can clear its IsClosingProcess flag.
-                ComponentFactoryFunctionType.ClearSymbol(task, OnClosingOrderError, position);
+                TaskContinuations.ClearSymbol(task, OnClosingOrderError, position);
             }
             catch (NullReferenceException ex)
             {

@@ -361,8 +361,8 @@ namespace GarsaVik.Client.UIX.LoginWindow
             // The check runs asynchronously. OnUserChecked handles success and OnUserCheckFailed
             // handles a fault.
             var checkUserTask = bitmapService.AttachOutline(LoginInfoClient.UserName, LoginInfoClient.UserPassword);
-            ComponentFactoryFunctionType.FreeDatabase(checkUserTask, OnUserChecked);
-            ComponentFactoryFunctionType.ClearSymbol(checkUserTask, OnUserCheckFailed);                            //async
+            TaskContinuations.FreeDatabase(checkUserTask, OnUserChecked);
+            TaskContinuations.ClearSymbol(checkUserTask, OnUserCheckFailed);                            //async
         }
 
         private void OnUserChecked(Task checkUserTask)

@@ -1086,10 +1086,10 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             // can tell a session id change.
             var accountsTask = connectionService.GetAccountsForCurrentUser();
 
-            ComponentFactoryFunctionType.FreeDatabase<IList<NetworkResolverFunctionType>>(accountsTask, OnAccountsLoaded,
+            TaskContinuations.FreeDatabase<IList<NetworkResolverFunctionType>>(accountsTask, OnAccountsLoaded,
                 (object)message.lastWrapper);
 
-            ComponentFactoryFunctionType.ClearSymbol<IList<NetworkResolverFunctionType>>(accountsTask, OnAccountsLoadFailed);
+            TaskContinuations.ClearSymbol<IList<NetworkResolverFunctionType>>(accountsTask, OnAccountsLoadFailed);
         }
 
         private static void Shutdown() {
@@ -1155,9 +1155,9 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private void RequestUserCount(object sender, EventArgs e) {
             var getAllSystemUsersMenuPost = connectionService.GetAllSystemUsers();
 
-            ComponentFactoryFunctionType.FreeDatabase<int>(getAllSystemUsersMenuPost, OnUserCountLoaded);
+            TaskContinuations.FreeDatabase<int>(getAllSystemUsersMenuPost, OnUserCountLoaded);
 
-            ComponentFactoryFunctionType.ClearSymbol<int>(getAllSystemUsersMenuPost, OnUserCountFailed);
+            TaskContinuations.ClearSymbol<int>(getAllSystemUsersMenuPost, OnUserCountFailed);
         }
 
         private void OnUserCountLoaded(Task<int> userCountTask) {

@@ -7,7 +7,7 @@ namespace Model
     /// Continuation helpers that run synchronously when the task is already complete. Otherwise
     /// they schedule the continuation on the current synchronization context.
     /// </summary>
-    public static class ComponentFactoryFunctionType
+    public static class TaskContinuations
     {
         /// <summary>
         /// A shared, already-completed task returned when the continuation is skipped.
