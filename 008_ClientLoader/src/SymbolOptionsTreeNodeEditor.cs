@@ -81,7 +81,7 @@ namespace Client.Loader
 
             var templateSerializer = new TemplateSerializerFunctionType(functionType, operationsDecorator, directoryConverter);
 
-            var databaseFactory = new DatabaseFactoryFunctionType(functionType, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
+            var databaseFactory = new ProgramDataProvider(functionType, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
 
             var emulatorTable = new EmulatorTableFunctionType(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
 

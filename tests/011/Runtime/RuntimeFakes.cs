@@ -87,7 +87,7 @@ namespace Tests.ViewModel
         public readonly DirectoryConverterFunctionType Instruments;
         public readonly NetworkManagerFunctionType TradeProcessor;
         public readonly ClientHistoryPositionProcessor History;
-        public readonly DatabaseFactoryFunctionType Provider;
+        public readonly ProgramDataProvider Provider;
         public readonly SolutionStackFunctionType BarSeriesFactory;
         public readonly ProjectDictionaryFunctionType ChartsManager;
         public readonly PageSetFunctionType EurUsd;
@@ -100,7 +100,7 @@ namespace Tests.ViewModel
             TradeProcessor = new NetworkManagerFunctionType(Events, new LoginService(), Log, new NoRepositories());
             History = new ClientHistoryPositionProcessor(null, Events, new PositionService(), null, null, Instruments);
             var builderTree = new BuilderTreeFunctionType(Events, Instruments, null);
-            Provider = new DatabaseFactoryFunctionType(Events, TradeProcessor, History, Log, builderTree, null, null, null);
+            Provider = new ProgramDataProvider(Events, TradeProcessor, History, Log, builderTree, null, null, null);
             BarSeriesFactory = new SolutionStackFunctionType(Events, Instruments, builderTree, null);
             Provider.BarSeriesFactory = BarSeriesFactory;
             new CompositionContainer().ComposeParts(BarSeriesFactory, Bars);

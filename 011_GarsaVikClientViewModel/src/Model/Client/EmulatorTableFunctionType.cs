@@ -30,7 +30,7 @@ namespace Model.Client
         private readonly IdentityList<IndicatorInfo> indicatorInfos = new IdentityList<IndicatorInfo>(i => i.Id);
         private readonly IdentityList<TradeSystemInfo> tradeSystemInfos = new IdentityList<TradeSystemInfo>(i => i.Id);
 
-        public EmulatorTableFunctionType(MemorySetFunctionType eventManager, DatabaseFactoryFunctionType programEnvironmentFactory,
+        public EmulatorTableFunctionType(MemorySetFunctionType eventManager, ProgramDataProvider programEnvironmentFactory,
             DialogFactoryFunctionType binaries, SymbolStreamFunctionType examples)
             : this(eventManager, binaries)
         {

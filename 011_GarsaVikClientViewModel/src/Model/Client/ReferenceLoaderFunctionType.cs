@@ -70,7 +70,7 @@ namespace Model.Client
                 PriceType = isAsk ? PriceType.Ask : PriceType.Bid,
                 Name = instrument == null ? null : instrument.Name
             }, eventManager, instrumentsProcessor, barSeriesFactory, indicatorsManager);
-            var dataProvider = new DatabaseFactoryFunctionType(eventManager, testerProcessor, history, systemLog, instrumentsProcessor, controller.GetServerTime,
+            var dataProvider = new ProgramDataProvider(eventManager, testerProcessor, history, systemLog, instrumentsProcessor, controller.GetServerTime,
                 barSeriesFactory, executionMode);
             return new ProgramEnvironment(instrumentId, period, chart, chart.BarSeries, controller, dataProvider, quotes, testerProcessor, history, systemLog,
                 eventManager, uiEventManager, instrumentsProcessor, new TesterChartsManager(chart));
@@ -84,7 +84,7 @@ namespace Model.Client
         {
             var chart = chartsManager.PublishProject(Guid.Empty);
             chart.SetInstrument(instrumentId, period, GarsaVik.Model.MarketData.PriceType.Bid);
-            var dataProvider = new DatabaseFactoryFunctionType(eventManager, tradeProcessor, historyProcessor, systemLog, instrumentsProcessor,
+            var dataProvider = new ProgramDataProvider(eventManager, tradeProcessor, historyProcessor, systemLog, instrumentsProcessor,
                 () => userProcessor.GetServerTime(), barSeriesFactory, ExecutionMode.BarEnd);
             return new ProgramEnvironment(instrumentId, period, chart, chart.BarSeries, new LiveExecutionController(eventManager), dataProvider, null,
                 tradeProcessor, historyProcessor, systemLog, eventManager, eventManager, instrumentsProcessor, chartsManager);

@@ -14,13 +14,13 @@ namespace Model.Client
     /// the programs manager makes its indicators on; a trade system's environment makes its own, as
     /// its trading carries the trade system's id. Compiled by part 011, beside the runtime it is made of.
     /// </summary>
-    public sealed class DatabaseFactoryFunctionType : IProgramDataProvider, IDisposable
+    public sealed class ProgramDataProvider : IProgramDataProvider, IDisposable
     {
         private readonly IClientTradeProcessor tradeProcessor;
         private readonly ProgramTrade trade;
         private readonly ProgramConnection connection;
 
-        public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
+        public ProgramDataProvider(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             ISystemLog systemLog, BuilderTreeFunctionType builderTree, IUserManager userManager, MethodOptionsFunctionType<WindowSetFunctionType> binaries,
             IProgramSettings programSettings)
             : this(eventManager, tradeProcessor, historyProcessor, systemLog, builderTree.InstrumentsProcessor, () => userManager.GetServerTime(), null, ExecutionMode.BarEnd)
@@ -31,7 +31,7 @@ namespace Model.Client
         /// A provider on the parts given: the trade processor's account and the history are traded
         /// and read, position changes are heard on the event manager, Print goes into the system log.
         /// </summary>
-        public DatabaseFactoryFunctionType(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
+        public ProgramDataProvider(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             ISystemLog systemLog, IInstrumentsProcessor instrumentsProcessor, Func<DateTime> serverTime, IBarSeriesFactory barSeriesFactory,
             ExecutionMode executionMode)
         {
