@@ -83,7 +83,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         /// Source of every displayed figure. It must be set before any builder runs with isEmpty
         /// false.
         /// </summary>
-        internal global::Model.PaneStackFunctionType ResultReport { get; set; }
+        internal global::Model.MathReport ResultReport { get; set; }
 
         // Значения интенсивности торговли, общее время торгових операций индикации торгового качества в жане "Критерии торги"
         internal double TradeIntensity { get; set; }

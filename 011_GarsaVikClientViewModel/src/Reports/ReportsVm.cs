@@ -621,7 +621,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         return;
 
       decimal initialDeposit = 0;
-      ReportsTableVm.ResultReport = new PaneStackFunctionType();
+      ReportsTableVm.ResultReport = new MathReport();
       ReportsTableVm.EtallonProfitArray = new List<double>();
 
       // With no positions in range, the deposit stays 0 and an empty result is shown.

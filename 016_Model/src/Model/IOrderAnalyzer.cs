@@ -7,6 +7,6 @@ namespace Model
         /// <summary>
         /// The amount is passed alongside the orders, and detailed defaults to false.
         /// </summary>
-        PaneStackFunctionType Analyze<TOrder>(IList<TOrder> orders, decimal amount, bool detailed = false) where TOrder : IOrder;
+        MathReport Analyze<TOrder>(IList<TOrder> orders, decimal amount, bool detailed = false) where TOrder : IOrder;
     }
 }

@@ -7,6 +7,6 @@ namespace Model.Client
     /// </summary>
     public interface IMathReportProcessor
     {
-        PaneStackFunctionType ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm);
+        MathReport ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm);
     }
 }

@@ -25,7 +25,7 @@ namespace Model.Client
         /// </summary>
         private const decimal IpammInitialDeposit = 10000;
 
-        public PaneStackFunctionType ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm)
+        public MathReport ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm)
         {
             var deals = positions.Select(p =>
             {
@@ -42,12 +42,12 @@ namespace Model.Client
         /// risk) from the orders' results and the amount they started from; the second (the
         /// winning and losing deals, their series and spread) only when detailed.
         /// </summary>
-        public PaneStackFunctionType Analyze<TOrder>(IList<TOrder> orders, decimal amount, bool detailed = false) where TOrder : IOrder
+        public MathReport Analyze<TOrder>(IList<TOrder> orders, decimal amount, bool detailed = false) where TOrder : IOrder
         {
             var deals = orders.OrderBy(o => o.DateClosed).Cast<IOrder>().ToList();
             var wins = deals.Where(d => d.Profit > 0).ToList();
             var losses = deals.Where(d => d.Profit < 0).ToList();
-            var report = new PaneStackFunctionType
+            var report = new MathReport
             {
                 InitialDeposit = amount,
                 NetProfit = deals.Sum(d => d.Profit),

@@ -7,7 +7,7 @@ namespace Model
     /// Статистика по тестированию. 
     /// Implicitly используется для передачи параметров в образец.
     /// </summary>
-    public sealed class PaneStackFunctionType
+    public sealed class MathReport
     {
         #region Первая колонка
 
