@@ -65,7 +65,7 @@ namespace Tests.Infrastructure
                     + "\"baseCurrency\":{\"currencytId\":\"" + eur + "\",\"currencyName\":\"EUR\"},\"quotationCurrency\":{\"currencytId\":\"" + usd + "\",\"currencyName\":\"USD\"}}]");
                 host.Reply(200, "{\"position\":[{\"positionId\":\"" + Guid.NewGuid() + "\",\"orders\":[]}],\"accountInfo\":{\"balance\":250.5}}");
 
-                var account = Assert.IsType<DriveEditorFunctionType>(Create(host, bus).LoginTradeAccount(accountId).Result);
+                var account = Assert.IsType<ClientAccount>(Create(host, bus).LoginTradeAccount(accountId).Result);
 
                 Assert.Equal(new[] { "/account/login-into-account", "/order/get-trade-conditions", "/order/get-instruments", "/order/get-open-positions" }, host.Requests.Select(r => r.Path));
                 Assert.Equal(new object[] { accountId, "7001", 250.5m, "USD", 100, 50m }, new object[] { account.Id, account.Number, account.Balance, account.Currency.Symbol, account.DefaultWeekDayLeverage, account.TradeAccountType.MaxLot });

@@ -97,7 +97,7 @@ namespace Tests.ClientLoader
                 var accountId = Guid.NewGuid();
                 var type = new TradeAccountType(accountId, 100m, 0.01m, 0.01m, 0, 0, 0, 0, 0, true, TimeSpan.Zero, TimeSpan.Zero,
                     new List<BuilderProviderFunctionType>(), new List<BuilderProviderFunctionType>(), 0, 0, 2);
-                Account = new DriveEditorFunctionType(accountId, "1001", default(AccountCategory), type, 100, 50, null, 1000m, new[] { Open, Pending },
+                Account = new ClientAccount(accountId, "1001", default(AccountCategory), type, 100, 50, null, 1000m, new[] { Open, Pending },
                     new List<TextFileTreeFunctionType>(), Events, null, null, null, null, null, null, false);
             }
 

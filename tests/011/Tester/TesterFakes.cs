@@ -34,7 +34,7 @@ namespace Tests.ViewModel.Tester
                 100000, "EURUSD", 4, null);
             instrument.UpdateStub(new[] { instrument }, usd.Id);
             instruments.Add(instrument);
-            Current = new DriveEditorFunctionType(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 500m,
+            Current = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 500m,
                 new ClientPosition[0], new List<TextFileTreeFunctionType>(), new TreeNodeDictionaryFunctionType(), null, this, null, null, null, null,
                 false);
         }

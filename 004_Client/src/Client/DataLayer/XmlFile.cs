@@ -11,7 +11,7 @@ using GarsaVik.Client.DataLayer;
 using GarsaVik.Client.DataLayer.DTO;
 namespace Client.DataLayer
 {
-    internal sealed class XmlFile : StubAttribute, ActivatorManagerFunctionType, MethodOptionsFunctionType<DriveEditorFunctionType>, PageResolverFunctionType<DriveEditorFunctionType>
+    internal sealed class XmlFile : StubAttribute, ActivatorManagerFunctionType, MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
     {
         private const string lastTimestampPosKey = "LastTimestampPos";
 
@@ -426,19 +426,19 @@ namespace Client.DataLayer
         /// <summary>
         /// The generic repository members are not supported by this store and always throw.
         /// </summary>
-        public DriveEditorFunctionType FindBy(Guid key)
+        public ClientAccount FindBy(Guid key)
             => throw EmulatorLoaderTreeNodeEditor.FreeDatabase();
 
-        public IEnumerable<DriveEditorFunctionType> FindAll()
+        public IEnumerable<ClientAccount> FindAll()
             => throw EmulatorLoaderTreeNodeEditor.FreeDatabase();
 
-        public void Add(DriveEditorFunctionType item)
+        public void Add(ClientAccount item)
             => throw EmulatorLoaderTreeNodeEditor.FreeDatabase();
 
-        public void Update(DriveEditorFunctionType item)
+        public void Update(ClientAccount item)
             => throw EmulatorLoaderTreeNodeEditor.FreeDatabase();
 
-        public void Remove(DriveEditorFunctionType item)
+        public void Remove(ClientAccount item)
             => throw EmulatorLoaderTreeNodeEditor.FreeDatabase();
 
         /// <summary>

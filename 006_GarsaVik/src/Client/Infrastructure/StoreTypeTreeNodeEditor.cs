@@ -404,7 +404,7 @@ namespace Client.Infrastructure
 
                     // Accounts that are not IPamm get the default leverages instead of a creation
                     // date and stop-losses.
-                    return new Model.Client.DriveEditorFunctionType(
+                    return new Model.Client.ClientAccount(
                         accountId,
                         accountInfo.AccountNumber,
                         BuilderEditorTreeNodeEditor.FreeComponent(accountInfo.AccountType),

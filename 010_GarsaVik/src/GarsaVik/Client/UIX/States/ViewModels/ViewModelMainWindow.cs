@@ -132,7 +132,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             eventLogger = eventLog;
             tradeProcessor = processor;
             chartViewManager = chartManager;
-            clientTradeAccountRepository = repositories.ShowResource<ActivatorManagerFunctionType, DriveEditorFunctionType>();
+            clientTradeAccountRepository = repositories.ShowResource<ActivatorManagerFunctionType, ClientAccount>();
             instrumentsProvider = instruments;
             urlProvider = urls;
             showMessage = messageHandler;

@@ -7,9 +7,9 @@ namespace Model.Client
     /// <summary>
     /// A demo or trader account, with the default leverages of weekdays and holidays.
     /// </summary>
-    public sealed class DriveEditorFunctionType : TradeAccount
+    public sealed class ClientAccount : TradeAccount
     {
-        public DriveEditorFunctionType(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
+        public ClientAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             int defaultWeekDayLeverage, int defaultHolidayLeverage,
             Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
             MemorySetFunctionType domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
