@@ -38,9 +38,9 @@ namespace Tests.ClientLoader
             Assert.True(announced.lastColor);
             Assert.False(processor.IsIPammAccount);
 
-            events.Publish(new OutlineStreamFunctionType(ConnectionStatus.NormalHight));
+            events.Publish(new ConnectionStatusChanged(ConnectionStatus.NormalHight));
             Assert.True(processor.IsConnected);
-            events.Publish(new OutlineStreamFunctionType(ConnectionStatus.Unreacheble));
+            events.Publish(new ConnectionStatusChanged(ConnectionStatus.Unreacheble));
             Assert.False(processor.IsConnected);
         }
 

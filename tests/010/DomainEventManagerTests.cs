@@ -19,13 +19,13 @@ namespace Tests.UIX
             MemorySetFunctionType events = new TreeNodeDictionaryFunctionType();
             var statuses = new List<ConnectionStatus>();
             int exits = 0;
-            Action<OutlineStreamFunctionType> onStatus = m => statuses.Add(m.variableCount);
+            Action<ConnectionStatusChanged> onStatus = m => statuses.Add(m.variableCount);
             events.ShowPane(onStatus);
             events.ShowPane<VectorSetFunctionType>(m => exits++);
 
-            events.SearchStream(new OutlineStreamFunctionType(ConnectionStatus.Disconnected));
+            events.SearchStream(new ConnectionStatusChanged(ConnectionStatus.Disconnected));
             events.ResolveAddin(onStatus);
-            events.SearchStream(new OutlineStreamFunctionType(ConnectionStatus.Connected));
+            events.SearchStream(new ConnectionStatusChanged(ConnectionStatus.Connected));
 
             Assert.Equal(new[] { ConnectionStatus.Disconnected }, statuses.ToArray());
             Assert.Equal(0, exits);

@@ -827,7 +827,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         }
 
 
-        private void ConnectionStatusChangedEventHandler(OutlineStreamFunctionType obj)
+        private void ConnectionStatusChangedEventHandler(ConnectionStatusChanged obj)
         {
             if (obj.variableCount == ConnectionStatus.Connected)
             {
@@ -840,7 +840,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         {
             DomainEventManager.ShowPane<AddinAttributeFunctionType>(AccountLoggedInEventHandler);
             DomainEventManager.ShowPane<ImageOptionsFunctionType>(AccountLoggedOutEventHandler);
-            DomainEventManager.ShowPane<OutlineStreamFunctionType>(ConnectionStatusChangedEventHandler);
+            DomainEventManager.ShowPane<ConnectionStatusChanged>(ConnectionStatusChangedEventHandler);
 
             base.SubscribeToEvents();
         }
@@ -849,7 +849,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         {
             DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(AccountLoggedInEventHandler);
             DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(AccountLoggedOutEventHandler);
-            DomainEventManager.ResolveAddin<OutlineStreamFunctionType>(ConnectionStatusChangedEventHandler);
+            DomainEventManager.ResolveAddin<ConnectionStatusChanged>(ConnectionStatusChangedEventHandler);
 
             base.UnsubscribeFromEvents();
         }

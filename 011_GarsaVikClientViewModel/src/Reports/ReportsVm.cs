@@ -329,7 +329,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       DomainEventManager.ShowPane<EditorDesigner>(OnTabSelectedEvent);
       DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
       DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
-      DomainEventManager.ShowPane<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+      DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
     }
 
     protected override void UnsubscribeFromEvents()
@@ -340,7 +340,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
       DomainEventManager.ResolveAddin<EditorDesigner>(OnTabSelectedEvent);
       DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
-      DomainEventManager.ResolveAddin<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+      DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
     }
 
     [NotNull] protected readonly IInstrumentsVm _instrumentsVm;
@@ -431,7 +431,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       }
     }
 
-    private void OnConnectionStatusChanged(OutlineStreamFunctionType e)
+    private void OnConnectionStatusChanged(ConnectionStatusChanged e)
     {
       HasConnection = e.variableCount != ConnectionStatus.Offline;
     }

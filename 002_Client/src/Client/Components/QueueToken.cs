@@ -155,7 +155,7 @@ namespace Client.Components {
             if (pipeDTO.NewConnectionStatus.HasValue) {
                 if (synchronizationContext != null)
                     synchronizationContext.Post(a =>
-                        Messenger.SearchStream(new OutlineStreamFunctionType(pipeDTO.NewConnectionStatus.Value)), null);
+                        Messenger.SearchStream(new ConnectionStatusChanged(pipeDTO.NewConnectionStatus.Value)), null);
             }
 
             if (pipeDTO.AppCopyLaunchedDTO != null) {
@@ -211,14 +211,14 @@ namespace Client.Components {
 
         #region Client Callback
 
-        private void OnConnectionStatusChanged(OutlineStreamFunctionType outlineStreamFunctionType) {
+        private void OnConnectionStatusChanged(ConnectionStatusChanged outlineStreamFunctionType) {
             var pipeDTO = new PipeDTO(outlineStreamFunctionType.variableCount);
             SendToPipe(pipeDTO);
         }
 
         private void SubscribeClient() {
             Messenger.ShowPane<DatabaseSerializerFunctionType>(SendQuotes);
-            Messenger.ShowPane<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+            Messenger.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             Messenger.ShowPane<SymbolCollectionFunctionType>(OnQuotesNotification);
             Messenger.ShowPane<AssistantListFunctionType>(OnAvailableColorsChanged);
         }
@@ -283,7 +283,7 @@ namespace Client.Components {
 
         private void UnsubscribeClient() {
             if (Messenger != null) {
-                Messenger.ResolveAddin<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+                Messenger.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
                 Messenger.ResolveAddin<SymbolCollectionFunctionType>(OnQuotesNotification);
                 Messenger.ResolveAddin<AssistantListFunctionType>(OnAvailableColorsChanged);
             }

@@ -142,7 +142,7 @@ namespace Client.UIX
 			eventAggregator.ShowPane<Model.Client.AddinAttributeFunctionType>(OnAccountInfo);
 			eventAggregator.ShowPane<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
 			eventAggregator.ShowPane<Client.Contracts.ProjectScope>(OnSoundRequested);
-			eventAggregator.ShowPane<Model.Client.OutlineStreamFunctionType>(OnConnectionStatusChanged);
+			eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ShowPane<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
 			eventAggregator.ShowPane<Model.Client.IconQueueFunctionType>(OnAccountChanged);
 			eventAggregator.ShowPane<Model.Client.FunctionFunctionType>(OnMessage);
@@ -153,7 +153,7 @@ namespace Client.UIX
 			eventAggregator.ResolveAddin<Model.Client.AddinAttributeFunctionType>(OnAccountInfo);
 			eventAggregator.ResolveAddin<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
 			eventAggregator.ResolveAddin<Client.Contracts.ProjectScope>(OnSoundRequested);
-			eventAggregator.ResolveAddin<Model.Client.OutlineStreamFunctionType>(OnConnectionStatusChanged);
+			eventAggregator.ResolveAddin<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ResolveAddin<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
 			eventAggregator.ResolveAddin<Model.Client.IconQueueFunctionType>(OnAccountChanged);
 			eventAggregator.ResolveAddin<Model.Client.FunctionFunctionType>(OnMessage);
@@ -178,7 +178,7 @@ namespace Client.UIX
 			marginCallTimer.Stop();
 		}
 
-		private void OnConnectionStatusChanged(Model.Client.OutlineStreamFunctionType message)
+		private void OnConnectionStatusChanged(Model.Client.ConnectionStatusChanged message)
 		{
 			if (message.variableCount == ConnectionStatus.Disconnected)
 			{

@@ -258,10 +258,10 @@ namespace Client.UIX
 
       private void SubscribeConnectionStatus()
       {
-         DomainEventManager.ShowPane<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+         DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
       }
 
-      private void OnConnectionStatusChanged(OutlineStreamFunctionType message)
+      private void OnConnectionStatusChanged(ConnectionStatusChanged message)
       {
          CurrentConnectionStatus = message.variableCount;
       }

@@ -34,11 +34,11 @@ namespace Client.UIX
         public MenuDictionaryTreeNodeEditor(Model.MemorySetFunctionType eventAggregator, string alternativeUrl)
         {
             this.eventAggregator = eventAggregator;
-            this.eventAggregator.ShowPane<Model.Client.OutlineStreamFunctionType>(this.OnConnectionStatusChanged);
+            this.eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(this.OnConnectionStatusChanged);
             AlternativeUrl = alternativeUrl;
         }
 
-        private void OnConnectionStatusChanged(Model.Client.OutlineStreamFunctionType message)
+        private void OnConnectionStatusChanged(Model.Client.ConnectionStatusChanged message)
         {
             if (message.variableCount == ConnectionStatus.Offline)
             {
@@ -194,7 +194,7 @@ namespace Client.UIX
 
         public void Dispose()
         {
-            eventAggregator.ResolveAddin<Model.Client.OutlineStreamFunctionType>(OnConnectionStatusChanged);
+            eventAggregator.ResolveAddin<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
         }
 
         private static void OnRetryTimer(object state)

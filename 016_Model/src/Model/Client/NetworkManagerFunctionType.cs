@@ -25,7 +25,7 @@ namespace Model.Client
             this.loginService = loginService;
             CloseDrive = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
             eventManager.Subscribe<ActivityListFunctionType>(OnAccountLoggedIn);
-            eventManager.Subscribe<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+            eventManager.Subscribe<ConnectionStatusChanged>(OnConnectionStatusChanged);
             eventManager.Subscribe<ImageOptionsFunctionType>(OnAccountLoggedOut);
         }
 
@@ -70,7 +70,7 @@ namespace Model.Client
             Current = null;
         }
 
-        private void OnConnectionStatusChanged(OutlineStreamFunctionType message)
+        private void OnConnectionStatusChanged(ConnectionStatusChanged message)
         {
             connectionStatus = message.Status;
         }

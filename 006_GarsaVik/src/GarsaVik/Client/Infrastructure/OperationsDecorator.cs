@@ -223,7 +223,7 @@ namespace GarsaVik.Client.Infrastructure
 
             // The message is published before the field is updated. The post is asynchronous, so
             // subscribers run later on the UI context.
-            RemoveControl(new OutlineStreamFunctionType(connectionStatus));
+            RemoveControl(new ConnectionStatusChanged(connectionStatus));
             managerInstance = connectionStatus;
         }
 

@@ -1027,7 +1027,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         private void SubscribeToEvents() {
             DomainEventManager.ShowPane<MenuItemProviderFunctionType>(OnAccountsReceived);
-            DomainEventManager.ShowPane<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+            DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountSelected);
             DomainEventManager.ShowPane<ServerTypeFunctionType>(OnConnectionError);
             DomainEventManager.ShowPane<ActionTypeFunctionType>(OnLoggedIn);
@@ -1040,7 +1040,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         private void UnsubscribeFromEvents() {
             DomainEventManager.ResolveAddin<MenuItemProviderFunctionType>(OnAccountsReceived);
-            DomainEventManager.ResolveAddin<OutlineStreamFunctionType>(OnConnectionStatusChanged);
+            DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountSelected);
             DomainEventManager.ResolveAddin<ServerTypeFunctionType>(OnConnectionError);
             DomainEventManager.ResolveAddin<ActionTypeFunctionType>(OnLoggedIn);
@@ -1077,7 +1077,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        private void OnConnectionStatusChanged(OutlineStreamFunctionType message) {
+        private void OnConnectionStatusChanged(ConnectionStatusChanged message) {
             ConnectionStatus = message.variableCount;
         }
 

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// The connection status changed.
     /// </summary>
-    public sealed class OutlineStreamFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class ConnectionStatusChanged : DomainEvent, PackageSiteFunctionType
     {
-        public OutlineStreamFunctionType(ConnectionStatus status)
+        public ConnectionStatusChanged(ConnectionStatus status)
         {
             variableCount = status;
         }
