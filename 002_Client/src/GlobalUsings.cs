@@ -27,7 +27,7 @@ global using SignalDto = Model.Client.SelectionServiceFunctionType;
 global using IQuoteEditor = global::Client.Contracts.FunctionService;
 global using NotificationsManager = Model.Client.ISignalsProcessor;
 global using ServerModifiableOrderDTO = Model.Client.ClientPosition;
-global using AccountLoggedInEvent = Model.Client.AddinAttributeFunctionType;
+global using AccountLoggedInEvent = Model.Client.AccountLoggedInEvent;
 global using WindowCommand = Common.UI.WindowQueueClientScope;
 
 // Types that the files name without importing their namespaces.

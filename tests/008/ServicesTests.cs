@@ -23,8 +23,8 @@ namespace Tests.ClientLoader
             var login = new LoginService();
             var processor = new NetworkManagerFunctionType(events, login, null, new NoRepositories());
             var account = Make.Account(events);
-            AddinAttributeFunctionType announced = null;
-            events.Subscribe<AddinAttributeFunctionType>(m => announced = m);
+            AccountLoggedInEvent announced = null;
+            events.Subscribe<AccountLoggedInEvent>(m => announced = m);
 
             processor.InsertDatabase(account.Id);
             Assert.Equal(new[] { account.Id }, login.AccountsAsked);
@@ -61,7 +61,7 @@ namespace Tests.ClientLoader
             events.Subscribe<PathCollectionFunctionType>(account.Id, announced.Add);
             Assert.False(history.TestAddin);
 
-            events.Publish(new AddinAttributeFunctionType(account, false));
+            events.Publish(new AccountLoggedInEvent(account, false));
             Assert.True(history.TestAddin);
             Assert.Equal(day.AddDays(-7), history.FirstMoneyTransferDateTime);
             Assert.Equal(day.AddDays(-7), history.CleanCondition(default(DateTime)));
@@ -115,7 +115,7 @@ namespace Tests.ClientLoader
             events.Subscribe<SignalCreatedEvent>(e => created.Add(e.Signal));
             events.Subscribe<SignalRemovedEvent>(e => removed.Add(e.SignalId));
 
-            events.Publish(new AddinAttributeFunctionType(account, false));
+            events.Publish(new AccountLoggedInEvent(account, false));
             Assert.Equal(new[] { own }, signals.Signals);
 
             var sms = signals.CreateSms(Guid.NewGuid(), default(SignalCondition), 1.4, "new", "3").Result;

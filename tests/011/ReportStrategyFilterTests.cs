@@ -18,7 +18,7 @@ namespace Tests.ViewModel
         {
             MemorySetFunctionType events = new TreeNodeDictionaryFunctionType();
             var filter = new AutomaticSystemReportsVm(_ => { }, events);
-            events.SearchStream(new AddinAttributeFunctionType(null, true));
+            events.SearchStream(new AccountLoggedInEvent(null, true));
 
             // The deals that arrive later come without a choice of the toggle.
             filter.SetAutomaticAdviserNames(new[] { new Deal { StrategyId = Guid.NewGuid(), Comment = "[Grid] open" } }, null);

@@ -638,16 +638,16 @@ namespace GarsaVik.Client.ViewModel.Optimization
         protected override void SubscribeToEvents()
         {
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
         protected override void UnsubscribeFromEvents()
         {
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
-            DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
-        private void OnAccountLoggedIn(AddinAttributeFunctionType obj)
+        private void OnAccountLoggedIn(AccountLoggedInEvent obj)
         {
             // Re-announces the instrument after login so bindings re-read the instrument list.
             OnPropertyChanged("InstrumentId");

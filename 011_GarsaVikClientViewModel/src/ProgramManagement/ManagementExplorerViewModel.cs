@@ -775,7 +775,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         /// This acts only after a Connected status was seen. Strategies still recorded as
         /// bulk-paused are resumed first, then those recorded before log out are suspended again.
         /// </summary>
-        private void AccountLoggedInEventHandler(AddinAttributeFunctionType obj)
+        private void AccountLoggedInEventHandler(AccountLoggedInEvent obj)
         {
             if (_isNoConnectionToServer)
             {
@@ -838,7 +838,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
         protected override void SubscribeToEvents()
         {
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(AccountLoggedInEventHandler);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(AccountLoggedInEventHandler);
             DomainEventManager.ShowPane<ImageOptionsFunctionType>(AccountLoggedOutEventHandler);
             DomainEventManager.ShowPane<ConnectionStatusChanged>(ConnectionStatusChangedEventHandler);
 
@@ -847,7 +847,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
         protected override void UnsubscribeFromEvents()
         {
-            DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(AccountLoggedInEventHandler);
+            DomainEventManager.ResolveAddin<AccountLoggedInEvent>(AccountLoggedInEventHandler);
             DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(AccountLoggedOutEventHandler);
             DomainEventManager.ResolveAddin<ConnectionStatusChanged>(ConnectionStatusChangedEventHandler);
 

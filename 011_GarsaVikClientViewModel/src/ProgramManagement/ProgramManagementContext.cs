@@ -596,7 +596,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             
             DomainEventManager.ShowPane<EditorDesigner>(OnWorkspacechangedEvent);
 
-            DomainEventManager.ShowPane<global::Model.Client.AddinAttributeFunctionType>(OnAccountLoggeIn);
+            DomainEventManager.ShowPane<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
             DomainEventManager.ShowPane<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
         }
 
@@ -621,11 +621,11 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             DomainEventManager.ResolveAddin<global::Model.Client.ClientTreeFunctionType>(OnIndicatorAddedToChartEvent);
             DomainEventManager.ResolveAddin<global::Model.Client.VectorSerializerFunctionType>(OnIndicatorRemovedFromChartEvent);
             DomainEventManager.ResolveAddin<EditorDesigner>(OnWorkspacechangedEvent);
-            DomainEventManager.ResolveAddin<global::Model.Client.AddinAttributeFunctionType>(OnAccountLoggeIn);
+            DomainEventManager.ResolveAddin<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
             DomainEventManager.ResolveAddin<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
         }
 
-        private void OnAccountLoggeIn(global::Model.Client.AddinAttributeFunctionType obj)
+        private void OnAccountLoggeIn(global::Model.Client.AccountLoggedInEvent obj)
         {
             // No state changes here; the notification makes bindings re-read the instrument id
             // after login.

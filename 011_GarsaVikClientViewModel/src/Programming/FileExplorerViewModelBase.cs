@@ -275,10 +275,10 @@ namespace GarsaVik.Client.ViewModel.Programming
         {
             base.SubscribeToEvents();
 
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
-        private void OnAccountLoggedIn(AddinAttributeFunctionType e)
+        private void OnAccountLoggedIn(AccountLoggedInEvent e)
         {
             RebuildTree();
 
@@ -297,7 +297,7 @@ namespace GarsaVik.Client.ViewModel.Programming
 
             // The handler passes itself to ResolveAddin after the rebuild and reselection have
             // run. The null check covers a DomainEventManager that is not set.
-            if (DomainEventManager != null) DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            if (DomainEventManager != null) DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
         
         #endregion

@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Reports
             _updateData = updateData;
             // The toggle starts checked, so the first Update checks every entry.
             _allOptionsChecked = true;
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggeIn);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggeIn);
         }
 
         #endregion
@@ -94,7 +94,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         /// Each login starts over: old handlers are removed, ids are cleared and a fresh fully
         /// checked list is built.
         /// </summary>
-        private void OnAccountLoggeIn(AddinAttributeFunctionType obj)
+        private void OnAccountLoggeIn(AccountLoggedInEvent obj)
         {
             ClearAll();
             _allOptionsChecked = true;
@@ -210,7 +210,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         protected override void OnDispose()
         {
             base.OnDispose();
-            DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggeIn);
+            DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggeIn);
             ClearAll();
         }
 

@@ -327,7 +327,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       base.SubscribeToEvents();
 
       DomainEventManager.ShowPane<EditorDesigner>(OnTabSelectedEvent);
-      DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+      DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
       DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
       DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
     }
@@ -337,7 +337,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       base.UnsubscribeFromEvents();
 
       DomainEventManager.ResolveAddin<OptionsListFunctionType>(OnHistoryPositionsLoadedEventHandler);
-      DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+      DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
       DomainEventManager.ResolveAddin<EditorDesigner>(OnTabSelectedEvent);
       DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
       DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
@@ -351,7 +351,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     [NotNull]
     protected AccountCategory AccountCategory;
 
-    protected virtual void OnAccountLoggedIn([NotNull] AddinAttributeFunctionType e)
+    protected virtual void OnAccountLoggedIn([NotNull] AccountLoggedInEvent e)
     {
       AccountNumber = ClientTradeProcessor.Current.Number;
       AccountCategory = ClientTradeProcessor.Current.Category;

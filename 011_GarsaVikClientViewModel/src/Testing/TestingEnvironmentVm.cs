@@ -114,7 +114,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			
 			_environmentId = Guid.NewGuid();
 			DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
-			DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+			DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
 
 			ProgramContext = programContext;
 
@@ -1179,7 +1179,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		/// <summary>
 		/// Resumes only a test this environment paused on connection loss, not one the user paused.
 		/// </summary>
-		private void OnAccountLoggedIn(AddinAttributeFunctionType accountLoggedOutEvent) {
+		private void OnAccountLoggedIn(AccountLoggedInEvent accountLoggedOutEvent) {
 			if (_isConnectionLost && Status == ExecutionStatus.Paused) {
 				_isConnectionLost = false;
 				PauseOrResume();
@@ -1198,7 +1198,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		/// </summary>
 		protected override void OnDispose() {
 			DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
-			DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+			DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
 			_timer.Tick -= TimerOnTick;
 			_timer.Stop();
 			Infos.CollectionChanged -= InfosOnCollectionChanged;

@@ -211,7 +211,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 // The event is reset before subscribing so a Set left over from an earlier run
                 // cannot release the wait early.
                 _loginResetEvent.Reset();
-                _domainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountRelogin);
+                _domainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountRelogin);
                 // This blocks the continuation's thread until OnAccountRelogin fires, so it must
                 // never run on the UI thread; the context captured in Start is used for all dialog
                 // work afterwards.
@@ -244,9 +244,9 @@ namespace GarsaVik.Client.ViewModel.Trade
             }
         }
 
-        private void OnAccountRelogin(AddinAttributeFunctionType e)
+        private void OnAccountRelogin(AccountLoggedInEvent e)
         {
-            _domainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountRelogin);
+            _domainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountRelogin);
             _loginResetEvent.Set();
         }
 

@@ -68,7 +68,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             // Only login and logout are subscribed for the whole lifetime; history events are tied
             // to the current account and come and go with it.
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
         }
         private void OnUpdatePositionsLoadedEventHandler(OptionsListFunctionType e)
@@ -95,13 +95,13 @@ namespace GarsaVik.Client.ViewModel.Trade
         }
         private void UnRegisterEvents()
         {
-            DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
             // History handlers are removed too, so no event reaches a disposed instance.
             UnRegisterModifingEvents();
         }
 
-        private void OnAccountLoggedIn(AddinAttributeFunctionType e)
+        private void OnAccountLoggedIn(AccountLoggedInEvent e)
         {
            
             // при входе/выходе сбрасываем историю ордеров

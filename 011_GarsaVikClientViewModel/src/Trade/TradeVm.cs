@@ -122,7 +122,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void RegisterEvents()
         {
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<ConfigTypeFunctionType>(OnMarginCall);
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
@@ -168,7 +168,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             IsMarginCall = e.IsMarginCall;
         }
 
-        private void OnAccountLoggedIn(AddinAttributeFunctionType e)
+        private void OnAccountLoggedIn(AccountLoggedInEvent e)
         {
             // A login for the account already shown is ignored, so its positions and timer are not
             // built twice.
@@ -291,7 +291,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void UnregisterEvents()
         {
-            DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<ConfigTypeFunctionType>(OnMarginCall);
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);

@@ -115,7 +115,7 @@ namespace Tests.ClientLoader
             var account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],
                 new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
                 null, null, null, null, null, null, false);
-            events.Publish(new AddinAttributeFunctionType(account, false));
+            events.Publish(new AccountLoggedInEvent(account, false));
         }
 
         private void Tick(DateTime time, PriceType side, double price) =>

@@ -30,7 +30,7 @@ namespace Tests.ClientLoader
             var newDays = 0;
             processor.NewDay += (sender, e) => newDays++;
 
-            events.Publish(new AddinAttributeFunctionType(account, false));
+            events.Publish(new AccountLoggedInEvent(account, false));
             Assert.Same(eurusd, processor.Instruments[eurusd.Id]);
             Assert.Equal(new[] { eurusd.Id }, quotes.Subscribed);
             Assert.Same(eurusd, added.Instrumments.Single());

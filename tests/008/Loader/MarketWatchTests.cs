@@ -24,7 +24,7 @@ namespace Tests.ClientLoader
             var account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],
                 new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
                 null, null, null, null, null, null, false);
-            events.Publish(new AddinAttributeFunctionType(account, false));
+            events.Publish(new AccountLoggedInEvent(account, false));
 
             // The quote service publishes each instrument's ticks on the instrument's channel.
             var now = DateTime.UtcNow;

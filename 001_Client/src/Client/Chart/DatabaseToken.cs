@@ -211,7 +211,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<CommandInfoFunctionType>(_chart.Id, OpenRegistry);
             messageServiceClient.ShowPane<ConditionDictionaryFunctionType>(_chart.Id, DisposeDirectory);
             messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
-            messageServiceClient.ShowPane<AddinAttributeFunctionType>(IncreaseRegistry);
+            messageServiceClient.ShowPane<AccountLoggedInEvent>(IncreaseRegistry);
             messageServiceClient.ShowPane<ImageOptionsFunctionType>(ReplaceDatabase);
             messageServiceClient.ShowPane<DeviceSetFunctionType>(DetachAspect);
             messageServiceClient.ShowPane<DatabaseInfoFunctionType>(_chart.Id, AddFunction);
@@ -1919,7 +1919,7 @@ namespace Client.Chart
             }
         }
 
-        private void IncreaseRegistry(AddinAttributeFunctionType message)
+        private void IncreaseRegistry(AccountLoggedInEvent message)
         {
             if (_chartItem != null)
             {
@@ -2223,7 +2223,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<CommandInfoFunctionType>(OpenRegistry);
                 _messageServiceClient.ResolveAddin<ConditionDictionaryFunctionType>(DisposeDirectory);
                 _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);
-                _messageServiceClient.ResolveAddin<AddinAttributeFunctionType>(IncreaseRegistry);
+                _messageServiceClient.ResolveAddin<AccountLoggedInEvent>(IncreaseRegistry);
                 _messageServiceClient.ResolveAddin<ImageOptionsFunctionType>(ReplaceDatabase);
                 _messageServiceClient.ResolveAddin<DeviceSetFunctionType>(DetachAspect);
                 _messageServiceClient.ResolveAddin<DatabaseInfoFunctionType>(AddFunction);

@@ -44,7 +44,7 @@ namespace Client.View
             this.eventManager = eventManager;
             this.userSettingsProvider = userSettingsProvider;
             this.clientSettings = clientSettings;
-            eventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            eventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             eventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
         }
 
@@ -148,7 +148,7 @@ namespace Client.View
 
         public void Dispose()
         {
-            eventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            eventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             eventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
             OnDispose();
         }
@@ -196,7 +196,7 @@ namespace Client.View
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        private void OnAccountLoggedIn(AddinAttributeFunctionType message)
+        private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
             OnPropertyChanged("CanExecuteTradeCommand");
         }

@@ -34,7 +34,7 @@ namespace Model.Client
             this.quoteService = quoteService;
             this.barsService = barsService;
             this.eventManager = eventManager;
-            eventManager.Subscribe<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
             eventManager.Subscribe<DatabaseSerializerFunctionType>(OnQuotes);
         }
 
@@ -60,7 +60,7 @@ namespace Model.Client
         /// The account's instruments replace the ones held; their quotes are subscribed to and the
         /// bars being built are loaded for their day's high and low.
         /// </summary>
-        private void OnAccountLoggedIn(AddinAttributeFunctionType message)
+        private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
             var account = message.firstName;
             var loaded = account.TestPartition.Values.ToArray();

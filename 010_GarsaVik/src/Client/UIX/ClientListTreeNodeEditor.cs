@@ -139,7 +139,7 @@ namespace Client.UIX
 
 		private void Subscribe()
 		{
-			eventAggregator.ShowPane<Model.Client.AddinAttributeFunctionType>(OnAccountInfo);
+			eventAggregator.ShowPane<Model.Client.AccountLoggedInEvent>(OnAccountInfo);
 			eventAggregator.ShowPane<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
 			eventAggregator.ShowPane<Client.Contracts.ProjectScope>(OnSoundRequested);
 			eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
@@ -150,7 +150,7 @@ namespace Client.UIX
 
 		private void Unsubscribe()
 		{
-			eventAggregator.ResolveAddin<Model.Client.AddinAttributeFunctionType>(OnAccountInfo);
+			eventAggregator.ResolveAddin<Model.Client.AccountLoggedInEvent>(OnAccountInfo);
 			eventAggregator.ResolveAddin<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
 			eventAggregator.ResolveAddin<Client.Contracts.ProjectScope>(OnSoundRequested);
 			eventAggregator.ResolveAddin<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
@@ -227,7 +227,7 @@ namespace Client.UIX
 			PlaySound(SoundsUser.OrderAction);
 		}
 
-		private void OnAccountInfo(Model.Client.AddinAttributeFunctionType message)
+		private void OnAccountInfo(Model.Client.AccountLoggedInEvent message)
 		{
 			if (message.lastColor)
 			{

@@ -114,7 +114,7 @@ namespace Model.Client
         {
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;
-            eventManager.Subscribe<AddinAttributeFunctionType>(OnLoggedIn);
+            eventManager.Subscribe<AccountLoggedInEvent>(OnLoggedIn);
             eventManager.Subscribe<ImageOptionsFunctionType>(OnConnectionLost);
         }
 
@@ -124,11 +124,11 @@ namespace Model.Client
 
         public void Dispose()
         {
-            eventManager.Unsubscribe<AddinAttributeFunctionType>(OnLoggedIn);
+            eventManager.Unsubscribe<AccountLoggedInEvent>(OnLoggedIn);
             eventManager.Unsubscribe<ImageOptionsFunctionType>(OnConnectionLost);
         }
 
-        private void OnLoggedIn(AddinAttributeFunctionType message) => ConnectionChanged?.Invoke(this, EventArgs.Empty);
+        private void OnLoggedIn(AccountLoggedInEvent message) => ConnectionChanged?.Invoke(this, EventArgs.Empty);
 
         private void OnConnectionLost(ImageOptionsFunctionType message) => ConnectionChanged?.Invoke(this, EventArgs.Empty);
     }

@@ -632,7 +632,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         {
             // The initial calls below fill the open and closed position data that the close
             // command and charts read, so subscribing must happen before those are used.
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
@@ -644,7 +644,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
 
         protected override void UnsubscribeFromEvents()
         {
-            DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
@@ -653,7 +653,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
                 HistoryWatchResultsOnCollectionChanged;
         }
 
-        private void OnAccountLoggedIn(AddinAttributeFunctionType e)
+        private void OnAccountLoggedIn(AccountLoggedInEvent e)
         {
             // A login that leaves this flag false defers handling until instruments arrive.
             // OnInstrumentsAdded then pauses any running strategy.

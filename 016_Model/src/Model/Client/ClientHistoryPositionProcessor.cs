@@ -42,7 +42,7 @@ namespace Model.Client
             DeployRegistry = new List<PaneDesignerFunctionType>();
             DisableConnection = new List<StreamInfoFunctionType>();
             MoneyTransferLogs = allMoneyTransfers;
-            eventManager.Subscribe<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
         public IEnumerable<ClientPosition> Positions { get; private set; }
@@ -137,7 +137,7 @@ namespace Model.Client
         /// The whole history of the account is requested; the positions of the account logged in
         /// before are dropped at once.
         /// </summary>
-        private void OnAccountLoggedIn(AddinAttributeFunctionType message)
+        private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
             account = message.firstName;
             TestAddin = false;

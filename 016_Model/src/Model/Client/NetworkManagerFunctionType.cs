@@ -57,7 +57,7 @@ namespace Model.Client
             Current?.StopFollowing();
             Current = message.Account;
             Current.StartFollowing();
-            eventManager.Publish(new AddinAttributeFunctionType(message.Account, message.IsReconnect));
+            eventManager.Publish(new AccountLoggedInEvent(message.Account, message.IsReconnect));
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Model.Client
         {
             this.eventManager = eventManager;
             this.signalService = signalService;
-            eventManager.Subscribe<AddinAttributeFunctionType>(OnAccountLoggedIn);
+            eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
         public IEnumerable<SelectionServiceFunctionType> Signals => signals.ToArray();
@@ -63,7 +63,7 @@ namespace Model.Client
         /// The signals of the account logged in before are dropped; those of the new account are
         /// announced as they arrive.
         /// </summary>
-        private void OnAccountLoggedIn(AddinAttributeFunctionType message)
+        private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
             accountId = message.firstName.Id;
             signals.Clear();

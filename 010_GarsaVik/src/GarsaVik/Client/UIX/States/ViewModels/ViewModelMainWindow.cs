@@ -1028,7 +1028,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private void SubscribeToEvents() {
             DomainEventManager.ShowPane<MenuItemProviderFunctionType>(OnAccountsReceived);
             DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
-            DomainEventManager.ShowPane<AddinAttributeFunctionType>(OnAccountSelected);
+            DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ShowPane<ServerTypeFunctionType>(OnConnectionError);
             DomainEventManager.ShowPane<ActionTypeFunctionType>(OnLoggedIn);
             DomainEventManager.ShowPane<IconQueueFunctionType>(OnNotificationMessage);
@@ -1041,7 +1041,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private void UnsubscribeFromEvents() {
             DomainEventManager.ResolveAddin<MenuItemProviderFunctionType>(OnAccountsReceived);
             DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
-            DomainEventManager.ResolveAddin<AddinAttributeFunctionType>(OnAccountSelected);
+            DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ResolveAddin<ServerTypeFunctionType>(OnConnectionError);
             DomainEventManager.ResolveAddin<ActionTypeFunctionType>(OnLoggedIn);
             DomainEventManager.ResolveAddin<IconQueueFunctionType>(OnNotificationMessage);
@@ -1200,7 +1200,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// The server's chosen account must be one of the loaded items. The price format follows
         /// the processor's five-digit setting for that account.
         /// </summary>
-        private void OnAccountSelected(AddinAttributeFunctionType message) {
+        private void OnAccountSelected(AccountLoggedInEvent message) {
             var targetAccount = popupAccountItems.FirstOrDefault(popup => popup.Id == ((DomainEntity)message.firstName).Id);
             if (targetAccount == null) {
                 HandleMissingAccount();

@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// The trade processor logged in to a trade account (at first or again after a reconnect); firstName is the account, lastColor tells whether its instruments are already loaded.
     /// </summary>
-    public sealed class AddinAttributeFunctionType : DomainEvent
+    public sealed class AccountLoggedInEvent : DomainEvent
     {
-        public AddinAttributeFunctionType(TradeAccount firstNameValue, bool lastColorValue)
+        public AccountLoggedInEvent(TradeAccount firstNameValue, bool lastColorValue)
         {
             firstName = firstNameValue;
             lastColor = lastColorValue;
