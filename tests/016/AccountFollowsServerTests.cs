@@ -123,7 +123,7 @@ namespace Tests.TradeModel
         public void AnAccountNoLongerLoggedInFollowsNothing()
         {
             events.Publish(account.Id, new ActivityListFunctionType(account, false));
-            events.Publish(account.Id, new ImageOptionsFunctionType(account.Id));
+            events.Publish(account.Id, new AccountLoggedOutEvent(account.Id));
             Assert.Null(processor.Current);
             var id = Guid.NewGuid();
             service.Active[id] = Position(id, 1);

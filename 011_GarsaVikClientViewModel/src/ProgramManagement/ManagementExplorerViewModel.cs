@@ -809,7 +809,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             }
         }
 
-        private void AccountLoggedOutEventHandler(ImageOptionsFunctionType obj)
+        private void AccountLoggedOutEventHandler(AccountLoggedOutEvent obj)
         {
             // On log out, the paused record is kept for the next log in and then cleared. Every
             // active strategy is marked not suspended and its pause or resume command is raised.
@@ -839,7 +839,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         protected override void SubscribeToEvents()
         {
             DomainEventManager.ShowPane<AccountLoggedInEvent>(AccountLoggedInEventHandler);
-            DomainEventManager.ShowPane<ImageOptionsFunctionType>(AccountLoggedOutEventHandler);
+            DomainEventManager.ShowPane<AccountLoggedOutEvent>(AccountLoggedOutEventHandler);
             DomainEventManager.ShowPane<ConnectionStatusChanged>(ConnectionStatusChangedEventHandler);
 
             base.SubscribeToEvents();
@@ -848,7 +848,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         protected override void UnsubscribeFromEvents()
         {
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(AccountLoggedInEventHandler);
-            DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(AccountLoggedOutEventHandler);
+            DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(AccountLoggedOutEventHandler);
             DomainEventManager.ResolveAddin<ConnectionStatusChanged>(ConnectionStatusChangedEventHandler);
 
             base.UnsubscribeFromEvents();

@@ -328,7 +328,7 @@ namespace GarsaVik.Client.ViewModel.Reports
 
       DomainEventManager.ShowPane<EditorDesigner>(OnTabSelectedEvent);
       DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
-      DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
+      DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
       DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
     }
 
@@ -339,7 +339,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       DomainEventManager.ResolveAddin<OptionsListFunctionType>(OnHistoryPositionsLoadedEventHandler);
       DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
       DomainEventManager.ResolveAddin<EditorDesigner>(OnTabSelectedEvent);
-      DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
+      DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
       DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
     }
 
@@ -388,7 +388,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     /// Drops the per-account subscriptions added at login so events from the old account stop
     /// arriving.
     /// </summary>
-    private void OnAccountLoggedOut(ImageOptionsFunctionType obj)
+    private void OnAccountLoggedOut(AccountLoggedOutEvent obj)
     {
       DomainEventManager.ResolveAddin<OptionsListFunctionType>(OnHistoryPositionsLoadedEventHandler);
       DomainEventManager.ResolveAddin<DirectoryHelperFunctionType>(OnBalanceUpdated);

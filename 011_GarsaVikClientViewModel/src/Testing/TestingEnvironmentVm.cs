@@ -113,7 +113,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			_programFactory = new DriveSettingsFunctionType((DialogFactoryFunctionType)_repository);
 			
 			_environmentId = Guid.NewGuid();
-			DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
+			DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
 			DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
 
 			ProgramContext = programContext;
@@ -1164,7 +1164,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		/// When logged out while still connected, the run is stopped; with no connection a running
 		/// test is paused and marked so login can resume it.
 		/// </summary>
-		private void OnAccountLoggedOut(ImageOptionsFunctionType accountLoggedOutEvent) {
+		private void OnAccountLoggedOut(AccountLoggedOutEvent accountLoggedOutEvent) {
 			if (Status == ExecutionStatus.Started || Status == ExecutionStatus.Paused) {
 				if (_testingContext.IsConnected) Stop();
 				else {
@@ -1197,7 +1197,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		/// or stop programs; the selection is cleared if it points to a disposed program.
 		/// </summary>
 		protected override void OnDispose() {
-			DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
+			DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
 			DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
 			_timer.Tick -= TimerOnTick;
 			_timer.Stop();

@@ -69,7 +69,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // Only login and logout are subscribed for the whole lifetime; history events are tied
             // to the current account and come and go with it.
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
-            DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
         }
         private void OnUpdatePositionsLoadedEventHandler(OptionsListFunctionType e)
         {
@@ -96,7 +96,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private void UnRegisterEvents()
         {
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
-            DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
             // History handlers are removed too, so no event reaches a disposed instance.
             UnRegisterModifingEvents();
         }
@@ -114,7 +114,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             RegisterModifingEvents();
         }
 
-        private void OnAccountLoggedOut(ImageOptionsFunctionType obj)
+        private void OnAccountLoggedOut(AccountLoggedOutEvent obj)
         {
             UnRegisterModifingEvents();
         }

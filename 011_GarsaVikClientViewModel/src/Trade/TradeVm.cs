@@ -123,7 +123,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private void RegisterEvents()
         {
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
-            DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<ConfigTypeFunctionType>(OnMarginCall);
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<BookmarkAttributeFunctionType>(OnTradeConditionChanged);
@@ -157,7 +157,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 SolutionOptionsClientScope.SplitAddin().SortSolution();
         }
 
-        private void OnAccountLoggedOut(ImageOptionsFunctionType obj)
+        private void OnAccountLoggedOut(AccountLoggedOutEvent obj)
         {
             if (IsIpamm)
                 UnsubscribeIpammTimer();
@@ -294,7 +294,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<ConfigTypeFunctionType>(OnMarginCall);
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
-            DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ResolveAddin<BookmarkAttributeFunctionType>(OnTradeConditionChanged);
 
             if (IsIpamm)

@@ -30,7 +30,7 @@ namespace Tests.ClientLoader
 
             events.Publish(account.Id, new ActivityListFunctionType(account, false));
             // A lost connection and a logout's closing of it are announced alike, on the account's channel.
-            events.Publish(account.Id, new ImageOptionsFunctionType(account.Id));
+            events.Publish(account.Id, new AccountLoggedOutEvent(account.Id));
 
             Assert.Equal(new[] { true, false }, announced);
             Assert.Null(processor.Current);

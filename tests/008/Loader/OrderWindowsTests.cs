@@ -157,11 +157,11 @@ namespace Tests.ClientLoader
 
             trading.LogIn();
             Assert.True(windows.CanExecuteTradeCommand);
-            trading.Events.Publish(new ImageOptionsFunctionType(trading.Account.Id));
+            trading.Events.Publish(new AccountLoggedOutEvent(trading.Account.Id));
             Assert.Equal(new[] { "CanExecuteTradeCommand", "CanExecuteTradeCommand" }, changes);
 
             windows.Dispose();
-            trading.Events.Publish(new ImageOptionsFunctionType(trading.Account.Id));
+            trading.Events.Publish(new AccountLoggedOutEvent(trading.Account.Id));
             Assert.Equal(2, changes.Count);
         }
 

@@ -153,7 +153,7 @@ namespace GarsaVik.TradeSystems
         {
             var events = new Model.TreeNodeDictionaryFunctionType();
             var controller = new LiveExecutionController(events);
-            var lost = new ImageOptionsFunctionType(Guid.NewGuid());
+            var lost = new AccountLoggedOutEvent(Guid.NewGuid());
             controller.Start();
             controller.Pause();
             events.Publish(lost);

@@ -212,7 +212,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<ConditionDictionaryFunctionType>(_chart.Id, DisposeDirectory);
             messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
             messageServiceClient.ShowPane<AccountLoggedInEvent>(IncreaseRegistry);
-            messageServiceClient.ShowPane<ImageOptionsFunctionType>(ReplaceDatabase);
+            messageServiceClient.ShowPane<AccountLoggedOutEvent>(ReplaceDatabase);
             messageServiceClient.ShowPane<DeviceSetFunctionType>(DetachAspect);
             messageServiceClient.ShowPane<DatabaseInfoFunctionType>(_chart.Id, AddFunction);
             messageServiceClient.ShowPane<ConditionTokenFunctionType>(_chart.Id, UnregisterComponent);
@@ -1928,7 +1928,7 @@ namespace Client.Chart
             Refresh();
         }
 
-        private void ReplaceDatabase(ImageOptionsFunctionType message)
+        private void ReplaceDatabase(AccountLoggedOutEvent message)
         {
             if (_klineHostView != null)
             {
@@ -2224,7 +2224,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<ConditionDictionaryFunctionType>(DisposeDirectory);
                 _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);
                 _messageServiceClient.ResolveAddin<AccountLoggedInEvent>(IncreaseRegistry);
-                _messageServiceClient.ResolveAddin<ImageOptionsFunctionType>(ReplaceDatabase);
+                _messageServiceClient.ResolveAddin<AccountLoggedOutEvent>(ReplaceDatabase);
                 _messageServiceClient.ResolveAddin<DeviceSetFunctionType>(DetachAspect);
                 _messageServiceClient.ResolveAddin<DatabaseInfoFunctionType>(AddFunction);
                 _messageServiceClient.ResolveAddin<ConditionTokenFunctionType>(UnregisterComponent);

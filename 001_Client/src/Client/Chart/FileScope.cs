@@ -599,7 +599,7 @@ namespace Client.Chart
 			// The image-options subscription only sets eventReceived, which LoadDrive reads to
 			// decide whether to call FormatAssembly.
 			if (chartViewModel != null)
-				((DatabaseToken) (object) chartViewModel).EventManager.ShowPane<global::Model.Client.ImageOptionsFunctionType>(
+				((DatabaseToken) (object) chartViewModel).EventManager.ShowPane<global::Model.Client.AccountLoggedOutEvent>(
 					OnImageOptions);
 		}
 
@@ -648,7 +648,7 @@ namespace Client.Chart
 
 		#region Event handler's
 
-		private void OnImageOptions(global::Model.Client.ImageOptionsFunctionType
+		private void OnImageOptions(global::Model.Client.AccountLoggedOutEvent
 			options)
 		{
 			eventReceived = true;

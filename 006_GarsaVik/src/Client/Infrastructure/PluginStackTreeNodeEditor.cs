@@ -212,7 +212,7 @@ namespace Client.Infrastructure
                 return;
 
             disconnectNotified = true;
-            operations.RemoveControl(new ImageOptionsFunctionType(AccountId));
+            operations.RemoveControl(new AccountLoggedOutEvent(AccountId));
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Client.View
             this.userSettingsProvider = userSettingsProvider;
             this.clientSettings = clientSettings;
             eventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
-            eventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            eventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -149,7 +149,7 @@ namespace Client.View
         public void Dispose()
         {
             eventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
-            eventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            eventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
             OnDispose();
         }
 
@@ -201,7 +201,7 @@ namespace Client.View
             OnPropertyChanged("CanExecuteTradeCommand");
         }
 
-        private void OnAccountLoggedOut(ImageOptionsFunctionType message)
+        private void OnAccountLoggedOut(AccountLoggedOutEvent message)
         {
             OnPropertyChanged("CanExecuteTradeCommand");
         }

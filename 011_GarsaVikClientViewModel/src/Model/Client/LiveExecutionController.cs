@@ -15,7 +15,7 @@ namespace Model.Client
         public LiveExecutionController(MemorySetFunctionType eventManager)
         {
             this.eventManager = eventManager;
-            eventManager.Subscribe<ImageOptionsFunctionType>(OnConnectionLost);
+            eventManager.Subscribe<AccountLoggedOutEvent>(OnConnectionLost);
         }
 
         public ExecutionStatus Status { get; private set; }
@@ -59,10 +59,10 @@ namespace Model.Client
 
         public void Dispose()
         {
-            eventManager.Unsubscribe<ImageOptionsFunctionType>(OnConnectionLost);
+            eventManager.Unsubscribe<AccountLoggedOutEvent>(OnConnectionLost);
         }
 
-        private void OnConnectionLost(ImageOptionsFunctionType message)
+        private void OnConnectionLost(AccountLoggedOutEvent message)
         {
             Change(ExecutionStatus.Started, ExecutionStatus.Suspended);
         }

@@ -115,7 +115,7 @@ namespace Model.Client
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;
             eventManager.Subscribe<AccountLoggedInEvent>(OnLoggedIn);
-            eventManager.Subscribe<ImageOptionsFunctionType>(OnConnectionLost);
+            eventManager.Subscribe<AccountLoggedOutEvent>(OnConnectionLost);
         }
 
         public bool IsConnected => tradeProcessor.ReduceAssistant;
@@ -125,11 +125,11 @@ namespace Model.Client
         public void Dispose()
         {
             eventManager.Unsubscribe<AccountLoggedInEvent>(OnLoggedIn);
-            eventManager.Unsubscribe<ImageOptionsFunctionType>(OnConnectionLost);
+            eventManager.Unsubscribe<AccountLoggedOutEvent>(OnConnectionLost);
         }
 
         private void OnLoggedIn(AccountLoggedInEvent message) => ConnectionChanged?.Invoke(this, EventArgs.Empty);
 
-        private void OnConnectionLost(ImageOptionsFunctionType message) => ConnectionChanged?.Invoke(this, EventArgs.Empty);
+        private void OnConnectionLost(AccountLoggedOutEvent message) => ConnectionChanged?.Invoke(this, EventArgs.Empty);
     }
 }

@@ -633,7 +633,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             // The initial calls below fill the open and closed position data that the close
             // command and charts read, so subscribing must happen before those are used.
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
-            DomainEventManager.ShowPane<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged += ActivePositionsCollectionChanged;
@@ -645,7 +645,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         protected override void UnsubscribeFromEvents()
         {
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
-            DomainEventManager.ResolveAddin<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged -= ActivePositionsCollectionChanged;
@@ -674,7 +674,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
                 _startStopCommand.SortProcess();
         }
 
-        private void OnAccountLoggedOut(ImageOptionsFunctionType e)
+        private void OnAccountLoggedOut(AccountLoggedOutEvent e)
         {
             _isRelogin = true;
 

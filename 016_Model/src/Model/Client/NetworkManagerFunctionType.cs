@@ -26,7 +26,7 @@ namespace Model.Client
             CloseDrive = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
             eventManager.Subscribe<ActivityListFunctionType>(OnAccountLoggedIn);
             eventManager.Subscribe<ConnectionStatusChanged>(OnConnectionStatusChanged);
-            eventManager.Subscribe<ImageOptionsFunctionType>(OnAccountLoggedOut);
+            eventManager.Subscribe<AccountLoggedOutEvent>(OnAccountLoggedOut);
         }
 
         public TradeAccount Current { get; private set; }
@@ -64,7 +64,7 @@ namespace Model.Client
         /// The account's connection was lost or closed at logout: no account is Current until the
         /// login service reports one logged in again.
         /// </summary>
-        private void OnAccountLoggedOut(ImageOptionsFunctionType message)
+        private void OnAccountLoggedOut(AccountLoggedOutEvent message)
         {
             Current?.StopFollowing();
             Current = null;

@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// The connection of the trade account was lost.
     /// </summary>
-    public sealed class ImageOptionsFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class AccountLoggedOutEvent : DomainEvent, PackageSiteFunctionType
     {
-        public ImageOptionsFunctionType(System.Guid accountId)
+        public AccountLoggedOutEvent(System.Guid accountId)
         {
             AccountId = accountId;
         }
