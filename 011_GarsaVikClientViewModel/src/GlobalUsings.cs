@@ -69,14 +69,14 @@ global using IPosition = Model.Client.ClientPosition;
 global using HistoryPosition = Model.Client.StreamInfoFunctionType;
 global using Tick = Model.Tick;
 global using DomainEvent = Model.DomainEvent;
-global using PositionUpdatedEvent = Model.Client.DeviceSetFunctionType;
+global using PositionUpdatedEvent = Model.Client.PositionUpdatedEvent;
 global using ITesterRepository = Model.Client.DeploymentResolverFunctionType;
 global using ITesterRepositoryFactory = Model.Client.DeploymentResolverFunctionType;
 global using IProgramManagementRepository = Model.Client.DeploymentResolverFunctionType;
 global using IInstrumentData = Model.Client.WindowSetFunctionType;
 global using IBinariesRepository = Model.Client.DialogFactoryFunctionType;
 global using MethodScopeFunctionType = Model.Client.DialogFactoryFunctionType;
-global using IPositionModificationInfo = Model.Client.DeviceSetFunctionType;
+global using IPositionModificationInfo = Model.Client.PositionUpdatedEvent;
 global using IOptionsContext = Model.Client.ActionTypeFunctionType;
 
 // The extension methods that the files call without importing their namespaces.

@@ -28,7 +28,7 @@ namespace Tests.TradeModel
         private readonly ClientHistoryPositionProcessor history;
         private readonly NetworkManagerFunctionType processor;
         private readonly TradeAccount account;
-        private readonly List<DeviceSetFunctionType> announced = new List<DeviceSetFunctionType>();
+        private readonly List<PositionUpdatedEvent> announced = new List<PositionUpdatedEvent>();
 
         public AccountFollowsServerTests()
         {
@@ -36,7 +36,7 @@ namespace Tests.TradeModel
             history = new ClientHistoryPositionProcessor(null, events, service, null, null, null);
             processor = new NetworkManagerFunctionType(events, null, null, new Tests.ClientLoader.NoRepositories());
             account = Account();
-            events.Subscribe<DeviceSetFunctionType>(account.Id, announced.Add);
+            events.Subscribe<PositionUpdatedEvent>(account.Id, announced.Add);
         }
 
         public void Dispose() => SynchronizationContext.SetSynchronizationContext(previous);

@@ -37,7 +37,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             TradeViewModel = tradeVm;
             // Subscribed before the balance row is added, so position events can arrive while
             // construction is still in progress.
-            DomainEventManager.ShowPane<DeviceSetFunctionType>(OnPositionModifiedEvent);
+            DomainEventManager.ShowPane<PositionUpdatedEvent>(OnPositionModifiedEvent);
             PositionPeriodFilter = positionPeriodFilter;
             HistoryWatchResultsCached = new List<BaseResultHistoryWatchVm>();
             // Attached before the balance row is added, so that row also reaches
@@ -84,7 +84,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// Обработка системного события модификации позиции
         /// </summary>
-        private void OnPositionModifiedEvent(DeviceSetFunctionType e)
+        private void OnPositionModifiedEvent(PositionUpdatedEvent e)
         {
             bool isIpamm = TradeViewModel != null && TradeViewModel.IsIpamm;
 
@@ -250,7 +250,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         protected override void OnDispose()
         {
             HistoryWatchResults.CollectionChanged -= HistoryWatchResults_CollectionChanged;
-            DomainEventManager.ResolveAddin<DeviceSetFunctionType>(OnPositionModifiedEvent);
+            DomainEventManager.ResolveAddin<PositionUpdatedEvent>(OnPositionModifiedEvent);
             ClearHistoryPositions();
             base.OnDispose();
         }

@@ -104,7 +104,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// </summary>
         private void ClearTradeVm()
         {
-            DomainEventManager.ResolveAddin<DeviceSetFunctionType>(OnPositionUpdated);
+            DomainEventManager.ResolveAddin<PositionUpdatedEvent>(OnPositionUpdated);
             DomainEventManager.ResolveAddin<ReferenceStackFunctionType>(OnReloadActivePositions);
             lock (_syncActivePos)
             {
@@ -184,7 +184,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             UpdateTotalString();
             // These handlers are keyed by account id, so only events for the current account reach
             // this view model.
-            DomainEventManager.ShowPane<DeviceSetFunctionType>(Model.Id, OnPositionUpdated);
+            DomainEventManager.ShowPane<PositionUpdatedEvent>(Model.Id, OnPositionUpdated);
             DomainEventManager.ShowPane<ReferenceStackFunctionType>(Model.Id, OnReloadActivePositions);
 
             lock (_syncActivePos)
@@ -301,7 +301,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 UnsubscribeIpammTimer();
         }
 
-        private void OnPositionUpdated(DeviceSetFunctionType e)
+        private void OnPositionUpdated(PositionUpdatedEvent e)
         {
             // Active and Update both rebuild the row: any old row with the same id is removed,
             // then a new one is added.

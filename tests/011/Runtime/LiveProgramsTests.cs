@@ -112,8 +112,8 @@ namespace GarsaVik.TradeSystems
             Host.WithoutWpf(() => new DriveSettingsFunctionType(null).SortProcess(info, environment.BarSeries, environment.Chart, environment.ProgramDataProvider,
                 null, environment.ExecutionController));
             environment.ExecutionController.Start();
-            var changes = new List<DeviceSetFunctionType>();
-            terminal.Events.Subscribe<DeviceSetFunctionType>(terminal.Account.Id, changes.Add);
+            var changes = new List<PositionUpdatedEvent>();
+            terminal.Events.Subscribe<PositionUpdatedEvent>(terminal.Account.Id, changes.Add);
             terminal.Tick(Ten, 1.1);
 
             var position = changes.Single().Position;

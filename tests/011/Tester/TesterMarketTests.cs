@@ -55,7 +55,7 @@ namespace Tests.ViewModel.Tester
             var account = env.TradeProcessor.Current;
             var market = (TesterMarket)account.MarketService;
             var events = new List<ModificationType>();
-            env.EventManager.Subscribe<DeviceSetFunctionType>(e => events.Add(e.Type));
+            env.EventManager.Subscribe<PositionUpdatedEvent>(e => events.Add(e.Type));
             market.OnQuotes(env.InstrumentId, Monday, P(0), P(2));
 
             var position = account.SearchDrive(env.InstrumentId, ExecutionRule.Buy, 1m, 0, 0, P(-10), null, null, null, null).Result;

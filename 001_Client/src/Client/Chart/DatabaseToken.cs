@@ -213,7 +213,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
             messageServiceClient.ShowPane<AccountLoggedInEvent>(IncreaseRegistry);
             messageServiceClient.ShowPane<AccountLoggedOutEvent>(ReplaceDatabase);
-            messageServiceClient.ShowPane<DeviceSetFunctionType>(DetachAspect);
+            messageServiceClient.ShowPane<PositionUpdatedEvent>(DetachAspect);
             messageServiceClient.ShowPane<DatabaseInfoFunctionType>(_chart.Id, AddFunction);
             messageServiceClient.ShowPane<ConditionTokenFunctionType>(_chart.Id, UnregisterComponent);
             messageServiceClient.ShowPane<AssistantHelperFunctionType>(_chart.Id, ShowDatabase);
@@ -1911,7 +1911,7 @@ namespace Client.Chart
             if (handler != null) handler(this, e);
         }
 
-        private void DetachAspect(DeviceSetFunctionType message)
+        private void DetachAspect(PositionUpdatedEvent message)
         {
             if (_chartItem != null)
             {
@@ -2225,7 +2225,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);
                 _messageServiceClient.ResolveAddin<AccountLoggedInEvent>(IncreaseRegistry);
                 _messageServiceClient.ResolveAddin<AccountLoggedOutEvent>(ReplaceDatabase);
-                _messageServiceClient.ResolveAddin<DeviceSetFunctionType>(DetachAspect);
+                _messageServiceClient.ResolveAddin<PositionUpdatedEvent>(DetachAspect);
                 _messageServiceClient.ResolveAddin<DatabaseInfoFunctionType>(AddFunction);
                 _messageServiceClient.ResolveAddin<ConditionTokenFunctionType>(UnregisterComponent);
                 _messageServiceClient.ResolveAddin<AssistantHelperFunctionType>(ShowDatabase);

@@ -140,7 +140,7 @@ namespace Client.UIX
 		private void Subscribe()
 		{
 			eventAggregator.ShowPane<Model.Client.AccountLoggedInEvent>(OnAccountInfo);
-			eventAggregator.ShowPane<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
+			eventAggregator.ShowPane<Model.Client.PositionUpdatedEvent>(OnPositionChanged);
 			eventAggregator.ShowPane<Client.Contracts.ProjectScope>(OnSoundRequested);
 			eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ShowPane<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
@@ -151,7 +151,7 @@ namespace Client.UIX
 		private void Unsubscribe()
 		{
 			eventAggregator.ResolveAddin<Model.Client.AccountLoggedInEvent>(OnAccountInfo);
-			eventAggregator.ResolveAddin<Model.Client.DeviceSetFunctionType>(OnPositionChanged);
+			eventAggregator.ResolveAddin<Model.Client.PositionUpdatedEvent>(OnPositionChanged);
 			eventAggregator.ResolveAddin<Client.Contracts.ProjectScope>(OnSoundRequested);
 			eventAggregator.ResolveAddin<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ResolveAddin<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
@@ -202,7 +202,7 @@ namespace Client.UIX
 			PlaySound(message.versionList);
 		}
 
-		private void OnPositionChanged(Model.Client.DeviceSetFunctionType message)
+		private void OnPositionChanged(Model.Client.PositionUpdatedEvent message)
 		{
 			// Partial deletions are neither logged nor sounded.
 			if (message.Type == GarsaVik.Model.Client.Trade.ModificationType.PartialDeleted)

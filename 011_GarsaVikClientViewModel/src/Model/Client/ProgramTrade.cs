@@ -31,7 +31,7 @@ namespace Model.Client
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;
             this.historyProcessor = historyProcessor;
-            eventManager.Subscribe<DeviceSetFunctionType>(OnPositionChanged);
+            eventManager.Subscribe<PositionUpdatedEvent>(OnPositionChanged);
         }
 
         public Guid StrategyId { get; set; }
@@ -190,7 +190,7 @@ namespace Model.Client
 
         public void Dispose()
         {
-            eventManager.Unsubscribe<DeviceSetFunctionType>(OnPositionChanged);
+            eventManager.Unsubscribe<PositionUpdatedEvent>(OnPositionChanged);
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace Model.Client
                 .Select(p => (IPosition)new ProgramPosition(p)).ToArray();
         }
 
-        private void OnPositionChanged(DeviceSetFunctionType message)
+        private void OnPositionChanged(PositionUpdatedEvent message)
         {
             PositionChanged?.Invoke(this, new PositionChangedEventArgs(new ProgramPosition(message.Position), message.Type));
         }

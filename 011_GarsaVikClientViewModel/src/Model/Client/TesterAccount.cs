@@ -393,7 +393,7 @@ namespace Model.Client
 
         private void Publish(ClientPosition position, ModificationType type)
         {
-            eventManager.Publish(Account.Id, new DeviceSetFunctionType(position, type));
+            eventManager.Publish(Account.Id, new PositionUpdatedEvent(position, type));
         }
 
         private static Task<T> Refused<T>()

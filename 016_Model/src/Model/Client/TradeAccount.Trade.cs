@@ -113,7 +113,7 @@ namespace Model.Client
                         HidePane[index] = position;
                     break;
             }
-            DomainEvents.Publish(Id, new DeviceSetFunctionType(position, type, source));
+            DomainEvents.Publish(Id, new PositionUpdatedEvent(position, type, source));
         }
 
         /// <summary>

@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account was modified, published on the account's channel.
     /// </summary>
-    public sealed class DeviceSetFunctionType : DomainEvent
+    public sealed class PositionUpdatedEvent : DomainEvent
     {
-        public DeviceSetFunctionType(ClientPosition position, ModificationType type, ModificationSource source = ModificationSource.User)
+        public PositionUpdatedEvent(ClientPosition position, ModificationType type, ModificationSource source = ModificationSource.User)
         {
             Position = position;
             Type = type;
