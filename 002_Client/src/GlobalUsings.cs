@@ -3,8 +3,8 @@
 // manager, the trade processor, the instruments processor, the history position processor, the
 // system log, the user manager, the repository factory, the program repositories, the user
 // interface, and the market watch's signal, settings and log services.
-global using IDomainEventManager = Model.MemorySetFunctionType;
-global using IMarkets = Model.MemorySetFunctionType;
+global using IDomainEventManager = Model.IEventManager;
+global using IMarkets = Model.IEventManager;
 global using IClientTradeProcessor = Model.Client.IClientTradeProcessor;
 global using ClientTradeProcessor = Model.Client.IClientTradeProcessor;
 global using ITradeServerProcessor = Model.Client.IClientTradeProcessor;

@@ -10,7 +10,7 @@ namespace Client.Loader
     /// </summary>
     internal sealed class FileConverterFunctionType : EmulatorTableFunctionType, Model.Client.FileConverterFunctionType
     {
-        public FileConverterFunctionType(MemorySetFunctionType eventManager, DialogFactoryFunctionType testerRepository, SymbolStreamFunctionType examples)
+        public FileConverterFunctionType(IEventManager eventManager, DialogFactoryFunctionType testerRepository, SymbolStreamFunctionType examples)
             : base(eventManager, testerRepository)
         {
         }

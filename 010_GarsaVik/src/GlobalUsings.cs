@@ -3,8 +3,8 @@ global using JetBrains.Annotations;
 
 // Types that the files name under other names (their parameter names and uses tell): the domain
 // event manager, the user manager and the user interface the view states import.
-global using DomainEventManager = Model.MemorySetFunctionType;
-global using Messenger = Model.MemorySetFunctionType;
+global using DomainEventManager = Model.IEventManager;
+global using Messenger = Model.IEventManager;
 global using UserManager = Model.Client.IUserManager;
 global using IUserInterfaceProvider = Client.Contracts.FunctionService;
 // The view models of the chart profiles and of the new tab, under the names their views and

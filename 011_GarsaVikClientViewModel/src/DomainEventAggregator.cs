@@ -9,7 +9,7 @@ namespace GarsaVik.Client.ViewModel
     /// An event manager of its own: a message reaches the handlers of its type, and those of its
     /// channel when it is published on one.
     /// </summary>
-    public sealed class DomainEventAggregator : MemorySetFunctionType
+    public sealed class DomainEventAggregator : IEventManager
     {
         private readonly object _sync = new object();
         private readonly List<Tuple<Type, Guid?, Delegate>> _handlers = new List<Tuple<Type, Guid?, Delegate>>();

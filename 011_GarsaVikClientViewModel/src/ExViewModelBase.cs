@@ -20,7 +20,7 @@ namespace GarsaVik.Client.ViewModel
         {
         }
 
-        protected ExViewModelBase(global::Model.MemorySetFunctionType eventManager)
+        protected ExViewModelBase(global::Model.IEventManager eventManager)
             : base(eventManager)
         {
         }

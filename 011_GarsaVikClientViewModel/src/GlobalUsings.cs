@@ -5,9 +5,9 @@ global using JetBrains.Annotations;
 // domain event manager, the trade processor, the position service, the instruments processor, the
 // history position processor, the system log, the server time, the user manager, the user
 // interface, the position, the accounts and their trade conditions, the compilation output.
-global using IDomainEventManager = Model.MemorySetFunctionType;
-global using IEventManager = Model.MemorySetFunctionType;
-global using DomainEventManager = Model.MemorySetFunctionType;
+global using IDomainEventManager = Model.IEventManager;
+global using IEventManager = Model.IEventManager;
+global using DomainEventManager = Model.IEventManager;
 global using IClientTradeProcessor = Model.Client.IClientTradeProcessor;
 global using ITradeProcessor = Model.Client.IClientTradeProcessor;
 global using ClientTradeProcessorBase = Model.Client.IClientTradeProcessor;

@@ -19,7 +19,7 @@ namespace GarsaVik.Client.ViewModel
         /// With an event manager the view model subscribes to its events at once; they are
         /// unsubscribed on dispose.
         /// </summary>
-        protected ViewModelBase(MemorySetFunctionType domainEventManager)
+        protected ViewModelBase(IEventManager domainEventManager)
         {
             DomainEventManager = domainEventManager;
             if (DomainEventManager != null)
@@ -27,14 +27,14 @@ namespace GarsaVik.Client.ViewModel
         }
 
         [Browsable(false)]
-        protected MemorySetFunctionType DomainEventManager { get; set; }
+        protected IEventManager DomainEventManager { get; set; }
 
         /// <summary>
         /// A view model that MEF composes (built with no event manager) gets the exported one here,
         /// and subscribes to its events then.
         /// </summary>
         [System.ComponentModel.Composition.Import(AllowDefault = true)]
-        private MemorySetFunctionType ImportedDomainEventManager
+        private IEventManager ImportedDomainEventManager
         {
             get { return DomainEventManager; }
             set

@@ -8,7 +8,7 @@ namespace GarsaVik.Client.ViewModel
     /// </summary>
     public abstract class ViewModelBase<T> : ViewModelBase
     {
-        protected ViewModelBase(T model, MemorySetFunctionType domainEventManager)
+        protected ViewModelBase(T model, IEventManager domainEventManager)
             :base(domainEventManager)
         {
             Model = model;

@@ -6,12 +6,12 @@ namespace GarsaVik.Model
     public abstract class MarshallableAggregateRoot
         : MarshallableEntity, IAggregateRoot, IIdentifiable
     {
-        protected MarshallableAggregateRoot(Guid id, MemorySetFunctionType domainEventManager)
+        protected MarshallableAggregateRoot(Guid id, IEventManager domainEventManager)
             : base(id)
         {
             DomainEvents = domainEventManager;
         }
 
-        protected MemorySetFunctionType DomainEvents { get; private set; }
+        protected IEventManager DomainEvents { get; private set; }
     }
 }

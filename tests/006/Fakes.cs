@@ -39,7 +39,7 @@ namespace Tests.Infrastructure
     }
 
     /// <summary>The bus: keeps what is published, with its channel.</summary>
-    internal sealed class Bus : MemorySetFunctionType
+    internal sealed class Bus : IEventManager
     {
         public readonly List<Tuple<Guid, object>> Published = new List<Tuple<Guid, object>>();
 

@@ -107,7 +107,7 @@ namespace Tests.ClientLoader
 
     internal static class Make
     {
-        public static TradeAccount Account(MemorySetFunctionType events) =>
+        public static TradeAccount Account(IEventManager events) =>
             new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new ClientPosition[0],
                 new List<TextFileTreeFunctionType>(), events, null, null, null, null, null, null, false);
 

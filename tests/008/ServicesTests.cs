@@ -130,7 +130,7 @@ namespace Tests.ClientLoader
         /// <summary>The imports the other parts make of the services, as the MEF host composes them.</summary>
         private sealed class Importer
         {
-            [Import] public MemorySetFunctionType Events { get; set; }
+            [Import] public IEventManager Events { get; set; }
             [Import] public IClientTradeProcessor TradeProcessor { get; set; }
             [Import] public IClientHistoryPositionProcessor HistoryProcessor { get; set; }
             [Import] public IUserManager UserManager { get; set; }

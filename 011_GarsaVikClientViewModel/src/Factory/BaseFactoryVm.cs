@@ -8,9 +8,9 @@ namespace GarsaVik.Client.ViewModel.Factory
     /// </summary>
     public abstract class BaseFactoryVm
     {
-        protected readonly MemorySetFunctionType DomainEventManager;
+        protected readonly IEventManager DomainEventManager;
 
-        protected BaseFactoryVm(MemorySetFunctionType domainEventManager)
+        protected BaseFactoryVm(IEventManager domainEventManager)
         {
             DomainEventManager = domainEventManager;
         }

@@ -7,7 +7,7 @@ namespace GarsaVik.Client.ViewModel.Factory
     [Export(typeof(IFactoryMarketVm))]
     public sealed class FactoryMarketVm : BaseFactoryVm, IFactoryMarketVm
     {
-        public FactoryMarketVm(MemorySetFunctionType domainEventManager)
+        public FactoryMarketVm(IEventManager domainEventManager)
             : base(domainEventManager)
         {
         }

@@ -12,7 +12,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         private readonly IClientTradeProcessor _clientTradeProcessor;
         private readonly InstrumentsVm _instrumentsVm;
 
-        public FactoryTradeVm(MemorySetFunctionType domainEventManager, IClientTradeProcessor clientTradeProcessor, InstrumentsVm instrumentsVm)
+        public FactoryTradeVm(IEventManager domainEventManager, IClientTradeProcessor clientTradeProcessor, InstrumentsVm instrumentsVm)
             : base(domainEventManager)
         {
             _clientTradeProcessor = clientTradeProcessor;

@@ -52,7 +52,7 @@ namespace GarsaVik.Client.ViewModel.Log
         /// <summary>
         /// Overridable so subclasses can provide the event manager and system log from elsewhere.
         /// </summary>
-        protected virtual MemorySetFunctionType DomainEventManagerLocal => DomainEventManager;
+        protected virtual IEventManager DomainEventManagerLocal => DomainEventManager;
 
         protected virtual ISystemLog SystemLogLocal => SystemLog;
 

@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.Market
         private readonly IFactoryMarketVm _factoryMarket;
 
         public InstrumentsVm(
-            IInstrumentsProcessor model, MemorySetFunctionType domainEventManager,
+            IInstrumentsProcessor model, IEventManager domainEventManager,
             IFactoryMarketVm factoryMarket) :
             base(model, domainEventManager)
         {

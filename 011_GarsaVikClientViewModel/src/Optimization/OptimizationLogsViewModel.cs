@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
         /// With no environment selected, the testing-level manager is used. If an environment is
         /// selected but its ProgramEnvironment is still null, this returns null.
         /// </summary>
-        protected override MemorySetFunctionType DomainEventManagerLocal
+        protected override IEventManager DomainEventManagerLocal
         {
             get
             {

@@ -53,7 +53,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
         #region Constructors
 
-        public ManagementExplorerViewModel(global::Model.MemorySetFunctionType domainEventManager, string selectedItemheader)
+        public ManagementExplorerViewModel(global::Model.IEventManager domainEventManager, string selectedItemheader)
             : base(domainEventManager, selectedItemheader)
         {
         }

@@ -31,7 +31,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
         private ParameterSetVm _appliedParameterSet;
 
-        protected ProgramInfoVmBase(T model, global::Model.MemorySetFunctionType domainEventManager)
+        protected ProgramInfoVmBase(T model, global::Model.IEventManager domainEventManager)
             : base(model, domainEventManager)
         {
         }

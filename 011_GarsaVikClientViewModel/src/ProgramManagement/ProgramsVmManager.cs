@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 		/// Existing infos are loaded before subscribing, so an event cannot arrive while the lists
 		/// are still being filled.
 		/// </summary>
-		public ProgramsVmManager(IProgramsManager manager, global::Model.MemorySetFunctionType eventManager)
+		public ProgramsVmManager(IProgramsManager manager, global::Model.IEventManager eventManager)
 			: base(manager, eventManager)
 		{
 			foreach (var info in Model.IndicatorInfos)

@@ -42,7 +42,7 @@ namespace GarsaVik.Client.ViewModel.Programming
 			}
 		}
 
-		protected FileExplorerViewModelBase(MemorySetFunctionType domainEventManager, string selectedItemheader) : base(domainEventManager)
+		protected FileExplorerViewModelBase(IEventManager domainEventManager, string selectedItemheader) : base(domainEventManager)
 		{
 			_selectedItemHeader = selectedItemheader;            
 		}

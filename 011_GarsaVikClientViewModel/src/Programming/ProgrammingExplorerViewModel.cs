@@ -42,7 +42,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         /// <param name="eventManager">менеджер событий, должен не допустить обработку событий при закрытии окна</param>
         /// <param name="selectedItemheader">заголовок последнего выбранного файла</param>
         /// <param name="systemLog">контроллер логирования</param>
-        public ProgrammingExplorerViewModel(MemorySetFunctionType eventManager, string selectedItemheader, ISystemLog systemLog) : base(eventManager, selectedItemheader)
+        public ProgrammingExplorerViewModel(IEventManager eventManager, string selectedItemheader, ISystemLog systemLog) : base(eventManager, selectedItemheader)
         {
             _systemLog = systemLog;
         }

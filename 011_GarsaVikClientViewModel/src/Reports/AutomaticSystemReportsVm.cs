@@ -39,7 +39,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         
         #region Constructors
 
-        public AutomaticSystemReportsVm(Action<bool?> updateData, MemorySetFunctionType domainEventManager)
+        public AutomaticSystemReportsVm(Action<bool?> updateData, IEventManager domainEventManager)
             : base(domainEventManager)
         {
             _updateData = updateData;

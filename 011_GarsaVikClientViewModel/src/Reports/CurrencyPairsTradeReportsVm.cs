@@ -6,7 +6,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     using System.Collections.Generic;
     using System.Linq;
     using global::Model;
-    using IDomainEventManager = global::Model.MemorySetFunctionType;
+    using IDomainEventManager = global::Model.IEventManager;
     using global::Model.Client;
     using GarsaVik.Client.ViewModel.Reports.ReportModel;
     using GarsaVik.Model.Client.Trade;

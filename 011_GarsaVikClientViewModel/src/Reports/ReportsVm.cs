@@ -61,7 +61,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     protected ReportsPositionsManager _reportsPositionManager;
     [NotNull] private readonly DispatcherTimer _timer;
     private DateTime _lastModPosTime;
-    [NotNull] private readonly MemorySetFunctionType _domainEventManager;
+    [NotNull] private readonly IEventManager _domainEventManager;
     private bool? _isUpdateStateChanged;
     private ReportsStateDso _reportsStateDso;
     [NotNull] private readonly ISystemLog _systemLog;
@@ -75,7 +75,7 @@ namespace GarsaVik.Client.ViewModel.Reports
 
     public ReportsVm(
       [NotNull] IClientTradeProcessor clientTradeProcessor,
-      [NotNull] MemorySetFunctionType domainEventManager,
+      [NotNull] IEventManager domainEventManager,
       [NotNull] ISystemLog systemLog,
       [NotNull] IReportsToolBarVm reportsToolBarVm,
       [NotNull] IMathReportProcessor mathReportProcessor,

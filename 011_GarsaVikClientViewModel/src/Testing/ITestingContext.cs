@@ -119,7 +119,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         System.Guid DefaultTradeSystemId { get; set; }
         bool IsSelectedExplorerInChart { get; }
 
-        global::Model.MemorySetFunctionType TestingUiEventManager { get; set; }
+        global::Model.IEventManager TestingUiEventManager { get; set; }
         global::Model.Client.DriveOptionsFunctionType UserSettingRepository { get; set; }
     }
 }

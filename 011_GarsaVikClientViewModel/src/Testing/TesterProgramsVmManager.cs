@@ -14,7 +14,7 @@ namespace GarsaVik.Client.ViewModel.Testing
     {
         private ITestingContext _testingContext;
 
-        public TesterProgramsVmManager(FileConverterFunctionType manager, MemorySetFunctionType eventManager) : base(manager, eventManager)
+        public TesterProgramsVmManager(FileConverterFunctionType manager, IEventManager eventManager) : base(manager, eventManager)
         {
         }
 

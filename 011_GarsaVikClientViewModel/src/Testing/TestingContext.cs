@@ -430,7 +430,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             get { return SelectedInfo != null && SelectedEnvironmentVm != null && SelectedEnvironmentVm.Infos.Any(x => x.Id == SelectedInfo.Id); }
         }
 
-        public global::Model.MemorySetFunctionType TestingUiEventManager { get; set; }
+        public global::Model.IEventManager TestingUiEventManager { get; set; }
         public DriveOptionsFunctionType UserSettingRepository { get; set; }
 
         private TestingEnvironmentVm CreateEnvironment()

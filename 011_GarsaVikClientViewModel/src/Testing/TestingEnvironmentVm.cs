@@ -85,7 +85,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		
 		public TestingEnvironmentVm(
 			ITestingContext testingContext,
-			MemorySetFunctionType domainEventManager,
+			IEventManager domainEventManager,
 			IIndicatorsVmManager indicatorsManager, 
 			ITesterChartViewManager chartViewManager,
 			IInstrumentsProcessor instrumentsProcessor, 

@@ -227,7 +227,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// Throws if no trade view-model is bound.
         /// </summary>
-        public override MemorySetFunctionType EventManager
+        public override IEventManager EventManager
         {
             get
             {

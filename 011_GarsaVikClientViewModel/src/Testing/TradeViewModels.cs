@@ -29,7 +29,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <param name="positionPeriodFilter">Фильтр временного отрезка</param>
         /// <param name="instrumentsProcessor">Процессор данных для инструментов</param>
         public TestingHistoryOrdersVm(IFactoryHistoryTradeVm factory, TradeViewModelBase tradeVm,
-            IClientTradeProcessor tradeProcessor, MemorySetFunctionType eventManager, 
+            IClientTradeProcessor tradeProcessor, IEventManager eventManager, 
             DateTime startDate, IPositionPeriodFilterVm positionPeriodFilter, IInstrumentsProcessor instrumentsProcessor)
             :base(factory)
         {
@@ -486,7 +486,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// EventManager
         /// </summary>
-        protected override MemorySetFunctionType DomainEventManagerLocal
+        protected override IEventManager DomainEventManagerLocal
         {
             get
             {

@@ -394,7 +394,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// Derived classes may route events through their own trade view-model instead of the
         /// domain manager.
         /// </summary>
-        public virtual MemorySetFunctionType EventManager
+        public virtual IEventManager EventManager
         {
             get
             {

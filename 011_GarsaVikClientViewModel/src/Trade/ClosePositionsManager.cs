@@ -34,7 +34,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// <param name="systemLog">Лог для логгирования.</param>
         /// <param name="guidsToClose">Guids открытых позиций, которые требуется закрыть.</param>
         /// <param name="tradeSystemName">Наименование торговой системы для закрытия (если это требуется).</param>
-        public static void CloseAll(IClientTradeProcessor tradeProcessor, MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, ISystemLog systemLog, Guid[] guidsToClose = null, string tradeSystemName = null)
+        public static void CloseAll(IClientTradeProcessor tradeProcessor, IEventManager domainEventManager, IInstrumentsVm instrumentsVm, ISystemLog systemLog, Guid[] guidsToClose = null, string tradeSystemName = null)
         {
             var manager = new ClosePositionsManager();
             // The trade system name is not passed on, so Process always receives its default.
@@ -50,14 +50,14 @@ namespace GarsaVik.Client.ViewModel.Trade
         private readonly ManualResetEvent _loginResetEvent = new ManualResetEvent(false);
 
         private IClientTradeProcessor _tradeProcessor;
-        private MemorySetFunctionType _domainEventManager;
+        private IEventManager _domainEventManager;
         private IInstrumentsVm _instrumentsVm;
         private ISystemLog _systemLog;
         private ActionTableClientScope _dialog;
         private PositionCloseFilter _closeFilter;
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
-        private void Process(IClientTradeProcessor tradeProcessor, MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, ISystemLog systemLog, Guid[] guidsToClose, string tradeSystemName = null)
+        private void Process(IClientTradeProcessor tradeProcessor, IEventManager domainEventManager, IInstrumentsVm instrumentsVm, ISystemLog systemLog, Guid[] guidsToClose, string tradeSystemName = null)
         {
             var filterDialog = DockingPaneClientScope.ShowResource();
             var openResult = filterDialog.OpenQueue();

@@ -18,7 +18,7 @@ namespace GarsaVik.Client.ViewModel.Trade
     {
         private readonly IReportsContext _reportsContext;
 
-        public HistoryOrdersReportsVm(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, MemorySetFunctionType domainEventManager, TradeVm tradeVm, IReportsContext reportsContext)
+        public HistoryOrdersReportsVm(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, IEventManager domainEventManager, TradeVm tradeVm, IReportsContext reportsContext)
             : base(clientTradeProcessor, factoryHistoryTradeVm, clientHistoryPositionProcessor, positionPeriodFilter, domainEventManager, tradeVm)
         {
             _reportsContext = reportsContext;

@@ -50,7 +50,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         public global::Client.Contracts.PartitionQueue Settings { get; private set; }
         public bool IsFullHistoryDisplayed { get; protected set; }
 
-        public HistoryOrdersViewModel(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, MemorySetFunctionType domainEventManager, TradeVm tradeVm)
+        public HistoryOrdersViewModel(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, IEventManager domainEventManager, TradeVm tradeVm)
             : base(factoryHistoryTradeVm)
         {
             ClientTradeProcessor = clientTradeProcessor;

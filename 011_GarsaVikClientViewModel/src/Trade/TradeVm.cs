@@ -40,7 +40,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         #endregion Properties
 
         #region Fields
-        private readonly MemorySetFunctionType _domainEventManager;
+        private readonly IEventManager _domainEventManager;
         private readonly IFactoryTradeVm _factoryTradeVm;
         private readonly IClientTradeProcessor _clientTradeProcessor;
 
@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// Events are registered before the fields are set, so a handler fired at once would see
         /// the fields still null.
         /// </summary>
-        public TradeVm(TradeAccount model, MemorySetFunctionType domainEventManager,
+        public TradeVm(TradeAccount model, IEventManager domainEventManager,
             IFactoryTradeVm factoryTradeVm, IClientTradeProcessor clientTradeProcessor, IReportsToolBarVm reportsToolBarVm)
             : base(model, domainEventManager, factoryTradeVm)
         {

@@ -7,13 +7,13 @@ namespace Model
     /// </summary>
     public abstract class AggregateRoot : DomainEntity, IAggregateRoot
     {
-        protected AggregateRoot(Guid id, MemorySetFunctionType domainEventManager, byte[] timestamp = null)
+        protected AggregateRoot(Guid id, IEventManager domainEventManager, byte[] timestamp = null)
             : base(id, timestamp)
         {
             DomainEvents = domainEventManager;
         }
 
-        protected MemorySetFunctionType DomainEvents { get; private set; }
+        protected IEventManager DomainEvents { get; private set; }
 
         /// <summary>
         /// Cleanup hook for derived types.

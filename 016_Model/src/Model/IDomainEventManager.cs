@@ -1,9 +1,9 @@
 namespace Model
 {
     /// <summary>
-    /// The domain event manager, the same type as <see cref="MemorySetFunctionType"/>.
+    /// The domain event manager, the same type as <see cref="IEventManager"/>.
     /// </summary>
-    public interface IDomainEventManager : MemorySetFunctionType
+    public interface IDomainEventManager : IEventManager
     {
     }
 }

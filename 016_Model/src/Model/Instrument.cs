@@ -21,7 +21,7 @@ namespace Model
             int lotPrecision,
             string description,
             int digits,
-            MemorySetFunctionType provider,
+            IEventManager provider,
             double? ask = null, double? bid = null, double rate = 1, DateTime? serverDateTime = null, bool enabled = true, bool isActive = true)
             : base(id, provider, DialogStackFunctionType.versionList)
         {

@@ -8,7 +8,7 @@ namespace Model {
         /// The swap values set here are the ones that ConnectBookmark reads for buy and sell
         /// positions.
         /// </summary>
-        protected QueueHelperFunctionType(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot, int maxPendingOrders, int maxOpenPositions, MemorySetFunctionType settings) : 
+        protected QueueHelperFunctionType(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot, int maxPendingOrders, int maxOpenPositions, IEventManager settings) : 
                 base(id, settings) {
 			// The setters are protected, so derived types can still change these values after
 			// construction.

@@ -7,8 +7,8 @@ namespace Model
     /// The domain event manager: hands each published message to the handlers subscribed to its
     /// type, on all channels or on the message's channel, in the order they subscribed.
     /// </summary>
-    [System.ComponentModel.Composition.Export(typeof(MemorySetFunctionType))]
-    public sealed class TreeNodeDictionaryFunctionType : MemorySetFunctionType
+    [System.ComponentModel.Composition.Export(typeof(IEventManager))]
+    public sealed class TreeNodeDictionaryFunctionType : IEventManager
     {
         private readonly object syncRoot = new object();
         private readonly List<Tuple<Type, Guid?, Delegate>> handlers = new List<Tuple<Type, Guid?, Delegate>>();

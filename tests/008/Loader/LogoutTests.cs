@@ -11,7 +11,7 @@ namespace Tests.ClientLoader
     {
         private sealed class Windows : WindowSetClientScope
         {
-            public Windows(MemorySetFunctionType events, IClientTradeProcessor processor) : base(events, null, null)
+            public Windows(IEventManager events, IClientTradeProcessor processor) : base(events, null, null)
             {
                 ClientTradeProcessor = processor;
             }

@@ -50,7 +50,7 @@ namespace Client.Chart
         private readonly Period defaultPeriod = Period.H1;
         private readonly SyncObservableCollection<DatabaseLayout> _itemsInternal = new SyncObservableCollection<DatabaseLayout>();
         private readonly List<BitmapSet> _logs = new List<BitmapSet>();
-        private readonly MemorySetFunctionType _messageServiceClient;
+        private readonly IEventManager _messageServiceClient;
         private readonly ISystemLog _globalAppService;
         private readonly AddinLayoutFunctionType _chartClient;
         private bool _instrumentSubscriptionNeeded;
@@ -124,7 +124,7 @@ namespace Client.Chart
             _layoutPropertyManager.ItemsUndone += ReduceWindow;
         }
         
-        public DatabaseToken(MemorySetFunctionType messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, SelectionEventArgs userSettingsProvider): this()
+        public DatabaseToken(IEventManager messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, SelectionEventArgs userSettingsProvider): this()
         {
             _messageServiceClient = messageServiceClient;
             _globalAppService = globalAppService;
@@ -239,7 +239,7 @@ namespace Client.Chart
         /// _globalAppService stay null. Members that touch them without a check, such as
         /// Period-based SetInstrument, must not be called in this mode.
         /// </summary>
-        public DatabaseToken(MemorySetFunctionType messageServiceClient, IChartStyle style, AddinLayoutFunctionType chart): this()
+        public DatabaseToken(IEventManager messageServiceClient, IChartStyle style, AddinLayoutFunctionType chart): this()
         {
             IsTickChartMode = true;
             _inputForm = new DirectoryDictionary(this);
@@ -312,7 +312,7 @@ namespace Client.Chart
         
         public NodeDesigner Rates => _rates;
 
-        public MemorySetFunctionType EventManager => _messageServiceClient;
+        public IEventManager EventManager => _messageServiceClient;
 
         public bool WasBarsLoaded => ((ClientSite)_rates.BodyRenderer).WasBarsLoaded; 
 

@@ -13,7 +13,7 @@ namespace Client.Chart
 	{
 		#region  Поля
 
-		readonly Model.MemorySetFunctionType _context;
+		readonly Model.IEventManager _context;
 		readonly ImageSerializer _positionsRenderer;
 		readonly ConfigOptions _historyRenderer;
 
@@ -42,7 +42,7 @@ namespace Client.Chart
 
 		#region  Конструктор
 
-		public ImageEventArgs(Model.MemorySetFunctionType context, IChartViewModel chart, Model.Client.IClientTradeProcessor clientState, GarsaVik.Client.ViewModel.Workspace.IAnalyseContext analyseContext)
+		public ImageEventArgs(Model.IEventManager context, IChartViewModel chart, Model.Client.IClientTradeProcessor clientState, GarsaVik.Client.ViewModel.Workspace.IAnalyseContext analyseContext)
 		{
 			_context = context;
 			_positionsRenderer = new ImageSerializer(this, chart, clientState);
@@ -61,7 +61,7 @@ namespace Client.Chart
 		/// <summary>
 		/// Конекст
 		/// </summary>
-		internal Model.MemorySetFunctionType EventManager
+		internal Model.IEventManager EventManager
 		{
 			get { return _context; }
 		}

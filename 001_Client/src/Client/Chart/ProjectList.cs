@@ -45,7 +45,7 @@ namespace Client.Chart
 		/// <param name="chartViewManager">The instrument chart view manager.</param>
 		/// <param name="contextMenuCommands">The context menu commands.</param>
 		public ProjectList(
-			MemorySetFunctionType domainEventManager, 
+			IEventManager domainEventManager, 
 			IChartViewModel chartViewModel, 
 			IInstrumentsVm instrumentsViewModel,
 			IChartViewManager chartViewManager, 

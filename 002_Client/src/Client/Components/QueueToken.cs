@@ -45,7 +45,7 @@ namespace Client.Components {
             Messenger.SearchStream<NetworkLayoutFunctionType>(new NetworkLayoutFunctionType());
         }
 
-        public QueueToken(MemorySetFunctionType messenger, SynchronizationContext synchronizationContext, string pipeName = "") {
+        public QueueToken(IEventManager messenger, SynchronizationContext synchronizationContext, string pipeName = "") {
             IsServer = ActionSite.FreeDatabase(PaneTree.FreeDatabase());
 
             if (!IsServer && string.IsNullOrEmpty(pipeName)) {
@@ -297,7 +297,7 @@ namespace Client.Components {
         #endregion
 
         #region Properties 
-        private MemorySetFunctionType Messenger {
+        private IEventManager Messenger {
             get {
                 return messenger;
             }
@@ -335,7 +335,7 @@ namespace Client.Components {
 
         #region Fields
 
-        private readonly MemorySetFunctionType messenger;
+        private readonly IEventManager messenger;
 
         private readonly SynchronizationContext synchronizationContext;
 

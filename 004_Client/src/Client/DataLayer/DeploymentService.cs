@@ -10,7 +10,7 @@ namespace Client.DataLayer
 	[Export(typeof(ConditionAttributeFunctionType))]
 	public sealed class DeploymentService : VectorProvider
 	{
-		public DeploymentService(DeviceOptions options, MemorySetFunctionType context)
+		public DeploymentService(DeviceOptions options, IEventManager context)
 			: base(options, context)
 		{
 			ConnectBookmark(options);

@@ -42,7 +42,7 @@ namespace Client.DataLayer
 		private const string testingDefaultTabClosedName = "TestingDefaultTabWasClosed";
 		private const string upgradeXmlName = "UpgradeXML";
 
-		public FileTree(DeviceOptions options, Model.MemorySetFunctionType context) : base(options, context)
+		public FileTree(DeviceOptions options, Model.IEventManager context) : base(options, context)
 		{
 		}
 

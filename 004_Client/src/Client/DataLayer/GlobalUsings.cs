@@ -2,5 +2,5 @@
 // 023's IChart, the services the readable files call MemorySet are the domain event manager, and
 // their instrument pool is the instruments processor.
 global using FileEditorFunctionType = GarsaVik.Model.Client.Chart.IChart;
-global using MemorySet = Model.MemorySetFunctionType;
+global using MemorySet = Model.IEventManager;
 global using IInstrumentPool = Model.Client.IInstrumentsProcessor;

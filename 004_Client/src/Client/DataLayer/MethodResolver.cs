@@ -34,13 +34,13 @@ namespace Client.DataLayer
     	private readonly DispatcherTimer autosaveTimer;
         private FileEditorFunctionType cachedChart;
     	private readonly object syncRoot = new object();
-        private readonly MemorySetFunctionType services;
+        private readonly IEventManager services;
     	
         /// <summary>
         /// The timer is created here, so this instance has to be built on the thread whose
         /// dispatcher will run the autosave ticks.
         /// </summary>
-        public MethodResolver(DeviceOptions connectionFactory, MemorySetFunctionType services)
+        public MethodResolver(DeviceOptions connectionFactory, IEventManager services)
     		: base(connectionFactory, services)
     	{
             this.services = services;

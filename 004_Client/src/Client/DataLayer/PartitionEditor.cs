@@ -16,7 +16,7 @@ namespace Client.DataLayer
 {
 	internal sealed class PartitionEditor : StubAttribute, AssistantFactoryFunctionType, MethodOptionsFunctionType<BitmapManagerFunctionType>, PageResolverFunctionType<BitmapManagerFunctionType>
 	{
-		public PartitionEditor(DeviceOptions options, MemorySetFunctionType context)
+		public PartitionEditor(DeviceOptions options, IEventManager context)
 			: base(options, context)
 		{
 		}

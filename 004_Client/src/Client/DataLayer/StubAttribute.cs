@@ -8,9 +8,9 @@ namespace Client.DataLayer {
     internal abstract class StubAttribute {
 
         protected readonly DeviceOptions versionList;
-        protected readonly MemorySetFunctionType previousOutput;
+        protected readonly IEventManager previousOutput;
 
-        protected StubAttribute(DeviceOptions versionList, MemorySetFunctionType previousOutput) {
+        protected StubAttribute(DeviceOptions versionList, IEventManager previousOutput) {
             this.versionList = versionList;
             this.previousOutput = previousOutput;
         }

@@ -25,7 +25,7 @@ namespace Client.DataLayer
         /// </summary>
         private readonly object rootCaption = new object();
 
-        public TextFileSettings(DeviceOptions versionList, MemorySetFunctionType previousOutput)
+        public TextFileSettings(DeviceOptions versionList, IEventManager previousOutput)
             : base(versionList, previousOutput)
         {
         }

@@ -12,10 +12,10 @@ namespace Client.DataLayer
     public abstract class VectorProvider : ConditionAttributeFunctionType
     {
         protected readonly DeviceOptions previousOutput;
-        protected readonly MemorySetFunctionType logDisposed;
+        protected readonly IEventManager logDisposed;
         protected abstract TProvider SplitAddin<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
 
-        protected VectorProvider(DeviceOptions deviceOptions, MemorySetFunctionType memorySet)
+        protected VectorProvider(DeviceOptions deviceOptions, IEventManager memorySet)
         {
             previousOutput = deviceOptions;
             logDisposed = memorySet;

@@ -18,7 +18,7 @@ namespace Client.DataLayer
         /// The currency codes come from the instrument name: its first three characters and the
         /// rest. A name shorter than three characters throws ArgumentOutOfRangeException.
         /// </summary>
-        public static PageSetFunctionType FreeComponent(this InstrumentDTO dto, MemorySetFunctionType context)
+        public static PageSetFunctionType FreeComponent(this InstrumentDTO dto, IEventManager context)
         {
             return new PageSetFunctionType(dto.Id, dto.Name,
                 new Currency(dto.IdFirstCurrency, dto.Name.Substring(0, 3), true),

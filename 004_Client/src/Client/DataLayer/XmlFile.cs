@@ -19,7 +19,7 @@ namespace Client.DataLayer
 
         private readonly object syncRoot = new object();
 
-        public XmlFile(DeviceOptions options, MemorySetFunctionType context) : base(options, context)
+        public XmlFile(DeviceOptions options, IEventManager context) : base(options, context)
         {
         }
 

@@ -16,7 +16,7 @@ namespace Client.Infrastructure
 
         private string workingDirectory;
 
-        public CustomTesterRepository(IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        public CustomTesterRepository(IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }

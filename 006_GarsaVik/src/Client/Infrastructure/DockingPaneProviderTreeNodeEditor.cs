@@ -17,7 +17,7 @@ namespace Client.Infrastructure
     {
         private const string StandardTesterDirectory = "Tester";
 
-        public DockingPaneProviderTreeNodeEditor(IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        public DockingPaneProviderTreeNodeEditor(IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }

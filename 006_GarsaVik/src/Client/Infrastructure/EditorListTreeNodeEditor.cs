@@ -134,7 +134,7 @@ namespace Client.Infrastructure
 		/// trade conditions' InstrumentId, so the list must hold that instrument.
 		/// </summary>
 		public static TextFileTreeFunctionType ShowResource(
-			this GarsaVik.PP.Infrastructure.External.Contracts.DTO.InstrumentTradeConditionsDTO tradeConditions, MemorySetFunctionType settings, List<InstrumentOutputDTO> instruments)
+			this GarsaVik.PP.Infrastructure.External.Contracts.DTO.InstrumentTradeConditionsDTO tradeConditions, IEventManager settings, List<InstrumentOutputDTO> instruments)
 		{
 			var instrumentOutputDTO = instruments.First(instrument => instrument.InstrumentId == tradeConditions.InstrumentId);
 			// Both currencies of the pair are built with the flag true. Activation is true only

@@ -22,7 +22,7 @@ namespace Client.Infrastructure
 	{
 		private readonly ITradeService tradeService;
 
-		public ImageServiceTreeNodeEditor(ITradeService tradeService, MemorySetFunctionType domainEventManager)
+		public ImageServiceTreeNodeEditor(ITradeService tradeService, IEventManager domainEventManager)
 		{
 			this.tradeService = tradeService;
 		}

@@ -39,7 +39,7 @@ namespace Client.Infrastructure
         private readonly ILoginService loginService;
         private readonly ITradeService tradeService;
         private readonly ProxyWrapperCreator proxyWrapperCreator;
-        private readonly Model.MemorySetFunctionType memorySet;
+        private readonly Model.IEventManager memorySet;
         private readonly Model.Client.ISystemLog databaseCollection;
         private readonly Model.Client.ActivatorManagerFunctionType activatorManager;
         private readonly GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator;
@@ -55,7 +55,7 @@ namespace Client.Infrastructure
             ILoginService loginService,
             ITradeService tradeService,
             ProxyWrapperCreator proxyWrapperCreator,
-            Model.MemorySetFunctionType memorySet,
+            Model.IEventManager memorySet,
             Model.Client.ISystemLog databaseCollection,
             Model.Client.ActivatorManagerFunctionType activatorManager,
             GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator,

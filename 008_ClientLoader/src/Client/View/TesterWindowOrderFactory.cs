@@ -28,7 +28,7 @@ namespace Client.View
         [Import]
         private FunctionService UserInterface { get; set; }
 
-        public WindowList Create(MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, IUserManager userManager,
+        public WindowList Create(IEventManager domainEventManager, IInstrumentsVm instrumentsVm, IUserManager userManager,
             IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm, IChartViewManager chartViewManager,
             PositionTradeFilter tradeFilter, IExecutionController controller, Component settings)
         {

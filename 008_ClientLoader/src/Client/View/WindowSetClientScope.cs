@@ -35,11 +35,11 @@ namespace Client.View
     {
         private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly SelectionEventArgs userSettingsProvider;
         private readonly MethodList clientSettings;
 
-        public WindowSetClientScope(MemorySetFunctionType eventManager, SelectionEventArgs userSettingsProvider, MethodList clientSettings)
+        public WindowSetClientScope(IEventManager eventManager, SelectionEventArgs userSettingsProvider, MethodList clientSettings)
         {
             this.eventManager = eventManager;
             this.userSettingsProvider = userSettingsProvider;

@@ -24,11 +24,11 @@ namespace Model.Client
 
         private readonly PaneProviderFunctionType quoteService;
         private readonly QueueLoaderFunctionType barsService;
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly IdentityList<Instrument> instruments = new IdentityList<Instrument>(i => i.Id);
         private readonly Dictionary<Guid, InstrumentHistory> histories = new Dictionary<Guid, InstrumentHistory>();
 
-        public DirectoryConverterFunctionType(PaneProviderFunctionType quoteService, QueueLoaderFunctionType barsService, MemorySetFunctionType eventManager,
+        public DirectoryConverterFunctionType(PaneProviderFunctionType quoteService, QueueLoaderFunctionType barsService, IEventManager eventManager,
             ConditionAttributeFunctionType repositoryFactory, IClientTradeProcessor tradeProcessor)
         {
             this.quoteService = quoteService;

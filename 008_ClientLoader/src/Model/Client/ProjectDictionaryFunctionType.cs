@@ -21,10 +21,10 @@ namespace Model.Client
         private readonly ConditionManagerFunctionType chartsRepository;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly IProgramsManager programsManager;
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
 
         public ProjectDictionaryFunctionType(SolutionStackFunctionType solutionStack, ConditionManagerFunctionType chartsRepository,
-            IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, MemorySetFunctionType eventManager)
+            IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, IEventManager eventManager)
         {
             barSeriesFactory = solutionStack;
             this.chartsRepository = chartsRepository;

@@ -19,7 +19,7 @@ namespace Model.Client
     [Export(typeof(IBarSeriesFactory))]
     public sealed class SolutionStackFunctionType : IBarSeriesFactory
     {
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly IInstrumentsProcessor instrumentsProcessor;
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace Model.Client
         /// </summary>
         private readonly List<WeakReference<BarSeries>> series = new List<WeakReference<BarSeries>>();
 
-        public SolutionStackFunctionType(MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree,
+        public SolutionStackFunctionType(IEventManager eventManager, IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree,
             IProgramsManager programsManager)
         {
             this.eventManager = eventManager;

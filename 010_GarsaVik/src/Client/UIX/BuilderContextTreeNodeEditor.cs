@@ -33,7 +33,7 @@ namespace Client.UIX
         // ReSharper disable InconsistentNaming
         private ClientListTreeNodeEditor clientList;
         private static readonly Logger logger = BookmarkSiteTreeNodeEditor.FreeDatabase();
-        private MemorySetFunctionType domainEventManager;
+        private IEventManager domainEventManager;
         private Client.Contracts.DialogDictionary mefHost;
         private ConfigTokenFunctionType loginService;
         private IClientTradeProcessor clientTradeProcessor;
@@ -45,7 +45,7 @@ namespace Client.UIX
         private System.Action appCreated;
 
         [Import]
-        private MemorySetFunctionType DomainEventManager
+        private IEventManager DomainEventManager
         {
             get { return domainEventManager; }
             set { domainEventManager = value; }

@@ -25,7 +25,7 @@ namespace Client.UIX
 		private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
 		private readonly object syncRoot;
-		private readonly Model.MemorySetFunctionType eventAggregator;
+		private readonly Model.IEventManager eventAggregator;
 
 		private IEnumerable<SoundItem> soundItems;
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Client.UIX
 			}
 		}
 
-		public ClientListTreeNodeEditor(Model.MemorySetFunctionType aggregator)
+		public ClientListTreeNodeEditor(Model.IEventManager aggregator)
 		{
 			syncRoot = new object();
 

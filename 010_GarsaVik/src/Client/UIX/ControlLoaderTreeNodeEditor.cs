@@ -79,7 +79,7 @@ namespace Client.UIX
       private SelectionEventArgs UserSettingsProvider { get; set; }
 
       [Import]
-      private MemorySetFunctionType DomainEventManager { get; set; }
+      private IEventManager DomainEventManager { get; set; }
 
       [Import]
       private ConfigTokenFunctionType LoginService { get; set; }

@@ -36,7 +36,7 @@ namespace Client.UIX
         /// instrumentsVm.Instruments must implement INotifyCollectionChanged, or the cast throws.
         /// The subscription is removed in OnDispose.
         /// </summary>
-        public InstrumentSelectorViewModel(global::Model.MemorySetFunctionType state, IInstrumentsVm instrumentsVm, Action<Guid, bool> selectCallback)
+        public InstrumentSelectorViewModel(global::Model.IEventManager state, IInstrumentsVm instrumentsVm, Action<Guid, bool> selectCallback)
             : base(state)
         {
             this.instrumentsVm = instrumentsVm;

@@ -20,7 +20,7 @@ namespace Client.UIX
         private static readonly int retryIntervalSeconds = 60;
         private static DateTime lastCheckTime = DateTime.MinValue;
 
-        private readonly Model.MemorySetFunctionType eventAggregator;
+        private readonly Model.IEventManager eventAggregator;
         private WebClient webClient;
         private Timer retryTimer;
         private static bool isDownloading;
@@ -31,7 +31,7 @@ namespace Client.UIX
 
         public static string AlternativeUrl { get; private set; }
 
-        public MenuDictionaryTreeNodeEditor(Model.MemorySetFunctionType eventAggregator, string alternativeUrl)
+        public MenuDictionaryTreeNodeEditor(Model.IEventManager eventAggregator, string alternativeUrl)
         {
             this.eventAggregator = eventAggregator;
             this.eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(this.OnConnectionStatusChanged);

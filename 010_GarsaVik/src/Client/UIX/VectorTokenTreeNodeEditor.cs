@@ -190,7 +190,7 @@ namespace Client.UIX
 
         /** Диск */
 
-        private static GarsaVik.Client.Contracts.IViewState CreateDiskWorkspace(System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories, Model.MemorySetFunctionType chartContext)
+        private static GarsaVik.Client.Contracts.IViewState CreateDiskWorkspace(System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories, Model.IEventManager chartContext)
         {
             // The workspace and its single layout share one caption key. GetLayoutVersion and
             // IncreaseServer match saved workspaces by this name, so if it changes, the saved

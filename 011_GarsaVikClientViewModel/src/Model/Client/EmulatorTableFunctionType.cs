@@ -30,14 +30,14 @@ namespace Model.Client
         private readonly IdentityList<IndicatorInfo> indicatorInfos = new IdentityList<IndicatorInfo>(i => i.Id);
         private readonly IdentityList<TradeSystemInfo> tradeSystemInfos = new IdentityList<TradeSystemInfo>(i => i.Id);
 
-        public EmulatorTableFunctionType(MemorySetFunctionType eventManager, ProgramDataProvider programEnvironmentFactory,
+        public EmulatorTableFunctionType(IEventManager eventManager, ProgramDataProvider programEnvironmentFactory,
             DialogFactoryFunctionType binaries, SymbolStreamFunctionType examples)
             : this(eventManager, binaries)
         {
             DataProvider = programEnvironmentFactory;
         }
 
-        protected EmulatorTableFunctionType(MemorySetFunctionType eventManager, DialogFactoryFunctionType binaries)
+        protected EmulatorTableFunctionType(IEventManager eventManager, DialogFactoryFunctionType binaries)
         {
             this.binaries = binaries;
             foreach (var type in typeof(Indicator).Assembly.GetTypes().Where(t => !t.IsAbstract && typeof(Indicator).IsAssignableFrom(t)

@@ -10,9 +10,9 @@ namespace Model.Client
     /// </summary>
     internal sealed class LiveExecutionController : IExecutionController, IDisposable
     {
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
 
-        public LiveExecutionController(MemorySetFunctionType eventManager)
+        public LiveExecutionController(IEventManager eventManager)
         {
             this.eventManager = eventManager;
             eventManager.Subscribe<AccountLoggedOutEvent>(OnConnectionLost);

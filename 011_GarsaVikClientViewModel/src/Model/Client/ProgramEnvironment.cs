@@ -13,8 +13,8 @@ namespace Model.Client
     {
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
             IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,
-            IClientHistoryPositionProcessor historyPositionProcessor, ISystemLog systemLog, MemorySetFunctionType eventManager,
-            MemorySetFunctionType uiEventManager, IInstrumentsProcessor instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
+            IClientHistoryPositionProcessor historyPositionProcessor, ISystemLog systemLog, IEventManager eventManager,
+            IEventManager uiEventManager, IInstrumentsProcessor instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
         {
             InstrumentId = instrumentId;
             Period = period;
@@ -52,9 +52,9 @@ namespace Model.Client
 
         public ISystemLog SystemLog { get; }
 
-        public MemorySetFunctionType EventManager { get; }
+        public IEventManager EventManager { get; }
 
-        public MemorySetFunctionType UIEventManager { get; }
+        public IEventManager UIEventManager { get; }
 
         public IInstrumentsProcessor InstrumentsProcessor { get; }
 

@@ -107,10 +107,10 @@ namespace Model.Client
     /// </summary>
     internal sealed class ProgramConnection : IConnectionProvider, IDisposable
     {
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly IClientTradeProcessor tradeProcessor;
 
-        public ProgramConnection(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor)
+        public ProgramConnection(IEventManager eventManager, IClientTradeProcessor tradeProcessor)
         {
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;

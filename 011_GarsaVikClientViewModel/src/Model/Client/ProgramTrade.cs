@@ -22,11 +22,11 @@ namespace Model.Client
     /// </summary>
     internal sealed class ProgramTrade : ITrade, ITradeProvider
     {
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly IClientTradeProcessor tradeProcessor;
         private readonly IClientHistoryPositionProcessor historyProcessor;
 
-        public ProgramTrade(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor)
+        public ProgramTrade(IEventManager eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor)
         {
             this.eventManager = eventManager;
             this.tradeProcessor = tradeProcessor;

@@ -76,7 +76,7 @@ namespace Model.Client
                 eventManager, uiEventManager, instrumentsProcessor, new TesterChartsManager(chart));
         }
 
-        internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, MemorySetFunctionType eventManager,
+        internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, IEventManager eventManager,
             IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, ISystemLog systemLog,
             ComponentSerializerFunctionType chartsManager, IUserManager userProcessor, DialogFactoryFunctionType repository,

@@ -12,10 +12,10 @@ namespace Model.Client
     [System.ComponentModel.Composition.Export(typeof(ISystemLog))]
     public sealed class RegistryConverterFunctionType : ISystemLog
     {
-        private readonly MemorySetFunctionType _eventManager;
+        private readonly IEventManager _eventManager;
         private readonly List<LogEntryModel> _entries = new List<LogEntryModel>();
 
-        public RegistryConverterFunctionType(MemorySetFunctionType eventManager, SynchronizationContext context)
+        public RegistryConverterFunctionType(IEventManager eventManager, SynchronizationContext context)
         {
             _eventManager = eventManager;
             Context = context;

@@ -17,7 +17,7 @@ namespace Model.Client
     /// </summary>
     public sealed class TesterAccount : TradeAccount
     {
-        public TesterAccount(TradeAccount live, decimal balance, MemorySetFunctionType eventManager, TesterMarket market,
+        public TesterAccount(TradeAccount live, decimal balance, IEventManager eventManager, TesterMarket market,
             ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor)
             : base(Guid.NewGuid(), live.Number, live.Type, live.TradeAccountType, live.Currency, balance, new ClientPosition[0], live.Levels,
                 eventManager, live.PositionService, market, live.SignalService, live.Accounts, systemLog, historyProcessor, live.IsDealer)
@@ -76,7 +76,7 @@ namespace Model.Client
     /// </summary>
     public sealed class TesterMarket : IMarketService
     {
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly TesterHistory history;
         private readonly PositionTradeFilter filter;
@@ -85,7 +85,7 @@ namespace Model.Client
         private readonly object syncRoot = new object();
         private int number;
 
-        public TesterMarket(MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor, TesterHistory history,
+        public TesterMarket(IEventManager eventManager, IInstrumentsProcessor instrumentsProcessor, TesterHistory history,
             PositionTradeFilter filter, IMarketService liveMarket)
         {
             this.eventManager = eventManager;

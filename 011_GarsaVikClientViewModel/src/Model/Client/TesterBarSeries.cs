@@ -16,11 +16,11 @@ namespace Model.Client
     public sealed class TesterBarSeriesFactory : IBarSeriesFactory
     {
         private readonly TesterQuotes quotes;
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly List<TesterBarSeries> series = new List<TesterBarSeries>();
 
-        public TesterBarSeriesFactory(TesterQuotes quotes, MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor)
+        public TesterBarSeriesFactory(TesterQuotes quotes, IEventManager eventManager, IInstrumentsProcessor instrumentsProcessor)
         {
             this.quotes = quotes;
             this.eventManager = eventManager;

@@ -22,7 +22,7 @@ namespace Model.Client
         private readonly TesterQuotes quotes;
         private readonly TesterBarSeriesFactory barSeriesFactory;
         private readonly TesterMarket market;
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly Guid instrumentId;
         private readonly DateTime testTo;
         private readonly Action onStopped;
@@ -32,7 +32,7 @@ namespace Model.Client
         private volatile bool stopping;
         private DateTime time;
 
-        public TesterExecutionController(TesterQuotes quotes, TesterBarSeriesFactory barSeriesFactory, TesterMarket market, MemorySetFunctionType eventManager,
+        public TesterExecutionController(TesterQuotes quotes, TesterBarSeriesFactory barSeriesFactory, TesterMarket market, IEventManager eventManager,
             Guid instrumentId, DateTime from, DateTime testTo, Action onStopped)
         {
             this.quotes = quotes;

@@ -35,9 +35,9 @@ namespace Model.Client
 
         ISystemLog SystemLog { get; }
 
-        MemorySetFunctionType EventManager { get; }
+        IEventManager EventManager { get; }
 
-        MemorySetFunctionType UIEventManager { get; }
+        IEventManager UIEventManager { get; }
         IInstrumentsProcessor InstrumentsProcessor { get; }
         ComponentSerializerFunctionType ChartsManager { get; }
     }

@@ -32,7 +32,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
         #region Constructor
 
-        public IndicatorInfoVm(IndicatorInfo model, MemorySetFunctionType domainEventManager, Action<IndicatorInfo> updateSetsAction)
+        public IndicatorInfoVm(IndicatorInfo model, IEventManager domainEventManager, Action<IndicatorInfo> updateSetsAction)
             : base(model, domainEventManager)
         {
             _updateSetsAction = updateSetsAction;

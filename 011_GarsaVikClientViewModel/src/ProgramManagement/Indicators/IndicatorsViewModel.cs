@@ -55,7 +55,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
         public IndicatorsViewModel(
             IChartManager chartManager,
-            MemorySetFunctionType domainEventManager,
+            IEventManager domainEventManager,
             IIndicatorsVmManager indicatorsVmManager,
             global::Model.IKeyedList<IndicatorState> favoriteIndicators,
             ISystemLog systemLog,

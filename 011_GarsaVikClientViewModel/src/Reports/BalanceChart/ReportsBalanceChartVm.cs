@@ -9,7 +9,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
 	using System.Linq;
 	using System.Windows;
 	using global::Model;
-	using IDomainEventManager = global::Model.MemorySetFunctionType;
+	using IDomainEventManager = global::Model.IEventManager;
 	using global::Model.Client;
 	
 

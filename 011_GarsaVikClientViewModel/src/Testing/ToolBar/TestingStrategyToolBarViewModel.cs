@@ -53,7 +53,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         private int _chartLineToolsSelectedIndex = 300;
         private int _megaGroupSelectedIndex = 100;
 
-        public TestingStrategyToolBarViewModel(MemorySetFunctionType domainEventManager) : base(domainEventManager) { }
+        public TestingStrategyToolBarViewModel(IEventManager domainEventManager) : base(domainEventManager) { }
 
         [Import]
         public ITestingContext TestingContext

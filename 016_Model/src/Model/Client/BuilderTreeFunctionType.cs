@@ -9,7 +9,7 @@ namespace Model.Client
     /// </summary>
     public sealed class BuilderTreeFunctionType
     {
-        public BuilderTreeFunctionType(MemorySetFunctionType eventManager, IInstrumentsProcessor instrumentsProcessor, SynchronizationContext context)
+        public BuilderTreeFunctionType(IEventManager eventManager, IInstrumentsProcessor instrumentsProcessor, SynchronizationContext context)
         {
             InstrumentsProcessor = instrumentsProcessor;
         }

@@ -22,7 +22,7 @@ namespace Model.Client
         /// </summary>
         private const int LastPositionsCount = 100;
 
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly IPositionService positionService;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private TradeAccount account;
@@ -31,7 +31,7 @@ namespace Model.Client
         private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
-        public ClientHistoryPositionProcessor(TradeAccount account, MemorySetFunctionType eventManager, IPositionService positionService,
+        public ClientHistoryPositionProcessor(TradeAccount account, IEventManager eventManager, IPositionService positionService,
             ConditionAttributeFunctionType repositoryFactory, IMarketService marketService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.account = account;

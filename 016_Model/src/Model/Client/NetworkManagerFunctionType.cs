@@ -14,11 +14,11 @@ namespace Model.Client
     [Export(typeof(IClientTradeProcessor))]
     public sealed class NetworkManagerFunctionType : IClientTradeProcessor
     {
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly ConfigTokenFunctionType loginService;
         private ConnectionStatus connectionStatus;
 
-        public NetworkManagerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, ISystemLog systemLog,
+        public NetworkManagerFunctionType(IEventManager eventManager, ConfigTokenFunctionType loginService, ISystemLog systemLog,
             ConditionAttributeFunctionType repositoryFactory)
         {
             this.eventManager = eventManager;

@@ -20,7 +20,7 @@ namespace Model.Client
         private readonly ProgramTrade trade;
         private readonly ProgramConnection connection;
 
-        public ProgramDataProvider(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
+        public ProgramDataProvider(IEventManager eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             ISystemLog systemLog, BuilderTreeFunctionType builderTree, IUserManager userManager, MethodOptionsFunctionType<WindowSetFunctionType> binaries,
             IProgramSettings programSettings)
             : this(eventManager, tradeProcessor, historyProcessor, systemLog, builderTree.InstrumentsProcessor, () => userManager.GetServerTime(), null, ExecutionMode.BarEnd)
@@ -31,7 +31,7 @@ namespace Model.Client
         /// A provider on the parts given: the trade processor's account and the history are traded
         /// and read, position changes are heard on the event manager, Print goes into the system log.
         /// </summary>
-        public ProgramDataProvider(MemorySetFunctionType eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
+        public ProgramDataProvider(IEventManager eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             ISystemLog systemLog, IInstrumentsProcessor instrumentsProcessor, Func<DateTime> serverTime, IBarSeriesFactory barSeriesFactory,
             ExecutionMode executionMode)
         {

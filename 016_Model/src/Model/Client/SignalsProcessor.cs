@@ -15,12 +15,12 @@ namespace Model.Client
     [Export(typeof(ISignalsProcessor))]
     public sealed class SignalsProcessor : ISignalsProcessor
     {
-        private readonly MemorySetFunctionType eventManager;
+        private readonly IEventManager eventManager;
         private readonly ComponentSetFunctionType signalService;
         private readonly List<SelectionServiceFunctionType> signals = new List<SelectionServiceFunctionType>();
         private Guid accountId;
 
-        public SignalsProcessor(MemorySetFunctionType eventManager, ComponentSetFunctionType signalService)
+        public SignalsProcessor(IEventManager eventManager, ComponentSetFunctionType signalService)
         {
             this.eventManager = eventManager;
             this.signalService = signalService;

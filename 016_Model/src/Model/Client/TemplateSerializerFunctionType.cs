@@ -15,7 +15,7 @@ namespace Model.Client
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private DatabaseQueueFunctionType profile;
 
-        public TemplateSerializerFunctionType(MemorySetFunctionType eventManager, ConfigTokenFunctionType loginService, IInstrumentsProcessor instrumentsProcessor)
+        public TemplateSerializerFunctionType(IEventManager eventManager, ConfigTokenFunctionType loginService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.loginService = loginService;
             this.instrumentsProcessor = instrumentsProcessor;

@@ -10,7 +10,7 @@ namespace Model.Client
         private readonly Instrument symbol;
 
         public TextFileTreeFunctionType(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot,
-            int maxPendingOrders, int maxOpenPositions, MemorySetFunctionType settings, Instrument symbol)
+            int maxPendingOrders, int maxOpenPositions, IEventManager settings, Instrument symbol)
             : base(id, comission, longPositionSwap, shortPositionSwap, maxAggregatedLot, maxPendingOrders, maxOpenPositions, settings)
         {
             this.symbol = symbol;

@@ -12,7 +12,7 @@ namespace Model.Client
     {
         protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
-            MemorySetFunctionType domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
+            IEventManager domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
         {

@@ -46,7 +46,7 @@ namespace GarsaVik.Client.Infrastructure
         : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, QueueLoaderFunctionType, PaneProviderFunctionType, IMarketService,
         IPositionService
     {
-        private readonly MemorySetFunctionType syncObjectInitialized;
+        private readonly IEventManager syncObjectInitialized;
         private readonly ConditionAttributeFunctionType handlerInitialized;
         private readonly ILoginService activeGenerator;
         private readonly IBarsService previousUri;
@@ -77,7 +77,7 @@ namespace GarsaVik.Client.Infrastructure
 
         #region ctor
 
-        public OperationsDecorator(MemorySetFunctionType domainEventManager, ConditionAttributeFunctionType repositoryFactory, ISystemLog systemLog,
+        public OperationsDecorator(IEventManager domainEventManager, ConditionAttributeFunctionType repositoryFactory, ISystemLog systemLog,
             SynchronizationContext context, IProgramSettings programSettings)
         {
             // The parameter names passed to ArgumentNullException differ from the real parameter

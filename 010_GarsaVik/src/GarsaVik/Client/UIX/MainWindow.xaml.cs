@@ -160,7 +160,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly IContextMenuCommands _contextMenuCommands;
 
-        private readonly MemorySetFunctionType _eventAggregator;
+        private readonly IEventManager _eventAggregator;
 
         private readonly DomainContext _domainContext;
 
@@ -214,7 +214,7 @@ namespace GarsaVik.Client.UIX
         /// stored as given.
         /// </summary>
         internal MainWindow(ControlLoaderTreeNodeEditor appContext, IUserManager session, DomainContext domainContext,
-            IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, SelectionEventArgs workspaceSettings, MemorySetFunctionType eventAggregator,
+            IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, SelectionEventArgs workspaceSettings, IEventManager eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, ReferenceOptions layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {

@@ -55,7 +55,7 @@ namespace GarsaVik.Client.Components.Models
         /// </summary>
         protected abstract IChartManager ChartManager { get; set; }
         [Import]
-        private global::Model.MemorySetFunctionType DomainEventManager { get; set; }
+        private global::Model.IEventManager DomainEventManager { get; set; }
 
         [Import]
         protected GarsaVik.Client.ViewModel.ProgramManagement.Indicators.IIndicatorsVmManager IndicatorsVmManager { get; set; }

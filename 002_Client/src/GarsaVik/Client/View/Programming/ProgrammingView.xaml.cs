@@ -15,7 +15,7 @@ namespace GarsaVik.Client.View.Programming
         private readonly ProgrammingViewModel _viewModel;
 
         public ProgrammingView(ProgrammingViewModel viewModel, ISystemLog systemLog, AddinFactoryClientScope owner,
-            MemorySetFunctionType domainEventManager)
+            IEventManager domainEventManager)
         {
             _viewModel = viewModel;
             DataContext = viewModel;

@@ -24,7 +24,7 @@ namespace GarsaVik.Model.Client.Chart
         private readonly List<Indicator> indicators = new List<Indicator>();
         private readonly List<IChartTool> tools = new List<IChartTool>();
 
-        public ChartInfo(ChartState state, MemorySetFunctionType memorySet, IInstrumentsProcessor instrumentPool,
+        public ChartInfo(ChartState state, IEventManager memorySet, IInstrumentsProcessor instrumentPool,
             IBarSeriesFactory barSeriesFactory, IIndicatorsManager indicatorsManager, IEnumerable<IChartTool> tools = null)
         {
             this.instrumentPool = instrumentPool;

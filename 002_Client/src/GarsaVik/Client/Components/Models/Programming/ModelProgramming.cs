@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using ISystemLog = global::Model.Client.ISystemLog;
     using SymbolStreamFunctionType = global::Model.Client.SymbolStreamFunctionType;
     using ProgramSourceFile = global::Model.Client.ProgramSourceFile;
-    using MemorySetFunctionType = global::Model.MemorySetFunctionType;
+    using IEventManager = global::Model.IEventManager;
 
     /// <summary>
     /// Модель IDE, наследует ViewStateBase, взаимодействует с MEF.
@@ -55,7 +55,7 @@ namespace GarsaVik.Client.Components.Models.Programming
 
         private SymbolStreamFunctionType _sourceRepository;
 
-        private MemorySetFunctionType _domainEventManager;
+        private IEventManager _domainEventManager;
 
         #endregion
         #region Constructors
@@ -135,7 +135,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         }
 
         [Import]
-        protected MemorySetFunctionType DomainEventManager
+        protected IEventManager DomainEventManager
         {
             get
             {

@@ -21,7 +21,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using DialogDictionary = global::Client.Contracts.DialogDictionary;
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using FunctionService = global::Client.Contracts.FunctionService;
-    using MemorySetFunctionType = global::Model.MemorySetFunctionType;
+    using IEventManager = global::Model.IEventManager;
     using IMathReportProcessor = global::Model.Client.IMathReportProcessor;
     using ISystemLog = global::Model.Client.ISystemLog;
     using IClientTradeProcessor = global::Model.Client.IClientTradeProcessor;
@@ -59,7 +59,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private ReportsStateDso _reportsStateDso; 
 
         private DialogDictionary _mefHost;
-        private MemorySetFunctionType _domainEventManager;
+        private IEventManager _domainEventManager;
         private ISystemLog _systemLog;
         private IClientTradeProcessor _clientTradeProcessor;
         private IReportsToolBarVm _reportsToolBarVm;
@@ -101,7 +101,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private MemorySetFunctionType DomainEventManager
+        private IEventManager DomainEventManager
         {
             get
             {

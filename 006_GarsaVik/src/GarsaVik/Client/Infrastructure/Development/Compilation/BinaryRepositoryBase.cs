@@ -23,7 +23,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         private readonly List<WindowSetFunctionType> items = new List<WindowSetFunctionType>();
         private string loadedDir;
 
-        protected BinaryRepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        protected BinaryRepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }

@@ -23,7 +23,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         /// <summary>
         /// Конструктор
         /// </summary>
-        protected RepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        protected RepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, IEventManager domainEventManager)
         {
             // The subscription is made in the base constructor, so a user change can reach
             // OnUserChanged before the derived constructor has finished.

@@ -14,7 +14,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// </summary>
     public abstract class SourceRepositoryBase : RepositoryBase
     {
-        protected SourceRepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        protected SourceRepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }

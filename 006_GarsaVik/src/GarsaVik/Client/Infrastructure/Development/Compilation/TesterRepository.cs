@@ -23,7 +23,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
 
         private readonly DialogFactoryFunctionType customRepository;
 
-        public TesterRepository(IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        public TesterRepository(IProgramSettings programSettings, IEventManager domainEventManager)
         {
             standardRepository = new DockingPaneProviderTreeNodeEditor(programSettings, domainEventManager);
             customRepository = new CustomTesterRepository(programSettings, domainEventManager);

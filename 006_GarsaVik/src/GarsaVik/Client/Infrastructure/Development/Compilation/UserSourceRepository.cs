@@ -22,7 +22,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
 
         private string workingDirectory;
 
-        public UserSourceRepository(IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        public UserSourceRepository(IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }

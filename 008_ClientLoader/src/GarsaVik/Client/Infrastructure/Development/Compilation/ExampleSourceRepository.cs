@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     {
         private const string ExamplesDirectory = "Examples";
 
-        public ExampleSourceRepository(IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        public ExampleSourceRepository(IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }

@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
 
         private string workingDirectory;
 
-        public ProgramManagementRepository(IProgramSettings programSettings, MemorySetFunctionType domainEventManager)
+        public ProgramManagementRepository(IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }

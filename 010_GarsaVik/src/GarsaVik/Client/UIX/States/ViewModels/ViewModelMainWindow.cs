@@ -120,7 +120,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private ObservableCollection<DockingPaneLayoutTreeNodeEditor> updates;
         private ObservableCollection<FrameworkElement> notifications;
 
-        public ViewModelMainWindow(MemorySetFunctionType context, ConfigTokenFunctionType connection,
+        public ViewModelMainWindow(IEventManager context, ConfigTokenFunctionType connection,
             ISystemLog eventLog,
             IClientTradeProcessor processor, IChartViewManager chartManager, IInstrumentsProcessor instruments,
             FunctionFactoryFunctionType urls, string applicationVersion,

@@ -33,7 +33,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Explorer
         private DialogDictionary MefHost { get; set; }
 
         [Import]
-        private MemorySetFunctionType DomainEventManager { get; set; }
+        private IEventManager DomainEventManager { get; set; }
 
         [Import]
         private ISystemLog SystemLog { get; set; }

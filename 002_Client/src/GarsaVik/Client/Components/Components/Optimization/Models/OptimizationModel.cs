@@ -33,7 +33,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Models
         private DialogDictionary MefHost { get; set; }
 
         [Import]
-        private MemorySetFunctionType DomainEventManager { get; set; }
+        private IEventManager DomainEventManager { get; set; }
 
         [Import]
         private IClientTradeProcessor ClientTradeProcessor { get; set; }

@@ -72,7 +72,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
         private global::Model.Client.IClientTradeProcessor ClientTradeProcessor { get; set; }
         
         [Import]
-        private global::Model.MemorySetFunctionType DomainEventManager { get; set; }
+        private global::Model.IEventManager DomainEventManager { get; set; }
 
         [Import]
         private global::Model.Client.IUserManager UserManager { get; set; }

@@ -65,7 +65,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Explorer
         private global::Client.Contracts.DialogDictionary MefHost { get; set; }
 
         [Import]
-        private global::Model.MemorySetFunctionType DomainEventManager { get; set; }
+        private global::Model.IEventManager DomainEventManager { get; set; }
 
         #endregion MEF Mechanism
         #endregion

@@ -35,7 +35,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private DialogDictionary MefHost { get; set; }
 
     [Import]
-    private MemorySetFunctionType DomainEventManager { get; set; }
+    private IEventManager DomainEventManager { get; set; }
 
     [Import]
     private ISystemLog SystemLog { get; set; }

@@ -29,7 +29,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
     private ITestingContext TestingContext { get; set; }
 
     [Import]
-    private MemorySetFunctionType DomainEventManager { get; set; }
+    private IEventManager DomainEventManager { get; set; }
 
     [Import]
     private DialogDictionary MefHost { get; set; }

@@ -51,7 +51,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
         /// Класс доступа к данным.
         /// </summary>
         [Import]
-        private MemorySetFunctionType DomainEventManager { get; set; }
+        private IEventManager DomainEventManager { get; set; }
 
         /// <summary>
         /// Журнал.

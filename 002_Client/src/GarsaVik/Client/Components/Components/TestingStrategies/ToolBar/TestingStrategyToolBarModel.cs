@@ -19,7 +19,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.ToolBar
     {
         #region Import Mef-components
         [Import]
-        private MemorySetFunctionType DomainEventManager { get; set; }
+        private IEventManager DomainEventManager { get; set; }
 
         [Import]
         private DialogDictionary MefHost { get; set; }

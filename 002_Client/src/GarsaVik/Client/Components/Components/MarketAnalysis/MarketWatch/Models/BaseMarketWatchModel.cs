@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.Model
         #region Import(s).
 
         [Import]
-        protected MemorySetFunctionType DomainEventManager { get; set; }
+        protected IEventManager DomainEventManager { get; set; }
 
         [Import]
         protected IInstrumentsVm InstrumentsVm { get; set; }

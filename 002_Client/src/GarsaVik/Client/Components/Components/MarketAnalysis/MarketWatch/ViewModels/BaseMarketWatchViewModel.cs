@@ -35,7 +35,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.ViewM
 
         #region Protected constructor(s).
 
-        protected BaseMarketWatchViewModel(MemorySetFunctionType domainEventManager, IInstrumentsVm instrumentsVm, ConditionAttributeFunctionType repositoryFactory)
+        protected BaseMarketWatchViewModel(IEventManager domainEventManager, IInstrumentsVm instrumentsVm, ConditionAttributeFunctionType repositoryFactory)
             : base(domainEventManager)
         {
             InstrumentsVm = instrumentsVm;

@@ -81,7 +81,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         /// Сервис уведомлений.
         /// </summary>
         [Import]
-        private MemorySetFunctionType DomainEventManager { get; set; }
+        private IEventManager DomainEventManager { get; set; }
 
         /// <summary>
         /// Менеджер коллекций параметров стратегий.
