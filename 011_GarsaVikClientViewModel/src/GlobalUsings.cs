@@ -80,7 +80,7 @@ global using IPositionModificationInfo = Model.Client.PositionUpdatedEvent;
 global using IOptionsContext = Model.Client.ActionTypeFunctionType;
 
 // The extension methods that the files call without importing their namespaces.
-global using static Model.MemorySetFunctionTypeNames;
+global using static Model.EventManagerNames;
 global using static Model.TradeMath;
 global using static Model.Client.BitmapServiceFunctionTypeNames;
 global using static Model.Client.DatabaseCollectionFunctionTypeNames;

@@ -10,7 +10,7 @@ namespace Model
     /// <summary>
     /// <see cref="IEventAggregator"/>'s Subscribe, Unsubscribe and Publish under the names the callers use.
     /// </summary>
-    public static class MemorySetFunctionTypeNames
+    public static class EventManagerNames
     {
         public static void ShowPane<TMessage>(this IEventManager events, System.Action<TMessage> handler) where TMessage : ITimedMessage
         {
