@@ -83,7 +83,7 @@ global using IOptionsContext = Model.Client.ActionTypeFunctionType;
 global using static Model.EventManagerNames;
 global using static Model.TradeMath;
 global using static Model.Client.BitmapServiceFunctionTypeNames;
-global using static Model.Client.DatabaseCollectionFunctionTypeNames;
+global using static Model.Client.SystemLogNames;
 global using DelegateCommand = Common.UI.WindowQueueClientScope;
 global using RelayCommand = Common.UI.WindowQueueClientScope;
 global using MessageBoxFactory = Common.UI.DialogFactory;

@@ -22,7 +22,7 @@ namespace Model.Client
     /// <summary>
     /// <see cref="ISystemLog.SortProject"/> under the name the callers use.
     /// </summary>
-    public static class DatabaseCollectionFunctionTypeNames
+    public static class SystemLogNames
     {
         public static void Write(this ISystemLog log, LogEvent logEvent, params object[] parameters)
         {
