@@ -82,7 +82,7 @@ global using IOptionsContext = Model.Client.ActionTypeFunctionType;
 // The extension methods that the files call without importing their namespaces.
 global using static Model.EventManagerNames;
 global using static Model.TradeMath;
-global using static Model.Client.BitmapServiceFunctionTypeNames;
+global using static Model.Client.UserManagerNames;
 global using static Model.Client.SystemLogNames;
 global using DelegateCommand = Common.UI.WindowQueueClientScope;
 global using RelayCommand = Common.UI.WindowQueueClientScope;

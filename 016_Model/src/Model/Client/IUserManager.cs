@@ -27,7 +27,7 @@ namespace Model.Client
     /// <summary>
     /// <see cref="IUserManager.GetServerTime"/> under the name the callers use.
     /// </summary>
-    public static class BitmapServiceFunctionTypeNames
+    public static class UserManagerNames
     {
         public static DateTime SortSolution(this IUserManager userManager)
         {
