@@ -42,15 +42,15 @@ namespace Tests.ClientLoader
     internal sealed class PositionService : IPositionService
     {
         public ClientPosition[] Positions = new ClientPosition[0];
-        public LineEditorFunctionType[] Transfers = new LineEditorFunctionType[0];
+        public MoneyTransferLog[] Transfers = new MoneyTransferLog[0];
 
-        public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
+        public Task<Tuple<ClientPosition[], MoneyTransferLog[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
             Task.FromResult(Tuple.Create(Positions, Transfers));
 
         public Task<ClientPosition[]> GetActivePositions() => throw new NotSupportedException();
         public Task<ClientPosition[]> GetClosedPositions(DateTime from, DateTime till) => throw new NotSupportedException();
         public Task<ClientPosition> GetActivePosition(Guid id) => throw new NotSupportedException();
-        public Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till) => throw new NotSupportedException();
+        public Task<MoneyTransferLog[]> GetMoneyTransferLog(DateTime from, DateTime till) => throw new NotSupportedException();
         public Task<ClientPosition[]> GetClosedPositions(long positionTimestamp) => throw new NotSupportedException();
         public Task<decimal> GetBalance(DateTime from) => throw new NotSupportedException();
         public Task<decimal> GetBalance() => throw new NotSupportedException();

@@ -53,7 +53,7 @@ namespace Tests.ClientLoader
             var positions = new PositionService
             {
                 Positions = new[] { Make.Position(eur, null, day.AddHours(10)), Make.Position(gbp, strategy, day.AddDays(1).AddHours(10)) },
-                Transfers = new[] { new LineEditorFunctionType(day.AddDays(-7), "deposit", 1000m, default(MoneyTransactionType), 1000m, 1) }
+                Transfers = new[] { new MoneyTransferLog(day.AddDays(-7), "deposit", 1000m, default(MoneyTransactionType), 1000m, 1) }
             };
             var history = new ClientHistoryPositionProcessor(null, events, positions, null, null, instruments);
             var account = Make.Account(events);

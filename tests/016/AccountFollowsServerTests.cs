@@ -238,12 +238,12 @@ namespace Tests.TradeModel
                 return Task.FromResult(Closed.ToArray());
             }
 
-            public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
-                Task.FromResult(Tuple.Create(new ClientPosition[0], new LineEditorFunctionType[0]));
+            public Task<Tuple<ClientPosition[], MoneyTransferLog[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp) =>
+                Task.FromResult(Tuple.Create(new ClientPosition[0], new MoneyTransferLog[0]));
 
             public Task<ClientPosition[]> GetActivePositions() => throw new NotSupportedException();
             public Task<ClientPosition[]> GetClosedPositions(DateTime from, DateTime till) => throw new NotSupportedException();
-            public Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till) => throw new NotSupportedException();
+            public Task<MoneyTransferLog[]> GetMoneyTransferLog(DateTime from, DateTime till) => throw new NotSupportedException();
             public Task<decimal> GetBalance(DateTime from) => throw new NotSupportedException();
             public Task<decimal> GetBalance() => throw new NotSupportedException();
         }

@@ -190,7 +190,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             return CreatePositionsFromClosedOrder(position, instrumentId, _clientTradeProcessor, _instrumentsVm, isIPamm);
         }
 
-        public MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(LineEditorFunctionType moneyTransferLog)
+        public MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(MoneyTransferLog moneyTransferLog)
         {
             // Only sent and received transfers produce a row, with the amount's sign flipped, for
             // example 100 becomes -100; every other type gives null.

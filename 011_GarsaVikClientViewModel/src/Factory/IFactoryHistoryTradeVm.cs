@@ -16,6 +16,6 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// <summary>
         /// Returns null unless the transaction was sent or received.
         /// </summary>
-        MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(LineEditorFunctionType moneyTransferLog);
+        MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(MoneyTransferLog moneyTransferLog);
     }
 }

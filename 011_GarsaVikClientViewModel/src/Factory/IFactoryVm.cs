@@ -25,7 +25,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// The bool flag is passed through alongside the instrument Guid and the position model.
         /// </summary>
         BaseResultHistoryWatchVm CreateClosedPositionViewModel(Guid instrumentIdt, PaneDesignerFunctionType position, bool isIpamm);
-        MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(LineEditorFunctionType moneyTransferLog);
+        MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(MoneyTransferLog moneyTransferLog);
     }
 
     public interface IFactoryMarketVm

@@ -858,7 +858,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 								// In this mode the starting balance is inserted first in the
 								// history as a deposit entry, with the amount negated.
 								if (!ProgramEnvironment.TradeProcessor.QuoteEditor) {
-									var deposit = new LineEditorFunctionType(DateFrom, string.Empty, -Balance, MoneyTransactionType.Deposit, 0, 1);
+									var deposit = new MoneyTransferLog(DateFrom, string.Empty, -Balance, MoneyTransactionType.Deposit, 0, 1);
 									test.DisableConnection.Insert(0, deposit);
 								}
 

@@ -52,7 +52,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 // The balance is passed negated with the MoneyTransactionType.Balance type and
                 // dated at startDate, the first history record. This gives one starting-balance
                 // row for non-IPamm accounts.
-                var transactionLogData = new LineEditorFunctionType(startDate, string.Empty, -balanceSum, MoneyTransactionType.Balance, 0, 1);
+                var transactionLogData = new MoneyTransferLog(startDate, string.Empty, -balanceSum, MoneyTransactionType.Balance, 0, 1);
                 var closePositionBalance = FactoryTradeVm.CreateClosedPositionViewModelFromTransactionLog(transactionLogData);
                 HistoryWatchResults.Add(closePositionBalance);
             }

@@ -243,7 +243,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             return closedPositionViewModel.Count > 0;
         }
 
-        private void AddMoneyTransferLogToRange(IEnumerable<LineEditorFunctionType> logs)
+        private void AddMoneyTransferLogToRange(IEnumerable<MoneyTransferLog> logs)
         {
             if (!ClientTradeProcessor.ReduceAssistant) return;
             var from = PositionPeriodFilter.From;

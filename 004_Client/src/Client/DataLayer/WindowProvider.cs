@@ -19,9 +19,9 @@ namespace Client.DataLayer
         /// Rebuilds a money movement. The stored Timestamp is converted through
         /// CommandHelperFunctionType both ways, so the two methods must stay paired.
         /// </summary>
-        public static LineEditorFunctionType FreeComponent(this MoneyTransferLogDTO dto)
+        public static MoneyTransferLog FreeComponent(this MoneyTransferLogDTO dto)
         {
-            var state = new LineEditorFunctionType(dto.Time, dto.Description, dto.Amount, (MoneyTransactionType)dto.Type, dto.Balance, dto.Number);
+            var state = new MoneyTransferLog(dto.Time, dto.Description, dto.Amount, (MoneyTransactionType)dto.Type, dto.Balance, dto.Number);
             state.Timestamp = CommandHelperFunctionType.FreeDatabase(dto.Timestamp);
             return state;
         }
@@ -30,7 +30,7 @@ namespace Client.DataLayer
         /// The account id is not part of the model, so the caller passes it in. Type is stored as
         /// its int value.
         /// </summary>
-        public static MoneyTransferLogDTO FreeDatabase(this LineEditorFunctionType transfer, Guid accountId)
+        public static MoneyTransferLogDTO FreeDatabase(this MoneyTransferLog transfer, Guid accountId)
         {
             var dto = new MoneyTransferLogDTO
             {

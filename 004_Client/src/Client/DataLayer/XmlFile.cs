@@ -227,10 +227,10 @@ namespace Client.DataLayer
                 }
             });
 
-        public Task<LineEditorFunctionType[]> ExitMenu(Guid serviceId)
+        public Task<MoneyTransferLog[]> ExitMenu(Guid serviceId)
             => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
-                var results = new List<LineEditorFunctionType>();
+                var results = new List<MoneyTransferLog>();
                 var query = DeviceTree.FreeComponent();
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                 {
@@ -242,7 +242,7 @@ namespace Client.DataLayer
                 return results.ToArray();
             });
 
-        public Task IncreasePage(Guid serviceId, IEnumerable<LineEditorFunctionType> logs)
+        public Task IncreasePage(Guid serviceId, IEnumerable<MoneyTransferLog> logs)
         => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             var command = DeviceTree.ClearSymbol();
@@ -255,7 +255,7 @@ namespace Client.DataLayer
                     tarn = connection.BeginTransaction();
                     // The logs are materialised once, because they are read twice: once to derive
                     // the timestamp and once to write the rows.
-                    var collection = logs as IList<LineEditorFunctionType> ?? logs.ToList();
+                    var collection = logs as IList<MoneyTransferLog> ?? logs.ToList();
                     // タイムスタンプの保存
                     var timestamp = CommandHelperFunctionType.FreeDatabase(CommandHelperFunctionType.ClearSymbol(collection));
                     FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, timestamp.ToString(), connection);
@@ -518,11 +518,11 @@ namespace Client.DataLayer
             => Menu.FreeDatabase(order);
 
         /// <summary>
-        /// <see cref="MoneyTransferLogDTO"/>から<see cref="LineEditorFunctionType"/>へ変換
+        /// <see cref="MoneyTransferLogDTO"/>から<see cref="MoneyTransferLog"/>へ変換
         /// </summary>
         /// <param name="dto"></param>
         /// <returns></returns>
-        private static LineEditorFunctionType ToMoneyTransferLog(MoneyTransferLogDTO dto)
+        private static MoneyTransferLog ToMoneyTransferLog(MoneyTransferLogDTO dto)
             => WindowProvider.FreeComponent(dto);
     }
 }

@@ -168,9 +168,9 @@ namespace Client.Infrastructure
 			return textFileTreeFunctionType;
 		}
 
-		public static LineEditorFunctionType SplitAddin(this MoneyTransferLogOutputDTO transferLog, System.Nullable<System.Int64> timestamp)
+		public static MoneyTransferLog SplitAddin(this MoneyTransferLogOutputDTO transferLog, System.Nullable<System.Int64> timestamp)
 		{
-			return new LineEditorFunctionType(
+			return new MoneyTransferLog(
 				transferLog.ActionDate,
 				transferLog.ActionDescription,
 				transferLog.ActionValue,

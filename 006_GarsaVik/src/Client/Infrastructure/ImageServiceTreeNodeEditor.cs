@@ -191,9 +191,9 @@ namespace Client.Infrastructure
 			})));
 		}
 
-		public Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till)
+		public Task<MoneyTransferLog[]> GetMoneyTransferLog(DateTime from, DateTime till)
 		{
-			return new Task<LineEditorFunctionType[]>(() => ToTransferLog(GetClosed(new PositionCloseInfoInputDTO
+			return new Task<MoneyTransferLog[]>(() => ToTransferLog(GetClosed(new PositionCloseInfoInputDTO
 			{
 				DateStart = from,
 				DateEnd = till,
@@ -204,9 +204,9 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Positions and transfers changed since the two timestamps, in one request.
 		/// </summary>
-		public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
+		public Task<Tuple<ClientPosition[], MoneyTransferLog[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
 		{
-			return new Task<Tuple<ClientPosition[], LineEditorFunctionType[]>>(() =>
+			return new Task<Tuple<ClientPosition[], MoneyTransferLog[]>>(() =>
 			{
 				var closed = GetClosed(new PositionCloseInfoInputDTO
 				{
@@ -266,7 +266,7 @@ namespace Client.Infrastructure
 			return closed.Positions.Select(position => position.FreeDatabase()).ToArray();
 		}
 
-		private static LineEditorFunctionType[] ToTransferLog(ResponsePositionsCloseOutputDTO closed)
+		private static MoneyTransferLog[] ToTransferLog(ResponsePositionsCloseOutputDTO closed)
 		{
 			return closed.MoneyTransferLog.Select(log => log.SplitAddin(closed.TimeStampMoneyTransferLogs)).ToArray();
 		}

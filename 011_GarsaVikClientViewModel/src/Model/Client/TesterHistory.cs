@@ -33,7 +33,7 @@ namespace Model.Client
 
         public IList<StreamInfoFunctionType> DisableConnection { get; }
 
-        public IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; private set; }
+        public IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; private set; }
 
         public DateTime FirstMoneyTransferDateTime { get; }
 
@@ -56,7 +56,7 @@ namespace Model.Client
             lock (DisableConnection)
             {
                 DeployRegistry = DisableConnection.OfType<PaneDesignerFunctionType>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
-                MoneyTransferLogs = DisableConnection.OfType<LineEditorFunctionType>().Where(l => l.Time >= from && l.Time <= to).ToArray();
+                MoneyTransferLogs = DisableConnection.OfType<MoneyTransferLog>().Where(l => l.Time >= from && l.Time <= to).ToArray();
             }
             Positions = DeployRegistry.ToArray();
         }

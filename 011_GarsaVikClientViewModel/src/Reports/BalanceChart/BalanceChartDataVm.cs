@@ -255,13 +255,13 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                                 : $"{closedPositions[i].Number} / {closedPositions[i].PartiallyNumber}";
                 // Deposits, withdrawals and margin top-ups get a money-transfer tooltip. Every
                 // other entry is treated as a closed position with its volume and profit.
-                if (closedPositions[i] is LineEditorFunctionType || closedPositions[i] is MoneyTransferLogVm)
+                if (closedPositions[i] is MoneyTransferLog || closedPositions[i] is MoneyTransferLogVm)
                 {
                     decimal isAmoutn;
                     bool isMoneyIncreaseTransaction;
-                    if (closedPositions[i] is LineEditorFunctionType)
+                    if (closedPositions[i] is MoneyTransferLog)
                     {
-                        var closedParialPosition = closedPositions[i] as LineEditorFunctionType;
+                        var closedParialPosition = closedPositions[i] as MoneyTransferLog;
                         isMoneyIncreaseTransaction = closedParialPosition.Type == MoneyTransactionType.Deposit ||
                                                      closedParialPosition.Type == MoneyTransactionType.IncreaseMargin;
                         isAmoutn = closedParialPosition.Profit;
@@ -378,7 +378,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             {
                 // первый пополнение всегда накладывает на разовое поглощение
                 positions = new List<BitmapConverterFunctionType>();
-                var firstDeposit = new LineEditorFunctionType(closedPositionsForEquity[countIgnoredTransaction - 1].DateCreated, closedPositionsForEquity[countIgnoredTransaction - 1].Comment, information, MoneyTransactionType.Deposit, 0,
+                var firstDeposit = new MoneyTransferLog(closedPositionsForEquity[countIgnoredTransaction - 1].DateCreated, closedPositionsForEquity[countIgnoredTransaction - 1].Comment, information, MoneyTransactionType.Deposit, 0,
                          closedPositionsForEquity[countIgnoredTransaction - 1].Number);
                 positions.Add(firstDeposit);
                 for (var i = countIgnoredTransaction; i < closedPositionsForEquity.Count; i++)
@@ -577,7 +577,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                 return 0;
             // получаем кол-во таранзакций Операции доведения маржи(так отображется пополнение) и вывода делаем всегда в первые позиции 
             int back = 0;
-            while (back < positions.Count && (positions[back] is MoneyTransferLogVm || positions[back] is LineEditorFunctionType))
+            while (back < positions.Count && (positions[back] is MoneyTransferLogVm || positions[back] is MoneyTransferLog))
             {
                 return 1;
             }

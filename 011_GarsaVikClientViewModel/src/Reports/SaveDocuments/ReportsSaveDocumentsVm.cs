@@ -467,7 +467,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 
             foreach (var ticket in reportPositions.OrderBy(x => x.DateClosed))
             {
-                var transactionLogLine = ticket as LineEditorFunctionType;
+                var transactionLogLine = ticket as MoneyTransferLog;
 
                 // For this account type, transaction log lines are left out of the closed table.
                 if (Reports.IsIpamm && transactionLogLine != null)

@@ -7,13 +7,13 @@ namespace Model.Client
     /// </summary>
     public sealed class ActivityServiceFunctionType : DomainEvent
     {
-        public ActivityServiceFunctionType(IEnumerable<LineEditorFunctionType> moneyTransferLogs, bool isLoaded)
+        public ActivityServiceFunctionType(IEnumerable<MoneyTransferLog> moneyTransferLogs, bool isLoaded)
         {
             MoneyTransferLogs = moneyTransferLogs;
             IsLoaded = isLoaded;
         }
 
-        public IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; private set; }
+        public IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; private set; }
 
         public bool IsLoaded { get; private set; }
     }

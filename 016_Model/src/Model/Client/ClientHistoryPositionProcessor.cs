@@ -27,7 +27,7 @@ namespace Model.Client
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private TradeAccount account;
         private ClientPosition[] allPositions = new ClientPosition[0];
-        private LineEditorFunctionType[] allMoneyTransfers = new LineEditorFunctionType[0];
+        private MoneyTransferLog[] allMoneyTransfers = new MoneyTransferLog[0];
         private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
@@ -51,7 +51,7 @@ namespace Model.Client
 
         public IList<StreamInfoFunctionType> DisableConnection { get; private set; }
 
-        public IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; private set; }
+        public IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; private set; }
 
         public DateTime FirstMoneyTransferDateTime { get; private set; }
 
@@ -142,7 +142,7 @@ namespace Model.Client
             account = message.firstName;
             TestAddin = false;
             allPositions = new ClientPosition[0];
-            allMoneyTransfers = new LineEditorFunctionType[0];
+            allMoneyTransfers = new MoneyTransferLog[0];
             positionService.GetClosedPositionsEx(0, 0).FreeDatabase(task =>
             {
                 allPositions = task.Result.Item1;

@@ -25,7 +25,7 @@ namespace Model.Client
         /// </summary>
         IList<StreamInfoFunctionType> DisableConnection { get; }
 
-        IEnumerable<LineEditorFunctionType> MoneyTransferLogs { get; }
+        IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; }
 
         DateTime FirstMoneyTransferDateTime { get; }
 

@@ -14,9 +14,9 @@ namespace Model.Client
 
         Task<ClientPosition> GetActivePosition(Guid id);
 
-        Task<LineEditorFunctionType[]> GetMoneyTransferLog(DateTime from, DateTime till);
+        Task<MoneyTransferLog[]> GetMoneyTransferLog(DateTime from, DateTime till);
 
-        Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp);
+        Task<Tuple<ClientPosition[], MoneyTransferLog[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp);
 
         Task<ClientPosition[]> GetClosedPositions(long positionTimestamp);
 

@@ -656,12 +656,12 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(firstPropStore.GetActivePosition(id));
         }
 
-        public Task<LineEditorFunctionType[]> GetMoneyTransferLog(System.DateTime from, System.DateTime till)
+        public Task<MoneyTransferLog[]> GetMoneyTransferLog(System.DateTime from, System.DateTime till)
         {
             return FreeDisk(firstPropStore.GetMoneyTransferLog(from, till));
         }
 
-        public Task<Tuple<ClientPosition[], LineEditorFunctionType[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
+        public Task<Tuple<ClientPosition[], MoneyTransferLog[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
         {
             return FreeDisk(firstPropStore.GetClosedPositionsEx(positionTimestamp, transferLogTimestamp));
         }

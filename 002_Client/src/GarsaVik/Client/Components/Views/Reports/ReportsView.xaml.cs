@@ -354,8 +354,8 @@ namespace Client.Components {
         }
     }
     internal sealed class CommandResolver {
-        internal static global::Model.Client.LineEditorFunctionType FreeComponent(object versionList) {
-            return versionList as global::Model.Client.LineEditorFunctionType;
+        internal static global::Model.Client.MoneyTransferLog FreeComponent(object versionList) {
+            return versionList as global::Model.Client.MoneyTransferLog;
         }
     }
     internal sealed class CommandTree {

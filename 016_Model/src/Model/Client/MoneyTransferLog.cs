@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// An entry of the money transfer log.
     /// </summary>
-    public sealed class LineEditorFunctionType : DomainServiceFunctionType, StreamInfoFunctionType
+    public sealed class MoneyTransferLog : DomainServiceFunctionType, StreamInfoFunctionType
     {
-        public LineEditorFunctionType(DateTime time, string description, decimal amount, MoneyTransactionType type, decimal balance, int number)
+        public MoneyTransferLog(DateTime time, string description, decimal amount, MoneyTransactionType type, decimal balance, int number)
         {
             Time = time;
             Description = description;
