@@ -58,7 +58,7 @@ namespace Tests.ViewModel
         public void TradingQualityAveragesHoldingIntensityAndGains()
         {
             var calculator = new TradingQualityCalculator();
-            var deals = new List<StreamInfoFunctionType>
+            var deals = new List<IHistoryRecord>
             {
                 ClosedDeal(Monday, 2, 10),
                 ClosedDeal(Monday, 4, 0),
@@ -66,7 +66,7 @@ namespace Tests.ViewModel
             };
 
             Assert.Equal(4.0, calculator.GetTimeHoldingAllPositions(deals));
-            Assert.Equal(0.0, calculator.GetTimeHoldingAllPositions(new List<StreamInfoFunctionType>()));
+            Assert.Equal(0.0, calculator.GetTimeHoldingAllPositions(new List<IHistoryRecord>()));
             // Monday to the next Monday: six working days.
             Assert.Equal(3 / 6.0, calculator.GetTradeIntensity(deals, Monday, Monday.AddDays(7)), 6);
             // A weekend alone has no working day: the count itself.

@@ -27,7 +27,7 @@ namespace Tests.TradeModel
     }
 
     /// <summary>A deal, closed or open, as the model and the reports read it.</summary>
-    internal sealed class Deal : Model.Client.StreamInfoFunctionType
+    internal sealed class Deal : Model.Client.IHistoryRecord
     {
         public Guid ID { get; set; } = Guid.NewGuid();
         public int Number { get; set; }

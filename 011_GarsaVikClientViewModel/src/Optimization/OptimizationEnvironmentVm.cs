@@ -762,7 +762,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		/// </summary>
 		private void CollectResult()
 		{
-			List<StreamInfoFunctionType> stops = ProgramEnvironment.HistoryPositionProcessor.DisableConnection.ToList();
+			List<IHistoryRecord> stops = ProgramEnvironment.HistoryPositionProcessor.DisableConnection.ToList();
 
 			var dealsCount = (uint)stops.Count;
 			decimal sumProfit = 0;
@@ -770,7 +770,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			decimal totalProfitability = 0;
 			var instrument = _instrumentsProcessor.TestPartition[_instrumentId];
 
-			List<StreamInfoFunctionType> positions = ProgramEnvironment.HistoryPositionProcessor.DisableConnection.ToList();
+			List<IHistoryRecord> positions = ProgramEnvironment.HistoryPositionProcessor.DisableConnection.ToList();
 			if (positions.Any())
 			{
 				var drawdownCurrency = new decimal(0);
@@ -780,7 +780,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 				bool wasDrawdown = false;
 				decimal equity = _balance;
 				decimal maxEquity = _balance;
-				foreach (StreamInfoFunctionType current in positions)
+				foreach (IHistoryRecord current in positions)
 				{
 					if (current is MoneyTransferLog || DomainEntity.ReduceSymbol(instrument, null) || !current.ClosePrice.HasValue) 
 						continue;

@@ -233,7 +233,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         /// as they were.
         /// </summary>
         public void SetAutomaticAdviserNames(
-            IEnumerable<StreamInfoFunctionType> filteredPositions,
+            IEnumerable<IHistoryRecord> filteredPositions,
             bool? allOptionsChecked)
         {
             if (!filteredPositions.Any())
@@ -271,7 +271,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         /// the first "]". For example "[Grid A] open" gives "Grid A". A comment with no "]" adds
         /// nothing.
         /// </summary>
-        void FillNamesDictionary(List<StreamInfoFunctionType> positions)
+        void FillNamesDictionary(List<IHistoryRecord> positions)
         {
             var id = positions.First().StrategyId;
             if (id != null && AdviserNamesDictionary.ContainsKey(id.Value))

@@ -697,7 +697,7 @@ namespace GarsaVik.Client.ViewModel.Reports
 
       var last100PositionsByInstrument =
           ClientHistoryPositionProcessor.ViewFile(true)
-                          .Select(p => p as StreamInfoFunctionType)
+                          .Select(p => p as IHistoryRecord)
                           .Where(r => r.InstrumentId == firstSymbolInstrumentId)
                           .ToList();
 
@@ -842,7 +842,7 @@ namespace GarsaVik.Client.ViewModel.Reports
           var list =
             ClientHistoryPositionProcessor.ChangePlugin(fromDate.Date, instrumentId)
                                .Select(
-                                 p => p as StreamInfoFunctionType)
+                                 p => p as IHistoryRecord)
                                .OrderBy(o => o.DateClosed)
                                .ToList();
 

@@ -6,9 +6,9 @@ namespace Model.Client
     /// Compares records of the trade history: two positions (or parts of one) are the same record
     /// when they have the same id and part number.
     /// </summary>
-    public sealed class PageEditorFunctionType : IEqualityComparer<StreamInfoFunctionType>
+    public sealed class PageEditorFunctionType : IEqualityComparer<IHistoryRecord>
     {
-        public bool Equals(StreamInfoFunctionType x, StreamInfoFunctionType y)
+        public bool Equals(IHistoryRecord x, IHistoryRecord y)
         {
             if (ReferenceEquals(x, y))
                 return true;
@@ -17,7 +17,7 @@ namespace Model.Client
             return x.ID == y.ID && x.PartiallyNumber == y.PartiallyNumber;
         }
 
-        public int GetHashCode(StreamInfoFunctionType obj)
+        public int GetHashCode(IHistoryRecord obj)
         {
             return obj.ID.GetHashCode();
         }

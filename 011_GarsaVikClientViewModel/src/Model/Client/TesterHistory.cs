@@ -23,7 +23,7 @@ namespace Model.Client
             this.balance = balance;
             this.instrumentsProcessor = instrumentsProcessor;
             FirstMoneyTransferDateTime = from;
-            DisableConnection = new List<StreamInfoFunctionType>();
+            DisableConnection = new List<IHistoryRecord>();
             LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
         }
 
@@ -31,7 +31,7 @@ namespace Model.Client
 
         public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
 
-        public IList<StreamInfoFunctionType> DisableConnection { get; }
+        public IList<IHistoryRecord> DisableConnection { get; }
 
         public IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; private set; }
 

@@ -322,7 +322,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
         /// through the out parameters. An empty or null list returns an empty collection and empty
         /// strings.
         /// </summary>
-        private ObservableCollection<SymbolItemVm> GetKindSymbols(ExecutionRule? kind, IEnumerable<StreamInfoFunctionType> clearPosition, out string reportOtherSymbols, out string reportSymbolsAmountPercent)
+        private ObservableCollection<SymbolItemVm> GetKindSymbols(ExecutionRule? kind, IEnumerable<IHistoryRecord> clearPosition, out string reportOtherSymbols, out string reportSymbolsAmountPercent)
         {
             reportOtherSymbols = "";
             reportSymbolsAmountPercent = "";
@@ -449,7 +449,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             }
 
             var newPos = new ObservableCollection<object>();
-            var reportPositions = new List<StreamInfoFunctionType>();
+            var reportPositions = new List<IHistoryRecord>();
 
             if (_reportsPositionsManager.ReportPositions != null)
             {

@@ -40,7 +40,7 @@ namespace Model.Client
             this.instrumentsProcessor = instrumentsProcessor;
             Positions = allPositions;
             DeployRegistry = new List<PaneDesignerFunctionType>();
-            DisableConnection = new List<StreamInfoFunctionType>();
+            DisableConnection = new List<IHistoryRecord>();
             MoneyTransferLogs = allMoneyTransfers;
             eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
@@ -49,7 +49,7 @@ namespace Model.Client
 
         public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
 
-        public IList<StreamInfoFunctionType> DisableConnection { get; private set; }
+        public IList<IHistoryRecord> DisableConnection { get; private set; }
 
         public IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; private set; }
 
@@ -69,7 +69,7 @@ namespace Model.Client
             MoneyTransferLogs = allMoneyTransfers.Where(l => l.Time >= from && l.Time <= to).ToArray();
             records = Positions.Select(p => new PaneDesignerFunctionType(p)).ToList();
             DeployRegistry = new List<PaneDesignerFunctionType>(records);
-            DisableConnection = records.Cast<StreamInfoFunctionType>().ToList();
+            DisableConnection = records.Cast<IHistoryRecord>().ToList();
             Announce();
         }
 

@@ -12,7 +12,7 @@ namespace Model.Client
     /// take-profit orders. An order of the other direction than the opening order closes the
     /// position. The result (profit, pips) of an open position is set by whoever prices it.
     /// </summary>
-    public partial class ClientPosition : StreamInfoFunctionType, BitmapConverterFunctionType
+    public partial class ClientPosition : IHistoryRecord, BitmapConverterFunctionType
     {
         private decimal? lots;
         private decimal? profit;

@@ -23,7 +23,7 @@ namespace Model.Client
         /// <summary>
         /// The records of the history.
         /// </summary>
-        IList<StreamInfoFunctionType> DisableConnection { get; }
+        IList<IHistoryRecord> DisableConnection { get; }
 
         IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; }
 

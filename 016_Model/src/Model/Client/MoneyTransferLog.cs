@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// An entry of the money transfer log.
     /// </summary>
-    public sealed class MoneyTransferLog : DomainServiceFunctionType, StreamInfoFunctionType
+    public sealed class MoneyTransferLog : DomainServiceFunctionType, IHistoryRecord
     {
         public MoneyTransferLog(DateTime time, string description, decimal amount, MoneyTransactionType type, decimal balance, int number)
         {
@@ -67,12 +67,12 @@ namespace Model.Client
 
         Guid? IOrder.StrategyId => null;
 
-        double? StreamInfoFunctionType.ClosePrice => null;
+        double? IHistoryRecord.ClosePrice => null;
 
-        decimal StreamInfoFunctionType.FullCommission => 0;
+        decimal IHistoryRecord.FullCommission => 0;
 
-        decimal StreamInfoFunctionType.FullOvernight => 0;
+        decimal IHistoryRecord.FullOvernight => 0;
 
-        decimal StreamInfoFunctionType.Comission => 0;
+        decimal IHistoryRecord.Comission => 0;
     }
 }

@@ -4,7 +4,7 @@ namespace Model.Client
     /// A record of the trade history (a closed position or a money transfer): besides the values of
     /// a deal, its close price, commission and swap.
     /// </summary>
-    public interface StreamInfoFunctionType : BitmapConverterFunctionType
+    public interface IHistoryRecord : BitmapConverterFunctionType
     {
         double? ClosePrice { get; }
 
