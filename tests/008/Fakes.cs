@@ -109,7 +109,7 @@ namespace Tests.ClientLoader
     {
         public static TradeAccount Account(IEventManager events) =>
             new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new ClientPosition[0],
-                new List<TextFileTreeFunctionType>(), events, null, null, null, null, null, null, false);
+                new List<InstrumentTradeConditions>(), events, null, null, null, null, null, null, false);
 
         /// <summary>A closed position of the instrument and strategy.</summary>
         public static ClientPosition Position(Guid instrumentId, Guid? strategyId, DateTime closed)

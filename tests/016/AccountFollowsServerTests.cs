@@ -175,7 +175,7 @@ namespace Tests.TradeModel
 
         private TradeAccount Account() =>
             new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, null, 1000m, new ClientPosition[0],
-                new List<TextFileTreeFunctionType>(), events, service, null, null, null, null, history, false);
+                new List<InstrumentTradeConditions>(), events, service, null, null, null, null, history, false);
 
         private void Notify(Guid positionId, ModificationType type) =>
             events.Publish(account.Id, new AspectHelperFunctionType(account.Id, positionId, null, type));

@@ -113,7 +113,7 @@ namespace Tests.ClientLoader
             var usd = new Currency(Guid.NewGuid(), "USD", true);
             eurusd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
             var account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],
-                new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
+                new List<InstrumentTradeConditions> { new InstrumentTradeConditions(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
                 null, null, null, null, null, null, false);
             events.Publish(new AccountLoggedInEvent(account, false));
         }

@@ -110,7 +110,7 @@ namespace Tests.ViewModel
             EurUsd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, Events,
                 1.1002, 1.1);
             Account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 1000m, new ClientPosition[0],
-                new List<TextFileTreeFunctionType> { new TextFileTreeFunctionType(EurUsd.Id, 0, 0, 0, 0, 0, 0, Events, EurUsd) }, Events,
+                new List<InstrumentTradeConditions> { new InstrumentTradeConditions(EurUsd.Id, 0, 0, 0, 0, 0, 0, Events, EurUsd) }, Events,
                 null, Market, null, null, Log, History, false);
             Events.Publish(new ActivityListFunctionType(Account, false));
         }

@@ -133,7 +133,7 @@ namespace Client.Infrastructure
 		/// Throws InvalidOperationException from First when no instrument in the list matches the
 		/// trade conditions' InstrumentId, so the list must hold that instrument.
 		/// </summary>
-		public static TextFileTreeFunctionType ShowResource(
+		public static InstrumentTradeConditions ShowResource(
 			this GarsaVik.PP.Infrastructure.External.Contracts.DTO.InstrumentTradeConditionsDTO tradeConditions, IEventManager settings, List<InstrumentOutputDTO> instruments)
 		{
 			var instrumentOutputDTO = instruments.First(instrument => instrument.InstrumentId == tradeConditions.InstrumentId);
@@ -155,7 +155,7 @@ namespace Client.Infrastructure
 				instrumentOutputDTO.LastQuoteTime,
 				true,
 				instrumentOutputDTO.Status == ActivationStatus.Activated);
-			var textFileTreeFunctionType = new TextFileTreeFunctionType(
+			var textFileTreeFunctionType = new InstrumentTradeConditions(
 				tradeConditions.InstrumentId,
 				tradeConditions.Comission,
 				tradeConditions.SwapBuy,

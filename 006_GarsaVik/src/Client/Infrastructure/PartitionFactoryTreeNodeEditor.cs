@@ -8,6 +8,6 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Starts as null; invoking it before assignment throws.
 		/// </summary>
-		internal static Func<TextFileTreeFunctionType, bool> versionList;
+		internal static Func<InstrumentTradeConditions, bool> versionList;
 	}
 }

@@ -13,7 +13,7 @@ namespace Model.Client
         private readonly Func<Dictionary<Guid, int?>> minStopLosses;
 
         public ServerConverterFunctionType(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
-            Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
+            Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<InstrumentTradeConditions> levels,
             IEventManager domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer,
             DateTime dateCreation, Func<Dictionary<Guid, int?>> minStopLosses)

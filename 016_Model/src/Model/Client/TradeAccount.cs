@@ -11,7 +11,7 @@ namespace Model.Client
     public abstract partial class TradeAccount : AggregateRoot
     {
         protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
-            Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<TextFileTreeFunctionType> levels,
+            Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<InstrumentTradeConditions> levels,
             IEventManager domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
@@ -50,7 +50,7 @@ namespace Model.Client
         /// <summary>
         /// Trade conditions of the account's instruments.
         /// </summary>
-        public List<TextFileTreeFunctionType> Levels { get; }
+        public List<InstrumentTradeConditions> Levels { get; }
 
         public IPositionService PositionService { get; }
 

@@ -5,11 +5,11 @@ namespace Model.Client
     /// <summary>
     /// Trade conditions of one instrument of the trade account.
     /// </summary>
-    public sealed class TextFileTreeFunctionType : QueueHelperFunctionType
+    public sealed class InstrumentTradeConditions : QueueHelperFunctionType
     {
         private readonly Instrument symbol;
 
-        public TextFileTreeFunctionType(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot,
+        public InstrumentTradeConditions(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot,
             int maxPendingOrders, int maxOpenPositions, IEventManager settings, Instrument symbol)
             : base(id, comission, longPositionSwap, shortPositionSwap, maxAggregatedLot, maxPendingOrders, maxOpenPositions, settings)
         {
