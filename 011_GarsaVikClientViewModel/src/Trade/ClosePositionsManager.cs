@@ -218,7 +218,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 _loginResetEvent.WaitOne();
                 try
                 {
-                    ((MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]>)(object)task).FreeDatabase().Wait();
+                    ((CancellableTask<TreeNodeSettingsFunctionType[]>)(object)task).FreeDatabase().Wait();
                 }
                 catch (AggregateException)
                 {

@@ -183,10 +183,10 @@ namespace Model.Client
         /// <summary>
         /// Closes the positions given, or all those of the filter's kinds when none is given.
         /// </summary>
-        public MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
+        public CancellableTask<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
             Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            var task = new MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]>(() =>
+            var task = new CancellableTask<TreeNodeSettingsFunctionType[]>(() =>
             {
                 lock (syncRoot)
                 {

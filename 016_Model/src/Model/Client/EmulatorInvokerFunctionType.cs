@@ -9,9 +9,9 @@ namespace Model.Client
     /// </summary>
     public static class EmulatorInvokerFunctionType
     {
-        public static MemorySerializerFunctionType<TResult> FreeComponent<TResult>(this TaskFactory taskFactory, Func<TResult> function, Func<Task> cancel)
+        public static CancellableTask<TResult> FreeComponent<TResult>(this TaskFactory taskFactory, Func<TResult> function, Func<Task> cancel)
         {
-            var task = new MemorySerializerFunctionType<TResult>(function, cancel);
+            var task = new CancellableTask<TResult>(function, cancel);
             task.Start(TaskScheduler.Default);
             return task;
         }

@@ -446,7 +446,7 @@ namespace GarsaVik.Client.Infrastructure
         /// <param name="versionList">Current task</param>
         /// <typeparam name="TResult">Transition type</typeparam>
         /// <returns>Task's Transition</returns>
-        private MemorySerializerFunctionType<TResult> FreeDisk<TResult>(MemorySerializerFunctionType<TResult> versionList)
+        private CancellableTask<TResult> FreeDisk<TResult>(CancellableTask<TResult> versionList)
         {
             StackTrace stackTrace = new StackTrace();
 
@@ -621,7 +621,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(addressCount.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
         }
 
-        public MemorySerializerFunctionType<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
+        public CancellableTask<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
         }
