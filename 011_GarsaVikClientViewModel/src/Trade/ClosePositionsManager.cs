@@ -166,7 +166,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             return true;
         }
 
-        private void Stop(TreeNodeSettingsFunctionType[] outputs)
+        private void Stop(ClosePositionResult[] outputs)
         {
             _dialog.CheckStream = 1;
             int successCount;
@@ -200,7 +200,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         }
 
-        private void OnClosePositionsFail(Task<TreeNodeSettingsFunctionType[]> task, SynchronizationContext context)
+        private void OnClosePositionsFail(Task<ClosePositionResult[]> task, SynchronizationContext context)
         {
             // Only a not-logged-in failure waits for re-login; every other fault goes straight to
             // Stop(null), which counts results from the positions the close events have reported
@@ -218,7 +218,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 _loginResetEvent.WaitOne();
                 try
                 {
-                    ((CancellableTask<TreeNodeSettingsFunctionType[]>)(object)task).FreeDatabase().Wait();
+                    ((CancellableTask<ClosePositionResult[]>)(object)task).FreeDatabase().Wait();
                 }
                 catch (AggregateException)
                 {

@@ -186,11 +186,11 @@ namespace Client.Infrastructure
 		/// position id. Otherwise the whole position is converted. The server error is cast
 		/// straight across, so both error enums must keep matching numeric values.
 		/// </summary>
-		public static TreeNodeSettingsFunctionType ConnectBookmark(this ClosePositionsOutputDTO result)
+		public static ClosePositionResult ConnectBookmark(this ClosePositionsOutputDTO result)
 		{
 			return result.Position.Orders == null || !result.Position.Orders.Any(SearchStream)
-				? new TreeNodeSettingsFunctionType(result.Position.PositionId, (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error)
-				: new TreeNodeSettingsFunctionType(result.Position.FreeDatabase(), (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error);
+				? new ClosePositionResult(result.Position.PositionId, (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error)
+				: new ClosePositionResult(result.Position.FreeDatabase(), (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error);
 		}
 
 		/// <summary>

@@ -113,11 +113,11 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// The request carries a transaction id, so the server operation can be cancelled while it runs.
 		/// </summary>
-		public CancellableTask<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
+		public CancellableTask<ClosePositionResult[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
 			Guid? strategyId = null, Guid? strategySessionId = null)
 		{
 			var transactionId = Guid.NewGuid();
-			return new CancellableTask<TreeNodeSettingsFunctionType[]>(
+			return new CancellableTask<ClosePositionResult[]>(
 				() => tradeService.ClosePositions(new ClosePositionsInputDTO
 				{
 					PositionIds = positionsId,

@@ -183,17 +183,17 @@ namespace Model.Client
         /// <summary>
         /// Closes the positions given, or all those of the filter's kinds when none is given.
         /// </summary>
-        public CancellableTask<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
+        public CancellableTask<ClosePositionResult[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment,
             Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            var task = new CancellableTask<TreeNodeSettingsFunctionType[]>(() =>
+            var task = new CancellableTask<ClosePositionResult[]>(() =>
             {
                 lock (syncRoot)
                 {
                     var positions = positionsId != null && positionsId.Length > 0
                         ? Account.HidePane.Where(p => positionsId.Contains(p.Id)).ToArray()
                         : Account.HidePane.Where(p => p.InsertToolbox(closeFilter, true)).ToArray();
-                    return positions.Select(p => new TreeNodeSettingsFunctionType(p.IsPendingOrder()
+                    return positions.Select(p => new ClosePositionResult(p.IsPendingOrder()
                         ? CancelPendingPositionExContainsAny(p.Id, 0).Result.Item1
                         : CloseMarketPositionExContainsAny(p.Id, p.Lots, 0, 0, comment, 0).Result.Item1, ServerErrorCode.NoErrors)).ToArray();
                 }

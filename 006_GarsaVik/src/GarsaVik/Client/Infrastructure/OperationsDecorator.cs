@@ -621,7 +621,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(addressCount.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
         }
 
-        public CancellableTask<TreeNodeSettingsFunctionType[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
+        public CancellableTask<ClosePositionResult[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return FreeDisk(addressCount.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
         }

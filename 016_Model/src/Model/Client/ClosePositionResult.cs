@@ -7,15 +7,15 @@ namespace Model.Client
     /// Result of closing one position in a close-many request: the position, or only its id when
     /// the server sent no orders, and the server's error.
     /// </summary>
-    public sealed class TreeNodeSettingsFunctionType
+    public sealed class ClosePositionResult
     {
-        public TreeNodeSettingsFunctionType(Guid positionId, ServerErrorCode error)
+        public ClosePositionResult(Guid positionId, ServerErrorCode error)
         {
             PositionId = positionId;
             Error = error;
         }
 
-        public TreeNodeSettingsFunctionType(ClientPosition position, ServerErrorCode error)
+        public ClosePositionResult(ClientPosition position, ServerErrorCode error)
             : this(position.Id, error)
         {
             Position = position;
