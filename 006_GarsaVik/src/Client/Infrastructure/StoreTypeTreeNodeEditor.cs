@@ -343,7 +343,7 @@ namespace Client.Infrastructure
 
                     // The loop runs over this snapshot array and not over levels. That is what
                     // lets levels be changed inside the loop without invalidating the enumeration.
-                    Model.Instrument[] addins = levels.Select(item => ((Model.QueueHelperFunctionType)item).TestForm).ToArray();
+                    Model.Instrument[] addins = levels.Select(item => ((Model.TradeConditions)item).TestForm).ToArray();
 
                     foreach (Model.Instrument symbol in addins)
                     {
@@ -358,7 +358,7 @@ namespace Client.Infrastructure
                             logger.ErrorException("При конвертации символа произошла ошибка: " + symbol.Name, exception);
                             // A symbol that fails conversion is dropped from the account. Single
                             // throws if zero or more than one level wraps that symbol.
-                            levels.Remove(levels.Single(item => ((Model.QueueHelperFunctionType)item).TestForm == symbol));
+                            levels.Remove(levels.Single(item => ((Model.TradeConditions)item).TestForm == symbol));
                         }
                     }
 

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// Trade conditions of one instrument of the trade account.
     /// </summary>
-    public sealed class InstrumentTradeConditions : QueueHelperFunctionType
+    public sealed class InstrumentTradeConditions : TradeConditions
     {
         private readonly Instrument symbol;
 

@@ -2,13 +2,13 @@ namespace Model {
     using System;
     using GarsaVik.Model.MarketData;
 
-    public abstract class QueueHelperFunctionType : AggregateRoot {
+    public abstract class TradeConditions : AggregateRoot {
 
         /// <summary>
         /// The swap values set here are the ones that ConnectBookmark reads for buy and sell
         /// positions.
         /// </summary>
-        protected QueueHelperFunctionType(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot, int maxPendingOrders, int maxOpenPositions, IEventManager settings) : 
+        protected TradeConditions(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot, int maxPendingOrders, int maxOpenPositions, IEventManager settings) : 
                 base(id, settings) {
 			// The setters are protected, so derived types can still change these values after
 			// construction.
