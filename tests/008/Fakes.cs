@@ -59,7 +59,7 @@ namespace Tests.ClientLoader
     /// <summary>The signal service: keeps the signals added, by the id it gives them.</summary>
     internal sealed class SignalService : ComponentSetFunctionType
     {
-        public readonly List<SelectionServiceFunctionType> Signals = new List<SelectionServiceFunctionType>();
+        public readonly List<Signal> Signals = new List<Signal>();
 
         public Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
         {
@@ -74,7 +74,7 @@ namespace Tests.ClientLoader
             return Task.FromResult(0);
         }
 
-        public Task<IEnumerable<SelectionServiceFunctionType>> GetSignals() => Task.FromResult<IEnumerable<SelectionServiceFunctionType>>(Signals.ToArray());
+        public Task<IEnumerable<Signal>> GetSignals() => Task.FromResult<IEnumerable<Signal>>(Signals.ToArray());
 
         public Task<SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats) => throw new NotSupportedException();

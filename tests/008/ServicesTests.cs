@@ -110,7 +110,7 @@ namespace Tests.ClientLoader
             service.AddSmsSignal(Guid.NewGuid(), Guid.NewGuid(), default(SignalCondition), 1.2, "other account", "1");
             var own = service.AddSmsSignal(account.Id, Guid.NewGuid(), default(SignalCondition), 1.3, "own", "2").Result;
             var signals = new SignalsProcessor(events, service);
-            var created = new List<SelectionServiceFunctionType>();
+            var created = new List<Signal>();
             var removed = new List<Guid>();
             events.Subscribe<SignalCreatedEvent>(e => created.Add(e.Signal));
             events.Subscribe<SignalRemovedEvent>(e => removed.Add(e.SignalId));
@@ -120,7 +120,7 @@ namespace Tests.ClientLoader
 
             var sms = signals.CreateSms(Guid.NewGuid(), default(SignalCondition), 1.4, "new", "3").Result;
             Assert.Equal(account.Id, sms.AccountId);
-            Assert.Equal(new SelectionServiceFunctionType[] { own, sms }, created);
+            Assert.Equal(new Signal[] { own, sms }, created);
 
             signals.DestroyNotification(own.Id).Wait();
             Assert.Equal(new[] { sms }, signals.Signals);

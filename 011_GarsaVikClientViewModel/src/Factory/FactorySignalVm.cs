@@ -16,7 +16,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         {
             _instrumentsVm = instrumentsVm;
         }
-        public SignalVm CreateSignalVm(SelectionServiceFunctionType model)
+        public SignalVm CreateSignalVm(Signal model)
         {
             var instrumentVm = _instrumentsVm.GetInstrumentVm(model.InstrumentId);
 

@@ -13,7 +13,7 @@ namespace GarsaVik.Client.ViewModel.Factory
     /// </summary>
     public interface IFactorySignalVm
     {
-        SignalVm CreateSignalVm(SelectionServiceFunctionType model);
+        SignalVm CreateSignalVm(Signal model);
         SignalEmailVm CreateEmailVm(DirectoryLayoutFunctionType model);
         SignalSoundVm CreateSoundVm(SolutionEventArgsFunctionType model);
         SignalSmsVm CreateSmsVm(DirectoryFactoryFunctionType model);

@@ -52,7 +52,7 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Converts a signal of any kind by its runtime type.
 		/// </summary>
-		public static SelectionServiceFunctionType FreeDatabase(this SignalBaseDTO signal)
+		public static Signal FreeDatabase(this SignalBaseDTO signal)
 		{
 			if (signal is SignalSoundDTO)
 				return signal.ClearSymbol();

@@ -769,11 +769,11 @@ namespace Client.Infrastructure
         /// Получить список сигналов, доступных системе
         /// </summary>
         /// <returns>Задача</returns>
-        public Task<IEnumerable<Model.Client.SelectionServiceFunctionType>> GetSignals()
+        public Task<IEnumerable<Model.Client.Signal>> GetSignals()
         {
             // The list is fetched when the task runs, and GetSignalList materializes it before
             // returning.
-            return new Task<IEnumerable<Model.Client.SelectionServiceFunctionType>>(GetSignalList);
+            return new Task<IEnumerable<Model.Client.Signal>>(GetSignalList);
         }
 
         /// <summary>
@@ -800,7 +800,7 @@ namespace Client.Infrastructure
             return this.loginService.GetAllSystemUsers();
         }
 
-        private IEnumerable<Model.Client.SelectionServiceFunctionType> GetSignalList()
+        private IEnumerable<Model.Client.Signal> GetSignalList()
         {
             var signals = loginService.GetSignalsForCurrentUser();
 

@@ -19,6 +19,6 @@ namespace Model.Client
 
         Task RemoveSignal(Guid signalId);
 
-        Task<IEnumerable<SelectionServiceFunctionType>> GetSignals();
+        Task<IEnumerable<Signal>> GetSignals();
     }
 }

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A price alert sent as an SMS.
     /// </summary>
-    public sealed class DirectoryFactoryFunctionType : SelectionServiceFunctionType
+    public sealed class DirectoryFactoryFunctionType : Signal
     {
         public DirectoryFactoryFunctionType(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
             string message, string phone)

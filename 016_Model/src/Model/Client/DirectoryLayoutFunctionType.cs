@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A price alert sent as an e-mail.
     /// </summary>
-    public sealed class DirectoryLayoutFunctionType : SelectionServiceFunctionType
+    public sealed class DirectoryLayoutFunctionType : Signal
     {
         public DirectoryLayoutFunctionType(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
             string message, string email)

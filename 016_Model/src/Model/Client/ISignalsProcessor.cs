@@ -11,7 +11,7 @@ namespace Model.Client
     /// </summary>
     public interface ISignalsProcessor
     {
-        IEnumerable<SelectionServiceFunctionType> Signals { get; }
+        IEnumerable<Signal> Signals { get; }
 
         Task<SolutionEventArgsFunctionType> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
             int interval, int maxRepeats);

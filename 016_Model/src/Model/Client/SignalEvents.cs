@@ -9,12 +9,12 @@ namespace GarsaVik.Model.Client.Signals
     /// </summary>
     public sealed class SignalCreatedEvent : DomainEvent
     {
-        public SignalCreatedEvent(SelectionServiceFunctionType signal)
+        public SignalCreatedEvent(Signal signal)
         {
             Signal = signal;
         }
 
-        public SelectionServiceFunctionType Signal { get; private set; }
+        public Signal Signal { get; private set; }
     }
 
     /// <summary>

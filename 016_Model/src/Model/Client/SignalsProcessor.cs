@@ -17,7 +17,7 @@ namespace Model.Client
     {
         private readonly IEventManager eventManager;
         private readonly ComponentSetFunctionType signalService;
-        private readonly List<SelectionServiceFunctionType> signals = new List<SelectionServiceFunctionType>();
+        private readonly List<Signal> signals = new List<Signal>();
         private Guid accountId;
 
         public SignalsProcessor(IEventManager eventManager, ComponentSetFunctionType signalService)
@@ -27,7 +27,7 @@ namespace Model.Client
             eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
-        public IEnumerable<SelectionServiceFunctionType> Signals => signals.ToArray();
+        public IEnumerable<Signal> Signals => signals.ToArray();
 
         public async Task<SolutionEventArgsFunctionType> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
             int interval, int maxRepeats)
@@ -52,7 +52,7 @@ namespace Model.Client
             eventManager.Publish(new SignalRemovedEvent(signalId));
         }
 
-        private TSignal Add<TSignal>(TSignal signal) where TSignal : SelectionServiceFunctionType
+        private TSignal Add<TSignal>(TSignal signal) where TSignal : Signal
         {
             signals.Add(signal);
             eventManager.Publish(new SignalCreatedEvent(signal));

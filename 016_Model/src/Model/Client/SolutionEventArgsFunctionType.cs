@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A price alert played as a sound, repeated at an interval.
     /// </summary>
-    public sealed class SolutionEventArgsFunctionType : SelectionServiceFunctionType
+    public sealed class SolutionEventArgsFunctionType : Signal
     {
         public SolutionEventArgsFunctionType(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
             SoundType sound, int maxRepeats, int interval)

@@ -545,7 +545,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(lineDisposed.RemoveSignal(signalId));
         }
 
-        public Task<IEnumerable<SelectionServiceFunctionType>> GetSignals()
+        public Task<IEnumerable<Signal>> GetSignals()
         {
             return FreeDisk(lineDisposed.GetSignals());
         }

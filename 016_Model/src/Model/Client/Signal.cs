@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A price alert of the user: when the instrument's price meets the condition, the alert fires.
     /// </summary>
-    public abstract class SelectionServiceFunctionType
+    public abstract class Signal
     {
-        protected SelectionServiceFunctionType(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime)
+        protected Signal(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime)
         {
             Id = id;
             AccountId = accountId;
