@@ -41,7 +41,7 @@ global using IMathReportProcessor = Model.Client.IMathReportProcessor;
 global using IPositionProcessor = Model.Client.IClientHistoryPositionProcessor;
 global using ChartStyleType = Client.Components.BuilderLayout;
 global using MessageBoxFactory = Common.UI.DialogFactory;
-global using PopupSignalDto = Model.Client.SolutionEventArgsFunctionType;
+global using PopupSignalDto = Model.Client.SoundSignal;
 global using EmailSignalDto = Model.Client.DirectoryLayoutFunctionType;
 global using SmsSignalDto = Model.Client.DirectoryFactoryFunctionType;
 

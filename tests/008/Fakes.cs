@@ -76,7 +76,7 @@ namespace Tests.ClientLoader
 
         public Task<IEnumerable<Signal>> GetSignals() => Task.FromResult<IEnumerable<Signal>>(Signals.ToArray());
 
-        public Task<SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
+        public Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats) => throw new NotSupportedException();
 
         public Task<DirectoryLayoutFunctionType> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message,

@@ -25,7 +25,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             switch (model.Type)
             {
                 case NotificationType.Sound:
-                    return new SignalSoundVm((SolutionEventArgsFunctionType)model, instrumentVm);
+                    return new SignalSoundVm((SoundSignal)model, instrumentVm);
                 case NotificationType.Sms:
                     return new SignalSmsVm((DirectoryFactoryFunctionType)model, instrumentVm);
                 case NotificationType.Email:
@@ -40,7 +40,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             var instrumentVm = _instrumentsVm.GetInstrumentVm(model.InstrumentId);
             return new SignalEmailVm(model, instrumentVm);
         }
-        public SignalSoundVm CreateSoundVm(SolutionEventArgsFunctionType model)
+        public SignalSoundVm CreateSoundVm(SoundSignal model)
         {
             var instrumentVm = _instrumentsVm.GetInstrumentVm(model.InstrumentId);
             return new SignalSoundVm(model, instrumentVm);

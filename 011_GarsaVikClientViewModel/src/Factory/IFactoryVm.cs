@@ -15,7 +15,7 @@ namespace GarsaVik.Client.ViewModel.Factory
     {
         SignalVm CreateSignalVm(Signal model);
         SignalEmailVm CreateEmailVm(DirectoryLayoutFunctionType model);
-        SignalSoundVm CreateSoundVm(SolutionEventArgsFunctionType model);
+        SignalSoundVm CreateSoundVm(SoundSignal model);
         SignalSmsVm CreateSmsVm(DirectoryFactoryFunctionType model);
     }
 

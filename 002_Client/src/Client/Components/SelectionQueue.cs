@@ -4,10 +4,10 @@ namespace Client.Components
 {
     internal sealed class SelectionQueue
     {
-        internal static SolutionEventArgsFunctionType Cast(object value)
+        internal static SoundSignal Cast(object value)
         {
             // Null input or another type gives null; check before use.
-            return value as SolutionEventArgsFunctionType;
+            return value as SoundSignal;
         }
     }
 }

@@ -28,10 +28,10 @@ namespace Client.Infrastructure
 			return (account.AdditionalRoles & AccountAdditionalRoles.Dealer) == AccountAdditionalRoles.Dealer;
 		}
 
-		public static SolutionEventArgsFunctionType ClearSymbol(this SignalBaseDTO signal)
+		public static SoundSignal ClearSymbol(this SignalBaseDTO signal)
 		{
 			var sound = (SignalSoundDTO)signal;
-			return new SolutionEventArgsFunctionType(sound.Id, sound.AccountID, sound.InstrumentID, (SignalCondition)sound.ConditionType, sound.Price,
+			return new SoundSignal(sound.Id, sound.AccountID, sound.InstrumentID, (SignalCondition)sound.ConditionType, sound.Price,
 				sound.ServerTime, (GarsaVik.Model.Client.Signals.SoundType)(int)sound.TypeOfSound, sound.MaximumRepetition, sound.Timeout);
 		}
 

@@ -659,11 +659,11 @@ namespace Client.Infrastructure
         /// <param name="interval">Время повторения.</param>
         /// <param name="maxRepeats">Количество повторений.</param>
         /// <returns>Задача</returns>
-        public Task<Model.Client.SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, GarsaVik.Model.Client.Signals.SoundType signalType, int interval, int maxRepeats)
+        public Task<Model.Client.SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, GarsaVik.Model.Client.Signals.SoundType signalType, int interval, int maxRepeats)
         {
             // Sound, SMS and e-mail signals share the same base fields. Id is sent as Guid.Empty,
             // and the server reply is what gets converted and returned.
-            return new Task<Model.Client.SolutionEventArgsFunctionType>(() =>
+            return new Task<Model.Client.SoundSignal>(() =>
             {
                 var input = new SignalSoundDTO()
                 {

@@ -10,7 +10,7 @@ namespace Model.Client
     /// </summary>
     public interface ComponentSetFunctionType
     {
-        Task<SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
+        Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats);
 
         Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);

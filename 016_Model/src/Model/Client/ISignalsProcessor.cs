@@ -13,7 +13,7 @@ namespace Model.Client
     {
         IEnumerable<Signal> Signals { get; }
 
-        Task<SolutionEventArgsFunctionType> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
+        Task<SoundSignal> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
             int interval, int maxRepeats);
 
         Task<DirectoryLayoutFunctionType> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email);

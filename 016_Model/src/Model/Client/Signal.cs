@@ -32,7 +32,7 @@ namespace Model.Client
 
         public decimal TargetPrice => Price;
 
-        public NotificationType Type => this is SolutionEventArgsFunctionType ? NotificationType.Sound
+        public NotificationType Type => this is SoundSignal ? NotificationType.Sound
             : this is DirectoryFactoryFunctionType ? NotificationType.Sms : NotificationType.Email;
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Model.Client
 
         public IEnumerable<Signal> Signals => signals.ToArray();
 
-        public async Task<SolutionEventArgsFunctionType> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
+        public async Task<SoundSignal> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
             int interval, int maxRepeats)
         {
             return Add(await signalService.AddSoundSignal(accountId, instrumentId, condition, targetPrice, soundType, interval, maxRepeats));

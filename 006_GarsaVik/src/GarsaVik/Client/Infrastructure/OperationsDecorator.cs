@@ -523,7 +523,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(captionLength.SendFile(id, pathToFile));
         }
 
-        public Task<SolutionEventArgsFunctionType> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
+        public Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats)
         {
             return FreeDisk(lineDisposed.AddSoundSignal(accountId, instrumentId, condition, targetPrice, signalType, interval, maxRepeats));

@@ -472,8 +472,8 @@ namespace Client.Components {
         }
     }
     internal sealed class DeploymentManager {
-        internal static void FreeComponent(ref System.Runtime.CompilerServices.TaskAwaiter<global::Model.Client.SolutionEventArgsFunctionType> versionList) {
-            versionList = default(System.Runtime.CompilerServices.TaskAwaiter<global::Model.Client.SolutionEventArgsFunctionType>);
+        internal static void FreeComponent(ref System.Runtime.CompilerServices.TaskAwaiter<global::Model.Client.SoundSignal> versionList) {
+            versionList = default(System.Runtime.CompilerServices.TaskAwaiter<global::Model.Client.SoundSignal>);
         }
     }
     internal sealed class DeploymentSerializer {

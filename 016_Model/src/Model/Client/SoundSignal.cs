@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A price alert played as a sound, repeated at an interval.
     /// </summary>
-    public sealed class SolutionEventArgsFunctionType : Signal
+    public sealed class SoundSignal : Signal
     {
-        public SolutionEventArgsFunctionType(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
+        public SoundSignal(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
             SoundType sound, int maxRepeats, int interval)
             : base(id, accountId, instrumentId, condition, price, serverTime)
         {
