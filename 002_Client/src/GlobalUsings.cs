@@ -43,7 +43,7 @@ global using ChartStyleType = Client.Components.BuilderLayout;
 global using MessageBoxFactory = Common.UI.DialogFactory;
 global using PopupSignalDto = Model.Client.SoundSignal;
 global using EmailSignalDto = Model.Client.DirectoryLayoutFunctionType;
-global using SmsSignalDto = Model.Client.DirectoryFactoryFunctionType;
+global using SmsSignalDto = Model.Client.SmsSignal;
 
 // The extension methods of this part (CallerNames), for the files outside its namespace.
 global using GarsaVik.Client.Components;

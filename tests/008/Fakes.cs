@@ -61,9 +61,9 @@ namespace Tests.ClientLoader
     {
         public readonly List<Signal> Signals = new List<Signal>();
 
-        public Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
+        public Task<SmsSignal> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
         {
-            var signal = new DirectoryFactoryFunctionType(Guid.NewGuid(), accountId, instrumentId, condition, (decimal)targetPrice, DateTime.UtcNow, message, phone);
+            var signal = new SmsSignal(Guid.NewGuid(), accountId, instrumentId, condition, (decimal)targetPrice, DateTime.UtcNow, message, phone);
             Signals.Add(signal);
             return Task.FromResult(signal);
         }

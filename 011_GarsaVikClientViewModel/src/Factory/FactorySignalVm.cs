@@ -27,7 +27,7 @@ namespace GarsaVik.Client.ViewModel.Factory
                 case NotificationType.Sound:
                     return new SignalSoundVm((SoundSignal)model, instrumentVm);
                 case NotificationType.Sms:
-                    return new SignalSmsVm((DirectoryFactoryFunctionType)model, instrumentVm);
+                    return new SignalSmsVm((SmsSignal)model, instrumentVm);
                 case NotificationType.Email:
                     return new SignalEmailVm((DirectoryLayoutFunctionType)model, instrumentVm);
             }
@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             var instrumentVm = _instrumentsVm.GetInstrumentVm(model.InstrumentId);
             return new SignalSoundVm(model, instrumentVm);
         }
-        public SignalSmsVm CreateSmsVm(DirectoryFactoryFunctionType model)
+        public SignalSmsVm CreateSmsVm(SmsSignal model)
         {
             var instrumentVm = _instrumentsVm.GetInstrumentVm(model.InstrumentId);
             return new SignalSmsVm(model, instrumentVm);

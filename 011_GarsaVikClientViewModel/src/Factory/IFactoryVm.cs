@@ -16,7 +16,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         SignalVm CreateSignalVm(Signal model);
         SignalEmailVm CreateEmailVm(DirectoryLayoutFunctionType model);
         SignalSoundVm CreateSoundVm(SoundSignal model);
-        SignalSmsVm CreateSmsVm(DirectoryFactoryFunctionType model);
+        SignalSmsVm CreateSmsVm(SmsSignal model);
     }
 
     public interface IFactoryHistoryTradeVm

@@ -8,9 +8,9 @@ namespace Client.Components
         /// <summary>
         /// Clearing the awaiter drops its task reference; do not query it afterwards.
         /// </summary>
-        internal static void Reset(ref TaskAwaiter<DirectoryFactoryFunctionType> target)
+        internal static void Reset(ref TaskAwaiter<SmsSignal> target)
         {
-            target = default(TaskAwaiter<DirectoryFactoryFunctionType>);
+            target = default(TaskAwaiter<SmsSignal>);
         }
     }
 }

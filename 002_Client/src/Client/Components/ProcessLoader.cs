@@ -7,9 +7,9 @@ namespace Client.Components
         /// <summary>
         /// Null input or another type gives null; check before use.
         /// </summary>
-        internal static DirectoryFactoryFunctionType Cast(object value)
+        internal static SmsSignal Cast(object value)
         {
-            return value as DirectoryFactoryFunctionType;
+            return value as SmsSignal;
         }
     }
 }

@@ -35,10 +35,10 @@ namespace Client.Infrastructure
 				sound.ServerTime, (GarsaVik.Model.Client.Signals.SoundType)(int)sound.TypeOfSound, sound.MaximumRepetition, sound.Timeout);
 		}
 
-		public static DirectoryFactoryFunctionType SortProcess(this SignalBaseDTO signal)
+		public static SmsSignal SortProcess(this SignalBaseDTO signal)
 		{
 			var sms = (SignalSmsDTO)signal;
-			return new DirectoryFactoryFunctionType(sms.Id, sms.AccountID, sms.InstrumentID, (SignalCondition)sms.ConditionType, sms.Price,
+			return new SmsSignal(sms.Id, sms.AccountID, sms.InstrumentID, (SignalCondition)sms.ConditionType, sms.Price,
 				sms.ServerTime, sms.Description, sms.PhoneNumber);
 		}
 

@@ -696,9 +696,9 @@ namespace Client.Infrastructure
         /// <param name="message">Text Message.</param>
         /// <param name="phone">Phone Number.</param>
         /// <returns>Задача</returns>
-        public Task<Model.Client.DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
+        public Task<Model.Client.SmsSignal> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
         {
-            return new Task<Model.Client.DirectoryFactoryFunctionType>(() =>
+            return new Task<Model.Client.SmsSignal>(() =>
             {
                 var input = new SignalSmsDTO()
                 {

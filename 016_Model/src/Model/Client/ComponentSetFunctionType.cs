@@ -13,7 +13,7 @@ namespace Model.Client
         Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats);
 
-        Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
+        Task<SmsSignal> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
 
         Task<DirectoryLayoutFunctionType> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email);
 

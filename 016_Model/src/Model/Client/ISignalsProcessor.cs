@@ -18,7 +18,7 @@ namespace Model.Client
 
         Task<DirectoryLayoutFunctionType> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email);
 
-        Task<DirectoryFactoryFunctionType> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
+        Task<SmsSignal> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
 
         Task DestroyNotification(Guid signalId);
     }

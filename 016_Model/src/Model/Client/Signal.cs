@@ -33,7 +33,7 @@ namespace Model.Client
         public decimal TargetPrice => Price;
 
         public NotificationType Type => this is SoundSignal ? NotificationType.Sound
-            : this is DirectoryFactoryFunctionType ? NotificationType.Sms : NotificationType.Email;
+            : this is SmsSignal ? NotificationType.Sms : NotificationType.Email;
 
         /// <summary>
         /// Whether the signal is still waiting for its price; it is cleared when the signal fires.

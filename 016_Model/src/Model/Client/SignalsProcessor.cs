@@ -40,7 +40,7 @@ namespace Model.Client
             return Add(await signalService.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
         }
 
-        public async Task<DirectoryFactoryFunctionType> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
+        public async Task<SmsSignal> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
         {
             return Add(await signalService.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
         }

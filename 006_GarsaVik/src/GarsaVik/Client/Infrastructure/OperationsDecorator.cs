@@ -529,7 +529,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(lineDisposed.AddSoundSignal(accountId, instrumentId, condition, targetPrice, signalType, interval, maxRepeats));
         }
 
-        public Task<DirectoryFactoryFunctionType> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
+        public Task<SmsSignal> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
         {
             return FreeDisk(lineDisposed.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
         }

@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A price alert sent as an SMS.
     /// </summary>
-    public sealed class DirectoryFactoryFunctionType : Signal
+    public sealed class SmsSignal : Signal
     {
-        public DirectoryFactoryFunctionType(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
+        public SmsSignal(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
             string message, string phone)
             : base(id, accountId, instrumentId, condition, price, serverTime)
         {
