@@ -42,7 +42,7 @@ global using IPositionProcessor = Model.Client.IClientHistoryPositionProcessor;
 global using ChartStyleType = Client.Components.BuilderLayout;
 global using MessageBoxFactory = Common.UI.DialogFactory;
 global using PopupSignalDto = Model.Client.SoundSignal;
-global using EmailSignalDto = Model.Client.DirectoryLayoutFunctionType;
+global using EmailSignalDto = Model.Client.EmailSignal;
 global using SmsSignalDto = Model.Client.SmsSignal;
 
 // The extension methods of this part (CallerNames), for the files outside its namespace.

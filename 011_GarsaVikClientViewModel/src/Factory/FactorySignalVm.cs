@@ -29,13 +29,13 @@ namespace GarsaVik.Client.ViewModel.Factory
                 case NotificationType.Sms:
                     return new SignalSmsVm((SmsSignal)model, instrumentVm);
                 case NotificationType.Email:
-                    return new SignalEmailVm((DirectoryLayoutFunctionType)model, instrumentVm);
+                    return new SignalEmailVm((EmailSignal)model, instrumentVm);
             }
 
             // Reached for any notification type not listed above.
             throw new InvalidOperationException("Unknown signal type");
         }
-        public SignalEmailVm CreateEmailVm(DirectoryLayoutFunctionType model)
+        public SignalEmailVm CreateEmailVm(EmailSignal model)
         {
             var instrumentVm = _instrumentsVm.GetInstrumentVm(model.InstrumentId);
             return new SignalEmailVm(model, instrumentVm);

@@ -14,7 +14,7 @@ namespace GarsaVik.Client.ViewModel.Factory
     public interface IFactorySignalVm
     {
         SignalVm CreateSignalVm(Signal model);
-        SignalEmailVm CreateEmailVm(DirectoryLayoutFunctionType model);
+        SignalEmailVm CreateEmailVm(EmailSignal model);
         SignalSoundVm CreateSoundVm(SoundSignal model);
         SignalSmsVm CreateSmsVm(SmsSignal model);
     }

@@ -8,9 +8,9 @@ namespace Client.Components
         /// <summary>
         /// Clearing the awaiter drops its task reference; do not query it afterwards.
         /// </summary>
-        internal static void Reset(ref TaskAwaiter<DirectoryLayoutFunctionType> target)
+        internal static void Reset(ref TaskAwaiter<EmailSignal> target)
         {
-            target = default(TaskAwaiter<DirectoryLayoutFunctionType>);
+            target = default(TaskAwaiter<EmailSignal>);
         }
     }
 }

@@ -4,10 +4,10 @@ namespace Client.Components
 {
     internal sealed class TreeNodeHelper
     {
-        internal static DirectoryLayoutFunctionType Cast(object value)
+        internal static EmailSignal Cast(object value)
         {
             // Null input or another type gives null; check before use.
-            return value as DirectoryLayoutFunctionType;
+            return value as EmailSignal;
         }
     }
 }

@@ -42,10 +42,10 @@ namespace Client.Infrastructure
 				sms.ServerTime, sms.Description, sms.PhoneNumber);
 		}
 
-		public static DirectoryLayoutFunctionType ShowResource(this SignalBaseDTO signal)
+		public static EmailSignal ShowResource(this SignalBaseDTO signal)
 		{
 			var email = (SignalEmailDTO)signal;
-			return new DirectoryLayoutFunctionType(email.Id, email.AccountID, email.InstrumentID, (SignalCondition)email.ConditionType, email.Price,
+			return new EmailSignal(email.Id, email.AccountID, email.InstrumentID, (SignalCondition)email.ConditionType, email.Price,
 				email.ServerTime, email.Description, email.EmailAddress);
 		}
 

@@ -728,9 +728,9 @@ namespace Client.Infrastructure
         /// <param name="message">Text Message.</param>
         /// <param name="email">Адрес электронной почты.</param>
         /// <returns>Задача</returns>
-        public Task<Model.Client.DirectoryLayoutFunctionType> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email)
+        public Task<Model.Client.EmailSignal> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email)
         {
-            return new Task<Model.Client.DirectoryLayoutFunctionType>(() =>
+            return new Task<Model.Client.EmailSignal>(() =>
             {
                 var input = new SignalEmailDTO()
                 {

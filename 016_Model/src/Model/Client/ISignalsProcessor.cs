@@ -16,7 +16,7 @@ namespace Model.Client
         Task<SoundSignal> CreatePopup(Guid instrumentId, SignalCondition condition, double targetPrice, SoundType soundType,
             int interval, int maxRepeats);
 
-        Task<DirectoryLayoutFunctionType> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email);
+        Task<EmailSignal> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email);
 
         Task<SmsSignal> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
 

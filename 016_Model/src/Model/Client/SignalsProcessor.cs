@@ -35,7 +35,7 @@ namespace Model.Client
             return Add(await signalService.AddSoundSignal(accountId, instrumentId, condition, targetPrice, soundType, interval, maxRepeats));
         }
 
-        public async Task<DirectoryLayoutFunctionType> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email)
+        public async Task<EmailSignal> CreateEmail(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string email)
         {
             return Add(await signalService.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
         }

@@ -534,7 +534,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(lineDisposed.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
         }
 
-        public Task<DirectoryLayoutFunctionType> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice
+        public Task<EmailSignal> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice
             , string message, string email)
         {
             return FreeDisk(lineDisposed.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));

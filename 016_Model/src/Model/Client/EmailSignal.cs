@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A price alert sent as an e-mail.
     /// </summary>
-    public sealed class DirectoryLayoutFunctionType : Signal
+    public sealed class EmailSignal : Signal
     {
-        public DirectoryLayoutFunctionType(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
+        public EmailSignal(Guid id, Guid accountId, Guid instrumentId, SignalCondition condition, decimal price, DateTime serverTime,
             string message, string email)
             : base(id, accountId, instrumentId, condition, price, serverTime)
         {
