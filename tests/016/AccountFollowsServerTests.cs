@@ -48,7 +48,7 @@ namespace Tests.TradeModel
             // A dialog that subscribes after the login, as ClosePositionsManager does, reads the
             // closed position from the account when it hears it closed.
             ClientPosition heldAtClose = null;
-            events.Subscribe<AspectHelperFunctionType>(account.Id, m =>
+            events.Subscribe<ServerPositionChangedEvent>(account.Id, m =>
             {
                 if (m.Type == ModificationType.Closed)
                     heldAtClose = account.HidePane.FirstOrDefault(p => p.Id == m.PositionId);
@@ -178,7 +178,7 @@ namespace Tests.TradeModel
                 new List<InstrumentTradeConditions>(), events, service, null, null, null, null, history, false);
 
         private void Notify(Guid positionId, ModificationType type) =>
-            events.Publish(account.Id, new AspectHelperFunctionType(account.Id, positionId, null, type));
+            events.Publish(account.Id, new ServerPositionChangedEvent(account.Id, positionId, null, type));
 
         /// <summary>A market position of the account whose timestamp is the one given.</summary>
         private ClientPosition Position(Guid id, long timestamp)

@@ -126,7 +126,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private bool Start(Guid[] guidsToClose)
         {
             var account = _tradeProcessor.Current;
-            _domainEventManager.ShowPane<AspectHelperFunctionType>(account.Id, OnServerPositionModified);
+            _domainEventManager.ShowPane<ServerPositionChangedEvent>(account.Id, OnServerPositionModified);
             _idsToClose.Clear();
             // With no explicit ids, every position of the account that matches the dialog filter
             // is closed, ordered by number.
@@ -193,7 +193,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 _dialog.ReduceBuilder = errorsCount;
             // Stop unsubscribes the handler that Start subscribes, so each Start is paired with
             // one Stop; without it a retry would add a second handler.
-            _domainEventManager.ResolveAddin<AspectHelperFunctionType>(OnServerPositionModified);
+            _domainEventManager.ResolveAddin<ServerPositionChangedEvent>(OnServerPositionModified);
             _dialog.ClearComponent();
             // The log receives the counted total first and the successes second.
             _systemLog.SortProject(LogEvent.AllPositionsWereClosed, new Object[]{(successCount + errorsCount), successCount});
@@ -265,7 +265,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             Start(ids);
         }
 
-        private void OnServerPositionModified(AspectHelperFunctionType e)
+        private void OnServerPositionModified(ServerPositionChangedEvent e)
         {
             if (e.Type != ModificationType.Closed && e.Type != ModificationType.ClosedPartialy)
                 return;

@@ -117,7 +117,7 @@ namespace Client.Infrastructure
 		{
 			var type = notification.Type.ShowPane();
 			var timestamp = notification.Timestamp.FreeDatabase();
-			var note = new AspectHelperFunctionType(this.session.AccountId, notification.PositionId, timestamp, type);
+			var note = new ServerPositionChangedEvent(this.session.AccountId, notification.PositionId, timestamp, type);
 			this.logger.Trace(@"New nofification ""Position positionId={0}, modificationType={1}""", note.PositionId, note.Type);
 			this.operations.RemoveControl(note);
 		}

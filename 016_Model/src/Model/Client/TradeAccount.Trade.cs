@@ -123,13 +123,13 @@ namespace Model.Client
         /// </summary>
         internal void StartFollowing()
         {
-            DomainEvents.Subscribe<AspectHelperFunctionType>(Id, OnServerPositionChanged);
+            DomainEvents.Subscribe<ServerPositionChangedEvent>(Id, OnServerPositionChanged);
             DomainEvents.Subscribe<DirectoryHelperFunctionType>(Id, OnBalanceChanged);
         }
 
         internal void StopFollowing()
         {
-            DomainEvents.Unsubscribe<AspectHelperFunctionType>(OnServerPositionChanged);
+            DomainEvents.Unsubscribe<ServerPositionChangedEvent>(OnServerPositionChanged);
             DomainEvents.Unsubscribe<DirectoryHelperFunctionType>(OnBalanceChanged);
         }
 
@@ -223,7 +223,7 @@ namespace Model.Client
         /// kept; never inside this delivery, so the handlers that hear the notification after the
         /// account still find the position kept as it was. A failed request changes nothing.
         /// </summary>
-        private void OnServerPositionChanged(AspectHelperFunctionType message)
+        private void OnServerPositionChanged(ServerPositionChangedEvent message)
         {
             var scheduler = TaskContinuations.ConnectBookmark();
             following = following.ContinueWith(_ =>

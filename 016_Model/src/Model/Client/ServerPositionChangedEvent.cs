@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account changed on the server.
     /// </summary>
-    public sealed class AspectHelperFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class ServerPositionChangedEvent : DomainEvent, PackageSiteFunctionType
     {
-        public AspectHelperFunctionType(Guid accountId, Guid positionId, byte[] timestamp, ModificationType type)
+        public ServerPositionChangedEvent(Guid accountId, Guid positionId, byte[] timestamp, ModificationType type)
         {
             AccountId = accountId;
             PositionId = positionId;
