@@ -126,7 +126,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<ConfigTypeFunctionType>(OnMarginCall);
             DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
-            DomainEventManager.ShowPane<BookmarkAttributeFunctionType>(OnTradeConditionChanged);
+            DomainEventManager.ShowPane<TradeConditionChangedEvent>(OnTradeConditionChanged);
 
         }
 
@@ -148,7 +148,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             }
         }
 
-        private void OnTradeConditionChanged(BookmarkAttributeFunctionType e)
+        private void OnTradeConditionChanged(TradeConditionChangedEvent e)
         {
             if (DomainEntity.ReduceSymbol(Model, null))
                 return;
@@ -295,7 +295,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             DomainEventManager.ResolveAddin<ConfigTypeFunctionType>(OnMarginCall);
             DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
-            DomainEventManager.ResolveAddin<BookmarkAttributeFunctionType>(OnTradeConditionChanged);
+            DomainEventManager.ResolveAddin<TradeConditionChangedEvent>(OnTradeConditionChanged);
 
             if (IsIpamm)
                 UnsubscribeIpammTimer();

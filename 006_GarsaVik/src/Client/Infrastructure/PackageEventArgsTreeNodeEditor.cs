@@ -98,7 +98,7 @@ namespace Client.Infrastructure
 				this.logger.Trace(string.Format(@"New nofification ""{0}""", @"TradeConditions changed"));
 				// The first flag is set only for the All type and the second only for
 				// InstrumentsActivationStatusChanged. Any other type sends both as false.
-				this.operations.RemoveControl(new BookmarkAttributeFunctionType(tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.All, tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.InstrumentsActivationStatusChanged));
+				this.operations.RemoveControl(new TradeConditionChangedEvent(tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.All, tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.InstrumentsActivationStatusChanged));
 			}
 
 			var barsNotification = notification as NotificationBarsDTO;

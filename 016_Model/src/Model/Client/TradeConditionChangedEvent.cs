@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// The trade conditions changed: all of them, or the instruments' activation.
     /// </summary>
-    public sealed class BookmarkAttributeFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class TradeConditionChangedEvent : DomainEvent, PackageSiteFunctionType
     {
-        public BookmarkAttributeFunctionType(bool all, bool activationChanged)
+        public TradeConditionChangedEvent(bool all, bool activationChanged)
         {
             All = all;
             ActivationChanged = activationChanged;
