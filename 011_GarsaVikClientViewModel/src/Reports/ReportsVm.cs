@@ -336,7 +336,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     {
       base.UnsubscribeFromEvents();
 
-      DomainEventManager.ResolveAddin<OptionsListFunctionType>(OnHistoryPositionsLoadedEventHandler);
+      DomainEventManager.ResolveAddin<HistoryPositionsLoadedEvent>(OnHistoryPositionsLoadedEventHandler);
       DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
       DomainEventManager.ResolveAddin<EditorDesigner>(OnTabSelectedEvent);
       DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
@@ -375,7 +375,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         _reportsPositionManager.CleanReportPositions.Clear();
 
       Model = e.firstName;
-      DomainEventManager.ShowPane<OptionsListFunctionType>(Model.Id, OnHistoryPositionsLoadedEventHandler);
+      DomainEventManager.ShowPane<HistoryPositionsLoadedEvent>(Model.Id, OnHistoryPositionsLoadedEventHandler);
       DomainEventManager.ShowPane<DirectoryHelperFunctionType>(ClientTradeProcessor.Current.Id, OnBalanceUpdated);
 
       IsIpamm = e.firstName.Category == AccountCategory.Ipamm;
@@ -390,11 +390,11 @@ namespace GarsaVik.Client.ViewModel.Reports
     /// </summary>
     private void OnAccountLoggedOut(AccountLoggedOutEvent obj)
     {
-      DomainEventManager.ResolveAddin<OptionsListFunctionType>(OnHistoryPositionsLoadedEventHandler);
+      DomainEventManager.ResolveAddin<HistoryPositionsLoadedEvent>(OnHistoryPositionsLoadedEventHandler);
       DomainEventManager.ResolveAddin<DirectoryHelperFunctionType>(OnBalanceUpdated);
     }
 
-    private void OnHistoryPositionsLoadedEventHandler(OptionsListFunctionType e)
+    private void OnHistoryPositionsLoadedEventHandler(HistoryPositionsLoadedEvent e)
     {
       // Ignores history events until the processor's ReduceAssistant flag is set.
       if (!ClientTradeProcessor.ReduceAssistant)
@@ -501,7 +501,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       if (_isUpdateStateChanged.HasValue && !_isUpdateStateChanged.Value)
         FilterByTradeSystems();
 
-      var e = new OptionsListFunctionType(ClientHistoryPositionProcessor.TestAddin,
+      var e = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.TestAddin,
                                   HistoryWatchResultsChangedAction.DataChangedAfterClear);
       _domainEventManager.SearchStream(ClientTradeProcessor.Current.Id, e);
 
@@ -999,7 +999,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       if (!ClientHistoryPositionProcessor.TestAddin)
         return;
 
-      var historyOrderData = new OptionsListFunctionType(ClientHistoryPositionProcessor.TestAddin,
+      var historyOrderData = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.TestAddin,
                                                       HistoryWatchResultsChangedAction.DataChangedAfterCheck);
       DomainEventManager.SearchStream(ClientTradeProcessor.Current.Id, historyOrderData);
     }

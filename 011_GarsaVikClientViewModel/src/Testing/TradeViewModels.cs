@@ -105,7 +105,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                             var alreadyClosed = CheckPartialClosed(posCreated, isIpamm);
                             if (alreadyClosed)
                             {
-                                var args = new OptionsListFunctionType(false, HistoryWatchResultsChangedAction.Add);
+                                var args = new HistoryPositionsLoadedEvent(false, HistoryWatchResultsChangedAction.Add);
                                 DomainEventManager.SearchStream(e.Position.AccountId, args);
                             }
                         }
@@ -125,7 +125,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                             var alreadyClosed = CheckPartialClosed(posClosed, isIpamm);
                             if (alreadyClosed)
                             {
-                                var args = new OptionsListFunctionType(false, HistoryWatchResultsChangedAction.Add);
+                                var args = new HistoryPositionsLoadedEvent(false, HistoryWatchResultsChangedAction.Add);
                                 DomainEventManager.SearchStream(e.Position.AccountId, args);
                             }
                         }

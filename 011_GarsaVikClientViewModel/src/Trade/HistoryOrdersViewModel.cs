@@ -71,7 +71,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
         }
-        private void OnUpdatePositionsLoadedEventHandler(OptionsListFunctionType e)
+        private void OnUpdatePositionsLoadedEventHandler(HistoryPositionsLoadedEvent e)
         {
             ResetHistoryVmCollection();
         }
@@ -83,7 +83,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             {
                 DomainEventManager.ShowPane<PathCollectionFunctionType>(ClientTradeProcessor.Current.Id, OnClosedPositionModified);
                 DomainEventManager.ShowPane<ActivityServiceFunctionType>(ClientTradeProcessor.Current.Id, OnMoneyTransferLogsModified);
-                DomainEventManager.ShowPane<OptionsListFunctionType>(ClientTradeProcessor.Current.Id, OnUpdatePositionsLoadedEventHandler);
+                DomainEventManager.ShowPane<HistoryPositionsLoadedEvent>(ClientTradeProcessor.Current.Id, OnUpdatePositionsLoadedEventHandler);
             }
         }
         //удаление обработчиков событий изменения истории позиций
@@ -91,7 +91,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             DomainEventManager.ResolveAddin<PathCollectionFunctionType>(OnClosedPositionModified);
             DomainEventManager.ResolveAddin<ActivityServiceFunctionType>(OnMoneyTransferLogsModified);
-            DomainEventManager.ResolveAddin<OptionsListFunctionType>(OnUpdatePositionsLoadedEventHandler);
+            DomainEventManager.ResolveAddin<HistoryPositionsLoadedEvent>(OnUpdatePositionsLoadedEventHandler);
         }
         private void UnRegisterEvents()
         {
@@ -163,8 +163,8 @@ namespace GarsaVik.Client.ViewModel.Trade
                         var test = CheckPartialClosed(resultPos, ClientTradeProcessor.QuoteEditor);
                         if (test)
                         {
-                            var processor = new OptionsListFunctionType(ClientHistoryPositionProcessor.TestAddin, HistoryWatchResultsChangedAction.HistoryOrderAdded);
-                            DomainEventManager.SearchStream<OptionsListFunctionType>(ClientTradeProcessor.Current.Id, processor);
+                            var processor = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.TestAddin, HistoryWatchResultsChangedAction.HistoryOrderAdded);
+                            DomainEventManager.SearchStream<HistoryPositionsLoadedEvent>(ClientTradeProcessor.Current.Id, processor);
                         }
                     }
                 }

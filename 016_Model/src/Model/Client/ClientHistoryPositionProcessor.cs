@@ -116,7 +116,7 @@ namespace Model.Client
             foreach (var record in passed)
                 positions.Add(record);
             if (notify && account != null)
-                eventManager.Publish(account.Id, new OptionsListFunctionType(TestAddin, HistoryWatchResultsChangedAction.DataChangedAfterCheck));
+                eventManager.Publish(account.Id, new HistoryPositionsLoadedEvent(TestAddin, HistoryWatchResultsChangedAction.DataChangedAfterCheck));
         }
 
         /// <summary>

@@ -6,9 +6,9 @@ namespace Model.Client
     /// The history positions of the trade account were loaded or changed; messageSet tells whether
     /// the history is still being requested, windowDisposed what changed.
     /// </summary>
-    public sealed class OptionsListFunctionType : DomainEvent
+    public sealed class HistoryPositionsLoadedEvent : DomainEvent
     {
-        public OptionsListFunctionType(bool messageSetValue, HistoryWatchResultsChangedAction windowDisposedValue)
+        public HistoryPositionsLoadedEvent(bool messageSetValue, HistoryWatchResultsChangedAction windowDisposedValue)
         {
             messageSet = messageSetValue;
             windowDisposed = windowDisposedValue;
