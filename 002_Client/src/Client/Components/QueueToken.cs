@@ -36,7 +36,7 @@ namespace Client.Components {
 
         #region Constructors
 
-        private void OnAppCopyLaunched(DeviceTableFunctionType deviceTableFunctionType) {
+        private void OnAppCopyLaunched(AppCopyStateChangedEvent deviceTableFunctionType) {
             var pipeDTO = new PipeDTO(new AppCopyLaunchedDTO(deviceTableFunctionType.messagePosition, deviceTableFunctionType.optionsInstance, deviceTableFunctionType.urlToken));
             SendToPipe(pipeDTO);
         }
@@ -161,9 +161,9 @@ namespace Client.Components {
             if (pipeDTO.AppCopyLaunchedDTO != null) {
                 if (synchronizationContext != null)
                     synchronizationContext.Post(a =>
-                        Messenger.SearchStream(new DeviceTableFunctionType(pipeDTO.AppCopyLaunchedDTO.ProcessId, pipeDTO.AppCopyLaunchedDTO.ApplicationColor, pipeDTO.AppCopyLaunchedDTO.IsColorChanged)), null);
+                        Messenger.SearchStream(new AppCopyStateChangedEvent(pipeDTO.AppCopyLaunchedDTO.ProcessId, pipeDTO.AppCopyLaunchedDTO.ApplicationColor, pipeDTO.AppCopyLaunchedDTO.IsColorChanged)), null);
                 else
-                    Messenger.SearchStream(new DeviceTableFunctionType(pipeDTO.AppCopyLaunchedDTO.ProcessId, pipeDTO.AppCopyLaunchedDTO.ApplicationColor, pipeDTO.AppCopyLaunchedDTO.IsColorChanged));
+                    Messenger.SearchStream(new AppCopyStateChangedEvent(pipeDTO.AppCopyLaunchedDTO.ProcessId, pipeDTO.AppCopyLaunchedDTO.ApplicationColor, pipeDTO.AppCopyLaunchedDTO.IsColorChanged));
             }
 
             if (pipeDTO.QuotesNotificationBaseDTO != null)
@@ -237,7 +237,7 @@ namespace Client.Components {
         }
 
         private void SubscribeServer() {
-            Messenger.ShowPane<DeviceTableFunctionType>(OnAppCopyLaunched);
+            Messenger.ShowPane<AppCopyStateChangedEvent>(OnAppCopyLaunched);
         }
         #endregion
 
@@ -291,7 +291,7 @@ namespace Client.Components {
 
         private void UnsubscribeServer() {
             if (Messenger != null) {
-                Messenger.ResolveAddin<DeviceTableFunctionType>(OnAppCopyLaunched);
+                Messenger.ResolveAddin<AppCopyStateChangedEvent>(OnAppCopyLaunched);
             }
         }
         #endregion

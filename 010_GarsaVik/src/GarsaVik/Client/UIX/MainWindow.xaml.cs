@@ -1544,7 +1544,7 @@ namespace GarsaVik.Client.UIX
             TaskbarInfo.Overlay = App.GetAppIcon();
 
             var copyStartedMessage
-                = new DeviceTableFunctionType(Process.GetCurrentProcess().Id, App.CopyInfo.Color, false);
+                = new AppCopyStateChangedEvent(Process.GetCurrentProcess().Id, App.CopyInfo.Color, false);
 
             // The message carries the process id and colour, with false here, while ChangeAppColor
             // sends true for the same message type.
@@ -2475,7 +2475,7 @@ namespace GarsaVik.Client.UIX
 
                 Icon = taskBarSmallLogoBitmapImage;
                 var colorChangedMessage
-                    = new DeviceTableFunctionType(Process.GetCurrentProcess().Id, App.CopyInfo.Color, true);
+                    = new AppCopyStateChangedEvent(Process.GetCurrentProcess().Id, App.CopyInfo.Color, true);
                 _eventAggregator.SearchStream(colorChangedMessage);
             }
 

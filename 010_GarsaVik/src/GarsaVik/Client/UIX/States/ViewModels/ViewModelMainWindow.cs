@@ -886,7 +886,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// and the map then holds the new colour. Without the flag, the message only finishes the
         /// progress dialog and logs.
         /// </summary>
-        private void OnCopyStateChanged(DeviceTableFunctionType message) {
+        private void OnCopyStateChanged(AppCopyStateChangedEvent message) {
             if (message.urlToken) {
                 if (freeColors.Contains(message.optionsInstance)) {
                     freeColors.Remove(message.optionsInstance);
@@ -1032,7 +1032,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ShowPane<ServerTypeFunctionType>(OnConnectionError);
             DomainEventManager.ShowPane<ActionTypeFunctionType>(OnLoggedIn);
             DomainEventManager.ShowPane<IconQueueFunctionType>(OnNotificationMessage);
-            DomainEventManager.ShowPane<DeviceTableFunctionType>(OnCopyStateChanged);
+            DomainEventManager.ShowPane<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
                 DomainEventManager.ShowPane<AssistantListFunctionType>(OnCopiesColorsChanged);
             }
@@ -1045,7 +1045,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ResolveAddin<ServerTypeFunctionType>(OnConnectionError);
             DomainEventManager.ResolveAddin<ActionTypeFunctionType>(OnLoggedIn);
             DomainEventManager.ResolveAddin<IconQueueFunctionType>(OnNotificationMessage);
-            DomainEventManager.ResolveAddin<DeviceTableFunctionType>(OnCopyStateChanged);
+            DomainEventManager.ResolveAddin<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
                 DomainEventManager.ResolveAddin<AssistantListFunctionType>(OnCopiesColorsChanged);
             }

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// A copy of the terminal started, or changed its colour.
     /// </summary>
-    public sealed class DeviceTableFunctionType : DomainEvent
+    public sealed class AppCopyStateChangedEvent : DomainEvent
     {
-        public DeviceTableFunctionType(int processId, AppColor color, bool isColorChanged)
+        public AppCopyStateChangedEvent(int processId, AppColor color, bool isColorChanged)
         {
             messagePosition = processId;
             optionsInstance = color;
