@@ -1029,7 +1029,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ShowPane<MenuItemProviderFunctionType>(OnAccountsReceived);
             DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountSelected);
-            DomainEventManager.ShowPane<ServerTypeFunctionType>(OnConnectionError);
+            DomainEventManager.ShowPane<ConnectionErrorEvent>(OnConnectionError);
             DomainEventManager.ShowPane<ActionTypeFunctionType>(OnLoggedIn);
             DomainEventManager.ShowPane<IconQueueFunctionType>(OnNotificationMessage);
             DomainEventManager.ShowPane<AppCopyStateChangedEvent>(OnCopyStateChanged);
@@ -1042,7 +1042,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ResolveAddin<MenuItemProviderFunctionType>(OnAccountsReceived);
             DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountSelected);
-            DomainEventManager.ResolveAddin<ServerTypeFunctionType>(OnConnectionError);
+            DomainEventManager.ResolveAddin<ConnectionErrorEvent>(OnConnectionError);
             DomainEventManager.ResolveAddin<ActionTypeFunctionType>(OnLoggedIn);
             DomainEventManager.ResolveAddin<IconQueueFunctionType>(OnNotificationMessage);
             DomainEventManager.ResolveAddin<AppCopyStateChangedEvent>(OnCopyStateChanged);
@@ -1055,7 +1055,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// The field is cleared without a change notification. Only the reconnect path and errors
         /// other than ANS_DISCONNECTED raise SelectedAccount.
         /// </summary>
-        private void OnConnectionError(ServerTypeFunctionType message) {
+        private void OnConnectionError(ConnectionErrorEvent message) {
             selectedAccount = null;
             if (message.nameInitialized == null) {
                 ReportNoAccountAvailable();

@@ -7,9 +7,9 @@ namespace Model.Client
     /// The connection of an account to the server failed; a null error means the account was not
     /// found.
     /// </summary>
-    public sealed class ServerTypeFunctionType : DomainEvent
+    public sealed class ConnectionErrorEvent : DomainEvent
     {
-        public ServerTypeFunctionType(Guid accountId, AggregateException error, ConnectionStatus status)
+        public ConnectionErrorEvent(Guid accountId, AggregateException error, ConnectionStatus status)
         {
             firstVersion = accountId;
             nameInitialized = error;
