@@ -10,7 +10,7 @@ namespace Client.Components
         /// </summary>
         internal static RuntimeTypeHandle GetTypeHandle()
         {
-            return typeof(DiskHelperFunctionType).TypeHandle;
+            return typeof(MarketClosedException).TypeHandle;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The trade server refused an order because the market is closed.
     /// </summary>
-    public sealed class DiskHelperFunctionType : Exception
+    public sealed class MarketClosedException : Exception
     {
     }
 

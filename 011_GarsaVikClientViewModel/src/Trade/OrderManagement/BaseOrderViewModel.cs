@@ -710,7 +710,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                 if (task.Exception.InnerException != null && task.Exception.InnerException.InnerException != null)
                 {
                     marketIsClosed = task.Exception.InnerException.InnerException.GetType() ==
-                                     typeof (DiskHelperFunctionType);
+                                     typeof (MarketClosedException);
                     var strategyNotFoundException = task.Exception.InnerException.InnerException as ServerAttributeFunctionType;
                     if (strategyNotFoundException != null)
                     {
