@@ -13,9 +13,9 @@ namespace Model.Client
     /// <summary>
     /// The trade server does not know the strategy an order was sent for.
     /// </summary>
-    public sealed class ServerAttributeFunctionType : Exception
+    public sealed class StrategyNotFoundException : Exception
     {
-        public ServerAttributeFunctionType(Guid? strategyId)
+        public StrategyNotFoundException(Guid? strategyId)
         {
             StrategyId = strategyId;
         }

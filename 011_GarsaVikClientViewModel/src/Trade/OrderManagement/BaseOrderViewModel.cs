@@ -711,7 +711,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                 {
                     marketIsClosed = task.Exception.InnerException.InnerException.GetType() ==
                                      typeof (MarketClosedException);
-                    var strategyNotFoundException = task.Exception.InnerException.InnerException as ServerAttributeFunctionType;
+                    var strategyNotFoundException = task.Exception.InnerException.InnerException as StrategyNotFoundException;
                     if (strategyNotFoundException != null)
                     {
                         strategyNotFound = true;

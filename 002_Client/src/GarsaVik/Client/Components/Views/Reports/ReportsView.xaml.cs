@@ -499,8 +499,8 @@ namespace Client.Components {
         }
     }
     internal sealed class DialogLoader {
-        internal static global::Model.Client.ServerAttributeFunctionType FreeComponent(object versionList) {
-            return versionList as global::Model.Client.ServerAttributeFunctionType;
+        internal static global::Model.Client.StrategyNotFoundException FreeComponent(object versionList) {
+            return versionList as global::Model.Client.StrategyNotFoundException;
         }
     }
     internal sealed class DialogStream {
