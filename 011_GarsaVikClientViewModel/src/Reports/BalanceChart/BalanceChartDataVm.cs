@@ -404,7 +404,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             }
 
             var mathProcessor = new ConditionTableFunctionType(positions, activePositionsFrozen,
-                new LineSetFunctionType(period, instrumentsProcessor), strategyCurrencyCount, localeResolver);
+                new TickBarQuoteProvider(period, instrumentsProcessor), strategyCurrencyCount, localeResolver);
             var arrayData = new Dictionary<BitmapConverterFunctionType, decimal>(positions.Count);
 
 

@@ -11,12 +11,12 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// The quote of an instrument at a time for the equity line: the bar of the period that holds
     /// the time, made from the instrument's ticks; none when there are no ticks in it.
     /// </summary>
-    public sealed class LineSetFunctionType : ReferenceEventArgsFunctionType
+    public sealed class TickBarQuoteProvider : ReferenceEventArgsFunctionType
     {
         private readonly Period _period;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public LineSetFunctionType(Period period, IInstrumentsProcessor instrumentsProcessor)
+        public TickBarQuoteProvider(Period period, IInstrumentsProcessor instrumentsProcessor)
         {
             _period = period;
             _instrumentsProcessor = instrumentsProcessor;
