@@ -399,7 +399,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             }
             else
             {
-                strategyCurrencyCount = new BookmarkStackFunctionType(clientTradeProcessor.Current, instrumentsProcessor);
+                strategyCurrencyCount = new CurrencyExitResultCalculator(clientTradeProcessor.Current, instrumentsProcessor);
                 localeResolver = new TextFileAttributeFunctionType(clientTradeProcessor.Current, instrumentsProcessor);
             }
 

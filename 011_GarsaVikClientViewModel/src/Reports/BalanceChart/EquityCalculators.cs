@@ -63,12 +63,12 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// The result of exiting a trade on a quote in the account's currency: the pips from the open
     /// price to the quote's exit side, at the instrument's pip value, for the trade's lots.
     /// </summary>
-    public sealed class BookmarkStackFunctionType : DeploymentSiteFunctionType
+    public sealed class CurrencyExitResultCalculator : DeploymentSiteFunctionType
     {
         private readonly TradeAccount _account;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public BookmarkStackFunctionType(TradeAccount account, IInstrumentsProcessor instrumentsProcessor)
+        public CurrencyExitResultCalculator(TradeAccount account, IInstrumentsProcessor instrumentsProcessor)
         {
             _account = account;
             _instrumentsProcessor = instrumentsProcessor;
