@@ -400,7 +400,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             else
             {
                 strategyCurrencyCount = new CurrencyExitResultCalculator(clientTradeProcessor.Current, instrumentsProcessor);
-                localeResolver = new TextFileAttributeFunctionType(clientTradeProcessor.Current, instrumentsProcessor);
+                localeResolver = new CurrentSpreadCalculator(clientTradeProcessor.Current, instrumentsProcessor);
             }
 
             var mathProcessor = new ConditionTableFunctionType(positions, activePositionsFrozen,

@@ -88,12 +88,12 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// <summary>
     /// The spread of a trade's instrument in pips, from its current ask and bid.
     /// </summary>
-    public sealed class TextFileAttributeFunctionType : BuilderListFunctionType
+    public sealed class CurrentSpreadCalculator : BuilderListFunctionType
     {
         private readonly TradeAccount _account;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
 
-        public TextFileAttributeFunctionType(TradeAccount account, IInstrumentsProcessor instrumentsProcessor)
+        public CurrentSpreadCalculator(TradeAccount account, IInstrumentsProcessor instrumentsProcessor)
         {
             _account = account;
             _instrumentsProcessor = instrumentsProcessor;
