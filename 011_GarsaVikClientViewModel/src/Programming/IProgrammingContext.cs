@@ -26,7 +26,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         ICommand LoadFileCommand { get; set; }
         EditorViewModel ActiveEditor { get; set; }
         ICommand CompileCommand { get; set; }
-        ObservableCollection<global::Model.Client.AddinFactoryFunctionType> CompilationOutputs { get; set; }
+        ObservableCollection<global::Model.Client.CompilationOutput> CompilationOutputs { get; set; }
         ICommand GotoErrorCommand { get; set; }
         ICommand SendToTestCommand { get; set; }
 

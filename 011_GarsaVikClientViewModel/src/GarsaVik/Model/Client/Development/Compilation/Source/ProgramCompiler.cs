@@ -24,13 +24,13 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
     /// </summary>
     public sealed class ProgramCompilationResult
     {
-        public ProgramCompilationResult(IEnumerable<AddinFactoryFunctionType> outputs, WindowSetFunctionType[] compiledFiles)
+        public ProgramCompilationResult(IEnumerable<CompilationOutput> outputs, WindowSetFunctionType[] compiledFiles)
         {
             Outputs = outputs;
             CompiledFiles = compiledFiles;
         }
 
-        public IEnumerable<AddinFactoryFunctionType> Outputs { get; }
+        public IEnumerable<CompilationOutput> Outputs { get; }
 
         public WindowSetFunctionType[] CompiledFiles { get; }
     }
@@ -81,7 +81,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
                 results = provider.CompileAssemblyFromSource(parameters, sources.ToArray());
 
             var outputs = results.Errors.Cast<CompilerError>()
-                .Select(e => new AddinFactoryFunctionType(e.FileName, e.Line, e.Column, e.ErrorNumber, e.ErrorText, e.IsWarning)).ToList();
+                .Select(e => new CompilationOutput(e.FileName, e.Line, e.Column, e.ErrorNumber, e.ErrorText, e.IsWarning)).ToList();
             if (results.Errors.HasErrors)
                 return new ProgramCompilationResult(outputs, new WindowSetFunctionType[0]);
 

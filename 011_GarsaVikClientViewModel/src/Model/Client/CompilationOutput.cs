@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// A line of the compiler's output: an error or warning with where it stands in the source.
     /// </summary>
-    public sealed class AddinFactoryFunctionType
+    public sealed class CompilationOutput
     {
-        public AddinFactoryFunctionType(string fileName, int line, int column, string errorNumber, string message, bool isWarning)
+        public CompilationOutput(string fileName, int line, int column, string errorNumber, string message, bool isWarning)
         {
             FileName = fileName;
             Line = line;
