@@ -135,10 +135,10 @@ namespace Tests.ClientLoader
             series.AttachChart(chartId);
             var preparing = new List<IndexRange>();
             var changed = new List<IndexRange>();
-            var grown = new List<CommandInfoFunctionType>();
+            var grown = new List<BarRangeChangedEvent>();
             series.BarsPreparing += (s, r) => preparing.Add(r);
             series.BarsChanged += (s, r) => changed.Add(r);
-            events.Subscribe<CommandInfoFunctionType>(chartId, grown.Add);
+            events.Subscribe<BarRangeChangedEvent>(chartId, grown.Add);
 
             Assert.Equal(5, series.PriceScale);
             Assert.True(series.Range.IsEmpty);

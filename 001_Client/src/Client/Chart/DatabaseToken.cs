@@ -208,7 +208,7 @@ namespace Client.Chart
             // Subscriptions passing _chart.Id are limited to this chart. The others receive
             // messages for every chart and filter by instrument themselves.
             messageServiceClient.ShowPane<FunctionCollectionFunctionType>(_chart.Id, BuildPackage);
-            messageServiceClient.ShowPane<CommandInfoFunctionType>(_chart.Id, OpenRegistry);
+            messageServiceClient.ShowPane<BarRangeChangedEvent>(_chart.Id, OpenRegistry);
             messageServiceClient.ShowPane<ConditionDictionaryFunctionType>(_chart.Id, DisposeDirectory);
             messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
             messageServiceClient.ShowPane<AccountLoggedInEvent>(IncreaseRegistry);
@@ -1976,7 +1976,7 @@ namespace Client.Chart
             SearchStub("ShowProgress");
         }
         
-        private void OpenRegistry(CommandInfoFunctionType message)
+        private void OpenRegistry(BarRangeChangedEvent message)
         {
             var newRange = message.NewRange;
             // The event fires only when the loaded range grows at its end, that is, when newer
@@ -2220,7 +2220,7 @@ namespace Client.Chart
                     _globalAppService.SortProject(LogEvent.ChartClosed, new object[] { _instrument != null ? _instrument.Name : "" });
                 }
                 _messageServiceClient.ResolveAddin<FunctionCollectionFunctionType>(BuildPackage);
-                _messageServiceClient.ResolveAddin<CommandInfoFunctionType>(OpenRegistry);
+                _messageServiceClient.ResolveAddin<BarRangeChangedEvent>(OpenRegistry);
                 _messageServiceClient.ResolveAddin<ConditionDictionaryFunctionType>(DisposeDirectory);
                 _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);
                 _messageServiceClient.ResolveAddin<AccountLoggedInEvent>(IncreaseRegistry);

@@ -249,7 +249,7 @@ namespace Model.Client
                 lock (charts)
                     attached = charts.ToArray();
                 foreach (var chartId in attached)
-                    factory.eventManager.Publish(chartId, new CommandInfoFunctionType(before, after));
+                    factory.eventManager.Publish(chartId, new BarRangeChangedEvent(before, after));
             }
         }
     }

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// The loaded bar range of a chart changed from OldRange to NewRange.
     /// </summary>
-    public sealed class CommandInfoFunctionType : DomainEvent
+    public sealed class BarRangeChangedEvent : DomainEvent
     {
-        public CommandInfoFunctionType(IndexRange oldRange, IndexRange newRange)
+        public BarRangeChangedEvent(IndexRange oldRange, IndexRange newRange)
         {
             OldRange = oldRange;
             NewRange = newRange;
