@@ -321,7 +321,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 		/// </summary>
 		AddinLayoutFunctionType GetInstrumentProcessor(Guid instrumntId);
 
-		ComponentSerializerFunctionType ChartsManager { get; }
+		IChartsManager ChartsManager { get; }
 
 		ActivityProvider RatesProperties { get; }
 

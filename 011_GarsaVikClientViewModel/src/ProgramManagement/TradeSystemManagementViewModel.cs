@@ -99,7 +99,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
         [Import]
-        private ComponentSerializerFunctionType ChartsManager { get; set; }
+        private IChartsManager ChartsManager { get; set; }
 
         [Import]
         private IUserManager UserProcessor { get; set; }

@@ -84,7 +84,7 @@ namespace Client.Chart
         /// <summary>
         /// Manages the loading and persistence of serialized property data.
         /// </summary>
-        private ComponentSerializerFunctionType chartsManager;
+        private IChartsManager chartsManager;
 
         /// <summary>
         /// Содержит текущий вид диаграммы торговой системы.
@@ -1484,7 +1484,7 @@ namespace Client.Chart
         /// <summary>
         /// Sets the charts' service manager.
         /// </summary>
-        internal ComponentSerializerFunctionType ChartsManager
+        internal IChartsManager ChartsManager
         {
             set { chartsManager = value; }
         }

@@ -19,7 +19,7 @@ namespace Client.Chart
     [Export(typeof(IChartManager))]
     public class CommandScope : TreeNodeLayout
     {
-        private ComponentSerializerFunctionType chartsManager;
+        private IChartsManager chartsManager;
         /// <summary>
         /// Set by MEF field injection. IndicatorsManager has no setter, so this import is its only
         /// source.
@@ -69,7 +69,7 @@ namespace Client.Chart
         }
 
         [Import]
-        public override ComponentSerializerFunctionType ChartsManager
+        public override IChartsManager ChartsManager
         {
             get { return chartsManager; }
             // The setter also hands the new manager to ToolPropertiesSetter, so tool property

@@ -32,7 +32,7 @@ namespace Client.Chart
         /// <summary>
         /// Charts manager
         /// </summary>
-        private ComponentSerializerFunctionType chartsManager;
+        private IChartsManager chartsManager;
 
         /// <summary>
         /// Whether the active chart is selected
@@ -145,7 +145,7 @@ namespace Client.Chart
         /// <summary>
         /// Gets chart manager from context
         /// </summary>
-        public override ComponentSerializerFunctionType ChartsManager
+        public override IChartsManager ChartsManager
         {
             get
             {

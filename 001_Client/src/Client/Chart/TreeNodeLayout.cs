@@ -83,7 +83,7 @@ namespace Client.Chart
         protected abstract IClientTradeProcessor ClientTradeProcessor { get; set; }
         protected abstract TradeViewModelBase TradeVm { get; set; }
         public abstract IProgramManagementContext ProgramManagementContext { get; set; }
-        public abstract ComponentSerializerFunctionType ChartsManager { get; protected set; }
+        public abstract IChartsManager ChartsManager { get; protected set; }
         public abstract bool IsAskVisible { get; }
         public abstract bool IsTimeFrameEnable { get; set; }
         public abstract bool IsAskBidEnabled { get; }

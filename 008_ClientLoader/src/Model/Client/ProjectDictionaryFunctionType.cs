@@ -14,8 +14,8 @@ namespace Model.Client
     /// factory and the indicators of the programs manager, makes new ones, and saves and deletes
     /// charts and their tools there. The repository's writes run in the background.
     /// </summary>
-    [Export(typeof(ComponentSerializerFunctionType))]
-    public sealed class ProjectDictionaryFunctionType : ComponentSerializerFunctionType
+    [Export(typeof(IChartsManager))]
+    public sealed class ProjectDictionaryFunctionType : IChartsManager
     {
         private readonly IBarSeriesFactory barSeriesFactory;
         private readonly ConditionManagerFunctionType chartsRepository;

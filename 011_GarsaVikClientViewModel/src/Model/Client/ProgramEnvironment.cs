@@ -14,7 +14,7 @@ namespace Model.Client
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
             IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,
             IClientHistoryPositionProcessor historyPositionProcessor, ISystemLog systemLog, IEventManager eventManager,
-            IEventManager uiEventManager, IInstrumentsProcessor instrumentsProcessor, ComponentSerializerFunctionType chartsManager)
+            IEventManager uiEventManager, IInstrumentsProcessor instrumentsProcessor, IChartsManager chartsManager)
         {
             InstrumentId = instrumentId;
             Period = period;
@@ -58,7 +58,7 @@ namespace Model.Client
 
         public IInstrumentsProcessor InstrumentsProcessor { get; }
 
-        public ComponentSerializerFunctionType ChartsManager { get; }
+        public IChartsManager ChartsManager { get; }
 
         public void Dispose()
         {

@@ -79,7 +79,7 @@ namespace Model.Client
         internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, IEventManager eventManager,
             IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, ISystemLog systemLog,
-            ComponentSerializerFunctionType chartsManager, IUserManager userProcessor, DialogFactoryFunctionType repository,
+            IChartsManager chartsManager, IUserManager userProcessor, DialogFactoryFunctionType repository,
             IProgramSettings programSettings)
         {
             var chart = chartsManager.PublishProject(Guid.Empty);

@@ -11,7 +11,7 @@ namespace Model.Client
     /// The charts manager of a test's environment: its one chart, on which a tool stays for the
     /// environment's life.
     /// </summary>
-    public sealed class TesterChartsManager : ComponentSerializerFunctionType
+    public sealed class TesterChartsManager : IChartsManager
     {
         private IChart chart;
 

@@ -39,6 +39,6 @@ namespace Model.Client
 
         IEventManager UIEventManager { get; }
         IInstrumentsProcessor InstrumentsProcessor { get; }
-        ComponentSerializerFunctionType ChartsManager { get; }
+        IChartsManager ChartsManager { get; }
     }
 }

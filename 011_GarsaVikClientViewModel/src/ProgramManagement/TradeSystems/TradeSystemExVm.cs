@@ -180,7 +180,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private IIndicatorsVmManager IndicatorsVmManager { get; set; }
 
         [Import]
-        private ComponentSerializerFunctionType ChartsManager { get; set; }
+        private IChartsManager ChartsManager { get; set; }
 
         [Import]
         private IUserManager UserProcessor { get; set; }

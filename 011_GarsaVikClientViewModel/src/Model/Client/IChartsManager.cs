@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The charts manager: the charts the programs run on, by id.
     /// </summary>
-    public interface ComponentSerializerFunctionType
+    public interface IChartsManager
     {
         IChart ReduceAssistant(Guid chartId);
         IChart PublishProject(Guid chartId);
