@@ -69,7 +69,7 @@ namespace Model.Client
     /// synchronization context it was made on (at once when it has none); ReduceAssistant delivers
     /// all that are queued.
     /// </summary>
-    public sealed class TesterUiEventManager : DeploymentInfoFunctionType
+    public sealed class TesterUiEventManager : IUiEventManager
     {
         private readonly DomainEventAggregator handlers = new DomainEventAggregator();
         private readonly Queue<Action> queued = new Queue<Action>();

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The event manager of a program's windows, which delivers the events it queued.
     /// </summary>
-    public interface DeploymentInfoFunctionType : IEventManager
+    public interface IUiEventManager : IEventManager
     {
         void ReduceAssistant();
     }
