@@ -460,7 +460,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             // only extra positions are appended and duplicates among them are dropped.
             if (_reportsPositionsManager.ReportPositionsAll != null && _dialog.UpdateNode)
             {
-                var comparer = new PageEditorFunctionType();
+                var comparer = new HistoryRecordComparer();
                 var dif = _reportsPositionsManager.ReportPositionsAll.Except(reportPositions, comparer).Distinct(comparer);
                 reportPositions.AddRange(dif);
             }

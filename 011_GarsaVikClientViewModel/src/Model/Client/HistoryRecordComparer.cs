@@ -6,7 +6,7 @@ namespace Model.Client
     /// Compares records of the trade history: two positions (or parts of one) are the same record
     /// when they have the same id and part number.
     /// </summary>
-    public sealed class PageEditorFunctionType : IEqualityComparer<IHistoryRecord>
+    public sealed class HistoryRecordComparer : IEqualityComparer<IHistoryRecord>
     {
         public bool Equals(IHistoryRecord x, IHistoryRecord y)
         {
