@@ -513,7 +513,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
 			long totalBytes = 0;
 			EventHandler timerOnTick = (sender, args) => d.PrintToolbox = string.Format("{0:mm\\:ss}", (DateTime.Now - startTime));
-			EventHandler<OutlineEditorFunctionType> ehAdd = (s, p) =>
+			EventHandler<BarsLoadingProgress> ehAdd = (s, p) =>
 			{
 				totalBytes = p.SplitAddin;
 				// The loaded fraction is reduced by 0.01 so the bar stays below 0.99, the value
@@ -547,7 +547,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 				}
 			};
 
-			var tAdd = (NodeResolverFunctionType<OutlineEditorFunctionType>)
+			var tAdd = (NodeResolverFunctionType<BarsLoadingProgress>)
 				ProgramEnvironment.SortSolution.Subscribe(new[] { _instrumentId });
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
             TaskContinuations.FreeDatabase(tAdd, (t1) =>

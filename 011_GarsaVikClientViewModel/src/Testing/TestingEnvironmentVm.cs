@@ -1037,7 +1037,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				d.PrintToolbox = String.Format("{0:mm\\:ss}", DateTime.Now - startTime);
 			};
 
-			EventHandler<OutlineEditorFunctionType> ehAdd = (s, p) => {
+			EventHandler<BarsLoadingProgress> ehAdd = (s, p) => {
 				totalBytes = p.SplitAddin;
 				// Loaded/total bars minus 0.01, so the bar tops out near 0.99 while loading and 1
 				// is set only when the countdown ends; e.g. 500 of 1000 bars gives 0.49. With no
@@ -1072,8 +1072,8 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				}
 			};
 
-			NodeResolverFunctionType<OutlineEditorFunctionType> tAdd;
-			tAdd = (NodeResolverFunctionType<OutlineEditorFunctionType>) env.SortSolution.Subscribe(instruments);
+			NodeResolverFunctionType<BarsLoadingProgress> tAdd;
+			tAdd = (NodeResolverFunctionType<BarsLoadingProgress>) env.SortSolution.Subscribe(instruments);
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
 
 			TaskContinuations.FreeDatabase(tAdd, t1 => {

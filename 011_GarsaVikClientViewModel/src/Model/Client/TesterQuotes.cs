@@ -91,8 +91,8 @@ namespace Model.Client
         {
             lock (active)
                 active.AddRange(instrumentId.Except(active));
-            var progress = new Progress<OutlineEditorFunctionType>();
-            var task = new NodeResolverFunctionType<OutlineEditorFunctionType>(() => Load(progress), progress);
+            var progress = new Progress<BarsLoadingProgress>();
+            var task = new NodeResolverFunctionType<BarsLoadingProgress>(() => Load(progress), progress);
             task.Start();
             return task;
         }
@@ -104,17 +104,17 @@ namespace Model.Client
             return Task.FromResult(true);
         }
 
-        private void Load(IProgress<OutlineEditorFunctionType> progress)
+        private void Load(IProgress<BarsLoadingProgress> progress)
         {
             var first = TimeConverter.DateTimeToIndex(from, period);
             var count = Math.Max(0, TimeConverter.DateTimeToIndex(to, period) - first);
             var frames = new[] { new OptionsTableFunctionType(TimeConverter.IndexToDateTime(first - historyDepth, period), historyDepth + count) };
             var total = frames[0].Frames * 2;
-            progress.Report(new OutlineEditorFunctionType(0, total, 0, (long)total * BarSize));
+            progress.Report(new BarsLoadingProgress(0, total, 0, (long)total * BarSize));
             var bid = barsService.GetBarsPackByPeriod(instrumentId, period, PriceType.Bid, frames).Result;
-            progress.Report(new OutlineEditorFunctionType(total / 2, total, (long)total / 2 * BarSize, (long)total * BarSize));
+            progress.Report(new BarsLoadingProgress(total / 2, total, (long)total / 2 * BarSize, (long)total * BarSize));
             var ask = barsService.GetBarsPackByPeriod(instrumentId, period, PriceType.Ask, frames).Result;
-            progress.Report(new OutlineEditorFunctionType(total, total, (long)total * BarSize, (long)total * BarSize));
+            progress.Report(new BarsLoadingProgress(total, total, (long)total * BarSize, (long)total * BarSize));
             History[PriceType.Bid] = bid.Where(b => b.Time < from).OrderBy(b => b.Time).ToArray();
             History[PriceType.Ask] = ask.Where(b => b.Time < from).OrderBy(b => b.Time).ToArray();
             var asks = ask.GroupBy(b => b.Time).ToDictionary(g => g.Key, g => g.First());

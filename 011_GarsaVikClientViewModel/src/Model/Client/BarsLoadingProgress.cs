@@ -4,9 +4,9 @@ namespace Model.Client
     /// Progress of loading the bars of a test: the bars loaded of all, and the bytes loaded
     /// (ConnectBookmark) of all (SplitAddin).
     /// </summary>
-    public sealed class OutlineEditorFunctionType
+    public sealed class BarsLoadingProgress
     {
-        public OutlineEditorFunctionType(int loadedBars, int totalBars, long connectBookmark, long splitAddin)
+        public BarsLoadingProgress(int loadedBars, int totalBars, long connectBookmark, long splitAddin)
         {
             LoadedBars = loadedBars;
             TotalBars = totalBars;
