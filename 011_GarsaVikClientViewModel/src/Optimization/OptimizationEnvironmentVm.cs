@@ -547,7 +547,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 				}
 			};
 
-			var tAdd = (NodeResolverFunctionType<BarsLoadingProgress>)
+			var tAdd = (ProgressTask<BarsLoadingProgress>)
 				ProgramEnvironment.SortSolution.Subscribe(new[] { _instrumentId });
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
             TaskContinuations.FreeDatabase(tAdd, (t1) =>

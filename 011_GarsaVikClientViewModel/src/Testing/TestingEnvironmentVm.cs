@@ -1072,8 +1072,8 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				}
 			};
 
-			NodeResolverFunctionType<BarsLoadingProgress> tAdd;
-			tAdd = (NodeResolverFunctionType<BarsLoadingProgress>) env.SortSolution.Subscribe(instruments);
+			ProgressTask<BarsLoadingProgress> tAdd;
+			tAdd = (ProgressTask<BarsLoadingProgress>) env.SortSolution.Subscribe(instruments);
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
 
 			TaskContinuations.FreeDatabase(tAdd, t1 => {

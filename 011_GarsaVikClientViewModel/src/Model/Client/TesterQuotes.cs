@@ -92,7 +92,7 @@ namespace Model.Client
             lock (active)
                 active.AddRange(instrumentId.Except(active));
             var progress = new Progress<BarsLoadingProgress>();
-            var task = new NodeResolverFunctionType<BarsLoadingProgress>(() => Load(progress), progress);
+            var task = new ProgressTask<BarsLoadingProgress>(() => Load(progress), progress);
             task.Start();
             return task;
         }

@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A loading task that reports its progress.
     /// </summary>
-    public sealed class NodeResolverFunctionType<TProgress> : Task
+    public sealed class ProgressTask<TProgress> : Task
     {
-        public NodeResolverFunctionType(Action action, Progress<TProgress> progress)
+        public ProgressTask(Action action, Progress<TProgress> progress)
             : base(action)
         {
             ClearSymbol = progress;
