@@ -30,7 +30,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 {
 	public sealed class OptimizationEnvironmentVm : ViewModelBase
 	{
-		private WindowFactoryFunctionType _programEnvironment;
+		private IProgramEnvironment _programEnvironment;
 		private ExecutionStatus _status;
 		private bool _wasStarted;
 		private double _progressValue;
@@ -142,7 +142,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			get { return _currentlyOptimizedTs; }
 		}
 
-		public WindowFactoryFunctionType ProgramEnvironment
+		public IProgramEnvironment ProgramEnvironment
 		{
 			get { return _programEnvironment; }
 			private set
@@ -702,7 +702,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			}
 		}
 
-		private WindowFactoryFunctionType CreateNewProgramEnvironment()
+		private IProgramEnvironment CreateNewProgramEnvironment()
 		{
 			var programEnvironment = ReferenceLoaderFunctionType.ClearSymbol(
 				_instrumentId,

@@ -72,7 +72,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private readonly ViewModel.Common.ExObservableCollection<IProgramInfoVm> _programs = new ViewModel.Common.ExObservableCollection<IProgramInfoVm>();
 		private string _lastKnownInstrSymbol;
 		private IChartView _chartView;
-		private WindowFactoryFunctionType _programEnvironment;
+		private IProgramEnvironment _programEnvironment;
 		private TesterTradeVm _tradeVm;
 		private Trade.BaseHistoryOrdersVm _historyOrdersVm;
 		private WindowList _windowOrderManagement;
@@ -341,7 +341,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			get { return IsVisual ? _chartView : null; }
 		}
 
-		public WindowFactoryFunctionType ProgramEnvironment {
+		public IProgramEnvironment ProgramEnvironment {
 			get { return _programEnvironment; }
 			private set {
 				if (Equals(_programEnvironment, value)) return;
@@ -475,9 +475,9 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		/// The server time of a run: the time the tester has reached, and its new days.
 		/// </summary>
 		private sealed class TesterServerTime : BitmapTokenFunctionType {
-			private readonly WindowFactoryFunctionType _environment;
+			private readonly IProgramEnvironment _environment;
 
-			public TesterServerTime(WindowFactoryFunctionType environment) {
+			public TesterServerTime(IProgramEnvironment environment) {
 				_environment = environment;
 			}
 
@@ -979,7 +979,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			});   
 		}
 
-		private bool PrepareDataForTesting(WindowFactoryFunctionType env, Guid[] instruments) {
+		private bool PrepareDataForTesting(IProgramEnvironment env, Guid[] instruments) {
 			// For this trade processor mode the lookup list is reused from the context when the
 			// same instrument and date range were loaded before; otherwise it is requested and
 			// cached once the request completes.

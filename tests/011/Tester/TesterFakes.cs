@@ -52,7 +52,7 @@ namespace Tests.ViewModel.Tester
         public static double P(int points) => Math.Round(1.1 + points / 10000.0, 4);
 
         /// <summary>The environment of a test from 10:00 to the end of the bars.</summary>
-        public WindowFactoryFunctionType Environment(ModelingType modeling = ModelingType.None, int spread = 2, bool isRealSpread = false,
+        public IProgramEnvironment Environment(ModelingType modeling = ModelingType.None, int spread = 2, bool isRealSpread = false,
             PositionTradeFilter filter = PositionTradeFilter.All, ExecutionMode mode = ExecutionMode.Tester)
         {
             return ReferenceLoaderFunctionType.ClearSymbol(InstrumentId, Period.M1, Monday, Monday.AddMinutes(Bars.Count - 2),

@@ -58,7 +58,7 @@ namespace Tests.ViewModel.Tester
         }
 
         /// <summary>As TestingEnvironmentVm.Start and OptimizationEnvironmentVm.Start do once the quotes are modelled.</summary>
-        private static List<int> Run(WindowFactoryFunctionType env, int hold, Tick[] quotes = null, int speed = 16)
+        private static List<int> Run(IProgramEnvironment env, int hold, Tick[] quotes = null, int speed = 16)
         {
             var info = new TradeSystemInfo(Guid.NewGuid(), false, typeof(HoldingTradeSystem));
             info.Properties.Parameters.Single(p => p.Key == "Hold").Value = hold;
@@ -67,7 +67,7 @@ namespace Tests.ViewModel.Tester
             return Start(env, speed, () => env.ExecutionController.Start(quotes ?? ((DatabaseConverterFunctionType)env.SortSolution).ConnectAssembly()));
         }
 
-        private static List<int> Start(WindowFactoryFunctionType env, int speed, Action start, Action<IExecutionController> during = null)
+        private static List<int> Start(IProgramEnvironment env, int speed, Action start, Action<IExecutionController> during = null)
         {
             var statuses = new List<int>();
             var stopped = new ManualResetEventSlim();
@@ -87,7 +87,7 @@ namespace Tests.ViewModel.Tester
         /// <summary>As numbers: the enum's aliases (Running, Finished) print and compare apart under Mono's xunit.</summary>
         private static int[] Statuses(params ExecutionStatus[] statuses) => statuses.Select(s => (int)s).ToArray();
 
-        private static WindowFactoryFunctionType Modelled(WindowFactoryFunctionType env)
+        private static IProgramEnvironment Modelled(IProgramEnvironment env)
         {
             env.SortSolution.Subscribe(new[] { env.InstrumentId }).Wait();
             return env;

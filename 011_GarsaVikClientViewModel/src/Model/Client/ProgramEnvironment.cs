@@ -9,7 +9,7 @@ namespace Model.Client
     /// An environment made of the parts given. Disposing it releases its controller and its data
     /// provider, and its chart, which leaves the charts manager given.
     /// </summary>
-    internal sealed class ProgramEnvironment : WindowFactoryFunctionType
+    internal sealed class ProgramEnvironment : IProgramEnvironment
     {
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
             IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,

@@ -25,7 +25,7 @@ namespace Model.Client
         /// <summary>
         /// The tester's preview: the history before the start, loaded at once, with no run.
         /// </summary>
-        internal static WindowFactoryFunctionType SortProcess(Guid instrumentId, Period period, DateTime from, DateTime to,
+        internal static IProgramEnvironment SortProcess(Guid instrumentId, Period period, DateTime from, DateTime to,
             IInstrumentsProcessor instrumentsProcessor, IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor,
             IUserManager userProcessor, DeploymentResolverFunctionType repository, IProgramSettings programSettings, bool isAsk)
         {
@@ -42,7 +42,7 @@ namespace Model.Client
         /// bars too), its series and chart, an account of its own with the balance, and the data
         /// provider that hands them to the programs.
         /// </summary>
-        internal static WindowFactoryFunctionType ClearSymbol(Guid instrumentId, Period period, DateTime from, DateTime to, DateTime testTo,
+        internal static IProgramEnvironment ClearSymbol(Guid instrumentId, Period period, DateTime from, DateTime to, DateTime testTo,
             decimal balance, bool isOptimization, PositionTradeFilter positionTradeFilter, ModelingType modelingType, int spread,
             bool isDynamicSpread, bool isRealSpread, Period[] periods, IInstrumentsProcessor instrumentsProcessor,
             IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor, IUserManager userProcessor,
@@ -76,7 +76,7 @@ namespace Model.Client
                 eventManager, uiEventManager, instrumentsProcessor, new TesterChartsManager(chart));
         }
 
-        internal static WindowFactoryFunctionType ShowResource(Guid instrumentId, Period period, IEventManager eventManager,
+        internal static IProgramEnvironment ShowResource(Guid instrumentId, Period period, IEventManager eventManager,
             IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, ISystemLog systemLog,
             IChartsManager chartsManager, IUserManager userProcessor, DialogFactoryFunctionType repository,

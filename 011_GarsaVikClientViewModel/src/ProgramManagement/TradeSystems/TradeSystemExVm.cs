@@ -67,7 +67,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private readonly IList<PointSeriesItem> _lotList = new List<PointSeriesItem>();
 
         private bool _isActive;
-        private WindowFactoryFunctionType _environment;
+        private IProgramEnvironment _environment;
         private List<ActivePositionViewModel> _openedPositions;
         private List<IReportPositionVm> _strategyHistoryPositions;
         private int _openedPositionCount;
@@ -526,7 +526,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             }
         }
 
-        public WindowFactoryFunctionType Environment
+        public IProgramEnvironment Environment
         {
             get { return _environment; }
         }

@@ -10,7 +10,7 @@ namespace Model.Client
     /// instrument, period and chart, the controller that runs it, its quotes, trade processor,
     /// history, system log and event managers.
     /// </summary>
-    public interface WindowFactoryFunctionType : IDisposable
+    public interface IProgramEnvironment : IDisposable
     {
         Guid InstrumentId { get; }
 
