@@ -704,7 +704,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
 		private IProgramEnvironment CreateNewProgramEnvironment()
 		{
-			var programEnvironment = ReferenceLoaderFunctionType.ClearSymbol(
+			var programEnvironment = ProgramEnvironmentFactory.ClearSymbol(
 				_instrumentId,
 				_period,
 				DateFrom,

@@ -438,9 +438,9 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		public bool Start() {
 			var oldEnvironment = ProgramEnvironment;
 			foreach (var program in Programs.ToArray()) StopProgram(program);
-			var environment = ReferenceLoaderFunctionType.ClearSymbol(Instrument.Id, Period, DateFrom, DateTo, DateTo, Balance, false,
+			var environment = ProgramEnvironmentFactory.ClearSymbol(Instrument.Id, Period, DateFrom, DateTo, DateTo, Balance, false,
 				PositionTradeFilter, ModelingType, Spread, IsDynamicSpread, IsRealSpread, new[] { Period }, _instrumentsProcessor, _indicatorsManager.Model,
-				_tradeProcessor, _userProcessor, _repository, null, _programSettings, ReferenceLoaderFunctionType.HistoryDepth, IsAsk, null, ExecutionMode.Tester);
+				_tradeProcessor, _userProcessor, _repository, null, _programSettings, ProgramEnvironmentFactory.HistoryDepth, IsAsk, null, ExecutionMode.Tester);
 			ProgramEnvironment = environment;
 			if (oldEnvironment != null) {
 				oldEnvironment.SortSolution.Unsubscribe(new[] { oldEnvironment.InstrumentId });
@@ -662,7 +662,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				}
 
 				// The preview environment is built with DateFrom as both range ends.
-				var environment = ReferenceLoaderFunctionType.SortProcess(Instrument.Id, Period, DateFrom, DateFrom, 
+				var environment = ProgramEnvironmentFactory.SortProcess(Instrument.Id, Period, DateFrom, DateFrom, 
 					_instrumentsProcessor, _indicatorsManager.Model, _tradeProcessor, _userProcessor, _repository, _programSettings, IsAsk);
 				ProgramEnvironment = environment;
 				environment.Chart.SetIndicators(oldSet, _indicatorsManager.Model);

@@ -42,7 +42,7 @@ namespace Tests.ViewModel.Tester
     }
 
     /// <summary>
-    /// The tester's jobs as their view models run them, on the environments ReferenceLoaderFunctionType
+    /// The tester's jobs as their view models run them, on the environments ProgramEnvironmentFactory
     /// makes: a back-test, a preview, an optimization, and the controller's stop, pause and resume.
     /// </summary>
     public class TesterRunTests
@@ -128,8 +128,8 @@ namespace Tests.ViewModel.Tester
         public void PreviewAfterTheStartAndPriceSideChangeShowsTheAskHistoryBeforeTheNewStart()
         {
             var terminal = Terminal();
-            ReferenceLoaderFunctionType.SortProcess(terminal.InstrumentId, Period.M1, Monday, Monday, terminal, null, terminal, null, null, null, false).Dispose();
-            var env = ReferenceLoaderFunctionType.SortProcess(terminal.InstrumentId, Period.M1, Monday.AddMinutes(3), Monday.AddMinutes(3), terminal, null,
+            ProgramEnvironmentFactory.SortProcess(terminal.InstrumentId, Period.M1, Monday, Monday, terminal, null, terminal, null, null, null, false).Dispose();
+            var env = ProgramEnvironmentFactory.SortProcess(terminal.InstrumentId, Period.M1, Monday.AddMinutes(3), Monday.AddMinutes(3), terminal, null,
                 terminal, null, null, null, true);
 
             // 09:58 to 10:02; the last closes at 22 points, its ask 3 points above.

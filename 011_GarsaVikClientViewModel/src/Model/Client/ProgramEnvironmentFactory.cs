@@ -15,7 +15,7 @@ namespace Model.Client
     /// Makes the environment a program runs in: for the tester's preview, for a test or an
     /// optimization run, and for program management.
     /// </summary>
-    internal static class ReferenceLoaderFunctionType
+    internal static class ProgramEnvironmentFactory
     {
         /// <summary>
         /// The bars before the start that a test's series take, as many as the optimizer asks for.
