@@ -8,7 +8,7 @@ namespace Client.Loader
     /// The programs manager of the tester: the programs of the tester setups, made into indicators
     /// on the data provider of the test environment selected.
     /// </summary>
-    internal sealed class FileConverterFunctionType : EmulatorTableFunctionType, Model.Client.FileConverterFunctionType
+    internal sealed class FileConverterFunctionType : ProgramsManager, Model.Client.FileConverterFunctionType
     {
         public FileConverterFunctionType(IEventManager eventManager, DialogFactoryFunctionType testerRepository, SymbolStreamFunctionType examples)
             : base(eventManager, testerRepository)

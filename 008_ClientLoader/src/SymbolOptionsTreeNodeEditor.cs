@@ -83,7 +83,7 @@ namespace Client.Loader
 
             var databaseFactory = new ProgramDataProvider(functionType, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
 
-            var emulatorTable = new EmulatorTableFunctionType(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
+            var emulatorTable = new ProgramsManager(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
 
             var solutionStack = new SolutionStackFunctionType(functionType, directoryConverter, builderTree, emulatorTable);
             databaseFactory.BarSeriesFactory = solutionStack;

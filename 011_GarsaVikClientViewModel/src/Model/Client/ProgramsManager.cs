@@ -19,7 +19,7 @@ namespace Model.Client
     /// user change and written back on every change; and the indicators made from them on the
     /// program data provider.
     /// </summary>
-    public class EmulatorTableFunctionType : IProgramsManager
+    public class ProgramsManager : IProgramsManager
     {
         /// <summary>
         /// The id of the standard moving average.
@@ -30,14 +30,14 @@ namespace Model.Client
         private readonly IdentityList<IndicatorInfo> indicatorInfos = new IdentityList<IndicatorInfo>(i => i.Id);
         private readonly IdentityList<TradeSystemInfo> tradeSystemInfos = new IdentityList<TradeSystemInfo>(i => i.Id);
 
-        public EmulatorTableFunctionType(IEventManager eventManager, ProgramDataProvider programEnvironmentFactory,
+        public ProgramsManager(IEventManager eventManager, ProgramDataProvider programEnvironmentFactory,
             DialogFactoryFunctionType binaries, SymbolStreamFunctionType examples)
             : this(eventManager, binaries)
         {
             DataProvider = programEnvironmentFactory;
         }
 
-        protected EmulatorTableFunctionType(IEventManager eventManager, DialogFactoryFunctionType binaries)
+        protected ProgramsManager(IEventManager eventManager, DialogFactoryFunctionType binaries)
         {
             this.binaries = binaries;
             foreach (var type in typeof(Indicator).Assembly.GetTypes().Where(t => !t.IsAbstract && typeof(Indicator).IsAssignableFrom(t)
