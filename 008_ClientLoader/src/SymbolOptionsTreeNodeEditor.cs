@@ -263,7 +263,7 @@ namespace Client.Loader
                 root[80] = deploymentService;
                 root[81] = programManagementRepository;
 
-                root[82] = DriveSettingsFunctionType.UserSources = new UserSourceRepository(settings, functionType);
+                root[82] = ProgramFactory.UserSources = new UserSourceRepository(settings, functionType);
 
                 root[83] = exampleSourceRepository;
                 root[84] = testerRepository;

@@ -15,7 +15,7 @@ namespace Tests.ViewModel
             var info = new TradeSystemInfo(Guid.NewGuid(), false, typeof(ProbeTradeSystem));
             var bars = new FakeBarSeries(10, 12, 11, 13, 15, 14, 16, 18);
             ProbeTradeSystem probe = null;
-            Host.WithoutWpf(() => probe = (ProbeTradeSystem)new DriveSettingsFunctionType(null)
+            Host.WithoutWpf(() => probe = (ProbeTradeSystem)new ProgramFactory(null)
                 .SortProcess(info, bars, null, Host.DataProvider(), null, Host.ActiveController()));
             bars.RaiseBarsChanged(IndexRange.FromIndex(8));
             bars.Add(17);

@@ -50,7 +50,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private readonly int _historyDepth;
 		private readonly bool _isAsk;
 		private PositionTradeFilter _positionTradeFilter;
-		private readonly DriveSettingsFunctionType _programFactory;
+		private readonly ProgramFactory _programFactory;
 		private readonly Guid _environmentId;
 		private readonly IIndicatorsVmManager _indicatorsManager;
 		private readonly IProgramInfoVm _tradeSystem;
@@ -104,7 +104,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			// Grid stepping starts from the last parameter and works toward index 0.
 			_paramIndex = _tradeSystem.Parameters.Count - 1;
 
-			_programFactory = new DriveSettingsFunctionType((DialogFactoryFunctionType)_repository);
+			_programFactory = new ProgramFactory((DialogFactoryFunctionType)_repository);
 			_environmentId = Guid.NewGuid();
 			_isCheckedEvolutionAlgorithm = isCheckedEvolutionAlgorithm;
 

@@ -52,7 +52,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private readonly ITestingContext _testingContext;
 		private readonly IProgramSettings _programSettings;
 		private readonly Component _windowOrderManagementSettings;
-		private readonly DriveSettingsFunctionType _programFactory;		
+		private readonly ProgramFactory _programFactory;		
 		private readonly Guid _environmentId;
 		private readonly ITesterChartViewManager _chartViewManager;
 		private bool _wasStarted;
@@ -110,7 +110,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			_instrumentsVm = instrumentsVm;
 			_windowOrderManagementSettings = windowOrderManagementSettings;
 			_programSettings = programSettings;
-			_programFactory = new DriveSettingsFunctionType((DialogFactoryFunctionType)_repository);
+			_programFactory = new ProgramFactory((DialogFactoryFunctionType)_repository);
 			
 			_environmentId = Guid.NewGuid();
 			DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);

@@ -47,21 +47,21 @@ namespace GarsaVik.TradeSystems
             var assemblyName = AssemblyName.GetAssemblyName(parameters.OutputAssembly).FullName;
             Assert.DoesNotContain(AppDomain.CurrentDomain.GetAssemblies(), a => a.FullName == assemblyName);
 
-            var before = DriveSettingsFunctionType.UserSources;
-            DriveSettingsFunctionType.UserSources = sources;
+            var before = ProgramFactory.UserSources;
+            ProgramFactory.UserSources = sources;
             try
             {
-                var type = DriveSettingsFunctionType.FindType("GarsaVik.TradeSystems.Probe", assemblyName);
+                var type = ProgramFactory.FindType("GarsaVik.TradeSystems.Probe", assemblyName);
 
                 Assert.Equal(assemblyName, type.Assembly.FullName);
                 Assert.Equal(parameters.OutputAssembly, type.Assembly.Location);
                 Assert.True(typeof(TradeSystem).IsAssignableFrom(type));
                 // Found again among those loaded.
-                Assert.Same(type, DriveSettingsFunctionType.FindType("GarsaVik.TradeSystems.Probe", assemblyName));
+                Assert.Same(type, ProgramFactory.FindType("GarsaVik.TradeSystems.Probe", assemblyName));
             }
             finally
             {
-                DriveSettingsFunctionType.UserSources = before;
+                ProgramFactory.UserSources = before;
             }
         }
 

@@ -62,7 +62,7 @@ namespace Model.Client
         public Indicator Create(Guid indicatorInfoId, IBarSeries barSeries, IChart chart)
         {
             var info = indicatorInfos[indicatorInfoId];
-            var indicator = (Indicator)Activator.CreateInstance(DriveSettingsFunctionType.FindType(info.TypeName, info.TypeAssemblyName));
+            var indicator = (Indicator)Activator.CreateInstance(ProgramFactory.FindType(info.TypeName, info.TypeAssemblyName));
             indicator.Init(info, barSeries, null, DataProvider, this, chart);
             return indicator;
         }

@@ -768,7 +768,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
                 ProgramManagementRepository,ProgramSettings);
 
             //Создаем экземпляр торговой системы
-            var current = new DriveSettingsFunctionType(ProgramManagementRepository);
+            var current = new ProgramFactory(ProgramManagementRepository);
             // An externally supplied chart takes precedence over the chart the environment
             // creates.
             TradeSystemModel = current.SortProcess(Model.Model, _environment.BarSeries, _chart ?? _environment.Chart,

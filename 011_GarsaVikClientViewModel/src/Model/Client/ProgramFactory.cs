@@ -17,11 +17,11 @@ namespace Model.Client
     /// manager; a trade system from its type, initialised on the environment's bars, data and
     /// execution controller as the manager initialises an indicator.
     /// </summary>
-    public sealed class DriveSettingsFunctionType
+    public sealed class ProgramFactory
     {
         private readonly DialogFactoryFunctionType _repository;
 
-        public DriveSettingsFunctionType(DialogFactoryFunctionType repository)
+        public ProgramFactory(DialogFactoryFunctionType repository)
         {
             _repository = repository;
         }
