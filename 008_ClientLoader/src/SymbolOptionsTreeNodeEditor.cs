@@ -28,7 +28,7 @@ using GarsaVik.Model.Client.Chart;
 using Model;
 using Model.Client;
 using NLog;
-using ImageHelperFunctionType = Model.Client.RegistryConverterFunctionType;
+using ImageHelperFunctionType = Model.Client.SystemLogService;
 using SolutionOptionsClientScope = Common.UI.DialogFactory;
 
 namespace Client.Loader

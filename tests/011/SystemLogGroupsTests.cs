@@ -12,7 +12,7 @@ namespace Tests.ViewModel
         [Fact]
         public void EachEntryTakesTheGroupThatItsEventNames()
         {
-            var systemLog = new RegistryConverterFunctionType(null, null);
+            var systemLog = new SystemLogService(null, null);
             systemLog.SortProject(LogEvent.V_304_C_ErrorOccurred);
             systemLog.SortProject(LogEvent.TradePermitted, "EURUSD");
             systemLog.SortProject(LogEvent.StartTesting, "MA cross", "2024");

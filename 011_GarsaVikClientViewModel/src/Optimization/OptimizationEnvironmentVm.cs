@@ -463,7 +463,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 						_timer.Stop();
 						UpdateProgressValue();
 						CollectResult();
-						((RegistryConverterFunctionType)ProgramEnvironment.SystemLog).Context.Post(state =>
+						((SystemLogService)ProgramEnvironment.SystemLog).Context.Post(state =>
 						{
 							((IUiEventManager)ProgramEnvironment.UIEventManager).ReduceAssistant();
 						}, null);

@@ -18,7 +18,7 @@ namespace Tests.ClientLoader
         [Fact]
         public void MessagesToWriteGoIntoTheSystemLogAsErrorsOrNotifications()
         {
-            var systemLog = new RegistryConverterFunctionType(null, null);
+            var systemLog = new SystemLogService(null, null);
             var container = new CompositionContainer();
             container.ComposeParts(new DialogFactory(), new ActionLayoutClientScope(), systemLog);
             var journal = container.GetExportedValue<IMessageService>();

@@ -83,7 +83,7 @@ namespace Tests.ViewModel
         public readonly TreeNodeDictionaryFunctionType Events = new TreeNodeDictionaryFunctionType();
         public readonly BarsService Bars = new BarsService();
         public readonly MarketService Market = new MarketService();
-        public readonly RegistryConverterFunctionType Log;
+        public readonly SystemLogService Log;
         public readonly DirectoryConverterFunctionType Instruments;
         public readonly NetworkManagerFunctionType TradeProcessor;
         public readonly ClientHistoryPositionProcessor History;
@@ -95,7 +95,7 @@ namespace Tests.ViewModel
 
         public Terminal()
         {
-            Log = new RegistryConverterFunctionType(Events, null);
+            Log = new SystemLogService(Events, null);
             Instruments = new DirectoryConverterFunctionType(new QuoteService(), Bars, Events, null, null);
             TradeProcessor = new NetworkManagerFunctionType(Events, new LoginService(), Log, new NoRepositories());
             History = new ClientHistoryPositionProcessor(null, Events, new PositionService(), null, null, Instruments);

@@ -53,7 +53,7 @@ namespace Model.Client
             var instrument = instrumentsProcessor.TestPartition[instrumentId];
             var eventManager = new GarsaVik.Client.ViewModel.DomainEventAggregator();
             var uiEventManager = new TesterUiEventManager(SynchronizationContext.Current);
-            var systemLog = new RegistryConverterFunctionType(uiEventManager, SynchronizationContext.Current);
+            var systemLog = new SystemLogService(uiEventManager, SynchronizationContext.Current);
             var quotes = new TesterQuotes((QueueLoaderFunctionType)live.MarketService, instrument, instrumentId, period, from, to, historyDepth, modelingType,
                 spread, isDynamicSpread, isRealSpread);
             var barSeriesFactory = new TesterBarSeriesFactory(quotes, eventManager, instrumentsProcessor);

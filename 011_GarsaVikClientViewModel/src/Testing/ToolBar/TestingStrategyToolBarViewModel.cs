@@ -273,7 +273,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
             TestingContext.SendToManagementCommand = new WindowQueueClientScope(SendToManagementExecute, SendToManagementCanExecute);
             // Captures the current SynchronizationContext, so this setter must run on the UI
             // thread for the log to post there.
-            TestingContext.TestingSystemLog = new RegistryConverterFunctionType(TestingContext.TestingUiEventManager, SynchronizationContext.Current);
+            TestingContext.TestingSystemLog = new SystemLogService(TestingContext.TestingUiEventManager, SynchronizationContext.Current);
         }
 
         private void SendToManagementExecute()

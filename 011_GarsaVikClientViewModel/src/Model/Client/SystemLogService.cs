@@ -10,12 +10,12 @@ namespace Model.Client
     /// entry is announced on the event manager on the synchronization context the log was made on.
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(ISystemLog))]
-    public sealed class RegistryConverterFunctionType : ISystemLog
+    public sealed class SystemLogService : ISystemLog
     {
         private readonly IEventManager _eventManager;
         private readonly List<LogEntryModel> _entries = new List<LogEntryModel>();
 
-        public RegistryConverterFunctionType(IEventManager eventManager, SynchronizationContext context)
+        public SystemLogService(IEventManager eventManager, SynchronizationContext context)
         {
             _eventManager = eventManager;
             Context = context;
