@@ -4,7 +4,7 @@ global using JetBrains.Annotations;
 // Types that the files name under other names (their parameter names and comments tell): the
 // domain event manager, the trade processor, the position service, the instruments processor, the
 // history position processor, the system log, the server time, the user manager, the user
-// interface, the position, the accounts and their trade conditions, the compilation output.
+// interface, the position, the accounts and their trade conditions.
 global using IDomainEventManager = Model.IEventManager;
 global using IEventManager = Model.IEventManager;
 global using DomainEventManager = Model.IEventManager;
@@ -28,7 +28,6 @@ global using AccountBase = Model.Client.TradeAccount;
 global using TradeAccount = Model.Client.TradeAccount;
 global using IQueue = Model.Client.TradeAccount;
 global using TradeAccountType = Model.Client.TradeAccountType;
-global using CompilationOutput = Model.Client.CompilationOutput;
 global using ICollateralized = Model.IIdentifiable;
 global using IndicatorBinary = Model.Client.StreamServiceFunctionType;
 global using ExIndicatorProcessVm = Model.Client.StreamServiceFunctionType;
