@@ -577,7 +577,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			timer.Stop();
 			timer.Tick -= timerOnTick;
 
-			var progProfileParser = ProgramEnvironment.SortSolution as DatabaseConverterFunctionType;
+			var progProfileParser = ProgramEnvironment.SortSolution as IModelledQuotes;
 			if (progProfileParser != null)
 				_quotes = progProfileParser.ConnectAssembly();
 

@@ -990,7 +990,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 					if(key == env.InstrumentId && item.Item2 == DateFrom && item.Item3 == DateTo) {
 						var lookup = item.Item4 as List<Tuple<Guid, DateTime, DateTime?, int>>;
 						if(lookup != null) {
-							var cut = (DatabaseConverterFunctionType)env.SortSolution;
+							var cut = (IModelledQuotes)env.SortSolution;
 							cut.UncheckRegistry.Clear();
 							cut.UncheckRegistry.AddRange(lookup);
 							delay = true;
@@ -999,7 +999,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 					}
 				}
 				if(!delay) {
-					var cut = env.SortSolution as DatabaseConverterFunctionType;
+					var cut = env.SortSolution as IModelledQuotes;
 					if(cut != null) {
 						cut.UncheckRegistry.Clear();
 						var task = _tradeProcessor.Current.UnregisterProject(env.InstrumentId, DateFrom, DateTo);

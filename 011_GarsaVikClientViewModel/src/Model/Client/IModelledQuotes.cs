@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// A quotes source of the tester that models the price history once and hands it on.
     /// </summary>
-    public interface DatabaseConverterFunctionType
+    public interface IModelledQuotes
     {
         Tick[] ConnectAssembly();
 
