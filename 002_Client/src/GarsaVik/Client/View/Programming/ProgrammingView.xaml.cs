@@ -14,7 +14,7 @@ namespace GarsaVik.Client.View.Programming
     {
         private readonly ProgrammingViewModel _viewModel;
 
-        public ProgrammingView(ProgrammingViewModel viewModel, ISystemLog systemLog, AddinFactoryClientScope owner,
+        public ProgrammingView(ProgrammingViewModel viewModel, ISystemLog systemLog, IProgrammingViewOwner owner,
             IEventManager domainEventManager)
         {
             _viewModel = viewModel;

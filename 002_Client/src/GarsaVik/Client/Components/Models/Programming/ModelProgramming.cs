@@ -12,7 +12,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using ViewModel;
     using View;
     using View.Programming;
-    using AddinFactoryClientScope = global::Client.View.AddinFactoryClientScope;
+    using IProgrammingViewOwner = global::Client.View.IProgrammingViewOwner;
     using DialogDictionary = global::Client.Contracts.DialogDictionary;
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using ISystemLog = global::Model.Client.ISystemLog;
@@ -24,7 +24,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     /// Модель IDE, наследует ViewStateBase, взаимодействует с MEF.
     /// </summary>
     [DataContract]
-    public class ModelProgramming : ViewStateBase<ProgrammingViewModel>, AddinFactoryClientScope
+    public class ModelProgramming : ViewStateBase<ProgrammingViewModel>, IProgrammingViewOwner
     {
         /// <summary>
         /// Built on the first read of Control and reused afterwards.

@@ -4,7 +4,7 @@ namespace Client.View
     /// The programming pane as its editor view sees it: whether the editor asks before it shows
     /// that a search found nothing.
     /// </summary>
-    public interface AddinFactoryClientScope
+    public interface IProgrammingViewOwner
     {
         bool ShowEditor { get; set; }
     }
