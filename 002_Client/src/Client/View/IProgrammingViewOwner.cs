@@ -6,6 +6,6 @@ namespace Client.View
     /// </summary>
     public interface IProgrammingViewOwner
     {
-        bool ShowEditor { get; set; }
+        bool IsShowNoFindResultsConfirmationDialog { get; set; }
     }
 }

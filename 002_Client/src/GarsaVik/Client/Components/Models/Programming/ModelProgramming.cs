@@ -216,7 +216,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         /// <summary>
         /// Backed by the persisted flag, so the setting survives between sessions.
         /// </summary>
-        public bool ShowEditor
+        public bool IsShowNoFindResultsConfirmationDialog
         {
             get
             {
