@@ -14,7 +14,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     /// MEF host when the control is first built.
     /// </summary>
     [DataContract]
-    internal sealed class TestingReportsHistoryModel : ViewStateBase<DockingPaneFactory>
+    internal sealed class TestingReportsHistoryModel : ViewStateBase<TestingReportsHistoryViewModel>
     {
         #region Constructors
 
@@ -87,7 +87,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
 
                 // Settings are assigned before Reinit so the view model reinitializes with them in
                 // place. The control is then built once and cached.
-                ViewModel = _mefHost.ExtractComponent<DockingPaneFactory>();
+                ViewModel = _mefHost.ExtractComponent<TestingReportsHistoryViewModel>();
 
                 ViewModel.HistoryUiSettings = Settings;
                 ViewModel.Reinit();

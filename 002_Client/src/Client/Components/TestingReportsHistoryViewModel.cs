@@ -9,7 +9,7 @@ namespace Client.Components
   using Client.Contracts;
   using Client.Localization;
 
-  public sealed class DockingPaneFactory : TestingHistoryViewModel
+  public sealed class TestingReportsHistoryViewModel : TestingHistoryViewModel
   {
     /// <summary>
     /// For a TestingId change, the base handler is skipped only when an environment is selected and
