@@ -9,7 +9,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
   using GarsaVik.Client.Components.ResourcesLocalization;
 
   [DataContract]
-  internal sealed class TestingReportsTradeModel : BaseTradeModel<FormConverter>
+  internal sealed class TestingReportsTradeModel : BaseTradeModel<TestingReportsPositionsViewModel>
   {
     public TestingReportsTradeModel() {}
 

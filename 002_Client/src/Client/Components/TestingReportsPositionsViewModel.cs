@@ -8,11 +8,11 @@ using GarsaVik.Server.DTO;
 
 namespace Client.Components
 {
-    public sealed class FormConverter : TestingPositionsViewModel
+    public sealed class TestingReportsPositionsViewModel : TestingPositionsViewModel
     {
         #region Public methods
 
-        public FormConverter()
+        public TestingReportsPositionsViewModel()
         {
         }
 
