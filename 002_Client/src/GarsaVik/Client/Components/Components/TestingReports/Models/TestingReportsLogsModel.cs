@@ -10,7 +10,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     /// Testing log panel. Everything except the caption comes from BaseLogsModel.
     /// </summary>
     [DataContract]
-    internal sealed class TestingReportsLogsModel : BaseLogsModel<MenuItemEditor>
+    internal sealed class TestingReportsLogsModel : BaseLogsModel<TestingReportsLogsViewModel>
     {
         #region Constructors
 

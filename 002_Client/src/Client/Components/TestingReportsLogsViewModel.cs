@@ -7,11 +7,11 @@ using GarsaVik.Model.MarketData;
 
 namespace Client.Components
 {
-    public sealed class MenuItemEditor : TestingLogsViewModel
+    public sealed class TestingReportsLogsViewModel : TestingLogsViewModel
     {
         #region Public methods
 
-        public MenuItemEditor()
+        public TestingReportsLogsViewModel()
         {
            
         }
