@@ -8,7 +8,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.Logs.Models
     /// DataContract is not inherited, so it must be repeated here for this type to serialize.
     /// </summary>
     [DataContract]
-    internal sealed class LogsModel : BaseLogsModel<StubSite>
+    internal sealed class LogsModel : BaseLogsModel<MarketAnalysisLogsViewModel>
     {
     }
 }

@@ -4,7 +4,7 @@ namespace Client.Components {
     using GarsaVik.Client.ViewModel.Log;
     using System.ComponentModel.Composition;
 
-    internal sealed class StubSite : BaseLogsViewModel, IGridSortableViewModel {
+    internal sealed class MarketAnalysisLogsViewModel : BaseLogsViewModel, IGridSortableViewModel {
 
         private PartitionQueue settings;
 
