@@ -10,7 +10,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.ToolBar.ATSMai
     /// Модель представления тулбара АТС.
     /// </summary>
     [DataContract]
-    public class ATSMainToolBarModel : ViewStateBase<global::Client.Components.OptionsDesigner>
+    public class ATSMainToolBarModel : ViewStateBase<global::Client.Components.ATSMainToolBarViewModel>
     {
         /// <summary>
         /// Представление.
@@ -44,7 +44,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.ToolBar.ATSMai
                 // again on the next access.
                 if (_control == null)
                 {
-                    ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<global::Client.Components.OptionsDesigner>(MefHost);
+                    ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<global::Client.Components.ATSMainToolBarViewModel>(MefHost);
                     _control = new ATSMainToolBarView(ViewModel);
                 }
 

@@ -7,12 +7,12 @@ namespace Client.Components
     /// <summary>
     /// Вью модель тулбара АТС.
     /// </summary>
-    public sealed class OptionsDesigner : GarsaVik.Client.ViewModel.ViewModelBase
+    public sealed class ATSMainToolBarViewModel : GarsaVik.Client.ViewModel.ViewModelBase
     {
         /// <summary>
-        /// Создает новый экземпляр класса <see cref="OptionsDesigner" />.
+        /// Создает новый экземпляр класса <see cref="ATSMainToolBarViewModel" />.
         /// </summary>
-        public OptionsDesigner()
+        public ATSMainToolBarViewModel()
         {
         }
 
