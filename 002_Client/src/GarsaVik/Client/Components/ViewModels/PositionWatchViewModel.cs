@@ -122,7 +122,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// <summary>
         /// El view model del ts.
         /// </summary>
-        private DeploymentOptions _trailingStopViewModel;
+        private TrailingStopViewModel _trailingStopViewModel;
 
         /// <summary>
         /// La ventana del ts.
@@ -400,7 +400,7 @@ namespace GarsaVik.Client.Components.ViewModels
             // The field keeps the dialog's view model so its value can be read after ShowDialog
             // returns.
             var dialog = new TrailingStopView(
-                this._trailingStopViewModel = new DeploymentOptions
+                this._trailingStopViewModel = new TrailingStopViewModel
                 {
                     TrailingStop = this.TrailingStop != 0 ? this.TrailingStop : 20,
                     SaveCommand = new WindowQueueClientScope(this.TrailingStopSaveCommandExecute, () => true)

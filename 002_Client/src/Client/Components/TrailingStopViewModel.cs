@@ -7,7 +7,7 @@ using GarsaVik.Client.ViewModel;
 using GarsaVik.Model.Client.Localization;
 
 namespace Client.Components {
-    internal sealed class DeploymentOptions : ViewModelBase {
+    internal sealed class TrailingStopViewModel : ViewModelBase {
         internal const int FontSizeMin = 20;
         private const int FontSizeMax = 9999;
 
