@@ -230,7 +230,7 @@ namespace Client.Loader
                 root[55] = testingReportsToolBarVm;
                 root[56] = new FunctionEditor();
 
-                root[57] = new CommandInvoker();
+                root[57] = new OptimizationExplorerModelFactory();
 
                 root[58] = new SelectionInvoker();
 

@@ -471,7 +471,7 @@ namespace Client.UIX
             MenuSiteClientScope.FreeDatabase(toolBars, reportsToolbar);
 
             // Сервисные модули
-            GarsaVik.Client.Contracts.IViewState gridView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.CommandInvoker));
+            GarsaVik.Client.Contracts.IViewState gridView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationExplorerModelFactory));
             GarsaVik.Client.Contracts.IViewState parameterOptimizationView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.FunctionEditor));
             GarsaVik.Client.Contracts.IViewState detailedResultsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.SelectionInvoker));
             GarsaVik.Client.Contracts.IViewState objectProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.FunctionConverter));
@@ -713,7 +713,7 @@ namespace Client.UIX
                 // Covers the five factory types CreateOptimizationWorkspace looks up.
                 System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnOptimization = DiskScopeClientScope.FreeDatabase();
 
-                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.CommandInvoker));
+                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.FunctionEditor));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.SelectionInvoker));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.SelectionManager));

@@ -11,7 +11,7 @@ namespace Client.Components
     /// Makes the explorer pane of the optimization workspace, docked left.
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class CommandInvoker : XmlFileConverter
+    public sealed class OptimizationExplorerModelFactory : XmlFileConverter
     {
         [Import]
         private DialogDictionary MefHost { get; set; }
