@@ -10,7 +10,7 @@ namespace Client.Components
     /// Управление торговыми системами
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class DialogService : XmlFileConverter
+    public sealed class TradeSystemManagementModelFactory : XmlFileConverter
     {
         [Import]
         private DialogDictionary MefHost { get; set; }
