@@ -219,7 +219,7 @@ namespace Client.Loader
                 root[49] = activityContext;
                 root[50] = new PcitureStreamClientScope(functionType, activityContext, editorCollection, methodList);
 
-                root[51] = new DockingPaneSerializer();
+                root[51] = new TestingReportsModelFactory();
 
                 root[52] = new ProjectManager();
 

@@ -444,7 +444,7 @@ namespace Client.UIX
 
             // Сервисные модули
             GarsaVik.Client.Contracts.IViewState testingReportsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
-            GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.DockingPaneSerializer));
+            GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
             GarsaVik.Client.Contracts.IViewState projectManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ProjectManager));
             GarsaVik.Client.Contracts.IViewState editorQueueView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.EditorQueue));
 
@@ -701,7 +701,7 @@ namespace Client.UIX
 
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ProjectManager));
-                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.DockingPaneSerializer));
+                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.EditorQueue));
 
                 return returnTesting;

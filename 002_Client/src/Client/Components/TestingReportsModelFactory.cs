@@ -14,7 +14,7 @@ namespace Client.Components
   /// both the module name.
   /// </summary>
   [Export(typeof(XmlFileConverter))]
-  public sealed class DockingPaneSerializer : XmlFileConverter
+  public sealed class TestingReportsModelFactory : XmlFileConverter
   {
     [Import]
     private DialogDictionary MefHost { get; set; }
