@@ -173,7 +173,7 @@ namespace Client.Loader
 
                 root[24] = new PartitionList();
 
-                root[25] = new DockingPaneSite();
+                root[25] = new ModelProgrammingErrorsFactory();
 
                 root[26] = new TextFileFactory();
 

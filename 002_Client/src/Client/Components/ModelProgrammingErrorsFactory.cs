@@ -13,7 +13,7 @@ namespace Client.Components
     /// Фабрика окна Programming errors.
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class DockingPaneSite : XmlFileConverter
+    public sealed class ModelProgrammingErrorsFactory : XmlFileConverter
     {
         #region Import Mef-components
 
