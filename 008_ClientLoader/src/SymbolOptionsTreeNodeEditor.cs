@@ -192,7 +192,7 @@ namespace Client.Loader
                 root[35] = signalVmFactory;
                 root[36] = new MemoryScope();
 
-                root[37] = new DriveLoader();
+                root[37] = new TestingExplorerModelFactory();
 
                 root[38] = new PcitureSerializer();
 

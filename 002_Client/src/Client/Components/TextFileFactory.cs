@@ -38,7 +38,7 @@ namespace Client.Components
         /// </summary>
         public string Caption
         {
-            // The caption is the resource alone. DriveLoader puts looked-up text in front of the
+            // The caption is the resource alone. TestingExplorerModelFactory puts looked-up text in front of the
             // same resource, which keeps the two captions distinct.
             get { return Resources.ProgrammingExplorerFactory_ProgrammingExplorerStrategyView; }
         }

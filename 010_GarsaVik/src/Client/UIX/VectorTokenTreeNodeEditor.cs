@@ -368,7 +368,7 @@ namespace Client.UIX
             MenuSiteClientScope.FreeDatabase(toolBars, new GarsaVik.Client.Components.Components.TestingStrategies.ToolBar.TestingStrategyToolBarModel());
 
             // Левая панель
-            GarsaVik.Client.Contracts.IViewState driveLoaderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.DriveLoader));
+            GarsaVik.Client.Contracts.IViewState driveLoaderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingExplorerModelFactory));
 
             // Нижняя панель
             GarsaVik.Client.Contracts.IViewState packageDesignerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.PackageDesigner));
@@ -683,7 +683,7 @@ namespace Client.UIX
 
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Chart.StreamOptions));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.MemoryScope));
-                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.DriveLoader));
+                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PcitureSerializer));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PackageDesigner));

@@ -13,7 +13,7 @@ namespace Client.Components
     /// Exported to MEF as XmlFileConverter so the host can discover this panel factory.
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class DriveLoader : XmlFileConverter
+    public sealed class TestingExplorerModelFactory : XmlFileConverter
     {
         #region Import Mef-components
         [Import]
@@ -21,7 +21,7 @@ namespace Client.Components
         #endregion
 
         #region Constructor
-        public DriveLoader()
+        public TestingExplorerModelFactory()
         {
         }
         #endregion
