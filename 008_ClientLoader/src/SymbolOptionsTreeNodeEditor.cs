@@ -223,7 +223,7 @@ namespace Client.Loader
 
                 root[52] = new ProjectManager();
 
-                root[53] = new EditorQueue();
+                root[53] = new TestingReportsLogsModelFactory();
 
                 root[54] = new AssemblyManager();
 

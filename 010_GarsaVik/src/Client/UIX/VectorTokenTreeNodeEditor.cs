@@ -446,7 +446,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState testingReportsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
             GarsaVik.Client.Contracts.IViewState projectManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ProjectManager));
-            GarsaVik.Client.Contracts.IViewState editorQueueView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.EditorQueue));
+            GarsaVik.Client.Contracts.IViewState editorQueueView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsLogsModelFactory));
 
             // This layout has no side panels, only bottom panels around the central view.
             returnValue.Add(CreateLayout(MemoryTreeTreeNodeEditor.FreeDatabase(5931), toolBars, null, null,
@@ -702,7 +702,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ProjectManager));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
-                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.EditorQueue));
+                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsLogsModelFactory));
 
                 return returnTesting;
             }
