@@ -234,7 +234,7 @@ namespace Client.Loader
 
                 root[58] = new SelectionInvoker();
 
-                root[59] = new FunctionConverter();
+                root[59] = new OptimizationParametersModelFactory();
 
                 root[60] = new SelectionManager();
 

@@ -474,7 +474,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState gridView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationExplorerModelFactory));
             GarsaVik.Client.Contracts.IViewState parameterOptimizationView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.FunctionEditor));
             GarsaVik.Client.Contracts.IViewState detailedResultsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.SelectionInvoker));
-            GarsaVik.Client.Contracts.IViewState objectProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.FunctionConverter));
+            GarsaVik.Client.Contracts.IViewState objectProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationParametersModelFactory));
             GarsaVik.Client.Contracts.IViewState webViewManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.SelectionManager));
 
             // gridView goes on the left, objectProviderView on the right, and
@@ -717,7 +717,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.FunctionEditor));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.SelectionInvoker));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.SelectionManager));
-                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.FunctionConverter));
+                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationParametersModelFactory));
 
                 return returnOptimization;
             }

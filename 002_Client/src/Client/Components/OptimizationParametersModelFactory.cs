@@ -12,9 +12,9 @@ namespace Client.Components
 	/// contract receive both.
 	/// </summary>
 	[Export(typeof(XmlFileConverter))]
-	public sealed class FunctionConverter : XmlFileConverter
+	public sealed class OptimizationParametersModelFactory : XmlFileConverter
 	{
-		public FunctionConverter()
+		public OptimizationParametersModelFactory()
 		{
 		}
 
