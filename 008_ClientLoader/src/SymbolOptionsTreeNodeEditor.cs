@@ -228,7 +228,7 @@ namespace Client.Loader
                 root[54] = new AssemblyManager();
 
                 root[55] = testingReportsToolBarVm;
-                root[56] = new FunctionEditor();
+                root[56] = new OptimizationModelFactory();
 
                 root[57] = new OptimizationExplorerModelFactory();
 

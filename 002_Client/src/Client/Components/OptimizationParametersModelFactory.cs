@@ -8,7 +8,7 @@ using Client.Contracts;
 namespace Client.Components
 {
 	/// <summary>
-	/// This class shares the XmlFileConverter export with FunctionEditor, so importers of that
+	/// This class shares the XmlFileConverter export with OptimizationModelFactory, so importers of that
 	/// contract receive both.
 	/// </summary>
 	[Export(typeof(XmlFileConverter))]

@@ -12,9 +12,9 @@ namespace Client.Components
 	/// that type. Its view is OptimizationView.
 	/// </summary>
 	[Export(typeof(XmlFileConverter))]
-	public sealed class FunctionEditor : XmlFileConverter
+	public sealed class OptimizationModelFactory : XmlFileConverter
 	{
-		public FunctionEditor()
+		public OptimizationModelFactory()
 		{
 		}
 
