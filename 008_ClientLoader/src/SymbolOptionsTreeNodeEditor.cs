@@ -147,7 +147,7 @@ namespace Client.Loader
                 root[10] = new TreeNodeEditor();
                 root[11] = new FileInvoker();
 
-                root[12] = new IconList();
+                root[12] = new ImmediateExecutionModelFactory();
 
                 root[13] = new ImageScope();
 

@@ -633,7 +633,7 @@ namespace Client.UIX
                 System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnDisk = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29809))));
-                ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.IconList));
+                ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ImmediateExecutionModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834))));
                 ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29863))));
                 ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29884))));

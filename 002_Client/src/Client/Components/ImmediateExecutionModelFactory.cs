@@ -8,11 +8,11 @@ using GarsaVik.Client.Contracts;
 namespace Client.Components
 {
     [Export(typeof(XmlFileConverter))]
-    public sealed class IconList : XmlFileConverter
+    public sealed class ImmediateExecutionModelFactory : XmlFileConverter
     {
         #region Constructors
 
-        public IconList()
+        public ImmediateExecutionModelFactory()
         {
         }
 
