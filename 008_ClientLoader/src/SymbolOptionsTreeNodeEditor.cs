@@ -202,7 +202,7 @@ namespace Client.Loader
 
                 root[41] = new PluginSet();
 
-                root[42] = new EditorAttribute();
+                root[42] = new TestingLogsModelFactory();
 
                 root[43] = new ActionLayoutClientScope();
 

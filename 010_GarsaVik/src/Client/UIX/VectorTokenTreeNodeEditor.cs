@@ -382,7 +382,7 @@ namespace Client.UIX
             // Правая панель
             GarsaVik.Client.Contracts.IViewState pluginSetView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
 
-            GarsaVik.Client.Contracts.IViewState editorAttributeView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.EditorAttribute));
+            GarsaVik.Client.Contracts.IViewState editorAttributeView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingLogsModelFactory));
 
             // pcitureSerializerView goes first in the bottom panel, although it is grouped under
             // the central part above.
@@ -688,7 +688,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PcitureSerializer));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PackageDesigner));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));
-                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.EditorAttribute));
+                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingLogsModelFactory));
 
                 return returnStrategyTesting;
             }
