@@ -190,7 +190,7 @@ namespace Client.Loader
                 root[34] = marketVmFactory;
 
                 root[35] = signalVmFactory;
-                root[36] = new MemoryScope();
+                root[36] = new TestingChartsModelFactory();
 
                 root[37] = new TestingExplorerModelFactory();
 

@@ -375,7 +375,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState directoryManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));
 
             // Центральная часть
-            GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.MemoryScope));
+            GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingChartsModelFactory));
 
             GarsaVik.Client.Contracts.IViewState pcitureSerializerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.PcitureSerializer));
 
@@ -682,7 +682,7 @@ namespace Client.UIX
                 System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnStrategyTesting = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Chart.StreamOptions));
-                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.MemoryScope));
+                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingChartsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PcitureSerializer));

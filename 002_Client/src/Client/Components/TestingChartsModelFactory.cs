@@ -9,7 +9,7 @@ namespace Client.Components
     /// The export lets the MEF container find this panel among the other XmlFileConverter parts.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class MemoryScope : Client.Contracts.XmlFileConverter
+    public sealed class TestingChartsModelFactory : Client.Contracts.XmlFileConverter
     {
         [Import]
         private Client.Contracts.DialogDictionary MefHost { get; set; }
