@@ -161,7 +161,7 @@ namespace Client.Loader
 
                 root[18] = new DriveSerializer();
 
-                root[19] = new BitmapQueue();
+                root[19] = new ModelReportsFactory();
 
                 root[20] = new StreamOptions();
 

@@ -9,14 +9,14 @@ using GarsaVik.Client.Components.ViewModels;
 
 namespace Client.Components
 {
-    #region BitmapQueue
+    #region ModelReportsFactory
 
     /// <summary>
     /// Exported panel factory for the document area. It creates ModelReports using the
     /// position-watch caption.
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class BitmapQueue : XmlFileConverter
+    public sealed class ModelReportsFactory : XmlFileConverter
     {
         public ViewDockPosition ValidDockPosition
         {
