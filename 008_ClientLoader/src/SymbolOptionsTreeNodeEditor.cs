@@ -155,7 +155,7 @@ namespace Client.Loader
 
                 root[15] = new DriveStack();
 
-                root[16] = new PaneFactory();
+                root[16] = new ModelIndicatorsFactory();
 
                 root[17] = new DriveConverterTreeNodeEditor();
 

@@ -72,14 +72,14 @@ namespace Client.Components
 
     #endregion
 
-    #region PaneFactory
+    #region ModelIndicatorsFactory
 
     /// <summary>
     /// Exported factory for the indicators panel. It may be docked left or right, as the flags are
     /// combined.
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class PaneFactory : XmlFileConverter
+    public sealed class ModelIndicatorsFactory : XmlFileConverter
     {
         public ViewDockPosition ValidDockPosition
         {
