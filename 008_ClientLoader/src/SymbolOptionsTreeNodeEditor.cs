@@ -145,7 +145,7 @@ namespace Client.Loader
                 root[9] = new CommandScope(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap);
 
                 root[10] = new TreeNodeEditor();
-                root[11] = new FileInvoker();
+                root[11] = new ModelMarketWatchFactory();
 
                 root[12] = new ImmediateExecutionModelFactory();
 

@@ -126,13 +126,13 @@ namespace Client.Components
     }
     #endregion
 
-    #region FileInvoker
+    #region ModelMarketWatchFactory
 
     /// <summary>
     /// Exported factory for the market-watch panel, dockable left or right.
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class FileInvoker : XmlFileConverter
+    public sealed class ModelMarketWatchFactory : XmlFileConverter
     {
         public ViewDockPosition ValidDockPosition
         {
