@@ -151,7 +151,7 @@ namespace Client.Loader
 
                 root[13] = new ImageScope();
 
-                root[14] = new ProjectTable();
+                root[14] = new ModelPositionWatchFactory();
 
                 root[15] = new DriveStack();
 

@@ -182,14 +182,14 @@ namespace Client.Components
 
     #endregion
 
-    #region ProjectTable
+    #region ModelPositionWatchFactory
 
     /// <summary>
     /// Exported factory for the position-watch panel. Only model creation and view type are
     /// overridden, and all other members come from PathResolver.
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class ProjectTable : PathResolver
+    public sealed class ModelPositionWatchFactory : PathResolver
     {
         public override IViewState FreeDatabase()
         {
