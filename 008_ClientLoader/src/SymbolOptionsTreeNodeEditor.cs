@@ -153,7 +153,7 @@ namespace Client.Loader
 
                 root[14] = new ModelPositionWatchFactory();
 
-                root[15] = new DriveStack();
+                root[15] = new ModelHistoryOrdersFactory();
 
                 root[16] = new ModelIndicatorsFactory();
 

@@ -8,7 +8,7 @@ namespace Client.Components {
     /// Description come from ActivityScope.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public class DriveStack : ActivityScope {
+    public class ModelHistoryOrdersFactory : ActivityScope {
         public override IViewState FreeDatabase() {
             var m = new ModelHistoryOrders();
             MefHost.ShowResource(m);
