@@ -268,7 +268,7 @@ namespace Client.Loader
                 root[83] = exampleSourceRepository;
                 root[84] = testerRepository;
                 root[85] = reportsContext;
-                root[86] = new FormLoader();
+                root[86] = new ModelHistoryOrdersReportsFactory();
 
                 root[87] = analyseContext;
                 root[88] = clientInfo;

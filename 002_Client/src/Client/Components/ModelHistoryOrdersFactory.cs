@@ -4,7 +4,7 @@ namespace Client.Components {
     using GarsaVik.Client.Contracts;
 
     /// <summary>
-    /// Not sealed, because FormLoader derives from it. Caption and
+    /// Not sealed, because ModelHistoryOrdersReportsFactory derives from it. Caption and
     /// Description come from ActivityScope.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]

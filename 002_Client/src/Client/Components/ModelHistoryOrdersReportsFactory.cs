@@ -9,7 +9,7 @@ namespace Client.Components {
     /// two factories.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class FormLoader : ModelHistoryOrdersFactory {
+    public sealed class ModelHistoryOrdersReportsFactory : ModelHistoryOrdersFactory {
         public override System.Type GetTypeOfView {
             get {
                 return typeof(ModelHistoryOrdersReports);

@@ -281,7 +281,7 @@ namespace Client.UIX
             // Сервисные модули
             Client.Contracts.XmlFileConverter valueProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834)));
             Client.Contracts.XmlFileConverter reportsViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29347)));
-            Client.Contracts.XmlFileConverter formLoaderViewManager = factories.FirstOrDefault(factory => factory is Client.Components.FormLoader);
+            Client.Contracts.XmlFileConverter formLoaderViewManager = factories.FirstOrDefault(factory => factory is Client.Components.ModelHistoryOrdersReportsFactory);
             Client.Contracts.XmlFileConverter objectProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
 
             GarsaVik.Client.Contracts.IViewState valueProviderView = default(GarsaVik.Client.Contracts.IViewState);
@@ -614,7 +614,7 @@ namespace Client.UIX
                 // Uses the same lookup rules as CreateReportsWorkspace, so each search there can
                 // find its factory in this list.
                 ResourceDictionaryClientScope.FreeDatabase(returnReports, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834))));
-                ResourceDictionaryClientScope.FreeDatabase(returnReports, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.FormLoader));
+                ResourceDictionaryClientScope.FreeDatabase(returnReports, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ModelHistoryOrdersReportsFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnReports, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29347))));
                 ResourceDictionaryClientScope.FreeDatabase(returnReports, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913))));
 
