@@ -208,7 +208,7 @@ namespace Client.Loader
 
                 root[44] = new PackageStack();
 
-                root[45] = new NetworkEventArgs();
+                root[45] = new ManagementChartsModelFactory();
 
                 root[46] = new ResourceProvider();
 

@@ -12,7 +12,7 @@ namespace Client.Components
     /// document.
     /// </summary>
     [Export(typeof (XmlFileConverter))]
-    public sealed class NetworkEventArgs : XmlFileConverter
+    public sealed class ManagementChartsModelFactory : XmlFileConverter
     {
         /// <summary>
         /// Filled in by MEF composition, so it is null until the container has composed this part.
