@@ -196,7 +196,7 @@ namespace Client.Loader
 
                 root[38] = new PcitureSerializer();
 
-                root[39] = new PackageDesigner();
+                root[39] = new TestingTradeModelFactory();
 
                 root[40] = new DirectoryManager();
 

@@ -371,7 +371,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState driveLoaderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingExplorerModelFactory));
 
             // Нижняя панель
-            GarsaVik.Client.Contracts.IViewState packageDesignerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.PackageDesigner));
+            GarsaVik.Client.Contracts.IViewState packageDesignerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingTradeModelFactory));
             GarsaVik.Client.Contracts.IViewState directoryManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));
 
             // Центральная часть
@@ -686,7 +686,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PcitureSerializer));
-                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PackageDesigner));
+                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingTradeModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingLogsModelFactory));
 
