@@ -206,7 +206,7 @@ namespace Client.Loader
 
                 root[43] = new ActionLayoutClientScope();
 
-                root[44] = new PackageStack();
+                root[44] = new ModelManagementMarketWatchFactory();
 
                 root[45] = new ManagementChartsModelFactory();
 

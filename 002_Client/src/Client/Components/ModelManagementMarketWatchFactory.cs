@@ -14,7 +14,7 @@ namespace Client.Components
     /// panel, docked at the bottom, with MarketWatchView as its view type.
     /// </summary>
     [Export(typeof (XmlFileConverter))]
-    public sealed class PackageStack : XmlFileConverter
+    public sealed class ModelManagementMarketWatchFactory : XmlFileConverter
    {
        #region Import Properties
        
