@@ -171,7 +171,7 @@ namespace Client.Loader
 
                 root[23] = new VectorTokenTreeNodeEditor(functionType);
 
-                root[24] = new PartitionList();
+                root[24] = new ModelProgrammingFactory();
 
                 root[25] = new ModelProgrammingErrorsFactory();
 

@@ -12,7 +12,7 @@ namespace Client.Components
     /// Фабрика окна Programming.
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class PartitionList : XmlFileConverter
+    public sealed class ModelProgrammingFactory : XmlFileConverter
     {
         #region Import Mef-components
 
