@@ -194,7 +194,7 @@ namespace Client.Loader
 
                 root[37] = new TestingExplorerModelFactory();
 
-                root[38] = new PcitureSerializer();
+                root[38] = new TestingBalanceChartModelFactory();
 
                 root[39] = new TestingTradeModelFactory();
 

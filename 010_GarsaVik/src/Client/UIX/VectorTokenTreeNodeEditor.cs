@@ -377,7 +377,7 @@ namespace Client.UIX
             // Центральная часть
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingChartsModelFactory));
 
-            GarsaVik.Client.Contracts.IViewState pcitureSerializerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.PcitureSerializer));
+            GarsaVik.Client.Contracts.IViewState pcitureSerializerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingBalanceChartModelFactory));
 
             // Правая панель
             GarsaVik.Client.Contracts.IViewState pluginSetView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
@@ -685,7 +685,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingChartsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
-                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PcitureSerializer));
+                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingBalanceChartModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingTradeModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingLogsModelFactory));

@@ -33,7 +33,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.BalanceChart.M
         /// </summary>
         public override string Caption
         {
-            // This is kept identical to PcitureSerializer.Caption, which names the same panel.
+            // This is kept identical to TestingBalanceChartModelFactory.Caption, which names the same panel.
             get { return global::Client.Components.VectorInvoker.FreeDatabase(global::Client.Components.AssistantManager.FreeDatabase(3110), GarsaVik.Client.Components.ResourcesLocalization.Resources.TestingBalanceChart_Title); }
         }
 

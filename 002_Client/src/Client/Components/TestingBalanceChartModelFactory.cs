@@ -9,7 +9,7 @@ namespace Client.Components
     /// Настройки вывода графика баланса тестирования.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class PcitureSerializer : Client.Contracts.XmlFileConverter
+    public sealed class TestingBalanceChartModelFactory : Client.Contracts.XmlFileConverter
     {
         /// <summary>
         /// Контейнер MEF.
