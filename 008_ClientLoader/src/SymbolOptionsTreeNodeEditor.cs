@@ -200,7 +200,7 @@ namespace Client.Loader
 
                 root[40] = new DirectoryManager();
 
-                root[41] = new PluginSet();
+                root[41] = new TestingParametersModelFactory();
 
                 root[42] = new TestingLogsModelFactory();
 

@@ -380,7 +380,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState pcitureSerializerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingBalanceChartModelFactory));
 
             // Правая панель
-            GarsaVik.Client.Contracts.IViewState pluginSetView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
+            GarsaVik.Client.Contracts.IViewState pluginSetView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingParametersModelFactory));
 
             GarsaVik.Client.Contracts.IViewState editorAttributeView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingLogsModelFactory));
 
@@ -684,7 +684,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Chart.StreamOptions));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingChartsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingExplorerModelFactory));
-                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.PluginSet));
+                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingParametersModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingBalanceChartModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingTradeModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));

@@ -10,7 +10,7 @@ namespace Client.Components
     /// Параметры
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class PluginSet : XmlFileConverter
+    public sealed class TestingParametersModelFactory : XmlFileConverter
     {
         [Import]
         private DialogDictionary MefHost { get; set; }
