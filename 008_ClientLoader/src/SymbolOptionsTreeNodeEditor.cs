@@ -210,7 +210,7 @@ namespace Client.Loader
 
                 root[45] = new ManagementChartsModelFactory();
 
-                root[46] = new ResourceProvider();
+                root[46] = new ManagementParametersModelFactory();
 
                 root[47] = new ContextConverter();
 

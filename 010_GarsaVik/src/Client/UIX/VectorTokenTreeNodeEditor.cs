@@ -416,7 +416,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState gridTesterView = CreateView(factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913))));
             GarsaVik.Client.Contracts.IViewState textFileContextView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TextFileContext));
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementChartsModelFactory));
-            GarsaVik.Client.Contracts.IViewState resourceProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ResourceProvider));
+            GarsaVik.Client.Contracts.IViewState resourceProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementParametersModelFactory));
             GarsaVik.Client.Contracts.IViewState contextConverterView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ContextConverter));
             GarsaVik.Client.Contracts.IViewState gridDetailsView = CreateView(factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(30017))));
 
@@ -653,7 +653,7 @@ namespace Client.UIX
 
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ContextConverter));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(30017))));
-                ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ResourceProvider));
+                ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ManagementParametersModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TextFileContext));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834))));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29884))));

@@ -15,7 +15,7 @@ namespace Client.Components
     /// docked at the bottom, with ParametersView as its view type.
     /// </summary>
     [Export(typeof (XmlFileConverter))]
-    public sealed class ResourceProvider : XmlFileConverter
+    public sealed class ManagementParametersModelFactory : XmlFileConverter
     {
         #region Import Properties
 
