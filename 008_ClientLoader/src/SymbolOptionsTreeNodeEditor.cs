@@ -232,7 +232,7 @@ namespace Client.Loader
 
                 root[57] = new OptimizationExplorerModelFactory();
 
-                root[58] = new SelectionInvoker();
+                root[58] = new OptimizationLogsModelFactory();
 
                 root[59] = new OptimizationParametersModelFactory();
 

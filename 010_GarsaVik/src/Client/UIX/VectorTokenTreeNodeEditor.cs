@@ -473,7 +473,7 @@ namespace Client.UIX
             // Сервисные модули
             GarsaVik.Client.Contracts.IViewState gridView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationExplorerModelFactory));
             GarsaVik.Client.Contracts.IViewState parameterOptimizationView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationModelFactory));
-            GarsaVik.Client.Contracts.IViewState detailedResultsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.SelectionInvoker));
+            GarsaVik.Client.Contracts.IViewState detailedResultsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationLogsModelFactory));
             GarsaVik.Client.Contracts.IViewState objectProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationParametersModelFactory));
             GarsaVik.Client.Contracts.IViewState webViewManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.SelectionManager));
 
@@ -715,7 +715,7 @@ namespace Client.UIX
 
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationModelFactory));
-                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.SelectionInvoker));
+                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationLogsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.SelectionManager));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationParametersModelFactory));
 
