@@ -236,7 +236,7 @@ namespace Client.Loader
 
                 root[59] = new OptimizationParametersModelFactory();
 
-                root[60] = new SelectionManager();
+                root[60] = new OptimizationChartModelFactory();
 
                 root[61] = optimizationContext;
                 root[62] = functionType;

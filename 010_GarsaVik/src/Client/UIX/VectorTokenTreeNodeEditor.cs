@@ -475,7 +475,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState parameterOptimizationView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationModelFactory));
             GarsaVik.Client.Contracts.IViewState detailedResultsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationLogsModelFactory));
             GarsaVik.Client.Contracts.IViewState objectProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationParametersModelFactory));
-            GarsaVik.Client.Contracts.IViewState webViewManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.SelectionManager));
+            GarsaVik.Client.Contracts.IViewState webViewManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.OptimizationChartModelFactory));
 
             // gridView goes on the left, objectProviderView on the right, and
             // parameterOptimizationView in the centre.
@@ -716,7 +716,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationLogsModelFactory));
-                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.SelectionManager));
+                ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationChartModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationParametersModelFactory));
 
                 return returnOptimization;

@@ -8,7 +8,7 @@ namespace Client.Components
 {
     // ReSharper disable UnusedMember.Global
     [Export(typeof(XmlFileConverter))]
-    public sealed class SelectionManager : XmlFileConverter
+    public sealed class OptimizationChartModelFactory : XmlFileConverter
     {
         [Import]
         private DialogDictionary MefHost { get; set; }
