@@ -198,7 +198,7 @@ namespace Client.Loader
 
                 root[39] = new TestingTradeModelFactory();
 
-                root[40] = new DirectoryManager();
+                root[40] = new TestingHistoryModelFactory();
 
                 root[41] = new TestingParametersModelFactory();
 

@@ -372,7 +372,7 @@ namespace Client.UIX
 
             // Нижняя панель
             GarsaVik.Client.Contracts.IViewState packageDesignerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingTradeModelFactory));
-            GarsaVik.Client.Contracts.IViewState directoryManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));
+            GarsaVik.Client.Contracts.IViewState directoryManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingHistoryModelFactory));
 
             // Центральная часть
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingChartsModelFactory));
@@ -687,7 +687,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingParametersModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingBalanceChartModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingTradeModelFactory));
-                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.DirectoryManager));
+                ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingHistoryModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingLogsModelFactory));
 
                 return returnStrategyTesting;
