@@ -214,7 +214,7 @@ namespace Client.Loader
 
                 root[47] = new ContextConverter();
 
-                root[48] = new TextFileContext();
+                root[48] = new ManagementIndicatorsModelFactory();
 
                 root[49] = activityContext;
                 root[50] = new PcitureStreamClientScope(functionType, activityContext, editorCollection, methodList);

@@ -414,7 +414,7 @@ namespace Client.UIX
             // layouts use for their value provider views.
             GarsaVik.Client.Contracts.IViewState mchartView = CreateView(factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29884))));
             GarsaVik.Client.Contracts.IViewState gridTesterView = CreateView(factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913))));
-            GarsaVik.Client.Contracts.IViewState textFileContextView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TextFileContext));
+            GarsaVik.Client.Contracts.IViewState textFileContextView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementIndicatorsModelFactory));
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementChartsModelFactory));
             GarsaVik.Client.Contracts.IViewState resourceProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementParametersModelFactory));
             GarsaVik.Client.Contracts.IViewState contextConverterView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ContextConverter));
@@ -654,7 +654,7 @@ namespace Client.UIX
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ContextConverter));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(30017))));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ManagementParametersModelFactory));
-                ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TextFileContext));
+                ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ManagementIndicatorsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834))));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29884))));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913))));

@@ -15,7 +15,7 @@ namespace Client.Components
     /// panel.
     /// </summary>
     [Export(typeof(Contracts.XmlFileConverter))]
-    public sealed class TextFileContext : Contracts.XmlFileConverter
+    public sealed class ManagementIndicatorsModelFactory : Contracts.XmlFileConverter
     {
         #region Import
 
