@@ -175,7 +175,7 @@ namespace Client.Loader
 
                 root[25] = new ModelProgrammingErrorsFactory();
 
-                root[26] = new TextFileFactory();
+                root[26] = new ModelProgrammingExplorerFactory();
 
                 root[27] = new ComponentDictionary();
 

@@ -13,7 +13,7 @@ namespace Client.Components
     /// Фабрика окна Programming Explorer.
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class TextFileFactory : XmlFileConverter
+    public sealed class ModelProgrammingExplorerFactory : XmlFileConverter
     {
         #region Import Mef-components
 
