@@ -212,7 +212,7 @@ namespace Client.Loader
 
                 root[46] = new ManagementParametersModelFactory();
 
-                root[47] = new ContextConverter();
+                root[47] = new ManagementExplorerModelFactory();
 
                 root[48] = new ManagementIndicatorsModelFactory();
 

@@ -417,7 +417,7 @@ namespace Client.UIX
             GarsaVik.Client.Contracts.IViewState textFileContextView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementIndicatorsModelFactory));
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementChartsModelFactory));
             GarsaVik.Client.Contracts.IViewState resourceProviderView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementParametersModelFactory));
-            GarsaVik.Client.Contracts.IViewState contextConverterView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ContextConverter));
+            GarsaVik.Client.Contracts.IViewState contextConverterView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ManagementExplorerModelFactory));
             GarsaVik.Client.Contracts.IViewState gridDetailsView = CreateView(factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(30017))));
 
             // The left side holds contextConverterView and gridDetailsView, and the right side
@@ -651,7 +651,7 @@ namespace Client.UIX
                 // description rules.
                 System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnTrading = DiskScopeClientScope.FreeDatabase();
 
-                ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ContextConverter));
+                ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ManagementExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(30017))));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ManagementParametersModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ManagementIndicatorsModelFactory));

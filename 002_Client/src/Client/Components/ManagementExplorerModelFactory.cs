@@ -15,7 +15,7 @@ namespace Client.Components
     /// explorer.
     /// </summary>
     [Export(typeof(Contracts.XmlFileConverter))]
-    public sealed class ContextConverter : Contracts.XmlFileConverter
+    public sealed class ManagementExplorerModelFactory : Contracts.XmlFileConverter
     {
         #region Import
 
