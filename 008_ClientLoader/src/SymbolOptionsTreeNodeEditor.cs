@@ -221,7 +221,7 @@ namespace Client.Loader
 
                 root[51] = new TestingReportsModelFactory();
 
-                root[52] = new ProjectManager();
+                root[52] = new TestingReportsHistoryModelFactory();
 
                 root[53] = new TestingReportsLogsModelFactory();
 

@@ -55,7 +55,7 @@ namespace Client.Components
   }
 
   [Export(typeof(XmlFileConverter))]
-  public sealed class ProjectManager : ActivityScope
+  public sealed class TestingReportsHistoryModelFactory : ActivityScope
   {
     public override string Caption
     {

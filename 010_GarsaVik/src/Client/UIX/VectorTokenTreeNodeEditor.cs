@@ -445,7 +445,7 @@ namespace Client.UIX
             // Сервисные модули
             GarsaVik.Client.Contracts.IViewState testingReportsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
-            GarsaVik.Client.Contracts.IViewState projectManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.ProjectManager));
+            GarsaVik.Client.Contracts.IViewState projectManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsHistoryModelFactory));
             GarsaVik.Client.Contracts.IViewState editorQueueView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsLogsModelFactory));
 
             // This layout has no side panels, only bottom panels around the central view.
@@ -700,7 +700,7 @@ namespace Client.UIX
                 System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnTesting = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
-                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ProjectManager));
+                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsHistoryModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsLogsModelFactory));
 
