@@ -225,7 +225,7 @@ namespace Client.Loader
 
                 root[53] = new TestingReportsLogsModelFactory();
 
-                root[54] = new AssemblyManager();
+                root[54] = new TestingReportsTradeModelFactory();
 
                 root[55] = testingReportsToolBarVm;
                 root[56] = new OptimizationModelFactory();

@@ -55,9 +55,9 @@ namespace Client.Components
   }
 
   [Export(typeof(XmlFileConverter))]
-  public sealed class AssemblyManager : PathResolver
+  public sealed class TestingReportsTradeModelFactory : PathResolver
   {
-    public AssemblyManager() {}
+    public TestingReportsTradeModelFactory() {}
 
     public override string Caption
     {

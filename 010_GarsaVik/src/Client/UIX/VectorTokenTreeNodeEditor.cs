@@ -443,7 +443,7 @@ namespace Client.UIX
             MenuSiteClientScope.FreeDatabase(toolBars, reportsToolbar);
 
             // Сервисные модули
-            GarsaVik.Client.Contracts.IViewState testingReportsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
+            GarsaVik.Client.Contracts.IViewState testingReportsView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsTradeModelFactory));
             GarsaVik.Client.Contracts.IViewState centralView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
             GarsaVik.Client.Contracts.IViewState projectManagerView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsHistoryModelFactory));
             GarsaVik.Client.Contracts.IViewState editorQueueView = CreateView(factories.FirstOrDefault(factory => factory is Client.Components.TestingReportsLogsModelFactory));
@@ -699,7 +699,7 @@ namespace Client.UIX
                 // Covers the four factory types CreateTestingWorkspace looks up.
                 System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnTesting = DiskScopeClientScope.FreeDatabase();
 
-                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.AssemblyManager));
+                ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsTradeModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsHistoryModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsLogsModelFactory));
