@@ -5,10 +5,10 @@ namespace Client.Components {
 
     /// <summary>
     /// Not sealed, because ModelHistoryOrdersReportsFactory derives from it. Caption and
-    /// Description come from ActivityScope.
+    /// Description come from HistoryOrdersFactoryBase.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public class ModelHistoryOrdersFactory : ActivityScope {
+    public class ModelHistoryOrdersFactory : HistoryOrdersFactoryBase {
         public override IViewState FreeDatabase() {
             var m = new ModelHistoryOrders();
             MefHost.ShowResource(m);

@@ -7,7 +7,7 @@ namespace Client.Components {
     /// Exported under the same contract as the other factories, so MEF discovers them together.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class TestingHistoryModelFactory : ActivityScope {
+    public sealed class TestingHistoryModelFactory : HistoryOrdersFactoryBase {
         public override string Caption {
             get { return string.Format(AssistantManager.FreeDatabase(3110), base.Caption); }
         }

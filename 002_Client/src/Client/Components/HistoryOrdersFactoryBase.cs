@@ -15,7 +15,7 @@ namespace Client.Components
   /// come from the history order resources. Subclasses supply the model type and its creation.
   /// </summary>
   [Export(typeof(XmlFileConverter))]
-  public abstract class ActivityScope : XmlFileConverter
+  public abstract class HistoryOrdersFactoryBase : XmlFileConverter
   {
     [Import]
     protected DialogDictionary MefHost { get; set; }
@@ -55,7 +55,7 @@ namespace Client.Components
   }
 
   [Export(typeof(XmlFileConverter))]
-  public sealed class TestingReportsHistoryModelFactory : ActivityScope
+  public sealed class TestingReportsHistoryModelFactory : HistoryOrdersFactoryBase
   {
     public override string Caption
     {
