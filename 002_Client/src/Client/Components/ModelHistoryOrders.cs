@@ -186,10 +186,10 @@ namespace Client.Components
 
     /// <summary>
     /// Exported factory for the position-watch panel. Only model creation and view type are
-    /// overridden, and all other members come from PathResolver.
+    /// overridden, and all other members come from PositionWatchFactoryBase.
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class ModelPositionWatchFactory : PathResolver
+    public sealed class ModelPositionWatchFactory : PositionWatchFactoryBase
     {
         public override IViewState FreeDatabase()
         {

@@ -10,7 +10,7 @@ namespace Client.Components
     /// Exported as XmlFileConverter so MEF discovers this panel factory.
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class TestingTradeModelFactory : PathResolver
+    public sealed class TestingTradeModelFactory : PositionWatchFactoryBase
     {
         public override string Caption
         {

@@ -15,7 +15,7 @@ namespace Client.Components
   /// from the position watch resources. Subclasses supply the model type and its creation.
   /// </summary>
   [Export(typeof(XmlFileConverter))]
-  public abstract class PathResolver : XmlFileConverter
+  public abstract class PositionWatchFactoryBase : XmlFileConverter
   {
     [Import]
     protected DialogDictionary MefHost { get; set; }
@@ -55,7 +55,7 @@ namespace Client.Components
   }
 
   [Export(typeof(XmlFileConverter))]
-  public sealed class TestingReportsTradeModelFactory : PathResolver
+  public sealed class TestingReportsTradeModelFactory : PositionWatchFactoryBase
   {
     public TestingReportsTradeModelFactory() {}
 
