@@ -9,7 +9,7 @@ namespace Client.Components
     /// Класс окна Programming.
     /// </summary>
     [Export(typeof(XmlFileConverter))]
-    public sealed class ComponentDictionary : IconService
+    public sealed class ComponentDictionary : LogsModelFactory
     {
         #region Constructor
         /// <summary>

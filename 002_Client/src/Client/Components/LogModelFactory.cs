@@ -9,7 +9,7 @@ namespace Client.Components {
     /// Exported under the same contract as the other view factories.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class TestingLogsModelFactory : IconService {
+    public sealed class TestingLogsModelFactory : LogsModelFactory {
         public override string Caption {
             get { return string.Format(AssistantManager.FreeDatabase(3110), Resources.TestingLogDebug_Title); }
         }

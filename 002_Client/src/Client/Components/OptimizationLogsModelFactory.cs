@@ -8,7 +8,7 @@ namespace Client.Components
     /// Makes the log pane of the optimization workspace.
     /// </summary>
     [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class OptimizationLogsModelFactory : IconService
+    public sealed class OptimizationLogsModelFactory : LogsModelFactory
     {
         public override string Caption
         {

@@ -14,7 +14,7 @@ namespace Client.Components
   /// Factory for the testing log pane. Its caption is the log title with the module name prefixed.
   /// </summary>
   [Export(typeof(XmlFileConverter))]
-  public sealed class TestingReportsLogsModelFactory : IconService
+  public sealed class TestingReportsLogsModelFactory : LogsModelFactory
   {
     public override string Caption
     {
