@@ -11,7 +11,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.OptimizationChart.M
     /// Состояние
     /// </summary>
     [DataContract]
-    sealed class OptimizationChartModel : ViewStateBase<global::Client.Components.PcitureDesigner>
+    sealed class OptimizationChartModel : ViewStateBase<global::Client.Components.OptimizationBalanceChartVm>
     {
         /// <summary>
         /// Created on the first read of Control and returned on every later read.
@@ -48,7 +48,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.OptimizationChart.M
 
                 // The chart view model comes from MefHost. Its OptimizationContext import decides
                 // which results it plots.
-                ViewModel = MefHost.FreeComponent<global::Client.Components.PcitureDesigner>();
+                ViewModel = MefHost.FreeComponent<global::Client.Components.OptimizationBalanceChartVm>();
 
                 return _control= new OptimizationChartView(ViewModel);
             }

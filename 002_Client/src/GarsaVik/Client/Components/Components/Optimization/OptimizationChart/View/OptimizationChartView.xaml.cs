@@ -14,13 +14,13 @@ namespace GarsaVik.Client.Components.Components.Optimization.OptimizationChart.V
     /// </summary>
     public partial class OptimizationChartView : UserControl, IDisposable
     {
-        readonly PcitureDesigner _balanceChartViewModel;
+        readonly OptimizationBalanceChartVm _balanceChartViewModel;
 
         /// <summary>
         /// Создание нового экземпляра класса
         /// </summary>
         /// <param name="balanceChartViewModel">Модель для графика баланса</param>
-        public OptimizationChartView(PcitureDesigner balanceChartViewModel)
+        public OptimizationChartView(OptimizationBalanceChartVm balanceChartViewModel)
         {
             _balanceChartViewModel = balanceChartViewModel;
             // DataContext is set before InitializeComponent so the XAML bindings resolve straight

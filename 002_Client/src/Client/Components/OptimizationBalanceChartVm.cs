@@ -18,7 +18,7 @@ namespace Client.Components
     /// <summary>
     /// Представление для раздела оптимизации
     /// </summary>
-    public sealed class PcitureDesigner : BalanceChartDataVm
+    public sealed class OptimizationBalanceChartVm : BalanceChartDataVm
     {
         /// <summary>
         /// Параметры оптимизации
@@ -35,7 +35,7 @@ namespace Client.Components
         /// <summary>
         /// Создание нового экземпляра класса
         /// </summary>
-        public PcitureDesigner()
+        public OptimizationBalanceChartVm()
             : base(false)
         {
             var defaultChartParameter = ParametersValues.FirstOrDefault(p => p.IsChecked);
