@@ -6,7 +6,7 @@ namespace Client.Components
     /// <summary>
     /// Шаблона выбора ячейки для отображения параметра.
     /// </summary>
-    internal sealed class DockingPaneDictionary : DataTemplateSelector
+    internal sealed class ParameterTemplateSelector : DataTemplateSelector
     {
         /// <summary>
         /// Возвращает или устанавливает шаблон ячейки типа вещественного числа.
