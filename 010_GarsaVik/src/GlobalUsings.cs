@@ -18,7 +18,7 @@ global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
 global using InstrumentStorage = Model.Client.IInstrumentsProcessor;
 global using InstrumentsLoadedMessage = Model.Client.DialogCollectionFunctionType;
 global using ApplicationParameters = Model.Client.ISystemLog;
-global using ChartMenuViewModel = Client.Components.ResourceSettings;
+global using ChartMenuViewModel = Client.Components.ChartMenuViewModel;
 // The command without an argument, under the name the view states use.
 global using DelegateCommand = Common.UI.WindowQueueClientScope;
 // The window factory of the chart preview and the instrument a drag carries, under the names

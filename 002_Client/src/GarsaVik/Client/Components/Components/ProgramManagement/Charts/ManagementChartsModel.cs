@@ -109,7 +109,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
 
                 // Template commands take _templatesPath as it was restored from the saved state.
                 var chartTemplateCommands = new ChartTemplateCommands(ManagementChartViewManager, InstrumentProcessorFactory, _templatesPath, SystemLog, UserManager, ProgramSettings);
-                var resourceSettings = new global::Client.Components.ResourceSettings(ManagementChartViewManager, chartTemplateCommands.SaveTemplateCommand, chartTemplateCommands.LoadTemplateCommand,InstrumentsVm, SetActiveChartInstrument);
+                var resourceSettings = new global::Client.Components.ChartMenuViewModel(ManagementChartViewManager, chartTemplateCommands.SaveTemplateCommand, chartTemplateCommands.LoadTemplateCommand,InstrumentsVm, SetActiveChartInstrument);
 
                 ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<ManagementChartsViewModel>(MefHost);
                 ViewModel.ChartMenu = new ChartMenuView(resourceSettings);

@@ -13,11 +13,11 @@ namespace Client.Components
   /// Toolbar variant whose replace button follows the time-frame flags of a management chart view
   /// manager.
   /// </summary>
-  public sealed class ResourceSettings : ReferenceScope
+  public sealed class ChartMenuViewModel : ReferenceScope
   {
     private readonly IManagementChartViewManager _managementChartViewManager;
 
-    public ResourceSettings(
+    public ChartMenuViewModel(
       IChartViewManager chartViewManager,
       ICommand addFavoritesCommand,
       ICommand removeFavoritesCommand,
