@@ -13,7 +13,7 @@ namespace Client.Components
   /// Toolbar variant whose replace button follows the time-frame flags of a management chart view
   /// manager.
   /// </summary>
-  public sealed class ChartMenuViewModel : ReferenceScope
+  public sealed class ChartMenuViewModel : ChartMenuViewModelBase
   {
     private readonly IManagementChartViewManager _managementChartViewManager;
 

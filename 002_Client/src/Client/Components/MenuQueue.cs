@@ -8,7 +8,7 @@ namespace Client.Components
     /// <summary>
     /// The chart menu of the testing charts, over the tester's chart view manager.
     /// </summary>
-    public sealed class MenuQueue : ReferenceScope
+    public sealed class MenuQueue : ChartMenuViewModelBase
     {
         public MenuQueue(
             ITesterChartViewManager chartViewManager,

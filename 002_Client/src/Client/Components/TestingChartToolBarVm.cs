@@ -8,7 +8,7 @@ namespace Client.Components {
     /// <summary>
     /// Same toolbar as its base, except the replace and pattern buttons are always hidden.
     /// </summary>
-    sealed class TestingChartToolBarVm : ReferenceScope {
+    sealed class TestingChartToolBarVm : ChartMenuViewModelBase {
         public TestingChartToolBarVm(IChartViewManager chartViewManager, ICommand firstCommand, ICommand secondCommand, IInstrumentsVm instrumentsVm, Action<Guid> guidHandler)
             : base(chartViewManager, firstCommand, secondCommand, instrumentsVm, guidHandler) {
         }

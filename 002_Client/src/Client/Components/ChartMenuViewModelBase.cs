@@ -17,7 +17,7 @@ namespace Client.Components
   /// closes the grid and pattern popups, and forwards favourite add and remove to commands supplied
   /// by the caller.
   /// </summary>
-  public class ReferenceScope : ViewModelBase
+  public class ChartMenuViewModelBase : ViewModelBase
   {
     private readonly IInstrumentsVm _instrumentsVm;
     private IChartViewManager _chartViewManager;
@@ -36,7 +36,7 @@ namespace Client.Components
     private readonly ICommand _removeFavoritesCommand;
     private readonly Action<Guid> _selectChartAction;
 
-    public ReferenceScope(
+    public ChartMenuViewModelBase(
       IChartViewManager chartViewManager, 
       ICommand addFavoritesCommand,
       ICommand removeFavoritesCommand, 
