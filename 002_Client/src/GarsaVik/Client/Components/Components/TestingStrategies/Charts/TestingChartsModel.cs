@@ -87,7 +87,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
                 // scopes and the publish callback.
-                MenuQueue menuQueue = new MenuQueue(testerChartViewManager, symbolQueue, methodTimeStack, instrumentsVm, PublishMenuItem);
+                TestingChartMenuViewModel menuQueue = new TestingChartMenuViewModel(testerChartViewManager, symbolQueue, methodTimeStack, instrumentsVm, PublishMenuItem);
 
                 ViewModel.ChartMenu = new ChartMenuView(menuQueue);
 

@@ -8,9 +8,9 @@ namespace Client.Components
     /// <summary>
     /// The chart menu of the testing charts, over the tester's chart view manager.
     /// </summary>
-    public sealed class MenuQueue : ChartMenuViewModelBase
+    public sealed class TestingChartMenuViewModel : ChartMenuViewModelBase
     {
-        public MenuQueue(
+        public TestingChartMenuViewModel(
             ITesterChartViewManager chartViewManager,
             ICommand addFavoritesCommand,
             ICommand removeFavoritesCommand,
