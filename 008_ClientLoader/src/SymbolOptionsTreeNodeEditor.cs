@@ -258,7 +258,7 @@ namespace Client.Loader
                 root[77] = reportsToolBarVm;
                 root[78] = programsVmManager;
 
-                root[79] = new QueueToken(functionType, dispatcherContext, "");
+                root[79] = new MultiWindowPipeConnection(functionType, dispatcherContext, "");
 
                 root[80] = deploymentService;
                 root[81] = programManagementRepository;

@@ -26,7 +26,7 @@ namespace Client.ProgramSettings
         public bool IsCopy { get; set; }
 
         /// <summary>
-        /// Id of this copy's window (the -window value); 002 QueueToken names its pipes with it.
+        /// Id of this copy's window (the -window value); 002 MultiWindowPipeConnection names its pipes with it.
         /// </summary>
         public string WindowId { get; set; }
 

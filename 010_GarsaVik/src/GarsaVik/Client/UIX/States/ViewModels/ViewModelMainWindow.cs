@@ -694,7 +694,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             var clientTradeAccountType = firstCopy.Item2;
             var jsonTerminalInitData = firstCopy.Item3;
             var windowNumberOffset = firstCopy.Item4;
-            QueueToken eventToken;
+            MultiWindowPipeConnection eventToken;
 
             // notInitializedNotification is true here, so StartCopyProcess itself raises the
             // instance count by one for each saved copy.
@@ -729,7 +729,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         private Process StartCopyProcess(AppColor windowColor, string accountId, bool initializedNotification,
-            bool notInitializedNotification, string initData, int windowNumberOffset, out QueueToken eventToken) {
+            bool notInitializedNotification, string initData, int windowNumberOffset, out MultiWindowPipeConnection eventToken) {
             // Only the saved-copy path counts the instance here. LaunchCopy raises
             // ApplicationInstances itself before calling with false, so each new process is
             // counted exactly once.
@@ -740,7 +740,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             // The GUID ties the event token to this one copy's window and is passed to it on the
             // command line.
             var windowId = Guid.NewGuid().ToString();
-            eventToken = new QueueToken(DomainEventManager, null, windowId);
+            eventToken = new MultiWindowPipeConnection(DomainEventManager, null, windowId);
 
             var startInfo = new ProcessStartInfo {
                 FileName = Assembly.GetEntryAssembly().Location,
@@ -787,7 +787,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 // and the offset is 1.
                 ApplicationInstances += 1;
 
-                QueueToken eventToken;
+                MultiWindowPipeConnection eventToken;
                 var process = StartCopyProcess(copyDialog.ClearBuilder,
                     copyDialog.OpenAction.Number,
                     copyDialog.CloseAction, false, copyDialog.ExtractProcess, ApplicationInstances - 1, out eventToken);

@@ -19,7 +19,7 @@ using QuoteDTO = GarsaVik.Client.Components.Tools.QuoteDTO;
 
 namespace Client.Components {
 
-    public sealed class QueueToken : IDisposable {
+    public sealed class MultiWindowPipeConnection : IDisposable {
 
         #region Server
 
@@ -45,7 +45,7 @@ namespace Client.Components {
             Messenger.SearchStream<NetworkLayoutFunctionType>(new NetworkLayoutFunctionType());
         }
 
-        public QueueToken(IEventManager messenger, SynchronizationContext synchronizationContext, string pipeName = "") {
+        public MultiWindowPipeConnection(IEventManager messenger, SynchronizationContext synchronizationContext, string pipeName = "") {
             IsServer = ActionSite.FreeDatabase(PaneTree.FreeDatabase());
 
             if (!IsServer && string.IsNullOrEmpty(pipeName)) {
