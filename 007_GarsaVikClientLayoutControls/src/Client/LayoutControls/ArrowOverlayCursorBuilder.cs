@@ -6,7 +6,7 @@ namespace Client.LayoutControls
 	using System;
 	using System.Windows;
 
-	internal static class IconSettings
+	internal static class ArrowOverlayCursorBuilder
 	{
 		/// <summary>
 		/// Builds a cursor from the system arrow with the overlay drawn beside it. The caller owns
