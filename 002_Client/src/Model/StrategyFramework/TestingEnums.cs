@@ -1,7 +1,7 @@
 // Model.StrategyFramework is declared by no part; only 002's converters use these two enums.
 namespace Model.StrategyFramework
 {
-    /// <summary>Which orders a tester parameter applies to (TextFileProvider captions Position and PendingOrders).</summary>
+    /// <summary>Which orders a tester parameter applies to (TestParameterOrderConverter captions Position and PendingOrders).</summary>
     public enum TestParameterOrder
     {
         Position,

@@ -11,7 +11,7 @@ namespace Client.Components
     /// <summary>
     /// One-way converter from a TestParameterOrder value to its localized caption.
     /// </summary>
-    internal sealed class TextFileProvider : IValueConverter
+    internal sealed class TestParameterOrderConverter : IValueConverter
     {
         #region Methods
 
