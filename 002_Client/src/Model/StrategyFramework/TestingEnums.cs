@@ -8,7 +8,7 @@ namespace Model.StrategyFramework
         PendingOrders
     }
 
-    /// <summary>Merge mode of tester results; BitmapProvider only reads its underlying value.</summary>
+    /// <summary>Merge mode of tester results; NonZeroOpacityConverter only reads its underlying value.</summary>
     public enum TestingMergeTypes
     {
         None

@@ -9,7 +9,7 @@ namespace Client.Components
     /// <summary>
     /// Проверяет наличие надписей
     /// </summary>
-    internal sealed class BitmapProvider : IValueConverter, IMultiValueConverter
+    internal sealed class NonZeroOpacityConverter : IValueConverter, IMultiValueConverter
     {
         #region Constants
         private const double DefaultOpacity = 1.0;
