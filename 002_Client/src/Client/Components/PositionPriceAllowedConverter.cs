@@ -11,7 +11,7 @@ namespace Client.Components
     /// parameter names the field. The result is a bool, or a Visibility when that is the target
     /// type.
     /// </summary>
-    public sealed class RegistryOptions : IMultiValueConverter
+    public sealed class PositionPriceAllowedConverter : IMultiValueConverter
     {
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
