@@ -9,7 +9,7 @@ namespace Client.Components
     /// <summary>
     /// Преобразователь значения для вывода коэффициента восстановления
     /// </summary>
-    public sealed class ViewSerializer : IValueConverter
+    public sealed class RecoveryFactorConverter : IValueConverter
     {
         #region Methods
 
