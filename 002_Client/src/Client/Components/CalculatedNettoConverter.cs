@@ -8,7 +8,7 @@ namespace Client.Components
     /// <summary>
     /// Возвращает Netto, если оно расчетное, иначе строку-заглушку
     /// </summary>
-    public sealed class DatabaseEventArgs : IMultiValueConverter
+    public sealed class CalculatedNettoConverter : IMultiValueConverter
     {
         #region Fields
 
