@@ -7,7 +7,7 @@ namespace Client.Components
     /// <summary>
     /// Сравнивает значение с параметром, приведенным к типу значения
     /// </summary>
-    public sealed class ViewLoader : IValueConverter
+    public sealed class CompareToParameterConverter : IValueConverter
     {
         #region Methods
 
