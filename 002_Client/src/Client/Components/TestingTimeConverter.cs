@@ -8,7 +8,7 @@ namespace Client.Components
     /// <summary>
     /// Конвертация времени тестирования в человеккочитаемый формат
     /// </summary>
-    public sealed class MethodToken : IValueConverter
+    public sealed class TestingTimeConverter : IValueConverter
     {
         #region Methods
 
