@@ -5,7 +5,7 @@ using System.Windows.Data;
 
 namespace Client.Components
 {
-    internal sealed class ActivatorSerializer : IMultiValueConverter
+    internal sealed class NettoEqualsVisibilityConverter : IMultiValueConverter
     {
         #region Methods
 
