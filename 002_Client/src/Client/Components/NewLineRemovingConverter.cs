@@ -7,7 +7,7 @@ namespace Client.Components
     /// <summary>
     /// Убирает антеры и переносы строками
     /// </summary>
-    public sealed class BookmarkQueue : IValueConverter
+    public sealed class NewLineRemovingConverter : IValueConverter
     {
         #region Methods
         /// <summary>
