@@ -9,7 +9,7 @@ namespace Client.Components
     /// <summary>
     /// Переводит процентное значение в долю
     /// </summary>
-    public sealed class ResourceCollection : IValueConverter
+    public sealed class PercentToFractionConverter : IValueConverter
     {
 
         #region Methods
