@@ -6,7 +6,7 @@ namespace Client.Components
     /// <summary>
     /// Шаблон селектора настроек свойства отображения стиля графика.
     /// </summary>
-    internal sealed class Dialog : DataTemplateSelector
+    internal sealed class ChartStyleTemplateSelector : DataTemplateSelector
     {
         /// <summary>
         /// Возвращает или устанавливает шаблон цвета.
