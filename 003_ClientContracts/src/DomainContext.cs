@@ -23,8 +23,8 @@ namespace Client.Contracts {
         /// Returns a list for the given name, so callers should expect zero, one or several
         /// matches.
         /// </summary>
-        IList<XmlFileConverter> CleanActivator(string name);
-        XmlFileConverter HidePath(string name, string caption);
+        IList<IViewFactory> CleanActivator(string name);
+        IViewFactory HidePath(string name, string caption);
         string RebuildSolution(string name);
         /// <summary>
         /// Docks the given views against the target view at the given position. The position comes

@@ -15,7 +15,7 @@ namespace Client.Contracts {
         Theme UncheckPage {
             get;
         }
-        IEnumerable<Client.Contracts.XmlFileConverter> ViewFactories {
+        IEnumerable<Client.Contracts.IViewFactory> ViewFactories {
             get;
         }
         /// <summary>

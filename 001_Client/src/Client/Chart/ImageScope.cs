@@ -11,10 +11,10 @@ using GarsaVik.Client.Chart.UI;
 namespace Client.Chart
 {
     /// <summary>
-    /// Exported to MEF as an XmlFileConverter for the live-trading main toolbar.
+    /// Exported to MEF as an IViewFactory for the live-trading main toolbar.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class ImageScope : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class ImageScope : IViewFactory
     {
         public ImageScope()
         {

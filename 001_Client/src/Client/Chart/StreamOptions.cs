@@ -11,11 +11,11 @@ using GarsaVik.Client.Chart.UI;
 namespace Client.Chart
 {
     /// <summary>
-    /// Exported to MEF as an XmlFileConverter; it describes the testing toolbar view and creates
+    /// Exported to MEF as an IViewFactory; it describes the testing toolbar view and creates
     /// it.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class StreamOptions : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class StreamOptions : IViewFactory
     {
         public StreamOptions()
         {

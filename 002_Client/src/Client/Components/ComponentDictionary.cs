@@ -8,7 +8,7 @@ namespace Client.Components
     /// <summary>
     /// Класс окна Programming.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
+    [Export(typeof(IViewFactory))]
     public sealed class ComponentDictionary : LogsModelFactory
     {
         #region Constructor

@@ -14,8 +14,8 @@ namespace Client.Components
   /// Base for the order history pane factories, docked bottom or top. Captions and descriptions
   /// come from the history order resources. Subclasses supply the model type and its creation.
   /// </summary>
-  [Export(typeof(XmlFileConverter))]
-  public abstract class HistoryOrdersFactoryBase : XmlFileConverter
+  [Export(typeof(IViewFactory))]
+  public abstract class HistoryOrdersFactoryBase : IViewFactory
   {
     [Import]
     protected DialogDictionary MefHost { get; set; }
@@ -54,7 +54,7 @@ namespace Client.Components
     public abstract Type GetTypeOfView { get; }
   }
 
-  [Export(typeof(XmlFileConverter))]
+  [Export(typeof(IViewFactory))]
   public sealed class TestingReportsHistoryModelFactory : HistoryOrdersFactoryBase
   {
     public override string Caption

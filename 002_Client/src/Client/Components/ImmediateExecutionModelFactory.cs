@@ -7,8 +7,8 @@ using GarsaVik.Client.Contracts;
 
 namespace Client.Components
 {
-    [Export(typeof(XmlFileConverter))]
-    public sealed class ImmediateExecutionModelFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class ImmediateExecutionModelFactory : IViewFactory
     {
         #region Constructors
 

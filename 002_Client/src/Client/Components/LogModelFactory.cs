@@ -8,7 +8,7 @@ namespace Client.Components {
     /// <summary>
     /// Exported under the same contract as the other view factories.
     /// </summary>
-    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    [Export(typeof(Client.Contracts.IViewFactory))]
     public sealed class TestingLogsModelFactory : LogsModelFactory {
         public override string Caption {
             get { return string.Format(AssistantManager.FreeDatabase(3110), Resources.TestingLogDebug_Title); }

@@ -13,7 +13,7 @@ namespace Client.Components
     /// Base for the log pane factories, docked bottom or top. By itself it makes the market
     /// analysis log pane; subclasses give their own caption, model type and creation.
     /// </summary>
-    public abstract class LogsModelFactory : XmlFileConverter
+    public abstract class LogsModelFactory : IViewFactory
     {
         [Import]
         protected DialogDictionary MefHost { get; set; }

@@ -8,11 +8,11 @@ using GarsaVik.Client.Contracts;
 namespace Client.Components
 {
     /// <summary>
-    /// MEF exports this as an XmlFileConverter, the workspace entry that opens the chart management
+    /// MEF exports this as an IViewFactory, the workspace entry that opens the chart management
     /// document.
     /// </summary>
-    [Export(typeof (XmlFileConverter))]
-    public sealed class ManagementChartsModelFactory : XmlFileConverter
+    [Export(typeof (IViewFactory))]
+    public sealed class ManagementChartsModelFactory : IViewFactory
     {
         /// <summary>
         /// Filled in by MEF composition, so it is null until the container has composed this part.

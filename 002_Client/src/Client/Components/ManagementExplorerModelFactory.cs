@@ -14,8 +14,8 @@ namespace Client.Components
     /// Exported through MEF as a panel factory. It docks on the left and creates the strategy-file
     /// explorer.
     /// </summary>
-    [Export(typeof(Contracts.XmlFileConverter))]
-    public sealed class ManagementExplorerModelFactory : Contracts.XmlFileConverter
+    [Export(typeof(Contracts.IViewFactory))]
+    public sealed class ManagementExplorerModelFactory : Contracts.IViewFactory
     {
         #region Import
 

@@ -14,8 +14,8 @@ namespace Client.Components
     /// Exported through MEF as a panel factory. It docks on the left and creates the indicators
     /// panel.
     /// </summary>
-    [Export(typeof(Contracts.XmlFileConverter))]
-    public sealed class ManagementIndicatorsModelFactory : Contracts.XmlFileConverter
+    [Export(typeof(Contracts.IViewFactory))]
+    public sealed class ManagementIndicatorsModelFactory : Contracts.IViewFactory
     {
         #region Import
 

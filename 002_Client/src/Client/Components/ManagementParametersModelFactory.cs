@@ -11,11 +11,11 @@ using GarsaVik.Client.ViewModel.ResourcesLocalization;
 namespace Client.Components
 {
     /// <summary>
-    /// Exported as XmlFileConverter for the docking host. It creates the strategy parameters panel,
+    /// Exported as IViewFactory for the docking host. It creates the strategy parameters panel,
     /// docked at the bottom, with ParametersView as its view type.
     /// </summary>
-    [Export(typeof (XmlFileConverter))]
-    public sealed class ManagementParametersModelFactory : XmlFileConverter
+    [Export(typeof (IViewFactory))]
+    public sealed class ManagementParametersModelFactory : IViewFactory
     {
         #region Import Properties
 

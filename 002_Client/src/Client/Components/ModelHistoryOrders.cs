@@ -15,8 +15,8 @@ namespace Client.Components
     /// Exported panel factory for the document area. It creates ModelReports using the
     /// position-watch caption.
     /// </summary>
-    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class ModelReportsFactory : XmlFileConverter
+    [System.ComponentModel.Composition.Export(typeof(IViewFactory))]
+    public sealed class ModelReportsFactory : IViewFactory
     {
         public ViewDockPosition ValidDockPosition
         {
@@ -78,8 +78,8 @@ namespace Client.Components
     /// Exported factory for the indicators panel. It may be docked left or right, as the flags are
     /// combined.
     /// </summary>
-    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class ModelIndicatorsFactory : XmlFileConverter
+    [System.ComponentModel.Composition.Export(typeof(IViewFactory))]
+    public sealed class ModelIndicatorsFactory : IViewFactory
     {
         public ViewDockPosition ValidDockPosition
         {
@@ -131,8 +131,8 @@ namespace Client.Components
     /// <summary>
     /// Exported factory for the market-watch panel, dockable left or right.
     /// </summary>
-    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
-    public sealed class ModelMarketWatchFactory : XmlFileConverter
+    [System.ComponentModel.Composition.Export(typeof(IViewFactory))]
+    public sealed class ModelMarketWatchFactory : IViewFactory
     {
         public ViewDockPosition ValidDockPosition
         {
@@ -188,7 +188,7 @@ namespace Client.Components
     /// Exported factory for the position-watch panel. Only model creation and view type are
     /// overridden, and all other members come from PositionWatchFactoryBase.
     /// </summary>
-    [System.ComponentModel.Composition.Export(typeof(XmlFileConverter))]
+    [System.ComponentModel.Composition.Export(typeof(IViewFactory))]
     public sealed class ModelPositionWatchFactory : PositionWatchFactoryBase
     {
         public override IViewState FreeDatabase()

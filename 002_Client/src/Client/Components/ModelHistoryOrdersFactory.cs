@@ -7,7 +7,7 @@ namespace Client.Components {
     /// Not sealed, because ModelHistoryOrdersReportsFactory derives from it. Caption and
     /// Description come from HistoryOrdersFactoryBase.
     /// </summary>
-    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    [Export(typeof(Client.Contracts.IViewFactory))]
     public class ModelHistoryOrdersFactory : HistoryOrdersFactoryBase {
         public override IViewState FreeDatabase() {
             var m = new ModelHistoryOrders();

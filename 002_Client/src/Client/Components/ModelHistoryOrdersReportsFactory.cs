@@ -8,7 +8,7 @@ namespace Client.Components {
     /// Export is not inherited, so this class and its base are each exported. The contract yields
     /// two factories.
     /// </summary>
-    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    [Export(typeof(Client.Contracts.IViewFactory))]
     public sealed class ModelHistoryOrdersReportsFactory : ModelHistoryOrdersFactory {
         public override System.Type GetTypeOfView {
             get {

@@ -10,11 +10,11 @@ using GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch;
 namespace Client.Components
 {
     /// <summary>
-    /// Exported as XmlFileConverter so the docking host can find it. It creates the market watch
+    /// Exported as IViewFactory so the docking host can find it. It creates the market watch
     /// panel, docked at the bottom, with MarketWatchView as its view type.
     /// </summary>
-    [Export(typeof (XmlFileConverter))]
-    public sealed class ModelManagementMarketWatchFactory : XmlFileConverter
+    [Export(typeof (IViewFactory))]
+    public sealed class ModelManagementMarketWatchFactory : IViewFactory
    {
        #region Import Properties
        

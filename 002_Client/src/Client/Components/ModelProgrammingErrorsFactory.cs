@@ -12,8 +12,8 @@ namespace Client.Components
     /// <summary>
     /// Фабрика окна Programming errors.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class ModelProgrammingErrorsFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class ModelProgrammingErrorsFactory : IViewFactory
     {
         #region Import Mef-components
 

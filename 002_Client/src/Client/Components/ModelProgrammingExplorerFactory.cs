@@ -12,8 +12,8 @@ namespace Client.Components
     /// <summary>
     /// Фабрика окна Programming Explorer.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class ModelProgrammingExplorerFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class ModelProgrammingExplorerFactory : IViewFactory
     {
         #region Import Mef-components
 

@@ -11,8 +11,8 @@ namespace Client.Components
     /// <summary>
     /// Фабрика окна Programming.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class ModelProgrammingFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class ModelProgrammingFactory : IViewFactory
     {
         #region Import Mef-components
 

@@ -7,8 +7,8 @@ using GarsaVik.Client.Components.Components.Optimization.OptimizationChart.Model
 namespace Client.Components
 {
     // ReSharper disable UnusedMember.Global
-    [Export(typeof(XmlFileConverter))]
-    public sealed class OptimizationChartModelFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class OptimizationChartModelFactory : IViewFactory
     {
         [Import]
         private DialogDictionary MefHost { get; set; }

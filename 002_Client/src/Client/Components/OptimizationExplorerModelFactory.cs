@@ -10,8 +10,8 @@ namespace Client.Components
     /// <summary>
     /// Makes the explorer pane of the optimization workspace, docked left.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class OptimizationExplorerModelFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class OptimizationExplorerModelFactory : IViewFactory
     {
         [Import]
         private DialogDictionary MefHost { get; set; }

@@ -7,7 +7,7 @@ namespace Client.Components
     /// <summary>
     /// Makes the log pane of the optimization workspace.
     /// </summary>
-    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    [Export(typeof(Client.Contracts.IViewFactory))]
     public sealed class OptimizationLogsModelFactory : LogsModelFactory
     {
         public override string Caption

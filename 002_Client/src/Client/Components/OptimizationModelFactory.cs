@@ -8,11 +8,11 @@ using Client.Contracts;
 namespace Client.Components
 {
 	/// <summary>
-	/// Exported under the XmlFileConverter contract, so MEF hands this class to any importer of
+	/// Exported under the IViewFactory contract, so MEF hands this class to any importer of
 	/// that type. Its view is OptimizationView.
 	/// </summary>
-	[Export(typeof(XmlFileConverter))]
-	public sealed class OptimizationModelFactory : XmlFileConverter
+	[Export(typeof(IViewFactory))]
+	public sealed class OptimizationModelFactory : IViewFactory
 	{
 		public OptimizationModelFactory()
 		{

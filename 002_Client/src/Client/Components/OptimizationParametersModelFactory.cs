@@ -8,11 +8,11 @@ using Client.Contracts;
 namespace Client.Components
 {
 	/// <summary>
-	/// This class shares the XmlFileConverter export with OptimizationModelFactory, so importers of that
+	/// This class shares the IViewFactory export with OptimizationModelFactory, so importers of that
 	/// contract receive both.
 	/// </summary>
-	[Export(typeof(XmlFileConverter))]
-	public sealed class OptimizationParametersModelFactory : XmlFileConverter
+	[Export(typeof(IViewFactory))]
+	public sealed class OptimizationParametersModelFactory : IViewFactory
 	{
 		public OptimizationParametersModelFactory()
 		{

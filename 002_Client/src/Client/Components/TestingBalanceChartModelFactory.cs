@@ -8,8 +8,8 @@ namespace Client.Components
     /// <summary>
     /// Настройки вывода графика баланса тестирования.
     /// </summary>
-    [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class TestingBalanceChartModelFactory : Client.Contracts.XmlFileConverter
+    [Export(typeof(Client.Contracts.IViewFactory))]
+    public sealed class TestingBalanceChartModelFactory : Client.Contracts.IViewFactory
     {
         /// <summary>
         /// Контейнер MEF.

@@ -6,10 +6,10 @@ using GarsaVik.Client.Contracts;
 namespace Client.Components
 {
     /// <summary>
-    /// The export lets the MEF container find this panel among the other XmlFileConverter parts.
+    /// The export lets the MEF container find this panel among the other IViewFactory parts.
     /// </summary>
-    [Export(typeof(Client.Contracts.XmlFileConverter))]
-    public sealed class TestingChartsModelFactory : Client.Contracts.XmlFileConverter
+    [Export(typeof(Client.Contracts.IViewFactory))]
+    public sealed class TestingChartsModelFactory : Client.Contracts.IViewFactory
     {
         [Import]
         private Client.Contracts.DialogDictionary MefHost { get; set; }

@@ -10,10 +10,10 @@ using Model;
 namespace Client.Components
 {
     /// <summary>
-    /// Exported to MEF as XmlFileConverter so the host can discover this panel factory.
+    /// Exported to MEF as IViewFactory so the host can discover this panel factory.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class TestingExplorerModelFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class TestingExplorerModelFactory : IViewFactory
     {
         #region Import Mef-components
         [Import]

@@ -6,7 +6,7 @@ namespace Client.Components {
     /// <summary>
     /// Exported under the same contract as the other factories, so MEF discovers them together.
     /// </summary>
-    [Export(typeof(Client.Contracts.XmlFileConverter))]
+    [Export(typeof(Client.Contracts.IViewFactory))]
     public sealed class TestingHistoryModelFactory : HistoryOrdersFactoryBase {
         public override string Caption {
             get { return string.Format(AssistantManager.FreeDatabase(3110), base.Caption); }

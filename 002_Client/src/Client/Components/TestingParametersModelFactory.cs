@@ -9,8 +9,8 @@ namespace Client.Components
     /// <summary>
     /// Параметры
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class TestingParametersModelFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class TestingParametersModelFactory : IViewFactory
     {
         [Import]
         private DialogDictionary MefHost { get; set; }

@@ -13,7 +13,7 @@ namespace Client.Components
   /// <summary>
   /// Factory for the testing log pane. Its caption is the log title with the module name prefixed.
   /// </summary>
-  [Export(typeof(XmlFileConverter))]
+  [Export(typeof(IViewFactory))]
   public sealed class TestingReportsLogsModelFactory : LogsModelFactory
   {
     public override string Caption

@@ -13,8 +13,8 @@ namespace Client.Components
   /// Factory for the main testing reports pane, docked on the left. Its caption and description are
   /// both the module name.
   /// </summary>
-  [Export(typeof(XmlFileConverter))]
-  public sealed class TestingReportsModelFactory : XmlFileConverter
+  [Export(typeof(IViewFactory))]
+  public sealed class TestingReportsModelFactory : IViewFactory
   {
     [Import]
     private DialogDictionary MefHost { get; set; }

@@ -7,9 +7,9 @@ using GarsaVik.Client.Contracts;
 namespace Client.Components
 {
     /// <summary>
-    /// Exported as XmlFileConverter so MEF discovers this panel factory.
+    /// Exported as IViewFactory so MEF discovers this panel factory.
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
+    [Export(typeof(IViewFactory))]
     public sealed class TestingTradeModelFactory : PositionWatchFactoryBase
     {
         public override string Caption

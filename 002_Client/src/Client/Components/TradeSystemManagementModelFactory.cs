@@ -9,8 +9,8 @@ namespace Client.Components
     /// <summary>
     /// Управление торговыми системами
     /// </summary>
-    [Export(typeof(XmlFileConverter))]
-    public sealed class TradeSystemManagementModelFactory : XmlFileConverter
+    [Export(typeof(IViewFactory))]
+    public sealed class TradeSystemManagementModelFactory : IViewFactory
     {
         [Import]
         private DialogDictionary MefHost { get; set; }

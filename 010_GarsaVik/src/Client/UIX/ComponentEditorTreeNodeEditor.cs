@@ -224,11 +224,11 @@ namespace Client.UIX
         /// </summary>
         private bool _isAdd;
         private readonly FunctionService _functionService;
-        private XmlFileConverter _viewFactory;
+        private IViewFactory _viewFactory;
         private GarsaVik.Client.UIX.States.Models.ModelTab _modelTab;
         private List<DeploymentLayoutTreeNodeEditor> _transfersList;
 
-        public DockingPaneQueueTreeNodeEditor(XmlFileConverter viewFactory, 
+        public DockingPaneQueueTreeNodeEditor(IViewFactory viewFactory, 
             List<DeploymentLayoutTreeNodeEditor> transfersList, 
             GarsaVik.Client.UIX.States.Models.ModelTab modelTab, FunctionService functionService)
         {
@@ -238,7 +238,7 @@ namespace Client.UIX
             _functionService = functionService;
         }
 
-        private XmlFileConverter ViewFacory
+        private IViewFactory ViewFacory
         {
             get { return _viewFactory; }
             set
@@ -374,7 +374,7 @@ namespace Client.UIX
             }
         }
 
-        private bool IsCurrentFactory(XmlFileConverter factory)
+        private bool IsCurrentFactory(IViewFactory factory)
         {
             return MethodResolverTreeNodeEditor.FreeDatabase(factory.Caption, Caption);
         }
@@ -417,7 +417,7 @@ namespace Client.UIX
             }
         }
 
-        public IEnumerable<XmlFileConverter> ListFactories
+        public IEnumerable<IViewFactory> ListFactories
         {
             get
             {
@@ -453,7 +453,7 @@ namespace Client.UIX
             OnPropertyChanged(MemoryTreeTreeNodeEditor.FreeDatabase(11743));
         }
 
-        private bool IsValidFactory(XmlFileConverter factory)
+        private bool IsValidFactory(IViewFactory factory)
         {
             // Every bit set in ViewDockPosition must also be set in the factory's
             // ValidDockPosition. If ViewDockPosition is zero, every factory passes.

@@ -125,7 +125,7 @@ namespace Client.UIX
 
       #region Imports
       [ImportMany]
-      public IEnumerable<XmlFileConverter> ViewFactories { get; private set; }
+      public IEnumerable<IViewFactory> ViewFactories { get; private set; }
 
       [Import]
       public DialogDictionary MefHost { get; set; }

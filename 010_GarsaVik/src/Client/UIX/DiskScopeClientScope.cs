@@ -2,9 +2,9 @@ namespace Client.UIX
 {
     internal sealed class DiskScopeClientScope
     {
-        internal static System.Collections.Generic.List<Client.Contracts.XmlFileConverter> FreeDatabase()
+        internal static System.Collections.Generic.List<Client.Contracts.IViewFactory> FreeDatabase()
         {
-            return new System.Collections.Generic.List<Client.Contracts.XmlFileConverter>();
+            return new System.Collections.Generic.List<Client.Contracts.IViewFactory>();
         }
     }
 }

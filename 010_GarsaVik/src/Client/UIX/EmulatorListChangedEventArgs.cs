@@ -12,13 +12,13 @@ namespace Client.UIX
         /// Set once in the constructor and never changed afterwards. A null passed in is kept as
         /// is.
         /// </summary>
-        private XmlFileConverter m_Settings;
+        private IViewFactory m_Settings;
 
         /// <summary>
         /// Creates a new object of type <see cref="EmulatorListChangedEventArgs"/>.
         /// </summary>
         /// <param name="settings">The settings</param>
-        public EmulatorListChangedEventArgs(XmlFileConverter settings)
+        public EmulatorListChangedEventArgs(IViewFactory settings)
         {
             Settings = settings;
         }
@@ -26,7 +26,7 @@ namespace Client.UIX
         /// <summary>
         /// Gets the related settings.
         /// </summary>
-        public XmlFileConverter Settings
+        public IViewFactory Settings
         {
             get { return m_Settings; }
             private set { m_Settings = value; }

@@ -190,7 +190,7 @@ namespace Client.UIX
 
         /** Диск */
 
-        private static GarsaVik.Client.Contracts.IViewState CreateDiskWorkspace(System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories, Model.IEventManager chartContext)
+        private static GarsaVik.Client.Contracts.IViewState CreateDiskWorkspace(System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories, Model.IEventManager chartContext)
         {
             // The workspace and its single layout share one caption key. GetLayoutVersion and
             // IncreaseServer match saved workspaces by this name, so if it changes, the saved
@@ -201,14 +201,14 @@ namespace Client.UIX
             /** Формирование рабочей области диска */
 
             // Сервисные модули
-            Client.Contracts.XmlFileConverter informerViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29809)));
+            Client.Contracts.IViewFactory informerViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29809)));
             // Each search takes the first factory whose description matches. A factory not in the
             // list leaves its view null.
-            Client.Contracts.XmlFileConverter valueProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834)));
-            Client.Contracts.XmlFileConverter objectProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29863)));
-            Client.Contracts.XmlFileConverter webViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29884)));
-            Client.Contracts.XmlFileConverter formatEmulatorViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
-            Client.Contracts.XmlFileConverter objectProviderManagerEditor = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29922)));
+            Client.Contracts.IViewFactory valueProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834)));
+            Client.Contracts.IViewFactory objectProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29863)));
+            Client.Contracts.IViewFactory webViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29884)));
+            Client.Contracts.IViewFactory formatEmulatorViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
+            Client.Contracts.IViewFactory objectProviderManagerEditor = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29922)));
 
             GarsaVik.Client.Contracts.IViewState informerView = default(GarsaVik.Client.Contracts.IViewState);
             if (informerViewManager != null) { informerView = informerViewManager.FreeDatabase(); }
@@ -262,7 +262,7 @@ namespace Client.UIX
 
         /** Аналитика */
 
-        private static GarsaVik.Client.Contracts.IViewState CreateReportsWorkspace(System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories)
+        private static GarsaVik.Client.Contracts.IViewState CreateReportsWorkspace(System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories)
         {
             // The workspace caption key doubles as the description key of the reports factory used
             // for the central view.
@@ -279,10 +279,10 @@ namespace Client.UIX
             /** Формирование рабочей области блока Аналитика */
 
             // Сервисные модули
-            Client.Contracts.XmlFileConverter valueProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834)));
-            Client.Contracts.XmlFileConverter reportsViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29347)));
-            Client.Contracts.XmlFileConverter formLoaderViewManager = factories.FirstOrDefault(factory => factory is Client.Components.ModelHistoryOrdersReportsFactory);
-            Client.Contracts.XmlFileConverter objectProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
+            Client.Contracts.IViewFactory valueProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29834)));
+            Client.Contracts.IViewFactory reportsViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29347)));
+            Client.Contracts.IViewFactory formLoaderViewManager = factories.FirstOrDefault(factory => factory is Client.Components.ModelHistoryOrdersReportsFactory);
+            Client.Contracts.IViewFactory objectProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
 
             GarsaVik.Client.Contracts.IViewState valueProviderView = default(GarsaVik.Client.Contracts.IViewState);
             if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.FreeDatabase(); }
@@ -304,7 +304,7 @@ namespace Client.UIX
 
         /** Программирование */
 
-        private static GarsaVik.Client.Contracts.IViewState CreateProgrammingWorkspace(System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories)
+        private static GarsaVik.Client.Contracts.IViewState CreateProgrammingWorkspace(System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories)
         {
             // The same key names the workspace and selects the factory of its central view below.
             GarsaVik.Client.UIX.States.Models.ModelWorkspace returnValue = new
@@ -320,10 +320,10 @@ namespace Client.UIX
             /** Формирование рабочей области блока Программирование */
 
             // Сервисные модули
-            Client.Contracts.XmlFileConverter programmingViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(5991)));
-            Client.Contracts.XmlFileConverter valueProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29961)));
-            Client.Contracts.XmlFileConverter informerViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29982)));
-            Client.Contracts.XmlFileConverter objectProviderManagerViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
+            Client.Contracts.IViewFactory programmingViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(5991)));
+            Client.Contracts.IViewFactory valueProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29961)));
+            Client.Contracts.IViewFactory informerViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29982)));
+            Client.Contracts.IViewFactory objectProviderManagerViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
 
             GarsaVik.Client.Contracts.IViewState valueProviderView = default(GarsaVik.Client.Contracts.IViewState);
             if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.FreeDatabase(); }
@@ -348,7 +348,7 @@ namespace Client.UIX
         /// A missing factory gives a null view instead of throwing, so each layout still gets
         /// built.
         /// </summary>
-        private static GarsaVik.Client.Contracts.IViewState CreateView(Client.Contracts.XmlFileConverter factory)
+        private static GarsaVik.Client.Contracts.IViewState CreateView(Client.Contracts.IViewFactory factory)
         {
             if (factory == null) { return null; }
             return factory.FreeDatabase();
@@ -356,7 +356,7 @@ namespace Client.UIX
 
         /** Тестирование стратегий */
 
-        private static GarsaVik.Client.Contracts.IViewState CreateStrategyTestingWorkspace(System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories)
+        private static GarsaVik.Client.Contracts.IViewState CreateStrategyTestingWorkspace(System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories)
         {
             // Here the factories are found by type rather than by description.
             GarsaVik.Client.UIX.States.Models.ModelWorkspace returnValue = new
@@ -396,7 +396,7 @@ namespace Client.UIX
 
         /** Торговля */
         private static GarsaVik.Client.Contracts.IViewState CreateTradingWorkspace(
-           System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories)
+           System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories)
         {
             GarsaVik.Client.UIX.States.Models.ModelWorkspace returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelWorkspace(MemoryTreeTreeNodeEditor.FreeDatabase(29362));
@@ -430,7 +430,7 @@ namespace Client.UIX
 
         /** Тестирование */
 
-        private static GarsaVik.Client.Contracts.IViewState CreateTestingWorkspace(System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories)
+        private static GarsaVik.Client.Contracts.IViewState CreateTestingWorkspace(System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories)
         {
             GarsaVik.Client.UIX.States.Models.ModelWorkspace returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelWorkspace(MemoryTreeTreeNodeEditor.FreeDatabase(5931));
@@ -458,7 +458,7 @@ namespace Client.UIX
 
         /** Оптимизация */
         private static GarsaVik.Client.Contracts.IViewState CreateOptimizationWorkspace(
-           System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> factories)
+           System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories)
         {
             GarsaVik.Client.UIX.States.Models.ModelWorkspace returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelWorkspace(MemoryTreeTreeNodeEditor.FreeDatabase(29420));
@@ -593,7 +593,7 @@ namespace Client.UIX
         /// The Create*Workspace methods search only this list, so a factory left out here leaves
         /// its panel view null. A name matching no branch gets a list with nothing added.
         /// </summary>
-        public System.Collections.Generic.IList<Client.Contracts.XmlFileConverter> CleanActivator(string workspaceName)
+        public System.Collections.Generic.IList<Client.Contracts.IViewFactory> CleanActivator(string workspaceName)
         {
             // When the helper check on the name succeeds, every registered factory is returned,
             // unfiltered.
@@ -609,7 +609,7 @@ namespace Client.UIX
             /** Аналитика */
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(29347))
             {
-                System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnReports = DiskScopeClientScope.FreeDatabase();
+                System.Collections.Generic.List<Client.Contracts.IViewFactory> returnReports = DiskScopeClientScope.FreeDatabase();
 
                 // Uses the same lookup rules as CreateReportsWorkspace, so each search there can
                 // find its factory in this list.
@@ -630,7 +630,7 @@ namespace Client.UIX
             /** Диск */
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(29332))
             {
-                System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnDisk = DiskScopeClientScope.FreeDatabase();
+                System.Collections.Generic.List<Client.Contracts.IViewFactory> returnDisk = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29809))));
                 ResourceDictionaryClientScope.FreeDatabase(returnDisk, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ImmediateExecutionModelFactory));
@@ -649,7 +649,7 @@ namespace Client.UIX
             {
                 // Covers the factories CreateTradingWorkspace looks up, by the same type and
                 // description rules.
-                System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnTrading = DiskScopeClientScope.FreeDatabase();
+                System.Collections.Generic.List<Client.Contracts.IViewFactory> returnTrading = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.ManagementExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTrading, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(30017))));
@@ -666,7 +666,7 @@ namespace Client.UIX
             /** Программирование */
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(5991))
             {
-                System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnProgramming = DiskScopeClientScope.FreeDatabase();
+                System.Collections.Generic.List<Client.Contracts.IViewFactory> returnProgramming = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnProgramming, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(5991))));
                 ResourceDictionaryClientScope.FreeDatabase(returnProgramming, UserInterface.ViewFactories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29961))));
@@ -679,7 +679,7 @@ namespace Client.UIX
             /** Тестирование стратегий */
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(5960))
             {
-                System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnStrategyTesting = DiskScopeClientScope.FreeDatabase();
+                System.Collections.Generic.List<Client.Contracts.IViewFactory> returnStrategyTesting = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Chart.StreamOptions));
                 ResourceDictionaryClientScope.FreeDatabase(returnStrategyTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingChartsModelFactory));
@@ -697,7 +697,7 @@ namespace Client.UIX
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(5931))
             {
                 // Covers the four factory types CreateTestingWorkspace looks up.
-                System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnTesting = DiskScopeClientScope.FreeDatabase();
+                System.Collections.Generic.List<Client.Contracts.IViewFactory> returnTesting = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsTradeModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnTesting, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.TestingReportsHistoryModelFactory));
@@ -711,7 +711,7 @@ namespace Client.UIX
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(29420))
             {
                 // Covers the five factory types CreateOptimizationWorkspace looks up.
-                System.Collections.Generic.List<Client.Contracts.XmlFileConverter> returnOptimization = DiskScopeClientScope.FreeDatabase();
+                System.Collections.Generic.List<Client.Contracts.IViewFactory> returnOptimization = DiskScopeClientScope.FreeDatabase();
 
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationExplorerModelFactory));
                 ResourceDictionaryClientScope.FreeDatabase(returnOptimization, UserInterface.ViewFactories.FirstOrDefault(factory => factory is Client.Components.OptimizationModelFactory));
@@ -732,10 +732,10 @@ namespace Client.UIX
         /// Picks one factory of a workspace by caption. First throws InvalidOperationException when
         /// no factory in that workspace's list matches, which includes the case of an empty list.
         /// </summary>
-        public Client.Contracts.XmlFileConverter HidePath(
+        public Client.Contracts.IViewFactory HidePath(
             string workspaceName, string caption)
         {
-            return CleanActivator(workspaceName).First(delegate(Client.Contracts.XmlFileConverter factory)
+            return CleanActivator(workspaceName).First(delegate(Client.Contracts.IViewFactory factory)
             {
                 return MethodResolverTreeNodeEditor.FreeDatabase(factory.Caption, caption);
             });

@@ -1056,9 +1056,9 @@ namespace GarsaVik.Client.UIX
         /// <summary>
         /// A factory that returns a null URI contributes nothing.
         /// </summary>
-        private static void MergeViewResources(IEnumerable<XmlFileConverter> viewFactories, ref ResourceDictionary resources)
+        private static void MergeViewResources(IEnumerable<IViewFactory> viewFactories, ref ResourceDictionary resources)
         {
-            foreach (XmlFileConverter viewFactory in viewFactories)
+            foreach (IViewFactory viewFactory in viewFactories)
             {
                 Uri source = viewFactory.ClearSymbol();
 

@@ -122,7 +122,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
 			var topMenus = new ObservableCollection<MenuTree>();
 
-			foreach (XmlFileConverter state in toolbarViewStates)
+			foreach (IViewFactory state in toolbarViewStates)
 			{
 				ModelTab modelTab = null;
 				bool isChecked = FindOpenedView(toolBars, state.GetTypeOfView, ref modelTab);
@@ -918,7 +918,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			}
 		}
 
-		private static bool IsMenuViewState(XmlFileConverter viewStateInfo)
+		private static bool IsMenuViewState(IViewFactory viewStateInfo)
 		{
 			return viewStateInfo.ValidDockPosition != ViewDockPosition.Top && viewStateInfo.ValidDockPosition != ViewDockPosition.ToolBar;
 		}

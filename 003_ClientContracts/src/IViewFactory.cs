@@ -6,7 +6,7 @@ namespace Client.Contracts {
     /// Factory for one kind of view. ValidDockPosition is a flags value, so it can allow several
     /// dock positions at once.
     /// </summary>
-    public interface XmlFileConverter {
+    public interface IViewFactory {
         ViewDockPosition ValidDockPosition {
             get;
         }
