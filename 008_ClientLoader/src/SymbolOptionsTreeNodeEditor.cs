@@ -33,8 +33,8 @@ using SolutionOptionsClientScope = Common.UI.DialogFactory;
 
 namespace Client.Loader
 {
-    [Export(typeof(DialogDictionary))]
-    internal sealed class SymbolOptionsTreeNodeEditor : DialogDictionary
+    [Export(typeof(IMefHost))]
+    internal sealed class SymbolOptionsTreeNodeEditor : IMefHost
     {
         private static readonly Logger Log = DomainEventArgsTreeNodeEditor.FreeDatabase();
 

@@ -81,7 +81,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         }
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         [Import]
         private IInstrumentsVm InstrumentsVm { get; set; }

@@ -118,7 +118,7 @@ namespace Client.Chart
         /// MEF sets these imports after construction, so they cannot be used in the constructor.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         [Import]
         private SelectionEventArgs UserSettingsProvider { get; set; }

@@ -18,7 +18,7 @@ namespace Client.Components
   public abstract class HistoryOrdersFactoryBase : IViewFactory
   {
     [Import]
-    protected DialogDictionary MefHost { get; set; }
+    protected IMefHost MefHost { get; set; }
 
     public ViewDockPosition ValidDockPosition
     {

@@ -16,7 +16,7 @@ namespace Client.Components
     public abstract class LogsModelFactory : IViewFactory
     {
         [Import]
-        protected DialogDictionary MefHost { get; set; }
+        protected IMefHost MefHost { get; set; }
 
         public ViewDockPosition ValidDockPosition
         {

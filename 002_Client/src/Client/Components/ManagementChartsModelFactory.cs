@@ -18,7 +18,7 @@ namespace Client.Components
         /// Filled in by MEF composition, so it is null until the container has composed this part.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         public GarsaVik.Client.Contracts.ViewDockPosition ValidDockPosition
         {

@@ -20,7 +20,7 @@ namespace Client.Components
         #region Import
 
         [Import]
-        private Contracts.DialogDictionary MefHost { get; set; }
+        private Contracts.IMefHost MefHost { get; set; }
 
         #endregion
 

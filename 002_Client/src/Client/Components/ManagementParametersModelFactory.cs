@@ -20,7 +20,7 @@ namespace Client.Components
         #region Import Properties
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
 
         #endregion

@@ -65,7 +65,7 @@ namespace Client.Components
         #region Члены MEF
 
         [System.ComponentModel.Composition.Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         #endregion
     }
@@ -120,7 +120,7 @@ namespace Client.Components
         #region Члены MEF
 
         [System.ComponentModel.Composition.Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         #endregion
     }
@@ -175,7 +175,7 @@ namespace Client.Components
         #region Члены MEF
 
         [System.ComponentModel.Composition.Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         #endregion
     }

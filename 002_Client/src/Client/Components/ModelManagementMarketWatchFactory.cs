@@ -19,7 +19,7 @@ namespace Client.Components
        #region Import Properties
        
        [Import]
-       private DialogDictionary MefHost { get; set; }
+       private IMefHost MefHost { get; set; }
 
 
        #endregion

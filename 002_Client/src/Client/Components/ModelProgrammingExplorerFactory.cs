@@ -21,7 +21,7 @@ namespace Client.Components
         /// Диалоговый хост.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
         #endregion
 
         /// <summary>

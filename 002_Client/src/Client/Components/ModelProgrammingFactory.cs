@@ -20,7 +20,7 @@ namespace Client.Components
         /// Диалоговый хост.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
         #endregion
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Client.Components
     public sealed class OptimizationChartModelFactory : IViewFactory
     {
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         public ViewDockPosition ValidDockPosition
         {

@@ -14,7 +14,7 @@ namespace Client.Components
     public sealed class OptimizationExplorerModelFactory : IViewFactory
     {
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         public ViewDockPosition ValidDockPosition
         {

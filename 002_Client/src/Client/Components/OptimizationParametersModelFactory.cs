@@ -19,7 +19,7 @@ namespace Client.Components
 		}
 
 		[Import]
-		private DialogDictionary MefHost { get; set; }
+		private IMefHost MefHost { get; set; }
 
 		public ViewDockPosition ValidDockPosition
 		{

@@ -15,7 +15,7 @@ namespace Client.Components
         /// Контейнер MEF.
         /// </summary>
         [Import]
-        private Client.Contracts.DialogDictionary MefHost { get; set; }
+        private Client.Contracts.IMefHost MefHost { get; set; }
 
         #region IPanelSettings Members
 

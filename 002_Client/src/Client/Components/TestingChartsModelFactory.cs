@@ -12,7 +12,7 @@ namespace Client.Components
     public sealed class TestingChartsModelFactory : Client.Contracts.IViewFactory
     {
         [Import]
-        private Client.Contracts.DialogDictionary MefHost { get; set; }
+        private Client.Contracts.IMefHost MefHost { get; set; }
 
         public ViewDockPosition ValidDockPosition
         {

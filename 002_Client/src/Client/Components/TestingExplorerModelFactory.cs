@@ -17,7 +17,7 @@ namespace Client.Components
     {
         #region Import Mef-components
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
         #endregion
 
         #region Constructor

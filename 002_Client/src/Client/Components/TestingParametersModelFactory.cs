@@ -13,7 +13,7 @@ namespace Client.Components
     public sealed class TestingParametersModelFactory : IViewFactory
     {
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         /// <summary>
         /// This panel docks on the right.

@@ -17,7 +17,7 @@ namespace Client.Components
   public sealed class TestingReportsModelFactory : IViewFactory
   {
     [Import]
-    private DialogDictionary MefHost { get; set; }
+    private IMefHost MefHost { get; set; }
 
     public GarsaVik.Client.Contracts.ViewDockPosition ValidDockPosition
     {

@@ -13,7 +13,7 @@ namespace Client.Components
     public sealed class TradeSystemManagementModelFactory : IViewFactory
     {
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         /// <summary>
         /// This panel opens as a floating popup window.

@@ -34,7 +34,7 @@ namespace Client.UIX
         private ClientListTreeNodeEditor clientList;
         private static readonly Logger logger = BookmarkSiteTreeNodeEditor.FreeDatabase();
         private IEventManager domainEventManager;
-        private Client.Contracts.DialogDictionary mefHost;
+        private Client.Contracts.IMefHost mefHost;
         private ConfigTokenFunctionType loginService;
         private IClientTradeProcessor clientTradeProcessor;
         private IUserManager userManager;
@@ -51,7 +51,7 @@ namespace Client.UIX
             set { domainEventManager = value; }
         }
         [Import]
-        private Client.Contracts.DialogDictionary MefHost
+        private Client.Contracts.IMefHost MefHost
         {
             get { return mefHost; }
             set { mefHost = value; }

@@ -128,7 +128,7 @@ namespace Client.UIX
       public IEnumerable<IViewFactory> ViewFactories { get; private set; }
 
       [Import]
-      public DialogDictionary MefHost { get; set; }
+      public IMefHost MefHost { get; set; }
       #endregion
 
       [Import]

@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 
 
         [Import]
-	    DialogDictionary MefHost
+	    IMefHost MefHost
 		{
 			get;
 			set;

@@ -42,7 +42,7 @@ namespace GarsaVik.Client.ViewModel.Testing.Charts
 		public ITestingContext TestingContext { get; private set; }
 
 		[Import]
-		public DialogDictionary MefHost { get; private set; }
+		public IMefHost MefHost { get; private set; }
 
 		[Import]
 		public IInstrumentsVm InstrumentsVm { get; private set; }

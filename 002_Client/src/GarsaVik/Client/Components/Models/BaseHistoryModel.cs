@@ -20,7 +20,7 @@ namespace GarsaVik.Client.Components.Models
         where T :BaseHistoryOrdersVm
     {
         [Import]
-        DialogDictionary MefHost { get; set; }
+        IMefHost MefHost { get; set; }
 
         private System.Windows.FrameworkElement _control;
         [DataMember]

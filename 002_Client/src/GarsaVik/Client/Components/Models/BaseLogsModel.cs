@@ -30,7 +30,7 @@ namespace GarsaVik.Client.Components.Models
         }
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         public override string Caption
         {

@@ -21,7 +21,7 @@ namespace GarsaVik.Client.Components.Models
     where T : BasePositionsViewModel, new()
   {
     [Import]
-    private DialogDictionary MefHost { get; set; }
+    private IMefHost MefHost { get; set; }
 
     private FrameworkElement _control;
 

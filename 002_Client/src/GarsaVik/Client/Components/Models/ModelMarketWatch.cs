@@ -38,7 +38,7 @@ namespace GarsaVik.Client.Components.Models
         /// to the view model.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         [Import]
         private ISignalsProcessor SignalsProcessor { get; set; }

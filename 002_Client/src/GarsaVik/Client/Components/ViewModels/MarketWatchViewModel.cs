@@ -50,9 +50,9 @@ namespace GarsaVik.Client.Components.ViewModels
         private readonly IChartViewManager _chartViewManager;
         private readonly UserSettings _userSettings;
         private readonly NotificationsManager _notificationsManager;
-        private DialogDictionary _mefHost;
+        private IMefHost _mefHost;
 
-        public MarketWatchViewModel(IMarkets markets, IInstrumentsVm instruments, SubscribeOptions subscribeOptions, DialogDictionary mefHost, NotificationsManager notificationsManager, IFactorySignalVm factorySignalVm, AccountOptions accountOptions, UserActionLogger userActionLogger, IChartViewManager chartViewManager, UserSettings userSettings) : base(markets, instruments, subscribeOptions)
+        public MarketWatchViewModel(IMarkets markets, IInstrumentsVm instruments, SubscribeOptions subscribeOptions, IMefHost mefHost, NotificationsManager notificationsManager, IFactorySignalVm factorySignalVm, AccountOptions accountOptions, UserActionLogger userActionLogger, IChartViewManager chartViewManager, UserSettings userSettings) : base(markets, instruments, subscribeOptions)
         {
             _newChartCommand = new Lazy<ICommand>(CreateNewCommand);
 
@@ -68,7 +68,7 @@ namespace GarsaVik.Client.Components.ViewModels
             LoadSignals(_notificationsManager.Signals);
         }
 
-        private DialogDictionary MefHost
+        private IMefHost MefHost
         {
             get { return _mefHost; }
             set { _mefHost = value; }

@@ -13,7 +13,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using View;
     using View.Programming;
     using IProgrammingViewOwner = global::Client.View.IProgrammingViewOwner;
-    using DialogDictionary = global::Client.Contracts.DialogDictionary;
+    using IMefHost = global::Client.Contracts.IMefHost;
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using ISystemLog = global::Model.Client.ISystemLog;
     using SymbolStreamFunctionType = global::Model.Client.SymbolStreamFunctionType;
@@ -49,7 +49,7 @@ namespace GarsaVik.Client.Components.Models.Programming
 
         private List<Guid> _openedFiles;
 
-        private DialogDictionary _mefHost;
+        private IMefHost _mefHost;
 
         private ISystemLog _systemLog;
 
@@ -93,7 +93,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         }
 
         [Import]
-        private DialogDictionary MefHost
+        private IMefHost MefHost
         {
             get
             {

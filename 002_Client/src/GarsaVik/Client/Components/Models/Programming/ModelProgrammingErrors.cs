@@ -9,7 +9,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using GarsaVik.Client.ViewModel.Programming;
     using GarsaVik.Client.View.Programming;
     using GarsaVik.Client.ViewModel.ResourcesLocalization;
-    using DialogDictionary = global::Client.Contracts.DialogDictionary;
+    using IMefHost = global::Client.Contracts.IMefHost;
     using QueueConverter = global::Client.Contracts.QueueConverter;
 
     /// <summary>
@@ -20,7 +20,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     {
         private System.Windows.FrameworkElement _control;
 
-        private DialogDictionary _mefHost;
+        private IMefHost _mefHost;
 
         public ModelProgrammingErrors() : base(global::Client.Components.AddinSettings.versionList)
         {
@@ -31,7 +31,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         /// model is resolved through it.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost
+        private IMefHost MefHost
         {
             get
             {

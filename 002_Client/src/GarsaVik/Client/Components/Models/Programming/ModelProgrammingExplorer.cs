@@ -76,7 +76,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         #region Imported
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         [Import]
         private IDomainEventManager DomainEventManager { get; set; }

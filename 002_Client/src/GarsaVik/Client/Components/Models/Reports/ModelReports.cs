@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using Client.Contracts;
     using ViewModel;
 
-    using DialogDictionary = global::Client.Contracts.DialogDictionary;
+    using IMefHost = global::Client.Contracts.IMefHost;
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using FunctionService = global::Client.Contracts.FunctionService;
     using IEventManager = global::Model.IEventManager;
@@ -58,7 +58,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         [DataMember]
         private ReportsStateDso _reportsStateDso; 
 
-        private DialogDictionary _mefHost;
+        private IMefHost _mefHost;
         private IEventManager _domainEventManager;
         private ISystemLog _systemLog;
         private IClientTradeProcessor _clientTradeProcessor;
@@ -87,7 +87,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         #region Properties
 
         [Import]
-        private DialogDictionary MefHost
+        private IMefHost MefHost
         {
             get
             {

@@ -89,7 +89,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		[Import]
 		private DomainContext WorkspaceManagement { get; set; }
 		[Import]
-		private DialogDictionary MefHost { get; set; }
+		private IMefHost MefHost { get; set; }
 		[Import]
 		private AddinTableTreeNodeEditor MenuTabItemFactory { get; set; }
 

@@ -30,7 +30,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Explorer
         }
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         [Import]
         private IEventManager DomainEventManager { get; set; }

@@ -25,7 +25,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Models
         }
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         public override string Caption
         {

@@ -66,7 +66,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
         #region Необходимые из MEF
 
         [Import]
-        private global::Client.Contracts.DialogDictionary MefHost { get; set; }
+        private global::Client.Contracts.IMefHost MefHost { get; set; }
         
         [Import]
         private global::Model.Client.IClientTradeProcessor ClientTradeProcessor { get; set; }

@@ -62,7 +62,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Explorer
 
         #region MEF Mechanism
         [Import]
-        private global::Client.Contracts.DialogDictionary MefHost { get; set; }
+        private global::Client.Contracts.IMefHost MefHost { get; set; }
 
         [Import]
         private global::Model.IEventManager DomainEventManager { get; set; }

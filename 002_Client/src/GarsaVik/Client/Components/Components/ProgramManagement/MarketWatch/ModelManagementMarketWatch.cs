@@ -39,7 +39,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
 
        #region Aggregation Fields
 
-       private DialogDictionary _mefHost;
+       private IMefHost _mefHost;
        private ISignalsProcessor _signalsProcessor;
        private IFactorySignalVm _factorySignals;
         private IClientTradeProcessor clientTradeProcessor;
@@ -52,7 +52,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.MarketWatch
         #region MEF Import Properties
 
         [Import]
-       private DialogDictionary MefHost
+       private IMefHost MefHost
        {
            set { _mefHost = value; }
            get { return _mefHost; }

@@ -46,14 +46,14 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
 
         #region Aggregation Fields
 
-        private DialogDictionary _mefHost;
+        private IMefHost _mefHost;
 
         #endregion
 
         #region MEF Import Properties
 
         [Import]
-        private DialogDictionary MefHost
+        private IMefHost MefHost
         {
             set { _mefHost = value; }
             get { return _mefHost; }

@@ -32,7 +32,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
   internal sealed class TestingReportsModel : ViewStateBase<TestingReportsVm>
   {
     [Import]
-    private DialogDictionary MefHost { get; set; }
+    private IMefHost MefHost { get; set; }
 
     [Import]
     private IEventManager DomainEventManager { get; set; }

@@ -32,7 +32,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
     private IEventManager DomainEventManager { get; set; }
 
     [Import]
-    private DialogDictionary MefHost { get; set; }
+    private IMefHost MefHost { get; set; }
 
     [Import]
     private IProgramSettings ProgramSettings { get; set; }

@@ -29,7 +29,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
 
         #region Import Mef-components
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         [Import]
         private ITesterChartViewManager TesterChartViewManager { get; set; }

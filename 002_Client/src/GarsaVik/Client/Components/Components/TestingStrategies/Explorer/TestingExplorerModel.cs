@@ -45,7 +45,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
         /// Диалоговый хост.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         /// <summary>
         /// Класс доступа к данным.

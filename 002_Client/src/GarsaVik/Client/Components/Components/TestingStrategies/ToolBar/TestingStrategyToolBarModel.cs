@@ -22,7 +22,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.ToolBar
         private IEventManager DomainEventManager { get; set; }
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
         #endregion
 
         #region Fields

@@ -24,7 +24,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.OptimizationChart.M
         }
 
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         public override string Caption
         {

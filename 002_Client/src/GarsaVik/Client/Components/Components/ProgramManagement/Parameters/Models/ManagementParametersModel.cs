@@ -35,7 +35,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Parameters.Mod
 
         #region Aggregation Fields
 
-        private DialogDictionary _mefHost;
+        private IMefHost _mefHost;
 
         #endregion
 
@@ -43,7 +43,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Parameters.Mod
         #region MEF Import Properties
 
         [Import]
-        private DialogDictionary MefHost
+        private IMefHost MefHost
         {
             set { _mefHost = value; }
             get { return _mefHost; }

@@ -63,7 +63,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         /// Контейнер MEF.
         /// </summary>
         [Import]
-        private global::Client.Contracts.DialogDictionary MefHost { get; set; }
+        private global::Client.Contracts.IMefHost MefHost { get; set; }
 
         /// <summary>
         /// Сервис торговых систем пользователя.

@@ -26,7 +26,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.BalanceChart.M
         /// Контейнер MEF.
         /// </summary>
         [Import]
-        private global::Client.Contracts.DialogDictionary MefHost { get; set; }
+        private global::Client.Contracts.IMefHost MefHost { get; set; }
 
         /// <summary>
         /// Заголовок представления.

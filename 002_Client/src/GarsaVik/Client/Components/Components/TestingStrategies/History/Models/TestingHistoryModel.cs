@@ -27,7 +27,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.History.Models
         private PositionsTableViewSettingsVm _settings;
 
         [Import]
-        DialogDictionary MefHost { get; set; }
+        IMefHost MefHost { get; set; }
 
         IPositionsTableViewSettingsVm Settings
         {

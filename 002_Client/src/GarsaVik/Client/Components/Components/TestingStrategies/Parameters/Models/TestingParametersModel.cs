@@ -17,7 +17,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Parameters.Mod
         private System.Windows.FrameworkElement _control;
 
         [Import]
-        DialogDictionary MefHost { get; set; }
+        IMefHost MefHost { get; set; }
 
         public TestingParametersModel()
             : base(AddinSettings.versionList)

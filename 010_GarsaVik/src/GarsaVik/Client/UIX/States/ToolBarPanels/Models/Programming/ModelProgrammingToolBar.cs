@@ -19,7 +19,7 @@ namespace GarsaVik.Client.UIX.States.ToolBarPanels.Models.Programming
         /// check.
         /// </summary>
         [Import]
-        private DialogDictionary MefHost { get; set; }
+        private IMefHost MefHost { get; set; }
 
         private FrameworkElement _control;
 

@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.ToolBar.ATSDex
         #region Imports
 
         private TChartViewManager chartViewManager;
-        private DialogDictionary _mefHost;
+        private IMefHost _mefHost;
 
         #endregion
 
@@ -76,7 +76,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.ToolBar.ATSDex
         }
 
         [Import]
-        private DialogDictionary MefHost
+        private IMefHost MefHost
         {
             set { _mefHost = value; }
             get { return _mefHost; }

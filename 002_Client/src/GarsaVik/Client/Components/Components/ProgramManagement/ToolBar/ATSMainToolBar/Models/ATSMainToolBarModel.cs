@@ -29,7 +29,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.ToolBar.ATSMai
         /// Контейнер MEF.
         /// </summary>
         [Import]
-        private global::Client.Contracts.DialogDictionary MefHost { get; set; }
+        private global::Client.Contracts.IMefHost MefHost { get; set; }
 
         /// <summary>
         /// Возвращает представление.
