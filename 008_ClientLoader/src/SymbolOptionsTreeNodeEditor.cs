@@ -41,7 +41,7 @@ namespace Client.Loader
         private readonly CompositionContainer container;
 
         [Import]
-        private FunctionService UI { get; set; }
+        private IUserInterface UI { get; set; }
 
         /// <summary>
         /// Ctor.

@@ -6,7 +6,7 @@ global using JetBrains.Annotations;
 global using DomainEventManager = Model.IEventManager;
 global using Messenger = Model.IEventManager;
 global using UserManager = Model.Client.IUserManager;
-global using IUserInterfaceProvider = Client.Contracts.FunctionService;
+global using IUserInterfaceProvider = Client.Contracts.IUserInterface;
 // The view models of the chart profiles and of the new tab, under the names their views and
 // states use.
 global using ClientPanelEditor = Client.UIX.InstrumentSelectorViewModel;

@@ -62,7 +62,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
         [Import]
         private IUserManager UserProcessor { get; set; }
         [Import]
-        private FunctionService UserInterface { get; set; }
+        private IUserInterface UserInterface { get; set; }
         [Import]
         private DeploymentResolverFunctionType TesterRepository { get; set; }
         [Import]

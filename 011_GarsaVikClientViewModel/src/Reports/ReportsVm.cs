@@ -80,7 +80,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       [NotNull] IReportsToolBarVm reportsToolBarVm,
       [NotNull] IMathReportProcessor mathReportProcessor,
       [NotNull] IPositionService positionService,
-      [NotNull] FunctionService userInterface,
+      [NotNull] IUserInterface userInterface,
       [NotNull] TradeVm tradeVm,
       [NotNull] IUserManager userManager,
       [NotNull] IInstrumentsProcessor instrumentsProcessor,
@@ -305,7 +305,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     private IMathReportProcessor MathReportProcessor { get; set; }
 
     [NotNull]
-    private FunctionService UserInterface { get; set; }
+    private IUserInterface UserInterface { get; set; }
 
     [NotNull]
     private TradeVm TradeVm { get; set; }

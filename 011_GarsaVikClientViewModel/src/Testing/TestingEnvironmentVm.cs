@@ -47,7 +47,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private readonly IUserManager _userProcessor;
 		private readonly DeploymentResolverFunctionType _repository;
 		private readonly ITesterWindowOrderFactory _testerWindowOrderFactory;
-		private readonly FunctionService _userInterface;
+		private readonly IUserInterface _userInterface;
 		private readonly IInstrumentsVm _instrumentsVm;
 		private readonly ITestingContext _testingContext;
 		private readonly IProgramSettings _programSettings;
@@ -93,7 +93,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			IUserManager userProcessor, 
 			DeploymentResolverFunctionType repository,
 			ITesterWindowOrderFactory testerWindowOrderFactory,
-			FunctionService userInterface,
+			IUserInterface userInterface,
 			IInstrumentsVm instrumentsVm,
 			IProgramManagementContext programContext,
 			Component windowOrderManagementSettings,

@@ -214,7 +214,7 @@ namespace Tests.ClientLoader
             foreach (var part in new object[] { trade, programming, tester, importer, trading.Processor, trading.Instruments, trading.TradeVm })
                 batch.AddPart(AttributedModelServices.CreatePart(part));
             batch.AddExportedValue<IUserManager>(null);
-            batch.AddExportedValue<FunctionService>(null);
+            batch.AddExportedValue<IUserInterface>(null);
             batch.AddExportedValue<IChartManager>(null);
             new CompositionContainer().Compose(batch);
 

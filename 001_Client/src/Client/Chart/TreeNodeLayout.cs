@@ -1675,7 +1675,7 @@ namespace Client.Chart
         }
 
         [Import]
-        private FunctionService UserInterface { get; set; }
+        private IUserInterface UserInterface { get; set; }
 
         /// <summary>
         /// Returns null when construction throws an ArgumentException. Only the grid style is

@@ -26,7 +26,7 @@ namespace Client.View
         }
 
         [Import]
-        private FunctionService UserInterface { get; set; }
+        private IUserInterface UserInterface { get; set; }
 
         public WindowList Create(IEventManager domainEventManager, IInstrumentsVm instrumentsVm, IUserManager userManager,
             IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm, IChartViewManager chartViewManager,

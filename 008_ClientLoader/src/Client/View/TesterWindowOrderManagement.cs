@@ -27,7 +27,7 @@ namespace Client.View
         public TesterWindowOrderManagement(IEventManager eventManager, SelectionEventArgs userSettingsProvider, IInstrumentsVm instrumentsVm,
             IUserManager userManager, IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm,
             IChartViewManager chartViewManager, PositionTradeFilter tradeFilter, IExecutionController controller, Component settings,
-            FunctionService userInterface)
+            IUserInterface userInterface)
             : base(eventManager, userSettingsProvider, null)
         {
             InstrumentsVm = instrumentsVm;

@@ -60,7 +60,7 @@ namespace Client.View
         protected IInstrumentsVm InstrumentsVm { get; set; }
 
         [Import]
-        protected FunctionService UserInterface { get; set; }
+        protected IUserInterface UserInterface { get; set; }
 
         /// <summary>
         /// The positions whose rows open the close window.

@@ -223,14 +223,14 @@ namespace Client.UIX
         ///     Выпадающий список доступно для добевления нового вида.
         /// </summary>
         private bool _isAdd;
-        private readonly FunctionService _functionService;
+        private readonly IUserInterface _functionService;
         private IViewFactory _viewFactory;
         private GarsaVik.Client.UIX.States.Models.ModelTab _modelTab;
         private List<DeploymentLayoutTreeNodeEditor> _transfersList;
 
         public DockingPaneQueueTreeNodeEditor(IViewFactory viewFactory, 
             List<DeploymentLayoutTreeNodeEditor> transfersList, 
-            GarsaVik.Client.UIX.States.Models.ModelTab modelTab, FunctionService functionService)
+            GarsaVik.Client.UIX.States.Models.ModelTab modelTab, IUserInterface functionService)
         {
             ViewFacory = viewFactory;
             TransfersList = transfersList;
@@ -391,7 +391,7 @@ namespace Client.UIX
 
         private ICommand _setViewCommand;
         private ViewDockPosition _viewDockPosition;
-        private FunctionService _userInterface;
+        private IUserInterface _userInterface;
 
         #endregion
 
@@ -438,7 +438,7 @@ namespace Client.UIX
         /// <summary>
         /// Интерфейс доступа к функциям клиента
         /// </summary>
-        public FunctionService UserInterface
+        public IUserInterface UserInterface
         {
             get { return _userInterface; }
             set { _userInterface = value; }

@@ -38,8 +38,8 @@ namespace Client.UIX
    /// MEF fills the imported properties after construction, so the constructor can use only its
    /// parameters.
    /// </summary>
-   [Export(typeof(FunctionService))]
-   public sealed class ControlLoaderTreeNodeEditor : FunctionService
+   [Export(typeof(IUserInterface))]
+   public sealed class ControlLoaderTreeNodeEditor : IUserInterface
    {
       #region Singleton
       private static readonly Logger log = LogManager.GetCurrentClassLogger();

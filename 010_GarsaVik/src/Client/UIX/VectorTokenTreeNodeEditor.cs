@@ -59,7 +59,7 @@ namespace Client.UIX
 
         #endregion
 
-        private Client.Contracts.FunctionService userInterface;
+        private Client.Contracts.IUserInterface userInterface;
 
         private GarsaVik.Client.Contracts.WorkspaceTab selectedWorkspace;
 
@@ -85,7 +85,7 @@ namespace Client.UIX
         /// need composition to be finished first.
         /// </summary>
         [Import]
-        private Client.Contracts.FunctionService UserInterface
+        private Client.Contracts.IUserInterface UserInterface
         {
             get { return this.userInterface; }
             set { this.userInterface = value; }

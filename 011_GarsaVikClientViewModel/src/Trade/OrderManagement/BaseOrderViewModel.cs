@@ -85,7 +85,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         protected BaseOrderViewModel(InstrumentVm instrumntVm, IUserManager userManager, ReadOnlyObservableCollection<InstrumentVm> instruments,
             IClientTradeProcessor clientTradeProcessor, IChartManager chartManager,
-            FunctionService userInterface, Logger logger, Component settings)
+            IUserInterface userInterface, Logger logger, Component settings)
         {
             UserInterface = userInterface;
             ClientTradeProcessor = clientTradeProcessor;
@@ -130,7 +130,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         #region Properties
 
         protected IChartManager ChartManager { private get; set; }
-        private FunctionService UserInterface { get; set; }
+        private IUserInterface UserInterface { get; set; }
         protected IClientTradeProcessor ClientTradeProcessor { get; private set; }
         protected IUserManager UserManager { get; private set; }
         protected Component Settings { get; private set; }

@@ -47,7 +47,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// </summary>
         public OpenOrderViewModel(InstrumentVm instrumntVm, IUserManager userManager, 
             System.Collections.ObjectModel.ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
-            decimal previewLot, IChartManager chartManager, FunctionService userInterface, 
+            decimal previewLot, IChartManager chartManager, IUserInterface userInterface, 
             PositionTradeFilter tradeFilter, Logger logger, Component settings)
             : base(instrumntVm, userManager, instruments, clientTradeProcessor, chartManager, userInterface, logger, settings)
         {

@@ -20,7 +20,7 @@ namespace GarsaVik.Client.Components.Models.Reports
 
     using IMefHost = global::Client.Contracts.IMefHost;
     using QueueConverter = global::Client.Contracts.QueueConverter;
-    using FunctionService = global::Client.Contracts.FunctionService;
+    using IUserInterface = global::Client.Contracts.IUserInterface;
     using IEventManager = global::Model.IEventManager;
     using IMathReportProcessor = global::Model.Client.IMathReportProcessor;
     using ISystemLog = global::Model.Client.ISystemLog;
@@ -65,7 +65,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private IReportsToolBarVm _reportsToolBarVm;
         private IMathReportProcessor _mathReportProcessor;
         private IPositionService _positionService;
-        private FunctionService _userInterface;
+        private IUserInterface _userInterface;
         private TradeVm _tradeVm;
         private IUserManager _userManager;
         private IInstrumentsProcessor _instrumentsProcessor;
@@ -185,7 +185,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private FunctionService UserInterface
+        private IUserInterface UserInterface
         {
             get
             {

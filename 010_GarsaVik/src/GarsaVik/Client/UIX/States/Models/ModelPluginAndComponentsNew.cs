@@ -85,7 +85,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		private RatioNumberConverter _ratioConverter;
 
 		[Import]
-		private FunctionService UserInterface { get; set; }
+		private IUserInterface UserInterface { get; set; }
 		[Import]
 		private DomainContext WorkspaceManagement { get; set; }
 		[Import]

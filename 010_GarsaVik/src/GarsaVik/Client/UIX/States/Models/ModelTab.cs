@@ -186,8 +186,8 @@ namespace GarsaVik.Client.UIX.States.Models
             set { _menuTabItemFactory = value; }
         }
 
-        [Import(typeof(FunctionService))]
-        protected FunctionService UserInterface { get; private set; }
+        [Import(typeof(IUserInterface))]
+        protected IUserInterface UserInterface { get; private set; }
 
         [Import]
         private IChartViewManager ChartViewManager

@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private IPositionService PositionService { get; set; }
 
     [Import]
-    private FunctionService UserInterface { get; set; }
+    private IUserInterface UserInterface { get; set; }
 
     [Import]
     internal TradeVm TradeVm { get; set; }

@@ -57,7 +57,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
         private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
         [Import]
-        private FunctionService UserInterface { get; set; }
+        private IUserInterface UserInterface { get; set; }
 
         #endregion
 

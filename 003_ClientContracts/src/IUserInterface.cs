@@ -10,7 +10,7 @@ namespace Client.Contracts {
     /// UI host services: dispatching actions, the current theme, and showing or removing docked
     /// views.
     /// </summary>
-    public interface FunctionService {
+    public interface IUserInterface {
         void IncreaseXmlFile(Action action);
         Theme UncheckPage {
             get;
