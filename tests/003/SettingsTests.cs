@@ -24,7 +24,7 @@ namespace Tests.ClientContracts
         /// <summary>The position watch grid as the terminal's view model imports its settings.</summary>
         private sealed class PositionWatch
         {
-            [Import(typeof(PluginLoader))]
+            [Import(typeof(IPositionWatchSettings))]
             public PartitionQueue Settings { get; private set; }
         }
 

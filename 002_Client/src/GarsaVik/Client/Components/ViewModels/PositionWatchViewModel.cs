@@ -192,7 +192,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// <summary>
         /// Obtiene los settings.
         /// </summary>
-        [Import(typeof(PluginLoader))]
+        [Import(typeof(IPositionWatchSettings))]
         public PartitionQueue Settings { get; private set; }
 
         /// <summary>

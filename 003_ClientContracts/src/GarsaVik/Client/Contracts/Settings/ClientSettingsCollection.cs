@@ -22,7 +22,7 @@ public ClientSettingsCollection()
 {
  CreateMissingSettings();
 }
-[Export(typeof (PluginLoader))]
+[Export(typeof (IPositionWatchSettings))]
 [DataMember]
 private PositionWatchSettings PositionWatchSettings
 {

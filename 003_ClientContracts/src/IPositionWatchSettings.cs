@@ -2,6 +2,6 @@ namespace Client.Contracts {
     /// <summary>
     /// Contract under which the position watch grid's settings are exported.
     /// </summary>
-    public interface PluginLoader {
+    public interface IPositionWatchSettings {
     }
 }
