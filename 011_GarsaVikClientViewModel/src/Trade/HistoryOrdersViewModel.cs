@@ -46,7 +46,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private static readonly NLog.Logger Logger = LogManager.GetCurrentClassLogger();
 
-        [Import(typeof(global::Client.Contracts.WindowContext))]
+        [Import(typeof(global::Client.Contracts.IHistoryOrdersSettings))]
         public global::Client.Contracts.PartitionQueue Settings { get; private set; }
         public bool IsFullHistoryDisplayed { get; protected set; }
 

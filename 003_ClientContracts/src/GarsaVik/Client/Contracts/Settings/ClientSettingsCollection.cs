@@ -36,7 +36,7 @@ private PositionWatchSettings PositionWatchSettings
  }
 }
 [DataMember]
-[Export(typeof (WindowContext))]
+[Export(typeof (IHistoryOrdersSettings))]
 private HistoryOrdersSettings HistoryOrdersSettings
 {
  get

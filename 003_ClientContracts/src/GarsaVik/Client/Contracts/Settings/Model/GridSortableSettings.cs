@@ -47,7 +47,7 @@ protected GridSortableSettings()
     {
 }
 [DataContract]
-internal sealed class HistoryOrdersSettings : GridSortableSettings, WindowContext, PartitionQueue
+internal sealed class HistoryOrdersSettings : GridSortableSettings, IHistoryOrdersSettings, PartitionQueue
 {
 }
 }

@@ -2,6 +2,6 @@ namespace Client.Contracts {
     /// <summary>
     /// Contract under which the history orders grid's settings are exported.
     /// </summary>
-    public interface WindowContext {
+    public interface IHistoryOrdersSettings {
     }
 }
