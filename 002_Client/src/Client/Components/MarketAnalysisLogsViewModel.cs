@@ -8,7 +8,7 @@ namespace Client.Components {
 
         private PartitionQueue settings;
 
-        [Import(typeof(ControlSite))]
+        [Import(typeof(ILogsSettings))]
         public PartitionQueue Settings {
             get {
                 return settings;

@@ -48,7 +48,7 @@ private HistoryOrdersSettings HistoryOrdersSettings
   _historyOrdersSettings = value;
  }
 }
-[Export(typeof (ControlSite))]
+[Export(typeof (ILogsSettings))]
 [DataMember]
 private LogsSettings LogsSettings
 {

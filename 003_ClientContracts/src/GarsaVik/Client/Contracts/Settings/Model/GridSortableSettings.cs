@@ -43,7 +43,7 @@ protected GridSortableSettings()
         event EventHandler PartitionQueue.GridColumnChanged { add { SortInfoChanged += value; } remove { SortInfoChanged -= value; } }
     }
     [DataContract]
-    internal sealed class LogsSettings : GridSortableSettings, ControlSite, PartitionQueue
+    internal sealed class LogsSettings : GridSortableSettings, ILogsSettings, PartitionQueue
     {
 }
 [DataContract]

@@ -2,6 +2,6 @@ namespace Client.Contracts {
     /// <summary>
     /// Contract under which the logs grid's settings are exported.
     /// </summary>
-    public interface ControlSite {
+    public interface ILogsSettings {
     }
 }
