@@ -31,7 +31,7 @@ global using AccountLoggedInEvent = Model.Client.AccountLoggedInEvent;
 global using WindowCommand = Common.UI.WindowQueueClientScope;
 
 // Types that the files name without importing their namespaces.
-global using GroupInvoker = global::Client.Contracts.GroupInvoker;
+global using IImmediateExecutionSettings = global::Client.Contracts.IImmediateExecutionSettings;
 global using TradeAccountType = Model.Client.TradeAccountType;
 global using InstrumentActivateEvent = Model.Client.ActivityEditorFunctionType;
 global using AccountSelectedEvent = Model.Client.ActionTypeFunctionType;

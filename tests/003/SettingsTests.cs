@@ -40,7 +40,7 @@ namespace Tests.ClientContracts
         {
             var home = HomeSettings();
             ReferenceOptions options = new MethodList(home);
-            GroupInvoker execution = options.ConnectBookmark.ImmediateExecutionSettings;
+            IImmediateExecutionSettings execution = options.ConnectBookmark.ImmediateExecutionSettings;
             execution.ClearSymbol = 2.5m;
             execution.FreeComponent = false;
             execution.SortProcess = 3;
@@ -50,7 +50,7 @@ namespace Tests.ClientContracts
             Assert.True(File.Exists(Path.Combine(home.HomeFolderName, MethodList.SettingsFileName + "main.")));
             ReferenceOptions loaded = new MethodList(home);
             loaded.SplitAddin("main");
-            GroupInvoker read = loaded.ConnectBookmark.ImmediateExecutionSettings;
+            IImmediateExecutionSettings read = loaded.ConnectBookmark.ImmediateExecutionSettings;
             Assert.Equal(2.5m, read.ClearSymbol);
             Assert.False(read.FreeComponent);
             Assert.True(read.FreeDatabase);
@@ -66,7 +66,7 @@ namespace Tests.ClientContracts
             var options = new MethodList(home);
             options.SplitAddin("new");
             Assert.True(File.Exists(file));
-            GroupInvoker defaults = options.ConnectBookmark.ImmediateExecutionSettings;
+            IImmediateExecutionSettings defaults = options.ConnectBookmark.ImmediateExecutionSettings;
             Assert.Equal(-1, defaults.SortProcess);
             Assert.True(defaults.FreeComponent && defaults.FreeDatabase);
             Assert.Null(Compose(options).Settings.SortInfo);

@@ -61,7 +61,7 @@ private LogsSettings LogsSettings
   _logsSettings = value;
  }
 }
-[Export(typeof (GroupInvoker))]
+[Export(typeof (IImmediateExecutionSettings))]
 [DataMember]
 public ImmediateExecutionSettings ImmediateExecutionSettings
 {
@@ -114,7 +114,7 @@ private void OnDeserializing(StreamingContext context)
 }
 }
     [DataContract]
-    public class ImmediateExecutionSettings : GroupInvoker
+    public class ImmediateExecutionSettings : IImmediateExecutionSettings
     {
 /// <summary>
 /// Lot starts at 0. A Deviation of -1 is the unset value, and both enabled flags default to true.
@@ -171,9 +171,9 @@ public int Deviation
   _deviation = value;
  }
 }
-bool GroupInvoker.FreeComponent { get { return IsSpreadEnabled; } set { IsSpreadEnabled = value; } }
-bool GroupInvoker.FreeDatabase { get { return IsWindowsEnabled; } set { IsWindowsEnabled = value; } }
-decimal GroupInvoker.ClearSymbol { get { return Lot; } set { Lot = value; } }
-int GroupInvoker.SortProcess { get { return Deviation; } set { Deviation = value; } }
+bool IImmediateExecutionSettings.FreeComponent { get { return IsSpreadEnabled; } set { IsSpreadEnabled = value; } }
+bool IImmediateExecutionSettings.FreeDatabase { get { return IsWindowsEnabled; } set { IsWindowsEnabled = value; } }
+decimal IImmediateExecutionSettings.ClearSymbol { get { return Lot; } set { Lot = value; } }
+int IImmediateExecutionSettings.SortProcess { get { return Deviation; } set { Deviation = value; } }
 }
 }

@@ -27,7 +27,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
   internal sealed class ImmediateExecutionViewModel : BaseMarketWatchViewModel
   {
     readonly IQuoteEditor userInterface;
-    readonly GroupInvoker settings;
+    readonly IImmediateExecutionSettings settings;
     readonly ClientTradeProcessor clientTradeProcessor;
     ICommand sellCommand;
     ICommand buyCommand;
@@ -43,7 +43,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
     /// view first binds.
     /// </summary>
     public ImmediateExecutionViewModel(IDomainEventManager domainEventManager, IQuoteEditor userInterface, IInstrumentsVm instrumentsVm,
-      IRepositoryFactory repositoryFactory, GroupInvoker settings, ClientTradeProcessor clientTradeProcessor)
+      IRepositoryFactory repositoryFactory, IImmediateExecutionSettings settings, ClientTradeProcessor clientTradeProcessor)
       : base(domainEventManager, instrumentsVm, repositoryFactory)
     {
       this.userInterface = userInterface;

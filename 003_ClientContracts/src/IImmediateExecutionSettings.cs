@@ -3,7 +3,7 @@ namespace Client.Contracts {
     /// Settable flags and numbers. ClearSymbol is decimal, so it holds exact values with no binary
     /// rounding.
     /// </summary>
-    public interface GroupInvoker {
+    public interface IImmediateExecutionSettings {
         bool FreeComponent {
             get;
             set;
