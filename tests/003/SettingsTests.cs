@@ -25,7 +25,7 @@ namespace Tests.ClientContracts
         private sealed class PositionWatch
         {
             [Import(typeof(IPositionWatchSettings))]
-            public PartitionQueue Settings { get; private set; }
+            public IGridSortableSettings Settings { get; private set; }
         }
 
         private static PositionWatch Compose(ReferenceOptions options)
@@ -81,7 +81,7 @@ namespace Tests.ClientContracts
         [Fact]
         public void GridColumnChangedIsRaisedOnlyWhenTheSortChanges()
         {
-            PartitionQueue settings = Compose(new MethodList(HomeSettings())).Settings;
+            IGridSortableSettings settings = Compose(new MethodList(HomeSettings())).Settings;
             int raised = 0;
             settings.GridColumnChanged += (sender, e) => raised++;
 

@@ -7,6 +7,6 @@ namespace GarsaVik.Client.ViewModel.Common
         /// <summary>
         /// Read-only; implementers supply the settings object that sorting uses.
         /// </summary>
-        PartitionQueue Settings { get; }
+        IGridSortableSettings Settings { get; }
     }
 }

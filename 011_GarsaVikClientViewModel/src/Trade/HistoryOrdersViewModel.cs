@@ -47,7 +47,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private static readonly NLog.Logger Logger = LogManager.GetCurrentClassLogger();
 
         [Import(typeof(global::Client.Contracts.IHistoryOrdersSettings))]
-        public global::Client.Contracts.PartitionQueue Settings { get; private set; }
+        public global::Client.Contracts.IGridSortableSettings Settings { get; private set; }
         public bool IsFullHistoryDisplayed { get; protected set; }
 
         public HistoryOrdersViewModel(IClientTradeProcessor clientTradeProcessor, IFactoryHistoryTradeVm factoryHistoryTradeVm, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IPositionPeriodFilterVm positionPeriodFilter, IEventManager domainEventManager, TradeVm tradeVm)

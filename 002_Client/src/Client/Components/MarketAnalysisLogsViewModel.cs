@@ -6,10 +6,10 @@ namespace Client.Components {
 
     internal sealed class MarketAnalysisLogsViewModel : BaseLogsViewModel, IGridSortableViewModel {
 
-        private PartitionQueue settings;
+        private IGridSortableSettings settings;
 
         [Import(typeof(ILogsSettings))]
-        public PartitionQueue Settings {
+        public IGridSortableSettings Settings {
             get {
                 return settings;
             }

@@ -193,7 +193,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// Obtiene los settings.
         /// </summary>
         [Import(typeof(IPositionWatchSettings))]
-        public PartitionQueue Settings { get; private set; }
+        public IGridSortableSettings Settings { get; private set; }
 
         /// <summary>
         /// Obtiene el vm de instrumentos.

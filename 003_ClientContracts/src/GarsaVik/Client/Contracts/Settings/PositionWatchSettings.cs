@@ -9,7 +9,7 @@ namespace GarsaVik.Client.Contracts.Settings
 	/// No members of its own; everything it stores comes from the base type and interfaces.
 	/// </summary>
 	[DataContract]
-    internal sealed class PositionWatchSettings : GridSortableSettings, IPositionWatchSettings, PartitionQueue
+    internal sealed class PositionWatchSettings : GridSortableSettings, IPositionWatchSettings, IGridSortableSettings
 	{
 		public PositionWatchSettings()
 		{

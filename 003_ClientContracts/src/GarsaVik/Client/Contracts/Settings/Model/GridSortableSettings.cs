@@ -5,7 +5,7 @@ using GarsaVik.Client.Contracts.Settings.Models;
 namespace GarsaVik.Client.Contracts.Settings.Model
 {
     [DataContract]
-    internal abstract class GridSortableSettings : PartitionQueue
+    internal abstract class GridSortableSettings : IGridSortableSettings
     {
         private GridSortInfo? _sortInfo;
 
@@ -40,14 +40,14 @@ protected GridSortableSettings()
 }
 
         public event EventHandler SortInfoChanged;
-        event EventHandler PartitionQueue.GridColumnChanged { add { SortInfoChanged += value; } remove { SortInfoChanged -= value; } }
+        event EventHandler IGridSortableSettings.GridColumnChanged { add { SortInfoChanged += value; } remove { SortInfoChanged -= value; } }
     }
     [DataContract]
-    internal sealed class LogsSettings : GridSortableSettings, ILogsSettings, PartitionQueue
+    internal sealed class LogsSettings : GridSortableSettings, ILogsSettings, IGridSortableSettings
     {
 }
 [DataContract]
-internal sealed class HistoryOrdersSettings : GridSortableSettings, IHistoryOrdersSettings, PartitionQueue
+internal sealed class HistoryOrdersSettings : GridSortableSettings, IHistoryOrdersSettings, IGridSortableSettings
 {
 }
 }

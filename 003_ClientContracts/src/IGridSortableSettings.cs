@@ -2,7 +2,7 @@ using System;
 using GarsaVik.Client.Contracts.Settings.Models;
 
 namespace Client.Contracts {
-    public interface PartitionQueue {
+    public interface IGridSortableSettings {
         /// <summary>
         /// Nullable, so this can hold no sort setting at all.
         /// </summary>
