@@ -10,7 +10,7 @@ using Client.ProgramSettings;
 using Common.UI;
 using GarsaVik.Client.ViewModel.Chart;
 using GarsaVik.Client.Contracts;
-using Component = Client.Contracts.Component;
+using IWindowOrderManagementSettings = Client.Contracts.IWindowOrderManagementSettings;
 using GarsaVik.Client.LayoutControls.Controls.ExTabControl;
 using GarsaVik.Client.ViewModel.Market;
 using GarsaVik.Client.ViewModel.ProgramManagement;
@@ -78,7 +78,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         [Import(AllowDefault = true)]
         private DomainContext WorkspaceManagement { get; set; }
         [Import(AllowDefault = true)]
-        private Component WindowOrderManagementSettings { get; set; }
+        private IWindowOrderManagementSettings WindowOrderManagementSettings { get; set; }
         [Import(AllowDefault = true)]
         public ITesterChartViewManager ChartViewManager { get; private set; }
         [Import(typeof(TesterProgramsVmManager))]

@@ -51,7 +51,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private readonly IInstrumentsVm _instrumentsVm;
 		private readonly ITestingContext _testingContext;
 		private readonly IProgramSettings _programSettings;
-		private readonly Component _windowOrderManagementSettings;
+		private readonly IWindowOrderManagementSettings _windowOrderManagementSettings;
 		private readonly ProgramFactory _programFactory;		
 		private readonly Guid _environmentId;
 		private readonly ITesterChartViewManager _chartViewManager;
@@ -96,7 +96,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			IUserInterface userInterface,
 			IInstrumentsVm instrumentsVm,
 			IProgramManagementContext programContext,
-			Component windowOrderManagementSettings,
+			IWindowOrderManagementSettings windowOrderManagementSettings,
 			IProgramSettings programSettings
 		) : base(domainEventManager) {
 			_indicatorsManager = indicatorsManager;

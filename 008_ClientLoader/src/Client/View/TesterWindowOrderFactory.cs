@@ -30,7 +30,7 @@ namespace Client.View
 
         public WindowList Create(IEventManager domainEventManager, IInstrumentsVm instrumentsVm, IUserManager userManager,
             IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm, IChartViewManager chartViewManager,
-            PositionTradeFilter tradeFilter, IExecutionController controller, Component settings)
+            PositionTradeFilter tradeFilter, IExecutionController controller, IWindowOrderManagementSettings settings)
         {
             var orderManagement = new TesterWindowOrderManagement(domainEventManager, userSettingsProvider, instrumentsVm, userManager, clientTradeProcessor,
                 chartManager, tradeVm, chartViewManager, tradeFilter, controller, settings, UserInterface);

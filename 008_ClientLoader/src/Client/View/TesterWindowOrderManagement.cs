@@ -22,11 +22,11 @@ namespace Client.View
         private readonly IChartViewManager chartViewManager;
         private readonly PositionTradeFilter tradeFilter;
         private readonly IExecutionController controller;
-        private readonly Component settings;
+        private readonly IWindowOrderManagementSettings settings;
 
         public TesterWindowOrderManagement(IEventManager eventManager, SelectionEventArgs userSettingsProvider, IInstrumentsVm instrumentsVm,
             IUserManager userManager, IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm,
-            IChartViewManager chartViewManager, PositionTradeFilter tradeFilter, IExecutionController controller, Component settings,
+            IChartViewManager chartViewManager, PositionTradeFilter tradeFilter, IExecutionController controller, IWindowOrderManagementSettings settings,
             IUserInterface userInterface)
             : base(eventManager, userSettingsProvider, null)
         {
@@ -53,7 +53,7 @@ namespace Client.View
             get { return chartManager; }
         }
 
-        protected override Component Settings
+        protected override IWindowOrderManagementSettings Settings
         {
             get { return settings; }
         }

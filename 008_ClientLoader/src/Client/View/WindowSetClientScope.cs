@@ -18,7 +18,7 @@ using GarsaVik.Model.Client.Development.Testing;
 using Model;
 using Model.Client;
 using NLog;
-using Component = Client.Contracts.Component;
+using IWindowOrderManagementSettings = Client.Contracts.IWindowOrderManagementSettings;
 
 namespace Client.View
 {
@@ -83,7 +83,7 @@ namespace Client.View
         /// The order windows' settings in the settings file (whether stops are typed in pips), read
         /// at each opening since loading the file replaces them.
         /// </summary>
-        protected virtual Component Settings
+        protected virtual IWindowOrderManagementSettings Settings
         {
             get { return clientSettings.ConnectBookmark.WindowOrderManagementSettings; }
         }

@@ -22,6 +22,6 @@ namespace GarsaVik.Client.ViewModel.Testing.OrderManagement
                                  IChartViewManager chartViewManager,
                                  PositionTradeFilter tradeFilter,
                                  IExecutionController controller, 
-                                 Component settings);
+                                 IWindowOrderManagementSettings settings);
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using Component = Client.Contracts.Component;
+using IWindowOrderManagementSettings = Client.Contracts.IWindowOrderManagementSettings;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -85,7 +85,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         protected BaseOrderViewModel(InstrumentVm instrumntVm, IUserManager userManager, ReadOnlyObservableCollection<InstrumentVm> instruments,
             IClientTradeProcessor clientTradeProcessor, IChartManager chartManager,
-            IUserInterface userInterface, Logger logger, Component settings)
+            IUserInterface userInterface, Logger logger, IWindowOrderManagementSettings settings)
         {
             UserInterface = userInterface;
             ClientTradeProcessor = clientTradeProcessor;
@@ -133,7 +133,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         private IUserInterface UserInterface { get; set; }
         protected IClientTradeProcessor ClientTradeProcessor { get; private set; }
         protected IUserManager UserManager { get; private set; }
-        protected Component Settings { get; private set; }
+        protected IWindowOrderManagementSettings Settings { get; private set; }
         public ReadOnlyObservableCollection<InstrumentVm> Instruments { get; private set; }
 
         public string FirstAsk

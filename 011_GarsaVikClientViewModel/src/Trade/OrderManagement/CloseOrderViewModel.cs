@@ -9,7 +9,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
     using System.Windows.Media;
 
     using global::Common.UI;
-    using Component = global::Client.Contracts.Component;
+    using IWindowOrderManagementSettings = global::Client.Contracts.IWindowOrderManagementSettings;
 
     using Contracts;
 
@@ -58,7 +58,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                                    IChartManager chartManager,
                                    UIServices userInterface,
                                    Logger logger,
-                                   Component settings)
+                                   IWindowOrderManagementSettings settings)
         : base(instrumentVm, userManager, instruments, clientTradeProcessor, chartManager, userInterface, logger, settings)
         {
             if (position == null)

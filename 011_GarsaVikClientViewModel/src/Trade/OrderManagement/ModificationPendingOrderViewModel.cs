@@ -35,7 +35,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
     public ModificationPendingOrderViewModel(ClientPosition position, IUserManager userManager, InstrumentVm instrumentVm, 
       ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
-      IChartManager chartManager, IUserInterface userInterface, Logger logger, Component settings)
+      IChartManager chartManager, IUserInterface userInterface, Logger logger, IWindowOrderManagementSettings settings)
       : base(
         instrumentVm, userManager, instruments,
         clientTradeProcessor, chartManager, userInterface, logger, settings)

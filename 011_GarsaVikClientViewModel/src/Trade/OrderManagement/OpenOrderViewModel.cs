@@ -48,7 +48,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         public OpenOrderViewModel(InstrumentVm instrumntVm, IUserManager userManager, 
             System.Collections.ObjectModel.ReadOnlyObservableCollection<InstrumentVm> instruments, IClientTradeProcessor clientTradeProcessor, 
             decimal previewLot, IChartManager chartManager, IUserInterface userInterface, 
-            PositionTradeFilter tradeFilter, Logger logger, Component settings)
+            PositionTradeFilter tradeFilter, Logger logger, IWindowOrderManagementSettings settings)
             : base(instrumntVm, userManager, instruments, clientTradeProcessor, chartManager, userInterface, logger, settings)
         {
             Title = ResourcesOrderManagement.OpenOrderViewModel_ButtonSendNewOrder_Content;

@@ -75,7 +75,7 @@ public ImmediateExecutionSettings ImmediateExecutionSettings
  }
 }
 
-[Export(typeof (Component))]
+[Export(typeof (IWindowOrderManagementSettings))]
 [DataMember]
 public WindowOrderManagementSettings WindowOrderManagementSettings
 {

@@ -6,7 +6,7 @@ namespace GarsaVik.Client.Contracts.Settings
 	/// Should contain order management form settings
 	/// </summary>
 	[DataContract]
-    public class WindowOrderManagementSettings : global::Client.Contracts.Component
+    public class WindowOrderManagementSettings : global::Client.Contracts.IWindowOrderManagementSettings
 	{
 		/// <summary>
 		/// The private field is the data member, so the stored XML name follows the field, not the
