@@ -31,7 +31,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         /// The constructor resizes and renders the live chart through UpdateBitmap, and it sets
         /// IsSavePictureDialog on the chart view model.
         /// </summary>
-        public ChartSaveVm(ServerSet chartPreviewViewFactory, IChartViewManager chartViewManager, IChartView chartView,
+        public ChartSaveVm(IChartPreviewViewFactory chartPreviewViewFactory, IChartViewManager chartViewManager, IChartView chartView,
             ISystemLog systemLog, bool isGrayColorSchemeSelected, int activeChartWidth, int activeChartHeight,
             Point previewPosition, int areaChartWidth, int areaChartHeight, bool isSaveToFile, bool isActiveChartSize, bool isAreaChartSize, string savePath, string tradeSystemHeader)
         {
@@ -307,7 +307,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             }
         }
 
-        private ServerSet ChartPreviewViewFactory { get; set; }
+        private IChartPreviewViewFactory ChartPreviewViewFactory { get; set; }
 
         /// <summary>
         /// The source bitmap is always rendered again first, so _modifiedBitmapImage matches the

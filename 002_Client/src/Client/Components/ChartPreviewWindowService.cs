@@ -5,7 +5,7 @@ namespace Client.Components {
     using GarsaVik.Client.ViewModel.Chart;
     using GarsaVik.Common.UI.Windows;
 
-    public sealed class ChartPreviewWindowService : Client.Contracts.ServerSet {
+    public sealed class ChartPreviewWindowService : Client.Contracts.IChartPreviewViewFactory {
         public BaseWindow CreateWindow(Object vm, bool isAreaChartSize, Size previewSize, Point previewPosition) {
             // Only the area-chart path casts vm to ChartSavePreviewVm and uses the size and position;
             // the cast throws if vm is not one. The other path gets vm unchanged.

@@ -119,7 +119,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly IProgrammingContext _programmingContext;
 
-        private readonly ServerSet _toolbox = new Toolbox();
+        private readonly IChartPreviewViewFactory _toolbox = new Toolbox();
 
         private StubProviderTreeNodeEditor _layoutStorage;
 
