@@ -19,7 +19,7 @@ using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Client.Development.Indicators;
 using GarsaVik.Model.Client.MarketData;
 using GarsaVik.Model.Programming.Indicators;
-using DomainContext = Client.Contracts.DomainContext;
+using IWorkspaceManagement = Client.Contracts.IWorkspaceManagement;
 
 namespace GarsaVik.Client.ViewModel.ProgramManagement
 {
@@ -139,10 +139,10 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         #region Domain
         
         /// <summary>
-        /// Provides access to the DomainContext class, which is used for managing domain objects in the context of program management.
+        /// Provides access to the IWorkspaceManagement class, which is used for managing domain objects in the context of program management.
         /// </summary>
         [Import]
-        public DomainContext WorkspaceManagement { get; private set; }
+        public IWorkspaceManagement WorkspaceManagement { get; private set; }
 
 
         #endregion

@@ -76,7 +76,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         [Import(AllowDefault = true)]
         private ITesterWindowOrderFactory TesterWindowOrderFactory { get; set; }
         [Import(AllowDefault = true)]
-        private DomainContext WorkspaceManagement { get; set; }
+        private IWorkspaceManagement WorkspaceManagement { get; set; }
         [Import(AllowDefault = true)]
         private IWindowOrderManagementSettings WindowOrderManagementSettings { get; set; }
         [Import(AllowDefault = true)]

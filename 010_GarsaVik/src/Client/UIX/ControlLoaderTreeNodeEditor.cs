@@ -67,7 +67,7 @@ namespace Client.UIX
       private IUserManager UserManager { get; set; }
 
       [Import]
-      private DomainContext WorkspaceManagement { get; set; }
+      private IWorkspaceManagement WorkspaceManagement { get; set; }
 
       [Import]
       private IProgramSettings ProgramSettings { get; set; }

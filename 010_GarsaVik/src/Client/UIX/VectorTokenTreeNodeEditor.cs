@@ -4,11 +4,11 @@ namespace Client.UIX
     using System.Linq;
 
     /// <summary>
-    /// Exported to MEF as a DomainContext. It builds the default workspace layouts, merges them
+    /// Exported to MEF as a IWorkspaceManagement. It builds the default workspace layouts, merges them
     /// with saved ones, and maps workspace names to WorkspaceTab values.
     /// </summary>
-    [Export(typeof(Client.Contracts.DomainContext))]
-    public sealed class VectorTokenTreeNodeEditor : Client.Contracts.DomainContext
+    [Export(typeof(Client.Contracts.IWorkspaceManagement))]
+    public sealed class VectorTokenTreeNodeEditor : Client.Contracts.IWorkspaceManagement
     {
         #region Поля
 

@@ -162,7 +162,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly IEventManager _eventAggregator;
 
-        private readonly DomainContext _domainContext;
+        private readonly IWorkspaceManagement _domainContext;
 
         private readonly IChartViewManager _testerChartViewManager;
 
@@ -213,7 +213,7 @@ namespace GarsaVik.Client.UIX
         /// Throws ArgumentNullException for the dependencies checked below; the remaining ones are
         /// stored as given.
         /// </summary>
-        internal MainWindow(ControlLoaderTreeNodeEditor appContext, IUserManager session, DomainContext domainContext,
+        internal MainWindow(ControlLoaderTreeNodeEditor appContext, IUserManager session, IWorkspaceManagement domainContext,
             IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, SelectionEventArgs workspaceSettings, IEventManager eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, ReferenceOptions layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)

@@ -87,7 +87,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		[Import]
 		private IUserInterface UserInterface { get; set; }
 		[Import]
-		private DomainContext WorkspaceManagement { get; set; }
+		private IWorkspaceManagement WorkspaceManagement { get; set; }
 		[Import]
 		private IMefHost MefHost { get; set; }
 		[Import]
@@ -108,7 +108,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
 		#region Private methods
 
-		private static IEnumerable<MenuTree> BuildMenus(DomainContext domainContext, string viewModelName, IEnumerable<IViewState> toolBars, ICommand menuItemCommand, AddinTableTreeNodeEditor menuFactory)
+		private static IEnumerable<MenuTree> BuildMenus(IWorkspaceManagement domainContext, string viewModelName, IEnumerable<IViewState> toolBars, ICommand menuItemCommand, AddinTableTreeNodeEditor menuFactory)
 		{
 			// Menus are looked up by view model name, so an empty name cannot yield any.
 			if (string.IsNullOrEmpty(viewModelName))

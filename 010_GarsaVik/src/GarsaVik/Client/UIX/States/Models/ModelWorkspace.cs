@@ -54,7 +54,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// composition.
         /// </summary>
         [Import]
-        private global::Client.Contracts.DomainContext WorkspaceManagement { get; set; }
+        private global::Client.Contracts.IWorkspaceManagement WorkspaceManagement { get; set; }
 
         /// <summary>
         /// Gets the caption.

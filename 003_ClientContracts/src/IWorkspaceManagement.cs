@@ -6,7 +6,7 @@ namespace Client.Contracts {
     /// <summary>
     /// Workspace and docking operations over the tree of IViewState views.
     /// </summary>
-    public interface DomainContext {
+    public interface IWorkspaceManagement {
         WorkspaceTab SelectedWorkspace {
             get;
         }
