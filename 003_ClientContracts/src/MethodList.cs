@@ -11,11 +11,11 @@ using Client.ProgramSettings;
 namespace Client.Contracts
 {
 	/// <summary>
-	/// Exported through MEF as the ReferenceOptions implementation that reads and writes user
+	/// Exported through MEF as the IClientSettingsProvider implementation that reads and writes user
 	/// settings XML.
 	/// </summary>
-	[Export(typeof(ReferenceOptions))]	
-	public sealed class MethodList : ReferenceOptions
+	[Export(typeof(IClientSettingsProvider))]	
+	public sealed class MethodList : IClientSettingsProvider
 	{
 		public const string SettingsFileName = "Settings.xml";
 		private readonly string _filename;

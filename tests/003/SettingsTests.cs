@@ -28,7 +28,7 @@ namespace Tests.ClientContracts
             public IGridSortableSettings Settings { get; private set; }
         }
 
-        private static PositionWatch Compose(ReferenceOptions options)
+        private static PositionWatch Compose(IClientSettingsProvider options)
         {
             var watch = new PositionWatch();
             new CompositionContainer().ComposeParts(options.ConnectBookmark, watch);
@@ -39,7 +39,7 @@ namespace Tests.ClientContracts
         public void SettingsAreSavedInTheHomeFolderAndReadBack()
         {
             var home = HomeSettings();
-            ReferenceOptions options = new MethodList(home);
+            IClientSettingsProvider options = new MethodList(home);
             IImmediateExecutionSettings execution = options.ConnectBookmark.ImmediateExecutionSettings;
             execution.ClearSymbol = 2.5m;
             execution.FreeComponent = false;
@@ -48,7 +48,7 @@ namespace Tests.ClientContracts
             options.ShowResource("main");
 
             Assert.True(File.Exists(Path.Combine(home.HomeFolderName, MethodList.SettingsFileName + "main.")));
-            ReferenceOptions loaded = new MethodList(home);
+            IClientSettingsProvider loaded = new MethodList(home);
             loaded.SplitAddin("main");
             IImmediateExecutionSettings read = loaded.ConnectBookmark.ImmediateExecutionSettings;
             Assert.Equal(2.5m, read.ClearSymbol);

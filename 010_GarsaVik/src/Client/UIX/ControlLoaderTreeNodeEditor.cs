@@ -88,7 +88,7 @@ namespace Client.UIX
       private ISystemLog SystemLog { get; set; }
 
       [Import]
-      private ReferenceOptions ClientSettingsProvider { get; set; }
+      private IClientSettingsProvider ClientSettingsProvider { get; set; }
 
       [Import]
       private ITestingContext TestingContext { get; set; }

@@ -31,7 +31,7 @@ namespace Client.UIX
 
         public bool IsTimerNeedToStop { get; private set; }
 
-        public void ConnectBookmark(ModelMainForm model, ReferenceOptions options)
+        public void ConnectBookmark(ModelMainForm model, IClientSettingsProvider options)
         {
             if (model == null || model.WindowStates == null
                               || options == null)

@@ -205,7 +205,7 @@ namespace GarsaVik.Client.UIX
 
         private SettingsTab.SettingsTab _tabsSettings;
 
-        private readonly ReferenceOptions _layoutOptions;
+        private readonly IClientSettingsProvider _layoutOptions;
 
         #endregion
 
@@ -216,7 +216,7 @@ namespace GarsaVik.Client.UIX
         internal MainWindow(ControlLoaderTreeNodeEditor appContext, IUserManager session, IWorkspaceManagement domainContext,
             IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, SelectionEventArgs workspaceSettings, IEventManager eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
-            FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, ReferenceOptions layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
+            FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {
             Logger.Trace("Client.UIX.MainWindow.ctor");
 

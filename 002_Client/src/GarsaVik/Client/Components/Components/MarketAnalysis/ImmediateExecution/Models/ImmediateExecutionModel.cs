@@ -51,7 +51,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
         #region Import(s).
 
         [Import]
-        private ReferenceOptions ClientSettingsProvider { get; set; }
+        private IClientSettingsProvider ClientSettingsProvider { get; set; }
 
         [Import]
         private IClientTradeProcessor ClientTradeProcessor { get; set; }

@@ -1,7 +1,7 @@
 using GarsaVik.Client.Contracts.Settings;
 
 namespace Client.Contracts {
-    public interface ReferenceOptions {
+    public interface IClientSettingsProvider {
         void ShowResource(string name);
         /// <summary>
         /// The name may be omitted, in which case null is passed.
