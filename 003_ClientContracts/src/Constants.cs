@@ -1,7 +1,7 @@
 namespace Client.Contracts
 {
 	/// <summary>
-	/// Messages that MethodList logs when the user settings file cannot be read or written.
+	/// Messages that XmlClientSettingsProvider logs when the user settings file cannot be read or written.
 	/// </summary>
 	internal static class Constants
 	{

@@ -101,7 +101,7 @@ namespace Client.Loader
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
             var editorCollection = new EditorCollection(settingsManager.BatchBuildSelection(), deploymentService);
-            var methodList = new MethodList(settings);
+            var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 
             var reportsToolBarVm = new ReportsToolBarVm(functionType, settings, directoryConverter, serverSite, networkManager);

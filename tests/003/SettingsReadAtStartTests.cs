@@ -13,14 +13,14 @@ namespace Tests.ClientContracts
         {
             var home = new LoopbackSettings(null) { HomeFolderName = Path.Combine(Path.GetTempPath(), "contracts-" + Path.GetRandomFileName()) };
             Directory.CreateDirectory(home.HomeFolderName);
-            IClientSettingsProvider running = new MethodList(home);
+            IClientSettingsProvider running = new XmlClientSettingsProvider(home);
             running.ConnectBookmark.ImmediateExecutionSettings.Lot = 0.3m;
             running.ConnectBookmark.ImmediateExecutionSettings.Deviation = 4;
             // StubProviderTreeNodeEditor.ConnectBookmark saves them under no suffix.
             running.ShowResource(null);
 
             // The host reads them before it composes the collection (SymbolOptionsTreeNodeEditor).
-            IClientSettingsProvider started = new MethodList(home);
+            IClientSettingsProvider started = new XmlClientSettingsProvider(home);
             started.SplitAddin();
             Assert.Equal(0.3m, started.ConnectBookmark.ImmediateExecutionSettings.Lot);
             Assert.Equal(4, started.ConnectBookmark.ImmediateExecutionSettings.Deviation);

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.ClientContracts
 {
-    /// <summary>The user settings file of the terminal, read and written by MethodList.</summary>
+    /// <summary>The user settings file of the terminal, read and written by XmlClientSettingsProvider.</summary>
     public class SettingsTests
     {
         /// <summary>Settings whose home folder is a fresh folder of the test, given as a full path.</summary>
@@ -39,7 +39,7 @@ namespace Tests.ClientContracts
         public void SettingsAreSavedInTheHomeFolderAndReadBack()
         {
             var home = HomeSettings();
-            IClientSettingsProvider options = new MethodList(home);
+            IClientSettingsProvider options = new XmlClientSettingsProvider(home);
             IImmediateExecutionSettings execution = options.ConnectBookmark.ImmediateExecutionSettings;
             execution.ClearSymbol = 2.5m;
             execution.FreeComponent = false;
@@ -47,8 +47,8 @@ namespace Tests.ClientContracts
             Compose(options).Settings.SortInfo = new GridSortInfo("Profit", ListSortDirection.Descending);
             options.ShowResource("main");
 
-            Assert.True(File.Exists(Path.Combine(home.HomeFolderName, MethodList.SettingsFileName + "main.")));
-            IClientSettingsProvider loaded = new MethodList(home);
+            Assert.True(File.Exists(Path.Combine(home.HomeFolderName, XmlClientSettingsProvider.SettingsFileName + "main.")));
+            IClientSettingsProvider loaded = new XmlClientSettingsProvider(home);
             loaded.SplitAddin("main");
             IImmediateExecutionSettings read = loaded.ConnectBookmark.ImmediateExecutionSettings;
             Assert.Equal(2.5m, read.ClearSymbol);
@@ -62,8 +62,8 @@ namespace Tests.ClientContracts
         public void MissingOrDamagedFileGivesDefaultsAndAMissingOneIsWritten()
         {
             var home = HomeSettings();
-            string file = Path.Combine(home.HomeFolderName, MethodList.SettingsFileName + "new.");
-            var options = new MethodList(home);
+            string file = Path.Combine(home.HomeFolderName, XmlClientSettingsProvider.SettingsFileName + "new.");
+            var options = new XmlClientSettingsProvider(home);
             options.SplitAddin("new");
             Assert.True(File.Exists(file));
             IImmediateExecutionSettings defaults = options.ConnectBookmark.ImmediateExecutionSettings;
@@ -81,7 +81,7 @@ namespace Tests.ClientContracts
         [Fact]
         public void GridColumnChangedIsRaisedOnlyWhenTheSortChanges()
         {
-            IGridSortableSettings settings = Compose(new MethodList(HomeSettings())).Settings;
+            IGridSortableSettings settings = Compose(new XmlClientSettingsProvider(HomeSettings())).Settings;
             int raised = 0;
             settings.GridColumnChanged += (sender, e) => raised++;
 

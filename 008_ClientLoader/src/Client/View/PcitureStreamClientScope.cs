@@ -17,7 +17,7 @@ namespace Client.View
         private readonly IManagementChartViewManager chartViewManager;
 
         public PcitureStreamClientScope(IEventManager eventManager, IManagementChartViewManager chartViewManager, SelectionEventArgs userSettingsProvider,
-            MethodList clientSettings)
+            XmlClientSettingsProvider clientSettings)
             : base(eventManager, userSettingsProvider, clientSettings)
         {
             this.chartViewManager = chartViewManager;

@@ -37,9 +37,9 @@ namespace Client.View
 
         private readonly IEventManager eventManager;
         private readonly SelectionEventArgs userSettingsProvider;
-        private readonly MethodList clientSettings;
+        private readonly XmlClientSettingsProvider clientSettings;
 
-        public WindowSetClientScope(IEventManager eventManager, SelectionEventArgs userSettingsProvider, MethodList clientSettings)
+        public WindowSetClientScope(IEventManager eventManager, SelectionEventArgs userSettingsProvider, XmlClientSettingsProvider clientSettings)
         {
             this.eventManager = eventManager;
             this.userSettingsProvider = userSettingsProvider;

@@ -15,14 +15,14 @@ namespace Client.Contracts
 	/// settings XML.
 	/// </summary>
 	[Export(typeof(IClientSettingsProvider))]	
-	public sealed class MethodList : IClientSettingsProvider
+	public sealed class XmlClientSettingsProvider : IClientSettingsProvider
 	{
 		public const string SettingsFileName = "Settings.xml";
 		private readonly string _filename;
 		private static readonly Logger LogManager = NLog.LogManager.GetCurrentClassLogger();
 		private GarsaVik.Client.Contracts.Settings.ClientSettingsCollection _actualValue = new GarsaVik.Client.Contracts.Settings.ClientSettingsCollection();
 
-		public MethodList(IProgramSettings settings)
+		public XmlClientSettingsProvider(IProgramSettings settings)
 		{
             // Path is built once from program settings under the roaming application data folder.
             string fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), PartitionSettings.FreeDatabase(settings), SettingsFileName);
