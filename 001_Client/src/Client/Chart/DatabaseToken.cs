@@ -59,7 +59,7 @@ namespace Client.Chart
         private readonly IIndicatorsVmManager _indicatorsVmManager;
         private readonly TradeViewModelBase _tradeVm;
         private readonly IClientTradeProcessor _chartPropertyManager;
-        private readonly SelectionEventArgs _userSettingsProvider;
+        private readonly IUserSettingsProvider _userSettingsProvider;
         private int _currentToolIndex;
         private readonly ObservableCollection<BitmapStream> _sections = new ObservableCollection<BitmapStream>();
         private string _subtitleForTitle = "";
@@ -124,7 +124,7 @@ namespace Client.Chart
             _layoutPropertyManager.ItemsUndone += ReduceWindow;
         }
         
-        public DatabaseToken(IEventManager messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, SelectionEventArgs userSettingsProvider): this()
+        public DatabaseToken(IEventManager messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, IUserSettingsProvider userSettingsProvider): this()
         {
             _messageServiceClient = messageServiceClient;
             _globalAppService = globalAppService;

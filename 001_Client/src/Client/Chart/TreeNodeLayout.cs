@@ -121,7 +121,7 @@ namespace Client.Chart
         private IMefHost MefHost { get; set; }
 
         [Import]
-        private SelectionEventArgs UserSettingsProvider { get; set; }
+        private IUserSettingsProvider UserSettingsProvider { get; set; }
 
         [Import]
         public IInstrumentsVm InstrumentsVm { get; private set; }

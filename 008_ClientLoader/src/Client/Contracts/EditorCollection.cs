@@ -16,8 +16,8 @@ namespace Client.Contracts
     /// flags, kept in the user settings repository of the client database. Without saved settings,
     /// and after a reset, the settings are the defaults of the theme the terminal starts with.
     /// </summary>
-    [Export(typeof(SelectionEventArgs))]
-    public sealed class EditorCollection : SelectionEventArgs
+    [Export(typeof(IUserSettingsProvider))]
+    public sealed class EditorCollection : IUserSettingsProvider
     {
         private static readonly DataContractSerializer Serializer = new DataContractSerializer(typeof(UserSettingsData));
 

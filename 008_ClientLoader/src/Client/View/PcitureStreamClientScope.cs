@@ -16,7 +16,7 @@ namespace Client.View
     {
         private readonly IManagementChartViewManager chartViewManager;
 
-        public PcitureStreamClientScope(IEventManager eventManager, IManagementChartViewManager chartViewManager, SelectionEventArgs userSettingsProvider,
+        public PcitureStreamClientScope(IEventManager eventManager, IManagementChartViewManager chartViewManager, IUserSettingsProvider userSettingsProvider,
             XmlClientSettingsProvider clientSettings)
             : base(eventManager, userSettingsProvider, clientSettings)
         {

@@ -18,9 +18,9 @@ namespace Client.View
     [Export(typeof(ITesterWindowOrderFactory))]
     public sealed class TesterWindowOrderFactory : ITesterWindowOrderFactory
     {
-        private readonly SelectionEventArgs userSettingsProvider;
+        private readonly IUserSettingsProvider userSettingsProvider;
 
-        public TesterWindowOrderFactory(SelectionEventArgs userSettingsProvider)
+        public TesterWindowOrderFactory(IUserSettingsProvider userSettingsProvider)
         {
             this.userSettingsProvider = userSettingsProvider;
         }

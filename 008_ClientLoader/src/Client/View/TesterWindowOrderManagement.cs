@@ -24,7 +24,7 @@ namespace Client.View
         private readonly IExecutionController controller;
         private readonly IWindowOrderManagementSettings settings;
 
-        public TesterWindowOrderManagement(IEventManager eventManager, SelectionEventArgs userSettingsProvider, IInstrumentsVm instrumentsVm,
+        public TesterWindowOrderManagement(IEventManager eventManager, IUserSettingsProvider userSettingsProvider, IInstrumentsVm instrumentsVm,
             IUserManager userManager, IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm,
             IChartViewManager chartViewManager, PositionTradeFilter tradeFilter, IExecutionController controller, IWindowOrderManagementSettings settings,
             IUserInterface userInterface)

@@ -36,10 +36,10 @@ namespace Client.View
         private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 
         private readonly IEventManager eventManager;
-        private readonly SelectionEventArgs userSettingsProvider;
+        private readonly IUserSettingsProvider userSettingsProvider;
         private readonly XmlClientSettingsProvider clientSettings;
 
-        public WindowSetClientScope(IEventManager eventManager, SelectionEventArgs userSettingsProvider, XmlClientSettingsProvider clientSettings)
+        public WindowSetClientScope(IEventManager eventManager, IUserSettingsProvider userSettingsProvider, XmlClientSettingsProvider clientSettings)
         {
             this.eventManager = eventManager;
             this.userSettingsProvider = userSettingsProvider;

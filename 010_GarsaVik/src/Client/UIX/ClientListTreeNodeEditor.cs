@@ -38,7 +38,7 @@ namespace Client.UIX
 		private SoundPlayer SoundPlayer { get; set; }
 
 		[Import]
-		private SelectionEventArgs UserSettings
+		private IUserSettingsProvider UserSettings
 		{
 			set
 			{

@@ -76,7 +76,7 @@ namespace Client.UIX
       private EditorCollectionTreeNodeEditor InstallerSettingsManager { get; set; }
 
       [Import]
-      private SelectionEventArgs UserSettingsProvider { get; set; }
+      private IUserSettingsProvider UserSettingsProvider { get; set; }
 
       [Import]
       private IEventManager DomainEventManager { get; set; }

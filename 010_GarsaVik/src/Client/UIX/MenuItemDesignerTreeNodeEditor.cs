@@ -98,9 +98,9 @@ namespace Client.UIX
         private readonly EditorCollectionTreeNodeEditor settingsManager;
 
         /// <summary>
-        /// SelectionEventArgs클래스의 인스턴스
+        /// IUserSettingsProvider클래스의 인스턴스
         /// </summary>
-        private readonly SelectionEventArgs selectionArgs;
+        private readonly IUserSettingsProvider selectionArgs;
 
         /// <summary>
         /// lock 객체
@@ -176,8 +176,8 @@ namespace Client.UIX
         /// MenuItemDesignerTreeNodeEditor클래스의 새 인스턴스를 초기화 합니다.
         /// </summary>
         /// <param name="settingsManager">EditorCollectionTreeNodeEditor 인스턴스</param>
-        /// <param name="args">SelectionEventArgs 인스턴스</param>
-        public MenuItemDesignerTreeNodeEditor(EditorCollectionTreeNodeEditor settingsManager, SelectionEventArgs args)
+        /// <param name="args">IUserSettingsProvider 인스턴스</param>
+        public MenuItemDesignerTreeNodeEditor(EditorCollectionTreeNodeEditor settingsManager, IUserSettingsProvider args)
         {
             if (args == null)
             {

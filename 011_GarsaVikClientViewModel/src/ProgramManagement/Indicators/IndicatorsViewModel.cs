@@ -49,7 +49,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
         private readonly IndicatorStateWatcher _indicatorStateWatcher;
         private readonly ISystemLog _systemLog;
         private GridLayout _gridLayout;
-        private readonly SelectionEventArgs _userSettingsProvider;
+        private readonly IUserSettingsProvider _userSettingsProvider;
         private IProgramManagementContext _programManagementContext;
         private readonly MethodScopeFunctionType _programManagementRepository;
 
@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
             IIndicatorsVmManager indicatorsVmManager,
             global::Model.IKeyedList<IndicatorState> favoriteIndicators,
             ISystemLog systemLog,
-            SelectionEventArgs userSettingsProvider,
+            IUserSettingsProvider userSettingsProvider,
             IProgramManagementContext programManagementContext,
             MethodScopeFunctionType programManagementRepository)
             : base(domainEventManager)

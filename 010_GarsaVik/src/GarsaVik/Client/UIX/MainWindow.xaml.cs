@@ -168,7 +168,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly IManagementChartViewManager _managementChartViewManager;
 
-        private readonly SelectionEventArgs _workspaceSettings;
+        private readonly IUserSettingsProvider _workspaceSettings;
 
         private readonly EditorCollectionTreeNodeEditor _appSettings;
 
@@ -214,7 +214,7 @@ namespace GarsaVik.Client.UIX
         /// stored as given.
         /// </summary>
         internal MainWindow(ControlLoaderTreeNodeEditor appContext, IUserManager session, IWorkspaceManagement domainContext,
-            IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, SelectionEventArgs workspaceSettings, IEventManager eventAggregator,
+            IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, IUserSettingsProvider workspaceSettings, IEventManager eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {

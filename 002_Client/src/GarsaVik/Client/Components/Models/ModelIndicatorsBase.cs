@@ -64,7 +64,7 @@ namespace GarsaVik.Client.Components.Models
         private global::Model.Client.ISystemLog SystemLog { get; set; }
 
         [Import]
-        protected global::Client.Contracts.SelectionEventArgs UserSettingsProvider { get; set; }
+        protected global::Client.Contracts.IUserSettingsProvider UserSettingsProvider { get; set; }
 
         [Import]
         protected GarsaVik.Client.ViewModel.ProgramManagement.IProgramManagementContext ProgramManagementContext { get; set; }

@@ -1021,7 +1021,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             Application.Current.Dispatcher.BeginInvoke(new Action(ShowNoAccountMessage));
         }
 
-        public void CloseCondition(EditorCollectionTreeNodeEditor editor, SelectionEventArgs selection) {
+        public void CloseCondition(EditorCollectionTreeNodeEditor editor, IUserSettingsProvider selection) {
             SettingsTabViewModel = new MenuItemDesignerTreeNodeEditor(editor, selection);
         }
 

@@ -7,7 +7,7 @@ namespace Client.Contracts {
     /// Holds user settings data and a list of indicator states, both readable and replaceable
     /// through this contract.
     /// </summary>
-    public interface SelectionEventArgs {
+    public interface IUserSettingsProvider {
         UserSettingsData ResolveAddin {
             get;
         }
