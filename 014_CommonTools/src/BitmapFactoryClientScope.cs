@@ -9,9 +9,9 @@ namespace Common.Tools
     /// <summary>
     /// T must be an IBuildingBar with a public parameterless constructor, so implementations can
     /// create bars themselves. The interface is IDisposable, so the owner must dispose it, and it
-    /// also consumes whole tick sequences through BitmapDesignerClientScope.
+    /// also consumes whole tick sequences through IEventHandler.
     /// </summary>
-    public interface BitmapFactoryClientScope<T> : IDisposable, BitmapDesignerClientScope<IEnumerable<ITickInfo>> where T : IBuildingBar, new()
+    public interface BitmapFactoryClientScope<T> : IDisposable, IEventHandler<IEnumerable<ITickInfo>> where T : IBuildingBar, new()
     {
         /// <summary>
         /// This overload feeds a single tick.

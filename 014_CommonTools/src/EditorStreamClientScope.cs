@@ -28,7 +28,7 @@ namespace Common.Tools
         /// Moves handler from current to subscription: it is removed from the old one before being
         /// added to the new.
         /// </summary>
-        public static void ClearSymbol<T>(this BitmapDesignerClientScope<T> handler, DockingPaneStackClientScope<T> subscription, ref DockingPaneStackClientScope<T> current)
+        public static void ClearSymbol<T>(this IEventHandler<T> handler, DockingPaneStackClientScope<T> subscription, ref DockingPaneStackClientScope<T> current)
         {
             // Same instance: nothing to do, and the handler is not removed and re-added.
             if (current == subscription) return;

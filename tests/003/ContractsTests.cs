@@ -8,7 +8,7 @@ namespace Tests.ClientContracts
     /// <summary>The contracts that the terminal's parts share: exit event, chart ranges, login.</summary>
     public class ContractsTests
     {
-        private sealed class Exit : BitmapDesignerClientScope<CommandType>
+        private sealed class Exit : IEventHandler<CommandType>
         {
             public int Code = -1;
 

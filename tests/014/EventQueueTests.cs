@@ -8,7 +8,7 @@ namespace Tests.CommonTools
 {
     public class EventQueueTests
     {
-        private sealed class Handler : BitmapDesignerClientScope<int>
+        private sealed class Handler : IEventHandler<int>
         {
             public readonly List<int> Received = new List<int>();
             public readonly CountdownEvent Done;

@@ -25,7 +25,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
     [Export(typeof(EditorCollectionTreeNodeEditor))]
     [XmlRoot("InstallerSettingsManager")]
     [Serializable]
-    public sealed class InstallerSettingsManager : EditorCollectionTreeNodeEditor, BitmapDesignerClientScope<CommandType>
+    public sealed class InstallerSettingsManager : EditorCollectionTreeNodeEditor, IEventHandler<CommandType>
     {
         #region Field
 

@@ -19,15 +19,15 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
         /// Handlers are held by weak references, so a handler with no other strong reference can be
         /// collected and stop receiving events.
         /// </summary>
-        private readonly ConcurrentWeakCollection<global::Common.Tools.BitmapDesignerClientScope<TEventData>, Weak<global::Common.Tools.BitmapDesignerClientScope<TEventData>>> _subscribers =
-            new ConcurrentWeakCollection<global::Common.Tools.BitmapDesignerClientScope<TEventData>, Weak<global::Common.Tools.BitmapDesignerClientScope<TEventData>>>();
+        private readonly ConcurrentWeakCollection<global::Common.Tools.IEventHandler<TEventData>, Weak<global::Common.Tools.IEventHandler<TEventData>>> _subscribers =
+            new ConcurrentWeakCollection<global::Common.Tools.IEventHandler<TEventData>, Weak<global::Common.Tools.IEventHandler<TEventData>>>();
 
         protected AbstractSubscription() { }
 
         /// <summary>
         /// Подписчики на события
         /// </summary>
-        protected ConcurrentWeakCollection<global::Common.Tools.BitmapDesignerClientScope<TEventData>, Weak<global::Common.Tools.BitmapDesignerClientScope<TEventData>>> Subscribers
+        protected ConcurrentWeakCollection<global::Common.Tools.IEventHandler<TEventData>, Weak<global::Common.Tools.IEventHandler<TEventData>>> Subscribers
         {
             get { return _subscribers; }
         }
@@ -35,11 +35,11 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
         /// <summary>
         /// Adding a handler does not keep it alive.
         /// </summary>
-        public void FreeComponent(global::Common.Tools.BitmapDesignerClientScope<TEventData> handler)
+        public void FreeComponent(global::Common.Tools.IEventHandler<TEventData> handler)
         {
             _subscribers.Add(handler);
         }
-        public void FreeDatabase(global::Common.Tools.BitmapDesignerClientScope<TEventData> handler)
+        public void FreeDatabase(global::Common.Tools.IEventHandler<TEventData> handler)
         {
             _subscribers.Remove(handler);
         }

@@ -30,7 +30,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 			// Each subscriber gets its own task and Notify returns without waiting, so handler
 			// exceptions surface only on the unobserved tasks and handlers may run concurrently
 			// and in any order.
-			foreach (BitmapDesignerClientScope<TEventData> subscriber in Subscribers)
+			foreach (IEventHandler<TEventData> subscriber in Subscribers)
 				Task.Factory.StartNew(()=>subscriber.DisconnectPciture(eventData));
 		} // Notify
 

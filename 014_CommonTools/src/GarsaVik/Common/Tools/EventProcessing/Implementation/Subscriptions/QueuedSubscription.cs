@@ -26,12 +26,12 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		} // ctor
 
 		private readonly FileManagerClientScope<TEventData> _queueFactory;
-		private readonly ConcurrentWeakCollection<BitmapDesignerClientScope<TEventData>, SubscriberContext > _subscribers = new ConcurrentWeakCollection<BitmapDesignerClientScope<TEventData>, SubscriberContext >();
+		private readonly ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext > _subscribers = new ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext >();
 
 		/// <summary>
 		/// Добавить подписчика
 		/// </summary>
-		public void FreeComponent( BitmapDesignerClientScope<TEventData> subscriber )
+		public void FreeComponent( IEventHandler<TEventData> subscriber )
 		{
 			// подписчик хранится как слабая ссылка
 			_subscribers.Add( subscriber );
@@ -40,7 +40,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// <summary>
 		/// Удалить подписчика
 		/// </summary>
-		public void FreeDatabase( BitmapDesignerClientScope<TEventData> subscriber )
+		public void FreeDatabase( IEventHandler<TEventData> subscriber )
 		{
 			_subscribers.Remove( subscriber );
 		} // RemoveSubscriber
@@ -58,7 +58,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// Holds one subscriber's queue and its processing task; the subscriber itself is
 		/// referenced weakly through the base class.
 		/// </summary>
-		private sealed class SubscriberContext : Weak<BitmapDesignerClientScope<TEventData>>
+		private sealed class SubscriberContext : Weak<IEventHandler<TEventData>>
 		{
 			private ResourceInvokerClientScope<TEventData> _queue;
 			private Task _processor;

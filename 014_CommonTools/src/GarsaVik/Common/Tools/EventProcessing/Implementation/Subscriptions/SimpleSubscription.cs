@@ -27,7 +27,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		{
 			// Handlers run one after another on the caller's thread; the first exception stops the
 			// rest and reaches the caller.
-			foreach( BitmapDesignerClientScope<TEventData> subscriber in Subscribers )
+			foreach( IEventHandler<TEventData> subscriber in Subscribers )
 				subscriber.DisconnectPciture( eventData );
 		} // Notify
 

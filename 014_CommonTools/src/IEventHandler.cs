@@ -7,7 +7,7 @@ namespace Common.Tools
     /// The type parameter is contravariant, so a consumer of a base type can stand in where a
     /// consumer of a derived type is expected.
     /// </summary>
-    public interface BitmapDesignerClientScope<in versionList>
+    public interface IEventHandler<in versionList>
     {
         /// <summary>
         /// Takes its argument only as input, which is what lets the type parameter be marked "in".
