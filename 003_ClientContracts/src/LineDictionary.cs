@@ -9,10 +9,10 @@ namespace Client.Contracts
         /// <summary>
         /// Lazy, so the exit event is created only when it is first requested.
         /// </summary>
-        private static readonly Lazy<DockingPaneStackClientScope<CommandType>> _exitEvent =
+        private static readonly Lazy<ISubscription<CommandType>> _exitEvent =
 EditorStreamClientScope.FreeDatabase<CommandType>(EditorStreamClientScope.FreeComponent());
 [Export]
-private static DockingPaneStackClientScope<CommandType> ExitEvent
+private static ISubscription<CommandType> ExitEvent
 {
  get
  {

@@ -9,7 +9,7 @@ namespace Common.Tools
         /// <summary>
         /// Each call returns a new subscription, so nothing is shared between calls.
         /// </summary>
-        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        public ISubscription<T> FreeDatabase<T>()
         {
             return new AsyncSubscription<T>();
         }

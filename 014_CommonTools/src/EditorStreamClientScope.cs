@@ -13,22 +13,22 @@ namespace Common.Tools
         /// The subscription is built on first access to Value; the default Lazy mode builds it only
         /// once across threads.
         /// </summary>
-        public static Lazy<DockingPaneStackClientScope<T>> FreeDatabase<T>(this PaneListClientScope  @this)
+        public static Lazy<ISubscription<T>> FreeDatabase<T>(this PaneListClientScope  @this)
         {
-            return new Lazy<DockingPaneStackClientScope<T>>(@this.FreeDatabase<T>);
+            return new Lazy<ISubscription<T>>(@this.FreeDatabase<T>);
         }
 
-        public static Lazy<DockingPaneStackClientScope<T>> FreeDatabase<T>(this FileDesignerClientScope @this)
+        public static Lazy<ISubscription<T>> FreeDatabase<T>(this FileDesignerClientScope @this)
             where T : System.IEquatable<T>
         {
-            return new Lazy<DockingPaneStackClientScope<T>>(@this.FreeComponent<T>);
+            return new Lazy<ISubscription<T>>(@this.FreeComponent<T>);
         }
 
         /// <summary>
         /// Moves handler from current to subscription: it is removed from the old one before being
         /// added to the new.
         /// </summary>
-        public static void ClearSymbol<T>(this IEventHandler<T> handler, DockingPaneStackClientScope<T> subscription, ref DockingPaneStackClientScope<T> current)
+        public static void ClearSymbol<T>(this IEventHandler<T> handler, ISubscription<T> subscription, ref ISubscription<T> current)
         {
             // Same instance: nothing to do, and the handler is not removed and re-added.
             if (current == subscription) return;

@@ -9,6 +9,6 @@ namespace Common.Tools
         /// <summary>
         /// The IEquatable constraint lets implementations compare values without boxing.
         /// </summary>
-        DockingPaneStackClientScope<versionList> FreeComponent<versionList>() where versionList : IEquatable<versionList>;
+        ISubscription<versionList> FreeComponent<versionList>() where versionList : IEquatable<versionList>;
     }
 }

@@ -16,7 +16,7 @@ namespace Common.Tools
             this._limit = limit;
         }
 
-        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        public ISubscription<T> FreeDatabase<T>()
         {
             return new QueuedSubscription<T>(new LimitedQueueFactory<T>(this._limit));
         }

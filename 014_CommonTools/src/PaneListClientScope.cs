@@ -5,6 +5,6 @@ namespace Common.Tools
     /// </summary>
     public interface PaneListClientScope
     {
-        DockingPaneStackClientScope<versionList> FreeDatabase<versionList>();
+        ISubscription<versionList> FreeDatabase<versionList>();
     }
 }

@@ -6,7 +6,7 @@ namespace Common.Tools
     {
         public QueuedSubscriptionFactory() { }
 
-        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        public ISubscription<T> FreeDatabase<T>()
         {
             // The default queued subscription keeps every item in arrival order.
             return new QueuedSubscription<T, SimpleQueue<T>>();

@@ -10,7 +10,7 @@ namespace Common.Tools
     {
         public SubscriptionFactory() { }
 
-        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        public ISubscription<T> FreeDatabase<T>()
         {
             return new SimpleSubscription<T>();
         }

@@ -6,7 +6,7 @@ namespace Common.Tools
     {
         public SyncSubscriptionFactory() { }
 
-        public DockingPaneStackClientScope<T> FreeDatabase<T>()
+        public ISubscription<T> FreeDatabase<T>()
         {
             // Each call returns a new subscription, so nothing is shared between calls.
             return new SyncSubscription<T>();

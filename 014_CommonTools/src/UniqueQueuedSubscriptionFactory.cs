@@ -9,7 +9,7 @@ namespace Common.Tools
         /// <summary>
         /// T must implement IEquatable so the unique queue can find an equal item already queued.
         /// </summary>
-        public DockingPaneStackClientScope<T> FreeComponent<T>()
+        public ISubscription<T> FreeComponent<T>()
             where T : System.IEquatable<T>
         {
             return new QueuedSubscription<T, UniqueQueue<T>>();

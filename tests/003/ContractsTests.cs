@@ -22,8 +22,8 @@ namespace Tests.ClientContracts
         public void ExitEventIsOneSharedSubscriptionFromTheCatalog()
         {
             var container = new CompositionContainer(new TypeCatalog(typeof(LineDictionary)));
-            var exit = container.GetExportedValue<DockingPaneStackClientScope<CommandType>>();
-            Assert.Same(exit, container.GetExportedValue<DockingPaneStackClientScope<CommandType>>());
+            var exit = container.GetExportedValue<ISubscription<CommandType>>();
+            Assert.Same(exit, container.GetExportedValue<ISubscription<CommandType>>());
 
             var listener = new Exit();
             exit.FreeComponent(listener);

@@ -132,7 +132,7 @@ namespace Client.UIX
       #endregion
 
       [Import]
-      private DockingPaneStackClientScope<CommandType> ExitSubscription { get; set; }
+      private ISubscription<CommandType> ExitSubscription { get; set; }
 
       [Import]
       private ConditionAttributeFunctionType RepositoryFactory { get; set; }

@@ -42,7 +42,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
 
         #endregion
 
-        private DockingPaneStackClientScope<CommandType> _exitSubscription;
+        private ISubscription<CommandType> _exitSubscription;
 
         #region Constructor
 
@@ -246,7 +246,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         /// field is updated there rather than here.
         /// </summary>
         [Import]
-        private DockingPaneStackClientScope<CommandType> ExitSubscription
+        private ISubscription<CommandType> ExitSubscription
         {
             set
             {

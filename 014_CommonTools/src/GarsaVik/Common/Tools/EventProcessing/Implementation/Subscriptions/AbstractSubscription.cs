@@ -8,7 +8,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
     /// </summary>
     /// <typeparam name="TEventData">Тип события</typeparam>
     [Serializable]
-    internal abstract class AbstractSubscription<TEventData> : global::Common.Tools.DockingPaneStackClientScope<TEventData>
+    internal abstract class AbstractSubscription<TEventData> : global::Common.Tools.ISubscription<TEventData>
     {
         /// <summary>
         /// Delivery to subscribers is defined by each subclass.

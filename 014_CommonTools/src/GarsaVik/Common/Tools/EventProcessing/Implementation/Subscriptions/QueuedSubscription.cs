@@ -13,7 +13,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 	/// </summary>
 	/// <typeparam name="TEventData">Тип данных, передаваемых в обработчик</typeparam>
 	[ Serializable ]
-	internal class QueuedSubscription<TEventData> : DockingPaneStackClientScope<TEventData>
+	internal class QueuedSubscription<TEventData> : ISubscription<TEventData>
 	{
 		/// <summary>
 		/// Конструктор подписчика на событие, осуществляющий обработку событий через очереди.

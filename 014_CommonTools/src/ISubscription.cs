@@ -4,7 +4,7 @@ namespace Common.Tools
     /// Holds IEventHandler consumers for one value type; the first two members take a
     /// consumer and the third takes a value.
     /// </summary>
-    public interface DockingPaneStackClientScope<versionList>
+    public interface ISubscription<versionList>
     {
         void FreeComponent(IEventHandler<versionList> p0);
 
