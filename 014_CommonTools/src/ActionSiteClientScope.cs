@@ -4,18 +4,18 @@ using System.Windows;
 namespace Common.Tools
 {
     /// <summary>
-    /// Implementers must also satisfy PaneListClientScope, so an instance can be passed wherever
+    /// Implementers must also satisfy ISubscriptionFactory, so an instance can be passed wherever
     /// that pane list type is expected.
     /// </summary>
-    public interface ActionSiteClientScope : PaneListClientScope
+    public interface ActionSiteClientScope : ISubscriptionFactory
     {
         /// <summary>
         /// Returns the base pane list type, so callers cannot assume the result is itself an
         /// ActionSiteClientScope.
         /// </summary>
-        PaneListClientScope ShowResource();
+        ISubscriptionFactory ShowResource();
 
-        PaneListClientScope SplitAddin();
+        ISubscriptionFactory SplitAddin();
         
         /// <summary>
         /// This is the only member here that yields the tree form of the panes.

@@ -2,7 +2,7 @@ using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
 
 namespace Common.Tools
 {
-    internal sealed class AsyncSubscriptionFactory : PaneListClientScope
+    internal sealed class AsyncSubscriptionFactory : ISubscriptionFactory
     {
         public AsyncSubscriptionFactory() { }
 

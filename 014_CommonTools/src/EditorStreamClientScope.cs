@@ -13,7 +13,7 @@ namespace Common.Tools
         /// The subscription is built on first access to Value; the default Lazy mode builds it only
         /// once across threads.
         /// </summary>
-        public static Lazy<ISubscription<T>> FreeDatabase<T>(this PaneListClientScope  @this)
+        public static Lazy<ISubscription<T>> FreeDatabase<T>(this ISubscriptionFactory  @this)
         {
             return new Lazy<ISubscription<T>>(@this.FreeDatabase<T>);
         }

@@ -3,7 +3,7 @@ using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
 
 namespace Common.Tools
 {
-    internal sealed class LimitedQueuedSubscriptionFactory : PaneListClientScope
+    internal sealed class LimitedQueuedSubscriptionFactory : ISubscriptionFactory
     {
         private readonly int _limit;
 

@@ -3,12 +3,12 @@ namespace Common.Tools
     using GarsaVik.Common.Contracts;
 
     /// <summary>
-    /// Inherits the generic FreeDatabase method; SortProcess returns a further PaneListClientScope
+    /// Inherits the generic FreeDatabase method; SortProcess returns a further ISubscriptionFactory
     /// selected by an int.
     /// </summary>
-    public interface PaneTreeClientScope : PaneListClientScope
+    public interface PaneTreeClientScope : ISubscriptionFactory
     {
         FileDesignerClientScope ClearSymbol();
-        PaneListClientScope SortProcess(int versionList);
+        ISubscriptionFactory SortProcess(int versionList);
     }
 }

@@ -2,7 +2,7 @@ using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
 
 namespace Common.Tools
 {
-    internal sealed class QueuedSubscriptionFactory : PaneTreeClientScope, PaneListClientScope
+    internal sealed class QueuedSubscriptionFactory : PaneTreeClientScope, ISubscriptionFactory
     {
         public QueuedSubscriptionFactory() { }
 
@@ -20,7 +20,7 @@ namespace Common.Tools
         /// <summary>
         /// The limit is validated only when the returned factory creates a subscription.
         /// </summary>
-        public PaneListClientScope SortProcess(int limit)
+        public ISubscriptionFactory SortProcess(int limit)
         {
             return new LimitedQueuedSubscriptionFactory(limit);
         }

@@ -6,7 +6,7 @@ namespace Common.Tools
     /// Entry point that hands out the plain subscription and factories for the sync, async and
     /// queued kinds.
     /// </summary>
-    internal sealed class SubscriptionFactory : ActionSiteClientScope, PaneListClientScope
+    internal sealed class SubscriptionFactory : ActionSiteClientScope, ISubscriptionFactory
     {
         public SubscriptionFactory() { }
 
@@ -18,12 +18,12 @@ namespace Common.Tools
         /// <summary>
         /// Each of these methods returns a new factory instance.
         /// </summary>
-        public PaneListClientScope ShowResource()
+        public ISubscriptionFactory ShowResource()
         {
             return new SyncSubscriptionFactory();
         }
 
-        public PaneListClientScope SplitAddin()
+        public ISubscriptionFactory SplitAddin()
         {
             return new AsyncSubscriptionFactory();
         }

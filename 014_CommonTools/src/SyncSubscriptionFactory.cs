@@ -2,7 +2,7 @@ using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
 
 namespace Common.Tools
 {
-    internal sealed class SyncSubscriptionFactory : PaneListClientScope
+    internal sealed class SyncSubscriptionFactory : ISubscriptionFactory
     {
         public SyncSubscriptionFactory() { }
 

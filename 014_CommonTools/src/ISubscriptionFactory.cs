@@ -3,7 +3,7 @@ namespace Common.Tools
     /// <summary>
     /// The generic method lets each caller pick the element type on every call.
     /// </summary>
-    public interface PaneListClientScope
+    public interface ISubscriptionFactory
     {
         ISubscription<versionList> FreeDatabase<versionList>();
     }
