@@ -20,7 +20,7 @@ namespace Common.Tools
         /// <summary>
         /// This is the only member here that yields the tree form of the panes.
         /// </summary>
-        PaneTreeClientScope ConnectBookmark();
+        IQueuedSubscriptionFactory ConnectBookmark();
     }
     
 }

@@ -2,7 +2,7 @@ using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
 
 namespace Common.Tools
 {
-    internal sealed class QueuedSubscriptionFactory : PaneTreeClientScope, ISubscriptionFactory
+    internal sealed class QueuedSubscriptionFactory : IQueuedSubscriptionFactory, ISubscriptionFactory
     {
         public QueuedSubscriptionFactory() { }
 

@@ -28,7 +28,7 @@ namespace Common.Tools
             return new AsyncSubscriptionFactory();
         }
 
-        public PaneTreeClientScope ConnectBookmark()
+        public IQueuedSubscriptionFactory ConnectBookmark()
         {
             return new QueuedSubscriptionFactory();
         }

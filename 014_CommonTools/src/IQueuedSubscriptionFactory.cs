@@ -6,7 +6,7 @@ namespace Common.Tools
     /// Inherits the generic FreeDatabase method; SortProcess returns a further ISubscriptionFactory
     /// selected by an int.
     /// </summary>
-    public interface PaneTreeClientScope : ISubscriptionFactory
+    public interface IQueuedSubscriptionFactory : ISubscriptionFactory
     {
         FileDesignerClientScope ClearSymbol();
         ISubscriptionFactory SortProcess(int versionList);
