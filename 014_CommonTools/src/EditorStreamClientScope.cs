@@ -18,7 +18,7 @@ namespace Common.Tools
             return new Lazy<ISubscription<T>>(@this.FreeDatabase<T>);
         }
 
-        public static Lazy<ISubscription<T>> FreeDatabase<T>(this FileDesignerClientScope @this)
+        public static Lazy<ISubscription<T>> FreeDatabase<T>(this IUniqueQueuedSubscriptionFactory @this)
             where T : System.IEquatable<T>
         {
             return new Lazy<ISubscription<T>>(@this.FreeComponent<T>);

@@ -8,7 +8,7 @@ namespace Common.Tools
     public interface FormAttributeClientScope
     {
         /// <summary>
-        /// Has the same IEquatable constraint as FileDesignerClientScope, so one type argument can
+        /// Has the same IEquatable constraint as IUniqueQueuedSubscriptionFactory, so one type argument can
         /// flow through both.
         /// </summary>
         FileManagerClientScope<versionList> FreeComponent<versionList>() where versionList : IEquatable<versionList>;

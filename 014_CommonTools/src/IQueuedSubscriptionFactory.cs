@@ -8,7 +8,7 @@ namespace Common.Tools
     /// </summary>
     public interface IQueuedSubscriptionFactory : ISubscriptionFactory
     {
-        FileDesignerClientScope ClearSymbol();
+        IUniqueQueuedSubscriptionFactory ClearSymbol();
         ISubscriptionFactory SortProcess(int versionList);
     }
 }

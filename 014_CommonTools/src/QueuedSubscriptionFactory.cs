@@ -12,7 +12,7 @@ namespace Common.Tools
             return new QueuedSubscription<T, SimpleQueue<T>>();
         }
 
-        public FileDesignerClientScope ClearSymbol()
+        public IUniqueQueuedSubscriptionFactory ClearSymbol()
         {
             return new UniqueQueuedSubscriptionFactory();
         }

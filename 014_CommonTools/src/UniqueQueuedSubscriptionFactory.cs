@@ -2,7 +2,7 @@ using GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions;
 
 namespace Common.Tools
 {
-    internal sealed class UniqueQueuedSubscriptionFactory : FileDesignerClientScope
+    internal sealed class UniqueQueuedSubscriptionFactory : IUniqueQueuedSubscriptionFactory
     {
         public UniqueQueuedSubscriptionFactory() { }
 

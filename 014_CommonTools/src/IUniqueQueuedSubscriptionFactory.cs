@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 
 namespace Common.Tools
 {
-    public interface FileDesignerClientScope
+    public interface IUniqueQueuedSubscriptionFactory
     {
         /// <summary>
         /// The IEquatable constraint lets implementations compare values without boxing.
