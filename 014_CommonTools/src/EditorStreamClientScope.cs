@@ -4,7 +4,7 @@ namespace Common.Tools
 {
     public static class EditorStreamClientScope
     {
-        public static ActionSiteClientScope FreeComponent()
+        public static ISubscriptionKinds FreeComponent()
         {
             return new SubscriptionFactory();
         }

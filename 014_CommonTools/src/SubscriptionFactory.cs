@@ -6,7 +6,7 @@ namespace Common.Tools
     /// Entry point that hands out the plain subscription and factories for the sync, async and
     /// queued kinds.
     /// </summary>
-    internal sealed class SubscriptionFactory : ActionSiteClientScope, ISubscriptionFactory
+    internal sealed class SubscriptionFactory : ISubscriptionKinds, ISubscriptionFactory
     {
         public SubscriptionFactory() { }
 

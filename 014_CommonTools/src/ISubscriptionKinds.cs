@@ -7,11 +7,11 @@ namespace Common.Tools
     /// Implementers must also satisfy ISubscriptionFactory, so an instance can be passed wherever
     /// that pane list type is expected.
     /// </summary>
-    public interface ActionSiteClientScope : ISubscriptionFactory
+    public interface ISubscriptionKinds : ISubscriptionFactory
     {
         /// <summary>
         /// Returns the base pane list type, so callers cannot assume the result is itself an
-        /// ActionSiteClientScope.
+        /// ISubscriptionKinds.
         /// </summary>
         ISubscriptionFactory ShowResource();
 
