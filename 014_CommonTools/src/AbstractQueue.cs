@@ -7,7 +7,7 @@ namespace Common.Tools
     /// Очередь
     /// </summary>
     /// <typeparam name="T">Тип хранимых данных</typeparam>
-    internal abstract class AbstractQueue<T> : ResourceInvokerClientScope<T>
+    internal abstract class AbstractQueue<T> : IEventQueue<T>
     {
         /// <summary>
         /// Adds an item by the subclass rule and returns true while the queue is not empty

@@ -6,9 +6,9 @@ namespace Common.Tools
     public interface FileManagerClientScope<versionList>
     {
         /// <summary>
-        /// Returns a ResourceInvokerClientScope for the same type argument.
+        /// Returns a IEventQueue for the same type argument.
         /// </summary>
-        ResourceInvokerClientScope<versionList> FreeComponent();
+        IEventQueue<versionList> FreeComponent();
     }
 
 }

@@ -18,7 +18,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.QueueFactories
             _limit = limit;
         }
 
-        public ResourceInvokerClientScope<T> FreeComponent()
+        public IEventQueue<T> FreeComponent()
         {
             // Each call gets a new empty queue; only the limit is shared.
             return new LimitedQueue<T>(_limit);

@@ -5,11 +5,11 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.QueueFactories
 {
     [Serializable]
     public class SimpleQueueFactory<T, TQ> : FileManagerClientScope<T>
-        where TQ : class, ResourceInvokerClientScope<T>, new()
+        where TQ : class, IEventQueue<T>, new()
     {
         public SimpleQueueFactory() { }
 
-        public ResourceInvokerClientScope<T> FreeComponent()
+        public IEventQueue<T> FreeComponent()
         {
             // The new() constraint lets each call build a fresh empty queue of type TQ.
             return new TQ();

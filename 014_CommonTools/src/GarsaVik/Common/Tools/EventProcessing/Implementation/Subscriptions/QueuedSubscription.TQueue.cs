@@ -10,7 +10,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 	/// <typeparam name="TEventData">Тип данных, передаваемых в обработчик</typeparam>
 	[Serializable]
 	internal sealed class QueuedSubscription<TEventData, TQueue> : QueuedSubscription<TEventData>
-		where TQueue : class, ResourceInvokerClientScope<TEventData>, new()
+		where TQueue : class, IEventQueue<TEventData>, new()
 	{
 		/// <summary>
 		/// Конструктор подписчика на событие, осуществляющий обработку событий через очереди.

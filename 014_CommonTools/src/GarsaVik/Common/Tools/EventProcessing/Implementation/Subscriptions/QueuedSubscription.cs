@@ -60,7 +60,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// </summary>
 		private sealed class SubscriberContext : Weak<IEventHandler<TEventData>>
 		{
-			private ResourceInvokerClientScope<TEventData> _queue;
+			private IEventQueue<TEventData> _queue;
 			private Task _processor;
 			private readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim();
 

@@ -2,7 +2,7 @@ namespace Common.Tools
 {
     using System.ComponentModel.Composition;
 
-    public interface ResourceInvokerClientScope<versionList>
+    public interface IEventQueue<versionList>
     {
         /// <summary>
         /// Boolean results report success, so callers branch on them rather than catching
