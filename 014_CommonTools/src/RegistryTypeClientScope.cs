@@ -5,9 +5,9 @@ namespace Common.Tools
     public interface RegistryTypeClientScope
     {
         /// <summary>
-        /// The element type is chosen per call; implementations return a FileManagerClientScope of
+        /// The element type is chosen per call; implementations return a IEventQueueFactory of
         /// that type.
         /// </summary>
-        FileManagerClientScope<versionList> FreeDatabase<versionList>();
+        IEventQueueFactory<versionList> FreeDatabase<versionList>();
     }
 }

@@ -16,7 +16,7 @@ namespace Common.Tools
         {
             public QueueFactoryProvider() { }
 
-            public FileManagerClientScope<T> FreeDatabase<T>()
+            public IEventQueueFactory<T> FreeDatabase<T>()
             {
                 // Unbounded queue: every item is kept in arrival order.
                 return new SimpleQueueFactory<T, SimpleQueue<T>>();
@@ -37,7 +37,7 @@ namespace Common.Tools
             {
                 public UniqueQueueFactoryProvider() { }
 
-                public FileManagerClientScope<T> FreeComponent<T>()
+                public IEventQueueFactory<T> FreeComponent<T>()
                     where T : System.IEquatable<T>
                 {
                     return new SimpleQueueFactory<T, UniqueQueue<T>>();
@@ -57,7 +57,7 @@ namespace Common.Tools
                     this._limit = limit;
                 }
 
-                public FileManagerClientScope<T> FreeDatabase<T>()
+                public IEventQueueFactory<T> FreeDatabase<T>()
                 {
                     // Every call gets a new factory carrying the same limit.
                     return new LimitedQueueFactory<T>(this._limit);

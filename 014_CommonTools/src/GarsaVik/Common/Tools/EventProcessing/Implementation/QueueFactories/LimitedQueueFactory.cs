@@ -4,7 +4,7 @@ using Common.Tools;
 namespace GarsaVik.Common.Tools.EventProcessing.Implementation.QueueFactories
 {
     [Serializable]
-    public class LimitedQueueFactory<T> : FileManagerClientScope<T>
+    public class LimitedQueueFactory<T> : IEventQueueFactory<T>
     {
         private readonly int _limit;
 

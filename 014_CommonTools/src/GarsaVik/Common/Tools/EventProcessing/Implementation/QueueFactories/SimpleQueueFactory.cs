@@ -4,7 +4,7 @@ using Common.Tools;
 namespace GarsaVik.Common.Tools.EventProcessing.Implementation.QueueFactories
 {
     [Serializable]
-    public class SimpleQueueFactory<T, TQ> : FileManagerClientScope<T>
+    public class SimpleQueueFactory<T, TQ> : IEventQueueFactory<T>
         where TQ : class, IEventQueue<T>, new()
     {
         public SimpleQueueFactory() { }

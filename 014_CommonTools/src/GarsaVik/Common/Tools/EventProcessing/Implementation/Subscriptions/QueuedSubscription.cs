@@ -19,13 +19,13 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// Конструктор подписчика на событие, осуществляющий обработку событий через очереди.
 		/// </summary>
 		/// <param name="queueFactory">Фабрика очередей</param>
-		public QueuedSubscription( FileManagerClientScope<TEventData> queueFactory )
+		public QueuedSubscription( IEventQueueFactory<TEventData> queueFactory )
 			: base()
 		{
 			_queueFactory = queueFactory;
 		} // ctor
 
-		private readonly FileManagerClientScope<TEventData> _queueFactory;
+		private readonly IEventQueueFactory<TEventData> _queueFactory;
 		private readonly ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext > _subscribers = new ConcurrentWeakCollection<IEventHandler<TEventData>, SubscriberContext >();
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 			/// Creates the queue lazily and starts a processor only when none is running, so at
 			/// most one task drains a subscriber's queue at a time.
 			/// </summary>
-			public void AddEventToQueue( TEventData eventData, FileManagerClientScope<TEventData> queueFactory )
+			public void AddEventToQueue( TEventData eventData, IEventQueueFactory<TEventData> queueFactory )
 			{
 				using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
 				{

@@ -3,7 +3,7 @@ using System.ServiceModel.Configuration;
 
 namespace Common.Tools
 {
-    public interface FileManagerClientScope<versionList>
+    public interface IEventQueueFactory<versionList>
     {
         /// <summary>
         /// Returns a IEventQueue for the same type argument.
