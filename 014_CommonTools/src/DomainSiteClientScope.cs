@@ -4,17 +4,17 @@ using System.ServiceModel;
 namespace Common.Tools
 {
     /// <summary>
-    /// Extends RegistryTypeClientScope, so an instance can itself be used where the result of
+    /// Extends IEventQueueFactoryProvider, so an instance can itself be used where the result of
     /// SortProcess is expected.
     /// </summary>
-    public interface DomainSiteClientScope : RegistryTypeClientScope
+    public interface DomainSiteClientScope : IEventQueueFactoryProvider
     {
         FormAttributeClientScope ClearSymbol();
 
         /// <summary>
-        /// The int parameter selects which RegistryTypeClientScope is returned; its valid range is
+        /// The int parameter selects which IEventQueueFactoryProvider is returned; its valid range is
         /// not fixed by this contract.
         /// </summary>
-        RegistryTypeClientScope SortProcess(int versionList);
+        IEventQueueFactoryProvider SortProcess(int versionList);
     }
 }

@@ -12,7 +12,7 @@ namespace Common.Tools
             return new QueueFactoryProvider();
         }
 
-        private sealed class QueueFactoryProvider : DomainSiteClientScope, RegistryTypeClientScope
+        private sealed class QueueFactoryProvider : DomainSiteClientScope, IEventQueueFactoryProvider
         {
             public QueueFactoryProvider() { }
 
@@ -28,7 +28,7 @@ namespace Common.Tools
                 return new UniqueQueueFactoryProvider();
             }
 
-            public RegistryTypeClientScope SortProcess(int limit)
+            public IEventQueueFactoryProvider SortProcess(int limit)
             {
                 return new LimitedQueueFactoryProvider(limit);
             }
@@ -44,7 +44,7 @@ namespace Common.Tools
                 }
             }
 
-            private sealed class LimitedQueueFactoryProvider : RegistryTypeClientScope
+            private sealed class LimitedQueueFactoryProvider : IEventQueueFactoryProvider
             {
                 private readonly int _limit;
 

@@ -2,7 +2,7 @@ namespace Common.Tools
 {
     using System.ComponentModel.Composition;
 
-    public interface RegistryTypeClientScope
+    public interface IEventQueueFactoryProvider
     {
         /// <summary>
         /// The element type is chosen per call; implementations return a IEventQueueFactory of
