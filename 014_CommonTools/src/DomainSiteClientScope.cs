@@ -9,7 +9,7 @@ namespace Common.Tools
     /// </summary>
     public interface DomainSiteClientScope : IEventQueueFactoryProvider
     {
-        FormAttributeClientScope ClearSymbol();
+        IUniqueEventQueueFactoryProvider ClearSymbol();
 
         /// <summary>
         /// The int parameter selects which IEventQueueFactoryProvider is returned; its valid range is

@@ -22,7 +22,7 @@ namespace Common.Tools
                 return new SimpleQueueFactory<T, SimpleQueue<T>>();
             }
 
-            public FormAttributeClientScope ClearSymbol()
+            public IUniqueEventQueueFactoryProvider ClearSymbol()
             {
                 // Unique queues replace an equal queued item, so T must implement IEquatable.
                 return new UniqueQueueFactoryProvider();
@@ -33,7 +33,7 @@ namespace Common.Tools
                 return new LimitedQueueFactoryProvider(limit);
             }
 
-            private sealed class UniqueQueueFactoryProvider : FormAttributeClientScope
+            private sealed class UniqueQueueFactoryProvider : IUniqueEventQueueFactoryProvider
             {
                 public UniqueQueueFactoryProvider() { }
 

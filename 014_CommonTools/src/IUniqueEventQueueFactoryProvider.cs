@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Common.Tools
 {
-    public interface FormAttributeClientScope
+    public interface IUniqueEventQueueFactoryProvider
     {
         /// <summary>
         /// Has the same IEquatable constraint as IUniqueQueuedSubscriptionFactory, so one type argument can
