@@ -7,12 +7,12 @@ namespace Common.Tools
         /// <summary>
         /// Each call returns a new provider; providers hold no state besides a limit.
         /// </summary>
-        public static DomainSiteClientScope FreeComponent()
+        public static IEventQueueKinds FreeComponent()
         {
             return new QueueFactoryProvider();
         }
 
-        private sealed class QueueFactoryProvider : DomainSiteClientScope, IEventQueueFactoryProvider
+        private sealed class QueueFactoryProvider : IEventQueueKinds, IEventQueueFactoryProvider
         {
             public QueueFactoryProvider() { }
 

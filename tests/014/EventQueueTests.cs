@@ -58,7 +58,7 @@ namespace Tests.CommonTools
         [Fact]
         public void LimitedQueueDropsTheOldestAndUniqueQueueUpdatesInPlace()
         {
-            DomainSiteClientScope queues = XmlFileProviderClientScope.FreeComponent();
+            IEventQueueKinds queues = XmlFileProviderClientScope.FreeComponent();
 
             var limited = queues.SortProcess(2).FreeDatabase<int>().FreeComponent();
             Assert.True(limited.ShowResource());

@@ -7,7 +7,7 @@ namespace Common.Tools
     /// Extends IEventQueueFactoryProvider, so an instance can itself be used where the result of
     /// SortProcess is expected.
     /// </summary>
-    public interface DomainSiteClientScope : IEventQueueFactoryProvider
+    public interface IEventQueueKinds : IEventQueueFactoryProvider
     {
         IUniqueEventQueueFactoryProvider ClearSymbol();
 
