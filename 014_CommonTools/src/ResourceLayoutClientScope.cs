@@ -4,7 +4,7 @@ using GarsaVik.Common.Tools;
 using GarsaVik.Common.Tools.Helpers;
 using System.Threading;
 using System;
-public sealed class ResourceLayoutClientScope<TKey, TValue> : PageClientScope<TKey, TValue> where TKey : IEquatable<TKey> { 
+public sealed class ResourceLayoutClientScope<TKey, TValue> : ICache<TKey, TValue> where TKey : IEquatable<TKey> { 
  private readonly ToolboxInvokerClientScope<TKey, TValue> store;
 private readonly DiskTableClientScope<TKey, TValue> loader;
 private readonly BuilderSettingsClientScope<TKey, TValue> policy;

@@ -6,7 +6,7 @@ namespace Common.Tools
     /// Keys must implement IEquatable so lookups compare by value; keys are input-only and values
     /// output-only.
     /// </summary>
-    public interface PageClientScope<in versionList, out previousOutput> where versionList : IEquatable<versionList>
+    public interface ICache<in versionList, out previousOutput> where versionList : IEquatable<versionList>
      {
          /// <summary>
          /// IndexerName sets the metadata name of this indexer, which other .NET languages see
