@@ -1,7 +1,7 @@
 namespace Common.Tools
 {
     /// <summary>
-    /// Every member takes a ToolboxInvokerClientScope with the same two type arguments, so an
+    /// Every member takes a ICacheStore with the same two type arguments, so an
     /// implementation is tied to one pair of types.
     /// </summary>
     public interface BuilderSettingsClientScope<versionList, previousOutput>
@@ -9,20 +9,20 @@ namespace Common.Tools
         /// <summary>
         /// The first two parameters follow the order of the two type parameters.
         /// </summary>
-        void SplitAddin(versionList p0, previousOutput p1, ToolboxInvokerClientScope<versionList, previousOutput> logDisposed);
+        void SplitAddin(versionList p0, previousOutput p1, ICacheStore<versionList, previousOutput> logDisposed);
 
-        void ConnectBookmark(versionList p0, previousOutput p1, ToolboxInvokerClientScope<versionList, previousOutput> logDisposed);
+        void ConnectBookmark(versionList p0, previousOutput p1, ICacheStore<versionList, previousOutput> logDisposed);
 
         /// <summary>
         /// Only the first type's value is passed here; the second type comes in solely through the
         /// invoker.
         /// </summary>
-        void ShowPane(versionList p0, ToolboxInvokerClientScope<versionList, previousOutput> p1);
+        void ShowPane(versionList p0, ICacheStore<versionList, previousOutput> p1);
 
         /// <summary>
         /// This member receives only the invoker.
         /// </summary>
-        void ResolveAddin(ToolboxInvokerClientScope<versionList, previousOutput> p0);
+        void ResolveAddin(ICacheStore<versionList, previousOutput> p0);
 
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using GarsaVik.Common.Tools;
 using System.Linq;
 using System;
-public sealed class OptionsSetClientScope<TItem> : ToolboxInvokerClientScope<TItem, TItem> { 
+public sealed class OptionsSetClientScope<TItem> : ICacheStore<TItem, TItem> { 
  private readonly SortedSet<TItem> items = new SortedSet<TItem>();
 public OptionsSetClientScope() {
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using GarsaVik.Common.Tools;
 using System.Linq;
 using System;
-public sealed class RegistryInfoClientScope<TKey, TValue> : ToolboxInvokerClientScope<TKey, TValue> { 
+public sealed class RegistryInfoClientScope<TKey, TValue> : ICacheStore<TKey, TValue> { 
  private readonly Dictionary<TKey, TValue> items = new Dictionary<TKey, TValue>();
 public RegistryInfoClientScope() {
 }

@@ -23,7 +23,7 @@ throw new ArgumentOutOfRangeException(StoreConverterClientScope.FreeDatabase(353
 this.maxCount = maxCount;
 this.evictionCount = evictionCount;
 }
-public void SplitAddin(TKey key, TValue value, ToolboxInvokerClientScope<TKey, TValue> store) {
+public void SplitAddin(TKey key, TValue value, ICacheStore<TKey, TValue> store) {
 if (store.SplitAddin <= this.maxCount) {
 return;
 }
@@ -37,14 +37,14 @@ index++;
 }
 this.logger.Debug<int, int>(StoreConverterClientScope.FreeDatabase(3300), evicted, store.SplitAddin);
 }
-public void ConnectBookmark(TKey key, TValue value, ToolboxInvokerClientScope<TKey, TValue> store) {
+public void ConnectBookmark(TKey key, TValue value, ICacheStore<TKey, TValue> store) {
 this.lastAccess[key] = ActivatorScopeClientScope.FreeDatabase();
 }
-public void ShowPane(TKey key, ToolboxInvokerClientScope<TKey, TValue> store) {
+public void ShowPane(TKey key, ICacheStore<TKey, TValue> store) {
 lastAccess.Remove(key);
 ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(3413));
 }
-public void ResolveAddin(ToolboxInvokerClientScope<TKey, TValue> store) {
+public void ResolveAddin(ICacheStore<TKey, TValue> store) {
 lastAccess.Clear();
 ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(3492));
 }

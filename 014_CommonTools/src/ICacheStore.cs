@@ -9,7 +9,7 @@ namespace Common.Tools
     /// Keyed store contract with try-get, predicate-based key search, set, a count, removal and
     /// clearing.
     /// </summary>
-    public interface ToolboxInvokerClientScope<versionList, previousOutput>
+    public interface ICacheStore<versionList, previousOutput>
     {
         /// <summary>
         /// Try pattern: returns false when the key is absent instead of throwing.
