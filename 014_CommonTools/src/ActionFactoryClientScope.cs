@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using GarsaVik.Common.Tools;
 using GarsaVik.Common.Tools.ChangeTracking.Contract;
 using GarsaVik.Common.Contracts.Client.Configuration;
-public sealed class DeploymentContextClientScope<TKey, TValue> : BuilderSettingsClientScope<TKey, TValue> { 
+public sealed class DeploymentContextClientScope<TKey, TValue> : ICachePolicy<TKey, TValue> { 
  private readonly NLog.Logger logger = StoreInfoClientScope.FreeDatabase();
 public DeploymentContextClientScope() {
 }

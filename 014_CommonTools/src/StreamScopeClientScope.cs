@@ -5,7 +5,7 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 
-public sealed class StreamScopeClientScope<TKey, TValue> : BuilderSettingsClientScope<TKey, TValue> { 
+public sealed class StreamScopeClientScope<TKey, TValue> : ICachePolicy<TKey, TValue> { 
  private readonly int maxCount;
 private readonly int evictionCount;
 private readonly Dictionary<TKey, DateTime> lastAccess = new Dictionary<TKey, DateTime>();

@@ -4,7 +4,7 @@ namespace Common.Tools
     /// Every member takes a ICacheStore with the same two type arguments, so an
     /// implementation is tied to one pair of types.
     /// </summary>
-    public interface BuilderSettingsClientScope<versionList, previousOutput>
+    public interface ICachePolicy<versionList, previousOutput>
     {
         /// <summary>
         /// The first two parameters follow the order of the two type parameters.
