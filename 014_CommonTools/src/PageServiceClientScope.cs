@@ -2,7 +2,7 @@ namespace Common.Tools {
 using System.Collections.Generic;
 using GarsaVik.Common.Tools;
 using System;
-public sealed class PageServiceClientScope<TKey, TValue> : DiskTableClientScope<TKey, TValue> { 
+public sealed class PageServiceClientScope<TKey, TValue> : ICacheLoader<TKey, TValue> { 
  private readonly Func<TKey, IEnumerable<Tuple<TKey, TValue>>> loadFunction;
 public PageServiceClientScope(Func<TKey, IEnumerable<Tuple<TKey, TValue>>> loadFunction) {
 if (loadFunction == null) {

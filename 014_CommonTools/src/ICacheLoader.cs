@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Common.Tools
 {
-    public interface DiskTableClientScope<versionList, previousOutput>
+    public interface ICacheLoader<versionList, previousOutput>
     {
         /// <summary>
         /// Returns pairs whose first item has the same type as the key passed in; the result may be
