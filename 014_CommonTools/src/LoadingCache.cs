@@ -4,15 +4,15 @@ using GarsaVik.Common.Tools;
 using GarsaVik.Common.Tools.Helpers;
 using System.Threading;
 using System;
-public sealed class ResourceLayoutClientScope<TKey, TValue> : ICache<TKey, TValue> where TKey : IEquatable<TKey> { 
+public sealed class LoadingCache<TKey, TValue> : ICache<TKey, TValue> where TKey : IEquatable<TKey> { 
  private readonly ICacheStore<TKey, TValue> store;
 private readonly ICacheLoader<TKey, TValue> loader;
 private readonly ICachePolicy<TKey, TValue> policy;
-public ResourceLayoutClientScope(ICacheLoader<TKey, TValue> loader, ICachePolicy<TKey, TValue> policy) : this(loader, policy, (ICacheStore<TKey, TValue>)new RegistryInfoClientScope<TKey, TValue>()) {
+public LoadingCache(ICacheLoader<TKey, TValue> loader, ICachePolicy<TKey, TValue> policy) : this(loader, policy, (ICacheStore<TKey, TValue>)new RegistryInfoClientScope<TKey, TValue>()) {
 }
  private readonly ReaderWriterLockSlim syncLock = new ReaderWriterLockSlim();
 private readonly NLog.Logger logger = StoreInfoClientScope.FreeDatabase();
-public ResourceLayoutClientScope(ICacheLoader<TKey, TValue> loader, ICachePolicy<TKey, TValue> policy, ICacheStore<TKey, TValue> store) {
+public LoadingCache(ICacheLoader<TKey, TValue> loader, ICachePolicy<TKey, TValue> policy, ICacheStore<TKey, TValue> store) {
 if (loader == null) {
 throw new ArgumentNullException(StoreConverterClientScope.FreeDatabase(3126));
 }
