@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using GarsaVik.Common.Tools;
 using System.Linq;
 using System;
-public sealed class RegistryInfoClientScope<TKey, TValue> : ICacheStore<TKey, TValue> { 
+public sealed class DictionaryCacheStore<TKey, TValue> : ICacheStore<TKey, TValue> { 
  private readonly Dictionary<TKey, TValue> items = new Dictionary<TKey, TValue>();
-public RegistryInfoClientScope() {
+public DictionaryCacheStore() {
 }
 public bool ClearSymbol(TKey key, out TValue value) {
 return this.items.TryGetValue(key, out value);
