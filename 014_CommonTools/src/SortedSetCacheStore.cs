@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using GarsaVik.Common.Tools;
 using System.Linq;
 using System;
-public sealed class OptionsSetClientScope<TItem> : ICacheStore<TItem, TItem> { 
+public sealed class SortedSetCacheStore<TItem> : ICacheStore<TItem, TItem> { 
  private readonly SortedSet<TItem> items = new SortedSet<TItem>();
-public OptionsSetClientScope() {
+public SortedSetCacheStore() {
 }
 public bool ClearSymbol(TItem key, out TItem value) {
 if (this.items.Contains(key)) {
