@@ -5,12 +5,12 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 
-public sealed class StreamScopeClientScope<TKey, TValue> : ICachePolicy<TKey, TValue> { 
+public sealed class LeastRecentlyUsedCachePolicy<TKey, TValue> : ICachePolicy<TKey, TValue> { 
  private readonly int maxCount;
 private readonly int evictionCount;
 private readonly Dictionary<TKey, DateTime> lastAccess = new Dictionary<TKey, DateTime>();
 private readonly NLog.Logger logger = StoreInfoClientScope.FreeDatabase();
-public StreamScopeClientScope(int maxCount, int evictionCount) {
+public LeastRecentlyUsedCachePolicy(int maxCount, int evictionCount) {
 if (maxCount < 1) {
 throw new ArgumentOutOfRangeException(StoreConverterClientScope.FreeDatabase(3519));
 }
