@@ -6,9 +6,9 @@ using System.Collections.Generic;
 using GarsaVik.Common.Tools;
 using GarsaVik.Common.Tools.ChangeTracking.Contract;
 using GarsaVik.Common.Contracts.Client.Configuration;
-public sealed class DeploymentContextClientScope<TKey, TValue> : ICachePolicy<TKey, TValue> { 
+public sealed class TracingCachePolicy<TKey, TValue> : ICachePolicy<TKey, TValue> { 
  private readonly NLog.Logger logger = StoreInfoClientScope.FreeDatabase();
-public DeploymentContextClientScope() {
+public TracingCachePolicy() {
 }
 public void SplitAddin(TKey key, TValue value, ICacheStore<TKey, TValue> store){this.logger.Trace<TValue, TKey>(StoreConverterClientScope.FreeDatabase(2196), value, key);
 }public void ConnectBookmark(TKey key, TValue value, ICacheStore<TKey, TValue> store){this.logger.Trace<TValue, TKey>(StoreConverterClientScope.FreeDatabase(2279), value, key);
