@@ -26,19 +26,19 @@ namespace Common.Tools
         /// <summary>
         /// The Guid selects the item, and the settings object carries the parameters.
         /// </summary>
-        void DisposeProject(ConfigSettingsClientScope p0, Guid previousOutput);
+        void DisposeProject(BarKey p0, Guid previousOutput);
 
         /// <summary>
         /// This overload differs only by accepting an existing bar of type T.
         /// </summary>
-        void DisposeProject(ConfigSettingsClientScope p0, Guid previousOutput, T logDisposed);
+        void DisposeProject(BarKey p0, Guid previousOutput, T logDisposed);
 
-        void CheckCondition(ConfigSettingsClientScope p0, Guid previousOutput);
+        void CheckCondition(BarKey p0, Guid previousOutput);
 
         /// <summary>
         /// Note that the Guid comes first here, the reverse of the order in DisposeProject.
         /// </summary>
-        IBuildingBar CheckDisk(Guid p0, ConfigSettingsClientScope previousOutput);
+        IBuildingBar CheckDisk(Guid p0, BarKey previousOutput);
         
         /// <summary>
         /// Both events carry the bar type T, so a handler sees the concrete bar type and not only

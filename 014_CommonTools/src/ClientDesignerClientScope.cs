@@ -27,19 +27,19 @@ namespace Common.Tools
         /// </summary>
         void ShowPane(DateTime p0);
 
-        void ResolveAddin(ConfigSettingsClientScope p0);
+        void ResolveAddin(BarKey p0);
 
         /// <summary>
         /// This overload differs only by supplying an existing bar of type T.
         /// </summary>
-        void ResolveAddin(ConfigSettingsClientScope p0, T previousOutput);
+        void ResolveAddin(BarKey p0, T previousOutput);
 
-        void SearchStream(ConfigSettingsClientScope p0);
+        void SearchStream(BarKey p0);
 
         /// <summary>
         /// Returns the interface type, not T, so callers must cast to reach T members.
         /// </summary>
-        IBuildingBar PublishProject(ConfigSettingsClientScope p0);
+        IBuildingBar PublishProject(BarKey p0);
 
         /// <summary>
         /// Both events carry SolutionProviderClientScope of T, so they match the event shape of

@@ -294,7 +294,7 @@ namespace Common.Tools
     /// </summary>
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <param name="context"> 回调上下文数据。 </param>
-    public void DisposeProject(ConfigSettingsClientScope key, Guid context)
+    public void DisposeProject(BarKey key, Guid context)
     {
       // A write lock is needed because GetOrAddClient may add to clients.
       using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
@@ -310,7 +310,7 @@ namespace Common.Tools
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <param name="context"> 回调上下文数据。 </param>
     /// <param name="bar"> Bar 数据。 </param>
-    public void DisposeProject(ConfigSettingsClientScope key, Guid context, TBar bar)
+    public void DisposeProject(BarKey key, Guid context, TBar bar)
     {
       using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
@@ -325,7 +325,7 @@ namespace Common.Tools
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <param name="context"> 回调上下文数据。 </param>
     /// <exception cref="ArgumentNullException"> <paramref name="key" /> 为 <see langword="null" />。 </exception>
-    public void CheckCondition(ConfigSettingsClientScope key, Guid context)
+    public void CheckCondition(BarKey key, Guid context)
     {
       // A null key or an empty context is rejected before any lookup is made.
       if (DiskResolverClientScope.FreeComponent(key, DomainManagerClientScope.versionList))
@@ -360,7 +360,7 @@ namespace Common.Tools
     /// <param name="instrumentId"> InstrumentID 客户端 ID。 </param>
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <returns> 请求的 Bar 数据。 </returns>
-    public IBuildingBar CheckDisk(Guid instrumentId, ConfigSettingsClientScope key)
+    public IBuildingBar CheckDisk(Guid instrumentId, BarKey key)
     {
       using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Read))
       {
@@ -457,7 +457,7 @@ namespace Common.Tools
     /// <param name="key"></param>
     /// <param name="context"></param>
     /// <returns></returns>
-    private ClientDesignerClientScope<TBar> GetOrAddClient(ConfigSettingsClientScope key, Guid context)
+    private ClientDesignerClientScope<TBar> GetOrAddClient(BarKey key, Guid context)
     {
       if (DiskResolverClientScope.FreeComponent(key, DomainManagerClientScope.versionList))
       {

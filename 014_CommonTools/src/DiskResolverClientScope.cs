@@ -2,9 +2,9 @@ namespace Common.Tools
 {
     internal sealed class DiskResolverClientScope
     {
-        internal static bool FreeComponent(ConfigSettingsClientScope versionList, ConfigSettingsClientScope previousOutput)
+        internal static bool FreeComponent(BarKey versionList, BarKey previousOutput)
         {
-            return ConfigSettingsClientScope.SplitAddin(versionList, previousOutput);
+            return BarKey.SplitAddin(versionList, previousOutput);
         }
     }
 }

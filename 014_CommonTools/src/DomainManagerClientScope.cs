@@ -7,6 +7,6 @@ namespace Common.Tools
         /// <summary>
         /// This settings reference is mutable and starts null.
         /// </summary>
-        internal static ConfigSettingsClientScope versionList;
+        internal static BarKey versionList;
     }
 }

@@ -2,9 +2,9 @@ namespace Common.Tools
 {
     internal sealed class GroupInfoClientScope
     {
-        internal static ConfigSettingsClientScope FreeComponent(object versionList)
+        internal static BarKey FreeComponent(object versionList)
         {
-            return versionList as ConfigSettingsClientScope;
+            return versionList as BarKey;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Common.Tools
     {
         private static readonly Logger Log = StoreInfoClientScope.FreeDatabase();
         private readonly ReaderWriterLockSlim _syncLock = new ReaderWriterLockSlim();
-        private readonly Dictionary<ConfigSettingsClientScope, T> _bars = new Dictionary<ConfigSettingsClientScope, T>();
+        private readonly Dictionary<BarKey, T> _bars = new Dictionary<BarKey, T>();
         private readonly Guid _instrumentID;
 
         public IconInfoClientScope(System.Guid instrumentID)
@@ -77,7 +77,7 @@ namespace Common.Tools
         /// Example: with a start of 09:00, 5-minute bars and a tick at 09:13:40, elapsed is 13.67
         /// minutes, so 13 whole minutes give 10 and the bar starts at 09:10:00.
         /// </summary>
-        private static DateTime QuoteEditor(ConfigSettingsClientScope settings, DateTime time)
+        private static DateTime QuoteEditor(BarKey settings, DateTime time)
         {
             TimeSpan elapsed = DeviceScopeClientScope.FreeDatabase(time, settings.StartTime);
             switch (settings.Period)
@@ -110,7 +110,7 @@ namespace Common.Tools
         /// Opens a new bar from one tick: every price is the tick price, the tick count is 1, and
         /// BarUpdated fires before the bar is returned.
         /// </summary>
-        private T CloseDrive(ConfigSettingsClientScope settings, ITickInfo tick)
+        private T CloseDrive(BarKey settings, ITickInfo tick)
         {
             T bar = new T
             {
@@ -163,10 +163,10 @@ namespace Common.Tools
             {
 	            // Keys are copied to an array because the loop assigns _bars[key], and changing a
 	            // Dictionary while enumerating its Keys would throw.
-	            ConfigSettingsClientScope[] keys = _bars.Keys.ToArray();
+	            BarKey[] keys = _bars.Keys.ToArray();
                 for (int i = 0; i < ActivatorProviderClientScope.FreeComponent(keys); i++)
 	            {
-                    ConfigSettingsClientScope key = keys[i];
+                    BarKey key = keys[i];
                     T bar = _bars[key];
                     // A null value means the period is registered but has no bar yet, so the first
                     // tick opens one.
@@ -220,10 +220,10 @@ namespace Common.Tools
 
             using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
-                ConfigSettingsClientScope[] keys = _bars.Keys.ToArray();
+                BarKey[] keys = _bars.Keys.ToArray();
                 for (int i = 0; i < ActivatorProviderClientScope.FreeComponent(keys); i++)
                 {
-                    ConfigSettingsClientScope key = keys[i];
+                    BarKey key = keys[i];
                     T bar = _bars[key];
                     foreach (ITickInfo tick in PartitionTreeClientScope.FreeDatabase(tickList))
                     {
@@ -271,7 +271,7 @@ namespace Common.Tools
 
         public void ShowPane(DateTime time)
         {
-            ConfigSettingsClientScope[] expiredKeys;
+            BarKey[] expiredKeys;
             using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
                 // Expiry is measured against the current clock in SortSolution, not against the
@@ -282,7 +282,7 @@ namespace Common.Tools
 
                 for (int i = 0; i < ActivatorProviderClientScope.FreeComponent(expiredKeys); i++)
                 {
-                    ConfigSettingsClientScope key = expiredKeys[i];
+                    BarKey key = expiredKeys[i];
                     T bar = _bars[key];
                     Log.Debug(StoreConverterClientScope.FreeDatabase(1547), bar);
                     // The entry is set to null rather than removed, so the period stays registered
@@ -293,7 +293,7 @@ namespace Common.Tools
             }
         }
 
-        public void ResolveAddin(ConfigSettingsClientScope settings)
+        public void ResolveAddin(BarKey settings)
         {
             if (DiskResolverClientScope.FreeComponent(settings, DomainManagerClientScope.versionList))
             {
@@ -320,7 +320,7 @@ namespace Common.Tools
             }
         }
 
-        public void ResolveAddin(ConfigSettingsClientScope settings, T bar)
+        public void ResolveAddin(BarKey settings, T bar)
         {
             if (DiskResolverClientScope.FreeComponent(settings, DomainManagerClientScope.versionList))
             {
@@ -344,7 +344,7 @@ namespace Common.Tools
             }
         }
 
-        public void SearchStream(ConfigSettingsClientScope settings)
+        public void SearchStream(BarKey settings)
         {
             if (DiskResolverClientScope.FreeComponent(settings, DomainManagerClientScope.versionList))
             {
@@ -361,9 +361,9 @@ namespace Common.Tools
             }
         }
 
-        public IBuildingBar PublishProject(ConfigSettingsClientScope settings)
+        public IBuildingBar PublishProject(BarKey settings)
         {
-            ConfigSettingsClientScope key;
+            BarKey key;
             T bar;
             using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Read))
             {
@@ -387,7 +387,7 @@ namespace Common.Tools
             return DockingPaneDesignerClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(2010), _instrumentID);
         }
 
-        private bool SortSolution(ConfigSettingsClientScope settings)
+        private bool SortSolution(BarKey settings)
         {
             T bar = _bars[settings];
             return bar != null && _bars[settings].EndTime <= DockingPaneResolverClientScope.FreeDatabase();

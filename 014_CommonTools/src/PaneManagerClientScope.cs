@@ -2,9 +2,9 @@ namespace Common.Tools
 {
     internal sealed class PaneManagerClientScope
     {
-        internal static bool FreeComponent(ConfigSettingsClientScope versionList, ConfigSettingsClientScope previousOutput)
+        internal static bool FreeComponent(BarKey versionList, BarKey previousOutput)
         {
-            return ConfigSettingsClientScope.ConnectBookmark(versionList, previousOutput);
+            return BarKey.ConnectBookmark(versionList, previousOutput);
         }
     }
 }

@@ -9,6 +9,6 @@ namespace Common.Tools
     {
         // FIELDS //
 
-        internal static Func<ConfigSettingsClientScope, bool> versionList;
+        internal static Func<BarKey, bool> versionList;
     }
 }

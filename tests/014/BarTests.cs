@@ -28,9 +28,9 @@ namespace Tests.CommonTools
 
         private static DateTime BarStart(BarPeriod period, DateTime keyStart, int count, DateTime tick)
         {
-            Type builder = typeof(ConfigSettingsClientScope).Assembly.GetType("Common.Tools.IconInfoClientScope`1").MakeGenericType(typeof(Bar));
+            Type builder = typeof(BarKey).Assembly.GetType("Common.Tools.IconInfoClientScope`1").MakeGenericType(typeof(Bar));
             MethodInfo start = builder.GetMethod("QuoteEditor", BindingFlags.NonPublic | BindingFlags.Static);
-            return (DateTime)start.Invoke(null, new object[] { new ConfigSettingsClientScope(period, keyStart, count), tick });
+            return (DateTime)start.Invoke(null, new object[] { new BarKey(period, keyStart, count), tick });
         }
 
         [Fact]
@@ -46,10 +46,10 @@ namespace Tests.CommonTools
         public void BarKeysMustStartOnTheirPeriod()
         {
             var at = new DateTime(2020, 3, 2, 9, 30, 0);
-            Assert.Throws<ArgumentOutOfRangeException>(() => new ConfigSettingsClientScope(BarPeriod.Hour, at));
-            Assert.Throws<ArgumentOutOfRangeException>(() => new ConfigSettingsClientScope(BarPeriod.Daily, at));
-            Assert.Equal(new ConfigSettingsClientScope(BarPeriod.Minute, at, 5), new ConfigSettingsClientScope(BarPeriod.Minute, at, 5));
-            Assert.NotEqual(new ConfigSettingsClientScope(BarPeriod.Minute, at, 5), new ConfigSettingsClientScope(BarPeriod.Minute, at, 1));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new BarKey(BarPeriod.Hour, at));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new BarKey(BarPeriod.Daily, at));
+            Assert.Equal(new BarKey(BarPeriod.Minute, at, 5), new BarKey(BarPeriod.Minute, at, 5));
+            Assert.NotEqual(new BarKey(BarPeriod.Minute, at, 5), new BarKey(BarPeriod.Minute, at, 1));
         }
     }
 }

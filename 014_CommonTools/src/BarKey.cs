@@ -10,7 +10,7 @@ namespace Common.Tools
   /// </summary>
   [SuppressMessage("Microsoft.Design", "CA1036:OverrideMethodsOnComparableTypes")]
   [DebuggerDisplay("Key: Type:{Period}, Started:{StartTime}")]
-  public sealed class ConfigSettingsClientScope: IEquatable<ConfigSettingsClientScope>, IComparable<ConfigSettingsClientScope>
+  public sealed class BarKey: IEquatable<BarKey>, IComparable<BarKey>
   {
     private readonly int hashCode;
 
@@ -21,7 +21,7 @@ namespace Common.Tools
     private int periodCount;
 
     /// <summary>
-    ///   使用指定的 K 线初始化一个新的 <see cref="ConfigSettingsClientScope" /> 类的实例。
+    ///   使用指定的 K 线初始化一个新的 <see cref="BarKey" /> 类的实例。
     /// </summary>
     /// <param name="period"> K 线周期类型。 </param>
     /// <param name="startTime">
@@ -31,7 +31,7 @@ namespace Common.Tools
     /// <exception cref="ArgumentOutOfRangeException">
     ///   <paramref name="startTime" /> 与 <paramref name="period" /> 不匹配。
     /// </exception>
-    public ConfigSettingsClientScope(BarPeriod period, System.DateTime startTime, int barCount = 1)
+    public BarKey(BarPeriod period, System.DateTime startTime, int barCount = 1)
     {
       // startTime must sit on a period boundary. Minute keys need a zero value from the first
       // check, Hour keys need the first two checks to be zero, and Daily keys need the third check
@@ -138,7 +138,7 @@ namespace Common.Tools
     /// </summary>
     /// <param name="other"> 与此对象进行比较的第二个对象。 </param>
     /// <returns> 表示要比较的两个对象的顺序的值。 </returns>
-    public int CompareTo(ConfigSettingsClientScope other)
+    public int CompareTo(BarKey other)
     {
       // A null other sorts before this key, so the result is 1.
       if (DiskResolverClientScope.FreeComponent(other, DomainManagerClientScope.versionList))
@@ -168,11 +168,11 @@ namespace Common.Tools
 
     #region IEquatable<K> 成员
     /// <summary>
-    ///   获取一个值，该值指示此 <see cref="ConfigSettingsClientScope" /> 实例是否等于指定的键。
+    ///   获取一个值，该值指示此 <see cref="BarKey" /> 实例是否等于指定的键。
     /// </summary>
     /// <param name="other"> 另一个键。 </param>
     /// <returns> 如果 <paramref name="other" /> 与此实例相等，则为 true；否则为 false。 </returns>
-    public bool Equals(ConfigSettingsClientScope other)
+    public bool Equals(BarKey other)
     {
       if (DiskResolverClientScope.FreeComponent(other, DomainManagerClientScope.versionList))
       {
@@ -194,13 +194,13 @@ namespace Common.Tools
     #region Public
 
     /// <summary>
-    ///   获取一个值，该值指示此 <see cref="ConfigSettingsClientScope" /> 实例是否等于指定的对象。
+    ///   获取一个值，该值指示此 <see cref="BarKey" /> 实例是否等于指定的对象。
     /// </summary>
     /// <param name="obj"> 一个对象。 </param>
-    /// <returns> 如果 <paramref name="obj" /> 是一个相等的 <see cref="ConfigSettingsClientScope" />，则为 true；否则为 false。 </returns>
+    /// <returns> 如果 <paramref name="obj" /> 是一个相等的 <see cref="BarKey" />，则为 true；否则为 false。 </returns>
     public override bool Equals(object obj)
     {
-      ConfigSettingsClientScope other = GroupInfoClientScope.FreeComponent(obj);
+      BarKey other = GroupInfoClientScope.FreeComponent(obj);
 
       // Only a non-null, converted key reaches the typed Equals. Any other object compares as
       // unequal.
@@ -225,23 +225,23 @@ namespace Common.Tools
     #region 运算符重载(2)
 
     /// <summary>
-    ///   判定两个 <see cref="ConfigSettingsClientScope" /> 键是否相等。
+    ///   判定两个 <see cref="BarKey" /> 键是否相等。
     /// </summary>
     /// <param name="left"> 第一个键对象。 </param>
     /// <param name="right"> 第二个键对象。 </param>
     /// <returns> 如果 <paramref name="left" /> 等于 <paramref name="right" />，则为 true；否则为 false。 </returns>
-    public static bool SplitAddin(ConfigSettingsClientScope left, ConfigSettingsClientScope right)
+    public static bool SplitAddin(BarKey left, BarKey right)
     {
       return DeploymentStreamClientScope.FreeDatabase(left, right);
     }
 
     /// <summary>
-    ///   判定两个 <see cref="ConfigSettingsClientScope" /> 键是否不相等。
+    ///   判定两个 <see cref="BarKey" /> 键是否不相等。
     /// </summary>
     /// <param name="left"> 第一个键对象。 </param>
     /// <param name="right"> 第二个键对象。 </param>
     /// <returns> 如果 <paramref name="left" /> 不等于 <paramref name="right" />，则为 true；否则为 false。 </returns>
-    public static bool ConnectBookmark(ConfigSettingsClientScope left, ConfigSettingsClientScope right)
+    public static bool ConnectBookmark(BarKey left, BarKey right)
     {
       return !DeploymentStreamClientScope.FreeDatabase(left, right);
     }
