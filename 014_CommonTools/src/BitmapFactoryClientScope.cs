@@ -44,8 +44,8 @@ namespace Common.Tools
         /// Both events carry the bar type T, so a handler sees the concrete bar type and not only
         /// IBuildingBar.
         /// </summary>
-        event EventHandler<SolutionProviderClientScope<T>> CheckFile;
+        event EventHandler<BarEventArgs<T>> CheckFile;
 
-        event EventHandler<SolutionProviderClientScope<T>> CheckQueue;
+        event EventHandler<BarEventArgs<T>> CheckQueue;
     }
 }

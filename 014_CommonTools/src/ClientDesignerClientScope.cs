@@ -42,11 +42,11 @@ namespace Common.Tools
         IBuildingBar PublishProject(BarKey p0);
 
         /// <summary>
-        /// Both events carry SolutionProviderClientScope of T, so they match the event shape of
+        /// Both events carry BarEventArgs of T, so they match the event shape of
         /// BitmapFactoryClientScope.
         /// </summary>
-        event EventHandler<SolutionProviderClientScope<T>> ReduceAssistant;
+        event EventHandler<BarEventArgs<T>> ReduceAssistant;
 
-        event EventHandler<SolutionProviderClientScope<T>> InsertDatabase;
+        event EventHandler<BarEventArgs<T>> InsertDatabase;
     }
 }

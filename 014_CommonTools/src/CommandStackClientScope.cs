@@ -24,8 +24,8 @@ namespace Common.Tools
     private static readonly Logger Log = StoreInfoClientScope.FreeDatabase();
     private static Func<ITickInfo, bool> ultimateTickFilter;
     private static Func<ITickInfo, Guid> instrumentIdSelector;
-    private EventHandler<SolutionProviderClientScope<TBar>> checkFileHandlers;
-    private EventHandler<SolutionProviderClientScope<TBar>> checkQueueHandlers;
+    private EventHandler<BarEventArgs<TBar>> checkFileHandlers;
+    private EventHandler<BarEventArgs<TBar>> checkQueueHandlers;
     /// <summary>
     ///   客户端字典集。
     /// </summary>
@@ -68,18 +68,18 @@ namespace Common.Tools
     #endregion
 
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
-    private event EventHandler<SolutionProviderClientScope<TBar>> CheckFileCore
+    private event EventHandler<BarEventArgs<TBar>> CheckFileCore
     {
       add
       {
         // This is a lock-free compare-and-swap loop. It retries until no other thread has replaced
         // the delegate between the read and the swap, so a concurrent add is never lost.
-        EventHandler<SolutionProviderClientScope<TBar>> current = checkFileHandlers;
-        EventHandler<SolutionProviderClientScope<TBar>> original;
+        EventHandler<BarEventArgs<TBar>> current = checkFileHandlers;
+        EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
-          EventHandler<SolutionProviderClientScope<TBar>> combined = (EventHandler<SolutionProviderClientScope<TBar>>)QueueEditorClientScope.FreeDatabase(original, value);
+          EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueEditorClientScope.FreeDatabase(original, value);
           current = Interlocked.CompareExchange(ref checkFileHandlers, combined, original);
         } while (current != original);
       }
@@ -87,39 +87,39 @@ namespace Common.Tools
       {
         // This uses the same CAS retry as add, so a concurrent remove and add cannot overwrite
         // each other.
-        EventHandler<SolutionProviderClientScope<TBar>> current = checkFileHandlers;
-        EventHandler<SolutionProviderClientScope<TBar>> original;
+        EventHandler<BarEventArgs<TBar>> current = checkFileHandlers;
+        EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
-          EventHandler<SolutionProviderClientScope<TBar>> combined = (EventHandler<SolutionProviderClientScope<TBar>>)QueueContextClientScope.FreeDatabase(original, value);
+          EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueContextClientScope.FreeDatabase(original, value);
           current = Interlocked.CompareExchange(ref checkFileHandlers, combined, original);
         } while (current != original);
       }
     }
     #region 事件(2)
-    private event EventHandler<SolutionProviderClientScope<TBar>> CheckQueueCore
+    private event EventHandler<BarEventArgs<TBar>> CheckQueueCore
     {
       add
       {
         // This uses the same CAS retry as CheckFileCore.add, applied to checkQueueHandlers.
-        EventHandler<SolutionProviderClientScope<TBar>> current = checkQueueHandlers;
-        EventHandler<SolutionProviderClientScope<TBar>> original;
+        EventHandler<BarEventArgs<TBar>> current = checkQueueHandlers;
+        EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
-          EventHandler<SolutionProviderClientScope<TBar>> combined = (EventHandler<SolutionProviderClientScope<TBar>>)QueueEditorClientScope.FreeDatabase(original, value);
+          EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueEditorClientScope.FreeDatabase(original, value);
           current = Interlocked.CompareExchange(ref checkQueueHandlers, combined, original);
         } while (current != original);
       }
       remove
       {
-        EventHandler<SolutionProviderClientScope<TBar>> current = checkQueueHandlers;
-        EventHandler<SolutionProviderClientScope<TBar>> original;
+        EventHandler<BarEventArgs<TBar>> current = checkQueueHandlers;
+        EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
-          EventHandler<SolutionProviderClientScope<TBar>> combined = (EventHandler<SolutionProviderClientScope<TBar>>)QueueContextClientScope.FreeDatabase(original, value);
+          EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueContextClientScope.FreeDatabase(original, value);
           current = Interlocked.CompareExchange(ref checkQueueHandlers, combined, original);
         } while (current != original);
       }
@@ -190,15 +190,15 @@ namespace Common.Tools
       Log.Debug("<CommandStack>刷新数据客户端字典集完成，开始时间：{0}。", now);
     }
 
-    private void RaiseEvent(TBar bar, EventHandler<SolutionProviderClientScope<TBar>> handlers)
+    private void RaiseEvent(TBar bar, EventHandler<BarEventArgs<TBar>> handlers)
     {
       // handlers arrives as a copy of the field, taken by the caller. A handler that subscribes or
       // unsubscribes during the raise does not affect this call.
-      EventHandler<SolutionProviderClientScope<TBar>> handler = Interlocked.CompareExchange(ref handlers, null, null);
+      EventHandler<BarEventArgs<TBar>> handler = Interlocked.CompareExchange(ref handlers, null, null);
       if (handler != null)
       {
         //// 在终极订阅者的上下文环境执行事件
-        handler(this, new SolutionProviderClientScope<TBar>(bar));
+        handler(this, new BarEventArgs<TBar>(bar));
       }
     }
     #endregion
@@ -390,7 +390,7 @@ namespace Common.Tools
     ///   </note>
     /// </remarks>
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
-    public event EventHandler<SolutionProviderClientScope<TBar>> CheckFile
+    public event EventHandler<BarEventArgs<TBar>> CheckFile
     {
       add
       {
@@ -416,7 +416,7 @@ namespace Common.Tools
     ///   </note>
     /// </remarks>
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
-    public event EventHandler<SolutionProviderClientScope<TBar>> CheckQueue
+    public event EventHandler<BarEventArgs<TBar>> CheckQueue
     {
       add
       {
@@ -501,12 +501,12 @@ namespace Common.Tools
       return PathAttributeClientScope.FreeDatabase(tick);
     }
 
-    private void OnClientReduceAssistant(object sender, SolutionProviderClientScope<TBar> e)
+    private void OnClientReduceAssistant(object sender, BarEventArgs<TBar> e)
     {
       RaiseEvent(e.AffectedBar, checkQueueHandlers);
     }
 
-    private void OnClientInsertDatabase(object sender, SolutionProviderClientScope<TBar> e)
+    private void OnClientInsertDatabase(object sender, BarEventArgs<TBar> e)
     {
       RaiseEvent(e.AffectedBar, checkFileHandlers);
     }

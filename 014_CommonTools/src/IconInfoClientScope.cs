@@ -27,14 +27,14 @@ namespace Common.Tools
             Log.Debug(StoreConverterClientScope.FreeDatabase(2093), instrumentID);
         }
 
-        private event EventHandler<SolutionProviderClientScope<T>> BarClosed;
-        private event EventHandler<SolutionProviderClientScope<T>> BarUpdated;
+        private event EventHandler<BarEventArgs<T>> BarClosed;
+        private event EventHandler<BarEventArgs<T>> BarUpdated;
 
         /// <summary>
         /// Subscriptions take the write lock, so they cannot interleave with bar processing, which
         /// raises the events while it holds that lock.
         /// </summary>
-        public event EventHandler<SolutionProviderClientScope<T>> ReduceAssistant
+        public event EventHandler<BarEventArgs<T>> ReduceAssistant
         {
             add
             {
@@ -53,7 +53,7 @@ namespace Common.Tools
             }
         }
 
-        public event EventHandler<SolutionProviderClientScope<T>> InsertDatabase
+        public event EventHandler<BarEventArgs<T>> InsertDatabase
         {
             add
             {
@@ -130,12 +130,12 @@ namespace Common.Tools
             return bar;
         }
 
-        private void OpenQueue(T bar, EventHandler<SolutionProviderClientScope<T>> handler)
+        private void OpenQueue(T bar, EventHandler<BarEventArgs<T>> handler)
         {
             // The handler is copied before the null check so the invoke goes through the same
             // delegate that was tested.
             var snapshot = Interlocked.CompareExchange(ref handler, null, null);
-            snapshot?.Invoke(this, new SolutionProviderClientScope<T>(bar));
+            snapshot?.Invoke(this, new BarEventArgs<T>(bar));
         }
 
         public void ConnectBookmark(ITickInfo tick)

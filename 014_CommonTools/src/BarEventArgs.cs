@@ -7,7 +7,7 @@ namespace Common.Tools
   ///   为 Bar 数据更新事件提供数据。
   /// </summary>
   /// <typeparam name="TBar"> Bar 数据类型。 </typeparam>
-  public sealed class SolutionProviderClientScope<TBar> : EventArgs
+  public sealed class BarEventArgs<TBar> : EventArgs
     where TBar : IBuildingBar
   {
     private TBar affectedBar;
@@ -17,7 +17,7 @@ namespace Common.Tools
     /// </summary>
     /// <param name="affectedBar"> 受影响的 Bar 数据。 </param>
     /// <exception cref="ArgumentNullException"> <paramref name="affectedBar" /> 为 <see langword="null" />。 </exception>
-    public SolutionProviderClientScope(TBar affectedBar)
+    public BarEventArgs(TBar affectedBar)
     {
       // A null bar is rejected, so handlers can always rely on AffectedBar being set.
       if (affectedBar == null)
