@@ -29,7 +29,7 @@ namespace Common.Tools
     /// <summary>
     ///   客户端字典集。
     /// </summary>
-    private readonly Dictionary<Guid, ClientDesignerClientScope<TBar>> clients = new Dictionary<Guid, ClientDesignerClientScope<TBar>>();
+    private readonly Dictionary<Guid, IBarBuilder<TBar>> clients = new Dictionary<Guid, IBarBuilder<TBar>>();
     /// <summary>
     ///   刷新数据客户端字典集的定时器。
     /// </summary>
@@ -154,7 +154,7 @@ namespace Common.Tools
     /// </summary>
     /// <param name="instrumentId"> InstrumentID 客户端 ID。 </param>
     /// <returns> 相应的 InstrumentID 客户端。 </returns>
-    protected ClientDesignerClientScope<TBar> CreateClient(Guid instrumentId)
+    protected IBarBuilder<TBar> CreateClient(Guid instrumentId)
     {
       // Each client is created for exactly one instrument id, and that id is also its key in
       // clients.
@@ -175,7 +175,7 @@ namespace Common.Tools
       Log.Debug("<CommandStack>开始刷新数据客户端字典集，时间：{0}。", now);
       using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Read))
       {
-        foreach (KeyValuePair<Guid, ClientDesignerClientScope<TBar>> item in clients)
+        foreach (KeyValuePair<Guid, IBarBuilder<TBar>> item in clients)
         {
           //// 刷新数据
           Log.Trace("<CommandStack>刷新数据客户端，InstrumentID：{0}。", item.Key);
@@ -229,7 +229,7 @@ namespace Common.Tools
       {
         // Ticks for an instrument with no registered client are dropped, not buffered. A client
         // must be created through DisposeProject first.
-        if (!clients.TryGetValue(PathAttributeClientScope.FreeDatabase(tick), out ClientDesignerClientScope<TBar> client))
+        if (!clients.TryGetValue(PathAttributeClientScope.FreeDatabase(tick), out IBarBuilder<TBar> client))
         {
           Log.Debug("<CommandStack> 未能获取 InstrumentID 客户端。InstrumentID：{0}。", PathAttributeClientScope.FreeDatabase(tick));
           return;
@@ -278,7 +278,7 @@ namespace Common.Tools
         // groups.
         using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Read))
         {
-          if (!clients.TryGetValue(SolutionInvokerClientScope.FreeDatabase(group), out ClientDesignerClientScope<TBar> client))
+          if (!clients.TryGetValue(SolutionInvokerClientScope.FreeDatabase(group), out IBarBuilder<TBar> client))
           {
             Log.Debug("<CommandStack> 未能获取 InstrumentID 客户端。InstrumentID：{0}。", SolutionInvokerClientScope.FreeDatabase(group));
             continue;
@@ -299,7 +299,7 @@ namespace Common.Tools
       // A write lock is needed because GetOrAddClient may add to clients.
       using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
-        ClientDesignerClientScope<TBar> client = GetOrAddClient(key, context);
+        IBarBuilder<TBar> client = GetOrAddClient(key, context);
  
         client.ResolveAddin(key);
       }
@@ -314,7 +314,7 @@ namespace Common.Tools
     {
       using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
-        ClientDesignerClientScope<TBar> client = GetOrAddClient(key, context);
+        IBarBuilder<TBar> client = GetOrAddClient(key, context);
         client.ResolveAddin(key, bar);
       }
     }
@@ -341,7 +341,7 @@ namespace Common.Tools
       // This takes the write lock, although the dictionary itself is only read here.
       using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
-        if (!clients.TryGetValue(context, out ClientDesignerClientScope<TBar> client))
+        if (!clients.TryGetValue(context, out IBarBuilder<TBar> client))
         {
           Log.Debug("<CommandStack>  获取 Bar 数据 失败。key：{0}，context：{1}。", key, context);
           //// 数据更新后才引发的事件，这里可以忽略。
@@ -366,7 +366,7 @@ namespace Common.Tools
       {
         // CheckDisk never creates a client. An unknown instrument id throws instead of returning
         // null.
-        if (!clients.TryGetValue(instrumentId, out ClientDesignerClientScope<TBar> client))
+        if (!clients.TryGetValue(instrumentId, out IBarBuilder<TBar> client))
         {
 #pragma warning disable S112 // General exceptions should never be thrown
 
@@ -457,7 +457,7 @@ namespace Common.Tools
     /// <param name="key"></param>
     /// <param name="context"></param>
     /// <returns></returns>
-    private ClientDesignerClientScope<TBar> GetOrAddClient(BarKey key, Guid context)
+    private IBarBuilder<TBar> GetOrAddClient(BarKey key, Guid context)
     {
       if (DiskResolverClientScope.FreeComponent(key, DomainManagerClientScope.versionList))
       {
@@ -470,7 +470,7 @@ namespace Common.Tools
       }
       // A new client is added to clients only after both event handlers are attached, so no update
       // it raises is missed.
-      if (!clients.TryGetValue(context, out ClientDesignerClientScope<TBar> client))
+      if (!clients.TryGetValue(context, out IBarBuilder<TBar> client))
       {
         client = CreateClient(context);
         client.ReduceAssistant += OnClientReduceAssistant;

@@ -13,7 +13,7 @@ namespace Common.Tools
     using GarsaVik.Common.Tools.Helpers;
 
     [DebuggerDisplay("Instrument {_instrumentID}")]
-    internal sealed class IconInfoClientScope<T> : ClientDesignerClientScope<T>
+    internal sealed class IconInfoClientScope<T> : IBarBuilder<T>
         where T : class, IBuildingBar, new()
     {
         private static readonly Logger Log = StoreInfoClientScope.FreeDatabase();

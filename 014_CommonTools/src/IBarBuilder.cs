@@ -9,7 +9,7 @@ namespace Common.Tools
     /// T has the same constraint as in BitmapFactoryClientScope, so the two contracts can share one
     /// bar type.
     /// </summary>
-    public interface ClientDesignerClientScope<T> where T : IBuildingBar, new()
+    public interface IBarBuilder<T> where T : IBuildingBar, new()
     {
         /// <summary>
         /// This overload feeds a single tick.
