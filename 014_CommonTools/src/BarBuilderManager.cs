@@ -18,7 +18,7 @@ namespace Common.Tools
   ///   集中管理 <see cref="IBuildingBar" /> 数据客户端。
   /// </summary>
   /// <typeparam name="TBar"> 各客户端维护的数据类型。 </typeparam>
-  public sealed class CommandStackClientScope<TBar> : NetworkSerializerClientScope, BitmapFactoryClientScope<TBar>, IEventHandler<IEnumerable<ITickInfo>>
+  public sealed class BarBuilderManager<TBar> : NetworkSerializerClientScope, BitmapFactoryClientScope<TBar>, IEventHandler<IEnumerable<ITickInfo>>
     where TBar : class, IBuildingBar, new()
   {
     private static readonly Logger Log = StoreInfoClientScope.FreeDatabase();
@@ -46,11 +46,11 @@ namespace Common.Tools
     #region 构造函数(1)
 
     /// <summary>
-    ///   使用默认属性初始化一个新的 <see cref="CommandStackClientScope{TBar}" /> 类的实例。
+    ///   使用默认属性初始化一个新的 <see cref="BarBuilderManager{TBar}" /> 类的实例。
     /// </summary>
     /// <param name="refreshTime"> 刷新时间。[1, 30] </param>
     /// <exception cref="ArgumentOutOfRangeException"> <paramref name="refreshTime" /> &lt; 1 或 <paramref name="refreshTime" /> &gt; 30 </exception>
-    public CommandStackClientScope(int refreshTime)
+    public BarBuilderManager(int refreshTime)
     {
       // Only 1 to 30 is accepted, so each refresh interval falls between about 31 and 90 seconds.
       if (refreshTime < 1 || refreshTime > 30)
