@@ -6,7 +6,7 @@ using GarsaVik.Common.Infrastructure.Interfaces.Tick;
 namespace Common.Tools
 {
     /// <summary>
-    /// T has the same constraint as in BitmapFactoryClientScope, so the two contracts can share one
+    /// T has the same constraint as in IBarBuilderManager, so the two contracts can share one
     /// bar type.
     /// </summary>
     public interface IBarBuilder<T> where T : IBuildingBar, new()
@@ -43,7 +43,7 @@ namespace Common.Tools
 
         /// <summary>
         /// Both events carry BarEventArgs of T, so they match the event shape of
-        /// BitmapFactoryClientScope.
+        /// IBarBuilderManager.
         /// </summary>
         event EventHandler<BarEventArgs<T>> ReduceAssistant;
 

@@ -11,7 +11,7 @@ namespace Common.Tools
     /// create bars themselves. The interface is IDisposable, so the owner must dispose it, and it
     /// also consumes whole tick sequences through IEventHandler.
     /// </summary>
-    public interface BitmapFactoryClientScope<T> : IDisposable, IEventHandler<IEnumerable<ITickInfo>> where T : IBuildingBar, new()
+    public interface IBarBuilderManager<T> : IDisposable, IEventHandler<IEnumerable<ITickInfo>> where T : IBuildingBar, new()
     {
         /// <summary>
         /// This overload feeds a single tick.
