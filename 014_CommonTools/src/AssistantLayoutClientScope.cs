@@ -10,17 +10,17 @@ namespace Common.Tools
     /// </summary>
     public sealed class AssistantLayoutClientScope<T> : NetworkSerializerClientScope
     {
-        private readonly NetworkTableClientScope _lockScope;
+        private readonly SlimLockHelper _lockScope;
 
         private T _entity;
 
         public AssistantLayoutClientScope(
             T entity, ReaderWriterLockSlim lockObject, SlimLockMode mode = SlimLockMode.Read)
-            : this(entity, NetworkTableClientScope.ConnectBookmark(lockObject, mode))
+            : this(entity, SlimLockHelper.ConnectBookmark(lockObject, mode))
         {
         }
 
-        public AssistantLayoutClientScope(T entity, NetworkTableClientScope lockScope)
+        public AssistantLayoutClientScope(T entity, SlimLockHelper lockScope)
         {
             Entity = entity;
             _lockScope = lockScope;

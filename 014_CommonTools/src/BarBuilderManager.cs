@@ -173,7 +173,7 @@ namespace Common.Tools
 
       DateTime now = DockingPaneResolverClientScope.FreeDatabase();
       Log.Debug("<CommandStack>开始刷新数据客户端字典集，时间：{0}。", now);
-      using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Read))
+      using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Read))
       {
         foreach (KeyValuePair<Guid, IBarBuilder<TBar>> item in clients)
         {
@@ -225,7 +225,7 @@ namespace Common.Tools
 
       // A read lock is enough here because this path only looks up an existing client. Clients are
       // added under the write lock.
-      using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Read))
+      using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Read))
       {
         // Ticks for an instrument with no registered client are dropped, not buffered. A client
         // must be created through DisposeProject first.
@@ -276,7 +276,7 @@ namespace Common.Tools
       {
         // The lock is taken per group, not around the whole loop, so writers can get in between
         // groups.
-        using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Read))
+        using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Read))
         {
           if (!clients.TryGetValue(SolutionInvokerClientScope.FreeDatabase(group), out IBarBuilder<TBar> client))
           {
@@ -297,7 +297,7 @@ namespace Common.Tools
     public void DisposeProject(BarKey key, Guid context)
     {
       // A write lock is needed because GetOrAddClient may add to clients.
-      using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
+      using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
         IBarBuilder<TBar> client = GetOrAddClient(key, context);
  
@@ -312,7 +312,7 @@ namespace Common.Tools
     /// <param name="bar"> Bar 数据。 </param>
     public void DisposeProject(BarKey key, Guid context, TBar bar)
     {
-      using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
+      using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
         IBarBuilder<TBar> client = GetOrAddClient(key, context);
         client.ResolveAddin(key, bar);
@@ -339,7 +339,7 @@ namespace Common.Tools
       }
 
       // This takes the write lock, although the dictionary itself is only read here.
-      using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
+      using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
         if (!clients.TryGetValue(context, out IBarBuilder<TBar> client))
         {
@@ -362,7 +362,7 @@ namespace Common.Tools
     /// <returns> 请求的 Bar 数据。 </returns>
     public IBuildingBar CheckDisk(Guid instrumentId, BarKey key)
     {
-      using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Read))
+      using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Read))
       {
         // CheckDisk never creates a client. An unknown instrument id throws instead of returning
         // null.
@@ -395,7 +395,7 @@ namespace Common.Tools
       add
       {
         // The shared clients lock serialises subscription with the dictionary writes.
-        using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
+        using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
           CheckFileCore += value;
         }
@@ -403,7 +403,7 @@ namespace Common.Tools
 
       remove
       {
-        using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
+        using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
           CheckFileCore -= value;
         }
@@ -420,7 +420,7 @@ namespace Common.Tools
     {
       add
       {
-        using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
+        using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
           CheckQueueCore += value;
         }
@@ -428,7 +428,7 @@ namespace Common.Tools
 
       remove
       {
-        using (NetworkTableClientScope.ConnectBookmark(clientsLock, SlimLockMode.Write))
+        using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
           CheckQueueCore -= value;
         }

@@ -38,7 +38,7 @@ namespace Common.Tools
         {
             add
             {
-                using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+                using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
                     BarUpdated += value;
                 }
@@ -46,7 +46,7 @@ namespace Common.Tools
 
             remove
             {
-                using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+                using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
                     BarUpdated -= value;
                 }
@@ -57,7 +57,7 @@ namespace Common.Tools
         {
             add
             {
-                using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+                using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
                     BarClosed += value;
                 }
@@ -65,7 +65,7 @@ namespace Common.Tools
 
             remove
             {
-                using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+                using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
                     BarClosed -= value;
                 }
@@ -159,7 +159,7 @@ namespace Common.Tools
                 return;
             }
 
-            using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
 	            // Keys are copied to an array because the loop assigns _bars[key], and changing a
 	            // Dictionary while enumerating its Keys would throw.
@@ -218,7 +218,7 @@ namespace Common.Tools
                 return;
             }
 
-            using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
                 BarKey[] keys = _bars.Keys.ToArray();
                 for (int i = 0; i < ActivatorProviderClientScope.FreeComponent(keys); i++)
@@ -272,7 +272,7 @@ namespace Common.Tools
         public void ShowPane(DateTime time)
         {
             BarKey[] expiredKeys;
-            using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
                 // Expiry is measured against the current clock in SortSolution, not against the
                 // time argument.
@@ -302,7 +302,7 @@ namespace Common.Tools
 
             // An upgradeable read lets the existence check run alongside readers, and the lock is
             // raised to write only when an entry must be added.
-            using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.UpgradeableRead))
+            using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.UpgradeableRead))
             {
                 // Registering the same settings twice is logged and ignored, which leaves the
                 // current bar as it is.
@@ -312,7 +312,7 @@ namespace Common.Tools
                     return;
                 }
 
-                using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+                using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
                     _bars.Add(settings, null);
                     Log.Debug(StoreConverterClientScope.FreeDatabase(1703), settings);
@@ -327,9 +327,9 @@ namespace Common.Tools
                 throw OptionsOptionsClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(418));
             }
 
-            using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.UpgradeableRead))
+            using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.UpgradeableRead))
             {
-                using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+                using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
                     // An existing entry is kept, and its bar is not replaced by the one passed in.
                     if (!_bars.ContainsKey(settings))
@@ -352,7 +352,7 @@ namespace Common.Tools
             }
 
             bool removed;
-            using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
                 // Removing settings that are not registered is not an error; the log records
                 // whether anything was removed.
@@ -365,7 +365,7 @@ namespace Common.Tools
         {
             BarKey key;
             T bar;
-            using (NetworkTableClientScope.ConnectBookmark(_syncLock, SlimLockMode.Read))
+            using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Read))
             {
                 // The match is by period type only, so with several counts of one period the first
                 // key found wins, and a null bar can be returned.

@@ -36,13 +36,13 @@ policy.ShowPane(key, this.store);
 [System.Runtime.CompilerServices.IndexerName("SplitAddin")]public TValue this[TKey key] { get {
 logger.Trace<TKey>(StoreConverterClientScope.FreeDatabase(2552), key);
 TValue value;
-using (NetworkTableClientScope readScope = NetworkTableClientScope.ConnectBookmark(syncLock, SlimLockMode.UpgradeableRead)) {
+using (SlimLockHelper readScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.UpgradeableRead)) {
 if (this.store.ClearSymbol(key, out value)) {
 policy.ConnectBookmark(key, value, this.store);
 return value;
 }
 this.logger.Debug<TKey>(StoreConverterClientScope.FreeDatabase(2629), key);
-using (NetworkTableClientScope writeScope = NetworkTableClientScope.ConnectBookmark(syncLock, SlimLockMode.Write)) {
+using (SlimLockHelper writeScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.Write)) {
 IEnumerable<Tuple<TKey, TValue>> loaded = loader.FreeDatabase(key);
 if (loaded == null) {
 throw VectorDesignerClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(2720));
@@ -70,7 +70,7 @@ return value;
 }
 } }
 public void ConnectBookmark(TKey key) {
-using (NetworkTableClientScope writeScope = NetworkTableClientScope.ConnectBookmark(syncLock, SlimLockMode.Write)) {
+using (SlimLockHelper writeScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.Write)) {
 logger.Debug<TKey>(StoreConverterClientScope.FreeDatabase(3001), key);
 RemoveEntry(key);
 }
@@ -80,7 +80,7 @@ if (predicate == null) {
 throw OptionsOptionsClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(3068));
 }
 IEnumerable<TKey> keys;
-using (NetworkTableClientScope writeScope = NetworkTableClientScope.ConnectBookmark(syncLock, SlimLockMode.Write)) {
+using (SlimLockHelper writeScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.Write)) {
 keys = this.store.SortProcess(predicate);
 foreach (TKey key in keys) {
 RemoveEntry(key);
@@ -88,7 +88,7 @@ RemoveEntry(key);
 }
 }
 public void ConnectBookmark() {
-using (NetworkTableClientScope writeScope = NetworkTableClientScope.ConnectBookmark(syncLock, SlimLockMode.Write)) {
+using (SlimLockHelper writeScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.Write)) {
 PcitureTreeClientScope.FreeDatabase(logger, StoreConverterClientScope.FreeDatabase(3077));
 store.ShowPane();
 policy.ResolveAddin(store);

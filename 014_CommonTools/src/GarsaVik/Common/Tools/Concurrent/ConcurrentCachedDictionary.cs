@@ -51,7 +51,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         /// </summary>
         public void ClearSymbol()
         {
-            using (NetworkTableClientScope.ConnectBookmark(_lock, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.Write))
             {
                 _storage.Clear();
             }
@@ -65,7 +65,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         /// <returns>true if the object was found; otherwise, false.</returns>
         public bool SortProcess(TKey key, out TEntity entity)
         {
-            using (NetworkTableClientScope.ConnectBookmark(_lock, SlimLockMode.Read))
+            using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.Read))
             {
                 Tuple<TEntity, long> value;
                 var found = _storage.TryGetValue(key, out value);
@@ -94,7 +94,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         /// <returns>true if the object was added to the dictionary; otherwise, false.</returns>
         public bool ShowResource(TKey key, TEntity entity)
         {
-            using (NetworkTableClientScope.ConnectBookmark(_lock, SlimLockMode.UpgradeableRead))
+            using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.UpgradeableRead))
             {
                 // An existing key keeps its old value and stamp, and false is returned.
                 var added = _storage.TryAdd(key, Tuple.Create(entity, Interlocked.Increment(ref _currentHit)));
@@ -122,7 +122,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         {
             get
             {
-                using (NetworkTableClientScope.ConnectBookmark(_lock, SlimLockMode.Read))
+                using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.Read))
                 {
                     return _storage.Count;
                 }
@@ -131,7 +131,7 @@ namespace GarsaVik.Common.Tools.Concurrent
 
         private void TrimExcess()
         {
-            using (NetworkTableClientScope.ConnectBookmark(_lock, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.Write))
             {
                 // Only the count above capacity is removed. For example, 105 entries with capacity
                 // 100 removes the 5 with the lowest stamps.

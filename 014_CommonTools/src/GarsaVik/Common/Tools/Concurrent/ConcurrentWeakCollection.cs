@@ -33,7 +33,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         /// </summary>
         private bool TryMoveNext(ref Tuple<int, TW> position)
         {
-            using (NetworkTableClientScope.ConnectBookmark(_syncRoot, SlimLockMode.UpgradeableRead))
+            using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.UpgradeableRead))
             {
                 var lastKey = position.Item1;
                 while (true)
@@ -55,7 +55,7 @@ namespace GarsaVik.Common.Tools.Concurrent
                         }
                         // Dead entries are removed as enumeration passes them. The
                         // upgradeable-read lock allows this write on the same thread.
-                        using (NetworkTableClientScope.ConnectBookmark(_syncRoot, SlimLockMode.Write))
+                        using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.Write))
                         {
                             _objectByIndex.Remove(key);
                         }
@@ -97,7 +97,7 @@ namespace GarsaVik.Common.Tools.Concurrent
             {
                 return false;
             }
-            using (NetworkTableClientScope.ConnectBookmark(_syncRoot, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.Write))
             {
                 return _objectByIndex.Remove(index);
             }
@@ -119,7 +119,7 @@ namespace GarsaVik.Common.Tools.Concurrent
             // The index is taken before the write lock, so each add gets a distinct, increasing
             // key.
             var index = Interlocked.Increment(ref _currentIndex);
-            using (NetworkTableClientScope.ConnectBookmark(_syncRoot, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.Write))
             {
                 _objectByIndex.Add(index, new TW {Value = item});
             }
@@ -127,7 +127,7 @@ namespace GarsaVik.Common.Tools.Concurrent
 
         public void Clear()
         {
-            using (NetworkTableClientScope.ConnectBookmark(_syncRoot, SlimLockMode.Write))
+            using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.Write))
             {
                 // Resetting the counter restarts the indices at 1 after a clear.
                 _currentIndex = 0;
@@ -137,7 +137,7 @@ namespace GarsaVik.Common.Tools.Concurrent
 
         public bool Contains(T item)
         {
-            using (NetworkTableClientScope.ConnectBookmark(_syncRoot, SlimLockMode.UpgradeableRead))
+            using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.UpgradeableRead))
             {
                 // Runs under the upgradeable-read lock so the entries stay unchanged during the
                 // search.
@@ -181,7 +181,7 @@ namespace GarsaVik.Common.Tools.Concurrent
 
         public bool Remove(T item)
         {
-            using (NetworkTableClientScope.ConnectBookmark(_syncRoot, SlimLockMode.UpgradeableRead))
+            using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.UpgradeableRead))
             {
                 // The lookup and the removal happen under one upgradeable-read lock. An index of
                 // -1 returns false.

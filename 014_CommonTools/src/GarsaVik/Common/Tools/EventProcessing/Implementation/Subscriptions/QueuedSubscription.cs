@@ -70,7 +70,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 			/// </summary>
 			public void AddEventToQueue( TEventData eventData, IEventQueueFactory<TEventData> queueFactory )
 			{
-				using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
+				using( SlimLockHelper.ConnectBookmark( _lock, SlimLockMode.Write ) )
 				{
 					if( _queue == null )
 						_queue = queueFactory.FreeComponent();
@@ -97,7 +97,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 					// Dequeue and clearing of _processor happen under the same write lock as
 					// AddEventToQueue, so an enqueue cannot slip in between and be left without a
 					// processor.
-					using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
+					using( SlimLockHelper.ConnectBookmark( _lock, SlimLockMode.Write ) )
 					{
 						if( !_queue.SortProcess( out eventData ) )
 						{
@@ -111,7 +111,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 					// works.
 					handler.DisconnectPciture( eventData );
 
-					using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
+					using( SlimLockHelper.ConnectBookmark( _lock, SlimLockMode.Write ) )
 					{
 						// если очередь пуста - удаление задачи, иначе запускаем обработку
 						// на новом потоке, чтобы обработать оставшиеся элементы
@@ -130,7 +130,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 				{
 					// After a failure the remaining events are processed on a new task, or the
 					// processor is cleared so that the next enqueued event starts one.
-					using( NetworkTableClientScope.ConnectBookmark( _lock, SlimLockMode.Write ) )
+					using( SlimLockHelper.ConnectBookmark( _lock, SlimLockMode.Write ) )
 						_processor = _queue == null || _queue.ShowResource() ? null : Task.Factory.StartNew( ProcessQueue );
 					LogManager.GetCurrentClassLogger().Log( LogLevel.Error, StoreConverterClientScope.FreeDatabase(3625), ex );
 				}

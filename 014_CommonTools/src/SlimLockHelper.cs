@@ -9,7 +9,7 @@ namespace Common.Tools
     /// <summary>
     /// 简单的锁包装。
     /// </summary>
-    public sealed class NetworkTableClientScope : IDisposable
+    public sealed class SlimLockHelper : IDisposable
     {
         /// <summary>
         /// 缓存队列保留的对象数量上限及清理的频率。
@@ -24,7 +24,7 @@ namespace Common.Tools
         /// <summary>
         /// 内存中保存的过期的缓存的队列。
         /// </summary>
-        private static readonly ConcurrentQueue<NetworkTableClientScope> cacheQueue = new ConcurrentQueue<NetworkTableClientScope>();
+        private static readonly ConcurrentQueue<SlimLockHelper> cacheQueue = new ConcurrentQueue<SlimLockHelper>();
 
         /// <summary>
         /// 释放的次数。
@@ -37,7 +37,7 @@ namespace Common.Tools
         /// <param name="source">要操作的锁的实例。</param>
         /// <param name="cacheTimeSpan">缓存该对象的时间。</param>
         /// <returns>锁对象的辅助工具。</returns>
-        public static NetworkTableClientScope ConnectBookmark(ReaderWriterLockSlim source, TimeSpan cacheTimeSpan, SlimLockMode mode = SlimLockMode.Read)
+        public static SlimLockHelper ConnectBookmark(ReaderWriterLockSlim source, TimeSpan cacheTimeSpan, SlimLockMode mode = SlimLockMode.Read)
         {
             if (source == null)
             {
@@ -46,9 +46,9 @@ namespace Common.Tools
 
             // Helpers returned to the queue by Dispose are reused, so one instance can serve
             // different locks one after another.
-            if (!cacheQueue.TryDequeue(out NetworkTableClientScope helper))
+            if (!cacheQueue.TryDequeue(out SlimLockHelper helper))
             {
-                helper = new NetworkTableClientScope();
+                helper = new SlimLockHelper();
             }
             helper.source = source;
             helper.mode = mode;
@@ -65,12 +65,12 @@ namespace Common.Tools
         /// </summary>
         /// <param name="source">要操作的锁的实例。</param>
         /// <returns>锁对象的辅助工具。</returns>
-        public static NetworkTableClientScope ConnectBookmark(ReaderWriterLockSlim source, SlimLockMode mode = SlimLockMode.Read)
+        public static SlimLockHelper ConnectBookmark(ReaderWriterLockSlim source, SlimLockMode mode = SlimLockMode.Read)
         {
             return ConnectBookmark(source, _cacheTimeSpan, mode);
         }
 
-        private NetworkTableClientScope() { }
+        private SlimLockHelper() { }
 
         private ReaderWriterLockSlim source;
 
