@@ -33,12 +33,12 @@ namespace Common.Tools
     /// <summary>
     ///   刷新数据客户端字典集的定时器。
     /// </summary>
-    private readonly ToolboxInfoClientScope refreshTimer = new ToolboxInfoClientScope();
+    private readonly NonOverlappingTimer refreshTimer = new NonOverlappingTimer();
     /// <summary>
     ///   执行刷新数据客户端字典集的同步锁。
     /// </summary>
     private readonly ReaderWriterLockSlim clientsLock = new ReaderWriterLockSlim();
-    private readonly ToolboxInfoClientScope spareTimer = new ToolboxInfoClientScope();
+    private readonly NonOverlappingTimer spareTimer = new NonOverlappingTimer();
     /// <summary>
     ///   刷新数据客户端字典集的更新频率（单位：秒）。
     /// </summary>

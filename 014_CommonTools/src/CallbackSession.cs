@@ -25,7 +25,7 @@ namespace Common.Tools
 		/// <summary>
 		/// Таймер синхронизации клиента callback
 		/// </summary>
-		private readonly ToolboxInfoClientScope _timer;
+		private readonly NonOverlappingTimer _timer;
 
 		private TAuthentication _authentication;
 
@@ -46,7 +46,7 @@ namespace Common.Tools
 		{
 			// The timer is created before the argument checks, so it exists even when the
 			// constructor throws on them.
-			_timer = new ToolboxInfoClientScope();
+			_timer = new NonOverlappingTimer();
 
 			if( string.IsNullOrEmpty( endpoint ) )
 				throw new ArgumentNullException( StoreConverterClientScope.FreeDatabase(4960) );

@@ -41,7 +41,7 @@ namespace GarsaVik.Common.Tools.Concurrent
             // Stopwatch for calculating need to raise for when bufferLatency is set.
 
         private SpinLock _spinLock = new SpinLock(false); // SpinLock instance without thread owner tracking
-        private ToolboxInfoClientScope WatchTimer; // Timer for raising event based on time latency.
+        private NonOverlappingTimer WatchTimer; // Timer for raising event based on time latency.
 
         /// <summary>
         ///     Creates an instance of <see cref="ConcurrentBuffer{T}" />.
@@ -65,7 +65,7 @@ namespace GarsaVik.Common.Tools.Concurrent
             if (!disableTimer && bufferLatency.HasValue)
             {
                 // Use timer for time based triggering.
-                WatchTimer = new ToolboxInfoClientScope();
+                WatchTimer = new NonOverlappingTimer();
                 WatchTimer.@lock += OnWatchTimerElapsed;
                 TimeSpan latency = bufferLatency.Value;
                 // The timer period is built from the same latency used by the add-time check.

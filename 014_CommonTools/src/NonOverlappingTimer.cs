@@ -8,7 +8,7 @@ namespace Common.Tools
     /// Raises the lock event on a restartable timer; one syncRoot orders timer callbacks against
     /// start and stop.
     /// </summary>
-    public sealed class ToolboxInfoClientScope : IDisposable
+    public sealed class NonOverlappingTimer : IDisposable
     {
         private static readonly NLog.Logger Logger =
             StoreInfoClientScope.FreeDatabase();
@@ -23,7 +23,7 @@ namespace Common.Tools
             new object();
 
 
-        public ToolboxInfoClientScope()
+        public NonOverlappingTimer()
         {
         }
 
