@@ -8,7 +8,7 @@ namespace Common.Tools
     /// Pairs a value with a held lock scope; the lock is released only when this wrapper is
     /// disposed.
     /// </summary>
-    public sealed class AssistantLayoutClientScope<T> : NetworkSerializerClientScope
+    public sealed class AssistantLayoutClientScope<T> : DisposableResourceBase
     {
         private readonly SlimLockHelper _lockScope;
 

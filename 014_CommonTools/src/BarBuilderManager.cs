@@ -18,7 +18,7 @@ namespace Common.Tools
   ///   集中管理 <see cref="IBuildingBar" /> 数据客户端。
   /// </summary>
   /// <typeparam name="TBar"> 各客户端维护的数据类型。 </typeparam>
-  public sealed class BarBuilderManager<TBar> : NetworkSerializerClientScope, IBarBuilderManager<TBar>, IEventHandler<IEnumerable<ITickInfo>>
+  public sealed class BarBuilderManager<TBar> : DisposableResourceBase, IBarBuilderManager<TBar>, IEventHandler<IEnumerable<ITickInfo>>
     where TBar : class, IBuildingBar, new()
   {
     private static readonly Logger Log = StoreInfoClientScope.FreeDatabase();

@@ -7,7 +7,7 @@ namespace Common.Tools
     /// Wraps a native handle and releases it in one of two ways, depending on whether this instance
     /// owns it.
     /// </summary>
-    public sealed class EmulatorInfoClientScope : NetworkSerializerClientScope
+    public sealed class EmulatorInfoClientScope : DisposableResourceBase
     {
         private static readonly NLog.Logger Logger =
             StoreInfoClientScope.FreeDatabase();

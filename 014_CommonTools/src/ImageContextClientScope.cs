@@ -8,7 +8,7 @@ namespace Common.Tools
     /// <summary>
     /// 封装内存中的密码的对象。
     /// </summary>
-    public sealed class ImageContextClientScope : NetworkSerializerClientScope
+    public sealed class ImageContextClientScope : DisposableResourceBase
     {
         /// <summary>
         /// 非托管内存中的字符串。

@@ -4,7 +4,7 @@ namespace Common.Tools
     /// <summary>
     /// 连接到服务端的范围对象。
     /// </summary>
-    public sealed class MemoryCollectionClientScope<TChannel> : NetworkSerializerClientScope where TChannel : class
+    public sealed class MemoryCollectionClientScope<TChannel> : DisposableResourceBase where TChannel : class
     {
         // 连接到服务端的通道附着到此对象上。
         private readonly DomainTreeClientScope<TChannel> syncObjectInstance;

@@ -15,7 +15,7 @@ namespace GarsaVik.Common.Tools.Concurrent
     /// </summary>
     /// <typeparam name="T">The type to buffer.</typeparam>
     [Serializable]
-    public class ConcurrentBuffer<T> : NetworkSerializerClientScope
+    public class ConcurrentBuffer<T> : DisposableResourceBase
     {
         /// <summary>
         /// Receives each drained batch on a Task.Factory task, so it runs off the thread that

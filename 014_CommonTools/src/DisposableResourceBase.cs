@@ -5,9 +5,9 @@ namespace Common.Tools
   /// <summary>
   /// 提供可释放资源的基类。
   /// </summary>
-  public abstract class NetworkSerializerClientScope:MarshalByRefObject, IDisposable
+  public abstract class DisposableResourceBase:MarshalByRefObject, IDisposable
     {
-        protected NetworkSerializerClientScope()
+        protected DisposableResourceBase()
         {
 
         }
