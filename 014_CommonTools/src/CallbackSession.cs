@@ -21,7 +21,7 @@ namespace Common.Tools
 		/// <summary>
 		/// Клиент callback
 		/// </summary>
-		private readonly DomainTreeClientScope<TAuthentication> _client;
+		private readonly ServiceChannelFactory<TAuthentication> _client;
 		/// <summary>
 		/// Таймер синхронизации клиента callback
 		/// </summary>
@@ -29,7 +29,7 @@ namespace Common.Tools
 
 		private TAuthentication _authentication;
 
-		public DomainTreeClientScope<TAuthentication> ProxyLogin
+		public ServiceChannelFactory<TAuthentication> ProxyLogin
 		{
 			get { return _client; }
 		} // ProxyLogin
@@ -66,7 +66,7 @@ namespace Common.Tools
 
 			// callback
 			var instanceContext = new InstanceContext( callbackInstance );
-			_client = new DomainTreeClientScope<TAuthentication>( endpoint, instanceContext, false, loginInfo );
+			_client = new ServiceChannelFactory<TAuthentication>( endpoint, instanceContext, false, loginInfo );
 
 			// дополнительное поведение операций
 			if( operationBehavior != null )

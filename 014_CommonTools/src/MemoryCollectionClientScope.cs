@@ -7,13 +7,13 @@ namespace Common.Tools
     public sealed class MemoryCollectionClientScope<TChannel> : DisposableResourceBase where TChannel : class
     {
         // 连接到服务端的通道附着到此对象上。
-        private readonly DomainTreeClientScope<TChannel> syncObjectInstance;
+        private readonly ServiceChannelFactory<TChannel> syncObjectInstance;
 
         /// <summary>
         /// 创建并打开连接到服务端的通道。
         /// </summary>
         /// <param name="f">创建通道的工厂。</param>
-        public MemoryCollectionClientScope(DomainTreeClientScope<TChannel> f)
+        public MemoryCollectionClientScope(ServiceChannelFactory<TChannel> f)
         {
             // The factory is kept so that TestVector can close the same channel through it when
             // the scope ends.

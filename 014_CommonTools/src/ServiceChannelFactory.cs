@@ -9,7 +9,7 @@ namespace Common.Tools
     /// 管理客户端通讯对象的实例化。
     /// </summary>
     /// <typeparam name="T0">服务端契约的类型。</typeparam>
-    public sealed class DomainTreeClientScope<T0> where T0 : class
+    public sealed class ServiceChannelFactory<T0> where T0 : class
     {
         /// <summary>
         /// 创建通道的工厂。
@@ -32,7 +32,7 @@ namespace Common.Tools
         /// <param name="isWaitReply">决定WCF通讯的方式是否为等待回复。</param>
         /// <param name="instanceContext">由客户端构造的用于订阅消息的上下文，服务端通过调用该上下文的技术实现客户端的数据更新。</param>
         /// <param name="LoginTokenInfo">此次调用服务端的令牌。</param>
-        private DomainTreeClientScope(bool isDuplex, string configName, InstanceContext instanceContext, bool isWaitReply, LoginInfo LoginTokenInfo) {
+        private ServiceChannelFactory(bool isDuplex, string configName, InstanceContext instanceContext, bool isWaitReply, LoginInfo LoginTokenInfo) {
             _logger.Trace("开始实例化通道工厂。", configName);
 
             // An endpoint name is always needed, because the factory reads the endpoint from
@@ -84,7 +84,7 @@ namespace Common.Tools
         /// <param name="configName">Web配置文件中指定的地址。</param>
         /// <param name="isWaitReply">决定WCF通讯的方式是否为等待回复。</param>
         /// <param name="LoginTokenInfo">此次调用服务端的令牌。</param>
-        public DomainTreeClientScope(string configName, bool isWaitReply = true, LoginInfo LoginTokenInfo = null)
+        public ServiceChannelFactory(string configName, bool isWaitReply = true, LoginInfo LoginTokenInfo = null)
             : this(false, configName, null, isWaitReply, LoginTokenInfo) {
         }
 
@@ -95,7 +95,7 @@ namespace Common.Tools
         /// <param name="instanceContext">由客户端构造的用于订阅消息的上下文，服务端通过调用该上下文的技术实现客户端的数据更新。</param>
         /// <param name="isWaitReply">决定WCF通讯的方式是否为等待回复。</param>
         /// <param name="LoginTokenInfo">此次调用服务端的令牌。</param>
-        public DomainTreeClientScope(string configName, InstanceContext instanceContext, bool isWaitReply = true, LoginInfo LoginTokenInfo = null)
+        public ServiceChannelFactory(string configName, InstanceContext instanceContext, bool isWaitReply = true, LoginInfo LoginTokenInfo = null)
             : this(true, configName, instanceContext, isWaitReply, LoginTokenInfo) {
         }
 
