@@ -4,7 +4,7 @@ namespace Common.Tools
     /// <summary>
     /// 连接到服务端的范围对象。
     /// </summary>
-    public sealed class MemoryCollectionClientScope<TChannel> : DisposableResourceBase where TChannel : class
+    public sealed class ServiceChannelScope<TChannel> : DisposableResourceBase where TChannel : class
     {
         // 连接到服务端的通道附着到此对象上。
         private readonly ServiceChannelFactory<TChannel> syncObjectInstance;
@@ -13,7 +13,7 @@ namespace Common.Tools
         /// 创建并打开连接到服务端的通道。
         /// </summary>
         /// <param name="f">创建通道的工厂。</param>
-        public MemoryCollectionClientScope(ServiceChannelFactory<TChannel> f)
+        public ServiceChannelScope(ServiceChannelFactory<TChannel> f)
         {
             // The factory is kept so that TestVector can close the same channel through it when
             // the scope ends.
