@@ -58,7 +58,7 @@ namespace Common.Tools
             if (LoginTokenInfo != null) {
                 // The token behaviour is added only when login info is given, and it goes on
                 // before the cross-domain behaviour.
-                this.channelFactory.Endpoint.Behaviors.Add(new LineConverterClientScope(LoginTokenInfo));
+                this.channelFactory.Endpoint.Behaviors.Add(new LoginInfoHeaderInspector(LoginTokenInfo));
             }
 
             //行为，处理跨域问题

@@ -66,7 +66,7 @@ namespace Common.Tools
         public static void FreeDatabase(Action<TChannel> action, LoginInfo loginInfo)
         {
             var factory = new ChannelFactory<TChannel>("CombineWSHttpBinding_GarsaVikTradeService");
-            DeploymentEditorClientScope.FreeDatabase(ActivityDictionaryClientScope.FreeDatabase(ComponentHelperClientScope.FreeDatabase(factory)), new LineConverterClientScope(loginInfo));
+            DeploymentEditorClientScope.FreeDatabase(ActivityDictionaryClientScope.FreeDatabase(ComponentHelperClientScope.FreeDatabase(factory)), new LoginInfoHeaderInspector(loginInfo));
             var channelMethod = DeploymentManagerClientScope.FreeComponent(factory.CreateChannel());
             var channelClosed = false;
             try
@@ -92,7 +92,7 @@ namespace Common.Tools
         public static TResult FreeDatabase<TResult>(Func<TChannel, TResult> function, LoginInfo loginInfo)
         {
             var factory = new ChannelFactory<TChannel>("CombineWSHttpBinding_GarsaVikTradeService");
-            DeploymentEditorClientScope.FreeDatabase(ActivityDictionaryClientScope.FreeDatabase(ComponentHelperClientScope.FreeDatabase(factory)), new LineConverterClientScope(loginInfo));
+            DeploymentEditorClientScope.FreeDatabase(ActivityDictionaryClientScope.FreeDatabase(ComponentHelperClientScope.FreeDatabase(factory)), new LoginInfoHeaderInspector(loginInfo));
             var channelMethod = DeploymentManagerClientScope.FreeComponent(factory.CreateChannel());
             var channelClosed = false;
             try

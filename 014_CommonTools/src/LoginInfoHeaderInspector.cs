@@ -12,11 +12,11 @@ namespace Common.Tools
     /// <summary>
     /// Adds the login info header to every outgoing request on the endpoint it is attached to.
     /// </summary>
-    public sealed class LineConverterClientScope : IClientMessageInspector, IEndpointBehavior
+    public sealed class LoginInfoHeaderInspector : IClientMessageInspector, IEndpointBehavior
     {
         private readonly LoginInfo loginInfo;
 
-        public LineConverterClientScope(LoginInfo loginInfo)
+        public LoginInfoHeaderInspector(LoginInfo loginInfo)
         {
             // Rejects login info that fails this check up front, so no request is sent without a
             // valid header.
