@@ -62,7 +62,7 @@ namespace Common.Tools
             }
 
             //行为，处理跨域问题
-            this.channelFactory.Endpoint.Behaviors.Add(new WindowManagerClientScope());
+            this.channelFactory.Endpoint.Behaviors.Add(new RoleHeaderInspector());
 
             _logger.Trace("结束实例化通道工厂。");
 

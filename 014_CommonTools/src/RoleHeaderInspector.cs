@@ -9,9 +9,9 @@ namespace Common.Tools
     /// <summary>
     /// Adds the current role to every outgoing request as an int header.
     /// </summary>
-    public sealed class WindowManagerClientScope : IClientMessageInspector, IEndpointBehavior
+    public sealed class RoleHeaderInspector : IClientMessageInspector, IEndpointBehavior
     {
-        public WindowManagerClientScope()
+        public RoleHeaderInspector()
         {
         }
 
