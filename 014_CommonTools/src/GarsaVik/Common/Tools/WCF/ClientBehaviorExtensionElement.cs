@@ -14,7 +14,7 @@ namespace GarsaVik.Common.Tools.WCF
     {
         protected override object CreateBehavior()
         {
-            return new global::Common.Tools.DirectoryServiceClientScope<TInspector>();
+            return new global::Common.Tools.ClientInspectorBehavior<TInspector>();
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace GarsaVik.Common.Tools.WCF
         {
             get
             {
-                return typeof(global::Common.Tools.DirectoryServiceClientScope<TInspector>);
+                return typeof(global::Common.Tools.ClientInspectorBehavior<TInspector>);
             }
         }
     }

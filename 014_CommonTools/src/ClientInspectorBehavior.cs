@@ -12,7 +12,7 @@ namespace Common.Tools
     /// Creates a new inspector instance per client runtime through the parameterless constructor
     /// required by the new() constraint.
     /// </summary>
-    internal sealed class DirectoryServiceClientScope<TInspector> : IEndpointBehavior where TInspector : class, IClientMessageInspector, new()
+    internal sealed class ClientInspectorBehavior<TInspector> : IEndpointBehavior where TInspector : class, IClientMessageInspector, new()
     {
         public void Validate(ServiceEndpoint endpoint)
         {
