@@ -16,11 +16,11 @@ namespace Common.Tools
     /// Stamps and checks the session id in both directions. Client replies and service requests
     /// must carry a matching SessionID header.
     /// </summary>
-    public sealed class AspectEditorClientScope : IClientMessageInspector, IDispatchMessageInspector, IEndpointBehavior
+    public sealed class SessionIdInspector : IClientMessageInspector, IDispatchMessageInspector, IEndpointBehavior
     {
         private int sessionID = 0;
 
-        public AspectEditorClientScope(int sessionID)
+        public SessionIdInspector(int sessionID)
         {
             this.ClearSymbol = sessionID;
         }
