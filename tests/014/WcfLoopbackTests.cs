@@ -32,7 +32,7 @@ namespace Tests.CommonTools
     {
         public string Call(string text)
         {
-            return ToolboxSetClientScope<IEcho>.FreeDatabase(echo => echo.Echo(text), new LoginInfo());
+            return TradeServiceChannel<IEcho>.FreeDatabase(echo => echo.Echo(text), new LoginInfo());
         }
     }
 

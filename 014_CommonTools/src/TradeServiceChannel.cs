@@ -9,7 +9,7 @@ namespace Common.Tools
     /// Runs one call per channel. The channel is closed after a successful call and aborted on any
     /// failure, because a faulted WCF channel cannot be closed cleanly.
     /// </summary>
-    public sealed class ToolboxSetClientScope<TChannel>
+    public sealed class TradeServiceChannel<TChannel>
     {
         /// <summary>
         /// Shared by every call for the same channel type, since a static field on a generic class
@@ -19,7 +19,7 @@ namespace Common.Tools
 
         public static void FreeDatabase(Action<TChannel> action)
         {
-            var channelMethod = DeploymentManagerClientScope.FreeComponent(ToolboxSetClientScope<TChannel>.FactoryMethod.CreateChannel());
+            var channelMethod = DeploymentManagerClientScope.FreeComponent(TradeServiceChannel<TChannel>.FactoryMethod.CreateChannel());
             var channelClosed = false;
             try
             {
@@ -40,7 +40,7 @@ namespace Common.Tools
 
         public static TResult FreeDatabase<TResult>(Func<TChannel, TResult> function)
         {
-            var channelMethod = DeploymentManagerClientScope.FreeComponent(ToolboxSetClientScope<TChannel>.FactoryMethod.CreateChannel());
+            var channelMethod = DeploymentManagerClientScope.FreeComponent(TradeServiceChannel<TChannel>.FactoryMethod.CreateChannel());
             var channelClosed = false;
             try
             {
