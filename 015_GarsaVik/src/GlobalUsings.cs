@@ -1,6 +1,6 @@
 // Types that the files name under other names: each name points at the one declaration.
 // View models of the dialogs.
-global using ApplySettingsViewModel = Common.UI.RegistryTokenClientScope;
+global using ApplySettingsViewModel = Common.UI.ApplySettingsViewModel;
 global using BaseInfoViewModel = Common.UI.SimpleTextVM;
 global using ChooseAddingIndicatorTypeViewModel = Common.UI.SimpleTextWithSelectOptionsVM;
 global using ClosePositionsConfirmationViewModel = Common.UI.ClosePositionsConfirmationVM;

@@ -17,7 +17,7 @@ namespace GarsaVik.Common.UI.Windows.Views
         /// </summary>
         private void ButtonRestart_OnClick(object sender, RoutedEventArgs e)
         {
-            var viewModel = DataContext as RegistryTokenClientScope;
+            var viewModel = DataContext as ApplySettingsViewModel;
             if (viewModel != null)
             {
                 viewModel.IsRestartNow = true;

@@ -8,7 +8,7 @@ namespace Common.UI
     /// <summary>
     /// Модель для отражения данных в диалоге перезапуска.
     /// </summary>
-    internal sealed class RegistryTokenClientScope: INotifyPropertyChanged
+    internal sealed class ApplySettingsViewModel: INotifyPropertyChanged
     {
         #region Public and private fields, properties, constructor
 
