@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace Common.UI
 {
-	internal sealed class ReferenceProviderClientScope : INotifyPropertyChanged
+	internal sealed class DebugViewModel : INotifyPropertyChanged
 	{
 		private string topText;
 
