@@ -7,7 +7,7 @@ namespace Common.UI
     /// Model for a progress or confirmation dialog. It is the plain progress model plus FooterText,
     /// OkBtnText and IsOkButtonVisible, which starts false.
     /// </summary>
-    internal sealed class TemplateLayoutClientScope : INotifyPropertyChanged
+    internal sealed class ProgressWithTextViewModel : INotifyPropertyChanged
     {
         private double progressValue;
         private string leftTopText;
@@ -26,7 +26,7 @@ namespace Common.UI
         private string cancelBtnText = GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_Common_Btn_Cancel;
         private string okBtnText = GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_Common_Btn_Ok;
 
-        public TemplateLayoutClientScope()
+        public ProgressWithTextViewModel()
         {
             // Set through the property so the top row is visible from construction.
             LeftTopText = ServerQueueClientScope.FreeDatabase(global::GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_Progress_PleaseWait, ControlOptionsClientScope.FreeDatabase(22394));
