@@ -11,9 +11,9 @@ namespace GarsaVik.Common.UI.Windows.Views
         /// <summary>
         /// Kept so the OK handler can call the view model.
         /// </summary>
-        private readonly ReferenceEditorClientScope viewModel;
+        private readonly SaveAsViewModel viewModel;
 
-        public SaveAsView(ReferenceEditorClientScope viewModel)
+        public SaveAsView(SaveAsViewModel viewModel)
             : base(viewModel)
         {
             this.viewModel = viewModel;

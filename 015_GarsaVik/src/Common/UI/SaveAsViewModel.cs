@@ -24,7 +24,7 @@ namespace Common.UI
     /// Save-file dialog model. It validates the name and folder through INotifyDataErrorInfo, and
     /// InsertDatabase decides whether saving may go ahead.
     /// </summary>
-    internal class ReferenceEditorClientScope : INotifyPropertyChanged, INotifyDataErrorInfo
+    internal class SaveAsViewModel : INotifyPropertyChanged, INotifyDataErrorInfo
     {
         #region Private fields
 
@@ -45,7 +45,7 @@ namespace Common.UI
         /// The values go through the setters, so the file name is already validated when the dialog
         /// opens. When fileInfoProvider is null, the overwrite prompt shows no size or time.
         /// </summary>
-        public ReferenceEditorClientScope(string fileName, IEnumerable<FileType> fileTypes, FileType selectedFileType, ActivityLayoutClientScope fileInfoProvider = null)
+        public SaveAsViewModel(string fileName, IEnumerable<FileType> fileTypes, FileType selectedFileType, ActivityLayoutClientScope fileInfoProvider = null)
         {
             FileName = fileName;
             FileTypes = fileTypes;
@@ -307,7 +307,7 @@ namespace Common.UI
     /// <summary>
     /// Модель для диалога сохранения файла (при редактировании, без вопроса о перезаписи)
     /// </summary>
-    internal sealed class PartitionResolverClientScope : ReferenceEditorClientScope
+    internal sealed class PartitionResolverClientScope : SaveAsViewModel
     {
         /// <summary>
         /// Variant used while editing: no overwrite question and no folder check.
