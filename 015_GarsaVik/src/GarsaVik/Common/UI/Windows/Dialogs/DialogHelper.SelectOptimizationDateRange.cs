@@ -9,7 +9,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог выбора дат.
     /// </summary>
     internal sealed class SelectOptimizationDateRangeDialog :
-        BaseDialog<ResourceListClientScope, SelectOptimizationDateRangeView>,
+        BaseDialog<SelectDateRangeViewModel, SelectOptimizationDateRangeView>,
         DriveConverterClientScope
     {
         /// <summary>

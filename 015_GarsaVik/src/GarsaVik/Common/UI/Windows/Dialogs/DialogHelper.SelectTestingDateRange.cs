@@ -9,7 +9,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог выбора дат.
     /// </summary>
     internal sealed class SelectTestingDateRangeDialog :
-        BaseDialog<ResourceListClientScope, SelectTestingDateRangeView>,
+        BaseDialog<SelectDateRangeViewModel, SelectTestingDateRangeView>,
         DriveConverterClientScope
     {
         /// <summary>

@@ -49,7 +49,7 @@ namespace GarsaVik.Common.UI.Windows.Views
 		private void ButtonOkOnClick(object sender, RoutedEventArgs e)
 		{
 			var currentViewModel = global::Common.UI.OptionsStreamFunctionType.FreeDatabase(this)
-				as global::Common.UI.ResourceListClientScope;
+				as global::Common.UI.SelectDateRangeViewModel;
 
 			if (currentViewModel != null)
 			{

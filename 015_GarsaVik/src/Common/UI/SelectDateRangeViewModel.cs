@@ -8,7 +8,7 @@ namespace Common.UI
     /// View model for a From/To date range. The apply button's state is computed from the two
     /// bounds on every read.
     /// </summary>
-    internal sealed class ResourceListClientScope : INotifyPropertyChanged
+    internal sealed class SelectDateRangeViewModel : INotifyPropertyChanged
     {
         private DateTime from;
         private DateTime to;
