@@ -13,8 +13,8 @@ global using OptimizationRestrictionsViewModel = Common.UI.OptimizationRestricti
 global using ProgressWithTextViewModel = Common.UI.ProgressWithTextViewModel;
 global using SaveAsViewModel = Common.UI.SaveAsViewModel;
 global using SelectDateRangeViewModel = Common.UI.SelectDateRangeViewModel;
-global using SelectFolderViewModel = Common.UI.SolutionAttributeClientScope;
-global using IFileExplorerMode = Common.UI.SolutionAttributeClientScope;
+global using SelectFolderViewModel = Common.UI.SelectFolderViewModel;
+global using IFileExplorerMode = Common.UI.SelectFolderViewModel;
 global using IShowErrorDto = Common.UI.NodeCollectionClientScope;
 global using BaseModalWindowVM = Common.UI.IconSetClientScope;
 // Other types.

@@ -12,7 +12,7 @@ namespace Common.UI
     /// View model for picking a file or folder path. Errors are reported through
     /// INotifyDataErrorInfo and held in errorsHelper.
     /// </summary>
-    internal sealed class SolutionAttributeClientScope : INotifyPropertyChanged, INotifyDataErrorInfo
+    internal sealed class SelectFolderViewModel : INotifyPropertyChanged, INotifyDataErrorInfo
     {
         private string selectedPath;
         private readonly NotifyDataErrorInfoHelper errorsHelper = new NotifyDataErrorInfoHelper();
