@@ -15,7 +15,7 @@ global using SaveAsViewModel = Common.UI.SaveAsViewModel;
 global using SelectDateRangeViewModel = Common.UI.SelectDateRangeViewModel;
 global using SelectFolderViewModel = Common.UI.SelectFolderViewModel;
 global using IFileExplorerMode = Common.UI.SelectFolderViewModel;
-global using IShowErrorDto = Common.UI.NodeCollectionClientScope;
+global using IShowErrorDto = Common.UI.ShowErrorViewModel;
 global using BaseModalWindowVM = Common.UI.IconSetClientScope;
 // Other types.
 global using Account = Model.Client.NetworkResolverFunctionType;

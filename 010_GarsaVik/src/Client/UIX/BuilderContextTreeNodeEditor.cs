@@ -189,7 +189,7 @@ namespace Client.UIX
                 {
                     // With no current item, a fixed text replaces the number.
                     string number = ClientTradeProcessor.ReduceAssistant ? ClientTradeProcessor.Current.Number : MemoryTreeTreeNodeEditor.FreeDatabase(473);
-                    var reportDto = new Common.UI.NodeCollectionClientScope(UserManager.UserId, number)
+                    var reportDto = new Common.UI.ShowErrorViewModel(UserManager.UserId, number)
                     {
                         ErrorMessage = ToolbarAttributeTreeNodeEditor.FreeDatabase(exception),
                         IsRestart = true

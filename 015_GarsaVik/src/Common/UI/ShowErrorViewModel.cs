@@ -10,7 +10,7 @@ namespace Common.UI
     /// <summary>
     /// View model for composing and sending a problem report that carries the user's message.
     /// </summary>
-    public sealed class NodeCollectionClientScope : ExtendedNotifyPropertyChanged
+    public sealed class ShowErrorViewModel : ExtendedNotifyPropertyChanged
     {
         private string errorMessage;
         private string userMessage;
@@ -28,7 +28,7 @@ namespace Common.UI
             set { isRestart = value; }
         }
 
-        public NodeCollectionClientScope(string reportSource, string reportDetails)
+        public ShowErrorViewModel(string reportSource, string reportDetails)
         {
             this.reportSource = reportSource;
             this.reportDetails = reportDetails;
