@@ -4,7 +4,7 @@ namespace Common.UI
 	/// Risk-limit settings. Each threshold is paired with a switch, and the two are stored
 	/// independently, so unchecking a switch keeps its threshold value.
 	/// </summary>
-	internal sealed class OptimizationRestrictionsViewModel : IconSetClientScope
+	internal sealed class OptimizationRestrictionsViewModel : BaseModalWindowVM
 	{
 		private int minBalance;
 

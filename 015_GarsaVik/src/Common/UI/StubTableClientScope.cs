@@ -10,7 +10,7 @@ namespace Common.UI
     /// Picks one of three spread modes, dynamic, real or fixed, plus a Spread value checked against
     /// 0 to 1000.
     /// </summary>
-    internal sealed class StubTableClientScope : IconSetClientScope
+    internal sealed class StubTableClientScope : BaseModalWindowVM
     {
         private int spread;
         private bool isDynamic;

@@ -9,7 +9,7 @@ namespace Common.UI
     /// <summary>
     /// Обёртка над <see cref="NotifyDataErrorInfoHelper"/> для создания валидаторов свойств в моделях представлений.
     /// </summary>
-    internal abstract class IconSetClientScope: INotifyDataErrorInfo, INotifyPropertyChanged
+    internal abstract class BaseModalWindowVM: INotifyDataErrorInfo, INotifyPropertyChanged
     {
        /// <summary>
         /// Контейнер ошибок.
