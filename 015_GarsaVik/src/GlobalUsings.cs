@@ -16,7 +16,6 @@ global using SelectDateRangeViewModel = Common.UI.SelectDateRangeViewModel;
 global using SelectFolderViewModel = Common.UI.SelectFolderViewModel;
 global using IFileExplorerMode = Common.UI.SelectFolderViewModel;
 global using IShowErrorDto = Common.UI.ShowErrorViewModel;
-global using BaseModalWindowVM = Common.UI.BaseModalWindowVM;
 // Other types.
 global using Account = Model.Client.NetworkResolverFunctionType;
 global using ProgramVariable = Model.Client.NetworkResolverFunctionType;
