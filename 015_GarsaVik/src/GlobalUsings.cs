@@ -12,7 +12,6 @@ global using DebugViewModel = Common.UI.DebugViewModel;
 global using OptimizationRestrictionsViewModel = Common.UI.OptimizationRestrictionsViewModel;
 global using ProgressWithTextViewModel = Common.UI.ProgressWithTextViewModel;
 global using SaveAsViewModel = Common.UI.SaveAsViewModel;
-global using SelectFolderViewModel = Common.UI.SelectFolderViewModel;
 global using IFileExplorerMode = Common.UI.SelectFolderViewModel;
 global using IShowErrorDto = Common.UI.ShowErrorViewModel;
 // Other types.
