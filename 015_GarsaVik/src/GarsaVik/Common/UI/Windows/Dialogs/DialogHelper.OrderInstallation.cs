@@ -11,7 +11,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог создания (исполнения) ордера.
     /// </summary>
     internal class OrderInstallationDialog:
-        BaseDialog<VectorTokenClientScope, OrderInstallationView>,
+        BaseDialog<OrderInstallationViewModel, OrderInstallationView>,
         ClientSetClientScope
     {
         #region Public and private fields, properties, constructor

@@ -13,7 +13,7 @@ namespace Common.UI
     /// <summary>
     /// Data model for StopLoss and TakeProfit dialogs 
     /// </summary>
-    internal sealed class VectorTokenClientScope : INotifyPropertyChanged, INotifyDataErrorInfo 
+    internal sealed class OrderInstallationViewModel : INotifyPropertyChanged, INotifyDataErrorInfo 
     {
         private readonly ClientPosition order;
         private readonly Instrument symbol;
@@ -37,7 +37,7 @@ namespace Common.UI
         /// IsStopLoss and CurrentPrice are set before Value because its setter validates and
         /// converts to pips using them.
         /// </summary>
-        public VectorTokenClientScope(double value, double currentPrice, ClientPosition order, Instrument symbol, TradeAccount account,
+        public OrderInstallationViewModel(double value, double currentPrice, ClientPosition order, Instrument symbol, TradeAccount account,
             bool isStopLoss, string positionInfo)
         {
             this.order = order;
