@@ -11,7 +11,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог создания (исполнения) ордера.
     /// </summary>
     internal sealed class PendingOrderInstallationDialog:
-        BaseDialog<MemoryStackClientScope, PendingOrderInstallationView>,
+        BaseDialog<PendingOrderInstallationViewModel, PendingOrderInstallationView>,
         SolutionListClientScope
     {
         #region Public and private fields, properties, constructor

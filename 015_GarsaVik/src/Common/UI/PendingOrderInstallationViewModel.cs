@@ -13,7 +13,7 @@ namespace Common.UI
 	/// are checked against the instrument's price rules and the account's lot and freeze limits,
 	/// with each property's errors kept separately in errorsHelper.
 	/// </summary>
-	internal sealed class MemoryStackClientScope : INotifyPropertyChanged, INotifyDataErrorInfo
+	internal sealed class PendingOrderInstallationViewModel : INotifyPropertyChanged, INotifyDataErrorInfo
 	{
 		private double price;
 
@@ -57,7 +57,7 @@ namespace Common.UI
 
 		private decimal volumeIncrement;
 
-		public MemoryStackClientScope(double value, double currentPrice, Model.Client.ClientPosition position, Model.Instrument instrument, Model.Client.TradeAccount account, string positionInfo, double difference)
+		public PendingOrderInstallationViewModel(double value, double currentPrice, Model.Client.ClientPosition position, Model.Instrument instrument, Model.Client.TradeAccount account, string positionInfo, double difference)
 		{
 			minPriceStep = XmlFileStackFunctionType.FreeDatabase((double)DomainSetFunctionType.FreeDatabase(instrument.PricePower, -instrument.PriceScale));
 			ValueScale = instrument.PriceScale;
