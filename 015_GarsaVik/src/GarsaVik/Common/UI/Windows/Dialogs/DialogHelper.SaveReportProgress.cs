@@ -9,7 +9,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог прогресса сохранения отчёта.
     /// </summary>
     internal sealed class SaveReportProgressDialog :
-        BaseDialog<TreeNodeTreeClientScope, SaveReportProgressView>,
+        BaseDialog<SaveReportProgressViewModel, SaveReportProgressView>,
         PartitionSettingsClientScope
     {
         /// <summary>

@@ -8,7 +8,7 @@ namespace Common.UI
 	/// Details and page progress of one report. Every setter except ProgressValue skips the notice
 	/// when the value is unchanged.
 	/// </summary>
-	internal sealed class TreeNodeTreeClientScope : INotifyPropertyChanged
+	internal sealed class SaveReportProgressViewModel : INotifyPropertyChanged
 	{
 		private double progressValue;
 		private int finishedPagesCount;
@@ -35,12 +35,12 @@ namespace Common.UI
 		}
 
 	
-		public TreeNodeTreeClientScope()
+		public SaveReportProgressViewModel()
 		{
 			// empty
 		}
 
-		#region TreeNodeTreeClientScope models props
+		#region SaveReportProgressViewModel models props
 
 		/// <summary>
 		/// Allows to set spot name.
