@@ -7,7 +7,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог прогресса.
     /// </summary>
     internal sealed class ProgressDialog:
-        BaseDialog<DockingPaneLayoutClientScope, ProgressView>,
+        BaseDialog<ProgressViewModel, ProgressView>,
         ActionProviderClientScope
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace Common.UI
     /// Model for the progress dialog: two rows of texts, a progress value, a compact flag and a
     /// Cancel caption. Each row's visibility follows its own texts.
     /// </summary>
-    internal sealed class DockingPaneLayoutClientScope : INotifyPropertyChanged
+    internal sealed class ProgressViewModel : INotifyPropertyChanged
     {
         private double progressValue;
         private string leftTopText;
@@ -22,7 +22,7 @@ namespace Common.UI
         /// </summary>
         private string cancelBtnText = GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_Common_Btn_Cancel;
 
-        public DockingPaneLayoutClientScope()
+        public ProgressViewModel()
         {
             // Assigned through the property rather than the field, so IsTopTextsVisible is already
             // true after construction.
