@@ -8,7 +8,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог выбора типа прогона.
     /// </summary>
     internal sealed class SpreadDialog :
-        BaseDialog<StubTableClientScope, SpreadView>,
+        BaseDialog<SpreadViewModel, SpreadView>,
         PartitionConverterClientScope
     {
         /// <summary>

@@ -10,7 +10,7 @@ namespace Common.UI
     /// Picks one of three spread modes, dynamic, real or fixed, plus a Spread value checked against
     /// 0 to 1000.
     /// </summary>
-    internal sealed class StubTableClientScope : BaseModalWindowVM
+    internal sealed class SpreadViewModel : BaseModalWindowVM
     {
         private int spread;
         private bool isDynamic;
@@ -20,7 +20,7 @@ namespace Common.UI
         /// <summary>
         /// A new instance starts in fixed mode.
         /// </summary>
-        public StubTableClientScope()
+        public SpreadViewModel()
         { 
             // The standard separator is fixed
             IsFixed = true;
