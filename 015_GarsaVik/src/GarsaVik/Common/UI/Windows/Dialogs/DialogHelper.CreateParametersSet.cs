@@ -8,7 +8,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог создания набора параметров.
     /// </summary>
     internal sealed class CreateParametersSetDialog :
-        BaseDialog<ToolboxListClientScope, CreateParametersSetView>,
+        BaseDialog<CreateParametersSetViewModel, CreateParametersSetView>,
         ConditionOptionsClientScope
     {
         /// <summary>

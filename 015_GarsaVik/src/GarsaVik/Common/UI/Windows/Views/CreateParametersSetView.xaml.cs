@@ -11,13 +11,13 @@ namespace GarsaVik.Common.UI.Windows.Views
 {
 	internal sealed class CreateParametersSetView : BaseWindowView, IComponentConnector
 	{
-		private readonly global::Common.UI.ToolboxListClientScope _viewModel;
+		private readonly global::Common.UI.CreateParametersSetViewModel _viewModel;
 
 		internal TextBox TxtBoxName;
 
 		private bool _contentLoaded;
 
-		public CreateParametersSetView(global::Common.UI.ToolboxListClientScope viewModel) : base(viewModel)
+		public CreateParametersSetView(global::Common.UI.CreateParametersSetViewModel viewModel) : base(viewModel)
 		{
 			_viewModel = viewModel;
 			InitializeComponent();

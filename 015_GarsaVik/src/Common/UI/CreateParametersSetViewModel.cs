@@ -6,7 +6,7 @@ namespace Common.UI
 	/// View model for naming a saved parameter set. Errors for both fields go through the inherited
 	/// versionList.
 	/// </summary>
-	internal sealed class ToolboxListClientScope : BaseModalWindowVM
+	internal sealed class CreateParametersSetViewModel : BaseModalWindowVM
 	{
 		private string name;
 
