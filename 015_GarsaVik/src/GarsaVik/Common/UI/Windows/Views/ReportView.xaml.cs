@@ -12,7 +12,7 @@ namespace GarsaVik.Common.UI.Windows.Views
 	{
 		private bool _contentLoaded;
 
-		public ReportView(global::Common.UI.StreamTreeClientScope viewModel) : base(viewModel)
+		public ReportView(global::Common.UI.ReportViewModel viewModel) : base(viewModel)
 		{
 			InitializeComponent();
 			global::Common.UI.ComponentSettingsClientScope.FreeDatabase(this, global::Common.UI.ControlOptionsClientScope.FreeDatabase(19975));

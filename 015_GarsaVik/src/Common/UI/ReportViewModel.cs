@@ -16,7 +16,7 @@ namespace Common.UI
 	/// View model for the collected report results. Error lines go to Data, and all other lines go
 	/// to DataConnects, whose names are parsed into ConnectionTestResultInfo.
 	/// </summary>
-	public sealed class StreamTreeClientScope : INotifyPropertyChanged
+	public sealed class ReportViewModel : INotifyPropertyChanged
 	{
         #region Private Fields
 
@@ -99,7 +99,7 @@ namespace Common.UI
        /// The fields are set directly, so no change notice is raised before SearchStream fills
        /// every list.
        /// </summary>
-       public StreamTreeClientScope(IList<ReportDataResult> reportDataResult, IReportPriority reportPriority)
+       public ReportViewModel(IList<ReportDataResult> reportDataResult, IReportPriority reportPriority)
         {
             this.reportDataResult = reportDataResult;
             this.reportPriority = reportPriority;
