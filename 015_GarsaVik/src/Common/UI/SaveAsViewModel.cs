@@ -307,12 +307,12 @@ namespace Common.UI
     /// <summary>
     /// Модель для диалога сохранения файла (при редактировании, без вопроса о перезаписи)
     /// </summary>
-    internal sealed class PartitionResolverClientScope : SaveAsViewModel
+    internal sealed class SaveAsWhileEditingViewModel : SaveAsViewModel
     {
         /// <summary>
         /// Variant used while editing: no overwrite question and no folder check.
         /// </summary>
-        public PartitionResolverClientScope(string fileName, IEnumerable<FileType> fileTypes, FileType selectedFileType)
+        public SaveAsWhileEditingViewModel(string fileName, IEnumerable<FileType> fileTypes, FileType selectedFileType)
             : base(fileName, fileTypes, selectedFileType, null)
         {
             FileName = fileName;
