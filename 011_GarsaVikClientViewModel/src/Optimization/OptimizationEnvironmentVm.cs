@@ -508,7 +508,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			d.NavigateStore = GarsaVik.Common.UI.ResourcesLocalization.Resources.Dialogs_Common_Btn_Stop;
 			d.ProcessResource = ResourcesLocalization.Resources.TestingContext_PriceModelingProgressDialog_FooterText;
 
-			var fsc = new XmlFileConverterClientScope();
+			var fsc = new FileSizeConverter();
 			DateTime startTime = DateTime.Now;
 			DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
 			long totalBytes = 0;

@@ -1024,7 +1024,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			d.QuoteComponent = String.Format("{0:dd.MM.yyyy} - {1:dd.MM.yyyy}", DateFrom, DateTo);
 			d.NavigateStore = CommonResources.Dialogs_Common_Btn_Stop;			
 			d.ProcessResource = Resources.TestingContext_PriceModelingProgressDialog_FooterText;
-			var fsc = new XmlFileConverterClientScope();
+			var fsc = new FileSizeConverter();
 			DateTime startTime = DateTime.Now;
 
 			// Update teh timer ever 1 second and update the dialog

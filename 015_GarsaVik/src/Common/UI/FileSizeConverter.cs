@@ -7,7 +7,7 @@ namespace Common.UI {
    /// Divides by 1024 until the size is below 1024, moving one unit up per division. For example,
    /// 1536 gives 1.5 with the second unit, and 1023 stays in the first.
    /// </summary>
-   public sealed class XmlFileConverterClientScope : IValueConverter {
+   public sealed class FileSizeConverter : IValueConverter {
       #region IValueConverter Members
 
       public object Convert(object value,
