@@ -6,20 +6,20 @@ namespace Common.UI {
    /// <summary>
    /// Animates a GridLength between two dependency properties, the start and the end length.
    /// </summary>
-   public sealed class SelectionEventArgsClientScope : AnimationTimeline {
+   public sealed class GridLengthAnimation : AnimationTimeline {
       public static readonly DependencyProperty versionList;
       public static readonly DependencyProperty previousOutput;
 
-      static SelectionEventArgsClientScope() {
+      static GridLengthAnimation() {
          versionList = MemoryLoaderClientScope.FreeDatabase(ControlOptionsClientScope.FreeDatabase(105),
                                                           PathContextClientScope.FreeDatabase(typeof(GridLength)
                                                              .TypeHandle),
-                                                          PathContextClientScope.FreeDatabase(typeof(SelectionEventArgsClientScope)
+                                                          PathContextClientScope.FreeDatabase(typeof(GridLengthAnimation)
                                                              .TypeHandle));
          previousOutput = MemoryLoaderClientScope.FreeDatabase(ControlOptionsClientScope.FreeDatabase(114),
                                                             PathContextClientScope.FreeDatabase(typeof(GridLength)
                                                                .TypeHandle),
-                                                            PathContextClientScope.FreeDatabase(typeof(SelectionEventArgsClientScope)
+                                                            PathContextClientScope.FreeDatabase(typeof(GridLengthAnimation)
                                                                .TypeHandle));
       }
 
@@ -41,7 +41,7 @@ namespace Common.UI {
       /// Freezable needs this so that clones and frozen copies have this same type.
       /// </summary>
       protected override Freezable CreateInstanceCore() {
-         return new SelectionEventArgsClientScope();
+         return new GridLengthAnimation();
       }
 
       /// <summary>
