@@ -135,7 +135,7 @@ namespace Common.UI
         /// Уведомляет о том, что <paramref name="propertyName" /> значение свойства было изменено.
         /// </summary>
         /// <param name="propertyName">Имя измененного свойства. Если пусто, имя будет получено с использованием <see cref="CallerMemberNameAttribute" />.</param>
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         protected void ConnectBookmark([CallerMemberName] string propertyName = null!)
         {
             // Setters call this without an argument, so CallerMemberName supplies the property

@@ -79,7 +79,7 @@ namespace Common.UI
         /// Уведомляет о том, что <paramref name="propertyName" /> значение свойства было изменено.
         /// </summary>
         /// <param name="propertyName">Имя измененного свойства. Если пусто, имя будет получено с использованием <see cref="CallerMemberNameAttribute" />.</param>
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         protected void OpenAction([CallerMemberName] string propertyName = null!)
         {
             // Copying the handler to a local keeps a concurrent unsubscribe from nulling it

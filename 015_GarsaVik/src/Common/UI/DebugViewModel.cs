@@ -54,7 +54,7 @@ namespace Common.UI
 
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		[AddinTableClientScope]
+		[NotifyPropertyChangedInvocator]
 		private void OnPropertyChanged([CallerMemberName] string propertyName = null)
 		{
 			// The local copy keeps a handler removed on another thread from being invoked as null.

@@ -374,7 +374,7 @@ namespace Common.UI
         }
 
         // Create the OnPropertyChanged method to raise the event
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             // The local copy keeps a concurrent unsubscribe between the null check and the call

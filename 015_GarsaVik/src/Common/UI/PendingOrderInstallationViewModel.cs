@@ -599,7 +599,7 @@ namespace Common.UI
 
 		public event PropertyChangedEventHandler PropertyChanged;
 
-		[AddinTableClientScope]
+		[NotifyPropertyChangedInvocator]
 		private void OnPropertyChanged([CallerMemberName] string propertyName = null)
 		{
 			// The local copy avoids invoking a handler removed between the check and the call.

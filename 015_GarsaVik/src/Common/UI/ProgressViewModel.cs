@@ -151,7 +151,7 @@ namespace Common.UI
         public event PropertyChangedEventHandler PropertyChanged;
 
         // Create the OnPropertyChanged method to raise the event
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             // The local copy guards against a handler being removed between the check and the

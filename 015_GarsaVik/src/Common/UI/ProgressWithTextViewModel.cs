@@ -213,7 +213,7 @@ namespace Common.UI
         }
 
         // Create the OnPropertyChanged method to raise the event
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             // The local copy keeps an unsubscribe on another thread from leaving a null delegate

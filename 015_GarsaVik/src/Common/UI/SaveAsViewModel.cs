@@ -267,7 +267,7 @@ namespace Common.UI
         #region Events
         public event PropertyChangedEventHandler PropertyChanged;
         
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         void OnPropertyChanged([CallerMemberName]string propertyName = null)
         {
             if (PropertyChanged != null)

@@ -230,7 +230,7 @@ namespace Common.UI
 		/// <summary>
 		/// Call PropertyChanged event. Can raise from setter or calls manually.
 		/// </summary>
-		[AddinTableClientScope]
+		[NotifyPropertyChangedInvocator]
 		private void OnPropertyChanged([CallerMemberName]string propertyName = null)
 		{
 			if (PropertyChanged != null)

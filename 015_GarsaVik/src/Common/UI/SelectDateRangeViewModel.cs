@@ -78,7 +78,7 @@ namespace Common.UI
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             // Copying to a local keeps the null check and the call on the same delegate if the

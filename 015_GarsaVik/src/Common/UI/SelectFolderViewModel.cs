@@ -91,7 +91,7 @@ namespace Common.UI
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        [AddinTableClientScope]
+        [NotifyPropertyChangedInvocator]
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             var handler = PropertyChanged;

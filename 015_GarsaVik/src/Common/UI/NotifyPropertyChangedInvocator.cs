@@ -8,10 +8,10 @@ namespace Common.UI {
       global::System.AttributeTargets.Method,
       AllowMultiple = false,
       Inherited = true)]
-   public sealed class AddinTableClientScope : global::System.Attribute {
-      public AddinTableClientScope() { }
+   public sealed class NotifyPropertyChangedInvocator : global::System.Attribute {
+      public NotifyPropertyChangedInvocator() { }
 
-      public AddinTableClientScope(string parameterName) {
+      public NotifyPropertyChangedInvocator(string parameterName) {
          ParameterName=parameterName;
       }
 
