@@ -20,7 +20,6 @@ global using ProgramVariable = Model.Client.NetworkResolverFunctionType;
 global using FolderSettings = GarsaVik.Common.UI.Windows.Dialogs.FileInfoProvider;
 global using ActivityLayoutClientScope = GarsaVik.Common.UI.Windows.Dialogs.FileInfoProvider;
 global using LogModel = GarsaVik.Common.UI.Windows.Dialogs.Models.IMessageService;
-global using NotifyPropertyChangedInvocator = Common.UI.NotifyPropertyChangedInvocator;
 global using DialogsFactory = Common.UI.DialogFactory;
 global using DialogService = Common.UI.DialogFactory;
 // Dialog interfaces.
