@@ -138,7 +138,7 @@ namespace Client.Loader
                 root[4] = editorCollection;
                 root[5] = new SolutionOptionsClientScope();
 
-                root[6] = new ControlLoaderTreeNodeEditor(settings, SqlCeConnectionFactory);
+                root[6] = new PluginMain(settings, SqlCeConnectionFactory);
 
                 root[7] = settings;
                 root[8] = settingsManager;

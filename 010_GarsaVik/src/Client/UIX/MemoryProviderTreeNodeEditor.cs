@@ -25,7 +25,7 @@ namespace Client.UIX
     #endregion
 
     #region Fields
-    private readonly ControlLoaderTreeNodeEditor _controlLoader;
+    private readonly PluginMain _controlLoader;
     private readonly IUserManager _bitmapService;
     private readonly IProgramSettings _programSettings;
     private readonly EditorCollectionTreeNodeEditor _displaySettings;
@@ -35,7 +35,7 @@ namespace Client.UIX
 
     #region Public methods
 
-    public MemoryProviderTreeNodeEditor(ControlLoaderTreeNodeEditor controlLoader, IUserManager bitmapService, 
+    public MemoryProviderTreeNodeEditor(PluginMain controlLoader, IUserManager bitmapService, 
       IProgramSettings programSettings, EditorCollectionTreeNodeEditor displaySettings, FunctionFactoryFunctionType functionFactory, 
       ContextAttributeTreeNodeEditor contextAttribute)
     {

@@ -110,7 +110,7 @@ namespace Client.UIX
                     newVersionDownloaded = VersionReader.IsUpdate(out newVersion, ref versionUrl, ref localVersionPath);
                     if (newVersionDownloaded == true)
                     {
-                        ControlLoaderTreeNodeEditor.versionList = true;
+                        PluginMain.versionList = true;
                         MenuTreeClientScope.ClearSymbol(FunctionTreeTreeNodeEditor.FreeDatabase(ResourceTreeTreeNodeEditor.FreeDatabase()));
                     }
                 }

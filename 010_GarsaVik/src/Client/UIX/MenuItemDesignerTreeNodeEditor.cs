@@ -919,7 +919,7 @@ namespace Client.UIX
             {
                 // The 500 ms delay runs as a continuation, so Save returns and the lock is
                 // released before ClearComponent(true) is called.
-                Task.Delay(500).ContinueWith(p => ControlLoaderTreeNodeEditor.ClearComponent(true));
+                Task.Delay(500).ContinueWith(p => PluginMain.ClearComponent(true));
             }
         }
 
@@ -998,7 +998,7 @@ namespace Client.UIX
             // status is the confirmation dialog's ReplaceView, as in Save.
             if (status)
             {
-                Task.Delay(500).ContinueWith(p => ControlLoaderTreeNodeEditor.ClearComponent(true));
+                Task.Delay(500).ContinueWith(p => PluginMain.ClearComponent(true));
             }
 
             this.OnPropertyChanged("IsAllSelected");

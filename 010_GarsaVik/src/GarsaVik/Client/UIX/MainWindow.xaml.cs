@@ -99,7 +99,7 @@ namespace GarsaVik.Client.UIX
 
         #region Fields
 
-        private readonly ControlLoaderTreeNodeEditor _appContext;
+        private readonly PluginMain _appContext;
 
         /// <summary>
         /// Modal windows queued until this window is loaded, and shown in order by
@@ -213,7 +213,7 @@ namespace GarsaVik.Client.UIX
         /// Throws ArgumentNullException for the dependencies checked below; the remaining ones are
         /// stored as given.
         /// </summary>
-        internal MainWindow(ControlLoaderTreeNodeEditor appContext, IUserManager session, IWorkspaceManagement domainContext,
+        internal MainWindow(PluginMain appContext, IUserManager session, IWorkspaceManagement domainContext,
             IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, IUserSettingsProvider workspaceSettings, IEventManager eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)

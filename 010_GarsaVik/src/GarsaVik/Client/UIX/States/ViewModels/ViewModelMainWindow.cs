@@ -590,7 +590,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                     logger.Info("Connection disposed");
                     Settings.Default.IsRestarting = true;
                     Settings.Default.Save();
-                    ControlLoaderTreeNodeEditor.versionList = true;
+                    PluginMain.versionList = true;
                     logger.Info("Closing main window...");
                     Application.Current.MainWindow.Close();
                     logger.Info("Main window closed");

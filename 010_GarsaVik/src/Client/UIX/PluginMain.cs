@@ -39,7 +39,7 @@ namespace Client.UIX
    /// parameters.
    /// </summary>
    [Export(typeof(IUserInterface))]
-   public sealed class ControlLoaderTreeNodeEditor : IUserInterface
+   public sealed class PluginMain : IUserInterface
    {
       #region Singleton
       private static readonly Logger log = LogManager.GetCurrentClassLogger();
@@ -144,7 +144,7 @@ namespace Client.UIX
 
       #region Constructor
 
-      public ControlLoaderTreeNodeEditor(IProgramSettings programSettings, ImageManager imageManager)
+      public PluginMain(IProgramSettings programSettings, ImageManager imageManager)
       {
          // Stays Unknown until the first status message arrives.
          this.connectionStatus = ConnectionStatus.Unknown;
