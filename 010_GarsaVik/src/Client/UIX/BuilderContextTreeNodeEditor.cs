@@ -31,7 +31,7 @@ namespace Client.UIX
         #endregion
         #region imports
         // ReSharper disable InconsistentNaming
-        private ClientListTreeNodeEditor clientList;
+        private NotificationSoundPlayer clientList;
         private static readonly Logger logger = BookmarkSiteTreeNodeEditor.FreeDatabase();
         private IEventManager domainEventManager;
         private Client.Contracts.IMefHost mefHost;
@@ -106,7 +106,7 @@ namespace Client.UIX
         {
             // Must run after the imports are set, because CreateClientListInstance reads
             // DomainEventManager.
-            clientList = Client.Contracts.QueueConverter.FreeComponent<ClientListTreeNodeEditor>(MefHost, CreateClientListInstance);
+            clientList = Client.Contracts.QueueConverter.FreeComponent<NotificationSoundPlayer>(MefHost, CreateClientListInstance);
         }
 
         private void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs args)
@@ -270,9 +270,9 @@ namespace Client.UIX
             TemplateInvokerTreeNodeEditor.FreeDatabase(ResourceTreeTreeNodeEditor.FreeDatabase(), OnDispatcherUnhandledException);
         }
 
-        private ClientListTreeNodeEditor CreateClientListInstance()
+        private NotificationSoundPlayer CreateClientListInstance()
         {
-            return new ClientListTreeNodeEditor(DomainEventManager);
+            return new NotificationSoundPlayer(DomainEventManager);
         }
     }
 }

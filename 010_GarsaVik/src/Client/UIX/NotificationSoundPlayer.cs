@@ -20,7 +20,7 @@ namespace Client.UIX
 	/// Plays notification sounds in response to aggregator events, each only if the user has
 	/// enabled it.
 	/// </summary>
-	internal sealed class ClientListTreeNodeEditor : IDisposable
+	internal sealed class NotificationSoundPlayer : IDisposable
 	{
 		private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
@@ -47,7 +47,7 @@ namespace Client.UIX
 			}
 		}
 
-		public ClientListTreeNodeEditor(Model.IEventManager aggregator)
+		public NotificationSoundPlayer(Model.IEventManager aggregator)
 		{
 			syncRoot = new object();
 
