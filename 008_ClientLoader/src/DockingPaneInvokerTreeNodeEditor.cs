@@ -14,7 +14,7 @@ namespace Client.Loader
 
         private static Logger log;
 
-        private static BuilderContextTreeNodeEditor application;
+        private static UnhandledExceptionHandler application;
 
         [System.STAThread]
         [System.LoaderOptimizationAttribute(System.LoaderOptimization.MultiDomain)]
@@ -33,7 +33,7 @@ namespace Client.Loader
                 MethodFactoryTreeNodeEditor.FreeDatabase(DeploymentManagerTreeNodeEditor.FreeDatabase(55), PaneCollectionTreeNodeEditor.FreeDatabase(settings));
 
                 log = DomainEventArgsTreeNodeEditor.FreeDatabase();
-                application = new BuilderContextTreeNodeEditor();
+                application = new UnhandledExceptionHandler();
 
                 ProjectInvokerTreeNodeEditor.FreeDatabase(log, DeploymentManagerTreeNodeEditor.FreeDatabase(96));
 

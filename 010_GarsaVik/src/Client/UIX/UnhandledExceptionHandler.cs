@@ -14,7 +14,7 @@ namespace Client.UIX
     /// Hooks the process-wide error handlers and shows the report dialog or starts the external
     /// reporter.
     /// </summary>
-    public sealed class BuilderContextTreeNodeEditor
+    public sealed class UnhandledExceptionHandler
     {
         private const string StateFileName = "StateMain.xml";
 
@@ -89,7 +89,7 @@ namespace Client.UIX
         /// The AppDomain and thread handlers are hooked here, before composition. The dispatcher
         /// handler waits for OnAppCreated, when the Application exists.
         /// </summary>
-        public BuilderContextTreeNodeEditor()
+        public UnhandledExceptionHandler()
         {
             PaneQueueTreeNodeEditor.FreeDatabase(DialogHelperTreeNodeEditor.FreeDatabase(), OnUnhandledException);
             GroupTreeTreeNodeEditor.FreeDatabase(OnThreadException);
