@@ -204,7 +204,7 @@ namespace Client.UIX
 
          // The Application is created before MainWindow so that its theme and Application.Current
          // exist when the window is built.
-         var app = new TreeNodeTreeTreeNodeEditor(InstallerSettingsManager.NameSkinTheme);
+         var app = new App(InstallerSettingsManager.NameSkinTheme);
 
          var root = new MainWindow(this
             , UserManager

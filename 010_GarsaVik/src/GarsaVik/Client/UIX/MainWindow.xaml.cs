@@ -28,7 +28,7 @@ namespace GarsaVik.Client.UIX
     using global::Client.DataLayer;
     using global::Client.ProgramSettings;
     using global::Client.UIX;
-    using App = global::Client.UIX.TreeNodeTreeTreeNodeEditor;
+    using App = global::Client.UIX.App;
     using global::Client.View;
     using global::Common.Tools;
     using global::Common.UI;

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 
 namespace Client.UIX
 {
-   public sealed class TreeNodeTreeTreeNodeEditor : Application
+   public sealed class App : Application
    {
 
       #region Static constructor
@@ -15,7 +15,7 @@ namespace Client.UIX
       /// element that does not set its own value. A static constructor runs once per AppDomain, so
       /// each override is applied only once.
       /// </summary>
-      static TreeNodeTreeTreeNodeEditor()
+      static App()
       {
          ToolTipService.ShowDurationProperty.OverrideMetadata(typeof(FrameworkElement),
             new FrameworkPropertyMetadata(GarsaVik.Client.LayoutControls.Tools.Theme.GarsaVikParameters.Common.ToolTipShowDuration));
@@ -47,7 +47,7 @@ namespace Client.UIX
          return new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Client.LayoutControls;component/Themes/Images/Blank.png"));
       }
 
-      public TreeNodeTreeTreeNodeEditor(String skinThemeName)
+      public App(String skinThemeName)
       {
          var version = Environment.OSVersion.Version;
 
