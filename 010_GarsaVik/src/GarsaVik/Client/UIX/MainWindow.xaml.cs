@@ -28,7 +28,6 @@ namespace GarsaVik.Client.UIX
     using global::Client.DataLayer;
     using global::Client.ProgramSettings;
     using global::Client.UIX;
-    using App = global::Client.UIX.App;
     using global::Client.View;
     using global::Common.Tools;
     using global::Common.UI;
