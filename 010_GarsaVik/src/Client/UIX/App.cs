@@ -55,7 +55,7 @@ namespace Client.UIX
          if (version.Major > 6 || ( version.Major == 6 && version.Minor >= 1 ) )
          {
             // Application ID
-            NativeMethods.SetCurrentProcessExplicitAppUserModelID(TreeNodeTreeTreeNodeEditorResources.GarsaVikTradeStationApplicationID);
+            NativeMethods.SetCurrentProcessExplicitAppUserModelID(AppResources.GarsaVikTradeStationApplicationID);
          }
 
          this.InitializeTheme(skinThemeName);

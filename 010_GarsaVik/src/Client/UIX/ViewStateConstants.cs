@@ -22,7 +22,7 @@ namespace Client.UIX
     /// <summary>
     /// The application user model ID the taskbar groups the terminal's windows under.
     /// </summary>
-    internal static class TreeNodeTreeTreeNodeEditorResources
+    internal static class AppResources
     {
         public const string GarsaVikTradeStationApplicationID = "GarsaVik.Client.UIX";
     }
