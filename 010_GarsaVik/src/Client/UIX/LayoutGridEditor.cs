@@ -8,7 +8,7 @@ namespace Client.UIX
     /// Sign-in panel state: a grid layout, six content regions and a profile. Each setter notifies
     /// bindings only when the new value differs from the stored one.
     /// </summary>
-    internal sealed class SolutionListTreeNodeEditor : ViewModelBase
+    internal sealed class LayoutGridEditor : ViewModelBase
     {
         private GridLayout gridLayout;
         private object leftBottomContent;
@@ -19,7 +19,7 @@ namespace Client.UIX
         private object rightTopContent;
         private Profile profile;
 
-        public SolutionListTreeNodeEditor()
+        public LayoutGridEditor()
         {
         }
 
