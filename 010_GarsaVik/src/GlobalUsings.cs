@@ -11,7 +11,6 @@ global using IUserInterfaceProvider = Client.Contracts.IUserInterface;
 // states use.
 global using ClientPanelEditor = Client.UIX.InstrumentSelectorViewModel;
 global using ViewItemViewModel = Client.UIX.InstrumentSelectorViewModel;
-global using LayoutGridEditor = Client.UIX.LayoutGridEditor;
 global using NewTabViewModel = Client.UIX.MenuItemHelperTreeNodeEditor;
 global using NewTabItemModelsHelper = Client.UIX.MenuItemHelperTreeNodeEditor;
 global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
