@@ -11,8 +11,8 @@ global using IUserInterfaceProvider = Client.Contracts.IUserInterface;
 // states use.
 global using ClientPanelEditor = Client.UIX.InstrumentSelectorViewModel;
 global using ViewItemViewModel = Client.UIX.InstrumentSelectorViewModel;
-global using NewTabViewModel = Client.UIX.MenuItemHelperTreeNodeEditor;
-global using NewTabItemModelsHelper = Client.UIX.MenuItemHelperTreeNodeEditor;
+global using NewTabViewModel = Client.UIX.NewTabViewModel;
+global using NewTabItemModelsHelper = Client.UIX.NewTabViewModel;
 global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
 global using InstrumentStorage = Model.Client.IInstrumentsProcessor;
 global using InstrumentsLoadedMessage = Model.Client.DialogCollectionFunctionType;

@@ -385,7 +385,7 @@ namespace Client.UIX
         }
     }
 
-    internal sealed class MenuItemHelperTreeNodeEditor : ViewModelBase
+    internal sealed class NewTabViewModel : ViewModelBase
     {
         #region Поля
 
@@ -395,7 +395,7 @@ namespace Client.UIX
 
         #endregion
 
-        public MenuItemHelperTreeNodeEditor(ViewDockPosition viewDockPosition)
+        public NewTabViewModel(ViewDockPosition viewDockPosition)
         {
             ViewDockPosition = viewDockPosition;
         }
