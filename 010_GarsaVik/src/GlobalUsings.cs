@@ -11,7 +11,6 @@ global using IUserInterfaceProvider = Client.Contracts.IUserInterface;
 // states use.
 global using ClientPanelEditor = Client.UIX.InstrumentSelectorViewModel;
 global using ViewItemViewModel = Client.UIX.InstrumentSelectorViewModel;
-global using NewTabViewModel = Client.UIX.NewTabViewModel;
 global using NewTabItemModelsHelper = Client.UIX.NewTabViewModel;
 global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
 global using InstrumentStorage = Model.Client.IInstrumentsProcessor;
