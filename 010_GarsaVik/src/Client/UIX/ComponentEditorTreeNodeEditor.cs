@@ -853,11 +853,11 @@ namespace GarsaVik.Client.UIX.States.ViewModels
 
 namespace Client.UIX
 {
-    internal sealed class SymbolSiteTreeNodeEditor : ViewModelBase
+    internal sealed class ViewModelTabItem : ViewModelBase
     {
         private ViewDockPosition _viewDockPosition;
 
-        public SymbolSiteTreeNodeEditor()
+        public ViewModelTabItem()
         {
         }
 

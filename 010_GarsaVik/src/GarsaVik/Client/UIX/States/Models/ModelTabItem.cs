@@ -16,7 +16,7 @@ using GarsaVik.Client.UIX.States.Views;
 namespace GarsaVik.Client.UIX.States.Models
 {
     [DataContract]
-    internal sealed class ModelTabItem : ViewStateBase<SymbolSiteTreeNodeEditor>, INotifyPropertyChanged, OutlineProviderTreeNodeEditor
+    internal sealed class ModelTabItem : ViewStateBase<ViewModelTabItem>, INotifyPropertyChanged, OutlineProviderTreeNodeEditor
     {
         [DataMember] private bool _isSelected;
         private FrameworkElement _control;
@@ -352,7 +352,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 // The view model is created on first use and takes the dock position set through
                 // ViewDockPosition.
                 if (ViewModel == null)
-                    ViewModel = new SymbolSiteTreeNodeEditor { ViewDockPosition = this.ViewDockPosition };
+                    ViewModel = new ViewModelTabItem { ViewDockPosition = this.ViewDockPosition };
                 var tabItemControl = new TabItemControl();
                 tabItemControl.DataContext = ViewModel;
                 _control = tabItemControl;
