@@ -19,7 +19,7 @@ using GarsaVik.Common.UI;
 
 namespace Client.UIX
 {
-    internal sealed class ToolbarStreamTreeNodeEditor : ViewModelBase
+    internal sealed class ViewModelPluginAndComponentsNew : ViewModelBase
     {
         private IEnumerable<FrameworkElement> _childrenElements;
         private IEnumerable<MenuTree> _menus;
@@ -29,7 +29,7 @@ namespace Client.UIX
         private readonly ObservableCollection<FrameworkElement> _toolBars
             = new ObservableCollection<FrameworkElement>();
 
-        public ToolbarStreamTreeNodeEditor()
+        public ViewModelPluginAndComponentsNew()
         {
         }
 

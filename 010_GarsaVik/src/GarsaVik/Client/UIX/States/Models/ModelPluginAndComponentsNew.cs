@@ -33,7 +33,7 @@ namespace GarsaVik.Client.UIX.States.Models
 	/// views are rebuilt on first access to Control.
 	/// </summary>
 	[DataContract]
-	internal sealed class ModelPluginAndComponentsNew : ViewStateBase<ToolbarStreamTreeNodeEditor>
+	internal sealed class ModelPluginAndComponentsNew : ViewStateBase<ViewModelPluginAndComponentsNew>
 	{
 		#region Constants
 
@@ -802,7 +802,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
 				_menus = BuildMenus(WorkspaceManagement, Name, ChildViews, _menuItemCommand, MenuTabItemFactory);
 
-				ViewModel = new ToolbarStreamTreeNodeEditor
+				ViewModel = new ViewModelPluginAndComponentsNew
 				{
 					Menus = _menus
 				};
