@@ -93,7 +93,7 @@ namespace Client.UIX
         }
     }
 
-    internal sealed class DeploymentLayoutTreeNodeEditor : ExtendedNotifyPropertyChanged
+    internal sealed class ViewTransferMenuItem : ExtendedNotifyPropertyChanged
     {
         /// <summary>
         /// Relay-команда закрытия выпадающего списка.
@@ -112,7 +112,7 @@ namespace Client.UIX
         /// The owner receives the ChangeActivator call when the command runs, so it must not be
         /// null by then.
         /// </summary>
-        public DeploymentLayoutTreeNodeEditor(DockingPaneQueueTreeNodeEditor owner)
+        public ViewTransferMenuItem(DockingPaneQueueTreeNodeEditor owner)
         {
             _owner = owner;
         }
@@ -226,10 +226,10 @@ namespace Client.UIX
         private readonly IUserInterface _functionService;
         private IViewFactory _viewFactory;
         private GarsaVik.Client.UIX.States.Models.ModelTab _modelTab;
-        private List<DeploymentLayoutTreeNodeEditor> _transfersList;
+        private List<ViewTransferMenuItem> _transfersList;
 
         public DockingPaneQueueTreeNodeEditor(IViewFactory viewFactory, 
-            List<DeploymentLayoutTreeNodeEditor> transfersList, 
+            List<ViewTransferMenuItem> transfersList, 
             GarsaVik.Client.UIX.States.Models.ModelTab modelTab, IUserInterface functionService)
         {
             ViewFacory = viewFactory;
@@ -309,7 +309,7 @@ namespace Client.UIX
         /// <summary>
         ///     упровляет доступными в данный момент пымпунктами меню для добавления нового вида.
         /// </summary>
-        public List<DeploymentLayoutTreeNodeEditor> TransfersList
+        public List<ViewTransferMenuItem> TransfersList
         {
             get { return _transfersList; }
             private set
