@@ -106,13 +106,13 @@ namespace Client.UIX
         private bool _isEnabled;
         private ViewDockPosition _viewDockPosition;
 
-        private readonly DockingPaneQueueTreeNodeEditor _owner;
+        private readonly ViewFactoryMenuItem _owner;
 
         /// <summary>
         /// The owner receives the ChangeActivator call when the command runs, so it must not be
         /// null by then.
         /// </summary>
-        public ViewTransferMenuItem(DockingPaneQueueTreeNodeEditor owner)
+        public ViewTransferMenuItem(ViewFactoryMenuItem owner)
         {
             _owner = owner;
         }
@@ -217,7 +217,7 @@ namespace Client.UIX
         }
     }
 
-    internal sealed class DockingPaneQueueTreeNodeEditor : ExtendedNotifyPropertyChanged
+    internal sealed class ViewFactoryMenuItem : ExtendedNotifyPropertyChanged
     {
         /// <summary>
         ///     Выпадающий список доступно для добевления нового вида.
@@ -228,7 +228,7 @@ namespace Client.UIX
         private GarsaVik.Client.UIX.States.Models.ModelTab _modelTab;
         private List<ViewTransferMenuItem> _transfersList;
 
-        public DockingPaneQueueTreeNodeEditor(IViewFactory viewFactory, 
+        public ViewFactoryMenuItem(IViewFactory viewFactory, 
             List<ViewTransferMenuItem> transfersList, 
             GarsaVik.Client.UIX.States.Models.ModelTab modelTab, IUserInterface functionService)
         {
