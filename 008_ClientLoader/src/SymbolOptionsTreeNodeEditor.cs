@@ -169,7 +169,7 @@ namespace Client.Loader
 
                 root[22] = new DeviceTreeNodeEditor();
 
-                root[23] = new VectorTokenTreeNodeEditor(functionType);
+                root[23] = new WorkspaceManagement(functionType);
 
                 root[24] = new ModelProgrammingFactory();
 

@@ -79,9 +79,9 @@ namespace GarsaVik.Client.UIX
 
         // The workspaces whose tabs are marked as the programming group's: programming and the
         // testing reports (the testing context names the strategy testing one).
-        private const string ProgrammingTab = VectorTokenTreeNodeEditor.rootCaption;
+        private const string ProgrammingTab = WorkspaceManagement.rootCaption;
 
-        private const string EditorsTab = VectorTokenTreeNodeEditor.reasonLength;
+        private const string EditorsTab = WorkspaceManagement.reasonLength;
 
         #endregion
 
@@ -980,12 +980,12 @@ namespace GarsaVik.Client.UIX
         }
 
         /// <summary>
-        /// The domain context must be a VectorTokenTreeNodeEditor, or the cast throws. A null tab
+        /// The domain context must be a WorkspaceManagement, or the cast throws. A null tab
         /// passes a null header.
         /// </summary>
         private void OnWorkspaceChanged(ExTabItem tab)
         {
-            var context = (VectorTokenTreeNodeEditor)_domainContext;
+            var context = (WorkspaceManagement)_domainContext;
             context.TestAssembly(tab != null ? tab.Header : null);
 
             _eventAggregator.SearchStream(new EditorDesigner(PartMainTab.SelectedTabItem, _domainContext.SelectedWorkspace));

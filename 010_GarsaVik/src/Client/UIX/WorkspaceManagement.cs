@@ -8,7 +8,7 @@ namespace Client.UIX
     /// with saved ones, and maps workspace names to WorkspaceTab values.
     /// </summary>
     [Export(typeof(Client.Contracts.IWorkspaceManagement))]
-    public sealed class VectorTokenTreeNodeEditor : Client.Contracts.IWorkspaceManagement
+    public sealed class WorkspaceManagement : Client.Contracts.IWorkspaceManagement
     {
         #region Поля
 
@@ -69,7 +69,7 @@ namespace Client.UIX
         /// chartContext is kept for the chart in the disk workspace, which is rebuilt on every
         /// ResolveDockingPane call.
         /// </summary>
-        public VectorTokenTreeNodeEditor(Model.TreeNodeDictionaryFunctionType chartContext)
+        public WorkspaceManagement(Model.TreeNodeDictionaryFunctionType chartContext)
         {
             this.chartContext = chartContext;
         }
