@@ -167,7 +167,7 @@ namespace Client.Loader
 
                 root[21] = new WindowSetClientScope(functionType, editorCollection, methodList);
 
-                root[22] = new DeviceTreeNodeEditor();
+                root[22] = new MenuTabItemFactory();
 
                 root[23] = new WorkspaceManagement(functionType);
 

@@ -14,14 +14,14 @@ namespace Client.UIX
     /// </summary>
     [Export(typeof(AddinTableTreeNodeEditor))]
     [Export(typeof(ExtentRunnerNodeEditor))]
-    public sealed class DeviceTreeNodeEditor : AddinTableTreeNodeEditor, ExtentRunnerNodeEditor
+    public sealed class MenuTabItemFactory : AddinTableTreeNodeEditor, ExtentRunnerNodeEditor
     {
         ObservableCollection<MenuTree> ExtentRunnerNodeEditor.ReturnStrategy(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible)
             => FreeComponent(positions, checkCurrentDock, tab, sendCommand, collapseCommand, isCollapseVisible);
 
         void ExtentRunnerNodeEditor.ProcessViewKey(string header, out ViewDockPosition position, out Dock dock) => FreeDatabase(header, out position, out dock);
 
-        public DeviceTreeNodeEditor()
+        public MenuTabItemFactory()
         {
         }
 
