@@ -9,12 +9,12 @@ using GarsaVik.Client.UIX.States.Models;
 namespace Client.UIX
 {
     /// <summary>
-    /// Exported under the base type, so MEF imports of AddinTableTreeNodeEditor can receive this
+    /// Exported under the base type, so MEF imports of IMenuTabItemFactory can receive this
     /// editor.
     /// </summary>
-    [Export(typeof(AddinTableTreeNodeEditor))]
+    [Export(typeof(IMenuTabItemFactory))]
     [Export(typeof(ExtentRunnerNodeEditor))]
-    public sealed class MenuTabItemFactory : AddinTableTreeNodeEditor, ExtentRunnerNodeEditor
+    public sealed class MenuTabItemFactory : IMenuTabItemFactory, ExtentRunnerNodeEditor
     {
         ObservableCollection<MenuTree> ExtentRunnerNodeEditor.ReturnStrategy(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible)
             => FreeComponent(positions, checkCurrentDock, tab, sendCommand, collapseCommand, isCollapseVisible);

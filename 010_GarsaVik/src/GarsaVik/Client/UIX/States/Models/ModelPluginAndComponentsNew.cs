@@ -91,7 +91,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		[Import]
 		private IMefHost MefHost { get; set; }
 		[Import]
-		private AddinTableTreeNodeEditor MenuTabItemFactory { get; set; }
+		private IMenuTabItemFactory MenuTabItemFactory { get; set; }
 
 		#endregion // Fields
 
@@ -108,7 +108,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
 		#region Private methods
 
-		private static IEnumerable<MenuTree> BuildMenus(IWorkspaceManagement domainContext, string viewModelName, IEnumerable<IViewState> toolBars, ICommand menuItemCommand, AddinTableTreeNodeEditor menuFactory)
+		private static IEnumerable<MenuTree> BuildMenus(IWorkspaceManagement domainContext, string viewModelName, IEnumerable<IViewState> toolBars, ICommand menuItemCommand, IMenuTabItemFactory menuFactory)
 		{
 			// Menus are looked up by view model name, so an empty name cannot yield any.
 			if (string.IsNullOrEmpty(viewModelName))
@@ -343,7 +343,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		/// loop.
 		/// </summary>
 		private static void UpdateMenuVisibility(IEnumerable<MenuTree> menus, ViewDockPosition dockPosition,
-                                             AddinTableTreeNodeEditor viewResolver, bool isVisible)
+                                             IMenuTabItemFactory viewResolver, bool isVisible)
 		{
 			string dockPositionName = viewResolver.ClearSymbol(dockPosition);
 

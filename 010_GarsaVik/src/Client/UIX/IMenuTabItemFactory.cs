@@ -11,7 +11,7 @@ namespace Client.UIX
     /// Builds the menu that sends a tab to another side of the workspace, and maps a menu header
     /// back to its side.
     /// </summary>
-    public interface AddinTableTreeNodeEditor
+    public interface IMenuTabItemFactory
     {
         ObservableCollection<MenuTree> FreeComponent(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible);
 
