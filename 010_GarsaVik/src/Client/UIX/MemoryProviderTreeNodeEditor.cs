@@ -28,7 +28,7 @@ namespace Client.UIX
     private readonly PluginMain _controlLoader;
     private readonly IUserManager _bitmapService;
     private readonly IProgramSettings _programSettings;
-    private readonly EditorCollectionTreeNodeEditor _displaySettings;
+    private readonly IInstallerSettingsManager _displaySettings;
     private readonly FunctionFactoryFunctionType _functionFactory;
     private readonly ContextAttributeTreeNodeEditor _contextAttribute;
     #endregion
@@ -36,7 +36,7 @@ namespace Client.UIX
     #region Public methods
 
     public MemoryProviderTreeNodeEditor(PluginMain controlLoader, IUserManager bitmapService, 
-      IProgramSettings programSettings, EditorCollectionTreeNodeEditor displaySettings, FunctionFactoryFunctionType functionFactory, 
+      IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
       ContextAttributeTreeNodeEditor contextAttribute)
     {
       this._controlLoader = controlLoader;

@@ -93,9 +93,9 @@ namespace Client.UIX
         private readonly ObservableCollection<DockingPaneManagerTreeNodeEditor> sounds2 = new ObservableCollection<DockingPaneManagerTreeNodeEditor>();
 
         /// <summary>
-        /// EditorCollectionTreeNodeEditor클래스의 인스턴스
+        /// IInstallerSettingsManager클래스의 인스턴스
         /// </summary>
-        private readonly EditorCollectionTreeNodeEditor settingsManager;
+        private readonly IInstallerSettingsManager settingsManager;
 
         /// <summary>
         /// IUserSettingsProvider클래스의 인스턴스
@@ -175,9 +175,9 @@ namespace Client.UIX
         /// <summary>
         /// MenuItemDesignerTreeNodeEditor클래스의 새 인스턴스를 초기화 합니다.
         /// </summary>
-        /// <param name="settingsManager">EditorCollectionTreeNodeEditor 인스턴스</param>
+        /// <param name="settingsManager">IInstallerSettingsManager 인스턴스</param>
         /// <param name="args">IUserSettingsProvider 인스턴스</param>
-        public MenuItemDesignerTreeNodeEditor(EditorCollectionTreeNodeEditor settingsManager, IUserSettingsProvider args)
+        public MenuItemDesignerTreeNodeEditor(IInstallerSettingsManager settingsManager, IUserSettingsProvider args)
         {
             if (args == null)
             {

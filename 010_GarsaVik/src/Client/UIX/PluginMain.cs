@@ -73,7 +73,7 @@ namespace Client.UIX
       private IProgramSettings ProgramSettings { get; set; }
 
       [Import]
-      private EditorCollectionTreeNodeEditor InstallerSettingsManager { get; set; }
+      private IInstallerSettingsManager InstallerSettingsManager { get; set; }
 
       [Import]
       private IUserSettingsProvider UserSettingsProvider { get; set; }

@@ -169,7 +169,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly IUserSettingsProvider _workspaceSettings;
 
-        private readonly EditorCollectionTreeNodeEditor _appSettings;
+        private readonly IInstallerSettingsManager _appSettings;
 
         private readonly WindowList _tradeOrderManagement;
 
@@ -213,7 +213,7 @@ namespace GarsaVik.Client.UIX
         /// stored as given.
         /// </summary>
         internal MainWindow(PluginMain appContext, IUserManager session, IWorkspaceManagement domainContext,
-            IProgramSettings programSettings, EditorCollectionTreeNodeEditor appSettings, IUserSettingsProvider workspaceSettings, IEventManager eventAggregator,
+            IProgramSettings programSettings, IInstallerSettingsManager appSettings, IUserSettingsProvider workspaceSettings, IEventManager eventAggregator,
             ConfigTokenFunctionType connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {

@@ -22,10 +22,10 @@ namespace GarsaVik.Client.UIX.ClientSettings
     /// Exported to MEF and also XML-serialized as a whole. Every public read/write property not
     /// marked XmlIgnore goes into the file, so adding one changes the file format.
     /// </summary>
-    [Export(typeof(EditorCollectionTreeNodeEditor))]
+    [Export(typeof(IInstallerSettingsManager))]
     [XmlRoot("InstallerSettingsManager")]
     [Serializable]
-    public sealed class InstallerSettingsManager : EditorCollectionTreeNodeEditor, IEventHandler<CommandType>
+    public sealed class InstallerSettingsManager : IInstallerSettingsManager, IEventHandler<CommandType>
     {
         #region Field
 
@@ -147,7 +147,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         /// FileMode.Create replaces any existing file. Only IOException is logged here; other
         /// exceptions, such as UnauthorizedAccessException or serializer errors, reach the caller.
         /// </summary>
-        internal static void ReplaceView(EditorCollectionTreeNodeEditor settings, string path)
+        internal static void ReplaceView(IInstallerSettingsManager settings, string path)
         {
             try
             {
@@ -200,7 +200,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         /// it writes them only when the same path check that gates LoadSettings is false. A file
         /// that exists but failed to read is left on disk, and its defaults live only in memory.
         /// </summary>
-        private void ApplySettings(EditorCollectionTreeNodeEditor settings)
+        private void ApplySettings(IInstallerSettingsManager settings)
         {
             if (settings != null)
             {

@@ -1021,7 +1021,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             Application.Current.Dispatcher.BeginInvoke(new Action(ShowNoAccountMessage));
         }
 
-        public void CloseCondition(EditorCollectionTreeNodeEditor editor, IUserSettingsProvider selection) {
+        public void CloseCondition(IInstallerSettingsManager editor, IUserSettingsProvider selection) {
             SettingsTabViewModel = new MenuItemDesignerTreeNodeEditor(editor, selection);
         }
 

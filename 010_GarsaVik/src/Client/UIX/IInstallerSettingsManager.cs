@@ -4,7 +4,7 @@ namespace Client.UIX
     /// The terminal's display settings that InstallerSettingsManager keeps in ClientSettings.xml:
     /// the screen, the skin and the culture, and the flag that the layout file is to be upgraded.
     /// </summary>
-    public interface EditorCollectionTreeNodeEditor
+    public interface IInstallerSettingsManager
     {
         string PathToSettings { get; }
 
