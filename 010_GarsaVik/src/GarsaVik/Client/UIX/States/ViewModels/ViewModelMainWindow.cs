@@ -64,7 +64,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private ICommand notificationUpdateCommand;
 
         private readonly ConfigTokenFunctionType connectionService;
-        private MenuItemDesignerTreeNodeEditor settingsTabViewModel;
+        private SettingsTabViewModel settingsTabViewModel;
 
         private readonly ISystemLog eventLogger;
         private readonly IClientTradeProcessor tradeProcessor;
@@ -181,7 +181,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             get { return ConnectionStatus != ConnectionStatus.Disconnected; }
         }
 
-        public MenuItemDesignerTreeNodeEditor SettingsTabViewModel {
+        public SettingsTabViewModel SettingsTabViewModel {
             get { return settingsTabViewModel; }
             private set { settingsTabViewModel = value; }
         }
@@ -1022,7 +1022,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         public void CloseCondition(IInstallerSettingsManager editor, IUserSettingsProvider selection) {
-            SettingsTabViewModel = new MenuItemDesignerTreeNodeEditor(editor, selection);
+            SettingsTabViewModel = new SettingsTabViewModel(editor, selection);
         }
 
         private void SubscribeToEvents() {

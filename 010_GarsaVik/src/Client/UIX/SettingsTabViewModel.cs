@@ -33,7 +33,7 @@ namespace Client.UIX
     /// <summary>
     /// 바인딩용 ViewModel 클래스입니다.
     /// </summary>
-    internal sealed class MenuItemDesignerTreeNodeEditor : ViewModelBase
+    internal sealed class SettingsTabViewModel : ViewModelBase
     {
         #region Fields
 
@@ -173,11 +173,11 @@ namespace Client.UIX
         #region Constructors and Destructors
 
         /// <summary>
-        /// MenuItemDesignerTreeNodeEditor클래스의 새 인스턴스를 초기화 합니다.
+        /// SettingsTabViewModel클래스의 새 인스턴스를 초기화 합니다.
         /// </summary>
         /// <param name="settingsManager">IInstallerSettingsManager 인스턴스</param>
         /// <param name="args">IUserSettingsProvider 인스턴스</param>
-        public MenuItemDesignerTreeNodeEditor(IInstallerSettingsManager settingsManager, IUserSettingsProvider args)
+        public SettingsTabViewModel(IInstallerSettingsManager settingsManager, IUserSettingsProvider args)
         {
             if (args == null)
             {
