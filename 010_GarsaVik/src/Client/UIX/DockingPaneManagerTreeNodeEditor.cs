@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 
 namespace Client.UIX
 {
-    internal sealed class DockingPaneManagerTreeNodeEditor : PageTokenTreeNodeEditor
+    internal sealed class DockingPaneManagerTreeNodeEditor : DataItemViewModel
     {
         private bool isPlayingNow;
 

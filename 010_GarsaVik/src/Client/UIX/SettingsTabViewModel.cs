@@ -40,17 +40,17 @@ namespace Client.UIX
         /// <summary>
         /// 리본 메뉴 탭 목록
         /// </summary>
-        private readonly ObservableCollection<PageTokenTreeNodeEditor> tabs;
+        private readonly ObservableCollection<DataItemViewModel> tabs;
 
         /// <summary>
         /// 리본 메뉴 탭 목록 (앞 절반)
         /// </summary>
-        private readonly ObservableCollection<PageTokenTreeNodeEditor> tabs1;
+        private readonly ObservableCollection<DataItemViewModel> tabs1;
 
         /// <summary>
         /// 리본 메뉴 탭 목록 (뒤 절반)
         /// </summary>
-        private readonly ObservableCollection<PageTokenTreeNodeEditor> tabs2;
+        private readonly ObservableCollection<DataItemViewModel> tabs2;
 
         /// <summary>
         /// 언어 콤보 박스 목록
@@ -75,12 +75,12 @@ namespace Client.UIX
         /// <summary>
         /// 클래식 색상 목록
         /// </summary>
-        private readonly ObservableCollection<PageTokenTreeNodeEditor> colorsClassic;
+        private readonly ObservableCollection<DataItemViewModel> colorsClassic;
 
         /// <summary>
         /// 화이트 색상 목록
         /// </summary>
-        private readonly ObservableCollection<PageTokenTreeNodeEditor> colorsWhite;
+        private readonly ObservableCollection<DataItemViewModel> colorsWhite;
 
         /// <summary>
         /// 소리 목록 (앞 절반)
@@ -198,13 +198,13 @@ namespace Client.UIX
             this.lastLanguage = this.selectedLanguage;
 
             // 리본 메뉴 탭, 워크 스페이스 탭 목록 초기화
-            this.tabs = new ObservableCollection<PageTokenTreeNodeEditor>();
+            this.tabs = new ObservableCollection<DataItemViewModel>();
             // Attached before LoadUserSettings fills the list, so every Add and Clear rebuilds
             // Tabs1 and Tabs2. The view binds to the halves, and OnTabPropertyChanged looks tabs
             // up in them.
             this.tabs.CollectionChanged += this.OnTabsCollectionChanged;
-            this.tabs1 = new ObservableCollection<PageTokenTreeNodeEditor>();
-            this.tabs2 = new ObservableCollection<PageTokenTreeNodeEditor>();
+            this.tabs1 = new ObservableCollection<DataItemViewModel>();
+            this.tabs2 = new ObservableCollection<DataItemViewModel>();
 
             // 소리 메뉴 목록 초기화
             this.sounds = new ObservableCollection<DockingPaneManagerTreeNodeEditor>();
@@ -213,25 +213,25 @@ namespace Client.UIX
             this.sounds.CollectionChanged += this.OnSoundsCollectionChanged;
 
             // 문서 클래식, 화이트 메뉴
-            PageTokenTreeNodeEditor inspectors = new PageTokenTreeNodeEditor(new DataItem(true, Help.Settings_DocumentStyle_Classic, null));
+            DataItemViewModel inspectors = new DataItemViewModel(new DataItem(true, Help.Settings_DocumentStyle_Classic, null));
             // Each pair shares one handler, which keeps at most one entry checked and stores its
             // position. The first classic entry starts checked until LoadUserSettings resets both
             // pairs from the saved numbers.
             inspectors.PropertyChanged += this.OnClassicColorPropertyChanged;
-            PageTokenTreeNodeEditor queueManager = new PageTokenTreeNodeEditor(new DataItem(false, Help.Settings_DocumentStyle_White, null));
+            DataItemViewModel queueManager = new DataItemViewModel(new DataItem(false, Help.Settings_DocumentStyle_White, null));
             queueManager.PropertyChanged += this.OnClassicColorPropertyChanged;
 
             // Each pair has exactly two entries. CreateUserSettingsData reads index 1, and
             // LoadUserSettings indexes by a saved number that must be 0 or 1.
-            this.colorsClassic = new ObservableCollection<PageTokenTreeNodeEditor> { inspectors, queueManager };
+            this.colorsClassic = new ObservableCollection<DataItemViewModel> { inspectors, queueManager };
 
             // 소리 클래식, 화이트 메뉴
-            PageTokenTreeNodeEditor layoutsCollection = new PageTokenTreeNodeEditor(new DataItem(false, Help.Settings_RibbonSchemes_Classic, null));
+            DataItemViewModel layoutsCollection = new DataItemViewModel(new DataItem(false, Help.Settings_RibbonSchemes_Classic, null));
             layoutsCollection.PropertyChanged += this.OnWhiteColorPropertyChanged;
-            PageTokenTreeNodeEditor outputsCollection = new PageTokenTreeNodeEditor(new DataItem(false, Help.Settings_RibbonSchemes_White, null));
+            DataItemViewModel outputsCollection = new DataItemViewModel(new DataItem(false, Help.Settings_RibbonSchemes_White, null));
             outputsCollection.PropertyChanged += this.OnWhiteColorPropertyChanged;
 
-            this.colorsWhite = new ObservableCollection<PageTokenTreeNodeEditor> { layoutsCollection, outputsCollection };
+            this.colorsWhite = new ObservableCollection<DataItemViewModel> { layoutsCollection, outputsCollection };
 
             // 저장된 사용자 설정 불러오기
             this.LoadUserSettings(args.ResolveAddin);
@@ -274,7 +274,7 @@ namespace Client.UIX
         /// <summary>
         /// 문서 스타일 클래식 메뉴 목록
         /// </summary>
-        public ObservableCollection<PageTokenTreeNodeEditor> ColorsClassic
+        public ObservableCollection<DataItemViewModel> ColorsClassic
         {
             get
             {
@@ -285,7 +285,7 @@ namespace Client.UIX
         /// <summary>
         /// 문서 스타일 화이트 메뉴 목록
         /// </summary>
-        public ObservableCollection<PageTokenTreeNodeEditor> ColorsWhite
+        public ObservableCollection<DataItemViewModel> ColorsWhite
         {
             get
             {
@@ -307,7 +307,7 @@ namespace Client.UIX
         /// <summary>
         /// 리본 메뉴 탭 목록
         /// </summary>
-        public ObservableCollection<PageTokenTreeNodeEditor> Tabs
+        public ObservableCollection<DataItemViewModel> Tabs
         {
             get
             {
@@ -318,7 +318,7 @@ namespace Client.UIX
         /// <summary>
         /// 리본 메뉴 탭 목록의 앞 절반
         /// </summary>
-        public ObservableCollection<PageTokenTreeNodeEditor> Tabs1
+        public ObservableCollection<DataItemViewModel> Tabs1
         {
             get
             {
@@ -329,7 +329,7 @@ namespace Client.UIX
         /// <summary>
         /// 리본 메뉴 탭 목록의 뒤 절반
         /// </summary>
-        public ObservableCollection<PageTokenTreeNodeEditor> Tabs2
+        public ObservableCollection<DataItemViewModel> Tabs2
         {
             get
             {
@@ -739,7 +739,7 @@ namespace Client.UIX
         /// <summary>
         /// 프로퍼티 갱신
         /// </summary>
-        /// <param name="sender">PageTokenTreeNodeEditor에서 변경된 메뉴</param>
+        /// <param name="sender">DataItemViewModel에서 변경된 메뉴</param>
         /// <param name="e">프로퍼티 변경 이벤트 인수</param>
         private void OnClassicColorPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -747,7 +747,7 @@ namespace Client.UIX
             if (e.PropertyName.Equals(Help.Settings_Tools_Menu_Selected))
             {
                 this.IsDefaultChanged = true;
-                this.UncheckOthers((PageTokenTreeNodeEditor)sender, this.colorsClassic);
+                this.UncheckOthers((DataItemViewModel)sender, this.colorsClassic);
                 this.ClassicColorSchemeIndex = GetCheckedIndex(this.colorsClassic);
             }
         }
@@ -755,7 +755,7 @@ namespace Client.UIX
         /// <summary>
         /// 프로퍼티 갱신
         /// </summary>
-        /// <param name="sender">PageTokenTreeNodeEditor에서 변경된 메뉴</param>
+        /// <param name="sender">DataItemViewModel에서 변경된 메뉴</param>
         /// <param name="e">프로퍼티 변경 이벤트 인수</param>
         private void OnWhiteColorPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -763,17 +763,17 @@ namespace Client.UIX
             if (e.PropertyName.Equals(Help.Settings_Tools_Menu_Selected))
             {
                 this.IsDefaultChanged = true;
-                this.UncheckOthers((PageTokenTreeNodeEditor)sender, this.colorsWhite);
+                this.UncheckOthers((DataItemViewModel)sender, this.colorsWhite);
                 this.WhiteColorSchemeIndex = GetCheckedIndex(this.colorsWhite);
             }
         }
 
-        private void UncheckOthers(PageTokenTreeNodeEditor checkedItem, IEnumerable<PageTokenTreeNodeEditor> items)
+        private void UncheckOthers(DataItemViewModel checkedItem, IEnumerable<DataItemViewModel> items)
         {
             // The IsChecked test is on checkedItem, not on each item, so others are cleared only
             // when the sender became checked. Unchecking the sender leaves the rest alone, and a
             // pair can end with nothing checked.
-            foreach (PageTokenTreeNodeEditor item in items.Where(p => p != checkedItem && checkedItem.IsChecked))
+            foreach (DataItemViewModel item in items.Where(p => p != checkedItem && checkedItem.IsChecked))
             {
                 item.IsChecked = false;
             }
@@ -782,13 +782,13 @@ namespace Client.UIX
         /// <summary>
         /// 선택된 벡터 스타일 번호 반환
         /// </summary>
-        /// <param name="items">PageTokenTreeNodeEditor 목록</param>
+        /// <param name="items">DataItemViewModel 목록</param>
         /// <returns>선택된 벡터 스타일 번호</returns>
-        private static int GetCheckedIndex(IReadOnlyList<PageTokenTreeNodeEditor> items)
+        private static int GetCheckedIndex(IReadOnlyList<DataItemViewModel> items)
         {
             for (int index = 0; index < items.Count; index++)
             {
-                PageTokenTreeNodeEditor theme = items[index];
+                DataItemViewModel theme = items[index];
                 if (theme.IsChecked)
                 {
                     return index;
@@ -1070,7 +1070,7 @@ namespace Client.UIX
             }
 
             // 문서 스타일 테마
-            foreach (PageTokenTreeNodeEditor theme in this.colorsClassic)
+            foreach (DataItemViewModel theme in this.colorsClassic)
             {
                 theme.IsChecked = false;
             }
@@ -1080,7 +1080,7 @@ namespace Client.UIX
             this.colorsClassic[settings.StyleChartNumberClassic].IsChecked = true;
 
             // 소리 스타일 테마
-            foreach (PageTokenTreeNodeEditor theme in this.colorsWhite)
+            foreach (DataItemViewModel theme in this.colorsWhite)
             {
                 theme.IsChecked = false;
             }
@@ -1090,7 +1090,7 @@ namespace Client.UIX
 
             foreach (DataItem workspace in settings.WorkspacesSelected)
             {
-                PageTokenTreeNodeEditor loadWorkspace = new PageTokenTreeNodeEditor(workspace);
+                DataItemViewModel loadWorkspace = new DataItemViewModel(workspace);
 
                 // 사용자 옵션 리본 메뉴는 무조건 활성화
                 if (loadWorkspace.Name.Equals(Help.Settings_Windows_Setting) ||
@@ -1113,9 +1113,9 @@ namespace Client.UIX
         /// Sets the first tab whose name matches by ordinal comparison and reports whether one was
         /// found. Callers try Tabs1, then Tabs2, because each tab sits in exactly one half.
         /// </summary>
-        private bool SetCheckedByName(IEnumerable<PageTokenTreeNodeEditor> tabList, string name, bool isChecked)
+        private bool SetCheckedByName(IEnumerable<DataItemViewModel> tabList, string name, bool isChecked)
         {
-            foreach (PageTokenTreeNodeEditor tab in tabList)
+            foreach (DataItemViewModel tab in tabList)
             {
                 if (tab.Name == name)
                 {
@@ -1139,7 +1139,7 @@ namespace Client.UIX
             {
                 this.IsDefaultChanged = true;
 
-                PageTokenTreeNodeEditor item = (PageTokenTreeNodeEditor)sender;
+                DataItemViewModel item = (DataItemViewModel)sender;
 
                 // 연결된 메뉴의 체크 상태를 함께 변경
                 if (item.Name.Equals(Help.Settings_DocumentStyle_Setting))
@@ -1157,7 +1157,7 @@ namespace Client.UIX
 
                 // 리본 메뉴의 모든 항목이 false이면 변경된 항목을 강제적으로 true 처리
                 bool isTherOneCheck = false;
-                foreach (PageTokenTreeNodeEditor tab in this.Tabs)
+                foreach (DataItemViewModel tab in this.Tabs)
                 {
                     if (tab.IsChecked)
                     {
@@ -1170,7 +1170,7 @@ namespace Client.UIX
                 // handler, which then finds a checked tab and stops.
                 if (!isTherOneCheck)
                 {
-                    ((PageTokenTreeNodeEditor)sender).IsChecked = true;
+                    ((DataItemViewModel)sender).IsChecked = true;
                 }
             }
         }
@@ -1187,7 +1187,7 @@ namespace Client.UIX
             this.Sounds.Clear();
 
             // 리본 메뉴 목록 이벤트 제거
-            foreach (PageTokenTreeNodeEditor re in this.Tabs)
+            foreach (DataItemViewModel re in this.Tabs)
             {
                 re.PropertyChanged -= this.OnTabPropertyChanged;
             }

@@ -5,13 +5,13 @@ using JetBrains.Annotations;
 
 namespace Client.UIX
 {
-    internal class PageTokenTreeNodeEditor : ViewModelBase<DataItem>
+    internal class DataItemViewModel : ViewModelBase<DataItem>
     {
         private bool isChecked;
         [CanBeNull] private string title;
         [CanBeNull] private string name;
 
-        public PageTokenTreeNodeEditor(DataItem item)
+        public DataItemViewModel(DataItem item)
             : base(item)
         {
             Title = item.ShowResource;
