@@ -17,7 +17,7 @@ namespace Proxy.Api.Factory
     using System.Diagnostics;
     using RestSharp;
     using NLog;
-    using SocketServiceClient = global::Client.Infrastructure.DeploymentResolverTreeNodeEditor;
+    using SocketServiceClient = global::Client.Infrastructure.SocketServiceClient;
 
     /// <summary>
     /// Builds REST clients for the service interfaces and holds the session state they share, so

@@ -5,6 +5,6 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Starts as null.
 		/// </summary>
-		internal static DeploymentResolverTreeNodeEditor versionList;
+		internal static SocketServiceClient versionList;
 	}
 }

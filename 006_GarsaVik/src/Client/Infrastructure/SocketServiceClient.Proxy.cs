@@ -11,9 +11,9 @@ using Proxy.Api.Helpers;
 
 namespace Client.Infrastructure
 {
-    internal sealed class DeploymentResolverTreeNodeEditor : Proxy.Api.Ouotes.IOuotesProxyOperations, IDisposable
+    internal sealed class SocketServiceClient : Proxy.Api.Ouotes.IOuotesProxyOperations, IDisposable
     {
-        public DeploymentResolverTreeNodeEditor(string serverAddress, object pingInterval)
+        public SocketServiceClient(string serverAddress, object pingInterval)
         {
             this.Error = delegate { };
             this.StateChanged = delegate { };
@@ -129,7 +129,7 @@ namespace Client.Infrastructure
         private readonly XmlFileDesignerTreeNodeEditor quotesMerger = new XmlFileDesignerTreeNodeEditor();
         private LinkedList<Stopwatch> pendingPings = new LinkedList<Stopwatch>();
 
-        static DeploymentResolverTreeNodeEditor()
+        static SocketServiceClient()
         {
             Proxy.Api.Ouotes.SerializationManager.Initialize();
         }
@@ -163,7 +163,7 @@ namespace Client.Infrastructure
 
         #region Main methods
 
-        private DeploymentResolverTreeNodeEditor CheckPermissions()
+        private SocketServiceClient CheckPermissions()
         {
             try
             {
@@ -187,7 +187,7 @@ namespace Client.Infrastructure
             return new IPEndPoint(hostAddress, port);
         }
 
-        private DeploymentResolverTreeNodeEditor Connect()
+        private SocketServiceClient Connect()
         {
             var serverLocation = ResolveEndPoint(serverAddress);
 
