@@ -1,4 +1,4 @@
-global using XmlFileDesignerTreeNodeEditor = Proxy.Api.Helpers.QuoteExtractor;
+global using QuoteExtractor = Proxy.Api.Helpers.QuoteExtractor;
 
 namespace Proxy.Api.Helpers
 {

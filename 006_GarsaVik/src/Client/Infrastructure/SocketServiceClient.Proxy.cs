@@ -126,7 +126,7 @@ namespace Client.Infrastructure
         private int receiveBufferSize = 1024;
         private volatile int pendingMessageSize;
         private readonly object syncRoot = new object();
-        private readonly XmlFileDesignerTreeNodeEditor quotesMerger = new XmlFileDesignerTreeNodeEditor();
+        private readonly QuoteExtractor quotesMerger = new QuoteExtractor();
         private LinkedList<Stopwatch> pendingPings = new LinkedList<Stopwatch>();
 
         static SocketServiceClient()
