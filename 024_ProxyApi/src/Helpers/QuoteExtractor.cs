@@ -1,5 +1,3 @@
-global using QuoteExtractor = Proxy.Api.Helpers.QuoteExtractor;
-
 namespace Proxy.Api.Helpers
 {
     using System;
