@@ -1,10 +1,10 @@
 namespace Client.Infrastructure {
 	internal sealed class ToolbarSerializerTreeNodeEditor
 	{
-		internal static ImageServiceTreeNodeEditor FreeComponent(object value)
+		internal static TradeFlow FreeComponent(object value)
 		{
-			// Returns null when value is not an ImageServiceTreeNodeEditor.
-			return value as ImageServiceTreeNodeEditor;
+			// Returns null when value is not an TradeFlow.
+			return value as TradeFlow;
 		}
 	}
 }

@@ -132,7 +132,7 @@ namespace GarsaVik.Client.Infrastructure
 
             rootSyncObject = group;
 
-            var autoFit = new ImageServiceTreeNodeEditor(syncObjectCollection, domainEventManager);
+            var autoFit = new TradeFlow(syncObjectCollection, domainEventManager);
 
             addressCount = autoFit;
             firstPropStore = autoFit;

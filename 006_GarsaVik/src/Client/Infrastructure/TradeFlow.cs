@@ -18,11 +18,11 @@ namespace Client.Infrastructure
 	/// Trading through the trade server: market and position operations. Like the login flow, every
 	/// method returns a task that is created but not started; the decorator runs it.
 	/// </summary>
-	internal sealed class ImageServiceTreeNodeEditor : IMarketService, IPositionService, IDisposable
+	internal sealed class TradeFlow : IMarketService, IPositionService, IDisposable
 	{
 		private readonly ITradeService tradeService;
 
-		public ImageServiceTreeNodeEditor(ITradeService tradeService, IEventManager domainEventManager)
+		public TradeFlow(ITradeService tradeService, IEventManager domainEventManager)
 		{
 			this.tradeService = tradeService;
 		}
