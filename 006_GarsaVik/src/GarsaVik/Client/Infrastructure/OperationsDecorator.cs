@@ -55,7 +55,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly StoreTypeTreeNodeEditor captionLength;
         private readonly ComponentSetFunctionType lineDisposed;
         private readonly QueueLoaderFunctionType rootSyncObject;
-        private readonly SolutionTokenTreeNodeEditor nextSession;
+        private readonly QuoteSubscriptionService nextSession;
         private readonly IMarketService addressCount;
         private readonly IPositionService firstPropStore;
         private readonly SynchronizationContext parentHandler;
@@ -104,7 +104,7 @@ namespace GarsaVik.Client.Infrastructure
                 syncObjectCollection = nodeCount.GetInstance<ITradeService>(colorCache.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
                 // Quotes only start flowing once ClonePane replaces it with a fully wired proxy.
-                nextSession = new SolutionTokenTreeNodeEditor
+                nextSession = new QuoteSubscriptionService
                 {
                     QuotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec)
                 };

@@ -7,7 +7,7 @@ using Proxy.Api.Ouotes;
 
 namespace Client.Infrastructure
 {
-    internal sealed class SolutionTokenTreeNodeEditor : PaneProviderFunctionType
+    internal sealed class QuoteSubscriptionService : PaneProviderFunctionType
     {
         #region Fields
 
@@ -27,7 +27,7 @@ namespace Client.Infrastructure
 
         #region Ctor
 
-        public SolutionTokenTreeNodeEditor() {
+        public QuoteSubscriptionService() {
             
         }
 
