@@ -22,7 +22,7 @@ namespace Client.Infrastructure
 
 		#region Fields
 
-		private readonly PluginStackTreeNodeEditor session;
+		private readonly TradeConnectionKeeper session;
 		private readonly OperationsDecorator operations;
 		private readonly Logger logger;
 		/// <summary>
@@ -35,7 +35,7 @@ namespace Client.Infrastructure
 		
 		#region Constructors
 
-		public PackageEventArgsTreeNodeEditor(PluginStackTreeNodeEditor session, OperationsDecorator operations)
+		public PackageEventArgsTreeNodeEditor(TradeConnectionKeeper session, OperationsDecorator operations)
 		{
 			this.session = session;
 			this.operations = operations;

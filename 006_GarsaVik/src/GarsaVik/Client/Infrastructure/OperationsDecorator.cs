@@ -61,7 +61,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly SynchronizationContext parentHandler;
         private readonly IProgramSettings colorCache;
         private ConnectionStatus managerInstance;
-        private readonly PluginStackTreeNodeEditor idHeader;
+        private readonly TradeConnectionKeeper idHeader;
         private readonly PackageEventArgsTreeNodeEditor parentSyncObject;
         private readonly ComponentSiteTreeNodeEditor wrapperList;
         private IClientHistoryPositionProcessor generatorDisposed;
@@ -139,7 +139,7 @@ namespace GarsaVik.Client.Infrastructure
 
             // The alert handler needs idHeader, so idHeader must be created first. Both receive
             // this gateway so they can report status changes back through it.
-            idHeader = new PluginStackTreeNodeEditor(this);
+            idHeader = new TradeConnectionKeeper(this);
             parentSyncObject = new PackageEventArgsTreeNodeEditor(idHeader, this);
             wrapperList = new ComponentSiteTreeNodeEditor(this);
         }

@@ -11,7 +11,7 @@ namespace Client.Infrastructure
     /// <summary>
     /// This class checks alive trade connection and on case of loss connection tries restore it
     /// </summary>
-    internal sealed class PluginStackTreeNodeEditor
+    internal sealed class TradeConnectionKeeper
     {
         #region Constants
 
@@ -44,7 +44,7 @@ namespace Client.Infrastructure
 
         #endregion
 
-        public PluginStackTreeNodeEditor(GarsaVik.Client.Infrastructure.OperationsDecorator operations)
+        public TradeConnectionKeeper(GarsaVik.Client.Infrastructure.OperationsDecorator operations)
         {
             this.operations = operations;
         }
