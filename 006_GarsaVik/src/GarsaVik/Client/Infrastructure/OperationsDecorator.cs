@@ -62,7 +62,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IProgramSettings colorCache;
         private ConnectionStatus managerInstance;
         private readonly TradeConnectionKeeper idHeader;
-        private readonly PackageEventArgsTreeNodeEditor parentSyncObject;
+        private readonly ServerNotificationPublisher parentSyncObject;
         private readonly ComponentSiteTreeNodeEditor wrapperList;
         private IClientHistoryPositionProcessor generatorDisposed;
         private readonly Logger url = LogManager.GetCurrentClassLogger();
@@ -140,7 +140,7 @@ namespace GarsaVik.Client.Infrastructure
             // The alert handler needs idHeader, so idHeader must be created first. Both receive
             // this gateway so they can report status changes back through it.
             idHeader = new TradeConnectionKeeper(this);
-            parentSyncObject = new PackageEventArgsTreeNodeEditor(idHeader, this);
+            parentSyncObject = new ServerNotificationPublisher(idHeader, this);
             wrapperList = new ComponentSiteTreeNodeEditor(this);
         }
 

@@ -12,7 +12,7 @@ namespace Client.Infrastructure
 	/// <summary>
 	/// Turns incoming server notifications into client events published through operations.
 	/// </summary>
-	internal sealed class PackageEventArgsTreeNodeEditor
+	internal sealed class ServerNotificationPublisher
 	{
 		#region Constants
 
@@ -35,7 +35,7 @@ namespace Client.Infrastructure
 		
 		#region Constructors
 
-		public PackageEventArgsTreeNodeEditor(TradeConnectionKeeper session, OperationsDecorator operations)
+		public ServerNotificationPublisher(TradeConnectionKeeper session, OperationsDecorator operations)
 		{
 			this.session = session;
 			this.operations = operations;
