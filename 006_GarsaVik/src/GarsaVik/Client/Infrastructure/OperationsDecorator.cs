@@ -63,7 +63,7 @@ namespace GarsaVik.Client.Infrastructure
         private ConnectionStatus managerInstance;
         private readonly TradeConnectionKeeper idHeader;
         private readonly ServerNotificationPublisher parentSyncObject;
-        private readonly ComponentSiteTreeNodeEditor wrapperList;
+        private readonly QuotesPingMonitor wrapperList;
         private IClientHistoryPositionProcessor generatorDisposed;
         private readonly Logger url = LogManager.GetCurrentClassLogger();
         private readonly ProxyWrapperCreator nodeCount = new ProxyWrapperCreator();
@@ -141,7 +141,7 @@ namespace GarsaVik.Client.Infrastructure
             // this gateway so they can report status changes back through it.
             idHeader = new TradeConnectionKeeper(this);
             parentSyncObject = new ServerNotificationPublisher(idHeader, this);
-            wrapperList = new ComponentSiteTreeNodeEditor(this);
+            wrapperList = new QuotesPingMonitor(this);
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using Proxy.Api.Ouotes;
 namespace Client.Infrastructure
 {
 	// ReSharper disable once InconsistentNaming
-	internal sealed class ComponentSiteTreeNodeEditor : System.IDisposable
+	internal sealed class QuotesPingMonitor : System.IDisposable
 	{
 		#region Fields
 
@@ -24,7 +24,7 @@ namespace Client.Infrastructure
 
 		#region Ctor
 
-		public ComponentSiteTreeNodeEditor(GarsaVik.Client.Infrastructure.OperationsDecorator operations)
+		public QuotesPingMonitor(GarsaVik.Client.Infrastructure.OperationsDecorator operations)
 		{
 			this.operations = operations;
 		}
