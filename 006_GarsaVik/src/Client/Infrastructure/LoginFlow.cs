@@ -311,7 +311,7 @@ namespace Client.Infrastructure
                     // Instrument names are requested for the keyboard layout id of the current
                     // culture, not for its name.
                     var instruments = tradeService.GetInstruments(new InstrumentInputDTO { Localization = CultureInfo.CurrentCulture.KeyboardLayoutId });
-                    var levels = tradeConditionOutputDto.InstrumentTradeConditions.Select(item => EditorListTreeNodeEditor.ShowResource(item, memorySet, instruments)).ToList();
+                    var levels = tradeConditionOutputDto.InstrumentTradeConditions.Select(item => TradeDtoExtensions.ShowResource(item, memorySet, instruments)).ToList();
                     var positions = new List<PositionOutputDTO>();
                     ResponsePositionsOpenOutputDTO methodResult = tradeService.GetOpenPositions(
                         new PositionOpenInfoInputDTO
@@ -322,7 +322,7 @@ namespace Client.Infrastructure
                     // The position DTOs are copied into a local list, and the conversion below is
                     // a deferred Select. It runs again every time the result is enumerated.
                     positions.AddRange(methodResult.Position);
-                    var trades = positions.Select(item => EditorListTreeNodeEditor.FreeDatabase(item));
+                    var trades = positions.Select(item => TradeDtoExtensions.FreeDatabase(item));
 
                     // The account currency name is taken from any instrument that has that
                     // currency on either side. If both lookups match, the right-side name wins

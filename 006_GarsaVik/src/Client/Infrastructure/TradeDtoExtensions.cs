@@ -16,7 +16,7 @@ namespace Client.Infrastructure
 	/// Extension methods that convert server output DTOs into client trade models and map client
 	/// close filters into the server's close request flags.
 	/// </summary>
-	internal static class EditorListTreeNodeEditor
+	internal static class TradeDtoExtensions
 	{
 		#region Methods
 
