@@ -365,7 +365,7 @@ namespace Client.Infrastructure
                     // Windows are cleared and the new session id is broadcast only after every
                     // server call above has succeeded. If the load fails partway, the windows are
                     // not cleared.
-                    bool isAccountActive = BuilderEditorTreeNodeEditor.ConnectBookmark(accountInfo);
+                    bool isAccountActive = AccountSignalDtoExtensions.ConnectBookmark(accountInfo);
                     decimal balance = methodResult.AccountInfo.Balance;
                     ClearWindows();
                     // With no session id, subscribers receive Guid.Empty rather than no event at
@@ -384,7 +384,7 @@ namespace Client.Infrastructure
                         return new Model.Client.ServerConverterFunctionType(
                                                          accountId,
                                                          accountInfo.AccountNumber,
-                                                         BuilderEditorTreeNodeEditor.FreeComponent(accountInfo.AccountType),
+                                                         AccountSignalDtoExtensions.FreeComponent(accountInfo.AccountType),
                                                          commonTradeConditions,
                                                          new Model.Currency(accountInfo.CurrencyId, financialResult, true),
                                                          balance,
@@ -407,7 +407,7 @@ namespace Client.Infrastructure
                     return new Model.Client.ClientAccount(
                         accountId,
                         accountInfo.AccountNumber,
-                        BuilderEditorTreeNodeEditor.FreeComponent(accountInfo.AccountType),
+                        AccountSignalDtoExtensions.FreeComponent(accountInfo.AccountType),
                         commonTradeConditions,
                         accountInfo.DefaultWeekDayLeverage,
                         accountInfo.DefaultHolidayLeverage,
@@ -682,7 +682,7 @@ namespace Client.Infrastructure
                 // Each signal type has its own converter for the reply, so the result matches the
                 // model type this method returns.
                 var result = this.loginService.CreateSignal(input); // Вызов метода из библиотеки GarsaVik.Proxy.Api.dll
-                return BuilderEditorTreeNodeEditor.ClearSymbol(result);
+                return AccountSignalDtoExtensions.ClearSymbol(result);
             });
         }
 
@@ -714,7 +714,7 @@ namespace Client.Infrastructure
                 };
 
                 var result = this.loginService.CreateSignal(input); // Вызов метода из библиотеки GarsaVik.Proxy.Api.dll
-                return BuilderEditorTreeNodeEditor.SortProcess(result);
+                return AccountSignalDtoExtensions.SortProcess(result);
             });
         }
 
@@ -746,7 +746,7 @@ namespace Client.Infrastructure
                 };
 
                 var result = this.loginService.CreateSignal(input); // Вызов метода из библиотеки GarsaVik.Proxy.Api.dll
-                return BuilderEditorTreeNodeEditor.ShowResource(result);
+                return AccountSignalDtoExtensions.ShowResource(result);
             });
         }
 
@@ -792,7 +792,7 @@ namespace Client.Infrastructure
             // Every account is mapped through the same converters that LoginTradeAccount uses, so
             // the type and active flag shown in the list match what is used when the account is
             // opened.
-            return accounts.Select(item => new Model.Client.NetworkResolverFunctionType(item.AccountId, item.AccountNumber, BuilderEditorTreeNodeEditor.FreeComponent(item.AccountType), BuilderEditorTreeNodeEditor.ConnectBookmark(item), item.DateCreation)).ToList();
+            return accounts.Select(item => new Model.Client.NetworkResolverFunctionType(item.AccountId, item.AccountNumber, AccountSignalDtoExtensions.FreeComponent(item.AccountType), AccountSignalDtoExtensions.ConnectBookmark(item), item.DateCreation)).ToList();
         }
 
         private int GetSystemUsersCount()
@@ -806,7 +806,7 @@ namespace Client.Infrastructure
 
             // ToList makes the conversion run once, here. Later enumeration does not call the
             // converter again.
-            return signals.Select(item => BuilderEditorTreeNodeEditor.FreeDatabase(item)).ToList();
+            return signals.Select(item => AccountSignalDtoExtensions.FreeDatabase(item)).ToList();
         }
         #endregion Реализация интерфеса ISignalManagingService
     }

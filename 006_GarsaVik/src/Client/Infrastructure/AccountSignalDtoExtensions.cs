@@ -8,7 +8,7 @@ namespace Client.Infrastructure
 	/// <summary>
 	/// Extension methods that convert the login server's account and signal DTOs into client models.
 	/// </summary>
-	internal static class BuilderEditorTreeNodeEditor
+	internal static class AccountSignalDtoExtensions
 	{
 		/// <summary>
 		/// Both enums number the account types alike.
