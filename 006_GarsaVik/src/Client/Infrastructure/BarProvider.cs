@@ -171,7 +171,7 @@ namespace Client.Infrastructure
                     records.AddRange(changesResult);
                 }
 
-                return GroupEventArgsTreeNodeEditor.ResolveAddin(records);
+                return QuoteDtoExtensions.ResolveAddin(records);
             });
         }
 

@@ -359,7 +359,7 @@ namespace GarsaVik.Client.Infrastructure
         private void BatchBuildOutline(IList<Quote> quotes)
         {
             // REQ-2.0-83 - Client Polls Quotes from MT5 for Individual Requested Instruments
-            var quoteEvents = GroupEventArgsTreeNodeEditor.ConnectBookmark(quotes).GroupBy(ToggleDialog);
+            var quoteEvents = QuoteDtoExtensions.ConnectBookmark(quotes).GroupBy(ToggleDialog);
 
             // Copy windows drop the batch entirely. Only the main window publishes quotes.
             if (!MultiWindowSettings.Current.IsCopy)

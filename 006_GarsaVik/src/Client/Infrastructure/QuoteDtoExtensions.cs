@@ -12,7 +12,7 @@ namespace Client.Infrastructure
 	/// <summary>
 	/// Extension methods that convert the quotes and the bar changes from the servers into client models.
 	/// </summary>
-	internal static class GroupEventArgsTreeNodeEditor
+	internal static class QuoteDtoExtensions
 	{
 		/// <summary>
 		/// A quote carries one side: the bid when it is not zero, otherwise the ask.
