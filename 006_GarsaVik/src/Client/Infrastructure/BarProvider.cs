@@ -76,7 +76,7 @@ namespace Client.Infrastructure
                 {
                     InstrumentId = instrumentId,
                     TimeCount = Convert.ToUInt32(period.Count),
-                    TimeFrame = MenuItemListTreeNodeEditor.ConnectBookmark(period.Type)
+                    TimeFrame = BarDtoExtensions.ConnectBookmark(period.Type)
                 };
 
                 // Any price type other than Bid asks for ask-side bars, so Bid is the only value
@@ -87,7 +87,7 @@ namespace Client.Infrastructure
                 // Only the first element is read because exactly one request object was sent; a
                 // null entry there yields an empty bar, not an exception.
                 return barsPackBuildBytes[0] != null
-                    ? MenuItemListTreeNodeEditor.SplitAddin(barsPackBuildBytes[0].Bar)
+                    ? BarDtoExtensions.SplitAddin(barsPackBuildBytes[0].Bar)
                     : GarsaVik.Model.Client.MarketData.Bar.GetEmptyBar();
             });
         }
@@ -105,7 +105,7 @@ namespace Client.Infrastructure
             return new System.Threading.Tasks.Task<IReadOnlyDictionary<Guid, Bar>>(() =>
             {
                 var serviceSelectTimeFrame =
-                    MenuItemListTreeNodeEditor.ConnectBookmark(period.Type);
+                    BarDtoExtensions.ConnectBookmark(period.Type);
                 var timeCountPeriod = Convert.ToUInt32(period.Count);
 
                 var barsBuildDtos = instrumentId
@@ -130,7 +130,7 @@ namespace Client.Infrastructure
                 // InstrumentId, and instruments missing from the reply are simply absent from the
                 // result.
                 return new System.Collections.ObjectModel.ReadOnlyDictionary<Guid, Bar>(barsPackBuildBytesSet.ToDictionary(x => x.InstrumentId,
-                    x => MenuItemListTreeNodeEditor.SplitAddin(x.Bar)));
+                    x => BarDtoExtensions.SplitAddin(x.Bar)));
             });
         }
 
@@ -190,10 +190,10 @@ namespace Client.Infrastructure
             {
                 var barGetModel = new PeriodBarGetDto
                 {
-                    DateFrames = MenuItemListTreeNodeEditor.PublishProject(rangePeriods),
+                    DateFrames = BarDtoExtensions.PublishProject(rangePeriods),
                     InstrumentId = instrumentId,
                     TimeCount = Convert.ToUInt32(period.Count),
-                    TimeFrame = MenuItemListTreeNodeEditor.ConnectBookmark(period.Type)
+                    TimeFrame = BarDtoExtensions.ConnectBookmark(period.Type)
                 };
 
                 // A null result triggers one more identical request before the method falls back
@@ -220,7 +220,7 @@ namespace Client.Infrastructure
                     : api.GetBarsPackByPeriod(barGetModel);
                 // A Bid request goes to the plain endpoint and every other price type goes to the
                 // ask endpoint.
-                return MenuItemListTreeNodeEditor.ShowResource(Serializer<List<BarDto>>.DeserializeBarsPack(bars));
+                return BarDtoExtensions.ShowResource(Serializer<List<BarDto>>.DeserializeBarsPack(bars));
             }
             catch (WebException excpetion)
             {

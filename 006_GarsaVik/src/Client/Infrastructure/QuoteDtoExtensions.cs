@@ -27,7 +27,7 @@ namespace Client.Infrastructure
 		public static ConfigSiteFunctionType[] ResolveAddin(this List<BarChangedDto> changes)
 		{
 			return changes.Select(change => new ConfigSiteFunctionType(change.InstrumentId, change.Timestamp, change.DateMin, change.DateMax,
-				MenuItemListTreeNodeEditor.SplitAddin(change.TimeFrame))).ToArray();
+				BarDtoExtensions.SplitAddin(change.TimeFrame))).ToArray();
 		}
 	}
 }

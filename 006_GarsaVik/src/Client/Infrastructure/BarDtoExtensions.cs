@@ -10,7 +10,7 @@ namespace Client.Infrastructure
 	/// <summary>
 	/// Extension methods that convert between the bars server's DTOs and the client's bars and periods.
 	/// </summary>
-	internal static class MenuItemListTreeNodeEditor
+	internal static class BarDtoExtensions
 	{
 		/// <summary>
 		/// The server numbers the periods from 1, the client from 0, in the same order.
