@@ -25,7 +25,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
 
         public TesterRepository(IProgramSettings programSettings, IEventManager domainEventManager)
         {
-            standardRepository = new DockingPaneProviderTreeNodeEditor(programSettings, domainEventManager);
+            standardRepository = new StandardTesterRepository(programSettings, domainEventManager);
             customRepository = new CustomTesterRepository(programSettings, domainEventManager);
         }
 

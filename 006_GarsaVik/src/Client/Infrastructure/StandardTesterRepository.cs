@@ -13,11 +13,11 @@ namespace Client.Infrastructure
     /// The standard tester setups, shipped beside the program; TesterRepository merges them with the
     /// user's.
     /// </summary>
-    internal sealed class DockingPaneProviderTreeNodeEditor : BinaryRepositoryBase, XmlFileDesignerFunctionType
+    internal sealed class StandardTesterRepository : BinaryRepositoryBase, XmlFileDesignerFunctionType
     {
         private const string StandardTesterDirectory = "Tester";
 
-        public DockingPaneProviderTreeNodeEditor(IProgramSettings programSettings, IEventManager domainEventManager)
+        public StandardTesterRepository(IProgramSettings programSettings, IEventManager domainEventManager)
             : base(programSettings, domainEventManager)
         {
         }
