@@ -140,7 +140,7 @@ namespace Tests.ClientLoader
         public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<BuilderQueueFunctionType> rangeDateTimes) =>
             throw new NotSupportedException();
         public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
-        public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();
+        public Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();
     }
 
     /// <summary>The quote service: records the instruments subscribed to.</summary>

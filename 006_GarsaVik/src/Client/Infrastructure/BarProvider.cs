@@ -140,11 +140,11 @@ namespace Client.Infrastructure
         /// <param name="timestamp">Отметка времени</param>
         /// <param name="priceType">Тип цены</param>
         /// <returns>Массив изменений</returns>
-        public System.Threading.Tasks.Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType)
+        public System.Threading.Tasks.Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType)
         {
             // Created unstarted like the other tasks; an exception from the service propagates out
             // of the task without being caught.
-            return new System.Threading.Tasks.Task<ConfigSiteFunctionType[]>(() =>
+            return new System.Threading.Tasks.Task<BarChange[]>(() =>
             {
                 var queryDataModel = new BarChangesItemDto
                 {

@@ -24,9 +24,9 @@ namespace Client.Infrastructure
 				: new Tick(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Ask, (double)quote.Ask, 0));
 		}
 
-		public static ConfigSiteFunctionType[] ResolveAddin(this List<BarChangedDto> changes)
+		public static BarChange[] ResolveAddin(this List<BarChangedDto> changes)
 		{
-			return changes.Select(change => new ConfigSiteFunctionType(change.InstrumentId, change.Timestamp, change.DateMin, change.DateMax,
+			return changes.Select(change => new BarChange(change.InstrumentId, change.Timestamp, change.DateMin, change.DateMax,
 				BarDtoExtensions.SplitAddin(change.TimeFrame))).ToArray();
 		}
 	}

@@ -17,7 +17,7 @@ namespace Model.Client
 
         Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType);
 
-        Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType);
+        Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType);
 
         Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods);
     }

@@ -565,7 +565,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(rootSyncObject.GetBuildingBars(instrumentId, period, priceType));
         }
 
-        public Task<ConfigSiteFunctionType[]> GetBarChanges(long timestamp, PriceType priceType)
+        public Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType)
         {
             return FreeDisk(rootSyncObject.GetBarChanges(timestamp, priceType));
         }

@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// The server changed the bars of an instrument and period between two times.
     /// </summary>
-    public sealed class ConfigSiteFunctionType
+    public sealed class BarChange
     {
-        public ConfigSiteFunctionType(Guid instrumentId, long timestamp, DateTime dateMin, DateTime dateMax, PeriodType period)
+        public BarChange(Guid instrumentId, long timestamp, DateTime dateMin, DateTime dateMax, PeriodType period)
         {
             InstrumentId = instrumentId;
             Timestamp = timestamp;
