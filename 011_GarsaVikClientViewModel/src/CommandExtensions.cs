@@ -41,7 +41,7 @@ namespace GarsaVik.Client.ViewModel
         public static IEnumerable<WindowSetFunctionType> FreeComponent(this DeploymentResolverFunctionType repository, Guid programId)
         {
             return repository.FindAll().Where(b => b.Id == programId
-                || b is PaneDictionaryFunctionType && ((PaneDictionaryFunctionType)b).TradeSystemInfo.ParentId == programId);
+                || b is TradeSystemBinary && ((TradeSystemBinary)b).TradeSystemInfo.ParentId == programId);
         }
     }
 }

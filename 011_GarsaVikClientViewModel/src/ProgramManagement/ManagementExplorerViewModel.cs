@@ -335,7 +335,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
                 dialog.InsertDatabase = CommonResources.Dialogs_Common_Title_Delete;
                 
                 var tstoDelete =
-               (ProgramManagementRepository.GetByType(ProgramType.TradeSystem)).Cast<PaneDictionaryFunctionType>().Where(x => x.TradeSystemInfo.ParentId == item.ProgramInfo.Id).ToArray();
+               (ProgramManagementRepository.GetByType(ProgramType.TradeSystem)).Cast<TradeSystemBinary>().Where(x => x.TradeSystemInfo.ParentId == item.ProgramInfo.Id).ToArray();
                 var msgClones = tstoDelete.Select(ts => ts.TradeSystemInfo.Name).ToList();
                 if (msgClones.Count > 0)
                 {
@@ -506,7 +506,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             var item = ((BinaryTreeViewItem)SelectedFileTreeView);
             Guid parentId = item.ProgramInfo.Id;
 
-            var tssRepo = ProgramManagementRepository.GetByType(ProgramType.TradeSystem).Cast<PaneDictionaryFunctionType>().ToList();
+            var tssRepo = ProgramManagementRepository.GetByType(ProgramType.TradeSystem).Cast<TradeSystemBinary>().ToList();
             var ts = tssRepo.FirstOrDefault(x => x.TradeSystemInfo.Id == item.ProgramInfo.Id);
             // Duplicating a copy attaches the new copy to the copy's own parent, so copies are
             // always one level below a single original.
@@ -555,7 +555,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             var numbString = string.Format(" ({0})", numbOfDublicates);
 
             var newId = Guid.NewGuid();
-            var newTs = (PaneDictionaryFunctionType)original.BuildTextFile(newId, original.Name + numbString, false);
+            var newTs = (TradeSystemBinary)original.BuildTextFile(newId, original.Name + numbString, false);
             // The Id, parent and name on the info object are set explicitly after the build, so
             // the tree and the repository agree on them.
             newTs.TradeSystemInfo.Id = newId;
@@ -767,7 +767,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             // The folder with IsExample false is shown only while the repository holds at least
             // one non-standard trade system.
             var standardFolder = Items.Single(i => i.FileType == FileType.Folder && i.IsExample == false && i.ProgramType == ProgramType.TradeSystem);
-            var countStandard = ProgramManagementRepository.GetByType(ProgramType.TradeSystem).Count(ts => !((PaneDictionaryFunctionType)ts).TradeSystemInfo.IsStandard);
+            var countStandard = ProgramManagementRepository.GetByType(ProgramType.TradeSystem).Count(ts => !((TradeSystemBinary)ts).TradeSystemInfo.IsStandard);
             standardFolder.Visibility = countStandard > 0 ? Visibility.Visible : Visibility.Collapsed;
         }
 

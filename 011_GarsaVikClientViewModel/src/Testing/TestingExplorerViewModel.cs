@@ -428,7 +428,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 }
                 else
                 {
-                    var binaryIndicatorVm = item as global::Model.Client.PaneDictionaryFunctionType;
+                    var binaryIndicatorVm = item as global::Model.Client.TradeSystemBinary;
                     TestingContext.ProgramsVmManager.Model.UpdateTradeSystemInfo(binaryIndicatorVm.TradeSystemInfo, InfoUpdateType.Metadata);
                     programInfoVm = TestingContext.ProgramsVmManager.GetTradeSystem(binaryIndicatorVm.Id);
                 }

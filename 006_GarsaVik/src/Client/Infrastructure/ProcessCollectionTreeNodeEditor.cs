@@ -4,12 +4,12 @@ namespace Client.Infrastructure {
 	internal sealed class ProcessCollectionTreeNodeEditor
 	{
 		/// <summary>
-		/// Unboxing throws InvalidCastException unless value is a boxed PaneDictionaryFunctionType
+		/// Unboxing throws InvalidCastException unless value is a boxed TradeSystemBinary
 		/// or its underlying integer type, and NullReferenceException on null.
 		/// </summary>
-		internal static PaneDictionaryFunctionType FreeComponent(object value)
+		internal static TradeSystemBinary FreeComponent(object value)
 		{
-			return (PaneDictionaryFunctionType)value;
+			return (TradeSystemBinary)value;
 		}
 	}
 }

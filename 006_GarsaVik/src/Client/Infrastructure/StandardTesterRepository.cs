@@ -40,7 +40,7 @@ namespace Client.Infrastructure
 
         public void SplitReference(TradeSystemInfo info)
         {
-            Add(new PaneDictionaryFunctionType(info));
+            Add(new TradeSystemBinary(info));
         }
 
         public void SplitReference(IndicatorInfo info)

@@ -157,7 +157,7 @@ namespace Model.Client
                 }
                 else
                 {
-                    var tradeSystem = (PaneDictionaryFunctionType)binary;
+                    var tradeSystem = (TradeSystemBinary)binary;
                     tradeSystemInfos.Add(tradeSystem.TradeSystemInfo);
                     TradeSystemInfoUpdated?.Invoke(this, new TradeSystemInfoUpdatedEventArgs(tradeSystem.TradeSystemInfo, InfoUpdateType.Create));
                 }

@@ -380,7 +380,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                         launchEvent = LogEvent.TradeSystemSendLaunch;
                         abortEvent = LogEvent.TradeSystemSendLaunchAbort;
                         successEvent = LogEvent.TradeSystemSendLaunchSuccess;
-                        name = ((PaneDictionaryFunctionType)bin).TradeSystemInfo.Name;
+                        name = ((TradeSystemBinary)bin).TradeSystemInfo.Name;
                         confirmationText = Resources.ReplaceBinariesManager_SendToManagementConfirmation;
                         launchedWarning = Resources.ReplaceBinariesManager_TradeSystem_Launched_Warning;
                         packWarningOne = Resources.ReplaceBinariesManager_SendPack_TradeSystem_Launched_One_Warning_Part1;
@@ -409,7 +409,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                     var cl = (WindowSetFunctionType)bin.Clone();
                     ProgramManagementRepository.Add(cl);
                     var isAdded = type == ProgramType.TradeSystem
-                        ? ProgramManagementContext.AddTradeSystemCommand.SplitAddin(((PaneDictionaryFunctionType)bin).TradeSystemInfo)
+                        ? ProgramManagementContext.AddTradeSystemCommand.SplitAddin(((TradeSystemBinary)bin).TradeSystemInfo)
                         : ProgramManagementContext.AddIndicatorCommand.SplitAddin(((StreamServiceFunctionType)bin).IndicatorInfo);
                     if (isAdded)
                     {
@@ -522,7 +522,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                     // copy parameters for trade systems
                     var tradeSystemsInWork = ProgramManagementContext.TradeSystemsInWork.Where(x => x.Model != null && x.Model.Model.ParentId == binId || x.Id == binId).ToList();
                     var tsParams = tradeSystemsInWork.Select(ts => ts.AppliedParameterSet).Where(p => !p.IsDefault).ToList();
-                    var tsModels = ((PaneDictionaryFunctionType)bin).TradeSystemInfo.ParameterSets.Where(p => !p.IsDefault).ToList();
+                    var tsModels = ((TradeSystemBinary)bin).TradeSystemInfo.ParameterSets.Where(p => !p.IsDefault).ToList();
                     var pstradeSystem = tsModels.Where(p => !p.IsDefault).Select(par => par.Name).ToList();
                     var changedParams = new List<string>();
                     var deleteParams = new List<string>();
@@ -636,10 +636,10 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
             // The new non-default sets are added in reverse order. Each management copy first
             // loses all its non-default sets, then gets this list, then has its default set
             // applied, so no copy keeps a set that is not in the new binary.
-            var param = ((PaneDictionaryFunctionType)bin).TradeSystemInfo.ParameterSets.Where(p => !p.IsDefault).Reverse().ToList();
+            var param = ((TradeSystemBinary)bin).TradeSystemInfo.ParameterSets.Where(p => !p.IsDefault).Reverse().ToList();
             var tsps = ProgramManagementRepository.FindAll()
-                .Where(t => t.Type == ProgramType.TradeSystem && (((PaneDictionaryFunctionType)t).TradeSystemInfo.ParentId == bin.Id || t.Id == bin.Id))
-                .Cast<PaneDictionaryFunctionType>();
+                .Where(t => t.Type == ProgramType.TradeSystem && (((TradeSystemBinary)t).TradeSystemInfo.ParentId == bin.Id || t.Id == bin.Id))
+                .Cast<TradeSystemBinary>();
             foreach (var ts in tsps)
             {
                 var tsparam = ts.TradeSystemInfo.ParameterSets.Where(p => !p.IsDefault).ToList();

@@ -88,7 +88,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
 
         public void Update(TradeSystemInfo info)
         {
-            Update(new PaneDictionaryFunctionType(info));
+            Update(new TradeSystemBinary(info));
         }
 
         public void Update(IndicatorInfo info)
@@ -113,7 +113,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
 
         private void Write(WindowSetFunctionType item)
         {
-            var tradeSystem = item as PaneDictionaryFunctionType;
+            var tradeSystem = item as TradeSystemBinary;
             object state = tradeSystem != null
                 ? (object)((IStateful<TradeSystemInfoState>)tradeSystem.TradeSystemInfo).GetState()
                 : ((IStateful<IndicatorInfoState>)((StreamServiceFunctionType)item).IndicatorInfo).GetState();
@@ -132,7 +132,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             }
             var tradeSystem = state as TradeSystemInfoState;
             return tradeSystem != null
-                ? (WindowSetFunctionType)new PaneDictionaryFunctionType(new TradeSystemInfo(tradeSystem))
+                ? (WindowSetFunctionType)new TradeSystemBinary(new TradeSystemInfo(tradeSystem))
                 : new StreamServiceFunctionType(new IndicatorInfo((IndicatorInfoState)state));
         }
     }

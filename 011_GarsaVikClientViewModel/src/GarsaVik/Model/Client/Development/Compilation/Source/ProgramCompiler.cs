@@ -91,7 +91,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
                 if (typeof(Indicator).IsAssignableFrom(type))
                     binaries.Add(new StreamServiceFunctionType(new IndicatorInfo(source.Id, false, type)) { Name = type.Name });
                 else if (typeof(TradeSystem).IsAssignableFrom(type))
-                    binaries.Add(new PaneDictionaryFunctionType(new TradeSystemInfo(source.Id, false, type)) { Name = type.Name });
+                    binaries.Add(new TradeSystemBinary(new TradeSystemInfo(source.Id, false, type)) { Name = type.Name });
             }
             return new ProgramCompilationResult(outputs, binaries.ToArray());
         }

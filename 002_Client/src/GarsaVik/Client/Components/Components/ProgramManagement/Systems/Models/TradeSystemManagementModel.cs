@@ -175,8 +175,8 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
             if (_isFirstStart)
             {
                 // The query is deferred and runs in the loop below. Cast throws if any
-                // trade-system program is not a PaneDictionaryFunctionType.
-                var testerTradeSystems = ProgramManagementRepository.GetByType(ProgramType.TradeSystem).Cast<PaneDictionaryFunctionType>()
+                // trade-system program is not a TradeSystemBinary.
+                var testerTradeSystems = ProgramManagementRepository.GetByType(ProgramType.TradeSystem).Cast<TradeSystemBinary>()
                     .Select(item => item.TradeSystemInfo)
                     .Where(info => info.IsStandard)
                     .Select(info => info.Id);

@@ -7,9 +7,9 @@ namespace Model.Client
     /// <summary>
     /// Tester setup of a trade system.
     /// </summary>
-    public sealed class PaneDictionaryFunctionType : WindowSetFunctionType
+    public sealed class TradeSystemBinary : WindowSetFunctionType
     {
-        public PaneDictionaryFunctionType(TradeSystemInfo info)
+        public TradeSystemBinary(TradeSystemInfo info)
             : base(info.Id, ProgramType.TradeSystem, info.IsStandard)
         {
             TradeSystemInfo = info;
