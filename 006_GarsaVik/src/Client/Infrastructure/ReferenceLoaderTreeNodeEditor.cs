@@ -4,11 +4,11 @@ namespace Client.Infrastructure
 {
 	internal sealed class ReferenceLoaderTreeNodeEditor
 	{
-		internal static StreamServiceFunctionType FreeComponent(object value)
+		internal static IndicatorBinary FreeComponent(object value)
 		{
-			// Throws InvalidCastException unless value is a boxed StreamServiceFunctionType or its
+			// Throws InvalidCastException unless value is a boxed IndicatorBinary or its
 			// underlying integer type.
-			return (StreamServiceFunctionType)value;
+			return (IndicatorBinary)value;
 		}
 	}
 }

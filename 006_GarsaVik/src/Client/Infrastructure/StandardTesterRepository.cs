@@ -45,7 +45,7 @@ namespace Client.Infrastructure
 
         public void SplitReference(IndicatorInfo info)
         {
-            Add(new StreamServiceFunctionType(info));
+            Add(new IndicatorBinary(info));
         }
     }
 }

@@ -149,7 +149,7 @@ namespace Model.Client
             }
             foreach (var binary in binaries.FindAll())
             {
-                var indicator = binary as StreamServiceFunctionType;
+                var indicator = binary as IndicatorBinary;
                 if (indicator != null)
                 {
                     indicatorInfos.Add(indicator.IndicatorInfo);

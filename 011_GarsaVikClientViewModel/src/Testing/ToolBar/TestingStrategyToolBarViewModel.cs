@@ -370,7 +370,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                         launchEvent = LogEvent.IndicatorSendLaunch;
                         abortEvent = LogEvent.IndicatorSendLaunchAbort;
                         successEvent = LogEvent.IndicatorSendLaunchSuccess;
-                        name = ((StreamServiceFunctionType)bin).IndicatorInfo.Name;
+                        name = ((IndicatorBinary)bin).IndicatorInfo.Name;
                         confirmationText = Resources.ReplaceBinariesManager_SendIndicatorToManagementConfirmation;
                         launchedWarning = Resources.ReplaceBinariesManager_Indicator_Launched_Warning;
                         packWarningOne = Resources.ReplaceBinariesManager_SendPack_Indicator_Launched_Warning_Part1;
@@ -410,7 +410,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                     ProgramManagementRepository.Add(cl);
                     var isAdded = type == ProgramType.TradeSystem
                         ? ProgramManagementContext.AddTradeSystemCommand.SplitAddin(((TradeSystemBinary)bin).TradeSystemInfo)
-                        : ProgramManagementContext.AddIndicatorCommand.SplitAddin(((StreamServiceFunctionType)bin).IndicatorInfo);
+                        : ProgramManagementContext.AddIndicatorCommand.SplitAddin(((IndicatorBinary)bin).IndicatorInfo);
                     if (isAdded)
                     {
                         PublishLog(successEvent, name, true);
@@ -506,11 +506,11 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
 
                     var cl = (WindowSetFunctionType)bin.Clone();
                     ProgramManagementRepository.Add(cl);
-                    if (ProgramManagementContext.AddIndicatorCommand.SplitAddin(((StreamServiceFunctionType)bin).IndicatorInfo))
+                    if (ProgramManagementContext.AddIndicatorCommand.SplitAddin(((IndicatorBinary)bin).IndicatorInfo))
                     {
                         if (TestingContext.SelectedEnvironmentVm != null)
                         {
-                            TestingContext.SelectedEnvironmentVm.ProgramEnvironment.SystemLog.SortProject(LogEvent.IndicatorTestingLaunch, ((StreamServiceFunctionType)bin).IndicatorInfo.Name);
+                            TestingContext.SelectedEnvironmentVm.ProgramEnvironment.SystemLog.SortProject(LogEvent.IndicatorTestingLaunch, ((IndicatorBinary)bin).IndicatorInfo.Name);
                         }
                         PublishLog(successEvent, name, true);
                     }

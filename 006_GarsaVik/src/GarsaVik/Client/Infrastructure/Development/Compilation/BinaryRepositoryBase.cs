@@ -93,7 +93,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
 
         public void Update(IndicatorInfo info)
         {
-            Update(new StreamServiceFunctionType(info));
+            Update(new IndicatorBinary(info));
         }
 
         public WindowSetFunctionType FindBy(TradeSystemInfo item)
@@ -116,7 +116,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             var tradeSystem = item as TradeSystemBinary;
             object state = tradeSystem != null
                 ? (object)((IStateful<TradeSystemInfoState>)tradeSystem.TradeSystemInfo).GetState()
-                : ((IStateful<IndicatorInfoState>)((StreamServiceFunctionType)item).IndicatorInfo).GetState();
+                : ((IStateful<IndicatorInfoState>)((IndicatorBinary)item).IndicatorInfo).GetState();
             using (var stream = File.Create(GetFileName(item)))
             {
                 new BinaryFormatter().Serialize(stream, state);
@@ -133,7 +133,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             var tradeSystem = state as TradeSystemInfoState;
             return tradeSystem != null
                 ? (WindowSetFunctionType)new TradeSystemBinary(new TradeSystemInfo(tradeSystem))
-                : new StreamServiceFunctionType(new IndicatorInfo((IndicatorInfoState)state));
+                : new IndicatorBinary(new IndicatorInfo((IndicatorInfoState)state));
         }
     }
 }

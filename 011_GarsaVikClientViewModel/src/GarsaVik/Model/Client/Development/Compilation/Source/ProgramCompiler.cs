@@ -89,7 +89,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
             foreach (var type in results.CompiledAssembly.GetTypes().Where(t => !t.IsAbstract))
             {
                 if (typeof(Indicator).IsAssignableFrom(type))
-                    binaries.Add(new StreamServiceFunctionType(new IndicatorInfo(source.Id, false, type)) { Name = type.Name });
+                    binaries.Add(new IndicatorBinary(new IndicatorInfo(source.Id, false, type)) { Name = type.Name });
                 else if (typeof(TradeSystem).IsAssignableFrom(type))
                     binaries.Add(new TradeSystemBinary(new TradeSystemInfo(source.Id, false, type)) { Name = type.Name });
             }

@@ -7,9 +7,9 @@ namespace Model.Client
     /// <summary>
     /// Tester setup of an indicator.
     /// </summary>
-    public sealed class StreamServiceFunctionType : WindowSetFunctionType
+    public sealed class IndicatorBinary : WindowSetFunctionType
     {
-        public StreamServiceFunctionType(IndicatorInfo info)
+        public IndicatorBinary(IndicatorInfo info)
             : base(info.Id, ProgramType.Indicator, info.IsStandard)
         {
             IndicatorInfo = info;
