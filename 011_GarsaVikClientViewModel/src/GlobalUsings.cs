@@ -73,8 +73,8 @@ global using ITesterRepository = Model.Client.DeploymentResolverFunctionType;
 global using ITesterRepositoryFactory = Model.Client.DeploymentResolverFunctionType;
 global using IProgramManagementRepository = Model.Client.DeploymentResolverFunctionType;
 global using IInstrumentData = Model.Client.WindowSetFunctionType;
-global using IBinariesRepository = Model.Client.DialogFactoryFunctionType;
-global using MethodScopeFunctionType = Model.Client.DialogFactoryFunctionType;
+global using IBinariesRepository = Model.Client.IBinariesRepository;
+global using MethodScopeFunctionType = Model.Client.IBinariesRepository;
 global using IPositionModificationInfo = Model.Client.PositionUpdatedEvent;
 global using IOptionsContext = Model.Client.ActionTypeFunctionType;
 

@@ -104,7 +104,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			// Grid stepping starts from the last parameter and works toward index 0.
 			_paramIndex = _tradeSystem.Parameters.Count - 1;
 
-			_programFactory = new ProgramFactory((DialogFactoryFunctionType)_repository);
+			_programFactory = new ProgramFactory((IBinariesRepository)_repository);
 			_environmentId = Guid.NewGuid();
 			_isCheckedEvolutionAlgorithm = isCheckedEvolutionAlgorithm;
 

@@ -110,7 +110,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			_instrumentsVm = instrumentsVm;
 			_windowOrderManagementSettings = windowOrderManagementSettings;
 			_programSettings = programSettings;
-			_programFactory = new ProgramFactory((DialogFactoryFunctionType)_repository);
+			_programFactory = new ProgramFactory((IBinariesRepository)_repository);
 			
 			_environmentId = Guid.NewGuid();
 			DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);

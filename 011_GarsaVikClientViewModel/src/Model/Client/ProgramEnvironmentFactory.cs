@@ -79,7 +79,7 @@ namespace Model.Client
         internal static IProgramEnvironment ShowResource(Guid instrumentId, Period period, IEventManager eventManager,
             IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, ISystemLog systemLog,
-            IChartsManager chartsManager, IUserManager userProcessor, DialogFactoryFunctionType repository,
+            IChartsManager chartsManager, IUserManager userProcessor, IBinariesRepository repository,
             IProgramSettings programSettings)
         {
             var chart = chartsManager.PublishProject(Guid.Empty);

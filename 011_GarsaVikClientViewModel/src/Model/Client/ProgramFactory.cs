@@ -19,9 +19,9 @@ namespace Model.Client
     /// </summary>
     public sealed class ProgramFactory
     {
-        private readonly DialogFactoryFunctionType _repository;
+        private readonly IBinariesRepository _repository;
 
-        public ProgramFactory(DialogFactoryFunctionType repository)
+        public ProgramFactory(IBinariesRepository repository)
         {
             _repository = repository;
         }

@@ -26,18 +26,18 @@ namespace Model.Client
         /// </summary>
         public static readonly Guid categoryCollection = typeof(GarsaVik.Model.Programming.Indicators.Standard.MovingAverage).GUID;
 
-        private readonly DialogFactoryFunctionType binaries;
+        private readonly IBinariesRepository binaries;
         private readonly IdentityList<IndicatorInfo> indicatorInfos = new IdentityList<IndicatorInfo>(i => i.Id);
         private readonly IdentityList<TradeSystemInfo> tradeSystemInfos = new IdentityList<TradeSystemInfo>(i => i.Id);
 
         public ProgramsManager(IEventManager eventManager, ProgramDataProvider programEnvironmentFactory,
-            DialogFactoryFunctionType binaries, SymbolStreamFunctionType examples)
+            IBinariesRepository binaries, SymbolStreamFunctionType examples)
             : this(eventManager, binaries)
         {
             DataProvider = programEnvironmentFactory;
         }
 
-        protected ProgramsManager(IEventManager eventManager, DialogFactoryFunctionType binaries)
+        protected ProgramsManager(IEventManager eventManager, IBinariesRepository binaries)
         {
             this.binaries = binaries;
             foreach (var type in typeof(Indicator).Assembly.GetTypes().Where(t => !t.IsAbstract && typeof(Indicator).IsAssignableFrom(t)

@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// indicator, in its program type's folder, named by its id. The files are read again once the
     /// working folder changes, that is after a user change.
     /// </summary>
-    public abstract class BinaryRepositoryBase : RepositoryBase, DialogFactoryFunctionType
+    public abstract class BinaryRepositoryBase : RepositoryBase, IBinariesRepository
     {
         private readonly List<WindowSetFunctionType> items = new List<WindowSetFunctionType>();
         private string loadedDir;

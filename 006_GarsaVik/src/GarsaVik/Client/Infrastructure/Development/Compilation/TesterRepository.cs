@@ -17,11 +17,11 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// IsStandard flag.
     /// </summary>
     [Export(typeof(DeploymentResolverFunctionType))]
-    public sealed class TesterRepository : DeploymentResolverFunctionType, DialogFactoryFunctionType, MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>, XmlFileDesignerFunctionType
+    public sealed class TesterRepository : DeploymentResolverFunctionType, IBinariesRepository, MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>, XmlFileDesignerFunctionType
     {
-        private readonly DialogFactoryFunctionType standardRepository;
+        private readonly IBinariesRepository standardRepository;
 
-        private readonly DialogFactoryFunctionType customRepository;
+        private readonly IBinariesRepository customRepository;
 
         public TesterRepository(IProgramSettings programSettings, IEventManager domainEventManager)
         {

@@ -11,7 +11,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// The binaries of the indicators and trade systems that the user sent to program management,
     /// kept per user under Application Data.
     /// </summary>
-    [Export(typeof(DialogFactoryFunctionType))]
+    [Export(typeof(IBinariesRepository))]
     public sealed class ProgramManagementRepository : BinaryRepositoryBase
     {
         private const string ProgramManagementDirectory = "ProgramManagement";

@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// A store of tester setups, kept on disk.
     /// </summary>
-    public interface DialogFactoryFunctionType : MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>
+    public interface IBinariesRepository : MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>
     {
         bool IsInitialized { get; }
 
