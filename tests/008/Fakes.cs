@@ -122,8 +122,8 @@ namespace Tests.ClientLoader
     }
 
     /// <summary>The bars service: the bars the test set, and the frames asked for.</summary>
-    [Export(typeof(QueueLoaderFunctionType))]
-    internal sealed class BarsService : QueueLoaderFunctionType
+    [Export(typeof(IBarProvider))]
+    internal sealed class BarsService : IBarProvider
     {
         public Task<IList<Bar>> Answer;
         public readonly List<OptionsTableFunctionType> Asked = new List<OptionsTableFunctionType>();

@@ -21,7 +21,7 @@ namespace Tests.ViewModel.Tester
     /// lot is worth 10 USD), an account logged in to whose market service also serves the bars the
     /// test made (bid bars; the ask bars are 3 points above).
     /// </summary>
-    internal sealed class Terminal : IInstrumentsProcessor, IClientTradeProcessor, QueueLoaderFunctionType, IMarketService
+    internal sealed class Terminal : IInstrumentsProcessor, IClientTradeProcessor, IBarProvider, IMarketService
     {
         public static readonly DateTime Monday = new DateTime(2024, 1, 8, 10, 0, 0);
         private readonly IdentityList<Instrument> instruments = new IdentityList<Instrument>(i => i.Id);

@@ -14,7 +14,7 @@ using Proxy.Api.Helpers;
 
 namespace Client.Infrastructure
 {
-    internal sealed class BarProvider : QueueLoaderFunctionType
+    internal sealed class BarProvider : IBarProvider
     {
         /// <summary>
         /// Логгер инфраструктуры

@@ -23,12 +23,12 @@ namespace Model.Client
         private const int HistoryLength = 1000;
 
         private readonly PaneProviderFunctionType quoteService;
-        private readonly QueueLoaderFunctionType barsService;
+        private readonly IBarProvider barsService;
         private readonly IEventManager eventManager;
         private readonly IdentityList<Instrument> instruments = new IdentityList<Instrument>(i => i.Id);
         private readonly Dictionary<Guid, InstrumentHistory> histories = new Dictionary<Guid, InstrumentHistory>();
 
-        public DirectoryConverterFunctionType(PaneProviderFunctionType quoteService, QueueLoaderFunctionType barsService, IEventManager eventManager,
+        public DirectoryConverterFunctionType(PaneProviderFunctionType quoteService, IBarProvider barsService, IEventManager eventManager,
             ConditionAttributeFunctionType repositoryFactory, IClientTradeProcessor tradeProcessor)
         {
             this.quoteService = quoteService;

@@ -39,7 +39,7 @@ namespace Model.Client
         /// The bar history: the bars service that the host composes.
         /// </summary>
         [Import]
-        private QueueLoaderFunctionType BarsService { get; set; }
+        private IBarProvider BarsService { get; set; }
 
         /// <summary>
         /// A series that the instruments processor does not know has the price scale -1.

@@ -54,7 +54,7 @@ namespace Model.Client
             var eventManager = new GarsaVik.Client.ViewModel.DomainEventAggregator();
             var uiEventManager = new TesterUiEventManager(SynchronizationContext.Current);
             var systemLog = new SystemLogService(uiEventManager, SynchronizationContext.Current);
-            var quotes = new TesterQuotes((QueueLoaderFunctionType)live.MarketService, instrument, instrumentId, period, from, to, historyDepth, modelingType,
+            var quotes = new TesterQuotes((IBarProvider)live.MarketService, instrument, instrumentId, period, from, to, historyDepth, modelingType,
                 spread, isDynamicSpread, isRealSpread);
             var barSeriesFactory = new TesterBarSeriesFactory(quotes, eventManager, instrumentsProcessor);
             var history = new TesterHistory(from, balance, instrumentsProcessor);

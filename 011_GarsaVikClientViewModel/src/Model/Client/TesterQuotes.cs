@@ -24,7 +24,7 @@ namespace Model.Client
         /// </summary>
         private const int BarSize = 44;
 
-        private readonly QueueLoaderFunctionType barsService;
+        private readonly IBarProvider barsService;
         private readonly Guid instrumentId;
         private readonly Period period;
         private readonly DateTime from;
@@ -39,7 +39,7 @@ namespace Model.Client
         private readonly Random random = new Random();
         private Tick[] quotes = new Tick[0];
 
-        public TesterQuotes(QueueLoaderFunctionType barsService, Instrument instrument, Guid instrumentId, Period period, DateTime from,
+        public TesterQuotes(IBarProvider barsService, Instrument instrument, Guid instrumentId, Period period, DateTime from,
             DateTime to, int historyDepth, ModelingType modelingType, int spread, bool isDynamicSpread, bool isRealSpread)
         {
             this.barsService = barsService;

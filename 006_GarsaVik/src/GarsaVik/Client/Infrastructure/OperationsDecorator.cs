@@ -38,12 +38,12 @@ namespace GarsaVik.Client.Infrastructure
     /// </summary>
     [Export(typeof(ConfigTokenFunctionType))]
     [Export(typeof(ComponentSetFunctionType))]
-    [Export(typeof(QueueLoaderFunctionType))]
+    [Export(typeof(IBarProvider))]
     [Export(typeof(IMarketService))]
     [Export(typeof(PaneProviderFunctionType))]
     [Export(typeof(IPositionService))]
     public sealed class OperationsDecorator
-        : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, QueueLoaderFunctionType, PaneProviderFunctionType, IMarketService,
+        : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, IBarProvider, PaneProviderFunctionType, IMarketService,
         IPositionService
     {
         private readonly IEventManager syncObjectInitialized;
@@ -54,7 +54,7 @@ namespace GarsaVik.Client.Infrastructure
         internal volatile bool queryEnabled;
         private readonly StoreTypeTreeNodeEditor captionLength;
         private readonly ComponentSetFunctionType lineDisposed;
-        private readonly QueueLoaderFunctionType rootSyncObject;
+        private readonly IBarProvider rootSyncObject;
         private readonly QuoteSubscriptionService nextSession;
         private readonly IMarketService addressCount;
         private readonly IPositionService firstPropStore;

@@ -9,7 +9,7 @@ namespace Model.Client
     /// <summary>
     /// The bar provider: bar history, the building bars and the changed bars.
     /// </summary>
-    public interface QueueLoaderFunctionType
+    public interface IBarProvider
     {
         Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<PackageListFunctionType> rangeDateTimes);
 
