@@ -3,10 +3,10 @@ using Model.Client;
 namespace Client.Infrastructure {
 	internal sealed class SelectionStreamTreeNodeEditor
 	{
-		internal static XmlFileDesignerFunctionType FreeComponent(object value)
+		internal static IStandardTesterRepository FreeComponent(object value)
 		{
 			// Throws NullReferenceException when value is null.
-			return (XmlFileDesignerFunctionType)value;
+			return (IStandardTesterRepository)value;
 		}
 	}
 }

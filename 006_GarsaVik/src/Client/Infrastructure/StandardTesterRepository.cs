@@ -13,7 +13,7 @@ namespace Client.Infrastructure
     /// The standard tester setups, shipped beside the program; TesterRepository merges them with the
     /// user's.
     /// </summary>
-    internal sealed class StandardTesterRepository : BinaryRepositoryBase, XmlFileDesignerFunctionType
+    internal sealed class StandardTesterRepository : BinaryRepositoryBase, IStandardTesterRepository
     {
         private const string StandardTesterDirectory = "Tester";
 

@@ -17,7 +17,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// IsStandard flag.
     /// </summary>
     [Export(typeof(DeploymentResolverFunctionType))]
-    public sealed class TesterRepository : DeploymentResolverFunctionType, IBinariesRepository, MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>, XmlFileDesignerFunctionType
+    public sealed class TesterRepository : DeploymentResolverFunctionType, IBinariesRepository, MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>, IStandardTesterRepository
     {
         private readonly IBinariesRepository standardRepository;
 
@@ -141,25 +141,25 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         /// These explicit interface members always go to the standard store, whatever the item's
         /// IsStandard flag, unlike the public Update overloads.
         /// </summary>
-        void XmlFileDesignerFunctionType.Update(TradeSystemInfo info)
+        void IStandardTesterRepository.Update(TradeSystemInfo info)
         {
             var repository = SelectionStreamTreeNodeEditor.FreeComponent(standardRepository);
             repository.Update(info);
         }
         
-        void XmlFileDesignerFunctionType.Update(IndicatorInfo info)
+        void IStandardTesterRepository.Update(IndicatorInfo info)
         {
             var repository = SelectionStreamTreeNodeEditor.FreeComponent(standardRepository);
             repository.Update(info);
         }
         
-        void XmlFileDesignerFunctionType.SplitReference(TradeSystemInfo info)
+        void IStandardTesterRepository.SplitReference(TradeSystemInfo info)
         {
             var repository = SelectionStreamTreeNodeEditor.FreeComponent(standardRepository);
             repository.SplitReference(info);
         }
         
-        void XmlFileDesignerFunctionType.SplitReference(IndicatorInfo info)
+        void IStandardTesterRepository.SplitReference(IndicatorInfo info)
         {
             var repository = SelectionStreamTreeNodeEditor.FreeComponent(standardRepository);
             repository.SplitReference(info);

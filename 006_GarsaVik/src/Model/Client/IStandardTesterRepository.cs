@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The standard tester store: besides updating a program's setup it adds a setup for a program.
     /// </summary>
-    public interface XmlFileDesignerFunctionType
+    public interface IStandardTesterRepository
     {
         void Update(TradeSystemInfo info);
 
