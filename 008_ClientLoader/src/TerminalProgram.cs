@@ -8,7 +8,7 @@ using NLog;
 
 namespace Client.Loader
 {
-    internal sealed class DockingPaneInvokerTreeNodeEditor
+    internal sealed class TerminalProgram
     {
         private const int MinimumWindowsMajorVersion = 6;
 
