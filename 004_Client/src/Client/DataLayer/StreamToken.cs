@@ -11,15 +11,15 @@ namespace Client.DataLayer
     {
         #region TrailingStop - DTO
 
-        public static ToolboxOptionsFunctionType FreeComponent(this TrailingStopDTO dto)
+        public static PositionTrailingStop FreeComponent(this TrailingStopDTO dto)
         {
-            return new ToolboxOptionsFunctionType(dto.PositionId, dto.Pips, dto.Ticks);
+            return new PositionTrailingStop(dto.PositionId, dto.Pips, dto.Ticks);
         }
 
         /// <summary>
         /// The account id is not part of the trailing stop model, so it comes from the caller.
         /// </summary>
-        public static TrailingStopDTO FreeDatabase(this ToolboxOptionsFunctionType trailingStop, Guid accountId)
+        public static TrailingStopDTO FreeDatabase(this PositionTrailingStop trailingStop, Guid accountId)
         {
             var dto = new TrailingStopDTO
             {

@@ -23,7 +23,7 @@ namespace Client.DataLayer
         {
         }
 
-        public void SplitAspect(Guid serviceId, ToolboxOptionsFunctionType trailingStop)
+        public void SplitAspect(Guid serviceId, PositionTrailingStop trailingStop)
         {
             var server = StreamToken.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
@@ -34,7 +34,7 @@ namespace Client.DataLayer
             }
         }
 
-        public void CloseContext(Guid serviceId, ToolboxOptionsFunctionType trailingStop)
+        public void CloseContext(Guid serviceId, PositionTrailingStop trailingStop)
         {
             var server = StreamToken.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
@@ -45,7 +45,7 @@ namespace Client.DataLayer
             }
         }
 
-        public void QuotePackage(Guid serviceId, ToolboxOptionsFunctionType trailingStop)
+        public void QuotePackage(Guid serviceId, PositionTrailingStop trailingStop)
         {
             var server = StreamToken.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
@@ -56,7 +56,7 @@ namespace Client.DataLayer
             }
         }
 
-        public ToolboxOptionsFunctionType[] ReplaceTextFile(Guid serviceId)
+        public PositionTrailingStop[] ReplaceTextFile(Guid serviceId)
         {
             IEnumerable<TrailingStopDTO> definitions;
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
@@ -481,11 +481,11 @@ namespace Client.DataLayer
         }
 
         /// <summary>
-        /// <see cref="TrailingStopDTO"/>から<see cref="ToolboxOptionsFunctionType"/>へ変換
+        /// <see cref="TrailingStopDTO"/>から<see cref="PositionTrailingStop"/>へ変換
         /// </summary>
         /// <param name="dto"></param>
-        /// <returns><see cref="ToolboxOptionsFunctionType"/></returns>
-        private static ToolboxOptionsFunctionType ToTrailingStop(TrailingStopDTO dto)
+        /// <returns><see cref="PositionTrailingStop"/></returns>
+        private static PositionTrailingStop ToTrailingStop(TrailingStopDTO dto)
             => StreamToken.FreeComponent(dto);
 
         /// <summary>

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// A trailing stop of a position: its distance in pips and the ticks it was last moved at.
     /// </summary>
-    public class ToolboxOptionsFunctionType
+    public class PositionTrailingStop
     {
-        public ToolboxOptionsFunctionType(Guid positionId, int trailingStopPips, long ticks)
+        public PositionTrailingStop(Guid positionId, int trailingStopPips, long ticks)
         {
             PositionId = positionId;
             TrailingStopPips = trailingStopPips;
