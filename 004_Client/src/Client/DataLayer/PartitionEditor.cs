@@ -24,7 +24,7 @@ namespace Client.DataLayer
 		private IDbConnection cachedConnection;
 		private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 		private readonly object syncRoot = new object();
-		private readonly ContextHelperFunctionType scheduler = new ContextHelperFunctionType();
+		private readonly SerialTaskScheduler scheduler = new SerialTaskScheduler();
 
 		/// <summary>
 		/// Opens its own connection and always disposes it, even when the lookup throws.

@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// Runs its tasks one at a time, in the order they were queued, on the thread pool.
     /// </summary>
-    internal sealed class ContextHelperFunctionType : TaskScheduler
+    internal sealed class SerialTaskScheduler : TaskScheduler
     {
         private readonly Queue<Task> tasks = new Queue<Task>();
         private bool running;
