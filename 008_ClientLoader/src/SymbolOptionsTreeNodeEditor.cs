@@ -65,7 +65,7 @@ namespace Client.Loader
             var programManagementRepository = new ProgramManagementRepository(settings, functionType);
 
             var serverOptions = deploymentService.ShowResource<ServerOptionsFunctionType, ContextTreeFunctionType>();
-            var conditionManager = deploymentService.ShowResource<ConditionManagerFunctionType, IChart>();
+            var conditionManager = deploymentService.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, functionType);
             var imageHelper = new ImageHelperFunctionType(functionType, dispatcherContext);

@@ -43,7 +43,7 @@ namespace Tests.DataLayer
             Assert.NotNull(service.ShowResource<ActivatorManagerFunctionType, ClientAccount>());
             Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, Instrument>());
             Assert.NotNull(service.ShowResource<ServerOptionsFunctionType, ContextTreeFunctionType>());
-            Assert.NotNull(service.ShowResource<ConditionManagerFunctionType, IChart>());
+            Assert.NotNull(service.ShowResource<IChartsRepository, IChart>());
 
             var bars = service.ShowResource<AssistantFactoryFunctionType, BitmapManagerFunctionType>();
             Assert.NotNull(bars);

@@ -55,7 +55,7 @@ namespace Tests.ClientLoader
         /// The charts repository as the client database keeps it: chart states and tool states by id,
         /// read back into the store's chart class.
         /// </summary>
-        private sealed class ChartsStore : ConditionManagerFunctionType
+        private sealed class ChartsStore : IChartsRepository
         {
             private readonly Dictionary<Guid, ChartState> charts = new Dictionary<Guid, ChartState>();
             private readonly Dictionary<Guid, Tuple<Guid, ChartToolState>> tools = new Dictionary<Guid, Tuple<Guid, ChartToolState>>();

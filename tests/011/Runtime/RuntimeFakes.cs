@@ -51,7 +51,7 @@ namespace Tests.ViewModel
     }
 
     /// <summary>The charts repository: keeps the charts' states by id.</summary>
-    internal sealed class ChartStore : ConditionManagerFunctionType
+    internal sealed class ChartStore : IChartsRepository
     {
         public readonly Dictionary<Guid, ChartState> Charts = new Dictionary<Guid, ChartState>();
 

@@ -26,7 +26,7 @@ namespace Client.DataLayer
 			this.versionList.FreeDatabase(typeof(ActivatorManagerFunctionType), new XmlFile(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new FileTree(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(ServerOptionsFunctionType), new ConditionService(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(ConditionManagerFunctionType), new MethodResolver(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(IChartsRepository), new MethodResolver(options, logDisposed));
 		}
 
 		/// <summary>

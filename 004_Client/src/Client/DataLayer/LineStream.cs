@@ -34,7 +34,7 @@ namespace Client.DataLayer
         /// points, the record is read again in the old format; if that also has no points, null is
         /// returned and the caller gets no tool.
         /// </summary>
-        public static IChartTool SplitAddin(this ChartToolDTO toolDto, Guid chartId, ConditionManagerFunctionType chartToolManager)
+        public static IChartTool SplitAddin(this ChartToolDTO toolDto, Guid chartId, IChartsRepository chartToolManager)
         {
             ChartToolState stateOld = DeserializeState(toolDto.Data);
             if (stateOld.Points == null || stateOld.Points.Length == 0)

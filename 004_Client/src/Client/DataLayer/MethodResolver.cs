@@ -24,7 +24,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Хранение графиков и их инструментов в клиентской базе данных
     /// </summary>
-    internal sealed class MethodResolver : StubAttribute, ConditionManagerFunctionType, MethodOptionsFunctionType<FileEditorFunctionType>, PageResolverFunctionType<FileEditorFunctionType>
+    internal sealed class MethodResolver : StubAttribute, IChartsRepository, MethodOptionsFunctionType<FileEditorFunctionType>, PageResolverFunctionType<FileEditorFunctionType>
     {
     	/// <summary>
     	/// One serializer per process is built in the static constructor; it knows the indicator

@@ -18,12 +18,12 @@ namespace Model.Client
     public sealed class ProjectDictionaryFunctionType : IChartsManager
     {
         private readonly IBarSeriesFactory barSeriesFactory;
-        private readonly ConditionManagerFunctionType chartsRepository;
+        private readonly IChartsRepository chartsRepository;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private readonly IProgramsManager programsManager;
         private readonly IEventManager eventManager;
 
-        public ProjectDictionaryFunctionType(SolutionStackFunctionType solutionStack, ConditionManagerFunctionType chartsRepository,
+        public ProjectDictionaryFunctionType(SolutionStackFunctionType solutionStack, IChartsRepository chartsRepository,
             IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, IEventManager eventManager)
         {
             barSeriesFactory = solutionStack;

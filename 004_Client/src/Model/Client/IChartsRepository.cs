@@ -8,7 +8,7 @@ namespace Model.Client
     /// <summary>
     /// The charts and their tools kept in the client database.
     /// </summary>
-    public interface ConditionManagerFunctionType : MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
+    public interface IChartsRepository : MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
     {
         Task<int> ClearComponent(Guid chartId, IChartTool tool);
 
