@@ -30,17 +30,17 @@ namespace Client.DataLayer
 		}
 
 		/// <summary>
-		/// Only AssistantFactoryFunctionType is built on demand; every other requested type yields
+		/// Only IBarCacheRepository is built on demand; every other requested type yields
 		/// default, which is null for reference types.
 		/// </summary>
 		protected override TService SplitAddin<TService, TImplementation>()
 		{
 			var type = typeof(TService);
-			if (type == typeof(AssistantFactoryFunctionType))
+			if (type == typeof(IBarCacheRepository))
 			{
 				// A new PartitionEditor is created and registered on every request for this type.
 				var repository = new PartitionEditor(this.previousOutput, logDisposed);
-				this.versionList.FreeDatabase(typeof(AssistantFactoryFunctionType), repository);
+				this.versionList.FreeDatabase(typeof(IBarCacheRepository), repository);
 				return repository as TService;
 			}
 

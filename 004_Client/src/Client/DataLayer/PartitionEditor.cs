@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace Client.DataLayer
 {
-	internal sealed class PartitionEditor : StubAttribute, AssistantFactoryFunctionType, MethodOptionsFunctionType<BitmapManagerFunctionType>, PageResolverFunctionType<BitmapManagerFunctionType>
+	internal sealed class PartitionEditor : StubAttribute, IBarCacheRepository, MethodOptionsFunctionType<BitmapManagerFunctionType>, PageResolverFunctionType<BitmapManagerFunctionType>
 	{
 		public PartitionEditor(DeviceOptions options, IEventManager context)
 			: base(options, context)

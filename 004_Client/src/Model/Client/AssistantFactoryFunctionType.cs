@@ -1,9 +1,0 @@
-namespace Model.Client
-{
-    /// <summary>
-    /// The local cache of bars, kept in the base database.
-    /// </summary>
-    public interface AssistantFactoryFunctionType : MethodOptionsFunctionType<BitmapManagerFunctionType>, PageResolverFunctionType<BitmapManagerFunctionType>
-    {
-    }
-}
