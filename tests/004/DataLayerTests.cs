@@ -45,9 +45,9 @@ namespace Tests.DataLayer
             Assert.NotNull(service.ShowResource<ServerOptionsFunctionType, ContextTreeFunctionType>());
             Assert.NotNull(service.ShowResource<IChartsRepository, IChart>());
 
-            var bars = service.ShowResource<IBarCacheRepository, BitmapManagerFunctionType>();
+            var bars = service.ShowResource<IBarCacheRepository, ICachedBarSeries>();
             Assert.NotNull(bars);
-            Assert.Same(bars, service.ShowResource<IBarCacheRepository, BitmapManagerFunctionType>());
+            Assert.Same(bars, service.ShowResource<IBarCacheRepository, ICachedBarSeries>());
 
             Assert.Null(service.ShowResource<IUnregistered, ContextTreeFunctionType>());
         }

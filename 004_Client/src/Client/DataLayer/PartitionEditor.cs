@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace Client.DataLayer
 {
-	internal sealed class PartitionEditor : StubAttribute, IBarCacheRepository, MethodOptionsFunctionType<BitmapManagerFunctionType>, PageResolverFunctionType<BitmapManagerFunctionType>
+	internal sealed class PartitionEditor : StubAttribute, IBarCacheRepository, MethodOptionsFunctionType<ICachedBarSeries>, PageResolverFunctionType<ICachedBarSeries>
 	{
 		public PartitionEditor(DeviceOptions options, IEventManager context)
 			: base(options, context)
@@ -180,27 +180,27 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Only Remove is supported through the repository interface; the other members throw.
 		/// </summary>
-		public void Add(BitmapManagerFunctionType barProcessor)
+		public void Add(ICachedBarSeries barProcessor)
 		{
 			throw new NotSupportedException();
 		}
 
-		public void Update(BitmapManagerFunctionType item)
+		public void Update(ICachedBarSeries item)
 		{
 			throw new NotSupportedException();
 		}
 
-		public void Remove(BitmapManagerFunctionType item)
+		public void Remove(ICachedBarSeries item)
 		{
 			DeleteBars(item.Id);
 		}
 
-		public BitmapManagerFunctionType FindBy(Guid key)
+		public ICachedBarSeries FindBy(Guid key)
 		{
 			throw new NotSupportedException();
 		}
 
-		public IEnumerable<BitmapManagerFunctionType> FindAll()
+		public IEnumerable<ICachedBarSeries> FindAll()
 		{
 			throw new NotSupportedException();
 		}

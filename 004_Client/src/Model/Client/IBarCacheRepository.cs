@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The local cache of bars, kept in the base database.
     /// </summary>
-    public interface IBarCacheRepository : MethodOptionsFunctionType<BitmapManagerFunctionType>, PageResolverFunctionType<BitmapManagerFunctionType>
+    public interface IBarCacheRepository : MethodOptionsFunctionType<ICachedBarSeries>, PageResolverFunctionType<ICachedBarSeries>
     {
     }
 }
