@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The instrument repository, the same type as <see cref="IRecordRepository"/>.
     /// </summary>
-    public interface ActivityFactoryFunctionType : IRecordRepository
+    public interface IInstrumentRepository : IRecordRepository
     {
     }
 }
