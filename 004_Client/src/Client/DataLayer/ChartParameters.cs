@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class FormFactoryTreeNodeEditor<TId, TInstrumentId, TPeriod, TPeriodCount, TPriceType, TName, TData>
+    internal sealed class ChartParameters<TId, TInstrumentId, TPeriod, TPeriodCount, TPriceType, TName, TData>
     {
-        public FormFactoryTreeNodeEditor(TId id, TInstrumentId instrumentId, TPeriod period, TPeriodCount periodCount, TPriceType priceType, TName name, TData data)
+        public ChartParameters(TId id, TInstrumentId instrumentId, TPeriod period, TPeriodCount periodCount, TPriceType priceType, TName name, TData data)
         {
             Id = id;
             InstrumentId = instrumentId;
