@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class ActivityEventArgsTreeNodeEditor<TId, TChartId, TTypeName, TData, TOrder>
+    internal sealed class ChartToolParameters<TId, TChartId, TTypeName, TData, TOrder>
     {
-        public ActivityEventArgsTreeNodeEditor(TId id, TChartId chartId, TTypeName typeName, TData data, TOrder order)
+        public ChartToolParameters(TId id, TChartId chartId, TTypeName typeName, TData data, TOrder order)
         {
             Id = id;
             ChartId = chartId;
