@@ -39,7 +39,7 @@ namespace Client.DataLayer
         public PathStack FreeComponent(Guid id)
         {
             // Both queries take an id, but each uses its own text and wrapper type.
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2512), (object) new ClientScopeTreeNodeEditor<Guid>(id));
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2512), (object) new ChartIdParameters<Guid>(id));
         }
 
         public PathStack FreeDatabase(Guid id)

@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class ClientScopeTreeNodeEditor<TChartId>
+    internal sealed class ChartIdParameters<TChartId>
     {
-        public ClientScopeTreeNodeEditor(TChartId chartId)
+        public ChartIdParameters(TChartId chartId)
         {
             ChartId = chartId;
         }
