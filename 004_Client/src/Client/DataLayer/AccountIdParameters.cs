@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class ConfigServiceTreeNodeEditor<TAccountId>
+    internal sealed class AccountIdParameters<TAccountId>
     {
-        public ConfigServiceTreeNodeEditor(TAccountId accountId)
+        public AccountIdParameters(TAccountId accountId)
         {
             AccountId = accountId;
         }
