@@ -44,7 +44,7 @@ namespace Client.DataLayer
 
         public PathStack FreeDatabase(Guid id)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2615), (object) new FunctionTypeTreeNodeEditor<Guid>(id));
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2615), (object) new IdParameters<Guid>(id));
         }
     }
 }

@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class FunctionTypeTreeNodeEditor<TId>
+    internal sealed class IdParameters<TId>
     {
-        public FunctionTypeTreeNodeEditor(TId id)
+        public IdParameters(TId id)
         {
             Id = id;
         }
