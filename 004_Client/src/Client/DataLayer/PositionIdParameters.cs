@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class MenuItemTableTreeNodeEditor<TPositionId>
+    internal sealed class PositionIdParameters<TPositionId>
     {
-        public MenuItemTableTreeNodeEditor(TPositionId positionId)
+        public PositionIdParameters(TPositionId positionId)
         {
             PositionId = positionId;
         }
