@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class ConnectionProviderTreeNodeEditor<TProperty>
+    internal sealed class PropertyParameters<TProperty>
     {
-        public ConnectionProviderTreeNodeEditor(TProperty property)
+        public PropertyParameters(TProperty property)
         {
             Property = property;
         }
