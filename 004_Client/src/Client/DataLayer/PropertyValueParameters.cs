@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class PathSettingsTreeNodeEditor<TProperty, TValue>
+    internal sealed class PropertyValueParameters<TProperty, TValue>
     {
-        public PathSettingsTreeNodeEditor(TProperty property, TValue value)
+        public PropertyValueParameters(TProperty property, TValue value)
         {
             Property = property;
             Value = value;
