@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class TreeNodeEditorTreeNodeEditor<TInstrumentId, TFrom, TTo>
+    internal sealed class InstrumentRangeParameters<TInstrumentId, TFrom, TTo>
     {
-        public TreeNodeEditorTreeNodeEditor(TInstrumentId instrumentId, TFrom from, TTo to)
+        public InstrumentRangeParameters(TInstrumentId instrumentId, TFrom from, TTo to)
         {
             InstrumentId = instrumentId;
             From = from;
