@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class WindowStackTreeNodeEditor<TTypeName, TData>
+    internal sealed class ToolStyleParameters<TTypeName, TData>
     {
-        public WindowStackTreeNodeEditor(TTypeName typeName, TData data)
+        public ToolStyleParameters(TTypeName typeName, TData data)
         {
             TypeName = typeName;
             Data = data;
