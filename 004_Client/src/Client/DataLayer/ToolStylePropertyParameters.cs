@@ -3,9 +3,9 @@ namespace Client.DataLayer
     /// <summary>
     /// A statement's parameter object: Dapper binds each property to the parameter of the same name.
     /// </summary>
-    internal sealed class DiskInfoTreeNodeEditor<TTypeName, TTypeNameProp, TData>
+    internal sealed class ToolStylePropertyParameters<TTypeName, TTypeNameProp, TData>
     {
-        public DiskInfoTreeNodeEditor(TTypeName typeName, TTypeNameProp typeNameProp, TData data)
+        public ToolStylePropertyParameters(TTypeName typeName, TTypeNameProp typeNameProp, TData data)
         {
             TypeName = typeName;
             TypeNameProp = typeNameProp;
