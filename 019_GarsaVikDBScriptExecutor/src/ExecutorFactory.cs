@@ -4,12 +4,12 @@ namespace GarsaVik.DBScriptExecutor
     {
         private static NLog.Logger logger = MenuStackFunctionType.FreeDatabase();
 
-        public static GroupServiceFunctionType Create(string connectionString, string databaseType)
+        public static IScriptExecutor Create(string connectionString, string databaseType)
         {
             return CreateExecutor(connectionString, databaseType);
         }
 
-        private static GroupServiceFunctionType CreateExecutor(string connectionString, string databaseType)
+        private static IScriptExecutor CreateExecutor(string connectionString, string databaseType)
         {
             if (AspectSiteFunctionType.FreeDatabase(CommandQueueFunctionType.FreeDatabase(databaseType), DialogSerializerFunctionType.FreeDatabase(1)))
             {

@@ -9,7 +9,7 @@ using NLog;
 namespace GarsaVik.DBScriptExecutor
 {
     public abstract class IconConverterFunctionType :
-        GroupServiceFunctionType
+        IScriptExecutor
     {
         protected abstract void QuoteEditor();
         protected abstract void CloseDrive();

@@ -7,7 +7,7 @@ namespace GarsaVik.DBScriptExecutor
     /// Runs scripts in the given mode. Each overload takes its scripts as objects, a single string
     /// or a list of strings.
     /// </summary>
-    public interface GroupServiceFunctionType
+    public interface IScriptExecutor
     {  
         #region Private
         void ReduceAssistant(IEnumerable<ViewHelperFunctionType> versionList, string previousOutput, string logDisposed, ScriptMode @lock, bool childLog);
