@@ -3,7 +3,7 @@ using System.Data.SqlServerCe;
 
 namespace GarsaVik.DBScriptExecutor
 {
-    sealed class ImageInfoFunctionType : IconConverterFunctionType
+    sealed class ImageInfoFunctionType : ScriptExecutorBase
     {
 
         internal ImageInfoFunctionType(string connectionString)
@@ -18,7 +18,7 @@ namespace GarsaVik.DBScriptExecutor
             catch (Exception ex)
             {
 
-                ViewSiteFunctionType.FreeDatabase(IconConverterFunctionType.messagePosition, DialogSerializerFunctionType.FreeDatabase(3779), ex);
+                ViewSiteFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(3779), ex);
                 throw;
             }
         }
@@ -49,9 +49,9 @@ namespace GarsaVik.DBScriptExecutor
             // an error.
             if (PaneFunctionType.FreeDatabase(filePath))
             {
-                DriveSetFunctionType.FreeDatabase(IconConverterFunctionType.messagePosition, DialogSerializerFunctionType.FreeDatabase(3689), filePath);
+                DriveSetFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(3689), filePath);
 
-                DriveDesignerFunctionType.FreeDatabase(IconConverterFunctionType.messagePosition, DialogSerializerFunctionType.FreeDatabase(3732));
+                DriveDesignerFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(3732));
 
                 ActivatorStreamFunctionType.FreeDatabase(filePath);
             }

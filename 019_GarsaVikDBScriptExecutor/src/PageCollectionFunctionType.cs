@@ -3,7 +3,7 @@ using Npgsql;
 
 namespace GarsaVik.DBScriptExecutor
 {
-    sealed class PageCollectionFunctionType : IconConverterFunctionType
+    sealed class PageCollectionFunctionType : ScriptExecutorBase
     {
         private IDbTransaction transaction;
 

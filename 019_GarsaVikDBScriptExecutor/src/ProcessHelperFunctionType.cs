@@ -10,7 +10,7 @@ namespace GarsaVik.DBScriptExecutor
     /// <summary>
     /// Script executor for SQL Server databases
     /// </summary>
-    sealed class ProcessHelperFunctionType : IconConverterFunctionType
+    sealed class ProcessHelperFunctionType : ScriptExecutorBase
     {
         private readonly Server server;
         private readonly SqlConnectionStringBuilder connectionBuilder;
@@ -57,7 +57,7 @@ namespace GarsaVik.DBScriptExecutor
 
         protected override void QuoteEditor()
         {
-            VectorTypeFunctionType.FreeDatabase(IconConverterFunctionType.messagePosition, DialogSerializerFunctionType.FreeDatabase(3843));
+            VectorTypeFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(3843));
             // The data and log file paths share the same folder and database name and differ only
             // by the suffix taken from the string table.
             string dataFilePath = DomainResolverFunctionType.FreeDatabase(
@@ -79,12 +79,12 @@ namespace GarsaVik.DBScriptExecutor
             // The create statement runs over the server-level connection; the target connection
             // could not open a database that does not exist yet.
             this.ExecuteScript(createQuery, ComponentTableFunctionType.FreeDatabase(CreateServerConnectionString()));
-            VectorTypeFunctionType.FreeDatabase(IconConverterFunctionType.messagePosition, DialogSerializerFunctionType.FreeDatabase(4327));
+            VectorTypeFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(4327));
         }
 
         protected override void CloseDrive()
         {
-            VectorTypeFunctionType.FreeDatabase(IconConverterFunctionType.messagePosition, DialogSerializerFunctionType.FreeDatabase(4372));
+            VectorTypeFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(4372));
 
             string checkQuery = DatabaseContextFunctionType.FreeDatabase(
                     DialogSerializerFunctionType.FreeDatabase(4389),
@@ -142,13 +142,13 @@ namespace GarsaVik.DBScriptExecutor
                 int affected = TextFileDictionaryFunctionType.FreeDatabase(command);
 
                 VectorTypeFunctionType.FreeDatabase(
-                    IconConverterFunctionType.messagePosition,
+                    ScriptExecutorBase.messagePosition,
                      DomainResolverFunctionType.FreeDatabase(DialogSerializerFunctionType.FreeDatabase(4722), query));
             }
             catch (Exception ex)
             {
                 PageSerializerFunctionType.FreeDatabase(
-                     IconConverterFunctionType.messagePosition,
+                     ScriptExecutorBase.messagePosition,
                       DomainResolverFunctionType.FreeDatabase(DialogSerializerFunctionType.FreeDatabase(4783), query));
 
 
@@ -204,13 +204,13 @@ namespace GarsaVik.DBScriptExecutor
                 result = PathTypeFunctionType.FreeDatabase(command);
 
                 VectorTypeFunctionType.FreeDatabase(
-                    IconConverterFunctionType.messagePosition
+                    ScriptExecutorBase.messagePosition
                      , DomainResolverFunctionType.FreeDatabase(DialogSerializerFunctionType.FreeDatabase(4834), query));
             }
             catch (Exception ex)
             {
                 PageSerializerFunctionType.FreeDatabase(
-                    IconConverterFunctionType.messagePosition
+                    ScriptExecutorBase.messagePosition
                      ,
                     DomainResolverFunctionType.FreeDatabase(DialogSerializerFunctionType.FreeDatabase(4909), query));
 

@@ -17,7 +17,7 @@ namespace Tests.DBScriptExecutor
         private static ViewHelperFunctionType Script(string fileName)
         {
             var args = new object[] { fileName, 0, 0, null, null };
-            typeof(IconConverterFunctionType).GetMethod("ParseFileName", Private).Invoke(null, args);
+            typeof(ScriptExecutorBase).GetMethod("ParseFileName", Private).Invoke(null, args);
             return new ViewHelperFunctionType((int)args[1], (int)args[2], (string)args[3], (string)args[4],
                 "script of " + fileName, "folder", fileName);
         }
@@ -37,7 +37,7 @@ namespace Tests.DBScriptExecutor
         {
             var scripts = new[] { "2-1 b.sql", "1-10 a.sql", "1-2 c.sql", "1-2 a.sql" }.Select(Script).ToList();
             var grouped = (SortedList<int, SortedList<int, SortedList<string, ViewHelperFunctionType>>>)
-                typeof(IconConverterFunctionType).GetMethod("GroupByVersion", Private).Invoke(null, new object[] { scripts });
+                typeof(ScriptExecutorBase).GetMethod("GroupByVersion", Private).Invoke(null, new object[] { scripts });
 
             var order = grouped.Values.SelectMany(minor => minor.Values).SelectMany(names => names.Values)
                 .Select(s => s.messageToken);

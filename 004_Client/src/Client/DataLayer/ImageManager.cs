@@ -538,7 +538,7 @@ namespace Client.DataLayer
 		private void SaveStore(string versionList, IEnumerable<GarsaVik.DBScriptExecutor.ViewHelperFunctionType> previousOutput, DataBaseType logDisposed)
 		{
 			var executor = GarsaVik.DBScriptExecutor.ExecutorFactory.Create(versionList, DBScriptExecutor.DataProvider.SqlServerCe.ToString());
-			((GarsaVik.DBScriptExecutor.IconConverterFunctionType)executor).UnregisterWindow(ReduceAssistant(logDisposed), previousOutput);
+			((GarsaVik.DBScriptExecutor.ScriptExecutorBase)executor).UnregisterWindow(ReduceAssistant(logDisposed), previousOutput);
 		}
 	}
 }

@@ -8,7 +8,7 @@ using NLog;
 
 namespace GarsaVik.DBScriptExecutor
 {
-    public abstract class IconConverterFunctionType :
+    public abstract class ScriptExecutorBase :
         IScriptExecutor
     {
         protected abstract void QuoteEditor();
@@ -22,7 +22,7 @@ namespace GarsaVik.DBScriptExecutor
         protected System.Data.IDbConnection previousAddress;
         public readonly string[] optionsInstance;
 
-        protected IconConverterFunctionType()
+        protected ScriptExecutorBase()
         {
             optionsInstance = new[] { DialogSerializerFunctionType.FreeDatabase(2837), DialogSerializerFunctionType.FreeDatabase(2846), DialogSerializerFunctionType.FreeDatabase(2853), DialogSerializerFunctionType.FreeDatabase(2860), DialogSerializerFunctionType.FreeDatabase(2869),
                 DialogSerializerFunctionType.FreeDatabase(2876), DialogSerializerFunctionType.FreeDatabase(2885), DialogSerializerFunctionType.FreeDatabase(2892), DialogSerializerFunctionType.FreeDatabase(534), DialogSerializerFunctionType.FreeDatabase(527) };
