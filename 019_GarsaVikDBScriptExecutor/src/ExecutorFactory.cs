@@ -14,7 +14,7 @@ namespace GarsaVik.DBScriptExecutor
             if (AspectSiteFunctionType.FreeDatabase(CommandQueueFunctionType.FreeDatabase(databaseType), DialogSerializerFunctionType.FreeDatabase(1)))
             {
                 VectorTypeFunctionType.FreeDatabase(ExecutorFactory.logger, DialogSerializerFunctionType.FreeDatabase(24));
-                return new ImageInfoFunctionType(connectionString);
+                return new SqlServerCeScriptExecutor(connectionString);
             }
             if (AspectSiteFunctionType.FreeDatabase(CommandQueueFunctionType.FreeDatabase(databaseType), DialogSerializerFunctionType.FreeDatabase(67)))
             {

@@ -3,10 +3,10 @@ using System.Data.SqlServerCe;
 
 namespace GarsaVik.DBScriptExecutor
 {
-    sealed class ImageInfoFunctionType : ScriptExecutorBase
+    sealed class SqlServerCeScriptExecutor : ScriptExecutorBase
     {
 
-        internal ImageInfoFunctionType(string connectionString)
+        internal SqlServerCeScriptExecutor(string connectionString)
         {
             // Any failure while storing the connection string or creating the connection is logged
             // and then rethrown with its original stack.
