@@ -5,9 +5,9 @@ namespace GarsaVik.DBScriptExecutor
         /// <summary>
         /// Uses "as", so a mismatched type returns null instead of throwing.
         /// </summary>
-        internal static ProcessHelperFunctionType? FreeComponent(object versionList)
+        internal static SqlServerScriptExecutor? FreeComponent(object versionList)
         {
-            return versionList as ProcessHelperFunctionType;
+            return versionList as SqlServerScriptExecutor;
         }
     }
 }

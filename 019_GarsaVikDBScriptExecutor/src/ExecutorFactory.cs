@@ -19,7 +19,7 @@ namespace GarsaVik.DBScriptExecutor
             if (AspectSiteFunctionType.FreeDatabase(CommandQueueFunctionType.FreeDatabase(databaseType), DialogSerializerFunctionType.FreeDatabase(67)))
             {
                 VectorTypeFunctionType.FreeDatabase(ExecutorFactory.logger, DialogSerializerFunctionType.FreeDatabase(86));
-                return new ProcessHelperFunctionType(connectionString);
+                return new SqlServerScriptExecutor(connectionString);
             }
             if (AspectSiteFunctionType.FreeDatabase(CommandQueueFunctionType.FreeDatabase(databaseType), DialogSerializerFunctionType.FreeDatabase(125)))
             {

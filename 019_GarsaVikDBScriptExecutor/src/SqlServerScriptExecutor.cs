@@ -10,12 +10,12 @@ namespace GarsaVik.DBScriptExecutor
     /// <summary>
     /// Script executor for SQL Server databases
     /// </summary>
-    sealed class ProcessHelperFunctionType : ScriptExecutorBase
+    sealed class SqlServerScriptExecutor : ScriptExecutorBase
     {
         private readonly Server server;
         private readonly SqlConnectionStringBuilder connectionBuilder;
 
-        internal ProcessHelperFunctionType(string connectionString)
+        internal SqlServerScriptExecutor(string connectionString)
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(connectionString);
 
