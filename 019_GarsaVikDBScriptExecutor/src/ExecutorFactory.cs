@@ -24,7 +24,7 @@ namespace GarsaVik.DBScriptExecutor
             if (AspectSiteFunctionType.FreeDatabase(CommandQueueFunctionType.FreeDatabase(databaseType), DialogSerializerFunctionType.FreeDatabase(125)))
             {
                 VectorTypeFunctionType.FreeDatabase(ExecutorFactory.logger, DialogSerializerFunctionType.FreeDatabase(146));
-                return new PageCollectionFunctionType(connectionString);
+                return new PostgreSqlScriptExecutor(connectionString);
             }
             PageSerializerFunctionType.FreeDatabase(ExecutorFactory.logger, DialogSerializerFunctionType.FreeDatabase(187));
             throw new global::DBScriptExecutor.ExecutorExeption(DialogSerializerFunctionType.FreeDatabase(228));

@@ -3,11 +3,11 @@ using Npgsql;
 
 namespace GarsaVik.DBScriptExecutor
 {
-    sealed class PageCollectionFunctionType : ScriptExecutorBase
+    sealed class PostgreSqlScriptExecutor : ScriptExecutorBase
     {
         private IDbTransaction transaction;
 
-        public PageCollectionFunctionType(string connectionString)
+        public PostgreSqlScriptExecutor(string connectionString)
         {
             this.reasonLength = connectionString;
             this.previousAddress = new NpgsqlConnection(this.reasonLength);
