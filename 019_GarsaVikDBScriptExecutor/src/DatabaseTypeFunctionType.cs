@@ -9,7 +9,7 @@ namespace GarsaVik.DBScriptExecutor
         /// Not readonly, so it can be assigned after type initialisation, for example by delegate
         /// binding.
         /// </summary>
-        internal static Func<ViewHelperFunctionType, bool>? versionList;
+        internal static Func<ScriptEntry, bool>? versionList;
         #endregion
     }
 }

@@ -10,7 +10,7 @@ namespace GarsaVik.DBScriptExecutor
     public interface IScriptExecutor
     {  
         #region Private
-        void ReduceAssistant(IEnumerable<ViewHelperFunctionType> versionList, string previousOutput, string logDisposed, ScriptMode @lock, bool childLog);
+        void ReduceAssistant(IEnumerable<ScriptEntry> versionList, string previousOutput, string logDisposed, ScriptMode @lock, bool childLog);
         void ReduceAssistant(string versionList, string previousOutput, string logDisposed, ScriptMode @lock, bool childLog);
         void ReduceAssistant(IList<string> versionList, string previousOutput, string logDisposed, ScriptMode @lock, bool childLog);
         #endregion

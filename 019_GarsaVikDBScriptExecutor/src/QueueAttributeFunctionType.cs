@@ -8,7 +8,7 @@ namespace GarsaVik.DBScriptExecutor
         /// <summary>
         /// Writable static state that is shared by everything in the process.
         /// </summary>
-        internal static IEnumerable<ViewHelperFunctionType>? versionList;
+        internal static IEnumerable<ScriptEntry>? versionList;
         #endregion
     }
 }

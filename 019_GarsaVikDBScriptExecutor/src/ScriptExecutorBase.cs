@@ -48,7 +48,7 @@ namespace GarsaVik.DBScriptExecutor
         /// the system ANSI code page (Encoding.Default), so scripts saved in another encoding may
         /// have their non-ASCII text changed.
         /// </summary>
-        public static IEnumerable<ViewHelperFunctionType> TestVector(string scriptsPath)
+        public static IEnumerable<ScriptEntry> TestVector(string scriptsPath)
         {
             if (!Directory.Exists(scriptsPath))
             {
@@ -61,7 +61,7 @@ namespace GarsaVik.DBScriptExecutor
             // existing directory.
             var dir = new DirectoryInfo(scriptsPath);
             var files = dir.GetFiles(DialogSerializerFunctionType.FreeDatabase(355));
-            var dictionary = new List<ViewHelperFunctionType>(files.Length);
+            var dictionary = new List<ScriptEntry>(files.Length);
             foreach (var file in files)
             {
                 string script;
@@ -79,7 +79,7 @@ namespace GarsaVik.DBScriptExecutor
                 ParseFileName(file.Name, out first, out second, out third, out fourth);
                 if (file.Directory != null)
                 {
-                    dictionary.Add(new ViewHelperFunctionType(first, second, third, fourth, script, file.Directory.FullName, file.Name));
+                    dictionary.Add(new ScriptEntry(first, second, third, fourth, script, file.Directory.FullName, file.Name));
                 }
             }
 
@@ -90,7 +90,7 @@ namespace GarsaVik.DBScriptExecutor
         /// Same as the single-folder overload, but every folder is checked before any file is read.
         /// One missing folder fails the call with nothing loaded.
         /// </summary>
-        public static IEnumerable<ViewHelperFunctionType> TestVector(IList<string> scriptsPaths)
+        public static IEnumerable<ScriptEntry> TestVector(IList<string> scriptsPaths)
         {
             foreach (var scriptsPath in scriptsPaths)
             {
@@ -112,7 +112,7 @@ namespace GarsaVik.DBScriptExecutor
                 files.AddRange(dirs.GetFiles(DialogSerializerFunctionType.FreeDatabase(355)));
             }
 
-            var dictionary = new List<ViewHelperFunctionType>(files.Count);
+            var dictionary = new List<ScriptEntry>(files.Count);
             foreach (var file in files)
             {
                 string script;
@@ -128,7 +128,7 @@ namespace GarsaVik.DBScriptExecutor
                 ParseFileName(file.Name, out first, out second, out third, out fourth);
                 if (file.Directory != null)
                 {
-                    dictionary.Add(new ViewHelperFunctionType(first, second, third, fourth, script, file.Directory.FullName, file.Name));
+                    dictionary.Add(new ScriptEntry(first, second, third, fourth, script, file.Directory.FullName, file.Name));
                 }
             }
 
@@ -139,7 +139,7 @@ namespace GarsaVik.DBScriptExecutor
         /// Runs one setup command on an open connection, then writes a history row for each
         /// package. The connection is never opened here, so the caller must open it first.
         /// </summary>
-        public void UnregisterWindow(System.Data.IDbConnection connection, IEnumerable<ViewHelperFunctionType> packages)
+        public void UnregisterWindow(System.Data.IDbConnection connection, IEnumerable<ScriptEntry> packages)
         {
             using (var command = connection.CreateCommand())
             {
@@ -175,7 +175,7 @@ namespace GarsaVik.DBScriptExecutor
         /// CloseDrive and returns. Every other mode reads the history table and runs only the
         /// scripts not yet recorded.
         /// </summary>
-        public void ReduceAssistant(IEnumerable<ViewHelperFunctionType> scripts, string target, string databaseFolder,
+        public void ReduceAssistant(IEnumerable<ScriptEntry> scripts, string target, string databaseFolder,
             ScriptMode mode, bool option)
         {
             messagePosition.Info(DialogSerializerFunctionType.FreeDatabase(407));
@@ -341,9 +341,9 @@ namespace GarsaVik.DBScriptExecutor
         /// 32-bit integers, or the (int) casts throw. Any failure is logged and raised again as
         /// ExecutorExeption.
         /// </summary>
-        private static IEnumerable<ViewHelperFunctionType> ReadExecutedScripts(System.Data.IDbConnection connection)
+        private static IEnumerable<ScriptEntry> ReadExecutedScripts(System.Data.IDbConnection connection)
         {
-            var dictionary = new List<ViewHelperFunctionType>();
+            var dictionary = new List<ScriptEntry>();
 
             var command = connection.CreateCommand();
             command.CommandText =
@@ -359,7 +359,7 @@ namespace GarsaVik.DBScriptExecutor
                 {
                     while (reader.Read())
                     {
-                        dictionary.Add(new ViewHelperFunctionType((int)reader[DialogSerializerFunctionType.FreeDatabase(1415)],
+                        dictionary.Add(new ScriptEntry((int)reader[DialogSerializerFunctionType.FreeDatabase(1415)],
                             (int)reader[DialogSerializerFunctionType.FreeDatabase(1426)],
                             reader[DialogSerializerFunctionType.FreeDatabase(1437)] as string,
                             reader[DialogSerializerFunctionType.FreeDatabase(1458)] as string, "", "", ""));
@@ -427,7 +427,7 @@ namespace GarsaVik.DBScriptExecutor
         /// Assigns one package's values to the parameters made by CheckQueue and inserts the row.
         /// CheckQueue must already have run on the same command, or the parameter lookups fail.
         /// </summary>
-        protected static void EditActivity(System.Data.IDbCommand command, ViewHelperFunctionType package)
+        protected static void EditActivity(System.Data.IDbCommand command, ScriptEntry package)
         {
             command.CommandText = DialogSerializerFunctionType.FreeDatabase(1652);
             ((System.Data.IDataParameter)command.Parameters[DialogSerializerFunctionType.FreeDatabase(1559)]).Value = package.versionList;
@@ -444,7 +444,7 @@ namespace GarsaVik.DBScriptExecutor
         /// each piece inside the current transaction. This split matches the separators exactly,
         /// including their case, unlike DisposeProject.
         /// </summary>
-        protected virtual void SortSolution(ViewHelperFunctionType package,
+        protected virtual void SortSolution(ScriptEntry package,
             System.Data.IDbConnection connection)
         {
             using (var command = connection.CreateCommand())
@@ -484,7 +484,7 @@ namespace GarsaVik.DBScriptExecutor
         /// scripts are committed first, and only then are their history rows written, outside that
         /// transaction.
         /// </summary>
-        private void ExecuteVersion(SortedList<int, SortedList<string, ViewHelperFunctionType>> minorVersions,
+        private void ExecuteVersion(SortedList<int, SortedList<string, ScriptEntry>> minorVersions,
             System.Data.IDbConnection connection)
         {
             if (minorVersions == null)
@@ -614,15 +614,15 @@ namespace GarsaVik.DBScriptExecutor
         /// A null executed list means every script is returned. Every script is checked against the
         /// whole executed list.
         /// </summary>
-        private static IEnumerable<ViewHelperFunctionType> SelectNotExecuted(IEnumerable<ViewHelperFunctionType> scripts,
-            IEnumerable<ViewHelperFunctionType> executed)
+        private static IEnumerable<ScriptEntry> SelectNotExecuted(IEnumerable<ScriptEntry> scripts,
+            IEnumerable<ScriptEntry> executed)
         {
             if (scripts == null)
             {
                 throw new ArgumentNullException(DialogSerializerFunctionType.FreeDatabase(2614));
             }
 
-            var execList = new List<ViewHelperFunctionType>();
+            var execList = new List<ScriptEntry>();
             foreach (var writing in scripts)
             {
                 var exists = false;
@@ -647,16 +647,16 @@ namespace GarsaVik.DBScriptExecutor
         /// Builds a three-level sorted map: major, then minor, then name. This fixes the run order
         /// no matter how the files were listed. Names are sorted with the default string comparer.
         /// </summary>
-        private static SortedList<int, SortedList<int, SortedList<string, ViewHelperFunctionType>>> GroupByVersion(
-            IEnumerable<ViewHelperFunctionType> scripts)
+        private static SortedList<int, SortedList<int, SortedList<string, ScriptEntry>>> GroupByVersion(
+            IEnumerable<ScriptEntry> scripts)
         {
-            var executeCont = new SortedList<int, SortedList<int, SortedList<string, ViewHelperFunctionType>>>();
+            var executeCont = new SortedList<int, SortedList<int, SortedList<string, ScriptEntry>>>();
             foreach (var writing in scripts)
             {
                 if (!executeCont.ContainsKey(writing.versionList))
                 {
-                    var minorCont = new SortedList<int, SortedList<string, ViewHelperFunctionType>>();
-                    var scriptCont = new SortedList<string, ViewHelperFunctionType>();
+                    var minorCont = new SortedList<int, SortedList<string, ScriptEntry>>();
+                    var scriptCont = new SortedList<string, ScriptEntry>();
                     scriptCont.Add(writing.logDisposed, writing);
                     minorCont.Add(writing.previousOutput, scriptCont);
                     executeCont.Add(writing.versionList, minorCont);
@@ -679,7 +679,7 @@ namespace GarsaVik.DBScriptExecutor
                     }
                     else
                     {
-                        var scriptCont = new SortedList<string, ViewHelperFunctionType>();
+                        var scriptCont = new SortedList<string, ScriptEntry>();
                         scriptCont.Add(writing.logDisposed, writing);
                         executeCont[writing.versionList].Add(writing.previousOutput, scriptCont);
                     }

@@ -52,7 +52,7 @@ namespace Tests.DataLayer
             Assert.Null(service.ShowResource<IUnregistered, ContextTreeFunctionType>());
         }
 
-        private static List<ViewHelperFunctionType> Scripts(params string[] keys)
+        private static List<ScriptEntry> Scripts(params string[] keys)
         {
             var resources = new Hashtable();
             foreach (var key in keys)
@@ -62,12 +62,12 @@ namespace Tests.DataLayer
             return Scripts(resources);
         }
 
-        private static List<ViewHelperFunctionType> Scripts(IEnumerable resources)
+        private static List<ScriptEntry> Scripts(IEnumerable resources)
         {
             var method = typeof(ImageManager).GetMethod("EditActivity", BindingFlags.NonPublic | BindingFlags.Static);
             try
             {
-                return ((IEnumerable<ViewHelperFunctionType>)method.Invoke(null, new object[] { resources })).ToList();
+                return ((IEnumerable<ScriptEntry>)method.Invoke(null, new object[] { resources })).ToList();
             }
             catch (TargetInvocationException e)
             {

@@ -14,11 +14,11 @@ namespace Tests.DBScriptExecutor
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Static;
 
-        private static ViewHelperFunctionType Script(string fileName)
+        private static ScriptEntry Script(string fileName)
         {
             var args = new object[] { fileName, 0, 0, null, null };
             typeof(ScriptExecutorBase).GetMethod("ParseFileName", Private).Invoke(null, args);
-            return new ViewHelperFunctionType((int)args[1], (int)args[2], (string)args[3], (string)args[4],
+            return new ScriptEntry((int)args[1], (int)args[2], (string)args[3], (string)args[4],
                 "script of " + fileName, "folder", fileName);
         }
 
@@ -36,7 +36,7 @@ namespace Tests.DBScriptExecutor
         public void ScriptsRunByMajorThenMinorAsNumbersThenName()
         {
             var scripts = new[] { "2-1 b.sql", "1-10 a.sql", "1-2 c.sql", "1-2 a.sql" }.Select(Script).ToList();
-            var grouped = (SortedList<int, SortedList<int, SortedList<string, ViewHelperFunctionType>>>)
+            var grouped = (SortedList<int, SortedList<int, SortedList<string, ScriptEntry>>>)
                 typeof(ScriptExecutorBase).GetMethod("GroupByVersion", Private).Invoke(null, new object[] { scripts });
 
             var order = grouped.Values.SelectMany(minor => minor.Values).SelectMany(names => names.Values)
@@ -49,9 +49,9 @@ namespace Tests.DBScriptExecutor
         public void HistoryRowMatchesScriptByVersionNameAndExtensionOnly()
         {
             var script = Script("1-2 a.sql");
-            var historyRow = new ViewHelperFunctionType(1, 2, "a", "sql", "", "", "");
+            var historyRow = new ScriptEntry(1, 2, "a", "sql", "", "", "");
             Assert.Equal(0, historyRow.CompareTo(script));
-            Assert.NotEqual(0, new ViewHelperFunctionType(1, 2, "a", "txt", "", "", "").CompareTo(script));
+            Assert.NotEqual(0, new ScriptEntry(1, 2, "a", "txt", "", "", "").CompareTo(script));
             Assert.Equal(-1, historyRow.CompareTo(Script("1-10 a.sql")));
             Assert.Equal(1, Script("2-0 a.sql").CompareTo(historyRow));
         }

@@ -370,9 +370,9 @@ namespace Client.DataLayer
 			}
 		}
 
-		private static IEnumerable<GarsaVik.DBScriptExecutor.ViewHelperFunctionType> EditActivity(IEnumerable versionList)
+		private static IEnumerable<GarsaVik.DBScriptExecutor.ScriptEntry> EditActivity(IEnumerable versionList)
 		{
-			var result = new List<GarsaVik.DBScriptExecutor.ViewHelperFunctionType>();
+			var result = new List<GarsaVik.DBScriptExecutor.ScriptEntry>();
 
 			// извлечь метаданные
 			foreach (DictionaryEntry dictionaryEntry in versionList)
@@ -383,7 +383,7 @@ namespace Client.DataLayer
 				// as text. For example, "s_3_7_name" gives 3, 7 and "name". A key with fewer than
 				// four parts, or with text that is not a number, raises ExecutorExeption.
 				IncreaseXmlFile((string)dictionaryEntry.Key, out sign, out appearanceCount, out sortOrder, out aspectMap);
-				result.Add(new GarsaVik.DBScriptExecutor.ViewHelperFunctionType(
+				result.Add(new GarsaVik.DBScriptExecutor.ScriptEntry(
 					sign,
 					appearanceCount,
 					sortOrder,
@@ -395,7 +395,7 @@ namespace Client.DataLayer
 			return result;
 		}
 
-		private static void ReplaceView(IProgramSettings versionList, string previousOutput, IEnumerable<GarsaVik.DBScriptExecutor.ViewHelperFunctionType> logDisposed, DBScriptExecutor.ScriptMode @lock)
+		private static void ReplaceView(IProgramSettings versionList, string previousOutput, IEnumerable<GarsaVik.DBScriptExecutor.ScriptEntry> logDisposed, DBScriptExecutor.ScriptMode @lock)
 		{
 			var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), versionList.HomeFolderName);
 			var executor = GarsaVik.DBScriptExecutor.ExecutorFactory.Create(previousOutput, DBScriptExecutor.DataProvider.SqlServerCe.ToString());
@@ -535,7 +535,7 @@ namespace Client.DataLayer
 			}
 		}
 
-		private void SaveStore(string versionList, IEnumerable<GarsaVik.DBScriptExecutor.ViewHelperFunctionType> previousOutput, DataBaseType logDisposed)
+		private void SaveStore(string versionList, IEnumerable<GarsaVik.DBScriptExecutor.ScriptEntry> previousOutput, DataBaseType logDisposed)
 		{
 			var executor = GarsaVik.DBScriptExecutor.ExecutorFactory.Create(versionList, DBScriptExecutor.DataProvider.SqlServerCe.ToString());
 			((GarsaVik.DBScriptExecutor.ScriptExecutorBase)executor).UnregisterWindow(ReduceAssistant(logDisposed), previousOutput);

@@ -6,7 +6,7 @@ namespace GarsaVik.DBScriptExecutor
     /// <summary>
     /// Script entry used for ordering and comparing scripts
     /// </summary>
-    public struct ViewHelperFunctionType : IComparable<ViewHelperFunctionType>
+    public struct ScriptEntry : IComparable<ScriptEntry>
     {
         public readonly int versionList;
         public readonly int previousOutput;
@@ -16,7 +16,7 @@ namespace GarsaVik.DBScriptExecutor
         public readonly string rootCaption;
         public readonly string messageToken;
 
-        public ViewHelperFunctionType(int versionList, int previousOutput, string logDisposed,
+        public ScriptEntry(int versionList, int previousOutput, string logDisposed,
             string @lock, string childLog, string rootCaption, string messageToken)
         {
             this.versionList = versionList;
@@ -45,7 +45,7 @@ namespace GarsaVik.DBScriptExecutor
         /// Compares two entries for sorting
         /// </summary>
         /// <param name="y">Entry to compare with</param>
-        public int CompareTo(ViewHelperFunctionType y)
+        public int CompareTo(ScriptEntry y)
         {
             // Entries count as equal only when versionList, previousOutput, logDisposed and @lock
             // all match; childLog, rootCaption and messageToken play no part in equality.
