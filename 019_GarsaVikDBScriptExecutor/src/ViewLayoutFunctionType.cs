@@ -42,7 +42,7 @@ namespace GarsaVik.DBScriptExecutor
             // parse script to SQL tree
             TSqlFragment fragment = MenuTreeFunctionType.FreeDatabase(parser, reader, ref errors);
 
-            PluginSettingsFunctionType visitor = new PluginSettingsFunctionType();
+            UseStatementVisitor visitor = new UseStatementVisitor();
 
             // Walking the tree calls the visitor for every node, so a USE nested inside another
             // statement is counted as well.
@@ -54,7 +54,7 @@ namespace GarsaVik.DBScriptExecutor
         /// <summary>
         /// Visitor counting USE statements
         /// </summary>
-        internal sealed class PluginSettingsFunctionType : TSqlFragmentVisitor
+        internal sealed class UseStatementVisitor : TSqlFragmentVisitor
         {
             private int useStatementCount = 0;
 
