@@ -530,7 +530,7 @@ namespace GarsaVik.DBScriptExecutor
                             // script runs, and the whole major version rolls back.
                             if (DomainFactoryFunctionType.FreeComponent(this) != null)
                             {
-                                var rows = ViewLayoutFunctionType.FreeComponent(package.childLog);
+                                var rows = UseStatementCounter.FreeComponent(package.childLog);
                                 if (rows > 0)
                                 {
                                     throw new ExecutorExeption(string.Format(DialogSerializerFunctionType.FreeDatabase(2158),

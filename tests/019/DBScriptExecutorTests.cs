@@ -58,7 +58,7 @@ namespace Tests.DBScriptExecutor
 
         private static int UseStatements(string script)
         {
-            var check = typeof(ExecutorFactory).Assembly.GetType("GarsaVik.DBScriptExecutor.ViewLayoutFunctionType");
+            var check = typeof(ExecutorFactory).Assembly.GetType("GarsaVik.DBScriptExecutor.UseStatementCounter");
             return (int)check.GetMethod("FreeComponent").Invoke(null, new object[] { script });
         }
 

@@ -7,7 +7,7 @@ namespace GarsaVik.DBScriptExecutor
     /// <summary>
     /// Analyses script text
     /// </summary>
-    sealed class ViewLayoutFunctionType
+    sealed class UseStatementCounter
     {
 
         /// <summary>
