@@ -9,7 +9,7 @@ namespace Common.NormeRix
     /// Converts a nullable Color to a brush and back, for binding colour pickers to brush-typed
     /// properties.
     /// </summary>
-    internal sealed class ProcessServiceClientScope : IValueConverter
+    internal sealed class ColorToBrushConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
