@@ -9,7 +9,7 @@ namespace Common.NormeRix
     /// Maps line thickness to a sample, from either a raw int or a LineThickness, and back to
     /// whichever of the two the target expects.
     /// </summary>
-    public sealed class NodeSiteClientScope : IValueConverter
+    public sealed class LineThicknessConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
