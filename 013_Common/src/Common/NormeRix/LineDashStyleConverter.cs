@@ -9,7 +9,7 @@ namespace Common.NormeRix
     /// Maps LineDashStyle to one of eight shared line samples and back; the two switches must list
     /// styles in the same order.
     /// </summary>
-    public sealed class PathListClientScope : IValueConverter
+    public sealed class LineDashStyleConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
