@@ -91,7 +91,7 @@ namespace Common.NormeRix
         /// <summary>
         /// Not readonly, unlike most neighbouring fields, so its value can be replaced at runtime.
         /// </summary>
-        internal static ComponentCollectionClientScope versionList;
+        internal static LineSample versionList;
     }
 
     internal sealed class AssemblyStreamClientScope

@@ -18,12 +18,12 @@ namespace Common.NormeRix
             // A null style yields a fresh, blank sample instead of an entry from the shared list.
             if (!ResourceOptionsClientScope.FreeDatabase(ref dashStyle))
             {
-                return new ComponentCollectionClientScope();
+                return new LineSample();
             }
 
             // Both directions fetch the same resource list, so index n in Convert and ConvertBack
             // refers to the same sample.
-            var lines = (ComponentCollectionClientScope[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
+            var lines = (LineSample[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
                                                          BitmapOptionsClientScope.FreeDatabase(1));
 
             // Index order is Solid 0, Dot 1, DotDash 2, DotDotDash 3, Dash 4, ShortDash 5,
@@ -55,42 +55,42 @@ namespace Common.NormeRix
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var lines = (ComponentCollectionClientScope[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
+            var lines = (LineSample[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
                                                          BitmapOptionsClientScope.FreeDatabase(1));
-            var pane = (ComponentCollectionClientScope)value;
+            var pane = (LineSample)value;
 
             LineDashStyle dashStyle;
             // Checks each sample in index order and takes the first match, so duplicate samples
             // resolve to the lower style.
-            if (ComponentCollectionClientScope.ClearSymbol(pane, lines[0]))
+            if (LineSample.ClearSymbol(pane, lines[0]))
             {
                 dashStyle = LineDashStyle.Solid;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(pane, lines[1]))
+            else if (LineSample.ClearSymbol(pane, lines[1]))
             {
                 dashStyle = LineDashStyle.Dot;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(pane, lines[2]))
+            else if (LineSample.ClearSymbol(pane, lines[2]))
             {
                 dashStyle = LineDashStyle.DotDash;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(pane, lines[3]))
+            else if (LineSample.ClearSymbol(pane, lines[3]))
             {
                 dashStyle = LineDashStyle.DotDotDash;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(pane, lines[4]))
+            else if (LineSample.ClearSymbol(pane, lines[4]))
             {
                 dashStyle = LineDashStyle.Dash;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(pane, lines[5]))
+            else if (LineSample.ClearSymbol(pane, lines[5]))
             {
                 dashStyle = LineDashStyle.ShortDash;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(pane, lines[6]))
+            else if (LineSample.ClearSymbol(pane, lines[6]))
             {
                 dashStyle = LineDashStyle.ShortDot;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(pane, lines[7]))
+            else if (LineSample.ClearSymbol(pane, lines[7]))
             {
                 dashStyle = LineDashStyle.ShortDashDot;
             }

@@ -17,7 +17,7 @@ namespace Common.NormeRix
             // directly, so any integer is accepted.
             if (value is int)
             {
-                var thicknessLine = new ComponentCollectionClientScope();
+                var thicknessLine = new LineSample();
                 thicknessLine.LThickness = (int)value;
                 return thicknessLine;
             }
@@ -27,10 +27,10 @@ namespace Common.NormeRix
             // A null or non-LineThickness value yields a blank sample.
             if (!ImageSettingsClientScope.FreeDatabase(ref lineThickness))
             {
-                return new ComponentCollectionClientScope();
+                return new LineSample();
             }
 
-            var lines = (ComponentCollectionClientScope[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
+            var lines = (LineSample[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
                                                          BitmapOptionsClientScope.FreeDatabase(28));
 
             // Thickness1 to Thickness6 map to indexes 0 to 5 of the shared list.
@@ -56,7 +56,7 @@ namespace Common.NormeRix
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var thicknessLine = (ComponentCollectionClientScope)value;
+            var thicknessLine = (LineSample)value;
 
             // When the binding target wants the int form, the sample's own thickness is returned,
             // or 1 for null.
@@ -72,32 +72,32 @@ namespace Common.NormeRix
                 return LineThickness.Thickness1;
             }
 
-            var lines = (ComponentCollectionClientScope[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
+            var lines = (LineSample[])PcitureListClientScope.FreeDatabase(StreamConverterClientScope.FreeDatabase(StoreResolverClientScope.FreeDatabase()),
                                                          BitmapOptionsClientScope.FreeDatabase(28));
 
             LineThickness lineThickness;
             // First match wins, in index order; an unmatched sample throws below.
-            if (ComponentCollectionClientScope.ClearSymbol(thicknessLine, lines[0]))
+            if (LineSample.ClearSymbol(thicknessLine, lines[0]))
             {
                 lineThickness = LineThickness.Thickness1;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(thicknessLine, lines[1]))
+            else if (LineSample.ClearSymbol(thicknessLine, lines[1]))
             {
                 lineThickness = LineThickness.Thickness2;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(thicknessLine, lines[2]))
+            else if (LineSample.ClearSymbol(thicknessLine, lines[2]))
             {
                 lineThickness = LineThickness.Thickness3;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(thicknessLine, lines[3]))
+            else if (LineSample.ClearSymbol(thicknessLine, lines[3]))
             {
                 lineThickness = LineThickness.Thickness4;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(thicknessLine, lines[4]))
+            else if (LineSample.ClearSymbol(thicknessLine, lines[4]))
             {
                 lineThickness = LineThickness.Thickness5;
             }
-            else if (ComponentCollectionClientScope.ClearSymbol(thicknessLine, lines[5]))
+            else if (LineSample.ClearSymbol(thicknessLine, lines[5]))
             {
                 lineThickness = LineThickness.Thickness6;
             }
