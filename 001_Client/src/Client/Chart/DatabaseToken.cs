@@ -207,7 +207,7 @@ namespace Client.Chart
             ConnectForm();
             // Subscriptions passing _chart.Id are limited to this chart. The others receive
             // messages for every chart and filter by instrument themselves.
-            messageServiceClient.ShowPane<FunctionCollectionFunctionType>(_chart.Id, BuildPackage);
+            messageServiceClient.ShowPane<InstrumentSubscriptionNeededMessage>(_chart.Id, BuildPackage);
             messageServiceClient.ShowPane<BarRangeChangedEvent>(_chart.Id, OpenRegistry);
             messageServiceClient.ShowPane<ConditionDictionaryFunctionType>(_chart.Id, DisposeDirectory);
             messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
@@ -1957,7 +1957,7 @@ namespace Client.Chart
         #endregion
         #region CheckingChart
         
-        private void BuildPackage(FunctionCollectionFunctionType message)
+        private void BuildPackage(InstrumentSubscriptionNeededMessage message)
         {
             // Ignored during this chart's own instrument switch. Otherwise the flag is set so the
             // next matching quote logs success and redraws.
@@ -2219,7 +2219,7 @@ namespace Client.Chart
                 {
                     _globalAppService.SortProject(LogEvent.ChartClosed, new object[] { _instrument != null ? _instrument.Name : "" });
                 }
-                _messageServiceClient.ResolveAddin<FunctionCollectionFunctionType>(BuildPackage);
+                _messageServiceClient.ResolveAddin<InstrumentSubscriptionNeededMessage>(BuildPackage);
                 _messageServiceClient.ResolveAddin<BarRangeChangedEvent>(OpenRegistry);
                 _messageServiceClient.ResolveAddin<ConditionDictionaryFunctionType>(DisposeDirectory);
                 _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);

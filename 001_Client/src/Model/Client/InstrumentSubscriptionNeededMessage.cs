@@ -6,9 +6,9 @@ namespace Model.Client
     /// Bars of a chart's instrument are needed in Range but not yet subscribed; the chart shows
     /// progress until they arrive.
     /// </summary>
-    public sealed class FunctionCollectionFunctionType : DomainEvent
+    public sealed class InstrumentSubscriptionNeededMessage : DomainEvent
     {
-        public FunctionCollectionFunctionType(IndexRange range)
+        public InstrumentSubscriptionNeededMessage(IndexRange range)
         {
             Range = range;
         }
