@@ -209,7 +209,7 @@ namespace Client.Chart
             // messages for every chart and filter by instrument themselves.
             messageServiceClient.ShowPane<InstrumentSubscriptionNeededMessage>(_chart.Id, BuildPackage);
             messageServiceClient.ShowPane<BarRangeChangedEvent>(_chart.Id, OpenRegistry);
-            messageServiceClient.ShowPane<ConditionDictionaryFunctionType>(_chart.Id, DisposeDirectory);
+            messageServiceClient.ShowPane<InstrumentSubscriptionStoppedMessage>(_chart.Id, DisposeDirectory);
             messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
             messageServiceClient.ShowPane<AccountLoggedInEvent>(IncreaseRegistry);
             messageServiceClient.ShowPane<AccountLoggedOutEvent>(ReplaceDatabase);
@@ -1987,7 +1987,7 @@ namespace Client.Chart
             }
         }
         
-        private void DisposeDirectory(ConditionDictionaryFunctionType message)
+        private void DisposeDirectory(InstrumentSubscriptionStoppedMessage message)
         {
             NavigatePath("Instrument subscription stopped");
             Instrument = _chart.Instrument;
@@ -2221,7 +2221,7 @@ namespace Client.Chart
                 }
                 _messageServiceClient.ResolveAddin<InstrumentSubscriptionNeededMessage>(BuildPackage);
                 _messageServiceClient.ResolveAddin<BarRangeChangedEvent>(OpenRegistry);
-                _messageServiceClient.ResolveAddin<ConditionDictionaryFunctionType>(DisposeDirectory);
+                _messageServiceClient.ResolveAddin<InstrumentSubscriptionStoppedMessage>(DisposeDirectory);
                 _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);
                 _messageServiceClient.ResolveAddin<AccountLoggedInEvent>(IncreaseRegistry);
                 _messageServiceClient.ResolveAddin<AccountLoggedOutEvent>(ReplaceDatabase);

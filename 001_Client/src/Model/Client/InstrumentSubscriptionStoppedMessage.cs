@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The instrument subscription of a chart stopped.
     /// </summary>
-    public sealed class ConditionDictionaryFunctionType : DomainEvent
+    public sealed class InstrumentSubscriptionStoppedMessage : DomainEvent
     {
     }
 }
