@@ -216,7 +216,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<PositionUpdatedEvent>(DetachAspect);
             messageServiceClient.ShowPane<DatabaseInfoFunctionType>(_chart.Id, AddFunction);
             messageServiceClient.ShowPane<ConditionTokenFunctionType>(_chart.Id, UnregisterComponent);
-            messageServiceClient.ShowPane<AssistantHelperFunctionType>(_chart.Id, ShowDatabase);
+            messageServiceClient.ShowPane<TradeSystemsChangedMessage>(_chart.Id, ShowDatabase);
             _tradeSystemsHelper = new ObservableChangeHelper<TradeSystemVm>(TradeSystems, OrderSymbol, ViewFunction);
             _chartManager = ChartManager as INotifyPropertyChanged;
             if (_chartManager != null)
@@ -2056,7 +2056,7 @@ namespace Client.Chart
             }
         }
 
-        private void ShowDatabase(AssistantHelperFunctionType message)
+        private void ShowDatabase(TradeSystemsChangedMessage message)
         {
             ProcessGroup();
             Refresh();
@@ -2228,7 +2228,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<PositionUpdatedEvent>(DetachAspect);
                 _messageServiceClient.ResolveAddin<DatabaseInfoFunctionType>(AddFunction);
                 _messageServiceClient.ResolveAddin<ConditionTokenFunctionType>(UnregisterComponent);
-                _messageServiceClient.ResolveAddin<AssistantHelperFunctionType>(ShowDatabase);
+                _messageServiceClient.ResolveAddin<TradeSystemsChangedMessage>(ShowDatabase);
             }
            
             foreach (var tool in Tools)

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The trade systems that run on a chart changed.
     /// </summary>
-    public sealed class AssistantHelperFunctionType : DomainEvent
+    public sealed class TradeSystemsChangedMessage : DomainEvent
     {
     }
 }
