@@ -214,7 +214,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<AccountLoggedInEvent>(IncreaseRegistry);
             messageServiceClient.ShowPane<AccountLoggedOutEvent>(ReplaceDatabase);
             messageServiceClient.ShowPane<PositionUpdatedEvent>(DetachAspect);
-            messageServiceClient.ShowPane<DatabaseInfoFunctionType>(_chart.Id, AddFunction);
+            messageServiceClient.ShowPane<IndicatorsAddedMessage>(_chart.Id, AddFunction);
             messageServiceClient.ShowPane<ConditionTokenFunctionType>(_chart.Id, UnregisterComponent);
             messageServiceClient.ShowPane<TradeSystemsChangedMessage>(_chart.Id, ShowDatabase);
             _tradeSystemsHelper = new ObservableChangeHelper<TradeSystemVm>(TradeSystems, OrderSymbol, ViewFunction);
@@ -2101,7 +2101,7 @@ namespace Client.Chart
             OnUnsafePropertyChanged("ViewProperties");
         }
 
-        private void AddFunction(DatabaseInfoFunctionType message)
+        private void AddFunction(IndicatorsAddedMessage message)
         {
             OnIndicatorsChanged(message.Indicators);
             PrintNode(message.Indicators);
@@ -2226,7 +2226,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<AccountLoggedInEvent>(IncreaseRegistry);
                 _messageServiceClient.ResolveAddin<AccountLoggedOutEvent>(ReplaceDatabase);
                 _messageServiceClient.ResolveAddin<PositionUpdatedEvent>(DetachAspect);
-                _messageServiceClient.ResolveAddin<DatabaseInfoFunctionType>(AddFunction);
+                _messageServiceClient.ResolveAddin<IndicatorsAddedMessage>(AddFunction);
                 _messageServiceClient.ResolveAddin<ConditionTokenFunctionType>(UnregisterComponent);
                 _messageServiceClient.ResolveAddin<TradeSystemsChangedMessage>(ShowDatabase);
             }

@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// Indicators were added to a chart.
     /// </summary>
-    public sealed class DatabaseInfoFunctionType : DomainEvent
+    public sealed class IndicatorsAddedMessage : DomainEvent
     {
-        public DatabaseInfoFunctionType(IEnumerable<Indicator> indicators)
+        public IndicatorsAddedMessage(IEnumerable<Indicator> indicators)
         {
             Indicators = indicators;
         }
