@@ -215,7 +215,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<AccountLoggedOutEvent>(ReplaceDatabase);
             messageServiceClient.ShowPane<PositionUpdatedEvent>(DetachAspect);
             messageServiceClient.ShowPane<IndicatorsAddedMessage>(_chart.Id, AddFunction);
-            messageServiceClient.ShowPane<ConditionTokenFunctionType>(_chart.Id, UnregisterComponent);
+            messageServiceClient.ShowPane<IndicatorsRemovedMessage>(_chart.Id, UnregisterComponent);
             messageServiceClient.ShowPane<TradeSystemsChangedMessage>(_chart.Id, ShowDatabase);
             _tradeSystemsHelper = new ObservableChangeHelper<TradeSystemVm>(TradeSystems, OrderSymbol, ViewFunction);
             _chartManager = ChartManager as INotifyPropertyChanged;
@@ -2063,7 +2063,7 @@ namespace Client.Chart
             SearchStub("TradeSystemsInText");
         }
 
-        private void UnregisterComponent(ConditionTokenFunctionType message)
+        private void UnregisterComponent(IndicatorsRemovedMessage message)
         {
             var indicators = message.Indicators.ToList();
             var movAv = _indicators.Select(i => i.IndicatorModel).OfType<MovingAverage>().ToList();
@@ -2227,7 +2227,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<AccountLoggedOutEvent>(ReplaceDatabase);
                 _messageServiceClient.ResolveAddin<PositionUpdatedEvent>(DetachAspect);
                 _messageServiceClient.ResolveAddin<IndicatorsAddedMessage>(AddFunction);
-                _messageServiceClient.ResolveAddin<ConditionTokenFunctionType>(UnregisterComponent);
+                _messageServiceClient.ResolveAddin<IndicatorsRemovedMessage>(UnregisterComponent);
                 _messageServiceClient.ResolveAddin<TradeSystemsChangedMessage>(ShowDatabase);
             }
            

@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// Indicators were removed from a chart.
     /// </summary>
-    public sealed class ConditionTokenFunctionType : DomainEvent
+    public sealed class IndicatorsRemovedMessage : DomainEvent
     {
-        public ConditionTokenFunctionType(IEnumerable<Indicator> indicators)
+        public IndicatorsRemovedMessage(IEnumerable<Indicator> indicators)
         {
             Indicators = indicators;
         }
