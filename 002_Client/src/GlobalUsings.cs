@@ -21,7 +21,6 @@ global using IRepositoryFactory = Model.ConditionAttributeFunctionType;
 global using SubscribeOptions = Model.ConditionAttributeFunctionType;
 global using IProgramManagementRepository = Model.Client.IBinariesRepository;
 global using MethodScopeFunctionType = Model.Client.IBinariesRepository;
-global using IUserInterface = global::Client.Contracts.IUserInterface;
 global using IPositionService = Model.Client.IPositionService;
 global using SignalDto = Model.Client.Signal;
 global using IQuoteEditor = global::Client.Contracts.IUserInterface;

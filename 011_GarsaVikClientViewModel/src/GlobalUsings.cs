@@ -58,7 +58,6 @@ global using ProgramBinary = Model.Client.WindowSetFunctionType;
 global using ClientLogBuilder = Model.Client.ISystemLog;
 global using IUserSourceRepository = Model.Client.IUserSourceRepository;
 global using IExampleSourceRepository = Model.Client.SymbolStreamFunctionType;
-global using IUserInterface = global::Client.Contracts.IUserInterface;
 global using UIServices = global::Client.Contracts.IUserInterface;
 global using ISettings = global::Client.Contracts.IWindowOrderManagementSettings;
 global using IRepositoryFactory = Model.ConditionAttributeFunctionType;
