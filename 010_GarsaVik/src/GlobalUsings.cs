@@ -22,7 +22,7 @@ global using DelegateCommand = Common.UI.WindowQueueClientScope;
 // The window factory of the chart preview and the instrument a drag carries, under the names
 // the main window and the chart tab use.
 global using Toolbox = Client.Components.ChartPreviewWindowService;
-global using InstrumentDto = Model.Client.PageSetFunctionType;
+global using InstrumentDto = Model.Client.ClientInstrument;
 // The chart's time frame, under the name the time-frame toolbar restores it by.
 global using TimeFrame = Client.Contracts.AssemblyDictionary;
 // The view model of the tool properties' (style) toolbar, under the name its state imports.

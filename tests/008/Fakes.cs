@@ -91,7 +91,7 @@ namespace Tests.ClientLoader
         public InstrumentList(params string[] names)
         {
             foreach (var name in names)
-                list.Add(new PageSetFunctionType(Guid.NewGuid(), name, null, null, 5, 2, name, 5, null));
+                list.Add(new ClientInstrument(Guid.NewGuid(), name, null, null, 5, 2, name, 5, null));
         }
 
         public IReadOnlyKeyedList<Instrument> TestPartition => list;

@@ -101,7 +101,7 @@ namespace Tests.ClientLoader
         private readonly BarsService bars = new BarsService();
         private readonly DirectoryConverterFunctionType instruments;
         private readonly SolutionStackFunctionType factory;
-        private readonly PageSetFunctionType eurusd;
+        private readonly ClientInstrument eurusd;
 
         /// <summary>The instruments processor with EURUSD logged in, and the factory composed as the host composes it.</summary>
         public ChartsTests()
@@ -111,7 +111,7 @@ namespace Tests.ClientLoader
             new CompositionContainer().ComposeParts(factory, bars);
 
             var usd = new Currency(Guid.NewGuid(), "USD", true);
-            eurusd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
+            eurusd = new ClientInstrument(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
             var account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],
                 new List<InstrumentTradeConditions> { new InstrumentTradeConditions(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
                 null, null, null, null, null, null, false);

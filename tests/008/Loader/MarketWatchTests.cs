@@ -20,7 +20,7 @@ namespace Tests.ClientLoader
             var processor = new DirectoryConverterFunctionType(new QuoteService(), new BarsService(), events, null, null);
             var marketWatch = new InstrumentsVm(processor, events, new FactoryMarketVm(events));
             var usd = new Currency(Guid.NewGuid(), "USD", true);
-            var eurusd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
+            var eurusd = new ClientInstrument(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
             var account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],
                 new List<InstrumentTradeConditions> { new InstrumentTradeConditions(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
                 null, null, null, null, null, null, false);

@@ -90,7 +90,7 @@ namespace Tests.ViewModel
         public readonly ProgramDataProvider Provider;
         public readonly SolutionStackFunctionType BarSeriesFactory;
         public readonly ProjectDictionaryFunctionType ChartsManager;
-        public readonly PageSetFunctionType EurUsd;
+        public readonly ClientInstrument EurUsd;
         public readonly TradeAccount Account;
 
         public Terminal()
@@ -107,7 +107,7 @@ namespace Tests.ViewModel
             ChartsManager = new ProjectDictionaryFunctionType(BarSeriesFactory, new ChartStore(), Instruments, builderTree, null, Events);
 
             var usd = new Currency(Guid.NewGuid(), "USD", true);
-            EurUsd = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, Events,
+            EurUsd = new ClientInstrument(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, Events,
                 1.1002, 1.1);
             Account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 1000m, new ClientPosition[0],
                 new List<InstrumentTradeConditions> { new InstrumentTradeConditions(EurUsd.Id, 0, 0, 0, 0, 0, 0, Events, EurUsd) }, Events,

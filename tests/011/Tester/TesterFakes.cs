@@ -30,7 +30,7 @@ namespace Tests.ViewModel.Tester
         public Terminal()
         {
             var usd = new Currency(Guid.NewGuid(), "USD", true);
-            var instrument = new PageSetFunctionType(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 4,
+            var instrument = new ClientInstrument(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 4,
                 100000, "EURUSD", 4, null);
             instrument.UpdateStub(new[] { instrument }, usd.Id);
             instruments.Add(instrument);

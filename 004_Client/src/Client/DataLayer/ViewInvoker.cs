@@ -18,9 +18,9 @@ namespace Client.DataLayer
         /// The currency codes come from the instrument name: its first three characters and the
         /// rest. A name shorter than three characters throws ArgumentOutOfRangeException.
         /// </summary>
-        public static PageSetFunctionType FreeComponent(this InstrumentDTO dto, IEventManager context)
+        public static ClientInstrument FreeComponent(this InstrumentDTO dto, IEventManager context)
         {
-            return new PageSetFunctionType(dto.Id, dto.Name,
+            return new ClientInstrument(dto.Id, dto.Name,
                 new Currency(dto.IdFirstCurrency, dto.Name.Substring(0, 3), true),
                 new Currency(dto.IdSecondCurrency, dto.Name.Substring(3), true),
                 dto.PriceScale,

@@ -139,7 +139,7 @@ namespace Client.Infrastructure
 			var instrumentOutputDTO = instruments.First(instrument => instrument.InstrumentId == tradeConditions.InstrumentId);
 			// Both currencies of the pair are built with the flag true. Activation is true only
 			// when the server status is exactly Activated.
-			var pageSetFunctionType = new PageSetFunctionType(
+			var pageSetFunctionType = new ClientInstrument(
 				instrumentOutputDTO.InstrumentId,
 				instrumentOutputDTO.InstrumentName,
 				new Currency(instrumentOutputDTO.Left.Id, instrumentOutputDTO.Left.Name, true),

@@ -1334,7 +1334,7 @@ namespace GarsaVik.Client.Chart
 				}
 				Mouse.SetCursor(System.Windows.Input.Cursors.No);
 			}
-			else if (values.Type == typeof(PageSetFunctionType))
+			else if (values.Type == typeof(ClientInstrument))
 			{
 				e.Effect = System.Windows.Forms.DragDropEffects.Move;
 				Mouse.SetCursor(ThemeCursors.ClosedHand);
@@ -1383,7 +1383,7 @@ namespace GarsaVik.Client.Chart
 				Guid existingIndicatorId = GetSectionIdAt(e.Y);
 				ViewModel.AddIndicator(values.Id, existingIndicatorId, false);
 			}
-			else if (values.Type == typeof(PageSetFunctionType))
+			else if (values.Type == typeof(ClientInstrument))
 			{
 				ScrollToEnd();
 				SetInstrument(values.Id);
@@ -1430,7 +1430,7 @@ namespace GarsaVik.Client.Chart
 			}
 			e.Effects = DragDropEffects.Move;
 			var values = e.Data.GetData(typeof(DragDTO)) as DragDTO;
-			if (values.Type == typeof(PageSetFunctionType))
+			if (values.Type == typeof(ClientInstrument))
 			{
 				Mouse.SetCursor(ThemeCursors.ClosedHand);
 			}
@@ -1444,7 +1444,7 @@ namespace GarsaVik.Client.Chart
 			}
 			var values = e.Data.GetData(typeof(DragDTO)) as DragDTO;
 			e.Effects = DragDropEffects.None;
-			if (values.Type == typeof(PageSetFunctionType))
+			if (values.Type == typeof(ClientInstrument))
 			{
 				SetInstrument(values.Id);
 				ScrollToEnd();

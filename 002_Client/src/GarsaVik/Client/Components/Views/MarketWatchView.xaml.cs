@@ -78,7 +78,7 @@ namespace GarsaVik.Client.Components.Views
                 var model = fav.Model;
                 // The chart, the tab panel and the profile take an instrument drag by this type.
                 var data = new DragDTO(((DomainEntity)model).Id,
-                                       typeof(global::Model.Client.PageSetFunctionType),
+                                       typeof(global::Model.Client.ClientInstrument),
                                        model.Name);
                 _dragablePreviewHelper.OnMouseMove(sender, e, data);
             }

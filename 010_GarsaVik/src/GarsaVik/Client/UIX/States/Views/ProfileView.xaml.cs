@@ -31,7 +31,7 @@ namespace GarsaVik.Client.UIX.States.Views
            
             InitializeComponent();
         
-            // Only a DragDTO whose Type is PageSetFunctionType is handled; anything else shows the
+            // Only a DragDTO whose Type is ClientInstrument is handled; anything else shows the
             // No cursor.
             DragOver += OnDragOver;
             Drop += OnDragDrop;
@@ -43,7 +43,7 @@ namespace GarsaVik.Client.UIX.States.Views
             if (e.Data.GetDataPresent(typeof(DragDTO)))
             {
                 var data = (DragDTO)e.Data.GetData(typeof(DragDTO));
-                if (data.Type == typeof(PageSetFunctionType))
+                if (data.Type == typeof(ClientInstrument))
                 {
                     e.Effects = e.AllowedEffects;
                     Mouse.SetCursor(Cursors.ClosedHand);
@@ -58,7 +58,7 @@ namespace GarsaVik.Client.UIX.States.Views
             if (e.Data.GetDataPresent(typeof(DragDTO)))
             {
                 var data = (DragDTO)e.Data.GetData(typeof(DragDTO));
-                if (data.Type == typeof(PageSetFunctionType))
+                if (data.Type == typeof(ClientInstrument))
                 {
                     e.Effects = DragDropEffects.None;
                     // The drop selects the instrument by the dragged Id; with any other
