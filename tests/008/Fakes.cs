@@ -16,12 +16,12 @@ namespace Tests.ClientLoader
     /// <summary>The login service: answers at once with what the test set, and records the accounts asked for.</summary>
     internal sealed class LoginService : ConfigTokenFunctionType
     {
-        public DatabaseQueueFunctionType Profile;
+        public UserProfile Profile;
         public Exception Failure;
         public readonly List<Guid> AccountsAsked = new List<Guid>();
 
-        public Task<DatabaseQueueFunctionType> LoginUserExt(string userName, string hashedPassword) =>
-            Failure == null ? Task.FromResult(Profile) : Task.FromException<DatabaseQueueFunctionType>(Failure);
+        public Task<UserProfile> LoginUserExt(string userName, string hashedPassword) =>
+            Failure == null ? Task.FromResult(Profile) : Task.FromException<UserProfile>(Failure);
 
         public Task<TradeAccount> LoginTradeAccount(Guid accountId)
         {

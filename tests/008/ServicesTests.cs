@@ -85,7 +85,7 @@ namespace Tests.ClientLoader
         [Fact]
         public void UserManagerKeepsTheProfileOfASuccessfulLogonOnly()
         {
-            var login = new LoginService { Profile = new DatabaseQueueFunctionType("Ivan", "Ivan", "Petrov", "Petrov", "mail", "p1", "u1") };
+            var login = new LoginService { Profile = new UserProfile("Ivan", "Ivan", "Petrov", "Petrov", "mail", "p1", "u1") };
             var users = new TemplateSerializerFunctionType(events, login, new InstrumentList());
 
             users.AttachOutline("ivan", "hash").Wait();

@@ -169,11 +169,11 @@ namespace Client.Infrastructure
         /// <exception cref="WebException">Проблема со связью</exception>
         /// <exception cref="LoginFailedException">Ошибка входа, неправильный логин/пароль.</exception>
         /// <exception cref="AppVersionChangedException">Верcия приложения изменилась клиент требует обновления.</exception>
-        public Task<Model.Client.DatabaseQueueFunctionType> LoginUserExt(string userName, string hashedPassword)
+        public Task<Model.Client.UserProfile> LoginUserExt(string userName, string hashedPassword)
         {
             // Like every Task returned by this class, this task is created but not started. The
             // caller must Start it, or the call never reaches the server.
-            return new Task<Model.Client.DatabaseQueueFunctionType>(() =>
+            return new Task<Model.Client.UserProfile>(() =>
                 {
                     var loginResult = loginService.LoginExt // Вызов метода из библиотеки GarsaVik.Proxy.Api.dll
                     (
@@ -189,7 +189,7 @@ namespace Client.Infrastructure
                     // previous ticket stays in place.
                     proxyWrapperCreator.Ticket = loginResult.Ticket;
 
-                    return new Model.Client.DatabaseQueueFunctionType(
+                    return new Model.Client.UserProfile(
                         loginResult.Name,
                         loginResult.NameEn,
                         loginResult.SecondName,

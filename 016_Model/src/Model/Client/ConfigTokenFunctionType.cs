@@ -9,7 +9,7 @@ namespace Model.Client
     /// </summary>
     public interface ConfigTokenFunctionType
     {
-        Task<DatabaseQueueFunctionType> LoginUserExt(string userName, string hashedPassword);
+        Task<UserProfile> LoginUserExt(string userName, string hashedPassword);
 
         Task LoginUser(string userName, string hashedPassword);
 

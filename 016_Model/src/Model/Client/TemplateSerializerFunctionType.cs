@@ -13,7 +13,7 @@ namespace Model.Client
     {
         private readonly ConfigTokenFunctionType loginService;
         private readonly IInstrumentsProcessor instrumentsProcessor;
-        private DatabaseQueueFunctionType profile;
+        private UserProfile profile;
 
         public TemplateSerializerFunctionType(IEventManager eventManager, ConfigTokenFunctionType loginService, IInstrumentsProcessor instrumentsProcessor)
         {

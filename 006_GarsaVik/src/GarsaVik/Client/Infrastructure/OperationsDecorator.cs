@@ -472,7 +472,7 @@ namespace GarsaVik.Client.Infrastructure
 
         #endregion
 
-        public Task<DatabaseQueueFunctionType> LoginUserExt(string userName, string hashedPassword)
+        public Task<UserProfile> LoginUserExt(string userName, string hashedPassword)
         {
             return FreeDisk(captionLength.LoginUserExt(userName, hashedPassword));
         }

@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// Profile of the logged-in user, as the login server returns it.
     /// </summary>
-    public sealed class DatabaseQueueFunctionType
+    public sealed class UserProfile
     {
-        public DatabaseQueueFunctionType(string name, string nameEn, string secondName, string secondNameEn, string email, string privateId, string userId)
+        public UserProfile(string name, string nameEn, string secondName, string secondNameEn, string email, string privateId, string userId)
         {
             Name = name;
             NameEn = nameEn;
