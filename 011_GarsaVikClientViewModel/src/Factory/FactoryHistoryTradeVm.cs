@@ -27,7 +27,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// Fills stop-loss and take-profit prices from the closing order and asked prices from the
         /// latest order in each order list; anything not found stays 0.
         /// </summary>
-        private static void GetSLAndTP(PaneDesignerFunctionType position, 
+        private static void GetSLAndTP(HistoryPositionRecord position, 
             DriveTypeFunctionType closeOrder, out double sl, out double tp, out double askedSl, out double askedTp)
         {
             sl = 0;
@@ -70,7 +70,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             }
         }
 
-        private ClosedPositionViewModel CreatePositionsFromClosedOrder(PaneDesignerFunctionType position, System.Guid instrumentId,
+        private ClosedPositionViewModel CreatePositionsFromClosedOrder(HistoryPositionRecord position, System.Guid instrumentId,
                                                                         IClientTradeProcessor clientTradeProcessor, IInstrumentsVm instrumentsVm, 
                                                                         bool isIPamm)
         {
@@ -137,7 +137,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             return closedPositionVm;
         }
 
-        public BaseResultHistoryWatchVm CreateClosedPositionViewModel(System.Guid instrumentId, PaneDesignerFunctionType position, bool isIPamm)
+        public BaseResultHistoryWatchVm CreateClosedPositionViewModel(System.Guid instrumentId, HistoryPositionRecord position, bool isIPamm)
         {
             // This branch builds a zero-profit history row from the closing order alone.
             if (position.DisposeActivator())

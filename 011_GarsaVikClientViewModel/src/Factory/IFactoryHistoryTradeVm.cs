@@ -12,7 +12,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// <summary>
         /// Can return null when the pending order has no execution time.
         /// </summary>
-        BaseResultHistoryWatchVm CreateClosedPositionViewModel(System.Guid instrumentId, PaneDesignerFunctionType position, bool isIPamm);
+        BaseResultHistoryWatchVm CreateClosedPositionViewModel(System.Guid instrumentId, HistoryPositionRecord position, bool isIPamm);
         /// <summary>
         /// Returns null unless the transaction was sent or received.
         /// </summary>

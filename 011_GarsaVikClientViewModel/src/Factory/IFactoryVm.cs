@@ -24,7 +24,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// <summary>
         /// The bool flag is passed through alongside the instrument Guid and the position model.
         /// </summary>
-        BaseResultHistoryWatchVm CreateClosedPositionViewModel(Guid instrumentIdt, PaneDesignerFunctionType position, bool isIpamm);
+        BaseResultHistoryWatchVm CreateClosedPositionViewModel(Guid instrumentIdt, HistoryPositionRecord position, bool isIpamm);
         MoneyTransferLogVm CreateClosedPositionViewModelFromTransactionLog(MoneyTransferLog moneyTransferLog);
     }
 

@@ -786,10 +786,10 @@ namespace GarsaVik.Client.ViewModel.Optimization
 						continue;
 
 					decimal execPrice = TradeMath.SplitAddin(instrument, current.ExecutionRule.ToOppositePriceType(), current.ClosePrice);
-					decimal size = ((PaneDesignerFunctionType)current).Model.FullLots;
+					decimal size = ((HistoryPositionRecord)current).Model.FullLots;
 					decimal dealProfit = TradeMath.SearchStream(current.ClosePrice.Value, current.OpenPrice, current.ExecutionRule, size, execPrice, instrument.PricePower, out int termType);
 					decimal profit = TradeMath.PublishProject(dealProfit, current.FullCommission, current.FullOvernight);
-					((PaneDesignerFunctionType)current).Profit = profit;
+					((HistoryPositionRecord)current).Profit = profit;
 					totalProfitability += profit;
 					if (profit > 0) sumProfit += profit;
 					else 		    sumLoss  += profit;

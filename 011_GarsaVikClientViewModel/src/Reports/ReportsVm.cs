@@ -537,10 +537,10 @@ namespace GarsaVik.Client.ViewModel.Reports
       var historyPostions = TradeSystemReportsVm.AllOptionsChecked
         ? _reportsPositionManager.ReportPositionsAll
             .Where(p => p.InstrumentId != Guid.Empty)
-            .Cast<PaneDesignerFunctionType>().Where(p => !p.DisposeActivator())
+            .Cast<HistoryPositionRecord>().Where(p => !p.DisposeActivator())
         : ClientHistoryPositionProcessor.DisableConnection
                  .Where(h => strategyIds.Contains(h.StrategyId) && h.InstrumentId != Guid.Empty)
-                 .Cast<PaneDesignerFunctionType>().Where(p => !p.DisposeActivator());
+                 .Cast<HistoryPositionRecord>().Where(p => !p.DisposeActivator());
 
       CurrencyPairsTradeReportsVm.Update(historyPostions, IsIpamm, true, ValueFormat);
     }
@@ -591,7 +591,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       // lists.
       var historyPostions = _reportsPositionManager.ReportPositionsAll
                                                    .Where(p => p.InstrumentId != Guid.Empty)
-                                                   .Cast<PaneDesignerFunctionType>().Where(p => !p.DisposeActivator()).ToList();
+                                                   .Cast<HistoryPositionRecord>().Where(p => !p.DisposeActivator()).ToList();
 
       CurrencyPairsTradeReportsVm.Update(historyPostions, IsIpamm, allSymbolslChecked, ValueFormat);
       TradeSystemReportsVm.SetAutomaticAdviserNames(historyPostions, allSymbolslChecked);

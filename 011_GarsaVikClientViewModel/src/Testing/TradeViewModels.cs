@@ -137,9 +137,9 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// Создание новой закрытой позиции "parcially" из позиции
         /// </summary>
-        private IEnumerable<PaneDesignerFunctionType> CreatePartiallyPosition(IList<ClientPosition> partiallyPositions, ClientPosition clientPosition)
+        private IEnumerable<HistoryPositionRecord> CreatePartiallyPosition(IList<ClientPosition> partiallyPositions, ClientPosition clientPosition)
         {
-            var parcializeResult = new List<PaneDesignerFunctionType>();
+            var parcializeResult = new List<HistoryPositionRecord>();
             // для учёта "частичности" используем последующие номера - начиная с 1
             bool needCreatePartialResult = (partiallyPositions.Count() > 1 || clientPosition.Lots > 0) && !clientPosition.DisposeActivator();
             int partialTradeNumber = 1;
@@ -193,7 +193,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                     if(statePosition.DateExecuted != null) closeDate = statePosition.DateExecuted.Value;
                 }
 
-                var newPositionPartialClosed = new PaneDesignerFunctionType(partialClosed)
+                var newPositionPartialClosed = new HistoryPositionRecord(partialClosed)
                 {
                     Comment = comment,
                     PNumber = partialNumber,

@@ -210,7 +210,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// <summary>
         /// Была ли частично закрытая позиция уже закрыта
         /// </summary>
-        protected bool CheckPartialClosed(global::Model.Client.PaneDesignerFunctionType position, bool isIpamm)
+        protected bool CheckPartialClosed(global::Model.Client.HistoryPositionRecord position, bool isIpamm)
         {
             var parcializeResult = false;
             // The view model is always built, even when a row with the same ID is already listed,

@@ -171,7 +171,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             }
         }
 
-        private IEnumerable<BaseResultHistoryWatchVm> CreateClosedPositionViewModel(ICollection<PaneDesignerFunctionType> clientPositions)
+        private IEnumerable<BaseResultHistoryWatchVm> CreateClosedPositionViewModel(ICollection<HistoryPositionRecord> clientPositions)
         {
             // IDs are copied first so that positions already shown are skipped, and a repeated
             // batch adds no duplicates.
@@ -198,11 +198,11 @@ namespace GarsaVik.Client.ViewModel.Trade
             return true;
         }
 
-        private bool AddClosedPositionToRange(IEnumerable<PaneDesignerFunctionType> historyPos)
+        private bool AddClosedPositionToRange(IEnumerable<HistoryPositionRecord> historyPos)
         {
             // The sequence is materialised once, because it is read for the count in the log line
             // and again when building rows.
-            var parsedPos = historyPos as IList<PaneDesignerFunctionType> ?? historyPos.ToList();
+            var parsedPos = historyPos as IList<HistoryPositionRecord> ?? historyPos.ToList();
             if (!ClientTradeProcessor.ReduceAssistant) return false;
             // This is reset to the virtual default before CheckPosition runs, so a single
             // out-of-period position in this batch turns it off again.

@@ -69,7 +69,7 @@ namespace Tests.ViewModel.Tester
             Assert.Equal(ServerErrorCode.Forbidden, ((ServerException)refused.Exception.InnerException).ErrorCode);
             Assert.Empty(account.HidePane);
             Assert.Equal(9880m, account.Balance);
-            var record = (PaneDesignerFunctionType)env.HistoryPositionProcessor.DisableConnection.Single();
+            var record = (HistoryPositionRecord)env.HistoryPositionProcessor.DisableConnection.Single();
             Assert.Equal(P(-10), record.ClosePrice.Value, 9);
             Assert.Equal(new[] { ModificationType.Added, ModificationType.Close, ModificationType.Closed }.Select(t => (int)t), events.Select(t => (int)t));
         }

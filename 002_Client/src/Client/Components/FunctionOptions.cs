@@ -7,9 +7,9 @@ namespace Client.Components
         /// <summary>
         /// A value of another type throws InvalidCastException.
         /// </summary>
-        internal static PaneDesignerFunctionType Cast(object value)
+        internal static HistoryPositionRecord Cast(object value)
         {
-            return (PaneDesignerFunctionType)value;
+            return (HistoryPositionRecord)value;
         }
     }
 }

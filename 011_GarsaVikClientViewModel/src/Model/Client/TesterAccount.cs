@@ -285,7 +285,7 @@ namespace Model.Client
             var parts = closed.SortProcess();
             var part = parts.Last();
             part.Pips = pips;
-            history.Add(new PaneDesignerFunctionType(part) { PNumber = closed.Lots > 0 || parts.Count > 1 ? parts.Count : (int?)null });
+            history.Add(new HistoryPositionRecord(part) { PNumber = closed.Lots > 0 || parts.Count > 1 ? parts.Count : (int?)null });
             if (closed.Lots > 0)
             {
                 Replace(position, closed.Orders, ModificationType.PartiallyClose);

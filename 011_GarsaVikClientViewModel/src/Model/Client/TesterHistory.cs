@@ -29,7 +29,7 @@ namespace Model.Client
 
         public IEnumerable<ClientPosition> Positions { get; private set; }
 
-        public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
+        public IList<HistoryPositionRecord> DeployRegistry { get; private set; }
 
         public IList<IHistoryRecord> DisableConnection { get; }
 
@@ -42,7 +42,7 @@ namespace Model.Client
         /// <summary>
         /// A position or part closed in the run; it joins the period loaded when it falls in it.
         /// </summary>
-        public void Add(PaneDesignerFunctionType record)
+        public void Add(HistoryPositionRecord record)
         {
             lock (DisableConnection)
                 DisableConnection.Add(record);
@@ -55,7 +55,7 @@ namespace Model.Client
             loadedTo = to;
             lock (DisableConnection)
             {
-                DeployRegistry = DisableConnection.OfType<PaneDesignerFunctionType>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
+                DeployRegistry = DisableConnection.OfType<HistoryPositionRecord>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
                 MoneyTransferLogs = DisableConnection.OfType<MoneyTransferLog>().Where(l => l.Time >= from && l.Time <= to).ToArray();
             }
             Positions = DeployRegistry.ToArray();
@@ -67,7 +67,7 @@ namespace Model.Client
         public Task<decimal> GetBalance(DateTime from)
         {
             lock (DisableConnection)
-                return Task.FromResult(balance + DisableConnection.OfType<PaneDesignerFunctionType>().Where(p => p.DateClosed < from).Sum(p => p.Total));
+                return Task.FromResult(balance + DisableConnection.OfType<HistoryPositionRecord>().Where(p => p.DateClosed < from).Sum(p => p.Total));
         }
 
         public DateTime CleanCondition(DateTime from)
@@ -86,7 +86,7 @@ namespace Model.Client
             return Positions.Where(p => p.InstrumentId == instrumentId && p.DateClosed.Date == day.Date).ToArray();
         }
 
-        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<PaneDesignerFunctionType> positions, bool notify)
+        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify)
         {
             var passed = DeployRegistry.Where(r => (symbols.Count == 0 || symbols.Contains(instrumentsProcessor.TestPartition[r.InstrumentId]?.Name))
                                                    && (strategyIds.Count == 0 || strategyIds.Contains(r.StrategyId))).ToList();
@@ -95,9 +95,9 @@ namespace Model.Client
                 positions.Add(record);
         }
 
-        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<ClientPosition> parts, ClientPosition position)
+        public IEnumerable<HistoryPositionRecord> OrderReference(IList<ClientPosition> parts, ClientPosition position)
         {
-            return parts.OrderBy(p => p.DateClosed).Select((p, i) => new PaneDesignerFunctionType(p) { PNumber = i + 1 }).ToArray();
+            return parts.OrderBy(p => p.DateClosed).Select((p, i) => new HistoryPositionRecord(p) { PNumber = i + 1 }).ToArray();
         }
     }
 }

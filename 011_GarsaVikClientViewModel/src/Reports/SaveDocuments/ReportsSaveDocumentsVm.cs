@@ -474,7 +474,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
                     continue;
 
                 var position = transactionLogLine == null ? factory.CreateClosedPositionViewModel(ticket.InstrumentId,
-                    (PaneDesignerFunctionType)ticket, _isIpamm) :
+                    (HistoryPositionRecord)ticket, _isIpamm) :
                     factory.CreateClosedPositionViewModelFromTransactionLog(transactionLogLine);
                 newPos.Add(position);
                 if (string.IsNullOrEmpty(ticket.Comment) || !_dialog.CheckEmulator)

@@ -28,7 +28,7 @@ namespace Model.Client
         private TradeAccount account;
         private ClientPosition[] allPositions = new ClientPosition[0];
         private MoneyTransferLog[] allMoneyTransfers = new MoneyTransferLog[0];
-        private List<PaneDesignerFunctionType> records = new List<PaneDesignerFunctionType>();
+        private List<HistoryPositionRecord> records = new List<HistoryPositionRecord>();
         private DateTime loadedFrom = DateTime.MinValue, loadedTo = DateTime.MaxValue;
 
         public ClientHistoryPositionProcessor(TradeAccount account, IEventManager eventManager, IPositionService positionService,
@@ -39,7 +39,7 @@ namespace Model.Client
             this.positionService = positionService;
             this.instrumentsProcessor = instrumentsProcessor;
             Positions = allPositions;
-            DeployRegistry = new List<PaneDesignerFunctionType>();
+            DeployRegistry = new List<HistoryPositionRecord>();
             DisableConnection = new List<IHistoryRecord>();
             MoneyTransferLogs = allMoneyTransfers;
             eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
@@ -47,7 +47,7 @@ namespace Model.Client
 
         public IEnumerable<ClientPosition> Positions { get; private set; }
 
-        public IList<PaneDesignerFunctionType> DeployRegistry { get; private set; }
+        public IList<HistoryPositionRecord> DeployRegistry { get; private set; }
 
         public IList<IHistoryRecord> DisableConnection { get; private set; }
 
@@ -67,8 +67,8 @@ namespace Model.Client
             loadedTo = to;
             Positions = allPositions.Where(p => p.DateClosed >= from && p.DateClosed <= to).ToArray();
             MoneyTransferLogs = allMoneyTransfers.Where(l => l.Time >= from && l.Time <= to).ToArray();
-            records = Positions.Select(p => new PaneDesignerFunctionType(p)).ToList();
-            DeployRegistry = new List<PaneDesignerFunctionType>(records);
+            records = Positions.Select(p => new HistoryPositionRecord(p)).ToList();
+            DeployRegistry = new List<HistoryPositionRecord>(records);
             DisableConnection = records.Cast<IHistoryRecord>().ToList();
             Announce();
         }
@@ -77,7 +77,7 @@ namespace Model.Client
         /// A position the account reports closed since login: it takes the place of one of the same
         /// position in the history, and the period loaded last is loaded and announced again.
         /// </summary>
-        public void Add(PaneDesignerFunctionType record)
+        public void Add(HistoryPositionRecord record)
         {
             allPositions = allPositions.Where(p => p.Id != record.Id).Concat(new[] { record.Model }).ToArray();
             LoadHistoryPositions(loadedFrom, loadedTo, false);
@@ -108,7 +108,7 @@ namespace Model.Client
         /// Fills positions with the loaded ones whose instrument is among the symbols and whose
         /// strategy is among the strategies; an empty list lets all through.
         /// </summary>
-        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<PaneDesignerFunctionType> positions, bool notify)
+        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify)
         {
             var passed = records.Where(r => (symbols.Count == 0 || symbols.Contains(InstrumentName(r.InstrumentId)))
                                             && (strategyIds.Count == 0 || strategyIds.Contains(r.StrategyId))).ToList();
@@ -122,9 +122,9 @@ namespace Model.Client
         /// <summary>
         /// One record for each part, numbered from 1 in the order the parts were closed.
         /// </summary>
-        public IEnumerable<PaneDesignerFunctionType> OrderReference(IList<ClientPosition> parts, ClientPosition position)
+        public IEnumerable<HistoryPositionRecord> OrderReference(IList<ClientPosition> parts, ClientPosition position)
         {
-            return parts.OrderBy(p => p.DateClosed).Select((p, i) => new PaneDesignerFunctionType(p) { PNumber = i + 1 }).ToArray();
+            return parts.OrderBy(p => p.DateClosed).Select((p, i) => new HistoryPositionRecord(p) { PNumber = i + 1 }).ToArray();
         }
 
         private string InstrumentName(Guid instrumentId)

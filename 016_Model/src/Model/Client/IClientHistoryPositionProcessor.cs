@@ -18,7 +18,7 @@ namespace Model.Client
         /// <summary>
         /// The closed positions that pass the instrument and strategy filters.
         /// </summary>
-        IList<PaneDesignerFunctionType> DeployRegistry { get; }
+        IList<HistoryPositionRecord> DeployRegistry { get; }
 
         /// <summary>
         /// The records of the history.
@@ -39,7 +39,7 @@ namespace Model.Client
         /// <summary>
         /// A position closed since the history was requested.
         /// </summary>
-        void Add(PaneDesignerFunctionType record);
+        void Add(HistoryPositionRecord record);
 
         Task<decimal> GetBalance(DateTime from);
 
@@ -61,11 +61,11 @@ namespace Model.Client
         /// <summary>
         /// Filters the closed positions by instrument symbols and strategies.
         /// </summary>
-        void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<PaneDesignerFunctionType> positions, bool notify);
+        void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify);
 
         /// <summary>
         /// The history records of the parts of a partially closed position.
         /// </summary>
-        IEnumerable<PaneDesignerFunctionType> OrderReference(IList<ClientPosition> parts, ClientPosition position);
+        IEnumerable<HistoryPositionRecord> OrderReference(IList<ClientPosition> parts, ClientPosition position);
     }
 }

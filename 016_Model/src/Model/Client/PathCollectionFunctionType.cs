@@ -7,13 +7,13 @@ namespace Model.Client
     /// </summary>
     public sealed class PathCollectionFunctionType : DomainEvent
     {
-        public PathCollectionFunctionType(IEnumerable<PaneDesignerFunctionType> positions, bool isLoaded)
+        public PathCollectionFunctionType(IEnumerable<HistoryPositionRecord> positions, bool isLoaded)
         {
             Positions = positions;
             IsLoaded = isLoaded;
         }
 
-        public IEnumerable<PaneDesignerFunctionType> Positions { get; private set; }
+        public IEnumerable<HistoryPositionRecord> Positions { get; private set; }
 
         public bool IsLoaded { get; private set; }
     }

@@ -106,7 +106,7 @@ namespace Model.Client
                     if (index >= 0)
                         HidePane.RemoveAt(index);
                     if (type == ModificationType.Closed)
-                        HistoryProcessor.Add(new PaneDesignerFunctionType(position));
+                        HistoryProcessor.Add(new HistoryPositionRecord(position));
                     break;
                 default:
                     if (index >= 0)

@@ -214,7 +214,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
 
             Guid strategyId = Guid.Empty;
 
-            foreach (var position in ClientHistoryPositionProcessor.DisableConnection.OfType<PaneDesignerFunctionType>())
+            foreach (var position in ClientHistoryPositionProcessor.DisableConnection.OfType<HistoryPositionRecord>())
             {
                 var closeInstrument = _instrumentsVm.Instruments.FirstOrDefault(instr => instr.Id == position.InstrumentId);
                 // Only closed positions with a known instrument get pips, profit and lots. Open
@@ -261,7 +261,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
             TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.DisableConnection, true);
 
             // Only closed positions feed the currency pair view.
-            CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.DisableConnection.OfType<PaneDesignerFunctionType>().Where(t => t.LoadOptions != null),
+            CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.DisableConnection.OfType<HistoryPositionRecord>().Where(t => t.LoadOptions != null),
                 TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor, allSymbolslChecked: true, valueFormat: ValueFormat);
 
             ReportsBalanceChartVm.TradeProcessor = TestingContext.SelectedTestingResault.TradeProcessor;

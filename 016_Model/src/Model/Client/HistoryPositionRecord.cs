@@ -7,9 +7,9 @@ namespace Model.Client
     /// A closed position (or one part of it) as the history shows it: a copy of the position with
     /// its own comment, part number, result and lots.
     /// </summary>
-    public sealed class PaneDesignerFunctionType : ClientPosition
+    public sealed class HistoryPositionRecord : ClientPosition
     {
-        public PaneDesignerFunctionType(ClientPosition position)
+        public HistoryPositionRecord(ClientPosition position)
             : base(position)
         {
             Model = position;
