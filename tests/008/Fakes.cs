@@ -14,7 +14,7 @@ using Model.Client;
 namespace Tests.ClientLoader
 {
     /// <summary>The login service: answers at once with what the test set, and records the accounts asked for.</summary>
-    internal sealed class LoginService : ConfigTokenFunctionType
+    internal sealed class LoginService : IClientLoginService
     {
         public UserProfile Profile;
         public Exception Failure;

@@ -65,7 +65,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     private bool? _isUpdateStateChanged;
     private ReportsStateDso _reportsStateDso;
     [NotNull] private readonly ISystemLog _systemLog;
-    [NotNull] private readonly ConfigTokenFunctionType _loginService;
+    [NotNull] private readonly IClientLoginService _loginService;
     [NotNull] private readonly IReportsContext _reportsContext;
     private bool _isFullResultOfTrade;
     private bool _isNotActualData;
@@ -84,7 +84,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       [NotNull] TradeVm tradeVm,
       [NotNull] IUserManager userManager,
       [NotNull] IInstrumentsProcessor instrumentsProcessor,
-      [NotNull] ConfigTokenFunctionType loginService,
+      [NotNull] IClientLoginService loginService,
       [CanBeNull] ReportsStateDso dso,
       [NotNull] IReportsContext reportsContext,
       [NotNull] IClientHistoryPositionProcessor сlientHistoryPositionProcessor,

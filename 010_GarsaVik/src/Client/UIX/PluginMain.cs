@@ -82,7 +82,7 @@ namespace Client.UIX
       private IEventManager DomainEventManager { get; set; }
 
       [Import]
-      private ConfigTokenFunctionType LoginService { get; set; }
+      private IClientLoginService LoginService { get; set; }
 
       [Import]
       private ISystemLog SystemLog { get; set; }

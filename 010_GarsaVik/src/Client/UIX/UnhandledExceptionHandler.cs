@@ -35,7 +35,7 @@ namespace Client.UIX
         private static readonly Logger logger = BookmarkSiteTreeNodeEditor.FreeDatabase();
         private IEventManager domainEventManager;
         private Client.Contracts.IMefHost mefHost;
-        private ConfigTokenFunctionType loginService;
+        private IClientLoginService loginService;
         private IClientTradeProcessor clientTradeProcessor;
         private IUserManager userManager;
         private IProgramSettings programSettings;
@@ -57,7 +57,7 @@ namespace Client.UIX
             set { mefHost = value; }
         }
         [Import]
-        private ConfigTokenFunctionType LoginService
+        private IClientLoginService LoginService
         {
             get { return loginService; }
             set { loginService = value; }

@@ -37,7 +37,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
         private readonly ReportsPositionsManager _reportsPositionsManager;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
         private readonly ISystemLog _systemLog;
-        private readonly ConfigTokenFunctionType _loginService;
+        private readonly IClientLoginService _loginService;
         private readonly bool _isIpamm;
 
         private static readonly Logger _logger = LogManager.GetCurrentClassLogger();
@@ -113,7 +113,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             ReportsPositionsManager reportsPositionsManager,
             IInstrumentsProcessor instrumentsProcessor,
             TradeVm tradeVm,
-            ISystemLog systemLog, ConfigTokenFunctionType loginService, ReportsVm reports, string accountNumber, bool isIpamm, decimal balance, bool isTestingReport = false, string strategyName = "", string modelingType = "")
+            ISystemLog systemLog, IClientLoginService loginService, ReportsVm reports, string accountNumber, bool isIpamm, decimal balance, bool isTestingReport = false, string strategyName = "", string modelingType = "")
         {
             ClientTradeProcessor = clientTradeProcessor;
             UserProcessor = userProcessor;

@@ -6,7 +6,7 @@ namespace Model.Client
     /// </summary>
     public class DirectoryDesignerFunctionType : IAggregateRoot
     {
-        public DirectoryDesignerFunctionType(IEventManager eventManager, ConfigTokenFunctionType loginService, ConditionAttributeFunctionType repositoryFactory)
+        public DirectoryDesignerFunctionType(IEventManager eventManager, IClientLoginService loginService, ConditionAttributeFunctionType repositoryFactory)
         {
         }
     }

@@ -15,10 +15,10 @@ namespace Model.Client
     public sealed class NetworkManagerFunctionType : IClientTradeProcessor
     {
         private readonly IEventManager eventManager;
-        private readonly ConfigTokenFunctionType loginService;
+        private readonly IClientLoginService loginService;
         private ConnectionStatus connectionStatus;
 
-        public NetworkManagerFunctionType(IEventManager eventManager, ConfigTokenFunctionType loginService, ISystemLog systemLog,
+        public NetworkManagerFunctionType(IEventManager eventManager, IClientLoginService loginService, ISystemLog systemLog,
             ConditionAttributeFunctionType repositoryFactory)
         {
             this.eventManager = eventManager;

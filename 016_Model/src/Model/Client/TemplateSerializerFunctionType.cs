@@ -11,11 +11,11 @@ namespace Model.Client
     [Export(typeof(IUserManager))]
     public sealed class TemplateSerializerFunctionType : IUserManager
     {
-        private readonly ConfigTokenFunctionType loginService;
+        private readonly IClientLoginService loginService;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private UserProfile profile;
 
-        public TemplateSerializerFunctionType(IEventManager eventManager, ConfigTokenFunctionType loginService, IInstrumentsProcessor instrumentsProcessor)
+        public TemplateSerializerFunctionType(IEventManager eventManager, IClientLoginService loginService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.loginService = loginService;
             this.instrumentsProcessor = instrumentsProcessor;

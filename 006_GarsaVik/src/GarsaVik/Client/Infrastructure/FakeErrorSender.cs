@@ -5,12 +5,12 @@ namespace GarsaVik.Client.Infrastructure
 {
     public sealed class FakeErrorSender
     {
-        private static ConfigTokenFunctionType loginService;
+        private static IClientLoginService loginService;
 
         /// <summary>
         /// Only the first non-null service is kept; later calls are ignored.
         /// </summary>
-        public static void SetLoginService(ConfigTokenFunctionType loginService)
+        public static void SetLoginService(IClientLoginService loginService)
         {
             if (loginService != null && FakeErrorSender.loginService == null)
             {

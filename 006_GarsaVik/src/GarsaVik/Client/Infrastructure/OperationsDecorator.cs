@@ -36,14 +36,14 @@ namespace GarsaVik.Client.Infrastructure
     /// <summary>
     /// Operations adapter and Proxies proxy
     /// </summary>
-    [Export(typeof(ConfigTokenFunctionType))]
+    [Export(typeof(IClientLoginService))]
     [Export(typeof(ComponentSetFunctionType))]
     [Export(typeof(IBarProvider))]
     [Export(typeof(IMarketService))]
     [Export(typeof(PaneProviderFunctionType))]
     [Export(typeof(IPositionService))]
     public sealed class OperationsDecorator
-        : IDisposable, ConfigTokenFunctionType, ComponentSetFunctionType, IBarProvider, PaneProviderFunctionType, IMarketService,
+        : IDisposable, IClientLoginService, ComponentSetFunctionType, IBarProvider, PaneProviderFunctionType, IMarketService,
         IPositionService
     {
         private readonly IEventManager syncObjectInitialized;

@@ -28,7 +28,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using IPositionService = global::Model.Client.IPositionService;
     using IUserManager = global::Model.Client.IUserManager;
     using IInstrumentsProcessor = global::Model.Client.IInstrumentsProcessor;
-    using ConfigTokenFunctionType = global::Model.Client.ConfigTokenFunctionType;
+    using IClientLoginService = global::Model.Client.IClientLoginService;
     using IClientHistoryPositionProcessor = global::Model.Client.IClientHistoryPositionProcessor;
 
     #endregion
@@ -69,7 +69,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         private TradeVm _tradeVm;
         private IUserManager _userManager;
         private IInstrumentsProcessor _instrumentsProcessor;
-        private ConfigTokenFunctionType _loginService;
+        private IClientLoginService _loginService;
         private IReportsContext _reportsContext;
         private IClientHistoryPositionProcessor _clientHistoryPositionProcessor;
         private IInstrumentsVm _instrumentsVm;
@@ -241,7 +241,7 @@ namespace GarsaVik.Client.Components.Models.Reports
         }
 
         [Import]
-        private ConfigTokenFunctionType LoginService
+        private IClientLoginService LoginService
         {
             get
             {

@@ -63,7 +63,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         private ICommand notificationUpdateCommand;
 
-        private readonly ConfigTokenFunctionType connectionService;
+        private readonly IClientLoginService connectionService;
         private SettingsTabViewModel settingsTabViewModel;
 
         private readonly ISystemLog eventLogger;
@@ -120,7 +120,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private ObservableCollection<DockingPaneLayoutTreeNodeEditor> updates;
         private ObservableCollection<FrameworkElement> notifications;
 
-        public ViewModelMainWindow(IEventManager context, ConfigTokenFunctionType connection,
+        public ViewModelMainWindow(IEventManager context, IClientLoginService connection,
             ISystemLog eventLog,
             IClientTradeProcessor processor, IChartViewManager chartManager, IInstrumentsProcessor instruments,
             FunctionFactoryFunctionType urls, string applicationVersion,

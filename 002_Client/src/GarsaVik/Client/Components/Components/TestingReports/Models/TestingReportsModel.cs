@@ -65,7 +65,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
     [Import]
-    private ConfigTokenFunctionType LoginService { get; set; }
+    private IClientLoginService LoginService { get; set; }
 
     [Import]
     private AssemblyProvider TestingReportsContext { get; set; }

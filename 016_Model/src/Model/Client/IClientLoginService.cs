@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// The login service: the user and the trade account sessions, and the error reports.
     /// </summary>
-    public interface ConfigTokenFunctionType
+    public interface IClientLoginService
     {
         Task<UserProfile> LoginUserExt(string userName, string hashedPassword);
 
