@@ -57,7 +57,7 @@ namespace Tests.ClientLoader
     }
 
     /// <summary>The signal service: keeps the signals added, by the id it gives them.</summary>
-    internal sealed class SignalService : ComponentSetFunctionType
+    internal sealed class SignalService : IClientSignalService
     {
         public readonly List<Signal> Signals = new List<Signal>();
 

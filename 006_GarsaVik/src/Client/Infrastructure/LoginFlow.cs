@@ -28,7 +28,7 @@ namespace Client.Infrastructure
     /// <summary>
     /// Класс для управления подключением к серверу
     /// </summary>
-    internal sealed class StoreTypeTreeNodeEditor : Model.Client.IClientLoginService, Model.Client.ComponentSetFunctionType
+    internal sealed class StoreTypeTreeNodeEditor : Model.Client.IClientLoginService, Model.Client.IClientSignalService
     {
         /// <summary>
         /// Upper bound on the copy buffer in CopyStream; smaller files get a buffer sized to the

@@ -16,11 +16,11 @@ namespace Model.Client
     public sealed class SignalsProcessor : ISignalsProcessor
     {
         private readonly IEventManager eventManager;
-        private readonly ComponentSetFunctionType signalService;
+        private readonly IClientSignalService signalService;
         private readonly List<Signal> signals = new List<Signal>();
         private Guid accountId;
 
-        public SignalsProcessor(IEventManager eventManager, ComponentSetFunctionType signalService)
+        public SignalsProcessor(IEventManager eventManager, IClientSignalService signalService)
         {
             this.eventManager = eventManager;
             this.signalService = signalService;

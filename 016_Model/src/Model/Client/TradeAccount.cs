@@ -12,7 +12,7 @@ namespace Model.Client
     {
         protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<InstrumentTradeConditions> levels,
-            IEventManager domainEvents, IPositionService positionService, IMarketService marketService, ComponentSetFunctionType signalService,
+            IEventManager domainEvents, IPositionService positionService, IMarketService marketService, IClientSignalService signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
         {
@@ -56,7 +56,7 @@ namespace Model.Client
 
         public IMarketService MarketService { get; }
 
-        public ComponentSetFunctionType SignalService { get; }
+        public IClientSignalService SignalService { get; }
 
         public ActivatorManagerFunctionType Accounts { get; }
 

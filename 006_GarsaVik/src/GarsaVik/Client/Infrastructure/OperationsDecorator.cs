@@ -37,13 +37,13 @@ namespace GarsaVik.Client.Infrastructure
     /// Operations adapter and Proxies proxy
     /// </summary>
     [Export(typeof(IClientLoginService))]
-    [Export(typeof(ComponentSetFunctionType))]
+    [Export(typeof(IClientSignalService))]
     [Export(typeof(IBarProvider))]
     [Export(typeof(IMarketService))]
     [Export(typeof(PaneProviderFunctionType))]
     [Export(typeof(IPositionService))]
     public sealed class OperationsDecorator
-        : IDisposable, IClientLoginService, ComponentSetFunctionType, IBarProvider, PaneProviderFunctionType, IMarketService,
+        : IDisposable, IClientLoginService, IClientSignalService, IBarProvider, PaneProviderFunctionType, IMarketService,
         IPositionService
     {
         private readonly IEventManager syncObjectInitialized;
@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly ITradeService syncObjectCollection;
         internal volatile bool queryEnabled;
         private readonly StoreTypeTreeNodeEditor captionLength;
-        private readonly ComponentSetFunctionType lineDisposed;
+        private readonly IClientSignalService lineDisposed;
         private readonly IBarProvider rootSyncObject;
         private readonly QuoteSubscriptionService nextSession;
         private readonly IMarketService addressCount;

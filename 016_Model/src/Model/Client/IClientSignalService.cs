@@ -8,7 +8,7 @@ namespace Model.Client
     /// <summary>
     /// The signal service: the user's price alerts by sound, SMS and e-mail.
     /// </summary>
-    public interface ComponentSetFunctionType
+    public interface IClientSignalService
     {
         Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats);
