@@ -15,8 +15,8 @@ global using SaveAsViewModel = Common.UI.SaveAsViewModel;
 global using IFileExplorerMode = Common.UI.SelectFolderViewModel;
 global using IShowErrorDto = Common.UI.ShowErrorViewModel;
 // Other types.
-global using Account = Model.Client.NetworkResolverFunctionType;
-global using ProgramVariable = Model.Client.NetworkResolverFunctionType;
+global using Account = Model.Client.UserTradeAccount;
+global using ProgramVariable = Model.Client.UserTradeAccount;
 global using FolderSettings = GarsaVik.Common.UI.Windows.Dialogs.FileInfoProvider;
 global using ActivityLayoutClientScope = GarsaVik.Common.UI.Windows.Dialogs.FileInfoProvider;
 global using LogModel = GarsaVik.Common.UI.Windows.Dialogs.Models.IMessageService;

@@ -31,7 +31,7 @@ namespace Tests.ClientLoader
 
         public Task LoginUser(string userName, string hashedPassword) => throw new NotSupportedException();
         public Task LogoutUser() => throw new NotSupportedException();
-        public Task<IList<NetworkResolverFunctionType>> GetAccountsForCurrentUser() => throw new NotSupportedException();
+        public Task<IList<UserTradeAccount>> GetAccountsForCurrentUser() => throw new NotSupportedException();
         public Task<int> GetAllSystemUsers() => throw new NotSupportedException();
         public Task<Tuple<Guid, bool>> SendErrorReport(string message, Exception exception) => throw new NotSupportedException();
         public Task SendErrorLog(string message, Exception exception) => throw new NotSupportedException();

@@ -8,7 +8,7 @@ namespace Client.DataLayer
         /// <summary>
         /// Copies only the id and number of the account into a new DTO.
         /// </summary>
-        public static AccountDTO FreeComponent(this NetworkResolverFunctionType account)
+        public static AccountDTO FreeComponent(this UserTradeAccount account)
         {
             var dto = new AccountDTO();
             dto.Id = account.Id;

@@ -349,7 +349,7 @@ namespace Client.DataLayer
             }
         });
 
-        public Task PrintToolbox(IEnumerable<NetworkResolverFunctionType> accounts)
+        public Task PrintToolbox(IEnumerable<UserTradeAccount> accounts)
         => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             lock (syncRoot)
@@ -399,7 +399,7 @@ namespace Client.DataLayer
             return alreadyExistingAccounts;
         }
 
-        public Task ReplacePciture(IEnumerable<NetworkResolverFunctionType> accounts)
+        public Task ReplacePciture(IEnumerable<UserTradeAccount> accounts)
         => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             // An empty input returns early. Without this, every stored account would be selected

@@ -242,10 +242,10 @@ namespace Client.Infrastructure
         /// <summary>
         /// Получить список счетов для текущего пользователя
         /// </summary>
-        public Task<IList<Model.Client.NetworkResolverFunctionType>> GetAccountsForCurrentUser()
+        public Task<IList<Model.Client.UserTradeAccount>> GetAccountsForCurrentUser()
         {
             // The accounts are fetched only when the caller starts the task.
-            return new Task<IList<Model.Client.NetworkResolverFunctionType>>(GetAccounts);
+            return new Task<IList<Model.Client.UserTradeAccount>>(GetAccounts);
         }
 
         /// <summary>
@@ -785,14 +785,14 @@ namespace Client.Infrastructure
             operationsDecorator.Dispose();
         }
 
-        private IList<Model.Client.NetworkResolverFunctionType> GetAccounts()
+        private IList<Model.Client.UserTradeAccount> GetAccounts()
         {
             var accounts = tradeService.GetAllAccountsForCurrentUser();
 
             // Every account is mapped through the same converters that LoginTradeAccount uses, so
             // the type and active flag shown in the list match what is used when the account is
             // opened.
-            return accounts.Select(item => new Model.Client.NetworkResolverFunctionType(item.AccountId, item.AccountNumber, AccountSignalDtoExtensions.FreeComponent(item.AccountType), AccountSignalDtoExtensions.ConnectBookmark(item), item.DateCreation)).ToList();
+            return accounts.Select(item => new Model.Client.UserTradeAccount(item.AccountId, item.AccountNumber, AccountSignalDtoExtensions.FreeComponent(item.AccountType), AccountSignalDtoExtensions.ConnectBookmark(item), item.DateCreation)).ToList();
         }
 
         private int GetSystemUsersCount()

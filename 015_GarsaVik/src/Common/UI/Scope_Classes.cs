@@ -6339,7 +6339,7 @@ namespace Common.UI
 	/// </summary>
 	public interface TemplateFactoryClientScope : ActivityResolverClientScope
 	{
-		Model.Client.NetworkResolverFunctionType OpenAction { get; set; }
+		Model.Client.UserTradeAccount OpenAction { get; set; }
 		GarsaVik.Client.Localization.AppColor ClearBuilder { get; }
 		bool CloseAction { get; }
 		string ExtractProcess { get; }
@@ -6387,7 +6387,7 @@ namespace Common.UI
 		public static ActivityInfoClientScope UnregisterWindow() { return DialogFactory.CreateDebug(); }
 		public static GroupDesignerClientScope DisposeProject() { return DialogFactory.CreateOptimizationRestrictions(); }
 		public static MenuItemDesignerClientScope ExtractMethod() { return DialogFactory.CreateApplySettings(); }
-		public static TemplateFactoryClientScope TestVector(System.Collections.Generic.IEnumerable<Model.Client.NetworkResolverFunctionType> versionList, int previousOutput, GarsaVik.Client.Localization.AppColor[] logDisposed) { return DialogFactory.CreateAppCopy(versionList, previousOutput, logDisposed); }
+		public static TemplateFactoryClientScope TestVector(System.Collections.Generic.IEnumerable<Model.Client.UserTradeAccount> versionList, int previousOutput, GarsaVik.Client.Localization.AppColor[] logDisposed) { return DialogFactory.CreateAppCopy(versionList, previousOutput, logDisposed); }
 
 		#endregion
 	}

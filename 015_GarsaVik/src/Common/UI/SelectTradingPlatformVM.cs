@@ -10,7 +10,7 @@ namespace Common.UI
     {
         private AppColor selectedColor;
         private AppColor[] avaibleColors;
-        private Model.Client.NetworkResolverFunctionType selectedAccount;
+        private Model.Client.UserTradeAccount selectedAccount;
         private double progressValue;
         private bool isProgressView;
         private bool isDefaultTabSettings;
@@ -18,7 +18,7 @@ namespace Common.UI
         private bool isMarketSelected;
         private bool isReportsSelected;
         private bool isManagementSelected;
-        private IEnumerable<Model.Client.NetworkResolverFunctionType> accounts;
+        private IEnumerable<Model.Client.UserTradeAccount> accounts;
         private int id;
         private bool isComboOpened;
 
@@ -26,7 +26,7 @@ namespace Common.UI
         /// Both accounts and avaibleColors must be non-empty, since First() throws otherwise. All
         /// three tabs start selected and the current-tab option starts on.
         /// </summary>
-        public SelectTradingPlatformVM(IEnumerable<Model.Client.NetworkResolverFunctionType> accounts, int id, AppColor[] avaibleColors)
+        public SelectTradingPlatformVM(IEnumerable<Model.Client.UserTradeAccount> accounts, int id, AppColor[] avaibleColors)
         {
             // OrderByDescending is deferred, so Accounts re-runs the sort over the source each
             // time it is enumerated. The highest account category (Type) comes first and becomes the
@@ -40,12 +40,12 @@ namespace Common.UI
             IsManagementSelected = true;
         }
 
-        public IEnumerable<Model.Client.NetworkResolverFunctionType> Accounts
+        public IEnumerable<Model.Client.UserTradeAccount> Accounts
         {
             get { return accounts; }
             private set { accounts = value; }
         }
-        public Model.Client.NetworkResolverFunctionType SelectedAccount
+        public Model.Client.UserTradeAccount SelectedAccount
         {
             get { return selectedAccount; }
             set

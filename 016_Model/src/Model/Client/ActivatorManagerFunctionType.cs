@@ -9,8 +9,8 @@ namespace Model.Client
     /// </summary>
     public interface ActivatorManagerFunctionType : MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
     {
-        Task PrintToolbox(IEnumerable<NetworkResolverFunctionType> accounts);
+        Task PrintToolbox(IEnumerable<UserTradeAccount> accounts);
 
-        Task ReplacePciture(IEnumerable<NetworkResolverFunctionType> accounts);
+        Task ReplacePciture(IEnumerable<UserTradeAccount> accounts);
     }
 }

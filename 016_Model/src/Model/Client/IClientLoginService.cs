@@ -15,7 +15,7 @@ namespace Model.Client
 
         Task LogoutUser();
 
-        Task<IList<NetworkResolverFunctionType>> GetAccountsForCurrentUser();
+        Task<IList<UserTradeAccount>> GetAccountsForCurrentUser();
 
         Task<TradeAccount> LoginTradeAccount(Guid accountId);
 

@@ -7,7 +7,7 @@ namespace Model.Client
     /// </summary>
     public sealed class MenuItemProviderFunctionType : DomainEvent
     {
-        public MenuItemProviderFunctionType(string userName, IEnumerable<NetworkResolverFunctionType> accounts = null)
+        public MenuItemProviderFunctionType(string userName, IEnumerable<UserTradeAccount> accounts = null)
         {
             rootLog = userName;
             sessionID = accounts;
@@ -15,6 +15,6 @@ namespace Model.Client
 
         public readonly string rootLog;
 
-        public readonly IEnumerable<NetworkResolverFunctionType> sessionID;
+        public readonly IEnumerable<UserTradeAccount> sessionID;
     }
 }

@@ -487,7 +487,7 @@ namespace GarsaVik.Client.Infrastructure
             return FreeDisk(captionLength.LogoutUser());
         }
 
-        public Task<IList<NetworkResolverFunctionType>> GetAccountsForCurrentUser()
+        public Task<IList<UserTradeAccount>> GetAccountsForCurrentUser()
         {
             return FreeDisk(captionLength.GetAccountsForCurrentUser());
         }

@@ -2631,7 +2631,7 @@ namespace GarsaVik.Client.UIX
             OpenOrder(symbol);
         }
 
-        private static Guid GetAccountId(NetworkResolverFunctionType account)
+        private static Guid GetAccountId(UserTradeAccount account)
         {
             return account.ID;
         }

@@ -116,7 +116,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private static readonly double SlowProgressStep = ProgressStep/2;
 
         private string version;
-        private IEnumerable<NetworkResolverFunctionType> userAccounts;
+        private IEnumerable<UserTradeAccount> userAccounts;
         private ObservableCollection<DockingPaneLayoutTreeNodeEditor> updates;
         private ObservableCollection<FrameworkElement> notifications;
 
@@ -314,7 +314,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        public IEnumerable<NetworkResolverFunctionType> UserAccounts {
+        public IEnumerable<UserTradeAccount> UserAccounts {
             get { return userAccounts; }
             private set { userAccounts = value; }
         }
@@ -611,10 +611,10 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        private void UpdateAccounts(IEnumerable<NetworkResolverFunctionType> accounts) {
+        private void UpdateAccounts(IEnumerable<UserTradeAccount> accounts) {
             // The list is materialised once so that the count check and the loop do not enumerate
             // the source twice.
-            var accountList = accounts as IList<NetworkResolverFunctionType> ?? accounts.ToList();
+            var accountList = accounts as IList<UserTradeAccount> ?? accounts.ToList();
             UserAccounts = accountList;
 
             if (accountList.Count > 0) {
@@ -648,7 +648,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// Dealer accounts go to the dealer list whatever their category. An unknown category
         /// throws, which stops the rebuild after the lists were cleared.
         /// </summary>
-        private ObservableCollection<PopupAccountItem> GetAccountCollection(NetworkResolverFunctionType account) {
+        private ObservableCollection<PopupAccountItem> GetAccountCollection(UserTradeAccount account) {
             if (account.IsDealer) {
                 return DealerAccounts;
             }
@@ -1086,10 +1086,10 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             // can tell a session id change.
             var accountsTask = connectionService.GetAccountsForCurrentUser();
 
-            TaskContinuations.FreeDatabase<IList<NetworkResolverFunctionType>>(accountsTask, OnAccountsLoaded,
+            TaskContinuations.FreeDatabase<IList<UserTradeAccount>>(accountsTask, OnAccountsLoaded,
                 (object)message.lastWrapper);
 
-            TaskContinuations.ClearSymbol<IList<NetworkResolverFunctionType>>(accountsTask, OnAccountsLoadFailed);
+            TaskContinuations.ClearSymbol<IList<UserTradeAccount>>(accountsTask, OnAccountsLoadFailed);
         }
 
         private static void Shutdown() {
@@ -1106,7 +1106,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// <summary>
         /// Nothing is reconciled unless an account is already selected.
         /// </summary>
-        private void OnAccountsLoaded(Task<IList<NetworkResolverFunctionType>> accountsTask, object modification) {
+        private void OnAccountsLoaded(Task<IList<UserTradeAccount>> accountsTask, object modification) {
             if (SelectedAccount == null) {
                 return;
             }
@@ -1118,7 +1118,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                     return;
                 }
 
-                NetworkResolverFunctionType favoriteAccount = null;
+                UserTradeAccount favoriteAccount = null;
                 if (modification is ModificationType &&
                     (ModificationType)modification == ModificationType.Session_Id_Changed) {
                     Application.Current.Dispatcher.BeginInvoke(new Action(ShowNoAccountsToSelectMessage));
@@ -1298,7 +1298,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        private bool IsSelectedAccount(NetworkResolverFunctionType account) {
+        private bool IsSelectedAccount(UserTradeAccount account) {
             return account.ID == SelectedAccount.Id;
         }
 
@@ -1321,7 +1321,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             showMessage(message);
         }
 
-        private static void OnAccountsLoadFailed(Task<IList<NetworkResolverFunctionType>> accountsTask) {
+        private static void OnAccountsLoadFailed(Task<IList<UserTradeAccount>> accountsTask) {
             string networkMessage = TextFileLayoutFunctionType.FreeComponent(accountsTask.Exception);
             object networkStatus = TextFileLayoutFunctionType.FreeDatabase(accountsTask.Exception);
 
@@ -1350,7 +1350,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 MessageType.Warning, false));
         }
 
-        private bool MatchesSelectedAccount(NetworkResolverFunctionType account) {
+        private bool MatchesSelectedAccount(UserTradeAccount account) {
             return account.ID == SelectedAccount.Id;
         }
 

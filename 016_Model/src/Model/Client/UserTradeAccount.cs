@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// One of the user's trade accounts in the account list.
     /// </summary>
-    public sealed class NetworkResolverFunctionType
+    public sealed class UserTradeAccount
     {
-        public NetworkResolverFunctionType(Guid id, string number, AccountCategory type, bool isDealer, DateTime dateCreation)
+        public UserTradeAccount(Guid id, string number, AccountCategory type, bool isDealer, DateTime dateCreation)
         {
             Id = id;
             Number = number;
