@@ -21,7 +21,7 @@ namespace Tests.TradeModel
             IList<TreeNodeListFunctionType> profits, losses;
             LineTableFunctionType chart;
             var deals = new List<Deal> { Held(2.01, 100m), Held(2.02, 50m), Held(5, -50m), Held(-1, 999m) };
-            FunctionSiteFunctionType.SplitAddin(deals, 1000m, out profits, out losses, out chart);
+            DealHistogram.SplitAddin(deals, 1000m, out profits, out losses, out chart);
 
             var bin = Assert.Single(profits);
             Assert.Equal(2.0, bin.Argument, 9);
@@ -55,7 +55,7 @@ namespace Tests.TradeModel
             IList<TreeNodeListFunctionType> profits, losses;
             LineTableFunctionType chart;
             // a 20 hour scale gives bins of 0.2 h; in doubles 0.6 % 0.2 is just under 0.2
-            FunctionSiteFunctionType.SplitAddin(new List<Deal> { Held(0.6, 10m), Held(12.1, -10m) }, 1000m, out profits, out losses, out chart);
+            DealHistogram.SplitAddin(new List<Deal> { Held(0.6, 10m), Held(12.1, -10m) }, 1000m, out profits, out losses, out chart);
             Assert.Equal(0.6, Assert.Single(profits).Argument, 9);
         }
 
@@ -64,10 +64,10 @@ namespace Tests.TradeModel
         {
             IList<TreeNodeListFunctionType> profits, losses;
             LineTableFunctionType chart;
-            FunctionSiteFunctionType.SplitAddin(new List<Deal> { Held(1, 1m) }, 0m, out profits, out losses, out chart);
+            DealHistogram.SplitAddin(new List<Deal> { Held(1, 1m) }, 0m, out profits, out losses, out chart);
             Assert.Empty(profits);
             Assert.Empty(losses);
-            FunctionSiteFunctionType.SplitAddin(new List<Deal>(), 10m, out profits, out losses, out chart);
+            DealHistogram.SplitAddin(new List<Deal>(), 10m, out profits, out losses, out chart);
             Assert.Empty(profits);
         }
 
@@ -77,7 +77,7 @@ namespace Tests.TradeModel
             IList<TreeNodeListFunctionType> profits, losses;
             LineTableFunctionType chart;
             // balance 1 then a loss of 100: -100 / |-99|
-            FunctionSiteFunctionType.SplitAddin(new List<Deal> { Held(1, -100m) }, 1m, out profits, out losses, out chart);
+            DealHistogram.SplitAddin(new List<Deal> { Held(1, -100m) }, 1m, out profits, out losses, out chart);
             var value = 100.0 / 99.0;
             Assert.Equal(value * 1.05, chart.BarsGridAxisYMax, 9);
             Assert.Equal(value * 1.05 / 5, chart.BarsGridAxisYSpacing, 9);

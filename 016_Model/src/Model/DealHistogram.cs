@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 namespace Model
 {
-	public sealed class FunctionSiteFunctionType
+	public sealed class DealHistogram
 	{
 		private const int BinCount = 100;
 		private static Func<TreeNodeListFunctionType, decimal> maxValueSelector;
@@ -204,7 +204,7 @@ namespace Model
 				remainder = 0;
 			}
 			double argument = hours - remainder;
-			TreeNodeListFunctionType bin = FunctionSiteFunctionType.FindBinByArgument(argument, bins);
+			TreeNodeListFunctionType bin = DealHistogram.FindBinByArgument(argument, bins);
 			if (bin == null)
 			{
 				if (argumentSelector == null)
@@ -216,7 +216,7 @@ namespace Model
 				// that matches no bin but is not past the end takes the nearest bin edge.
 				if (argument > maxArgument)
 				{
-					bin = FunctionSiteFunctionType.FindBinByArgument(maxArgument, bins);
+					bin = DealHistogram.FindBinByArgument(maxArgument, bins);
 				}
 				else
 				{
