@@ -19,7 +19,7 @@ namespace Tests.TradeModel
         public void DealsAreBinnedByHoldingTimeWithStatistics()
         {
             IList<TreeNodeListFunctionType> profits, losses;
-            LineTableFunctionType chart;
+            HistogramChartSettings chart;
             var deals = new List<Deal> { Held(2.01, 100m), Held(2.02, 50m), Held(5, -50m), Held(-1, 999m) };
             DealHistogram.SplitAddin(deals, 1000m, out profits, out losses, out chart);
 
@@ -53,7 +53,7 @@ namespace Tests.TradeModel
         public void DurationOnABinEdgeFallsInTheBinThatStartsThere()
         {
             IList<TreeNodeListFunctionType> profits, losses;
-            LineTableFunctionType chart;
+            HistogramChartSettings chart;
             // a 20 hour scale gives bins of 0.2 h; in doubles 0.6 % 0.2 is just under 0.2
             DealHistogram.SplitAddin(new List<Deal> { Held(0.6, 10m), Held(12.1, -10m) }, 1000m, out profits, out losses, out chart);
             Assert.Equal(0.6, Assert.Single(profits).Argument, 9);
@@ -63,7 +63,7 @@ namespace Tests.TradeModel
         public void NoBalanceOrNoDealsGivesEmptyBins()
         {
             IList<TreeNodeListFunctionType> profits, losses;
-            LineTableFunctionType chart;
+            HistogramChartSettings chart;
             DealHistogram.SplitAddin(new List<Deal> { Held(1, 1m) }, 0m, out profits, out losses, out chart);
             Assert.Empty(profits);
             Assert.Empty(losses);
@@ -75,7 +75,7 @@ namespace Tests.TradeModel
         public void ValueAboveTheTableSizesTheAxisFromTheValue()
         {
             IList<TreeNodeListFunctionType> profits, losses;
-            LineTableFunctionType chart;
+            HistogramChartSettings chart;
             // balance 1 then a loss of 100: -100 / |-99|
             DealHistogram.SplitAddin(new List<Deal> { Held(1, -100m) }, 1m, out profits, out losses, out chart);
             var value = 100.0 / 99.0;

@@ -10,9 +10,9 @@ namespace Model
 		private static Func<TreeNodeListFunctionType, decimal> minValueSelector;
 		private static Func<TreeNodeListFunctionType, bool> nonEmptyFilter;
 		private static Func<TreeNodeListFunctionType, double> argumentSelector;
-		public static void SplitAddin<TDeal>(ICollection<TDeal> deals, decimal balance, out IList<TreeNodeListFunctionType> profitBins, out IList<TreeNodeListFunctionType> lossBins, out LineTableFunctionType chartSettings) where TDeal : BitmapConverterFunctionType
+		public static void SplitAddin<TDeal>(ICollection<TDeal> deals, decimal balance, out IList<TreeNodeListFunctionType> profitBins, out IList<TreeNodeListFunctionType> lossBins, out HistogramChartSettings chartSettings) where TDeal : BitmapConverterFunctionType
 		{
-			chartSettings = new LineTableFunctionType();
+			chartSettings = new HistogramChartSettings();
 			if (FunctionHelperFunctionType.FreeComponent(balance, 0m) || (deals == null || deals.Count == 0))
 			{
 				profitBins = new List<TreeNodeListFunctionType>();
@@ -66,7 +66,7 @@ namespace Model
 			lossBins = FinalizeBins(losses);
 			ConfigureChart(chartSettings, profitBins, lossBins, step, spacing, scale.previousOutput);
 		}
-		private static void ConfigureChart(LineTableFunctionType chart, IList<TreeNodeListFunctionType> profitBins, IList<TreeNodeListFunctionType> lossBins, double barWidth, double spacing, int precision)
+		private static void ConfigureChart(HistogramChartSettings chart, IList<TreeNodeListFunctionType> profitBins, IList<TreeNodeListFunctionType> lossBins, double barWidth, double spacing, int precision)
 		{
 			decimal maxProfit = 0m;
 			decimal maxLoss = 0m;

@@ -4,7 +4,7 @@ namespace Model
     /// Параметры графика. 
     /// Implicitly используется для передачи параметров в образец.
     /// </summary>
-    public sealed class LineTableFunctionType
+    public sealed class HistogramChartSettings
     {
         /// <summary>
         /// Ширина столбца.
