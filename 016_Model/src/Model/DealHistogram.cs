@@ -33,8 +33,8 @@ namespace Model
 			for (int index = 0; index < BinCount; index++)
 			{
 				double argument = step * (double)index;
-				MemoryFunctionType profitBin = new MemoryFunctionType(argument);
-				MemoryFunctionType lossBin = new MemoryFunctionType(argument);
+				HistogramBin profitBin = new HistogramBin(argument);
+				HistogramBin lossBin = new HistogramBin(argument);
 				profits.Add(profitBin);
 				losses.Add(lossBin);
 			}

@@ -3,7 +3,7 @@ namespace Model
     /// <summary>
     /// Результат оптимизации.
     /// </summary>
-    public sealed class MemoryFunctionType : TreeNodeListFunctionType
+    public sealed class HistogramBin : TreeNodeListFunctionType
     {
         #region Internal
 
@@ -21,7 +21,7 @@ namespace Model
         /// Конструктор.
         /// </summary>
         /// <param name="versionList">Аргумент.</param>
-        public MemoryFunctionType(
+        public HistogramBin(
             double versionList)
             : base()
         {
