@@ -18,7 +18,7 @@ namespace Tests.TradeModel
         [Fact]
         public void DealsAreBinnedByHoldingTimeWithStatistics()
         {
-            IList<TreeNodeListFunctionType> profits, losses;
+            IList<IHistogramBin> profits, losses;
             HistogramChartSettings chart;
             var deals = new List<Deal> { Held(2.01, 100m), Held(2.02, 50m), Held(5, -50m), Held(-1, 999m) };
             DealHistogram.SplitAddin(deals, 1000m, out profits, out losses, out chart);
@@ -52,7 +52,7 @@ namespace Tests.TradeModel
         [Fact]
         public void DurationOnABinEdgeFallsInTheBinThatStartsThere()
         {
-            IList<TreeNodeListFunctionType> profits, losses;
+            IList<IHistogramBin> profits, losses;
             HistogramChartSettings chart;
             // a 20 hour scale gives bins of 0.2 h; in doubles 0.6 % 0.2 is just under 0.2
             DealHistogram.SplitAddin(new List<Deal> { Held(0.6, 10m), Held(12.1, -10m) }, 1000m, out profits, out losses, out chart);
@@ -62,7 +62,7 @@ namespace Tests.TradeModel
         [Fact]
         public void NoBalanceOrNoDealsGivesEmptyBins()
         {
-            IList<TreeNodeListFunctionType> profits, losses;
+            IList<IHistogramBin> profits, losses;
             HistogramChartSettings chart;
             DealHistogram.SplitAddin(new List<Deal> { Held(1, 1m) }, 0m, out profits, out losses, out chart);
             Assert.Empty(profits);
@@ -74,7 +74,7 @@ namespace Tests.TradeModel
         [Fact]
         public void ValueAboveTheTableSizesTheAxisFromTheValue()
         {
-            IList<TreeNodeListFunctionType> profits, losses;
+            IList<IHistogramBin> profits, losses;
             HistogramChartSettings chart;
             // balance 1 then a loss of 100: -100 / |-99|
             DealHistogram.SplitAddin(new List<Deal> { Held(1, -100m) }, 1m, out profits, out losses, out chart);

@@ -6,17 +6,17 @@ namespace Model
 	public sealed class DealHistogram
 	{
 		private const int BinCount = 100;
-		private static Func<TreeNodeListFunctionType, decimal> maxValueSelector;
-		private static Func<TreeNodeListFunctionType, decimal> minValueSelector;
-		private static Func<TreeNodeListFunctionType, bool> nonEmptyFilter;
-		private static Func<TreeNodeListFunctionType, double> argumentSelector;
-		public static void SplitAddin<TDeal>(ICollection<TDeal> deals, decimal balance, out IList<TreeNodeListFunctionType> profitBins, out IList<TreeNodeListFunctionType> lossBins, out HistogramChartSettings chartSettings) where TDeal : BitmapConverterFunctionType
+		private static Func<IHistogramBin, decimal> maxValueSelector;
+		private static Func<IHistogramBin, decimal> minValueSelector;
+		private static Func<IHistogramBin, bool> nonEmptyFilter;
+		private static Func<IHistogramBin, double> argumentSelector;
+		public static void SplitAddin<TDeal>(ICollection<TDeal> deals, decimal balance, out IList<IHistogramBin> profitBins, out IList<IHistogramBin> lossBins, out HistogramChartSettings chartSettings) where TDeal : BitmapConverterFunctionType
 		{
 			chartSettings = new HistogramChartSettings();
 			if (FunctionHelperFunctionType.FreeComponent(balance, 0m) || (deals == null || deals.Count == 0))
 			{
-				profitBins = new List<TreeNodeListFunctionType>();
-				lossBins = new List<TreeNodeListFunctionType>();
+				profitBins = new List<IHistogramBin>();
+				lossBins = new List<IHistogramBin>();
 				return;
 			}
 			// Holding time is close minus open, so the longest deal picks the duration scale; Max
@@ -28,8 +28,8 @@ namespace Model
 			// wide.
 			double spacing = scale.versionList.TotalHours / 10.0;
 			double step = spacing / 10.0;
-			List<TreeNodeListFunctionType> profits = new List<TreeNodeListFunctionType>(BinCount);
-			List<TreeNodeListFunctionType> losses = new List<TreeNodeListFunctionType>(BinCount);
+			List<IHistogramBin> profits = new List<IHistogramBin>(BinCount);
+			List<IHistogramBin> losses = new List<IHistogramBin>(BinCount);
 			for (int index = 0; index < BinCount; index++)
 			{
 				double argument = step * (double)index;
@@ -56,7 +56,7 @@ namespace Model
 					// A zero-percent deal is sent by the comparison with 0, not by the sign of its
 					// money profit, so a deal whose percentage rounds to zero goes to the same
 					// side as other zero results.
-					TreeNodeListFunctionType bin = FindBin(hours, step, PageEventArgsFunctionType.FreeComponent(percent, 0m) ? profits : losses);
+					IHistogramBin bin = FindBin(hours, step, PageEventArgsFunctionType.FreeComponent(percent, 0m) ? profits : losses);
 					AddDeal(bin.Data, percent, deal);
 				}
 			}
@@ -66,25 +66,25 @@ namespace Model
 			lossBins = FinalizeBins(losses);
 			ConfigureChart(chartSettings, profitBins, lossBins, step, spacing, scale.previousOutput);
 		}
-		private static void ConfigureChart(HistogramChartSettings chart, IList<TreeNodeListFunctionType> profitBins, IList<TreeNodeListFunctionType> lossBins, double barWidth, double spacing, int precision)
+		private static void ConfigureChart(HistogramChartSettings chart, IList<IHistogramBin> profitBins, IList<IHistogramBin> lossBins, double barWidth, double spacing, int precision)
 		{
 			decimal maxProfit = 0m;
 			decimal maxLoss = 0m;
-			if (System.Linq.Enumerable.Any<TreeNodeListFunctionType>(profitBins))
+			if (System.Linq.Enumerable.Any<IHistogramBin>(profitBins))
 			{
 				if (maxValueSelector == null)
 				{
-					maxValueSelector = ((TreeNodeListFunctionType bin) => bin.Data.Value);
+					maxValueSelector = ((IHistogramBin bin) => bin.Data.Value);
 				}
-				maxProfit = System.Linq.Enumerable.Max<TreeNodeListFunctionType>(profitBins, maxValueSelector);
+				maxProfit = System.Linq.Enumerable.Max<IHistogramBin>(profitBins, maxValueSelector);
 			}
-			if (System.Linq.Enumerable.Any<TreeNodeListFunctionType>(lossBins))
+			if (System.Linq.Enumerable.Any<IHistogramBin>(lossBins))
 			{
 				if (minValueSelector == null)
 				{
-					minValueSelector = ((TreeNodeListFunctionType bin) => bin.Data.Value);
+					minValueSelector = ((IHistogramBin bin) => bin.Data.Value);
 				}
-				maxLoss = System.Math.Abs(System.Linq.Enumerable.Min<TreeNodeListFunctionType>(lossBins, minValueSelector));
+				maxLoss = System.Math.Abs(System.Linq.Enumerable.Min<IHistogramBin>(lossBins, minValueSelector));
 			}
 			chart.BarWidth = barWidth;
 			chart.BarsGridAxisXPrecision = precision;
@@ -117,14 +117,14 @@ namespace Model
 			}
 			chart.BarsGridAxisYPrecision = valueScale.previousOutput;
 		}
-		private static IList<TreeNodeListFunctionType> FinalizeBins(IEnumerable<TreeNodeListFunctionType> bins)
+		private static IList<IHistogramBin> FinalizeBins(IEnumerable<IHistogramBin> bins)
 		{
-			List<TreeNodeListFunctionType> result = new List<TreeNodeListFunctionType>();
+			List<IHistogramBin> result = new List<IHistogramBin>();
 			if (nonEmptyFilter == null)
 			{
-				nonEmptyFilter = ((TreeNodeListFunctionType bin) => BuilderHelperFunctionType.FreeComponent(bin.Data.Total, 0m));
+				nonEmptyFilter = ((IHistogramBin bin) => BuilderHelperFunctionType.FreeComponent(bin.Data.Total, 0m));
 			}
-			foreach (TreeNodeListFunctionType current in System.Linq.Enumerable.Where<TreeNodeListFunctionType>(bins, nonEmptyFilter))
+			foreach (IHistogramBin current in System.Linq.Enumerable.Where<IHistogramBin>(bins, nonEmptyFilter))
 			{
 				GroupStreamFunctionType data = current.Data;
 				// Value is the mean percentage per deal, signed; losses stay negative here so
@@ -193,7 +193,7 @@ namespace Model
 				data.MinProfitPercent = percent;
 			}
 		}
-		private static TreeNodeListFunctionType FindBin(double hours, double step, List<TreeNodeListFunctionType> bins)
+		private static IHistogramBin FindBin(double hours, double step, List<IHistogramBin> bins)
 		{
 			// The duration is rounded down to a whole multiple of step to get the bin's left edge.
 			// Example: 0.5 h with step 0.2 gives 0.4. A remainder short of a whole step only by
@@ -204,12 +204,12 @@ namespace Model
 				remainder = 0;
 			}
 			double argument = hours - remainder;
-			TreeNodeListFunctionType bin = DealHistogram.FindBinByArgument(argument, bins);
+			IHistogramBin bin = DealHistogram.FindBinByArgument(argument, bins);
 			if (bin == null)
 			{
 				if (argumentSelector == null)
 				{
-					argumentSelector = ((TreeNodeListFunctionType c) => c.Argument);
+					argumentSelector = ((IHistogramBin c) => c.Argument);
 				}
 				double maxArgument = bins.Max(argumentSelector);
 				// Durations past the last bin fall into the last bin. A floating-point argument
@@ -225,12 +225,12 @@ namespace Model
 			}
 			return bin;
 		}
-		private static TreeNodeListFunctionType FindBinByArgument(double argument, IEnumerable<TreeNodeListFunctionType> bins)
+		private static IHistogramBin FindBinByArgument(double argument, IEnumerable<IHistogramBin> bins)
 		{
 			// Matching needs exact equality, because double.Epsilon is the smallest positive
 			// double, so a bin is found only when the computed edge equals the stored argument bit
 			// for bit.
-			return bins.FirstOrDefault((TreeNodeListFunctionType bin) => System.Math.Abs(bin.Argument - argument) < double.Epsilon);
+			return bins.FirstOrDefault((IHistogramBin bin) => System.Math.Abs(bin.Argument - argument) < double.Epsilon);
 		}
 		private static TimeSpan GetDuration<TDeal>(TDeal deal) where TDeal : BitmapConverterFunctionType
 		{

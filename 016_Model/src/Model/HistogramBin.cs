@@ -3,7 +3,7 @@ namespace Model
     /// <summary>
     /// Результат оптимизации.
     /// </summary>
-    public sealed class HistogramBin : TreeNodeListFunctionType
+    public sealed class HistogramBin : IHistogramBin
     {
         #region Internal
 

@@ -3,7 +3,7 @@ namespace Model
     /// <summary>
     /// One bin of a histogram, the same type as <see cref="IChartPoint"/>.
     /// </summary>
-    public interface TreeNodeListFunctionType : IChartPoint
+    public interface IHistogramBin : IChartPoint
     {
     }
 }
