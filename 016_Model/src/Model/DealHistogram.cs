@@ -126,7 +126,7 @@ namespace Model
 			}
 			foreach (IHistogramBin current in System.Linq.Enumerable.Where<IHistogramBin>(bins, nonEmptyFilter))
 			{
-				GroupStreamFunctionType data = current.Data;
+				HistogramBinData data = current.Data;
 				// Value is the mean percentage per deal, signed; losses stay negative here so
 				// ConfigureChart can find the deepest loss with Min.
 				data.Value = NodeSerializerFunctionType.FreeComponent(data.TotalPercent, TextFileInvokerFunctionType.FreeComponent(data.DealsCount));
@@ -142,7 +142,7 @@ namespace Model
 			}
 			return result;
 		}
-		private static void AddDeal(GroupStreamFunctionType data, decimal percent, BitmapConverterFunctionType deal)
+		private static void AddDeal(HistogramBinData data, decimal percent, BitmapConverterFunctionType deal)
 		{
 			data.Total = EditorDictionaryFunctionType.FreeComponent(data.Total, deal.Profit);
 			data.TotalPercent = EditorDictionaryFunctionType.FreeComponent(data.TotalPercent, percent);

@@ -15,7 +15,7 @@ namespace Model
         /// <summary>
         /// Данные.
         /// </summary>
-        private GroupStreamFunctionType previousOutput;
+        private HistogramBinData previousOutput;
 
         /// <summary>
         /// Конструктор.
@@ -28,7 +28,7 @@ namespace Model
             // Data is always created here, so Data is never null after construction; both setters
             // are private, so the argument and the data object are fixed once the instance exists.
             this.Argument = versionList;
-            this.Data = new GroupStreamFunctionType();
+            this.Data = new HistogramBinData();
         }
 
         #endregion
@@ -45,7 +45,7 @@ namespace Model
         /// <summary>
         /// Данные.
         /// </summary>
-        public GroupStreamFunctionType Data
+        public HistogramBinData Data
         {
             // The returned object is shared, not copied; callers change this result's data in
             // place through it.

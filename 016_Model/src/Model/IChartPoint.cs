@@ -7,6 +7,6 @@ namespace Model
         /// </summary>
         double Argument { get; }
 
-        GroupStreamFunctionType Data { get; }
+        HistogramBinData Data { get; }
     }
 }

@@ -6,7 +6,7 @@ namespace Model
     /// Оптимизация (или оптимизация прохода вперед). 
     /// Implicitly используется для передачи параметров в образец.
     /// </summary>
-    public sealed class GroupStreamFunctionType
+    public sealed class HistogramBinData
     {
         #region Profit
 
@@ -84,7 +84,7 @@ namespace Model
         /// Конструктор.
         /// Значения по умолчанию.
         /// </summary>
-        public GroupStreamFunctionType()
+        public HistogramBinData()
         {
             // Minus one marks the minimum and maximum profit as not yet computed. A real result of
             // exactly minus one cannot be told apart from this marker, and the average and total
