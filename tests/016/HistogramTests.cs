@@ -86,12 +86,12 @@ namespace Tests.TradeModel
         [Fact]
         public void AxisScalesPickTheFirstRowThatHoldsTheValue()
         {
-            Assert.Equal(TimeSpan.FromHours(5), DatabaseStackFunctionType.ClearSymbol(TimeSpan.FromHours(5)).versionList);
-            Assert.Equal(1, DatabaseStackFunctionType.ClearSymbol(TimeSpan.FromHours(3)).previousOutput);
-            Assert.Equal(TimeSpan.FromHours(85440), DatabaseStackFunctionType.ClearSymbol(TimeSpan.FromHours(100000)).versionList);
-            Assert.Equal(0.3, DatabaseStackFunctionType.SortProcess(0.3).versionList);
-            Assert.Equal(1, DatabaseStackFunctionType.SortProcess(0.31).previousOutput);
-            Assert.True(double.IsNaN(DatabaseStackFunctionType.SortProcess(2).logDisposed));
+            Assert.Equal(TimeSpan.FromHours(5), HistogramScales.ClearSymbol(TimeSpan.FromHours(5)).versionList);
+            Assert.Equal(1, HistogramScales.ClearSymbol(TimeSpan.FromHours(3)).previousOutput);
+            Assert.Equal(TimeSpan.FromHours(85440), HistogramScales.ClearSymbol(TimeSpan.FromHours(100000)).versionList);
+            Assert.Equal(0.3, HistogramScales.SortProcess(0.3).versionList);
+            Assert.Equal(1, HistogramScales.SortProcess(0.31).previousOutput);
+            Assert.True(double.IsNaN(HistogramScales.SortProcess(2).logDisposed));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Model
 			// Holding time is close minus open, so the longest deal picks the duration scale; Max
 			// cannot throw here because empty input already returned.
 			TimeSpan maxDuration = System.Linq.Enumerable.Max<TDeal, TimeSpan>(deals, GetDuration<TDeal>);
-			ActivatorTypeFunctionType scale = DatabaseStackFunctionType.ClearSymbol(maxDuration);
+			ActivatorTypeFunctionType scale = HistogramScales.ClearSymbol(maxDuration);
 			// The chosen scale spans ten grid divisions and each division holds ten bins, so 100
 			// bins cover it exactly. Example: a 20-hour scale gives spacing 2.0 h and bins 0.2 h
 			// wide.
@@ -96,7 +96,7 @@ namespace Model
 			// The Y axis is symmetric, so only the larger of the best profit average and the
 			// deepest loss average matters.
 			double value = (double)PluginFactoryFunctionType.FreeComponent(System.Math.Max(maxProfit, maxLoss));
-			OutlineSettingsFunctionType valueScale = DatabaseStackFunctionType.SortProcess(value);
+			OutlineSettingsFunctionType valueScale = HistogramScales.SortProcess(value);
 			// NaN marks the last row of the value table, reached when the value exceeds every
 			// listed bound; the axis is then sized from the raw value with a 5% margin and five
 			// divisions above zero.

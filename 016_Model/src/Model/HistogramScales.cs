@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 namespace Model
 {
-	public static class DatabaseStackFunctionType
+	public static class HistogramScales
 	{
 		/// <summary>
 		/// Rows are ordered by increasing span; the first span not shorter than the longest deal is
