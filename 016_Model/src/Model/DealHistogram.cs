@@ -22,7 +22,7 @@ namespace Model
 			// Holding time is close minus open, so the longest deal picks the duration scale; Max
 			// cannot throw here because empty input already returned.
 			TimeSpan maxDuration = System.Linq.Enumerable.Max<TDeal, TimeSpan>(deals, GetDuration<TDeal>);
-			ActivatorTypeFunctionType scale = HistogramScales.ClearSymbol(maxDuration);
+			HistogramDurationScale scale = HistogramScales.ClearSymbol(maxDuration);
 			// The chosen scale spans ten grid divisions and each division holds ten bins, so 100
 			// bins cover it exactly. Example: a 20-hour scale gives spacing 2.0 h and bins 0.2 h
 			// wide.

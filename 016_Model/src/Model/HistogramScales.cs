@@ -9,69 +9,69 @@ namespace Model
 		/// chosen. previousOutput is the X-axis decimal precision and stays 0 from 10 hours up, as
 		/// the spacing then has no fraction.
 		/// </summary>
-		private static readonly ActivatorTypeFunctionType[] durationScales = new ActivatorTypeFunctionType[]
+		private static readonly HistogramDurationScale[] durationScales = new HistogramDurationScale[]
 		{
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(0.027),
 				previousOutput = 4
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(0.16),
 				previousOutput = 3
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(1.6),
 				previousOutput = 2
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(5.0),
 				previousOutput = 1
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(10.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(20.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(40.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(60.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(80.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(100.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(240.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(480.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(960.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(2400.0)
 			},
-			new ActivatorTypeFunctionType
+			new HistogramDurationScale
 			{
 				versionList = System.TimeSpan.FromHours(85440.0)
 			}
@@ -234,11 +234,11 @@ namespace Model
 				previousOutput = 0
 			}
 		};
-		public static ActivatorTypeFunctionType ClearSymbol(System.TimeSpan duration)
+		public static HistogramDurationScale ClearSymbol(System.TimeSpan duration)
 		{
 			// Returns the first scale whose span satisfies the comparison against the duration;
 			// when none does, the largest span is used.
-			foreach (ActivatorTypeFunctionType scale in durationScales.Where((ActivatorTypeFunctionType c) => FileStreamFunctionType.FreeComponent(duration, c.versionList)))
+			foreach (HistogramDurationScale scale in durationScales.Where((HistogramDurationScale c) => FileStreamFunctionType.FreeComponent(duration, c.versionList)))
 			{
 				return scale;
 			}

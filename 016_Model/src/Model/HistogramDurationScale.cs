@@ -5,7 +5,7 @@ namespace Model
     /// <summary>
     /// Точка графика.
     /// </summary>
-    public struct ActivatorTypeFunctionType
+    public struct HistogramDurationScale
     {
         /// <summary>
         /// Время.
@@ -22,7 +22,7 @@ namespace Model
         /// </summary>
         /// <param name="versionList">Время.</param>
         /// <param name="previousOutput">Значение.</param>
-        public ActivatorTypeFunctionType(TimeSpan versionList, int previousOutput)
+        public HistogramDurationScale(TimeSpan versionList, int previousOutput)
         {
             // Both fields of the struct are public and mutable, so a point stored in a list is
             // copied on read; changing a copy leaves the stored point unchanged.
