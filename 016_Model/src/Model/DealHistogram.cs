@@ -96,7 +96,7 @@ namespace Model
 			// The Y axis is symmetric, so only the larger of the best profit average and the
 			// deepest loss average matters.
 			double value = (double)PluginFactoryFunctionType.FreeComponent(System.Math.Max(maxProfit, maxLoss));
-			OutlineSettingsFunctionType valueScale = HistogramScales.SortProcess(value);
+			HistogramValueScale valueScale = HistogramScales.SortProcess(value);
 			// NaN marks the last row of the value table, reached when the value exceeds every
 			// listed bound; the axis is then sized from the raw value with a 5% margin and five
 			// divisions above zero.

@@ -81,153 +81,153 @@ namespace Model
 		/// value. Each step is one tenth of its bound, and precision alternates between rows ending
 		/// in 5 and rows ending in 0.
 		/// </summary>
-		private static readonly OutlineSettingsFunctionType[] valueScales = new OutlineSettingsFunctionType[]
+		private static readonly HistogramValueScale[] valueScales = new HistogramValueScale[]
 		{
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.001,
 				logDisposed = 0.0001,
 				previousOutput = 2
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.002,
 				logDisposed = 0.0002,
 				previousOutput = 2
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.005,
 				logDisposed = 0.0005,
 				previousOutput = 2
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.01,
 				logDisposed = 0.001,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.02,
 				logDisposed = 0.002,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.05,
 				logDisposed = 0.005,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.1,
 				logDisposed = 0.01,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.15,
 				logDisposed = 0.015,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.2,
 				logDisposed = 0.02,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.25,
 				logDisposed = 0.025,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.3,
 				logDisposed = 0.03,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.35,
 				logDisposed = 0.035,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.4,
 				logDisposed = 0.04,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.45,
 				logDisposed = 0.045,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.5,
 				logDisposed = 0.05,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.55,
 				logDisposed = 0.055,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.6,
 				logDisposed = 0.06,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.65,
 				logDisposed = 0.065,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.7,
 				logDisposed = 0.07,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.75,
 				logDisposed = 0.075,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.8,
 				logDisposed = 0.08,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.85,
 				logDisposed = 0.085,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.9,
 				logDisposed = 0.09,
 				previousOutput = 0
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = 0.95,
 				logDisposed = 0.095,
 				previousOutput = 1
 			},
-			new OutlineSettingsFunctionType
+			new HistogramValueScale
 			{
 				versionList = double.NaN,
 				logDisposed = double.NaN,
@@ -245,11 +245,11 @@ namespace Model
 			int length = durationScales.GetLength(0);
 			return durationScales[length - 1];
 		}
-		public static OutlineSettingsFunctionType SortProcess(double value)
+		public static HistogramValueScale SortProcess(double value)
 		{
 			// NaN never satisfies the comparison, so the last row can only be returned by the
 			// fallback below, and a NaN value always gets the fallback.
-			foreach (OutlineSettingsFunctionType scale in valueScales.Where((OutlineSettingsFunctionType c) => value <= c.versionList))
+			foreach (HistogramValueScale scale in valueScales.Where((HistogramValueScale c) => value <= c.versionList))
 			{
 				return scale;
 			}

@@ -3,7 +3,7 @@ namespace Model
     /// <summary>
     /// Точка графика.
     /// </summary>
-    public struct OutlineSettingsFunctionType
+    public struct HistogramValueScale
     {
         /// <summary>
         /// Аргумент.
@@ -26,7 +26,7 @@ namespace Model
         /// <param name="versionList">Аргумент.</param>
         /// <param name="previousOutput">Ширина столбца.</param>
         /// <param name="logDisposed">Высота столбца.</param>
-        public OutlineSettingsFunctionType(
+        public HistogramValueScale(
             double versionList, 
             int previousOutput, 
             double logDisposed)
