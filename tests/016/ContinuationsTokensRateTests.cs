@@ -42,16 +42,16 @@ namespace Tests.TradeModel
         [Fact]
         public void TimestampTokensAreBigEndianAndOrdered()
         {
-            var token = CommandHelperFunctionType.FreeDatabase(258L);
+            var token = TimestampTokens.FreeDatabase(258L);
             Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 1, 2 }, token);
-            Assert.Equal(258L, CommandHelperFunctionType.FreeDatabase(token));
-            Assert.Null(CommandHelperFunctionType.FreeDatabase(CommandHelperFunctionType.FreeDatabase((long?)null)));
-            Assert.True(CommandHelperFunctionType.FreeComponent(CommandHelperFunctionType.FreeDatabase(300L), token) > 0);
-            Assert.True(CommandHelperFunctionType.FreeComponent(null, token) < 0);
+            Assert.Equal(258L, TimestampTokens.FreeDatabase(token));
+            Assert.Null(TimestampTokens.FreeDatabase(TimestampTokens.FreeDatabase((long?)null)));
+            Assert.True(TimestampTokens.FreeComponent(TimestampTokens.FreeDatabase(300L), token) > 0);
+            Assert.True(TimestampTokens.FreeComponent(null, token) < 0);
 
-            var items = new[] { 5L, 700L, 9L }.Select(v => new Stamped { Timestamp = CommandHelperFunctionType.FreeDatabase(v) });
-            Assert.Equal(700L, CommandHelperFunctionType.FreeDatabase(CommandHelperFunctionType.ClearSymbol(items)));
-            Assert.Null(CommandHelperFunctionType.ClearSymbol(new Stamped[0]));
+            var items = new[] { 5L, 700L, 9L }.Select(v => new Stamped { Timestamp = TimestampTokens.FreeDatabase(v) });
+            Assert.Equal(700L, TimestampTokens.FreeDatabase(TimestampTokens.ClearSymbol(items)));
+            Assert.Null(TimestampTokens.ClearSymbol(new Stamped[0]));
         }
 
         [Fact]

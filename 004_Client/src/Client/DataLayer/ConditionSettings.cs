@@ -23,7 +23,7 @@ namespace Client.DataLayer
         {
             var state = new ClientPosition(dto.Id, dto.Number, dto.AccountId, dto.InstrumentId,
                 dto.MagicNumber, dto.OverNight, dto.Margin, orders, dto.Comission, null);
-            state.Timestamp = CommandHelperFunctionType.FreeDatabase(dto.Timestamp);
+            state.Timestamp = TimestampTokens.FreeDatabase(dto.Timestamp);
             return state;
         }
 
@@ -39,7 +39,7 @@ namespace Client.DataLayer
                 Margin = position.Margin,
                 Number = position.Number,
                 OverNight = position.OverNight,
-                Timestamp = CommandHelperFunctionType.FreeDatabase(position.Timestamp)
+                Timestamp = TimestampTokens.FreeDatabase(position.Timestamp)
             };
             return dto;
         }

@@ -17,12 +17,12 @@ namespace Client.DataLayer
 
         /// <summary>
         /// Rebuilds a money movement. The stored Timestamp is converted through
-        /// CommandHelperFunctionType both ways, so the two methods must stay paired.
+        /// TimestampTokens both ways, so the two methods must stay paired.
         /// </summary>
         public static MoneyTransferLog FreeComponent(this MoneyTransferLogDTO dto)
         {
             var state = new MoneyTransferLog(dto.Time, dto.Description, dto.Amount, (MoneyTransactionType)dto.Type, dto.Balance, dto.Number);
-            state.Timestamp = CommandHelperFunctionType.FreeDatabase(dto.Timestamp);
+            state.Timestamp = TimestampTokens.FreeDatabase(dto.Timestamp);
             return state;
         }
 
@@ -40,7 +40,7 @@ namespace Client.DataLayer
                 Number = transfer.Number,
                 Time = transfer.Time,
                 Type = (int)transfer.Type,
-                Timestamp = CommandHelperFunctionType.FreeDatabase(transfer.Timestamp),
+                Timestamp = TimestampTokens.FreeDatabase(transfer.Timestamp),
                 AccountId = accountId,
             };
             return dto;

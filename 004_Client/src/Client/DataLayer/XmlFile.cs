@@ -153,7 +153,7 @@ namespace Client.DataLayer
                     IDbTransaction transaction = null;
                     // Rows are written oldest timestamp first, so if a later chunk fails, the rows
                     // already stored are the older ones.
-                    var sorted = updated.OrderBy(x => CommandHelperFunctionType.FreeDatabase(x.Timestamp)).ToArray();
+                    var sorted = updated.OrderBy(x => TimestampTokens.FreeDatabase(x.Timestamp)).ToArray();
                     var skip = 0;
                     using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                     {
@@ -257,7 +257,7 @@ namespace Client.DataLayer
                     // the timestamp and once to write the rows.
                     var collection = logs as IList<MoneyTransferLog> ?? logs.ToList();
                     // タイムスタンプの保存
-                    var timestamp = CommandHelperFunctionType.FreeDatabase(CommandHelperFunctionType.ClearSymbol(collection));
+                    var timestamp = TimestampTokens.FreeDatabase(TimestampTokens.ClearSymbol(collection));
                     FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, timestamp.ToString(), connection);
                     foreach (var frame in collection)
                     {

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Model
 {
-    public static class CommandHelperFunctionType
+    public static class TimestampTokens
     {
         /// <summary>
         /// Compares byte by byte over the shorter array only, so one array being a prefix of the
