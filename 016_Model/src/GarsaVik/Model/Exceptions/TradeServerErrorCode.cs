@@ -19,92 +19,92 @@ namespace GarsaVik.Model.Exceptions
         /// <summary>
         /// WithoutErrors is 0, yet its attribute number is 10000.
         /// </summary>
-        [BuilderInfoFunctionType(10000, HttpStatusCode.OK)]
+        [TradeServerErrorInfoAttribute(10000, HttpStatusCode.OK)]
         WithoutErrors = 0,
         NoError = WithoutErrors,
 
-        [BuilderInfoFunctionType(90000, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(90000, HttpStatusCode.BadRequest)]
         BadRequest = 90000,
 
         /// <summary>
         /// For 90001 to 90005 the attribute number is only the last digit, 1 to 5, not the enum
         /// value.
         /// </summary>
-        [BuilderInfoFunctionType(1, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(1, HttpStatusCode.BadRequest)]
         InvalidInputParameter = 90001,
 
-        [BuilderInfoFunctionType(2, HttpStatusCode.NotFound)]
+        [TradeServerErrorInfoAttribute(2, HttpStatusCode.NotFound)]
         InstrumentNotFound = 90002,
 
         /// <summary>
         /// Unauthorized is paired with NotFound, not with an unauthorized status.
         /// </summary>
-        [BuilderInfoFunctionType(3, HttpStatusCode.NotFound)]
+        [TradeServerErrorInfoAttribute(3, HttpStatusCode.NotFound)]
         Unauthorized = 90003,
 
-        [BuilderInfoFunctionType(4, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(4, HttpStatusCode.Forbidden)]
         Forbidden = 90004,
 
-        [BuilderInfoFunctionType(5, HttpStatusCode.InternalServerError)]
+        [TradeServerErrorInfoAttribute(5, HttpStatusCode.InternalServerError)]
         InternalServerError = 90005,
-        [BuilderInfoFunctionType(10006, HttpStatusCode.ServiceUnavailable)]
+        [TradeServerErrorInfoAttribute(10006, HttpStatusCode.ServiceUnavailable)]
         Reject = 10006,
-        [BuilderInfoFunctionType(10012, HttpStatusCode.ServiceUnavailable)]
+        [TradeServerErrorInfoAttribute(10012, HttpStatusCode.ServiceUnavailable)]
         Timeout = 10012,
-        [BuilderInfoFunctionType(10014, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10014, HttpStatusCode.BadRequest)]
         InvalidVolume = 10014,
-        [BuilderInfoFunctionType(10015, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10015, HttpStatusCode.BadRequest)]
         InvalidPrice = 10015,
-        [BuilderInfoFunctionType(10016, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10016, HttpStatusCode.BadRequest)]
         InvalidStopLoss = 10016,
-        [BuilderInfoFunctionType(10017, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10017, HttpStatusCode.Forbidden)]
         TradeDisabled = 10017,
-        [BuilderInfoFunctionType(10018, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10018, HttpStatusCode.Forbidden)]
         MarketClosed = 10018,
-        [BuilderInfoFunctionType(10019, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10019, HttpStatusCode.Forbidden)]
         NoMoney = 10019,
-        [BuilderInfoFunctionType(10020, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10020, HttpStatusCode.Forbidden)]
         PriceChanged = 10020,
-        [BuilderInfoFunctionType(10021, HttpStatusCode.ServiceUnavailable)]
+        [TradeServerErrorInfoAttribute(10021, HttpStatusCode.ServiceUnavailable)]
         PriceOff = 10021,
-        [BuilderInfoFunctionType(10022, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10022, HttpStatusCode.BadRequest)]
         InvalidExpiration = 10022,
-        [BuilderInfoFunctionType(10023, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10023, HttpStatusCode.Forbidden)]
         OrderChanged = 10023,
-        [BuilderInfoFunctionType(10024, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10024, HttpStatusCode.Forbidden)]
         TooManyRequests = 10024,
-        [BuilderInfoFunctionType(10025, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10025, HttpStatusCode.BadRequest)]
         NoChanges = 10025,
-        [BuilderInfoFunctionType(10026, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10026, HttpStatusCode.Forbidden)]
         ServerDisablesAt = 10026,
-        [BuilderInfoFunctionType(10031, HttpStatusCode.ServiceUnavailable)]
+        [TradeServerErrorInfoAttribute(10031, HttpStatusCode.ServiceUnavailable)]
         Connection = 10031,
-        [BuilderInfoFunctionType(10033, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10033, HttpStatusCode.Forbidden)]
         LimitOrders = 10033,
-        [BuilderInfoFunctionType(10034, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10034, HttpStatusCode.Forbidden)]
         LimitVolume = 10034,
-        [BuilderInfoFunctionType(10035, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10035, HttpStatusCode.BadRequest)]
         InvalidTakeProfit = 10035,
-        [BuilderInfoFunctionType(10036, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10036, HttpStatusCode.BadRequest)]
         InvalidOrderType = 10036,
-        [BuilderInfoFunctionType(10038, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10038, HttpStatusCode.BadRequest)]
         InvalidMagicNumber = 10038,
-        [BuilderInfoFunctionType(10039, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10039, HttpStatusCode.BadRequest)]
         InvalidTradeSystemId = 10039,
-        [BuilderInfoFunctionType(10040, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10040, HttpStatusCode.BadRequest)]
         InvalidTradeSystemSessionId = 10040,
-        [BuilderInfoFunctionType(10041, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(10041, HttpStatusCode.BadRequest)]
         PositionCantBeModified = 10041,
-        [BuilderInfoFunctionType(10050, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10050, HttpStatusCode.Forbidden)]
         MaximumAllowableBalanceExceeded = 10050,
         /// <summary>
         /// PriceIsNotValid, 10051, exists only in this enum and not in ServerErrorCode.
         /// </summary>
-        [BuilderInfoFunctionType(10051, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10051, HttpStatusCode.Forbidden)]
         PriceIsNotValid = 10051,
-        [BuilderInfoFunctionType(10052, HttpStatusCode.Forbidden)]
+        [TradeServerErrorInfoAttribute(10052, HttpStatusCode.Forbidden)]
         InstrumentNotActivated = 10052,
-        [BuilderInfoFunctionType(11006, HttpStatusCode.BadRequest)]
+        [TradeServerErrorInfoAttribute(11006, HttpStatusCode.BadRequest)]
         InvalidTimeFrame = 11006,
     }
 }

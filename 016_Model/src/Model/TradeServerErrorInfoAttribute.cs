@@ -7,9 +7,9 @@ namespace Model
     /// Pairs a trade server error code with its number and HTTP status.
     /// </summary>
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class BuilderInfoFunctionType : Attribute
+    public sealed class TradeServerErrorInfoAttribute : Attribute
     {
-        public BuilderInfoFunctionType(int number, HttpStatusCode statusCode)
+        public TradeServerErrorInfoAttribute(int number, HttpStatusCode statusCode)
         {
             Number = number;
             StatusCode = statusCode;
