@@ -13,7 +13,7 @@ namespace Model
     public sealed class ConditionTableFunctionType
     {
         private readonly ReferenceEventArgsFunctionType quoteProvider;
-        private readonly DeploymentSiteFunctionType simulation;
+        private readonly IExitSimulation simulation;
         private readonly BuilderListFunctionType spreadCalculator;
         private readonly BitmapConverterFunctionType[] trades;
         private readonly BitmapConverterFunctionType[] history;
@@ -23,7 +23,7 @@ namespace Model
         private readonly Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>> tradeGroups = new Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>>();
         private readonly Dictionary<FileLoaderFunctionType, decimal?> spreads = new Dictionary<FileLoaderFunctionType, decimal?>();
 
-        public ConditionTableFunctionType(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, ReferenceEventArgsFunctionType quoteProvider, DeploymentSiteFunctionType simulation, BuilderListFunctionType spreadCalculator)
+        public ConditionTableFunctionType(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, ReferenceEventArgsFunctionType quoteProvider, IExitSimulation simulation, BuilderListFunctionType spreadCalculator)
         {
             this.quoteProvider = quoteProvider;
             this.simulation = simulation;

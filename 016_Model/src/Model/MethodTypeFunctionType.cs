@@ -4,7 +4,7 @@ using GarsaVik.Model.Trade;
 namespace Model
 {
     /// <summary>Simulation extension to handle spread inside testing engine</summary>
-    public sealed class MethodTypeFunctionType : DeploymentSiteFunctionType
+    public sealed class MethodTypeFunctionType : IExitSimulation
     {
         /// <summary>Ask for spread value using instrument guid</summary>
         private readonly Func<Guid, double> spreadProvider;

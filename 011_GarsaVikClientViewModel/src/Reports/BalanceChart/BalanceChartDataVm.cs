@@ -391,7 +391,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                 positions = closedPositionsForEquity;
             }
 
-            DeploymentSiteFunctionType strategyCurrencyCount;
+            IExitSimulation strategyCurrencyCount;
             BuilderListFunctionType localeResolver = null;
             if (clientTradeProcessor.Current.Category == AccountCategory.AccountManagement)
             {

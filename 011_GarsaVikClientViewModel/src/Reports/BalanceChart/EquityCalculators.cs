@@ -63,7 +63,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// The result of exiting a trade on a quote in the account's currency: the pips from the open
     /// price to the quote's exit side, at the instrument's pip value, for the trade's lots.
     /// </summary>
-    public sealed class CurrencyExitResultCalculator : DeploymentSiteFunctionType
+    public sealed class CurrencyExitResultCalculator : IExitSimulation
     {
         private readonly TradeAccount _account;
         private readonly IInstrumentsProcessor _instrumentsProcessor;

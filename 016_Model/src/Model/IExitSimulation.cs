@@ -3,7 +3,7 @@ namespace Model
     /// <summary>
     /// Works out the result of exiting a trade on a quote.
     /// </summary>
-    public interface DeploymentSiteFunctionType
+    public interface IExitSimulation
     {
         decimal SortProcess(BitmapConverterFunctionType trade, FileLoaderFunctionType exit, decimal? spread = null);
     }
