@@ -25,7 +25,7 @@ namespace Tests.TradeModel
         [Fact]
         public void ExitOnTheWorseSideOfTheBarInPips()
         {
-            var exit = new MethodTypeFunctionType(id => 10000);
+            var exit = new SpreadSimulation(id => 10000);
             var bar = new Quote { Low = 1.095, High = 1.11 };
             Assert.Equal(-50m, exit.SortProcess(new Deal { ExecutionRule = ExecutionRule.Buy, OpenPrice = 1.1 }, bar));
             Assert.Equal(-100m, exit.SortProcess(new Deal { ExecutionRule = ExecutionRule.Sell, OpenPrice = 1.1 }, bar));
@@ -41,7 +41,7 @@ namespace Tests.TradeModel
             var open = new Deal { Number = 3, InstrumentId = gbp, ExecutionRule = ExecutionRule.Buy, DateCreated = t0.AddHours(2) };
             var pending = new Deal { Number = 4, InstrumentId = eur, ExecutionRule = ExecutionRule.BuyLimit, DateCreated = t0 };
             var quotes = new NoQuotes();
-            var analysis = new ConditionTableFunctionType(new[] { first, second }, new[] { open, pending }, quotes, new MethodTypeFunctionType(id => 1), null);
+            var analysis = new ConditionTableFunctionType(new[] { first, second }, new[] { open, pending }, quotes, new SpreadSimulation(id => 1), null);
 
             var results = new ConcurrentDictionary<BitmapConverterFunctionType, decimal>();
             bool? faulted = null;

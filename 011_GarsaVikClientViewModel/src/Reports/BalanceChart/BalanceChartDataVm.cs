@@ -395,7 +395,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             BuilderListFunctionType localeResolver = null;
             if (clientTradeProcessor.Current.Category == AccountCategory.AccountManagement)
             {
-                strategyCurrencyCount = new MethodTypeFunctionType(id => instrumentsProcessor.TestPartition[id].PricePower);
+                strategyCurrencyCount = new SpreadSimulation(id => instrumentsProcessor.TestPartition[id].PricePower);
             }
             else
             {

@@ -77,7 +77,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
         public decimal SortProcess(BitmapConverterFunctionType trade, FileLoaderFunctionType exit, decimal? spread = null)
         {
             var instrument = _instrumentsProcessor.TestPartition[trade.InstrumentId];
-            var exitPrice = MethodTypeFunctionType.ShowResource(exit, trade.ExecutionRule.IsBuy());
+            var exitPrice = SpreadSimulation.ShowResource(exit, trade.ExecutionRule.IsBuy());
             var pipValue = TradeMath.SplitAddin(instrument, trade.ExecutionRule.ToOppositePriceType(), exitPrice);
             int pips;
             return TradeMath.SearchStream(exitPrice, trade.OpenPrice, trade.ExecutionRule, trade.Lots, pipValue,

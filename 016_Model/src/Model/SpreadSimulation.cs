@@ -4,13 +4,13 @@ using GarsaVik.Model.Trade;
 namespace Model
 {
     /// <summary>Simulation extension to handle spread inside testing engine</summary>
-    public sealed class MethodTypeFunctionType : IExitSimulation
+    public sealed class SpreadSimulation : IExitSimulation
     {
         /// <summary>Ask for spread value using instrument guid</summary>
         private readonly Func<Guid, double> spreadProvider;
         /// <summary>Create simulation extension</summary>
         /// <param name="spreadProvider">Ask for spread value using instrument guid</param>
-        public MethodTypeFunctionType(Func<Guid, double> spreadProvider)
+        public SpreadSimulation(Func<Guid, double> spreadProvider)
         {
             // No null check is made, so a null provider only fails when SortProcess runs.
             this.spreadProvider = spreadProvider;
