@@ -41,7 +41,7 @@ namespace Tests.TradeModel
             var open = new Deal { Number = 3, InstrumentId = gbp, ExecutionRule = ExecutionRule.Buy, DateCreated = t0.AddHours(2) };
             var pending = new Deal { Number = 4, InstrumentId = eur, ExecutionRule = ExecutionRule.BuyLimit, DateCreated = t0 };
             var quotes = new NoQuotes();
-            var analysis = new ConditionTableFunctionType(new[] { first, second }, new[] { open, pending }, quotes, new SpreadSimulation(id => 1), null);
+            var analysis = new TradeExitAnalysis(new[] { first, second }, new[] { open, pending }, quotes, new SpreadSimulation(id => 1), null);
 
             var results = new ConcurrentDictionary<BitmapConverterFunctionType, decimal>();
             bool? faulted = null;

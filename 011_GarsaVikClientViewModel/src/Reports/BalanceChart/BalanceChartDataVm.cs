@@ -403,7 +403,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                 localeResolver = new CurrentSpreadCalculator(clientTradeProcessor.Current, instrumentsProcessor);
             }
 
-            var mathProcessor = new ConditionTableFunctionType(positions, activePositionsFrozen,
+            var mathProcessor = new TradeExitAnalysis(positions, activePositionsFrozen,
                 new TickBarQuoteProvider(period, instrumentsProcessor), strategyCurrencyCount, localeResolver);
             var arrayData = new Dictionary<BitmapConverterFunctionType, decimal>(positions.Count);
 

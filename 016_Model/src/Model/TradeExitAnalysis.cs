@@ -10,7 +10,7 @@ namespace Model
     /// Computes exit results for each trade from its related trades and builds a text report per
     /// trade in previousAddress.
     /// </summary>
-    public sealed class ConditionTableFunctionType
+    public sealed class TradeExitAnalysis
     {
         private readonly ReferenceEventArgsFunctionType quoteProvider;
         private readonly IExitSimulation simulation;
@@ -23,7 +23,7 @@ namespace Model
         private readonly Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>> tradeGroups = new Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>>();
         private readonly Dictionary<FileLoaderFunctionType, decimal?> spreads = new Dictionary<FileLoaderFunctionType, decimal?>();
 
-        public ConditionTableFunctionType(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, ReferenceEventArgsFunctionType quoteProvider, IExitSimulation simulation, BuilderListFunctionType spreadCalculator)
+        public TradeExitAnalysis(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, ReferenceEventArgsFunctionType quoteProvider, IExitSimulation simulation, BuilderListFunctionType spreadCalculator)
         {
             this.quoteProvider = quoteProvider;
             this.simulation = simulation;
