@@ -16,7 +16,7 @@ namespace GarsaVik.Client.ViewModel
         /// Asks whether <paramref name="binary"/> is to be sent; <paramref name="message"/> takes the
         /// program name as {0}. True when the user confirms.
         /// </summary>
-        public static bool ConfirmationMessage(WindowSetFunctionType binary, string message, string secondaryMessage)
+        public static bool ConfirmationMessage(ProgramBinary binary, string message, string secondaryMessage)
         {
             var dialog = SolutionOptionsClientScope.ClearSymbol(string.Format(message, binary.Name), MessageType.Question, false);
             dialog.InsertDatabase = Resources.ReplaceBinariesManager_SendToConfirmation_Header;
@@ -30,7 +30,7 @@ namespace GarsaVik.Client.ViewModel
         /// Asks whether the programs already held (Item1) are to be replaced by the new ones (Item2).
         /// Pairs with no old program need no answer; when none has one, the answer is yes.
         /// </summary>
-        public static bool OverwriteFilesMessage(Tuple<WindowSetFunctionType, WindowSetFunctionType>[] binaries, bool toManagement)
+        public static bool OverwriteFilesMessage(Tuple<ProgramBinary, ProgramBinary>[] binaries, bool toManagement)
         {
             var pairs = binaries.Where(p => p.Item1 != null).ToArray();
             if (pairs.Length == 0)

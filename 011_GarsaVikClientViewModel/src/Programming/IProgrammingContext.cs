@@ -30,7 +30,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         ICommand GotoErrorCommand { get; set; }
         ICommand SendToTestCommand { get; set; }
 
-        global::Model.Client.WindowSetFunctionType[] CompiledBinaries { get; set; }
+        global::Model.Client.ProgramBinary[] CompiledBinaries { get; set; }
 
         global::Model.Client.ProgramSourceFile SelectedSource { get; set; }
 

@@ -40,7 +40,7 @@ namespace Model
         /// <summary>
         /// The same for programs of a repository: equal when both are null or both have the same Id.
         /// </summary>
-        public static bool ReduceSymbol(global::Model.Client.WindowSetFunctionType left, global::Model.Client.WindowSetFunctionType right)
+        public static bool ReduceSymbol(global::Model.Client.ProgramBinary left, global::Model.Client.ProgramBinary right)
         {
             if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
             {

@@ -7,20 +7,20 @@ namespace Model.Client
     /// <summary>
     /// A store of tester setups, kept on disk.
     /// </summary>
-    public interface IBinariesRepository : MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>
+    public interface IBinariesRepository : MethodOptionsFunctionType<ProgramBinary>, PageResolverFunctionType<ProgramBinary>
     {
         bool IsInitialized { get; }
 
         string[] GetFolderPaths();
 
-        WindowSetFunctionType[] GetByType(ProgramType type);
+        ProgramBinary[] GetByType(ProgramType type);
 
         void Update(TradeSystemInfo info);
 
         void Update(IndicatorInfo info);
 
-        WindowSetFunctionType FindBy(TradeSystemInfo item);
+        ProgramBinary FindBy(TradeSystemInfo item);
 
-        WindowSetFunctionType FindBy(IndicatorInfo item);
+        ProgramBinary FindBy(IndicatorInfo item);
     }
 }

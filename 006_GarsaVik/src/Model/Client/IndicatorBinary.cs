@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// Tester setup of an indicator.
     /// </summary>
-    public sealed class IndicatorBinary : WindowSetFunctionType
+    public sealed class IndicatorBinary : ProgramBinary
     {
         public IndicatorBinary(IndicatorInfo info)
             : base(info.Id, ProgramType.Indicator, info.IsStandard)

@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// Tester setup of a trade system.
     /// </summary>
-    public sealed class TradeSystemBinary : WindowSetFunctionType
+    public sealed class TradeSystemBinary : ProgramBinary
     {
         public TradeSystemBinary(TradeSystemInfo info)
             : base(info.Id, ProgramType.TradeSystem, info.IsStandard)

@@ -278,7 +278,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
 
         private void SendToManagementExecute()
         {
-            var binaries = new List<WindowSetFunctionType>();
+            var binaries = new List<ProgramBinary>();
 
             if (TestingContext.SelectedProgram != null && TestingContext.SelectedProgram.IsParametersChanged)
             {
@@ -352,7 +352,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         /// Each action has a difference in the communication on the overwrite and in the indicator copy process. 
         /// </summary>
         /// <param name="binaries">Binary files to send.</param>
-        private void AddOrOverwriteBinary(WindowSetFunctionType[] binaries)
+        private void AddOrOverwriteBinary(ProgramBinary[] binaries)
         {
             // Starts at the batch size; it is reduced only when a launched program is skipped,
             // never for additions or aborts.
@@ -406,7 +406,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                         continue;
                     }
 
-                    var cl = (WindowSetFunctionType)bin.Clone();
+                    var cl = (ProgramBinary)bin.Clone();
                     ProgramManagementRepository.Add(cl);
                     var isAdded = type == ProgramType.TradeSystem
                         ? ProgramManagementContext.AddTradeSystemCommand.SplitAddin(((TradeSystemBinary)bin).TradeSystemInfo)
@@ -495,7 +495,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                 // check the dialog window of overwite confirmation or copy confirmation
                 if (type == ProgramType.Indicator)
                 {
-                    var dinaries = new[] {new Tuple<WindowSetFunctionType, WindowSetFunctionType>(
+                    var dinaries = new[] {new Tuple<ProgramBinary, ProgramBinary>(
                                             ProgramManagementRepository.FindBy(bin.Id),
                                             bin)};
                     if (!ReplaceBinariesManager.OverwriteFilesMessage(dinaries, true))
@@ -504,7 +504,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                         continue;
                     }
 
-                    var cl = (WindowSetFunctionType)bin.Clone();
+                    var cl = (ProgramBinary)bin.Clone();
                     ProgramManagementRepository.Add(cl);
                     if (ProgramManagementContext.AddIndicatorCommand.SplitAddin(((IndicatorBinary)bin).IndicatorInfo))
                     {
@@ -586,7 +586,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                     }
                     else
                     {
-                        var dinaries = new[] { new Tuple<WindowSetFunctionType, WindowSetFunctionType>(
+                        var dinaries = new[] { new Tuple<ProgramBinary, ProgramBinary>(
                                       ProgramManagementRepository.FindBy(bin.Id),
                                       bin)};
                         isOverwrite = ReplaceBinariesManager.OverwriteFilesMessage(dinaries, true);
@@ -594,7 +594,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
 
                     if (isOverwrite)
                     {
-                        var cl = (WindowSetFunctionType)bin.Clone();
+                        var cl = (ProgramBinary)bin.Clone();
                         ProgramManagementRepository.Add(cl);
                         RebuildParametrs(cl);
                         PublishLog(successEvent, name, true);
@@ -631,7 +631,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
             }
         }
 
-        private void RebuildParametrs(WindowSetFunctionType  bin)
+        private void RebuildParametrs(ProgramBinary  bin)
         {
             // The new non-default sets are added in reverse order. Each management copy first
             // loses all its non-default sets, then gets this list, then has its default set

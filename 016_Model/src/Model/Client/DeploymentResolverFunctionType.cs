@@ -5,8 +5,8 @@ namespace Model.Client
     /// <summary>
     /// Repository of the tester setups, standard and the user's together.
     /// </summary>
-    public interface DeploymentResolverFunctionType : MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>
+    public interface DeploymentResolverFunctionType : MethodOptionsFunctionType<ProgramBinary>, PageResolverFunctionType<ProgramBinary>
     {
-        WindowSetFunctionType[] GetByType(ProgramType type, bool isStandard);
+        ProgramBinary[] GetByType(ProgramType type, bool isStandard);
     }
 }

@@ -21,7 +21,7 @@ namespace Model.Client
         private readonly ProgramConnection connection;
 
         public ProgramDataProvider(IEventManager eventManager, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
-            ISystemLog systemLog, BuilderTreeFunctionType builderTree, IUserManager userManager, MethodOptionsFunctionType<WindowSetFunctionType> binaries,
+            ISystemLog systemLog, BuilderTreeFunctionType builderTree, IUserManager userManager, MethodOptionsFunctionType<ProgramBinary> binaries,
             IProgramSettings programSettings)
             : this(eventManager, tradeProcessor, historyProcessor, systemLog, builderTree.InstrumentsProcessor, () => userManager.GetServerTime(), null, ExecutionMode.BarEnd)
         {

@@ -20,7 +20,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// </summary>
     public abstract class BinaryRepositoryBase : RepositoryBase, IBinariesRepository
     {
-        private readonly List<WindowSetFunctionType> items = new List<WindowSetFunctionType>();
+        private readonly List<ProgramBinary> items = new List<ProgramBinary>();
         private string loadedDir;
 
         protected BinaryRepositoryBase(global::Client.ProgramSettings.IProgramSettings programSettings, IEventManager domainEventManager)
@@ -33,7 +33,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             get { return WorkingDir != null; }
         }
 
-        private List<WindowSetFunctionType> Items
+        private List<ProgramBinary> Items
         {
             get
             {
@@ -47,30 +47,30 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             }
         }
 
-        public WindowSetFunctionType FindBy(Guid key)
+        public ProgramBinary FindBy(Guid key)
         {
             return Items.FirstOrDefault(item => item.Id == key);
         }
 
-        public IEnumerable<WindowSetFunctionType> FindAll()
+        public IEnumerable<ProgramBinary> FindAll()
         {
             return Items.ToArray();
         }
 
-        public void Add(WindowSetFunctionType item)
+        public void Add(ProgramBinary item)
         {
             Write(item);
             Items.Add(item);
         }
 
-        public void Update(WindowSetFunctionType item)
+        public void Update(ProgramBinary item)
         {
             Write(item);
             Items.RemoveAll(old => old.Id == item.Id);
             Items.Add(item);
         }
 
-        public void Remove(WindowSetFunctionType item)
+        public void Remove(ProgramBinary item)
         {
             File.Delete(GetFileName(item));
             Items.RemoveAll(old => old.Id == item.Id);
@@ -81,7 +81,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             return new[] { GetDir(ProgramType.TradeSystem), GetDir(ProgramType.Indicator) };
         }
 
-        public WindowSetFunctionType[] GetByType(ProgramType type)
+        public ProgramBinary[] GetByType(ProgramType type)
         {
             return Items.Where(item => item.Type == type).ToArray();
         }
@@ -96,22 +96,22 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             Update(new IndicatorBinary(info));
         }
 
-        public WindowSetFunctionType FindBy(TradeSystemInfo item)
+        public ProgramBinary FindBy(TradeSystemInfo item)
         {
             return FindBy(item.Id);
         }
 
-        public WindowSetFunctionType FindBy(IndicatorInfo item)
+        public ProgramBinary FindBy(IndicatorInfo item)
         {
             return FindBy(item.Id);
         }
 
-        private string GetFileName(WindowSetFunctionType item)
+        private string GetFileName(ProgramBinary item)
         {
             return Path.Combine(GetDir(item.Type), item.Id.ToString());
         }
 
-        private void Write(WindowSetFunctionType item)
+        private void Write(ProgramBinary item)
         {
             var tradeSystem = item as TradeSystemBinary;
             object state = tradeSystem != null
@@ -123,7 +123,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             }
         }
 
-        private static WindowSetFunctionType Read(string fileName)
+        private static ProgramBinary Read(string fileName)
         {
             object state;
             using (var stream = File.OpenRead(fileName))
@@ -132,7 +132,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             }
             var tradeSystem = state as TradeSystemInfoState;
             return tradeSystem != null
-                ? (WindowSetFunctionType)new TradeSystemBinary(new TradeSystemInfo(tradeSystem))
+                ? (ProgramBinary)new TradeSystemBinary(new TradeSystemInfo(tradeSystem))
                 : new IndicatorBinary(new IndicatorInfo((IndicatorInfoState)state));
         }
     }

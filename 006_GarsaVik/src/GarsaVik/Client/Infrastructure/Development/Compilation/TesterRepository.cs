@@ -17,7 +17,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// IsStandard flag.
     /// </summary>
     [Export(typeof(DeploymentResolverFunctionType))]
-    public sealed class TesterRepository : DeploymentResolverFunctionType, IBinariesRepository, MethodOptionsFunctionType<WindowSetFunctionType>, PageResolverFunctionType<WindowSetFunctionType>, IStandardTesterRepository
+    public sealed class TesterRepository : DeploymentResolverFunctionType, IBinariesRepository, MethodOptionsFunctionType<ProgramBinary>, PageResolverFunctionType<ProgramBinary>, IStandardTesterRepository
     {
         private readonly IBinariesRepository standardRepository;
 
@@ -35,11 +35,11 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             get { return standardRepository.IsInitialized && customRepository.IsInitialized; }
         }
 
-        public global::Model.Client.WindowSetFunctionType FindBy(Guid key)
+        public global::Model.Client.ProgramBinary FindBy(Guid key)
         {
             // The custom store is searched first, so a custom setup hides a standard one with the
             // same key.
-            global::Model.Client.WindowSetFunctionType result = customRepository.FindBy(key);
+            global::Model.Client.ProgramBinary result = customRepository.FindBy(key);
             if (result == null)
             {
                 result = standardRepository.FindBy(key);
@@ -47,14 +47,14 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             return result;
         }
 
-        public IEnumerable<global::Model.Client.WindowSetFunctionType> FindAll()
+        public IEnumerable<global::Model.Client.ProgramBinary> FindAll()
         {
             // Union drops duplicates by the item's equality, and custom items come first, so on
             // equal items the custom one is kept.
             return customRepository.FindAll().Union(standardRepository.FindAll());
         }
 
-        public void Add(global::Model.Client.WindowSetFunctionType item)
+        public void Add(global::Model.Client.ProgramBinary item)
         {
             if (item.IsStandard)
             {
@@ -66,7 +66,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             }
         }
 
-        public void Update(global::Model.Client.WindowSetFunctionType item)
+        public void Update(global::Model.Client.ProgramBinary item)
         {
             if (item.IsStandard)
             {
@@ -78,7 +78,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             }
         }
 
-        public void Remove(global::Model.Client.WindowSetFunctionType item)
+        public void Remove(global::Model.Client.ProgramBinary item)
         {
             if (item.IsStandard)
             {
@@ -96,7 +96,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             return standardRepository.GetFolderPaths().Union(customRepository.GetFolderPaths()).ToArray();
         }
         
-        public global::Model.Client.WindowSetFunctionType[] GetByType(ProgramType type)
+        public global::Model.Client.ProgramBinary[] GetByType(ProgramType type)
         {
             return customRepository.GetByType(type).Union(standardRepository.GetByType(type)).ToArray();
         }
@@ -128,7 +128,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         /// <summary>
         /// Reads from one store only, with no merging or duplicate removal.
         /// </summary>
-        public global::Model.Client.WindowSetFunctionType[] GetByType(ProgramType type, bool isStandard)
+        public global::Model.Client.ProgramBinary[] GetByType(ProgramType type, bool isStandard)
         {
             if (isStandard)
             {
@@ -165,7 +165,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             repository.SplitReference(info);
         }
         
-        public global::Model.Client.WindowSetFunctionType FindBy(TradeSystemInfo item)
+        public global::Model.Client.ProgramBinary FindBy(TradeSystemInfo item)
         {
             // Non-standard items are looked up only in the custom store, with no fallback to the
             // standard one.
@@ -176,7 +176,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
             return standardRepository.FindBy(item);
         }
 
-        public global::Model.Client.WindowSetFunctionType FindBy(IndicatorInfo item)
+        public global::Model.Client.ProgramBinary FindBy(IndicatorInfo item)
         {
             if (!item.IsStandard)
             {

@@ -24,7 +24,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
     /// </summary>
     public sealed class ProgramCompilationResult
     {
-        public ProgramCompilationResult(IEnumerable<CompilationOutput> outputs, WindowSetFunctionType[] compiledFiles)
+        public ProgramCompilationResult(IEnumerable<CompilationOutput> outputs, ProgramBinary[] compiledFiles)
         {
             Outputs = outputs;
             CompiledFiles = compiledFiles;
@@ -32,7 +32,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
 
         public IEnumerable<CompilationOutput> Outputs { get; }
 
-        public WindowSetFunctionType[] CompiledFiles { get; }
+        public ProgramBinary[] CompiledFiles { get; }
     }
 
     /// <summary>
@@ -83,9 +83,9 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
             var outputs = results.Errors.Cast<CompilerError>()
                 .Select(e => new CompilationOutput(e.FileName, e.Line, e.Column, e.ErrorNumber, e.ErrorText, e.IsWarning)).ToList();
             if (results.Errors.HasErrors)
-                return new ProgramCompilationResult(outputs, new WindowSetFunctionType[0]);
+                return new ProgramCompilationResult(outputs, new ProgramBinary[0]);
 
-            var binaries = new List<WindowSetFunctionType>();
+            var binaries = new List<ProgramBinary>();
             foreach (var type in results.CompiledAssembly.GetTypes().Where(t => !t.IsAbstract))
             {
                 if (typeof(Indicator).IsAssignableFrom(type))

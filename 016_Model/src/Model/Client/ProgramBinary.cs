@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// A tester setup of a program, standard or made by the user.
     /// </summary>
-    public abstract class WindowSetFunctionType : IAggregateRoot
+    public abstract class ProgramBinary : IAggregateRoot
     {
-        protected WindowSetFunctionType(Guid id, ProgramType type, bool isStandard)
+        protected ProgramBinary(Guid id, ProgramType type, bool isStandard)
         {
             Id = id;
             Type = type;
@@ -23,15 +23,15 @@ namespace Model.Client
 
         public string Name { get; set; }
 
-        public WindowSetFunctionType Clone()
+        public ProgramBinary Clone()
         {
-            return (WindowSetFunctionType)MemberwiseClone();
+            return (ProgramBinary)MemberwiseClone();
         }
 
         /// <summary>
         /// A copy of the program under a new id and name.
         /// </summary>
-        public WindowSetFunctionType BuildTextFile(Guid id, string name, bool isStandard)
+        public ProgramBinary BuildTextFile(Guid id, string name, bool isStandard)
         {
             var copy = Clone();
             copy.Id = id;
