@@ -42,7 +42,7 @@ namespace Tests.DataLayer
             Assert.NotNull(service.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>());
             Assert.NotNull(service.ShowResource<ActivatorManagerFunctionType, ClientAccount>());
             Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, Instrument>());
-            Assert.NotNull(service.ShowResource<ServerOptionsFunctionType, ContextTreeFunctionType>());
+            Assert.NotNull(service.ShowResource<IToolsStyleRepository, ContextTreeFunctionType>());
             Assert.NotNull(service.ShowResource<IChartsRepository, IChart>());
 
             var bars = service.ShowResource<IBarCacheRepository, ICachedBarSeries>();

@@ -33,7 +33,7 @@ namespace Client.Chart
         /// <summary>
         /// Хранилище сохранённых свойств инструментов.
         /// </summary>
-        internal ServerOptionsFunctionType ToolsStyleRepository { get; set; }
+        internal IToolsStyleRepository ToolsStyleRepository { get; set; }
 
         /// <summary>
         /// Выполняет подготовку внутренней модели объекта для дальнейшего использования. 

@@ -99,7 +99,7 @@ namespace Client.Chart
         /// constructors have run. The ObservableCollection constructor throws if timeFrames is
         /// null.
         /// </summary>
-        protected TreeNodeLayout(IEnumerable<AssemblyDictionary> timeFrames, ServerOptionsFunctionType toolsStyleRepository, Dictionary<Type, object> toolSettings)
+        protected TreeNodeLayout(IEnumerable<AssemblyDictionary> timeFrames, IToolsStyleRepository toolsStyleRepository, Dictionary<Type, object> toolSettings)
         {
             TimeFrames = new ObservableCollection<AssemblyDictionary>(timeFrames);
             _deleteInstrumentCommand = new WindowQueueClientScope(() => DeleteSelectedTools(), () => CanDeleteSelectedTools());

@@ -13,7 +13,7 @@ using IComponentTreeModel = Model.Client.ContextTreeFunctionType;
 
 namespace Client.DataLayer
 {
-    internal sealed class ConditionService : StubAttribute, ServerOptionsFunctionType, MethodOptionsFunctionType<IComponentTreeModel>, PageResolverFunctionType<IComponentTreeModel>
+    internal sealed class ConditionService : StubAttribute, IToolsStyleRepository, MethodOptionsFunctionType<IComponentTreeModel>, PageResolverFunctionType<IComponentTreeModel>
     {
         private readonly object syncRoot = new object();
 

@@ -25,7 +25,7 @@ namespace Client.DataLayer
 			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new TextFileSettings(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(ActivatorManagerFunctionType), new XmlFile(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new FileTree(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(ServerOptionsFunctionType), new ConditionService(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(IToolsStyleRepository), new ConditionService(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IChartsRepository), new MethodResolver(options, logDisposed));
 		}
 

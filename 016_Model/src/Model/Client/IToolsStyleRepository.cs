@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The saved styles of the chart tools.
     /// </summary>
-    public interface ServerOptionsFunctionType : MethodOptionsFunctionType<ContextTreeFunctionType>, PageResolverFunctionType<ContextTreeFunctionType>
+    public interface IToolsStyleRepository : MethodOptionsFunctionType<ContextTreeFunctionType>, PageResolverFunctionType<ContextTreeFunctionType>
     {
         Task<ContextTreeFunctionType[]> NavigateStore();
 
