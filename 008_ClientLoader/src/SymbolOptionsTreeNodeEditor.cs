@@ -64,7 +64,7 @@ namespace Client.Loader
 
             var programManagementRepository = new ProgramManagementRepository(settings, functionType);
 
-            var serverOptions = deploymentService.ShowResource<IToolsStyleRepository, ContextTreeFunctionType>();
+            var serverOptions = deploymentService.ShowResource<IToolsStyleRepository, ToolStyle>();
             var conditionManager = deploymentService.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, functionType);

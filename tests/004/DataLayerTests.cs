@@ -30,7 +30,7 @@ namespace Tests.DataLayer
             }
         }
 
-        public interface IUnregistered : PageResolverFunctionType<ContextTreeFunctionType>
+        public interface IUnregistered : PageResolverFunctionType<ToolStyle>
         {
         }
 
@@ -42,14 +42,14 @@ namespace Tests.DataLayer
             Assert.NotNull(service.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>());
             Assert.NotNull(service.ShowResource<ActivatorManagerFunctionType, ClientAccount>());
             Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, Instrument>());
-            Assert.NotNull(service.ShowResource<IToolsStyleRepository, ContextTreeFunctionType>());
+            Assert.NotNull(service.ShowResource<IToolsStyleRepository, ToolStyle>());
             Assert.NotNull(service.ShowResource<IChartsRepository, IChart>());
 
             var bars = service.ShowResource<IBarCacheRepository, ICachedBarSeries>();
             Assert.NotNull(bars);
             Assert.Same(bars, service.ShowResource<IBarCacheRepository, ICachedBarSeries>());
 
-            Assert.Null(service.ShowResource<IUnregistered, ContextTreeFunctionType>());
+            Assert.Null(service.ShowResource<IUnregistered, ToolStyle>());
         }
 
         private static List<ScriptEntry> Scripts(params string[] keys)

@@ -946,7 +946,7 @@ namespace Client.Chart
 
                     // The returned task is not awaited, so this method returns before the store
                     // has finished writing.
-                    var task = ToolsStyleRepository.ProcessResource(new ContextTreeFunctionType(ViewProvider.FreeDatabase(toolType), ViewProvider.FreeDatabase(type), value));
+                    var task = ToolsStyleRepository.ProcessResource(new ToolStyle(ViewProvider.FreeDatabase(toolType), ViewProvider.FreeDatabase(type), value));
                 }
             }
             catch (Exception exception)

@@ -1582,7 +1582,7 @@ namespace Client.Chart {
 	}
 	internal sealed class MenuType {
 		protected internal static readonly MenuType Instance;
-		internal static global::Model.Client.ContextTreeFunctionType[] FreeDatabase(System.Threading.Tasks.Task<global::Model.Client.ContextTreeFunctionType[]> versionList)
+		internal static global::Model.Client.ToolStyle[] FreeDatabase(System.Threading.Tasks.Task<global::Model.Client.ToolStyle[]> versionList)
 		{
 			return versionList.Result;
 		}

@@ -9,7 +9,7 @@ using GarsaVik.Client.DataLayer.DTO;
 using GarsaVik.Model.Client;
 using Model;
 using Model.Client;
-using IComponentTreeModel = Model.Client.ContextTreeFunctionType;
+using IComponentTreeModel = Model.Client.ToolStyle;
 
 namespace Client.DataLayer
 {

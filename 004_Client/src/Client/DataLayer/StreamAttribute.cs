@@ -12,12 +12,12 @@ namespace Client.DataLayer
         /// <summary>
         /// A plain copy both ways; Data is passed through as is.
         /// </summary>
-        public static ContextTreeFunctionType FreeComponent(this ToolStyleDTO dto)
+        public static ToolStyle FreeComponent(this ToolStyleDTO dto)
         {
-            return new ContextTreeFunctionType(dto.TypeName, dto.TypeNameProp, dto.Data);
+            return new ToolStyle(dto.TypeName, dto.TypeNameProp, dto.Data);
         }
 
-        public static ToolStyleDTO FreeDatabase(this ContextTreeFunctionType style)
+        public static ToolStyleDTO FreeDatabase(this ToolStyle style)
         {
             var dto = new ToolStyleDTO
             {

@@ -5,10 +5,10 @@ namespace Model.Client
     /// <summary>
     /// The saved styles of the chart tools.
     /// </summary>
-    public interface IToolsStyleRepository : MethodOptionsFunctionType<ContextTreeFunctionType>, PageResolverFunctionType<ContextTreeFunctionType>
+    public interface IToolsStyleRepository : MethodOptionsFunctionType<ToolStyle>, PageResolverFunctionType<ToolStyle>
     {
-        Task<ContextTreeFunctionType[]> NavigateStore();
+        Task<ToolStyle[]> NavigateStore();
 
-        Task ProcessResource(ContextTreeFunctionType style);
+        Task ProcessResource(ToolStyle style);
     }
 }

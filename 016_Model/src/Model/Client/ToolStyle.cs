@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// A saved style of one property of a chart tool type.
     /// </summary>
-    public class ContextTreeFunctionType : IAggregateRoot
+    public class ToolStyle : IAggregateRoot
     {
-        public ContextTreeFunctionType(string typeName, string typeNameProp, string data)
+        public ToolStyle(string typeName, string typeNameProp, string data)
         {
             TypeName = typeName;
             TypeNameProp = typeNameProp;
