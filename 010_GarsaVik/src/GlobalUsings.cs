@@ -14,7 +14,7 @@ global using ViewItemViewModel = Client.UIX.InstrumentSelectorViewModel;
 global using NewTabItemModelsHelper = Client.UIX.NewTabViewModel;
 global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
 global using InstrumentStorage = Model.Client.IInstrumentsProcessor;
-global using InstrumentsLoadedMessage = Model.Client.DialogCollectionFunctionType;
+global using InstrumentsLoadedMessage = Model.Client.InstrumentsAddedEvent;
 global using ApplicationParameters = Model.Client.ISystemLog;
 global using ChartMenuViewModel = Client.Components.ChartMenuViewModel;
 // The command without an argument, under the name the view states use.

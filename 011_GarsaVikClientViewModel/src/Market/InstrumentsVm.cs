@@ -175,7 +175,7 @@ namespace GarsaVik.Client.ViewModel.Market
         private void RegisterEvents()
         {
             DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
-            DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<AssemblyInfoFunctionType>(OnInstrumentsChanged);
             DomainEventManager.ShowPane<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
             // Each subscription here must be matched by a removal in UnRegisterEvents, or the
@@ -199,7 +199,7 @@ namespace GarsaVik.Client.ViewModel.Market
         private void UnRegisterEvents()
         {
             DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
-            DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<AssemblyInfoFunctionType>(OnInstrumentsChanged);
             DomainEventManager.ResolveAddin<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
             DomainEventManager.ResolveAddin<ActionQueueFunctionType>(OnAllBuildingBarsLoaded);
@@ -218,7 +218,7 @@ namespace GarsaVik.Client.ViewModel.Market
             Add(e.Instrumments);
         }
 
-        private void OnInstrumentsAdded(DialogCollectionFunctionType e)
+        private void OnInstrumentsAdded(InstrumentsAddedEvent e)
         {
             Add(e.Instrumments);
         }

@@ -637,13 +637,13 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
         protected override void SubscribeToEvents()
         {
-            DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
+            DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
         protected override void UnsubscribeFromEvents()
         {
-            DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
+            DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
 
@@ -653,7 +653,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
             OnPropertyChanged("InstrumentId");
         }
 
-        private void OnInstrumentsAddedEvent(DialogCollectionFunctionType obj)
+        private void OnInstrumentsAddedEvent(InstrumentsAddedEvent obj)
         {
             //Если не выбран ни один инструмент
             if (_instrumentId == Guid.Empty && obj.Instrumments.Length > 0)
@@ -662,7 +662,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
                 // list only decides that a pick happens at all.
                 _instrumentId = InstrumentsVm.Instruments.First().Id;
                 OnPropertyChanged("InstrumentId");
-                DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
+                DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
             }
         }
         public void SendToTesting(OptimizationResultData data)

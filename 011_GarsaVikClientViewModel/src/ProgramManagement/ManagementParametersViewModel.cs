@@ -110,15 +110,15 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
         protected override void SubscribeToEvents()
         {
-            DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
         }
 
         protected override void UnsubscribeFromEvents()
         {
-            DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
         }
 
-        private void OnInstrumentsAdded(DialogCollectionFunctionType instrumentsAddedEvent)
+        private void OnInstrumentsAdded(InstrumentsAddedEvent instrumentsAddedEvent)
         {
             UpdateTimeframeData();
         }

@@ -597,10 +597,10 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             DomainEventManager.ShowPane<EditorDesigner>(OnWorkspacechangedEvent);
 
             DomainEventManager.ShowPane<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
-            DomainEventManager.ShowPane<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
+            DomainEventManager.ShowPane<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
         }
 
-        private void OnInstrumentsAddedEvent(global::Model.Client.DialogCollectionFunctionType obj)
+        private void OnInstrumentsAddedEvent(global::Model.Client.InstrumentsAddedEvent obj)
         {
             // Only fills in a default when nothing has been chosen yet and the event carries
             // instruments; the default is taken from InstrumentsVm, not from the event.
@@ -610,7 +610,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
                 OnPropertyChanged("SelectedInstrumentId");
                 // Once a default is set the handler unsubscribes itself, so later instrument
                 // events never override the user's choice.
-                DomainEventManager.ResolveAddin<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
+                DomainEventManager.ResolveAddin<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
             }
         }
 
@@ -622,7 +622,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             DomainEventManager.ResolveAddin<global::Model.Client.VectorSerializerFunctionType>(OnIndicatorRemovedFromChartEvent);
             DomainEventManager.ResolveAddin<EditorDesigner>(OnWorkspacechangedEvent);
             DomainEventManager.ResolveAddin<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
-            DomainEventManager.ResolveAddin<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAddedEvent);
+            DomainEventManager.ResolveAddin<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
         }
 
         private void OnAccountLoggeIn(global::Model.Client.AccountLoggedInEvent obj)

@@ -55,7 +55,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             _instrumentsProcessor = instrumentsProcessor;
 
             DomainEventManager.ShowPane<OutlineStream>(OnConnectionStatusChanged);
-            DomainEventManager.ShowPane<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ShowPane<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAdded);
         }
 
         [Import]
@@ -664,11 +664,11 @@ namespace GarsaVik.Client.ViewModel.Testing
             }
         }
 
-        private void OnInstrumentsAdded(global::Model.Client.DialogCollectionFunctionType obj)
+        private void OnInstrumentsAdded(global::Model.Client.InstrumentsAddedEvent obj)
         {
             // Unsubscribes on the first notification, so the default trade system is chosen only
             // once per instance, even if instruments arrive again.
-            DomainEventManager.ResolveAddin<global::Model.Client.DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ResolveAddin<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAdded);
             SetDefaultTradeSystem();
         }        
         #endregion

@@ -125,12 +125,12 @@ namespace GarsaVik.Client.ViewModel.Trade
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<ConfigTypeFunctionType>(OnMarginCall);
-            DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<TradeConditionChangedEvent>(OnTradeConditionChanged);
 
         }
 
-        private void OnInstrumentsAdded(DialogCollectionFunctionType e)
+        private void OnInstrumentsAdded(InstrumentsAddedEvent e)
         {
             // Positions are filled only once both instruments and the account are loaded;
             // whichever event comes second does the fill.
@@ -293,7 +293,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<ConfigTypeFunctionType>(OnMarginCall);
-            DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ResolveAddin<TradeConditionChangedEvent>(OnTradeConditionChanged);
 

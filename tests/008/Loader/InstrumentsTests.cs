@@ -25,8 +25,8 @@ namespace Tests.ClientLoader
             var account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],
                 new List<InstrumentTradeConditions> { new InstrumentTradeConditions(eurusd.Id, 0, 0, 0, 0, 0, 0, events, eurusd) }, events,
                 null, null, null, null, null, null, false);
-            DialogCollectionFunctionType added = null;
-            events.Subscribe<DialogCollectionFunctionType>(m => added = m);
+            InstrumentsAddedEvent added = null;
+            events.Subscribe<InstrumentsAddedEvent>(m => added = m);
             var newDays = 0;
             processor.NewDay += (sender, e) => newDays++;
 

@@ -105,7 +105,7 @@ namespace Tests.ClientLoader
             public void LogIn()
             {
                 Events.Publish(Account.Id, new ActivityListFunctionType(Account, false));
-                Events.Publish(new DialogCollectionFunctionType(Model.TestPartition.ToArray()));
+                Events.Publish(new InstrumentsAddedEvent(Model.TestPartition.ToArray()));
             }
 
             private static ClientPosition Position(Guid instrumentId, ExecutionRule rule)

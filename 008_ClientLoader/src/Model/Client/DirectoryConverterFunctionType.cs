@@ -90,7 +90,7 @@ namespace Model.Client
 
             if (removed.Length > 0)
                 eventManager.Publish(new MenuItemQueueFunctionType(removed));
-            eventManager.Publish(new DialogCollectionFunctionType(loaded));
+            eventManager.Publish(new InstrumentsAddedEvent(loaded));
 
             var ids = loaded.Select(i => i.Id).ToArray();
             quoteService.Subscribe(ids);

@@ -262,7 +262,7 @@ namespace Client.UIX
             base.OnDispose();
         }
 
-        private void OnChangeLayoutFormat(global::Model.Client.DialogCollectionFunctionType layoutType)
+        private void OnChangeLayoutFormat(global::Model.Client.InstrumentsAddedEvent layoutType)
         {
             UpdateIsSelectedInstrumentAvailable();
         }
@@ -271,12 +271,12 @@ namespace Client.UIX
         {
             // Must use the same handler as UnsubscribeFromEvents. A layout change re-checks
             // whether the chart instrument is still listed.
-            DomainEventManager.ShowPane<global::Model.Client.DialogCollectionFunctionType>(OnChangeLayoutFormat);
+            DomainEventManager.ShowPane<global::Model.Client.InstrumentsAddedEvent>(OnChangeLayoutFormat);
         }
 
         protected override void UnsubscribeFromEvents()
         {
-            DomainEventManager.ResolveAddin<global::Model.Client.DialogCollectionFunctionType>(OnChangeLayoutFormat);
+            DomainEventManager.ResolveAddin<global::Model.Client.InstrumentsAddedEvent>(OnChangeLayoutFormat);
         }
 
         private void UpdateIsSelectedInstrumentAvailable()

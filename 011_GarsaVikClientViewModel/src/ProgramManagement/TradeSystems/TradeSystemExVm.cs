@@ -634,7 +634,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             // command and charts read, so subscribing must happen before those are used.
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
-            DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged += ActivePositionsCollectionChanged;
             AnalyseContext.HistoryOrdersVm.HistoryWatchResults.CollectionChanged += HistoryWatchResultsOnCollectionChanged;
@@ -646,7 +646,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         {
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
-            DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged -= ActivePositionsCollectionChanged;
             AnalyseContext.HistoryOrdersVm.HistoryWatchResults.CollectionChanged -=
@@ -682,7 +682,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
                 _startStopCommand.SortProcess();
         }
 
-        private void OnInstrumentsAdded(DialogCollectionFunctionType e)
+        private void OnInstrumentsAdded(InstrumentsAddedEvent e)
         {
             if (_waitInstrumentsAfterChangeAcc)
             {

@@ -684,7 +684,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
 
         protected override void UnsubscribeFromEvents()
         {
-            DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             base.UnsubscribeFromEvents();
         }
 
@@ -692,11 +692,11 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         {
             // Instruments may arrive after import, so the default is re-checked each time
             // instruments are added.
-            DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnInstrumentsAdded);
+            DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
             base.SubscribeToEvents();
         }
 
-        private void OnInstrumentsAdded(DialogCollectionFunctionType instrumentsAddedEvent)
+        private void OnInstrumentsAdded(InstrumentsAddedEvent instrumentsAddedEvent)
         {
             SetDefaultInstrument();
         }

@@ -135,7 +135,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
                         AddTradeSystems();
                     else
                         //иначе сначала ждём, пока добавится менеджер стратегий, после чего отобразятся стратегии, прилинкованные к любым окнам
-                        DomainEventManager.ShowPane<global::Model.Client.DialogCollectionFunctionType>(OnTradeSystemManagerAdded);
+                        DomainEventManager.ShowPane<global::Model.Client.InstrumentsAddedEvent>(OnTradeSystemManagerAdded);
                 }
 
                 return _control;
@@ -160,11 +160,11 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
                 ViewModel.CreateAndAdd(tradeSystem.Id, tradeSystem.ChartId, tradeSystem.AppliedSetId);
         }
 
-        private void OnTradeSystemManagerAdded(global::Model.Client.DialogCollectionFunctionType manager)
+        private void OnTradeSystemManagerAdded(global::Model.Client.InstrumentsAddedEvent manager)
         {
             // Hands this same callback to ResolveAddin, paired with the ShowPane call in Control,
             // before the saved strategies are added.
-            DomainEventManager.ResolveAddin<global::Model.Client.DialogCollectionFunctionType>(OnTradeSystemManagerAdded);
+            DomainEventManager.ResolveAddin<global::Model.Client.InstrumentsAddedEvent>(OnTradeSystemManagerAdded);
             AddTradeSystems();
         }
 

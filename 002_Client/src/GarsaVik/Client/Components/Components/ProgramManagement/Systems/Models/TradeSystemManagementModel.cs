@@ -134,7 +134,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
                     if (global::Client.Components.AspectCollection.FreeDatabase(UserProcessor.UserName, _lastUserName) || _isFirstStart)
                     {
                         // If ReduceAssistant is already set, the systems start at once. Otherwise
-                        // starting waits for the DialogCollectionFunctionType signal.
+                        // starting waits for the InstrumentsAddedEvent signal.
                         if (ClientTradeProcessor.ReduceAssistant)
                         {
                             StartTradeSystems();
@@ -143,7 +143,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
                         {
                             // The handler unsubscribes itself before starting, so a repeated
                             // signal does not add the systems twice.
-                            DomainEventManager.ShowPane<DialogCollectionFunctionType>(OnTradeSystemsLoaded);
+                            DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnTradeSystemsLoaded);
                         }
                     }
                     else
@@ -208,10 +208,10 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         /// Обрабатывает долговременный сигнал с торговыми системами.
         /// </summary>
         /// <param name="signal">Сигнал.</param>
-        private void OnTradeSystemsLoaded(DialogCollectionFunctionType signal)
+        private void OnTradeSystemsLoaded(InstrumentsAddedEvent signal)
         {
             // Отписываемся от сигнала.
-            DomainEventManager.ResolveAddin<DialogCollectionFunctionType>(OnTradeSystemsLoaded);
+            DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnTradeSystemsLoaded);
             // This relies on _isFirstStart having been set by the Control getter before the
             // subscription was made.
             StartTradeSystems();

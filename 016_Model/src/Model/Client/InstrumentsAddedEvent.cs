@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// Instruments were added to the terminal.
     /// </summary>
-    public sealed class DialogCollectionFunctionType : DomainEvent
+    public sealed class InstrumentsAddedEvent : DomainEvent
     {
-        public DialogCollectionFunctionType(Instrument[] instrumments)
+        public InstrumentsAddedEvent(Instrument[] instrumments)
         {
             Instrumments = instrumments;
         }
