@@ -32,7 +32,7 @@ global using WindowCommand = Common.UI.WindowQueueClientScope;
 // Types that the files name without importing their namespaces.
 global using IImmediateExecutionSettings = global::Client.Contracts.IImmediateExecutionSettings;
 global using TradeAccountType = Model.Client.TradeAccountType;
-global using InstrumentActivateEvent = Model.Client.ActivityEditorFunctionType;
+global using InstrumentActivateEvent = Model.Client.InstrumentActivateEvent;
 global using AccountSelectedEvent = Model.Client.ActionTypeFunctionType;
 global using IClientTradeModel = Model.Client.TradeAccount;
 global using ILoginService = Model.Client.IClientLoginService;

@@ -1285,7 +1285,7 @@ namespace Client.Chart
         public void SetAsActive()
         {
             Refresh();
-            _messageServiceClient.SearchStream(new ActivityEditorFunctionType(InstrumentId));
+            _messageServiceClient.SearchStream(new InstrumentActivateEvent(InstrumentId));
         }
         public void Refresh(bool forceRefresh = false)
         {

@@ -1590,7 +1590,7 @@ namespace Client.Chart
             {
                 if (base.DomainEventManager != null)
                 {
-                    base.DomainEventManager.SearchStream<ActivityEditorFunctionType>(new ActivityEditorFunctionType(ActiveChart.InstrumentId));
+                    base.DomainEventManager.SearchStream<InstrumentActivateEvent>(new InstrumentActivateEvent(ActiveChart.InstrumentId));
                 }
             }
 

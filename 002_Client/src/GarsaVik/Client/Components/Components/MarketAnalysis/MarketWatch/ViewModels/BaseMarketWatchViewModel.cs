@@ -291,7 +291,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.ViewM
         {
             if (DomainEventManager != null && SelectedInstrument != null)
             {
-                DomainEventManager.SearchStream<ActivityEditorFunctionType>(new ActivityEditorFunctionType(SelectedInstrument.Id));
+                DomainEventManager.SearchStream<InstrumentActivateEvent>(new InstrumentActivateEvent(SelectedInstrument.Id));
             }
         }
 

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// A chart of the instrument InstrumentId is asked for.
     /// </summary>
-    public sealed class ActivityEditorFunctionType : DomainEvent
+    public sealed class InstrumentActivateEvent : DomainEvent
     {
-        public ActivityEditorFunctionType(Guid instrumentId)
+        public InstrumentActivateEvent(Guid instrumentId)
         {
             InstrumentId = instrumentId;
         }
