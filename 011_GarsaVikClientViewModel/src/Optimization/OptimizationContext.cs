@@ -64,7 +64,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
         [Import]
         private IUserInterface UserInterface { get; set; }
         [Import]
-        private DeploymentResolverFunctionType TesterRepository { get; set; }
+        private ITesterRepository TesterRepository { get; set; }
         [Import]
         public IProgramSettings ProgramSettings { get; private set; }
         [Import]

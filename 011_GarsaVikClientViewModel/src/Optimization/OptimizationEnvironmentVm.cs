@@ -44,7 +44,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private readonly bool _showDebugWindow;
 		private ActivityInfoClientScope _debugDialog;
 		private TradeSystemVm _currentlyOptimizedTs;
-		private readonly DeploymentResolverFunctionType _repository;
+		private readonly ITesterRepository _repository;
 		private readonly Action _doEvents;
 		private readonly IProgramSettings _programSettings;
 		private readonly int _historyDepth;
@@ -74,7 +74,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			DateTime from, DateTime to, decimal balance, IInstrumentsProcessor instrumentsProcessor,
 			ModelingType modelingType, int spread, bool isDynamicSpread, bool isRealSpread,
 			IClientTradeProcessor tradeProcessor, IUserManager userProcessor,
-			DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings,
+			ITesterRepository repository, Action doEvents, IProgramSettings programSettings,
 			int historyDepth, bool isAsk, PositionTradeFilter positionTradeFilter,
 			IIndicatorsVmManager indicatorsManager, IProgramInfoVm tradeSystem, bool isCheckedEvolutionAlgorithm
 		)

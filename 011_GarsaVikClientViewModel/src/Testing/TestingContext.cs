@@ -66,7 +66,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         [Import]
         private IUserInterface UserInterface { get; set; }
         [Import]
-        private DeploymentResolverFunctionType TesterRepository { get; set; }
+        private ITesterRepository TesterRepository { get; set; }
         [Import]
         private IProgramSettings ProgramSettings { get; set; }
         [Import]

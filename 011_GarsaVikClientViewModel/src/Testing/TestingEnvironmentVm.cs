@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private readonly IInstrumentsProcessor _instrumentsProcessor;
 		private readonly IClientTradeProcessor _tradeProcessor;
 		private readonly IUserManager _userProcessor;
-		private readonly DeploymentResolverFunctionType _repository;
+		private readonly ITesterRepository _repository;
 		private readonly ITesterWindowOrderFactory _testerWindowOrderFactory;
 		private readonly IUserInterface _userInterface;
 		private readonly IInstrumentsVm _instrumentsVm;
@@ -91,7 +91,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			IInstrumentsProcessor instrumentsProcessor, 
 			IClientTradeProcessor tradeProcessor, 
 			IUserManager userProcessor, 
-			DeploymentResolverFunctionType repository,
+			ITesterRepository repository,
 			ITesterWindowOrderFactory testerWindowOrderFactory,
 			IUserInterface userInterface,
 			IInstrumentsVm instrumentsVm,

@@ -27,7 +27,7 @@ namespace Model.Client
         /// </summary>
         internal static IProgramEnvironment SortProcess(Guid instrumentId, Period period, DateTime from, DateTime to,
             IInstrumentsProcessor instrumentsProcessor, IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor,
-            IUserManager userProcessor, DeploymentResolverFunctionType repository, IProgramSettings programSettings, bool isAsk)
+            IUserManager userProcessor, ITesterRepository repository, IProgramSettings programSettings, bool isAsk)
         {
             var environment = ClearSymbol(instrumentId, period, from, to, to, 0, false, PositionTradeFilter.All, ModelingType.None, 0, false, false,
                 new[] { period }, instrumentsProcessor, indicatorsManager, tradeProcessor, userProcessor, repository, null, programSettings, HistoryDepth,
@@ -46,7 +46,7 @@ namespace Model.Client
             decimal balance, bool isOptimization, PositionTradeFilter positionTradeFilter, ModelingType modelingType, int spread,
             bool isDynamicSpread, bool isRealSpread, Period[] periods, IInstrumentsProcessor instrumentsProcessor,
             IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor, IUserManager userProcessor,
-            DeploymentResolverFunctionType repository, Action doEvents, IProgramSettings programSettings, int historyDepth, bool isAsk,
+            ITesterRepository repository, Action doEvents, IProgramSettings programSettings, int historyDepth, bool isAsk,
             Action onStopped, ExecutionMode executionMode)
         {
             var live = tradeProcessor.Current;

@@ -90,7 +90,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         }
 
         [Import]
-        private DeploymentResolverFunctionType TesterRepository { get; set; }
+        private ITesterRepository TesterRepository { get; set; }
 
         [Import]
         private IProgramManagementContext ProgramManagementContext { get; set; }

@@ -16,8 +16,8 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// Merges standard and custom tester setups; writes go to the store matching the item's
     /// IsStandard flag.
     /// </summary>
-    [Export(typeof(DeploymentResolverFunctionType))]
-    public sealed class TesterRepository : DeploymentResolverFunctionType, IBinariesRepository, MethodOptionsFunctionType<ProgramBinary>, PageResolverFunctionType<ProgramBinary>, IStandardTesterRepository
+    [Export(typeof(ITesterRepository))]
+    public sealed class TesterRepository : ITesterRepository, IBinariesRepository, MethodOptionsFunctionType<ProgramBinary>, PageResolverFunctionType<ProgramBinary>, IStandardTesterRepository
     {
         private readonly IBinariesRepository standardRepository;
 

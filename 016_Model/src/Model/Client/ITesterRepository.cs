@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// Repository of the tester setups, standard and the user's together.
     /// </summary>
-    public interface DeploymentResolverFunctionType : MethodOptionsFunctionType<ProgramBinary>, PageResolverFunctionType<ProgramBinary>
+    public interface ITesterRepository : MethodOptionsFunctionType<ProgramBinary>, PageResolverFunctionType<ProgramBinary>
     {
         ProgramBinary[] GetByType(ProgramType type, bool isStandard);
     }
