@@ -10,7 +10,7 @@ namespace Client.Loader
     /// </summary>
     internal sealed class FileConverterFunctionType : ProgramsManager, Model.Client.FileConverterFunctionType
     {
-        public FileConverterFunctionType(IEventManager eventManager, IBinariesRepository testerRepository, SymbolStreamFunctionType examples)
+        public FileConverterFunctionType(IEventManager eventManager, IBinariesRepository testerRepository, IExampleSourceRepository examples)
             : base(eventManager, testerRepository)
         {
         }

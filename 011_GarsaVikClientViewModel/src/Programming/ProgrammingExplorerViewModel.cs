@@ -54,7 +54,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         private IUserSourceRepository UserSourceRepository { get; set; }
 
         [Import]
-        private SymbolStreamFunctionType ExampleSourceRepository { get; set; }
+        private IExampleSourceRepository ExampleSourceRepository { get; set; }
 
         #endregion
 

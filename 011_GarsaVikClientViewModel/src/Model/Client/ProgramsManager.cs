@@ -31,7 +31,7 @@ namespace Model.Client
         private readonly IdentityList<TradeSystemInfo> tradeSystemInfos = new IdentityList<TradeSystemInfo>(i => i.Id);
 
         public ProgramsManager(IEventManager eventManager, ProgramDataProvider programEnvironmentFactory,
-            IBinariesRepository binaries, SymbolStreamFunctionType examples)
+            IBinariesRepository binaries, IExampleSourceRepository examples)
             : this(eventManager, binaries)
         {
             DataProvider = programEnvironmentFactory;

@@ -16,7 +16,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using IMefHost = global::Client.Contracts.IMefHost;
     using QueueConverter = global::Client.Contracts.QueueConverter;
     using ISystemLog = global::Model.Client.ISystemLog;
-    using SymbolStreamFunctionType = global::Model.Client.SymbolStreamFunctionType;
+    using IExampleSourceRepository = global::Model.Client.IExampleSourceRepository;
     using ProgramSourceFile = global::Model.Client.ProgramSourceFile;
     using IEventManager = global::Model.IEventManager;
 
@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Components.Models.Programming
 
         private ISystemLog _systemLog;
 
-        private SymbolStreamFunctionType _sourceRepository;
+        private IExampleSourceRepository _sourceRepository;
 
         private IEventManager _domainEventManager;
 
@@ -121,7 +121,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         }
 
         [Import]
-        private SymbolStreamFunctionType ExampleSourceRepository
+        private IExampleSourceRepository ExampleSourceRepository
         {
             get
             {

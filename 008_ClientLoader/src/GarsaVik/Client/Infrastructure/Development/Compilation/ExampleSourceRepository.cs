@@ -13,8 +13,8 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
     /// <summary>
     /// The example sources of indicators and trade systems, shipped beside the program; read only.
     /// </summary>
-    [Export(typeof(SymbolStreamFunctionType))]
-    public sealed class ExampleSourceRepository : SourceRepositoryBase, SymbolStreamFunctionType
+    [Export(typeof(IExampleSourceRepository))]
+    public sealed class ExampleSourceRepository : SourceRepositoryBase, IExampleSourceRepository
     {
         private const string ExamplesDirectory = "Examples";
 

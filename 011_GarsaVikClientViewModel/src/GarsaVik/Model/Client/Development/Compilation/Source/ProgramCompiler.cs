@@ -52,7 +52,7 @@ namespace GarsaVik.Model.Client.Development.Compilation.Source
         private readonly IUserSourceRepository _userSources;
         private readonly Action<ProgramSourceFile> _saveFile;
 
-        public ProgramCompiler(IUserSourceRepository userSources, SymbolStreamFunctionType exampleSources, CommandVerifier verifier,
+        public ProgramCompiler(IUserSourceRepository userSources, IExampleSourceRepository exampleSources, CommandVerifier verifier,
             ISystemLog systemLog, Action<ProgramSourceFile> saveFile)
         {
             _userSources = userSources;

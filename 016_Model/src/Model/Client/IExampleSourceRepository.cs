@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// Repository of the example program sources that come with the terminal.
     /// </summary>
-    public interface SymbolStreamFunctionType : PageResolverFunctionType<ProgramSourceFile>
+    public interface IExampleSourceRepository : PageResolverFunctionType<ProgramSourceFile>
     {
         IList<ProgramSourceFile> GetByType(ProgramType type);
     }
