@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
         #region Constructors
 
-        public OptimizationToolBarVm(IEventManager domainEventManager, global::Client.ProgramSettings.IProgramSettings programSettings, BitmapTokenFunctionType serverTime, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IClientTradeProcessor clientTradeProcessor, ITestingContext testingContext) : base(domainEventManager) { }
+        public OptimizationToolBarVm(IEventManager domainEventManager, global::Client.ProgramSettings.IProgramSettings programSettings, IServerTime serverTime, IClientHistoryPositionProcessor clientHistoryPositionProcessor, IClientTradeProcessor clientTradeProcessor, ITestingContext testingContext) : base(domainEventManager) { }
 
         #endregion
         

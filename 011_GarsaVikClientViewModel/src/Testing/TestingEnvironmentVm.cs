@@ -474,7 +474,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		/// <summary>
 		/// The server time of a run: the time the tester has reached, and its new days.
 		/// </summary>
-		private sealed class TesterServerTime : BitmapTokenFunctionType {
+		private sealed class TesterServerTime : IServerTime {
 			private readonly IProgramEnvironment _environment;
 
 			public TesterServerTime(IProgramEnvironment environment) {
@@ -486,8 +486,8 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			}
 
 			public event EventHandler NewDay {
-				add { ((BitmapTokenFunctionType)_environment.ExecutionController).NewDay += value; }
-				remove { ((BitmapTokenFunctionType)_environment.ExecutionController).NewDay -= value; }
+				add { ((IServerTime)_environment.ExecutionController).NewDay += value; }
+				remove { ((IServerTime)_environment.ExecutionController).NewDay -= value; }
 			}
 		}
 

@@ -14,8 +14,8 @@ namespace Model.Client
     /// the start of a new trading day.
     /// </summary>
     [Export(typeof(IInstrumentsProcessor))]
-    [Export(typeof(BitmapTokenFunctionType))]
-    public sealed class DirectoryConverterFunctionType : IInstrumentsProcessor, BitmapTokenFunctionType
+    [Export(typeof(IServerTime))]
+    public sealed class DirectoryConverterFunctionType : IInstrumentsProcessor, IServerTime
     {
         /// <summary>
         /// Ticks kept per instrument.

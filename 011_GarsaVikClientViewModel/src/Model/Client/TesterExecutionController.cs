@@ -17,7 +17,7 @@ namespace Model.Client
     /// speed. Started, Paused and the resumed Started are raised where they are asked for; Stopped
     /// and a new day of the clock on the thread that started the run.
     /// </summary>
-    public sealed class TesterExecutionController : IExecutionController, BitmapTokenFunctionType, IDisposable
+    public sealed class TesterExecutionController : IExecutionController, IServerTime, IDisposable
     {
         private readonly TesterQuotes quotes;
         private readonly TesterBarSeriesFactory barSeriesFactory;

@@ -51,7 +51,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.ToolBar
 			get
 			{
                 if (_control != null) return _control;
-                ViewModel = new OptimizationToolBarVm(DomainEventManager, ProgramSettings, (BitmapTokenFunctionType)InstrumentsProcessor, ClientHistoryPositionProcessor,
+                ViewModel = new OptimizationToolBarVm(DomainEventManager, ProgramSettings, (IServerTime)InstrumentsProcessor, ClientHistoryPositionProcessor,
                     ClientTradeProcessor, TestingContext);
 
                 MefHost.ShowResource(ViewModel);

@@ -56,12 +56,12 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ToolBar
       get
       {
         if (_control != null) return _control;
-        // InstrumentsProcessor is cast to BitmapTokenFunctionType. Any other runtime type throws
+        // InstrumentsProcessor is cast to IServerTime. Any other runtime type throws
         // InvalidCastException here.
         ViewModel = new TestingReportsToolBarVm(
           DomainEventManager,
           ProgramSettings,
-          (BitmapTokenFunctionType)InstrumentsProcessor,
+          (IServerTime)InstrumentsProcessor,
           ClientHistoryPositionProcessor,
           ClientTradeProcessor,
           TestingContext);

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The server time: the time of the last tick and the start of a new trading day.
     /// </summary>
-    public interface BitmapTokenFunctionType
+    public interface IServerTime
     {
         DateTime LastTickTime { get; }
 
