@@ -11,7 +11,7 @@ namespace Tests.TradeModel
 {
     public class ExitAnalysisTests
     {
-        private sealed class NoQuotes : ReferenceEventArgsFunctionType
+        private sealed class NoQuotes : IQuoteProvider
         {
             public readonly ConcurrentQueue<Tuple<Guid, DateTime>> Asked = new ConcurrentQueue<Tuple<Guid, DateTime>>();
 

@@ -12,7 +12,7 @@ namespace Model
     /// </summary>
     public sealed class TradeExitAnalysis
     {
-        private readonly ReferenceEventArgsFunctionType quoteProvider;
+        private readonly IQuoteProvider quoteProvider;
         private readonly IExitSimulation simulation;
         private readonly BuilderListFunctionType spreadCalculator;
         private readonly BitmapConverterFunctionType[] trades;
@@ -23,7 +23,7 @@ namespace Model
         private readonly Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>> tradeGroups = new Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>>();
         private readonly Dictionary<FileLoaderFunctionType, decimal?> spreads = new Dictionary<FileLoaderFunctionType, decimal?>();
 
-        public TradeExitAnalysis(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, ReferenceEventArgsFunctionType quoteProvider, IExitSimulation simulation, BuilderListFunctionType spreadCalculator)
+        public TradeExitAnalysis(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, IQuoteProvider quoteProvider, IExitSimulation simulation, BuilderListFunctionType spreadCalculator)
         {
             this.quoteProvider = quoteProvider;
             this.simulation = simulation;

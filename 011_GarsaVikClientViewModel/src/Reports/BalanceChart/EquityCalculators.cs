@@ -11,7 +11,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// The quote of an instrument at a time for the equity line: the bar of the period that holds
     /// the time, made from the instrument's ticks; none when there are no ticks in it.
     /// </summary>
-    public sealed class TickBarQuoteProvider : ReferenceEventArgsFunctionType
+    public sealed class TickBarQuoteProvider : IQuoteProvider
     {
         private readonly Period _period;
         private readonly IInstrumentsProcessor _instrumentsProcessor;
