@@ -5,6 +5,6 @@ namespace Model
         /// <summary>
         /// Never assigned, so it stays null.
         /// </summary>
-        internal static readonly BuilderListFunctionType versionList;
+        internal static readonly ISpreadCalculator versionList;
     }
 }

@@ -14,7 +14,7 @@ namespace Model
     {
         private readonly IQuoteProvider quoteProvider;
         private readonly IExitSimulation simulation;
-        private readonly BuilderListFunctionType spreadCalculator;
+        private readonly ISpreadCalculator spreadCalculator;
         private readonly BitmapConverterFunctionType[] trades;
         private readonly BitmapConverterFunctionType[] history;
         private bool cancelRequested;
@@ -23,7 +23,7 @@ namespace Model
         private readonly Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>> tradeGroups = new Dictionary<BitmapConverterFunctionType, IEnumerable<KeyValuePair<FileLoaderFunctionType, IEnumerable<BitmapConverterFunctionType>>>>();
         private readonly Dictionary<FileLoaderFunctionType, decimal?> spreads = new Dictionary<FileLoaderFunctionType, decimal?>();
 
-        public TradeExitAnalysis(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, IQuoteProvider quoteProvider, IExitSimulation simulation, BuilderListFunctionType spreadCalculator)
+        public TradeExitAnalysis(IEnumerable<BitmapConverterFunctionType> trades, IEnumerable<BitmapConverterFunctionType> history, IQuoteProvider quoteProvider, IExitSimulation simulation, ISpreadCalculator spreadCalculator)
         {
             this.quoteProvider = quoteProvider;
             this.simulation = simulation;

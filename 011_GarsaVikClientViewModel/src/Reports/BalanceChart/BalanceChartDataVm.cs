@@ -392,7 +392,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             }
 
             IExitSimulation strategyCurrencyCount;
-            BuilderListFunctionType localeResolver = null;
+            ISpreadCalculator localeResolver = null;
             if (clientTradeProcessor.Current.Category == AccountCategory.AccountManagement)
             {
                 strategyCurrencyCount = new SpreadSimulation(id => instrumentsProcessor.TestPartition[id].PricePower);

@@ -88,7 +88,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
     /// <summary>
     /// The spread of a trade's instrument in pips, from its current ask and bid.
     /// </summary>
-    public sealed class CurrentSpreadCalculator : BuilderListFunctionType
+    public sealed class CurrentSpreadCalculator : ISpreadCalculator
     {
         private readonly TradeAccount _account;
         private readonly IInstrumentsProcessor _instrumentsProcessor;

@@ -3,7 +3,7 @@ namespace Model
     /// <summary>
     /// Works out the spread of a trade on a quote.
     /// </summary>
-    public interface BuilderListFunctionType
+    public interface ISpreadCalculator
     {
         decimal ClearSymbol(BitmapConverterFunctionType trade, FileLoaderFunctionType quote);
     }
