@@ -144,7 +144,7 @@ namespace Tests.ClientLoader
     }
 
     /// <summary>The quote service: records the instruments subscribed to.</summary>
-    internal sealed class QuoteService : PaneProviderFunctionType
+    internal sealed class QuoteService : IQuoteService
     {
         public readonly List<Guid> Subscribed = new List<Guid>();
         public IEnumerable<Guid> ActiveInstruments => Subscribed;

@@ -7,7 +7,7 @@ using Proxy.Api.Ouotes;
 
 namespace Client.Infrastructure
 {
-    internal sealed class QuoteSubscriptionService : PaneProviderFunctionType
+    internal sealed class QuoteSubscriptionService : IQuoteService
     {
         #region Fields
 

@@ -22,13 +22,13 @@ namespace Model.Client
         /// </summary>
         private const int HistoryLength = 1000;
 
-        private readonly PaneProviderFunctionType quoteService;
+        private readonly IQuoteService quoteService;
         private readonly IBarProvider barsService;
         private readonly IEventManager eventManager;
         private readonly IdentityList<Instrument> instruments = new IdentityList<Instrument>(i => i.Id);
         private readonly Dictionary<Guid, InstrumentHistory> histories = new Dictionary<Guid, InstrumentHistory>();
 
-        public DirectoryConverterFunctionType(PaneProviderFunctionType quoteService, IBarProvider barsService, IEventManager eventManager,
+        public DirectoryConverterFunctionType(IQuoteService quoteService, IBarProvider barsService, IEventManager eventManager,
             ConditionAttributeFunctionType repositoryFactory, IClientTradeProcessor tradeProcessor)
         {
             this.quoteService = quoteService;

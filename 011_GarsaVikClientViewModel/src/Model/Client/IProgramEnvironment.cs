@@ -27,7 +27,7 @@ namespace Model.Client
         /// <summary>
         /// The quotes the environment subscribes to.
         /// </summary>
-        PaneProviderFunctionType SortSolution { get; }
+        IQuoteService SortSolution { get; }
 
         IClientTradeProcessor TradeProcessor { get; }
 

@@ -12,7 +12,7 @@ namespace Model.Client
     internal sealed class ProgramEnvironment : IProgramEnvironment
     {
         public ProgramEnvironment(Guid instrumentId, Period period, IChart chart, IBarSeries barSeries, IExecutionController executionController,
-            IProgramDataProvider programDataProvider, PaneProviderFunctionType quotes, IClientTradeProcessor tradeProcessor,
+            IProgramDataProvider programDataProvider, IQuoteService quotes, IClientTradeProcessor tradeProcessor,
             IClientHistoryPositionProcessor historyPositionProcessor, ISystemLog systemLog, IEventManager eventManager,
             IEventManager uiEventManager, IInstrumentsProcessor instrumentsProcessor, IChartsManager chartsManager)
         {
@@ -44,7 +44,7 @@ namespace Model.Client
 
         public IProgramDataProvider ProgramDataProvider { get; }
 
-        public PaneProviderFunctionType SortSolution { get; }
+        public IQuoteService SortSolution { get; }
 
         public IClientTradeProcessor TradeProcessor { get; }
 

@@ -17,7 +17,7 @@ namespace Model.Client
     /// them. The ask is the bid plus the spread in points, a random one up to it when dynamic, or
     /// the difference of the Ask and Bid bars' opens when real.
     /// </summary>
-    public sealed class TesterQuotes : PaneProviderFunctionType, IModelledQuotes
+    public sealed class TesterQuotes : IQuoteService, IModelledQuotes
     {
         /// <summary>
         /// The bytes of a bar: its time, four prices and tick count.

@@ -40,10 +40,10 @@ namespace GarsaVik.Client.Infrastructure
     [Export(typeof(IClientSignalService))]
     [Export(typeof(IBarProvider))]
     [Export(typeof(IMarketService))]
-    [Export(typeof(PaneProviderFunctionType))]
+    [Export(typeof(IQuoteService))]
     [Export(typeof(IPositionService))]
     public sealed class OperationsDecorator
-        : IDisposable, IClientLoginService, IClientSignalService, IBarProvider, PaneProviderFunctionType, IMarketService,
+        : IDisposable, IClientLoginService, IClientSignalService, IBarProvider, IQuoteService, IMarketService,
         IPositionService
     {
         private readonly IEventManager syncObjectInitialized;

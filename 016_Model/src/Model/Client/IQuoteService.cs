@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// The quotes service: which instruments' quotes come in.
     /// </summary>
-    public interface PaneProviderFunctionType
+    public interface IQuoteService
     {
         IEnumerable<Guid> ActiveInstruments { get; }
 
