@@ -180,10 +180,10 @@ namespace GarsaVik.Client.ViewModel.Market
             DomainEventManager.ShowPane<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
             // Each subscription here must be matched by a removal in UnRegisterEvents, or the
             // handlers keep this instance alive after Dispose.
-            DomainEventManager.ShowPane<ActionQueueFunctionType>(OnAllBuildingBarsLoaded);
+            DomainEventManager.ShowPane<AllBuildingBarsLoadedEvent>(OnAllBuildingBarsLoaded);
         }
 
-        private void OnAllBuildingBarsLoaded(ActionQueueFunctionType e)
+        private void OnAllBuildingBarsLoaded(AllBuildingBarsLoadedEvent e)
         {
             foreach (var inst in Instruments)
             {
@@ -202,7 +202,7 @@ namespace GarsaVik.Client.ViewModel.Market
             DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<AssemblyInfoFunctionType>(OnInstrumentsChanged);
             DomainEventManager.ResolveAddin<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
-            DomainEventManager.ResolveAddin<ActionQueueFunctionType>(OnAllBuildingBarsLoaded);
+            DomainEventManager.ResolveAddin<AllBuildingBarsLoadedEvent>(OnAllBuildingBarsLoaded);
         }
 
         private void OnInstrumentsRemoved(MenuItemQueueFunctionType e)

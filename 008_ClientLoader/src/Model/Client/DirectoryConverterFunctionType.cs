@@ -95,7 +95,7 @@ namespace Model.Client
             var ids = loaded.Select(i => i.Id).ToArray();
             quoteService.Subscribe(ids);
             barsService.GetBuildingBars(ids, new Period(PeriodType.Day), PriceType.Bid)
-                .FreeDatabase(t => eventManager.Publish(new ActionQueueFunctionType(t.Result.ToDictionary(b => b.Key, b => (IBar)b.Value))));
+                .FreeDatabase(t => eventManager.Publish(new AllBuildingBarsLoadedEvent(t.Result.ToDictionary(b => b.Key, b => (IBar)b.Value))));
         }
 
         /// <summary>

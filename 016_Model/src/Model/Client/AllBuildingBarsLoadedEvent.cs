@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// The bars being built for the instruments are loaded; keywordsList holds the last bar of each instrument they were loaded for.
     /// </summary>
-    public sealed class ActionQueueFunctionType : DomainEvent
+    public sealed class AllBuildingBarsLoadedEvent : DomainEvent
     {
-        public ActionQueueFunctionType(IDictionary<Guid, IBar> keywordsListValue)
+        public AllBuildingBarsLoadedEvent(IDictionary<Guid, IBar> keywordsListValue)
         {
             keywordsList = keywordsListValue;
         }
