@@ -82,7 +82,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             if (!DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null))
             {
                 DomainEventManager.ShowPane<PathCollectionFunctionType>(ClientTradeProcessor.Current.Id, OnClosedPositionModified);
-                DomainEventManager.ShowPane<ActivityServiceFunctionType>(ClientTradeProcessor.Current.Id, OnMoneyTransferLogsModified);
+                DomainEventManager.ShowPane<MoneyTransferLogsModifiedEvent>(ClientTradeProcessor.Current.Id, OnMoneyTransferLogsModified);
                 DomainEventManager.ShowPane<HistoryPositionsLoadedEvent>(ClientTradeProcessor.Current.Id, OnUpdatePositionsLoadedEventHandler);
             }
         }
@@ -90,7 +90,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private void UnRegisterModifingEvents()
         {
             DomainEventManager.ResolveAddin<PathCollectionFunctionType>(OnClosedPositionModified);
-            DomainEventManager.ResolveAddin<ActivityServiceFunctionType>(OnMoneyTransferLogsModified);
+            DomainEventManager.ResolveAddin<MoneyTransferLogsModifiedEvent>(OnMoneyTransferLogsModified);
             DomainEventManager.ResolveAddin<HistoryPositionsLoadedEvent>(OnUpdatePositionsLoadedEventHandler);
         }
         private void UnRegisterEvents()
@@ -131,7 +131,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             else if (added)
                 ModifyHistoryWatchResult(HistoryWatchResultsChangedAction.HistoryOrderAdded);
         }
-        private void OnMoneyTransferLogsModified(ActivityServiceFunctionType e)
+        private void OnMoneyTransferLogsModified(MoneyTransferLogsModifiedEvent e)
         {
             AddMoneyTransferLogToRange(e.MoneyTransferLogs);
             if (ClientHistoryPositionProcessor.TestAddin)

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// Entries of the money transfer log were loaded or modified; IsLoaded tells that the request is complete.
     /// </summary>
-    public sealed class ActivityServiceFunctionType : DomainEvent
+    public sealed class MoneyTransferLogsModifiedEvent : DomainEvent
     {
-        public ActivityServiceFunctionType(IEnumerable<MoneyTransferLog> moneyTransferLogs, bool isLoaded)
+        public MoneyTransferLogsModifiedEvent(IEnumerable<MoneyTransferLog> moneyTransferLogs, bool isLoaded)
         {
             MoneyTransferLogs = moneyTransferLogs;
             IsLoaded = isLoaded;
