@@ -176,7 +176,7 @@ namespace GarsaVik.Client.ViewModel.Market
         {
             DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
-            DomainEventManager.ShowPane<AssemblyInfoFunctionType>(OnInstrumentsChanged);
+            DomainEventManager.ShowPane<InstrumentsChangedEvent>(OnInstrumentsChanged);
             DomainEventManager.ShowPane<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
             // Each subscription here must be matched by a removal in UnRegisterEvents, or the
             // handlers keep this instance alive after Dispose.
@@ -200,7 +200,7 @@ namespace GarsaVik.Client.ViewModel.Market
         {
             DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
-            DomainEventManager.ResolveAddin<AssemblyInfoFunctionType>(OnInstrumentsChanged);
+            DomainEventManager.ResolveAddin<InstrumentsChangedEvent>(OnInstrumentsChanged);
             DomainEventManager.ResolveAddin<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
             DomainEventManager.ResolveAddin<AllBuildingBarsLoadedEvent>(OnAllBuildingBarsLoaded);
         }
@@ -210,7 +210,7 @@ namespace GarsaVik.Client.ViewModel.Market
             Remove(e.Instrumments);
         }
 
-        private void OnInstrumentsChanged(AssemblyInfoFunctionType e)
+        private void OnInstrumentsChanged(InstrumentsChangedEvent e)
         {
             // A changed instrument is replaced by removing its old view model and creating a new
             // one, not by updating it in place.

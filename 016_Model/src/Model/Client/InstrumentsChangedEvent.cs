@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// Instruments of the terminal changed (their conditions or activation).
     /// </summary>
-    public sealed class AssemblyInfoFunctionType : DomainEvent
+    public sealed class InstrumentsChangedEvent : DomainEvent
     {
-        public AssemblyInfoFunctionType(Instrument[] instrumments)
+        public InstrumentsChangedEvent(Instrument[] instrumments)
         {
             Instrumments = instrumments;
         }
