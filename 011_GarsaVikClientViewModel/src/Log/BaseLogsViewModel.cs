@@ -63,7 +63,7 @@ namespace GarsaVik.Client.ViewModel.Log
             if(this.DomainEventManagerLocal != null)
             {
                 DomainEventManagerLocal.ShowPane<BookmarkEditorFunctionType>(OnSystemLogAdded);
-                DomainEventManagerLocal.ShowPane<AssistantConverterFunctionType>(OnSystemLogsAdded);
+                DomainEventManagerLocal.ShowPane<SystemLogsAddedEvent>(OnSystemLogsAdded);
                 base.SubscribeToEvents();
             }        
         }
@@ -74,7 +74,7 @@ namespace GarsaVik.Client.ViewModel.Log
             {
                 // These must match the handlers subscribed above so each one is removed.
                 DomainEventManagerLocal.ResolveAddin<BookmarkEditorFunctionType>(OnSystemLogAdded);
-                DomainEventManagerLocal.ResolveAddin<AssistantConverterFunctionType>(OnSystemLogsAdded);
+                DomainEventManagerLocal.ResolveAddin<SystemLogsAddedEvent>(OnSystemLogsAdded);
                 base.UnsubscribeFromEvents();
             }
         }
@@ -84,7 +84,7 @@ namespace GarsaVik.Client.ViewModel.Log
             Logs.Add(new LogEntryViewModel(e.Entry));
         }
 
-        void OnSystemLogsAdded(AssistantConverterFunctionType e)
+        void OnSystemLogsAdded(SystemLogsAddedEvent e)
         {
             var entries = e.Entries.Select(l => new LogEntryViewModel(l));
             Logs.AddRange(entries);

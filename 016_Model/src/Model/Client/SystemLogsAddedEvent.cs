@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// Several entries were written to the system log at once.
     /// </summary>
-    public sealed class AssistantConverterFunctionType : DomainEvent
+    public sealed class SystemLogsAddedEvent : DomainEvent
     {
-        public AssistantConverterFunctionType(IEnumerable<LogEntryModel> entries)
+        public SystemLogsAddedEvent(IEnumerable<LogEntryModel> entries)
         {
             Entries = entries;
         }
