@@ -62,7 +62,7 @@ namespace GarsaVik.Client.ViewModel.Log
             // as well.
             if(this.DomainEventManagerLocal != null)
             {
-                DomainEventManagerLocal.ShowPane<BookmarkEditorFunctionType>(OnSystemLogAdded);
+                DomainEventManagerLocal.ShowPane<SystemLogAddedEvent>(OnSystemLogAdded);
                 DomainEventManagerLocal.ShowPane<SystemLogsAddedEvent>(OnSystemLogsAdded);
                 base.SubscribeToEvents();
             }        
@@ -73,13 +73,13 @@ namespace GarsaVik.Client.ViewModel.Log
             if(this.DomainEventManagerLocal != null)
             {
                 // These must match the handlers subscribed above so each one is removed.
-                DomainEventManagerLocal.ResolveAddin<BookmarkEditorFunctionType>(OnSystemLogAdded);
+                DomainEventManagerLocal.ResolveAddin<SystemLogAddedEvent>(OnSystemLogAdded);
                 DomainEventManagerLocal.ResolveAddin<SystemLogsAddedEvent>(OnSystemLogsAdded);
                 base.UnsubscribeFromEvents();
             }
         }
 
-        void OnSystemLogAdded(BookmarkEditorFunctionType e)
+        void OnSystemLogAdded(SystemLogAddedEvent e)
         {
             Logs.Add(new LogEntryViewModel(e.Entry));
         }

@@ -46,9 +46,9 @@ namespace Model.Client
             if (_eventManager == null)
                 return;
             if (Context == null)
-                _eventManager.Publish(new BookmarkEditorFunctionType(entry));
+                _eventManager.Publish(new SystemLogAddedEvent(entry));
             else
-                Context.Post(state => _eventManager.Publish(new BookmarkEditorFunctionType(entry)), null);
+                Context.Post(state => _eventManager.Publish(new SystemLogAddedEvent(entry)), null);
         }
     }
 }

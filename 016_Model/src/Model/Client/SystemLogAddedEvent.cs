@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// An entry was written to the system log.
     /// </summary>
-    public sealed class BookmarkEditorFunctionType : DomainEvent
+    public sealed class SystemLogAddedEvent : DomainEvent
     {
-        public BookmarkEditorFunctionType(LogEntryModel entry)
+        public SystemLogAddedEvent(LogEntryModel entry)
         {
             Entry = entry;
         }
