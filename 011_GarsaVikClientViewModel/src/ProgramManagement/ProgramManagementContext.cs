@@ -590,7 +590,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         {
             base.SubscribeToEvents();
             
-            DomainEventManager.ShowPane<global::Model.Client.ClientTreeFunctionType>(OnIndicatorAddedToChartEvent);
+            DomainEventManager.ShowPane<global::Model.Client.IndicatorAddedToChartEvent>(OnIndicatorAddedToChartEvent);
             
             DomainEventManager.ShowPane<global::Model.Client.VectorSerializerFunctionType>(OnIndicatorRemovedFromChartEvent);
             
@@ -618,7 +618,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         {
             base.UnsubscribeFromEvents();
 
-            DomainEventManager.ResolveAddin<global::Model.Client.ClientTreeFunctionType>(OnIndicatorAddedToChartEvent);
+            DomainEventManager.ResolveAddin<global::Model.Client.IndicatorAddedToChartEvent>(OnIndicatorAddedToChartEvent);
             DomainEventManager.ResolveAddin<global::Model.Client.VectorSerializerFunctionType>(OnIndicatorRemovedFromChartEvent);
             DomainEventManager.ResolveAddin<EditorDesigner>(OnWorkspacechangedEvent);
             DomainEventManager.ResolveAddin<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
@@ -632,7 +632,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             OnPropertyChanged("SelectedInstrumentId");
         }
 
-        private void OnIndicatorAddedToChartEvent(global::Model.Client.ClientTreeFunctionType e)
+        private void OnIndicatorAddedToChartEvent(global::Model.Client.IndicatorAddedToChartEvent e)
         {
             // Duplicates are not filtered, so adding the same indicator twice to one chart stores
             // two equal pairs.

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// An indicator was added to a chart.
     /// </summary>
-    public sealed class ClientTreeFunctionType : DomainEvent
+    public sealed class IndicatorAddedToChartEvent : DomainEvent
     {
-        public ClientTreeFunctionType(Guid indicatorId, Guid chartId)
+        public IndicatorAddedToChartEvent(Guid indicatorId, Guid chartId)
         {
             IndicatorId = indicatorId;
             ChartId = chartId;
