@@ -592,7 +592,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             
             DomainEventManager.ShowPane<global::Model.Client.IndicatorAddedToChartEvent>(OnIndicatorAddedToChartEvent);
             
-            DomainEventManager.ShowPane<global::Model.Client.VectorSerializerFunctionType>(OnIndicatorRemovedFromChartEvent);
+            DomainEventManager.ShowPane<global::Model.Client.IndicatorRemovedFromChartEvent>(OnIndicatorRemovedFromChartEvent);
             
             DomainEventManager.ShowPane<EditorDesigner>(OnWorkspacechangedEvent);
 
@@ -619,7 +619,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             base.UnsubscribeFromEvents();
 
             DomainEventManager.ResolveAddin<global::Model.Client.IndicatorAddedToChartEvent>(OnIndicatorAddedToChartEvent);
-            DomainEventManager.ResolveAddin<global::Model.Client.VectorSerializerFunctionType>(OnIndicatorRemovedFromChartEvent);
+            DomainEventManager.ResolveAddin<global::Model.Client.IndicatorRemovedFromChartEvent>(OnIndicatorRemovedFromChartEvent);
             DomainEventManager.ResolveAddin<EditorDesigner>(OnWorkspacechangedEvent);
             DomainEventManager.ResolveAddin<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
             DomainEventManager.ResolveAddin<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
@@ -639,7 +639,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             CustomIdicatorsIds.Add(Tuple.Create(e.IndicatorId, e.ChartId));
         }
 
-        private void OnIndicatorRemovedFromChartEvent(global::Model.Client.VectorSerializerFunctionType e)
+        private void OnIndicatorRemovedFromChartEvent(global::Model.Client.IndicatorRemovedFromChartEvent e)
         {
             // Tuple compares by value, so a newly created pair matches a stored one; only one
             // matching pair is removed per event.

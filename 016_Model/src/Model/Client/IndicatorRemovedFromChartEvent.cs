@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// An indicator was removed from a chart.
     /// </summary>
-    public sealed class VectorSerializerFunctionType : DomainEvent
+    public sealed class IndicatorRemovedFromChartEvent : DomainEvent
     {
-        public VectorSerializerFunctionType(Guid indicatorId, Guid chartId)
+        public IndicatorRemovedFromChartEvent(Guid indicatorId, Guid chartId)
         {
             IndicatorId = indicatorId;
             ChartId = chartId;
