@@ -124,7 +124,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
-            DomainEventManager.ShowPane<ConfigTypeFunctionType>(OnMarginCall);
+            DomainEventManager.ShowPane<MarginCallEvent>(OnMarginCall);
             DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<TradeConditionChangedEvent>(OnTradeConditionChanged);
 
@@ -163,7 +163,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 UnsubscribeIpammTimer();
         }
 
-        private void OnMarginCall(ConfigTypeFunctionType e)
+        private void OnMarginCall(MarginCallEvent e)
         {
             IsMarginCall = e.IsMarginCall;
         }
@@ -292,7 +292,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private void UnregisterEvents()
         {
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
-            DomainEventManager.ResolveAddin<ConfigTypeFunctionType>(OnMarginCall);
+            DomainEventManager.ResolveAddin<MarginCallEvent>(OnMarginCall);
             DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ResolveAddin<TradeConditionChangedEvent>(OnTradeConditionChanged);

@@ -143,7 +143,7 @@ namespace Client.UIX
 			eventAggregator.ShowPane<Model.Client.PositionUpdatedEvent>(OnPositionChanged);
 			eventAggregator.ShowPane<Client.Contracts.ProjectScope>(OnSoundRequested);
 			eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
-			eventAggregator.ShowPane<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
+			eventAggregator.ShowPane<Model.Client.MarginCallEvent>(OnMarginCallStatus);
 			eventAggregator.ShowPane<Model.Client.IconQueueFunctionType>(OnAccountChanged);
 			eventAggregator.ShowPane<Model.Client.FunctionFunctionType>(OnMessage);
 		}
@@ -154,7 +154,7 @@ namespace Client.UIX
 			eventAggregator.ResolveAddin<Model.Client.PositionUpdatedEvent>(OnPositionChanged);
 			eventAggregator.ResolveAddin<Client.Contracts.ProjectScope>(OnSoundRequested);
 			eventAggregator.ResolveAddin<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
-			eventAggregator.ResolveAddin<Model.Client.ConfigTypeFunctionType>(OnMarginCallStatus);
+			eventAggregator.ResolveAddin<Model.Client.MarginCallEvent>(OnMarginCallStatus);
 			eventAggregator.ResolveAddin<Model.Client.IconQueueFunctionType>(OnAccountChanged);
 			eventAggregator.ResolveAddin<Model.Client.FunctionFunctionType>(OnMessage);
 		}
@@ -164,7 +164,7 @@ namespace Client.UIX
 			PlaySound(SoundsUser.Update);
 		}
 
-		private void OnMarginCallStatus(Model.Client.ConfigTypeFunctionType message)
+		private void OnMarginCallStatus(Model.Client.MarginCallEvent message)
 		{
 			// Plays once at once, then the timer repeats the sound every second; any message
 			// without a margin call stops the repetition.

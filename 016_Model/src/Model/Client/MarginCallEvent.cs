@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// The margin call state of the trade account changed.
     /// </summary>
-    public sealed class ConfigTypeFunctionType : DomainEvent
+    public sealed class MarginCallEvent : DomainEvent
     {
-        public ConfigTypeFunctionType(bool isMarginCall)
+        public MarginCallEvent(bool isMarginCall)
         {
             IsMarginCall = isMarginCall;
         }
