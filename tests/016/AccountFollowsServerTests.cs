@@ -113,7 +113,7 @@ namespace Tests.TradeModel
             Assert.Equal(7, announced.Count);
             Assert.Equal(2, history.Positions.Count());
 
-            events.Publish(account.Id, new DirectoryHelperFunctionType(1250m));
+            events.Publish(account.Id, new BalanceChangedEvent(1250m));
             Assert.Equal(1250m, account.Balance);
             Assert.Equal(1250m, account.Equity);
             Assert.Equal(1250m, account.FreeMargin);
@@ -128,7 +128,7 @@ namespace Tests.TradeModel
             var id = Guid.NewGuid();
             service.Active[id] = Position(id, 1);
             Notify(id, ModificationType.Opened);
-            events.Publish(account.Id, new DirectoryHelperFunctionType(5m));
+            events.Publish(account.Id, new BalanceChangedEvent(5m));
             ui.Drain();
             Assert.Empty(account.HidePane);
             Assert.Empty(announced);
@@ -136,11 +136,11 @@ namespace Tests.TradeModel
 
             // Logged in again, then another account is chosen.
             events.Publish(account.Id, new ActivityListFunctionType(account, true));
-            events.Publish(account.Id, new DirectoryHelperFunctionType(900m));
+            events.Publish(account.Id, new BalanceChangedEvent(900m));
             var other = Account();
             events.Publish(other.Id, new ActivityListFunctionType(other, false));
-            events.Publish(account.Id, new DirectoryHelperFunctionType(800m));
-            events.Publish(other.Id, new DirectoryHelperFunctionType(700m));
+            events.Publish(account.Id, new BalanceChangedEvent(800m));
+            events.Publish(other.Id, new BalanceChangedEvent(700m));
             Assert.Equal(900m, account.Balance);
             Assert.Equal(700m, other.Balance);
         }

@@ -376,7 +376,7 @@ namespace GarsaVik.Client.ViewModel.Reports
 
       Model = e.firstName;
       DomainEventManager.ShowPane<HistoryPositionsLoadedEvent>(Model.Id, OnHistoryPositionsLoadedEventHandler);
-      DomainEventManager.ShowPane<DirectoryHelperFunctionType>(ClientTradeProcessor.Current.Id, OnBalanceUpdated);
+      DomainEventManager.ShowPane<BalanceChangedEvent>(ClientTradeProcessor.Current.Id, OnBalanceUpdated);
 
       IsIpamm = e.firstName.Category == AccountCategory.Ipamm;
       // Managed-investment values are shown without decimals and others with two.
@@ -391,7 +391,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     private void OnAccountLoggedOut(AccountLoggedOutEvent obj)
     {
       DomainEventManager.ResolveAddin<HistoryPositionsLoadedEvent>(OnHistoryPositionsLoadedEventHandler);
-      DomainEventManager.ResolveAddin<DirectoryHelperFunctionType>(OnBalanceUpdated);
+      DomainEventManager.ResolveAddin<BalanceChangedEvent>(OnBalanceUpdated);
     }
 
     private void OnHistoryPositionsLoadedEventHandler(HistoryPositionsLoadedEvent e)
@@ -450,7 +450,7 @@ namespace GarsaVik.Client.ViewModel.Reports
                               GarsaVik.Client.Localization.ResourcesLocalization.Resources.WorkspaceManagement_ButtonWorkSpaceReports_Content;
     }
 
-    private void OnBalanceUpdated(DirectoryHelperFunctionType e)
+    private void OnBalanceUpdated(BalanceChangedEvent e)
     {
       Balance = e.PublishBookmark;
     }

@@ -143,7 +143,7 @@ namespace Client.Infrastructure
 					// так что ставим взаит
 					var balance = this.operations.GetBalance().Result;
 					this.logger.Trace(@"New nofification ""Balance {0}""", balance);
-					this.operations.RemoveControl(new DirectoryHelperFunctionType(balance));
+					this.operations.RemoveControl(new BalanceChangedEvent(balance));
 				}
 				catch (Exception exception)
 				{

@@ -124,13 +124,13 @@ namespace Model.Client
         internal void StartFollowing()
         {
             DomainEvents.Subscribe<ServerPositionChangedEvent>(Id, OnServerPositionChanged);
-            DomainEvents.Subscribe<DirectoryHelperFunctionType>(Id, OnBalanceChanged);
+            DomainEvents.Subscribe<BalanceChangedEvent>(Id, OnBalanceChanged);
         }
 
         internal void StopFollowing()
         {
             DomainEvents.Unsubscribe<ServerPositionChangedEvent>(OnServerPositionChanged);
-            DomainEvents.Unsubscribe<DirectoryHelperFunctionType>(OnBalanceChanged);
+            DomainEvents.Unsubscribe<BalanceChangedEvent>(OnBalanceChanged);
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace Model.Client
             }, CancellationToken.None, TaskContinuationOptions.None, scheduler).Unwrap();
         }
 
-        private void OnBalanceChanged(DirectoryHelperFunctionType message)
+        private void OnBalanceChanged(BalanceChangedEvent message)
         {
             Balance = message.Balance;
         }

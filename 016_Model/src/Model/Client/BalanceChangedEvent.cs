@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// The balance of the trade account changed.
     /// </summary>
-    public sealed class DirectoryHelperFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class BalanceChangedEvent : DomainEvent, PackageSiteFunctionType
     {
-        public DirectoryHelperFunctionType(decimal balance)
+        public BalanceChangedEvent(decimal balance)
         {
             Balance = balance;
         }
