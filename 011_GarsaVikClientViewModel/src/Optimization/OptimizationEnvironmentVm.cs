@@ -452,13 +452,13 @@ namespace GarsaVik.Client.ViewModel.Optimization
 						if (!WasStarted)
 						{
 							CurrentProfit = 0;
-							ProgramEnvironment.EventManager.ShowPane<DirectoryTokenFunctionType>(_instrumentId, OnTicksTestedEvent);
+							ProgramEnvironment.EventManager.ShowPane<TicksTestedEvent>(_instrumentId, OnTicksTestedEvent);
 							_timer.Start();
 							WasStarted = true;
 						}
 						break;
 					case ExecutionStatus.Finished:
-						ProgramEnvironment.EventManager.ResolveAddin<DirectoryTokenFunctionType>(OnTicksTestedEvent);
+						ProgramEnvironment.EventManager.ResolveAddin<TicksTestedEvent>(OnTicksTestedEvent);
 						ec.StatusChanged -= ExecutionControllerOnStatusChanged;
 						_timer.Stop();
 						UpdateProgressValue();
@@ -485,7 +485,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			}
 		}
 
-		private void OnTicksTestedEvent(DirectoryTokenFunctionType args)
+		private void OnTicksTestedEvent(TicksTestedEvent args)
 		{
 			TicksTested = args.logInstance;
 		}

@@ -801,7 +801,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 						// A later Started status after a pause is treated as a resume: it is only
 						// logged, and ticks, timer and the security check are not set up again.
 						if (!WasStarted) {
-							ProgramEnvironment.EventManager.ShowPane<DirectoryTokenFunctionType>(Instrument.Id, OnTicksTestedEvent);
+							ProgramEnvironment.EventManager.ShowPane<TicksTestedEvent>(Instrument.Id, OnTicksTestedEvent);
 							_timer.Start();
 							Log(isStartProgramm: true);
 							// Setting this freezes the instrument id, so the chart and log keep
@@ -817,7 +817,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 
 					case ExecutionStatus.Stopped:
 						SetCurrentParams();
-						ProgramEnvironment.EventManager.ResolveAddin<DirectoryTokenFunctionType>(OnTicksTestedEvent);
+						ProgramEnvironment.EventManager.ResolveAddin<TicksTestedEvent>(OnTicksTestedEvent);
 						ProgramEnvironment.SortSolution.Unsubscribe(new[] { ProgramEnvironment.InstrumentId });
 						
 
@@ -1156,7 +1156,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			}
 		}
 
-		private void OnTicksTestedEvent(DirectoryTokenFunctionType e) {
+		private void OnTicksTestedEvent(TicksTestedEvent e) {
 			TicksTested = e.logInstance;
 		}
 

@@ -98,7 +98,7 @@ namespace Tests.ViewModel.Tester
         {
             var env = Modelled(Terminal().Environment());
             ulong ticks = 0;
-            env.EventManager.Subscribe<DirectoryTokenFunctionType>(env.InstrumentId, e => ticks = e.logInstance);
+            env.EventManager.Subscribe<TicksTestedEvent>(env.InstrumentId, e => ticks = e.logInstance);
             var statuses = Run(env, 2);
 
             // Bought at the 10:01 open's ask 1.1012, sold at the 10:03 open's bid 1.1040: +28 points

@@ -134,14 +134,14 @@ namespace Model.Client
                 foreach (var quote in tick)
                     barSeriesFactory.Add(quote);
                 handlers.Wait(() => stopping);
-                eventManager.Publish(instrumentId, new DirectoryTokenFunctionType(count + 1));
+                eventManager.Publish(instrumentId, new TicksTestedEvent(count + 1));
                 var delay = 1024 / Math.Max(1, Speed) - 1;
                 if (delay > 0)
                     Thread.Sleep(delay);
             }
             if (!stopping)
                 time = testTo;
-            eventManager.Publish(instrumentId, new DirectoryTokenFunctionType(count));
+            eventManager.Publish(instrumentId, new TicksTestedEvent(count));
             SetStatus(ExecutionStatus.Stopped, true);
         }
 

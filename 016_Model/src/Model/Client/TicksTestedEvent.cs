@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// The tester went through more ticks of an instrument; logInstance is how many it has tested.
     /// </summary>
-    public sealed class DirectoryTokenFunctionType : DomainEvent
+    public sealed class TicksTestedEvent : DomainEvent
     {
-        public DirectoryTokenFunctionType(ulong logInstanceValue)
+        public TicksTestedEvent(ulong logInstanceValue)
         {
             logInstance = logInstanceValue;
         }
