@@ -177,7 +177,7 @@ namespace GarsaVik.Client.ViewModel.Market
             DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<InstrumentsChangedEvent>(OnInstrumentsChanged);
-            DomainEventManager.ShowPane<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
+            DomainEventManager.ShowPane<InstrumentsRemovedEvent>(OnInstrumentsRemoved);
             // Each subscription here must be matched by a removal in UnRegisterEvents, or the
             // handlers keep this instance alive after Dispose.
             DomainEventManager.ShowPane<AllBuildingBarsLoadedEvent>(OnAllBuildingBarsLoaded);
@@ -201,11 +201,11 @@ namespace GarsaVik.Client.ViewModel.Market
             DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
             DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<InstrumentsChangedEvent>(OnInstrumentsChanged);
-            DomainEventManager.ResolveAddin<MenuItemQueueFunctionType>(OnInstrumentsRemoved);
+            DomainEventManager.ResolveAddin<InstrumentsRemovedEvent>(OnInstrumentsRemoved);
             DomainEventManager.ResolveAddin<AllBuildingBarsLoadedEvent>(OnAllBuildingBarsLoaded);
         }
 
-        private void OnInstrumentsRemoved(MenuItemQueueFunctionType e)
+        private void OnInstrumentsRemoved(InstrumentsRemovedEvent e)
         {
             Remove(e.Instrumments);
         }

@@ -89,7 +89,7 @@ namespace Model.Client
             }
 
             if (removed.Length > 0)
-                eventManager.Publish(new MenuItemQueueFunctionType(removed));
+                eventManager.Publish(new InstrumentsRemovedEvent(removed));
             eventManager.Publish(new InstrumentsAddedEvent(loaded));
 
             var ids = loaded.Select(i => i.Id).ToArray();

@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// Instruments were removed from the terminal.
     /// </summary>
-    public sealed class MenuItemQueueFunctionType : DomainEvent
+    public sealed class InstrumentsRemovedEvent : DomainEvent
     {
-        public MenuItemQueueFunctionType(Instrument[] instrumments)
+        public InstrumentsRemovedEvent(Instrument[] instrumments)
         {
             Instrumments = instrumments;
         }
