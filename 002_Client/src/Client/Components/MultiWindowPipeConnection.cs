@@ -42,7 +42,7 @@ namespace Client.Components {
         }
 
         private void OnConnectionLost(object state) {
-            Messenger.SearchStream<NetworkLayoutFunctionType>(new NetworkLayoutFunctionType());
+            Messenger.SearchStream<CopyCloseRequestedEvent>(new CopyCloseRequestedEvent());
         }
 
         public MultiWindowPipeConnection(IEventManager messenger, SynchronizationContext synchronizationContext, string pipeName = "") {

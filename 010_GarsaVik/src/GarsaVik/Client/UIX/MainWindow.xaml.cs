@@ -1548,7 +1548,7 @@ namespace GarsaVik.Client.UIX
             // The message carries the process id and colour, with false here, while ChangeAppColor
             // sends true for the same message type.
             _eventAggregator.SearchStream(copyStartedMessage);
-            _eventAggregator.ShowPane<NetworkLayoutFunctionType>(OnCopyCloseRequested);
+            _eventAggregator.ShowPane<CopyCloseRequestedEvent>(OnCopyCloseRequested);
             Application.Current.SessionEnding += OnCurrentAppSessionEnding;
         }
 
@@ -1600,7 +1600,7 @@ namespace GarsaVik.Client.UIX
         /// Kill ends the process without raising Closing or Closed, so neither ConfirmClose nor
         /// WindowClosed runs. That is why the copy layout is saved first.
         /// </summary>
-        private void OnCopyCloseRequested(NetworkLayoutFunctionType message)
+        private void OnCopyCloseRequested(CopyCloseRequestedEvent message)
         {
             SaveCopyLayout();
 

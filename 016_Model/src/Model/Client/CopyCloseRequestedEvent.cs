@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The main terminal asks its copies to close.
     /// </summary>
-    public sealed class NetworkLayoutFunctionType : DomainEvent
+    public sealed class CopyCloseRequestedEvent : DomainEvent
     {
     }
 }
