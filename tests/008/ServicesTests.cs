@@ -57,8 +57,8 @@ namespace Tests.ClientLoader
             };
             var history = new ClientHistoryPositionProcessor(null, events, positions, null, null, instruments);
             var account = Make.Account(events);
-            var announced = new List<PathCollectionFunctionType>();
-            events.Subscribe<PathCollectionFunctionType>(account.Id, announced.Add);
+            var announced = new List<ClosedPositionsModifiedEvent>();
+            events.Subscribe<ClosedPositionsModifiedEvent>(account.Id, announced.Add);
             Assert.False(history.TestAddin);
 
             events.Publish(new AccountLoggedInEvent(account, false));

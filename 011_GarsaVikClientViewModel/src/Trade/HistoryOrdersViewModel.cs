@@ -81,7 +81,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // there is no current account.
             if (!DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null))
             {
-                DomainEventManager.ShowPane<PathCollectionFunctionType>(ClientTradeProcessor.Current.Id, OnClosedPositionModified);
+                DomainEventManager.ShowPane<ClosedPositionsModifiedEvent>(ClientTradeProcessor.Current.Id, OnClosedPositionModified);
                 DomainEventManager.ShowPane<MoneyTransferLogsModifiedEvent>(ClientTradeProcessor.Current.Id, OnMoneyTransferLogsModified);
                 DomainEventManager.ShowPane<HistoryPositionsLoadedEvent>(ClientTradeProcessor.Current.Id, OnUpdatePositionsLoadedEventHandler);
             }
@@ -89,7 +89,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         //удаление обработчиков событий изменения истории позиций
         private void UnRegisterModifingEvents()
         {
-            DomainEventManager.ResolveAddin<PathCollectionFunctionType>(OnClosedPositionModified);
+            DomainEventManager.ResolveAddin<ClosedPositionsModifiedEvent>(OnClosedPositionModified);
             DomainEventManager.ResolveAddin<MoneyTransferLogsModifiedEvent>(OnMoneyTransferLogsModified);
             DomainEventManager.ResolveAddin<HistoryPositionsLoadedEvent>(OnUpdatePositionsLoadedEventHandler);
         }
@@ -119,7 +119,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             UnRegisterModifingEvents();
         }
 
-        private void OnClosedPositionModified(PathCollectionFunctionType e) 
+        private void OnClosedPositionModified(ClosedPositionsModifiedEvent e) 
         {
             bool added = AddClosedPositionToRange(e.Positions);
             // если запрос полностью завершен, то сбрасываем индикатор прогресса

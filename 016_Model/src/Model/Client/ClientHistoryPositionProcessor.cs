@@ -157,7 +157,7 @@ namespace Model.Client
         {
             if (account == null)
                 return;
-            eventManager.Publish(account.Id, new PathCollectionFunctionType(DeployRegistry.ToArray(), TestAddin));
+            eventManager.Publish(account.Id, new ClosedPositionsModifiedEvent(DeployRegistry.ToArray(), TestAddin));
             eventManager.Publish(account.Id, new MoneyTransferLogsModifiedEvent(MoneyTransferLogs, TestAddin));
         }
     }

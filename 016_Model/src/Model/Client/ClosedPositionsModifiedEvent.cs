@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// Closed positions of the history were loaded or modified; IsLoaded tells that the request is complete.
     /// </summary>
-    public sealed class PathCollectionFunctionType : DomainEvent
+    public sealed class ClosedPositionsModifiedEvent : DomainEvent
     {
-        public PathCollectionFunctionType(IEnumerable<HistoryPositionRecord> positions, bool isLoaded)
+        public ClosedPositionsModifiedEvent(IEnumerable<HistoryPositionRecord> positions, bool isLoaded)
         {
             Positions = positions;
             IsLoaded = isLoaded;
