@@ -105,7 +105,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private void ClearTradeVm()
         {
             DomainEventManager.ResolveAddin<PositionUpdatedEvent>(OnPositionUpdated);
-            DomainEventManager.ResolveAddin<ReferenceStackFunctionType>(OnReloadActivePositions);
+            DomainEventManager.ResolveAddin<ReloadActivePositionsEvent>(OnReloadActivePositions);
             lock (_syncActivePos)
             {
                 Logger.Info("Clear trade vm. Start");
@@ -185,7 +185,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // These handlers are keyed by account id, so only events for the current account reach
             // this view model.
             DomainEventManager.ShowPane<PositionUpdatedEvent>(Model.Id, OnPositionUpdated);
-            DomainEventManager.ShowPane<ReferenceStackFunctionType>(Model.Id, OnReloadActivePositions);
+            DomainEventManager.ShowPane<ReloadActivePositionsEvent>(Model.Id, OnReloadActivePositions);
 
             lock (_syncActivePos)
             {
@@ -205,7 +205,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             Logger.Info(string.Format("Load position {0} for user {1}", ActivePositions.Count, Model.Number));
         }
 
-        private void OnReloadActivePositions(ReferenceStackFunctionType obj)
+        private void OnReloadActivePositions(ReloadActivePositionsEvent obj)
         {
             ReloadActivePositions(Model.HidePane);
         }
