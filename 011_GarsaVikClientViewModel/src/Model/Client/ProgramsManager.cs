@@ -43,7 +43,7 @@ namespace Model.Client
             foreach (var type in typeof(Indicator).Assembly.GetTypes().Where(t => !t.IsAbstract && typeof(Indicator).IsAssignableFrom(t)
                                                                                  && t.IsDefined(typeof(IndicatorAttribute), false)))
                 indicatorInfos.Add(new IndicatorInfo(type.GUID, true, type));
-            eventManager.Subscribe<MenuItemProviderFunctionType>(OnUserChanged);
+            eventManager.Subscribe<UserChangedEvent>(OnUserChanged);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace Model.Client
         /// The programs of the user logged on replace those of the user before; the binaries store
         /// has already turned to the new user's folder. The standard indicators stay.
         /// </summary>
-        private void OnUserChanged(MenuItemProviderFunctionType message)
+        private void OnUserChanged(UserChangedEvent message)
         {
             foreach (var info in indicatorInfos.Where(i => !i.IsBuiltIn).ToArray())
             {

@@ -27,7 +27,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         {
             // The subscription is made in the base constructor, so a user change can reach
             // OnUserChanged before the derived constructor has finished.
-            domainEventManager.ShowPane<MenuItemProviderFunctionType>(HandleUserChanged);
+            domainEventManager.ShowPane<UserChangedEvent>(HandleUserChanged);
             garsavikDir = programSettings.ProgramDirectoryName;
         }
 
@@ -39,7 +39,7 @@ namespace GarsaVik.Client.Infrastructure.Development.Compilation
         /// <summary>
         /// Обработчик изменения имени пользователя
         /// </summary>
-        private void HandleUserChanged(MenuItemProviderFunctionType userInfo)
+        private void HandleUserChanged(UserChangedEvent userInfo)
         {
             // UserName stays null until the first notification arrives.
             userName = userInfo.rootLog;

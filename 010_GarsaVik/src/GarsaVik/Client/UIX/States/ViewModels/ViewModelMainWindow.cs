@@ -1026,7 +1026,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         private void SubscribeToEvents() {
-            DomainEventManager.ShowPane<MenuItemProviderFunctionType>(OnAccountsReceived);
+            DomainEventManager.ShowPane<UserChangedEvent>(OnAccountsReceived);
             DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ShowPane<ConnectionErrorEvent>(OnConnectionError);
@@ -1039,7 +1039,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         private void UnsubscribeFromEvents() {
-            DomainEventManager.ResolveAddin<MenuItemProviderFunctionType>(OnAccountsReceived);
+            DomainEventManager.ResolveAddin<UserChangedEvent>(OnAccountsReceived);
             DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ResolveAddin<ConnectionErrorEvent>(OnConnectionError);
@@ -1138,7 +1138,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        private void OnAccountsReceived(MenuItemProviderFunctionType message) {
+        private void OnAccountsReceived(UserChangedEvent message) {
             UpdateAccounts(message.sessionID);
             // The count is polled once a second. One request is made right away so the count shows
             // without waiting for the first tick, and a new account list restarts the timer.

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// The user logged in: carries the user's name and the user's trade accounts.
     /// </summary>
-    public sealed class MenuItemProviderFunctionType : DomainEvent
+    public sealed class UserChangedEvent : DomainEvent
     {
-        public MenuItemProviderFunctionType(string userName, IEnumerable<UserTradeAccount> accounts = null)
+        public UserChangedEvent(string userName, IEnumerable<UserTradeAccount> accounts = null)
         {
             rootLog = userName;
             sessionID = accounts;
