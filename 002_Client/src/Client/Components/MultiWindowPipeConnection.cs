@@ -170,7 +170,7 @@ namespace Client.Components {
                 Messenger.SearchStream(new SymbolCollectionFunctionType(pipeDTO.QuotesNotificationBaseDTO));
 
             if (pipeDTO.AvaibleColors != null)
-                Messenger.SearchStream(new AssistantListFunctionType(pipeDTO.AvaibleColors, pipeDTO.IsCopyClosed));
+                Messenger.SearchStream(new AvailableColorsChangedEvent(pipeDTO.AvaibleColors, pipeDTO.IsCopyClosed));
         }
 
         private void SendToPipe(PipeDTO pipeDTO) {
@@ -220,7 +220,7 @@ namespace Client.Components {
             Messenger.ShowPane<DatabaseSerializerFunctionType>(SendQuotes);
             Messenger.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             Messenger.ShowPane<SymbolCollectionFunctionType>(OnQuotesNotification);
-            Messenger.ShowPane<AssistantListFunctionType>(OnAvailableColorsChanged);
+            Messenger.ShowPane<AvailableColorsChangedEvent>(OnAvailableColorsChanged);
         }
 
         private void OnQuotesNotification(SymbolCollectionFunctionType symbolCollectionFunctionType) {
@@ -231,7 +231,7 @@ namespace Client.Components {
             }
         }
 
-        private void OnAvailableColorsChanged(AssistantListFunctionType assistantListFunctionType) {
+        private void OnAvailableColorsChanged(AvailableColorsChangedEvent assistantListFunctionType) {
             var pipeDTO = new PipeDTO(assistantListFunctionType.propStoreEnabled, assistantListFunctionType.fontID);
             SendToPipe(pipeDTO);
         }
@@ -285,7 +285,7 @@ namespace Client.Components {
             if (Messenger != null) {
                 Messenger.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
                 Messenger.ResolveAddin<SymbolCollectionFunctionType>(OnQuotesNotification);
-                Messenger.ResolveAddin<AssistantListFunctionType>(OnAvailableColorsChanged);
+                Messenger.ResolveAddin<AvailableColorsChangedEvent>(OnAvailableColorsChanged);
             }
         }
 

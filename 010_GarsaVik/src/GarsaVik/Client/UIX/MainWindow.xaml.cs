@@ -1524,7 +1524,7 @@ namespace GarsaVik.Client.UIX
             _appColorLogo = (ToggleButton)sender;
             Application.Current.Activated += OnCurrentAppActivated;
             Application.Current.Deactivated += OnCurrentAppDeactivated;
-            _eventAggregator.ShowPane<AssistantListFunctionType>(OnTradingSystemEvent);
+            _eventAggregator.ShowPane<AvailableColorsChangedEvent>(OnTradingSystemEvent);
 
             if (!App.CopyInfo.IsCopy)
             {
@@ -1612,7 +1612,7 @@ namespace GarsaVik.Client.UIX
         /// _syncRoot unless the OS is shutting down. A copy refreshes its taskbar text and writes
         /// its layout again after 500 ms.
         /// </summary>
-        private void OnTradingSystemEvent(AssistantListFunctionType message)
+        private void OnTradingSystemEvent(AvailableColorsChangedEvent message)
         {
             bool isCopy = App.CopyInfo.IsCopy;
 

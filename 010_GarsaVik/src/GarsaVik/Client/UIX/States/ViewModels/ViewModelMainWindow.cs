@@ -767,7 +767,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 }
 
                 processColors[process.Id] = windowColor;
-                DomainEventManager.SearchStream(new AssistantListFunctionType(freeColors, false));
+                DomainEventManager.SearchStream(new AvailableColorsChangedEvent(freeColors, false));
             }
 
             return process;
@@ -829,7 +829,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                     StopProgressTimer();
                     freeColors.Add(copyDialog.ClearBuilder);
                     freeColors.Sort();
-                    DomainEventManager.SearchStream(new AssistantListFunctionType(freeColors, false));
+                    DomainEventManager.SearchStream(new AvailableColorsChangedEvent(freeColors, false));
                     // The continuation runs off the UI thread, so RelaunchCopy marshals LaunchCopy
                     // back through the dispatcher.
                     Task.Delay(100).ContinueWith(RelaunchCopy);
@@ -866,7 +866,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        private void OnCopiesColorsChanged(AssistantListFunctionType message) {
+        private void OnCopiesColorsChanged(AvailableColorsChangedEvent message) {
             if (message.fontID) {
                 if (MultiWindowSettings.Instance.ServerMultiWindowUriCount > 1) {
                     MultiWindowSettings.Instance.ServerMultiWindowUriCount -= 1;
@@ -938,7 +938,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
             // The pool is broadcast after every state change so that all windows keep the same
             // list of free colours.
-            DomainEventManager.SearchStream(new AssistantListFunctionType(freeColors, false));
+            DomainEventManager.SearchStream(new AvailableColorsChangedEvent(freeColors, false));
         }
 
         /// <summary>
@@ -975,7 +975,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                     // The flag is true for every copy except the one recorded in
                     // mainCopyProcessId.
                     var singleCopy = !(mainCopyProcessId == process.Id);
-                    DomainEventManager.SearchStream(new AssistantListFunctionType(freeColors, singleCopy));
+                    DomainEventManager.SearchStream(new AvailableColorsChangedEvent(freeColors, singleCopy));
                     eventLogger.SortProject(LogEvent.V_302_T_CopyClosed, ApplicationInstances - 1);
                 }
             }
@@ -1034,7 +1034,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ShowPane<IconQueueFunctionType>(OnNotificationMessage);
             DomainEventManager.ShowPane<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
-                DomainEventManager.ShowPane<AssistantListFunctionType>(OnCopiesColorsChanged);
+                DomainEventManager.ShowPane<AvailableColorsChangedEvent>(OnCopiesColorsChanged);
             }
         }
 
@@ -1047,7 +1047,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ResolveAddin<IconQueueFunctionType>(OnNotificationMessage);
             DomainEventManager.ResolveAddin<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
-                DomainEventManager.ResolveAddin<AssistantListFunctionType>(OnCopiesColorsChanged);
+                DomainEventManager.ResolveAddin<AvailableColorsChangedEvent>(OnCopiesColorsChanged);
             }
         }
 

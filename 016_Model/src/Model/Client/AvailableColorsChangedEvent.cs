@@ -6,9 +6,9 @@ namespace Model.Client
     /// <summary>
     /// The colours still free for copies of the terminal changed, and whether a copy closed.
     /// </summary>
-    public sealed class AssistantListFunctionType : DomainEvent
+    public sealed class AvailableColorsChangedEvent : DomainEvent
     {
-        public AssistantListFunctionType(List<AppColor> freeColors, bool isCopyClosed)
+        public AvailableColorsChangedEvent(List<AppColor> freeColors, bool isCopyClosed)
         {
             propStoreEnabled = freeColors;
             fontID = isCopyClosed;
