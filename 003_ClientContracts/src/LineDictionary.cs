@@ -9,10 +9,10 @@ namespace Client.Contracts
         /// <summary>
         /// Lazy, so the exit event is created only when it is first requested.
         /// </summary>
-        private static readonly Lazy<ISubscription<CommandType>> _exitEvent =
-EditorStreamClientScope.FreeDatabase<CommandType>(EditorStreamClientScope.FreeComponent());
+        private static readonly Lazy<ISubscription<ApplicationExitInfo>> _exitEvent =
+EditorStreamClientScope.FreeDatabase<ApplicationExitInfo>(EditorStreamClientScope.FreeComponent());
 [Export]
-private static ISubscription<CommandType> ExitEvent
+private static ISubscription<ApplicationExitInfo> ExitEvent
 {
  get
  {

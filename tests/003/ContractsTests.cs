@@ -8,11 +8,11 @@ namespace Tests.ClientContracts
     /// <summary>The contracts that the terminal's parts share: exit event, chart ranges, login.</summary>
     public class ContractsTests
     {
-        private sealed class Exit : IEventHandler<CommandType>
+        private sealed class Exit : IEventHandler<ApplicationExitInfo>
         {
             public int Code = -1;
 
-            public void DisconnectPciture(CommandType value)
+            public void DisconnectPciture(ApplicationExitInfo value)
             {
                 Code = value.ExitCode;
             }
@@ -22,12 +22,12 @@ namespace Tests.ClientContracts
         public void ExitEventIsOneSharedSubscriptionFromTheCatalog()
         {
             var container = new CompositionContainer(new TypeCatalog(typeof(LineDictionary)));
-            var exit = container.GetExportedValue<ISubscription<CommandType>>();
-            Assert.Same(exit, container.GetExportedValue<ISubscription<CommandType>>());
+            var exit = container.GetExportedValue<ISubscription<ApplicationExitInfo>>();
+            Assert.Same(exit, container.GetExportedValue<ISubscription<ApplicationExitInfo>>());
 
             var listener = new Exit();
             exit.FreeComponent(listener);
-            exit.ClearSymbol(new CommandType(3));
+            exit.ClearSymbol(new ApplicationExitInfo(3));
             Assert.Equal(3, listener.Code);
         }
 

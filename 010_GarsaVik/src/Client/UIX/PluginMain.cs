@@ -132,7 +132,7 @@ namespace Client.UIX
       #endregion
 
       [Import]
-      private ISubscription<CommandType> ExitSubscription { get; set; }
+      private ISubscription<ApplicationExitInfo> ExitSubscription { get; set; }
 
       [Import]
       private ConditionAttributeFunctionType RepositoryFactory { get; set; }
@@ -276,7 +276,7 @@ namespace Client.UIX
 
          DomainEventManager.SearchStream<VectorSetFunctionType>(new VectorSetFunctionType());
 
-         ExitSubscription.ClearSymbol(new CommandType(e.ApplicationExitCode));
+         ExitSubscription.ClearSymbol(new ApplicationExitInfo(e.ApplicationExitCode));
 
          log.Debug("OnClosing start reporter");
 

@@ -25,7 +25,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
     [Export(typeof(IInstallerSettingsManager))]
     [XmlRoot("InstallerSettingsManager")]
     [Serializable]
-    public sealed class InstallerSettingsManager : IInstallerSettingsManager, IEventHandler<CommandType>
+    public sealed class InstallerSettingsManager : IInstallerSettingsManager, IEventHandler<ApplicationExitInfo>
     {
         #region Field
 
@@ -42,7 +42,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
 
         #endregion
 
-        private ISubscription<CommandType> _exitSubscription;
+        private ISubscription<ApplicationExitInfo> _exitSubscription;
 
         #region Constructor
 
@@ -231,7 +231,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         /// Saves the current values each time the command arrives. The command argument is not
         /// used.
         /// </summary>
-        public void DisconnectPciture(CommandType command)
+        public void DisconnectPciture(ApplicationExitInfo command)
         {
             ReplaceView(this, _pathToClientSettings);
         }
@@ -246,11 +246,11 @@ namespace GarsaVik.Client.UIX.ClientSettings
         /// field is updated there rather than here.
         /// </summary>
         [Import]
-        private ISubscription<CommandType> ExitSubscription
+        private ISubscription<ApplicationExitInfo> ExitSubscription
         {
             set
             {
-                EditorStreamClientScope.ClearSymbol<CommandType>(this, value, ref _exitSubscription);
+                EditorStreamClientScope.ClearSymbol<ApplicationExitInfo>(this, value, ref _exitSubscription);
             }
         }
 

@@ -1,12 +1,12 @@
 namespace Client.Contracts
 {
-    public sealed class CommandType
+    public sealed class ApplicationExitInfo
     {
 private int _exitCode;
 /// <summary>
 /// Exit code carried with the exit event.
 /// </summary>
-public CommandType(int exitCode)
+public ApplicationExitInfo(int exitCode)
 {
  ExitCode = exitCode;
 }
