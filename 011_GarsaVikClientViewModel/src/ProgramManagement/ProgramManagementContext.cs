@@ -594,7 +594,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             
             DomainEventManager.ShowPane<global::Model.Client.IndicatorRemovedFromChartEvent>(OnIndicatorRemovedFromChartEvent);
             
-            DomainEventManager.ShowPane<EditorDesigner>(OnWorkspacechangedEvent);
+            DomainEventManager.ShowPane<WorkspaceTabSelectedEvent>(OnWorkspacechangedEvent);
 
             DomainEventManager.ShowPane<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
             DomainEventManager.ShowPane<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
@@ -620,7 +620,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
             DomainEventManager.ResolveAddin<global::Model.Client.IndicatorAddedToChartEvent>(OnIndicatorAddedToChartEvent);
             DomainEventManager.ResolveAddin<global::Model.Client.IndicatorRemovedFromChartEvent>(OnIndicatorRemovedFromChartEvent);
-            DomainEventManager.ResolveAddin<EditorDesigner>(OnWorkspacechangedEvent);
+            DomainEventManager.ResolveAddin<WorkspaceTabSelectedEvent>(OnWorkspacechangedEvent);
             DomainEventManager.ResolveAddin<global::Model.Client.AccountLoggedInEvent>(OnAccountLoggeIn);
             DomainEventManager.ResolveAddin<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAddedEvent);
         }
@@ -649,7 +649,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             }
         }
 
-        private void OnWorkspacechangedEvent(EditorDesigner e)
+        private void OnWorkspacechangedEvent(WorkspaceTabSelectedEvent e)
         {
             // Leaving the trade systems workspace turns highlighting off, which marks every active
             // position as UI-active again.

@@ -326,7 +326,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     {
       base.SubscribeToEvents();
 
-      DomainEventManager.ShowPane<EditorDesigner>(OnTabSelectedEvent);
+      DomainEventManager.ShowPane<WorkspaceTabSelectedEvent>(OnTabSelectedEvent);
       DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
       DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
       DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
@@ -338,7 +338,7 @@ namespace GarsaVik.Client.ViewModel.Reports
 
       DomainEventManager.ResolveAddin<HistoryPositionsLoadedEvent>(OnHistoryPositionsLoadedEventHandler);
       DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
-      DomainEventManager.ResolveAddin<EditorDesigner>(OnTabSelectedEvent);
+      DomainEventManager.ResolveAddin<WorkspaceTabSelectedEvent>(OnTabSelectedEvent);
       DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
       DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
     }
@@ -436,7 +436,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       HasConnection = e.variableCount != ConnectionStatus.Offline;
     }
 
-    private void OnTabSelectedEvent(EditorDesigner e)
+    private void OnTabSelectedEvent(WorkspaceTabSelectedEvent e)
     {
       if (e.Data == null)
       {

@@ -577,7 +577,7 @@ namespace Client.Chart
             // Removes the handler before adding it. Every created chart runs this, and the pair
             // keeps OnSelectedToolsEvent registered only once. The handler only acts on the active
             // chart.
-            base.DomainEventManager.ResolveAddin<EditorDesigner>(OnSelectedToolsEvent);
+            base.DomainEventManager.ResolveAddin<WorkspaceTabSelectedEvent>(OnSelectedToolsEvent);
 
             var chartViewModel = new DatabaseToken(base.DomainEventManager, SystemLog, chart, GetChartStyle(), this, IndicatorsManager,
                                                            TradeVm, ClientTradeProcessor, new ActionTree(state), AnalyseContext, ProgramManagementContext, UserSettingsProvider);
@@ -585,7 +585,7 @@ namespace Client.Chart
             // Only IsAutoscrollMode changes are acted on (see OnChartViewModelPropertyChanged).
             chartViewModel.PropertyChanged += OnChartViewModelPropertyChanged;
 
-            base.DomainEventManager.ShowPane<EditorDesigner>(OnSelectedToolsEvent);
+            base.DomainEventManager.ShowPane<WorkspaceTabSelectedEvent>(OnSelectedToolsEvent);
             var symbolLegendViewModel = new ProjectList(base.DomainEventManager, chartViewModel, InstrumentsVm, this, ContextMenuCommands);
 
             // The view's DataContext is the symbol legend view model, not the chart view model.
@@ -624,7 +624,7 @@ namespace Client.Chart
         /// Acts only on the selected tools of the active chart. Entries that are not BaseTool are
         /// skipped.
         /// </summary>
-        private void OnSelectedToolsEvent(EditorDesigner toolsEvent)
+        private void OnSelectedToolsEvent(WorkspaceTabSelectedEvent toolsEvent)
         {
             if (_activeChartView == null)
             {
@@ -1776,7 +1776,7 @@ namespace Client.Chart
         /// </summary>
         protected override void OnDispose()
         {
-            base.DomainEventManager.ResolveAddin<EditorDesigner>(OnSelectedToolsEvent);
+            base.DomainEventManager.ResolveAddin<WorkspaceTabSelectedEvent>(OnSelectedToolsEvent);
         }
 
         private void OnTradeSystemsInWorkChanged(TradeSystemsInWorkCollectionChangedEvent e)

@@ -988,7 +988,7 @@ namespace GarsaVik.Client.UIX
             var context = (WorkspaceManagement)_domainContext;
             context.TestAssembly(tab != null ? tab.Header : null);
 
-            _eventAggregator.SearchStream(new EditorDesigner(PartMainTab.SelectedTabItem, _domainContext.SelectedWorkspace));
+            _eventAggregator.SearchStream(new WorkspaceTabSelectedEvent(PartMainTab.SelectedTabItem, _domainContext.SelectedWorkspace));
         }
 
         private void SaveSelectedTabIndex()

@@ -7,10 +7,10 @@ namespace Client.Contracts
     /// <summary>
     /// Drag-enter data holding the dragged tab item and the workspace tab it targets.
     /// </summary>
-    public sealed class EditorDesigner : DomainEvent
+    public sealed class WorkspaceTabSelectedEvent : DomainEvent
     {
 private WorkspaceTab _tab;
-public EditorDesigner(ExTabItem item, WorkspaceTab tab)
+public WorkspaceTabSelectedEvent(ExTabItem item, WorkspaceTab tab)
 {
  Data = item;
  Tab = tab;
