@@ -317,7 +317,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             }
             else
             {
-                DomainEventManager.SearchStream(new global::Client.Contracts.ProjectScope(SoundsUser.Question));
+                DomainEventManager.SearchStream(new global::Client.Contracts.SoundRequestedEvent(SoundsUser.Question));
 
                 // Only trade systems may be deleted here. Any other program type throws before the
                 // dialog opens.

@@ -690,7 +690,7 @@ namespace GarsaVik.Libralies
         private bool ShowDeleteMessage(string fileName, Common.FileType fileType)
         {
             // Sent before the confirmation dialog, so it happens even when the user declines.
-            DomainEventManager.SearchStream(new ProjectScope(SoundsUser.VaSemesterEnd));
+            DomainEventManager.SearchStream(new SoundRequestedEvent(SoundsUser.VaSemesterEnd));
 
             string itemTypeString = null;
             switch (fileType)

@@ -893,7 +893,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 							} else {
 								ProgressValue = 1;
 								if (!IsVisual) {
-									DomainEventManager.SearchStream<ProjectScope>(new ProjectScope(SoundsUser.TestingFinished));
+									DomainEventManager.SearchStream<SoundRequestedEvent>(new SoundRequestedEvent(SoundsUser.TestingFinished));
 									Action openChartQuestion = () => {
 										var headers = new StringBuilder();
 										foreach (IProgramInfoVm info in Infos) {

@@ -141,7 +141,7 @@ namespace Client.UIX
 		{
 			eventAggregator.ShowPane<Model.Client.AccountLoggedInEvent>(OnAccountInfo);
 			eventAggregator.ShowPane<Model.Client.PositionUpdatedEvent>(OnPositionChanged);
-			eventAggregator.ShowPane<Client.Contracts.ProjectScope>(OnSoundRequested);
+			eventAggregator.ShowPane<Client.Contracts.SoundRequestedEvent>(OnSoundRequested);
 			eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ShowPane<Model.Client.MarginCallEvent>(OnMarginCallStatus);
 			eventAggregator.ShowPane<Model.Client.IconQueueFunctionType>(OnAccountChanged);
@@ -152,7 +152,7 @@ namespace Client.UIX
 		{
 			eventAggregator.ResolveAddin<Model.Client.AccountLoggedInEvent>(OnAccountInfo);
 			eventAggregator.ResolveAddin<Model.Client.PositionUpdatedEvent>(OnPositionChanged);
-			eventAggregator.ResolveAddin<Client.Contracts.ProjectScope>(OnSoundRequested);
+			eventAggregator.ResolveAddin<Client.Contracts.SoundRequestedEvent>(OnSoundRequested);
 			eventAggregator.ResolveAddin<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ResolveAddin<Model.Client.MarginCallEvent>(OnMarginCallStatus);
 			eventAggregator.ResolveAddin<Model.Client.IconQueueFunctionType>(OnAccountChanged);
@@ -197,7 +197,7 @@ namespace Client.UIX
 			logger.Debug(text);
 		}
 
-		private void OnSoundRequested(Client.Contracts.ProjectScope message)
+		private void OnSoundRequested(Client.Contracts.SoundRequestedEvent message)
 		{
 			PlaySound(message.versionList);
 		}

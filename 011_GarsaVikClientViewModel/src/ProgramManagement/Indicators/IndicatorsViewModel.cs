@@ -512,7 +512,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
         private void RemoveUserIndicatorExecute()
         {
-           DomainEventManager.SearchStream<ProjectScope>(new ProjectScope(SoundsUser.Indicators));
+           DomainEventManager.SearchStream<SoundRequestedEvent>(new SoundRequestedEvent(SoundsUser.Indicators));
             string indicatorName = UserIndicatorsTabVm.SelectedIndicator.Header;
 
             string pluginName;

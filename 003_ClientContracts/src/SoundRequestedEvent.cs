@@ -6,11 +6,11 @@ namespace Client.Contracts
     /// <summary>
     /// Carries the user this scope was created for.
     /// </summary>
-    public sealed class ProjectScope : DomainEvent
+    public sealed class SoundRequestedEvent : DomainEvent
     {
 public readonly SoundsUser User;
 public SoundsUser versionList { get { return User; } }
-public ProjectScope(SoundsUser user)
+public SoundRequestedEvent(SoundsUser user)
 {
  this.User = user;
 }
