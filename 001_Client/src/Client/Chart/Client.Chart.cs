@@ -1076,7 +1076,7 @@ namespace Client.Chart {
 	}
 	internal sealed class FunctionHelper {
 		protected internal static readonly FunctionHelper Instance;
-		internal static void FreeDatabase(System.EventHandler<global::Client.Contracts.DeviceEventArgs> versionList, object previousOutput, global::Client.Contracts.DeviceEventArgs logDisposed)
+		internal static void FreeDatabase(System.EventHandler<global::Client.Contracts.ToolStatusEventArgs> versionList, object previousOutput, global::Client.Contracts.ToolStatusEventArgs logDisposed)
 		{
 			versionList(previousOutput, logDisposed);
 		}

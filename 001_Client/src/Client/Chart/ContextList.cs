@@ -34,7 +34,7 @@ namespace Client.Chart
         /// while it is set.
         /// </summary>
         private bool firstOptions;
-        private EventHandler<DeviceEventArgs> MouseExit;
+        private EventHandler<ToolStatusEventArgs> MouseExit;
         private EventHandler PropertyApply;
 
         private IChartTool firstNames;
@@ -115,27 +115,27 @@ namespace Client.Chart
         /// Lock-free subscription: retries the compare-exchange until no other thread has replaced
         /// the delegate between the read and the write.
         /// </summary>
-        public event EventHandler<DeviceEventArgs> propStore
+        public event EventHandler<ToolStatusEventArgs> propStore
         {
             add
             {
-                EventHandler<DeviceEventArgs> eventHandler = MouseExit;
-                EventHandler<DeviceEventArgs> a;
+                EventHandler<ToolStatusEventArgs> eventHandler = MouseExit;
+                EventHandler<ToolStatusEventArgs> a;
                 do
                 {
                     a = eventHandler;
-                    var a2 = (EventHandler<DeviceEventArgs>)ViewHelper.FreeDatabase(a, value);
+                    var a2 = (EventHandler<ToolStatusEventArgs>)ViewHelper.FreeDatabase(a, value);
                     eventHandler = System.Threading.Interlocked.CompareExchange(ref MouseExit, a2, a);
                 } while (eventHandler != a);
             }
             remove
             {
-                EventHandler<DeviceEventArgs> eventHandler = MouseExit;
-                EventHandler<DeviceEventArgs> a;
+                EventHandler<ToolStatusEventArgs> eventHandler = MouseExit;
+                EventHandler<ToolStatusEventArgs> a;
                 do
                 {
                     a = eventHandler;
-                    var a2 = (EventHandler<DeviceEventArgs>)PageCollection.FreeDatabase(a, value);
+                    var a2 = (EventHandler<ToolStatusEventArgs>)PageCollection.FreeDatabase(a, value);
                     eventHandler = System.Threading.Interlocked.CompareExchange(ref MouseExit, a2, a);
                 } while (eventHandler != a);
             }
@@ -245,7 +245,7 @@ namespace Client.Chart
 
             if (previousOutput.ConnectBookmark == (EventMouseButton.Right))
             {
-                ReplaceMenu(new DeviceEventArgs(ToolStatus.Move));
+                ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Move));
                 return true;
             }
             return false;
@@ -339,9 +339,9 @@ namespace Client.Chart
         /// Copying the delegate to a local first keeps a concurrent unsubscribe from leaving a null
         /// between the check and the call.
         /// </summary>
-        protected void ReplaceMenu(DeviceEventArgs versionList)
+        protected void ReplaceMenu(ToolStatusEventArgs versionList)
         {
-            EventHandler<DeviceEventArgs> tmp = MouseExit;
+            EventHandler<ToolStatusEventArgs> tmp = MouseExit;
             if (tmp != null) FunctionHelper.FreeDatabase(tmp, this, versionList);
         }
 

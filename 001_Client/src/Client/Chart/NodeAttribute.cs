@@ -202,7 +202,7 @@ namespace Client.Chart
         /// Reacts only to removal or an open request, and only while a tool is linked; other
         /// statuses are ignored.
         /// </summary>
-        protected virtual void ListGroup(object sender, DeviceEventArgs e)
+        protected virtual void ListGroup(object sender, ToolStatusEventArgs e)
         {
             if (e.Status == ToolStatus.Removed && rootCaption != null)
             {

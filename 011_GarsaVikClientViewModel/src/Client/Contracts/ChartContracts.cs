@@ -17,7 +17,7 @@ namespace Client.Contracts
         bool Selected { get; }
         void ToggleDeployment();
         void ViewPath();
-        event System.EventHandler<DeviceEventArgs> propStore;
+        event System.EventHandler<ToolStatusEventArgs> propStore;
     }
 
     /// <summary>

@@ -176,7 +176,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				{
 					// A right click stops construction and marks the tool as selected with the
 					// points placed so far.
-					ReplaceMenu(new DeviceEventArgs(ToolStatus.Selected));
+					ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Selected));
 					return true;
 				}
 
@@ -200,7 +200,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				Points[PointsCount] = args.ShowResource;
 
-				ReplaceMenu(new DeviceEventArgs(ToolStatus.Drawing));
+				ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Drawing));
 				TestToolbox(EventArgs.Empty);
 
 				return true;

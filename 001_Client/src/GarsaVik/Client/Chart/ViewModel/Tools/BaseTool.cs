@@ -774,7 +774,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                         if (isHandled)
                         {
                             ExtractXmlFile(context, mouseArgs);
-                            ReplaceMenu(new DeviceEventArgs(ToolStatus.New));
+                            ReplaceMenu(new ToolStatusEventArgs(ToolStatus.New));
                             TestToolbox(EventArgs.Empty);
                         }
                     }
@@ -834,7 +834,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             SelectedSegment = -1;
             this.CurrentPointIndex = 0;
             NavigateConfig(this.CursorClip);
-            this.ReplaceMenu(new DeviceEventArgs(ToolStatus.Rebuilt));
+            this.ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Rebuilt));
         }
 
         // Returns true in the case of creation (including dragging points around).
@@ -1029,7 +1029,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 {
                     // The tool allows new point creation.
                     this.points[PointsCount - 1] = mouseArgs.ShowResource;
-                    ReplaceMenu(new DeviceEventArgs(ToolStatus.New));
+                    ReplaceMenu(new ToolStatusEventArgs(ToolStatus.New));
                     TestToolbox(EventArgs.Empty);
                     return true;
                 }
@@ -1191,9 +1191,9 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             DisableActivity();
         }
 
-        protected virtual void ReplaceMenu(DeviceEventArgs args)
+        protected virtual void ReplaceMenu(ToolStatusEventArgs args)
         {
-            EventHandler<DeviceEventArgs> handler = this.propStore;
+            EventHandler<ToolStatusEventArgs> handler = this.propStore;
             if (handler != null)
             {
                 handler(this, args);
@@ -1430,7 +1430,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             this.MouseDirectOverAllStates = false;
 
             // To finish
-            this.ReplaceMenu(new DeviceEventArgs(ToolStatus.Created));
+            this.ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Created));
         }
 
         protected void BatchBuildBookmark(PathProvider context)
@@ -1693,7 +1693,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             renderer.SplitAspect(ClipLeft(bounds, first, second), ClipRight(bounds, first, second), this.IsAbsolutePositioning);
         }
 
-        public event EventHandler<DeviceEventArgs> propStore;
+        public event EventHandler<ToolStatusEventArgs> propStore;
 
         public event EventHandler versionList;
 

@@ -72,7 +72,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     // While the tool is being placed, the next unset point follows the pointer as
                     // a live preview.
                     Points[PointsCount] = textureService.ShowResource;
-                    ReplaceMenu(new DeviceEventArgs(ToolStatus.AllOrNothing));
+                    ReplaceMenu(new ToolStatusEventArgs(ToolStatus.AllOrNothing));
                     TestToolbox(EventArgs.Empty);
                     return true;
                 }
@@ -106,7 +106,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
                     ++CurrentPointIndex;
 
-                    ReplaceMenu(new DeviceEventArgs(ToolStatus.AllOrNothing));
+                    ReplaceMenu(new ToolStatusEventArgs(ToolStatus.AllOrNothing));
                     TestToolbox(EventArgs.Empty);
 
                     return true;

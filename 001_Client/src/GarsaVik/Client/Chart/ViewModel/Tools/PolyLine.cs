@@ -155,7 +155,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					// Release while drawing fixes the trailing point at the mouse position and
 					// marks the tool as created.
 					toolPoints[toolPoints.Count - 1] = point;
-					ReplaceMenu(new DeviceEventArgs(ToolStatus.Created));
+					ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Created));
 					TestToolbox(EventArgs.Empty);
 					return true;
 				}

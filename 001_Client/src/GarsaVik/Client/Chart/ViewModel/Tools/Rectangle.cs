@@ -193,7 +193,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					lastLog = UpdatePoints(chart, timerDisposed, Points);
 				}
 
-				ReplaceMenu(new DeviceEventArgs(ToolStatus.Creating));
+				ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Creating));
 				TestToolbox(EventArgs.Empty);
 				return lastLog;
 			}
@@ -329,7 +329,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				// no further handling runs.
 				if (!AttachToolbar(chart, Points, true))
 				{
-					ReplaceMenu(new DeviceEventArgs(ToolStatus.Created));
+					ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Created));
 					return true;
 				}
 			}

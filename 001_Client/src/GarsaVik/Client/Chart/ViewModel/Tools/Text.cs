@@ -729,7 +729,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			this._needAdjustEditor = false;
 			if (base.PointsCount == 1 && !this._isCreateFinish)
 			{
-				this.ReplaceMenu(new DeviceEventArgs(ToolStatus.Selecting));
+				this.ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Selecting));
 				this.TestToolbox(EventArgs.Empty);
 				if (this._textEditor != null && this._continueDrawText)
 				{
@@ -787,7 +787,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					else
 					{
 						DriveManager.FreeDatabase(this._textEditor);
-						this.ReplaceMenu(new DeviceEventArgs(ToolStatus.Finished));
+						this.ReplaceMenu(new ToolStatusEventArgs(ToolStatus.Finished));
 					}
 					return true;
 				}

@@ -197,7 +197,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     else return lastLog;
                 }
 
-                ReplaceMenu(new global::Client.Contracts.DeviceEventArgs(GarsaVik.Client.Contracts.Chart.ToolStatus.Created));
+                ReplaceMenu(new global::Client.Contracts.ToolStatusEventArgs(GarsaVik.Client.Contracts.Chart.ToolStatus.Created));
                 TestToolbox(EventArgs.Empty);
                 return true;
             }
@@ -345,7 +345,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                         if (!(global::Client.Chart.ComponentResolver.FreeDatabase(global::Client.Chart.PathManager.FreeDatabase(ref point1) - global::Client.Chart.PathManager.FreeDatabase(ref point2)) > 5 &&
                               global::Client.Chart.ComponentResolver.FreeDatabase(global::Client.Chart.MemoryEditor.FreeDatabase(ref point1) - global::Client.Chart.MemoryEditor.FreeDatabase(ref point2)) > 5))
                         {
-                            ReplaceMenu(new global::Client.Contracts.DeviceEventArgs(GarsaVik.Client.Contracts.Chart.ToolStatus.Aborted));
+                            ReplaceMenu(new global::Client.Contracts.ToolStatusEventArgs(GarsaVik.Client.Contracts.Chart.ToolStatus.Aborted));
                             TestToolbox(EventArgs.Empty);
                             return true;
                         }
@@ -355,7 +355,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     // the apex again.
                     PointsCount--;
                     baseCreated = true;
-                    ReplaceMenu(new global::Client.Contracts.DeviceEventArgs(GarsaVik.Client.Contracts.Chart.ToolStatus.Created));
+                    ReplaceMenu(new global::Client.Contracts.ToolStatusEventArgs(GarsaVik.Client.Contracts.Chart.ToolStatus.Created));
                     TestToolbox(EventArgs.Empty);
                     return true;
                 }

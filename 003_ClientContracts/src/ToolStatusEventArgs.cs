@@ -2,13 +2,13 @@ using System;
 using GarsaVik.Client.Contracts.Chart;
 namespace Client.Contracts
 {
-    public sealed class DeviceEventArgs : EventArgs
+    public sealed class ToolStatusEventArgs : EventArgs
     {
 private ToolStatus _status;
 /// <summary>
 /// Carries the status reported by a data-service event.
 /// </summary>
-public DeviceEventArgs(ToolStatus status)
+public ToolStatusEventArgs(ToolStatus status)
 {
  Status = status;
 }
