@@ -8,7 +8,7 @@ namespace Client.Chart
 	/// <summary>
 	/// Описывает контекст отрисовки подписи
 	/// </summary>
-	public sealed class CommandSettings: ContextStream
+	public sealed class CommandSettings: ContextMenuItemViewModel
 	{
 		/// <summary>
 		/// Holds the kind of label this context draws; the default is the enum's zero value.

@@ -23,7 +23,7 @@ namespace Client.Chart
 	{
 		private string selectedInstrumentName;
 		private bool isReplaceChartPopupOpen;
-		private readonly ObservableCollection<ContextStream> instruments = new ObservableCollection<ContextStream>();
+		private readonly ObservableCollection<ContextMenuItemViewModel> instruments = new ObservableCollection<ContextMenuItemViewModel>();
 		private readonly IChartViewModel chartViewModel;
 		private readonly IInstrumentsVm instrumentsViewModel;
 		private readonly IChartViewManager chartViewManager;
@@ -117,7 +117,7 @@ namespace Client.Chart
 		{
 			get
 			{
-				// The command is created once on first use, so every ContextStream shares the same
+				// The command is created once on first use, so every ContextMenuItemViewModel shares the same
 				// instance and passes its own Id as the parameter.
 				return this.selectInstrumentCommand ?? (this.selectInstrumentCommand = new PluginLoaderClientScope<Guid>(this.ChangeInstrument));
 			}
@@ -129,7 +129,7 @@ namespace Client.Chart
 		/// <value>
 		/// The instruments.
 		/// </value>
-		public ObservableCollection<ContextStream> Instruments
+		public ObservableCollection<ContextMenuItemViewModel> Instruments
 		{
 			get
 			{
@@ -373,7 +373,7 @@ namespace Client.Chart
 				return;
 			}
 
-			var contextStream = new ContextStream
+			var contextStream = new ContextMenuItemViewModel
 			{
 				Content = instrument.Symbol,
 				ToolTip = instrument.Description,

@@ -26,8 +26,8 @@ namespace Client.Components
     private bool _isGridPopupOpened;
     private bool _isPatternPopupOpened;
 
-    private readonly ObservableCollection<ContextStream> _instruments
-      = new ObservableCollection<ContextStream>();
+    private readonly ObservableCollection<ContextMenuItemViewModel> _instruments
+      = new ObservableCollection<ContextMenuItemViewModel>();
 
     private ICommand _selectInstrumentCommand;
     private ICommand _gridCommand;
@@ -97,7 +97,7 @@ namespace Client.Components
         }
     }
 
-    public ObservableCollection<ContextStream> Instruments
+    public ObservableCollection<ContextMenuItemViewModel> Instruments
     {
       get { return _instruments; }
     }
@@ -207,7 +207,7 @@ namespace Client.Components
       // never appears twice.
       if (!Instruments.Any(p => (Guid)p.CommandParameter == instrument.Id))
       {
-        Instruments.Add(new ContextStream
+        Instruments.Add(new ContextMenuItemViewModel
                           {
                             Content = instrument.Symbol, 
                             ToolTip = instrument.Description, 

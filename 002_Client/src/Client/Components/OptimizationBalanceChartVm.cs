@@ -23,7 +23,7 @@ namespace Client.Components
         /// <summary>
         /// Параметры оптимизации
         /// </summary>
-        private ObservableCollection<ContextStream> _parametersValues;
+        private ObservableCollection<ContextMenuItemViewModel> _parametersValues;
         private ICommand _selectParametersCommand;
         private ICommand _selectResultItemCommand;
         private ChartParameter _selectedChartParameter;
@@ -61,21 +61,21 @@ namespace Client.Components
         /// <summary>
         /// Параметры оптимизации
         /// </summary>
-        public ObservableCollection<ContextStream> ParametersValues
+        public ObservableCollection<ContextMenuItemViewModel> ParametersValues
         {
             get
             {
                 // Built on first access. The list order is the menu order, and exactly one item
                 // starts checked.
-                return _parametersValues ?? (_parametersValues = new ObservableCollection<ContextStream>
+                return _parametersValues ?? (_parametersValues = new ObservableCollection<ContextMenuItemViewModel>
                 {
-                    new ContextStream { Content = EnumDescriptionConverter.Convert(ChartParameter.Profit), Command = SelectParametersCommand, CommandParameter = ChartParameter.Profit ,IsChecked = true},
-                    new ContextStream { Content = EnumDescriptionConverter.Convert(ChartParameter.TotalPositions), Command = SelectParametersCommand, CommandParameter = ChartParameter.TotalPositions },
-                    new ContextStream { Content = EnumDescriptionConverter.Convert(ChartParameter.DrawdownCurrency), Command = SelectParametersCommand, CommandParameter = ChartParameter.DrawdownCurrency },
-                    new ContextStream { Content = EnumDescriptionConverter.Convert(ChartParameter.DrawdownPercent), Command = SelectParametersCommand, CommandParameter = ChartParameter.DrawdownPercent },
-                    new ContextStream { Content = EnumDescriptionConverter.Convert(ChartParameter.ProfitRatio), Command = SelectParametersCommand, CommandParameter = ChartParameter.ProfitRatio },
-                    new ContextStream { Content = EnumDescriptionConverter.Convert(ChartParameter.CoefficientOfTrust), Command = SelectParametersCommand, CommandParameter = ChartParameter.CoefficientOfTrust },
-                    new ContextStream { Content = EnumDescriptionConverter.Convert(ChartParameter.Expectation), Command = SelectParametersCommand, CommandParameter = ChartParameter.Expectation }
+                    new ContextMenuItemViewModel { Content = EnumDescriptionConverter.Convert(ChartParameter.Profit), Command = SelectParametersCommand, CommandParameter = ChartParameter.Profit ,IsChecked = true},
+                    new ContextMenuItemViewModel { Content = EnumDescriptionConverter.Convert(ChartParameter.TotalPositions), Command = SelectParametersCommand, CommandParameter = ChartParameter.TotalPositions },
+                    new ContextMenuItemViewModel { Content = EnumDescriptionConverter.Convert(ChartParameter.DrawdownCurrency), Command = SelectParametersCommand, CommandParameter = ChartParameter.DrawdownCurrency },
+                    new ContextMenuItemViewModel { Content = EnumDescriptionConverter.Convert(ChartParameter.DrawdownPercent), Command = SelectParametersCommand, CommandParameter = ChartParameter.DrawdownPercent },
+                    new ContextMenuItemViewModel { Content = EnumDescriptionConverter.Convert(ChartParameter.ProfitRatio), Command = SelectParametersCommand, CommandParameter = ChartParameter.ProfitRatio },
+                    new ContextMenuItemViewModel { Content = EnumDescriptionConverter.Convert(ChartParameter.CoefficientOfTrust), Command = SelectParametersCommand, CommandParameter = ChartParameter.CoefficientOfTrust },
+                    new ContextMenuItemViewModel { Content = EnumDescriptionConverter.Convert(ChartParameter.Expectation), Command = SelectParametersCommand, CommandParameter = ChartParameter.Expectation }
                 });
             }
         }

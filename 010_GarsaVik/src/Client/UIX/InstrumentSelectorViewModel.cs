@@ -21,7 +21,7 @@ namespace Client.UIX
         private readonly IInstrumentsVm instrumentsVm;
         private readonly Action<Guid, bool> selectCallback;
         private object content;
-        private readonly ObservableCollection<ContextStream> instruments = new ObservableCollection<ContextStream>();
+        private readonly ObservableCollection<ContextMenuItemViewModel> instruments = new ObservableCollection<ContextMenuItemViewModel>();
         private string backgroundText;
         private ICommand selectInstrumentCommand;
         private bool isBackgroundMode;
@@ -113,7 +113,7 @@ namespace Client.UIX
         /// <summary>
         /// Gets the available instruments to select.
         /// </summary>
-        public ObservableCollection<ContextStream> Instruments
+        public ObservableCollection<ContextMenuItemViewModel> Instruments
         {
             get { return instruments; }
         }
@@ -225,7 +225,7 @@ namespace Client.UIX
             // Each item is keyed by its instrument id. Every CommandParameter must be a Guid, or
             // the unboxing cast throws. All on an empty list is true, so the first instrument is
             // always added.
-            Instruments.Add(new ContextStream
+            Instruments.Add(new ContextMenuItemViewModel
             {                
                 Content  = instrument.Symbol,
                 ToolTip  = instrument.Description,
@@ -243,7 +243,7 @@ namespace Client.UIX
         private void RemoveInstrument(InstrumentVm instrument)
         {
             // Find the menu item of the instrument.
-            ContextStream instrumentMenuItem = Instruments.SingleOrDefault(m => (Guid) m.CommandParameter == instrument.Id);
+            ContextMenuItemViewModel instrumentMenuItem = Instruments.SingleOrDefault(m => (Guid) m.CommandParameter == instrument.Id);
 
             // Ids are unique because CreateMenuItem checks before adding, so SingleOrDefault finds
             // at most one item. An unknown id is ignored.

@@ -112,7 +112,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// <summary>
         /// Los valores de los trailing stop.
         /// </summary>
-        private ObservableCollection<ContextStream> _trailingStopValues;
+        private ObservableCollection<ContextMenuItemViewModel> _trailingStopValues;
 
         /// <summary>
         /// El comando de c. check del ts.
@@ -293,7 +293,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// <summary>
         /// Obtiene o establece del vm los valores de los trailingstop.
         /// </summary>
-        public ObservableCollection<ContextStream> TrailingStopValues
+        public ObservableCollection<ContextMenuItemViewModel> TrailingStopValues
         {
             get
             {
@@ -301,14 +301,14 @@ namespace GarsaVik.Client.Components.ViewModels
                 // whose parameter is a string, and OnPropertyChangedTradeVm checks it by index.
                 // The presets carry boxed ints.
                 return this._trailingStopValues
-                       ?? (this._trailingStopValues = new ObservableCollection<ContextStream>
+                       ?? (this._trailingStopValues = new ObservableCollection<ContextMenuItemViewModel>
                                 {
-                                    new ContextStream { Content = GarsaVik.Client.Components.ResourcesLocalization.Resources.PositionWatchView_PopupTradeAccountsPopup_ButtonBtnDeleteTS_TextBlock_Text, Command = this.TrailingStopCheckedCommand, CommandParameter = "No", IsChecked = true },
-                                    new ContextStream { Content = ChartStruct.LayoutContent(120003), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue100 },
-                                    new ContextStream { Content = ChartStruct.LayoutContent(120004), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue200 },
-                                    new ContextStream { Content = ChartStruct.LayoutContent(120005), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue300 },
-                                    new ContextStream { Content = ChartStruct.LayoutContent(120006), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue500 },
-                                    new ContextStream { Content = ChartStruct.LayoutContent(120007), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue1000 }
+                                    new ContextMenuItemViewModel { Content = GarsaVik.Client.Components.ResourcesLocalization.Resources.PositionWatchView_PopupTradeAccountsPopup_ButtonBtnDeleteTS_TextBlock_Text, Command = this.TrailingStopCheckedCommand, CommandParameter = "No", IsChecked = true },
+                                    new ContextMenuItemViewModel { Content = ChartStruct.LayoutContent(120003), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue100 },
+                                    new ContextMenuItemViewModel { Content = ChartStruct.LayoutContent(120004), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue200 },
+                                    new ContextMenuItemViewModel { Content = ChartStruct.LayoutContent(120005), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue300 },
+                                    new ContextMenuItemViewModel { Content = ChartStruct.LayoutContent(120006), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue500 },
+                                    new ContextMenuItemViewModel { Content = ChartStruct.LayoutContent(120007), Command = this.TrailingStopCheckedCommand, CommandParameter = TsValue1000 }
                                 });
             }
         }
@@ -458,7 +458,7 @@ namespace GarsaVik.Client.Components.ViewModels
 
                     if (isCustom)
                     {
-                        this.TrailingStopValues.Add(new ContextStream
+                        this.TrailingStopValues.Add(new ContextMenuItemViewModel
                         {
                             Content = this.TrailingStop.ToString(CultureInfo.CurrentCulture),
                             Command = this.TrailingStopCheckedCommand,
@@ -478,7 +478,7 @@ namespace GarsaVik.Client.Components.ViewModels
             // Only the first int entry outside the presets is removed. That is enough because at
             // most one custom entry is kept. The "No" entry is never removed, since its string
             // parameter fails the int? cast.
-            ContextStream tsToRemove = null;
+            ContextMenuItemViewModel tsToRemove = null;
             foreach (var ts in this.TrailingStopValues)
             {
                 var option = ts.CommandParameter as int?;
@@ -612,7 +612,7 @@ namespace GarsaVik.Client.Components.ViewModels
                     // DeleteCustomTrailingStop removes it again.
                     if (!isOption)
                     {
-                        this.TrailingStopValues.Add(new ContextStream
+                        this.TrailingStopValues.Add(new ContextMenuItemViewModel
                         {
                             Content = this.TradeVm.SelectedPosition.TrailingStop.ToString(CultureInfo.CurrentCulture),
                             Command = this.TrailingStopCheckedCommand,

@@ -8,7 +8,7 @@ namespace Client.Contracts
     /// Bindable context-menu entry. Each setter raises PropertyChanged only when the value actually
     /// changes, and it starts out enabled.
     /// </summary>
-    public class ContextStream : INotifyPropertyChanged
+    public class ContextMenuItemViewModel : INotifyPropertyChanged
     {
 private ICommand _command;
 private object _commandParameter;
