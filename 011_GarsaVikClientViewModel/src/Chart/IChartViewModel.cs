@@ -79,11 +79,11 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         bool IsActive { get; }
         
-        ConnectionQueue CurrentTool { get; }
+        IDrawingTool CurrentTool { get; }
 
-        List<ConnectionQueue> Tools { get; }
+        List<IDrawingTool> Tools { get; }
 
-        List<ConnectionQueue> SelectedTools { get; }
+        List<IDrawingTool> SelectedTools { get; }
 
         ObservableCollection<IndicatorVm> Indicators { get; }
         ObservableCollection<ProgramManagement.TradeSystems.TradeSystemVm> TradeSystems { get; }

@@ -10,6 +10,6 @@ namespace GarsaVik.Client.ViewModel.Chart
         /// <summary>
         /// Takes any enumerable of tools as one state.
         /// </summary>
-        void AddState(IEnumerable<ConnectionQueue> tools);
+        void AddState(IEnumerable<IDrawingTool> tools);
     }
 }

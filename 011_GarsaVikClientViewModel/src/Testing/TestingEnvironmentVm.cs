@@ -697,7 +697,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			// the new one; a first chart gets autoscroll and autoscale on.
 			var oldChartView = _chartView;
 	
-			var tools = new List<ConnectionQueue>();
+			var tools = new List<IDrawingTool>();
 			BookmarkLoader props = null;
 			if (_chartView != null && _chartView.ViewModel != null) {
 				tools = _chartView.ViewModel.Tools.ToList();

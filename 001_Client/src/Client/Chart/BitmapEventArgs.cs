@@ -881,7 +881,7 @@ namespace Client.Chart
             // MouseDirectOverAllStates gets the tool menu.
             var normalTool = Control.ViewModel.Tools.ToList();
             normalTool.Reverse();
-            Client.Contracts.ConnectionQueue crossTool = null;
+            Client.Contracts.IDrawingTool crossTool = null;
             foreach (var t in normalTool)
             {
                 var baseTool = t as GarsaVik.Client.Chart.ViewModel.Tools.BaseTool;

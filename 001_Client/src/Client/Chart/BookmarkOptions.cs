@@ -73,7 +73,7 @@ namespace Client.Chart
         /// <summary>
         /// Provides functionality to apply user actions to properties.
         /// </summary>
-        private ConnectionQueue referenceTool;
+        private IDrawingTool referenceTool;
 
         /// <summary>
         /// Provides functionality to determine if interaction with properties is required.
@@ -624,7 +624,7 @@ namespace Client.Chart
         /// Определяет тип инструмента для панели свойств.
         /// </summary>
         /// <param name="tool">Отображаемый объект аннотации.</param>
-        private void SetToolType(ConnectionQueue tool)
+        private void SetToolType(IDrawingTool tool)
         {
             IsEnabled = true;
 
@@ -883,7 +883,7 @@ namespace Client.Chart
             }
         }
 
-        private void ApplyCachedProperties(ConnectionQueue tool)
+        private void ApplyCachedProperties(IDrawingTool tool)
         {
             var trendLineProps = tool.Properties as TrendLineProperties;
             if (trendLineProps != null)
@@ -905,7 +905,7 @@ namespace Client.Chart
         /// Свойства инструмента сохраняются в кэше в памяти и в хранилище.
         /// </summary>
         /// <param name="tool">Объект, со свойствами которого осуществляется работа.</param>
-        private void SaveToolProperties(ConnectionQueue tool)
+        private void SaveToolProperties(IDrawingTool tool)
         {
             // Latest properties replace the cached entry for this runtime type, so the newest edit
             // becomes the default for that tool type.
@@ -989,7 +989,7 @@ namespace Client.Chart
         /// Returns the tool of the options source if it is set,
         /// otherwise the selected tool with the highest order index.
         /// </remarks>
-        private ConnectionQueue CurrentlySelectedTool
+        private IDrawingTool CurrentlySelectedTool
         {
             get
             {
@@ -1343,7 +1343,7 @@ namespace Client.Chart
         /// <summary>
         /// Определяет обработчики событий инструментов, при наступлении которых обновляются значения панели.
         /// </summary>
-        private void SubscribeToPriceChanges(ConnectionQueue tool)
+        private void SubscribeToPriceChanges(IDrawingTool tool)
         {
             var symbProps = tool.Properties as SymbolProperties;
             if (symbProps != null)
@@ -1361,7 +1361,7 @@ namespace Client.Chart
         /// <summary>
         /// Очищает обработчики событий инструментов, при наступлении которых обновляются значения панели.
         /// </summary>
-        private void UnsubscribeFromPriceChanges(ConnectionQueue tool)
+        private void UnsubscribeFromPriceChanges(IDrawingTool tool)
         {
             var symbProps = tool.Properties as SymbolProperties;
             if (symbProps != null)
@@ -1492,7 +1492,7 @@ namespace Client.Chart
         /// <summary>
         /// Schedules saving of the tool's properties.
         /// </summary>
-        private void ScheduleSaveToolProperties(ConnectionQueue tool)
+        private void ScheduleSaveToolProperties(IDrawingTool tool)
         {
             // Saving runs on a background task. A null tool, meaning nothing is selected, is
             // ignored.

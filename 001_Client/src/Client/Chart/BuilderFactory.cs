@@ -88,9 +88,9 @@ namespace Client.Chart
             // 個別繪製
             foreach (var p in this.Chart.ChartItems)
             {
-                if (p is ConnectionQueue)
+                if (p is IDrawingTool)
                 {
-                    // Only ConnectionQueue items draw their body before the base drawing. Their
+                    // Only IDrawingTool items draw their body before the base drawing. Their
                     // header waits for the second pass.
                     p.IndicatorBodyRenderer.HideDrive(headerBounds, plotBounds, renderer);
                 }
@@ -130,13 +130,13 @@ namespace Client.Chart
             // 個別繪製 Header
             foreach (var p in this.Chart.ChartItems)
             {
-                if (p is ConnectionQueue)
+                if (p is IDrawingTool)
                 {
                     p.IndicatorHeaderRenderer.HideDrive(headerBounds, plotBounds, renderer);
                 }
                 else
                 {
-                    // Items other than ConnectionQueue draw their body only here, after the base
+                    // Items other than IDrawingTool draw their body only here, after the base
                     // drawing and the name list, so they paint over both. Moving this earlier
                     // changes what ends up on top.
                     p.IndicatorBodyRenderer.HideDrive(headerBounds, plotBounds, renderer);

@@ -100,11 +100,11 @@ namespace Client.Chart
         private PaneCollection renderTradeSystemsManagement;
         private PackageScope positionUnderMouse;
         private double priceUnderMouse;
-        private IList<ConnectionQueue> _removedTools;
+        private IList<IDrawingTool> _removedTools;
         private bool _sessionChanged = true;
         private bool _wasSessionChangedBeforeStateChanged = true;
-        private List<ConnectionQueue> _tools = new List<ConnectionQueue>();
-        private IEnumerable<ConnectionQueue> _selectedTools = new List<ConnectionQueue>();
+        private List<IDrawingTool> _tools = new List<IDrawingTool>();
+        private IEnumerable<IDrawingTool> _selectedTools = new List<IDrawingTool>();
         private readonly ObservableCollection<IndicatorVm> _indicators = new ObservableCollection<IndicatorVm>();
         private IndicatorVm _selectedIndicator;
         private readonly ObservableCollection<TradeSystemVm> _tradeSystems = new ObservableCollection<TradeSystemVm>();
@@ -507,7 +507,7 @@ namespace Client.Chart
             }
         }
         
-        public ConnectionQueue CurrentTool
+        public IDrawingTool CurrentTool
         {
             get
             {
@@ -520,7 +520,7 @@ namespace Client.Chart
             }
         }
         
-        public List<ConnectionQueue> Tools
+        public List<IDrawingTool> Tools
         {
             get
             {
@@ -529,12 +529,12 @@ namespace Client.Chart
                 // _itemsInternal will see a stale list.
                 if (_sessionChanged)
                 {
-                    _tools = new List<ConnectionQueue>();
+                    _tools = new List<IDrawingTool>();
 
                     var items = _itemsInternal.ToList();
-                    if (items.Any(item => item is ConnectionQueue))
+                    if (items.Any(item => item is IDrawingTool))
                     {
-                        _tools = items.Where(item => item is ConnectionQueue).Cast<ConnectionQueue>().ToList();
+                        _tools = items.Where(item => item is IDrawingTool).Cast<IDrawingTool>().ToList();
                     }
                     
                     _sessionChanged = false;
@@ -544,7 +544,7 @@ namespace Client.Chart
             }
         }
 
-        public List<ConnectionQueue> SelectedTools
+        public List<IDrawingTool> SelectedTools
         {
             get
             {
@@ -981,14 +981,14 @@ namespace Client.Chart
             if (string.IsNullOrEmpty(toolType))
             {
                 // An empty or null type name ends tool drawing mode. Names that do not resolve, or
-                // resolve to a type that is not a ConnectionQueue, are ignored without notice.
+                // resolve to a type that is not a IDrawingTool, are ignored without notice.
                 _inputForm.CloseBitmap(null);
                 return;                
             }
             var type = Type.GetType(toolType);
             if (type != null)
             {
-                var queue = Activator.CreateInstance(type) as ConnectionQueue;
+                var queue = Activator.CreateInstance(type) as IDrawingTool;
                 if (queue != null)
                 {
                     _inputForm.CloseBitmap(queue);
@@ -1628,11 +1628,11 @@ namespace Client.Chart
             }
             else
             {
-                _layoutPropertyManager.ResolveAddin(new List<ConnectionQueue>());
+                _layoutPropertyManager.ResolveAddin(new List<IDrawingTool>());
             }
         }
 
-        private ConnectionQueue FormatDomain(IChartTool chartTool)
+        private IDrawingTool FormatDomain(IChartTool chartTool)
         {
             string name = chartTool.Type.GetDescription().TypeName;
             log.Trace("Creating chart item of type {0}: {1}", chartTool.Type, name);
@@ -1645,7 +1645,7 @@ namespace Client.Chart
                 if (chartToolType != null)
                 {
                     var toolInstance = Activator.CreateInstance(chartToolType, new object[] { chartTool });
-                    var newtool = toolInstance as ConnectionQueue;
+                    var newtool = toolInstance as IDrawingTool;
                     log.Trace("Chart item is created");
                     return newtool;
                 }
@@ -1661,7 +1661,7 @@ namespace Client.Chart
                 tool.Instrument = Instrument;
             }
 
-            // Items that are not ConnectionQueue but carry a tool still need the new period.
+            // Items that are not IDrawingTool but carry a tool still need the new period.
             foreach (var item in _itemsInternal)
             {
                 var tool = item as NodeAttribute;
@@ -1681,7 +1681,7 @@ namespace Client.Chart
         #endregion  
         #region Toolbox
         
-        public IList<ConnectionQueue> RemovedTools
+        public IList<IDrawingTool> RemovedTools
         {
             get { return _removedTools; }
             private set
@@ -1712,7 +1712,7 @@ namespace Client.Chart
             OnPropertyChanged("Tools");
         }
 
-        public ConnectionQueue SplitDevice(ConnectionQueue items)
+        public IDrawingTool SplitDevice(IDrawingTool items)
         {
             log.Trace("Split tool of type {0}", items.ChartTool.Type);
             _logs.Add(new BitmapSet{Message = "Split tool!!"});
@@ -1736,7 +1736,7 @@ namespace Client.Chart
             return null;
         }
 
-        private ConnectionQueue ListContext(IChartTool chartTool)
+        private IDrawingTool ListContext(IChartTool chartTool)
         {
             var tool = FormatDomain(chartTool);
             // A fresh order index goes to every created tool, so newer tools order after older
@@ -1750,14 +1750,14 @@ namespace Client.Chart
             return tool;
         }
 
-        private void BuildDevice(ConnectionQueue items)
+        private void BuildDevice(IDrawingTool items)
         {
             items.PropertyChanged -= TestControl;
             RemoveChartItem(items);
             items.Dispose();
         }
 
-        private ConnectionQueue FreeDrive(IChartTool chartTool)
+        private IDrawingTool FreeDrive(IChartTool chartTool)
         {
             // SingleOrDefault throws if two view models wrap the same chart tool, so this expects
             // a one-to-one mapping.
@@ -1947,7 +1947,7 @@ namespace Client.Chart
             // manager.
             if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == "Selected" || e.PropertyName == "Properties")
             {
-                ConnectionQueue toolItem = (ConnectionQueue) sender;
+                IDrawingTool toolItem = (IDrawingTool) sender;
                 toolItem.OrderIndex = CurrentToolIndex;
                 toolItem.ToggleDeployment();
                 ChartManager.ChartsManager.SortSolution(_chart, toolItem.ChartTool);

@@ -365,11 +365,11 @@ namespace Client.Chart
                 return;
             }
             Type type = Type.GetType(caption);
-            // An unknown type name, or a type that is not a ConnectionQueue, leaves the current
+            // An unknown type name, or a type that is not a IDrawingTool, leaves the current
             // state unchanged.
             if (type != null)
             {
-                ConnectionQueue state = Activator.CreateInstance(type) as ConnectionQueue;
+                IDrawingTool state = Activator.CreateInstance(type) as IDrawingTool;
                 if (state != null)
                 {
                     CloseBitmap(state);
@@ -519,8 +519,8 @@ namespace Client.Chart
     internal class DriveInfo : FileSite, BuilderManager
     {
         private readonly DatabaseToken _model;
-        private ConnectionQueue _rubberConnector;
-        private ConnectionQueue _displaySettings;
+        private IDrawingTool _rubberConnector;
+        private IDrawingTool _displaySettings;
 
         public DriveInfo(DatabaseToken model)
         {
@@ -588,7 +588,7 @@ namespace Client.Chart
         }
 
         /// <summary>
-        /// Two passes. First the bodies of tools (FileScope, ImageEventArgs, ConnectionQueue) are
+        /// Two passes. First the bodies of tools (FileScope, ImageEventArgs, IDrawingTool) are
         /// drawn. Then headers and the bodies of other items are drawn on top.
         /// </summary>
         public override void HideDrive(Rect area, Rect clipArea, ViewAttribute view)
@@ -596,7 +596,7 @@ namespace Client.Chart
             var renderers = Chart.ChartItems.ToList();
             foreach (var renderer in renderers)
             {
-                if (renderer is FileScope || renderer is ImageEventArgs || renderer is ConnectionQueue)
+                if (renderer is FileScope || renderer is ImageEventArgs || renderer is IDrawingTool)
                 {
                     renderer.BodyRenderer.HideDrive(area, clipArea, view);
                 }
@@ -606,7 +606,7 @@ namespace Client.Chart
                 bool isScenarioTool = renderer is ImageEventArgs;
                 if (isScenarioTool ||
                     renderer is FileScope ||
-                    renderer is ConnectionQueue)
+                    renderer is IDrawingTool)
                 {
                     renderer.HeaderRenderer.HideDrive(area, clipArea, view);
                     // ImageEventArgs items get their body drawn a second time, above the other
@@ -806,17 +806,17 @@ namespace Client.Chart
 
         private void OnCommitActivity(DatabaseLayout renderer)
         {
-            ConnectionQueue newCurrentTool = renderer as ConnectionQueue;
+            IDrawingTool newCurrentTool = renderer as IDrawingTool;
             if (newCurrentTool == null)
             {
                 return;
             }
-            // Only a ConnectionQueue commits an undo state. Other items take the event without
+            // Only a IDrawingTool commits an undo state. Other items take the event without
             // recording history.
             Chart.UndoRedoManager.AddState(Chart.Tools);
         }
 
-        private void OnChartMouseButtonDown(ConnectionQueue sender, ReferenceHelper args)
+        private void OnChartMouseButtonDown(IDrawingTool sender, ReferenceHelper args)
         {
             if (sender.Selected)
             {

@@ -23,12 +23,12 @@ namespace Client.Chart
         protected DatabaseToken @lock;
         protected DatabaseToken childLog;
 
-        protected ConnectionQueue rootCaption;
+        protected IDrawingTool rootCaption;
         #endregion
 
         #region Внутренние свойства
 
-        internal ConnectionQueue Tool
+        internal IDrawingTool Tool
         {
             get { return rootCaption; }
         }
@@ -115,7 +115,7 @@ namespace Client.Chart
         /// Links this indicator to a tool. Any current tool is detached first; a null tool leaves
         /// the indicator unlinked.
         /// </summary>
-        public void CloseBitmap(ConnectionQueue tool)
+        public void CloseBitmap(IDrawingTool tool)
         {
             if (rootCaption != null)            
                 LoadGroup();

@@ -100,7 +100,7 @@ namespace Client.Chart
         /// <summary>
         /// Sets the baseline snapshot without recording history. The stacks are left untouched.
         /// </summary>
-        public void ResolveAddin(IEnumerable<ConnectionQueue> state)
+        public void ResolveAddin(IEnumerable<IDrawingTool> state)
         {
             var newList = Enumerable.Empty<NetworkDictionary>().ToList();
             if (state.Any())
@@ -113,7 +113,7 @@ namespace Client.Chart
         /// Records a new snapshot. An identical snapshot is ignored, so repeated notifications add
         /// no undo steps. Any new state invalidates the redo history.
         /// </summary>
-        public void AddState(IEnumerable<ConnectionQueue> tools)
+        public void AddState(IEnumerable<IDrawingTool> tools)
         {
             var curr = tools.ToList();
             var @new = curr.Select(q => new NetworkDictionary(q, q.Points,
@@ -176,15 +176,15 @@ namespace Client.Chart
             public System.Windows.Point[] versionList;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties previousOutput;
             public GarsaVik.Model.Client.Chart.IChartToolProperties logDisposed;
-            public ConnectionQueue @lock;
+            public IDrawingTool @lock;
             public Point[] PointsArray => versionList;
             public Point[] NewPoints => versionList;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Prop => previousOutput;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Properties => previousOutput;
             public GarsaVik.Model.Client.Chart.IChartToolProperties NewProperties => logDisposed;
-            public ConnectionQueue Tool => @lock;
+            public IDrawingTool Tool => @lock;
 
-            public NetworkDictionary(ConnectionQueue tool, Point[] points,
+            public NetworkDictionary(IDrawingTool tool, Point[] points,
                 GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties properties, GarsaVik.Model.Client.Chart.IChartToolProperties toolProperties)
             {
                 this.versionList = new Point[points.Length];

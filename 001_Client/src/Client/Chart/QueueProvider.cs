@@ -164,14 +164,14 @@ namespace Client.Chart
 
 			// Render series.
 			{
-				// Only ConnectionQueue and DeploymentSet items draw onto the indicator axis; other
+				// Only IDrawingTool and DeploymentSet items draw onto the indicator axis; other
 				// chart items are skipped.
 				IEnumerable<DatabaseLayout> editors = chart.ChartItems;
 
 				foreach (DatabaseLayout editor in editors)
 				{
 					// We render only custom rendered things.
-					if (editor is ConnectionQueue || editor is DeploymentSet)
+					if (editor is IDrawingTool || editor is DeploymentSet)
 						editor.IndicatorYAxisRenderer.HideDrive(clippingBounds, rect, context);
 				} // foreach
 			}

@@ -24,7 +24,7 @@ namespace Client.Chart
 	internal class DirectoryEventArgs : PackageSettings
 	{
 		// Собственно, выбранный период (запоминается при рисовании первой точки)
-		protected readonly Client.Contracts.ConnectionQueue namesSet;
+		protected readonly Client.Contracts.IDrawingTool namesSet;
 
 		// Заливка
 		private readonly FillStyle fillStyle;
@@ -33,7 +33,7 @@ namespace Client.Chart
 		private double periodLength;
 
 
-		public DirectoryEventArgs(Client.Contracts.ConnectionQueue tool, FillStyle style)
+		public DirectoryEventArgs(Client.Contracts.IDrawingTool tool, FillStyle style)
 		{
 			namesSet = tool;
 			fillStyle = style;

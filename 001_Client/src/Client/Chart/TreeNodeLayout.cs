@@ -631,7 +631,7 @@ namespace Client.Chart
                 return;
             }
 
-            foreach (ConnectionQueue tool in _activeChartView.ViewModel.SelectedTools)
+            foreach (IDrawingTool tool in _activeChartView.ViewModel.SelectedTools)
             {
                 var animation = tool as BaseTool;
                 if (animation != null)
@@ -1455,7 +1455,7 @@ namespace Client.Chart
             }
         }
 
-        private ConnectionQueue CurrentTool
+        private IDrawingTool CurrentTool
         {
             get { return _toolManager.Tool; }
         }

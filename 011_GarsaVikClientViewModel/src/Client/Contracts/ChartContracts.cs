@@ -5,7 +5,7 @@ namespace Client.Contracts
     /// <summary>
     /// A drawing tool of the chart.
     /// </summary>
-    public interface ConnectionQueue : DatabaseLayout, System.IDisposable, System.ComponentModel.INotifyPropertyChanged
+    public interface IDrawingTool : DatabaseLayout, System.IDisposable, System.ComponentModel.INotifyPropertyChanged
     {
         GarsaVik.Model.Client.Chart.IChartTool ChartTool { get; }
         System.Windows.Forms.Cursor Cursor { get; }

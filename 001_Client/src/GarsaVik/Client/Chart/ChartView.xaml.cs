@@ -844,7 +844,7 @@ namespace GarsaVik.Client.Chart
 					// the mouse decides the cursor.
 					var drawingTools = ViewModel.SelectedTools.ToList();
 					drawingTools.Reverse();
-					foreach (ConnectionQueue tool in drawingTools)
+					foreach (IDrawingTool tool in drawingTools)
 					{
 						if (tool.Cursor != null)
 						{

@@ -423,7 +423,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     }
 
                     this.managerPosition.Text = this.Points[0].Y.ToString(this.PriceFormat);
-                    this.managerPosition.TestVector(this, this.PriceText, ((ConnectionQueue)this).OrderIndex);
+                    this.managerPosition.TestVector(this, this.PriceText, ((IDrawingTool)this).OrderIndex);
 
                     // Округляем X координату переданной точки и сохраняем ее
                     var point = store.ShowResource;
@@ -534,7 +534,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                                 }
 
                                 this.managerPosition.Text = this.Points[0].Y.ToString(this.PriceFormat);
-                                this.managerPosition.TestVector(this, this.PriceText, ((ConnectionQueue)this).OrderIndex);
+                                this.managerPosition.TestVector(this, this.PriceText, ((IDrawingTool)this).OrderIndex);
                                 // pointMoved mirrors WasMoved so that ExitQueue can tell whether
                                 // this drag changed anything.
                                 this.WasMoved = true;
@@ -586,7 +586,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
 
             this.managerPosition.optionsInstance += this.OnSymbolPropertyChanged;
-            this.managerPosition.TestVector(this, this.PriceText, ((ConnectionQueue)this).OrderIndex);
+            this.managerPosition.TestVector(this, this.PriceText, ((IDrawingTool)this).OrderIndex);
         }
 
         /// <summary>

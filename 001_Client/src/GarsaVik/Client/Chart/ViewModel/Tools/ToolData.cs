@@ -26,7 +26,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// Captures the tool's type name, points and properties so the tool can be rebuilt from
         /// serialized data.
         /// </summary>
-        public ToolData(global::Client.Contracts.ConnectionQueue tool)
+        public ToolData(global::Client.Contracts.IDrawingTool tool)
         {
             this.ToolTypeName = global::Client.Chart.ViewProvider.FreeDatabase(global::Client.Chart.ProcessEditor.FreeDatabase(tool));
             this.Points = tool.Points;
@@ -43,12 +43,12 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// Rebuilds a chart tool from stored data, passing the points, properties and the stored
         /// data itself; returns null when the data cannot be read.
         /// </summary>
-        public static global::Client.Contracts.ConnectionQueue SplitAddin(global::Client.Contracts.ActivityStream data)
+        public static global::Client.Contracts.IDrawingTool SplitAddin(global::Client.Contracts.ActivityStream data)
         {
             ToolData obj = ConnectBookmark(data);
             if (obj != null)
             {
-                var tool = global::Client.Chart.PaneDictionary.FreeDatabase(global::Client.Chart.MenuToken.FreeDatabase(obj.ToolTypeName), new object[] { obj.Points, obj.Properties, data }) as global::Client.Contracts.ConnectionQueue;
+                var tool = global::Client.Chart.PaneDictionary.FreeDatabase(global::Client.Chart.MenuToken.FreeDatabase(obj.ToolTypeName), new object[] { obj.Points, obj.Properties, data }) as global::Client.Contracts.IDrawingTool;
                 return tool;
             }
             return null;
