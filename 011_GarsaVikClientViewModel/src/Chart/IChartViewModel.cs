@@ -100,9 +100,9 @@ namespace GarsaVik.Client.ViewModel.Chart
         /// shownInVAxis defaults to false, so callers that omit it get the item without a
         /// vertical-axis entry.
         /// </summary>
-        void AddChartItem(DatabaseLayout item, bool shownInVAxis = false);
+        void AddChartItem(IChartItem item, bool shownInVAxis = false);
 
-        void RemoveChartItem(DatabaseLayout item);
+        void RemoveChartItem(IChartItem item);
 
         /// <summary>
         /// showWindows defaults to false when omitted.

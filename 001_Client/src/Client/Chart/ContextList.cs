@@ -14,7 +14,7 @@ namespace Client.Chart
     /// Crosshair tool for chart panes: follows the mouse, draws guide lines and, while a drag
     /// anchor is set, a small panel with the bar and price distance.
     /// </summary>
-    public sealed class ContextList : IDrawingTool, DatabaseLayout, MethodFactory
+    public sealed class ContextList : IDrawingTool, IChartItem, MethodFactory
     {
         /// <summary>
         /// Point captured on every mouse message; used as the drag anchor when measuring distance.

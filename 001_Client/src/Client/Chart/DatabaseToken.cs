@@ -48,7 +48,7 @@ namespace Client.Chart
     {
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
         private readonly Period defaultPeriod = Period.H1;
-        private readonly SyncObservableCollection<DatabaseLayout> _itemsInternal = new SyncObservableCollection<DatabaseLayout>();
+        private readonly SyncObservableCollection<IChartItem> _itemsInternal = new SyncObservableCollection<IChartItem>();
         private readonly List<BitmapSet> _logs = new List<BitmapSet>();
         private readonly IEventManager _messageServiceClient;
         private readonly ISystemLog _globalAppService;
@@ -1054,7 +1054,7 @@ namespace Client.Chart
             return _chart.BarSeries == null ? DateTime.MinValue : _chart.BarSeries.IndexToDateTime(i);
         }
         
-        internal IList<DatabaseLayout> ChartItems
+        internal IList<IChartItem> ChartItems
         {
             get { return _itemsInternal.ToListSync; }
         }
@@ -1298,7 +1298,7 @@ namespace Client.Chart
                 }
             }
         }
-        public void AddChartItem(DatabaseLayout item, bool shownInVAxis = false)
+        public void AddChartItem(IChartItem item, bool shownInVAxis = false)
         {
             if (shownInVAxis)
             {
@@ -1322,7 +1322,7 @@ namespace Client.Chart
             item.XAxisRenderer.versionList += ((QueueSettings)RenderItemHAxis).CloseMemory;
             item.YAxisRenderer.versionList += ((SymbolQueue)RenderItemVAxis).CloseMemory;
         }
-        public void RemoveChartItem(DatabaseLayout item)
+        public void RemoveChartItem(IChartItem item)
         {
             _itemsInternal.Remove(item);
             // Handlers are detached before disposal so a disposed item cannot trigger a redraw.
@@ -1450,7 +1450,7 @@ namespace Client.Chart
             }
         }
 
-        private void ExtractView(DatabaseLayout first, DatabaseLayout second)
+        private void ExtractView(IChartItem first, IChartItem second)
         {
             var firstIndex = _itemsInternal.IndexOf(first);
             var secondIndex = _itemsInternal.IndexOf(second);
@@ -1463,7 +1463,7 @@ namespace Client.Chart
             }
         }
 
-        private void FindStream(DatabaseLayout item)
+        private void FindStream(IChartItem item)
         {
             item.BodyRenderer.versionList -= ((DriveInfo)RenderItemMain).CloseMemory;
             item.HeaderRenderer.versionList -= ((DriveInfo)RenderItemMain).CloseMemory;

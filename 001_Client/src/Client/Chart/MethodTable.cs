@@ -629,7 +629,7 @@ namespace Client.Chart
             // tried before the header, and the first hit stops the search.
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
-                DatabaseLayout graphicsObject = Chart.ChartItems[i];
+                IChartItem graphicsObject = Chart.ChartItems[i];
                 if (graphicsObject.BodyRenderer.UncheckEmulator(provider, args))
                 {
                     return true;
@@ -646,7 +646,7 @@ namespace Client.Chart
         {
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
-                DatabaseLayout graphicsObject = Chart.ChartItems[i];
+                IChartItem graphicsObject = Chart.ChartItems[i];
                 if (graphicsObject.BodyRenderer.HideSolution(provider, args))
                 {
                     return true;
@@ -663,7 +663,7 @@ namespace Client.Chart
         {
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
-                DatabaseLayout graphicsObject = Chart.ChartItems[i];
+                IChartItem graphicsObject = Chart.ChartItems[i];
                 DeploymentSet deploymentSet = graphicsObject as DeploymentSet;
                 if (deploymentSet != null)
                 {
@@ -724,7 +724,7 @@ namespace Client.Chart
             }
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
-                DatabaseLayout renderer = Chart.ChartItems[i];
+                IChartItem renderer = Chart.ChartItems[i];
                 if (renderer.BodyRenderer.ConnectAddin(provider, args))
                 {
                     OnCommitActivity(renderer);
@@ -746,7 +746,7 @@ namespace Client.Chart
             bool result = Chart.Rates.BodyRenderer.ConnectTemplate(provider, args);
             for (int i = Chart.ChartItems.Count - 1; i >= 2; i--)
             {
-                DatabaseLayout renderer = Chart.ChartItems[i];
+                IChartItem renderer = Chart.ChartItems[i];
                 if (renderer.BodyRenderer.ConnectTemplate(provider, args))
                 {
                     return true;
@@ -764,7 +764,7 @@ namespace Client.Chart
 
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
-                DatabaseLayout renderer = Chart.ChartItems[i];
+                IChartItem renderer = Chart.ChartItems[i];
                 if (renderer.BodyRenderer.ChangeServer(provider, args))
                 {
                     return true;
@@ -784,7 +784,7 @@ namespace Client.Chart
         {
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
-                DatabaseLayout renderer = Chart.ChartItems[i];
+                IChartItem renderer = Chart.ChartItems[i];
                 if (renderer.BodyRenderer.SplitImage(provider, args))
                 {
                     return true;
@@ -804,7 +804,7 @@ namespace Client.Chart
         }
 
 
-        private void OnCommitActivity(DatabaseLayout renderer)
+        private void OnCommitActivity(IChartItem renderer)
         {
             IDrawingTool newCurrentTool = renderer as IDrawingTool;
             if (newCurrentTool == null)

@@ -13,7 +13,7 @@ using System.Windows.Media;
 
 namespace Client.Chart
 {
-    public class NodeAttribute : DatabaseLayout, PaneCollection, MethodFactory, INotifyPropertyChanged
+    public class NodeAttribute : IChartItem, PaneCollection, MethodFactory, INotifyPropertyChanged
     {
         #region Private Members
 
@@ -639,7 +639,7 @@ namespace Client.Chart
     /// Base for tools with no rendering of their own: every renderer is the shared no-op one until
     /// a subclass overrides it.
     /// </summary>
-    public class ControlTree : DatabaseLayout
+    public class ControlTree : IChartItem
     {
         public virtual MethodFactory BodyRenderer
         {

@@ -166,9 +166,9 @@ namespace Client.Chart
 			{
 				// Only IDrawingTool and DeploymentSet items draw onto the indicator axis; other
 				// chart items are skipped.
-				IEnumerable<DatabaseLayout> editors = chart.ChartItems;
+				IEnumerable<IChartItem> editors = chart.ChartItems;
 
-				foreach (DatabaseLayout editor in editors)
+				foreach (IChartItem editor in editors)
 				{
 					// We render only custom rendered things.
 					if (editor is IDrawingTool || editor is DeploymentSet)

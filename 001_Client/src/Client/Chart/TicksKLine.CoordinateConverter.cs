@@ -54,7 +54,7 @@ namespace Client.Chart
         {
             // Iterates a snapshot of the items for the same reason as the X-axis renderer.
             var keywordList = optionsHandle.ChartItems.ToList();
-            foreach (DatabaseLayout inputFileType in keywordList)
+            foreach (IChartItem inputFileType in keywordList)
             {
                 inputFileType.YAxisRenderer.HideDrive(versionList, previousOutput, logDisposed);
             }

@@ -55,8 +55,8 @@ namespace Client.Chart
         {
             // Iterates a copy of the chart items, so a change to the collection during drawing
             // does not break the loop.
-            List<DatabaseLayout> keywordList = optionsHandle.ChartItems.ToList();
-            foreach (DatabaseLayout inputFileType in keywordList)
+            List<IChartItem> keywordList = optionsHandle.ChartItems.ToList();
+            foreach (IChartItem inputFileType in keywordList)
             {
                 inputFileType.XAxisRenderer.HideDrive(versionList, previousOutput, logDisposed);
             }

@@ -5,7 +5,7 @@ namespace Client.Contracts
     /// <summary>
     /// A drawing tool of the chart.
     /// </summary>
-    public interface IDrawingTool : DatabaseLayout, System.IDisposable, System.ComponentModel.INotifyPropertyChanged
+    public interface IDrawingTool : IChartItem, System.IDisposable, System.ComponentModel.INotifyPropertyChanged
     {
         GarsaVik.Model.Client.Chart.IChartTool ChartTool { get; }
         System.Windows.Forms.Cursor Cursor { get; }
@@ -23,7 +23,7 @@ namespace Client.Contracts
     /// <summary>
     /// An item drawn on the chart.
     /// </summary>
-    public interface DatabaseLayout
+    public interface IChartItem
     {
         MethodFactory BodyRenderer { get; }
         MethodFactory HeaderRenderer { get; }

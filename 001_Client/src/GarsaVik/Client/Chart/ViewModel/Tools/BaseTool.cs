@@ -22,7 +22,7 @@ using Rect = System.Windows.Rect;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {
-    public abstract class BaseTool : IDrawingTool, DatabaseLayout, System.ComponentModel.INotifyPropertyChanged, IDisposable, MethodFactory
+    public abstract class BaseTool : IDrawingTool, IChartItem, System.ComponentModel.INotifyPropertyChanged, IDisposable, MethodFactory
     {
         #region Constants
 
