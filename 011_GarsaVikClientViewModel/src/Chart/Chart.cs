@@ -323,7 +323,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 
 		IChartsManager ChartsManager { get; }
 
-		ActivityProvider RatesProperties { get; }
+		IRatesProperties RatesProperties { get; }
 
 		OutlineHelperClientScope ToolPropertiesSetter { get; }
 	}

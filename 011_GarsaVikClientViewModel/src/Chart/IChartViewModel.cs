@@ -35,7 +35,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         IChartStyle Style { get; set; }
 
-        ActivityProvider RatesProperties { get; }
+        IRatesProperties RatesProperties { get; }
 
         BookmarkLoader ViewProperties { get; set; }
 

@@ -614,7 +614,7 @@ namespace Client.Chart
             }
         }
 
-        public ActivityProvider RatesProperties
+        public IRatesProperties RatesProperties
         {
             get
             {

@@ -918,7 +918,7 @@ namespace Client.Chart
 	}
 
 	public sealed class AssistantInfo :
-		ActivityProvider, System.ComponentModel.INotifyPropertyChanged
+		IRatesProperties, System.ComponentModel.INotifyPropertyChanged
 	{
 		#region Constructors
 

@@ -1669,7 +1669,7 @@ namespace Client.Chart
             get { return _toolPropertiesSetter; }
         }
 
-        public ActivityProvider RatesProperties
+        public IRatesProperties RatesProperties
         {
             get { return ActiveChart == null ? null : ActiveChart.RatesProperties; }
         }

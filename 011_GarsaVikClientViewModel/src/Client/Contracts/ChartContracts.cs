@@ -37,7 +37,7 @@ namespace Client.Contracts
     /// <summary>
     /// The settings of the chart's rates.
     /// </summary>
-    public interface ActivityProvider
+    public interface IRatesProperties
     {
         GarsaVik.Client.Contracts.Chart.RatesDrawStyle RatesDrawStyle { get; set; }
     }
