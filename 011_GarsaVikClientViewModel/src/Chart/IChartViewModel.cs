@@ -37,7 +37,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         IRatesProperties RatesProperties { get; }
 
-        BookmarkLoader ViewProperties { get; set; }
+        IChartViewProperties ViewProperties { get; set; }
 
         IChartManager ChartManager { get; }
 

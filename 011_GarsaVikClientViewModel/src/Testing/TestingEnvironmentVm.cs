@@ -698,7 +698,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			var oldChartView = _chartView;
 	
 			var tools = new List<IDrawingTool>();
-			BookmarkLoader props = null;
+			IChartViewProperties props = null;
 			if (_chartView != null && _chartView.ViewModel != null) {
 				tools = _chartView.ViewModel.Tools.ToList();
 				props = _chartView.ViewModel.ViewProperties;

@@ -420,7 +420,7 @@ namespace Client.Chart
             m_visibleRange = Client.Contracts.TextFileStream.versionList;
         }
 
-        public void PublishSolution(Client.Contracts.BookmarkLoader zoomScale)
+        public void PublishSolution(Client.Contracts.IChartViewProperties zoomScale)
         {
             QuoteStub = zoomScale.ScaleX;
             ListComponent = zoomScale.ScaleY;

@@ -87,7 +87,7 @@ namespace Client.Chart
         private PackageScope _historyPositionInfo;
         private PackageScope _activePositionInfo;
         private IChartStyle _style;
-        private BookmarkLoader _viewProperties;
+        private IChartViewProperties _viewProperties;
         private bool showPriceLine;
         private PositionParameter positionParameter;
         private bool _isTickChartMode;
@@ -124,7 +124,7 @@ namespace Client.Chart
             _layoutPropertyManager.ItemsUndone += ReduceWindow;
         }
         
-        public DatabaseToken(IEventManager messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, BookmarkLoader previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, IUserSettingsProvider userSettingsProvider): this()
+        public DatabaseToken(IEventManager messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, IChartViewProperties previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, IUserSettingsProvider userSettingsProvider): this()
         {
             _messageServiceClient = messageServiceClient;
             _globalAppService = globalAppService;
@@ -622,7 +622,7 @@ namespace Client.Chart
             }
         }
         
-        public BookmarkLoader ViewProperties
+        public IChartViewProperties ViewProperties
         {
             get 
             { 

@@ -35,7 +35,7 @@ namespace Client.Chart
         private BitmapEventArgs controller;
         private IContainer components;
         private IChartViewManager viewManager;
-        private Client.Contracts.BookmarkLoader viewProperties;
+        private Client.Contracts.IChartViewProperties viewProperties;
 
         public GroupLayout()
         {
@@ -60,7 +60,7 @@ namespace Client.Chart
                 this.viewManager = value;
             }
         }
-        internal Client.Contracts.BookmarkLoader ViewProperties
+        internal Client.Contracts.IChartViewProperties ViewProperties
         {
             get
             {

@@ -14,7 +14,7 @@ namespace Client.Chart
     /// Abstract view settings of one chart. ActionTree is the shown implementation and stores every
     /// value in a ChartViewState.
     /// </summary>
-    public abstract class MethodTable : GarsaVik.Client.ViewModel.ViewModelBase, BookmarkLoader
+    public abstract class MethodTable : GarsaVik.Client.ViewModel.ViewModelBase, IChartViewProperties
     {
         public abstract string Caption { get; set; }
 

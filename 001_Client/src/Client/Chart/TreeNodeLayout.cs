@@ -1711,7 +1711,7 @@ namespace Client.Chart
         /// </summary>
         private void SetBaseTemplate()
         {
-            BookmarkLoader viewProperties = ActiveChartViewModel.ViewProperties;
+            IChartViewProperties viewProperties = ActiveChartViewModel.ViewProperties;
             var template = new ChartTemplate
             {
                 RatesStyle = ActiveChartViewModel != null && ActiveChartViewModel.RatesProperties != null ? (int)ActiveChartViewModel.RatesProperties.RatesDrawStyle : 0,

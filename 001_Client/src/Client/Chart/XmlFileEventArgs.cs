@@ -22,7 +22,7 @@ namespace Client.Chart
         /// Copies settings from val field by field. ShowIPammStoploss and ShowAskBidPrice are not
         /// copied and keep their defaults of false.
         /// </summary>
-        public XmlFileEventArgs(BookmarkLoader val)
+        public XmlFileEventArgs(IChartViewProperties val)
         {
             // Each assignment goes through its setter, so one change notification is raised per
             // copied property.

@@ -45,7 +45,7 @@ namespace Client.Contracts
     /// <summary>
     /// How the chart view scales and scrolls.
     /// </summary>
-    public interface BookmarkLoader : System.ComponentModel.INotifyPropertyChanged
+    public interface IChartViewProperties : System.ComponentModel.INotifyPropertyChanged
     {
         string Caption { get; set; }
         double ScaleX { get; set; }

@@ -64,7 +64,7 @@ namespace GarsaVik.Client.Chart
 		private bool _isAutoScaled;
 		private bool _isViewInitializationProcessed;
 		private readonly BitmapEventArgs _controller;
-		private BookmarkLoader _viewProperties;
+		private IChartViewProperties _viewProperties;
 		private IChartViewModel _viewModel;
 		private IChartView _cloneView;
 		private Bar _tooltipBar;
@@ -98,7 +98,7 @@ namespace GarsaVik.Client.Chart
 		/// Builds the view around its own view properties until a view model brings its own; the
 		/// chart control's mouse and drag events are handled here.
 		/// </summary>
-		public ChartView(BookmarkLoader viewProperties)
+		public ChartView(IChartViewProperties viewProperties)
 		{
 			InitializeComponent();
 			_controller = new BitmapEventArgs(this, QuotesChart);
@@ -352,7 +352,7 @@ namespace GarsaVik.Client.Chart
 			}
 		}
 
-		public BookmarkLoader ViewProperties
+		public IChartViewProperties ViewProperties
 		{
 			get { return _viewProperties; }
 		}
@@ -374,7 +374,7 @@ namespace GarsaVik.Client.Chart
 		[Import]
 		internal IInstrumentsProcessor InstrumentsProcessor { get; set; }
 
-		private void SetViewProperties(BookmarkLoader viewProperties)
+		private void SetViewProperties(IChartViewProperties viewProperties)
 		{
 			if (viewProperties == null)
 				throw new ArgumentNullException("viewProperties");
