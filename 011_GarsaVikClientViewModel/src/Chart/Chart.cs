@@ -259,7 +259,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 		void SetTimeframe(Period period);
 		string CurrentTimeFrame { get; }
 
-		ObservableCollection<AssemblyDictionary> TimeFrames
+		ObservableCollection<ChartTimeFrame> TimeFrames
 		{
 			get;
 			set;

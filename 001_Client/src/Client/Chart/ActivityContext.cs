@@ -16,7 +16,7 @@ namespace Client.Chart
     [Export(typeof (IManagementChartViewManager))]
     public sealed class ActivityContext : CommandScope, IManagementChartViewManager
     {
-        public ActivityContext(IEnumerable<Contracts.AssemblyDictionary> assemblies, Model.Client.IToolsStyleRepository serverOptions, Dictionary<Type, object> arguments, ProgramManagementContext programManagement) : base(assemblies, serverOptions, arguments)
+        public ActivityContext(IEnumerable<Contracts.ChartTimeFrame> assemblies, Model.Client.IToolsStyleRepository serverOptions, Dictionary<Type, object> arguments, ProgramManagementContext programManagement) : base(assemblies, serverOptions, arguments)
         {
             _tradeSystemsManagementVm = programManagement;
             // Fixed instrument id returned by DefaultInstrumentId.

@@ -37,7 +37,7 @@ namespace Client.Chart
         /// The base constructor takes the dictionaries, account manager and command map as given,
         /// and no state is added here.
         /// </summary>
-        public CommandScope(IEnumerable<AssemblyDictionary> dicts, IToolsStyleRepository commandsAccountManager, Dictionary<Type, object> commands) :
+        public CommandScope(IEnumerable<ChartTimeFrame> dicts, IToolsStyleRepository commandsAccountManager, Dictionary<Type, object> commands) :
             base(dicts, commandsAccountManager, commands)
         {
         }

@@ -99,9 +99,9 @@ namespace Client.Chart
         /// constructors have run. The ObservableCollection constructor throws if timeFrames is
         /// null.
         /// </summary>
-        protected TreeNodeLayout(IEnumerable<AssemblyDictionary> timeFrames, IToolsStyleRepository toolsStyleRepository, Dictionary<Type, object> toolSettings)
+        protected TreeNodeLayout(IEnumerable<ChartTimeFrame> timeFrames, IToolsStyleRepository toolsStyleRepository, Dictionary<Type, object> toolSettings)
         {
-            TimeFrames = new ObservableCollection<AssemblyDictionary>(timeFrames);
+            TimeFrames = new ObservableCollection<ChartTimeFrame>(timeFrames);
             _deleteInstrumentCommand = new WindowQueueClientScope(() => DeleteSelectedTools(), () => CanDeleteSelectedTools());
             _toolManager.PropertyChanged += OnToolManagerPropertyChanged;
             _toolPropertiesSetter = new BookmarkOptions(_toolManager, toolSettings, this)
@@ -1653,7 +1653,7 @@ namespace Client.Chart
 
         }
 
-        public ObservableCollection<AssemblyDictionary> TimeFrames
+        public ObservableCollection<ChartTimeFrame> TimeFrames
         {
             get { return _timeFrames; }
             set { _timeFrames = value; }
@@ -1836,7 +1836,7 @@ namespace Client.Chart
         /// Object that gives methods to work with Chart Tools
         /// </summary>
         private readonly BookmarkOptions _toolPropertiesSetter;
-        private ObservableCollection<AssemblyDictionary> _timeFrames;
+        private ObservableCollection<ChartTimeFrame> _timeFrames;
 
         private ICommand _selecteSymbolCommand;
         private ObservableCollection<CommandSettings> _symbols;

@@ -12,9 +12,9 @@ namespace Client.View
         /// The time frames a chart view manager starts with: one of each base period type, all
         /// shown.
         /// </summary>
-        public static IEnumerable<AssemblyDictionary> FreeDatabase()
+        public static IEnumerable<ChartTimeFrame> FreeDatabase()
         {
-            return Period.GetBaseTypes().Select(type => new AssemblyDictionary(new Period(type).ToString(), true)).ToArray();
+            return Period.GetBaseTypes().Select(type => new ChartTimeFrame(new Period(type).ToString(), true)).ToArray();
         }
     }
 }

@@ -76,9 +76,9 @@ namespace Client.Contracts
     /// A time frame of the chart; its name is the period's text. The toolbars save and restore it
     /// as name plus checked flag (002 ATSDextralToolBarModel builds it from those two).
     /// </summary>
-    public class AssemblyDictionary
+    public class ChartTimeFrame
     {
-        public AssemblyDictionary(string name, bool isChecked)
+        public ChartTimeFrame(string name, bool isChecked)
         {
             Name = name;
             IsChecked = isChecked;

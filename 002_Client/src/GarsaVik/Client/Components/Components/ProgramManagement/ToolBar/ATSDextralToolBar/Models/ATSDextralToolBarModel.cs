@@ -100,10 +100,10 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.ToolBar.ATSDex
                     // they are.
                     if (_timeFrameStatesCollection != null)
                     {
-                        var timeFrames = new ObservableCollection<AssemblyDictionary>();
+                        var timeFrames = new ObservableCollection<ChartTimeFrame>();
                         foreach (var timeFrameItemModel in _timeFrameStatesCollection)
                         {
-                            timeFrames.Add(new AssemblyDictionary(timeFrameItemModel.Name, timeFrameItemModel.IsChecked));
+                            timeFrames.Add(new ChartTimeFrame(timeFrameItemModel.Name, timeFrameItemModel.IsChecked));
                         }
                         ChartViewManager.TimeFrames = timeFrames;
                     }
