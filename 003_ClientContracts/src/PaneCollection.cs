@@ -2,9 +2,9 @@ using System.Windows;
 
 namespace Client.Contracts {
     /// <summary>
-    /// Adds a pixel position and a grid step on top of MethodFactory.
+    /// Adds a pixel position and a grid step on top of IChartItemRenderer.
     /// </summary>
-    public interface PaneCollection : MethodFactory {
+    public interface PaneCollection : IChartItemRenderer {
         Int32Rect Position {
             get;
         }

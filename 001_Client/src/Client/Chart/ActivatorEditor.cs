@@ -37,9 +37,9 @@ namespace Client.Chart
                     // Trade managers are asked first; item managers only see the event if trade
                     // managers decline it.
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).HideSolution(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).HideSolution(this.versionList, chartArgs);
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderItemMain).HideSolution(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).HideSolution(this.versionList, chartArgs);
                 }
 
                 // Section blocks are tried even when the pointer is outside the chart area, as
@@ -55,7 +55,7 @@ namespace Client.Chart
                             // Block coordinates come from the section's own options, with the
                             // pixel position truncated to int first.
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((MethodFactory)section.MainRenderBlock.UnregisterFunction).HideSolution(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).HideSolution(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             // Only the first section whose area holds the point is asked; sections
                             // are assumed not to overlap.
                             break;
@@ -85,9 +85,9 @@ namespace Client.Chart
                     lastPoint = args.ShowResource;
                     var chartArgs = new ReferenceHelper(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, args.ShowPane);
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).PrintDevice(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).PrintDevice(this.versionList, chartArgs);
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderItemMain).PrintDevice(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).PrintDevice(this.versionList, chartArgs);
                 }
 
                 if (!handled)
@@ -99,7 +99,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((MethodFactory)section.MainRenderBlock.UnregisterFunction).PrintDevice(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, args.ShowPane));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).PrintDevice(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, args.ShowPane));
                             break;
                         }
                     }
@@ -124,9 +124,9 @@ namespace Client.Chart
                     lastPoint = args.ShowResource;
                     var chartArgs = new ReferenceHelper(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).ConnectAddin(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).ConnectAddin(this.versionList, chartArgs);
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderItemMain).ConnectAddin(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).ConnectAddin(this.versionList, chartArgs);
                 }
 
                 if (!handled)
@@ -138,7 +138,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((MethodFactory)section.MainRenderBlock.UnregisterFunction).ConnectAddin(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectAddin(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;
                         }
                     }
@@ -163,9 +163,9 @@ namespace Client.Chart
                     lastPoint = args.ShowResource;
                     var chartArgs = new ReferenceHelper(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).ConnectTemplate(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).ConnectTemplate(this.versionList, chartArgs);
                     if (!handled)
-                        handled = ((MethodFactory)this.versionList.Control.ViewModel.RenderItemMain).ConnectTemplate(this.versionList, chartArgs);
+                        handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).ConnectTemplate(this.versionList, chartArgs);
                 }
 
                 if (!handled)
@@ -177,7 +177,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((MethodFactory)section.MainRenderBlock.UnregisterFunction).ConnectTemplate(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectTemplate(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;
                         }
                     }
@@ -192,12 +192,12 @@ namespace Client.Chart
         /// </summary>
         public override bool DisconnectPciture(TextFileSite args)
         {
-            return this.versionList.Control.ViewModel != null && ((MethodFactory)this.versionList.Control.ViewModel.RenderItemMain).ChangeServer(this.versionList, args);
+            return this.versionList.Control.ViewModel != null && ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).ChangeServer(this.versionList, args);
         }
 
         public override bool TestVector(TextFileSite args)
         {
-            return this.versionList.Control.ViewModel != null && ((MethodFactory)this.versionList.Control.ViewModel.RenderItemMain).SplitImage(this.versionList, args);
+            return this.versionList.Control.ViewModel != null && ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).SplitImage(this.versionList, args);
         }
     }
 }

@@ -260,7 +260,7 @@ namespace Client.Chart
 
         public void UpdateClient()
         {
-            m_cachedRange = ((Client.Contracts.MethodFactory) _control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
+            m_cachedRange = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
         }
 
         public double EnableStore()
@@ -283,7 +283,7 @@ namespace Client.Chart
             {
                 return;
             }
-            m_range = ((Client.Contracts.MethodFactory) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.TextFileStream.versionList);
+            m_range = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.TextFileStream.versionList);
         }
 
         public bool InsertMenuItem(bool isAutoScroll = false)
@@ -292,7 +292,7 @@ namespace Client.Chart
             {
                 return false;
             }
-            m_range = ((Client.Contracts.MethodFactory) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.TextFileStream.versionList);
+            m_range = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.TextFileStream.versionList);
             // An empty or inverted bar range leaves the shift untouched and reports no change.
             if (m_range.SplitAddin <= 0 )
                 return false;
@@ -322,7 +322,7 @@ namespace Client.Chart
             if (vMainBlockPos2.Width <= 0)
                 return false;
 
-            m_cachedRange = ((Client.Contracts.MethodFactory)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
+            m_cachedRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
 
             Point p = model.FocusPoint;
 
@@ -374,14 +374,14 @@ namespace Client.Chart
             if (bodyBounds.Left >= 0 && (bodyBounds.Width > 0 && _control.ViewModel != null)
                 || bodyBounds.Width > 0 && _control.ViewModel != null && _control.ViewModel.IsTickChartMode)
             {
-                m_cachedRange = ((Client.Contracts.MethodFactory)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
+                m_cachedRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
                 Client.Contracts.TextFileStream tmpRange = new Client.Contracts.TextFileStream(bodyBounds.Left, bodyBounds.Right);
                 if (!m_visibleRange.ConnectBookmark(tmpRange) || !isAutoScroll)
                 {
                     // Pads the horizontal range by 5% on each side, so bounds 0..1000 become
                     // -50..1050 before the price range is read.
                     m_visibleRange = new Client.Contracts.TextFileStream(tmpRange.Min - tmpRange.SplitAddin * previousOutput, tmpRange.Max + tmpRange.SplitAddin * previousOutput);
-                    Client.Contracts.TextFileStream priceRange = ((Client.Contracts.MethodFactory)_control.ViewModel.RenderItemMain).DisconnectPartition(m_visibleRange);
+                    Client.Contracts.TextFileStream priceRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(m_visibleRange);
                     // A flat price range (span 0) is skipped, which also avoids dividing by zero.
                     if (priceRange.SplitAddin > 0)
                     {

@@ -39,12 +39,12 @@ namespace Client.Chart
         }
 
 
-        public override MethodFactory BodyRenderer
+        public override IChartItemRenderer BodyRenderer
         {
             get { return Show ? clientRenderer : base.BodyRenderer; }
         }
 
-        public override MethodFactory YAxisRenderer
+        public override IChartItemRenderer YAxisRenderer
         {
             get { return Show ? clientRenderer.RatesRendererVAxis : base.YAxisRenderer; }
         }

@@ -40,7 +40,7 @@ namespace Client.Chart
             set { this.isOpenPriceColorPositionWatchDragMove = value; }
         }
 
-        public override MethodFactory YAxisRenderer
+        public override IChartItemRenderer YAxisRenderer
         {
             get { return this.yAxisRenderer; }
         }

@@ -14,7 +14,7 @@ namespace Client.Chart
     /// Crosshair tool for chart panes: follows the mouse, draws guide lines and, while a drag
     /// anchor is set, a small panel with the bar and price distance.
     /// </summary>
-    public sealed class ContextList : IDrawingTool, IChartItem, MethodFactory
+    public sealed class ContextList : IDrawingTool, IChartItem, IChartItemRenderer
     {
         /// <summary>
         /// Point captured on every mouse message; used as the drag anchor when measuring distance.
@@ -64,28 +64,28 @@ namespace Client.Chart
         /// <summary>
         /// Gets the renderer providing rendering methods for the body of this control.
         /// </summary>
-        public MethodFactory BodyRenderer { get { return this; } }
+        public IChartItemRenderer BodyRenderer { get { return this; } }
 
         /// <summary>
         /// Gets the renderer providing rendering methods for the header of this control.
         /// </summary>
-        public MethodFactory HeaderRenderer { get { return PackageSettings.reasonLength; } }
+        public IChartItemRenderer HeaderRenderer { get { return PackageSettings.reasonLength; } }
 
         /// <summary>
         /// Gets the renderer providing rendering methods for the x axis of this control.
         /// </summary>
-        public MethodFactory XAxisRenderer { get { return lockEnabled; } }
+        public IChartItemRenderer XAxisRenderer { get { return lockEnabled; } }
 
         /// <summary>
         /// Gets the renderer providing rendering methods for the y axis of this control.
         /// </summary>
-        public MethodFactory YAxisRenderer { get { return filterDisposed; } }
+        public IChartItemRenderer YAxisRenderer { get { return filterDisposed; } }
 
-        public MethodFactory IndicatorBodyRenderer { get { return this; } }
+        public IChartItemRenderer IndicatorBodyRenderer { get { return this; } }
 
-        public MethodFactory IndicatorHeaderRenderer { get { return PackageSettings.reasonLength; } }
+        public IChartItemRenderer IndicatorHeaderRenderer { get { return PackageSettings.reasonLength; } }
 
-        public MethodFactory IndicatorYAxisRenderer { get { return filterDisposed; } }
+        public IChartItemRenderer IndicatorYAxisRenderer { get { return filterDisposed; } }
 
         public IChartTool ChartTool { get { return firstNames; } set { firstNames = value; } }
 

@@ -80,7 +80,7 @@ namespace Client.Chart
 
 		#region Fields
 
-		private readonly MethodFactory
+		private readonly IChartItemRenderer
 			bodyRenderer;
 
 		private readonly NodeDictionary
@@ -110,17 +110,17 @@ namespace Client.Chart
 
 		#region IViewRenderer members
 
-		public override MethodFactory BodyRenderer
+		public override IChartItemRenderer BodyRenderer
 		{
 			get { return bodyRenderer; }
 		}
 
-		public override MethodFactory XAxisRenderer
+		public override IChartItemRenderer XAxisRenderer
 		{
 			get { return xAxisRenderer; }
 		}
 
-		public override MethodFactory YAxisRenderer
+		public override IChartItemRenderer YAxisRenderer
 		{
 			get { return yAxisRenderer; }
 		}
@@ -690,12 +690,12 @@ namespace Client.Chart
 
 		#region IViewRenderer implementation
 
-		public override MethodFactory BodyRenderer
+		public override IChartItemRenderer BodyRenderer
 		{
 			get { return bodyRenderer; }
 		}
 
-		public override MethodFactory YAxisRenderer
+		public override IChartItemRenderer YAxisRenderer
 		{
 			get { return yAxisRenderer; }
 		}

@@ -8,9 +8,9 @@ namespace Client.Chart
     /// A no-op base implementation: empty geometry, every hit test returns false, and the image is
     /// replaced with TextFileStream.versionList. Subclasses override only what they need.
     /// </summary>
-    public class FileSite : PaneCollection, MethodFactory
+    public class FileSite : PaneCollection, IChartItemRenderer
     {
-        #region MethodFactory Members
+        #region IChartItemRenderer Members
         public virtual Int32Rect Position
         {
             get { return Int32Rect.Empty; }

@@ -164,7 +164,7 @@ namespace Client.Chart
 			private set { _cursor = value; }
 		}
 
-		public override Client.Contracts.MethodFactory BodyRenderer
+		public override Client.Contracts.IChartItemRenderer BodyRenderer
 		{
 			get
 			{
@@ -172,7 +172,7 @@ namespace Client.Chart
 			}
 		}
 
-        public override Client.Contracts.MethodFactory HeaderRenderer
+        public override Client.Contracts.IChartItemRenderer HeaderRenderer
 		{
 			get { return _historyRenderer; }
 		}

@@ -226,7 +226,7 @@ namespace Client.Chart
         /// <summary>
         /// X轴数据集.
         /// </summary>
-        public override MethodFactory BodyRenderer
+        public override IChartItemRenderer BodyRenderer
         {
             get { return idCount; }
         }
@@ -234,7 +234,7 @@ namespace Client.Chart
         /// <summary>
         /// Y轴数据集.
         /// </summary>
-        public override MethodFactory YAxisRenderer
+        public override IChartItemRenderer YAxisRenderer
         {
             get { return activeCaption; }
         }

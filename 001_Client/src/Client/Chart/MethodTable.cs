@@ -401,7 +401,7 @@ namespace Client.Chart
             get { return baseToken.Indicators; }
         }
 
-        public override MethodFactory BodyRenderer
+        public override IChartItemRenderer BodyRenderer
         {
             get { return container; }
         }
@@ -775,8 +775,8 @@ namespace Client.Chart
                 }
             }
             // When no item takes the event, it goes to the current tool, if that tool is a
-            // MethodFactory.
-            MethodFactory current = Chart.CurrentTool as MethodFactory;
+            // IChartItemRenderer.
+            IChartItemRenderer current = Chart.CurrentTool as IChartItemRenderer;
             return current != null && current.ChangeServer(provider, args);
         }
 
@@ -794,7 +794,7 @@ namespace Client.Chart
                     return true;
                 }
             }
-            MethodFactory current = Chart.CurrentTool as MethodFactory;
+            IChartItemRenderer current = Chart.CurrentTool as IChartItemRenderer;
             return current != null && current.SplitImage(provider, args);
         }
 

@@ -13,7 +13,7 @@ using System.Windows.Media;
 
 namespace Client.Chart
 {
-    public class NodeAttribute : IChartItem, PaneCollection, MethodFactory, INotifyPropertyChanged
+    public class NodeAttribute : IChartItem, PaneCollection, IChartItemRenderer, INotifyPropertyChanged
     {
         #region Private Members
 
@@ -47,7 +47,7 @@ namespace Client.Chart
         /// <summary>
         /// The indicator is its own body renderer and forwards every call to the linked tool.
         /// </summary>
-        public MethodFactory BodyRenderer
+        public IChartItemRenderer BodyRenderer
         {
             get { return this; }
         }
@@ -55,7 +55,7 @@ namespace Client.Chart
         /// <summary>
         /// Falls back to the shared no-op renderer so callers never get null.
         /// </summary>
-        public MethodFactory HeaderRenderer
+        public IChartItemRenderer HeaderRenderer
         {
             get
             {
@@ -65,17 +65,17 @@ namespace Client.Chart
             }
         }
 
-        public MethodFactory XAxisRenderer
+        public IChartItemRenderer XAxisRenderer
         {
             get { return xAxisRenderer; }
         }
 
-        public MethodFactory YAxisRenderer
+        public IChartItemRenderer YAxisRenderer
         {
             get { return yAxisRenderer; }
         }
 
-        public virtual MethodFactory IndicatorBodyRenderer 
+        public virtual IChartItemRenderer IndicatorBodyRenderer 
         {
             get
             {
@@ -85,7 +85,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory IndicatorHeaderRenderer
+        public virtual IChartItemRenderer IndicatorHeaderRenderer
         {
             get
             {
@@ -95,7 +95,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory IndicatorYAxisRenderer
+        public virtual IChartItemRenderer IndicatorYAxisRenderer
         {
             get
             {
@@ -476,7 +476,7 @@ namespace Client.Chart
     /// Shared no-op renderer: draws nothing, handles no input and reports no changes, used wherever
     /// a real renderer is missing.
     /// </summary>
-    internal class PackageSettings : MethodFactory
+    internal class PackageSettings : IChartItemRenderer
     {
         public static readonly PackageSettings reasonLength = new PackageSettings();
 
@@ -641,7 +641,7 @@ namespace Client.Chart
     /// </summary>
     public class ControlTree : IChartItem
     {
-        public virtual MethodFactory BodyRenderer
+        public virtual IChartItemRenderer BodyRenderer
         {
             get
             {
@@ -649,7 +649,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory HeaderRenderer
+        public virtual IChartItemRenderer HeaderRenderer
         {
             get
             {
@@ -657,7 +657,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory XAxisRenderer
+        public virtual IChartItemRenderer XAxisRenderer
         {
             get
             {
@@ -665,7 +665,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory YAxisRenderer
+        public virtual IChartItemRenderer YAxisRenderer
         {
             get
             {
@@ -673,7 +673,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory IndicatorBodyRenderer
+        public virtual IChartItemRenderer IndicatorBodyRenderer
         {
             get
             {
@@ -681,7 +681,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory IndicatorHeaderRenderer
+        public virtual IChartItemRenderer IndicatorHeaderRenderer
         {
             get
             {
@@ -689,7 +689,7 @@ namespace Client.Chart
             }
         }
 
-        public virtual MethodFactory IndicatorYAxisRenderer
+        public virtual IChartItemRenderer IndicatorYAxisRenderer
         {
             get
             {
@@ -711,15 +711,15 @@ namespace Client.Chart
             ratesRenderer = new FileOptions(chartViewModel,style);
         }
 
-        public override MethodFactory BodyRenderer
+        public override IChartItemRenderer BodyRenderer
         {
             get { return ratesRenderer; }
         }
 
-        public override MethodFactory YAxisRenderer
+        public override IChartItemRenderer YAxisRenderer
         {
             // The no-op renderer is the fallback if the axis renderer is null.
-            get { return (MethodFactory)ratesRenderer.RatesRendererVAxis ?? PackageSettings.reasonLength; }
+            get { return (IChartItemRenderer)ratesRenderer.RatesRendererVAxis ?? PackageSettings.reasonLength; }
         }
 
         /// <summary>

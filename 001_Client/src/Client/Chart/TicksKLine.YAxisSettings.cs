@@ -21,7 +21,7 @@ namespace Client.Chart
         /// <summary>
         /// 数据集.
         /// </summary>
-        private MethodFactory managerHandle;
+        private IChartItemRenderer managerHandle;
 
         public ProcessEventArgs(NodeAttribute dynamicAxisXAxisSettings)
         {
@@ -31,7 +31,7 @@ namespace Client.Chart
         /// <summary>
         /// 内部渲染器.
         /// </summary>
-        public MethodFactory Renderer
+        public IChartItemRenderer Renderer
         {
             get { return managerHandle; }
             set

@@ -25,13 +25,13 @@ namespace Client.Contracts
     /// </summary>
     public interface IChartItem
     {
-        MethodFactory BodyRenderer { get; }
-        MethodFactory HeaderRenderer { get; }
-        MethodFactory XAxisRenderer { get; }
-        MethodFactory YAxisRenderer { get; }
-        MethodFactory IndicatorBodyRenderer { get; }
-        MethodFactory IndicatorHeaderRenderer { get; }
-        MethodFactory IndicatorYAxisRenderer { get; }
+        IChartItemRenderer BodyRenderer { get; }
+        IChartItemRenderer HeaderRenderer { get; }
+        IChartItemRenderer XAxisRenderer { get; }
+        IChartItemRenderer YAxisRenderer { get; }
+        IChartItemRenderer IndicatorBodyRenderer { get; }
+        IChartItemRenderer IndicatorHeaderRenderer { get; }
+        IChartItemRenderer IndicatorYAxisRenderer { get; }
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ using Rect = System.Windows.Rect;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {
-    public abstract class BaseTool : IDrawingTool, IChartItem, System.ComponentModel.INotifyPropertyChanged, IDisposable, MethodFactory
+    public abstract class BaseTool : IDrawingTool, IChartItem, System.ComponentModel.INotifyPropertyChanged, IDisposable, IChartItemRenderer
     {
         #region Constants
 
@@ -292,7 +292,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual MethodFactory BodyRenderer
+        public virtual IChartItemRenderer BodyRenderer
         {
             get
             {
@@ -300,7 +300,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual MethodFactory HeaderRenderer
+        public virtual IChartItemRenderer HeaderRenderer
         {
             get
             {
@@ -308,7 +308,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual MethodFactory XAxisRenderer
+        public virtual IChartItemRenderer XAxisRenderer
         {
             get
             {
@@ -316,7 +316,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual MethodFactory YAxisRenderer
+        public virtual IChartItemRenderer YAxisRenderer
         {
             get
             {
@@ -324,7 +324,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual MethodFactory IndicatorBodyRenderer
+        public virtual IChartItemRenderer IndicatorBodyRenderer
         {
             get
             {
@@ -332,7 +332,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual MethodFactory IndicatorHeaderRenderer
+        public virtual IChartItemRenderer IndicatorHeaderRenderer
         {
             get
             {
@@ -340,7 +340,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual MethodFactory IndicatorYAxisRenderer
+        public virtual IChartItemRenderer IndicatorYAxisRenderer
         {
             get
             {

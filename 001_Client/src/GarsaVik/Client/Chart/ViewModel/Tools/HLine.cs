@@ -115,9 +115,9 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         #region Implemented Methods
 
-        public override global::Client.Contracts.MethodFactory YAxisRenderer { get { return activeCaption; } }
+        public override global::Client.Contracts.IChartItemRenderer YAxisRenderer { get { return activeCaption; } }
 
-        public override global::Client.Contracts.MethodFactory IndicatorYAxisRenderer { get { return activeCaption; } }
+        public override global::Client.Contracts.IChartItemRenderer IndicatorYAxisRenderer { get { return activeCaption; } }
 
         /// <summary>
         /// A press on the line starts a drag and marks the line as applied; for a selected line,

@@ -63,22 +63,22 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		/// Graphic sign of the interface
 		/// </summary>
-		public override MethodFactory BodyRenderer => this;
+		public override IChartItemRenderer BodyRenderer => this;
 
 		/// <summary>
 		/// Text attribute of the interface
 		/// </summary>
-		public override MethodFactory HeaderRenderer => PackageSettings.reasonLength;
+		public override IChartItemRenderer HeaderRenderer => PackageSettings.reasonLength;
 
 		/// <summary>
 		/// Graphic sign of the indicator
 		/// </summary>
-		public override MethodFactory IndicatorBodyRenderer => this;
+		public override IChartItemRenderer IndicatorBodyRenderer => this;
 
 		/// <summary>
 		/// Sign text interface
 		/// </summary>
-		public override MethodFactory IndicatorHeaderRenderer => PackageSettings.reasonLength;
+		public override IChartItemRenderer IndicatorHeaderRenderer => PackageSettings.reasonLength;
 
 		/// <summary>
 		/// Инициализация полей свойств по умолчанию

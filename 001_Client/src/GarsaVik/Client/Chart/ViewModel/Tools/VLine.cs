@@ -43,17 +43,17 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         #endregion
 
         #region Properties
-        public override global::Client.Contracts.MethodFactory YAxisRenderer
+        public override global::Client.Contracts.IChartItemRenderer YAxisRenderer
         {
             get { return global::Client.Chart.PackageSettings.reasonLength; }
         }
 
-        public override global::Client.Contracts.MethodFactory XAxisRenderer
+        public override global::Client.Contracts.IChartItemRenderer XAxisRenderer
         {
             get { return this.axisMarker; }
         }
 
-        public override global::Client.Contracts.MethodFactory IndicatorHeaderRenderer
+        public override global::Client.Contracts.IChartItemRenderer IndicatorHeaderRenderer
         {
             get { return this; }
         }

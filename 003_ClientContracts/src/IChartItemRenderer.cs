@@ -6,7 +6,7 @@ namespace Client.Contracts {
     /// Chart surface callbacks. Most of the bool methods take a path together with either a
     /// reference or a site.
     /// </summary>
-    public interface MethodFactory {
+    public interface IChartItemRenderer {
         TextFileStream ReplaceProject(TextFileStream stream);
         TextFileStream DisconnectPartition(TextFileStream stream);
         /// <summary>
