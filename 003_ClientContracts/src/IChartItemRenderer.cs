@@ -12,7 +12,7 @@ namespace Client.Contracts {
         /// <summary>
         /// Receives both the old and the new bounds, so the implementation can compare them.
         /// </summary>
-        void HideDrive(Rect oldBounds, Rect newBounds, ViewAttribute view);
+        void HideDrive(Rect oldBounds, Rect newBounds, IChartDrawingSurface view);
         bool UncheckEmulator(PathProvider path, ReferenceHelper reference);
         bool HideSolution(PathProvider path, ReferenceHelper reference);
         bool PrintDevice(PathProvider path, ReferenceHelper reference);

@@ -170,7 +170,7 @@ namespace Client.Chart
         /// when the two ControlTable values are 900 and 300. Left and right widen the visible range
         /// by that margin, so a marker whose centre lies just outside the range is still drawn.
         /// </summary>
-        public void PublishProject(Rect dataBounds, Rect screenBounds, ViewAttribute view, List<FunctionType> functions, IChartViewModel viewModel, Guid selectedId, bool isHistory = true)
+        public void PublishProject(Rect dataBounds, Rect screenBounds, IChartDrawingSurface view, List<FunctionType> functions, IChartViewModel viewModel, Guid selectedId, bool isHistory = true)
         {
             CircleSizeRealBounds = 9d / ControlTable.FreeDatabase(ref screenBounds) * ControlTable.FreeDatabase(ref dataBounds);
             var left = DomainStack.FreeDatabase(ref dataBounds) - CircleSizeRealBounds;

@@ -38,7 +38,7 @@ namespace Client.Chart
 		/// <param name="chartRect">Размер графика</param>
 		/// <param name="physicalRect">Физический размер графика</param>
 		/// <param name="context">Контекст отрисовки</param>
-		public override void HideDrive(Rect chartRect, Rect physicalRect, ViewAttribute context)
+		public override void HideDrive(Rect chartRect, Rect physicalRect, IChartDrawingSurface context)
 		{
 			if (!chartViewModel.ViewProperties.ShowTradeSystemsManagement)
 				return;
@@ -170,7 +170,7 @@ namespace Client.Chart
 			/// <summary>
 			/// Собственно, отрисовка
 			/// </summary>
-			internal static void ConnectBookmark(IChartViewModel chartViewModel, Rect physicalRect, ViewAttribute context, TradeSystemExVm[] tradeSystems, List<XmlFileEditor> buttons)
+			internal static void ConnectBookmark(IChartViewModel chartViewModel, Rect physicalRect, IChartDrawingSurface context, TradeSystemExVm[] tradeSystems, List<XmlFileEditor> buttons)
 			{
 				int offset = 6;
 
@@ -267,7 +267,7 @@ namespace Client.Chart
 			/// <param name="chartRect">Размер графика</param>
 			/// <param name="physicalRect">Физический размер графика</param>
 			/// <param name="context">Контекст отрисовки</param>
-			public override void HideDrive(Rect chartRect, Rect physicalRect, ViewAttribute context)
+			public override void HideDrive(Rect chartRect, Rect physicalRect, IChartDrawingSurface context)
 			{
 				context.PublishXmlFile(location, bitmap, true);
 			}

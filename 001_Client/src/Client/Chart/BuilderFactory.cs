@@ -43,7 +43,7 @@ namespace Client.Chart
         /// <param name="headerBounds">Header 區域。</param>
         /// <param name="plotBounds">繪製區域。</param>
         /// <param name="renderer">繪製器。</param>
-        public override void HideDrive(Rect headerBounds, Rect plotBounds, ViewAttribute renderer)
+        public override void HideDrive(Rect headerBounds, Rect plotBounds, IChartDrawingSurface renderer)
         {
             // 取得顯示中的技術指標。
             var indicators =

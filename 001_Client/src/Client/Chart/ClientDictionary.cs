@@ -93,7 +93,7 @@ namespace Client.Chart
         {
             get { return chart.Instrument != null ? chart.Instrument.Bid.Price : 0; }
         }
-        public override void HideDrive(Rect clipRect, Rect bounds, ViewAttribute view)
+        public override void HideDrive(Rect clipRect, Rect bounds, IChartDrawingSurface view)
         {
             if (chart.Instrument == null)
                 return;

@@ -263,7 +263,7 @@ namespace Client.Chart
         /// <param name="range">Range for chart</param>
         /// <param name="viewRect">Container for chart viewer control</param>
         /// <param name="view">View</param>
-        public override void HideDrive(Rect range, Rect viewRect, ViewAttribute view)
+        public override void HideDrive(Rect range, Rect viewRect, IChartDrawingSurface view)
         {
             if (chart == null)
             {
@@ -626,7 +626,7 @@ namespace Client.Chart
             }
         }
 
-        private void DrawVolumes(Rect range, ViewAttribute view)
+        private void DrawVolumes(Rect range, IChartDrawingSurface view)
         {
             if (!chart.Model.ViewProperties.ShowVolumes)
             {
@@ -687,7 +687,7 @@ namespace Client.Chart
             }
         }
 
-        private void DrawCandles(Rect range, Rect viewRect, ViewAttribute view)
+        private void DrawCandles(Rect range, Rect viewRect, IChartDrawingSurface view)
         {
             if (range.Left < 0)
             {
@@ -817,7 +817,7 @@ namespace Client.Chart
             }
         }
 
-        private void DrawBars(Rect range, Rect viewRect, ViewAttribute view)
+        private void DrawBars(Rect range, Rect viewRect, IChartDrawingSurface view)
         {
             int firstIndex = GetFirstIndex(range.Left);
             int lastIndex = GetLastIndex(range.Right);
@@ -905,7 +905,7 @@ namespace Client.Chart
             }
         }
 
-        private void DrawLine(Rect range, Rect viewRect, ViewAttribute view)
+        private void DrawLine(Rect range, Rect viewRect, IChartDrawingSurface view)
         {
             double width = range.Width;
 

@@ -21,7 +21,7 @@ namespace Client.Chart
             _owner = versionList;
         }
 
-        public override void HideDrive(Rect versionList, Rect previousOutput, ViewAttribute logDisposed)
+        public override void HideDrive(Rect versionList, Rect previousOutput, IChartDrawingSurface logDisposed)
         {
             // An applied line with a section id only labels the price in that section; a VLine
             // never gets a label here.
@@ -41,7 +41,7 @@ namespace Client.Chart
             FormatPartition(price, previousOutput, logDisposed, parentCancel);
         }
 
-        protected override void SearchDeployment(ViewAttribute versionList, FillStyle previousOutput = null)
+        protected override void SearchDeployment(IChartDrawingSurface versionList, FillStyle previousOutput = null)
         {
             if (previousOutput != null)
             {

@@ -35,7 +35,7 @@ namespace Client.Chart
         /// </summary>
         /// <param name="renderer">Visual layer to host chart area and sections</param>
         /// <returns>Price format</returns>
-        protected static string DetachXmlFile(ViewAttribute renderer)
+        protected static string DetachXmlFile(IChartDrawingSurface renderer)
         {
             // Renderers that are not MenuScope give no format, and null is returned.
             var componentModel = renderer as MenuScope;
@@ -72,7 +72,7 @@ namespace Client.Chart
         /// <param name="bounds">Axis bounds</param>
         /// <param name="renderer">Visual layer to host chart</param>
         /// <param name="fillStyle">Fill content</param>
-        protected void FormatPartition(double price, Rect bounds, ViewAttribute renderer, FillStyle fillStyle)
+        protected void FormatPartition(double price, Rect bounds, IChartDrawingSurface renderer, FillStyle fillStyle)
         {
             // The format is looked up once and cached; later calls reuse it.
             if (DeviceSerializer.FreeDatabase(this.PriceFormat))
@@ -103,7 +103,7 @@ namespace Client.Chart
         /// </summary>
         /// <param name="renderer">Renderer</param>
         /// <param name="fillStyle">Style color</param>
-        protected virtual void SearchDeployment(ViewAttribute renderer, FillStyle fillStyle = null)
+        protected virtual void SearchDeployment(IChartDrawingSurface renderer, FillStyle fillStyle = null)
         {
         }
     }

@@ -153,7 +153,7 @@ namespace Client.Chart
 			TestToolbox(System.EventArgs.Empty);
 		}
 
-		public override void HideDrive(System.Windows.Rect versionList, System.Windows.Rect previousOutput, Client.Contracts.ViewAttribute logDisposed)
+		public override void HideDrive(System.Windows.Rect versionList, System.Windows.Rect previousOutput, Client.Contracts.IChartDrawingSurface logDisposed)
 		{
 			// Nothing is drawn until bars are loaded, because point times are bar positions that
 			// only make sense against loaded bars.

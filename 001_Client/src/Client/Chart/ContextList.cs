@@ -156,7 +156,7 @@ namespace Client.Chart
         /// Draws the crosshair body: a vertical line through the current point in every section, a
         /// horizontal line and the measurement panel only in the active section.
         /// </summary>
-        public void HideDrive(Rect versionList, Rect previousOutput, ViewAttribute logDisposed)
+        public void HideDrive(Rect versionList, Rect previousOutput, IChartDrawingSurface logDisposed)
         {
             // Stops early when the current point's X fails the check, as it does after the NaN
             // reset in the Instrument setter.
@@ -371,7 +371,7 @@ namespace Client.Chart
     {
         public PcitureSettings(ContextList versionList) : base(versionList, new GarsaVik.Client.Contracts.Chart.Styles.FillStyle { Color = AddinEditor.FreeDatabase() }) { }
 
-        protected override void DisableClient(ViewAttribute versionList)
+        protected override void DisableClient(IChartDrawingSurface versionList)
         {
             versionList.PrintToolbox();
             base.DisableClient(versionList);
@@ -395,7 +395,7 @@ namespace Client.Chart
             rootCancel = versionList;
         }
 
-        public override void HideDrive(Rect versionList, Rect previousOutput, ViewAttribute logDisposed)
+        public override void HideDrive(Rect versionList, Rect previousOutput, IChartDrawingSurface logDisposed)
         {
             if (NodeEditor.FreeDatabase(logDisposed.SectionId, rootCancel.SectionId))
             {
@@ -414,7 +414,7 @@ namespace Client.Chart
         /// A given fill style replaces the default; without one the style is reset through
         /// PrintToolbox.
         /// </summary>
-        protected override void SearchDeployment(ViewAttribute versionList, FillStyle previousOutput = null)
+        protected override void SearchDeployment(IChartDrawingSurface versionList, FillStyle previousOutput = null)
         {
             if (previousOutput != null)
             {

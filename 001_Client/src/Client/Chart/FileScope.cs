@@ -145,7 +145,7 @@ namespace Client.Chart
 		#region IViewBodyRenderer implementation
 
 		public override void HideDrive(Rect viewRect, Rect
-			screenRect, ViewAttribute
+			screenRect, IChartDrawingSurface
 			                        canvas)
 		{
 			var step = owner.ShowProject(viewRect, screenRect);
@@ -154,7 +154,7 @@ namespace Client.Chart
 		}
 
 		public void HideDrive(Rect viewRect, Rect
-			screenRect, ViewAttribute
+			screenRect, IChartDrawingSurface
 			                         canvas, Size
 				             gridStep)
 		{
@@ -203,7 +203,7 @@ namespace Client.Chart
 			}
 		}
 
-		private void DrawDayLines(Rect viewRect, ViewAttribute
+		private void DrawDayLines(Rect viewRect, IChartDrawingSurface
 			canvas)
 		{
 			// Day lines are skipped when disabled and for PreciseMinute periods.
@@ -326,7 +326,7 @@ namespace Client.Chart
 			return date.Date;
 		}
 
-		private void DrawDetailedGrid(Rect viewRect, ViewAttribute
+		private void DrawDetailedGrid(Rect viewRect, IChartDrawingSurface
 			canvas, Size
 			                         gridStep)
 		{
@@ -522,7 +522,7 @@ namespace Client.Chart
 		#region IViewBodyRenderer implementation
 
 		public override void HideDrive(Rect viewRect, Rect
-			screenRect, ViewAttribute
+			screenRect, IChartDrawingSurface
 			                         canvas)
 		{
 			// The same cached step as the grid is used, so axis ticks line up with the vertical

@@ -31,7 +31,7 @@ namespace Client.Chart
             return TextFileStream.versionList;
         }
 
-        public virtual void HideDrive(Rect displayRect, Rect visibleRect, ViewAttribute selectionResult) { }
+        public virtual void HideDrive(Rect displayRect, Rect visibleRect, IChartDrawingSurface selectionResult) { }
 
         public virtual bool UncheckEmulator(PathProvider positionProvider, ReferenceHelper target) { return false; }
         public virtual bool HideSolution(PathProvider positionProvider, ReferenceHelper target) { return false; }

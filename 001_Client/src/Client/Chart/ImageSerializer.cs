@@ -183,7 +183,7 @@ namespace Client.Chart
         /// Draws live positions, then history markers, then the lines of the drag in progress on
         /// top, so those lines are never hidden under the stored ones.
         /// </summary>
-        public override void HideDrive(Rect area, Rect visibleArea, ViewAttribute painter)
+        public override void HideDrive(Rect area, Rect visibleArea, IChartDrawingSurface painter)
         {
             if (Show)
             {
@@ -580,7 +580,7 @@ namespace Client.Chart
             throw new InvalidOperationException("_OperationInteractable is null");
         }
 
-        private void DrawPositions(Rect area, ViewAttribute painter)
+        private void DrawPositions(Rect area, IChartDrawingSurface painter)
         {
             // Without ShowAtsPositions, positions with a StrategyId are left out.
             var positions = ShowAtsPositions || chartModel.generatorToken == null ? chartModel.generatorToken : chartModel.generatorToken.Where(position => !position.StrategyId.HasValue).ToArray();

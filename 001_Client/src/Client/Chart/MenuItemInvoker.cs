@@ -19,7 +19,7 @@ namespace Client.Chart
             this.tickValue = tickValue;
         }
 
-        public override void HideDrive( Rect clipRect, Rect bounds, ViewAttribute view)
+        public override void HideDrive( Rect clipRect, Rect bounds, IChartDrawingSurface view)
         {
             double lastPriceValue = Price;
             // Returns before chart.Instrument is dereferenced, because Price is 0 without an

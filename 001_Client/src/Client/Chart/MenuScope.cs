@@ -17,7 +17,7 @@ namespace Client.Chart
     /// <summary>
     /// 图表画布
     /// </summary>
-    internal sealed class MenuScope : OutlineQueue, ViewAttribute, PathProvider
+    internal sealed class MenuScope : OutlineQueue, IChartDrawingSurface, PathProvider
     {
         #region 常量与字段
 

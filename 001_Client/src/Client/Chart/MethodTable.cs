@@ -591,7 +591,7 @@ namespace Client.Chart
         /// Two passes. First the bodies of tools (FileScope, ImageEventArgs, IDrawingTool) are
         /// drawn. Then headers and the bodies of other items are drawn on top.
         /// </summary>
-        public override void HideDrive(Rect area, Rect clipArea, ViewAttribute view)
+        public override void HideDrive(Rect area, Rect clipArea, IChartDrawingSurface view)
         {
             var renderers = Chart.ChartItems.ToList();
             foreach (var renderer in renderers)

@@ -73,7 +73,7 @@ namespace Client.Chart
 		/// <summary> 
 		/// Renders indicator series. 
 		/// </summary>
-		public override void HideDrive(System.Windows.Rect clippingBounds, System.Windows.Rect rect, ViewAttribute context)
+		public override void HideDrive(System.Windows.Rect clippingBounds, System.Windows.Rect rect, IChartDrawingSurface context)
 		{
 			var horizontalStepPixels = chart.FreePackage();
 			foreach (var indicatorVm in chart.Indicators)
@@ -285,7 +285,7 @@ namespace Client.Chart
 		/// <param name="pixelsPerInterval">The number of pixels which corresponds to one index.</param>
 		/// <param name="opacity">The series opacity.</param>
 		private void BatchBuildContext(IIndicatorSeries highAboveLowSeries, IIndicatorSeries lowAboveHighSeries,
-			IIndicatorSeries highFillSeries, IIndicatorSeries lowFillSeries, ViewAttribute context, int leftIndex, int rightIndex,
+			IIndicatorSeries highFillSeries, IIndicatorSeries lowFillSeries, IChartDrawingSurface context, int leftIndex, int rightIndex,
 			double pixelsPerInterval, double opacity)
 		{
 			SeriesProperties properties = null;
@@ -383,7 +383,7 @@ namespace Client.Chart
 		/// <param name="rightIndex">Right index.</param>
 		/// <param name="horizontalStepPixels">The number of pixels which corresponds to one index.</param>
 		/// <param name="opacity">The opacity of the fill.</param>
-		private void AllocateTemplate(IIndicatorSeries series, IIndicatorSeries fillSeries, ViewAttribute context, int leftIndex,
+		private void AllocateTemplate(IIndicatorSeries series, IIndicatorSeries fillSeries, IChartDrawingSurface context, int leftIndex,
 			int rightIndex, double horizontalStepPixels, double opacity) 
 		{
 			// Strict upper bound because each step also reads index i + 1 to draw the segments
@@ -434,7 +434,7 @@ namespace Client.Chart
 		/// <param name="rightIndex">Right index.</param>
 		/// <param name="horizontalStepPixels">The number of pixels which corresponds to one index.</param>
 		/// <param name="opacity">Opacity of the render.</param>
-		private void RemoveStore(IIndicatorSeries series, ViewAttribute context, int leftIndex, int rightIndex,
+		private void RemoveStore(IIndicatorSeries series, IChartDrawingSurface context, int leftIndex, int rightIndex,
 			double horizontalStepPixels, double opacity)
 		{
 			SeriesProperties properties = series.Properties;
@@ -481,7 +481,7 @@ namespace Client.Chart
 
 
 		// ---------------------------------------------------------------
-		private void CleanView(IIndicatorSeries series, ViewAttribute context, int leftIndex, int rightIndex,
+		private void CleanView(IIndicatorSeries series, IChartDrawingSurface context, int leftIndex, int rightIndex,
 			double horizontalStepPixels, double opacity)
 		{
 			context.ExitMenu(new LineStyle

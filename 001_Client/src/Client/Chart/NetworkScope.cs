@@ -88,7 +88,7 @@ namespace Client.Chart
             }
         }
 
-         protected void FormatFunction( ViewAttribute view)
+         protected void FormatFunction( IChartDrawingSurface view)
         {
             view.PrintToolbox();
 
@@ -126,7 +126,7 @@ namespace Client.Chart
 
         #region tool methods
 
-        public override void HideDrive( Rect clipRect, Rect bounds, ViewAttribute view)
+        public override void HideDrive( Rect clipRect, Rect bounds, IChartDrawingSurface view)
         {
             int textPriceShiftX = -6;
             int textPriceShiftY = 6;

@@ -269,7 +269,7 @@ namespace Client.Chart
             return TextFileStream.versionList;
         }
 
-        public void HideDrive(System.Windows.Rect drawRect, System.Windows.Rect renderRect, ViewAttribute context)
+        public void HideDrive(System.Windows.Rect drawRect, System.Windows.Rect renderRect, IChartDrawingSurface context)
         {
             if (rootCaption != null)
             {
@@ -490,7 +490,7 @@ namespace Client.Chart
             return TextFileStream.versionList;
         }
 
-        public virtual void HideDrive(Rect drawRect, Rect renderRect, ViewAttribute context)
+        public virtual void HideDrive(Rect drawRect, Rect renderRect, IChartDrawingSurface context)
         {
         }
 
@@ -613,7 +613,7 @@ namespace Client.Chart
             }
         }
 
-        public override void HideDrive(Rect drawRect, Rect renderRect, ViewAttribute context)
+        public override void HideDrive(Rect drawRect, Rect renderRect, IChartDrawingSurface context)
         {
             context.ExitMenu(LastOppositePriceStyle, false);
 

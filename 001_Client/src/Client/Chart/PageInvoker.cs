@@ -24,7 +24,7 @@ namespace Client.Chart
             this.TestToolbox(EventArgs.Empty);
         }
 
-        protected override void DisableClient(global::Client.Contracts.ViewAttribute data)
+        protected override void DisableClient(global::Client.Contracts.IChartDrawingSurface data)
         {
             base.DisableClient(data);
 

@@ -82,7 +82,7 @@ namespace Client.Chart
 		#region Arrangement
 
 		// ---------------------------------------------------------------
-		public override void HideDrive(Rect clippingBounds, Rect rect, ViewAttribute context)
+		public override void HideDrive(Rect clippingBounds, Rect rect, IChartDrawingSurface context)
 		{
 			// An indicator counts as visible only if it is shown and belongs to this renderer's
 			// Section.

@@ -139,7 +139,7 @@ namespace Client.Chart
 		/// <summary>
 		/// Rendering
 		/// </summary>
-		public override void HideDrive(Rect visibleRect, Rect containerRect, ViewAttribute renderer)
+		public override void HideDrive(Rect visibleRect, Rect containerRect, IChartDrawingSurface renderer)
 		{
 			if (!indicator.IsShowed)
 				return;

@@ -42,7 +42,7 @@ namespace Client.Chart
 		/// <summary>
 		///     Отрисовка вертикальной линии с подписью времени
 		/// </summary>
-		public override void HideDrive(Rect area, Rect bounds, Client.Contracts.ViewAttribute view)
+		public override void HideDrive(Rect area, Rect bounds, Client.Contracts.IChartDrawingSurface view)
 		{
 			// Nothing is drawn when the line's X position fails this check or the tool has no
 			// period.
@@ -100,7 +100,7 @@ namespace Client.Chart
 		///     Переопределяемый метод для ограничений на привязку вертикальных прямых
 		/// </summary>
 		/// <param name="view">Шаблон нужного нам графика</param>
-		protected virtual void DisableClient(Client.Contracts.ViewAttribute view)
+		protected virtual void DisableClient(Client.Contracts.IChartDrawingSurface view)
 		{}
 	}
 }

@@ -64,7 +64,7 @@ namespace Client.Chart
             }
         }
 
-        public override void HideDrive(Rect area, Rect bounds, ViewAttribute renderer)
+        public override void HideDrive(Rect area, Rect bounds, IChartDrawingSurface renderer)
         {
             // Nothing is drawn without a history position or when its measured value is zero.
             if (this.source.HistoryPosition == null || ToolboxScope.FreeDatabase(this.source.HistoryPosition) == 0)
@@ -90,7 +90,7 @@ namespace Client.Chart
         /// </summary>
         /// <param name="renderer">Visual layer to host chart</param>
         /// <param name="color">Color override</param>
-        private void EditTemplate(ViewAttribute renderer, Color? color = null)
+        private void EditTemplate(IChartDrawingSurface renderer, Color? color = null)
         {
             // Without an override the color follows the line kind; unknown kinds use the
             // take-profit color.
@@ -134,7 +134,7 @@ namespace Client.Chart
         /// <param name="renderer">Visual layer to host chart</param>
         /// <param name="bounds">Axis bounds</param>
         /// <param name="color">Color override</param>
-        private void FormatPartition(double price, ViewAttribute renderer, Rect bounds, Color? color = null)
+        private void FormatPartition(double price, IChartDrawingSurface renderer, Rect bounds, Color? color = null)
         {
             // Same cached lookup as the base draw, since this overload bypasses it.
             if (DeviceSerializer.FreeDatabase(this.PriceFormat))

@@ -26,7 +26,7 @@ namespace Client.Chart
         /// <param name="versionList">数据范围.</param>
         /// <param name="previousOutput">绘制区域.</param>
         /// <param name="logDisposed">绘制目标.</param>
-        public override void HideDrive(Rectangle versionList, Rectangle previousOutput, ViewAttribute logDisposed)
+        public override void HideDrive(Rectangle versionList, Rectangle previousOutput, IChartDrawingSurface logDisposed)
         {
             // The title is drawn at the fixed point (4,4) and only when the chart has a name. Note
             // that the text drawn is the chart's Title, not its Name.

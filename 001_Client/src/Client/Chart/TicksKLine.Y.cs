@@ -29,7 +29,7 @@ namespace Client.Chart
         /// <param name="versionList">数据范围.</param>
         /// <param name="previousOutput">锚绘制区域.</param>
         /// <param name="logDisposed">锚绘制目标.</param>
-        public override void HideDrive(Rectangle versionList, Rectangle previousOutput, ViewAttribute logDisposed)
+        public override void HideDrive(Rectangle versionList, Rectangle previousOutput, IChartDrawingSurface logDisposed)
         {
             // Draws the bid anchor and then the ask anchor, each with its own line and fill style.
             // Drawing the ask second puts it on top where the two overlap.
@@ -53,7 +53,7 @@ namespace Client.Chart
         /// <param name="previousOutput">锚绘制区域.</param>
         /// <param name="logDisposed">锚绘制目标.</param>
         /// <param name="titleItems">锚值.</param>
-        private void BatchBuildActivator(Rectangle previousOutput, ViewAttribute logDisposed, double titleItems)
+        private void BatchBuildActivator(Rectangle previousOutput, IChartDrawingSurface logDisposed, double titleItems)
         {
             // Draws a horizontal marker at price v, offset 6 px either side and running across the
             // drawing area from x 1 to width-1. The label is then written at x 2, formatted with

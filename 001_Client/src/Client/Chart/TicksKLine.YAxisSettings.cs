@@ -67,7 +67,7 @@ namespace Client.Chart
         /// <param name="versionList">数据范围.</param>
         /// <param name="previousOutput">绘制区域.</param>
         /// <param name="logDisposed">绘制目标.</param>
-        public override void HideDrive(Rectangle versionList, Rectangle previousOutput, ViewAttribute logDisposed)
+        public override void HideDrive(Rectangle versionList, Rectangle previousOutput, IChartDrawingSurface logDisposed)
         {
             // Draws nothing until a renderer is assigned.
             if (Renderer != null)

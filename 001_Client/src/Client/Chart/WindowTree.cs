@@ -58,7 +58,7 @@ namespace Client.Chart
 		/// <summary>
 		/// Renders price levels
 		/// </summary>
-		public override void HideDrive(System.Windows.Rect visibleRect, System.Windows.Rect containerRect, ViewAttribute renderer)
+		public override void HideDrive(System.Windows.Rect visibleRect, System.Windows.Rect containerRect, IChartDrawingSurface renderer)
 		{
 			#region Prepare for render
 

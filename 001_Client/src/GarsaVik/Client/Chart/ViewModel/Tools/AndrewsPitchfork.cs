@@ -55,7 +55,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Поиск координат всех точек вилки
 		/// </summary>
-		private void CalculatePoints(Point first, Point second, Point third, ViewAttribute view,
+		private void CalculatePoints(Point first, Point second, Point third, IChartDrawingSurface view,
 			Rect area)
 		{
 			// With only one point placed, the ray runs from the first point through the cursor
@@ -246,7 +246,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Прорисовка вилки
 		/// </summary>
-		protected override void QuoteSymbol(Rect area, Rect bounds, ViewAttribute view)
+		protected override void QuoteSymbol(Rect area, Rect bounds, IChartDrawingSurface view)
 		{
 			// No points to lay out, so nothing is drawn.
 			if (Points.Length < 1)

@@ -239,14 +239,14 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <param name="context"> Холст, на который рисуется всё </param>
 		/// <param name="view"> Шмабло, по которому делать связи с координатными плоскостями </param>
 		/// <param name="brush">Кисть, которой рисовать</param>
-		protected virtual void ReplacePane(DrawingContext context, ViewAttribute view, SolidColorBrush brush)
+		protected virtual void ReplacePane(DrawingContext context, IChartDrawingSurface view, SolidColorBrush brush)
 		{}
 
 		/// <summary>
 		///     Переопределяемое "рисование внутрянки" символа; в базовом классе - собственно, сам символ
 		/// </summary>
 		/// <param name="view"> Шмабло, по которому делать связи с координатными плоскостями </param>
-		protected virtual Bitmap SortStub(ViewAttribute view)
+		protected virtual Bitmap SortStub(IChartDrawingSurface view)
 		{
 			var visual = ToolbarTable.FreeDatabase();
 			// Scale grows with line width: width 1 gives 1, width 3 gives 3 + 2 * 0.15 = 3.3.
@@ -296,7 +296,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Рисование символа
 		/// </summary>
-		protected override void QuoteSymbol(Rect area, Rect bounds, ViewAttribute view)
+		protected override void QuoteSymbol(Rect area, Rect bounds, IChartDrawingSurface view)
 		{
 			// Symbols are drawn only after creation.
 			if (!Created) 

@@ -443,7 +443,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        private void DrawTool(Rect bounds, Rect clipBounds, ViewAttribute renderer)
+        private void DrawTool(Rect bounds, Rect clipBounds, IChartDrawingSurface renderer)
         {
             this.QuoteSymbol(bounds, clipBounds, renderer);
             if (this.Selected)
@@ -453,11 +453,11 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        protected virtual void QuoteSymbol(Rect bounds, Rect clipBounds, ViewAttribute renderer)
+        protected virtual void QuoteSymbol(Rect bounds, Rect clipBounds, IChartDrawingSurface renderer)
         {
         }
 
-        protected virtual void SearchServer(Rect bounds, Rect clipBounds, ViewAttribute renderer)
+        protected virtual void SearchServer(Rect bounds, Rect clipBounds, IChartDrawingSurface renderer)
         {
             for (var i = 0; i < this.PointsCount; i++)
             {
@@ -475,7 +475,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        protected void InsertDeployment(Rect bounds, Rect clipBounds, ViewAttribute renderer, LineStyle style)
+        protected void InsertDeployment(Rect bounds, Rect clipBounds, IChartDrawingSurface renderer, LineStyle style)
         {
             this.ResolveLine(renderer, style);
             GenerateTextFile(this.nodeLength.Color);
@@ -483,7 +483,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             this.SearchServer(bounds, clipBounds, renderer);
         }
 
-        protected Point RebuildDomain(PartitionLoader point, Rect bounds, Rect clipBounds, ViewAttribute renderer)
+        protected Point RebuildDomain(PartitionLoader point, Rect bounds, Rect clipBounds, IChartDrawingSurface renderer)
         {
             if (Highlighted)
             {
@@ -503,7 +503,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return point.ClearSymbol;
         }
 
-        public void HideDrive(Rect bounds, Rect clipBounds, ViewAttribute renderer)
+        public void HideDrive(Rect bounds, Rect clipBounds, IChartDrawingSurface renderer)
         {
             if (!this.UpdateTextFile(renderer.SectionId))
             {
@@ -1395,7 +1395,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        protected void ResolveLine(ViewAttribute renderer, LineStyle style)
+        protected void ResolveLine(IChartDrawingSurface renderer, LineStyle style)
         {
             Color color = this.nodeLength.Color;
             int width = this.nodeLength.Width;
@@ -1688,7 +1688,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return child;
         }
 
-        protected void HideProject(Rect bounds, ViewAttribute renderer, Point first, Point second)
+        protected void HideProject(Rect bounds, IChartDrawingSurface renderer, Point first, Point second)
         {
             renderer.SplitAspect(ClipLeft(bounds, first, second), ClipRight(bounds, first, second), this.IsAbsolutePositioning);
         }

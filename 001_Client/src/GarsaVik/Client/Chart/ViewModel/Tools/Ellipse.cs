@@ -36,7 +36,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// Нарисовать фигуру.
 		/// </summary>
 		/// <param name="drawer">Объект рисования.</param>
-		protected override void DrawShape(ViewAttribute drawer)
+		protected override void DrawShape(IChartDrawingSurface drawer)
 		{
 			// The same two opposite corners as the rectangle define the bounding box of the
 			// ellipse.

@@ -130,7 +130,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return Win32Cursor.Cursor;
         }
 
-        protected virtual void ListView(Rect client, Rect viewOnZip, ViewAttribute viewOnZipMapper)
+        protected virtual void ListView(Rect client, Rect viewOnZip, IChartDrawingSurface viewOnZipMapper)
         {
             // The trend line itself is drawn first, and the levels are drawn over it.
             base.QuoteSymbol(client, viewOnZip, viewOnZipMapper);
@@ -163,7 +163,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        protected override void QuoteSymbol(Rect client, Rect viewOnZip, ViewAttribute viewOnZipMapper)
+        protected override void QuoteSymbol(Rect client, Rect viewOnZip, IChartDrawingSurface viewOnZipMapper)
         {
             // Keeps the level lines the same width as the main line.
             prop2.Style2.Width = parentPropStore.Style.Width;

@@ -115,7 +115,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return base.ExitQueue(ittypeInternal, textureService);
         }
 
-        protected override void ListView(Rect client, Rect viewOnZip, ViewAttribute viewOnZipMapper)
+        protected override void ListView(Rect client, Rect viewOnZip, IChartDrawingSurface viewOnZipMapper)
         {
             // 1 point at minimum before we can do any drawing
             if (PointsCount < 1) 

@@ -23,7 +23,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         private readonly double[] pis = { 0.382, 0.5, 0.618, 0.809, 1, 1.382, 1.618, 2.618 };
 
         #region Overrides
-        protected override void ListView(Rect client, Rect viewOnZip, ViewAttribute viewOnZipMapper)
+        protected override void ListView(Rect client, Rect viewOnZip, IChartDrawingSurface viewOnZipMapper)
         {
             // 1 point at minimum before we can do any drawing
             if (PointsCount < 1) 

@@ -7,7 +7,7 @@ using NormeRix.IChart.Interfaces;
 using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Client.Contracts;
 using GarsaVik.Client.Chart.ViewModel.LogicCore;
-using IGraphicsContext = Client.Contracts.ViewAttribute;
+using IGraphicsContext = Client.Contracts.IChartDrawingSurface;
 using IpProDragableObject = Client.Contracts.PartitionLoader;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools

@@ -271,7 +271,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return Win32Cursor.Cursor;
         }
 
-        protected override void SearchServer(Rect versionList, Rect previousOutput, ViewAttribute logDisposed)
+        protected override void SearchServer(Rect versionList, Rect previousOutput, IChartDrawingSurface logDisposed)
         {
             // Two handles, one at each side of the visible area, at the line's price and moved 2
             // pixels inwards.
@@ -279,7 +279,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             RebuildDomain(new PartitionLoader(StubFactory.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref Points[0]), -2, 0), versionList, previousOutput, logDisposed);
         }
 
-        protected override void QuoteSymbol(Rect versionList, Rect previousOutput, ViewAttribute logDisposed)
+        protected override void QuoteSymbol(Rect versionList, Rect previousOutput, IChartDrawingSurface logDisposed)
         {
             if ((PointsCount <= 0))
             {

@@ -50,7 +50,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// Last view passed to ReplacePane; OnSymbolPropertyChanged uses it to rebuild the bitmap
         /// and skips the rebuild while it is still null.
         /// </summary>
-        private ViewAttribute lastView;
+        private IChartDrawingSurface lastView;
 
         /// <summary>
         /// Set when the text is edited in the property editor, so the next ReplacePane keeps the
@@ -364,7 +364,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <returns>
         ///     The received price format.
         /// </returns>
-        private string GetPriceFormat(PathProvider parent, ViewAttribute view = null)
+        private string GetPriceFormat(PathProvider parent, IChartDrawingSurface view = null)
         {
             // The instrument's format is used when the caller passes BitmapEventArgs. Otherwise
             // the view is used, and a matching chart section's vertical axis is preferred over the
@@ -734,7 +734,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         ///     Рисование.
         /// </summary>
-        protected override void ReplacePane(System.Windows.Media.DrawingContext dc, ViewAttribute view, SolidColorBrush brush)
+        protected override void ReplacePane(System.Windows.Media.DrawingContext dc, IChartDrawingSurface view, SolidColorBrush brush)
         {
             this.lastView = view;
             // The text is rewritten from the current price on every draw, except on the single
@@ -918,7 +918,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         ///     Отрисовка.
         /// </summary>
-        protected override void QuoteSymbol(Rect rect, Rect clipRect, ViewAttribute view)
+        protected override void QuoteSymbol(Rect rect, Rect clipRect, IChartDrawingSurface view)
         {
             // Символ нормально рисуется в том случае когда задана X координата.
             if (this.PointsCount >= 1)

@@ -201,7 +201,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.EditSymbol(provider, args);
 		}
 
-		protected override void SearchServer(Rect graphicsRect, Rect dataRect, ViewAttribute painter)
+		protected override void SearchServer(Rect graphicsRect, Rect dataRect, IChartDrawingSurface painter)
 		{
 			Point midPoint;
 			// A handle is placed at the midpoint of each segment, so n points give n-1 segment
@@ -243,7 +243,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <param name="graphicsRect">Boundaries of the graphics zone</param>
 		/// <param name="dataRect">Borders of data zone</param>
 		/// <param name="painter">Process drawing command</param>
-		protected override void QuoteSymbol(Rect graphicsRect, Rect dataRect, ViewAttribute painter)
+		protected override void QuoteSymbol(Rect graphicsRect, Rect dataRect, IChartDrawingSurface painter)
 		{
 			// A single point or none has no segment to draw.
 			if (toolPoints.Count <= 1)

@@ -354,7 +354,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// Нарисовать фигуру.
 		/// </summary>
 		/// <param name="drawer">Объект рисования.</param>
-		protected virtual void DrawShape(ViewAttribute drawer)
+		protected virtual void DrawShape(IChartDrawingSurface drawer)
 		{
 			// Only corners 0 and 3 are passed; as opposite corners they fully define the box.
 			drawer.QuotePackage(new PartitionLoader(Points[0], EmptyOffset), new PartitionLoader(Points[Points.Length - 1], EmptyOffset), IsAbsolutePositioning);
@@ -366,7 +366,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return Win32Cursor.Cursor;
 		}
 
-		protected override void QuoteSymbol(Rect bounds, Rect clip, ViewAttribute drawer)
+		protected override void QuoteSymbol(Rect bounds, Rect clip, IChartDrawingSurface drawer)
 		{
 			// Nothing is drawn until all four corners exist.
 			if (PointsCount != 4)

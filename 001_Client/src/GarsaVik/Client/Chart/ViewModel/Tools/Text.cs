@@ -134,7 +134,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			TextFileEditor.FreeDatabase(this._textBox, MethodCollection.FreeDatabase(StreamCollection.FreeDatabase(0, 0, 0, 0)));
 		}
 
-		private System.Drawing.Bitmap RenderTextBitmap(ViewAttribute renderer)
+		private System.Drawing.Bitmap RenderTextBitmap(IChartDrawingSurface renderer)
 		{
 			// The editor is built without subscriptions, so this temporary window raises no
 			// closing, key or text events back into the tool while it is used for rendering.
@@ -997,7 +997,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			}
 		}
 
-		protected override void QuoteSymbol(System.Windows.Rect previousServerRect, System.Windows.Rect serverRect, ViewAttribute renderer)
+		protected override void QuoteSymbol(System.Windows.Rect previousServerRect, System.Windows.Rect serverRect, IChartDrawingSurface renderer)
 		{
 			// Nothing is drawn until the edit is finished and exactly one anchor exists; while
 			// editing, the editor window shows the text instead.

@@ -227,7 +227,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             end = new Point((points.Item2.X / v + clientInternal.Left), (points.Item2.Y / v1 + clientInternal.Top));
         }
 
-        private void BatchBuildVector(Rect client, Rect viewOnZip, ViewAttribute previous)
+        private void BatchBuildVector(Rect client, Rect viewOnZip, IChartDrawingSurface previous)
         {
             var scaleX = ((PathProvider)previous).QuoteStub;
             var scaleY = ((PathProvider)previous).ListComponent;
@@ -262,7 +262,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             previous.ListToolbox(end, Points[1], start, true);
         }
 
-        protected override void SearchServer(Rect clientRect, Rect viewOnZipRect, ViewAttribute viewOnZipMapper)
+        protected override void SearchServer(Rect clientRect, Rect viewOnZipRect, IChartDrawingSurface viewOnZipMapper)
         {
             Point change = new Point((Points[0].X + Points[1].X) / 2, (Points[0].Y + Points[1].Y) / 2);
             // Anchors the tool at the midpoint of its two points with a zero offset.
@@ -270,7 +270,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             base.SearchServer(clientRect, viewOnZipRect, viewOnZipMapper);
         }
 
-        protected override void QuoteSymbol(Rect client, Rect viewOnZip, ViewAttribute viewOnZipMapper)
+        protected override void QuoteSymbol(Rect client, Rect viewOnZip, IChartDrawingSurface viewOnZipMapper)
         {
             // Complete drawing of arrows and lines
             if (PointsCount != 2) return;

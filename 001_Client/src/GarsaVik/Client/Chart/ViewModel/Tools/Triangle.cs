@@ -485,7 +485,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return Win32Cursor.Cursor;
         }
 
-        protected override void QuoteSymbol(Rect diffRect, Rect viewBoxKey, global::Client.Contracts.ViewAttribute context)
+        protected override void QuoteSymbol(Rect diffRect, Rect viewBoxKey, global::Client.Contracts.IChartDrawingSurface context)
         {
             // Fewer than two points gives nothing to render.
             if (PointsCount < 2)

@@ -171,7 +171,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             this.axisMarker.CloseMemory();
         }
 
-        protected override void SearchServer(Rect viewport, Rect frame, global::Client.Contracts.ViewAttribute renderer)
+        protected override void SearchServer(Rect viewport, Rect frame, global::Client.Contracts.IChartDrawingSurface renderer)
         {
             var downButton = this.RebuildDomain(new global::Client.Contracts.PartitionLoader(this.Points[0].X, global::Client.Chart.ProcessContext.FreeDatabase(ref viewport), 0, -2), viewport, frame, renderer);
             var topButton = this.RebuildDomain(new global::Client.Contracts.PartitionLoader(this.Points[0].X, global::Client.Chart.DockingPaneEventArgs.FreeDatabase(ref viewport), 0, 2), viewport, frame, renderer);
@@ -200,7 +200,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// Draws the line, first re-placing its anchor when a period or layout change marked it
         /// dirty.
         /// </summary>
-        protected override void QuoteSymbol(Rect viewport, Rect frame, global::Client.Contracts.ViewAttribute renderer)
+        protected override void QuoteSymbol(Rect viewport, Rect frame, global::Client.Contracts.IChartDrawingSurface renderer)
         {
             if (this.PointsCount <= 0) return;
             

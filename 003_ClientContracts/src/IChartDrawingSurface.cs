@@ -8,7 +8,7 @@ namespace Client.Contracts {
     /// Chart drawing surface. Most shapes have two overloads, one taking WPF Points and one taking
     /// PartitionLoader values, and both must stay in step.
     /// </summary>
-    public interface ViewAttribute {
+    public interface IChartDrawingSurface {
         Guid SectionId {
             get;
         }
