@@ -50,13 +50,13 @@ namespace Tests.ClientContracts
         [Fact]
         public void CredentialsAreEqualWhenNameAndPasswordMatch()
         {
-            var login = new ImageAttribute("trader", "secret");
-            Assert.True(login == new ImageAttribute("trader", "secret"));
-            Assert.True(login != new ImageAttribute("trader", "other"));
-            Assert.False(login.Equals(new ImageAttribute("Trader", "secret")));
-            Assert.True(new ImageAttribute("trader", null) == new ImageAttribute("trader", null));
+            var login = new LoginCredentials("trader", "secret");
+            Assert.True(login == new LoginCredentials("trader", "secret"));
+            Assert.True(login != new LoginCredentials("trader", "other"));
+            Assert.False(login.Equals(new LoginCredentials("Trader", "secret")));
+            Assert.True(new LoginCredentials("trader", null) == new LoginCredentials("trader", null));
             Assert.False(login == null);
-            Assert.True((ImageAttribute)null == null);
+            Assert.True((LoginCredentials)null == null);
         }
     }
 }

@@ -337,7 +337,7 @@ namespace GarsaVik.Client.UIX
                 // Credentials must hold at least two entries, or the indexing below throws.
                 string[] credentials = App.CopyInfo.Credentials;
                 Icon = App.GetAppIcon();
-                var credential = new ImageAttribute(credentials[0], StubHelperClientScope.FreeComponent(credentials[1]));
+                var credential = new LoginCredentials(credentials[0], StubHelperClientScope.FreeComponent(credentials[1]));
                 Task logOnTask = _session.AttachOutline(credential.UserName, credential.UserPassword);
                 // Two continuations are attached to the same logon task. One builds and shows the
                 // window on completion, and the other shuts the application down on failure.

@@ -138,7 +138,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         /// Holds the credentials of the last login attempt and stays set after a failure, so a
         /// retry can reuse them.
         /// </summary>
-        public ImageAttribute LoginInfoClient { get; private set; }
+        public LoginCredentials LoginInfoClient { get; private set; }
         #endregion
 
         #region Private Methods
@@ -251,7 +251,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             {
                 using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                 {
-                    LoginInfoClient = new ImageAttribute(
+                    LoginInfoClient = new LoginCredentials(
                         address,
                         StubHelperClientScope.FreeComponent(s.DecriptedString));
                 }
@@ -264,13 +264,13 @@ namespace GarsaVik.Client.UIX.LoginWindow
                 {
                     password = StubHelperClientScope.FreeComponent(s.DecriptedString);
                 }
-                LoginInfoClient = new ImageAttribute(address, password);
+                LoginInfoClient = new LoginCredentials(address, password);
             }
             else if (string.IsNullOrEmpty(LoginInfoClient.UserPassword))
             {
                 using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                 {
-                    LoginInfoClient = new ImageAttribute(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
+                    LoginInfoClient = new LoginCredentials(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                 }
             }
 
@@ -292,7 +292,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                     {
                         using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                         {
-                            LoginInfoClient = new ImageAttribute(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
+                            LoginInfoClient = new LoginCredentials(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                         }
                     }
                     else if (LoginInfoClient.UserName != address || _passwordChanged)
@@ -302,13 +302,13 @@ namespace GarsaVik.Client.UIX.LoginWindow
                         {
                             stubPassword = StubHelperClientScope.FreeComponent(s.DecriptedString);
                         }
-                        LoginInfoClient = new ImageAttribute(address, stubPassword);
+                        LoginInfoClient = new LoginCredentials(address, stubPassword);
                     }
                     else if (string.IsNullOrEmpty(LoginInfoClient.UserPassword))
                     {
                         using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
                         {
-                            LoginInfoClient = new ImageAttribute(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
+                            LoginInfoClient = new LoginCredentials(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                         }
                     }
                     break;
@@ -317,15 +317,15 @@ namespace GarsaVik.Client.UIX.LoginWindow
                     // same rules as in Login.
                     if (LoginInfoClient == null)
                     {
-                        LoginInfoClient = new ImageAttribute(address, GetPasswordHash());
+                        LoginInfoClient = new LoginCredentials(address, GetPasswordHash());
                     }
                     else if (LoginInfoClient.UserName != address || _passwordChanged)
                     {
-                        LoginInfoClient = new ImageAttribute(address, GetPasswordHash());
+                        LoginInfoClient = new LoginCredentials(address, GetPasswordHash());
                     }
                     else if (string.IsNullOrEmpty(LoginInfoClient.UserPassword))
                     {
-                        LoginInfoClient = new ImageAttribute(address, GetPasswordHash());
+                        LoginInfoClient = new LoginCredentials(address, GetPasswordHash());
                     }
                     break;
             }

@@ -3,7 +3,7 @@ using Client.Contracts.Model;
 using Common.Tools;
 namespace Client.Contracts
 {
-    public sealed class ImageAttribute
+    public sealed class LoginCredentials
     {
         private string _userName;
         private string _userPassword;
@@ -11,7 +11,7 @@ namespace Client.Contracts
         /// <summary>
         /// A blank user name is rejected, but the password may be null or empty.
         /// </summary>
-        public ImageAttribute(string userName, string userPassword)
+        public LoginCredentials(string userName, string userPassword)
         {
  if (AssistantLoader.FreeDatabase(userName))
  {
@@ -46,8 +46,8 @@ public string UserPassword
 /// Credentials are equal when both the name and the password match. Reference equality, including
 /// two nulls, short-circuits to true.
 /// </summary>
-public static bool operator ==(ImageAttribute left,
-ImageAttribute right)
+public static bool operator ==(LoginCredentials left,
+LoginCredentials right)
 {
  if (MenuItemOptions.FreeDatabase(left, right))
  {
@@ -68,7 +68,7 @@ right.UserPassword))
  }
  return false;
 }
-public static bool operator !=(ImageAttribute left, ImageAttribute
+public static bool operator !=(LoginCredentials left, LoginCredentials
 right)
 {
  return !(left == right);
@@ -84,7 +84,7 @@ right)
 }
 public override bool Equals(object obj)
 {
- ImageAttribute other = obj as ImageAttribute;
+ LoginCredentials other = obj as LoginCredentials;
  return other != null && this == other;
 }
 }
