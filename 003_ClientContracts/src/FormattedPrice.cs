@@ -6,25 +6,25 @@ namespace Client.Contracts
 	/// Price value that keeps its own format string so display text is built once per change, not
 	/// on every ToString.
 	/// </summary>
-	public sealed class BitmapStack : IComparable, IConvertible
+	public sealed class FormattedPrice : IComparable, IConvertible
 	{
 		private decimal Number;
 
 		private string FormattedNumberValue;
 		private string _fullPrice;
 
-		public static implicit operator decimal(BitmapStack stack)
+		public static implicit operator decimal(FormattedPrice stack)
 		{
 			return stack.Number;
 		}
 
 
-		public static explicit operator double(BitmapStack stack)
+		public static explicit operator double(FormattedPrice stack)
 		{
 			return (double)stack.Number;
 		}
 
-		public BitmapStack(decimal value, string format = "", bool hideZero = false)
+		public FormattedPrice(decimal value, string format = "", bool hideZero = false)
 		{
 			// Value is assigned before the format, so the format setter below always formats the
 			// final number.
@@ -82,17 +82,17 @@ namespace Client.Contracts
 		public override bool Equals(object obj)
 		{
 			if (ReferenceEquals(null, obj)) return false;
-			if (obj.GetType() != typeof(BitmapStack)) return false;
-			return ShowPane((BitmapStack)obj);
+			if (obj.GetType() != typeof(FormattedPrice)) return false;
+			return ShowPane((FormattedPrice)obj);
 		}
 
 		/// <summary>
-		/// Order is descending: a larger other number gives 1. A null or non-BitmapStack argument
+		/// Order is descending: a larger other number gives 1. A null or non-FormattedPrice argument
 		/// throws.
 		/// </summary>
 		public int CompareTo(object obj)
 		{
-			var other = (BitmapStack)obj;
+			var other = (FormattedPrice)obj;
 			return other.Number == Number
 				? 0
 				: other.Number > Number
@@ -100,7 +100,7 @@ namespace Client.Contracts
 					: -1;
 		}
 
-		public bool ShowPane(BitmapStack other)
+		public bool ShowPane(FormattedPrice other)
 		{
 			return !ReferenceEquals(null, other) && other.Number == Number;
 		}
