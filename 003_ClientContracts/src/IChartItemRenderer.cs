@@ -7,8 +7,8 @@ namespace Client.Contracts {
     /// reference or a site.
     /// </summary>
     public interface IChartItemRenderer {
-        TextFileStream ReplaceProject(TextFileStream stream);
-        TextFileStream DisconnectPartition(TextFileStream stream);
+        DoubleRange ReplaceProject(DoubleRange stream);
+        DoubleRange DisconnectPartition(DoubleRange stream);
         /// <summary>
         /// Receives both the old and the new bounds, so the implementation can compare them.
         /// </summary>

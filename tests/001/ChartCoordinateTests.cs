@@ -38,7 +38,7 @@ namespace Tests.Chart
         {
             DatabaseOptions options = Converter();
 
-            Assert.True(options.AttachOutline(new TextFileStream(100, 200)));
+            Assert.True(options.AttachOutline(new DoubleRange(100, 200)));
 
             // 600 px for 120% of the span of 100: -5 px per unit, the maximum plus 10% at the top.
             Assert.Equal(-5d, options.QuoteEditor);
@@ -53,7 +53,7 @@ namespace Tests.Chart
         {
             DatabaseOptions options = Converter();
 
-            Assert.False(options.AttachOutline(new TextFileStream(150, 150)));
+            Assert.False(options.AttachOutline(new DoubleRange(150, 150)));
             Assert.Equal(-5d, options.QuoteEditor);
         }
     }

@@ -34,16 +34,16 @@ namespace Tests.ClientContracts
         [Fact]
         public void ChartRangesGrowFromEmptyAndContainOnlyWholeRanges()
         {
-            TextFileStream range = TextFileStream.versionList;
+            DoubleRange range = DoubleRange.versionList;
             Assert.True(range.ShowResource);
             range.ResolveAddin(5);
             Assert.Equal(new[] { 5d, 5d }, new[] { range.Min, range.Max });
-            range.ResolveAddin(new TextFileStream(1, 3));
-            range.ResolveAddin(TextFileStream.Empty);
+            range.ResolveAddin(new DoubleRange(1, 3));
+            range.ResolveAddin(DoubleRange.Empty);
             Assert.Equal(4, range.SplitAddin);
-            Assert.True(range.ConnectBookmark(new TextFileStream(2, 5)));
-            Assert.False(range.ConnectBookmark(new TextFileStream(0, 2)));
-            range.Intersect(new TextFileStream(2, 9));
+            Assert.True(range.ConnectBookmark(new DoubleRange(2, 5)));
+            Assert.False(range.ConnectBookmark(new DoubleRange(0, 2)));
+            range.Intersect(new DoubleRange(2, 9));
             Assert.Equal(new[] { 2d, 5d }, new[] { range.Min, range.Max });
         }
 

@@ -81,9 +81,9 @@ namespace Client.Chart
         private bool useDefaultSize;
         private bool m_isMouseOver;
 
-        private Client.Contracts.TextFileStream m_visibleRange;
-        private Client.Contracts.TextFileStream m_range;
-        private Client.Contracts.TextFileStream m_cachedRange;
+        private Client.Contracts.DoubleRange m_visibleRange;
+        private Client.Contracts.DoubleRange m_range;
+        private Client.Contracts.DoubleRange m_cachedRange;
 
         private readonly DatabaseOptions m_scaleFacade = new DatabaseOptions();
 
@@ -91,12 +91,12 @@ namespace Client.Chart
 
         internal bool IsLeftButtonPresed { get; private set; }
 
-        internal Client.Contracts.TextFileStream ProcessResource
+        internal Client.Contracts.DoubleRange ProcessResource
         {
             get { return m_range; }
         }
 
-        internal Client.Contracts.TextFileStream ExitAssembly
+        internal Client.Contracts.DoubleRange ExitAssembly
         {
             get { return m_cachedRange; }
         }
@@ -163,7 +163,7 @@ namespace Client.Chart
                 // Resets the cached visible range that SplitTextFile and SaveQueue compare
                 // against, so the next auto pass does not treat the old view as still covering the
                 // body.
-                m_visibleRange = Client.Contracts.TextFileStream.versionList;
+                m_visibleRange = Client.Contracts.DoubleRange.versionList;
             }
         }
 
@@ -260,7 +260,7 @@ namespace Client.Chart
 
         public void UpdateClient()
         {
-            m_cachedRange = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
+            m_cachedRange = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.DoubleRange.versionList);
         }
 
         public double EnableStore()
@@ -283,7 +283,7 @@ namespace Client.Chart
             {
                 return;
             }
-            m_range = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.TextFileStream.versionList);
+            m_range = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.DoubleRange.versionList);
         }
 
         public bool InsertMenuItem(bool isAutoScroll = false)
@@ -292,7 +292,7 @@ namespace Client.Chart
             {
                 return false;
             }
-            m_range = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.TextFileStream.versionList);
+            m_range = ((Client.Contracts.IChartItemRenderer) _control.ViewModel.RenderItemMain).ReplaceProject(Client.Contracts.DoubleRange.versionList);
             // An empty or inverted bar range leaves the shift untouched and reports no change.
             if (m_range.SplitAddin <= 0 )
                 return false;
@@ -322,11 +322,11 @@ namespace Client.Chart
             if (vMainBlockPos2.Width <= 0)
                 return false;
 
-            m_cachedRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
+            m_cachedRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.DoubleRange.versionList);
 
             Point p = model.FocusPoint;
 
-            Client.Contracts.TextFileStream m_tmpRange = new Client.Contracts.TextFileStream(vMainBlockPos2.Left, vMainBlockPos2.Right);
+            Client.Contracts.DoubleRange m_tmpRange = new Client.Contracts.DoubleRange(vMainBlockPos2.Left, vMainBlockPos2.Right);
 
             // Auto-scroll does not re-adjust while the body bounds are still covered by the last
             // visible range. An explicit call always proceeds.
@@ -361,7 +361,7 @@ namespace Client.Chart
             return false;
         }
 
-        public Client.Contracts.TextFileStream ClearOutline
+        public Client.Contracts.DoubleRange ClearOutline
         {
             get { return m_visibleRange; }
         }
@@ -374,14 +374,14 @@ namespace Client.Chart
             if (bodyBounds.Left >= 0 && (bodyBounds.Width > 0 && _control.ViewModel != null)
                 || bodyBounds.Width > 0 && _control.ViewModel != null && _control.ViewModel.IsTickChartMode)
             {
-                m_cachedRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.TextFileStream.versionList);
-                Client.Contracts.TextFileStream tmpRange = new Client.Contracts.TextFileStream(bodyBounds.Left, bodyBounds.Right);
+                m_cachedRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(Client.Contracts.DoubleRange.versionList);
+                Client.Contracts.DoubleRange tmpRange = new Client.Contracts.DoubleRange(bodyBounds.Left, bodyBounds.Right);
                 if (!m_visibleRange.ConnectBookmark(tmpRange) || !isAutoScroll)
                 {
                     // Pads the horizontal range by 5% on each side, so bounds 0..1000 become
                     // -50..1050 before the price range is read.
-                    m_visibleRange = new Client.Contracts.TextFileStream(tmpRange.Min - tmpRange.SplitAddin * previousOutput, tmpRange.Max + tmpRange.SplitAddin * previousOutput);
-                    Client.Contracts.TextFileStream priceRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(m_visibleRange);
+                    m_visibleRange = new Client.Contracts.DoubleRange(tmpRange.Min - tmpRange.SplitAddin * previousOutput, tmpRange.Max + tmpRange.SplitAddin * previousOutput);
+                    Client.Contracts.DoubleRange priceRange = ((Client.Contracts.IChartItemRenderer)_control.ViewModel.RenderItemMain).DisconnectPartition(m_visibleRange);
                     // A flat price range (span 0) is skipped, which also avoids dividing by zero.
                     if (priceRange.SplitAddin > 0)
                     {
@@ -417,7 +417,7 @@ namespace Client.Chart
             double rightBarWidth = _control.BodyBounds.Width*_control.DataEndMarkerPos;
 
             SelectContext = anchorOffset*dNewScaleX/dPreScaleX + rightBarWidth*dNewScaleX;
-            m_visibleRange = Client.Contracts.TextFileStream.versionList;
+            m_visibleRange = Client.Contracts.DoubleRange.versionList;
         }
 
         public void PublishSolution(Client.Contracts.IChartViewProperties zoomScale)
@@ -426,7 +426,7 @@ namespace Client.Chart
             ListComponent = zoomScale.ScaleY;
             SelectContext = zoomScale.ShiftX + (m_scaleFacade.SearchStream.Width <= 0 ? 0d : m_scaleFacade.SearchStream.Width*Control.DataEndMarkerPos);
             CheckEmulator = zoomScale.ShiftY;
-            m_visibleRange = Client.Contracts.TextFileStream.versionList;
+            m_visibleRange = Client.Contracts.DoubleRange.versionList;
         }
 
         internal void ResolveNode()

@@ -137,20 +137,20 @@ namespace Client.Chart
         /// </summary>
         /// <param name="range">Range for external containing rect</param>
         /// <returns>horizontal axis rule for chart area</returns>
-        public override TextFileStream ReplaceProject(TextFileStream range)
+        public override DoubleRange ReplaceProject(DoubleRange range)
         {
             // With both bar bounds at zero nothing is loaded yet, so an empty horizontal range is
             // returned.
             if (chart.FirstBarIndex > 0 || chart.LastBarIndex > 0)
             {
-                var newParameter = new TextFileStream(
+                var newParameter = new DoubleRange(
                     IndexToX(chart.FirstBarIndex), IndexToX(chart.LastBarIndex));
 
                 return newParameter;
             }
             else
             {
-                return TextFileStream.versionList;
+                return DoubleRange.versionList;
             }
         }
 
@@ -159,13 +159,13 @@ namespace Client.Chart
         /// </summary>
         /// <param name="range">Range for external containing rect</param>
         /// <returns>vertical axis rule for chart area</returns>
-        public override TextFileStream DisconnectPartition(TextFileStream range)
+        public override DoubleRange DisconnectPartition(DoubleRange range)
         {
             if (range.ShowResource)
             {
                 // An empty range gets a default price band scaled by PriceScale: with PriceScale 5
                 // the low end is 500, with PriceScale 3 it is 500 / 100 = 5.
-                return new TextFileStream(DefaultMinPrice / Math.Pow(10, 5 - chart.PriceScale), DefaultMaxPrice);
+                return new DoubleRange(DefaultMinPrice / Math.Pow(10, 5 - chart.PriceScale), DefaultMaxPrice);
             }
 
             int firstIndex = GetFirstIndex(range.Min);
@@ -216,12 +216,12 @@ namespace Client.Chart
                 // With one bar or none there is no band to fit, so an empty range is returned.
                 if (count <= 1)
                 {
-                    return TextFileStream.versionList;
+                    return DoubleRange.versionList;
                 }
 
                 if (minValue < double.MaxValue || maxValue > 0)
                 {
-                    var newParameter = new TextFileStream(minValue, maxValue);
+                    var newParameter = new DoubleRange(minValue, maxValue);
 
                     if (chart.Period.Type == PeriodType.Minute)
                     {
@@ -235,7 +235,7 @@ namespace Client.Chart
                                 if (newParameter.SplitAddin < 1)
                                 {
                                     double store = (1 - newParameter.SplitAddin) / 2;
-                                    newParameter = new TextFileStream(newParameter.Min - store, newParameter.Max + store);
+                                    newParameter = new DoubleRange(newParameter.Min - store, newParameter.Max + store);
                                 }
                             }
 
@@ -244,7 +244,7 @@ namespace Client.Chart
                                 if (newParameter.SplitAddin < MinFiveDigitRange)
                                 {
                                     double store = (MinFiveDigitRange - newParameter.SplitAddin) / 2;
-                                    newParameter = new TextFileStream(newParameter.Min - store, newParameter.Max + store);
+                                    newParameter = new DoubleRange(newParameter.Min - store, newParameter.Max + store);
                                 }
                             }
                         }
@@ -254,7 +254,7 @@ namespace Client.Chart
                 }
             }
 
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
         /// <summary>

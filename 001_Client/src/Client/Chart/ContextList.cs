@@ -148,9 +148,9 @@ namespace Client.Chart
         /// <summary>
         /// Both transforms ignore their argument and return the same static value.
         /// </summary>
-        public TextFileStream ReplaceProject(TextFileStream versionList) => TextFileStream.versionList;
+        public DoubleRange ReplaceProject(DoubleRange versionList) => DoubleRange.versionList;
 
-        public TextFileStream DisconnectPartition(TextFileStream versionList) => TextFileStream.versionList;
+        public DoubleRange DisconnectPartition(DoubleRange versionList) => DoubleRange.versionList;
 
         /// <summary>
         /// Draws the crosshair body: a vertical line through the current point in every section, a

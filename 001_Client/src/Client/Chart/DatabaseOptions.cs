@@ -254,7 +254,7 @@ namespace Client.Chart
         /// <param name="args">
         /// 图表切边参数
         /// </param>
-        public bool AttachOutline(TextFileStream args)
+        public bool AttachOutline(DoubleRange args)
         {
             // The current map rectangle is copied so it can be passed by reference without
             // changing the field.
@@ -759,7 +759,7 @@ namespace Client.Chart
         /// <returns>
         /// y轴比例
         /// </returns>
-        public double CheckDisk(TextFileStream chartMap)
+        public double CheckDisk(DoubleRange chartMap)
         {
             // The height is checked on a copy of the map rectangle.
             Int32Rect currentRect = this.mapRect;
@@ -791,7 +791,7 @@ namespace Client.Chart
         /// <returns>
         /// 绘图起始y坐标
         /// </returns>
-        public int CheckFile(TextFileStream chartMap)
+        public int CheckFile(DoubleRange chartMap)
         {
             // This relies on the Y scale already having been set, typically by CheckDisk.
             Int32Rect currentRect = this.mapRect;

@@ -6,7 +6,7 @@ namespace Client.Chart
 {
     /// <summary>
     /// A no-op base implementation: empty geometry, every hit test returns false, and the image is
-    /// replaced with TextFileStream.versionList. Subclasses override only what they need.
+    /// replaced with DoubleRange.versionList. Subclasses override only what they need.
     /// </summary>
     public class FileSite : PaneCollection, IChartItemRenderer
     {
@@ -21,14 +21,14 @@ namespace Client.Chart
             get { return Size.Empty; }
         }
 
-        public virtual TextFileStream ReplaceProject(TextFileStream image)
+        public virtual DoubleRange ReplaceProject(DoubleRange image)
         {
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
-        public virtual TextFileStream DisconnectPartition(TextFileStream image)
+        public virtual DoubleRange DisconnectPartition(DoubleRange image)
         {
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
         public virtual void HideDrive(Rect displayRect, Rect visibleRect, IChartDrawingSurface selectionResult) { }

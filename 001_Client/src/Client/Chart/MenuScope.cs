@@ -511,7 +511,7 @@ namespace Client.Chart
                 {
                     // ClearStore reads the value range under the current scale, so the fit is
                     // computed from the range visible before any change.
-                    TextFileStream zoomChartArgs = this.ClearStore();
+                    DoubleRange zoomChartArgs = this.ClearStore();
 
                     // 动态更改
                     bool changed = ResolveDevice.AttachOutline(zoomChartArgs);
@@ -585,7 +585,7 @@ namespace Client.Chart
             {
                 // The result of this call is not used; the call is made only for whatever side
                 // effect it has on the context.
-                TextFileStream zoomChartArgs = this.ClearStore();
+                DoubleRange zoomChartArgs = this.ClearStore();
             }
 
             // 设置绘制
@@ -601,7 +601,7 @@ namespace Client.Chart
         /// <returns>
         /// 切边转换数据
         /// </returns>
-        private TextFileStream ClearStore()
+        private DoubleRange ClearStore()
         {
             // 获取图表矩形
             Rect chartRect = this.namesInstance;
@@ -610,7 +610,7 @@ namespace Client.Chart
             Rect viewRect = ResolveDevice.CheckCondition(chartRect);
 
             // 定义范围
-            return this.context.DisconnectPartition(new TextFileStream(DomainStack.FreeDatabase(ref viewRect), StubFactory.FreeDatabase(ref viewRect)));
+            return this.context.DisconnectPartition(new DoubleRange(DomainStack.FreeDatabase(ref viewRect), StubFactory.FreeDatabase(ref viewRect)));
         }
 
         /// <summary>

@@ -563,11 +563,11 @@ namespace Client.Chart
         /// <summary>
         /// Находит хит тест для точки. Контекст поиска создается снаружи.
         /// </summary>
-        public override TextFileStream ReplaceProject(TextFileStream value)
+        public override DoubleRange ReplaceProject(DoubleRange value)
         {
             // Results from all items are merged into one value, so each item contributes instead
             // of the first one winning.
-            TextFileStream result = default(TextFileStream);
+            DoubleRange result = default(DoubleRange);
             var renderers = Chart.ChartItems.ToList();
             foreach (var renderer in renderers)
             {
@@ -576,9 +576,9 @@ namespace Client.Chart
             return result;
         }
 
-        public override TextFileStream DisconnectPartition(TextFileStream value)
+        public override DoubleRange DisconnectPartition(DoubleRange value)
         {
-            TextFileStream result = default(TextFileStream);
+            DoubleRange result = default(DoubleRange);
             var renderers = Chart.ChartItems.ToList();
             foreach (var renderer in renderers)
             {

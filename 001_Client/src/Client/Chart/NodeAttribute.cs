@@ -250,23 +250,23 @@ namespace Client.Chart
         /// <summary>
         /// With no linked tool the same default value is returned as by the no-op renderer.
         /// </summary>
-        public TextFileStream ReplaceProject(TextFileStream value)
+        public DoubleRange ReplaceProject(DoubleRange value)
         {
             if (rootCaption != null)
             {
                 return rootCaption.BodyRenderer.ReplaceProject(value);
             }
 					 
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
-        public TextFileStream DisconnectPartition(TextFileStream value)
+        public DoubleRange DisconnectPartition(DoubleRange value)
         {
             if (rootCaption != null)
             {
                 return rootCaption.BodyRenderer.DisconnectPartition(value);
             }
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
         public void HideDrive(System.Windows.Rect drawRect, System.Windows.Rect renderRect, IChartDrawingSurface context)
@@ -480,14 +480,14 @@ namespace Client.Chart
     {
         public static readonly PackageSettings reasonLength = new PackageSettings();
 
-        public virtual TextFileStream ReplaceProject(TextFileStream value)
+        public virtual DoubleRange ReplaceProject(DoubleRange value)
         {
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
-        public virtual TextFileStream DisconnectPartition(TextFileStream value)
+        public virtual DoubleRange DisconnectPartition(DoubleRange value)
         {
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
         public virtual void HideDrive(Rect drawRect, Rect renderRect, IChartDrawingSurface context)

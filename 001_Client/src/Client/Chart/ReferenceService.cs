@@ -63,13 +63,13 @@ namespace Client.Chart
 
 		/// <summary>
 		/// Returns the value range the indicator needs over the visible bars. A hidden indicator
-		/// yields TextFileStream.versionList. When the model fixes both MinValue and MaxValue, that
+		/// yields DoubleRange.versionList. When the model fixes both MinValue and MaxValue, that
 		/// pair is returned unchanged.
 		/// </summary>
-		public override TextFileStream DisconnectPartition(TextFileStream barRange)
+		public override DoubleRange DisconnectPartition(DoubleRange barRange)
 		{
 			if (!indicator.IsShowed)
-				return TextFileStream.versionList;
+				return DoubleRange.versionList;
 
 			double barWidth = Chart.InsertNode();
 			// Bars are indexed by x / barWidth, truncated. With barWidth 5, x from 12 to 48 gives
@@ -91,11 +91,11 @@ namespace Client.Chart
 
 			if (!double.IsNaN(indicator.IndicatorModel.Info.MinValue) && 
 				!double.IsNaN(indicator.IndicatorModel.Info.MaxValue))
-				return new TextFileStream(indicator.IndicatorModel.Info.MinValue, indicator.IndicatorModel.Info.MaxValue);
+				return new DoubleRange(indicator.IndicatorModel.Info.MinValue, indicator.IndicatorModel.Info.MaxValue);
 
 			#endregion
 
-			TextFileStream visibleValueRange = new TextFileStream();
+			DoubleRange visibleValueRange = new DoubleRange();
 			
 			if (!barRange.ShowResource)
 			{

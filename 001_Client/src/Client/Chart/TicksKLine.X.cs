@@ -24,7 +24,7 @@ namespace Client.Chart
         /// <summary>
         /// 横坐标范围.
         /// </summary>
-        private readonly TextFileStream nextSyncObject = new TextFileStream(-300, 0.0);
+        private readonly DoubleRange nextSyncObject = new DoubleRange(-300, 0.0);
 
         /// <summary>
         /// The X axis is a fixed window of the last 300 records. Positions are record indexes
@@ -50,7 +50,7 @@ namespace Client.Chart
         /// </summary>
         /// <param name="versionList">横坐标的“键”范围.</param>
         /// <returns>横坐标范围.</returns>
-        public override TextFileStream ReplaceProject(TextFileStream versionList)
+        public override DoubleRange ReplaceProject(DoubleRange versionList)
         {
             // Ignores the requested key range and always returns the fixed -300..0 window.
             return nextSyncObject;
@@ -61,11 +61,11 @@ namespace Client.Chart
         /// </summary>
         /// <param name="versionList">横坐标范围.</param>
         /// <returns>纵坐标范围.</returns>
-        public override TextFileStream DisconnectPartition(TextFileStream versionList)
+        public override DoubleRange DisconnectPartition(DoubleRange versionList)
         {
             if (rootCancel.TicksHistory == null)
             {
-                return TextFileStream.versionList;
+                return DoubleRange.versionList;
             }
 
             // 查找
@@ -103,10 +103,10 @@ namespace Client.Chart
             {
                 // If every record was skipped, one bound stays infinite, so the shared default
                 // range is returned instead.
-                return TextFileStream.versionList;
+                return DoubleRange.versionList;
             }
 
-            return new TextFileStream(bottom, top);
+            return new DoubleRange(bottom, top);
         }
 
         /// <summary>

@@ -464,7 +464,7 @@ namespace Client.Chart
 				}
 				_indicator.SetScaleMaxMinInitialValues((decimal)TempUpLimit, (decimal)CurrentTop);
 
-				var rect = new TextFileStream(CurrentTop, TempUpLimit);
+				var rect = new DoubleRange(CurrentTop, TempUpLimit);
 				ApplyRange(rect, MainRenderBlock, true);
 				CurrentBottom = TempUpLimit;
 
@@ -488,7 +488,7 @@ namespace Client.Chart
 				indic.SetScaleMaxMinInitialValues((decimal)b.ClearAssembly.Bottom,
 												(decimal)top);
 
-				var rect = new TextFileStream(top, b.ClearAssembly.Bottom);
+				var rect = new DoubleRange(top, b.ClearAssembly.Bottom);
 				ApplyRange(rect, b, false);
 				UpdateAssistant(b, indic);
 			}
@@ -520,7 +520,7 @@ namespace Client.Chart
 				}
 				_indicator.SetScaleMaxMinInitialValues((decimal)CurrentBottom, (decimal)TempDownLimit);
 
-				var rect = new TextFileStream(TempDownLimit, CurrentBottom);
+				var rect = new DoubleRange(TempDownLimit, CurrentBottom);
 				ApplyRange(rect, MainRenderBlock, true);
 				CurrentTop = TempDownLimit;
 
@@ -542,7 +542,7 @@ namespace Client.Chart
 				b.NavigatePartition(false);
 				b.UncheckAssistant = false;
 				indic.SetScaleMaxMinInitialValues((decimal)bottom, (decimal)b.ClearAssembly.Top);
-				var rect = new TextFileStream(b.ClearAssembly.Top, bottom);
+				var rect = new DoubleRange(b.ClearAssembly.Top, bottom);
 				ApplyRange(rect, b, false);
 				UpdateAssistant(b, indic);
 			}
@@ -642,7 +642,7 @@ namespace Client.Chart
 		{
 			if (_indicator != null)
 			{
-				var t = new TextFileStream(CurrentTop, CurrentBottom);
+				var t = new DoubleRange(CurrentTop, CurrentBottom);
 				ApplyRange(t, MainRenderBlock, true);
 			}
 		}
@@ -776,7 +776,7 @@ namespace Client.Chart
 			block.logAvailable -= UpdateInitialScale;
 		}
 
-		private void ApplyRange(TextFileStream rect,
+		private void ApplyRange(DoubleRange rect,
 								OutlineQueue block,
 								bool isMain)
 		{
@@ -854,7 +854,7 @@ namespace Client.Chart
 		private void SetRange(MenuScope block, double val1, double val2, bool useCheck = false)
 		{
 			block.UncheckAssistant = false;
-			var rect = new TextFileStream(val1, val2);
+			var rect = new DoubleRange(val1, val2);
 
 			ApplyRange(rect, block, useCheck);
 		}

@@ -1358,14 +1358,14 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             throw Pane.FreeDatabase(OutlineService.FreeDatabase(10637));
         }
 
-        public virtual TextFileStream DisconnectPartition(TextFileStream stream)
+        public virtual DoubleRange DisconnectPartition(DoubleRange stream)
         {
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
-        public virtual TextFileStream ReplaceProject(TextFileStream stream)
+        public virtual DoubleRange ReplaceProject(DoubleRange stream)
         {
-            return TextFileStream.versionList;
+            return DoubleRange.versionList;
         }
 
         public virtual void ViewPath()

@@ -1,18 +1,18 @@
 namespace Client.Contracts
 {
-    public struct TextFileStream
+    public struct DoubleRange
     {
-        public static readonly TextFileStream Empty = new TextFileStream(0d, 0d);
+        public static readonly DoubleRange Empty = new DoubleRange(0d, 0d);
 
-        public static readonly TextFileStream Unbounded = new TextFileStream(double.NegativeInfinity, double.PositiveInfinity);
+        public static readonly DoubleRange Unbounded = new DoubleRange(double.NegativeInfinity, double.PositiveInfinity);
 
-        public static TextFileStream versionList { get { return Empty; } }
+        public static DoubleRange versionList { get { return Empty; } }
 
         private double min;
 
         private double max;
 
-        public TextFileStream(double min, double max)
+        public DoubleRange(double min, double max)
             : this()
         {
             this.Min = min;
@@ -67,18 +67,18 @@ namespace Client.Contracts
 
         public bool ShowResource { get { return IsEmpty; } }
         public double SplitAddin { get { return Length; } }
-        public bool ConnectBookmark(TextFileStream another) { return Contains(another); }
-        public void ResolveAddin(TextFileStream target) { Union(target); }
+        public bool ConnectBookmark(DoubleRange another) { return Contains(another); }
+        public void ResolveAddin(DoubleRange target) { Union(target); }
         public void ResolveAddin(double value) { Union(value); }
 
-        public bool Contains(TextFileStream another)
+        public bool Contains(DoubleRange another)
         {
             return (Min <= another.Min && Max >= another.Max);
         }
 
 
 
-        public void Intersect(TextFileStream another)
+        public void Intersect(DoubleRange another)
         {
             if (Min < another.Min)
                 Min = another.Min;
@@ -88,7 +88,7 @@ namespace Client.Contracts
             return;
         }
 
-        public void Union(TextFileStream target)
+        public void Union(DoubleRange target)
         {
             if (target.IsEmpty)
                 return;
