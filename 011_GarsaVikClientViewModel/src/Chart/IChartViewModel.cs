@@ -73,7 +73,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 
 
 
-        ObservableCollection<BitmapStream> RenderSections { get; }
+        ObservableCollection<ChartRenderSection> RenderSections { get; }
 
         Cursor Cursor { get; }
 

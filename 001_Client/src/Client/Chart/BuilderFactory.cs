@@ -13,7 +13,7 @@ namespace Client.Chart
         /// <summary>
         /// 分區與語法。
         /// </summary>
-        private BitmapStream syncObjectSet;
+        private ChartRenderSection syncObjectSet;
 
         /// <summary>
         /// 初始化 <see cref="BuilderFactory"/> 類別的新執行個體。
@@ -31,7 +31,7 @@ namespace Client.Chart
         /// <summary>
         /// 取得或設定 分區與Grammar。
         /// </summary>
-        public BitmapStream Section
+        public ChartRenderSection Section
         {
             get { return this.syncObjectSet; }
             set { this.syncObjectSet = value; }

@@ -61,7 +61,7 @@ namespace Client.Chart
         private readonly IClientTradeProcessor _chartPropertyManager;
         private readonly IUserSettingsProvider _userSettingsProvider;
         private int _currentToolIndex;
-        private readonly ObservableCollection<BitmapStream> _sections = new ObservableCollection<BitmapStream>();
+        private readonly ObservableCollection<ChartRenderSection> _sections = new ObservableCollection<ChartRenderSection>();
         private string _subtitleForTitle = "";
         private string _fullTitle = "";
         private string _testedSymbolForTitle = "";
@@ -275,7 +275,7 @@ namespace Client.Chart
         
         public Cursor Cursor => _chartItem == null ? Cursors.Default : _chartItem.Cursor;
         
-        public ObservableCollection<BitmapStream> RenderSections => _sections;
+        public ObservableCollection<ChartRenderSection> RenderSections => _sections;
         
         /// <summary>
         /// Tick charts have no chart model, so an empty Guid stands in for both ids.
@@ -1481,11 +1481,11 @@ namespace Client.Chart
                  
                 if (manager.IndicatorModel.SectionId != Guid.Empty)
                 {
-                    BitmapStream section = RenderSections.FirstOrDefault(
+                    ChartRenderSection section = RenderSections.FirstOrDefault(
                         s => s.Id == manager.IndicatorModel.SectionId);
                     if (section == null)
                     {
-                        BitmapStream add = ChangeImage(manager.IndicatorModel.SectionId);
+                        ChartRenderSection add = ChangeImage(manager.IndicatorModel.SectionId);
                         if (add != null)
                         {
                             RenderSections.Add(add);
@@ -1525,7 +1525,7 @@ namespace Client.Chart
                     s => s.Id == currentSectionId);
                 if (currSection == null)
                 {
-                    BitmapStream stream = ChangeImage(currentSectionId);
+                    ChartRenderSection stream = ChangeImage(currentSectionId);
                     if (stream != null)
                     {
                         RenderSections.Add(stream);
@@ -1536,7 +1536,7 @@ namespace Client.Chart
                     // An existing section is rebuilt in place so its position is kept. It is
                     // dropped if no indicator references it any more.
                     int currSectionIndex = RenderSections.IndexOf(currSection);
-                    BitmapStream stream = ChangeImage(currentSectionId);
+                    ChartRenderSection stream = ChangeImage(currentSectionId);
                     if (stream != null)
                     {
                         RenderSections[currSectionIndex] = stream;
@@ -1549,9 +1549,9 @@ namespace Client.Chart
             }
         }
 
-        private BitmapStream ChangeImage(Guid sectionId)
+        private ChartRenderSection ChangeImage(Guid sectionId)
         {
-            BitmapStream section = null;
+            ChartRenderSection section = null;
             foreach (IndicatorVm ind in Indicators)
             {
                 var indicator = ind;
@@ -1564,7 +1564,7 @@ namespace Client.Chart
                       var windowLogManager = new QueueProvider(this, null, indicator);
                       var windowStyleManager = new BuilderFactory(this, _eventTracking, windowLogManager, indicator);
                       IndicatorSectionRenderHeader = windowStyleManager;
-                      section = new BitmapStream(indicator.IndicatorModel.SectionId,
+                      section = new ChartRenderSection(indicator.IndicatorModel.SectionId,
                                          windowStyleManager,windowLogManager); 
                       windowLogManager.Section = section;
                       windowStyleManager.Section = section;

@@ -522,15 +522,15 @@ namespace Client.Chart
         {
             // Only Add, Remove and Replace are handled.
             if (e.Action == NotifyCollectionChangedAction.Add)
-                foreach (Client.Contracts.BitmapStream newItem in e.NewItems)
+                foreach (Client.Contracts.ChartRenderSection newItem in e.NewItems)
                     AddSection(newItem);
 
             if (e.Action == NotifyCollectionChangedAction.Remove)
-                foreach (Client.Contracts.BitmapStream oldItem in e.OldItems)
+                foreach (Client.Contracts.ChartRenderSection oldItem in e.OldItems)
                     RemoveSection(oldItem);
 
             if (e.Action == NotifyCollectionChangedAction.Replace)
-                foreach (Client.Contracts.BitmapStream newItem in e.NewItems)
+                foreach (Client.Contracts.ChartRenderSection newItem in e.NewItems)
                     ReplaceSection(newItem);
         }
         private void ClearSections()
@@ -549,7 +549,7 @@ namespace Client.Chart
             }
             this.sections.Clear();
         }
-        private void AddSection(Client.Contracts.BitmapStream renderSection)
+        private void AddSection(Client.Contracts.ChartRenderSection renderSection)
         {
             renderSection.versionList += this.OnIndicatorsLinked;
             // New panels start with a share of 0.2, which ResetSectionHeights then overwrites for
@@ -568,7 +568,7 @@ namespace Client.Chart
         {
             this.LinkIndicatorScales(e.OwnerIndicatorHeader, e.MaIndicatorHeader);
         }
-        private void RemoveSection(Client.Contracts.BitmapStream renderSection)
+        private void RemoveSection(Client.Contracts.ChartRenderSection renderSection)
         {
             renderSection.versionList -= this.OnIndicatorsLinked;
 
@@ -592,7 +592,7 @@ namespace Client.Chart
                 this.ArrangeBlocks();
             }
         }
-        private void ReplaceSection(Client.Contracts.BitmapStream renderSection)
+        private void ReplaceSection(Client.Contracts.ChartRenderSection renderSection)
         {
             renderSection.versionList += this.OnIndicatorsLinked;
 

@@ -385,10 +385,10 @@ namespace Client.Chart
     {
         private readonly DatabaseToken baseToken;
         private readonly NetworkList container;
-        private readonly IEnumerable<BitmapStream> splitterLabels;
+        private readonly IEnumerable<ChartRenderSection> splitterLabels;
         private IChart chart;
 
-        public StoreToken(DatabaseToken viewModel, IChart chart, IEnumerable<BitmapStream> splitterLabels)
+        public StoreToken(DatabaseToken viewModel, IChart chart, IEnumerable<ChartRenderSection> splitterLabels)
         {
             Chart = chart;
             baseToken = viewModel;
@@ -432,7 +432,7 @@ namespace Client.Chart
         /// </summary>
         private void  OnLayout()
 	    {
-            foreach (BitmapStream bitmapStream in splitterLabels)
+            foreach (ChartRenderSection bitmapStream in splitterLabels)
             {
                 foreach (ReferenceService service in bitmapStream.RenderItemHeaders)
                 {

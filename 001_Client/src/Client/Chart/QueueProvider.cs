@@ -47,7 +47,7 @@ namespace Client.Chart
 
 
 		// ---------------------------------------------------------------
-		public BitmapStream Section
+		public ChartRenderSection Section
 		{ get; set; }
 
 

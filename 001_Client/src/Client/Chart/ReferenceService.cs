@@ -131,7 +131,7 @@ namespace Client.Chart
 			var contentViewModel = chart.Indicators.FirstOrDefault(header => header.IndicatorModel == movingAverage.DataIndicator);
 			if (contentViewModel == null) return;
 
-			BitmapStream priceStream = Chart.RenderSections.FirstOrDefault(IsIndicatorSection);
+			ChartRenderSection priceStream = Chart.RenderSections.FirstOrDefault(IsIndicatorSection);
 			if (priceStream != null) priceStream.SplitAddin(indicator.IndicatorModel, 
 				new OutlineToken(contentViewModel.Header, indicator.Header));
 		}
@@ -382,7 +382,7 @@ namespace Client.Chart
 
 		#region Tools
 
-		bool IsIndicatorSection(BitmapStream section)
+		bool IsIndicatorSection(ChartRenderSection section)
 		{
 			return NodeEditor.FreeDatabase(section.Id, indicator.IndicatorModel.SectionId);
 		}

@@ -38,7 +38,7 @@ namespace Client.Chart
 
 		private double _upToMaximum;
 		private double _downToMinimum;
-		private BitmapStream _viewport;
+		private ChartRenderSection _viewport;
 		private double _headerHeight;
 		private MenuScope _positionBlock;
 		private MenuScope _inputBlock;
@@ -63,7 +63,7 @@ namespace Client.Chart
 		public WindowEventArgs(
 							GroupLayout renderControl,
 							BitmapEventArgs synchronizer,
-							BitmapStream viewport,
+							ChartRenderSection viewport,
 							double panelWidth)
 		{
 			_renderControl = renderControl;
@@ -149,7 +149,7 @@ namespace Client.Chart
 
 		// ***************************
 
-		public BitmapStream RenderSection
+		public ChartRenderSection RenderSection
 		{
 			get { return _viewport; }
 			private set { _viewport = value; }

@@ -3,11 +3,11 @@ namespace Client.Contracts
     using System;
     using System.Collections.Generic;
 
-    public sealed class BitmapStream
+    public sealed class ChartRenderSection
     {
         private ConfigFactory eventHandler;
 
-        public BitmapStream(Guid id, PaneCollection renderItemMain, PaneCollection renderItemVAxis)
+        public ChartRenderSection(Guid id, PaneCollection renderItemMain, PaneCollection renderItemVAxis)
         {
             Id = id;
             RenderItemMain = renderItemMain;
