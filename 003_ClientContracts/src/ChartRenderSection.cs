@@ -7,21 +7,21 @@ namespace Client.Contracts
     {
         private ConfigFactory eventHandler;
 
-        public ChartRenderSection(Guid id, PaneCollection renderItemMain, PaneCollection renderItemVAxis)
+        public ChartRenderSection(Guid id, IRenderItem renderItemMain, IRenderItem renderItemVAxis)
         {
             Id = id;
             RenderItemMain = renderItemMain;
             RenderItemVAxis = renderItemVAxis;
-            RenderItemHeaders = new List<PaneCollection>();
+            RenderItemHeaders = new List<IRenderItem>();
         }
 
         public Guid Id { get; private set; }
 
-        public IList<PaneCollection> RenderItemHeaders { get; private set; }
+        public IList<IRenderItem> RenderItemHeaders { get; private set; }
 
-        public PaneCollection RenderItemMain { get; private set; }
+        public IRenderItem RenderItemMain { get; private set; }
 
-        public PaneCollection RenderItemVAxis { get; private set; }
+        public IRenderItem RenderItemVAxis { get; private set; }
 
         public event ConfigFactory RenderItemSelected
         {

@@ -4,14 +4,14 @@ namespace Client.Contracts
 
     public sealed class DomainLayout: EventArgs
     {
-        private PaneCollection page;
+        private IRenderItem page;
 
-        public DomainLayout(PaneCollection page)
+        public DomainLayout(IRenderItem page)
         {
             this.RenderItem = page;
         }
 
-        public PaneCollection RenderItem
+        public IRenderItem RenderItem
         {
             get
             {

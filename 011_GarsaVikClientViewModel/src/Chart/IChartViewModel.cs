@@ -43,17 +43,17 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         IIndicatorsVmManager IndicatorsManager { get; }
 
-        PaneCollection IndicatorSectionRenderHeader { get; }
+        IRenderItem IndicatorSectionRenderHeader { get; }
 
-        PaneCollection RenderItemMain { get; }
+        IRenderItem RenderItemMain { get; }
 
-        PaneCollection RenderItemHAxis { get; }
+        IRenderItem RenderItemHAxis { get; }
 
-        PaneCollection RenderItemVAxis { get; }
+        IRenderItem RenderItemVAxis { get; }
 
-        PaneCollection RenderItemHeader { get; }
+        IRenderItem RenderItemHeader { get; }
 
-        PaneCollection RenderTradeSystemsManagement { get; }
+        IRenderItem RenderTradeSystemsManagement { get; }
 
         double PriceUnderMouse { get; }
 

@@ -31,7 +31,7 @@ namespace Client.Chart
         /// <summary>
         /// 绘制图表矩阵
         /// </summary>
-        private PaneCollection context;
+        private IRenderItem context;
 
         /// <summary>
         /// 画布控件
@@ -82,7 +82,7 @@ namespace Client.Chart
         /// <summary>
         /// 视图图表
         /// </summary>
-        public PaneCollection UnregisterFunction
+        public IRenderItem UnregisterFunction
         {
             // The context holds the chart panes that are drawn into this surface's buffers.
             get

@@ -92,12 +92,12 @@ namespace Client.Chart
         private PositionParameter positionParameter;
         private bool _isTickChartMode;
         private bool _isCreatingPicture;
-        private PaneCollection indicatorSectionRenderHeader;
-        private PaneCollection renderItemMain;
-        private PaneCollection renderItemHAxis;
-        private PaneCollection renderItemVAxis;
-        private PaneCollection renderItemHeader;
-        private PaneCollection renderTradeSystemsManagement;
+        private IRenderItem indicatorSectionRenderHeader;
+        private IRenderItem renderItemMain;
+        private IRenderItem renderItemHAxis;
+        private IRenderItem renderItemVAxis;
+        private IRenderItem renderItemHeader;
+        private IRenderItem renderTradeSystemsManagement;
         private PackageScope positionUnderMouse;
         private double priceUnderMouse;
         private IList<IDrawingTool> _removedTools;
@@ -385,7 +385,7 @@ namespace Client.Chart
             }
         }
 
-        public PaneCollection IndicatorSectionRenderHeader
+        public IRenderItem IndicatorSectionRenderHeader
         {
             get
             {
@@ -397,7 +397,7 @@ namespace Client.Chart
             }
         }
 
-        public PaneCollection RenderItemMain
+        public IRenderItem RenderItemMain
         {
             get
             {
@@ -409,7 +409,7 @@ namespace Client.Chart
             }
         }
 
-        public PaneCollection RenderItemHAxis
+        public IRenderItem RenderItemHAxis
         {
             get
             {
@@ -421,7 +421,7 @@ namespace Client.Chart
             }
         }
 
-        public PaneCollection RenderItemVAxis
+        public IRenderItem RenderItemVAxis
         {
             get
             { 
@@ -433,7 +433,7 @@ namespace Client.Chart
             }
         }
         
-        public PaneCollection RenderItemHeader
+        public IRenderItem RenderItemHeader
         {
             get
             {
@@ -445,7 +445,7 @@ namespace Client.Chart
             }
         }
 
-        public PaneCollection RenderTradeSystemsManagement
+        public IRenderItem RenderTradeSystemsManagement
         {
             get
             {

@@ -8,7 +8,7 @@ namespace Client.Chart
     /// A no-op base implementation: empty geometry, every hit test returns false, and the image is
     /// replaced with DoubleRange.versionList. Subclasses override only what they need.
     /// </summary>
-    public class FileSite : PaneCollection, IChartItemRenderer
+    public class FileSite : IRenderItem, IChartItemRenderer
     {
         #region IChartItemRenderer Members
         public virtual Int32Rect Position

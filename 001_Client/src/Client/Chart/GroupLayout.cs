@@ -238,7 +238,7 @@ namespace Client.Chart
 
             this.blocksInitialized = true;
         }
-        public void SetMainRenderItem(Client.Contracts.PaneCollection renderItem)
+        public void SetMainRenderItem(Client.Contracts.IRenderItem renderItem)
         {
             this.mainBlock.UnregisterFunction = renderItem;
         }
@@ -418,7 +418,7 @@ namespace Client.Chart
 
         public int HRulerHeight => HorizontalAxisHeight;
 
-        public void OpenQueue(Client.Contracts.PaneCollection renderItem) => SetMainRenderItem(renderItem);
+        public void OpenQueue(Client.Contracts.IRenderItem renderItem) => SetMainRenderItem(renderItem);
 
         internal void SortSolution(int sectionIndex, int newY) => MoveSectionBorder(sectionIndex, newY);
 

@@ -24,7 +24,7 @@ namespace Client.Chart
         /// <summary>
         /// 图表上下文
         /// </summary>
-        private PaneCollection context;
+        private IRenderItem context;
         /// <summary>
         /// 地图矩形
         /// </summary>
@@ -74,7 +74,7 @@ namespace Client.Chart
         /// <summary>
         /// 图表上下文，可以获取或设置
         /// </summary>
-        public PaneCollection UnregisterFunction
+        public IRenderItem UnregisterFunction
         {
             get
             {

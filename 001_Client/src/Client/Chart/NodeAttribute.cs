@@ -13,7 +13,7 @@ using System.Windows.Media;
 
 namespace Client.Chart
 {
-    public class NodeAttribute : IChartItem, PaneCollection, IChartItemRenderer, INotifyPropertyChanged
+    public class NodeAttribute : IChartItem, IRenderItem, IChartItemRenderer, INotifyPropertyChanged
     {
         #region Private Members
 

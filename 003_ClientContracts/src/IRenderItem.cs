@@ -4,7 +4,7 @@ namespace Client.Contracts {
     /// <summary>
     /// Adds a pixel position and a grid step on top of IChartItemRenderer.
     /// </summary>
-    public interface PaneCollection : IChartItemRenderer {
+    public interface IRenderItem : IChartItemRenderer {
         Int32Rect Position {
             get;
         }
