@@ -579,7 +579,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
 			var progProfileParser = ProgramEnvironment.SortSolution as IModelledQuotes;
 			if (progProfileParser != null)
-				_quotes = progProfileParser.ConnectAssembly();
+				_quotes = progProfileParser.GetModelledTicks();
 
 			return result.GetValueOrDefault() && result.HasValue;
 		}

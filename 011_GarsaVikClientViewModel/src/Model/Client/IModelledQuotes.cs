@@ -5,7 +5,7 @@ namespace Model.Client
     /// </summary>
     public interface IModelledQuotes
     {
-        Tick[] ConnectAssembly();
+        Tick[] GetModelledTicks();
 
         /// <summary>
         /// The IPamm stop-loss history the modelled quotes follow.

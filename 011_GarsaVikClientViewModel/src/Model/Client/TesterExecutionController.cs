@@ -63,7 +63,7 @@ namespace Model.Client
 
         public void Start()
         {
-            Start(quotes.ConnectAssembly());
+            Start(quotes.GetModelledTicks());
         }
 
         public void Start(Tick[] ticks)

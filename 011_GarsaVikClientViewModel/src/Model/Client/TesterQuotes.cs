@@ -79,7 +79,7 @@ namespace Model.Client
 
         public List<Tuple<Guid, DateTime, DateTime?, int>> UncheckRegistry { get; }
 
-        public Tick[] ConnectAssembly()
+        public Tick[] GetModelledTicks()
         {
             return quotes;
         }
