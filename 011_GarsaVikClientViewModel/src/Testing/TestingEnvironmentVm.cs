@@ -991,8 +991,8 @@ namespace GarsaVik.Client.ViewModel.Testing {
 						var lookup = item.Item4 as List<Tuple<Guid, DateTime, DateTime?, int>>;
 						if(lookup != null) {
 							var cut = (IModelledQuotes)env.SortSolution;
-							cut.UncheckRegistry.Clear();
-							cut.UncheckRegistry.AddRange(lookup);
+							cut.IPammStopLossHistory.Clear();
+							cut.IPammStopLossHistory.AddRange(lookup);
 							delay = true;
 							break;
 						}
@@ -1001,12 +1001,12 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				if(!delay) {
 					var cut = env.SortSolution as IModelledQuotes;
 					if(cut != null) {
-						cut.UncheckRegistry.Clear();
+						cut.IPammStopLossHistory.Clear();
 						var task = _tradeProcessor.Current.UnregisterProject(env.InstrumentId, DateFrom, DateTo);
 						// The continuation runs when the request finishes, which may be after the
 						// dialog has opened.
 						task.ContinueWith(task1 => {
-							cut.UncheckRegistry.AddRange(task.Result);
+							cut.IPammStopLossHistory.AddRange(task.Result);
 							_testingContext.IpaHistoryStoplossList.Add(
 								new Tuple<Guid, DateTime, DateTime, object>(env.InstrumentId, DateFrom, DateTo,
 																			task.Result));

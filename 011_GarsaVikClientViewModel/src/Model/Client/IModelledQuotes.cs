@@ -10,6 +10,6 @@ namespace Model.Client
         /// <summary>
         /// The IPamm stop-loss history the modelled quotes follow.
         /// </summary>
-        System.Collections.Generic.List<System.Tuple<System.Guid, System.DateTime, System.DateTime?, int>> UncheckRegistry { get; }
+        System.Collections.Generic.List<System.Tuple<System.Guid, System.DateTime, System.DateTime?, int>> IPammStopLossHistory { get; }
     }
 }

@@ -54,7 +54,7 @@ namespace Model.Client
             this.isRealSpread = isRealSpread;
             point = instrument == null ? 0 : instrument.Point;
             History = new Dictionary<PriceType, IList<Bar>> { { PriceType.Bid, new Bar[0] }, { PriceType.Ask, new Bar[0] } };
-            UncheckRegistry = new List<Tuple<Guid, DateTime, DateTime?, int>>();
+            IPammStopLossHistory = new List<Tuple<Guid, DateTime, DateTime?, int>>();
         }
 
         public Guid InstrumentId => instrumentId;
@@ -77,7 +77,7 @@ namespace Model.Client
             }
         }
 
-        public List<Tuple<Guid, DateTime, DateTime?, int>> UncheckRegistry { get; }
+        public List<Tuple<Guid, DateTime, DateTime?, int>> IPammStopLossHistory { get; }
 
         public Tick[] GetModelledTicks()
         {
