@@ -15,7 +15,7 @@ namespace Client.Loader
         {
         }
 
-        public void CloneMethod(IProgramDataProvider dataProvider)
+        public void UseDataProvider(IProgramDataProvider dataProvider)
         {
             DataProvider = dataProvider;
         }

@@ -751,7 +751,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
 		private void SetDataProvider()
 		{
-			((FileConverterFunctionType)_indicatorsManager.Model).CloneMethod(ProgramEnvironment.ProgramDataProvider);
+			((FileConverterFunctionType)_indicatorsManager.Model).UseDataProvider(ProgramEnvironment.ProgramDataProvider);
 		}
 
 		/// <summary>

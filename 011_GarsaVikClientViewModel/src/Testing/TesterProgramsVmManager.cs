@@ -89,7 +89,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         {
             if (_testingContext.SelectedEnvironmentVm != null)
                 if (_testingContext.SelectedEnvironmentVm.ProgramEnvironment != null)
-                    ((FileConverterFunctionType)Model).CloneMethod(_testingContext.SelectedEnvironmentVm.ProgramEnvironment.ProgramDataProvider);
+                    ((FileConverterFunctionType)Model).UseDataProvider(_testingContext.SelectedEnvironmentVm.ProgramEnvironment.ProgramDataProvider);
         }
 
         /// <summary>

@@ -7,6 +7,6 @@ namespace Model.Client
     /// </summary>
     public interface FileConverterFunctionType : IProgramsManager
     {
-        void CloneMethod(IProgramDataProvider dataProvider);
+        void UseDataProvider(IProgramDataProvider dataProvider);
     }
 }
