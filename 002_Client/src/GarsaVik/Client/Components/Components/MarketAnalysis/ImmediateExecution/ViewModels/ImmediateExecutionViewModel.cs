@@ -459,7 +459,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
           return;
         }
 
-        var serverException = innerException as ServerException;
+        var serverException = innerException as StrategyNotFoundException;
         if (serverException != null && !serverException.StrategyId.HasValue)
         {
           SolutionOptionsClientScope.ShowResource(instrument.Symbol).OpenQueue();
