@@ -46,8 +46,7 @@ global using SmsSignalDto = Model.Client.SmsSignal;
 
 // The extension methods of this part (CallerNames), for the files outside its namespace.
 global using GarsaVik.Client.Components;
-// The strategy-not-found error (its StrategyId is read), the market watch's commands and its rows.
-global using StrategyNotFoundException = global::Model.Client.StrategyNotFoundException;
+// The market watch's commands and its rows.
 global using ClientService = global::Client.Components.MainCommands;
 global using MessageBoxWindow = global::Common.UI.MessageBox;
 global using UserFavoriteInstrumentType = global::GarsaVik.Client.ViewModel.Market.InstrumentVm;
