@@ -106,7 +106,7 @@ namespace Client.UIX
         {
             // Must run after the imports are set, because CreateClientListInstance reads
             // DomainEventManager.
-            clientList = Client.Contracts.QueueConverter.FreeComponent<NotificationSoundPlayer>(MefHost, CreateClientListInstance);
+            clientList = Client.Contracts.MefHostExtensions.FreeComponent<NotificationSoundPlayer>(MefHost, CreateClientListInstance);
         }
 
         private void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs args)

@@ -14,7 +14,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using View.Programming;
     using IProgrammingViewOwner = global::Client.View.IProgrammingViewOwner;
     using IMefHost = global::Client.Contracts.IMefHost;
-    using QueueConverter = global::Client.Contracts.QueueConverter;
+    using MefHostExtensions = global::Client.Contracts.MefHostExtensions;
     using ISystemLog = global::Model.Client.ISystemLog;
     using IExampleSourceRepository = global::Model.Client.IExampleSourceRepository;
     using ProgramSourceFile = global::Model.Client.ProgramSourceFile;
@@ -180,7 +180,7 @@ namespace GarsaVik.Client.Components.Models.Programming
                 }
                 // The view model must exist before the view, which takes it in its constructor.
                 // CreateViewModel hands it the live OpenedFiles list.
-                base.ViewModel = QueueConverter.FreeComponent<ProgrammingViewModel>(MefHost, CreateViewModel);
+                base.ViewModel = MefHostExtensions.FreeComponent<ProgrammingViewModel>(MefHost, CreateViewModel);
                 _control = new GarsaVik.Client.View.Programming.ProgrammingView(base.ViewModel, SystemLog, this, DomainEventManager);
 
                 // Only a session without a restored file list loads the server project. When files

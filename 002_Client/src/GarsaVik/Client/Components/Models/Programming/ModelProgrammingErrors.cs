@@ -10,7 +10,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     using GarsaVik.Client.View.Programming;
     using GarsaVik.Client.ViewModel.ResourcesLocalization;
     using IMefHost = global::Client.Contracts.IMefHost;
-    using QueueConverter = global::Client.Contracts.QueueConverter;
+    using MefHostExtensions = global::Client.Contracts.MefHostExtensions;
 
     /// <summary>
     /// View state for the program error panel. It persists no members of its own.
@@ -67,7 +67,7 @@ namespace GarsaVik.Client.Components.Models.Programming
                     return _control;
                 }
 
-                base.ViewModel = QueueConverter.FreeComponent<ProgrammingErrorsViewModel>(MefHost);
+                base.ViewModel = MefHostExtensions.FreeComponent<ProgrammingErrorsViewModel>(MefHost);
 
                 return this._control = new ProgrammingErrorsView(base.ViewModel);
             }

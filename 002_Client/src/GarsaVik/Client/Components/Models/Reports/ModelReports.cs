@@ -19,7 +19,7 @@ namespace GarsaVik.Client.Components.Models.Reports
     using ViewModel;
 
     using IMefHost = global::Client.Contracts.IMefHost;
-    using QueueConverter = global::Client.Contracts.QueueConverter;
+    using MefHostExtensions = global::Client.Contracts.MefHostExtensions;
     using IUserInterface = global::Client.Contracts.IUserInterface;
     using IEventManager = global::Model.IEventManager;
     using IMathReportProcessor = global::Model.Client.IMathReportProcessor;
@@ -321,7 +321,7 @@ namespace GarsaVik.Client.Components.Models.Reports
                     return _control;
                 }
 
-                var viewModel = QueueConverter.FreeComponent<ReportsVm>(MefHost, CreateViewModel);
+                var viewModel = MefHostExtensions.FreeComponent<ReportsVm>(MefHost, CreateViewModel);
 
                 // ReportsContext already points at this view model when Init runs.
                 ReportsContext.ReportsVm = viewModel;

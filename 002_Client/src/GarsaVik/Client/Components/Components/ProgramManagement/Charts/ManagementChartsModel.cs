@@ -111,7 +111,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
                 var chartTemplateCommands = new ChartTemplateCommands(ManagementChartViewManager, InstrumentProcessorFactory, _templatesPath, SystemLog, UserManager, ProgramSettings);
                 var resourceSettings = new global::Client.Components.ChartMenuViewModel(ManagementChartViewManager, chartTemplateCommands.SaveTemplateCommand, chartTemplateCommands.LoadTemplateCommand,InstrumentsVm, SetActiveChartInstrument);
 
-                ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<ManagementChartsViewModel>(MefHost);
+                ViewModel = global::Client.Contracts.MefHostExtensions.FreeComponent<ManagementChartsViewModel>(MefHost);
                 ViewModel.ChartMenu = new ChartMenuView(resourceSettings);
 
                 _control = new ManagementChartsView(ViewModel);

@@ -124,7 +124,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
                 {
                     // ViewModel must be assigned before StartTradeSystems, which adds systems
                     // through it, and before the view, which takes it as its data context.
-                    ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<TradeSystemManagementViewModel>(MefHost);
+                    ViewModel = global::Client.Contracts.MefHostExtensions.FreeComponent<TradeSystemManagementViewModel>(MefHost);
                     // ReferenceEquals compares object identity, not text, so a string with equal
                     // characters but a different instance does not count as a first start.
                     _isFirstStart = ReferenceEquals(_lastUserName, global::Client.Components.AddinSettings.versionList);

@@ -56,7 +56,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.BalanceChart.M
                 // of this model.
                 if (_control == null)
                 {
-                    ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<global::Client.Components.TestingBalanceChartVm>(MefHost);
+                    ViewModel = global::Client.Contracts.MefHostExtensions.FreeComponent<global::Client.Components.TestingBalanceChartVm>(MefHost);
                     _control = new Views.TestingBalanceChartView(ViewModel);
                 }
 

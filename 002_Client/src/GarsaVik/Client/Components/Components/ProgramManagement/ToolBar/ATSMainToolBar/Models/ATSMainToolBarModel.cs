@@ -44,7 +44,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.ToolBar.ATSMai
                 // again on the next access.
                 if (_control == null)
                 {
-                    ViewModel = global::Client.Contracts.QueueConverter.FreeComponent<global::Client.Components.ATSMainToolBarViewModel>(MefHost);
+                    ViewModel = global::Client.Contracts.MefHostExtensions.FreeComponent<global::Client.Components.ATSMainToolBarViewModel>(MefHost);
                     _control = new ATSMainToolBarView(ViewModel);
                 }
 

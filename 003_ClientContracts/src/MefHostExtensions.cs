@@ -1,7 +1,7 @@
 using System;
 namespace Client.Contracts
 {
-    public static class QueueConverter
+    public static class MefHostExtensions
     {
 /// <summary>
 /// Creates the instance, hands it to the container, then returns it to the caller.
