@@ -48,7 +48,7 @@ namespace Client.Loader
         /// </summary>
         internal SymbolOptionsTreeNodeEditor(IProgramSettings settings)
         {
-            container = new CompositionContainer(new TypeCatalog(new[] { StubManagerTreeNodeEditor.FreeDatabase(typeof (LineDictionary).TypeHandle) }));
+            container = new CompositionContainer(new TypeCatalog(new[] { StubManagerTreeNodeEditor.FreeDatabase(typeof (ApplicationExitEventExport).TypeHandle) }));
 
             var dispatcherContext = new DispatcherSynchronizationContext(PackageTokenTreeNodeEditor.FreeDatabase());
 

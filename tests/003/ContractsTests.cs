@@ -21,7 +21,7 @@ namespace Tests.ClientContracts
         [Fact]
         public void ExitEventIsOneSharedSubscriptionFromTheCatalog()
         {
-            var container = new CompositionContainer(new TypeCatalog(typeof(LineDictionary)));
+            var container = new CompositionContainer(new TypeCatalog(typeof(ApplicationExitEventExport)));
             var exit = container.GetExportedValue<ISubscription<ApplicationExitInfo>>();
             Assert.Same(exit, container.GetExportedValue<ISubscription<ApplicationExitInfo>>());
 

@@ -4,7 +4,7 @@ using System.ComponentModel.Composition.Hosting;
 using Common.Tools;
 namespace Client.Contracts
 {
-    public static class LineDictionary
+    public static class ApplicationExitEventExport
     {
         /// <summary>
         /// Lazy, so the exit event is created only when it is first requested.
