@@ -634,7 +634,7 @@ namespace GarsaVik.Client.UIX
                         {
                             if (editor.WindowStates != null)
                             {
-                                var invoker = new FunctionInvoker();
+                                var invoker = new ScreenBoundsValidator();
                                 editor.WindowStates.Left = invoker.SortProcess(editor.WindowStates.Left, editor.WindowStates.Width);
                             }
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 namespace Client.Contracts
 {
-    public sealed class FunctionInvoker
+    public sealed class ScreenBoundsValidator
     {
 private const int Margin = 10;
 /// <summary>
