@@ -13,11 +13,11 @@ namespace Client.Contracts {
         /// Receives both the old and the new bounds, so the implementation can compare them.
         /// </summary>
         void HideDrive(Rect oldBounds, Rect newBounds, IChartDrawingSurface view);
-        bool UncheckEmulator(PathProvider path, ReferenceHelper reference);
-        bool HideSolution(PathProvider path, ReferenceHelper reference);
-        bool PrintDevice(PathProvider path, ReferenceHelper reference);
-        bool ConnectAddin(PathProvider path, ReferenceHelper reference);
-        bool ConnectTemplate(PathProvider path, ReferenceHelper reference);
+        bool UncheckEmulator(PathProvider path, ChartMouseEvent reference);
+        bool HideSolution(PathProvider path, ChartMouseEvent reference);
+        bool PrintDevice(PathProvider path, ChartMouseEvent reference);
+        bool ConnectAddin(PathProvider path, ChartMouseEvent reference);
+        bool ConnectTemplate(PathProvider path, ChartMouseEvent reference);
         bool ChangeServer(PathProvider path, TextFileSite site);
         bool SplitImage(PathProvider path, TextFileSite site);
         event EventHandler versionList;

@@ -22,7 +22,7 @@ namespace Client.Chart
         /// pixels on each side, so a click near the border can reach the managers when a press or
         /// drag there would not.
         /// </summary>
-        public override bool SortSolution(ReferenceHelper args)
+        public override bool SortSolution(ChartMouseEvent args)
         {
             var handled = false;
             if (this.versionList.Control.ViewModel != null)
@@ -33,7 +33,7 @@ namespace Client.Chart
                     lastPoint = args.ShowResource;
                     // Managers get the point converted by DetachActivity together with the raw
                     // point; the pressed key is cleared for this event.
-                    var chartArgs = new ReferenceHelper(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
+                    var chartArgs = new ChartMouseEvent(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
                     // Trade managers are asked first; item managers only see the event if trade
                     // managers decline it.
                     if (!handled)
@@ -55,7 +55,7 @@ namespace Client.Chart
                             // Block coordinates come from the section's own options, with the
                             // pixel position truncated to int first.
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).HideSolution(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).HideSolution(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             // Only the first section whose area holds the point is asked; sections
                             // are assumed not to overlap.
                             break;
@@ -71,7 +71,7 @@ namespace Client.Chart
         /// Same routing as for clicks, but on a 10-pixel inset area, and the pressed key is passed
         /// through unchanged.
         /// </summary>
-        public override bool AttachOutline(ReferenceHelper args)
+        public override bool AttachOutline(ChartMouseEvent args)
         {
             var handled = false;
             if (this.versionList.Control.ViewModel != null)
@@ -83,7 +83,7 @@ namespace Client.Chart
                 if (area.Contains(args.ShowResource))
                 {
                     lastPoint = args.ShowResource;
-                    var chartArgs = new ReferenceHelper(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, args.ShowPane);
+                    var chartArgs = new ChartMouseEvent(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, args.ShowPane);
                     if (!handled)
                         handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).PrintDevice(this.versionList, chartArgs);
                     if (!handled)
@@ -99,7 +99,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).PrintDevice(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, args.ShowPane));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).PrintDevice(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, args.ShowPane));
                             break;
                         }
                     }
@@ -112,7 +112,7 @@ namespace Client.Chart
         /// <summary>
         /// Same routing on the inset area, calling ConnectAddin.
         /// </summary>
-        public override bool ExtractAction(ReferenceHelper args)
+        public override bool ExtractAction(ChartMouseEvent args)
         {
             var handled = false;
             if (this.versionList.Control.ViewModel != null)
@@ -122,7 +122,7 @@ namespace Client.Chart
                 if (area.Contains(args.ShowResource))
                 {
                     lastPoint = args.ShowResource;
-                    var chartArgs = new ReferenceHelper(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
+                    var chartArgs = new ChartMouseEvent(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
                     if (!handled)
                         handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).ConnectAddin(this.versionList, chartArgs);
                     if (!handled)
@@ -138,7 +138,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectAddin(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectAddin(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;
                         }
                     }
@@ -151,7 +151,7 @@ namespace Client.Chart
         /// <summary>
         /// Same routing on the inset area, calling ConnectTemplate.
         /// </summary>
-        public override bool ExtractMethod(ReferenceHelper args)
+        public override bool ExtractMethod(ChartMouseEvent args)
         {
             var handled = false;
             if (this.versionList.Control.ViewModel != null)
@@ -161,7 +161,7 @@ namespace Client.Chart
                 if (area.Contains(args.ShowResource))
                 {
                     lastPoint = args.ShowResource;
-                    var chartArgs = new ReferenceHelper(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
+                    var chartArgs = new ChartMouseEvent(this.versionList.DetachActivity(lastPoint), lastPoint, args.ConnectBookmark, EventMouseKey.None);
                     if (!handled)
                         handled = ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderTradeSystemsManagement).ConnectTemplate(this.versionList, chartArgs);
                     if (!handled)
@@ -177,7 +177,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectTemplate(section.MainRenderBlock, new ReferenceHelper(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectTemplate(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;
                         }
                     }

@@ -68,7 +68,7 @@ namespace Client.Chart
 		/// </summary>
 		/// <param name="areaPosition">Относительно областей</param>
 		/// <param name="physicalPosition">Физические координаты</param>
-		public override bool PrintDevice(PathProvider areaPosition, ReferenceHelper physicalPosition)
+		public override bool PrintDevice(PathProvider areaPosition, ChartMouseEvent physicalPosition)
 		{
 			// The first button that reports a hit stops the search; the rows do not overlap, so at
 			// most one button can match.
@@ -85,7 +85,7 @@ namespace Client.Chart
 		/// </summary>
 		/// <param name="areaPosition">Относительно областей</param>
 		/// <param name="physicalPosition">Физические координаты</param>
-		public override bool ConnectAddin(PathProvider areaPosition, ReferenceHelper physicalPosition)
+		public override bool ConnectAddin(PathProvider areaPosition, ChartMouseEvent physicalPosition)
 		{
 			foreach (var button in buttons)
 			{
@@ -100,7 +100,7 @@ namespace Client.Chart
 		/// </summary>
 		/// <param name="areaPosition">Относительно областей</param>
 		/// <param name="physicalPosition">Физические координаты</param>
-		public override bool ConnectTemplate(PathProvider areaPosition, ReferenceHelper physicalPosition)
+		public override bool ConnectTemplate(PathProvider areaPosition, ChartMouseEvent physicalPosition)
 		{
 			foreach (var button in buttons)
 			{
@@ -277,7 +277,7 @@ namespace Client.Chart
 			/// </summary>
 			/// <param name="areaPosition"></param>
 			/// <param name="physicalPosition"></param>
-			public override bool PrintDevice(PathProvider areaPosition, ReferenceHelper physicalPosition)
+			public override bool PrintDevice(PathProvider areaPosition, ChartMouseEvent physicalPosition)
 			{
 				// The strategy is toggled on mouse down; mouse move and up only report a hit, so
 				// that the event is taken without toggling a second time.
@@ -294,7 +294,7 @@ namespace Client.Chart
 			/// </summary>
 			/// <param name="areaPosition"></param>
 			/// <param name="physicalPosition"></param>
-			public override bool ConnectAddin(PathProvider areaPosition, ReferenceHelper physicalPosition)
+			public override bool ConnectAddin(PathProvider areaPosition, ChartMouseEvent physicalPosition)
 			{
 				return HitTest(physicalPosition);
 			}
@@ -304,12 +304,12 @@ namespace Client.Chart
 			/// </summary>
 			/// <param name="areaPosition"></param>
 			/// <param name="physicalPosition"></param>
-			public override bool ConnectTemplate(PathProvider areaPosition, ReferenceHelper physicalPosition)
+			public override bool ConnectTemplate(PathProvider areaPosition, ChartMouseEvent physicalPosition)
 			{
 				return HitTest(physicalPosition);
 			}
 
-			private bool HitTest(ReferenceHelper physicalPosition)
+			private bool HitTest(ChartMouseEvent physicalPosition)
 			{
 				return TreeNodeService.FreeDatabase(ref hitRect, physicalPosition.SplitAddin);
 			}

@@ -512,7 +512,7 @@ namespace Client.Chart
             bool bRet = m_emuCreator.TestVector(new Client.Contracts.TextFileSite(key));
         }
 
-        internal void TestStream(Client.Contracts.ReferenceHelper e)
+        internal void TestStream(Client.Contracts.ChartMouseEvent e)
         {
             bool bRet = false;
             // This uses the location of the preceding press, not e. A double click on the price
@@ -539,7 +539,7 @@ namespace Client.Chart
         /// <summary>
         /// 使用左键画图，右键交互
         /// </summary>
-        internal void RebuildDrive(Client.Contracts.ReferenceHelper e)
+        internal void RebuildDrive(Client.Contracts.ChartMouseEvent e)
         {
             // Tick charts ignore presses entirely.
             if (Control.IsTickChartMode)
@@ -610,7 +610,7 @@ namespace Client.Chart
             }
         }
 
-        internal void DetachMemory(Client.Contracts.ReferenceHelper e)
+        internal void DetachMemory(Client.Contracts.ChartMouseEvent e)
         {
             // Tick charts ignore releases, and the left-button flag stays set until a release is
             // handled.
@@ -689,7 +689,7 @@ namespace Client.Chart
             return line.lockCache == null;
         }
 
-        internal void UnregisterAspect(Client.Contracts.ReferenceHelper e)
+        internal void UnregisterAspect(Client.Contracts.ChartMouseEvent e)
         {
             this.m_editManagerProvider = EditorProvider.ScaleX;
             this.m_cedManager = new
@@ -702,7 +702,7 @@ namespace Client.Chart
         /// <summary>
         /// 可能改变scale
         /// </summary>
-        internal void JoinAddin(Client.Contracts.ReferenceHelper e)
+        internal void JoinAddin(Client.Contracts.ChartMouseEvent e)
         {
             if (Control.IsTickChartMode)
                 return;
@@ -937,18 +937,18 @@ namespace Client.Chart
         }
 
         // update mouseButton Event
-        Client.Contracts.ReferenceHelper ResolveEditor(System.Windows.Input.MouseEventArgs e)
+        Client.Contracts.ChartMouseEvent ResolveEditor(System.Windows.Input.MouseEventArgs e)
         {
             // Only the left button is reported for moves, with no modifier keys. The position is
             // relative to _control.
             var t = EventMouseButton.None;
             if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
                 t = EventMouseButton.Left;
-            return new Client.Contracts.ReferenceHelper(e.GetPosition(_control), new Point(0, 0), t, EventMouseKey.None);
+            return new Client.Contracts.ChartMouseEvent(e.GetPosition(_control), new Point(0, 0), t, EventMouseKey.None);
         }
 
         // update mouseButton Event
-        Client.Contracts.ReferenceHelper ResolveEditor(System.Windows.Input.MouseButtonEventArgs e)
+        Client.Contracts.ChartMouseEvent ResolveEditor(System.Windows.Input.MouseButtonEventArgs e)
         {
             var t = EventMouseButton.None;
             if (e.ChangedButton == System.Windows.Input.MouseButton.Left)
@@ -971,11 +971,11 @@ namespace Client.Chart
                 mouseEventKey |= EventMouseKey.Alt | EventMouseKey.Ctrl;
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift))
                 mouseEventKey |= EventMouseKey.RShift;
-            return new Client.Contracts.ReferenceHelper(e.GetPosition(_control), new Point(0, 0), t, mouseEventKey);
+            return new Client.Contracts.ChartMouseEvent(e.GetPosition(_control), new Point(0, 0), t, mouseEventKey);
         }
 
         // update mouseButton Event
-        private static Client.Contracts.ReferenceHelper ResolveEditor(System.Windows.Forms.MouseEventArgs e)
+        private static Client.Contracts.ChartMouseEvent ResolveEditor(System.Windows.Forms.MouseEventArgs e)
         {
             var t = EventMouseButton.None;
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
@@ -1002,7 +1002,7 @@ namespace Client.Chart
             // The position is taken from the Windows Forms event in the host's client coordinates.
             // The modifiers still come from WPF keyboard state.
             System.Drawing.Point ptClient = e.Location;
-            return new Client.Contracts.ReferenceHelper(new Point(ptClient.X, ptClient.Y), new Point(0, 0), t, mouseEventKey);
+            return new Client.Contracts.ChartMouseEvent(new Point(ptClient.X, ptClient.Y), new Point(0, 0), t, mouseEventKey);
         }
 
 

@@ -1049,7 +1049,7 @@ namespace Client.Chart
         /// <param name="context">Context Object</param>
         /// <param name="mouseEvent">Event object</param>
         /// <returns>True if event was handled</returns>
-        public override bool ConnectTemplate(PathProvider context, ReferenceHelper mouseEvent)
+        public override bool ConnectTemplate(PathProvider context, ChartMouseEvent mouseEvent)
         {
             // A middle press moves the tracked bar to the pressed x, but still returns false so
             // others can handle the event.

@@ -23,14 +23,14 @@ namespace Client.Chart
             SaveStartState();
         }
 
-        public override bool AttachOutline(ReferenceHelper args)
+        public override bool AttachOutline(ChartMouseEvent args)
         {
             startPoint = args.ShowResource;
             SaveStartState();
             return true;
         }
 
-        public override bool ExtractAction(ReferenceHelper args)
+        public override bool ExtractAction(ChartMouseEvent args)
         {
             // Notifies the view manager of a manual Y scale only when a drag actually changed it,
             // then resets the flag.
@@ -43,7 +43,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool ExtractMethod(ReferenceHelper args)
+        public override bool ExtractMethod(ChartMouseEvent args)
         {
             if (args.ConnectBookmark == EventMouseButton.Left)
             {

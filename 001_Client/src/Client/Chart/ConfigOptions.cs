@@ -162,7 +162,7 @@ namespace Client.Chart
 			_painter.PublishProject(versionList, previousOutput, logDisposed, _historyPositions,_chart,_selector.SelectedPosId, true);
 		}
 
-		public override bool ConnectTemplate(Client.Contracts.PathProvider versionList, Client.Contracts.ReferenceHelper previousOutput)
+		public override bool ConnectTemplate(Client.Contracts.PathProvider versionList, Client.Contracts.ChartMouseEvent previousOutput)
 		{
 			_drawContext = versionList;
 			_mousePoint = previousOutput.ShowResource;

@@ -225,11 +225,11 @@ namespace Client.Chart
             }
         }
 
-        public bool UncheckEmulator(PathProvider versionList, ReferenceHelper previousOutput) => false;
+        public bool UncheckEmulator(PathProvider versionList, ChartMouseEvent previousOutput) => false;
 
-        public bool HideSolution(PathProvider versionList, ReferenceHelper previousOutput) => false;
+        public bool HideSolution(PathProvider versionList, ChartMouseEvent previousOutput) => false;
 
-        public bool PrintDevice(PathProvider versionList, ReferenceHelper previousOutput)
+        public bool PrintDevice(PathProvider versionList, ChartMouseEvent previousOutput)
         {
             firstOptions = true;
             return true;
@@ -239,7 +239,7 @@ namespace Client.Chart
         /// Ends the state set by PrintDevice; a right-button message raises a Move tool-status
         /// event and reports it as handled.
         /// </summary>
-        public bool ConnectAddin(PathProvider versionList, ReferenceHelper previousOutput)
+        public bool ConnectAddin(PathProvider versionList, ChartMouseEvent previousOutput)
         {
             firstOptions = false;
 
@@ -255,7 +255,7 @@ namespace Client.Chart
         /// Every mouse message moves the anchor, but only messages not made with the left button
         /// also move the crosshair and switch the active section.
         /// </summary>
-        public bool ConnectTemplate(PathProvider versionList, ReferenceHelper previousOutput)
+        public bool ConnectTemplate(PathProvider versionList, ChartMouseEvent previousOutput)
         {
             lockToken = previousOutput.ShowResource;
 

@@ -33,12 +33,12 @@ namespace Client.Chart
 
         public virtual void HideDrive(Rect displayRect, Rect visibleRect, IChartDrawingSurface selectionResult) { }
 
-        public virtual bool UncheckEmulator(PathProvider positionProvider, ReferenceHelper target) { return false; }
-        public virtual bool HideSolution(PathProvider positionProvider, ReferenceHelper target) { return false; }
+        public virtual bool UncheckEmulator(PathProvider positionProvider, ChartMouseEvent target) { return false; }
+        public virtual bool HideSolution(PathProvider positionProvider, ChartMouseEvent target) { return false; }
 
-        public virtual bool PrintDevice(PathProvider positionProvider, ReferenceHelper target) { return false; }
-        public virtual bool ConnectAddin(PathProvider positionProvider, ReferenceHelper target) { return false; }
-        public virtual bool ConnectTemplate(PathProvider positionProvider, ReferenceHelper target) { return false; }
+        public virtual bool PrintDevice(PathProvider positionProvider, ChartMouseEvent target) { return false; }
+        public virtual bool ConnectAddin(PathProvider positionProvider, ChartMouseEvent target) { return false; }
+        public virtual bool ConnectTemplate(PathProvider positionProvider, ChartMouseEvent target) { return false; }
 
         public virtual bool ChangeServer(PathProvider positionProvider, TextFileSite target) { return false; }
         public virtual bool SplitImage(PathProvider positionProvider, TextFileSite target) { return false; }

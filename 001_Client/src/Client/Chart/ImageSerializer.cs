@@ -281,7 +281,7 @@ namespace Client.Chart
         /// Mouse-move handler. It returns true only while a drag is updating, which consumes the
         /// event.
         /// </summary>
-        public override bool ConnectTemplate(PathProvider chart, ReferenceHelper mouse)
+        public override bool ConnectTemplate(PathProvider chart, ChartMouseEvent mouse)
         {
             if (chart.SectionId == Guid.Empty)
             {
@@ -403,7 +403,7 @@ namespace Client.Chart
         /// Mouse-down handler. A drag can only start on the hovered position after the hover delay
         /// has passed, and any earlier drag state is cleared first.
         /// </summary>
-        public override bool PrintDevice(PathProvider chart, ReferenceHelper mouse)
+        public override bool PrintDevice(PathProvider chart, ChartMouseEvent mouse)
         {
             modPos = null;
             if (chartModel.generatorToken != null && hoveredPositionId > 0)
@@ -466,7 +466,7 @@ namespace Client.Chart
         /// <summary>
         /// Mouse-up handler. It frees the cursor, then sends the request for the dragged line.
         /// </summary>
-        public override bool ConnectAddin(PathProvider chart, ReferenceHelper mouse)
+        public override bool ConnectAddin(PathProvider chart, ChartMouseEvent mouse)
         {
             if (isCursorClipped)
             {

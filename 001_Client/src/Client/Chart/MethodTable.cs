@@ -623,7 +623,7 @@ namespace Client.Chart
             }
         }
 
-        public override bool UncheckEmulator(PathProvider provider, ReferenceHelper args)
+        public override bool UncheckEmulator(PathProvider provider, ChartMouseEvent args)
         {
             // Walks from the last item down, so the topmost item gets the hit first. The body is
             // tried before the header, and the first hit stops the search.
@@ -642,7 +642,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool HideSolution(PathProvider provider, ReferenceHelper args)
+        public override bool HideSolution(PathProvider provider, ChartMouseEvent args)
         {
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
@@ -659,7 +659,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool PrintDevice(PathProvider provider, ReferenceHelper args)
+        public override bool PrintDevice(PathProvider provider, ChartMouseEvent args)
         {
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {
@@ -702,7 +702,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool ConnectAddin(PathProvider provider, ReferenceHelper args)
+        public override bool ConnectAddin(PathProvider provider, ChartMouseEvent args)
         {
             // A selection kept from a Ctrl+left click is cleared on button release, and both
             // references are dropped either way.
@@ -739,7 +739,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool ConnectTemplate(PathProvider provider, ReferenceHelper args)
+        public override bool ConnectTemplate(PathProvider provider, ChartMouseEvent args)
         {
             // Rates always gets the event, whatever it returns. Indices 0 and 1 are skipped in the
             // loop, and the Rates result is not part of the return value.
@@ -816,7 +816,7 @@ namespace Client.Chart
             Chart.UndoRedoManager.AddState(Chart.Tools);
         }
 
-        private void OnChartMouseButtonDown(IDrawingTool sender, ReferenceHelper args)
+        private void OnChartMouseButtonDown(IDrawingTool sender, ChartMouseEvent args)
         {
             if (sender.Selected)
             {

@@ -282,7 +282,7 @@ namespace Client.Chart
         /// The body renderer goes first; the header is asked only when the body does not handle the
         /// event.
         /// </summary>
-        public bool UncheckEmulator(PathProvider target, ReferenceHelper args)
+        public bool UncheckEmulator(PathProvider target, ChartMouseEvent args)
         {
             if (rootCaption != null)
             {
@@ -293,7 +293,7 @@ namespace Client.Chart
             return false;
         }
 
-        public bool HideSolution(PathProvider target, ReferenceHelper args)
+        public bool HideSolution(PathProvider target, ChartMouseEvent args)
         {
             if (rootCaption != null)
             {
@@ -306,7 +306,7 @@ namespace Client.Chart
         /// Mouse input while a leading tool exists attaches this indicator to the leading tool's
         /// panel, which ListGroup later uses to return the tool to that panel.
         /// </summary>
-        public virtual bool PrintDevice(PathProvider target, ReferenceHelper args)
+        public virtual bool PrintDevice(PathProvider target, ChartMouseEvent args)
         {
             if (rootCaption != null)
             {
@@ -323,7 +323,7 @@ namespace Client.Chart
             return false;
         }
 
-        public virtual bool ConnectAddin(PathProvider target, ReferenceHelper args)
+        public virtual bool ConnectAddin(PathProvider target, ChartMouseEvent args)
         {
             if (rootCaption != null)
             {
@@ -334,7 +334,7 @@ namespace Client.Chart
             return false;
         }
 
-        public bool ConnectTemplate(PathProvider target, ReferenceHelper args)
+        public bool ConnectTemplate(PathProvider target, ChartMouseEvent args)
         {
             if (rootCaption != null)
             {
@@ -494,27 +494,27 @@ namespace Client.Chart
         {
         }
 
-        public virtual bool UncheckEmulator(PathProvider target, ReferenceHelper args)
+        public virtual bool UncheckEmulator(PathProvider target, ChartMouseEvent args)
         {
             return false;
         }
 
-        public virtual bool HideSolution(PathProvider target, ReferenceHelper args)
+        public virtual bool HideSolution(PathProvider target, ChartMouseEvent args)
         {
             return false;
         }
 
-        public virtual bool PrintDevice(PathProvider target, ReferenceHelper args)
+        public virtual bool PrintDevice(PathProvider target, ChartMouseEvent args)
         {
             return false;
         }
 
-        public virtual bool ConnectAddin(PathProvider target, ReferenceHelper args)
+        public virtual bool ConnectAddin(PathProvider target, ChartMouseEvent args)
         {
             return false;
         }
 
-        public virtual bool ConnectTemplate(PathProvider target, ReferenceHelper args)
+        public virtual bool ConnectTemplate(PathProvider target, ChartMouseEvent args)
         {
             return false;
         }

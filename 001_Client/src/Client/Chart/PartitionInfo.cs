@@ -25,7 +25,7 @@ namespace Client.Chart
         /// The press records the drag origin and the starting width and offset, which every later
         /// drag step is measured from.
         /// </summary>
-        public override bool AttachOutline(ReferenceHelper args)
+        public override bool AttachOutline(ChartMouseEvent args)
         {
             startPoint = args.ShowResource;
             SaveStartState();
@@ -36,7 +36,7 @@ namespace Client.Chart
         /// Releasing the button under autoscale refreshes the vertical scale once; otherwise the
         /// release goes unhandled.
         /// </summary>
-        public override bool ExtractAction(ReferenceHelper args)
+        public override bool ExtractAction(ChartMouseEvent args)
         {
             if (this.versionList.Control.ViewProperties.Autoscale)
             {
@@ -47,7 +47,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool ExtractMethod(ReferenceHelper args)
+        public override bool ExtractMethod(ChartMouseEvent args)
         {
             if (args.ConnectBookmark == EventMouseButton.Left)
             {

@@ -15,22 +15,22 @@ namespace Client.Chart
             this.versionList = versionList;
         }
 
-        public virtual bool SortSolution(Client.Contracts.ReferenceHelper versionList)
+        public virtual bool SortSolution(Client.Contracts.ChartMouseEvent versionList)
         {
             return false;
         }
 
-        public virtual bool AttachOutline(Client.Contracts.ReferenceHelper versionList)
+        public virtual bool AttachOutline(Client.Contracts.ChartMouseEvent versionList)
         {
             return false;
         }
 
-        public virtual bool ExtractAction(Client.Contracts.ReferenceHelper versionList)
+        public virtual bool ExtractAction(Client.Contracts.ChartMouseEvent versionList)
         {
             return false;
         }
 
-        public virtual bool ExtractMethod(Client.Contracts.ReferenceHelper versionList)
+        public virtual bool ExtractMethod(Client.Contracts.ChartMouseEvent versionList)
         {
             return false;
         }

@@ -354,7 +354,7 @@ namespace Client.Chart
 		/// <param name="view"></param>
 		/// <param name="mouseArgs"></param>
 		/// <returns></returns>
-		public override bool ConnectTemplate(PathProvider view, ReferenceHelper mouseArgs) {
+		public override bool ConnectTemplate(PathProvider view, ChartMouseEvent mouseArgs) {
             bool returnVal = base.ConnectTemplate(view, mouseArgs);
             // The cast throws if BodyRenderer is not a ClientSite.
             ClientSite indicatorRenderer = (ClientSite) (object) Chart.Rates.BodyRenderer;

@@ -15,19 +15,19 @@ namespace Client.Chart
             startPosition = position;
         }
 
-        public override bool AttachOutline(ReferenceHelper args)
+        public override bool AttachOutline(ChartMouseEvent args)
         {
             this.versionList.Control.DeployProject(DirectoryLayout.FreeDatabase());
             return true;
         }
 
-        public override bool ExtractMethod(ReferenceHelper args)
+        public override bool ExtractMethod(ChartMouseEvent args)
         {
             this.versionList.Control.ListStub(startPosition, (int)args.ShowResource.Y);
             return true;
         }
 
-        public override bool ExtractAction(ReferenceHelper args)
+        public override bool ExtractAction(ChartMouseEvent args)
         {
             this.versionList.Control.ListMemory();
             return true;

@@ -46,7 +46,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool AttachOutline(ReferenceHelper args)
+        public override bool AttachOutline(ChartMouseEvent args)
         {
             this.versionList.SplitAssembly(false);
             // A new press halts any inertia still running from an earlier fling.
@@ -64,7 +64,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool ExtractAction(ReferenceHelper args)
+        public override bool ExtractAction(ChartMouseEvent args)
         {
             // A release faster than 5 pixels per move starts inertia at double that speed;
             // anything slower ends the scroll at once.
@@ -101,7 +101,7 @@ namespace Client.Chart
             velocityY = other.velocityY;
         }
 
-        public override bool ExtractMethod(ReferenceHelper args)
+        public override bool ExtractMethod(ChartMouseEvent args)
         {
             if (args.ConnectBookmark == EventMouseButton.Left)
             {

@@ -164,7 +164,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Добавление точек во время построения вилки
 		/// </summary>
-		protected override bool ConnectStore(PathProvider provider, ReferenceHelper args)
+		protected override bool ConnectStore(PathProvider provider, ChartMouseEvent args)
 		{
 			// While building, each left click fixes the current point and the next slot is seeded
 			// with the same position, so the rubber-band point follows the mouse from the click
@@ -192,7 +192,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Перемещение мыши после построения вилки
 		/// </summary>
-		protected override bool EditSymbol(PathProvider provider, ReferenceHelper args)
+		protected override bool EditSymbol(PathProvider provider, ChartMouseEvent args)
 		{
 			// Before creation, the slot after the last fixed point tracks the cursor as a preview,
 			// and a redraw is requested.
@@ -209,7 +209,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.EditSymbol(provider, args);
 		}
 
-		protected override bool ExitQueue(PathProvider provider, ReferenceHelper args)
+		protected override bool ExitQueue(PathProvider provider, ChartMouseEvent args)
 		{
 			// After the first or second click, releasing the button only moves the preview point;
 			// construction continues.

@@ -174,7 +174,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Стартовые установки.
 		/// </summary>
-		protected override bool ConnectStore(PathProvider provider, ReferenceHelper args)
+		protected override bool ConnectStore(PathProvider provider, ChartMouseEvent args)
 		{
 			// A left click on a selected symbol outside its box returns false without calling the
 			// base handler, so the symbol is not grabbed.
@@ -192,7 +192,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Перемещение мыши после построения
 		/// </summary>
-		protected override bool EditSymbol(PathProvider provider, ReferenceHelper args)
+		protected override bool EditSymbol(PathProvider provider, ChartMouseEvent args)
 		{
 			// Hover highlight is removed on leaving the box and set on entering it, each with one
 			// redraw request, and only when the left button is not held.
@@ -223,7 +223,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <summary>
 		///     Заблокированный символ не изменяется
 		/// </summary>
-		protected override bool RemoveActivity(PathProvider provider, ReferenceHelper args)
+		protected override bool RemoveActivity(PathProvider provider, ChartMouseEvent args)
 		{
 			// A locked symbol swallows this event so the base handler never changes it.
 			if (ChartTool.Properties.IsLocked)

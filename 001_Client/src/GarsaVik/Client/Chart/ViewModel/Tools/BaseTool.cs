@@ -519,7 +519,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <param name="context">WPF контекст для инструментов, умеющих обращаться к изображению.</param>
         /// <param name="mouseArgs">Аргумент события мыши.</param>
         /// <param name="pointIndex">Индекс притягиваемой точки.</param>
-        protected virtual void ExtractXmlFile(PathProvider context, ReferenceHelper mouseArgs, int pointIndex = -1)
+        protected virtual void ExtractXmlFile(PathProvider context, ChartMouseEvent mouseArgs, int pointIndex = -1)
         {
             Point workingPoint = this.ConnectDirectory(context, mouseArgs.ShowResource);
             // The snap helper returns the mouse point itself when nothing is close enough.
@@ -624,7 +624,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <param name="context">WPF контекст для инструментов, умеющих обращаться к изображению.</param>
         /// <param name="mouseArgs">Аргумент события мыши.</param>
         /// <returns></returns>
-        protected virtual int CopyTextFile(PathProvider context, ReferenceHelper mouseArgs)
+        protected virtual int CopyTextFile(PathProvider context, ChartMouseEvent mouseArgs)
         {
             int res = -1;
 
@@ -644,7 +644,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return res;
         }
 
-        public bool ConnectAddin(PathProvider context, ReferenceHelper mouseArgs)
+        public bool ConnectAddin(PathProvider context, ChartMouseEvent mouseArgs)
         {
             // The index is taken before mouse-up handling changes the selection, so snapping still
             // targets the point that was being dragged.
@@ -655,7 +655,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // The same rebuild appears in every mouse entry point.
             bool isUpdated = this.IsAbsolutePositioning
                            ? this.ExitQueue(context, mouseArgs)
-                           : this.ExitQueue(context, new ReferenceHelper(mouseArgs.SplitAddin, mouseArgs.ShowResource, mouseArgs.ConnectBookmark, mouseArgs.ShowPane));
+                           : this.ExitQueue(context, new ChartMouseEvent(mouseArgs.SplitAddin, mouseArgs.ShowResource, mouseArgs.ConnectBookmark, mouseArgs.ShowPane));
 
             // For relative positioning, the offsets are recalculated from the first point after a
             // selected tool is released, so that the stored anchor follows the drag.
@@ -706,7 +706,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public bool PrintDevice(PathProvider context, ReferenceHelper mouseArgs)
+        public bool PrintDevice(PathProvider context, ChartMouseEvent mouseArgs)
         {
             // On the first press of a new tool, its chart section is bound before UpdateTextFile
             // checks it.
@@ -721,7 +721,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             bool isUpdated = this.UpdateTextFile(context.SectionId)
                 && (this.IsAbsolutePositioning ? this.ConnectStore(context, mouseArgs)
                                                      : this.ConnectStore(context,
-                                                                      new ReferenceHelper(
+                                                                      new ChartMouseEvent(
                                                                          mouseArgs.SplitAddin, mouseArgs.ShowResource,
                                                                          mouseArgs.ConnectBookmark, mouseArgs.ShowPane)));
 
@@ -742,7 +742,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return isUpdated;
         }
 
-        public bool ConnectTemplate(PathProvider context, ReferenceHelper mouseArgs)
+        public bool ConnectTemplate(PathProvider context, ChartMouseEvent mouseArgs)
         {
             if (mouseArgs.ConnectBookmark == EventMouseButton.None)
                 NavigateConfig(CursorClip);
@@ -759,7 +759,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             var isHandled = this.IsAbsolutePositioning
                                ? this.EditSymbol(context, mouseArgs)
                                : this.EditSymbol(context,
-                                                 new ReferenceHelper(
+                                                 new ChartMouseEvent(
                                                      mouseArgs.SplitAddin, mouseArgs.ShowResource,
                                                      mouseArgs.ConnectBookmark, mouseArgs.ShowPane));
 
@@ -787,22 +787,22 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return false;
         }
 
-        public bool UncheckEmulator(PathProvider context, ReferenceHelper mouseArgs)
+        public bool UncheckEmulator(PathProvider context, ChartMouseEvent mouseArgs)
         {
             this.BatchBuildBookmark(context);
             return false;
         }
 
-        public bool HideSolution(PathProvider context, ReferenceHelper mouseArgs)
+        public bool HideSolution(PathProvider context, ChartMouseEvent mouseArgs)
         {
             if (!this.IsAbsolutePositioning)
             {
-                return this.RemoveActivity(context, new ReferenceHelper(mouseArgs.SplitAddin, mouseArgs.ShowResource, mouseArgs.ConnectBookmark, mouseArgs.ShowPane));
+                return this.RemoveActivity(context, new ChartMouseEvent(mouseArgs.SplitAddin, mouseArgs.ShowResource, mouseArgs.ConnectBookmark, mouseArgs.ShowPane));
             }
             return this.RemoveActivity(context, mouseArgs);
         }
 
-        protected virtual bool ExitQueue(PathProvider context, ReferenceHelper mouseArgs)
+        protected virtual bool ExitQueue(PathProvider context, ChartMouseEvent mouseArgs)
         {
             if (!UpdateTextFile(context.SectionId))
             {
@@ -812,18 +812,18 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return this.ProcessMouseUp(context, mouseArgs);
         }
 
-        protected virtual bool ConnectStore(PathProvider context, ReferenceHelper mouseArgs)
+        protected virtual bool ConnectStore(PathProvider context, ChartMouseEvent mouseArgs)
         {
             return
             ProcessMouseDown(context, mouseArgs);
         }
 
-        protected virtual bool EditSymbol(PathProvider context, ReferenceHelper mouseArgs)
+        protected virtual bool EditSymbol(PathProvider context, ChartMouseEvent mouseArgs)
         {
             return ProcessMouseMove(context, mouseArgs);
         }
 
-        protected virtual bool RemoveActivity(PathProvider context, ReferenceHelper mouseArgs)
+        protected virtual bool RemoveActivity(PathProvider context, ChartMouseEvent mouseArgs)
         {
             return ProcessClick(context, mouseArgs);
         }
@@ -838,7 +838,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         }
 
         // Returns true in the case of creation (including dragging points around).
-        private bool ProcessMouseDown(PathProvider context, ReferenceHelper mouseArgs)
+        private bool ProcessMouseDown(PathProvider context, ChartMouseEvent mouseArgs)
         {
             // With Shift held, a hit on a point does not end the handling. The click falls through
             // to the segment test, so a selected tool can be dragged as a whole even when a point
@@ -921,7 +921,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        private bool ProcessMouseUp(PathProvider context, ReferenceHelper mouseArgs)
+        private bool ProcessMouseUp(PathProvider context, ChartMouseEvent mouseArgs)
         {
             // true - закончено
             if (points.Length == this.PointsCount)
@@ -958,7 +958,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         // Отображение точек при создании и редактирование по координатам
         // Работает для добавления рисуемых мышью графических объектов
-        private bool ProcessMouseMove(PathProvider context, ReferenceHelper mouseArgs)
+        private bool ProcessMouseMove(PathProvider context, ChartMouseEvent mouseArgs)
         {
             if (PointsCount == 0)
             {
@@ -1121,7 +1121,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         }
 
         // Editing mode
-        private bool ProcessClick(PathProvider context, ReferenceHelper mouseArgs)
+        private bool ProcessClick(PathProvider context, ChartMouseEvent mouseArgs)
         {
             // Clicks are ignored for tools in another chart section or with locked properties.
             // Otherwise any hit toggles the selection.

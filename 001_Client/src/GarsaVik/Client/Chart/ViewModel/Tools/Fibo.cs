@@ -91,7 +91,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             get { return lineList; }
         }
 
-        protected override bool ConnectStore(PathProvider viewOnZip, ReferenceHelper textureService)
+        protected override bool ConnectStore(PathProvider viewOnZip, ChartMouseEvent textureService)
         {
             // After the zero-length first release sets done, the next left press finishes the
             // tool.
@@ -106,7 +106,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return base.ConnectStore(viewOnZip, textureService);
         }
 
-        protected override bool ExitQueue(PathProvider ittypeInternal, ReferenceHelper textureService)
+        protected override bool ExitQueue(PathProvider ittypeInternal, ChartMouseEvent textureService)
         {
             if (PointsCount >= 2)
             {

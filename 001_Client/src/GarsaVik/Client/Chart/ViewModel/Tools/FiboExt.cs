@@ -40,7 +40,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        protected override bool ConnectStore(PathProvider viewOnZip, ReferenceHelper textureService)
+        protected override bool ConnectStore(PathProvider viewOnZip, ChartMouseEvent textureService)
         {
             if (Created == false)
             {
@@ -62,7 +62,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return base.ConnectStore(viewOnZip, textureService);
         }
 
-        protected override bool EditSymbol(PathProvider viewOnZip, ReferenceHelper textureService)
+        protected override bool EditSymbol(PathProvider viewOnZip, ChartMouseEvent textureService)
         {
             if (PointsCount >= 1)
             {
@@ -80,7 +80,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return base.EditSymbol(viewOnZip, textureService);
         }
 
-        protected override bool ExitQueue(PathProvider ittypeInternal, ReferenceHelper textureService)
+        protected override bool ExitQueue(PathProvider ittypeInternal, ChartMouseEvent textureService)
         {
             if (PointsCount == 3)
             {
@@ -170,7 +170,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        protected override int CopyTextFile(PathProvider viewMenu, ReferenceHelper textureService)
+        protected override int CopyTextFile(PathProvider viewMenu, ChartMouseEvent textureService)
         {
             int status = -1;
             if (Created == false)

@@ -123,7 +123,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// A press on the line starts a drag and marks the line as applied; for a selected line,
         /// the result is whether the mouse is still over it.
         /// </summary>
-        protected override bool ConnectStore(PathProvider versionList, ReferenceHelper previousOutput)
+        protected override bool ConnectStore(PathProvider versionList, ChartMouseEvent previousOutput)
         {
             if (base.ConnectStore(versionList, previousOutput))
             {
@@ -149,7 +149,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         /// Ending a drag on a line not yet created finalises it and reports its final price once.
         /// </summary>
-        protected override bool ExitQueue(PathProvider versionList, ReferenceHelper previousOutput)
+        protected override bool ExitQueue(PathProvider versionList, ChartMouseEvent previousOutput)
         {
             if (uriList)
             {
@@ -170,7 +170,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// Before creation the line follows the mouse; after it, hovering within 5 pixels
         /// highlights a selected line and moving away clears it.
         /// </summary>
-        protected override bool EditSymbol(PathProvider versionList, ReferenceHelper previousOutput)
+        protected override bool EditSymbol(PathProvider versionList, ChartMouseEvent previousOutput)
         {
             Point point;
 
@@ -223,7 +223,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return !Created && (previousOutput.ConnectBookmark == EventMouseButton.None);
         }
 
-        protected override bool RemoveActivity(PathProvider versionList, ReferenceHelper previousOutput)
+        protected override bool RemoveActivity(PathProvider versionList, ChartMouseEvent previousOutput)
         {
             // A locked line swallows the press without being selected or dragged.
             if (ChartTool.Properties.IsLocked)

@@ -407,7 +407,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         ///     Старт
         /// </summary>
-        protected override bool ConnectStore(PathProvider parent, ReferenceHelper store)
+        protected override bool ConnectStore(PathProvider parent, ChartMouseEvent store)
         {
             // Первый этан, поставить первую точку
             if (this.Created == false)
@@ -480,7 +480,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         ///     Редактирование
         /// </summary>
-        protected override bool EditSymbol(PathProvider parent, ReferenceHelper store)
+        protected override bool EditSymbol(PathProvider parent, ChartMouseEvent store)
         {
             if (this.PointsCount >= 1)
             {
@@ -563,7 +563,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <returns>
         ///     The <see cref="bool" />.
         /// </returns>
-        protected override bool RemoveActivity(PathProvider parent, ReferenceHelper store)
+        protected override bool RemoveActivity(PathProvider parent, ChartMouseEvent store)
         {
             // The base handler runs first. The handler is then detached before RebuildControl,
             // which reattaches it only if the symbol is still selected, so it is never subscribed
@@ -601,7 +601,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <returns>
         ///     The <see cref="bool" />.
         /// </returns>
-        protected override bool ExitQueue(PathProvider parent, ReferenceHelper store)
+        protected override bool ExitQueue(PathProvider parent, ChartMouseEvent store)
         {
             // Если дошли до последней точки, завершаем создание элемента
             if (this.Points.Length == this.PointsCount)

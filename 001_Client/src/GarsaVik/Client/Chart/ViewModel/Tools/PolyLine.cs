@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// </summary>
 		public override Point[] Points => toolPoints.ToArray();
 
-		protected override bool ConnectStore(PathProvider provider, ReferenceHelper args)
+		protected override bool ConnectStore(PathProvider provider, ChartMouseEvent args)
 		{
 			var point = args.ShowResource;
 			var snapped = ConnectDirectory(provider, point);
@@ -108,7 +108,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.ConnectStore(provider, args);
 		}
 
-		protected override bool ExitQueue(PathProvider provider, ReferenceHelper args)
+		protected override bool ExitQueue(PathProvider provider, ChartMouseEvent args)
 		{
 			var point = args.ShowResource;
 			var snapped = ConnectDirectory(provider, point);
@@ -145,7 +145,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return false;
 		}
 
-		protected override bool EditSymbol(PathProvider provider, ReferenceHelper args)
+		protected override bool EditSymbol(PathProvider provider, ChartMouseEvent args)
 		{
 			var point = ConnectDirectory(provider, args.ShowResource);
 			if (PointsCount >= 2)

@@ -97,7 +97,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.ViewEditor(chart, args);
 		}
 
-		protected override bool ConnectStore(PathProvider chart, ReferenceHelper args)
+		protected override bool ConnectStore(PathProvider chart, ChartMouseEvent args)
 		{
 			// Remembered so that later Shift handling can reuse the pointer position.
 			_lastPosition = args.ShowResource;
@@ -154,7 +154,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return result;
 		}
 
-		protected override bool EditSymbol(PathProvider chart, ReferenceHelper args)
+		protected override bool EditSymbol(PathProvider chart, ChartMouseEvent args)
 		{
 			_lastPosition = args.ShowResource;
 
@@ -319,7 +319,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return false;
 		}
 
-		protected override bool ExitQueue(PathProvider chart, ReferenceHelper args)
+		protected override bool ExitQueue(PathProvider chart, ChartMouseEvent args)
 		{
 			_lastPosition = args.ShowResource;
 

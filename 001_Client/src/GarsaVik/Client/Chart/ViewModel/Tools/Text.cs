@@ -653,7 +653,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return -1;
 		}
 
-		protected override bool ConnectStore(PathProvider chart, ReferenceHelper screenReference)
+		protected override bool ConnectStore(PathProvider chart, ChartMouseEvent screenReference)
 		{
 			if (!this.Created && screenReference.ConnectBookmark == EventMouseButton.Left)
 			{
@@ -692,7 +692,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.ConnectStore(chart, screenReference);
 		}
 
-		protected override bool EditSymbol(PathProvider chart, ReferenceHelper screenReference)
+		protected override bool EditSymbol(PathProvider chart, ChartMouseEvent screenReference)
 		{
 			if (base.PointsCount == 1 && !this._isCreateFinish)
 			{
@@ -721,7 +721,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.EditSymbol(chart, screenReference);
 		}
 
-		protected override bool ExitQueue(PathProvider chart, ReferenceHelper screenReference)
+		protected override bool ExitQueue(PathProvider chart, ChartMouseEvent screenReference)
 		{
 			// Releasing the mouse restores the default cursor clip set when the drag started.
 			DomainStream.FreeDatabase(this._defaultClip);
@@ -740,7 +740,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.ExitQueue(chart, screenReference);
 		}
 
-		protected override bool RemoveActivity(PathProvider chart, ReferenceHelper screenReference)
+		protected override bool RemoveActivity(PathProvider chart, ChartMouseEvent screenReference)
 		{
 			if (this.Created && this.TestOutline(chart, screenReference.ShowResource) == 0)
 			{

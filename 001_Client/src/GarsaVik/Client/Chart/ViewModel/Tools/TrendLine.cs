@@ -121,7 +121,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// Records the line end points on mouse release so the cached arrow head can be checked
         /// against them when it is next drawn.
         /// </summary>
-        protected override bool ExitQueue(PathProvider ittypeInternal, ReferenceHelper textureService)
+        protected override bool ExitQueue(PathProvider ittypeInternal, ChartMouseEvent textureService)
         {
             lastStart = new Point(Points[0].X, Points[0].Y);
             lastEnd = new Point(Points[1].X, Points[1].Y);

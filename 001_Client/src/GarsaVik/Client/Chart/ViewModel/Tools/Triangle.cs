@@ -96,7 +96,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <param name="eventData">The target for the action.</param>
         /// <param name="elem">The element of event data.</param>
         /// <returns>True when the event was handled; otherwise; False.</returns>
-        protected override bool ConnectStore(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.ReferenceHelper elem)
+        protected override bool ConnectStore(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.ChartMouseEvent elem)
         {
             bool result = base.ConnectStore(eventData, elem);
 
@@ -139,7 +139,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <param name="eventData">The mouse event data to use.</param>
         /// <param name="elem">The current mouse position.</param>
         /// <returns>True when the event was handled; otherwise; False.</returns>
-        protected override bool EditSymbol(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.ReferenceHelper elem)
+        protected override bool EditSymbol(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.ChartMouseEvent elem)
         {
             // The base handler runs only while the last check passed and the base is still being
             // drawn; otherwise the last result is passed on unchanged.
@@ -326,7 +326,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <param name="eventData">The target for the action.</param>
         /// <param name="elem">The element of event data.</param>
         /// <returns>True when the event was handled; otherwise; False.</returns>
-        protected override bool ExitQueue(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.ReferenceHelper elem)
+        protected override bool ExitQueue(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.ChartMouseEvent elem)
         {
             // Each mouse-up clears the drag start, so the next drag records a new one.
             dragStartPoint = new Point(0, 0);

@@ -80,7 +80,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// Hover and drag handling; the 3-pixel hit band is the point-to-mouse distance scaled by
         /// QuoteStub.
         /// </summary>
-        protected override bool EditSymbol(global::Client.Contracts.PathProvider helper, global::Client.Contracts.ReferenceHelper arg)
+        protected override bool EditSymbol(global::Client.Contracts.PathProvider helper, global::Client.Contracts.ChartMouseEvent arg)
         {
             double width;
             if (arg.ConnectBookmark != EventMouseButton.None)
@@ -138,7 +138,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return false;
         }
 
-        protected override bool ConnectStore(global::Client.Contracts.PathProvider helper, global::Client.Contracts.ReferenceHelper arg)
+        protected override bool ConnectStore(global::Client.Contracts.PathProvider helper, global::Client.Contracts.ChartMouseEvent arg)
         {
             bool result = base.ConnectStore(helper, arg);
             if (!this.Created)
@@ -155,7 +155,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return result;
         }
 
-        protected override bool ExitQueue(global::Client.Contracts.PathProvider helper, global::Client.Contracts.ReferenceHelper arg)
+        protected override bool ExitQueue(global::Client.Contracts.PathProvider helper, global::Client.Contracts.ChartMouseEvent arg)
         {
             // Records both the time and the X of the anchor when editing ends; QuoteSymbol later
             // restores from one or the other.

@@ -3,14 +3,14 @@ namespace Client.Contracts
     using System.Windows;
     using GarsaVik.Client.Contracts.Chart;
 
-    public struct ReferenceHelper
+    public struct ChartMouseEvent
     {
         private readonly Point startPoint;
         private readonly Point endPoint;
         private readonly EventMouseButton button;
         private readonly EventMouseKey key;
 
-        public ReferenceHelper(Point startPoint, Point endPoint, EventMouseButton button, EventMouseKey key = EventMouseKey.None)
+        public ChartMouseEvent(Point startPoint, Point endPoint, EventMouseButton button, EventMouseKey key = EventMouseKey.None)
         {
             this.startPoint = startPoint;
             this.endPoint = endPoint;
