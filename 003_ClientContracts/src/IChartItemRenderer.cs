@@ -18,8 +18,8 @@ namespace Client.Contracts {
         bool PrintDevice(PathProvider path, ChartMouseEvent reference);
         bool ConnectAddin(PathProvider path, ChartMouseEvent reference);
         bool ConnectTemplate(PathProvider path, ChartMouseEvent reference);
-        bool ChangeServer(PathProvider path, TextFileSite site);
-        bool SplitImage(PathProvider path, TextFileSite site);
+        bool ChangeServer(PathProvider path, ChartKeyEvent site);
+        bool SplitImage(PathProvider path, ChartKeyEvent site);
         event EventHandler versionList;
     }
 }

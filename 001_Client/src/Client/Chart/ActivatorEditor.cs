@@ -190,12 +190,12 @@ namespace Client.Chart
         /// <summary>
         /// Only item managers receive these events; false when there is no view model.
         /// </summary>
-        public override bool DisconnectPciture(TextFileSite args)
+        public override bool DisconnectPciture(ChartKeyEvent args)
         {
             return this.versionList.Control.ViewModel != null && ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).ChangeServer(this.versionList, args);
         }
 
-        public override bool TestVector(TextFileSite args)
+        public override bool TestVector(ChartKeyEvent args)
         {
             return this.versionList.Control.ViewModel != null && ((IChartItemRenderer)this.versionList.Control.ViewModel.RenderItemMain).SplitImage(this.versionList, args);
         }

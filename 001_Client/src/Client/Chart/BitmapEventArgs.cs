@@ -498,7 +498,7 @@ namespace Client.Chart
 
         internal void HidePath(Key key)
         {
-            bool bRet = m_emuCreator.DisconnectPciture(new Client.Contracts.TextFileSite(key));
+            bool bRet = m_emuCreator.DisconnectPciture(new Client.Contracts.ChartKeyEvent(key));
         }
 
         internal void RebuildSolution(Key key)
@@ -509,7 +509,7 @@ namespace Client.Chart
                 return;
             }
 
-            bool bRet = m_emuCreator.TestVector(new Client.Contracts.TextFileSite(key));
+            bool bRet = m_emuCreator.TestVector(new Client.Contracts.ChartKeyEvent(key));
         }
 
         internal void TestStream(Client.Contracts.ChartMouseEvent e)
@@ -871,7 +871,7 @@ namespace Client.Chart
         {
             this.m_isMouseOver = false;
             // Leaving the panel sends m_emuCreator a key-up for Key.BrowserStop.
-            bool bRet = m_emuCreator.TestVector(new Client.Contracts.TextFileSite(Key.BrowserStop));
+            bool bRet = m_emuCreator.TestVector(new Client.Contracts.ChartKeyEvent(Key.BrowserStop));
         }
 
         // bring crosstool option menu to front

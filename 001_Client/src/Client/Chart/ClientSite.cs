@@ -1068,7 +1068,7 @@ namespace Client.Chart
         /// <param name="context">Context Object</param>
         /// <param name="keyEvent">Event object</param>
         /// <returns>True if event was handled</returns>
-        public override bool SplitImage(PathProvider context, TextFileSite keyEvent)
+        public override bool SplitImage(PathProvider context, ChartKeyEvent keyEvent)
         {
             // BrowserStop clears the bar under the mouse before the base handler runs.
             if (keyEvent.FreeDatabase == Key.BrowserStop)

@@ -279,7 +279,7 @@ namespace Client.Chart
         /// Handles Shift+C only while the flag from PrintDevice is set and the sender is a
         /// BitmapEventArgs; any other key returns false.
         /// </summary>
-        public bool ChangeServer(PathProvider versionList, TextFileSite previousOutput)
+        public bool ChangeServer(PathProvider versionList, ChartKeyEvent previousOutput)
         { if (previousOutput.FreeDatabase == System.Windows.Input.Key.C && MenuItemType.FreeDatabase(System.Windows.Input.Key.LeftShift)) { if (firstOptions) { var e = versionList as BitmapEventArgs; if (e == null) { return false; } CheckVector(e.Control); return true; } } return false; }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace Client.Chart
         }
 
 
-        public bool SplitImage(PathProvider versionList, TextFileSite previousOutput) => false;
+        public bool SplitImage(PathProvider versionList, ChartKeyEvent previousOutput) => false;
 
         public event EventHandler versionList
         {

@@ -40,8 +40,8 @@ namespace Client.Chart
         public virtual bool ConnectAddin(PathProvider positionProvider, ChartMouseEvent target) { return false; }
         public virtual bool ConnectTemplate(PathProvider positionProvider, ChartMouseEvent target) { return false; }
 
-        public virtual bool ChangeServer(PathProvider positionProvider, TextFileSite target) { return false; }
-        public virtual bool SplitImage(PathProvider positionProvider, TextFileSite target) { return false; }
+        public virtual bool ChangeServer(PathProvider positionProvider, ChartKeyEvent target) { return false; }
+        public virtual bool SplitImage(PathProvider positionProvider, ChartKeyEvent target) { return false; }
 
         #endregion
         public event EventHandler versionList;

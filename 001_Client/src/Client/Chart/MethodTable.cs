@@ -759,7 +759,7 @@ namespace Client.Chart
             return false;
         }
 
-        public override bool ChangeServer(PathProvider provider, TextFileSite args)
+        public override bool ChangeServer(PathProvider provider, ChartKeyEvent args)
         {
 
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
@@ -780,7 +780,7 @@ namespace Client.Chart
             return current != null && current.ChangeServer(provider, args);
         }
 
-        public override bool SplitImage(PathProvider provider, TextFileSite args)
+        public override bool SplitImage(PathProvider provider, ChartKeyEvent args)
         {
             for (int i = Chart.ChartItems.Count - 1; i >= 0; i--)
             {

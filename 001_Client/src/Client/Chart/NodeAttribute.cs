@@ -348,12 +348,12 @@ namespace Client.Chart
         /// <summary>
         /// Never handled by this indicator, even with a linked tool.
         /// </summary>
-        public bool ChangeServer(PathProvider target, TextFileSite args)
+        public bool ChangeServer(PathProvider target, ChartKeyEvent args)
         {
             return false;
         }
 
-        public bool SplitImage(PathProvider target, TextFileSite args)
+        public bool SplitImage(PathProvider target, ChartKeyEvent args)
         {
             return false;
         }
@@ -519,12 +519,12 @@ namespace Client.Chart
             return false;
         }
 
-        public virtual bool ChangeServer(PathProvider target, TextFileSite args)
+        public virtual bool ChangeServer(PathProvider target, ChartKeyEvent args)
         {
             return false;
         }
 
-        public virtual bool SplitImage(PathProvider target, TextFileSite args)
+        public virtual bool SplitImage(PathProvider target, ChartKeyEvent args)
         {
             return false;
         }

@@ -35,12 +35,12 @@ namespace Client.Chart
             return false;
         }
 
-        public virtual bool DisconnectPciture(Client.Contracts.TextFileSite versionList)
+        public virtual bool DisconnectPciture(Client.Contracts.ChartKeyEvent versionList)
         {
             return false;
         }
 
-        public virtual bool TestVector(Client.Contracts.TextFileSite versionList)
+        public virtual bool TestVector(Client.Contracts.ChartKeyEvent versionList)
         {
             return false;
         }

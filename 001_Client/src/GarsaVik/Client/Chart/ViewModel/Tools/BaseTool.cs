@@ -1160,22 +1160,22 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return false;
         }
 
-        public virtual bool SplitImage(PathProvider context, TextFileSite keyArgs)
+        public virtual bool SplitImage(PathProvider context, ChartKeyEvent keyArgs)
         {
             return false;
         }
 
-        public bool ChangeServer(PathProvider context, TextFileSite keyArgs)
+        public bool ChangeServer(PathProvider context, ChartKeyEvent keyArgs)
         {
             return this.ViewEditor(context, keyArgs);
         }
 
-        protected virtual bool ViewEditor(PathProvider context, TextFileSite keyArgs)
+        protected virtual bool ViewEditor(PathProvider context, ChartKeyEvent keyArgs)
         {
             return this.ProcessKeyDown(context, keyArgs);
         }
 
-        private bool ProcessKeyDown(PathProvider context, TextFileSite keyArgs)
+        private bool ProcessKeyDown(PathProvider context, ChartKeyEvent keyArgs)
         {
             // Удаление всех точек инструмента по клавише Delete
             if (keyArgs.FreeDatabase == Key.Delete)

@@ -84,7 +84,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return -1;
 		}
 
-		protected override bool ViewEditor(PathProvider chart, TextFileSite args)
+		protected override bool ViewEditor(PathProvider chart, ChartKeyEvent args)
 		{
 			// While Shift is held, the square is recomputed on a view edit even without a move, so
 			// that pressing Shift mid-drag snaps at the last pointer position.

@@ -763,7 +763,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			return base.RemoveActivity(chart, screenReference);
 		}
 
-		protected override bool ViewEditor(PathProvider chart, TextFileSite key)
+		protected override bool ViewEditor(PathProvider chart, ChartKeyEvent key)
 		{
 			if (this._textBox != null && !this._isDragging)
 			{
@@ -844,7 +844,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				return;
 			}
-			this.ChangeServer(this._chart, new TextFileSite(DeviceToken.FreeDatabase(e)));
+			this.ChangeServer(this._chart, new ChartKeyEvent(DeviceToken.FreeDatabase(e)));
 		}
 
 		private void OnEditorClosing(object sender, CancelEventArgs e)
@@ -992,7 +992,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				if (!this._isCreateFinish && this._textEditor != null)
 				{
-					this.ChangeServer(this._chart, new TextFileSite(DeviceToken.FreeDatabase(e)));
+					this.ChangeServer(this._chart, new ChartKeyEvent(DeviceToken.FreeDatabase(e)));
 				}
 			}
 		}

@@ -389,7 +389,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <param name="eventData">The target for the action.</param>
         /// <param name="elem">The element of event data.</param>
         /// <returns>True when the event was handled; otherwise; False.</returns>
-        protected override bool ViewEditor(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.TextFileSite elem)
+        protected override bool ViewEditor(global::Client.Contracts.PathProvider eventData, global::Client.Contracts.ChartKeyEvent elem)
         {
             if (global::Client.Chart.MenuItemType.FreeDatabase(Key.LeftShift))
             {

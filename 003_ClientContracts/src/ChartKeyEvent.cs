@@ -2,11 +2,11 @@ namespace Client.Contracts
 {
     using System.Windows.Input;
 
-    public struct TextFileSite
+    public struct ChartKeyEvent
     {
         private readonly Key key;
 
-        public TextFileSite(Key key)
+        public ChartKeyEvent(Key key)
         {
             this.key = key;
         }
