@@ -6,7 +6,7 @@ using GarsaVik.Client.Contracts.Chart.Styles;
 namespace Client.Contracts {
     /// <summary>
     /// Chart drawing surface. Most shapes have two overloads, one taking WPF Points and one taking
-    /// PartitionLoader values, and both must stay in step.
+    /// PointSegment values, and both must stay in step.
     /// </summary>
     public interface IChartDrawingSurface {
         Guid SectionId {
@@ -31,32 +31,32 @@ namespace Client.Contracts {
         /// updates to continue during the call must pass false explicitly.
         /// </summary>
         void ProcessPage(Rect rectangle, bool suspendTradingUpdate = true);
-        void ProcessPage(PartitionLoader point1, PartitionLoader point2, bool suspendTradingUpdate = true);
+        void ProcessPage(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         void SplitAspect(System.Windows.Point point1, System.Windows.Point point2, bool suspendTradingUpdate = true);
-        void SplitAspect(PartitionLoader point1, PartitionLoader point2, bool suspendTradingUpdate = true);
+        void SplitAspect(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         /// <summary>
         /// Takes an arbitrary number of points as an array, unlike the fixed one-, two- and
         /// three-point overloads.
         /// </summary>
         void CloseContext(System.Windows.Point[] points, bool suspendTradingUpdate = true);
         void QuotePackage(Rect rectangle, bool suspendTradingUpdate = true);
-        void QuotePackage(PartitionLoader point1, PartitionLoader point2, bool suspendTradingUpdate = true);
+        void QuotePackage(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         void PublishBookmark(System.Windows.Point point, string text, bool suspendTradingUpdate = true);
-        void PublishBookmark(PartitionLoader point1, string text, bool suspendTradingUpdate = true);
+        void PublishBookmark(PointSegment point1, string text, bool suspendTradingUpdate = true);
         /// <summary>
         /// These overloads take lockEditing instead of suspendTradingUpdate, and it also defaults
         /// to true.
         /// </summary>
-        void PublishBookmark(PartitionLoader point1, string text, Font font, bool lockEditing = true);
+        void PublishBookmark(PointSegment point1, string text, Font font, bool lockEditing = true);
         /// <summary>
         /// The RectangleF overload has no optional flag, so every call spells out its full
         /// behaviour.
         /// </summary>
         void PublishBookmark(RectangleF point1, string text, Font font);
         void ListToolbox(System.Windows.Point point1, System.Windows.Point point2, System.Windows.Point point3, bool lockEditing = true);
-        void ListToolbox(PartitionLoader point1, PartitionLoader point2, PartitionLoader point3, bool lockEditing = true);
+        void ListToolbox(PointSegment point1, PointSegment point2, PointSegment point3, bool lockEditing = true);
         void PublishXmlFile(System.Windows.Point point, object value, bool suspendTradingUpdate = true);
-        void PublishXmlFile(PartitionLoader point, object value, bool suspendTradingUpdate = true);
+        void PublishXmlFile(PointSegment point, object value, bool suspendTradingUpdate = true);
         void ExitMenu(BaseStyle newStyle, bool suspendTradingUpdate = true);
         void PrintToolbox();
         void ReplacePciture();

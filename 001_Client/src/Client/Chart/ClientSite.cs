@@ -295,13 +295,13 @@ namespace Client.Chart
                     case PositionParameter.StopLoss:
                         view.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl);
                         view.PublishBookmark(
-                            new PartitionLoader(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
+                            new PointSegment(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5165), true);
                         break;
                     case PositionParameter.TakeProfit:
                         view.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl);
                         view.PublishBookmark(
-                            new PartitionLoader(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
+                            new PointSegment(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5170), true);
                         break;
                     case PositionParameter.OpenPrice:
@@ -331,7 +331,7 @@ namespace Client.Chart
                         chart.Model.VisualPosition.Id);
 
                     view.PublishBookmark(
-                        new PartitionLoader(new Point(double.NegativeInfinity, chart.Model.VisualPosition.OpenPrice), labelOffset),
+                        new PointSegment(new Point(double.NegativeInfinity, chart.Model.VisualPosition.OpenPrice), labelOffset),
                         positionLabel, true);
                 }
 
@@ -347,7 +347,7 @@ namespace Client.Chart
                         chart.Model.VisualPosition.StopLoss, double.NegativeInfinity, double.PositiveInfinity);
 
                     view.PublishBookmark(
-                        new PartitionLoader(new Point(double.NegativeInfinity, chart.Model.VisualPosition.StopLoss), labelOffset),
+                        new PointSegment(new Point(double.NegativeInfinity, chart.Model.VisualPosition.StopLoss), labelOffset),
                         OutlineService.FreeDatabase(5165), true);
                 }
 
@@ -363,7 +363,7 @@ namespace Client.Chart
                         chart.Model.VisualPosition.TakeProfit, double.NegativeInfinity, double.PositiveInfinity);
 
                     view.PublishBookmark(
-                        new PartitionLoader(new Point(double.NegativeInfinity, chart.Model.VisualPosition.TakeProfit), labelOffset),
+                        new PointSegment(new Point(double.NegativeInfinity, chart.Model.VisualPosition.TakeProfit), labelOffset),
                         OutlineService.FreeDatabase(5170), true);
                 }
 
@@ -755,8 +755,8 @@ namespace Client.Chart
                                 if (barWidth > 0)
                                 {
                                     view.QuotePackage(
-                                        new PartitionLoader(barX, bar.Close, -barWidth),
-                                        new PartitionLoader(barX, bar.Open, barWidth),
+                                        new PointSegment(barX, bar.Close, -barWidth),
+                                        new PointSegment(barX, bar.Open, barWidth),
                                         true);
                                 }
                             }
@@ -780,8 +780,8 @@ namespace Client.Chart
                                 if (barWidth > 0)
                                 {
                                     view.QuotePackage(
-                                        new PartitionLoader(barX, bar.Open, -barWidth),
-                                        new PartitionLoader(barX, bar.Close, barWidth),
+                                        new PointSegment(barX, bar.Open, -barWidth),
+                                        new PointSegment(barX, bar.Close, barWidth),
                                         true);
                                 }
                             }
@@ -800,14 +800,14 @@ namespace Client.Chart
                             if (bar.Open > 0 && Math.Abs(bar.Open - bar.Close) < double.Epsilon)
                             {
                                 view.SplitAspect(
-                                    new PartitionLoader(barX, bar.Open, 0), new PartitionLoader(barX, bar.Close, 0, 1), true);
+                                    new PointSegment(barX, bar.Open, 0), new PointSegment(barX, bar.Close, 0, 1), true);
                                 // Open and close ticks are only drawn when a bar has more than two
                                 // pixels, so they do not blur at high zoom-out.
                                 if (pixelsPerPoint > 2)
                                 {
                                     view.SplitAspect(
-                                        new PartitionLoader(barX, bar.Open, -barWidth),
-                                        new PartitionLoader(barX, bar.Close, barWidth),
+                                        new PointSegment(barX, bar.Open, -barWidth),
+                                        new PointSegment(barX, bar.Close, barWidth),
                                         true);
                                 }
                             }
@@ -888,7 +888,7 @@ namespace Client.Chart
                                 else
                                 {
                                     view.SplitAspect(
-                                        new PartitionLoader(barX, bar.Low, 0), new PartitionLoader(barX, bar.High, 0, 1), true);
+                                        new PointSegment(barX, bar.Low, 0), new PointSegment(barX, bar.High, 0, 1), true);
                                 }
 
                                 if (pixelsPerPoint > 2)

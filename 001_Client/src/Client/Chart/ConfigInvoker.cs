@@ -82,7 +82,7 @@ namespace Client.Chart
 
             // The label line runs from x = 1 to the bounds measure minus 1, at the price's y,
             // offset -6 and +6 vertically.
-            renderer.QuotePackage(new PartitionLoader(0, price, 1, -6), new PartitionLoader(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
+            renderer.QuotePackage(new PointSegment(0, price, 1, -6), new PointSegment(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
 
             // Derived classes set fill and line styles here, between drawing the outline and the
             // text.
@@ -90,7 +90,7 @@ namespace Client.Chart
 
             // Negative prices start the text at x = -1 instead of 3, leaving room for the minus
             // sign.
-            renderer.PublishBookmark(new PartitionLoader(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
+            renderer.PublishBookmark(new PointSegment(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
         }
 
         public void CloseMemory()

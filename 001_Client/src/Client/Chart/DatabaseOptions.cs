@@ -495,7 +495,7 @@ namespace Client.Chart
         /// <returns>
         /// 屏幕离散点值
         /// </returns>
-        public int ExtractAction(PartitionLoader logicPoint)
+        public int ExtractAction(PointSegment logicPoint)
         {
             // The point carries a logic value together with a pixel offset that is added after
             // scaling.
@@ -546,7 +546,7 @@ namespace Client.Chart
         /// <returns>
         /// 屏幕离散点值
         /// </returns>
-        public int ExtractMethod(PartitionLoader logicPoint)
+        public int ExtractMethod(PointSegment logicPoint)
         {
             // The Y coordinate of the logic value is scaled; the offset is added afterwards in
             // pixels.

@@ -36,14 +36,14 @@ namespace Client.Chart
             const int textPriceShiftX = -6;
             const int textPriceShiftY = 6;
 
-            view.QuotePackage(new PartitionLoader(0, askPrice, 1, textPriceShiftX), new PartitionLoader(0, askPrice, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
-            view.QuotePackage(new PartitionLoader(0, bidPrice, 1, textPriceShiftX), new PartitionLoader(0, bidPrice, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
+            view.QuotePackage(new PointSegment(0, askPrice, 1, textPriceShiftX), new PointSegment(0, askPrice, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
+            view.QuotePackage(new PointSegment(0, bidPrice, 1, textPriceShiftX), new PointSegment(0, bidPrice, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
             view.ExitMenu(Style.PriceTextStyle);
             // The format and scale come from the chart's own price, but they are then applied to
             // both the ask and bid labels.
             InsertToolbar(lastPriceValue);
-            view.PublishBookmark(new PartitionLoader(0, askPrice, askPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(askPrice, PriceScale).ToString(PriceFormat), true);
-            view.PublishBookmark(new PartitionLoader(0, bidPrice, bidPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(bidPrice, PriceScale).ToString(PriceFormat), true);
+            view.PublishBookmark(new PointSegment(0, askPrice, askPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(askPrice, PriceScale).ToString(PriceFormat), true);
+            view.PublishBookmark(new PointSegment(0, bidPrice, bidPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(bidPrice, PriceScale).ToString(PriceFormat), true);
         }
 
 

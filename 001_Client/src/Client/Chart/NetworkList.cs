@@ -159,7 +159,7 @@ namespace Client.Chart
 								// Only data with a positive value.
 								if (!double.IsNaN(value) && value > 0)
 								{
-									context.PublishBookmark(new PartitionLoader(i * horizontalStepPixels, value, 0, properties.PixelShift),
+									context.PublishBookmark(new PointSegment(i * horizontalStepPixels, value, 0, properties.PixelShift),
 													   properties.Char, true);
 								} // if
 
@@ -187,7 +187,7 @@ namespace Client.Chart
 								if (!double.IsNaN(series[rightSeriesIndex]))
 								{
 									context.ExitMenu(context.FgFillStyle, true);
-									context.PublishBookmark(new PartitionLoader(new System.Windows.Point((series.Range.To - 1) * horizontalStepPixels, series[rightSeriesIndex]), labelOffset),
+									context.PublishBookmark(new PointSegment(new System.Windows.Point((series.Range.To - 1) * horizontalStepPixels, series[rightSeriesIndex]), labelOffset),
 												   string.Format(":Loc", properties.Name, series[rightSeriesIndex].ToString(chart.Chart.Instrument.PriceFormat)), true);
 								} // if
 							} // if
@@ -209,8 +209,8 @@ namespace Client.Chart
 
 								if (double.IsNaN(value) || value <= 0) { continue; }
 
-								context.ProcessPage(new PartitionLoader(i * horizontalStepPixels, value, -halfWidthPixels, -halfWidthPixels),
-												   new PartitionLoader(i * horizontalStepPixels, value, halfWidthPixels, halfWidthPixels), true);
+								context.ProcessPage(new PointSegment(i * horizontalStepPixels, value, -halfWidthPixels, -halfWidthPixels),
+												   new PointSegment(i * horizontalStepPixels, value, halfWidthPixels, halfWidthPixels), true);
 							} // for
 
 							fillSeries = null;
@@ -359,13 +359,13 @@ namespace Client.Chart
 				{
 					if (value1 > value2)
 					{
-						context.QuotePackage(new PartitionLoader(x, value2, -halfWidth, 0),
-										new PartitionLoader(x, value1, halfWidth, 0), true);
+						context.QuotePackage(new PointSegment(x, value2, -halfWidth, 0),
+										new PointSegment(x, value1, halfWidth, 0), true);
 					}
 					else
 					{
-						context.QuotePackage(new PartitionLoader(x, value1, -halfWidth, 0),
-										new PartitionLoader(x, value2, halfWidth, 0), true);
+						context.QuotePackage(new PointSegment(x, value1, -halfWidth, 0),
+										new PointSegment(x, value2, halfWidth, 0), true);
 					} // if - else
 				} // if
 			} // for

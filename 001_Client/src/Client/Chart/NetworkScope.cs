@@ -155,12 +155,12 @@ namespace Client.Chart
                 return;
 
             FormatFunction( view);
-            view.QuotePackage(new PartitionLoader(0, lastPriceValue, 1, textPriceShiftX), new PartitionLoader(0, lastPriceValue, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
+            view.QuotePackage(new PointSegment(0, lastPriceValue, 1, textPriceShiftX), new PointSegment(0, lastPriceValue, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
             view.ExitMenu(Style.PriceTextStyle);
             InsertToolbar(lastPriceValue);
             // The label is placed left of the axis for negative prices; this branch is unreachable
             // after the positive-price check.
-            view.PublishBookmark(new PartitionLoader(0, lastPriceValue, lastPriceValue < 0 ? -1 : 3, valuePriceShiftY), Project.FreeDatabase(lastPriceValue, PriceScale).ToString(PriceFormat), true);
+            view.PublishBookmark(new PointSegment(0, lastPriceValue, lastPriceValue < 0 ? -1 : 3, valuePriceShiftY), Project.FreeDatabase(lastPriceValue, PriceScale).ToString(PriceFormat), true);
         }
         #endregion tool methods
     }

@@ -152,7 +152,7 @@ namespace Client.Chart
 		/// <param name="start">矩形框的起点。</param> 
 		/// <param name="end">矩形框的终点。</param> 
 		/// <param name="isLogical">是否需要转换逻辑坐标。</param> 
-		public void ProcessPage(PartitionLoader start, PartitionLoader end, bool isLogical = true)
+		public void ProcessPage(PointSegment start, PointSegment end, bool isLogical = true)
 		{
 			var x1 = (int)GetLocationX(start);
 			var x2 = (int)GetLocationX(end);
@@ -249,7 +249,7 @@ namespace Client.Chart
 		/// <param name="start">线的起点（逻辑坐标）。</param>
 		/// <param name="end">线的终点（逻辑坐标）。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void SplitAspect(PartitionLoader start, PartitionLoader end, bool isLogical = true)
+		public void SplitAspect(PointSegment start, PointSegment end, bool isLogical = true)
 		{
 			var x1 = (int)GetLocationX(start);
 			var x2 = (int)GetLocationX(end);
@@ -301,7 +301,7 @@ namespace Client.Chart
 		/// <param name="start">椭圆外接矩形的起点。</param> 
 		/// <param name="end">椭圆外接矩形的终点。</param> 
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void QuotePackage(PartitionLoader start, PartitionLoader end, bool isLogical = true)
+		public void QuotePackage(PointSegment start, PointSegment end, bool isLogical = true)
 		{
 			var x1 = (int)GetLocationX(start);
 			var x2 = (int)GetLocationX(end);
@@ -344,7 +344,7 @@ namespace Client.Chart
 		/// <param name="origin">开始点（逻辑坐标）。</param>
 		/// <param name="text">字符串。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishBookmark(PartitionLoader origin, string text, bool isLogical = true)
+		public void PublishBookmark(PointSegment origin, string text, bool isLogical = true)
 		{
 			var x = (int)GetLocationX(origin);
 			var y = (int)GetLocationY(origin);
@@ -363,7 +363,7 @@ namespace Client.Chart
 		/// <param name="text">字符串。</param>
 		/// <param name="textFont">字体。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishBookmark(PartitionLoader origin, string text, System.Drawing.Font textFont, bool isLogical = true)
+		public void PublishBookmark(PointSegment origin, string text, System.Drawing.Font textFont, bool isLogical = true)
 		{
 			var x = (int)GetLocationX(origin);
 			var y = (int)GetLocationY(origin);
@@ -439,7 +439,7 @@ namespace Client.Chart
 		/// <param name="second">三角形顶点（逻辑坐标）。</param>
 		/// <param name="third">三角形顶点（逻辑坐标）。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void ListToolbox(PartitionLoader first, PartitionLoader second, PartitionLoader third, bool isLogical = true)
+		public void ListToolbox(PointSegment first, PointSegment second, PointSegment third, bool isLogical = true)
 		{
 			System.Drawing.Point[] points;
 			if (isLogical)
@@ -496,7 +496,7 @@ namespace Client.Chart
 		/// <param name="origin">开始点。</param>
 		/// <param name="image">位图。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishXmlFile(PartitionLoader origin, object image, bool isLogical = true)
+		public void PublishXmlFile(PointSegment origin, object image, bool isLogical = true)
 		{
 			var x = (int)GetLocationX(origin);
 			var y = (int)GetLocationY(origin);
@@ -513,7 +513,7 @@ namespace Client.Chart
 		/// </summary>
 		/// <param name="location">位置。</param>
 		/// <returns>横坐标。</returns>
-		private static double GetLocationX(PartitionLoader location)
+		private static double GetLocationX(PointSegment location)
 		{
 			var basePoint = location.ClearSymbol;
 			var offset = location.SortProcess;
@@ -527,7 +527,7 @@ namespace Client.Chart
 		/// </summary>
 		/// <param name="location">位置。</param>
 		/// <returns>纵坐标。</returns>
-		private static double GetLocationY(PartitionLoader location)
+		private static double GetLocationY(PointSegment location)
 		{
 			var basePoint = location.ClearSymbol;
 			var offset = location.SortProcess;

@@ -72,18 +72,18 @@ namespace Client.Chart
 					ConfigDesigner.FreeDatabase(ref time, VectorSerializer.FreeDatabase(ref time),
 						ClientTree.FreeDatabase(ref time), 1);
 
-				view.QuotePackage(new Client.Contracts.PartitionLoader(position, 0, -32, 1),
-					new Client.Contracts.PartitionLoader(position, 0, 32, ViewEventArgs.FreeDatabase(ref bounds)), true);
+				view.QuotePackage(new Client.Contracts.PointSegment(position, 0, -32, 1),
+					new Client.Contracts.PointSegment(position, 0, 32, ViewEventArgs.FreeDatabase(ref bounds)), true);
 				view.ExitMenu(fillStyle, true);
-				view.PublishBookmark(new Client.Contracts.PartitionLoader(position, 0, -28, 1),
+				view.PublishBookmark(new Client.Contracts.PointSegment(position, 0, -28, 1),
 					MenuItemLoader.FreeDatabase(ref time, OutlineService.FreeDatabase(11213)), true);
 			}
 			else
 			{
-				view.QuotePackage(new Client.Contracts.PartitionLoader(position, 0, -46, 1),
-					new Client.Contracts.PartitionLoader(position, 0, 46, ViewEventArgs.FreeDatabase(ref bounds)), true);
+				view.QuotePackage(new Client.Contracts.PointSegment(position, 0, -46, 1),
+					new Client.Contracts.PointSegment(position, 0, 46, ViewEventArgs.FreeDatabase(ref bounds)), true);
 				view.ExitMenu(fillStyle, true);
-				view.PublishBookmark(new Client.Contracts.PartitionLoader(position, 0, -44, 1),
+				view.PublishBookmark(new Client.Contracts.PointSegment(position, 0, -44, 1),
 					MenuItemLoader.FreeDatabase(ref time, OutlineService.FreeDatabase(11234)), true);
 			}
 		}

@@ -144,13 +144,13 @@ namespace Client.Chart
 
             this.EditTemplate(renderer, color);
 
-            renderer.QuotePackage(new PartitionLoader(0, price, 1, -6), new PartitionLoader(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
+            renderer.QuotePackage(new PointSegment(0, price, 1, -6), new PointSegment(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
 
             // Switching to the text style after the outline keeps the text from being drawn in the
             // fill color.
             renderer.ExitMenu(this.textStyle, false);
 
-            renderer.PublishBookmark(new PartitionLoader(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
+            renderer.PublishBookmark(new PointSegment(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
         }
     }
 }

@@ -160,8 +160,8 @@ namespace Client.Chart
                 if (QueueDesigner.FreeDatabase(ref time) / 20 != QueueDesigner.FreeDatabase(ref lastMinuteData01) / 20)
                 {
                     logDisposed.SplitAspect(
-                        new PartitionLoader(x, double.PositiveInfinity, 0, 0),
-                        new PartitionLoader(x, double.PositiveInfinity, 0, -8), true);
+                        new PointSegment(x, double.PositiveInfinity, 0, 0),
+                        new PointSegment(x, double.PositiveInfinity, 0, -8), true);
                     lastMinuteData01 = ticks.Time;
                     exist = true;
                 }
@@ -172,8 +172,8 @@ namespace Client.Chart
                     if (!exist)
                     {
                         logDisposed.SplitAspect(
-                            new PartitionLoader(x, double.PositiveInfinity, 0, 0),
-                            new PartitionLoader(x, double.PositiveInfinity, 0, -5), true);
+                            new PointSegment(x, double.PositiveInfinity, 0, 0),
+                            new PointSegment(x, double.PositiveInfinity, 0, -5), true);
                     }
 
                     lastMinuteData05 = ticks.Time;

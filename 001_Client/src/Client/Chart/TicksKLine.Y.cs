@@ -62,14 +62,14 @@ namespace Client.Chart
 
             // 绘制锚横线.
             logDisposed.QuotePackage(
-                new PartitionLoader(0, v, 1, -6),
-                new PartitionLoader(0, v, ControlTable.FreeDatabase(ref previousOutput) - 1, 6), true);
+                new PointSegment(0, v, 1, -6),
+                new PointSegment(0, v, ControlTable.FreeDatabase(ref previousOutput) - 1, 6), true);
 
             // 写锚值.
             logDisposed.ExitMenu(rootCancel.ChartViewModel.Style.PriceTextStyle, true);
             string serverType = rootCancel.ExtractDrive(v);
             logDisposed.PublishBookmark(
-                new PartitionLoader(0, v, 2, -6),
+                new PointSegment(0, v, 2, -6),
                 serverType, true);
         }
     }

@@ -261,7 +261,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
 			if (Selected)
 			{
-				Point curPoint = RebuildDomain(new PartitionLoader(centerPoint, new Point()), area, bounds, view);
+				Point curPoint = RebuildDomain(new PointSegment(centerPoint, new Point()), area, bounds, view);
 			}
 		}
 	}

@@ -54,7 +54,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		protected double childValues;
 
 		// Параметры символов
-		protected PartitionLoader managerInitialized;
+		protected PointSegment managerInitialized;
 
 		// Битмап, где нарисован графический элемент
 		private Bitmap bitmap;
@@ -133,9 +133,9 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// </summary>
 		/// <param name="symbolBitmap"> Битмап, на который нарисован символ </param>
 		/// <param name="point"> Точка привязки </param>
-		protected virtual PartitionLoader UnregisterMenu(Bitmap symbolBitmap, Point point)
+		protected virtual PointSegment UnregisterMenu(Bitmap symbolBitmap, Point point)
 		{
-			return new PartitionLoader(Points[0], new Point());
+			return new PointSegment(Points[0], new Point());
 		}
 
 		/// <summary>

@@ -471,7 +471,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     renderer.ExitMenu(renderer.FgFillStyle, true);
                 }
 
-                renderer.QuotePackage(new PartitionLoader(workingPoint, new Point(-2, -2)), new PartitionLoader(workingPoint, new Point(2, 2)), this.IsAbsolutePositioning);
+                renderer.QuotePackage(new PointSegment(workingPoint, new Point(-2, -2)), new PointSegment(workingPoint, new Point(2, 2)), this.IsAbsolutePositioning);
             }
         }
 
@@ -483,7 +483,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             this.SearchServer(bounds, clipBounds, renderer);
         }
 
-        protected Point RebuildDomain(PartitionLoader point, Rect bounds, Rect clipBounds, IChartDrawingSurface renderer)
+        protected Point RebuildDomain(PointSegment point, Rect bounds, Rect clipBounds, IChartDrawingSurface renderer)
         {
             if (Highlighted)
             {
@@ -1517,8 +1517,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     }
 
                     double x = DirectoryInfo.PublishProject(GarsaVik.Model.Client.Chart.TimeConverter.IndexToDateTime(barIndex, span.Period), span.Period.Type);
-                    double leftX = this.lockCache.UpdateNode.UnregisterWindow(this.lockCache.UpdateNode.ExtractAction(new PartitionLoader(x, bar.Open, -halfWidth, 0)));
-                    double rightX = this.lockCache.UpdateNode.UnregisterWindow(this.lockCache.UpdateNode.ExtractAction(new PartitionLoader(x, bar.Open, halfWidth, 0)));
+                    double leftX = this.lockCache.UpdateNode.UnregisterWindow(this.lockCache.UpdateNode.ExtractAction(new PointSegment(x, bar.Open, -halfWidth, 0)));
+                    double rightX = this.lockCache.UpdateNode.UnregisterWindow(this.lockCache.UpdateNode.ExtractAction(new PointSegment(x, bar.Open, halfWidth, 0)));
                     // Six snap targets: the high and low at the bar centre, and the open and close
                     // at both tick ends. The first one within 10 scaled units of the cursor wins,
                     // so the high is preferred when several are close.

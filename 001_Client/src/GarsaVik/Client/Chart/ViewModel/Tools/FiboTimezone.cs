@@ -8,7 +8,7 @@ using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Client.Contracts;
 using GarsaVik.Client.Chart.ViewModel.LogicCore;
 using IGraphicsContext = Client.Contracts.IChartDrawingSurface;
-using IpProDragableObject = Client.Contracts.PartitionLoader;
+using IpProDragableObject = Client.Contracts.PointSegment;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {

@@ -275,8 +275,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         {
             // Two handles, one at each side of the visible area, at the line's price and moved 2
             // pixels inwards.
-            RebuildDomain(new PartitionLoader(DomainStack.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref Points[0]), 2, 0), versionList, previousOutput, logDisposed);
-            RebuildDomain(new PartitionLoader(StubFactory.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref Points[0]), -2, 0), versionList, previousOutput, logDisposed);
+            RebuildDomain(new PointSegment(DomainStack.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref Points[0]), 2, 0), versionList, previousOutput, logDisposed);
+            RebuildDomain(new PointSegment(StubFactory.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref Points[0]), -2, 0), versionList, previousOutput, logDisposed);
         }
 
         protected override void QuoteSymbol(Rect versionList, Rect previousOutput, IChartDrawingSurface logDisposed)
@@ -297,7 +297,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // an offset of -30,-5.
                 RegistryScope.FreeDatabase(ref start, double.PositiveInfinity);
 
-                logDisposed.PublishBookmark(new PartitionLoader(start, new Point(-30d, -5d)), this.ChartTool.Text, true);
+                logDisposed.PublishBookmark(new PointSegment(start, new Point(-30d, -5d)), this.ChartTool.Text, true);
                 logDisposed.PrintToolbox();
             }
 

@@ -722,13 +722,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         ///     The reference point.
         /// </param>
         /// <returns>
-        ///     The <see cref="PartitionLoader" />.
+        ///     The <see cref="PointSegment" />.
         /// </returns>
-        protected override PartitionLoader UnregisterMenu(Bitmap bmp, System.Windows.Point referencePoint)
+        protected override PointSegment UnregisterMenu(Bitmap bmp, System.Windows.Point referencePoint)
         {
             // The bitmap is anchored with its right edge at the reference point and centred
             // vertically, so a left label sits to the left of its price point.
-            return new PartitionLoader(referencePoint, new System.Windows.Point(-bmp.Width, bmp.Height / -2.0));
+            return new PointSegment(referencePoint, new System.Windows.Point(-bmp.Width, bmp.Height / -2.0));
         }
 
         /// <summary>

@@ -113,13 +113,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         ///     The reference point.
         /// </param>
         /// <returns>
-        ///     The <see cref="PartitionLoader" />.
+        ///     The <see cref="PointSegment" />.
         /// </returns>
-        protected override PartitionLoader UnregisterMenu(Bitmap bmp, System.Windows.Point referencePoint)
+        protected override PointSegment UnregisterMenu(Bitmap bmp, System.Windows.Point referencePoint)
         {
             // The bitmap's left edge sits at the reference point, vertically centred, so the label
             // extends to the right of the price point.
-            return new PartitionLoader(referencePoint, new System.Windows.Point(0, bmp.Height / -2.0));
+            return new PointSegment(referencePoint, new System.Windows.Point(0, bmp.Height / -2.0));
         }
 
         /// <summary>

@@ -209,7 +209,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			for (var i = 0; i < Points.Length - 1; i++)
 			{
 				midPoint = new Point((Points[i].X + Points[i + 1].X) / 2, (Points[i].Y + Points[i + 1].Y) / 2);
-				RebuildDomain(new PartitionLoader(midPoint, new Point(0, 0)), graphicsRect, dataRect, painter);
+				RebuildDomain(new PointSegment(midPoint, new Point(0, 0)), graphicsRect, dataRect, painter);
 			}
 			base.SearchServer(graphicsRect, dataRect, painter);
 		}

@@ -266,7 +266,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         {
             Point change = new Point((Points[0].X + Points[1].X) / 2, (Points[0].Y + Points[1].Y) / 2);
             // Anchors the tool at the midpoint of its two points with a zero offset.
-            RebuildDomain(new PartitionLoader(change, new Point(0, 0)), clientRect, viewOnZipRect, viewOnZipMapper);
+            RebuildDomain(new PointSegment(change, new Point(0, 0)), clientRect, viewOnZipRect, viewOnZipMapper);
             base.SearchServer(clientRect, viewOnZipRect, viewOnZipMapper);
         }
 

@@ -173,8 +173,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         protected override void SearchServer(Rect viewport, Rect frame, global::Client.Contracts.IChartDrawingSurface renderer)
         {
-            var downButton = this.RebuildDomain(new global::Client.Contracts.PartitionLoader(this.Points[0].X, global::Client.Chart.ProcessContext.FreeDatabase(ref viewport), 0, -2), viewport, frame, renderer);
-            var topButton = this.RebuildDomain(new global::Client.Contracts.PartitionLoader(this.Points[0].X, global::Client.Chart.DockingPaneEventArgs.FreeDatabase(ref viewport), 0, 2), viewport, frame, renderer);
+            var downButton = this.RebuildDomain(new global::Client.Contracts.PointSegment(this.Points[0].X, global::Client.Chart.ProcessContext.FreeDatabase(ref viewport), 0, -2), viewport, frame, renderer);
+            var topButton = this.RebuildDomain(new global::Client.Contracts.PointSegment(this.Points[0].X, global::Client.Chart.DockingPaneEventArgs.FreeDatabase(ref viewport), 0, 2), viewport, frame, renderer);
         }
 
         protected override int TestOutline(global::Client.Contracts.PathProvider helper, Point pt)

@@ -2,18 +2,18 @@ namespace Client.Contracts
 {
     using System.Windows;
 
-    public struct PartitionLoader
+    public struct PointSegment
     {
         private Point startPoint;
         private Point endPoint;
 
-        public PartitionLoader(double startPointX, double startPointY, double endPointX, double endPointY = 0)
+        public PointSegment(double startPointX, double startPointY, double endPointX, double endPointY = 0)
         {
             startPoint = new Point(startPointX, startPointY);
             endPoint = new Point(endPointX, endPointY);
         }
 
-        public PartitionLoader(Point startPoint, Point endPoint)
+        public PointSegment(Point startPoint, Point endPoint)
         {
             this.startPoint = startPoint;
             this.endPoint = endPoint;
