@@ -35,14 +35,14 @@ namespace GarsaVik.Client.ViewModel.Testing
 
 		}
 
-        protected override global::Client.Contracts.WindowList WindowOrderManagement { get; set; }
+        protected override global::Client.Contracts.IWindowOrderManagement WindowOrderManagement { get; set; }
 		
         #region event handling
         /// <summary>
         /// Must be called before DefaultPositionCommand runs, since the command reads
         /// WindowOrderManagement.
         /// </summary>
-        public void SetOrderManagement(global::Client.Contracts.WindowList orderManagement)
+        public void SetOrderManagement(global::Client.Contracts.IWindowOrderManagement orderManagement)
         {
             WindowOrderManagement = orderManagement;
         }

@@ -75,7 +75,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		private IProgramEnvironment _programEnvironment;
 		private TesterTradeVm _tradeVm;
 		private Trade.BaseHistoryOrdersVm _historyOrdersVm;
-		private WindowList _windowOrderManagement;
+		private IWindowOrderManagement _windowOrderManagement;
 		private bool _isVisual;
 		private bool _isConnectionLost;
 		private ExecutionStatus _status;
@@ -376,7 +376,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			}
 		}
 
-		public WindowList WindowOrderManagement {
+		public IWindowOrderManagement WindowOrderManagement {
 			get { return _windowOrderManagement; }
 			private set {
 				_windowOrderManagement = value;

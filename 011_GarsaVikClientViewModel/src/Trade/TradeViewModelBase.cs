@@ -161,7 +161,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         public ICommand DefaultPositionCommand { get; private set; }
         
-        protected abstract global::Client.Contracts.WindowList WindowOrderManagement { get; set; }
+        protected abstract global::Client.Contracts.IWindowOrderManagement WindowOrderManagement { get; set; }
         
         #region Protected methodss
 

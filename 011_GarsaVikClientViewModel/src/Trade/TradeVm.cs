@@ -32,7 +32,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         #region Properties
 
         [Import]
-        protected override WindowList WindowOrderManagement { get; set; }
+        protected override IWindowOrderManagement WindowOrderManagement { get; set; }
 
         [Import]
         private IUserManager UserProcessor { get; set; }

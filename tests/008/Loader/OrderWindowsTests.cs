@@ -197,7 +197,7 @@ namespace Tests.ClientLoader
         /// <summary>The imports of the main window's host and of the tester.</summary>
         private sealed class Importer
         {
-            [Import] public WindowList WindowOrderManagement { get; set; }
+            [Import] public IWindowOrderManagement WindowOrderManagement { get; set; }
             [Import] public FileConverterClientScope RealWindowOrderManagement { get; set; }
             [Import(AllowDefault = true)] public ITesterWindowOrderFactory TesterWindowOrderFactory { get; set; }
         }

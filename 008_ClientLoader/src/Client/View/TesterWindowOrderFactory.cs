@@ -28,7 +28,7 @@ namespace Client.View
         [Import]
         private IUserInterface UserInterface { get; set; }
 
-        public WindowList Create(IEventManager domainEventManager, IInstrumentsVm instrumentsVm, IUserManager userManager,
+        public IWindowOrderManagement Create(IEventManager domainEventManager, IInstrumentsVm instrumentsVm, IUserManager userManager,
             IClientTradeProcessor clientTradeProcessor, IChartManager chartManager, TesterTradeVm tradeVm, IChartViewManager chartViewManager,
             PositionTradeFilter tradeFilter, IExecutionController controller, IWindowOrderManagementSettings settings)
         {

@@ -30,8 +30,8 @@ namespace Client.View
     /// the user moved the last one to. Trade commands can run while a trade account is logged in
     /// to; the login and logout events of the event manager announce the change.
     /// </summary>
-    [Export(typeof(WindowList))]
-    public class WindowSetClientScope : WindowList, DeploymentInfoClientScope
+    [Export(typeof(IWindowOrderManagement))]
+    public class WindowSetClientScope : IWindowOrderManagement, DeploymentInfoClientScope
     {
         private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 

@@ -6,7 +6,7 @@ namespace Client.UIX
     /// The order management of the programming workspace; the main window hands it on as its
     /// order management while that workspace is open.
     /// </summary>
-    public interface FileConverterClientScope : WindowList
+    public interface FileConverterClientScope : IWindowOrderManagement
     {
     }
 }

@@ -99,8 +99,8 @@ namespace Client.UIX
       [Import]
       private IProgrammingContext ProgrammingContext { get; set; }
 
-      [Import(typeof(WindowList))]
-      private WindowList WindowOrderManagement { get; set; }
+      [Import(typeof(IWindowOrderManagement))]
+      private IWindowOrderManagement WindowOrderManagement { get; set; }
 
       [Import]
       private FileConverterClientScope RealWindowOrderManagement { get; set; }

@@ -13,7 +13,7 @@ namespace GarsaVik.Client.ViewModel.Testing.OrderManagement
         /// All dependencies are passed in explicitly, including the trade filter and execution
         /// controller.
         /// </summary>
-        WindowList Create(global::Model.IEventManager domainEventManager,
+        IWindowOrderManagement Create(global::Model.IEventManager domainEventManager,
                                  IInstrumentsVm instrumentsVm,
                                  global::Model.Client.IUserManager userManager,
                                  global::Model.Client.IClientTradeProcessor clientTradeProcessor,

@@ -171,7 +171,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly IInstallerSettingsManager _appSettings;
 
-        private readonly WindowList _tradeOrderManagement;
+        private readonly IWindowOrderManagement _tradeOrderManagement;
 
         private readonly FileConverterClientScope _programmingOrderManagement;
 
@@ -214,7 +214,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         internal MainWindow(PluginMain appContext, IUserManager session, IWorkspaceManagement domainContext,
             IProgramSettings programSettings, IInstallerSettingsManager appSettings, IUserSettingsProvider workspaceSettings, IEventManager eventAggregator,
-            IClientLoginService connectionConfig, FunctionFactoryFunctionType loginServiceFactory, WindowList tradeOrderManagement,
+            IClientLoginService connectionConfig, FunctionFactoryFunctionType loginServiceFactory, IWindowOrderManagement tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {
             Logger.Trace("Client.UIX.MainWindow.ctor");
@@ -1774,7 +1774,7 @@ namespace GarsaVik.Client.UIX
                 }
             }
 
-            WindowList orderManagement = GetOrderManagement();
+            IWindowOrderManagement orderManagement = GetOrderManagement();
 
             var orderPresenter = orderManagement as DeploymentInfoClientScope;
             if (orderPresenter != null)
@@ -1794,7 +1794,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private void OpenOrder(object parameter)
         {
-            WindowList orderManagement = GetOrderManagement();
+            IWindowOrderManagement orderManagement = GetOrderManagement();
 
             orderManagement?.AllocateTextFile(parameter);
         }
@@ -1832,7 +1832,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private bool CanOpenOrder()
         {
-            WindowList orderManagement = GetOrderManagement();
+            IWindowOrderManagement orderManagement = GetOrderManagement();
 
             if (orderManagement == null)
             {
@@ -1877,7 +1877,7 @@ namespace GarsaVik.Client.UIX
         /// Balanced. Programming uses its own order management. Every other workspace, history
         /// included, uses the trade one.
         /// </summary>
-        private WindowList GetOrderManagement()
+        private IWindowOrderManagement GetOrderManagement()
         {
             if (IsTestingWorkspace())
             {

@@ -7,7 +7,7 @@ namespace Client.Contracts {
     /// Raises property-change notifications and must be disposed by its owner.
     /// CanExecuteTradeCommand is read-only, so changes to it are announced through PropertyChanged.
     /// </summary>
-    public interface WindowList : INotifyPropertyChanged, IDisposable {
+    public interface IWindowOrderManagement : INotifyPropertyChanged, IDisposable {
         void AllocateTextFile(object value);
         void OpenMenuItem(ClientPosition functionType);
         void BuildToolbar(Guid index);
