@@ -142,7 +142,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         IndicatorVm SelectedIndicator { get; set; }
 
-        PackageScope PositionUnderMouse { get; }
+        ChartPositionInfo PositionUnderMouse { get; }
 
         event EventHandler RatesDataAppeneded;
 

@@ -84,8 +84,8 @@ namespace Client.Chart
         private LineStyle _priceLineSyleReserved;
         private readonly LineStyle _bidPriceLineStyle = new LineStyle();
         private readonly LineStyle _askPriceLineStyle = new LineStyle();
-        private PackageScope _historyPositionInfo;
-        private PackageScope _activePositionInfo;
+        private ChartPositionInfo _historyPositionInfo;
+        private ChartPositionInfo _activePositionInfo;
         private IChartStyle _style;
         private IChartViewProperties _viewProperties;
         private bool showPriceLine;
@@ -98,7 +98,7 @@ namespace Client.Chart
         private IRenderItem renderItemVAxis;
         private IRenderItem renderItemHeader;
         private IRenderItem renderTradeSystemsManagement;
-        private PackageScope positionUnderMouse;
+        private ChartPositionInfo positionUnderMouse;
         private double priceUnderMouse;
         private IList<IDrawingTool> _removedTools;
         private bool _sessionChanged = true;
@@ -457,7 +457,7 @@ namespace Client.Chart
             }
         }
 
-        public PackageScope PositionUnderMouse
+        public ChartPositionInfo PositionUnderMouse
         {
             get
             {
@@ -481,7 +481,7 @@ namespace Client.Chart
             }
         }
         
-        internal PackageScope VisualPosition
+        internal ChartPositionInfo VisualPosition
         {
             get
             {
@@ -1346,7 +1346,7 @@ namespace Client.Chart
                 if (position != null)
                 {
                     string desc = position.Number.ToString(CultureInfo.InvariantCulture);
-                    _activePositionInfo = new PackageScope
+                    _activePositionInfo = new ChartPositionInfo
                     {
                         PositionId = position.ID,
                         ExecutionRule = position.ExecutionRule,
@@ -1374,7 +1374,7 @@ namespace Client.Chart
                         desc = string.Concat(desc, "-", watchOrder.PNumber);
                     }
 
-                    _historyPositionInfo = new PackageScope
+                    _historyPositionInfo = new ChartPositionInfo
                     {
                         PositionId = watchOrder.ID,
                         ExecutionRule = watchOrder.ExecutionRule,
@@ -1819,7 +1819,7 @@ namespace Client.Chart
             // given.
             if (price > 0.0 || sl > 0.0 || tp > 0.0)
             {
-                _chartItem.VisualPosition = new PackageScope
+                _chartItem.VisualPosition = new ChartPositionInfo
                 {
                     OpenPrice = price,
                     StopLoss = sl,

@@ -24,11 +24,11 @@ namespace Client.Chart
 		/// <summary>
 		/// Выбранные позиции
 		/// </summary>
-		internal Client.Contracts.PackageScope[] generatorToken;
+		internal Client.Contracts.ChartPositionInfo[] generatorToken;
 
 		private List<FunctionType> _historyPosition;
 
-		private Client.Contracts.PackageScope _visualPosition;
+		private Client.Contracts.ChartPositionInfo _visualPosition;
 
 		private double _currentPrice;
 
@@ -78,7 +78,7 @@ namespace Client.Chart
 		/// <summary>
 		/// Остлеживаемая позиция
 		/// </summary>
-		internal Client.Contracts.PackageScope VisualPosition
+		internal Client.Contracts.ChartPositionInfo VisualPosition
 		{
 			get { return _visualPosition; }
 			set { _visualPosition = value; }
@@ -235,7 +235,7 @@ namespace Client.Chart
 
             if (Model.DomainEntity.EnableImage((Model.DomainEntity)_clientState.Current, (Model.DomainEntity)null))
 			{
-                var positions = new List<Client.Contracts.PackageScope>();
+                var positions = new List<Client.Contracts.ChartPositionInfo>();
                 var historyPositions = new List<FunctionType>();
                 var pane=_clientState.Current.HidePane;
                 for (int i = 0; i < pane.Count; i++)
@@ -246,7 +246,7 @@ namespace Client.Chart
                     if (((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).UnregisterPartition == _instrumentId)
                     {
 
-                        positions.Add(new Client.Contracts.PackageScope
+                        positions.Add(new Client.Contracts.ChartPositionInfo
                         {
 							PositionId = ((Model.DomainEntity)position).Id,
                             StrategyId = ((Model.DriveTypeFunctionType)((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).ViewDrive()).StrategyId,
@@ -287,7 +287,7 @@ namespace Client.Chart
 		{
 			// Clears with empty collections instead of null, so readers can loop without null
 			// checks.
-			generatorToken = new Client.Contracts.PackageScope[] { };
+			generatorToken = new Client.Contracts.ChartPositionInfo[] { };
 			HistoryPosition = new List<FunctionType>();
 		}
 

@@ -46,7 +46,7 @@ namespace Client.Chart
         private double hoverPrice;
         private bool isCursorClipped;
         private readonly Rectangle originalCursorClip;
-        private PackageScope modPos;
+        private ChartPositionInfo modPos;
         private EmulatorLoader modPosOperation;
         private double modPosPrice;
         private readonly ActivityEventArgs positionPainter;
@@ -116,7 +116,7 @@ namespace Client.Chart
             }
         }
 
-        public PackageScope ModPos
+        public ChartPositionInfo ModPos
         {
             get
             {
@@ -146,7 +146,7 @@ namespace Client.Chart
         /// their open price, other positions to the current price. Example: a buy at current price
         /// 1.1000 dragged to 1.0980 is a stop-loss move.
         /// </summary>
-        private bool IsStopLossMove(PackageScope position)
+        private bool IsStopLossMove(ChartPositionInfo position)
         {
             var referencePrice = position.ExecutionRule.IsPending() ? position.OpenPrice : chartModel.CurrentPrice;
             if (modPosOperation != EmulatorLoader.StopLoss)
@@ -165,7 +165,7 @@ namespace Client.Chart
         /// below it counts as a take-profit move. At exactly the reference price, neither method is
         /// true.
         /// </summary>
-        private bool IsTakeProfitMove(PackageScope position)
+        private bool IsTakeProfitMove(ChartPositionInfo position)
         {
             var referencePrice = position.ExecutionRule.IsPending() ? position.OpenPrice : chartModel.CurrentPrice;
             if (modPosOperation != EmulatorLoader.TakeProfit)
@@ -506,7 +506,7 @@ namespace Client.Chart
             return base.ConnectAddin(chart, mouse);
         }
 
-        private void MoveStopLoss(PackageScope position, double price)
+        private void MoveStopLoss(ChartPositionInfo position, double price)
         {
             // Both requests use the same message. The fourth argument picks the line: true for
             // stop-loss, false for take-profit, null for the open price.
@@ -514,13 +514,13 @@ namespace Client.Chart
             chartModel.IncreaseStream();
         }
 
-        private void MoveTakeProfit(PackageScope position, double price)
+        private void MoveTakeProfit(ChartPositionInfo position, double price)
         {
             chartModel.EventManager.SearchStream(new FunctionAttributeFunctionType(position.PositionId, price, 0, false, false));
             chartModel.IncreaseStream();
         }
 
-        private void MovePendingOrder(PackageScope position, double price, double shift)
+        private void MovePendingOrder(ChartPositionInfo position, double price, double shift)
         {
             chartModel.EventManager.SearchStream(new FunctionAttributeFunctionType(position.PositionId, price, shift, null, false));
         }

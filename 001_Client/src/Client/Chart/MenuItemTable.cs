@@ -3,21 +3,21 @@ using Client.Contracts;
 namespace Client.Chart
 {
     /// <summary>
-    /// Immutable pair of a PackageScope and a price scale. It has the same shape as PathSettings.
+    /// Immutable pair of a ChartPositionInfo and a price scale. It has the same shape as PathSettings.
     /// </summary>
     internal sealed class MenuItemTable
     {
-        PackageScope scope;
+        ChartPositionInfo scope;
 
         int _priceScale;
 
-        public MenuItemTable(PackageScope scope, int priceScale) 
+        public MenuItemTable(ChartPositionInfo scope, int priceScale) 
         {
             Info = scope;
             PriceScale = priceScale;
         }
 
-        public PackageScope Info
+        public ChartPositionInfo Info
         {
             get { return scope; }
             private set { scope = value; }

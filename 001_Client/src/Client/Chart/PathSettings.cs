@@ -3,21 +3,21 @@ using Client.Contracts;
 namespace Client.Chart
 {
     /// <summary>
-    /// Immutable pair of a PackageScope and a price scale. Both are set only in the constructor.
+    /// Immutable pair of a ChartPositionInfo and a price scale. Both are set only in the constructor.
     /// </summary>
     internal sealed class PathSettings
     {
-        PackageScope scope;
+        ChartPositionInfo scope;
 
         int _priceScale;
 
-        public PathSettings(PackageScope scope, int priceScale) 
+        public PathSettings(ChartPositionInfo scope, int priceScale) 
         {
             Info = scope;
             PriceScale = priceScale;
         }
 
-        public PackageScope Info
+        public ChartPositionInfo Info
         {
             get { return scope; }
             private set { scope = value; }

@@ -1559,7 +1559,7 @@ namespace GarsaVik.Client.Chart
 				return;
 
 			Bar bar = ViewModel.BarUnderMouse;
-			PackageScope pos = ViewModel.PositionUnderMouse;
+			ChartPositionInfo pos = ViewModel.PositionUnderMouse;
 
 			if (bar == null || pos == null)
 				return;

@@ -3,9 +3,9 @@ namespace Client.Contracts
     using System;
     using GarsaVik.Model.Trade;
 
-    public sealed class PackageScope
+    public sealed class ChartPositionInfo
     {
-        public PackageScope()
+        public ChartPositionInfo()
         {
         }
 
