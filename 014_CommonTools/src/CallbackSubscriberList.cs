@@ -7,7 +7,7 @@ namespace Common.Tools
     /// Holds WCF callback channels of subscribed clients; every access to the list happens under
     /// syncRoot, so subscribe, unsubscribe, broadcast and clear never interleave.
     /// </summary>
-    public sealed class EditorLayoutClientScope<T>
+    public sealed class CallbackSubscriberList<T>
         where T : class
     {
         private static readonly NLog.Logger Logger =
