@@ -249,7 +249,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             // are reused.
             if (LoginInfoClient == null)
             {
-                using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
+                using (var s = new DecryptedSecureString(PasswordBox.SecurePassword))
                 {
                     LoginInfoClient = new LoginCredentials(
                         address,
@@ -260,7 +260,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             else if (LoginInfoClient.UserName != address || _passwordChanged)
             {
                 var password = "";
-                using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
+                using (var s = new DecryptedSecureString(PasswordBox.SecurePassword))
                 {
                     password = StubHelperClientScope.FreeComponent(s.DecriptedString);
                 }
@@ -268,7 +268,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             }
             else if (string.IsNullOrEmpty(LoginInfoClient.UserPassword))
             {
-                using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
+                using (var s = new DecryptedSecureString(PasswordBox.SecurePassword))
                 {
                     LoginInfoClient = new LoginCredentials(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                 }
@@ -290,7 +290,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                 case BrokersEnum.Direct:
                     if (LoginInfoClient == null)
                     {
-                        using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
+                        using (var s = new DecryptedSecureString(PasswordBox.SecurePassword))
                         {
                             LoginInfoClient = new LoginCredentials(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                         }
@@ -298,7 +298,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                     else if (LoginInfoClient.UserName != address || _passwordChanged)
                     {
                         string stubPassword;
-                        using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
+                        using (var s = new DecryptedSecureString(PasswordBox.SecurePassword))
                         {
                             stubPassword = StubHelperClientScope.FreeComponent(s.DecriptedString);
                         }
@@ -306,7 +306,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                     }
                     else if (string.IsNullOrEmpty(LoginInfoClient.UserPassword))
                     {
-                        using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
+                        using (var s = new DecryptedSecureString(PasswordBox.SecurePassword))
                         {
                             LoginInfoClient = new LoginCredentials(address, StubHelperClientScope.FreeComponent(s.DecriptedString));
                         }
@@ -336,7 +336,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             // SHA-512 over UTF-8 of the trimmed login followed directly by the password text, with
             // no separator. The 64 hash bytes are written as lowercase hex, giving 128 characters,
             // so the same password yields a different hash under another login.
-            using (var s = new ImageContextClientScope(PasswordBox.SecurePassword))
+            using (var s = new DecryptedSecureString(PasswordBox.SecurePassword))
             {
                 var address = LoginBox.Text.Trim();
                 var password = "";

@@ -8,7 +8,7 @@ namespace Common.Tools
     /// <summary>
     /// 封装内存中的密码的对象。
     /// </summary>
-    public sealed class ImageContextClientScope : DisposableResourceBase
+    public sealed class DecryptedSecureString : DisposableResourceBase
     {
         /// <summary>
         /// 非托管内存中的字符串。
@@ -21,7 +21,7 @@ namespace Common.Tools
         /// 解密一个内存中的安全字符串。
         /// </summary>
         /// <param name="image">安全字符串。</param>
-        public ImageContextClientScope(SecureString image) {
+        public DecryptedSecureString(SecureString image) {
             logger.Debug("INIT_SECURE_STRING_BEGIN");
 
             // The plaintext is copied into unmanaged memory and into a managed string; only the
