@@ -10,6 +10,6 @@ namespace Common.Tools
     /// </summary>
     public interface MethodStackClientScope<versionList, in previousOutput> : ProjectTypeClientScope<versionList, previousOutput>
     {
-       AssistantLayoutClientScope<IEnumerable<versionList>> FreeDatabase();
+       LockedEntity<IEnumerable<versionList>> FreeDatabase();
     }
 }

@@ -8,19 +8,19 @@ namespace Common.Tools
     /// Pairs a value with a held lock scope; the lock is released only when this wrapper is
     /// disposed.
     /// </summary>
-    public sealed class AssistantLayoutClientScope<T> : DisposableResourceBase
+    public sealed class LockedEntity<T> : DisposableResourceBase
     {
         private readonly SlimLockHelper _lockScope;
 
         private T _entity;
 
-        public AssistantLayoutClientScope(
+        public LockedEntity(
             T entity, ReaderWriterLockSlim lockObject, SlimLockMode mode = SlimLockMode.Read)
             : this(entity, SlimLockHelper.ConnectBookmark(lockObject, mode))
         {
         }
 
-        public AssistantLayoutClientScope(T entity, SlimLockHelper lockScope)
+        public LockedEntity(T entity, SlimLockHelper lockScope)
         {
             Entity = entity;
             _lockScope = lockScope;
