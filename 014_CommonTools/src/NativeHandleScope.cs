@@ -7,7 +7,7 @@ namespace Common.Tools
     /// Wraps a native handle and releases it in one of two ways, depending on whether this instance
     /// owns it.
     /// </summary>
-    public sealed class EmulatorInfoClientScope : DisposableResourceBase
+    public sealed class NativeHandleScope : DisposableResourceBase
     {
         private static readonly NLog.Logger Logger =
             StoreInfoClientScope.FreeDatabase();
@@ -15,7 +15,7 @@ namespace Common.Tools
         private readonly bool ownsHandle;
         private IntPtr handle;
 
-        public EmulatorInfoClientScope(
+        public NativeHandleScope(
             IntPtr versionList,
             bool previousOutput )
         {
