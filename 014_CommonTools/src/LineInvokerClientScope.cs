@@ -20,9 +20,9 @@ namespace Common.Tools
 
         decimal ResolveAddin(ITradeCondition versionList, decimal previousOutput, Guid logDisposed);
 
-        decimal SearchStream(DeploymentTypeClientScope versionList, decimal previousOutput, Guid logDisposed, decimal @lock);
+        decimal SearchStream(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, decimal @lock);
 
-        decimal PublishProject(DeploymentTypeClientScope versionList, decimal previousOutput, Guid logDisposed, long @lock);
+        decimal PublishProject(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, long @lock);
 
         decimal ReduceAssistant(ITradeAccount versionList);
         decimal InsertDatabase(ITradeAccount versionList);

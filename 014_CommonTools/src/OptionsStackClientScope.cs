@@ -17,7 +17,7 @@ namespace Common.Tools
     public sealed class OptionsStackClientScope : LineInvokerClientScope
     {
         [Import]
-        private ProjectTypeClientScope<DeploymentTypeClientScope, Guid> InstrumentsCache { get; set; }
+        private ProjectTypeClientScope<IQuotedInstrument, Guid> InstrumentsCache { get; set; }
         [Import]
         private ControlInfoClientScope CurrencyExchange { get; set; }
         [Import]
@@ -31,7 +31,7 @@ namespace Common.Tools
         /// </summary>
         public OrderTotalDTO ShowPane(Guid forID, decimal profitCurrencyAsk, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
         {
-            var instrument = PcitureStackClientScope.FreeComponent<DeploymentTypeClientScope, Guid>(InstrumentsCache, forID);
+            var instrument = PcitureStackClientScope.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, forID);
             var tradeCondition = PcitureStackClientScope.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, forID);
             var lots = GroupHelperClientScope.FreeDatabase(tradeCondition);
             var currentUser = TradeContext.FreeComponent;
@@ -55,7 +55,7 @@ namespace Common.Tools
         /// </summary>
         public decimal ResolveAddin(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid currencyLastWriteTime)
         {
-            var instrument = PcitureStackClientScope.FreeComponent<DeploymentTypeClientScope, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
+            var instrument = PcitureStackClientScope.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
             var transactionAmount = BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, instrument.LotSize);
             if (NodeLoaderClientScope.FreeDatabase(transactionAmount, 0m))
             {
@@ -68,7 +68,7 @@ namespace Common.Tools
         /// The instrument and currency arguments are not used, so this amount stays in base
         /// currency and is only rounded.
         /// </summary>
-        public decimal SearchStream(DeploymentTypeClientScope instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, decimal lots)
+        public decimal SearchStream(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, decimal lots)
         {
             var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, lots));
             return RoundAmount(amountBaseCurrency);
@@ -78,7 +78,7 @@ namespace Common.Tools
         /// Scales the quantity by lot size, divides by the leverage-derived figure, then converts
         /// into the requested currency. Leverage must not give a zero divisor.
         /// </summary>
-        public decimal PublishProject(DeploymentTypeClientScope instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, long leverage)
+        public decimal PublishProject(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, long leverage)
         {
             var amountBaseCurrency = BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(MenuOptionsClientScope.FreeDatabase(profitCurrencyAsk), instrument.LotSize), PartitionOptionsClientScope.FreeDatabase(leverage));
             return RoundAmount(CurrencyExchange.ClearSymbol(amountBaseCurrency, instrument.MarginCurrencyID, currencyLastWriteTime, OrderKind.Sell));
@@ -137,7 +137,7 @@ namespace Common.Tools
             {
                 return volume;
             }
-            var instrument = PcitureStackClientScope.FreeComponent<DeploymentTypeClientScope, Guid>(InstrumentsCache, instrumentID);
+            var instrument = PcitureStackClientScope.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, instrumentID);
             if (!ProcessClientScope.FreeDatabase(ref currentPrice))
             {
                 ToolboxTokenClientScope.FreeDatabase(ref currentPrice, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)));
@@ -159,7 +159,7 @@ namespace Common.Tools
             return OutlineSetClientScope.FreeDatabase(amount, 2);
         }
 
-        private decimal? CalculateProfit(DeploymentTypeClientScope instrument, decimal? price, decimal volume, Guid currencyLastWriteTime)
+        private decimal? CalculateProfit(IQuotedInstrument instrument, decimal? price, decimal volume, Guid currencyLastWriteTime)
         {
             if (ProcessClientScope.FreeDatabase(ref price))
             {
@@ -167,7 +167,7 @@ namespace Common.Tools
             }
             return default(decimal?);
         }
-        private decimal CalculateProfit(DeploymentTypeClientScope instrument, decimal price, decimal volume, Guid currencyLastWriteTime)
+        private decimal CalculateProfit(IQuotedInstrument instrument, decimal price, decimal volume, Guid currencyLastWriteTime)
         {
             var gav = BookmarkSerializerClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, DomainTokenClientScope.FreeDatabase(price, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)))), instrument.LotSize);
             var marginCurrency = instrument.MarginCurrencyID;

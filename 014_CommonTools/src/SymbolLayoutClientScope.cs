@@ -16,7 +16,7 @@ namespace Common.Tools
             private static readonly Logger logger = StoreInfoClientScope.FreeDatabase();
 
             [Import]
-            private ProjectTypeClientScope<DeploymentTypeClientScope, Tuple<Guid, Guid>> InstrumentsByCurrenciesCache { get; set; }
+            private ProjectTypeClientScope<IQuotedInstrument, Tuple<Guid, Guid>> InstrumentsByCurrenciesCache { get; set; }
 
             /// <summary>
             /// Converts amount between currencies through a cached instrument for either direction
@@ -30,7 +30,7 @@ namespace Common.Tools
                   }
 
                   var toFromKey = Tuple.Create(toCurrencyId, fromCurrencyId);
-                  DeploymentTypeClientScope instrument;
+                  IQuotedInstrument instrument;
                   var fromToKey = Tuple.Create(fromCurrencyId, toCurrencyId);
 
                   // Positive market orders and negative market-if-touched orders use the ask on

@@ -33,7 +33,7 @@ namespace Common.Tools
             /// Returns the requested side of the quote. Any other price type is rejected, and a
             /// zero price throws InvalidTick rather than being returned.
             /// </summary>
-            public static decimal FreeDatabase(this DeploymentTypeClientScope instrument, PriceType priceType)
+            public static decimal FreeDatabase(this IQuotedInstrument instrument, PriceType priceType)
             {
                   var price = priceType switch
                   {
@@ -53,7 +53,7 @@ namespace Common.Tools
             /// <summary>
             /// Builds a new record from the given values. The instance is not cached or shared.
             /// </summary>
-            public static DeploymentTypeClientScope ClearSymbol(Guid id, decimal ask, decimal bid, int priceScale, Guid marginCurrencyId, Guid profitCurrencyId, string name, bool enabled, decimal lotSize, DateTime lastUpdate, Guid categoryId, int orderNumber, int tickReceiveTimeout)
+            public static IQuotedInstrument ClearSymbol(Guid id, decimal ask, decimal bid, int priceScale, Guid marginCurrencyId, Guid profitCurrencyId, string name, bool enabled, decimal lotSize, DateTime lastUpdate, Guid categoryId, int orderNumber, int tickReceiveTimeout)
             {
                   var instrument = new DockingPaneTableClientScope();
 
@@ -78,12 +78,12 @@ namespace Common.Tools
             /// Builds the format string from PriceScale, so prices are shown with the instrument's
             /// precision.
             /// </summary>
-            public static string SortProcess(this DeploymentTypeClientScope instrument)
+            public static string SortProcess(this IQuotedInstrument instrument)
             {
                   return DockingPaneDesignerClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(9085), instrument.PriceScale);
             }
 
-            public static string ShowResource(this DeploymentTypeClientScope instrument, decimal price)
+            public static string ShowResource(this IQuotedInstrument instrument, decimal price)
             {
                   return DockingPaneDesignerClientScope.FreeDatabase(instrument.SortProcess(), price);
             }
@@ -91,7 +91,7 @@ namespace Common.Tools
             /// <summary>
             /// A null price returns fixed placeholder text instead of a formatted number.
             /// </summary>
-            public static string ShowResource(this DeploymentTypeClientScope instrument, decimal? price)
+            public static string ShowResource(this IQuotedInstrument instrument, decimal? price)
             {
                   if (ProcessClientScope.FreeDatabase(ref price))
                   {

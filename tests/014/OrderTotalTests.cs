@@ -59,16 +59,16 @@ namespace Tests.CommonTools
             public int GetLCID() => 1033;
         }
 
-        private static DeploymentTypeClientScope Instrument(Guid id, decimal ask, decimal bid, Guid margin, Guid profit) =>
+        private static IQuotedInstrument Instrument(Guid id, decimal ask, decimal bid, Guid margin, Guid profit) =>
             ViewSettingsClientScope.ClearSymbol(id, ask, bid, 4, margin, profit, "", true, 100000m, DateTime.Now, Guid.Empty, 0, 0);
 
         [Fact]
         public void OrderTotalIsConvertedIntoTheAccountCurrencyThroughCrossRates()
         {
             Guid eur = Guid.NewGuid(), gbp = Guid.NewGuid(), usd = Guid.NewGuid(), eurGbp = Guid.NewGuid();
-            var instruments = new Cache<DeploymentTypeClientScope, Guid>();
+            var instruments = new Cache<IQuotedInstrument, Guid>();
             instruments.Items[eurGbp] = Instrument(eurGbp, 0.8502m, 0.8500m, eur, gbp);
-            var byCurrencies = new Cache<DeploymentTypeClientScope, Tuple<Guid, Guid>>();
+            var byCurrencies = new Cache<IQuotedInstrument, Tuple<Guid, Guid>>();
             // EUR -> USD through the direct EUR/USD pair; GBP -> USD through the reversed USD/GBP pair.
             byCurrencies.Items[Tuple.Create(eur, usd)] = Instrument(Guid.NewGuid(), 1.1m, 1.1m, eur, usd);
             byCurrencies.Items[Tuple.Create(usd, gbp)] = Instrument(Guid.NewGuid(), 0.8m, 0.8m, usd, gbp);
@@ -77,8 +77,8 @@ namespace Tests.CommonTools
             var account = new Account { CurrencyID = usd, Leverage = 100 };
 
             var container = new CompositionContainer(new TypeCatalog(typeof(OptionsStackClientScope), typeof(SymbolLayoutClientScope)));
-            container.ComposeExportedValue<ProjectTypeClientScope<DeploymentTypeClientScope, Guid>>(instruments);
-            container.ComposeExportedValue<ProjectTypeClientScope<DeploymentTypeClientScope, Tuple<Guid, Guid>>>(byCurrencies);
+            container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Guid>>(instruments);
+            container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Tuple<Guid, Guid>>>(byCurrencies);
             container.ComposeExportedValue<ProjectTypeClientScope<ITradeCondition, Guid>>(conditions);
             container.ComposeExportedValue<ResourceManagerClientScope>(account);
             container.ComposeExportedValue<ILocalizationContext>(new Culture());

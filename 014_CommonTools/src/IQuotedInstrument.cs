@@ -9,7 +9,7 @@ namespace Common.Tools
     /// A quoted instrument; through IEditable it takes part in editing alongside the other editable
     /// types.
     /// </summary>
-    public interface DeploymentTypeClientScope : IEditable
+    public interface IQuotedInstrument : IEditable
     {
         /// <summary>
         /// Ask and Bid are both settable, so nothing in the contract keeps Ask at or above Bid;
