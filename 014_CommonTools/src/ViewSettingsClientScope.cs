@@ -55,7 +55,7 @@ namespace Common.Tools
             /// </summary>
             public static IQuotedInstrument ClearSymbol(Guid id, decimal ask, decimal bid, int priceScale, Guid marginCurrencyId, Guid profitCurrencyId, string name, bool enabled, decimal lotSize, DateTime lastUpdate, Guid categoryId, int orderNumber, int tickReceiveTimeout)
             {
-                  var instrument = new DockingPaneTableClientScope();
+                  var instrument = new QuotedInstrument();
 
                   instrument.ID = id;
                   instrument.Bid = bid;

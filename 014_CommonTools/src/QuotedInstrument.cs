@@ -8,7 +8,7 @@ namespace Common.Tools
       /// ticks can update them. Identity, scale, currencies, name, enabled flag and lot size can
       /// only be set inside this assembly.
       /// </summary>
-      internal sealed class DockingPaneTableClientScope : IQuotedInstrument, IEditable
+      internal sealed class QuotedInstrument : IQuotedInstrument, IEditable
       {
             private Guid id;
             private decimal ask;
