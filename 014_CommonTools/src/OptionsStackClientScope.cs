@@ -19,7 +19,7 @@ namespace Common.Tools
         [Import]
         private ProjectTypeClientScope<IQuotedInstrument, Guid> InstrumentsCache { get; set; }
         [Import]
-        private ControlInfoClientScope CurrencyExchange { get; set; }
+        private ICurrencyConverter CurrencyExchange { get; set; }
         [Import]
         private ProjectTypeClientScope<ITradeCondition, Guid> TradeConditionCache { get; set; }
         [Import]

@@ -10,8 +10,8 @@ using System.Windows.Threading;
 
 namespace Common.Tools
 {
-      [Export(typeof(ControlInfoClientScope))]
-      public sealed class SymbolLayoutClientScope : ControlInfoClientScope
+      [Export(typeof(ICurrencyConverter))]
+      public sealed class SymbolLayoutClientScope : ICurrencyConverter
       {
             private static readonly Logger logger = StoreInfoClientScope.FreeDatabase();
 

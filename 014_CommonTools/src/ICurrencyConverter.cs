@@ -3,7 +3,7 @@ using System;
 
 namespace Common.Tools
 {
-    public interface ControlInfoClientScope
+    public interface ICurrencyConverter
     {
         /// <summary>
         /// Returns a decimal computed from an amount, two identifiers and the order kind; decimal
