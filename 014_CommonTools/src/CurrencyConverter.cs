@@ -11,7 +11,7 @@ using System.Windows.Threading;
 namespace Common.Tools
 {
       [Export(typeof(ICurrencyConverter))]
-      public sealed class SymbolLayoutClientScope : ICurrencyConverter
+      public sealed class CurrencyConverter : ICurrencyConverter
       {
             private static readonly Logger logger = StoreInfoClientScope.FreeDatabase();
 
