@@ -13,8 +13,8 @@ namespace Common.Tools
     /// Exported as the base scope type so MEF consumers importing that type receive this
     /// implementation; the four imports below must be satisfied before any method is called.
     /// </summary>
-    [Export(typeof(LineInvokerClientScope))]
-    public sealed class OptionsStackClientScope : LineInvokerClientScope
+    [Export(typeof(ITradeCalculator))]
+    public sealed class OptionsStackClientScope : ITradeCalculator
     {
         [Import]
         private ProjectTypeClientScope<IQuotedInstrument, Guid> InstrumentsCache { get; set; }

@@ -83,7 +83,7 @@ namespace Tests.CommonTools
             container.ComposeExportedValue<ResourceManagerClientScope>(account);
             container.ComposeExportedValue<ILocalizationContext>(new Culture());
             container.SatisfyImportsOnce(new LocalizableStrings());
-            var totals = container.GetExportedValue<LineInvokerClientScope>();
+            var totals = container.GetExportedValue<ITradeCalculator>();
 
             OrderTotalDTO total = totals.ShowPane(eurGbp, 1m, null, 0.8602m);
 

@@ -10,7 +10,7 @@ namespace Common.Tools
     /// Contract for decimal trade figures keyed by Guids, accounts, positions and trade conditions;
     /// implementations supply all the calculations.
     /// </summary>
-    public interface LineInvokerClientScope
+    public interface ITradeCalculator
     {
         /// <summary>
         /// The nullable decimals let a caller leave those inputs unspecified; the result is a whole
