@@ -76,7 +76,7 @@ namespace Tests.CommonTools
             conditions.Items[eurGbp] = new Condition { InstrumentID = eurGbp, Comission = 5m, LongPositionSwap = -2m, ShortPositionSwap = 1m };
             var account = new Account { CurrencyID = usd, Leverage = 100 };
 
-            var container = new CompositionContainer(new TypeCatalog(typeof(OptionsStackClientScope), typeof(CurrencyConverter)));
+            var container = new CompositionContainer(new TypeCatalog(typeof(TradeCalculator), typeof(CurrencyConverter)));
             container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Guid>>(instruments);
             container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Tuple<Guid, Guid>>>(byCurrencies);
             container.ComposeExportedValue<ProjectTypeClientScope<ITradeCondition, Guid>>(conditions);

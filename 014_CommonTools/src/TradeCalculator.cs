@@ -14,7 +14,7 @@ namespace Common.Tools
     /// implementation; the four imports below must be satisfied before any method is called.
     /// </summary>
     [Export(typeof(ITradeCalculator))]
-    public sealed class OptionsStackClientScope : ITradeCalculator
+    public sealed class TradeCalculator : ITradeCalculator
     {
         [Import]
         private ProjectTypeClientScope<IQuotedInstrument, Guid> InstrumentsCache { get; set; }
