@@ -23,7 +23,7 @@ namespace Common.Tools
         [Import]
         private ProjectTypeClientScope<ITradeCondition, Guid> TradeConditionCache { get; set; }
         [Import]
-        private ResourceManagerClientScope TradeContext { get; set; }
+        private ITradeContext TradeContext { get; set; }
         /// <summary>
         /// Fills one order total from a single instrument and its trade condition, both looked up
         /// by the same id. The profit bid and margin bid are optional, so the profits built from

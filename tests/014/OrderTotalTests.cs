@@ -36,7 +36,7 @@ namespace Tests.CommonTools
             public int MaxOrders { get; set; }
         }
 
-        private sealed class Account : ITradeAccount, ResourceManagerClientScope
+        private sealed class Account : ITradeAccount, ITradeContext
         {
             public Guid ID => Guid.NewGuid();
             public byte[] Timestamp => null;
@@ -80,7 +80,7 @@ namespace Tests.CommonTools
             container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Guid>>(instruments);
             container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Tuple<Guid, Guid>>>(byCurrencies);
             container.ComposeExportedValue<ProjectTypeClientScope<ITradeCondition, Guid>>(conditions);
-            container.ComposeExportedValue<ResourceManagerClientScope>(account);
+            container.ComposeExportedValue<ITradeContext>(account);
             container.ComposeExportedValue<ILocalizationContext>(new Culture());
             container.SatisfyImportsOnce(new LocalizableStrings());
             var totals = container.GetExportedValue<ITradeCalculator>();

@@ -9,7 +9,7 @@ namespace Common.Tools
     /// Read-only view of the current account, row version and Guid; SortProcess follows the try
     /// pattern.
     /// </summary>
-    public interface ResourceManagerClientScope
+    public interface ITradeContext
     {
          ITradeAccount FreeComponent { get; }
          RowVersion FreeDatabase { get; }
