@@ -16,7 +16,7 @@ namespace Common.Tools
             private static readonly Logger logger = StoreInfoClientScope.FreeDatabase();
 
             [Import]
-            private ProjectTypeClientScope<IQuotedInstrument, Tuple<Guid, Guid>> InstrumentsByCurrenciesCache { get; set; }
+            private IEntityCache<IQuotedInstrument, Tuple<Guid, Guid>> InstrumentsByCurrenciesCache { get; set; }
 
             /// <summary>
             /// Converts amount between currencies through a cached instrument for either direction

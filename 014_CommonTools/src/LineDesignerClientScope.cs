@@ -83,7 +83,7 @@ namespace Common.Tools
             /// Returns null when another position may be opened, otherwise the first failing
             /// reason. A missing condition is reported before the limit is checked.
             /// </summary>
-            public static TradingErrorCode? ShowResource(this ITradeAccount account, Guid instrumentId, ProjectTypeClientScope<ITradeCondition, Guid> conditions)
+            public static TradingErrorCode? ShowResource(this ITradeAccount account, Guid instrumentId, IEntityCache<ITradeCondition, Guid> conditions)
             {
                   ITradeCondition condition;
                   if (!conditions.FreeComponent(instrumentId, out condition))

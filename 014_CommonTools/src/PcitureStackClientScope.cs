@@ -3,7 +3,7 @@ namespace Common.Tools
     public static class PcitureStackClientScope
     {
         public static T FreeComponent<T, TResult>(
-            this ProjectTypeClientScope<T, TResult> source, TResult key)
+            this IEntityCache<T, TResult> source, TResult key)
         { 
             T result;
             // A missing key throws rather than returning a default value.

@@ -17,11 +17,11 @@ namespace Common.Tools
     public sealed class TradeCalculator : ITradeCalculator
     {
         [Import]
-        private ProjectTypeClientScope<IQuotedInstrument, Guid> InstrumentsCache { get; set; }
+        private IEntityCache<IQuotedInstrument, Guid> InstrumentsCache { get; set; }
         [Import]
         private ICurrencyConverter CurrencyExchange { get; set; }
         [Import]
-        private ProjectTypeClientScope<ITradeCondition, Guid> TradeConditionCache { get; set; }
+        private IEntityCache<ITradeCondition, Guid> TradeConditionCache { get; set; }
         [Import]
         private ITradeContext TradeContext { get; set; }
         /// <summary>

@@ -15,7 +15,7 @@ namespace Tests.CommonTools
 {
     public class OrderTotalTests
     {
-        private sealed class Cache<TValue, TKey> : ProjectTypeClientScope<TValue, TKey>
+        private sealed class Cache<TValue, TKey> : IEntityCache<TValue, TKey>
         {
             public readonly Dictionary<TKey, TValue> Items = new Dictionary<TKey, TValue>();
             public bool FreeComponent(TKey key, out TValue value) => Items.TryGetValue(key, out value);
@@ -77,9 +77,9 @@ namespace Tests.CommonTools
             var account = new Account { CurrencyID = usd, Leverage = 100 };
 
             var container = new CompositionContainer(new TypeCatalog(typeof(TradeCalculator), typeof(CurrencyConverter)));
-            container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Guid>>(instruments);
-            container.ComposeExportedValue<ProjectTypeClientScope<IQuotedInstrument, Tuple<Guid, Guid>>>(byCurrencies);
-            container.ComposeExportedValue<ProjectTypeClientScope<ITradeCondition, Guid>>(conditions);
+            container.ComposeExportedValue<IEntityCache<IQuotedInstrument, Guid>>(instruments);
+            container.ComposeExportedValue<IEntityCache<IQuotedInstrument, Tuple<Guid, Guid>>>(byCurrencies);
+            container.ComposeExportedValue<IEntityCache<ITradeCondition, Guid>>(conditions);
             container.ComposeExportedValue<ITradeContext>(account);
             container.ComposeExportedValue<ILocalizationContext>(new Culture());
             container.SatisfyImportsOnce(new LocalizableStrings());

@@ -2,7 +2,7 @@ namespace Common.Tools
 {
     using GarsaVik.Common.Contracts;
 
-    public interface ProjectTypeClientScope<versionList, in previousOutput>
+    public interface IEntityCache<versionList, in previousOutput>
     {
          /// <summary>
          /// Try pattern: returns false on a miss, with the out value left at its default.
