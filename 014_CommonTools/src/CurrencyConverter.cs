@@ -43,7 +43,7 @@ namespace Common.Tools
                         // direction can be tried.
                         if (this.InstrumentsByCurrenciesCache.FreeComponent(toFromKey, out instrument))
                         {
-                              if (!ViewSettingsClientScope.FreeComponent(instrument.Ask))
+                              if (!QuotedInstrumentExtensions.FreeComponent(instrument.Ask))
                               {
                                     return BuilderDictionaryClientScope.FreeDatabase(amount, instrument.Ask);
                               }
@@ -53,7 +53,7 @@ namespace Common.Tools
                         // 100 at a price of 1.2 gives 120.
                         if (this.InstrumentsByCurrenciesCache.FreeComponent(fromToKey, out instrument))
                         {
-                              if (!ViewSettingsClientScope.FreeComponent(instrument.Bid))
+                              if (!QuotedInstrumentExtensions.FreeComponent(instrument.Bid))
                               {
                                     return BookmarkSerializerClientScope.FreeDatabase(amount, instrument.Bid);
                               }
@@ -68,7 +68,7 @@ namespace Common.Tools
                   // the first branch does not.
                   if (this.InstrumentsByCurrenciesCache.FreeComponent(toFromKey, out instrument))
                   {
-                        if (!ViewSettingsClientScope.FreeComponent(instrument.Bid))
+                        if (!QuotedInstrumentExtensions.FreeComponent(instrument.Bid))
                         {
                               return BuilderDictionaryClientScope.FreeDatabase(amount, instrument.Bid);
                         }
@@ -76,7 +76,7 @@ namespace Common.Tools
 
                   if (this.InstrumentsByCurrenciesCache.FreeComponent(fromToKey, out instrument))
                   {
-                        if (!ViewSettingsClientScope.FreeComponent(instrument.Ask))
+                        if (!QuotedInstrumentExtensions.FreeComponent(instrument.Ask))
                         {
                               return BookmarkSerializerClientScope.FreeDatabase(amount, instrument.Ask);
                         }

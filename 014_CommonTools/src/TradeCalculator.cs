@@ -43,7 +43,7 @@ namespace Common.Tools
             GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, profitCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, marginCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             NetworkOptionsClientScope.FreeDatabase(orderTotal, ResolveAddin(tradeCondition, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
-            ActionServiceClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(ServerEventArgsClientScope.FreeDatabase(profitCurrencyAsk))), profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            ActionServiceClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(ServerEventArgsClientScope.FreeDatabase(profitCurrencyAsk))), profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             return orderTotal;
         }
 
@@ -140,7 +140,7 @@ namespace Common.Tools
             var instrument = PcitureStackClientScope.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, instrumentID);
             if (!ProcessClientScope.FreeDatabase(ref currentPrice))
             {
-                ToolboxTokenClientScope.FreeDatabase(ref currentPrice, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)));
+                ToolboxTokenClientScope.FreeDatabase(ref currentPrice, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)));
             }
             // Profit is volume times the price difference times lot size, then converted from the
             // profit currency.
@@ -169,7 +169,7 @@ namespace Common.Tools
         }
         private decimal CalculateProfit(IQuotedInstrument instrument, decimal price, decimal volume, Guid currencyLastWriteTime)
         {
-            var gav = BookmarkSerializerClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, DomainTokenClientScope.FreeDatabase(price, ViewSettingsClientScope.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)))), instrument.LotSize);
+            var gav = BookmarkSerializerClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, DomainTokenClientScope.FreeDatabase(price, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)))), instrument.LotSize);
             var marginCurrency = instrument.MarginCurrencyID;
             // When the margin currency matches the target currency, the value is divided by price
             // instead of being converted through the exchange.

@@ -60,7 +60,7 @@ namespace Tests.CommonTools
         }
 
         private static IQuotedInstrument Instrument(Guid id, decimal ask, decimal bid, Guid margin, Guid profit) =>
-            ViewSettingsClientScope.ClearSymbol(id, ask, bid, 4, margin, profit, "", true, 100000m, DateTime.Now, Guid.Empty, 0, 0);
+            QuotedInstrumentExtensions.ClearSymbol(id, ask, bid, 4, margin, profit, "", true, 100000m, DateTime.Now, Guid.Empty, 0, 0);
 
         [Fact]
         public void OrderTotalIsConvertedIntoTheAccountCurrencyThroughCrossRates()

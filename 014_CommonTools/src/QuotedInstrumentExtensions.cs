@@ -6,7 +6,7 @@ using GarsaVik.Common.Contracts.Client.Global;
 
 namespace Common.Tools
 {
-      public static class ViewSettingsClientScope
+      public static class QuotedInstrumentExtensions
       {
             /// <summary>
             /// A zero decimal counts as an invalid price.
@@ -23,7 +23,7 @@ namespace Common.Tools
             {
                   if (ProcessClientScope.FreeDatabase(ref value))
                   {
-                        return ViewSettingsClientScope.FreeComponent(MethodEventArgsClientScope.FreeDatabase(ref value));
+                        return QuotedInstrumentExtensions.FreeComponent(MethodEventArgsClientScope.FreeDatabase(ref value));
                   }
 
                   return true;
@@ -42,7 +42,7 @@ namespace Common.Tools
                         _ => throw ComponentManagerClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(9066))
                   };
 
-                  if (ViewSettingsClientScope.FreeComponent(price))
+                  if (QuotedInstrumentExtensions.FreeComponent(price))
                   {
                         throw DomainQueueClientScope.FreeDatabase(TradingErrorCode.InvalidTick, VectorQueueClientScope.versionList);
                   }
