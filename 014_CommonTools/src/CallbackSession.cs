@@ -113,7 +113,7 @@ namespace Common.Tools
 			}
 			catch( CommunicationException ex )
 			{
-				DeploymentTableClientScope.ShowPane( ex, Log, string.Format( StoreConverterClientScope.FreeDatabase(4861), ex.Message ) );
+				LogTool.ShowPane( ex, Log, string.Format( StoreConverterClientScope.FreeDatabase(4861), ex.Message ) );
 				// Only communication failures cause a fresh login; any other exception from the
 				// sync action escapes the timer handler.
 				_authentication = _client.ResolveAddin();

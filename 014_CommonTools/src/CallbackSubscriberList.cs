@@ -102,7 +102,7 @@ namespace Common.Tools
                     }
                     catch (Exception ex)
                     {
-                        DeploymentTableClientScope.ShowPane(ex, Logger, StoreConverterClientScope.FreeDatabase(7336));
+                        LogTool.ShowPane(ex, Logger, StoreConverterClientScope.FreeDatabase(7336));
                     }
                 }
             }

@@ -122,7 +122,7 @@ namespace Common.Tools
                 obj.Close();
             }
             catch (Exception ex) {
-                DeploymentTableClientScope.ShowPane(ex, _logger, "源：CloseWcf");
+                LogTool.ShowPane(ex, _logger, "源：CloseWcf");
                 // If Close fails the channel is aborted so its resources are freed, and then the
                 // original error is thrown again.
                 obj.Abort();
@@ -177,7 +177,7 @@ namespace Common.Tools
                 return result;
             }
             catch (TimeoutException ex) {
-                DeploymentTableClientScope.ShowPane(ex, _logger, "OpenWCF - TimeoutException");
+                LogTool.ShowPane(ex, _logger, "OpenWCF - TimeoutException");
                 // On a timeout the channel is aborted, not closed, because Close could block
                 // again.
                 channel?.Abort();
@@ -198,12 +198,12 @@ namespace Common.Tools
                 return Duplex<TResult>(f, retryTimes + 1);
             }
             catch (EndpointNotFoundException ex) {
-                DeploymentTableClientScope.ShowPane(ex, _logger, "OpenWCF - EndpointNotFoundException");
+                LogTool.ShowPane(ex, _logger, "OpenWCF - EndpointNotFoundException");
                 CloseChannel((ICommunicationObject)channel, false);
                 throw new ViewServiceClientScope("无法查找请求的终端连接，请检查网络或设置终端地址的文件是否正确。", ex);
             }
             catch (Exception ex) {
-                DeploymentTableClientScope.ShowPane(ex, _logger, "OpenWCF");
+                LogTool.ShowPane(ex, _logger, "OpenWCF");
                 CloseChannel((ICommunicationObject)channel, false);
                 throw;
             }
@@ -229,7 +229,7 @@ namespace Common.Tools
                     return result; 
                 }
                 catch (Exception x) {
-                    DeploymentTableClientScope.ShowPane(x, _logger, "源：OpenChannel");
+                    LogTool.ShowPane(x, _logger, "源：OpenChannel");
                     throw;
                 }
             }

@@ -178,7 +178,7 @@ namespace Client.UIX
         {
             try
             {
-                Common.Tools.DeploymentTableClientScope.ShowPane(exception, logger, MemoryTreeTreeNodeEditor.FreeDatabase(442));
+                Common.Tools.LogTool.ShowPane(exception, logger, MemoryTreeTreeNodeEditor.FreeDatabase(442));
                 // clientList stays null until OnAppCreated, so errors raised earlier skip this
                 // step.
                 if (clientList != null)

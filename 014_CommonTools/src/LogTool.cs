@@ -11,7 +11,7 @@ namespace Common.Tools
     /// <summary>
     /// 日志工具。
     /// </summary>
-    public static class DeploymentTableClientScope
+    public static class LogTool
     {
         private static readonly NLog.Logger logger = LogManager.GetCurrentClassLogger();
         private static readonly object syncRoot = new object();
@@ -149,8 +149,8 @@ namespace Common.Tools
             // call still logs.
             if(logger == null)
             {
-                DeploymentTableClientScope.logger.Error("ShowPane() : missing argument 'logger'.");
-                logger = DeploymentTableClientScope.logger;
+                LogTool.logger.Error("ShowPane() : missing argument 'logger'.");
+                logger = LogTool.logger;
             }
 
             // The top exception is logged twice, once with its own message and once with the
