@@ -39,7 +39,7 @@ namespace Common.Tools
 
             TreeNodeDesignerClientScope.FreeDatabase(client);
 
-            ActivityQueueClientScope.FreeDatabase(client, StoreConverterClientScope.FreeDatabase(8906), new ReferenceClientScope());
+            ActivityQueueClientScope.FreeDatabase(client, StoreConverterClientScope.FreeDatabase(8906), new RestResponseDeserializer());
 
             return client;
         }

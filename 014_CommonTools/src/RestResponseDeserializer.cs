@@ -11,7 +11,7 @@ namespace Common.Tools
       /// <summary>
       /// Default Deserializer
       /// </summary>
-      public sealed class ReferenceClientScope : IDeserializer
+      public sealed class RestResponseDeserializer : IDeserializer
       {
             /// <summary>
             /// RootElement, Namespace and DateFormat are only stored to satisfy IDeserializer;
@@ -21,7 +21,7 @@ namespace Common.Tools
             private string xmlNamespace;
             private string dateFormat;
 
-            public ReferenceClientScope()
+            public RestResponseDeserializer()
             {
             }
 
