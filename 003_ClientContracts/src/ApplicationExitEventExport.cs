@@ -10,7 +10,7 @@ namespace Client.Contracts
         /// Lazy, so the exit event is created only when it is first requested.
         /// </summary>
         private static readonly Lazy<ISubscription<ApplicationExitInfo>> _exitEvent =
-EditorStreamClientScope.FreeDatabase<ApplicationExitInfo>(EditorStreamClientScope.FreeComponent());
+EventSubscriptions.FreeDatabase<ApplicationExitInfo>(EventSubscriptions.FreeComponent());
 [Export]
 private static ISubscription<ApplicationExitInfo> ExitEvent
 {

@@ -28,7 +28,7 @@ namespace Tests.CommonTools
         public void QueuedEventsReachTheSubscriberInOrder()
         {
             // The queued subscription as the program obtains it: subscription factory, queued kind.
-            ISubscription<int> subscription = EditorStreamClientScope.FreeComponent().ConnectBookmark().FreeDatabase<int>();
+            ISubscription<int> subscription = EventSubscriptions.FreeComponent().ConnectBookmark().FreeDatabase<int>();
             var handler = new Handler(3);
             subscription.FreeComponent(handler);
 
@@ -43,7 +43,7 @@ namespace Tests.CommonTools
         [Fact]
         public void EventsAfterAFailingHandlerStillReachTheSubscriber()
         {
-            ISubscription<int> subscription = EditorStreamClientScope.FreeComponent().ConnectBookmark().FreeDatabase<int>();
+            ISubscription<int> subscription = EventSubscriptions.FreeComponent().ConnectBookmark().FreeDatabase<int>();
             var handler = new Handler(2) { FailOn = 1 };
             subscription.FreeComponent(handler);
 

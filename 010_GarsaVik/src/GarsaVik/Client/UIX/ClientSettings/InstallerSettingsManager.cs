@@ -250,7 +250,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         {
             set
             {
-                EditorStreamClientScope.ClearSymbol<ApplicationExitInfo>(this, value, ref _exitSubscription);
+                EventSubscriptions.ClearSymbol<ApplicationExitInfo>(this, value, ref _exitSubscription);
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 
 namespace Common.Tools
 {
-    public static class EditorStreamClientScope
+    public static class EventSubscriptions
     {
         public static ISubscriptionKinds FreeComponent()
         {
