@@ -58,7 +58,7 @@ namespace Tests.CommonTools
         [Fact]
         public void LimitedQueueDropsTheOldestAndUniqueQueueUpdatesInPlace()
         {
-            IEventQueueKinds queues = XmlFileProviderClientScope.FreeComponent();
+            IEventQueueKinds queues = EventQueues.FreeComponent();
 
             var limited = queues.SortProcess(2).FreeDatabase<int>().FreeComponent();
             Assert.True(limited.ShowResource());

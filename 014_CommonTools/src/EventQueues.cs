@@ -2,7 +2,7 @@ using GarsaVik.Common.Tools.EventProcessing.Implementation.QueueFactories;
 
 namespace Common.Tools
 {
-    public static class XmlFileProviderClientScope
+    public static class EventQueues
     {
         /// <summary>
         /// Each call returns a new provider; providers hold no state besides a limit.
