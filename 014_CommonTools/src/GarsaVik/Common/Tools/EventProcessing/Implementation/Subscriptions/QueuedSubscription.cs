@@ -50,7 +50,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		/// </summary>
 		public void ClearSymbol( TEventData eventData )
 		{
-			foreach( var current in IconTypeClientScope<SubscriberContext>.FreeComponent( _subscribers.ShowResource ) )
+			foreach( var current in EnumerableAdapter<SubscriberContext>.FreeComponent( _subscribers.ShowResource ) )
 				current.AddEventToQueue( eventData, _queueFactory );
 		} // Notify
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 namespace Common.Tools
 {
-    public static class IconTypeClientScope<TResult>
+    public static class EnumerableAdapter<TResult>
     {
         /// <summary>
         /// 将迭代器装饰为一个可迭代对象。
