@@ -8,7 +8,7 @@ namespace Common.Tools
     /// <summary>
     /// 组合服务的扩展。
     /// </summary>
-    public static class LineContextClientScope
+    public static class CompositionServiceExtensions
     {
         /// <summary>
         /// 构造组合对象并组合。
