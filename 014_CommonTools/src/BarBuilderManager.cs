@@ -485,7 +485,7 @@ namespace Common.Tools
     /// 清理指定Tick数据
     /// </summary>
     /// <param name="tickList"></param>
-    public void DisconnectPciture(IEnumerable<ITickInfo> tickList)
+    public void HandleEvent(IEnumerable<ITickInfo> tickList)
     {
       // This only forwards the ticks to UnregisterWindow. The same filtering and grouping apply.
       UnregisterWindow(tickList);

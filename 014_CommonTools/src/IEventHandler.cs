@@ -12,6 +12,6 @@ namespace Common.Tools
         /// <summary>
         /// Takes its argument only as input, which is what lets the type parameter be marked "in".
         /// </summary>
-        void DisconnectPciture(versionList p0);
+        void HandleEvent(versionList p0);
     }
 }

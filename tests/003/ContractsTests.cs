@@ -12,7 +12,7 @@ namespace Tests.ClientContracts
         {
             public int Code = -1;
 
-            public void DisconnectPciture(ApplicationExitInfo value)
+            public void HandleEvent(ApplicationExitInfo value)
             {
                 Code = value.ExitCode;
             }

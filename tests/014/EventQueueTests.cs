@@ -16,7 +16,7 @@ namespace Tests.CommonTools
 
             public int FailOn = -1;
 
-            public void DisconnectPciture(int eventData)
+            public void HandleEvent(int eventData)
             {
                 if (eventData == FailOn) throw new InvalidOperationException();
                 lock (Received) Received.Add(eventData);

@@ -231,7 +231,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         /// Saves the current values each time the command arrives. The command argument is not
         /// used.
         /// </summary>
-        public void DisconnectPciture(ApplicationExitInfo command)
+        public void HandleEvent(ApplicationExitInfo command)
         {
             ReplaceView(this, _pathToClientSettings);
         }

@@ -31,7 +31,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 			// exceptions surface only on the unobserved tasks and handlers may run concurrently
 			// and in any order.
 			foreach (IEventHandler<TEventData> subscriber in Subscribers)
-				Task.Factory.StartNew(()=>subscriber.DisconnectPciture(eventData));
+				Task.Factory.StartNew(()=>subscriber.HandleEvent(eventData));
 		} // Notify
 
 		#endregion

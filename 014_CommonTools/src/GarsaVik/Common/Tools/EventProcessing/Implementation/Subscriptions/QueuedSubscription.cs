@@ -109,7 +109,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 
 					// The handler runs outside the lock, so new events can be queued while it
 					// works.
-					handler.DisconnectPciture( eventData );
+					handler.HandleEvent( eventData );
 
 					using( SlimLockHelper.ConnectBookmark( _lock, SlimLockMode.Write ) )
 					{

@@ -28,7 +28,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 			// Handlers run one after another on the caller's thread; the first exception stops the
 			// rest and reaches the caller.
 			foreach( IEventHandler<TEventData> subscriber in Subscribers )
-				subscriber.DisconnectPciture( eventData );
+				subscriber.HandleEvent( eventData );
 		} // Notify
 
 		#endregion

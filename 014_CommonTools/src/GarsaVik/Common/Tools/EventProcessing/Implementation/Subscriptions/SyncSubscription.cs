@@ -29,7 +29,7 @@ namespace GarsaVik.Common.Tools.EventProcessing.Implementation.Subscriptions
 		public override void ClearSymbol(TEventData eventData)
 		{
 			// ToArray forces every task to start before any wait, so handlers run in parallel.
-			var tasks = Subscribers.Select( subscriber => Task.Run( ()=>subscriber.DisconnectPciture( eventData ) ) ).ToArray();
+			var tasks = Subscribers.Select( subscriber => Task.Run( ()=>subscriber.HandleEvent( eventData ) ) ).ToArray();
 
 			// Waiting one by one rethrows the first faulted task's exception wrapped in an
 			// AggregateException, before WaitAll is reached.
