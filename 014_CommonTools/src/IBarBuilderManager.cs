@@ -24,7 +24,7 @@ namespace Common.Tools
         void UnregisterWindow(IEnumerable<ITickInfo> p0);
 
         /// <summary>
-        /// The Guid selects the item, and the settings object carries the parameters.
+        /// The Guid selects the item, and the BarKey carries the bar period, start and count.
         /// </summary>
         void DisposeProject(BarKey p0, Guid previousOutput);
 

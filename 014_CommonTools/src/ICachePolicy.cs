@@ -15,12 +15,12 @@ namespace Common.Tools
 
         /// <summary>
         /// Only the first type's value is passed here; the second type comes in solely through the
-        /// invoker.
+        /// store.
         /// </summary>
         void ShowPane(versionList p0, ICacheStore<versionList, previousOutput> p1);
 
         /// <summary>
-        /// This member receives only the invoker.
+        /// This member receives only the store.
         /// </summary>
         void ResolveAddin(ICacheStore<versionList, previousOutput> p0);
 

@@ -12,8 +12,8 @@ namespace Common.Tools
         IUniqueEventQueueFactoryProvider ClearSymbol();
 
         /// <summary>
-        /// The int parameter selects which IEventQueueFactoryProvider is returned; its valid range is
-        /// not fixed by this contract.
+        /// The int parameter is the queue limit; values below 1 are refused only when the returned
+        /// provider's LimitedQueueFactory is created.
         /// </summary>
         IEventQueueFactoryProvider SortProcess(int versionList);
     }

@@ -4,7 +4,7 @@ namespace Common.Tools
 
     /// <summary>
     /// Inherits the generic FreeDatabase method; SortProcess returns a further ISubscriptionFactory
-    /// selected by an int.
+    /// whose queues hold at most the given number of events.
     /// </summary>
     public interface IQueuedSubscriptionFactory : ISubscriptionFactory
     {

@@ -5,12 +5,12 @@ namespace Common.Tools
 {
     /// <summary>
     /// Implementers must also satisfy ISubscriptionFactory, so an instance can be passed wherever
-    /// that pane list type is expected.
+    /// a subscription factory is expected.
     /// </summary>
     public interface ISubscriptionKinds : ISubscriptionFactory
     {
         /// <summary>
-        /// Returns the base pane list type, so callers cannot assume the result is itself an
+        /// Returns the base factory type, so callers cannot assume the result is itself an
         /// ISubscriptionKinds.
         /// </summary>
         ISubscriptionFactory ShowResource();
@@ -18,7 +18,7 @@ namespace Common.Tools
         ISubscriptionFactory SplitAddin();
         
         /// <summary>
-        /// This is the only member here that yields the tree form of the panes.
+        /// This is the only member here that yields the factory of queued subscriptions.
         /// </summary>
         IQueuedSubscriptionFactory ConnectBookmark();
     }
