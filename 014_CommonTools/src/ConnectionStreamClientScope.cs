@@ -7,6 +7,6 @@ namespace Common.Tools
         /// <summary>
         /// Maps a change-tracked object to a menu item dictionary.
         /// </summary>
-        MenuItemDictionaryClientScope FreeComponent(GarsaVik.Common.Tools.ChangeTracking.Contract.Trackable versionList);
+        IRowVersionSource FreeComponent(GarsaVik.Common.Tools.ChangeTracking.Contract.Trackable versionList);
     }
 }

@@ -5,7 +5,7 @@ namespace Common.Tools
     /// <summary>
     /// Implementations return the RowVersion for the session; the method takes no arguments.
     /// </summary>
-    public interface MenuItemDictionaryClientScope
+    public interface IRowVersionSource
     {
         RowVersion FreeComponent();
     }
