@@ -21,7 +21,7 @@ public static class DomainAttributeClientScope {
 public static IEnumerable<Trackable> SortProcess { get {
 return ControlLayoutClientScope.FreeDatabase(trackables).AsEnumerable();
 }}
-public static RowVersion ShowResource(this ConnectionStreamClientScope source, Trackable trackable){return source.FreeComponent(trackable).FreeComponent();
+public static RowVersion ShowResource(this IChangeTracker source, Trackable trackable){return source.FreeComponent(trackable).FreeComponent();
 }private static Trackable Identity(Trackable trackable){return trackable;
 }}
 }

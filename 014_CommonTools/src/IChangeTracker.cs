@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 namespace Common.Tools
 {
-    public interface ConnectionStreamClientScope
+    public interface IChangeTracker
     {
         /// <summary>
         /// Maps a change-tracked object to a menu item dictionary.
