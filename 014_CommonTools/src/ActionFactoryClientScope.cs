@@ -16,7 +16,7 @@ public void SplitAddin(TKey key, TValue value, ICacheStore<TKey, TValue> store){
 }public void ResolveAddin(ICacheStore<TKey, TValue> store){ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(2441));
 }
 }
-public static class DomainAttributeClientScope { 
+public static class ChangeTrackerExtensions { 
  private static readonly Lazy<ICollection<Trackable>> trackables = GroupConverterClientScope.FreeDatabase(new Func<ICollection<Trackable>>(() => AspectSetClientScope.FreeDatabase(ActionDictionaryClientScope.FreeDatabase(OptionsLoaderClientScope.FreeComponent())).Cast<Trackable>().ToList()));
 public static IEnumerable<Trackable> SortProcess { get {
 return ControlLayoutClientScope.FreeDatabase(trackables).AsEnumerable();
