@@ -31,8 +31,8 @@ namespace Common.Tools
         /// </summary>
         public OrderTotalDTO ShowPane(Guid forID, decimal profitCurrencyAsk, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
         {
-            var instrument = PcitureStackClientScope.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, forID);
-            var tradeCondition = PcitureStackClientScope.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, forID);
+            var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, forID);
+            var tradeCondition = EntityCacheExtensions.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, forID);
             var lots = GroupHelperClientScope.FreeDatabase(tradeCondition);
             var currentUser = TradeContext.FreeComponent;
             var orderTotal = NetworkServiceClientScope.FreeDatabase();
@@ -55,7 +55,7 @@ namespace Common.Tools
         /// </summary>
         public decimal ResolveAddin(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid currencyLastWriteTime)
         {
-            var instrument = PcitureStackClientScope.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
+            var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
             var transactionAmount = BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, instrument.LotSize);
             if (NodeLoaderClientScope.FreeDatabase(transactionAmount, 0m))
             {
@@ -137,7 +137,7 @@ namespace Common.Tools
             {
                 return volume;
             }
-            var instrument = PcitureStackClientScope.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, instrumentID);
+            var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, instrumentID);
             if (!ProcessClientScope.FreeDatabase(ref currentPrice))
             {
                 ToolboxTokenClientScope.FreeDatabase(ref currentPrice, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)));

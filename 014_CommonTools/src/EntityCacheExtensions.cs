@@ -1,6 +1,6 @@
 namespace Common.Tools
 {
-    public static class PcitureStackClientScope
+    public static class EntityCacheExtensions
     {
         public static T FreeComponent<T, TResult>(
             this IEntityCache<T, TResult> source, TResult key)
