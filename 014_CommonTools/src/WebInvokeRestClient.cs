@@ -10,7 +10,7 @@ using RestSharp.Deserializers;
 
 namespace Common.Tools
 {
-    public static class StoreClientScope
+    public static class WebInvokeRestClient
     {
         private static LoginInfoResponseDto credentials;
 
