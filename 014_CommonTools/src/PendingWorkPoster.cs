@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace Common.Tools
 {
-    public static class FormCollectionClientScope
+    public static class PendingWorkPoster
     {
         // A dictionary to hold a set of SynchronizationContext objects and their corresponding actions.
         private static Dictionary<SynchronizationContext, Action> pendingWork;
@@ -24,17 +24,17 @@ namespace Common.Tools
                     // First time: Create the dictionary and timer
                     Dictionary<SynchronizationContext, Action> dict = new Dictionary<SynchronizationContext, Action>();
                     dict[syncContext] = callback;
-                    FormCollectionClientScope.pendingWork = dict;
+                    PendingWorkPoster.pendingWork = dict;
                     // The timer fires at once and then every 3000 ms, but OnTimer disposes it on the
                     // first run, so each batch is posted once.
                     timer = new Timer(OnTimer,
-                        FormCollectionClientScope.pendingWork, 0, 3000);
+                        PendingWorkPoster.pendingWork, 0, 3000);
                 }
                 else
                 {
                     // Dictionary and timer already exist.  Add the new info to the dictionary, except don't update the timer.  Changing
                     // the timer interval for each new call would cause a burst of concurrent timer operations.
-                    FormCollectionClientScope.pendingWork[syncContext] = callback;
+                    PendingWorkPoster.pendingWork[syncContext] = callback;
                 }
             }
         }
