@@ -5,7 +5,7 @@ namespace Common.Tools
     public interface IChangeTracker
     {
         /// <summary>
-        /// Maps a change-tracked object to a menu item dictionary.
+        /// Maps a tracked kind of data to the source of its row version.
         /// </summary>
         IRowVersionSource FreeComponent(GarsaVik.Common.Tools.ChangeTracking.Contract.Trackable versionList);
     }
