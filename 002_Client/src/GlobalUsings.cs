@@ -27,7 +27,7 @@ global using IQuoteEditor = global::Client.Contracts.IUserInterface;
 global using NotificationsManager = Model.Client.ISignalsProcessor;
 global using ServerModifiableOrderDTO = Model.Client.ClientPosition;
 global using AccountLoggedInEvent = Model.Client.AccountLoggedInEvent;
-global using WindowCommand = Common.UI.WindowQueueClientScope;
+global using WindowCommand = Common.UI.DelegateCommand;
 
 // Types that the files name without importing their namespaces.
 global using IImmediateExecutionSettings = global::Client.Contracts.IImmediateExecutionSettings;

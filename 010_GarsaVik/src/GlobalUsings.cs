@@ -18,7 +18,7 @@ global using InstrumentsLoadedMessage = Model.Client.InstrumentsAddedEvent;
 global using ApplicationParameters = Model.Client.ISystemLog;
 global using ChartMenuViewModel = Client.Components.ChartMenuViewModel;
 // The command without an argument, under the name the view states use.
-global using DelegateCommand = Common.UI.WindowQueueClientScope;
+global using DelegateCommand = Common.UI.DelegateCommand;
 // The window factory of the chart preview and the instrument a drag carries, under the names
 // the main window and the chart tab use.
 global using Toolbox = Client.Components.ChartPreviewWindowService;

@@ -50,5 +50,5 @@ global using IDialogDebug = GarsaVik.Common.UI.Windows.Dialogs.Interfaces.IDebug
 global using IDialogCreateAppCopy = GarsaVik.Common.UI.Windows.Dialogs.Interfaces.ICreateAppCopyDialog;
 global using IDialogProgressWithText = GarsaVik.Common.UI.Windows.Dialogs.Interfaces.IProgressWithTextDialog;
 global using IDialog = GarsaVik.Client.LayoutControls.Common.IDialog;
-global using RelayCommand = Common.UI.WindowQueueClientScope;
-global using SimpleCommand = Common.UI.WindowQueueClientScope;
+global using RelayCommand = Common.UI.DelegateCommand;
+global using SimpleCommand = Common.UI.DelegateCommand;

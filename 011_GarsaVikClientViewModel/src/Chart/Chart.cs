@@ -237,7 +237,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 		bool IsTextToolSelected { get; set; }
 		bool IsSymbolToolSelected { get; set; }
 
-		WindowQueueClientScope DeleteInstrumentCommand { get; }
+		DelegateCommand DeleteInstrumentCommand { get; }
 
 		bool IsAskVisible { get; }
 		bool IsAsk { get; set; }

@@ -153,8 +153,8 @@ namespace GarsaVik.Client.ViewModel.Chart
             IsEnabledControls = new PrinterSettings().IsValid;
 
             SelectedSCale = ChartPrintScaleEnum.OneTwoOne;
-            ShowPrintSettingsCommand = new WindowQueueClientScope(ShowPrinterDriverSettings);
-            UpdateImageCommand = new WindowQueueClientScope(UpdateImage);
+            ShowPrintSettingsCommand = new DelegateCommand(ShowPrinterDriverSettings);
+            UpdateImageCommand = new DelegateCommand(UpdateImage);
             _printerSettings.PrinterName = SelectedPrinterDrivers;
             // Both paper sizes are taken from the default page size before orientation is set; the
             // landscape one swaps width and height. The name strings are crossed relative to the

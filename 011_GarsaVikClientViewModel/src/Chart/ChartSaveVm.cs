@@ -42,7 +42,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             _systemLog = systemLog;
             ChartViewManager = chartViewManager;
 
-            PreviewCommand = new WindowQueueClientScope(PreviewCommandExecute, null);
+            PreviewCommand = new DelegateCommand(PreviewCommandExecute, null);
             // Colons in the chart name become underscores so the title can be used in a file name.
             var symbolName = chartViewManager.ChartManager.ActiveChart.Name.Replace(':', '_');
             _defaultTitle = String.IsNullOrEmpty(tradeSystemHeader) ? symbolName : String.Format("{0}_{1}", tradeSystemHeader, symbolName);

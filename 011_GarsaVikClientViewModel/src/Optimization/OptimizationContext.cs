@@ -346,7 +346,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
             {
                 return _startStopClearCommand ??
                        (_startStopClearCommand =
-                         new WindowQueueClientScope(StartStopClearCommandExecute, StartStopClearCommandCanExecute));
+                         new DelegateCommand(StartStopClearCommandExecute, StartStopClearCommandCanExecute));
             }
         }
 

@@ -113,22 +113,22 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
         public ICommand SelectDateCommand
         {
-            get { return _selectDateCommand ?? (_selectDateCommand = new WindowQueueClientScope(SelectDateCommandExecute, null)); }
+            get { return _selectDateCommand ?? (_selectDateCommand = new DelegateCommand(SelectDateCommandExecute, null)); }
         }
 
         public ICommand SpreadCommand
         {
-            get { return _spreadCommand ?? (_spreadCommand = new WindowQueueClientScope(SpreadCommandExecute, null)); }
+            get { return _spreadCommand ?? (_spreadCommand = new DelegateCommand(SpreadCommandExecute, null)); }
         }
 
         public ICommand RestrictionsCommand
         {
-            get { return _restrictionsCommand ?? (_restrictionsCommand = new WindowQueueClientScope(RestrictionsCommandExecute, RestrictionsCommandCanExecute)); }
+            get { return _restrictionsCommand ?? (_restrictionsCommand = new DelegateCommand(RestrictionsCommandExecute, RestrictionsCommandCanExecute)); }
         }
 
         public ICommand FilterResultsCommand
         {
-            get { return _filterResultsCommand ?? (_filterResultsCommand = new WindowQueueClientScope(() => { }, null)); }
+            get { return _filterResultsCommand ?? (_filterResultsCommand = new DelegateCommand(() => { }, null)); }
         }
 
         public ICommand SendToTestingCommand
@@ -138,7 +138,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
                 // The command is enabled only when both SelectedData and its ParameterSetState are
                 // non-null. The cast to object makes the second test a plain reference check.
                 return _sendToTestingCommand ?? (_sendToTestingCommand =
-                    new WindowQueueClientScope(() => OptimizationContext.SendToTesting(OptimizationContext.SelectedData),
+                    new DelegateCommand(() => OptimizationContext.SendToTesting(OptimizationContext.SelectedData),
                         () => OptimizationContext.SelectedData != null && (object)OptimizationContext.SelectedData.ParameterSetState != null));
             }
         }

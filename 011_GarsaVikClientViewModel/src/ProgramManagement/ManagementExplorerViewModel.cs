@@ -594,8 +594,8 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             ProgramManagementContext.RemoveTradeSystemCommand = new PluginLoaderClientScope<bool>(DeleteExecute, DeleteCanExecute);
             DeleteCommand = ProgramManagementContext.RemoveTradeSystemCommand;
             DoubleClickCommand = ProgramManagementContext.AddToExecutionCommand;
-            ProgramManagementContext.DuplicateTradeSystemCommand = new WindowQueueClientScope(DuplicateCommandExecute, DuplicateCommandCanExecute);
-            StartPauseAllCommand = new WindowQueueClientScope(StartPauseAllCommandExecute, StartPauseAllCommandCanExecute);
+            ProgramManagementContext.DuplicateTradeSystemCommand = new DelegateCommand(DuplicateCommandExecute, DuplicateCommandCanExecute);
+            StartPauseAllCommand = new DelegateCommand(StartPauseAllCommandExecute, StartPauseAllCommandCanExecute);
             // Context selection and running-list changes keep the tree selection and icons in
             // step.
             ProgramManagementContext.PropertyChanged += ManagementContextOnPropertyChanged;

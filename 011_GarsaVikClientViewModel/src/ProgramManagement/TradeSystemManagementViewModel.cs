@@ -132,7 +132,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         {
             get
             {
-                return _moveUpCommand ?? (_moveUpCommand = new WindowQueueClientScope(MoveUpCommandExecute, MoveUpCommandCanExecute));
+                return _moveUpCommand ?? (_moveUpCommand = new DelegateCommand(MoveUpCommandExecute, MoveUpCommandCanExecute));
             }
         }
 
@@ -143,7 +143,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         {
             get
             {
-                return _moveDownCommand ?? (_moveDownCommand = new WindowQueueClientScope(MoveDownCommandExecute, MoveDownCommandCanExecute));
+                return _moveDownCommand ?? (_moveDownCommand = new DelegateCommand(MoveDownCommandExecute, MoveDownCommandCanExecute));
             }
         }
 
@@ -169,12 +169,12 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         {
             // The commands are stored on the shared context, so other views bound to it run this
             // view model's logic.
-            ProgramManagementContext.AddToExecutionCommand = new WindowQueueClientScope(AddToExecutionExecute, AddToExecutionCanExecute);
-            ProgramManagementContext.DuplicateTradeSystemCommand = new WindowQueueClientScope(DuplicateCommandExecute, DuplicateCommandCanExecute);
+            ProgramManagementContext.AddToExecutionCommand = new DelegateCommand(AddToExecutionExecute, AddToExecutionCanExecute);
+            ProgramManagementContext.DuplicateTradeSystemCommand = new DelegateCommand(DuplicateCommandExecute, DuplicateCommandCanExecute);
             // Passing null for CanExecute leaves removal governed only by the command type. The
             // strategy is removed from the list first and then disposed.
             ProgramManagementContext.RemoveFromExecutionCommand = new PluginLoaderClientScope<TradeSystemExVm>(RemoveFromExecutionExecute, null);
-            ProgramManagementContext.StartTradeSystemCommand = new WindowQueueClientScope(StartTradeSystemExecute, StartTradeSystemCanExecute);
+            ProgramManagementContext.StartTradeSystemCommand = new DelegateCommand(StartTradeSystemExecute, StartTradeSystemCanExecute);
             // Every add, remove or move in the running list raises the shared collection-changed
             // domain event. The handler is detached in OnDispose.
             ProgramManagementContext.TradeSystemsInWork.CollectionChanged += TradeSystemsOnCollectionChanged;

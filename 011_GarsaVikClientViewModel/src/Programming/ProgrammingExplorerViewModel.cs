@@ -133,15 +133,15 @@ namespace GarsaVik.Client.ViewModel.Programming
         /// </summary>
         private void InitializeContext()
         {
-            ProgrammingContext.NewScriptCommand = new WindowQueueClientScope(NewScriptCommandExecute, null);
+            ProgrammingContext.NewScriptCommand = new DelegateCommand(NewScriptCommandExecute, null);
             ProgrammingContext.NewScriptFromExistingCommand = new ReferenceOptionsClientScope<string, string>(NewScriptFromExistingCommand, null);
-            ProgrammingContext.CopyScriptCommand = new WindowQueueClientScope(CopyScriptCommandExecute, CanCopyScript);
-            ProgrammingContext.DeleteScriptCommand = new WindowQueueClientScope(DeleteScriptCommandExecute, CanDeleteScript);
+            ProgrammingContext.CopyScriptCommand = new DelegateCommand(CopyScriptCommandExecute, CanCopyScript);
+            ProgrammingContext.DeleteScriptCommand = new DelegateCommand(DeleteScriptCommandExecute, CanDeleteScript);
             // The explorer's own Delete and Copy buttons reuse the same command objects as the
             // context, so both paths share their can-execute checks.
             DeleteCommand = ProgrammingContext.DeleteScriptCommand;
             CopyCommand = ProgrammingContext.CopyScriptCommand;
-            DoubleClickCommand = new WindowQueueClientScope(DoubleClickExecute, DoubleClickCanExecute);
+            DoubleClickCommand = new DelegateCommand(DoubleClickExecute, DoubleClickCanExecute);
 
             ProgrammingContext.PropertyChanged += ProgrammingContextOnPropertyChanged;
         }

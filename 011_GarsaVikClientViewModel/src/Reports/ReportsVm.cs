@@ -92,8 +92,8 @@ namespace GarsaVik.Client.ViewModel.Reports
       : base(clientTradeProcessor.Current, domainEventManager)
     {
       ReportsToolBarVm = reportsToolBarVm;
-      ReportsToolBarVm.SaveCommand = new WindowQueueClientScope(ReportSaveCommandExecute, ReportSaveCommandCanExecute);
-      ReportsToolBarVm.RefreshCommand = new WindowQueueClientScope(RefreshExecute, RefreshCanExecute);
+      ReportsToolBarVm.SaveCommand = new DelegateCommand(ReportSaveCommandExecute, ReportSaveCommandCanExecute);
+      ReportsToolBarVm.RefreshCommand = new DelegateCommand(RefreshExecute, RefreshCanExecute);
       TradeSystemReportsVm = new AutomaticSystemReportsVm(UpdateData, DomainEventManager);
       CurrencyPairsTradeReportsVm = new CurrencyPairsTradeReportsVm(instrumentsProcessor, UpdateData,
                                                                     DomainEventManager);

@@ -98,11 +98,11 @@ namespace GarsaVik.Client.ViewModel.Testing
             IpaHistoryStoplossList = new List<Tuple<Guid, DateTime, DateTime, object>>();
             _testingResaults.CollectionChanged += (s, e) => OnPropertyChanged("TestingResaults");
 
-            StartPauseTestingCommand = new WindowQueueClientScope(StartPauseTestingExecute, StartPauseTestingCanExecute);
-            StopTestingCommand = new WindowQueueClientScope(StopTestingExecute, () => IsTesting);
+            StartPauseTestingCommand = new DelegateCommand(StartPauseTestingExecute, StartPauseTestingCanExecute);
+            StopTestingCommand = new DelegateCommand(StopTestingExecute, () => IsTesting);
             AddToSessionCommand = new PluginLoaderClientScope<object>(AddToSessionExecute, p => SelectedInfo != null && !IsTesting);
             RemoveFromSessionCommand = new PluginLoaderClientScope<object>(p => RemoveFromSessionExecute(), p => CanRemoveFromSession());
-            RecreateSessionCommand = new WindowQueueClientScope(RecreateSessionExecute, () => SelectedEnvironmentVm != null && !IsTesting);
+            RecreateSessionCommand = new DelegateCommand(RecreateSessionExecute, () => SelectedEnvironmentVm != null && !IsTesting);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 
         public TestingPositionsViewModel()
         {
-            CloseAllPositionsCommand = new WindowQueueClientScope(CloseAllPositionsCommandExecute,
+            CloseAllPositionsCommand = new DelegateCommand(CloseAllPositionsCommandExecute,
                                                                   CloseAllPositionsCommandCanExecute);
             ClosePositionCommand = new PluginLoaderClientScope<PositionViewModel>(ClosePositionCommandExecute,
                                                                                   (canExecute) =>

@@ -38,7 +38,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         }
         private TradeViewModelBase _tradeViewModel;
         private ICommand _closePositionCommand;
-        private WindowQueueClientScope _closeAllPositionsCommand;
+        private DelegateCommand _closeAllPositionsCommand;
         private bool _isVisibleColumnCloseOrder;
         private ProgramManagement.IProgramManagementContext _programManagementContext;
         private Chart.IChartViewModel _chartViewModel;
@@ -92,7 +92,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             get { return true; }
         }
-        public WindowQueueClientScope CloseAllPositionsCommand
+        public DelegateCommand CloseAllPositionsCommand
         {
             get { return _closeAllPositionsCommand; }
             protected set
@@ -280,7 +280,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         public ICommand DragStartedCommand
         {
-            get { return _dragStarted ?? (_dragStarted = new WindowQueueClientScope(DragStartedCommandExecute)); }
+            get { return _dragStarted ?? (_dragStarted = new DelegateCommand(DragStartedCommandExecute)); }
         }
         public ICommand DragStopLossCompletedCommand
         {

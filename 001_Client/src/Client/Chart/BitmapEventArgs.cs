@@ -916,7 +916,7 @@ namespace Client.Chart
                     int nCurrentIndicatorPos = menuItem.Items.Add(new MenuItem()
                     {
                         Header = indi.Header,
-                        Command = new WindowQueueClientScope(() => Control.ViewModel.ChartModel.RemoveIndicator(indicatorModel), null),
+                        Command = new DelegateCommand(() => Control.ViewModel.ChartModel.RemoveIndicator(indicatorModel), null),
                         Style = indicatorStyle,
                         Width = 130.0
                     });

@@ -102,7 +102,7 @@ namespace Client.Chart
         protected TreeNodeLayout(IEnumerable<ChartTimeFrame> timeFrames, IToolsStyleRepository toolsStyleRepository, Dictionary<Type, object> toolSettings)
         {
             TimeFrames = new ObservableCollection<ChartTimeFrame>(timeFrames);
-            _deleteInstrumentCommand = new WindowQueueClientScope(() => DeleteSelectedTools(), () => CanDeleteSelectedTools());
+            _deleteInstrumentCommand = new DelegateCommand(() => DeleteSelectedTools(), () => CanDeleteSelectedTools());
             _toolManager.PropertyChanged += OnToolManagerPropertyChanged;
             _toolPropertiesSetter = new BookmarkOptions(_toolManager, toolSettings, this)
             {
@@ -438,8 +438,8 @@ namespace Client.Chart
                     // The commands are recreated for each newly active view. Bindings to ZoomIn
                     // and ZoomOut pick them up through the all-properties change that
                     // OnActiveChartChanged raises.
-                    _zoomInCommand = new WindowQueueClientScope(() => ExecuteZoomIn(), () => CanZoomIn());
-                    _zoomOutCommand = new WindowQueueClientScope(() => ExecuteZoomOut(), () => CanZoomOut());
+                    _zoomInCommand = new DelegateCommand(() => ExecuteZoomIn(), () => CanZoomIn());
+                    _zoomOutCommand = new DelegateCommand(() => ExecuteZoomOut(), () => CanZoomOut());
 
                     OnActiveChartChanged();
                     OnPropertyChanged("IsSymbolLegendEnabled");
@@ -650,9 +650,9 @@ namespace Client.Chart
             _toolManager.NavigateGroup(versionList);
         }
 
-        private readonly WindowQueueClientScope _deleteInstrumentCommand;
+        private readonly DelegateCommand _deleteInstrumentCommand;
 
-        public WindowQueueClientScope DeleteInstrumentCommand
+        public DelegateCommand DeleteInstrumentCommand
         {
             get { return _deleteInstrumentCommand; }
         }

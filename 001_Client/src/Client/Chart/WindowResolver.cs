@@ -41,7 +41,7 @@ namespace Client.Chart
             deleteItem.Header = deleteText;
             // The command runs removeToolAction when the entry is clicked; the null second
             // argument is passed as it stands.
-            deleteItem.Command = new WindowQueueClientScope(removeToolAction, null);
+            deleteItem.Command = new DelegateCommand(removeToolAction, null);
             deleteItem.Style = menuItemStyle;
             deleteItem.Width = menuItemWidth;
             var icon = new System.Windows.Controls.Image();

@@ -80,7 +80,7 @@ namespace Client.Components
       {
           return _gridCommand ?? 
                  (_gridCommand = 
-                 new WindowQueueClientScope(CloseGridPopup, CanExecuteGridCommand));
+                 new DelegateCommand(CloseGridPopup, CanExecuteGridCommand));
       }
     }
 

@@ -27,7 +27,7 @@ namespace Client.Components {
         BaseHistoryOrdersVm historyOrdersVm;
 
         public TestingBalanceChartVm() : base(false) {
-            this.showEquityCommand = new WindowQueueClientScope(this.ShowEquity, this.CanShowEquity);
+            this.showEquityCommand = new DelegateCommand(this.ShowEquity, this.CanShowEquity);
         }
 
         public ICommand ShowEquityCommand {

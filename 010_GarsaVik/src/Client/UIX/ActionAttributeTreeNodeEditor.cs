@@ -113,7 +113,7 @@ namespace Client.UIX
             {
                 ICommand command = testCommand ??
                     (testCommand =
-                        new WindowQueueClientScope(OnTest, null));
+                        new DelegateCommand(OnTest, null));
                 return command;
             }
         }
@@ -193,7 +193,7 @@ namespace Client.UIX
             {
                 ICommand command = applyDefaultCommand ??
                     (applyDefaultCommand =
-                        new WindowQueueClientScope(OnApplyDefault, null));
+                        new DelegateCommand(OnApplyDefault, null));
                 return command;
             }
         }
@@ -204,7 +204,7 @@ namespace Client.UIX
             {
                 ICommand command = saveCommand ??
                     (saveCommand =
-                        new WindowQueueClientScope(OnSave, null));
+                        new DelegateCommand(OnSave, null));
                 return command;
             }
         }
@@ -215,7 +215,7 @@ namespace Client.UIX
             {
                 ICommand command = cancelCommand ??
                     (cancelCommand =
-                        new WindowQueueClientScope(OnCancel, null));
+                        new DelegateCommand(OnCancel, null));
                 return command;
             }
         }

@@ -185,7 +185,7 @@ namespace Client.UIX
             get
             {
                 // The command is created on first access and reused after that.
-                return _newViewCommand ?? (_newViewCommand = new WindowQueueClientScope(CloseAction, null));
+                return _newViewCommand ?? (_newViewCommand = new DelegateCommand(CloseAction, null));
             }
         }
 
@@ -413,7 +413,7 @@ namespace Client.UIX
         {
             get
             {
-                return _setViewCommand ?? (_setViewCommand = new WindowQueueClientScope(OnSetView, null));
+                return _setViewCommand ?? (_setViewCommand = new DelegateCommand(OnSetView, null));
             }
         }
 
@@ -837,7 +837,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels
         {
             get
             {
-                return _collapsedCommand ?? (_collapsedCommand = new WindowQueueClientScope(OnCollapsed, null));
+                return _collapsedCommand ?? (_collapsedCommand = new DelegateCommand(OnCollapsed, null));
             }
         }
 

@@ -554,7 +554,7 @@ namespace Client.UIX
             {
                 // Each command is created on first read and then reused, so every binding gets the
                 // same instance.
-                return this.applyDefaultCommand ?? (this.applyDefaultCommand = new WindowQueueClientScope(this.ApplyDefault, null));
+                return this.applyDefaultCommand ?? (this.applyDefaultCommand = new DelegateCommand(this.ApplyDefault, null));
             }
         }
 
@@ -565,7 +565,7 @@ namespace Client.UIX
         {
             get
             {
-                return this.saveCommand ?? (this.saveCommand = new WindowQueueClientScope(this.Save, null));
+                return this.saveCommand ?? (this.saveCommand = new DelegateCommand(this.Save, null));
             }
         }
 
@@ -576,7 +576,7 @@ namespace Client.UIX
         {
             get
             {
-                return this.cancelCommand ?? (this.cancelCommand = new WindowQueueClientScope(this.Cancel, null));
+                return this.cancelCommand ?? (this.cancelCommand = new DelegateCommand(this.Cancel, null));
             }
         }
 

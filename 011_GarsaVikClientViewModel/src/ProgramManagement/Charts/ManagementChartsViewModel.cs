@@ -154,9 +154,9 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
         /// </summary>
         private void SetData()
         {
-            ProgramManagementContext.AddToExecutionCommand = new WindowQueueClientScope(AddToExecutionExecute, AddToExecutionCanExecute);
-            ProgramManagementContext.StartTradeSystemCommand = new WindowQueueClientScope(StartTradeSystemExecute, StartTradeSystemCanExecute);
-            ProgramManagementContext.RemoveFromExecutionCommand = new WindowQueueClientScope(RemoveFromExecutionExecute, RemoveFromExecutionCanExecute);
+            ProgramManagementContext.AddToExecutionCommand = new DelegateCommand(AddToExecutionExecute, AddToExecutionCanExecute);
+            ProgramManagementContext.StartTradeSystemCommand = new DelegateCommand(StartTradeSystemExecute, StartTradeSystemCanExecute);
+            ProgramManagementContext.RemoveFromExecutionCommand = new DelegateCommand(RemoveFromExecutionExecute, RemoveFromExecutionCanExecute);
 
 		    ProgramManagementContext.RebuildTradeSystemCommand = new PluginLoaderClientScope<Guid>(RebuildTradeSystemCommand, arg => true);
 		}

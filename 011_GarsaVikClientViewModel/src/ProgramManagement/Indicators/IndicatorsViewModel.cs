@@ -348,7 +348,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
             UserIndicatorsTabVm = new IndicatorsTabViewModel(userIndicators);
 
-            RemoveIndicatorCommand = new WindowQueueClientScope(RemoveUserIndicatorExecute, RemoveUserIndicatorCanExecute);
+            RemoveIndicatorCommand = new DelegateCommand(RemoveUserIndicatorExecute, RemoveUserIndicatorCanExecute);
 
             UserIndicatorsTabVm.PropertyChanged += OnPropertyChangedIndicatorsTabVm;
 

@@ -49,19 +49,19 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters
         {
             // Commands are created lazily on first access and then reused, so bindings always see
             // the same instance.
-            get { return _applySetCommand ?? (_applySetCommand = new WindowQueueClientScope(ApplySetExecute, ApplySetCanExecute)); }
+            get { return _applySetCommand ?? (_applySetCommand = new DelegateCommand(ApplySetExecute, ApplySetCanExecute)); }
         }
 
         /// <see cref="NewSetExecute"/>
         public ICommand NewSetCommand
         {
-            get { return _newSetCommand ?? (_newSetCommand = new WindowQueueClientScope(NewSetExecute, NewSetCanExecute)); }
+            get { return _newSetCommand ?? (_newSetCommand = new DelegateCommand(NewSetExecute, NewSetCanExecute)); }
         }
 
         /// <see cref="DeleteSetExecute"/>
         public ICommand DeleteSetCommand
         {
-            get { return _deleteSetCommand ?? (_deleteSetCommand = new WindowQueueClientScope(DeleteSetExecute, DeleteSetCanExecute)); }
+            get { return _deleteSetCommand ?? (_deleteSetCommand = new DelegateCommand(DeleteSetExecute, DeleteSetCanExecute)); }
         }
 
         /// <summary>

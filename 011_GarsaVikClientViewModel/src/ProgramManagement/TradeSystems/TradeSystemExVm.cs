@@ -72,7 +72,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private List<IReportPositionVm> _strategyHistoryPositions;
         private int _openedPositionCount;
         private decimal _profit;
-        private WindowQueueClientScope _startStopCommand;
+        private DelegateCommand _startStopCommand;
         private double _trend;
         private string _trendDirection;
         private Tuple<GridLength, GridLength> _riskIndicatorHeight;
@@ -444,7 +444,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             get
             {
                 return _startStopCommand ?? (_startStopCommand =
-                    new WindowQueueClientScope(PauseResumeExecute, PauseResumeCanExecute));
+                    new DelegateCommand(PauseResumeExecute, PauseResumeCanExecute));
             }
         }
 
@@ -452,7 +452,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         {
             get
             {
-                return new WindowQueueClientScope(CloseAllPositionExecute, CloseAllPositionCanExecute);
+                return new DelegateCommand(CloseAllPositionExecute, CloseAllPositionCanExecute);
             }
         }
 

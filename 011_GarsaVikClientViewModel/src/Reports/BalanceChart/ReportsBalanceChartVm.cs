@@ -93,7 +93,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             {
                 // The command can run only when logged in and there is at least one clean report
                 // position.
-                return _openEquityCommand ?? (_openEquityCommand = new WindowQueueClientScope(OpenEquityCommandExecute, () => (_clientTradeProcessor.IsLoggedIn && _reportsPositionsManager.CleanReportPositions != null && _reportsPositionsManager.CleanReportPositions.Count > 0)));
+                return _openEquityCommand ?? (_openEquityCommand = new DelegateCommand(OpenEquityCommandExecute, () => (_clientTradeProcessor.IsLoggedIn && _reportsPositionsManager.CleanReportPositions != null && _reportsPositionsManager.CleanReportPositions.Count > 0)));
             }
         }
 

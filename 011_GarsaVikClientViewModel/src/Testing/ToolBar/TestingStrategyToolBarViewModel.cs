@@ -146,7 +146,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         {
             get
             {
-                return _selectDateCommand ?? (_selectDateCommand = new WindowQueueClientScope(SelectDateCommandExecute, null));
+                return _selectDateCommand ?? (_selectDateCommand = new DelegateCommand(SelectDateCommandExecute, null));
             }
         }
 
@@ -155,7 +155,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
             get 
             {
                 return _spreadCommand ??
-                       (_spreadCommand = new WindowQueueClientScope(SpreadCommandExecute, null));
+                       (_spreadCommand = new DelegateCommand(SpreadCommandExecute, null));
             }
         }
 
@@ -270,7 +270,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
 
         private void InitCommands()
         {
-            TestingContext.SendToManagementCommand = new WindowQueueClientScope(SendToManagementExecute, SendToManagementCanExecute);
+            TestingContext.SendToManagementCommand = new DelegateCommand(SendToManagementExecute, SendToManagementCanExecute);
             // Captures the current SynchronizationContext, so this setter must run on the UI
             // thread for the log to post there.
             TestingContext.TestingSystemLog = new SystemLogService(TestingContext.TestingUiEventManager, SynchronizationContext.Current);

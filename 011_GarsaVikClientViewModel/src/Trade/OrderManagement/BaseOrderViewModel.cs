@@ -327,11 +327,11 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             get { return IsNeedToDisable; }
         }
 
-        public WindowQueueClientScope ShowTooltip
+        public DelegateCommand ShowTooltip
         {
             get
             {
-                return new WindowQueueClientScope(ShowTooltipForDisabledComment, () => !IsEnabledComment);
+                return new DelegateCommand(ShowTooltipForDisabledComment, () => !IsEnabledComment);
             }
         }
 

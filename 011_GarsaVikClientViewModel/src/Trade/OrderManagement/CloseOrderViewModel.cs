@@ -98,7 +98,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         public override bool IsEnabledSymbolAndTypeOrder { get { return false; } }
 
-        public ICommand CloseOrderCommand { get { return _closeCommand ?? (_closeCommand = new WindowQueueClientScope(OnCloseOrder)); } }
+        public ICommand CloseOrderCommand { get { return _closeCommand ?? (_closeCommand = new DelegateCommand(OnCloseOrder)); } }
 
         public override bool IsEnabledStopLossAndTakeProfit { get; set; }
 

@@ -16,8 +16,8 @@ namespace Common.UI {
       /// </summary>
       static BitmapStackClientScope() {
          Dictionary<bool, ICommand> map = BookmarkSiteClientScope.FreeDatabase();
-         ReferenceInvokerClientScope.FreeDatabase(map, false, new WindowQueueClientScope(() => { }, () => false));
-         ReferenceInvokerClientScope.FreeDatabase(map, true, new WindowQueueClientScope(() => { }, () => true));
+         ReferenceInvokerClientScope.FreeDatabase(map, false, new DelegateCommand(() => { }, () => false));
+         ReferenceInvokerClientScope.FreeDatabase(map, true, new DelegateCommand(() => { }, () => true));
          commands = map;
       }
 

@@ -155,7 +155,7 @@ namespace Common.UI
         public ICommand SelectFolderCommand
         {
             // A new command instance is built on every read.
-            get { return new WindowQueueClientScope(SelectFolder, null); }
+            get { return new DelegateCommand(SelectFolder, null); }
         }
 
         public string FullPath

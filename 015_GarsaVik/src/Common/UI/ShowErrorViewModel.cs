@@ -20,7 +20,7 @@ namespace Common.UI
         private bool isRestart;
         private IReportSender reportSender;
         private ReportDto reportDto;
-        private WindowQueueClientScope sendCommand;
+        private DelegateCommand sendCommand;
 
         public bool IsRestart
         {
@@ -34,7 +34,7 @@ namespace Common.UI
             this.reportDetails = reportDetails;
             // Can-execute is always true; the send button's enabled state comes from
             // IsEnabledSendButton instead.
-            SendCommand = new WindowQueueClientScope(SendReport, () => true);
+            SendCommand = new DelegateCommand(SendReport, () => true);
             // Default sender; it can be replaced through ReportSender before a send.
             ReportSender = new ReportSender();
         }
@@ -51,7 +51,7 @@ namespace Common.UI
             set { reportDto = value; }
         }
 
-        public WindowQueueClientScope SendCommand
+        public DelegateCommand SendCommand
         {
             get { return sendCommand; }
             private set { sendCommand = value; }

@@ -691,17 +691,17 @@ namespace GarsaVik.Client.UIX
         private void InitializeContextMenuCommands()
         {
             _contextMenuCommands.OpenOrderCommand
-                = new WindowQueueClientScope(OpenOrderForActiveInstrument, CanOpenOrder);
+                = new DelegateCommand(OpenOrderForActiveInstrument, CanOpenOrder);
             _contextMenuCommands.OpenPendingOrderCommand
                 = new PluginLoaderClientScope<DirectionClient>(OpenPendingOrder, CanOpenPendingOrder);
             _contextMenuCommands.SaveChartCommand
-                = new WindowQueueClientScope(SaveChartImage, HasActiveChart);
+                = new DelegateCommand(SaveChartImage, HasActiveChart);
             _contextMenuCommands.PrintChartCommand
-                = new WindowQueueClientScope(PrintChart, HasActiveChart);
+                = new DelegateCommand(PrintChart, HasActiveChart);
             _contextMenuCommands.StartBiddingCommand
-                = new WindowQueueClientScope(StartTradeSystem, CanStartTradeSystem);
+                = new DelegateCommand(StartTradeSystem, CanStartTradeSystem);
             _contextMenuCommands.StopBiddingCommand
-                = new WindowQueueClientScope(StopTradeSystem, CanStopTradeSystem);
+                = new DelegateCommand(StopTradeSystem, CanStopTradeSystem);
         }
 
         private void StartTradeSystem()

@@ -65,7 +65,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 
 		public ICommand AddLevelCommand
 		{
-			get { return _addLevelCommand ?? (_addLevelCommand = new WindowQueueClientScope(AddLevelCommandExecute)); }
+			get { return _addLevelCommand ?? (_addLevelCommand = new DelegateCommand(AddLevelCommandExecute)); }
 		}
 
 		/// <summary>
@@ -83,7 +83,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 		public ICommand DeleteLevelCommand
 		{
 			// Delete is only available while a level is selected.
-			get { return _deleteLevelCommand ?? (_deleteLevelCommand = new WindowQueueClientScope(DeleteLevelCommandExecute, () => SelectedParametersLevel != null)); }
+			get { return _deleteLevelCommand ?? (_deleteLevelCommand = new DelegateCommand(DeleteLevelCommandExecute, () => SelectedParametersLevel != null)); }
 		}
 
 		private void DeleteLevelCommandExecute()

@@ -151,11 +151,11 @@ namespace GarsaVik.Client.Components.ViewModels
         {
             // 20 is also the dialog's fallback when the distance is 0.
             this._trailingStop = 20;
-            this.CreateCustomTrailingStopCommand = new WindowQueueClientScope(
+            this.CreateCustomTrailingStopCommand = new DelegateCommand(
                 this.CreateCustomTrailingStopCommandExecute,
                 () => this.TradeVm.SelectedPosition != null);
 
-            this.CloseAllPositionsCommand = new WindowQueueClientScope(
+            this.CloseAllPositionsCommand = new DelegateCommand(
                 this.CloseAllPositionsCommandExecute,
                 this.CloseAllPositionsCommandCanExecute);
 
@@ -403,7 +403,7 @@ namespace GarsaVik.Client.Components.ViewModels
                 this._trailingStopViewModel = new TrailingStopViewModel
                 {
                     TrailingStop = this.TrailingStop != 0 ? this.TrailingStop : 20,
-                    SaveCommand = new WindowQueueClientScope(this.TrailingStopSaveCommandExecute, () => true)
+                    SaveCommand = new DelegateCommand(this.TrailingStopSaveCommandExecute, () => true)
                 });
             var window = new BaseWindowWrapper
                              {

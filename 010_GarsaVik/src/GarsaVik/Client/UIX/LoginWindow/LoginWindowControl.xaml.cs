@@ -83,7 +83,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             InitializeComponent();
             _bitmapService = bitmapService;
             _programSettings = programSettings;
-            Progress.LoadedCommand = new WindowQueueClientScope(OnProgressLoaded, null);
+            Progress.LoadedCommand = new DelegateCommand(OnProgressLoaded, null);
             // Deferred through the dispatcher so the fade runs after construction, once the
             // control belongs to a window.
             ScheduleLockerFadeOut();

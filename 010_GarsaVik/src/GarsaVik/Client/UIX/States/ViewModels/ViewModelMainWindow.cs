@@ -73,7 +73,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private ICommand notificationClickedCommand;
         private ICommand colorsChangingCommand;
         private ICommand crashApplicationCommand;
-        private WindowQueueClientScope launchApplicationCopy;
+        private DelegateCommand launchApplicationCopy;
 
         private IChartViewModel chartViewModel;
         private readonly IChartViewManager chartViewManager;
@@ -221,11 +221,11 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         public ICommand ColorsChangingCommand {
-            get { return colorsChangingCommand ?? (colorsChangingCommand = new WindowQueueClientScope(ToggleColorScheme)); }
+            get { return colorsChangingCommand ?? (colorsChangingCommand = new DelegateCommand(ToggleColorScheme)); }
         }
 
         public ICommand CrashApplicationCommand {
-            get { return crashApplicationCommand ?? (crashApplicationCommand = new WindowQueueClientScope(CrashApplication)); }
+            get { return crashApplicationCommand ?? (crashApplicationCommand = new DelegateCommand(CrashApplication)); }
         }
 
         public bool SelectAccountPopupIsOpen {
@@ -469,10 +469,10 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        public WindowQueueClientScope LaunchApplicationCopy {
+        public DelegateCommand LaunchApplicationCopy {
             get {
                 return launchApplicationCopy ??
-                       (launchApplicationCopy = new WindowQueueClientScope(LaunchCopy, CanLaunchCopy));
+                       (launchApplicationCopy = new DelegateCommand(LaunchCopy, CanLaunchCopy));
             }
         }
 

@@ -15,7 +15,7 @@ namespace GarsaVik.Common.UI.Windows.Views
             InitializeComponent();
             // Once the progress bar reports that it has loaded, the cancel button is relabelled
             // with the OK caption.
-            Progress.LoadedCommand = new WindowQueueClientScope(OnProgressLoaded, null);
+            Progress.LoadedCommand = new DelegateCommand(OnProgressLoaded, null);
         }
 
         private void OnProgressLoaded()

@@ -27,8 +27,8 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ChartMenu
         {
             _chartViewManager = chartViewManager;
             _templatesPath = templatesPath;
-            SaveTemplateCommand = new WindowQueueClientScope(SaveTemplate, HasActiveChart);
-            LoadTemplateCommand = new WindowQueueClientScope(LoadTemplate, HasActiveChart);
+            SaveTemplateCommand = new DelegateCommand(SaveTemplate, HasActiveChart);
+            LoadTemplateCommand = new DelegateCommand(LoadTemplate, HasActiveChart);
         }
 
         public ICommand SaveTemplateCommand { get; private set; }

@@ -60,8 +60,8 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
             _loginService = loginService;
             _reportsToolBarVm = reportsToolBarVm;
             TestingContext = testingContext;
-            TestingContext.SaveTestingReportCommand = new WindowQueueClientScope(ReportSaveCommandExecute, TestingReportsSaveCommandCanExecute);
-            TestingContext.RefreshTestingReportCommand = new WindowQueueClientScope(RefreshExecute, RefreshCanExecute);
+            TestingContext.SaveTestingReportCommand = new DelegateCommand(ReportSaveCommandExecute, TestingReportsSaveCommandCanExecute);
+            TestingContext.RefreshTestingReportCommand = new DelegateCommand(RefreshExecute, RefreshCanExecute);
 
             // This subscription is removed in OnDispose. Keep the two paired so the context does
             // not keep raising events into a disposed view model.

@@ -82,8 +82,8 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
                 ViewModel = MefHost.FreeComponent<TestingChartsViewModel>();
 
                 ITesterChartViewManager testerChartViewManager = TesterChartViewManager;
-                WindowQueueClientScope symbolQueue = new WindowQueueClientScope(EditMenu, AddinToken.AddinName);
-                WindowQueueClientScope methodTimeStack = new WindowQueueClientScope(ShowFunction, AddinToken.AddinName);
+                DelegateCommand symbolQueue = new DelegateCommand(EditMenu, AddinToken.AddinName);
+                DelegateCommand methodTimeStack = new DelegateCommand(ShowFunction, AddinToken.AddinName);
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
                 // scopes and the publish callback.

@@ -128,7 +128,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.ViewM
         {
             get
             {
-                return _moveUpCommand ?? (_moveUpCommand = new WindowQueueClientScope(MoveUp, CanMoveUp));
+                return _moveUpCommand ?? (_moveUpCommand = new DelegateCommand(MoveUp, CanMoveUp));
             }
         }
 
@@ -136,7 +136,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.ViewM
         {
             get
             {
-                return _moveDownCommand ?? (_moveDownCommand = new WindowQueueClientScope(MoveDown, CanMoveDown));
+                return _moveDownCommand ?? (_moveDownCommand = new DelegateCommand(MoveDown, CanMoveDown));
             }
         }
 

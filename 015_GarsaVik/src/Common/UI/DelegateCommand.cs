@@ -7,7 +7,7 @@ namespace Common.UI {
    /// Command without an argument. Execute ignores its parameter, and CanExecute returns true
    /// whenever no predicate was given.
    /// </summary>
-   public sealed class WindowQueueClientScope : ICommand {
+   public sealed class DelegateCommand : ICommand {
       private readonly Action execute;
       private readonly Func<Boolean> canExecute;
 
@@ -21,7 +21,7 @@ namespace Common.UI {
       /// <summary>
       /// execute is required and a null value throws. canExecute may be null.
       /// </summary>
-      public WindowQueueClientScope(Action execute,
+      public DelegateCommand(Action execute,
                                     Func<Boolean> canExecute = null) {
          if(execute == null) {
             throw new ArgumentNullException(ControlOptionsClientScope.FreeDatabase(1));
