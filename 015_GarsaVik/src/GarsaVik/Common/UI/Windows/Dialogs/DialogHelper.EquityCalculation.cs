@@ -8,7 +8,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
     /// Диалог расчёта доходности.
     /// </summary>
     internal sealed class EquityCalculationDialog :
-        BaseDialog<ContextAttributeClientScope, EquityCalculationView>,
+        BaseDialog<EquityCalculationViewModel, EquityCalculationView>,
         IconEventArgsClientScope
     {
         public EquityCalculationDialog()

@@ -3,7 +3,7 @@ namespace Common.UI
 	/// <summary>
 	/// Plain flags with no change notification. H1 starts true, and M1 and D1 start false.
 	/// </summary>
-	internal sealed class ContextAttributeClientScope
+	internal sealed class EquityCalculationViewModel
 	{
 		private bool m1;
 
