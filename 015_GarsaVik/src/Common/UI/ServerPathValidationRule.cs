@@ -8,7 +8,7 @@ namespace Common.UI
     /// <summary>
     /// Validation in DataGrid on server's path string.
     /// </summary>
-    internal sealed class ClientListClientScope :
+    internal sealed class ServerPathValidationRule :
         ValidationRule
     {
         private string errorMessageArgument = ControlOptionsClientScope.FreeDatabase(19921);
