@@ -10,7 +10,7 @@ namespace Common.UI
     /// <summary>
     /// Validation in DataGrid on client's path string.
     /// </summary>
-    internal sealed class MenuItemOptionsClientScope :
+    internal sealed class ClientPathValidationRule :
         ValidationRule
     {
         private string errorMessageArgument = ControlOptionsClientScope.FreeDatabase(19921);
