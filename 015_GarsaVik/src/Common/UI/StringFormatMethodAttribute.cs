@@ -6,8 +6,8 @@ namespace Common.UI {
    /// methods.
    /// </summary>
    [AttributeUsage(AttributeTargets.Constructor | AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
-   public sealed class ProcessTableClientScope : Attribute {
-      public ProcessTableClientScope(string formatParameterName) {
+   public sealed class StringFormatMethodAttribute : Attribute {
+      public StringFormatMethodAttribute(string formatParameterName) {
          FormatParameterName=formatParameterName;
       }
 
