@@ -12,7 +12,7 @@ namespace Common.UI {
          Required=required;
       }
 
-      [PaneContextClientScope]
+      [UsedImplicitlyAttribute]
       public bool Required {
          get;
          private set;

@@ -15,7 +15,7 @@ namespace Common.UI {
          ParameterName=parameterName;
       }
 
-      [PaneContextClientScope]
+      [UsedImplicitlyAttribute]
       public string ParameterName {
          get;
          private set;

@@ -270,7 +270,7 @@ namespace Common.UI
         /// 构造函数
         /// </summary>
         /// <param name="versionList"></param>
-        [PaneContextClientScope]
+        [UsedImplicitlyAttribute]
         public AddinScopeClientScope([AddinScopeClientScope]string versionList)
         {
             // The path is stored as given, including null. The parameterless constructor leaves it
@@ -280,7 +280,7 @@ namespace Common.UI
         /// <summary>
         /// 基础路径
         /// </summary>
-        [PaneContextClientScope]
+        [UsedImplicitlyAttribute]
         public string BasePath { get; private set; }
     }
 
@@ -440,7 +440,7 @@ namespace Common.UI
         /// <summary>
         /// 匿名属性
         /// </summary>
-        [PaneContextClientScope]
+        [UsedImplicitlyAttribute]
         public string AnonymousProperty { get; private set; }
     }
 
@@ -589,7 +589,7 @@ namespace Common.UI
         /// <summary>
         /// 构造函数
         /// </summary>
-        [PaneContextClientScope]
+        [UsedImplicitlyAttribute]
         public DialogManagerClientScope()
         {
         }
@@ -604,7 +604,7 @@ namespace Common.UI
         /// <summary>
         /// 匿名属性
         /// </summary>
-        [PaneContextClientScope]
+        [UsedImplicitlyAttribute]
         public string AnonymousProperty { get; private set; }
     }
 
@@ -629,7 +629,7 @@ namespace Common.UI
         /// <summary>
         /// 匿名属性
         /// </summary>
-        [PaneContextClientScope]
+        [UsedImplicitlyAttribute]
         public string AnonymousProperty { get; private set; }
     }
 

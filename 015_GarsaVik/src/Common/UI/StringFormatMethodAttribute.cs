@@ -11,7 +11,7 @@ namespace Common.UI {
          FormatParameterName=formatParameterName;
       }
 
-      [PaneContextClientScope]
+      [UsedImplicitlyAttribute]
       public string FormatParameterName {
          get;
          private set;

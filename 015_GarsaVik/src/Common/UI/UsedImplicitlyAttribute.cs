@@ -5,7 +5,7 @@ namespace Common.UI {
    /// Marks a member as used although no code names it (set by reflection or binding).
    /// </summary>
    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
-   public sealed class PaneContextClientScope : Attribute {
-      public PaneContextClientScope() { }
+   public sealed class UsedImplicitlyAttribute : Attribute {
+      public UsedImplicitlyAttribute() { }
    }
 }
