@@ -31,7 +31,7 @@ namespace Common.UI
 
                type = value;
 
-               ConnectBookmark();
+               OnPropertyChanged();
            }
        }
         
@@ -51,7 +51,7 @@ namespace Common.UI
 
                 content = value;
 
-                ConnectBookmark();
+                OnPropertyChanged();
             }
         }
 
@@ -77,7 +77,7 @@ namespace Common.UI
 
                 laterBtnText = value;
 
-                ConnectBookmark();
+                OnPropertyChanged();
             }
         }
 
@@ -96,7 +96,7 @@ namespace Common.UI
 
                 restartBtnText = value;
 
-                ConnectBookmark();
+                OnPropertyChanged();
             }
         }
 
@@ -118,7 +118,7 @@ namespace Common.UI
 
                 isRestartNow = value;
 
-                ConnectBookmark();
+                OnPropertyChanged();
             }
         }
 
@@ -136,7 +136,7 @@ namespace Common.UI
         /// </summary>
         /// <param name="propertyName">Имя измененного свойства. Если пусто, имя будет получено с использованием <see cref="CallerMemberNameAttribute" />.</param>
         [NotifyPropertyChangedInvocator]
-        protected void ConnectBookmark([CallerMemberName] string propertyName = null!)
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null!)
         {
             // Setters call this without an argument, so CallerMemberName supplies the property
             // name, e.g. "LaterBtnText". The handler is copied to a local first, so an unsubscribe
