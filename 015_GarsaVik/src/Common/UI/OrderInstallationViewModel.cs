@@ -264,7 +264,7 @@ namespace Common.UI
 
             // ErrorsChanged is raised after every validation, even when the error state did not
             // change.
-            UnregisterWindow(ControlOptionsClientScope.FreeDatabase(21935));
+            RaiseErrorsChanged(ControlOptionsClientScope.FreeDatabase(21935));
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace Common.UI
         /// Raises ErrorsChanged for the given property, then the same 20141 notification that Value
         /// and OldValue raise. With no ErrorsChanged handler attached, neither is raised.
         /// </summary>
-        public void UnregisterWindow([CallerMemberName] string propertyName = null)
+        public void RaiseErrorsChanged([CallerMemberName] string propertyName = null)
         {
             var handler = errorsChanged; // save to temp variable to prevent raise after assigning to null another thread
             if (handler != null)
