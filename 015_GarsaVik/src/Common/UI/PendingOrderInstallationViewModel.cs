@@ -408,7 +408,7 @@ namespace Common.UI
 			{
 				errorsHelper.RemoveError(ControlOptionsClientScope.FreeDatabase(22064), (object)ControlOptionsClientScope.FreeDatabase(22095));
 			}
-			ReplaceView(ControlOptionsClientScope.FreeDatabase(22064));
+			RaiseErrorsChanged(ControlOptionsClientScope.FreeDatabase(22064));
 		}
 
 		private void ValidateValue()
@@ -430,7 +430,7 @@ namespace Common.UI
 			{
 				errorsHelper.RemoveError(ControlOptionsClientScope.FreeDatabase(21935), (object)internationalValueInvalid);
 			}
-			ReplaceView(ControlOptionsClientScope.FreeDatabase(21935));
+			RaiseErrorsChanged(ControlOptionsClientScope.FreeDatabase(21935));
 		}
 
 		private void ValidateStopLoss()
@@ -475,7 +475,7 @@ namespace Common.UI
 			{
 				errorsHelper.RemoveError(ControlOptionsClientScope.FreeDatabase(21946), (object)internationalValueInvalid);
 			}
-			ReplaceView(ControlOptionsClientScope.FreeDatabase(21946));
+			RaiseErrorsChanged(ControlOptionsClientScope.FreeDatabase(21946));
 		}
 
 		private void ValidateTakeProfit()
@@ -494,7 +494,7 @@ namespace Common.UI
 			{
 				errorsHelper.RemoveError(ControlOptionsClientScope.FreeDatabase(21963), (object)internationalValueInvalid);
 			}
-			ReplaceView(ControlOptionsClientScope.FreeDatabase(21963));
+			RaiseErrorsChanged(ControlOptionsClientScope.FreeDatabase(21963));
 		}
 
 		private void ValidateVolume()
@@ -539,7 +539,7 @@ namespace Common.UI
 			{
 				errorsHelper.RemoveError(ControlOptionsClientScope.FreeDatabase(21984), (object)internationalValueInvalid);
 			}
-			ReplaceView(ControlOptionsClientScope.FreeDatabase(21984));
+			RaiseErrorsChanged(ControlOptionsClientScope.FreeDatabase(21984));
 		}
 
 		private bool IsBelowPriceStep(decimal price)
@@ -585,7 +585,7 @@ namespace Common.UI
 
 		public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
-		public void ReplaceView([CallerMemberName] string propertyName = null)
+		public void RaiseErrorsChanged([CallerMemberName] string propertyName = null)
 		{
 			EventHandler<DataErrorsChangedEventArgs> errorsChanged = this.ErrorsChanged;
 			// The extra property notification sits inside this check, so it is only raised when
