@@ -86,7 +86,7 @@ namespace Common.UI
                 errorsHelper.AddError(propertyName, Resources.SelectFolderViewModel_ValidatePath_VirtualFolder, null);
             else
                 errorsHelper.RemoveErrors(propertyName);
-            PublishProject(ControlOptionsClientScope.FreeDatabase(25611));
+            RaiseErrorsChanged(ControlOptionsClientScope.FreeDatabase(25611));
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -115,7 +115,7 @@ namespace Common.UI
         /// Both ErrorsChanged and the extra property notification are raised only when
         /// ErrorsChanged has a subscriber.
         /// </summary>
-        public void PublishProject([CallerMemberName] string propertyName = null)
+        public void RaiseErrorsChanged([CallerMemberName] string propertyName = null)
         {
             var handler = ErrorsChanged;
             if (handler != null)
