@@ -96,18 +96,18 @@ namespace Common.UI
         #endregion
         
        /// <summary>
-       /// The fields are set directly, so no change notice is raised before SearchStream fills
+       /// The fields are set directly, so no change notice is raised before FillTable fills
        /// every list.
        /// </summary>
        public ReportViewModel(IList<ReportDataResult> reportDataResult, IReportPriority reportPriority)
         {
             this.reportDataResult = reportDataResult;
             this.reportPriority = reportPriority;
-            SearchStream();
+            FillTable();
         }
         #region Public Methods
 
-       public void SearchStream()
+       public void FillTable()
         {
             var reports = new List<UiReportData>();
             // These are assigned through their fields, so no change notice is raised for
