@@ -97,7 +97,7 @@ namespace Common.UI
         /// Builds a new report on every call and stores it in ReportDto. SendReport calls it just
         /// before sending, so the report holds the current UserMessage and ErrorMessage.
         /// </summary>
-        public void RemoveServer()
+        public void BuildReport()
         {
             var reportDto = XmlFileServiceFunctionType.FreeDatabase();
             RegistryEditorFunctionType.FreeDatabase(reportDto, OptionsSettingsFunctionType.FreeDatabase());
@@ -140,7 +140,7 @@ namespace Common.UI
             // IsEnabledSendButton reads this flag.
             isSending = true;
 
-            RemoveServer();
+            BuildReport();
 
             if (!await ImageSerializerFunctionType.FreeDatabase(ReportSender, ImageEventArgsFunctionType.FreeDatabase(), ReportDto, true))
             {
