@@ -69,7 +69,7 @@ namespace Common.UI
         /// Resets the range: From is derived from one call with an offset of -3, and To is taken
         /// from a second call of the same method.
         /// </summary>
-        public void ConnectBookmark()
+        public void ResetRange()
         {
             DateTime value = XmlFileEventArgsFunctionType.FreeDatabase();
             From = ActivityContextFunctionType.FreeDatabase(ref value, -3);

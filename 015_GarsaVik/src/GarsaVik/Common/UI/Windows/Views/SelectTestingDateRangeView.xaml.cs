@@ -57,7 +57,7 @@ namespace GarsaVik.Common.UI.Windows.Views
 					    currentViewModel.MinimalDate) || global::Common.UI.ComponentServiceFunctionType.FreeDatabase(
 					    currentViewModel.To, currentViewModel.MinimalDate))
 				{
-					currentViewModel.ConnectBookmark();
+					currentViewModel.ResetRange();
 					return;
 				}
 			}
