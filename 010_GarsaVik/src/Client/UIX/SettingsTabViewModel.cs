@@ -70,7 +70,7 @@ namespace Client.UIX
         /// <summary>
         /// 소리 목록
         /// </summary>
-        private readonly ObservableCollection<DockingPaneManagerTreeNodeEditor> sounds;
+        private readonly ObservableCollection<SoundItemViewModel> sounds;
 
         /// <summary>
         /// 클래식 색상 목록
@@ -85,12 +85,12 @@ namespace Client.UIX
         /// <summary>
         /// 소리 목록 (앞 절반)
         /// </summary>
-        private readonly ObservableCollection<DockingPaneManagerTreeNodeEditor> sounds1 = new ObservableCollection<DockingPaneManagerTreeNodeEditor>();
+        private readonly ObservableCollection<SoundItemViewModel> sounds1 = new ObservableCollection<SoundItemViewModel>();
 
         /// <summary>
         /// 소리 목록 (뒤 절반)
         /// </summary>
-        private readonly ObservableCollection<DockingPaneManagerTreeNodeEditor> sounds2 = new ObservableCollection<DockingPaneManagerTreeNodeEditor>();
+        private readonly ObservableCollection<SoundItemViewModel> sounds2 = new ObservableCollection<SoundItemViewModel>();
 
         /// <summary>
         /// IInstallerSettingsManager클래스의 인스턴스
@@ -207,7 +207,7 @@ namespace Client.UIX
             this.tabs2 = new ObservableCollection<DataItemViewModel>();
 
             // 소리 메뉴 목록 초기화
-            this.sounds = new ObservableCollection<DockingPaneManagerTreeNodeEditor>();
+            this.sounds = new ObservableCollection<SoundItemViewModel>();
             // Sounds itself is private; the view sees only Sounds1 and Sounds2, which this handler
             // keeps in step.
             this.sounds.CollectionChanged += this.OnSoundsCollectionChanged;
@@ -360,7 +360,7 @@ namespace Client.UIX
         /// <summary>
         /// 소리 항목 목록
         /// </summary>
-        private ObservableCollection<DockingPaneManagerTreeNodeEditor> Sounds
+        private ObservableCollection<SoundItemViewModel> Sounds
         {
             get
             {
@@ -371,7 +371,7 @@ namespace Client.UIX
         /// <summary>
         /// 소리 항목 목록의 앞 절반
         /// </summary>
-        public ObservableCollection<DockingPaneManagerTreeNodeEditor> Sounds1
+        public ObservableCollection<SoundItemViewModel> Sounds1
         {
             get
             {
@@ -382,7 +382,7 @@ namespace Client.UIX
         /// <summary>
         /// 소리 항목 목록의 뒤 절반
         /// </summary>
-        public ObservableCollection<DockingPaneManagerTreeNodeEditor> Sounds2
+        public ObservableCollection<SoundItemViewModel> Sounds2
         {
             get
             {
@@ -510,7 +510,7 @@ namespace Client.UIX
                 // 전체 선택 해제할 때
                 if (!this.isAllSelected && this.Sounds.All(p => !p.IsChecked) && this.Sounds.All(p => p.OldIsChecked))
                 {
-                    foreach (DockingPaneManagerTreeNodeEditor loader in this.Sounds)
+                    foreach (SoundItemViewModel loader in this.Sounds)
                     {
                         loader.IsChecked = loader.OldIsChecked = true;
                     }
@@ -522,7 +522,7 @@ namespace Client.UIX
                     // every OldIsChecked to true, wiping the states saved just below that the else
                     // branch restores.
                     this.canUpdateOldChecked = false;
-                    foreach (DockingPaneManagerTreeNodeEditor loopLoader in this.Sounds)
+                    foreach (SoundItemViewModel loopLoader in this.Sounds)
                     {
                         if (this.isAllSelected)
                         {
@@ -1030,7 +1030,7 @@ namespace Client.UIX
             bool isAllCheckedFalse = false;
             foreach (SoundItem sound in settings.SoundItems)
             {
-                DockingPaneManagerTreeNodeEditor loadSoundItem = new DockingPaneManagerTreeNodeEditor(sound);
+                SoundItemViewModel loadSoundItem = new SoundItemViewModel(sound);
                 loadSoundItem.PropertyChanged += this.OnSoundPropertyChanged;
                 this.Sounds.Add(loadSoundItem);
 
@@ -1178,7 +1178,7 @@ namespace Client.UIX
         private void ClearItems()
         {
             // 소리 목록 이벤트 제거
-            foreach (DockingPaneManagerTreeNodeEditor el in this.Sounds)
+            foreach (SoundItemViewModel el in this.Sounds)
             {
                 el.PropertyChanged -= this.OnSoundPropertyChanged;
             }
@@ -1198,7 +1198,7 @@ namespace Client.UIX
         /// <summary>
         /// 프로퍼티를 갱신 시킴
         /// </summary>
-        /// <param name="sender">DockingPaneManagerTreeNodeEditor에서 변경된 메뉴</param>
+        /// <param name="sender">SoundItemViewModel에서 변경된 메뉴</param>
         /// <param name="e">프로퍼티 변경 이벤트 인수</param>
         private void OnSoundPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -1206,7 +1206,7 @@ namespace Client.UIX
             if (e.PropertyName.Equals(Help.Settings_Tools_Menu_Selected))
             {
                 this.IsDefaultChanged = true;
-                DockingPaneManagerTreeNodeEditor item = (DockingPaneManagerTreeNodeEditor)sender;
+                SoundItemViewModel item = (SoundItemViewModel)sender;
 
                 if (item.IsChecked)
                 {
@@ -1225,7 +1225,7 @@ namespace Client.UIX
 
                     if (this.canUpdateOldChecked)
                     {
-                        foreach (DockingPaneManagerTreeNodeEditor loadSound in this.Sounds)
+                        foreach (SoundItemViewModel loadSound in this.Sounds)
                         {
                             loadSound.OldIsChecked = true;
                         }

@@ -24,7 +24,7 @@ namespace GarsaVik.Client.UIX.SettingsTab
 
         private bool _licenseLoaded;
 
-        private global::Client.UIX.DockingPaneManagerTreeNodeEditor _currentSound;
+        private global::Client.UIX.SoundItemViewModel _currentSound;
 
         private string _playingTitle;
 

@@ -4,11 +4,11 @@ using JetBrains.Annotations;
 
 namespace Client.UIX
 {
-    internal sealed class DockingPaneManagerTreeNodeEditor : DataItemViewModel
+    internal sealed class SoundItemViewModel : DataItemViewModel
     {
         private bool isPlayingNow;
 
-        public DockingPaneManagerTreeNodeEditor(SoundItem item)
+        public SoundItemViewModel(SoundItem item)
             : base(item)
         {
             OldIsChecked = true;
