@@ -175,7 +175,7 @@ namespace Client.UIX
       _loginWindowControl = CreateLoginWindowControl();
       _loginWindow = CreateLoginWindow(_loginWindowControl);
 
-      var node = new SolutionScopeTreeNodeEditor(_loginWindowControl, _contextAttribute, _functionFactory, _programSettings, _controlLoader.ReduceBuilder);
+      var node = new UpdateViewModel(_loginWindowControl, _contextAttribute, _functionFactory, _programSettings, _controlLoader.ReduceBuilder);
       AspectOptionsTreeNodeEditor.ClearSymbol(_loginWindowControl, node);
       if (_displaySettings != null) {
         // Left and Top only take effect because CreateLoginWindow set the startup location to

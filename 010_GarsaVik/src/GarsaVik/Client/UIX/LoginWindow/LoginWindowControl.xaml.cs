@@ -437,7 +437,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         {
             SetLoginFormVisible();
 
-            var window = DataContext as SolutionScopeTreeNodeEditor;
+            var window = DataContext as UpdateViewModel;
             if (window != null)
             {
                 window.fontID += OnUpdateChecked;
@@ -454,7 +454,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             VisualLoader.FreeDatabase();
             if (updateAvailable)
             {
-                var window = (SolutionScopeTreeNodeEditor)DataContext;
+                var window = (UpdateViewModel)DataContext;
                 window.outputSet += OnUpdateFinished;
                 window.OpenAction(version);
                 return;
@@ -490,7 +490,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
                 VisualLoader.FreeDatabase();
             }
             
-            var window = DataContext as SolutionScopeTreeNodeEditor;
+            var window = DataContext as UpdateViewModel;
             if (window == null)
             {
                 return;
@@ -519,7 +519,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             {
                 LoadingStarted(this);
             }
-            var window = DataContext as SolutionScopeTreeNodeEditor;
+            var window = DataContext as UpdateViewModel;
             if (window == null)
             {
                 return;

@@ -15,7 +15,7 @@ using Model.Client;
 
 namespace Client.UIX
 {
-	internal sealed class SolutionScopeTreeNodeEditor : ExtendedNotifyPropertyChanged
+	internal sealed class UpdateViewModel : ExtendedNotifyPropertyChanged
 	{
 		private static readonly Logger logger = BookmarkSiteTreeNodeEditor.FreeDatabase();
 
@@ -125,7 +125,7 @@ namespace Client.UIX
 
 		public event Action<bool> outputSet;
 
-		public SolutionScopeTreeNodeEditor(LoginWindowControl view, ContextAttributeTreeNodeEditor updateService, FunctionFactoryFunctionType links, IProgramSettings programSettings, string version)
+		public UpdateViewModel(LoginWindowControl view, ContextAttributeTreeNodeEditor updateService, FunctionFactoryFunctionType links, IProgramSettings programSettings, string version)
 		{
 			this.currentStatus = "";
 			this.synchronizationContext = new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher);
