@@ -30,14 +30,14 @@ namespace Client.UIX
     private readonly IProgramSettings _programSettings;
     private readonly IInstallerSettingsManager _displaySettings;
     private readonly FunctionFactoryFunctionType _functionFactory;
-    private readonly ContextAttributeTreeNodeEditor _contextAttribute;
+    private readonly IUpdateService _contextAttribute;
     #endregion
 
     #region Public methods
 
     public MemoryProviderTreeNodeEditor(PluginMain controlLoader, IUserManager bitmapService, 
       IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
-      ContextAttributeTreeNodeEditor contextAttribute)
+      IUpdateService contextAttribute)
     {
       this._controlLoader = controlLoader;
       this._bitmapService = bitmapService;

@@ -10,7 +10,7 @@ using Model.Client;
 
 namespace Client.UIX
 {
-    internal sealed class MenuDictionaryTreeNodeEditor : ContextAttributeTreeNodeEditor, IDisposable
+    internal sealed class MenuDictionaryTreeNodeEditor : IUpdateService, IDisposable
     {
         public const string versionList = "version.zip";
         public const string previousOutput = "garsaVikMarketplace_Setup_VERSIONNUMBER.exe";

@@ -29,7 +29,7 @@ namespace Client.UIX
 
 		private readonly LoginWindowControl _view;
 
-		private readonly ContextAttributeTreeNodeEditor updateService;
+		private readonly IUpdateService updateService;
 
 		private readonly FunctionFactoryFunctionType links;
 
@@ -125,7 +125,7 @@ namespace Client.UIX
 
 		public event Action<bool> outputSet;
 
-		public UpdateViewModel(LoginWindowControl view, ContextAttributeTreeNodeEditor updateService, FunctionFactoryFunctionType links, IProgramSettings programSettings, string version)
+		public UpdateViewModel(LoginWindowControl view, IUpdateService updateService, FunctionFactoryFunctionType links, IProgramSettings programSettings, string version)
 		{
 			this.currentStatus = "";
 			this.synchronizationContext = new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher);

@@ -147,7 +147,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly ISystemLog _chartDataProvider;
 
-        private readonly ContextAttributeTreeNodeEditor _loginContext;
+        private readonly IUpdateService _loginContext;
 
         private readonly IUserManager _session;
 

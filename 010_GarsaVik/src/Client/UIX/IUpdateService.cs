@@ -8,7 +8,7 @@ namespace Client.UIX
     /// download reports its progress on, the check for a newer version and the download of its
     /// setup.
     /// </summary>
-    internal interface ContextAttributeTreeNodeEditor
+    internal interface IUpdateService
     {
         WebClient QuoteEditor();
 
