@@ -319,7 +319,7 @@ namespace GarsaVik.Client.UIX
             MergeViewResources(_appContext.ViewFactories, ref proApplicationResources);
             Logger.Trace("_mainWindowWrapper created");
 
-            _loginContext = new MenuDictionaryTreeNodeEditor(_eventAggregator, _programSettings.UpdateUrl);
+            _loginContext = new UpdateService(_eventAggregator, _programSettings.UpdateUrl);
             _loginWindowManager = new MemoryProviderTreeNodeEditor(appContext, session, programSettings, appSettings, loginServiceFactory, _loginContext);
             InitializeContextMenuCommands();
 

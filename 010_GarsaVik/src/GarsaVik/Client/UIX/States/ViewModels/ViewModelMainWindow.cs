@@ -491,8 +491,8 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             try {
                 Version notificationVersion;
 
-                string pageUrlToOpenIfButtonClicked = MenuDictionaryTreeNodeEditor.BaseUrl + "notification";
-                string altpageUrlToOpenIfButtonClicked = MenuDictionaryTreeNodeEditor.AlternativeUrl + "notification";
+                string pageUrlToOpenIfButtonClicked = UpdateService.BaseUrl + "notification";
+                string altpageUrlToOpenIfButtonClicked = UpdateService.AlternativeUrl + "notification";
                 logger.Debug("pageUrlToOpenIfButtonClicked " + pageUrlToOpenIfButtonClicked);
                 // Both URLs are passed by ref, so the call may replace them. A null or false
                 // result adds nothing.

@@ -10,7 +10,7 @@ using Model.Client;
 
 namespace Client.UIX
 {
-    internal sealed class MenuDictionaryTreeNodeEditor : IUpdateService, IDisposable
+    internal sealed class UpdateService : IUpdateService, IDisposable
     {
         public const string versionList = "version.zip";
         public const string previousOutput = "garsaVikMarketplace_Setup_VERSIONNUMBER.exe";
@@ -31,7 +31,7 @@ namespace Client.UIX
 
         public static string AlternativeUrl { get; private set; }
 
-        public MenuDictionaryTreeNodeEditor(Model.IEventManager eventAggregator, string alternativeUrl)
+        public UpdateService(Model.IEventManager eventAggregator, string alternativeUrl)
         {
             this.eventAggregator = eventAggregator;
             this.eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(this.OnConnectionStatusChanged);
@@ -45,9 +45,9 @@ namespace Client.UIX
                 wasOffline = true;
                 if (this.retryTimer == null)
                 {
-                    this.retryTimer = new Timer(OnRetryTimer, null, MenuDictionaryTreeNodeEditor.retryIntervalSeconds * 1000, MenuDictionaryTreeNodeEditor.retryIntervalSeconds * 1000);
+                    this.retryTimer = new Timer(OnRetryTimer, null, UpdateService.retryIntervalSeconds * 1000, UpdateService.retryIntervalSeconds * 1000);
 
-                    MenuDictionaryTreeNodeEditor.logger.Trace(Resources.Connecting);
+                    UpdateService.logger.Trace(Resources.Connecting);
                     return;
                 }
             }
@@ -68,8 +68,8 @@ namespace Client.UIX
                     {
                         if (!string.IsNullOrEmpty(BaseUrl))
                         {
-                            string versionUrl = string.Format("{0}{1}", BaseUrl, MenuDictionaryTreeNodeEditor.versionList);
-                            string localVersionPath = string.Format("{0}{1}", AlternativeUrl, MenuDictionaryTreeNodeEditor.versionList);
+                            string versionUrl = string.Format("{0}{1}", BaseUrl, UpdateService.versionList);
+                            string localVersionPath = string.Format("{0}{1}", AlternativeUrl, UpdateService.versionList);
                             bool? newVersionDownloaded;
                             Version newVersion;
                             newVersionDownloaded = VersionReader.IsUpdate(out newVersion, ref versionUrl, ref localVersionPath);
@@ -87,19 +87,19 @@ namespace Client.UIX
 
         private static void DownloadSetupIfNecessary()
         {
-            if (MenuDictionaryTreeNodeEditor.isDownloading)
+            if (UpdateService.isDownloading)
             {
                 return;
             }
 
             lock (syncRoot)
             {
-                if (MenuDictionaryTreeNodeEditor.isDownloading)
+                if (UpdateService.isDownloading)
                 {
                     return;
                 }
 
-                MenuDictionaryTreeNodeEditor.isDownloading = true;
+                UpdateService.isDownloading = true;
 
                 try
                 {
@@ -119,7 +119,7 @@ namespace Client.UIX
                     logger.Error("DownloadGarsaVikMarketplaceSetupIfNecessary error", ex);
                 }
 
-                MenuDictionaryTreeNodeEditor.isDownloading = false;
+                UpdateService.isDownloading = false;
             }
         }
 
@@ -153,11 +153,11 @@ namespace Client.UIX
                 throw new Exception("Empty url");
             }
 
-            MenuDictionaryTreeNodeEditor.BaseUrl = url;
+            UpdateService.BaseUrl = url;
 
-            string versionUrl = string.Format("{0}{1}", BaseUrl, MenuDictionaryTreeNodeEditor.versionList);
+            string versionUrl = string.Format("{0}{1}", BaseUrl, UpdateService.versionList);
 
-            string localVersionPath = string.Format("{0}{1}", AlternativeUrl, MenuDictionaryTreeNodeEditor.versionList);
+            string localVersionPath = string.Format("{0}{1}", AlternativeUrl, UpdateService.versionList);
 
             Version newVersion;
             bool? result;
@@ -182,12 +182,12 @@ namespace Client.UIX
         public void OpenQueue(string url, Version version)
         {
             string versionText = version.ToString();
-            string setupFileName = MenuDictionaryTreeNodeEditor.previousOutput.Replace("VERSIONNUMBER", versionText);
+            string setupFileName = UpdateService.previousOutput.Replace("VERSIONNUMBER", versionText);
 
             string tempFile = ViewEditorTreeNodeEditor.FreeDatabase(ToolboxResolverClientScope.FreeDatabase(), setupFileName);
             DeleteFileIfExists(tempFile);
 
-            string baseUrl = url.Replace(MenuDictionaryTreeNodeEditor.versionList, "");
+            string baseUrl = url.Replace(UpdateService.versionList, "");
 
             this.webClient.DownloadFileAsync(new Uri(string.Format("{0}{1}", baseUrl, setupFileName)), tempFile, tempFile);
         }
@@ -199,7 +199,7 @@ namespace Client.UIX
 
         private static void OnRetryTimer(object state)
         {
-            MenuDictionaryTreeNodeEditor.DownloadSetupIfNecessary();
+            UpdateService.DownloadSetupIfNecessary();
         }
     }
 }
