@@ -112,7 +112,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private readonly object _syncRoot = new object();
 
-        private readonly MemoryProviderTreeNodeEditor _loginWindowManager;
+        private readonly LoginWindowManager _loginWindowManager;
 
         private readonly ImageManager _imageManager;
 
@@ -320,7 +320,7 @@ namespace GarsaVik.Client.UIX
             Logger.Trace("_mainWindowWrapper created");
 
             _loginContext = new UpdateService(_eventAggregator, _programSettings.UpdateUrl);
-            _loginWindowManager = new MemoryProviderTreeNodeEditor(appContext, session, programSettings, appSettings, loginServiceFactory, _loginContext);
+            _loginWindowManager = new LoginWindowManager(appContext, session, programSettings, appSettings, loginServiceFactory, _loginContext);
             InitializeContextMenuCommands();
 
             // There are three start paths. The main instance shows the login window and returns. A

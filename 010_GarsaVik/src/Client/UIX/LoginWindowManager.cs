@@ -16,7 +16,7 @@ namespace Client.UIX
   /// Builds the login window and its control and shows the window on a dedicated thread.
   /// LoginWindow and LoginWindowControl stay null until that thread has run ShowLoginWindow.
   /// </summary>
-  internal sealed class MemoryProviderTreeNodeEditor
+  internal sealed class LoginWindowManager
   {
     private Thread _loginThread;
 
@@ -35,7 +35,7 @@ namespace Client.UIX
 
     #region Public methods
 
-    public MemoryProviderTreeNodeEditor(PluginMain controlLoader, IUserManager bitmapService, 
+    public LoginWindowManager(PluginMain controlLoader, IUserManager bitmapService, 
       IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
       IUpdateService contextAttribute)
     {
@@ -67,7 +67,7 @@ namespace Client.UIX
 
     public BaseWindow CreateLoginWindow(LoginWindowControl control)
     {
-      MemoryProviderTreeNodeEditor self = this;
+      LoginWindowManager self = this;
       BaseWindow window = new BaseWindow();
       ActivityCollectionTreeNodeEditor.FreeDatabase(window, control);
       SymbolListTreeNodeEditor.FreeDatabase(
@@ -87,7 +87,7 @@ namespace Client.UIX
 
     public void ShowPane()
     {
-      MemoryProviderTreeNodeEditor self = this;
+      LoginWindowManager self = this;
       // WPF windows need an STA thread, and the apartment state can only be set before the thread
       // starts. So the STA setting must come before the thread is started.
       Thread thread = TreeNodeScopeTreeNodeEditor.FreeDatabase(new ThreadStart(RunLoginThread));
