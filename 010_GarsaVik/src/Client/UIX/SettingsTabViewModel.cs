@@ -166,7 +166,7 @@ namespace Client.UIX
         /// <summary>
         /// 추가 설정
         /// </summary>
-        private ActionAttributeTreeNodeEditor additionalSettings;
+        private AdditionalTabViewModel additionalSettings;
 
         #endregion
 
@@ -240,7 +240,7 @@ namespace Client.UIX
             // here before the check below decides it.
             this.IsDefaultChanged = false;
 
-            this.AdditionalSettings = new ActionAttributeTreeNodeEditor();
+            this.AdditionalSettings = new AdditionalTabViewModel();
 
             // The flag ends true only when QuoteEditor returns false for the data built from the
             // loaded state. CreateUserSettingsData also writes NameSkinTheme on settingsManager
@@ -258,7 +258,7 @@ namespace Client.UIX
         /// <summary>
         /// 추가 설정
         /// </summary>
-        public ActionAttributeTreeNodeEditor AdditionalSettings
+        public AdditionalTabViewModel AdditionalSettings
         {
             get
             {

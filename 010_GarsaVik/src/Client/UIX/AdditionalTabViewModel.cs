@@ -11,7 +11,7 @@ using JetBrains.Annotations;
 
 namespace Client.UIX
 {
-    internal sealed class ActionAttributeTreeNodeEditor : INotifyPropertyChanged
+    internal sealed class AdditionalTabViewModel : INotifyPropertyChanged
     {
         [CanBeNull] private string proxyServer;
 
