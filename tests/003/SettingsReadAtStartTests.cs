@@ -16,7 +16,7 @@ namespace Tests.ClientContracts
             IClientSettingsProvider running = new XmlClientSettingsProvider(home);
             running.ConnectBookmark.ImmediateExecutionSettings.Lot = 0.3m;
             running.ConnectBookmark.ImmediateExecutionSettings.Deviation = 4;
-            // StubProviderTreeNodeEditor.ConnectBookmark saves them under no suffix.
+            // LayoutStorage.ConnectBookmark saves them under no suffix.
             running.ShowResource(null);
 
             // The host reads them before it composes the collection (SymbolOptionsTreeNodeEditor).

@@ -120,7 +120,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly IChartPreviewViewFactory _toolbox = new Toolbox();
 
-        private StubProviderTreeNodeEditor _layoutStorage;
+        private LayoutStorage _layoutStorage;
 
         private readonly WindowStates _windowStates;
 
@@ -307,7 +307,7 @@ namespace GarsaVik.Client.UIX
             var programFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), _programSettings.ProgramDirectoryName);
             _layoutFilePath = Path.Combine(programFolderPath, _programSettings.FileNameState);
             _backupLayoutFilePath = Path.Combine(programFolderPath, OldStateMain + _programSettings.FileNameState);
-            _layoutStorage = new StubProviderTreeNodeEditor(_layoutFilePath, _backupLayoutFilePath);
+            _layoutStorage = new LayoutStorage(_layoutFilePath, _backupLayoutFilePath);
 
             var rd = new ResourceDictionary();
             rd.Source = new Uri(GarsaVikApplicationResources.Source);
@@ -1582,7 +1582,7 @@ namespace GarsaVik.Client.UIX
 
                 if (File.Exists(copyLayoutPath))
                 {
-                    var copyLayoutStorage = new StubProviderTreeNodeEditor(copyLayoutPath, copyBackupLayoutPath);
+                    var copyLayoutStorage = new LayoutStorage(copyLayoutPath, copyBackupLayoutPath);
                     ModelMainForm copyLayout = copyLayoutStorage.ShowPane(copyLayoutPath, false);
 
                     AppColor copyColor = copyLayout.CopyColor ?? AppColor.Orange;
@@ -1676,7 +1676,7 @@ namespace GarsaVik.Client.UIX
         private void SaveCopyLayout()
         {
             string copyLayoutPath = App.GetCopyLayoutFilePath(_layoutFilePath);
-            var copyLayoutStorage = new StubProviderTreeNodeEditor(copyLayoutPath, _backupLayoutFilePath);
+            var copyLayoutStorage = new LayoutStorage(copyLayoutPath, _backupLayoutFilePath);
             _mainForm.WindowStates.Left = Left;
             _mainForm.WindowStates.Height = Height;
             _mainForm.WindowStates.Top = Top;

@@ -12,14 +12,14 @@ using NLog;
 
 namespace Client.UIX
 {
-    internal sealed class StubProviderTreeNodeEditor
+    internal sealed class LayoutStorage
     {
         private static readonly Logger log = BookmarkSiteTreeNodeEditor.FreeDatabase();
 
         private readonly object syncRoot = new object();
         private bool isSaving;
 
-        public StubProviderTreeNodeEditor(string path, string oldPath)
+        public LayoutStorage(string path, string oldPath)
         {
             Path = CommandScopeClientScope.FreeDatabase(path);
             OldPath = CommandScopeClientScope.FreeDatabase(oldPath);
