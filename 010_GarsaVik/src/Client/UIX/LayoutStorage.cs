@@ -135,8 +135,8 @@ namespace Client.UIX
                     log, MemoryTreeTreeNodeEditor.FreeDatabase(4517));
                 try
                 {
-                    ToolboxListTreeNodeEditor versionReader =
-                        new ToolboxListTreeNodeEditor
+                    LayoutTypeBinder versionReader =
+                        new LayoutTypeBinder
                         {
                             NeedConsiderVersion = considerVersion
                         };

@@ -11,12 +11,12 @@ namespace Client.UIX
     /// new locations. Names that cannot be resolved mostly fall back to EmptyModalState, so reading
     /// the layout does not fail.
     /// </summary>
-    internal sealed class ToolboxListTreeNodeEditor : SerializationBinder
+    internal sealed class LayoutTypeBinder : SerializationBinder
     {
         /// <summary>
-        /// Initializes a new instance of the <see cref="ToolboxListTreeNodeEditor" /> class.
+        /// Initializes a new instance of the <see cref="LayoutTypeBinder" /> class.
         /// </summary>
-        public ToolboxListTreeNodeEditor()
+        public LayoutTypeBinder()
         {
             // Off by default: assembly names are cut to their short name before loading, so data
             // written by a build with a different version still binds.
