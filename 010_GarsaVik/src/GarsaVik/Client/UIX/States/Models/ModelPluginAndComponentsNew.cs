@@ -936,19 +936,19 @@ namespace GarsaVik.Client.UIX.States.Models
 			}
 		}
 
-		private void OnLeftViewStateChanged(object sender, PackageDictionaryTreeNodeEditor e)
+		private void OnLeftViewStateChanged(object sender, CollapsedChangedEventArgs e)
 		{
 			UpdateLeftColumn(e.IsCollapsed);
 			_gsLeft.IsVisible = !e.IsCollapsed;
 		}
 
-		private void OnRightViewStateChanged(object sender, PackageDictionaryTreeNodeEditor e)
+		private void OnRightViewStateChanged(object sender, CollapsedChangedEventArgs e)
 		{
 			UpdateRightColumn(e.IsCollapsed);
 			_gsRight.IsVisible = !e.IsCollapsed;
 		}
 
-		private void OnBottomViewStateChanged(object sender, PackageDictionaryTreeNodeEditor e)
+		private void OnBottomViewStateChanged(object sender, CollapsedChangedEventArgs e)
 		{
 			// The sender must be a ModelTab whose ChildViews is an IList; the item at
 			// OpenConnection supplies the first child view.

@@ -2,10 +2,10 @@ using System;
 
 namespace Client.UIX
 {
-    public sealed class PackageDictionaryTreeNodeEditor : EventArgs
+    public sealed class CollapsedChangedEventArgs : EventArgs
     {
         bool _isCollapsed;
-        public PackageDictionaryTreeNodeEditor(bool versionList)
+        public CollapsedChangedEventArgs(bool versionList)
         {
             this.IsCollapsed = versionList;
         }
