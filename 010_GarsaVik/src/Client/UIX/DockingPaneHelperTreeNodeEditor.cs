@@ -2,9 +2,9 @@ namespace Client.UIX
 {
     internal sealed class DockingPaneHelperTreeNodeEditor
     {
-        internal static System.Collections.Generic.List<DockingPaneStreamTreeNodeEditor> FreeDatabase()
+        internal static System.Collections.Generic.List<TopRatingItem> FreeDatabase()
         {
-            return new System.Collections.Generic.List<DockingPaneStreamTreeNodeEditor>();
+            return new System.Collections.Generic.List<TopRatingItem>();
         }
     }
 }

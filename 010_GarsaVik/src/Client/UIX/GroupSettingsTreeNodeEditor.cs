@@ -2,7 +2,7 @@ namespace Client.UIX
 {
     internal sealed class GroupSettingsTreeNodeEditor
     {
-        internal static void FreeDatabase(System.Collections.Generic.List<DockingPaneStreamTreeNodeEditor> versionList, DockingPaneStreamTreeNodeEditor previousOutput)
+        internal static void FreeDatabase(System.Collections.Generic.List<TopRatingItem> versionList, TopRatingItem previousOutput)
         {
             versionList.Add(previousOutput);
         }

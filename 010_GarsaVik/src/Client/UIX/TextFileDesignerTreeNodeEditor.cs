@@ -2,7 +2,7 @@ namespace Client.UIX
 {
     internal sealed class TextFileDesignerTreeNodeEditor
     {
-        internal static DockingPaneStreamTreeNodeEditor FreeDatabase(System.Collections.Generic.List<DockingPaneStreamTreeNodeEditor> versionList, int previousOutput)
+        internal static TopRatingItem FreeDatabase(System.Collections.Generic.List<TopRatingItem> versionList, int previousOutput)
         {
             return versionList[previousOutput];
         }

@@ -36,13 +36,13 @@ namespace Client.UIX
         /// Получить список членов группы
         /// </summary>
         /// <returns>Список членов группы</returns>
-        public static List<DockingPaneStreamTreeNodeEditor> GetGroupTopList(ClientTopRatingInfoDTO ratingInfo)
+        public static List<TopRatingItem> GetGroupTopList(ClientTopRatingInfoDTO ratingInfo)
         {
-            List<DockingPaneStreamTreeNodeEditor> ratingList = DockingPaneHelperTreeNodeEditor.FreeDatabase();
+            List<TopRatingItem> ratingList = DockingPaneHelperTreeNodeEditor.FreeDatabase();
 
             for (int i = 0; i < ratingInfo.ClientRating.Length; i++)
             {
-                GroupSettingsTreeNodeEditor.FreeDatabase(ratingList, new DockingPaneStreamTreeNodeEditor());
+                GroupSettingsTreeNodeEditor.FreeDatabase(ratingList, new TopRatingItem());
                 TextFileDesignerTreeNodeEditor.FreeDatabase(ratingList, i).Image = GetLogoFromBinary(ratingInfo.ClientRating[i].Avatar);
                 TextFileDesignerTreeNodeEditor.FreeDatabase(ratingList, i).Amount = BookmarkProviderTreeNodeEditor.FreeDatabase(ratingInfo.ClientRating[i].Reward);
                 TextFileDesignerTreeNodeEditor.FreeDatabase(ratingList, i).Currency = ratingInfo.ClientRating[i].Currency;
@@ -84,7 +84,7 @@ namespace Client.UIX
         /// <summary>
         /// Sort key for GetGroupTopList.
         /// </summary>
-        private static decimal GetTradeRank(DockingPaneStreamTreeNodeEditor item)
+        private static decimal GetTradeRank(TopRatingItem item)
         {
             return AspectSerializerTreeNodeEditor.FreeDatabase(item.TradeRank);
         }

@@ -7,9 +7,9 @@ namespace Client.UIX
   /// Holds one trade's display data. It has no logic or validation, and every property may be null
   /// or zero.
   /// </summary>
-  internal sealed class DockingPaneStreamTreeNodeEditor
+  internal sealed class TopRatingItem
   {
-    public DockingPaneStreamTreeNodeEditor() { }
+    public TopRatingItem() { }
 
     public BitmapImage Image { get; set; }
     
