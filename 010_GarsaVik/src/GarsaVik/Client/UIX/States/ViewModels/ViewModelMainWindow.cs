@@ -117,7 +117,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         private string version;
         private IEnumerable<UserTradeAccount> userAccounts;
-        private ObservableCollection<DockingPaneLayoutTreeNodeEditor> updates;
+        private ObservableCollection<UpdateNotice> updates;
         private ObservableCollection<FrameworkElement> notifications;
 
         public ViewModelMainWindow(IEventManager context, IClientLoginService connection,
@@ -138,7 +138,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             showMessage = messageHandler;
             programSettings = settings;
             RegisterIcon(chartViewManager.ActiveChartViewModel);
-            Updates = new ObservableCollection<DockingPaneLayoutTreeNodeEditor>();
+            Updates = new ObservableCollection<UpdateNotice>();
             Updates.CollectionChanged += OnUpdatesChanged;
             Notifications = new ObservableCollection<FrameworkElement>();
             Notifications.CollectionChanged += OnNotificationsChanged;
@@ -372,7 +372,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         /// <summary> Notifications collection related to new program updates.</summary>
-        public ObservableCollection<DockingPaneLayoutTreeNodeEditor> Updates {
+        public ObservableCollection<UpdateNotice> Updates {
             get { return updates; }
             private set { updates = value; }
         }
@@ -451,14 +451,14 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private ICommand NotificationClickedCommand {
             get {
                 return notificationClickedCommand ??
-                       (notificationClickedCommand = new PluginLoaderClientScope<DockingPaneLayoutTreeNodeEditor>(OnNotificationClicked));
+                       (notificationClickedCommand = new PluginLoaderClientScope<UpdateNotice>(OnNotificationClicked));
             }
         }
 
         private ICommand NotificationUpdateCommand {
             get {
                 return notificationUpdateCommand ??
-                       (notificationUpdateCommand = new PluginLoaderClientScope<DockingPaneLayoutTreeNodeEditor>(OnNotificationUpdate));
+                       (notificationUpdateCommand = new PluginLoaderClientScope<UpdateNotice>(OnNotificationUpdate));
             }
         }
 
@@ -501,7 +501,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                     logger.Debug("This is new update");
                     // AddIfMissing keeps repeated notices for the same version from adding a
                     // second button.
-                    Updates.AddIfMissing(new DockingPaneLayoutTreeNodeEditor(CommonHelper.ToDisplayVersion(notificationVersion),
+                    Updates.AddIfMissing(new UpdateNotice(CommonHelper.ToDisplayVersion(notificationVersion),
                         message.addressHeader == NotificationUpdate.Critical));
                 }
             }
@@ -516,7 +516,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// </summary>
         private void OnUpdatesChanged(object sender, NotifyCollectionChangedEventArgs e) {
             if (e.NewItems != null) {
-                foreach (DockingPaneLayoutTreeNodeEditor note in e.NewItems) {
+                foreach (UpdateNotice note in e.NewItems) {
                     eventLogger.SortProject(note.captionInstance ? LogEvent.V_304_C_ErrorOccurred : LogEvent.V_305_C_NotificationOccurred);
                     var styleId = note.captionInstance ? "GreenAlertButton" : "NoAlert";
                     var notificationButton = new AdvancedButton {
@@ -545,7 +545,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        private void OnNotificationClicked(DockingPaneLayoutTreeNodeEditor update) {
+        private void OnNotificationClicked(UpdateNotice update) {
             if (update != null) {
                 var note = new ServerDetailsItem {
                     UpdateCommand = NotificationUpdateCommand,

@@ -3,7 +3,7 @@ using GarsaVik.Client.ViewModel;
 
 namespace Client.UIX
 {
-	internal sealed class DockingPaneLayoutTreeNodeEditor : ViewModelBase
+	internal sealed class UpdateNotice : ViewModelBase
 	{
 		public readonly bool captionInstance;
 		public readonly string wrapperCount;
@@ -11,7 +11,7 @@ namespace Client.UIX
 		/// <summary>
 		/// Both fields are set only here and never change afterwards.
 		/// </summary>
-		public DockingPaneLayoutTreeNodeEditor(string text, bool flag)
+		public UpdateNotice(string text, bool flag)
 		{
 			wrapperCount = text;
 			captionInstance = flag;
