@@ -54,7 +54,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         private readonly List<string> _logins;
 
-        private readonly BuilderTokenTreeNodeEditor _settingsManager;
+        private readonly LoginsFileStorage _settingsManager;
 
         #endregion
 
@@ -91,7 +91,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             PreviewMouseDown += OnPreviewMouseDown;
             MouseDown += LoginWindowMouseDown;
 
-            _settingsManager = new BuilderTokenTreeNodeEditor(_programSettings);
+            _settingsManager = new LoginsFileStorage(_programSettings);
             // The saved list is ordered oldest first, so its last entry is the most recent login.
             // It is preselected, and focus moves to the password.
             _logins = _settingsManager.SearchStream().ToList();

@@ -9,11 +9,11 @@ namespace Client.UIX
     /// The logins the login window offers, one a line in a file of the terminal's folder under
     /// the user's application data, oldest first.
     /// </summary>
-    internal sealed class BuilderTokenTreeNodeEditor
+    internal sealed class LoginsFileStorage
     {
         private readonly string path;
 
-        public BuilderTokenTreeNodeEditor(IProgramSettings programSettings)
+        public LoginsFileStorage(IProgramSettings programSettings)
         {
             path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), programSettings.HomeFolderName, "Logins.txt");
         }
