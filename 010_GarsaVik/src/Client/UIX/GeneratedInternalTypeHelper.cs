@@ -4,14 +4,14 @@ namespace Client.UIX {
     
     
     /// <summary>
-    /// ActivatorInfoTreeNodeEditor
+    /// GeneratedInternalTypeHelper
     /// </summary>
     [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public sealed class ActivatorInfoTreeNodeEditor : System.Windows.Markup.InternalTypeHelper {
+    public sealed class GeneratedInternalTypeHelper : System.Windows.Markup.InternalTypeHelper {
         
-        public ActivatorInfoTreeNodeEditor() : 
+        public GeneratedInternalTypeHelper() : 
                 base() {
         }
         
