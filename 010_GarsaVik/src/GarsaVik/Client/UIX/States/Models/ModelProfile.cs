@@ -23,7 +23,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// after deserialization.
     /// </summary>
     [DataContract]
-    internal sealed class ModelProfile : ViewStateBase<LayoutGridEditor>, IOutlineEditableTreeNodeEditor
+    internal sealed class ModelProfile : ViewStateBase<LayoutGridEditor>, IActivatableViewState
     {
         private readonly DomainEventManager _domainEventManager;
 
@@ -269,7 +269,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 {
                     if (focusedViewStateIndex >= 0)
                     {
-                        var viewState = ChangeVector[focusedViewStateIndex] as IOutlineEditableTreeNodeEditor;
+                        var viewState = ChangeVector[focusedViewStateIndex] as IActivatableViewState;
                         if (viewState != null)
                         {
                             viewState.SplitEditor();
@@ -294,7 +294,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             foreach (IViewState viewState in ChildViews)
             {
-                var activatable = viewState as IOutlineEditableTreeNodeEditor;
+                var activatable = viewState as IActivatableViewState;
                 if(activatable != null)
                 {
                     activatable.SearchDomain();

@@ -21,7 +21,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// manager's active chart to decide whether it is selected.
     /// </summary>
     [DataContract]
-    internal sealed class ModelProfileItem : ViewStateBase<ClientPanelEditor>, IOutlineEditableTreeNodeEditor
+    internal sealed class ModelProfileItem : ViewStateBase<ClientPanelEditor>, IActivatableViewState
     {
         private IChartViewManager _chartViewManager;
         private ProfileItemView _control;

@@ -10,7 +10,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// A panel of a tab that becomes the active one when the tab is selected and gives that up when
     /// another tab is.
     /// </summary>
-    internal interface IOutlineEditableTreeNodeEditor
+    internal interface IActivatableViewState
     {
         void SplitEditor();
 
@@ -20,7 +20,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// <summary>
     /// The tab item's name for the same panel contract.
     /// </summary>
-    internal interface OutlineProviderTreeNodeEditor : IOutlineEditableTreeNodeEditor
+    internal interface OutlineProviderTreeNodeEditor : IActivatableViewState
     {
     }
 
