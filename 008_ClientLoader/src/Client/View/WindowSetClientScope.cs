@@ -31,7 +31,7 @@ namespace Client.View
     /// to; the login and logout events of the event manager announce the change.
     /// </summary>
     [Export(typeof(IWindowOrderManagement))]
-    public class WindowSetClientScope : IWindowOrderManagement, DeploymentInfoClientScope
+    public class WindowSetClientScope : IWindowOrderManagement, IOrderPresenter
     {
         private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 

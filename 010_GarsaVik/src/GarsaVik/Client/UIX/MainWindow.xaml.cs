@@ -1776,7 +1776,7 @@ namespace GarsaVik.Client.UIX
 
             IWindowOrderManagement orderManagement = GetOrderManagement();
 
-            var orderPresenter = orderManagement as DeploymentInfoClientScope;
+            var orderPresenter = orderManagement as IOrderPresenter;
             if (orderPresenter != null)
             {
                 orderPresenter.AllocateTextFile(symbol, new object[] { direction, chartViewManager.ActiveChartViewModel.PriceUnderMouse });
@@ -1813,7 +1813,7 @@ namespace GarsaVik.Client.UIX
                 symbol = chartViewManager.ActiveChartViewModel.InstrumentId;
             }
 
-            var orderPresenter = GetOrderManagement() as DeploymentInfoClientScope;
+            var orderPresenter = GetOrderManagement() as IOrderPresenter;
             return orderPresenter != null && chartViewManager != null
 
                            && chartViewManager.ActiveChartViewModel != null

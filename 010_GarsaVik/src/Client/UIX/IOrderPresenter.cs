@@ -6,7 +6,7 @@ namespace Client.UIX
     /// <summary>
     /// An order management that also opens pending orders for an instrument at a price.
     /// </summary>
-    public interface DeploymentInfoClientScope
+    public interface IOrderPresenter
     {
         void AllocateTextFile(Guid symbol, object[] parameters);
 
