@@ -60,7 +60,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         #region Public Delegates
 
-        public delegate void AddinScopeTreeNodeEditor(object sender);
+        public delegate void LoadingStartedHandler(object sender);
 
         public delegate void ControlEventArgsTreeNodeEditor(object sender);
 
@@ -70,7 +70,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         #region Public Events
 
-        public event AddinScopeTreeNodeEditor LoadingStarted;
+        public event LoadingStartedHandler LoadingStarted;
 
         public event ControlEventArgsTreeNodeEditor LoadingFinished;
 
