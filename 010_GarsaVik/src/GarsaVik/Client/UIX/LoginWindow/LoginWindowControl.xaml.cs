@@ -62,7 +62,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         public delegate void LoadingStartedHandler(object sender);
 
-        public delegate void ControlEventArgsTreeNodeEditor(object sender);
+        public delegate void LoadingFinishedHandler(object sender);
 
         public delegate void RegistryManagerTreeNodeEditor(object sender);
 
@@ -72,7 +72,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         public event LoadingStartedHandler LoadingStarted;
 
-        public event ControlEventArgsTreeNodeEditor LoadingFinished;
+        public event LoadingFinishedHandler LoadingFinished;
 
         #endregion
 
