@@ -5,7 +5,7 @@ namespace Client.UIX
 {
 	internal sealed class UpdateNotice : ViewModelBase
 	{
-		public readonly bool captionInstance;
+		public readonly bool isCritical;
 		public readonly string wrapperCount;
 
 		/// <summary>
@@ -14,7 +14,7 @@ namespace Client.UIX
 		public UpdateNotice(string text, bool flag)
 		{
 			wrapperCount = text;
-			captionInstance = flag;
+			isCritical = flag;
 		}
 	}
 }

@@ -517,8 +517,8 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private void OnUpdatesChanged(object sender, NotifyCollectionChangedEventArgs e) {
             if (e.NewItems != null) {
                 foreach (UpdateNotice note in e.NewItems) {
-                    eventLogger.SortProject(note.captionInstance ? LogEvent.V_304_C_ErrorOccurred : LogEvent.V_305_C_NotificationOccurred);
-                    var styleId = note.captionInstance ? "GreenAlertButton" : "NoAlert";
+                    eventLogger.SortProject(note.isCritical ? LogEvent.V_304_C_ErrorOccurred : LogEvent.V_305_C_NotificationOccurred);
+                    var styleId = note.isCritical ? "GreenAlertButton" : "NoAlert";
                     var notificationButton = new AdvancedButton {
                         ContentDefault = new Control {
                             Style = Application.Current.FindResource(styleId) as Style
@@ -554,7 +554,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 };
 
                 object noticeView;
-                if (update.captionInstance) {
+                if (update.isCritical) {
                     noticeView = new NotificationCriticalView(note);
                 }
                 else {
@@ -564,7 +564,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 _notificationWindow = new BaseWindow {
                     Content = new BaseWindowWrapper {
                         Title =
-                            update.captionInstance
+                            update.isCritical
                                 ? GarsaVikResources.Popups_NotificationView_Critical_Title
                                 : GarsaVikResources.Popups_NotificationView_Title,
                         Content = noticeView
