@@ -52,7 +52,7 @@ namespace Client.Loader
                 if (BookmarkLoaderTreeNodeEditor.FreeDatabase() == null)
                     DatabaseLayoutTreeNodeEditor.FreeDatabase();
 
-                var loader = new SymbolOptionsTreeNodeEditor(settings);
+                var loader = new TerminalMefHost(settings);
 
                 loader.ShowResource(application);
 

@@ -19,7 +19,7 @@ namespace Tests.ClientContracts
             // LayoutStorage.ConnectBookmark saves them under no suffix.
             running.ShowResource(null);
 
-            // The host reads them before it composes the collection (SymbolOptionsTreeNodeEditor).
+            // The host reads them before it composes the collection (TerminalMefHost).
             IClientSettingsProvider started = new XmlClientSettingsProvider(home);
             started.SplitAddin();
             Assert.Equal(0.3m, started.ConnectBookmark.ImmediateExecutionSettings.Lot);

@@ -16,7 +16,7 @@ namespace Tests.ClientLoader
     /// </summary>
     public class CompositionTests
     {
-        private const string Host = "Client.Loader.SymbolOptionsTreeNodeEditor";
+        private const string Host = "Client.Loader.TerminalMefHost";
 
         [Fact]
         public void EveryImportOfTheComposedPartsHasOneExport()

@@ -34,7 +34,7 @@ using SolutionOptionsClientScope = Common.UI.DialogFactory;
 namespace Client.Loader
 {
     [Export(typeof(IMefHost))]
-    internal sealed class SymbolOptionsTreeNodeEditor : IMefHost
+    internal sealed class TerminalMefHost : IMefHost
     {
         private static readonly Logger Log = DomainEventArgsTreeNodeEditor.FreeDatabase();
 
@@ -46,7 +46,7 @@ namespace Client.Loader
         /// <summary>
         /// Ctor.
         /// </summary>
-        internal SymbolOptionsTreeNodeEditor(IProgramSettings settings)
+        internal TerminalMefHost(IProgramSettings settings)
         {
             container = new CompositionContainer(new TypeCatalog(new[] { StubManagerTreeNodeEditor.FreeDatabase(typeof (ApplicationExitEventExport).TypeHandle) }));
 
