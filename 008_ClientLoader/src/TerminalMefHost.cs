@@ -144,7 +144,7 @@ namespace Client.Loader
                 root[8] = settingsManager;
                 root[9] = new CommandScope(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap);
 
-                root[10] = new TreeNodeEditor();
+                root[10] = new WebPageAddresses();
                 root[11] = new ModelMarketWatchFactory();
 
                 root[12] = new ImmediateExecutionModelFactory();

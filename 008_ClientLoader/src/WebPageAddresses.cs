@@ -11,7 +11,7 @@ namespace Client.Loader
     /// A page whose address is left empty there is null.
     /// </summary>
     [Export(typeof(FunctionFactoryFunctionType))]
-    internal sealed class TreeNodeEditor : FunctionFactoryFunctionType
+    internal sealed class WebPageAddresses : FunctionFactoryFunctionType
     {
         public Uri Registration
         {
