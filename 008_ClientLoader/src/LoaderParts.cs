@@ -7,7 +7,7 @@ namespace Client.Loader
     /// host's composition: composing it hands them the localization context, the program's culture,
     /// in which they read their texts.
     /// </summary>
-    internal sealed class DriveConverterTreeNodeEditor : LocalizableStrings
+    internal sealed class ContractsLocalizableStrings : LocalizableStrings
     {
     }
 }

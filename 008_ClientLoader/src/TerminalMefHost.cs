@@ -157,7 +157,7 @@ namespace Client.Loader
 
                 root[16] = new ModelIndicatorsFactory();
 
-                root[17] = new DriveConverterTreeNodeEditor();
+                root[17] = new ContractsLocalizableStrings();
 
                 root[18] = new DriveSerializer();
 
