@@ -165,7 +165,7 @@ namespace Client.Loader
 
                 root[20] = new StreamOptions();
 
-                root[21] = new WindowSetClientScope(functionType, editorCollection, methodList);
+                root[21] = new WindowOrderManagement(functionType, editorCollection, methodList);
 
                 root[22] = new MenuTabItemFactory();
 

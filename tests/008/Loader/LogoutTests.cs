@@ -9,7 +9,7 @@ namespace Tests.ClientLoader
     /// <summary>The trade commands after the trade account is logged out (parts 016 and 008).</summary>
     public class LogoutTests
     {
-        private sealed class Windows : WindowSetClientScope
+        private sealed class Windows : WindowOrderManagement
         {
             public Windows(IEventManager events, IClientTradeProcessor processor) : base(events, null, null)
             {

@@ -30,7 +30,7 @@ namespace Tests.ClientLoader
     public class OrderWindowsTests
     {
         /// <summary>The trade workspace's order management, recording the windows it opens.</summary>
-        private sealed class RecordedWindows : WindowSetClientScope
+        private sealed class RecordedWindows : WindowOrderManagement
         {
             public readonly List<object[]> Opened = new List<object[]>();
 
@@ -206,7 +206,7 @@ namespace Tests.ClientLoader
         public void TheStartComposesOneOrderManagementPerContract()
         {
             var trading = new Trading();
-            var trade = new WindowSetClientScope(trading.Events, null, null);
+            var trade = new WindowOrderManagement(trading.Events, null, null);
             var programming = new PcitureStreamClientScope(trading.Events, null, null, null);
             var tester = new TesterWindowOrderFactory(null);
             var importer = new Importer();

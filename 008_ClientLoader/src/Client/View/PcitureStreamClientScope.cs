@@ -12,7 +12,7 @@ namespace Client.View
     /// whose tick charts the workspace's own chart view manager makes.
     /// </summary>
     [Export(typeof(FileConverterClientScope))]
-    public sealed class PcitureStreamClientScope : WindowSetClientScope, FileConverterClientScope
+    public sealed class PcitureStreamClientScope : WindowOrderManagement, FileConverterClientScope
     {
         private readonly IManagementChartViewManager chartViewManager;
 

@@ -16,7 +16,7 @@ namespace Client.View
     /// tester's active chart. Trade commands can run while the run goes on (not while it is paused
     /// or over); the run's status changes announce it.
     /// </summary>
-    public class TesterWindowOrderManagement : WindowSetClientScope
+    public class TesterWindowOrderManagement : WindowOrderManagement
     {
         private readonly IChartManager chartManager;
         private readonly IChartViewManager chartViewManager;

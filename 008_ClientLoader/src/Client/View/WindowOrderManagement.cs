@@ -31,7 +31,7 @@ namespace Client.View
     /// to; the login and logout events of the event manager announce the change.
     /// </summary>
     [Export(typeof(IWindowOrderManagement))]
-    public class WindowSetClientScope : IWindowOrderManagement, IOrderPresenter
+    public class WindowOrderManagement : IWindowOrderManagement, IOrderPresenter
     {
         private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 
@@ -39,7 +39,7 @@ namespace Client.View
         private readonly IUserSettingsProvider userSettingsProvider;
         private readonly XmlClientSettingsProvider clientSettings;
 
-        public WindowSetClientScope(IEventManager eventManager, IUserSettingsProvider userSettingsProvider, XmlClientSettingsProvider clientSettings)
+        public WindowOrderManagement(IEventManager eventManager, IUserSettingsProvider userSettingsProvider, XmlClientSettingsProvider clientSettings)
         {
             this.eventManager = eventManager;
             this.userSettingsProvider = userSettingsProvider;
