@@ -217,7 +217,7 @@ namespace Client.Loader
                 root[48] = new ManagementIndicatorsModelFactory();
 
                 root[49] = activityContext;
-                root[50] = new PcitureStreamClientScope(functionType, activityContext, editorCollection, methodList);
+                root[50] = new ManagementWindowOrderManagement(functionType, activityContext, editorCollection, methodList);
 
                 root[51] = new TestingReportsModelFactory();
 

@@ -207,7 +207,7 @@ namespace Tests.ClientLoader
         {
             var trading = new Trading();
             var trade = new WindowOrderManagement(trading.Events, null, null);
-            var programming = new PcitureStreamClientScope(trading.Events, null, null, null);
+            var programming = new ManagementWindowOrderManagement(trading.Events, null, null, null);
             var tester = new TesterWindowOrderFactory(null);
             var importer = new Importer();
             var batch = new CompositionBatch();

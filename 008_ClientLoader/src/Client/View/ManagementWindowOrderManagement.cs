@@ -12,11 +12,11 @@ namespace Client.View
     /// whose tick charts the workspace's own chart view manager makes.
     /// </summary>
     [Export(typeof(FileConverterClientScope))]
-    public sealed class PcitureStreamClientScope : WindowOrderManagement, FileConverterClientScope
+    public sealed class ManagementWindowOrderManagement : WindowOrderManagement, FileConverterClientScope
     {
         private readonly IManagementChartViewManager chartViewManager;
 
-        public PcitureStreamClientScope(IEventManager eventManager, IManagementChartViewManager chartViewManager, IUserSettingsProvider userSettingsProvider,
+        public ManagementWindowOrderManagement(IEventManager eventManager, IManagementChartViewManager chartViewManager, IUserSettingsProvider userSettingsProvider,
             XmlClientSettingsProvider clientSettings)
             : base(eventManager, userSettingsProvider, clientSettings)
         {
