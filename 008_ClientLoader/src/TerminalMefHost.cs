@@ -204,7 +204,7 @@ namespace Client.Loader
 
                 root[42] = new TestingLogsModelFactory();
 
-                root[43] = new ActionLayoutClientScope();
+                root[43] = new DialogMessageJournal();
 
                 root[44] = new ModelManagementMarketWatchFactory();
 

@@ -21,7 +21,7 @@ namespace Tests.ClientLoader
         [Fact]
         public void EveryImportOfTheComposedPartsHasOneExport()
         {
-            var file = typeof(Client.View.ActionLayoutClientScope).Assembly.Location;
+            var file = typeof(Client.View.DialogMessageJournal).Assembly.Location;
             var folder = Path.GetDirectoryName(file);
             var resolver = new DefaultAssemblyResolver();
             resolver.AddSearchDirectory(folder);

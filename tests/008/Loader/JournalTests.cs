@@ -20,7 +20,7 @@ namespace Tests.ClientLoader
         {
             var systemLog = new SystemLogService(null, null);
             var container = new CompositionContainer();
-            container.ComposeParts(new DialogFactory(), new ActionLayoutClientScope(), systemLog);
+            container.ComposeParts(new DialogFactory(), new DialogMessageJournal(), systemLog);
             var journal = container.GetExportedValue<IMessageService>();
 
             journal.WriteLog(new LogMessage(MessageType.Critical, true));

@@ -13,7 +13,7 @@ namespace Client.View
     /// other type as a notification, with its type.
     /// </summary>
     [Export(typeof(IMessageService))]
-    public sealed class ActionLayoutClientScope : IMessageService
+    public sealed class DialogMessageJournal : IMessageService
     {
         [Import]
         private ISystemLog SystemLog { get; set; }
