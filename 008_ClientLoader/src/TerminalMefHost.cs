@@ -100,7 +100,7 @@ namespace Client.Loader
             var tradeVmFactory = new FactoryTradeVm(functionType, networkManager, instrumentsVm);
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
-            var editorCollection = new EditorCollection(settingsManager.BatchBuildSelection(), deploymentService);
+            var editorCollection = new UserSettingsProvider(settingsManager.BatchBuildSelection(), deploymentService);
             var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 

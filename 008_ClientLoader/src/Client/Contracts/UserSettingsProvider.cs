@@ -17,14 +17,14 @@ namespace Client.Contracts
     /// and after a reset, the settings are the defaults of the theme the terminal starts with.
     /// </summary>
     [Export(typeof(IUserSettingsProvider))]
-    public sealed class EditorCollection : IUserSettingsProvider
+    public sealed class UserSettingsProvider : IUserSettingsProvider
     {
         private static readonly DataContractSerializer Serializer = new DataContractSerializer(typeof(UserSettingsData));
 
         private readonly int themeIndex;
         private readonly DriveOptionsFunctionType repository;
 
-        public EditorCollection(int themeIndex, ConditionAttributeFunctionType repositoryFactory)
+        public UserSettingsProvider(int themeIndex, ConditionAttributeFunctionType repositoryFactory)
         {
             this.themeIndex = themeIndex;
             repository = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
