@@ -74,7 +74,7 @@ namespace Client.Loader
 
             var networkManager = new NetworkManagerFunctionType(functionType, operationsDecorator, imageHelper, deploymentService);
 
-            var directoryConverter = new DirectoryConverterFunctionType(operationsDecorator, operationsDecorator, functionType, deploymentService, networkManager);
+            var directoryConverter = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, functionType, deploymentService, networkManager);
 
             var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, functionType, operationsDecorator, deploymentService, operationsDecorator, directoryConverter);
             var builderTree = new BuilderTreeFunctionType(functionType, directoryConverter, dispatcherContext);

@@ -99,14 +99,14 @@ namespace Tests.ClientLoader
 
         private readonly TreeNodeDictionaryFunctionType events = new TreeNodeDictionaryFunctionType();
         private readonly BarsService bars = new BarsService();
-        private readonly DirectoryConverterFunctionType instruments;
+        private readonly LiveInstrumentsProcessor instruments;
         private readonly SolutionStackFunctionType factory;
         private readonly ClientInstrument eurusd;
 
         /// <summary>The instruments processor with EURUSD logged in, and the factory composed as the host composes it.</summary>
         public ChartsTests()
         {
-            instruments = new DirectoryConverterFunctionType(new QuoteService(), bars, events, null, null);
+            instruments = new LiveInstrumentsProcessor(new QuoteService(), bars, events, null, null);
             factory = new SolutionStackFunctionType(events, instruments, null, null);
             new CompositionContainer().ComposeParts(factory, bars);
 

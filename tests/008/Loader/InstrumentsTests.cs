@@ -19,7 +19,7 @@ namespace Tests.ClientLoader
         {
             var events = new TreeNodeDictionaryFunctionType();
             var quotes = new QuoteService();
-            var processor = new DirectoryConverterFunctionType(quotes, new BarsService(), events, null, null);
+            var processor = new LiveInstrumentsProcessor(quotes, new BarsService(), events, null, null);
             var usd = new Currency(Guid.NewGuid(), "USD", true);
             var eurusd = new ClientInstrument(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);
             var account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 0m, new ClientPosition[0],

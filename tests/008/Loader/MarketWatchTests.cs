@@ -17,7 +17,7 @@ namespace Tests.ClientLoader
         public void AQuoteMovesTheInstrumentsBidAndAskInTheMarketWatch()
         {
             var events = new TreeNodeDictionaryFunctionType();
-            var processor = new DirectoryConverterFunctionType(new QuoteService(), new BarsService(), events, null, null);
+            var processor = new LiveInstrumentsProcessor(new QuoteService(), new BarsService(), events, null, null);
             var marketWatch = new InstrumentsVm(processor, events, new FactoryMarketVm(events));
             var usd = new Currency(Guid.NewGuid(), "USD", true);
             var eurusd = new ClientInstrument(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, events);

@@ -84,7 +84,7 @@ namespace Tests.ViewModel
         public readonly BarsService Bars = new BarsService();
         public readonly MarketService Market = new MarketService();
         public readonly SystemLogService Log;
-        public readonly DirectoryConverterFunctionType Instruments;
+        public readonly LiveInstrumentsProcessor Instruments;
         public readonly NetworkManagerFunctionType TradeProcessor;
         public readonly ClientHistoryPositionProcessor History;
         public readonly ProgramDataProvider Provider;
@@ -96,7 +96,7 @@ namespace Tests.ViewModel
         public Terminal()
         {
             Log = new SystemLogService(Events, null);
-            Instruments = new DirectoryConverterFunctionType(new QuoteService(), Bars, Events, null, null);
+            Instruments = new LiveInstrumentsProcessor(new QuoteService(), Bars, Events, null, null);
             TradeProcessor = new NetworkManagerFunctionType(Events, new LoginService(), Log, new NoRepositories());
             History = new ClientHistoryPositionProcessor(null, Events, new PositionService(), null, null, Instruments);
             var builderTree = new BuilderTreeFunctionType(Events, Instruments, null);

@@ -15,7 +15,7 @@ namespace Model.Client
     /// </summary>
     [Export(typeof(IInstrumentsProcessor))]
     [Export(typeof(IServerTime))]
-    public sealed class DirectoryConverterFunctionType : IInstrumentsProcessor, IServerTime
+    public sealed class LiveInstrumentsProcessor : IInstrumentsProcessor, IServerTime
     {
         /// <summary>
         /// Ticks kept per instrument.
@@ -28,7 +28,7 @@ namespace Model.Client
         private readonly IdentityList<Instrument> instruments = new IdentityList<Instrument>(i => i.Id);
         private readonly Dictionary<Guid, InstrumentHistory> histories = new Dictionary<Guid, InstrumentHistory>();
 
-        public DirectoryConverterFunctionType(IQuoteService quoteService, IBarProvider barsService, IEventManager eventManager,
+        public LiveInstrumentsProcessor(IQuoteService quoteService, IBarProvider barsService, IEventManager eventManager,
             ConditionAttributeFunctionType repositoryFactory, IClientTradeProcessor tradeProcessor)
         {
             this.quoteService = quoteService;
