@@ -85,7 +85,7 @@ namespace Client.Loader
 
             var emulatorTable = new ProgramsManager(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
 
-            var solutionStack = new SolutionStackFunctionType(functionType, directoryConverter, builderTree, emulatorTable);
+            var solutionStack = new LiveBarSeriesFactory(functionType, directoryConverter, builderTree, emulatorTable);
             databaseFactory.BarSeriesFactory = solutionStack;
             var projectDictionary = new ProjectDictionaryFunctionType(solutionStack,
                 conditionManager, directoryConverter, builderTree, emulatorTable, functionType);

@@ -100,14 +100,14 @@ namespace Tests.ClientLoader
         private readonly TreeNodeDictionaryFunctionType events = new TreeNodeDictionaryFunctionType();
         private readonly BarsService bars = new BarsService();
         private readonly LiveInstrumentsProcessor instruments;
-        private readonly SolutionStackFunctionType factory;
+        private readonly LiveBarSeriesFactory factory;
         private readonly ClientInstrument eurusd;
 
         /// <summary>The instruments processor with EURUSD logged in, and the factory composed as the host composes it.</summary>
         public ChartsTests()
         {
             instruments = new LiveInstrumentsProcessor(new QuoteService(), bars, events, null, null);
-            factory = new SolutionStackFunctionType(events, instruments, null, null);
+            factory = new LiveBarSeriesFactory(events, instruments, null, null);
             new CompositionContainer().ComposeParts(factory, bars);
 
             var usd = new Currency(Guid.NewGuid(), "USD", true);

@@ -88,7 +88,7 @@ namespace Tests.ViewModel
         public readonly NetworkManagerFunctionType TradeProcessor;
         public readonly ClientHistoryPositionProcessor History;
         public readonly ProgramDataProvider Provider;
-        public readonly SolutionStackFunctionType BarSeriesFactory;
+        public readonly LiveBarSeriesFactory BarSeriesFactory;
         public readonly ProjectDictionaryFunctionType ChartsManager;
         public readonly ClientInstrument EurUsd;
         public readonly TradeAccount Account;
@@ -101,7 +101,7 @@ namespace Tests.ViewModel
             History = new ClientHistoryPositionProcessor(null, Events, new PositionService(), null, null, Instruments);
             var builderTree = new BuilderTreeFunctionType(Events, Instruments, null);
             Provider = new ProgramDataProvider(Events, TradeProcessor, History, Log, builderTree, null, null, null);
-            BarSeriesFactory = new SolutionStackFunctionType(Events, Instruments, builderTree, null);
+            BarSeriesFactory = new LiveBarSeriesFactory(Events, Instruments, builderTree, null);
             Provider.BarSeriesFactory = BarSeriesFactory;
             new CompositionContainer().ComposeParts(BarSeriesFactory, Bars);
             ChartsManager = new ProjectDictionaryFunctionType(BarSeriesFactory, new ChartStore(), Instruments, builderTree, null, Events);

@@ -23,7 +23,7 @@ namespace Model.Client
         private readonly IProgramsManager programsManager;
         private readonly IEventManager eventManager;
 
-        public ProjectDictionaryFunctionType(SolutionStackFunctionType solutionStack, IChartsRepository chartsRepository,
+        public ProjectDictionaryFunctionType(LiveBarSeriesFactory solutionStack, IChartsRepository chartsRepository,
             IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, IEventManager eventManager)
         {
             barSeriesFactory = solutionStack;

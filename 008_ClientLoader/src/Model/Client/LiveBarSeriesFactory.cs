@@ -17,7 +17,7 @@ namespace Model.Client
     /// its newest bar. The charts a series is attached to hear when its range grows.
     /// </summary>
     [Export(typeof(IBarSeriesFactory))]
-    public sealed class SolutionStackFunctionType : IBarSeriesFactory
+    public sealed class LiveBarSeriesFactory : IBarSeriesFactory
     {
         private readonly IEventManager eventManager;
         private readonly IInstrumentsProcessor instrumentsProcessor;
@@ -27,7 +27,7 @@ namespace Model.Client
         /// </summary>
         private readonly List<WeakReference<BarSeries>> series = new List<WeakReference<BarSeries>>();
 
-        public SolutionStackFunctionType(IEventManager eventManager, IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree,
+        public LiveBarSeriesFactory(IEventManager eventManager, IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree,
             IProgramsManager programsManager)
         {
             this.eventManager = eventManager;
@@ -78,13 +78,13 @@ namespace Model.Client
         /// </summary>
         private sealed class BarSeries : Marshallable, IBarSeries
         {
-            private readonly SolutionStackFunctionType factory;
+            private readonly LiveBarSeriesFactory factory;
             private readonly DataSeries<Bar> bars = new DataSeries<Bar>();
             private readonly List<Guid> charts = new List<Guid>();
             private readonly object syncRoot = new object();
             private IndexRange requested = IndexRange.Empty;
 
-            public BarSeries(SolutionStackFunctionType factory, Guid instrumentId, Period period, PriceType priceType, int priceScale)
+            public BarSeries(LiveBarSeriesFactory factory, Guid instrumentId, Period period, PriceType priceType, int priceScale)
             {
                 this.factory = factory;
                 InstrumentId = instrumentId;
