@@ -87,7 +87,7 @@ namespace Client.Loader
 
             var solutionStack = new LiveBarSeriesFactory(functionType, directoryConverter, builderTree, emulatorTable);
             databaseFactory.BarSeriesFactory = solutionStack;
-            var projectDictionary = new ProjectDictionaryFunctionType(solutionStack,
+            var projectDictionary = new LiveChartsManager(solutionStack,
                 conditionManager, directoryConverter, builderTree, emulatorTable, functionType);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(functionType, operationsDecorator, deploymentService);

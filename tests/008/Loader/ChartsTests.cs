@@ -192,7 +192,7 @@ namespace Tests.ClientLoader
         public void ChartWithAToolIsSavedAndReadBackThroughTheChartsManager()
         {
             var store = new ChartsStore();
-            var manager = new ProjectDictionaryFunctionType(factory, store, instruments, null, null, events);
+            var manager = new LiveChartsManager(factory, store, instruments, null, null, events);
 
             var chart = manager.PublishProject(Guid.Empty);
             Assert.NotEqual(Guid.Empty, chart.Id);

@@ -89,7 +89,7 @@ namespace Tests.ViewModel
         public readonly ClientHistoryPositionProcessor History;
         public readonly ProgramDataProvider Provider;
         public readonly LiveBarSeriesFactory BarSeriesFactory;
-        public readonly ProjectDictionaryFunctionType ChartsManager;
+        public readonly LiveChartsManager ChartsManager;
         public readonly ClientInstrument EurUsd;
         public readonly TradeAccount Account;
 
@@ -104,7 +104,7 @@ namespace Tests.ViewModel
             BarSeriesFactory = new LiveBarSeriesFactory(Events, Instruments, builderTree, null);
             Provider.BarSeriesFactory = BarSeriesFactory;
             new CompositionContainer().ComposeParts(BarSeriesFactory, Bars);
-            ChartsManager = new ProjectDictionaryFunctionType(BarSeriesFactory, new ChartStore(), Instruments, builderTree, null, Events);
+            ChartsManager = new LiveChartsManager(BarSeriesFactory, new ChartStore(), Instruments, builderTree, null, Events);
 
             var usd = new Currency(Guid.NewGuid(), "USD", true);
             EurUsd = new ClientInstrument(Guid.NewGuid(), "EURUSD", new Currency(Guid.NewGuid(), "EUR", false), usd, 5, 2, "", 5, Events,

@@ -15,7 +15,7 @@ namespace Model.Client
     /// charts and their tools there. The repository's writes run in the background.
     /// </summary>
     [Export(typeof(IChartsManager))]
-    public sealed class ProjectDictionaryFunctionType : IChartsManager
+    public sealed class LiveChartsManager : IChartsManager
     {
         private readonly IBarSeriesFactory barSeriesFactory;
         private readonly IChartsRepository chartsRepository;
@@ -23,7 +23,7 @@ namespace Model.Client
         private readonly IProgramsManager programsManager;
         private readonly IEventManager eventManager;
 
-        public ProjectDictionaryFunctionType(LiveBarSeriesFactory solutionStack, IChartsRepository chartsRepository,
+        public LiveChartsManager(LiveBarSeriesFactory solutionStack, IChartsRepository chartsRepository,
             IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, IEventManager eventManager)
         {
             barSeriesFactory = solutionStack;
