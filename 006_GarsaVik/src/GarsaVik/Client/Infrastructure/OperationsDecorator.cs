@@ -128,7 +128,7 @@ namespace GarsaVik.Client.Infrastructure
             // built and wired up.
             flow.SessionIdChanged += ClonePane;
 
-            var group = new SelectionResolverTreeNodeEditor(previousUri);
+            var group = new BarProvider(previousUri);
 
             rootSyncObject = group;
 
