@@ -1,4 +1,3 @@
-// Types that the files call under other names: the bar provider, and the date ranges of the bar
-// history (the same type as Model's time interval).
-global using BarProvider = Client.Infrastructure.BarProvider;
+// A type that the files call under another name: the date ranges of the bar history (the same type
+// as Model's time interval).
 global using PackageListFunctionType = Model.BuilderQueueFunctionType;
