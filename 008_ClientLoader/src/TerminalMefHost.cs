@@ -74,27 +74,27 @@ namespace Client.Loader
 
             var networkManager = new NetworkManagerFunctionType(functionType, operationsDecorator, imageHelper, deploymentService);
 
-            var directoryConverter = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, functionType, deploymentService, networkManager);
+            var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, functionType, deploymentService, networkManager);
 
-            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, functionType, operationsDecorator, deploymentService, operationsDecorator, directoryConverter);
-            var builderTree = new BuilderTreeFunctionType(functionType, directoryConverter, dispatcherContext);
+            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, functionType, operationsDecorator, deploymentService, operationsDecorator, instrumentsProcessor);
+            var builderTree = new BuilderTreeFunctionType(functionType, instrumentsProcessor, dispatcherContext);
 
-            var templateSerializer = new TemplateSerializerFunctionType(functionType, operationsDecorator, directoryConverter);
+            var templateSerializer = new TemplateSerializerFunctionType(functionType, operationsDecorator, instrumentsProcessor);
 
             var databaseFactory = new ProgramDataProvider(functionType, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
 
             var emulatorTable = new ProgramsManager(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
 
-            var solutionStack = new LiveBarSeriesFactory(functionType, directoryConverter, builderTree, emulatorTable);
+            var solutionStack = new LiveBarSeriesFactory(functionType, instrumentsProcessor, builderTree, emulatorTable);
             databaseFactory.BarSeriesFactory = solutionStack;
             var projectDictionary = new LiveChartsManager(solutionStack,
-                conditionManager, directoryConverter, builderTree, emulatorTable, functionType);
+                conditionManager, instrumentsProcessor, builderTree, emulatorTable, functionType);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(functionType, operationsDecorator, deploymentService);
             var menuItemFactory = new SignalsProcessor(functionType, operationsDecorator);
 
             var marketVmFactory = new FactoryMarketVm(functionType);
-            var instrumentsVm = new InstrumentsVm(directoryConverter, functionType, marketVmFactory);
+            var instrumentsVm = new InstrumentsVm(instrumentsProcessor, functionType, marketVmFactory);
 
             var programsVmManager = new ProgramsVmManager(emulatorTable, functionType);
             var tradeVmFactory = new FactoryTradeVm(functionType, networkManager, instrumentsVm);
@@ -104,11 +104,11 @@ namespace Client.Loader
             var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 
-            var reportsToolBarVm = new ReportsToolBarVm(functionType, settings, directoryConverter, serverSite, networkManager);
+            var reportsToolBarVm = new ReportsToolBarVm(functionType, settings, instrumentsProcessor, serverSite, networkManager);
             var tradeVm = new TradeVm(networkManager.Current, functionType, tradeVmFactory, networkManager, reportsToolBarVm);
             var testingContext = new TestingContext();
             var contextMenuCommands = new ContextMenuCommands();
-            var testingReportsToolBarVm = new TestingReportsToolBarVm(functionType, settings, directoryConverter, serverSite, networkManager, testingContext);
+            var testingReportsToolBarVm = new TestingReportsToolBarVm(functionType, settings, instrumentsProcessor, serverSite, networkManager, testingContext);
             var reportsContext = new ReportsContext();
             var clientInfo = new ClientInfo();
             ((ReportsContext)clientInfo).IsTester = true;
@@ -242,7 +242,7 @@ namespace Client.Loader
                 root[62] = functionType;
                 root[63] = operationsDecorator;
                 root[64] = queueResolver;
-                root[65] = directoryConverter;
+                root[65] = instrumentsProcessor;
                 root[66] = networkManager;
                 root[67] = emulatorTable;
                 root[68] = projectDictionary;
