@@ -85,9 +85,9 @@ namespace Client.Loader
 
             var emulatorTable = new ProgramsManager(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
 
-            var solutionStack = new LiveBarSeriesFactory(functionType, instrumentsProcessor, builderTree, emulatorTable);
-            databaseFactory.BarSeriesFactory = solutionStack;
-            var projectDictionary = new LiveChartsManager(solutionStack,
+            var barSeriesFactory = new LiveBarSeriesFactory(functionType, instrumentsProcessor, builderTree, emulatorTable);
+            databaseFactory.BarSeriesFactory = barSeriesFactory;
+            var projectDictionary = new LiveChartsManager(barSeriesFactory,
                 conditionManager, instrumentsProcessor, builderTree, emulatorTable, functionType);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(functionType, operationsDecorator, deploymentService);
@@ -273,7 +273,7 @@ namespace Client.Loader
                 root[87] = analyseContext;
                 root[88] = clientInfo;
                 root[89] = new TesterWindowOrderFactory(editorCollection);
-                root[90] = solutionStack;
+                root[90] = barSeriesFactory;
                 root[91] = new TradeToolBarViewModel();
 
                 SolutionCollectionTreeNodeEditor.FreeDatabase(output, root);
