@@ -87,7 +87,7 @@ namespace Client.Loader
 
             var barSeriesFactory = new LiveBarSeriesFactory(functionType, instrumentsProcessor, builderTree, emulatorTable);
             databaseFactory.BarSeriesFactory = barSeriesFactory;
-            var projectDictionary = new LiveChartsManager(barSeriesFactory,
+            var chartsManager = new LiveChartsManager(barSeriesFactory,
                 conditionManager, instrumentsProcessor, builderTree, emulatorTable, functionType);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(functionType, operationsDecorator, deploymentService);
@@ -245,7 +245,7 @@ namespace Client.Loader
                 root[65] = instrumentsProcessor;
                 root[66] = networkManager;
                 root[67] = emulatorTable;
-                root[68] = projectDictionary;
+                root[68] = chartsManager;
                 root[69] = imageHelper;
                 root[70] = directoryDesigner;
                 root[71] = menuItemFactory;
