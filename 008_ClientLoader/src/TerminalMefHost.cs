@@ -100,7 +100,7 @@ namespace Client.Loader
             var tradeVmFactory = new FactoryTradeVm(functionType, networkManager, instrumentsVm);
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
-            var editorCollection = new UserSettingsProvider(settingsManager.BatchBuildSelection(), deploymentService);
+            var userSettingsProvider = new UserSettingsProvider(settingsManager.BatchBuildSelection(), deploymentService);
             var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 
@@ -135,7 +135,7 @@ namespace Client.Loader
                 root[2] = methodList;
 
                 root[3] = templateSerializer;
-                root[4] = editorCollection;
+                root[4] = userSettingsProvider;
                 root[5] = new SolutionOptionsClientScope();
 
                 root[6] = new PluginMain(settings, SqlCeConnectionFactory);
@@ -165,7 +165,7 @@ namespace Client.Loader
 
                 root[20] = new StreamOptions();
 
-                root[21] = new WindowOrderManagement(functionType, editorCollection, methodList);
+                root[21] = new WindowOrderManagement(functionType, userSettingsProvider, methodList);
 
                 root[22] = new MenuTabItemFactory();
 
@@ -217,7 +217,7 @@ namespace Client.Loader
                 root[48] = new ManagementIndicatorsModelFactory();
 
                 root[49] = activityContext;
-                root[50] = new ManagementWindowOrderManagement(functionType, activityContext, editorCollection, methodList);
+                root[50] = new ManagementWindowOrderManagement(functionType, activityContext, userSettingsProvider, methodList);
 
                 root[51] = new TestingReportsModelFactory();
 
@@ -272,7 +272,7 @@ namespace Client.Loader
 
                 root[87] = analyseContext;
                 root[88] = clientInfo;
-                root[89] = new TesterWindowOrderFactory(editorCollection);
+                root[89] = new TesterWindowOrderFactory(userSettingsProvider);
                 root[90] = barSeriesFactory;
                 root[91] = new TradeToolBarViewModel();
 
