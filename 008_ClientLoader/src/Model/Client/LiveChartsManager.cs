@@ -23,10 +23,10 @@ namespace Model.Client
         private readonly IProgramsManager programsManager;
         private readonly IEventManager eventManager;
 
-        public LiveChartsManager(LiveBarSeriesFactory solutionStack, IChartsRepository chartsRepository,
+        public LiveChartsManager(LiveBarSeriesFactory seriesFactory, IChartsRepository chartsRepository,
             IInstrumentsProcessor instrumentsProcessor, BuilderTreeFunctionType builderTree, IProgramsManager programsManager, IEventManager eventManager)
         {
-            barSeriesFactory = solutionStack;
+            barSeriesFactory = seriesFactory;
             this.chartsRepository = chartsRepository;
             this.instrumentsProcessor = instrumentsProcessor;
             this.programsManager = programsManager;
