@@ -100,7 +100,7 @@ namespace Client.Infrastructure
                 status = ConnectionStatus.NormalHight;
 			}
 
-			operations.HideMenu(status);
+			operations.SetConnectionStatus(status);
 		}
 
 		public void Dispose()

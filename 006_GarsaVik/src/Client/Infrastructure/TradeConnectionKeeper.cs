@@ -108,7 +108,7 @@ namespace Client.Infrastructure
                             throw new TimeoutException(ContextLoaderTreeNodeEditor.FreeDatabase(4894));
 
                         reconnected = true;
-                        operations.HideMenu(ConnectionStatus.NormalHight);
+                        operations.SetConnectionStatus(ConnectionStatus.NormalHight);
 
                         Logger.Trace(ContextLoaderTreeNodeEditor.FreeDatabase(4935));
 
@@ -121,7 +121,7 @@ namespace Client.Infrastructure
                     {
                         Logger.TraceException(ContextLoaderTreeNodeEditor.FreeDatabase(4982), exception);
 
-                        operations.HideMenu(ConnectionStatus.Unreacheble);
+                        operations.SetConnectionStatus(ConnectionStatus.Unreacheble);
 
                         // The server error is carried as the inner exception of the aggregate
                         // thrown by Wait.

@@ -215,7 +215,7 @@ namespace GarsaVik.Client.Infrastructure
         /// REQ-2.0-10.4.4 - Mind Node: "Calling Bars robot for Connection Status change".
         /// </summary>
         /// <param name="connectionStatus">Operations.Connection status</param>
-        internal void HideMenu(ConnectionStatus connectionStatus)
+        internal void SetConnectionStatus(ConnectionStatus connectionStatus)
         {
             // Repeating the same status publishes nothing, so subscribers see only real changes.
             if (managerInstance == connectionStatus)
@@ -254,7 +254,7 @@ namespace GarsaVik.Client.Infrastructure
 
             // During a proxy rebuild the status is left alone; see ClonePane.
             if (!queryEnabled)
-                HideMenu(ConnectionStatus.Disconnected);
+                SetConnectionStatus(ConnectionStatus.Disconnected);
 
             var webEx = ControlContextTreeNodeEditor.FreeComponent(e);
             if (webEx != null)
@@ -296,7 +296,7 @@ namespace GarsaVik.Client.Infrastructure
                 {
                     // Unlike the check above, this marks the connection Disconnected even while a
                     // rebuild is in progress.
-                    HideMenu(ConnectionStatus.Disconnected);
+                    SetConnectionStatus(ConnectionStatus.Disconnected);
                 }
 
                 url.Trace("Botd handling.Server code {0}", (int)code);
@@ -321,7 +321,7 @@ namespace GarsaVik.Client.Infrastructure
             // Transport errors reconnect only when no rebuild is already in progress.
             if (!queryEnabled)
             {
-                HideMenu(ConnectionStatus.Disconnected);
+                SetConnectionStatus(ConnectionStatus.Disconnected);
                 idHeader.PublishProject();
             }
         }
