@@ -432,10 +432,10 @@ namespace Client.Infrastructure
         private void ClearWindows()
         {
             this.logger.Trace("Очищаем окна программы от старых данных");
-            // A default ModificationType is wrapped and passed to RemoveControl, which is how old
+            // A default ModificationType is wrapped and passed to PublishNotification, which is how old
             // data is cleared from the windows.
             var test = new ActionTypeFunctionType(default(ModificationType));
-            operationsDecorator.RemoveControl(test);
+            operationsDecorator.PublishNotification(test);
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ namespace Client.Infrastructure
 				var updateType = updateNotification.Type.SplitAddin();
 				this.logger.Trace(string.Format(@"New nofification ""{0}""", string.Format(@"Update: {0}", updateType)));
 				// The update type is converted to the client enum before the event is built.
-				this.operations.RemoveControl(new IconQueueFunctionType(updateType));
+				this.operations.PublishNotification(new IconQueueFunctionType(updateType));
 				return;
 			}
 
@@ -98,7 +98,7 @@ namespace Client.Infrastructure
 				this.logger.Trace(string.Format(@"New nofification ""{0}""", @"TradeConditions changed"));
 				// The first flag is set only for the All type and the second only for
 				// InstrumentsActivationStatusChanged. Any other type sends both as false.
-				this.operations.RemoveControl(new TradeConditionChangedEvent(tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.All, tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.InstrumentsActivationStatusChanged));
+				this.operations.PublishNotification(new TradeConditionChangedEvent(tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.All, tradeConditionsNotification.Type == NotificationTradeConditionsDTO.ModificationType.InstrumentsActivationStatusChanged));
 			}
 
 			var barsNotification = notification as NotificationBarsDTO;
@@ -106,7 +106,7 @@ namespace Client.Infrastructure
 			{
 				var barsUpdateNotification = new ControlConverterFunctionType();
 				this.logger.Trace(string.Format(@"New nofification ""{0}""", "BARS updated"));
-				this.operations.RemoveControl(barsUpdateNotification);
+				this.operations.PublishNotification(barsUpdateNotification);
 			}
 		}
 
@@ -119,7 +119,7 @@ namespace Client.Infrastructure
 			var timestamp = notification.Timestamp.FreeDatabase();
 			var note = new ServerPositionChangedEvent(this.session.AccountId, notification.PositionId, timestamp, type);
 			this.logger.Trace(@"New nofification ""Position positionId={0}, modificationType={1}""", note.PositionId, note.Type);
-			this.operations.RemoveControl(note);
+			this.operations.PublishNotification(note);
 		}
 
 		private void PublishBalanceChanged(NotificationBalanceDTO notification)
@@ -143,7 +143,7 @@ namespace Client.Infrastructure
 					// так что ставим взаит
 					var balance = this.operations.GetBalance().Result;
 					this.logger.Trace(@"New nofification ""Balance {0}""", balance);
-					this.operations.RemoveControl(new BalanceChangedEvent(balance));
+					this.operations.PublishNotification(new BalanceChangedEvent(balance));
 				}
 				catch (Exception exception)
 				{
@@ -156,14 +156,14 @@ namespace Client.Infrastructure
 		{
 			this.logger.Trace(string.Format(@"New nofification ""{0}""", @"Account details changed"));
 			var @event = new ActionTypeFunctionType(modificationType.ShowPane());
-			this.operations.RemoveControl(@event);
+			this.operations.PublishNotification(@event);
 		}
 
 		private void PublishSwapUpdated()
 		{
 			this.logger.Trace(string.Format(@"New nofification ""{0}""", "Swap file updated"));
 			var fileUpdateNotification = new PcitureOptionsFunctionType();
-			this.operations.RemoveControl(fileUpdateNotification);
+			this.operations.PublishNotification(fileUpdateNotification);
 		}
 
 		#endregion

@@ -142,7 +142,7 @@ namespace Client.Infrastructure
                         // The account no longer exists, so retrying is pointless.
                         if (serverException != null && serverException.ErrorCode == ServerErrorCode.TradeAccountWasNotFound)
                         {
-                            operations.RemoveControl(new ConnectionTreeFunctionType(AccountId));
+                            operations.PublishNotification(new ConnectionTreeFunctionType(AccountId));
                             return;
                         }
 
@@ -156,7 +156,7 @@ namespace Client.Infrastructure
         {
             var notification = new ActionTypeFunctionType(ModificationType.Remove);
 
-            operations.RemoveControl(notification);
+            operations.PublishNotification(notification);
         }
 
         private int GetNextReconnectDelay()
@@ -197,7 +197,7 @@ namespace Client.Infrastructure
             // from a first login.
             var notification = new ActivityListFunctionType(tradeAccount, isReconnecting);
 
-            operations.RemoveControl(notification);
+            operations.PublishNotification(notification);
 
             disconnectNotified = false;
             // Clearing these lets the next disconnect be notified and a new reconnect start.
@@ -212,7 +212,7 @@ namespace Client.Infrastructure
                 return;
 
             disconnectNotified = true;
-            operations.RemoveControl(new AccountLoggedOutEvent(AccountId));
+            operations.PublishNotification(new AccountLoggedOutEvent(AccountId));
         }
     }
 }

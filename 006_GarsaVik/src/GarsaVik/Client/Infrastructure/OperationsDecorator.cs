@@ -223,7 +223,7 @@ namespace GarsaVik.Client.Infrastructure
 
             // The message is published before the field is updated. The post is asynchronous, so
             // subscribers run later on the UI context.
-            RemoveControl(new ConnectionStatusChanged(connectionStatus));
+            PublishNotification(new ConnectionStatusChanged(connectionStatus));
             managerInstance = connectionStatus;
         }
 
@@ -232,7 +232,7 @@ namespace GarsaVik.Client.Infrastructure
         /// REQ-2.0-10.4.4 - Mind Node: "Calling Bars robot for Close Status change".
         /// </summary>
         /// <param name="message">Operations.Closed message</param>
-        internal void RemoveControl<THandler>(THandler message) where THandler : class, PackageSiteFunctionType
+        internal void PublishNotification<THandler>(THandler message) where THandler : class, PackageSiteFunctionType
         {
             // Null messages are dropped. The handler runs on the captured synchronization context,
             // and idHeader.AccountId is read when the posted delegate runs, not when it is posted.
@@ -337,7 +337,7 @@ namespace GarsaVik.Client.Infrastructure
                 case ErrorStatus.BadData:
                     break;
                 case ErrorStatus.InvalidInstrument:
-                    RemoveControl(new MenuFactoryFunctionType());
+                    PublishNotification(new MenuFactoryFunctionType());
                     break;
                 case ErrorStatus.ProxyFull:
                     // The proxy is rebuilt under the current session id, or Guid.Empty if there is
