@@ -103,7 +103,7 @@ namespace GarsaVik.Client.Infrastructure
                 previousUri = nodeCount.GetInstance<IBarsService>(colorCache.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 syncObjectCollection = nodeCount.GetInstance<ITradeService>(colorCache.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
-                // Quotes only start flowing once ClonePane replaces it with a fully wired proxy.
+                // Quotes only start flowing once RebuildQuotesProxy replaces it with a fully wired proxy.
                 nextSession = new QuoteSubscriptionService
                 {
                     QuotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec)
@@ -126,7 +126,7 @@ namespace GarsaVik.Client.Infrastructure
             lineDisposed = flow;
             // Whenever the login flow raises SessionIdChanged with a session id, a new quotes proxy is
             // built and wired up.
-            flow.SessionIdChanged += ClonePane;
+            flow.SessionIdChanged += RebuildQuotesProxy;
 
             var group = new BarProvider(previousUri);
 
@@ -149,7 +149,7 @@ namespace GarsaVik.Client.Infrastructure
         ///                        and 
         ///                        Getting Listener for Remote Events from Server" 
         /// </summary>
-        private void ClonePane(Guid versionList)
+        private void RebuildQuotesProxy(Guid versionList)
         {
             try
             {
@@ -252,7 +252,7 @@ namespace GarsaVik.Client.Infrastructure
             // wrappers let propagate out of the returned task.
             url.TraceException("Bars exception.", e);
 
-            // During a proxy rebuild the status is left alone; see ClonePane.
+            // During a proxy rebuild the status is left alone; see RebuildQuotesProxy.
             if (!queryEnabled)
                 SetConnectionStatus(ConnectionStatus.Disconnected);
 
@@ -342,7 +342,7 @@ namespace GarsaVik.Client.Infrastructure
                 case ErrorStatus.ProxyFull:
                     // The proxy is rebuilt under the current session id, or Guid.Empty if there is
                     // none yet.
-                    ClonePane(nodeCount.SessionId ?? Guid.Empty);
+                    RebuildQuotesProxy(nodeCount.SessionId ?? Guid.Empty);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("errorStatus");
