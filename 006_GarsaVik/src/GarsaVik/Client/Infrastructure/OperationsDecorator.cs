@@ -153,7 +153,7 @@ namespace GarsaVik.Client.Infrastructure
         {
             try
             {
-                // While this flag is set, ClosePackage and PrintForm do not mark the connection as
+                // While this flag is set, HandleServiceException and PrintForm do not mark the connection as
                 // Disconnected. Errors raised during a rebuild therefore do not trigger a second
                 // reconnect. The finally block clears the flag even if building the proxy throws.
                 queryEnabled = true;
@@ -246,7 +246,7 @@ namespace GarsaVik.Client.Infrastructure
         ///                        and 
         ///                        Getting Listener for Remote Events from Server" .
         /// </summary>
-        private void ClosePackage(Exception e)
+        private void HandleServiceException(Exception e)
         {
             // This method never returns normally. Every path ends in a ServerException, which the
             // wrappers let propagate out of the returned task.
@@ -410,9 +410,9 @@ namespace GarsaVik.Client.Infrastructure
                 if (versionList.Exception != null)
                 {
                     // Task.Exception is an AggregateException, so its first inner exception is the
-                    // real service failure. ClosePackage always throws, so Result is never read
+                    // real service failure. HandleServiceException always throws, so Result is never read
                     // for a faulted task.
-                    ClosePackage(versionList.Exception.InnerException);
+                    HandleServiceException(versionList.Exception.InnerException);
                 }
                 return versionList.Result;
             });
@@ -434,7 +434,7 @@ namespace GarsaVik.Client.Infrastructure
 
                 if (versionList.Exception != null)
                 {
-                    ClosePackage(versionList.Exception.InnerException);
+                    HandleServiceException(versionList.Exception.InnerException);
                 }
             });
         }
@@ -464,7 +464,7 @@ namespace GarsaVik.Client.Infrastructure
 
                 if (versionList.Exception != null)
                 {
-                    ClosePackage(versionList.Exception.InnerException);
+                    HandleServiceException(versionList.Exception.InnerException);
                 }
                 return versionList.Result;
             }, () => versionList.FreeDatabase());
@@ -494,7 +494,7 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task<TradeAccount> LoginTradeAccount(Guid accountId)
         {
-            // idHeader receives the wrapped task, so it sees failures after ClosePackage has
+            // idHeader receives the wrapped task, so it sees failures after HandleServiceException has
             // already translated them.
             Task<TradeAccount> task = FreeDisk(captionLength.LoginTradeAccount(accountId));
             idHeader.QuoteEditor(task, accountId);
