@@ -153,7 +153,7 @@ namespace GarsaVik.Client.Infrastructure
         {
             try
             {
-                // While this flag is set, HandleServiceException and PrintForm do not mark the connection as
+                // While this flag is set, HandleServiceException and OnQuotesProxyError do not mark the connection as
                 // Disconnected. Errors raised during a rebuild therefore do not trigger a second
                 // reconnect. The finally block clears the flag even if building the proxy throws.
                 queryEnabled = true;
@@ -171,7 +171,7 @@ namespace GarsaVik.Client.Infrastructure
                     {
                         quotesProxy.NewQuotes += BatchBuildOutline;
                         quotesProxy.NewErrorStatus += SelectFunction;
-                        quotesProxy.Error += PrintForm;
+                        quotesProxy.Error += OnQuotesProxyError;
                         wrapperList.ShowResource = quotesProxy;
                     }
                     else
@@ -186,7 +186,7 @@ namespace GarsaVik.Client.Infrastructure
                     {
                         oldProxy.NewQuotes -= BatchBuildOutline;
                         oldProxy.NewErrorStatus -= SelectFunction;
-                        oldProxy.Error -= PrintForm;
+                        oldProxy.Error -= OnQuotesProxyError;
                         oldProxy.NewAlert -= parentSyncObject.SplitAddin;
                         oldProxy.Dispose();
                     }
@@ -315,7 +315,7 @@ namespace GarsaVik.Client.Infrastructure
         /// REQ-2.0-9.16.3 - Mind Node: "Communication between Client and Server Fails because of Timeout expires"
         /// </summary>
         /// <param name="e">Operations.Operations exception</param>
-        private void PrintForm(Exception e)
+        private void OnQuotesProxyError(Exception e)
         {
             url.TraceException("OuotesProxy error", e);
             // Transport errors reconnect only when no rebuild is already in progress.
@@ -698,7 +698,7 @@ namespace GarsaVik.Client.Infrastructure
             // handlers removed.
             nextSession.QuotesProxy.NewQuotes -= BatchBuildOutline;
             nextSession.QuotesProxy.NewErrorStatus -= SelectFunction;
-            nextSession.QuotesProxy.Error -= PrintForm;
+            nextSession.QuotesProxy.Error -= OnQuotesProxyError;
             nextSession.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
             wrapperList.Dispose();
             nextSession.QuotesProxy.Dispose();
