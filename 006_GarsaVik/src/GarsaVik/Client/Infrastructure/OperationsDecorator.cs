@@ -170,7 +170,7 @@ namespace GarsaVik.Client.Infrastructure
                     if (!MultiWindowSettings.Current.IsCopy)
                     {
                         quotesProxy.NewQuotes += BatchBuildOutline;
-                        quotesProxy.NewErrorStatus += SelectFunction;
+                        quotesProxy.NewErrorStatus += OnQuotesErrorStatus;
                         quotesProxy.Error += OnQuotesProxyError;
                         wrapperList.ShowResource = quotesProxy;
                     }
@@ -185,7 +185,7 @@ namespace GarsaVik.Client.Infrastructure
                     if (oldProxy != null && !ReferenceEquals(oldProxy, quotesProxy))
                     {
                         oldProxy.NewQuotes -= BatchBuildOutline;
-                        oldProxy.NewErrorStatus -= SelectFunction;
+                        oldProxy.NewErrorStatus -= OnQuotesErrorStatus;
                         oldProxy.Error -= OnQuotesProxyError;
                         oldProxy.NewAlert -= parentSyncObject.SplitAddin;
                         oldProxy.Dispose();
@@ -326,7 +326,7 @@ namespace GarsaVik.Client.Infrastructure
             }
         }
 
-        private void SelectFunction(ErrorStatus errorStatus)
+        private void OnQuotesErrorStatus(ErrorStatus errorStatus)
         {
             switch (errorStatus)
             {
@@ -697,7 +697,7 @@ namespace GarsaVik.Client.Infrastructure
             // shutdown do not reach this instance. Only the proxy currently stored has its
             // handlers removed.
             nextSession.QuotesProxy.NewQuotes -= BatchBuildOutline;
-            nextSession.QuotesProxy.NewErrorStatus -= SelectFunction;
+            nextSession.QuotesProxy.NewErrorStatus -= OnQuotesErrorStatus;
             nextSession.QuotesProxy.Error -= OnQuotesProxyError;
             nextSession.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
             wrapperList.Dispose();
