@@ -169,7 +169,7 @@ namespace GarsaVik.Client.Infrastructure
                     // errors. A copy window receives alerts through the event bus instead.
                     if (!MultiWindowSettings.Current.IsCopy)
                     {
-                        quotesProxy.NewQuotes += BatchBuildOutline;
+                        quotesProxy.NewQuotes += OnNewQuotes;
                         quotesProxy.NewErrorStatus += OnQuotesErrorStatus;
                         quotesProxy.Error += OnQuotesProxyError;
                         wrapperList.ShowResource = quotesProxy;
@@ -184,7 +184,7 @@ namespace GarsaVik.Client.Infrastructure
                     nextSession.QuotesProxy = quotesProxy;
                     if (oldProxy != null && !ReferenceEquals(oldProxy, quotesProxy))
                     {
-                        oldProxy.NewQuotes -= BatchBuildOutline;
+                        oldProxy.NewQuotes -= OnNewQuotes;
                         oldProxy.NewErrorStatus -= OnQuotesErrorStatus;
                         oldProxy.Error -= OnQuotesProxyError;
                         oldProxy.NewAlert -= parentSyncObject.SplitAddin;
@@ -356,7 +356,7 @@ namespace GarsaVik.Client.Infrastructure
         /// </summary>
         /// <param name="quotes">Quotes</param>
         /// <remarks>Separate Task recommended becouse of editor initialisation</remarks>
-        private void BatchBuildOutline(IList<Quote> quotes)
+        private void OnNewQuotes(IList<Quote> quotes)
         {
             // REQ-2.0-83 - Client Polls Quotes from MT5 for Individual Requested Instruments
             var quoteEvents = QuoteDtoExtensions.ConnectBookmark(quotes).GroupBy(ToggleDialog);
@@ -696,7 +696,7 @@ namespace GarsaVik.Client.Infrastructure
             // Handlers are removed before the proxy is disposed, so events raised during its
             // shutdown do not reach this instance. Only the proxy currently stored has its
             // handlers removed.
-            nextSession.QuotesProxy.NewQuotes -= BatchBuildOutline;
+            nextSession.QuotesProxy.NewQuotes -= OnNewQuotes;
             nextSession.QuotesProxy.NewErrorStatus -= OnQuotesErrorStatus;
             nextSession.QuotesProxy.Error -= OnQuotesProxyError;
             nextSession.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
