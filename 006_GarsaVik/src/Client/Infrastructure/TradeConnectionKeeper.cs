@@ -63,9 +63,9 @@ namespace Client.Infrastructure
 
             reconnected = false;
 
-            // queryEnabled marks a reconnect already in progress; checked before and again inside
+            // reconnectInProgress marks a reconnect already in progress; checked before and again inside
             // the lock so only one thread runs the retry loop.
-            if (operations.queryEnabled)
+            if (operations.reconnectInProgress)
                 return;
 
             lock (syncRoot)
@@ -75,10 +75,10 @@ namespace Client.Infrastructure
                 if (reconnected)
                     return;
 
-                if (operations.queryEnabled)
+                if (operations.reconnectInProgress)
                     return;
 
-                operations.queryEnabled = true;
+                operations.reconnectInProgress = true;
 
                 operations.Dispose();
 
@@ -201,7 +201,7 @@ namespace Client.Infrastructure
 
             disconnectNotified = false;
             // Clearing these lets the next disconnect be notified and a new reconnect start.
-            operations.queryEnabled = false;
+            operations.reconnectInProgress = false;
             isReconnecting = false;
         }
 

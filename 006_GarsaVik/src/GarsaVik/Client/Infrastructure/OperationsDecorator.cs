@@ -51,7 +51,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly ILoginService activeGenerator;
         private readonly IBarsService previousUri;
         private readonly ITradeService syncObjectCollection;
-        internal volatile bool queryEnabled;
+        internal volatile bool reconnectInProgress;
         private readonly StoreTypeTreeNodeEditor captionLength;
         private readonly IClientSignalService lineDisposed;
         private readonly IBarProvider rootSyncObject;
@@ -156,7 +156,7 @@ namespace GarsaVik.Client.Infrastructure
                 // While this flag is set, HandleServiceException and OnQuotesProxyError do not mark the connection as
                 // Disconnected. Errors raised during a rebuild therefore do not trigger a second
                 // reconnect. The finally block clears the flag even if building the proxy throws.
-                queryEnabled = true;
+                reconnectInProgress = true;
 
                 if (DriveSettingsTreeNodeEditor.FreeComponent(versionList, Guid.Empty))
                 {
@@ -196,7 +196,7 @@ namespace GarsaVik.Client.Infrastructure
             }
             finally
             {
-                queryEnabled = false;
+                reconnectInProgress = false;
             }
         }
 
@@ -253,7 +253,7 @@ namespace GarsaVik.Client.Infrastructure
             url.TraceException("Bars exception.", e);
 
             // During a proxy rebuild the status is left alone; see RebuildQuotesProxy.
-            if (!queryEnabled)
+            if (!reconnectInProgress)
                 SetConnectionStatus(ConnectionStatus.Disconnected);
 
             var webEx = ControlContextTreeNodeEditor.FreeComponent(e);
@@ -319,7 +319,7 @@ namespace GarsaVik.Client.Infrastructure
         {
             url.TraceException("OuotesProxy error", e);
             // Transport errors reconnect only when no rebuild is already in progress.
-            if (!queryEnabled)
+            if (!reconnectInProgress)
             {
                 SetConnectionStatus(ConnectionStatus.Disconnected);
                 idHeader.PublishProject();
