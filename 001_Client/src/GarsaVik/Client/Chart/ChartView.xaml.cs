@@ -909,7 +909,7 @@ namespace GarsaVik.Client.Chart
 				var testingVm = ViewModel as TestingChartVm;
 				if (testingVm != null)
 				{
-					testingVm.EventManager.ShowPane<DialogSiteFunctionType>(OnRatesLoaded);
+					testingVm.EventManager.ShowPane<TesterRatesLoadedMessage>(OnRatesLoaded);
 				}
 				_cloneView.ChartControl.Width = printableWidth;
 				_cloneView.ChartControl.Height = printableHeight;
@@ -978,7 +978,7 @@ namespace GarsaVik.Client.Chart
 			return maxIdx;
 		}
 
-		private void OnRatesLoaded(DialogSiteFunctionType args)
+		private void OnRatesLoaded(TesterRatesLoadedMessage args)
 		{
 			// Only rate loads for this chart's instrument release the wait; the handler then
 			// unsubscribes itself.
@@ -988,7 +988,7 @@ namespace GarsaVik.Client.Chart
 			var item = ViewModel as TestingChartVm;
 			if (item != null)
 			{
-				item.EventManager.ResolveAddin<DialogSiteFunctionType>(OnRatesLoaded);
+				item.EventManager.ResolveAddin<TesterRatesLoadedMessage>(OnRatesLoaded);
 			}
 		}
 		#endregion

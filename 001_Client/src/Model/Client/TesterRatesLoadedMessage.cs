@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// The tester loaded the rates of the instrument firstLock.
     /// </summary>
-    public sealed class DialogSiteFunctionType : DomainEvent
+    public sealed class TesterRatesLoadedMessage : DomainEvent
     {
-        public DialogSiteFunctionType(Guid instrumentId)
+        public TesterRatesLoadedMessage(Guid instrumentId)
         {
             firstLock = instrumentId;
         }
