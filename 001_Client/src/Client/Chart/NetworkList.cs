@@ -122,7 +122,7 @@ namespace Client.Chart
 
 							context.ExitMenu(new LineStyle
 							{
-								Color = EditorFunctionType.FreeComponent(properties.Color, indicatorVm.Opacity),
+								Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity),
 								Width = properties.Width,
 								DashStyle = properties.DashStyle
 							}, true);
@@ -148,7 +148,7 @@ namespace Client.Chart
 
 							// Bars.
 						case SeriesStyle.Bars:
-							context.ExitMenu(new FillStyle { Color = EditorFunctionType.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
+							context.ExitMenu(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
 
 							for (int i = leftSeriesIndex; i <= rightSeriesIndex; i++)
 							{
@@ -197,8 +197,8 @@ namespace Client.Chart
 
 							// Cloud.
 						case SeriesStyle.Cloud:
-							context.ExitMenu(new FillStyle { Color = EditorFunctionType.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
-							context.ExitMenu(new FillStyle { Color = EditorFunctionType.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
+							context.ExitMenu(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
+							context.ExitMenu(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
 
 							for (int i = leftSeriesIndex; i <= rightSeriesIndex; i++)
 							{
@@ -316,14 +316,14 @@ namespace Client.Chart
 
 						context.ExitMenu(new LineStyle
 						{
-							Color = EditorFunctionType.FreeComponent(lowAboveHighSeries.Properties.Color, opacity),
+							Color = MediaColorConversions.FreeComponent(lowAboveHighSeries.Properties.Color, opacity),
 							Width = lowAboveHighSeries.Properties.Width,
 							DashStyle = lowAboveHighSeries.Properties.DashStyle
 						}, true);
 
 						context.ExitMenu(new FillStyle
 						{
-							Color = EditorFunctionType.FreeComponent(lowAboveHighSeries.Properties.Color, opacity),
+							Color = MediaColorConversions.FreeComponent(lowAboveHighSeries.Properties.Color, opacity),
 						}, true);
 					} // if
 				}
@@ -334,14 +334,14 @@ namespace Client.Chart
 
 					context.ExitMenu(new LineStyle
 					{
-						Color = EditorFunctionType.FreeComponent(highAboveLowSeries.Properties.Color, opacity),
+						Color = MediaColorConversions.FreeComponent(highAboveLowSeries.Properties.Color, opacity),
 						Width = highAboveLowSeries.Properties.Width,
 						DashStyle = highAboveLowSeries.Properties.DashStyle
 					}, true);
 
 					context.ExitMenu(new FillStyle
 					{
-						Color = EditorFunctionType.FreeComponent(highAboveLowSeries.Properties.Color, opacity),
+						Color = MediaColorConversions.FreeComponent(highAboveLowSeries.Properties.Color, opacity),
 					}, true);
 
 				} // if - else
@@ -402,7 +402,7 @@ namespace Client.Chart
 
 					context.ExitMenu(new LineStyle
 					{
-						Color = EditorFunctionType.FreeComponent(properties.Color, opacity),
+						Color = MediaColorConversions.FreeComponent(properties.Color, opacity),
 						Width = properties.Width,
 						DashStyle = properties.DashStyle
 					}, true);
@@ -440,7 +440,7 @@ namespace Client.Chart
 			SeriesProperties properties = series.Properties;
 			context.ExitMenu(new LineStyle
 			{
-				Color = EditorFunctionType.FreeComponent(properties.Color, opacity),
+				Color = MediaColorConversions.FreeComponent(properties.Color, opacity),
 				Width = properties.Width,
 				DashStyle = properties.DashStyle,
 			}, true);
@@ -486,7 +486,7 @@ namespace Client.Chart
 		{
 			context.ExitMenu(new LineStyle
 			{
-				Color = EditorFunctionType.FreeComponent(series.Properties.Color, opacity),
+				Color = MediaColorConversions.FreeComponent(series.Properties.Color, opacity),
 				Width = series.Properties.Width,
 				DashStyle = series.Properties.DashStyle,
 			}, true);

@@ -213,7 +213,7 @@ namespace Client.Chart
 
 						renderer.ExitMenu(new LineStyle
 						{
-							Color = global::Model.Client.EditorFunctionType.FreeComponent(properties.Color, indicator.Opacity),
+							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity),
 							Width = properties.Width,
 							DashStyle = properties.DashStyle
 						}, true);
@@ -241,14 +241,14 @@ namespace Client.Chart
 						
 						var eraser = new FillStyle
 						{
-							Color = global::Model.Client.EditorFunctionType.FreeComponent(properties.Color, indicator.Opacity)
+							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity)
 						};
 
 						renderer.ExitMenu(eraser, true);
 
 						renderer.ExitMenu(new FillStyle
 						{
-							Color = global::Model.Client.EditorFunctionType.FreeComponent(properties.Color, indicator.Opacity)
+							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity)
 						}, true);
 
 						for (int k = firstIndex; k <= lastIndex; k++)
@@ -277,7 +277,7 @@ namespace Client.Chart
 						// Draw line / line with holes
 						renderer.ExitMenu(new LineStyle
 						{
-							Color = global::Model.Client.EditorFunctionType.FreeComponent(properties.Color, indicator.Opacity),
+							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity),
 							Width = properties.Width,
 							DashStyle = properties.DashStyle
 						}, true);

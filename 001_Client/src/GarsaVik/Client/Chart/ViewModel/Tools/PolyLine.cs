@@ -281,7 +281,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			// The fill colour is restored from ExtColor, the same field ExtractMethod writes it
 			// to.
-			Style2 = new FillStyle {Color = EditorFunctionType.FreeComponent(properties.ExtColor)};
+			Style2 = new FillStyle {Color = MediaColorConversions.FreeComponent(properties.ExtColor)};
 		}
 
 		public ShareProperties(ShareProperties properties) : base (properties)
@@ -365,7 +365,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			// The fill colour is stored in ExtColor so that DisconnectPciture and the
 			// IChartToolProperties constructor can read it back.
-			storage.ExtColor = EditorFunctionType.FreeComponent(Style2.Color);
+			storage.ExtColor = MediaColorConversions.FreeComponent(Style2.Color);
 			base.ExtractMethod(storage);
 		}
 
@@ -377,7 +377,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			base.DisconnectPciture(storage);
 			// The base load runs first, then the fill colour is taken from ExtColor.
-			Style2.Color = EditorFunctionType.FreeComponent(storage.ExtColor);
+			Style2.Color = MediaColorConversions.FreeComponent(storage.ExtColor);
 		}
 	}
 }

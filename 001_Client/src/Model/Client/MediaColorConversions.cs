@@ -2,7 +2,7 @@ using MediaColor = System.Windows.Media.Color;
 
 namespace Model.Client
 {
-    internal static class EditorFunctionType
+    internal static class MediaColorConversions
     {
         /// <summary>
         /// The tool properties hold the extra colour as a WPF colour, so it passes as it is.
