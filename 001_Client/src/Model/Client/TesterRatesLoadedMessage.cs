@@ -3,15 +3,15 @@ using System;
 namespace Model.Client
 {
     /// <summary>
-    /// The tester loaded the rates of the instrument firstLock.
+    /// The tester loaded the rates of the instrument InstrumentId.
     /// </summary>
     public sealed class TesterRatesLoadedMessage : DomainEvent
     {
         public TesterRatesLoadedMessage(Guid instrumentId)
         {
-            firstLock = instrumentId;
+            InstrumentId = instrumentId;
         }
 
-        public readonly Guid firstLock;
+        public readonly Guid InstrumentId;
     }
 }

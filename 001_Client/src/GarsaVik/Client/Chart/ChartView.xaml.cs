@@ -982,7 +982,7 @@ namespace GarsaVik.Client.Chart
 		{
 			// Only rate loads for this chart's instrument release the wait; the handler then
 			// unsubscribes itself.
-			if (args.firstLock != ViewModel.InstrumentId)
+			if (args.InstrumentId != ViewModel.InstrumentId)
 				return;
 			_resetEvent.Set();
 			var item = ViewModel as TestingChartVm;
