@@ -24,7 +24,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Хранение графиков и их инструментов в клиентской базе данных
     /// </summary>
-    internal sealed class MethodResolver : StubAttribute, IChartsRepository, MethodOptionsFunctionType<FileEditorFunctionType>, PageResolverFunctionType<FileEditorFunctionType>
+    internal sealed class MethodResolver : StubAttribute, IChartsRepository, MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
     {
     	/// <summary>
     	/// One serializer per process is built in the static constructor; it knows the indicator
@@ -32,7 +32,7 @@ namespace Client.DataLayer
     	/// </summary>
     	private static readonly XmlSerializer stateSerializer;
     	private readonly DispatcherTimer autosaveTimer;
-        private FileEditorFunctionType cachedChart;
+        private IChart cachedChart;
     	private readonly object syncRoot = new object();
         private readonly IEventManager services;
     	
@@ -63,9 +63,9 @@ namespace Client.DataLayer
     	/// Blocks the caller until the background task finishes. Tools are read first, on the same
     	/// connection, because the chart is built with them; a missing chart row yields null.
     	/// </summary>
-    	public FileEditorFunctionType ReduceBuilder(Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
+    	public IChart ReduceBuilder(Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
         {
-            var task = TaskContinuations.SortProcess<FileEditorFunctionType>(
+            var task = TaskContinuations.SortProcess<IChart>(
     			ImageScopeTreeNodeEditor.FreeDatabase(),
     			() =>
     				{
@@ -94,7 +94,7 @@ namespace Client.DataLayer
             return result;
         }
 
-        private FileEditorFunctionType LoadChart(IDbConnection connection, Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager, IEnumerable<IChartTool> tools)
+        private IChart LoadChart(IDbConnection connection, Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager, IEnumerable<IChartTool> tools)
         {
             var queries = DockingPaneHelper.FreeComponent();
             var chartDto = connection.FreeDatabase<ChartDTO>(queries.FreeComponent(chartId)).FirstOrDefault();
@@ -120,7 +120,7 @@ namespace Client.DataLayer
         /// Saves the chart state as one row, inserting when none exists and updating otherwise. A
         /// chart with an empty instrument id is never written and the task returns 0.
         /// </summary>
-        public Task<int> CleanSymbol(FileEditorFunctionType chart)
+        public Task<int> CleanSymbol(IChart chart)
 		{
             return TaskContinuations.SortProcess<int>(
 				ImageScopeTreeNodeEditor.FreeDatabase(),
@@ -192,7 +192,7 @@ namespace Client.DataLayer
         /// Обновляет кэшированный график.
         /// </summary>
         /// <param name="chart">The chart.</param>
-        public void Update(FileEditorFunctionType chart)
+        public void Update(IChart chart)
         {
             if (cachedChart != null)
             {
@@ -277,27 +277,27 @@ namespace Client.DataLayer
 
         #region Removed
 
-        public FileEditorFunctionType FindBy(Guid key)
+        public IChart FindBy(Guid key)
         {
             throw MemoryServiceTreeNodeEditor.FreeDatabase();
         }
 
-        public IEnumerable<FileEditorFunctionType> FindAll()
+        public IEnumerable<IChart> FindAll()
         {
             throw MemoryServiceTreeNodeEditor.FreeDatabase();
         }
 
-        public void Add(FileEditorFunctionType item)
+        public void Add(IChart item)
         {
             throw MemoryServiceTreeNodeEditor.FreeDatabase();
         }
 
-        public void Remove(FileEditorFunctionType item)
+        public void Remove(IChart item)
         {
             throw MemoryServiceTreeNodeEditor.FreeDatabase();
         }
 
-        public Task<FileEditorFunctionType> IncreaseQueue(Guid chartId)
+        public Task<IChart> IncreaseQueue(Guid chartId)
         {
             throw MemoryServiceTreeNodeEditor.FreeDatabase();
         }

@@ -4,7 +4,7 @@ namespace Client.DataLayer
 
     internal sealed class StreamOptionsTreeNodeEditor
     {
-        internal static FileEditorFunctionType FreeDatabase(Task<FileEditorFunctionType> versionList)
+        internal static IChart FreeDatabase(Task<IChart> versionList)
         {
             return versionList.Result;
         }
