@@ -62,7 +62,7 @@ namespace Tests.ClientLoader
 
             public void Update(IChart item) => charts[item.Id] = ((IStateful<ChartState>)item).GetState();
 
-            public Task<int> ClearComponent(Guid chartId, IChartTool tool)
+            public Task<int> SaveChartTool(Guid chartId, IChartTool tool)
             {
                 tools[tool.Id] = Tuple.Create(chartId, tool.GetState());
                 return Task.FromResult(1);

@@ -63,7 +63,7 @@ namespace Tests.ViewModel
             return Task.FromResult(0);
         }
 
-        public Task<int> ClearComponent(Guid chartId, IChartTool tool) => throw new NotSupportedException();
+        public Task<int> SaveChartTool(Guid chartId, IChartTool tool) => throw new NotSupportedException();
         public IChart ReduceBuilder(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager) =>
             throw new NotSupportedException();
         public Task LoadToolbar(Guid toolId) => throw new NotSupportedException();

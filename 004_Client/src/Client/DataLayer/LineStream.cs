@@ -59,9 +59,9 @@ namespace Client.DataLayer
                     TypeName = type.ToString(),
                 };
                 var chartTool = dto.SplitAddin(chartId, chartToolManager);
-                // The tool built from the upgraded record is handed to ClearComponent. The method
+                // The tool built from the upgraded record is handed to SaveChartTool. The method
                 // then goes on to build and return a second tool from stateOld.
-                chartToolManager.ClearComponent(chartId, chartTool);
+                chartToolManager.SaveChartTool(chartId, chartTool);
                 // 1 - конец Fix
             }
             return new MenuItemLoaderFunctionType(toolDto.Id, stateOld) {Order = toolDto.Order};

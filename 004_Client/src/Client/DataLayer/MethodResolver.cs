@@ -247,7 +247,7 @@ namespace Client.DataLayer
         /// Indicator tools are never stored; for them the task completes with 0 and no connection
         /// is opened.
         /// </summary>
-        public Task<int> ClearComponent(Guid chartId, IChartTool tool)
+        public Task<int> SaveChartTool(Guid chartId, IChartTool tool)
         {
             if (tool.Properties.IsIndicator) return Task.FromResult(0);
 

@@ -10,7 +10,7 @@ namespace Model.Client
     /// </summary>
     public interface IChartsRepository : MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
     {
-        Task<int> ClearComponent(Guid chartId, IChartTool tool);
+        Task<int> SaveChartTool(Guid chartId, IChartTool tool);
 
         /// <summary>
         /// The stored chart with its tools, on a bar series of the factory; null when none is stored.

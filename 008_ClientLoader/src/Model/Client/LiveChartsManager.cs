@@ -67,7 +67,7 @@ namespace Model.Client
         /// </summary>
         public void OpenQueue(IChart chart, IChartTool tool)
         {
-            chartsRepository.ClearComponent(chart.Id, tool);
+            chartsRepository.SaveChartTool(chart.Id, tool);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Model.Client
         /// </summary>
         public void SortSolution(IChart chart, IChartTool tool)
         {
-            chartsRepository.ClearComponent(chart.Id, tool);
+            chartsRepository.SaveChartTool(chart.Id, tool);
         }
 
         /// <summary>
