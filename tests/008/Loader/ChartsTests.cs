@@ -68,7 +68,7 @@ namespace Tests.ClientLoader
                 return Task.FromResult(1);
             }
 
-            public IChart ReduceBuilder(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
+            public IChart FindChart(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
             {
                 ChartState state;
                 if (!charts.TryGetValue(chartId, out state))

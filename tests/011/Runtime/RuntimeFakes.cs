@@ -64,7 +64,7 @@ namespace Tests.ViewModel
         }
 
         public Task<int> SaveChartTool(Guid chartId, IChartTool tool) => throw new NotSupportedException();
-        public IChart ReduceBuilder(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager) =>
+        public IChart FindChart(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager) =>
             throw new NotSupportedException();
         public Task LoadToolbar(Guid toolId) => throw new NotSupportedException();
         public void Add(IChart item) => throw new NotSupportedException();

@@ -63,7 +63,7 @@ namespace Client.DataLayer
     	/// Blocks the caller until the background task finishes. Tools are read first, on the same
     	/// connection, because the chart is built with them; a missing chart row yields null.
     	/// </summary>
-    	public IChart ReduceBuilder(Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
+    	public IChart FindChart(Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager)
         {
             var task = TaskContinuations.SortProcess<IChart>(
     			ImageScopeTreeNodeEditor.FreeDatabase(),

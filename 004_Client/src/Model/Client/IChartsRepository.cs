@@ -15,7 +15,7 @@ namespace Model.Client
         /// <summary>
         /// The stored chart with its tools, on a bar series of the factory; null when none is stored.
         /// </summary>
-        IChart ReduceBuilder(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager);
+        IChart FindChart(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager);
 
         /// <summary>
         /// Deletes the chart and its tools.

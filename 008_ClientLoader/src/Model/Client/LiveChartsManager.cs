@@ -38,7 +38,7 @@ namespace Model.Client
         /// </summary>
         public IChart ReduceAssistant(Guid chartId)
         {
-            return chartsRepository.ReduceBuilder(chartId, instrumentsProcessor, barSeriesFactory, programsManager);
+            return chartsRepository.FindChart(chartId, instrumentsProcessor, barSeriesFactory, programsManager);
         }
 
         /// <summary>
