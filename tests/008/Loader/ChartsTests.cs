@@ -77,7 +77,7 @@ namespace Tests.ClientLoader
                 return new ChartInfo(state, null, instrumentsProcessor, seriesFactory, indicatorsManager, chartTools.ToArray());
             }
 
-            public Task SplitDockingPane(Guid chartId)
+            public Task DeleteChart(Guid chartId)
             {
                 charts.Remove(chartId);
                 foreach (var tool in tools.Where(t => t.Value.Item1 == chartId).ToArray())

@@ -57,7 +57,7 @@ namespace Tests.ViewModel
 
         public void Update(IChart item) => Charts[item.Id] = ((IStateful<ChartState>)item).GetState();
 
-        public Task SplitDockingPane(Guid chartId)
+        public Task DeleteChart(Guid chartId)
         {
             Charts.Remove(chartId);
             return Task.FromResult(0);

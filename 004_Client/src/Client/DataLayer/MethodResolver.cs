@@ -173,7 +173,7 @@ namespace Client.DataLayer
         /// <summary>
         /// Tools are deleted before the chart row, on the same connection.
         /// </summary>
-        public Task SplitDockingPane(Guid chartId)
+        public Task DeleteChart(Guid chartId)
         {
             return TaskContinuations.SortProcess(
                 ImageScopeTreeNodeEditor.FreeDatabase(),

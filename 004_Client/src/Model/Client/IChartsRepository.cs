@@ -20,7 +20,7 @@ namespace Model.Client
         /// <summary>
         /// Deletes the chart and its tools.
         /// </summary>
-        Task SplitDockingPane(Guid chartId);
+        Task DeleteChart(Guid chartId);
 
         /// <summary>
         /// Deletes one tool, by the tool's id.

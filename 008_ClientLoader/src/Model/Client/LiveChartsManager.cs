@@ -91,7 +91,7 @@ namespace Model.Client
         /// </summary>
         public void CloseDrive(IChart chart)
         {
-            chartsRepository.SplitDockingPane(chart.Id);
+            chartsRepository.DeleteChart(chart.Id);
         }
 
         /// <summary>
