@@ -85,7 +85,7 @@ namespace Tests.ClientLoader
                 return Task.FromResult(0);
             }
 
-            public Task LoadToolbar(Guid toolId)
+            public Task DeleteChartTool(Guid toolId)
             {
                 tools.Remove(toolId);
                 return Task.FromResult(0);

@@ -66,7 +66,7 @@ namespace Tests.ViewModel
         public Task<int> SaveChartTool(Guid chartId, IChartTool tool) => throw new NotSupportedException();
         public IChart FindChart(Guid chartId, IInstrumentsProcessor instrumentsProcessor, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager) =>
             throw new NotSupportedException();
-        public Task LoadToolbar(Guid toolId) => throw new NotSupportedException();
+        public Task DeleteChartTool(Guid toolId) => throw new NotSupportedException();
         public void Add(IChart item) => throw new NotSupportedException();
         public void Remove(IChart item) => throw new NotSupportedException();
         public IChart FindBy(Guid key) => throw new NotSupportedException();

@@ -223,7 +223,7 @@ namespace Client.DataLayer
             DriveSerializerTreeNodeEditor.FreeDatabase(autosaveTimer);
         }
 
-        public Task LoadToolbar(Guid chartId)
+        public Task DeleteChartTool(Guid chartId)
         {
             return TaskContinuations.SortProcess(
                 ImageScopeTreeNodeEditor.FreeDatabase(),

@@ -25,6 +25,6 @@ namespace Model.Client
         /// <summary>
         /// Deletes one tool, by the tool's id.
         /// </summary>
-        Task LoadToolbar(Guid toolId);
+        Task DeleteChartTool(Guid toolId);
     }
 }

@@ -75,7 +75,7 @@ namespace Model.Client
         /// </summary>
         public void AttachOutline(IChart chart, IChartTool tool)
         {
-            chartsRepository.LoadToolbar(tool.Id);
+            chartsRepository.DeleteChartTool(tool.Id);
         }
 
         /// <summary>
