@@ -13,7 +13,7 @@ namespace GarsaVik.DBScriptExecutor
             this.previousAddress = new NpgsqlConnection(this.reasonLength);
         }
 
-        protected override void QuoteEditor()
+        protected override void CreateTargetDatabase()
         {
             NpgsqlConnectionStringBuilder builder;
             NpgsqlConnectionStringBuilder serverBuilder =

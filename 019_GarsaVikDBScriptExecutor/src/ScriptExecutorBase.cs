@@ -11,7 +11,7 @@ namespace GarsaVik.DBScriptExecutor
     public abstract class ScriptExecutorBase :
         IScriptExecutor
     {
-        protected abstract void QuoteEditor();
+        protected abstract void CreateTargetDatabase();
         protected abstract void CloseDrive();
 
         private string databasePath;
@@ -202,7 +202,7 @@ namespace GarsaVik.DBScriptExecutor
                         EnsureDatabaseDirectory();
                     }
 
-                    QuoteEditor();
+                    CreateTargetDatabase();
                     break;
                 case ScriptMode.Del:
                     CloseDrive();

@@ -23,7 +23,7 @@ namespace GarsaVik.DBScriptExecutor
             }
         }
 
-        protected override void QuoteEditor()
+        protected override void CreateTargetDatabase()
         {
             // Any existing database file is removed first, so creation always starts from an empty
             // file.

@@ -55,7 +55,7 @@ namespace GarsaVik.DBScriptExecutor
             return result.ConnectionString;
         }
 
-        protected override void QuoteEditor()
+        protected override void CreateTargetDatabase()
         {
             VectorTypeFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(3843));
             // The data and log file paths share the same folder and database name and differ only
