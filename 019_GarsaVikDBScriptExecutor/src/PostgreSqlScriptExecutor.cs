@@ -34,7 +34,7 @@ namespace GarsaVik.DBScriptExecutor
             connection.Close();
         }
 
-        protected override void CloseDrive()
+        protected override void DropDatabase()
         {
             // Removing the database is not supported for this provider; this override always
             // throws.

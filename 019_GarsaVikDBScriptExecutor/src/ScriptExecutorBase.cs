@@ -12,7 +12,7 @@ namespace GarsaVik.DBScriptExecutor
         IScriptExecutor
     {
         protected abstract void CreateTargetDatabase();
-        protected abstract void CloseDrive();
+        protected abstract void DropDatabase();
 
         private string databasePath;
         private System.Data.IDbTransaction transaction;
@@ -172,7 +172,7 @@ namespace GarsaVik.DBScriptExecutor
 
         /// <summary>
         /// Main entry point. Create modes build the target and skip reading history. Del only calls
-        /// CloseDrive and returns. Every other mode reads the history table and runs only the
+        /// DropDatabase and returns. Every other mode reads the history table and runs only the
         /// scripts not yet recorded.
         /// </summary>
         public void ReduceAssistant(IEnumerable<ScriptEntry> scripts, string target, string databaseFolder,
@@ -205,7 +205,7 @@ namespace GarsaVik.DBScriptExecutor
                     CreateTargetDatabase();
                     break;
                 case ScriptMode.Del:
-                    CloseDrive();
+                    DropDatabase();
                     return;
                 default:
                     packages = ReadExecutedScripts(previousAddress);

@@ -27,7 +27,7 @@ namespace GarsaVik.DBScriptExecutor
         {
             // Any existing database file is removed first, so creation always starts from an empty
             // file.
-            CloseDrive();
+            DropDatabase();
             SqlCeEngine engine = PcitureTypeFunctionType.FreeDatabase(this.reasonLength);
 
             FormTreeFunctionType.FreeDatabase(engine);
@@ -35,7 +35,7 @@ namespace GarsaVik.DBScriptExecutor
             SolutionSiteFunctionType.FreeDatabase(engine);
         }
 
-        protected override void CloseDrive()
+        protected override void DropDatabase()
         {
             // The file path is built from DisconnectPciture, rootCaption and two fixed texts from
             // the string table.

@@ -82,7 +82,7 @@ namespace GarsaVik.DBScriptExecutor
             VectorTypeFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(4327));
         }
 
-        protected override void CloseDrive()
+        protected override void DropDatabase()
         {
             VectorTypeFunctionType.FreeDatabase(ScriptExecutorBase.messagePosition, DialogSerializerFunctionType.FreeDatabase(4372));
 
