@@ -30,7 +30,7 @@ namespace GarsaVik.DBScriptExecutor
 
         protected static readonly Logger messagePosition = LogManager.GetCurrentClassLogger();
 
-        protected string DisconnectPciture
+        protected string DatabaseFolder
         {
             get
             {
@@ -185,7 +185,7 @@ namespace GarsaVik.DBScriptExecutor
             {
                 // An empty or null folder leaves the previous path in place and skips directory
                 // creation below.
-                DisconnectPciture = databaseFolder;
+                DatabaseFolder = databaseFolder;
             }
 
             messageToken = option;
@@ -197,7 +197,7 @@ namespace GarsaVik.DBScriptExecutor
             {
                 case ScriptMode.Create:
                 case ScriptMode.CreateClear:
-                    if (!string.IsNullOrEmpty(DisconnectPciture))
+                    if (!string.IsNullOrEmpty(DatabaseFolder))
                     {
                         EnsureDatabaseDirectory();
                     }
@@ -308,9 +308,9 @@ namespace GarsaVik.DBScriptExecutor
         /// </summary>
         private void EnsureDatabaseDirectory()
         {
-            if (!Directory.Exists(DisconnectPciture))
+            if (!Directory.Exists(DatabaseFolder))
             {
-                Directory.CreateDirectory(DisconnectPciture);
+                Directory.CreateDirectory(DatabaseFolder);
             }
         }
 

@@ -37,10 +37,10 @@ namespace GarsaVik.DBScriptExecutor
 
         protected override void DropDatabase()
         {
-            // The file path is built from DisconnectPciture, rootCaption and two fixed texts from
+            // The file path is built from DatabaseFolder, rootCaption and two fixed texts from
             // the string table.
             string filePath = QueueLayoutFunctionType.FreeDatabase(
-                    DisconnectPciture,
+                    DatabaseFolder,
                       DialogSerializerFunctionType.FreeDatabase(3677),
                     this.rootCaption,
                      DialogSerializerFunctionType.FreeDatabase(3680));

@@ -61,10 +61,10 @@ namespace GarsaVik.DBScriptExecutor
             // The data and log file paths share the same folder and database name and differ only
             // by the suffix taken from the string table.
             string dataFilePath = DomainResolverFunctionType.FreeDatabase(
-                ActionResolverFunctionType.FreeDatabase(DisconnectPciture, ImageSetFunctionType.FreeDatabase(this.connectionBuilder)),
+                ActionResolverFunctionType.FreeDatabase(DatabaseFolder, ImageSetFunctionType.FreeDatabase(this.connectionBuilder)),
                 DialogSerializerFunctionType.FreeDatabase(3862));
             string logFilePath = DomainResolverFunctionType.FreeDatabase(
-                ActionResolverFunctionType.FreeDatabase(DisconnectPciture, ImageSetFunctionType.FreeDatabase(this.connectionBuilder)),
+                ActionResolverFunctionType.FreeDatabase(DatabaseFolder, ImageSetFunctionType.FreeDatabase(this.connectionBuilder)),
                 DialogSerializerFunctionType.FreeDatabase(3871));
 
             string createQuery = CommandDictionaryFunctionType.FreeDatabase(
