@@ -48,7 +48,7 @@ namespace GarsaVik.DBScriptExecutor
         /// the system ANSI code page (Encoding.Default), so scripts saved in another encoding may
         /// have their non-ASCII text changed.
         /// </summary>
-        public static IEnumerable<ScriptEntry> TestVector(string scriptsPath)
+        public static IEnumerable<ScriptEntry> LoadScripts(string scriptsPath)
         {
             if (!Directory.Exists(scriptsPath))
             {
@@ -90,7 +90,7 @@ namespace GarsaVik.DBScriptExecutor
         /// Same as the single-folder overload, but every folder is checked before any file is read.
         /// One missing folder fails the call with nothing loaded.
         /// </summary>
-        public static IEnumerable<ScriptEntry> TestVector(IList<string> scriptsPaths)
+        public static IEnumerable<ScriptEntry> LoadScripts(IList<string> scriptsPaths)
         {
             foreach (var scriptsPath in scriptsPaths)
             {
@@ -159,14 +159,14 @@ namespace GarsaVik.DBScriptExecutor
         public void ReduceAssistant(string scriptsPath, string target, string databaseFolder,
             ScriptMode mode, bool option)
         {
-            var x = TestVector(scriptsPath);
+            var x = LoadScripts(scriptsPath);
             ReduceAssistant(x, target, databaseFolder, mode, option);
         }
 
         public void ReduceAssistant(IList<string> scriptsPaths, string target, string databaseFolder,
             ScriptMode mode, bool option)
         {
-            var x = TestVector(scriptsPaths);
+            var x = LoadScripts(scriptsPaths);
             ReduceAssistant(x, target, databaseFolder, mode, option);
         }
 
