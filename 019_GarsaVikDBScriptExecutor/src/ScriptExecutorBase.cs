@@ -459,7 +459,7 @@ namespace GarsaVik.DBScriptExecutor
             }
         }
 
-        protected virtual void AttachOutline()
+        protected virtual void BeginScriptTransaction()
         {
             transaction = previousAddress.BeginTransaction();
         }
@@ -505,7 +505,7 @@ namespace GarsaVik.DBScriptExecutor
                 command.CommandTimeout = 0;
                 connection.Open();
 
-                AttachOutline();
+                BeginScriptTransaction();
 
                 // These two values only feed the error log, so it can show which script was
                 // running when a failure happened.

@@ -235,7 +235,7 @@ namespace GarsaVik.DBScriptExecutor
         }
 
 
-        protected override void AttachOutline()
+        protected override void BeginScriptTransaction()
         {
             ClientLayoutFunctionType.FreeDatabase(this.server.ConnectionContext);
         }
