@@ -468,7 +468,7 @@ namespace GarsaVik.DBScriptExecutor
         /// The transaction is disposed only after a commit. ExtractMethod rolls back without
         /// disposing it.
         /// </summary>
-        protected virtual void ExtractAction()
+        protected virtual void CommitScriptTransaction()
         {
             transaction.Commit();
             transaction.Dispose();
@@ -547,7 +547,7 @@ namespace GarsaVik.DBScriptExecutor
 
                     // The commit comes before the history loop. If writing history fails after
                     // this point, the scripts stay applied but are not recorded as run.
-                    ExtractAction();
+                    CommitScriptTransaction();
 
                     foreach (var node in minorVersions.Values)
                     {

@@ -240,7 +240,7 @@ namespace GarsaVik.DBScriptExecutor
             ClientLayoutFunctionType.FreeDatabase(this.server.ConnectionContext);
         }
 
-        protected override void ExtractAction()
+        protected override void CommitScriptTransaction()
         {
             FormEventArgsFunctionType.FreeDatabase(this.server.ConnectionContext);
         }
