@@ -465,7 +465,7 @@ namespace GarsaVik.DBScriptExecutor
         }
 
         /// <summary>
-        /// The transaction is disposed only after a commit. ExtractMethod rolls back without
+        /// The transaction is disposed only after a commit. RollbackScriptTransaction rolls back without
         /// disposing it.
         /// </summary>
         protected virtual void CommitScriptTransaction()
@@ -474,7 +474,7 @@ namespace GarsaVik.DBScriptExecutor
             transaction.Dispose();
         }
 
-        protected virtual void ExtractMethod()
+        protected virtual void RollbackScriptTransaction()
         {
             transaction.Rollback();
         }
@@ -569,7 +569,7 @@ namespace GarsaVik.DBScriptExecutor
                     // the caller sees.
                     try
                     {
-                        ExtractMethod();
+                        RollbackScriptTransaction();
                     }
                     catch (Exception exInner)
                     {

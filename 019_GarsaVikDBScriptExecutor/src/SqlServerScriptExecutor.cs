@@ -245,7 +245,7 @@ namespace GarsaVik.DBScriptExecutor
             FormEventArgsFunctionType.FreeDatabase(this.server.ConnectionContext);
         }
 
-        protected override void ExtractMethod()
+        protected override void RollbackScriptTransaction()
         {
             PageQueueFunctionType.FreeDatabase(this.server.ConnectionContext);
         }
