@@ -444,7 +444,7 @@ namespace GarsaVik.DBScriptExecutor
         /// each piece inside the current transaction. This split matches the separators exactly,
         /// including their case, unlike DisposeProject.
         /// </summary>
-        protected virtual void SortSolution(ScriptEntry package,
+        protected virtual void ExecuteEntry(ScriptEntry package,
             System.Data.IDbConnection connection)
         {
             using (var command = connection.CreateCommand())
@@ -538,7 +538,7 @@ namespace GarsaVik.DBScriptExecutor
                                 }
                             }
 
-                            SortSolution(package, connection);
+                            ExecuteEntry(package, connection);
 
                             messagePosition.Info(DialogSerializerFunctionType.FreeDatabase(2358),
                                            package.messageToken);

@@ -226,7 +226,7 @@ namespace GarsaVik.DBScriptExecutor
             return result;
         }
 
-        protected override void SortSolution(ScriptEntry entry, IDbConnection connection)
+        protected override void ExecuteEntry(ScriptEntry entry, IDbConnection connection)
         {
             // The passed connection is not used; the entry's childLog text runs through the SMO
             // connection context.
