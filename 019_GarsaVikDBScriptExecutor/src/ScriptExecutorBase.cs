@@ -148,7 +148,7 @@ namespace GarsaVik.DBScriptExecutor
                 // The parameters must exist before EditActivity assigns their values. Their
                 // timestamp is fixed at this moment, so every row written through this command
                 // shares one UTC time.
-                CheckQueue(command);
+                AddHistoryParameters(command);
                 foreach (var package in packages)
                 {
                     EditActivity(command, package);
@@ -383,7 +383,7 @@ namespace GarsaVik.DBScriptExecutor
             }
         }
 
-        protected static void CheckQueue(System.Data.IDbCommand command)
+        protected static void AddHistoryParameters(System.Data.IDbCommand command)
         {
             var appVersionMaj = command.CreateParameter();
             appVersionMaj.DbType = System.Data.DbType.Int32;
@@ -424,8 +424,8 @@ namespace GarsaVik.DBScriptExecutor
         }
 
         /// <summary>
-        /// Assigns one package's values to the parameters made by CheckQueue and inserts the row.
-        /// CheckQueue must already have run on the same command, or the parameter lookups fail.
+        /// Assigns one package's values to the parameters made by AddHistoryParameters and inserts the row.
+        /// AddHistoryParameters must already have run on the same command, or the parameter lookups fail.
         /// </summary>
         protected static void EditActivity(System.Data.IDbCommand command, ScriptEntry package)
         {
@@ -513,7 +513,7 @@ namespace GarsaVik.DBScriptExecutor
                 var goText = "";
                 try
                 {
-                    CheckQueue(command);
+                    AddHistoryParameters(command);
 
                     foreach (var node in minorVersions.Values)
                     {
