@@ -145,13 +145,13 @@ namespace GarsaVik.DBScriptExecutor
             {
                 command.CommandText = DialogSerializerFunctionType.FreeDatabase(366);
                 command.ExecuteNonQuery();
-                // The parameters must exist before EditActivity assigns their values. Their
+                // The parameters must exist before InsertHistoryRow assigns their values. Their
                 // timestamp is fixed at this moment, so every row written through this command
                 // shares one UTC time.
                 AddHistoryParameters(command);
                 foreach (var package in packages)
                 {
-                    EditActivity(command, package);
+                    InsertHistoryRow(command, package);
                 }
             }
         }
@@ -427,7 +427,7 @@ namespace GarsaVik.DBScriptExecutor
         /// Assigns one package's values to the parameters made by AddHistoryParameters and inserts the row.
         /// AddHistoryParameters must already have run on the same command, or the parameter lookups fail.
         /// </summary>
-        protected static void EditActivity(System.Data.IDbCommand command, ScriptEntry package)
+        protected static void InsertHistoryRow(System.Data.IDbCommand command, ScriptEntry package)
         {
             command.CommandText = DialogSerializerFunctionType.FreeDatabase(1652);
             ((System.Data.IDataParameter)command.Parameters[DialogSerializerFunctionType.FreeDatabase(1559)]).Value = package.versionList;
@@ -556,7 +556,7 @@ namespace GarsaVik.DBScriptExecutor
                             fileName = command.CommandText;
                             goText = package.messageToken;
 
-                            EditActivity(command, package);
+                            InsertHistoryRow(command, package);
                         }
                     }
                 }
