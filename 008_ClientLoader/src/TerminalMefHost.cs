@@ -159,7 +159,7 @@ namespace Client.Loader
 
                 root[17] = new ContractsLocalizableStrings();
 
-                root[18] = new DriveSerializer();
+                root[18] = new StyleViewModel();
 
                 root[19] = new ModelReportsFactory();
 

@@ -26,4 +26,4 @@ global using InstrumentDto = Model.Client.ClientInstrument;
 // The chart's time frame, under the name the time-frame toolbar restores it by.
 global using TimeFrame = Client.Contracts.ChartTimeFrame;
 // The view model of the tool properties' (style) toolbar, under the name its state imports.
-global using IStyleViewModel = Client.Chart.DriveSerializer;
+global using IStyleViewModel = Client.Chart.StyleViewModel;

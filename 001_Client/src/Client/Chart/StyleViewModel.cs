@@ -16,14 +16,14 @@ namespace Client.Chart
     /// Exported so MEF can compose this view model and supply the chart manager and view manager
     /// imports.
     /// </summary>
-    [Export(typeof(DriveSerializer))]
-    public sealed class DriveSerializer : ViewModelBase
+    [Export(typeof(StyleViewModel))]
+    public sealed class StyleViewModel : ViewModelBase
     {
         /// <summary>
         /// Until the chart manager import arrives, the options start out as they would for a
         /// horizontal line.
         /// </summary>
-        public DriveSerializer()
+        public StyleViewModel()
         {
             SetPropertiesVisibility(InstrumentType.HLine);
         }
