@@ -22,7 +22,7 @@ namespace Client.DataLayer
 
         public PathStack ClearSymbol(Guid versionList, Guid previousOutput, bool logDisposed)
         {
-            return new PathStack(String.Concat(FreeComponent().Sql, " WHERE Id = @Id"), (object)new { Id = versionList, RelatedId = previousOutput, Flag = logDisposed });
+            return new PathStack(String.Concat(FreeComponent().Sql, " WHERE Id = @Id"), new { Id = versionList, RelatedId = previousOutput, Flag = logDisposed });
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public PathStack FreeComponent(string name)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9251), (object)new PropertyParameters<string>(name));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9251), new PropertyParameters<string>(name));
 		}
 	}
 }

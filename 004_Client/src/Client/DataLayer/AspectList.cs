@@ -21,7 +21,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public PathStack FreeDatabase(string name, string value)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9383), (object)new PropertyValueParameters<string, string>(name, value));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9383), new PropertyValueParameters<string, string>(name, value));
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3386), (object)new IdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3386), new IdParameters<Guid>(id));
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(TrailingStopDTO stop)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9883), (object)new PositionIdParameters<Guid>(stop.PositionId));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9883), new PositionIdParameters<Guid>(stop.PositionId));
 		}
 	}
 }

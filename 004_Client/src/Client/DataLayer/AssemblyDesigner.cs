@@ -39,12 +39,12 @@ namespace Client.DataLayer
         public PathStack FreeComponent(Guid id)
         {
             // Both queries take an id, but each uses its own text and wrapper type.
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2512), (object) new ChartIdParameters<Guid>(id));
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2512), new ChartIdParameters<Guid>(id));
         }
 
         public PathStack FreeDatabase(Guid id)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2615), (object) new IdParameters<Guid>(id));
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2615), new IdParameters<Guid>(id));
         }
     }
 }

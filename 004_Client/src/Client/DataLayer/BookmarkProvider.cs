@@ -17,7 +17,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public PathStack FreeComponent(Guid chartId, ChartToolDTO tool)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2904), (object)new ChartToolParameters<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2904), new ChartToolParameters<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
 		}
 	}
 }

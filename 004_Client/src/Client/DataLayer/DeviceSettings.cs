@@ -43,7 +43,7 @@ namespace Client.DataLayer
         /// </summary>
         public PathStack FreeComponent(Guid id)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(1913), (object) new ToolbarConverterTreeNodeEditor<Guid>(id));
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(1913), new ToolbarConverterTreeNodeEditor<Guid>(id));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(8198), (object)new AccountIdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(8198), new AccountIdParameters<Guid>(id));
 		}
 
 		/// <summary>
@@ -31,7 +31,7 @@ namespace Client.DataLayer
 			args[1] = start;
 			args[2] = count;
 			args[3] = condition;
-			return new PathStack(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), (object)new AccountIdParameters<Guid>(id));
+			return new PathStack(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), new AccountIdParameters<Guid>(id));
 		}
 
 		/// <summary>
@@ -45,7 +45,7 @@ namespace Client.DataLayer
 			args[1] = start;
 			args[2] = count;
 			args[3] = condition;
-			return new PathStack(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), (object)new AccountIdParameters<Guid>(id));
+			return new PathStack(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), new AccountIdParameters<Guid>(id));
 		}
 	}
 }

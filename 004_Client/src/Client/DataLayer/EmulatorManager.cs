@@ -18,12 +18,12 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3453), (object)new IdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3453), new IdParameters<Guid>(id));
 		}
 
 		public PathStack FreeDatabase(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3621), (object)new IdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3621), new IdParameters<Guid>(id));
 		}
 	}
 }

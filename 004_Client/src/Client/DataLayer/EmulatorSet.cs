@@ -17,7 +17,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(7626), (object)new PositionIdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(7626), new PositionIdParameters<Guid>(id));
 		}
 	}
 }

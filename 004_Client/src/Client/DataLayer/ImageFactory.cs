@@ -10,7 +10,7 @@ namespace Client.DataLayer
         public PathStack FreeComponent(Guid id, DateTime from, DateTime to)
         {
             // The id and the from/to range go in one parameter object in that order.
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2324), (object) new InstrumentRangeParameters<Guid, DateTime, DateTime>(id, from, to));
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2324), new InstrumentRangeParameters<Guid, DateTime, DateTime>(id, from, to));
         }
     }
 }

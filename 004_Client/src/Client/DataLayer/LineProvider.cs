@@ -16,7 +16,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public PathStack FreeComponent(ToolStyleDTO style)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9580), (object)new ToolStylePropertyParameters<string, string, string>(style.TypeName, style.TypeNameProp, style.Data));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9580), new ToolStylePropertyParameters<string, string, string>(style.TypeName, style.TypeNameProp, style.Data));
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(4320), (object)new AccountIdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(4320), new AccountIdParameters<Guid>(id));
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace Client.DataLayer
         /// </summary>
         public PathStack FreeComponent(Guid id)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2243), (object) new ToolbarConverterTreeNodeEditor<Guid>(id));
+            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2243), new ToolbarConverterTreeNodeEditor<Guid>(id));
         }
     }
 

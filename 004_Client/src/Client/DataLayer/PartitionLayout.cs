@@ -17,7 +17,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(5350), (object)new PositionIdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(5350), new PositionIdParameters<Guid>(id));
 		}
 	}
 }

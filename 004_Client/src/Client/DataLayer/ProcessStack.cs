@@ -17,7 +17,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(ChartDTO chart)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(4024), (object)new ChartParameters<Guid, Guid, int, int, int, string, string>(chart.Id, chart.InstrumentId, chart.Period, chart.PeriodCount, chart.PriceType, chart.Name, chart.Data));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(4024), new ChartParameters<Guid, Guid, int, int, int, string, string>(chart.Id, chart.InstrumentId, chart.Period, chart.PeriodCount, chart.PriceType, chart.Name, chart.Data));
 		}
 	}
 }

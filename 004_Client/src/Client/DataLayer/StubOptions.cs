@@ -16,7 +16,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public PathStack FreeComponent(ToolStyleDTO style)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9768), (object)new ToolStyleParameters<string, string>(style.TypeName, style.Data));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9768), new ToolStyleParameters<string, string>(style.TypeName, style.Data));
 		}
 	}
 }

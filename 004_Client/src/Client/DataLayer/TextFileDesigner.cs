@@ -18,7 +18,7 @@ namespace Client.DataLayer
 
 		public PathStack FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2698), (object)new ChartIdParameters<Guid>(id));
+			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2698), new ChartIdParameters<Guid>(id));
 		}
 	}
 }
