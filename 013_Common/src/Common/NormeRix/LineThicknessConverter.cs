@@ -62,7 +62,7 @@ namespace Common.NormeRix
             // or 1 for null.
             if (AspectStreamClientScope.FreeDatabase(targetType, DirectoryCollectionClientScope.FreeDatabase(CommandStreamClientScope.FreeComponent())))
             {
-                return value == null ? 1 : (int)thicknessLine.LThickness;
+                return value == null ? 1 : thicknessLine.LThickness;
             }
 
             // For the enum form, null reads back as Thickness1, matching the int form's default of
