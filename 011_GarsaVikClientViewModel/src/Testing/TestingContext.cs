@@ -10,7 +10,6 @@ using Client.ProgramSettings;
 using Common.UI;
 using GarsaVik.Client.ViewModel.Chart;
 using GarsaVik.Client.Contracts;
-using IWindowOrderManagementSettings = Client.Contracts.IWindowOrderManagementSettings;
 using GarsaVik.Client.LayoutControls.Controls.ExTabControl;
 using GarsaVik.Client.ViewModel.Market;
 using GarsaVik.Client.ViewModel.ProgramManagement;

@@ -18,7 +18,6 @@ using GarsaVik.Model.Client.Development.Testing;
 using Model;
 using Model.Client;
 using NLog;
-using IWindowOrderManagementSettings = Client.Contracts.IWindowOrderManagementSettings;
 
 namespace Client.View
 {

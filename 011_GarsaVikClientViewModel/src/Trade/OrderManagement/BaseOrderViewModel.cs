@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using IWindowOrderManagementSettings = Client.Contracts.IWindowOrderManagementSettings;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
