@@ -19,7 +19,6 @@ using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Client.Development.Indicators;
 using GarsaVik.Model.Client.MarketData;
 using GarsaVik.Model.Programming.Indicators;
-using IWorkspaceManagement = Client.Contracts.IWorkspaceManagement;
 
 namespace GarsaVik.Client.ViewModel.ProgramManagement
 {
