@@ -5,38 +5,28 @@
 // interface, and the market watch's signal, settings and log services.
 global using IDomainEventManager = Model.IEventManager;
 global using IMarkets = Model.IEventManager;
-global using IClientTradeProcessor = Model.Client.IClientTradeProcessor;
 global using ClientTradeProcessor = Model.Client.IClientTradeProcessor;
 global using ITradeServerProcessor = Model.Client.IClientTradeProcessor;
 global using AccountOptions = Model.Client.IClientTradeProcessor;
-global using IInstrumentsProcessor = Model.Client.IInstrumentsProcessor;
-global using IClientHistoryPositionProcessor = Model.Client.IClientHistoryPositionProcessor;
 global using IHistoryPositionProcessor = Model.Client.IClientHistoryPositionProcessor;
-global using ISystemLog = Model.Client.ISystemLog;
 global using IDatabaseHandler = Model.Client.ISystemLog;
 global using UserActionLogger = Model.Client.ISystemLog;
-global using IUserManager = Model.Client.IUserManager;
 global using UserSettings = Model.Client.IUserManager;
 global using IRepositoryFactory = Model.ConditionAttributeFunctionType;
 global using SubscribeOptions = Model.ConditionAttributeFunctionType;
 global using IProgramManagementRepository = Model.Client.IBinariesRepository;
 global using MethodScopeFunctionType = Model.Client.IBinariesRepository;
-global using IPositionService = Model.Client.IPositionService;
 global using SignalDto = Model.Client.Signal;
 global using IQuoteEditor = global::Client.Contracts.IUserInterface;
 global using NotificationsManager = Model.Client.ISignalsProcessor;
 global using ServerModifiableOrderDTO = Model.Client.ClientPosition;
-global using AccountLoggedInEvent = Model.Client.AccountLoggedInEvent;
 global using WindowCommand = Common.UI.DelegateCommand;
 
 // Types that the files name without importing their namespaces.
 global using IImmediateExecutionSettings = global::Client.Contracts.IImmediateExecutionSettings;
-global using TradeAccountType = Model.Client.TradeAccountType;
-global using InstrumentActivateEvent = Model.Client.InstrumentActivateEvent;
 global using AccountSelectedEvent = Model.Client.ActionTypeFunctionType;
 global using IClientTradeModel = Model.Client.TradeAccount;
 global using ILoginService = Model.Client.IClientLoginService;
-global using IMathReportProcessor = Model.Client.IMathReportProcessor;
 global using IPositionProcessor = Model.Client.IClientHistoryPositionProcessor;
 global using ChartStyleType = Client.Components.BuilderLayout;
 global using MessageBoxFactory = Common.UI.DialogFactory;
