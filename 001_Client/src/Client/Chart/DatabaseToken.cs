@@ -706,7 +706,7 @@ namespace Client.Chart
                 // For this property-manager type, the title is the testing title set by
                 // SetTestingTitle. Otherwise it is name + trade-system lines + " / " + the chart
                 // indicator names.
-                return _chartPropertyManager is SymbolTokenFunctionType ? _testedSymbolForTitle : string.Concat(Name, _fullTitle, " / ", _subtitleForTitle);
+                return _chartPropertyManager is ITesterTradeProcessor ? _testedSymbolForTitle : string.Concat(Name, _fullTitle, " / ", _subtitleForTitle);
             } 
         }
         #endregion  

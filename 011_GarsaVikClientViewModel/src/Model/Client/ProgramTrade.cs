@@ -226,7 +226,7 @@ namespace Model.Client
             try
             {
                 var position = request(account).Result;
-                if (!(tradeProcessor is SymbolTokenFunctionType))
+                if (!(tradeProcessor is ITesterTradeProcessor))
                     account.RemoveAssistant(position, change(position), ModificationSource.User);
                 return new TradeResult(new ProgramPosition(position));
             }

@@ -35,7 +35,7 @@ namespace Model.Client
     /// The tester's trade processor: its account is the tester's; the login and connection are those
     /// of the terminal.
     /// </summary>
-    public sealed class TesterTradeProcessor : SymbolTokenFunctionType
+    public sealed class TesterTradeProcessor : ITesterTradeProcessor
     {
         private readonly IClientTradeProcessor live;
 

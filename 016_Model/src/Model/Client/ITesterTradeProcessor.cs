@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The trade processor of the strategy tester; a chart it drives takes the testing title.
     /// </summary>
-    public interface SymbolTokenFunctionType : IClientTradeProcessor
+    public interface ITesterTradeProcessor : IClientTradeProcessor
     {
     }
 }
