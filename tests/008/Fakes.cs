@@ -115,7 +115,7 @@ namespace Tests.ClientLoader
         public static ClientPosition Position(Guid instrumentId, Guid? strategyId, DateTime closed)
         {
             var id = Guid.NewGuid();
-            var order = new StubServiceFunctionType(Guid.NewGuid(), id, ExecutionRule.Buy, closed.AddHours(-1), 1m, 1.1, null, 0, null, strategyId, null,
+            var order = new PositionOrder(Guid.NewGuid(), id, ExecutionRule.Buy, closed.AddHours(-1), 1m, 1.1, null, 0, null, strategyId, null,
                 closed.AddHours(-1), 1m, 1.1, default(OrderState), null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
             return new ClientPosition(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null) { DateClosed = closed };
         }

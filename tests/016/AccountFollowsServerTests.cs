@@ -183,7 +183,7 @@ namespace Tests.TradeModel
         /// <summary>A market position of the account whose timestamp is the one given.</summary>
         private ClientPosition Position(Guid id, long timestamp)
         {
-            var order = new StubServiceFunctionType(Guid.NewGuid(), id, ExecutionRule.Buy, DateTime.UtcNow, 1m, 1.1, null, 0, null, null, null,
+            var order = new PositionOrder(Guid.NewGuid(), id, ExecutionRule.Buy, DateTime.UtcNow, 1m, 1.1, null, 0, null, null, null,
                 DateTime.UtcNow, 1m, 1.1, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
             var stamp = BitConverter.GetBytes(timestamp);
             if (BitConverter.IsLittleEndian)

@@ -19,9 +19,9 @@ namespace Tests.TradeModel
         {
             var id = Guid.NewGuid();
             var opened = Monday.AddDays(day);
-            var open = new StubServiceFunctionType(Guid.NewGuid(), id, rule, opened, lots, 1.1, null, 0, null, null, null,
+            var open = new PositionOrder(Guid.NewGuid(), id, rule, opened, lots, 1.1, null, 0, null, null, null,
                 opened, lots, 1.1, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
-            var close = new StubServiceFunctionType(Guid.NewGuid(), id, rule == ExecutionRule.Buy ? ExecutionRule.Sell : ExecutionRule.Buy, opened.AddHours(hours), lots, 1.2, null, 0, null, null, null,
+            var close = new PositionOrder(Guid.NewGuid(), id, rule == ExecutionRule.Buy ? ExecutionRule.Sell : ExecutionRule.Buy, opened.AddHours(hours), lots, 1.2, null, 0, null, null, null,
                 opened.AddHours(hours), lots, 1.2, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, result);
             return new ClientPosition(id, 1, Guid.Empty, Guid.NewGuid(), null, 0m, 0m, new[] { open, close }, commission, null) { Pips = pips };
         }

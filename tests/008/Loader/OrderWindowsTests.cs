@@ -111,7 +111,7 @@ namespace Tests.ClientLoader
             private static ClientPosition Position(Guid instrumentId, ExecutionRule rule)
             {
                 var id = Guid.NewGuid();
-                var order = new StubServiceFunctionType(Guid.NewGuid(), id, rule, DateTime.UtcNow, 1m, 1.1, null, 0, null, null, null,
+                var order = new PositionOrder(Guid.NewGuid(), id, rule, DateTime.UtcNow, 1m, 1.1, null, 0, null, null, null,
                     null, null, null, default(OrderState), null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
                 return new ClientPosition(id, 1, Guid.Empty, instrumentId, null, 0m, 0m, new[] { order }, 0m, null);
             }

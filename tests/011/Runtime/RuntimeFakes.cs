@@ -27,7 +27,7 @@ namespace Tests.ViewModel
             if (Failure != null)
                 return Task.FromException<ClientPosition>(Failure);
             var id = Guid.NewGuid();
-            var order = new StubServiceFunctionType(Guid.NewGuid(), id, type, DateTime.UtcNow, lots, price, null, deviation, comment, strategyId, strategySessionId,
+            var order = new PositionOrder(Guid.NewGuid(), id, type, DateTime.UtcNow, lots, price, null, deviation, comment, strategyId, strategySessionId,
                 DateTime.UtcNow, lots, price, OrderState.Executed, null, default(OrderCloseReason), default(TradeServerErrorCode), null, null);
             return Task.FromResult(new ClientPosition(id, 1, Guid.Empty, instrumentId, magicNumber, 0m, 0m, new[] { order }, 0m, null));
         }
@@ -123,7 +123,7 @@ namespace Tests.ViewModel
         {
             var id = Guid.NewGuid();
             var rule = pending ? ExecutionRule.BuyLimit : ExecutionRule.Buy;
-            var order = new StubServiceFunctionType(Guid.NewGuid(), id, rule, DateTime.UtcNow, 1m, 1.1, null, 0, null, strategyId, null,
+            var order = new PositionOrder(Guid.NewGuid(), id, rule, DateTime.UtcNow, 1m, 1.1, null, 0, null, strategyId, null,
                 pending ? (DateTime?)null : DateTime.UtcNow, 1m, 1.1, pending ? OrderState.PendingOpen : OrderState.Executed, null, default(OrderCloseReason),
                 default(TradeServerErrorCode), null, null);
             var position = new ClientPosition(id, 1, Account.Id, EurUsd.Id, magicNumber, 0m, 0m, new[] { order }, 0m, null);

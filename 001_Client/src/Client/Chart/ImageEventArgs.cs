@@ -243,13 +243,13 @@ namespace Client.Chart
                     var position = pane[i];
                     // Only positions whose instrument matches the one last passed to SortPlugin
                     // are kept. Before the first SortPlugin call the id is the default Guid.
-                    if (((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).UnregisterPartition == _instrumentId)
+                    if (((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).UnregisterPartition == _instrumentId)
                     {
 
                         positions.Add(new Client.Contracts.ChartPositionInfo
                         {
 							PositionId = ((Model.DomainEntity)position).Id,
-                            StrategyId = ((Model.DriveTypeFunctionType)((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).ViewDrive()).StrategyId,
+                            StrategyId = ((Model.DriveTypeFunctionType)((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).ViewDrive()).StrategyId,
 							Volume = AssistantFactory.FreeDatabase(position.Lots),
 							Kind = BuilderQueue.FreeDatabase((object)position.ExecutionRule),
 							OpenPrice = position.OpenPrice,
@@ -257,7 +257,7 @@ namespace Client.Chart
 							TakeProfit = position.TakeProfit == null ? 0 : position.TakeProfit.Value,
 							ExecutionRule = position.ExecutionRule,
 							OpenTime = position.DateCreated,
-                            Id = ((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).Number
+                            Id = ((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).Number
 						});
 
 						// Open time is snapped to the start of its bar on the chart's period, so
@@ -267,8 +267,8 @@ namespace Client.Chart
 						historyPositions.Add(new FunctionType				//Показываем позицию на графике
 						{
 							versionList = ((Model.DomainEntity)position).Id,
-							messageToken = ((Model.DriveTypeFunctionType)((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).ViewDrive()).StrategyId,
-                            previousOutput = ((Model.StoreLayoutFunctionType<Model.Client.StubServiceFunctionType>)position).Number,
+							messageToken = ((Model.DriveTypeFunctionType)((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).ViewDrive()).StrategyId,
+                            previousOutput = ((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).Number,
 							logDisposed = position.ExecutionRule,
 							@lock = new Point(openTimePoint, position.OpenPrice),
 							childLog = new Point(double.PositiveInfinity,position.OpenPrice)

@@ -19,7 +19,7 @@ namespace Client.DataLayer
         /// The orders are loaded apart from the position and passed in, because the record holds no
         /// orders.
         /// </summary>
-        public static ClientPosition FreeComponent(this PositionDTO dto, IEnumerable<StubServiceFunctionType> orders)
+        public static ClientPosition FreeComponent(this PositionDTO dto, IEnumerable<PositionOrder> orders)
         {
             var state = new ClientPosition(dto.Id, dto.Number, dto.AccountId, dto.InstrumentId,
                 dto.MagicNumber, dto.OverNight, dto.Margin, orders, dto.Comission, null);

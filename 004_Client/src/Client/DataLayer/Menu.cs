@@ -19,7 +19,7 @@ namespace Client.DataLayer
         /// ExpiresAt are marked as UTC without any conversion, so stored values must already be
         /// UTC.
         /// </summary>
-        public static StubServiceFunctionType FreeComponent(this OrderDTO dto)
+        public static PositionOrder FreeComponent(this OrderDTO dto)
         {
             var date = dto.Created;
             if (date.Kind != DateTimeKind.Utc)
@@ -43,7 +43,7 @@ namespace Client.DataLayer
 
             // Enums are stored as ints and cast back without checks. Reordering enum members would
             // change what old records mean.
-            var state = new StubServiceFunctionType(dto.Id, dto.PositionId, (ExecutionRule)dto.ExecutionRule, date,
+            var state = new PositionOrder(dto.Id, dto.PositionId, (ExecutionRule)dto.ExecutionRule, date,
                 dto.AskedLots, dto.AskedPrice, dateExpire, dto.Deviation, dto.Comment, dto.StrategyId, dto.StrategySessionId,
                                    dateExecuted, dto.ExecutionLots, dto.ExecutionPrice, (OrderState)dto.State, dto.Comission,
                                    (OrderCloseReason)dto.CloseReason, (TradeServerErrorCode)dto.ErrorCode, dto.Swap, dto.TradeResult);
@@ -53,7 +53,7 @@ namespace Client.DataLayer
         /// <summary>
         /// Dates are written exactly as held; the UTC Kind is put back only when reading.
         /// </summary>
-        public static OrderDTO FreeDatabase(this StubServiceFunctionType order)
+        public static OrderDTO FreeDatabase(this PositionOrder order)
         {
             var dto = new OrderDTO()
             {

@@ -502,19 +502,19 @@ namespace Client.DataLayer
         }
 
         /// <summary>
-        /// <see cref="OrderDTO"/>から<see cref="StubServiceFunctionType"/>へ変換
+        /// <see cref="OrderDTO"/>から<see cref="PositionOrder"/>へ変換
         /// </summary>
         /// <param name="dto"></param>
         /// <returns></returns>
-        private static StubServiceFunctionType ToOrder(OrderDTO dto)
+        private static PositionOrder ToOrder(OrderDTO dto)
             => Menu.FreeComponent(dto);
 
         /// <summary>
-        /// <see cref="StubServiceFunctionType"/>から<see cref="OrderDTO"/>へ変換
+        /// <see cref="PositionOrder"/>から<see cref="OrderDTO"/>へ変換
         /// </summary>
         /// <param name="order"></param>
         /// <returns></returns>
-        private static OrderDTO ToOrderDto(StubServiceFunctionType order)
+        private static OrderDTO ToOrderDto(PositionOrder order)
             => Menu.FreeDatabase(order);
 
         /// <summary>

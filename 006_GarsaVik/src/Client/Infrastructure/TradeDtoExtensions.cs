@@ -46,7 +46,7 @@ namespace Client.Infrastructure
 		/// Converts one order DTO. Dates whose Kind is not Utc are relabelled as UTC without
 		/// shifting the clock value, so 10:00 Local becomes 10:00 UTC.
 		/// </summary>
-		public static StubServiceFunctionType SortProcess(this OrderOutputDTO order, System.Guid positionId)
+		public static PositionOrder SortProcess(this OrderOutputDTO order, System.Guid positionId)
 		{
 			var orderCreationDate = order.OrderCreationDate;
 			if (orderCreationDate.Kind != DateTimeKind.Utc)
@@ -69,7 +69,7 @@ namespace Client.Infrastructure
 
 			// A missing commission becomes zero, and the trade server error code is always NoError
 			// for orders read from the server.
-			var orderStubServiceFunctionType = new StubServiceFunctionType(
+			var orderStubServiceFunctionType = new PositionOrder(
 				order.OrderId,
 				positionId,
 				(GarsaVik.Model.Trade.ExecutionRule)order.ExecutionType,

@@ -112,7 +112,7 @@ namespace Model.Client
                     return Refused<ClientPosition>();
                 var id = Guid.NewGuid();
                 var fill = Quote(instrumentId, type);
-                var orders = new List<StubServiceFunctionType> { Order(id, type, lots, fill, null, deviation, comment, strategyId, strategySessionId, fill) };
+                var orders = new List<PositionOrder> { Order(id, type, lots, fill, null, deviation, comment, strategyId, strategySessionId, fill) };
                 Protect(orders, id, type, lots, Level(instrumentId, type, fill, stopLoss, stopLossPip, -1), Level(instrumentId, type, fill, takeProfit, takeProfitPip, 1),
                     strategyId, strategySessionId);
                 return Task.FromResult(Add(new ClientPosition(id, ++number, Account.Id, instrumentId, magicNumber, 0, 0, orders, 0, null)));
@@ -128,7 +128,7 @@ namespace Model.Client
                 if (!Allows(rule))
                     return Refused<ClientPosition>();
                 var id = Guid.NewGuid();
-                var orders = new List<StubServiceFunctionType> { Order(id, rule, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId, null) };
+                var orders = new List<PositionOrder> { Order(id, rule, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId, null) };
                 Protect(orders, id, rule, lots, Level(instrumentId, rule, price, stopLoss, positionStopLossPip, -1),
                     Level(instrumentId, rule, price, takeProfit, positionTakeProfitPip, 1), strategyId, strategySessionId);
                 return Task.FromResult(Add(new ClientPosition(id, ++number, Account.Id, instrumentId, magicNumber, 0, 0, orders, 0, null)));
@@ -158,7 +158,7 @@ namespace Model.Client
                 if (position == null || !position.IsPendingOrder())
                     return Refused<ClientPosition>();
                 var rule = position.ExecutionRule;
-                var orders = new List<StubServiceFunctionType> { Order(positionId, rule, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId, null) };
+                var orders = new List<PositionOrder> { Order(positionId, rule, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId, null) };
                 Protect(orders, positionId, rule, lots, stopLoss, takeProfit, strategyId, strategySessionId);
                 return Task.FromResult(Replace(position, orders, ModificationType.Modified));
             }
@@ -277,7 +277,7 @@ namespace Model.Client
             int pips;
             var profit = Result(position, lots, price, out pips);
             var origin = position.GetOrigin();
-            var deal = new StubServiceFunctionType(Guid.NewGuid(), position.Id, position.ExecutionRule.ToOppositeMarketRule(), Time, lots, price, null, 0,
+            var deal = new PositionOrder(Guid.NewGuid(), position.Id, position.ExecutionRule.ToOppositeMarketRule(), Time, lots, price, null, 0,
                 origin.Comment, origin.StrategyId, origin.StrategySessionId, Time, lots, price, OrderState.Executed, 0, reason, TradeServerErrorCode.NoError, 0, profit);
             var closed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, position.Orders.Concat(new[] { deal }), position.Comission, position.MinStopLoss);
@@ -347,16 +347,16 @@ namespace Model.Client
             return openPrice + rule.GetDirection() * direction * points.Value * instrument.Point;
         }
 
-        private StubServiceFunctionType Order(Guid positionId, ExecutionRule rule, decimal lots, double price, DateTime? expiresAt, int deviation,
+        private PositionOrder Order(Guid positionId, ExecutionRule rule, decimal lots, double price, DateTime? expiresAt, int deviation,
             string comment, Guid? strategyId, Guid? strategySessionId, double? executionPrice, DateTime? created = null)
         {
             var executed = executionPrice.HasValue;
-            return new StubServiceFunctionType(Guid.NewGuid(), positionId, rule, created ?? Time, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId,
+            return new PositionOrder(Guid.NewGuid(), positionId, rule, created ?? Time, lots, price, expiresAt, deviation, comment, strategyId, strategySessionId,
                 executed ? Time : (DateTime?)null, executed ? lots : (decimal?)null, executionPrice, executed ? OrderState.Executed : OrderState.PendingOpen, 0,
                 OrderCloseReason.None, TradeServerErrorCode.NoError, 0, null);
         }
 
-        private void Protect(List<StubServiceFunctionType> orders, Guid positionId, ExecutionRule rule, decimal lots, double? stopLoss, double? takeProfit,
+        private void Protect(List<PositionOrder> orders, Guid positionId, ExecutionRule rule, decimal lots, double? stopLoss, double? takeProfit,
             Guid? strategyId, Guid? strategySessionId)
         {
             if (stopLoss.HasValue)
@@ -365,7 +365,7 @@ namespace Model.Client
                 orders.Add(Order(positionId, rule.ToOppositeRuleForTakeProfit(), lots, takeProfit.Value, null, 0, null, strategyId, strategySessionId, null));
         }
 
-        private static bool IsProtection(ClientPosition position, StubServiceFunctionType order)
+        private static bool IsProtection(ClientPosition position, PositionOrder order)
         {
             return order.ExecutionRule.IsPending() && !order.DateExecuted.HasValue && order.ExecutionRule.IsBuy() != position.GetOrigin().ExecutionRule.IsBuy();
         }
@@ -382,7 +382,7 @@ namespace Model.Client
             return position;
         }
 
-        private ClientPosition Replace(ClientPosition position, IEnumerable<StubServiceFunctionType> orders, ModificationType type)
+        private ClientPosition Replace(ClientPosition position, IEnumerable<PositionOrder> orders, ModificationType type)
         {
             var changed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, orders, position.Comission, position.MinStopLoss);

@@ -229,7 +229,7 @@ namespace Common.UI
                 // invalid.
                 if (account.Category == GarsaVik.Model.Trade.AccountCategory.IcEcn)
                 {
-                    var stopLevel = ((StoreLayoutFunctionType<StubServiceFunctionType>) order).MinStopLoss;
+                    var stopLevel = ((StoreLayoutFunctionType<PositionOrder>) order).MinStopLoss;
                     // The extra check runs only when ActivatorTreeFunctionType.FreeDatabase
                     // accepts MinStopLoss.
                     if (ActivatorTreeFunctionType.FreeDatabase(ref stopLevel))

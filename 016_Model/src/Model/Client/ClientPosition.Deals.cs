@@ -144,7 +144,7 @@ namespace Model.Client
         /// <summary>
         /// The order that opened the position.
         /// </summary>
-        public StubServiceFunctionType GetOrigin()
+        public PositionOrder GetOrigin()
         {
             return Orders.OrderBy(o => o.Created).First();
         }
@@ -153,7 +153,7 @@ namespace Model.Client
         /// The order that gives the position's state: its last executed opening order, or the order
         /// that opened it while none is executed.
         /// </summary>
-        public StubServiceFunctionType ViewDrive()
+        public PositionOrder ViewDrive()
         {
             return Opening().Where(IsDeal).OrderBy(o => o.DateExecuted).LastOrDefault() ?? GetOrigin();
         }
@@ -171,7 +171,7 @@ namespace Model.Client
         /// <summary>
         /// The deals that closed the position, the latest first.
         /// </summary>
-        public StubServiceFunctionType[] CopyDisk()
+        public PositionOrder[] CopyDisk()
         {
             return Closing().Where(IsDeal).OrderByDescending(o => o.DateExecuted).ToArray();
         }
@@ -179,7 +179,7 @@ namespace Model.Client
         /// <summary>
         /// The stop-loss orders of the position.
         /// </summary>
-        public IEnumerable<StubServiceFunctionType> ResolvePlugin()
+        public IEnumerable<PositionOrder> ResolvePlugin()
         {
             return Closing().Where(o => o.ExecutionRule.IsStop());
         }
@@ -187,7 +187,7 @@ namespace Model.Client
         /// <summary>
         /// The take-profit orders of the position.
         /// </summary>
-        public IEnumerable<StubServiceFunctionType> UncheckStore()
+        public IEnumerable<PositionOrder> UncheckStore()
         {
             return Closing().Where(o => o.ExecutionRule.IsLimit());
         }
@@ -242,19 +242,19 @@ namespace Model.Client
 
         double IOrder.TakeProfit => TakeProfit ?? 0;
 
-        private IEnumerable<StubServiceFunctionType> Opening()
+        private IEnumerable<PositionOrder> Opening()
         {
             var buy = GetOrigin().ExecutionRule.IsBuy();
             return Orders.Where(o => o.ExecutionRule.IsBuy() == buy);
         }
 
-        private IEnumerable<StubServiceFunctionType> Closing()
+        private IEnumerable<PositionOrder> Closing()
         {
             var buy = GetOrigin().ExecutionRule.IsBuy();
             return Orders.Where(o => o.ExecutionRule.IsBuy() != buy);
         }
 
-        private StubServiceFunctionType LastClosingDeal()
+        private PositionOrder LastClosingDeal()
         {
             return CopyDisk().FirstOrDefault();
         }
@@ -264,7 +264,7 @@ namespace Model.Client
             return order.State == OrderState.Executed && order.DateExecuted.HasValue;
         }
 
-        private static double? ActiveProtection(IEnumerable<StubServiceFunctionType> orders)
+        private static double? ActiveProtection(IEnumerable<PositionOrder> orders)
         {
             var active = orders.LastOrDefault(o => !o.DateExecuted.HasValue && o.State != OrderState.Canceled);
             return active?.AskedPrice;

@@ -1,6 +1,6 @@
 namespace Model.Client
 {
-    public partial class ClientPosition : StoreLayoutFunctionType<StubServiceFunctionType>
+    public partial class ClientPosition : StoreLayoutFunctionType<PositionOrder>
     {
     }
 }

@@ -10,7 +10,7 @@ namespace Model.Client
     public partial class ClientPosition : DomainEntity
     {
         public ClientPosition(Guid id, int number, Guid accountId, Guid instrumentId, int? magicNumber, decimal overNight, decimal margin,
-            IEnumerable<StubServiceFunctionType> orders, decimal comission, double? minStopLoss)
+            IEnumerable<PositionOrder> orders, decimal comission, double? minStopLoss)
             : base(id)
         {
             Number = number;
@@ -42,7 +42,7 @@ namespace Model.Client
 
         public decimal Margin { get; set; }
 
-        public StubServiceFunctionType[] Orders { get; }
+        public PositionOrder[] Orders { get; }
 
         public decimal Comission { get; }
 

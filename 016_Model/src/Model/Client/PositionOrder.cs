@@ -7,9 +7,9 @@ namespace Model.Client
     /// <summary>
     /// An order of a position.
     /// </summary>
-    public sealed class StubServiceFunctionType : DriveTypeFunctionType
+    public sealed class PositionOrder : DriveTypeFunctionType
     {
-        public StubServiceFunctionType(Guid id, Guid positionId, ExecutionRule type, DateTime created, decimal askedLots, double askedPrice,
+        public PositionOrder(Guid id, Guid positionId, ExecutionRule type, DateTime created, decimal askedLots, double askedPrice,
             DateTime? expiresAt, int deviation, string comment, Guid? strategyId, Guid? strategySessionId, DateTime? dateExecuted,
             decimal? executionLots, double? executionPrice, OrderState state, decimal? comission, OrderCloseReason closeReason,
             TradeServerErrorCode errorCode, decimal? swap, decimal? tradeResult)
