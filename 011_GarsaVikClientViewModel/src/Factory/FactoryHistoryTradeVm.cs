@@ -28,7 +28,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// latest order in each order list; anything not found stays 0.
         /// </summary>
         private static void GetSLAndTP(HistoryPositionRecord position, 
-            DriveTypeFunctionType closeOrder, out double sl, out double tp, out double askedSl, out double askedTp)
+            OrderDetails closeOrder, out double sl, out double tp, out double askedSl, out double askedTp)
         {
             sl = 0;
             tp = 0;

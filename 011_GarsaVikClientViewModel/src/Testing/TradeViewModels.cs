@@ -143,7 +143,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             // для учёта "частичности" используем последующие номера - начиная с 1
             bool needCreatePartialResult = (partiallyPositions.Count() > 1 || clientPosition.Lots > 0) && !clientPosition.DisposeActivator();
             int partialTradeNumber = 1;
-            DriveTypeFunctionType statePosition = clientPosition.ViewDrive();
+            OrderDetails statePosition = clientPosition.ViewDrive();
             DateTime? closeDate = null;
 
             foreach (var partialClosed in partiallyPositions)

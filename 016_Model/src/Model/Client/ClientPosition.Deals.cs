@@ -158,12 +158,12 @@ namespace Model.Client
             return Opening().Where(IsDeal).OrderBy(o => o.DateExecuted).LastOrDefault() ?? GetOrigin();
         }
 
-        public IEnumerable<DriveTypeFunctionType> GetDeals()
+        public IEnumerable<OrderDetails> GetDeals()
         {
             return Orders.Where(IsDeal);
         }
 
-        public DriveTypeFunctionType GetLastDeal()
+        public OrderDetails GetLastDeal()
         {
             return GetDeals().OrderBy(o => o.DateExecuted).LastOrDefault();
         }
@@ -259,7 +259,7 @@ namespace Model.Client
             return CopyDisk().FirstOrDefault();
         }
 
-        private static bool IsDeal(DriveTypeFunctionType order)
+        private static bool IsDeal(OrderDetails order)
         {
             return order.State == OrderState.Executed && order.DateExecuted.HasValue;
         }

@@ -7,7 +7,7 @@ namespace Model.Client
     /// <summary>
     /// An order of a position.
     /// </summary>
-    public sealed class PositionOrder : DriveTypeFunctionType
+    public sealed class PositionOrder : OrderDetails
     {
         public PositionOrder(Guid id, Guid positionId, ExecutionRule type, DateTime created, decimal askedLots, double askedPrice,
             DateTime? expiresAt, int deviation, string comment, Guid? strategyId, Guid? strategySessionId, DateTime? dateExecuted,

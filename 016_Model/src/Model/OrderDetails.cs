@@ -8,12 +8,12 @@ namespace Model
     /// Details common to all trade orders: what was requested, what was executed, and how the order
     /// ended.
     /// </summary>
-    public abstract class DriveTypeFunctionType : IValueObject
+    public abstract class OrderDetails : IValueObject
     {
         /// <summary>
         /// Execution fields are nullable because they have no values until the order is executed.
         /// </summary>
-        protected DriveTypeFunctionType(
+        protected OrderDetails(
             Guid id,
             Guid positionId,
             ExecutionRule type,
