@@ -8,7 +8,7 @@ namespace Tests.TradeModel
     {
         private sealed class AccountType : MenuSiteFunctionType
         {
-            public AccountType(BuilderProviderFunctionType[] weekday, BuilderProviderFunctionType[] holiday) : base(Guid.NewGuid())
+            public AccountType(MultiStageLeverage[] weekday, MultiStageLeverage[] holiday) : base(Guid.NewGuid())
             {
                 MultiStageLeverageForWeekDay = weekday;
                 MultiStageLeverageForHoliday = holiday;
@@ -19,9 +19,9 @@ namespace Tests.TradeModel
             public override TimeSpan CloneForm { get { return TimeSpan.FromHours(3); } }
         }
 
-        private static BuilderProviderFunctionType Tier(bool weekday, int leverage, decimal balance)
+        private static MultiStageLeverage Tier(bool weekday, int leverage, decimal balance)
         {
-            return new BuilderProviderFunctionType(weekday, leverage, balance, Guid.Empty);
+            return new MultiStageLeverage(weekday, leverage, balance, Guid.Empty);
         }
 
         private static readonly AccountType Account = new AccountType(
@@ -36,8 +36,8 @@ namespace Tests.TradeModel
             Assert.Equal(25, Account.ExitNode(60000m));
             Assert.Null(Account.ExitNode(500m));
             Assert.Equal(10, Account.ReplaceSelection(500m));
-            Assert.Null(new AccountType(null, new BuilderProviderFunctionType[0]).ExitNode(1m));
-            Assert.Null(new AccountType(null, new BuilderProviderFunctionType[0]).ReplaceSelection(1m));
+            Assert.Null(new AccountType(null, new MultiStageLeverage[0]).ExitNode(1m));
+            Assert.Null(new AccountType(null, new MultiStageLeverage[0]).ReplaceSelection(1m));
         }
 
         [Fact]

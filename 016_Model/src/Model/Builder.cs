@@ -6,9 +6,9 @@ namespace Model
 	/// Immutable record of one account-type threshold: the balance, the leverage and whether it
 	/// applies on weekdays. Values are fixed in the constructor and have private setters.
 	/// </summary>
-	public sealed class BuilderProviderFunctionType : IValueObject
+	public sealed class MultiStageLeverage : IValueObject
 	{
-		public BuilderProviderFunctionType(bool isWeekDay, int leverage, decimal balance, System.Guid tradeAccountTypeId)
+		public MultiStageLeverage(bool isWeekDay, int leverage, decimal balance, System.Guid tradeAccountTypeId)
 		{
 			this.IsWeekDay = isWeekDay;
 			this.LeverageBoundary = leverage;

@@ -3,9 +3,9 @@ namespace Model {
     using System.Linq;
 
     public abstract class MenuSiteFunctionType : DomainEntity {
-        private BuilderProviderFunctionType[] weekdayPolicy;
+        private MultiStageLeverage[] weekdayPolicy;
 
-        private BuilderProviderFunctionType[] holidayPolicy;
+        private MultiStageLeverage[] holidayPolicy;
 
         
         protected MenuSiteFunctionType(Guid id) : 
@@ -20,13 +20,13 @@ namespace Model {
             get;
         }
 
-        public BuilderProviderFunctionType[] MultiStageLeverageForWeekDay
+        public MultiStageLeverage[] MultiStageLeverageForWeekDay
         {
             get { return weekdayPolicy; }
             protected set { weekdayPolicy = value; }
         }
 
-        public BuilderProviderFunctionType[] MultiStageLeverageForHoliday
+        public MultiStageLeverage[] MultiStageLeverageForHoliday
         {
             get { return holidayPolicy; }
             protected set { holidayPolicy = value; }
@@ -56,8 +56,8 @@ namespace Model {
 
         public TimeSpan HolidayEnd => CloneForm;
 
-        private int? PublishSymbol(decimal balance, BuilderProviderFunctionType[] policies){
-			BuilderProviderFunctionType appliedPolicy;
+        private int? PublishSymbol(decimal balance, MultiStageLeverage[] policies){
+			MultiStageLeverage appliedPolicy;
             if (policies == null || ToolboxEditorFunctionType.FreeComponent(policies) == false) {
                 return null;
             }

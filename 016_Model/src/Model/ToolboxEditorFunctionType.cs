@@ -5,7 +5,7 @@ namespace Model
         /// <summary>
         /// True when the array holds at least one element.
         /// </summary>
-        internal static bool FreeComponent(BuilderProviderFunctionType[] value)
+        internal static bool FreeComponent(MultiStageLeverage[] value)
         {
             return System.Linq.Enumerable.Any(value);
         }

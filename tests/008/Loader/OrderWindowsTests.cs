@@ -96,7 +96,7 @@ namespace Tests.ClientLoader
                 Pending = Position(eur, ExecutionRule.BuyLimit);
                 var accountId = Guid.NewGuid();
                 var type = new TradeAccountType(accountId, 100m, 0.01m, 0.01m, 0, 0, 0, 0, 0, true, TimeSpan.Zero, TimeSpan.Zero,
-                    new List<BuilderProviderFunctionType>(), new List<BuilderProviderFunctionType>(), 0, 0, 2);
+                    new List<MultiStageLeverage>(), new List<MultiStageLeverage>(), 0, 0, 2);
                 Account = new ClientAccount(accountId, "1001", default(AccountCategory), type, 100, 50, null, 1000m, new[] { Open, Pending },
                     new List<InstrumentTradeConditions>(), Events, null, null, null, null, null, null, false);
             }

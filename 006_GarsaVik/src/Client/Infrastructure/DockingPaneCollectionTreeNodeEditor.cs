@@ -8,6 +8,6 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Starts as null; it must be created before items are added.
 		/// </summary>
-		internal static List<BuilderProviderFunctionType> versionList;
+		internal static List<MultiStageLeverage> versionList;
 	}
 }

@@ -273,21 +273,21 @@ namespace Client.Infrastructure
                     // account that was just entered.
                     var tradeConditionOutputDto = tradeService.GetTradeConditions(null);
                     var accountTradeConditions = tradeConditionOutputDto.AccountTradeConditions;
-                    List<Model.BuilderProviderFunctionType> amMultiStageWeekDayLeverages = null;
-                    List<Model.BuilderProviderFunctionType> multiStageHolidayLeverages = null;
+                    List<Model.MultiStageLeverage> amMultiStageWeekDayLeverages = null;
+                    List<Model.MultiStageLeverage> multiStageHolidayLeverages = null;
                     // Either leverage list can be missing in the reply. In that case the matching
                     // argument stays null rather than becoming an empty list.
                     if (tradeConditionOutputDto.MultiStageWeekDayLeverages != null)
                     {
                         // The first constructor argument marks the entry: true for weekday stages,
                         // false for holiday stages.
-                        IEnumerable<Model.BuilderProviderFunctionType> dtos = tradeConditionOutputDto.MultiStageWeekDayLeverages.Select(item => new Model.BuilderProviderFunctionType(true, item.LeverageBoundary, item.BalanceBoundary, accountId));
-                        amMultiStageWeekDayLeverages = new List<Model.BuilderProviderFunctionType>(dtos);
+                        IEnumerable<Model.MultiStageLeverage> dtos = tradeConditionOutputDto.MultiStageWeekDayLeverages.Select(item => new Model.MultiStageLeverage(true, item.LeverageBoundary, item.BalanceBoundary, accountId));
+                        amMultiStageWeekDayLeverages = new List<Model.MultiStageLeverage>(dtos);
                     }
                     if (tradeConditionOutputDto.MultiStageHolidayLeverages != null)
                     {
-                        IEnumerable<Model.BuilderProviderFunctionType> ipmmDtos = tradeConditionOutputDto.MultiStageHolidayLeverages.Select(item => new Model.BuilderProviderFunctionType(false, item.LeverageBoundary, item.BalanceBoundary, accountId));
-                        multiStageHolidayLeverages = new List<Model.BuilderProviderFunctionType>(ipmmDtos);
+                        IEnumerable<Model.MultiStageLeverage> ipmmDtos = tradeConditionOutputDto.MultiStageHolidayLeverages.Select(item => new Model.MultiStageLeverage(false, item.LeverageBoundary, item.BalanceBoundary, accountId));
+                        multiStageHolidayLeverages = new List<Model.MultiStageLeverage>(ipmmDtos);
                     }
                     var commonTradeConditions = new TradeAccountType(
                         accountId,

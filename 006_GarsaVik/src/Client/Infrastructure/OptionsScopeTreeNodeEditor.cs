@@ -9,6 +9,6 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Starts as null; invoking it before assignment throws.
 		/// </summary>
-		internal static Func<MultiStageLeverageDTO, BuilderProviderFunctionType> versionList;
+		internal static Func<MultiStageLeverageDTO, MultiStageLeverage> versionList;
 	}
 }

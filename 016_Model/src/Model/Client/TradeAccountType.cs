@@ -14,7 +14,7 @@ namespace Model.Client
 
         public TradeAccountType(Guid accountId, decimal maxLot, decimal minLot, decimal stepLotChange, int freezeLevel, int marginCallLevel,
             int stopOutLevel, int maxOpenPositions, int maxPendingOrders, bool autotradingState, TimeSpan fridayMarginTime, TimeSpan mondayMarginTime,
-            List<BuilderProviderFunctionType> weekDayLeverages, List<BuilderProviderFunctionType> holidayLeverages,
+            List<MultiStageLeverage> weekDayLeverages, List<MultiStageLeverage> holidayLeverages,
             int maxAutoRequestCount, int maxManualRequestCount, int lotScale)
             : base(accountId)
         {
