@@ -769,7 +769,7 @@ namespace GarsaVik.Client.ViewModel.Reports
                                                                                 ? new List<Tuple<Guid, DateTime, DateTime?, int>>()
                                                                                 : t.Result;
                                                                  ReportsTableVm.EtallonProfitArray.AddRange(GetEtallonProfitArray(slInfo));
-                                                                 var etallonProfitArrayInstrumentValue = ((ServerConverterFunctionType)Model).InstrumentsMinIPammStopLosses[firstSymbolInstrumentId];
+                                                                 var etallonProfitArrayInstrumentValue = ((IpammAccount)Model).InstrumentsMinIPammStopLosses[firstSymbolInstrumentId];
                                                                  // A missing per-instrument minimum stop loss
                                                                  // contributes 0 rather than being skipped, so the
                                                                  // array always gains one trailing entry.

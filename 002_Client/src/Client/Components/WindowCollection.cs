@@ -7,9 +7,9 @@ namespace Client.Components
         /// <summary>
         /// A value of another type throws InvalidCastException.
         /// </summary>
-        internal static ServerConverterFunctionType Cast(object value)
+        internal static IpammAccount Cast(object value)
         {
-            return (ServerConverterFunctionType)value;
+            return (IpammAccount)value;
         }
     }
 }

@@ -381,7 +381,7 @@ namespace Client.Infrastructure
 
                         // The stop-loss method is passed as a delegate and not called here. The
                         // minimum stop-losses are fetched each time the model invokes it.
-                        return new Model.Client.ServerConverterFunctionType(
+                        return new Model.Client.IpammAccount(
                                                          accountId,
                                                          accountInfo.AccountNumber,
                                                          AccountSignalDtoExtensions.FreeComponent(accountInfo.AccountType),

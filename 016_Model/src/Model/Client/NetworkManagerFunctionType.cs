@@ -37,7 +37,7 @@ namespace Model.Client
 
         public bool IsConnected => connectionStatus >= ConnectionStatus.Normal;
 
-        public bool QuoteEditor => Current is ServerConverterFunctionType;
+        public bool QuoteEditor => Current is IpammAccount;
 
         public bool IsIPammAccount => QuoteEditor;
 

@@ -8,11 +8,11 @@ namespace Model.Client
     /// An IPamm account: it has a creation date, and the minimum market stop-losses of its
     /// instruments are asked for each time they are read.
     /// </summary>
-    public sealed class ServerConverterFunctionType : TradeAccount
+    public sealed class IpammAccount : TradeAccount
     {
         private readonly Func<Dictionary<Guid, int?>> minStopLosses;
 
-        public ServerConverterFunctionType(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
+        public IpammAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<InstrumentTradeConditions> levels,
             IEventManager domainEvents, IPositionService positionService, IMarketService marketService, IClientSignalService signalService,
             ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer,
