@@ -58,7 +58,7 @@ namespace Client.Loader
 
             var deploymentService = new DeploymentService(SqlCeConnectionFactory, functionType);
             var settingsManager = new InstallerSettingsManager(settings, deploymentService);
-            var queueResolver = new QueueResolverFunctionType(settingsManager.CultureName);
+            var queueResolver = new ProgramCulture(settingsManager.CultureName);
 
             var testerRepository = new TesterRepository(settings, functionType);
 

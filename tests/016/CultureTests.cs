@@ -12,10 +12,10 @@ namespace Tests.TradeModel
         [Fact]
         public void ProgramCultureIsTheLocalizationContextOfTheContractsStrings()
         {
-            var culture = new QueueResolverFunctionType("en-US");
+            var culture = new ProgramCulture("en-US");
             new CompositionContainer().ComposeParts(culture, new LocalizableStrings());
 
-            Assert.Equal("en-US", QueueResolverFunctionType.previousOutput);
+            Assert.Equal("en-US", ProgramCulture.previousOutput);
             Assert.Equal(1033, culture.GetLCID());
             Assert.Equal("Validation error", LocalizableStrings.ValidationError);
         }

@@ -576,7 +576,7 @@ namespace Client.Chart
 			step;
 
 		private readonly System.Globalization.CultureInfo
-			culture = QueueDictionary.FreeDatabase(ServerConverter.FreeDatabase(global::Model.Client.QueueResolverFunctionType.previousOutput));
+			culture = QueueDictionary.FreeDatabase(ServerConverter.FreeDatabase(global::Model.Client.ProgramCulture.previousOutput));
 
 		#endregion
 	}

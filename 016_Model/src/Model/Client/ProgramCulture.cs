@@ -10,9 +10,9 @@ namespace Model.Client
     /// culture of the contracts' localized strings.
     /// </summary>
     [Export(typeof(ILocalizationContext))]
-    public sealed class QueueResolverFunctionType : ILocalizationContext
+    public sealed class ProgramCulture : ILocalizationContext
     {
-        public QueueResolverFunctionType(string cultureName)
+        public ProgramCulture(string cultureName)
         {
             previousOutput = cultureName;
         }
