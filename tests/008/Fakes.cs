@@ -137,7 +137,7 @@ namespace Tests.ClientLoader
         public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType) =>
             Task.FromResult<IReadOnlyDictionary<Guid, Bar>>(new Dictionary<Guid, Bar>());
 
-        public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<BuilderQueueFunctionType> rangeDateTimes) =>
+        public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<DateTimeRange> rangeDateTimes) =>
             throw new NotSupportedException();
         public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType) => throw new NotSupportedException();
         public Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType) => throw new NotSupportedException();

@@ -4,7 +4,7 @@ namespace Model {
     /// <summary>
     /// Class is the container of the interval.
     /// </summary>
-    public sealed class CommandContextFunctionType : BuilderQueueFunctionType
+    public sealed class CommandContextFunctionType : DateTimeRange
     {
         public CommandContextFunctionType(DateTime initial, DateTime finish) : base(initial, finish) {
         }

@@ -5,9 +5,9 @@ namespace Model
     /// <summary>
     /// A time interval from its initial to its finish time.
     /// </summary>
-    public abstract class BuilderQueueFunctionType
+    public abstract class DateTimeRange
     {
-        protected BuilderQueueFunctionType(DateTime initial, DateTime finish)
+        protected DateTimeRange(DateTime initial, DateTime finish)
         {
             Initial = initial;
             Finish = finish;
