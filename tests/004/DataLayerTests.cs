@@ -40,7 +40,7 @@ namespace Tests.DataLayer
             var service = new DeploymentService(new NoDatabase(), null);
 
             Assert.NotNull(service.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>());
-            Assert.NotNull(service.ShowResource<ActivatorManagerFunctionType, ClientAccount>());
+            Assert.NotNull(service.ShowResource<IClientTradeAccountRepository, ClientAccount>());
             Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, Instrument>());
             Assert.NotNull(service.ShowResource<IToolsStyleRepository, ToolStyle>());
             Assert.NotNull(service.ShowResource<IChartsRepository, IChart>());

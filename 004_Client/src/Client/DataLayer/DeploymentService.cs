@@ -23,7 +23,7 @@ namespace Client.DataLayer
 		private void ConnectBookmark(DeviceOptions options)
 		{
 			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new TextFileSettings(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(ActivatorManagerFunctionType), new XmlFile(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(IClientTradeAccountRepository), new XmlFile(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new FileTree(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IToolsStyleRepository), new ConditionService(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IChartsRepository), new MethodResolver(options, logDisposed));

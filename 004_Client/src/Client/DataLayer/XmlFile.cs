@@ -11,7 +11,7 @@ using GarsaVik.Client.DataLayer;
 using GarsaVik.Client.DataLayer.DTO;
 namespace Client.DataLayer
 {
-    internal sealed class XmlFile : StubAttribute, ActivatorManagerFunctionType, MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
+    internal sealed class XmlFile : StubAttribute, IClientTradeAccountRepository, MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
     {
         private const string lastTimestampPosKey = "LastTimestampPos";
 

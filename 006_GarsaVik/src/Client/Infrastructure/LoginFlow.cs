@@ -41,7 +41,7 @@ namespace Client.Infrastructure
         private readonly ProxyWrapperCreator proxyWrapperCreator;
         private readonly Model.IEventManager memorySet;
         private readonly Model.Client.ISystemLog databaseCollection;
-        private readonly Model.Client.ActivatorManagerFunctionType activatorManager;
+        private readonly Model.Client.IClientTradeAccountRepository activatorManager;
         private readonly GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator;
         private readonly GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender;
 
@@ -57,7 +57,7 @@ namespace Client.Infrastructure
             ProxyWrapperCreator proxyWrapperCreator,
             Model.IEventManager memorySet,
             Model.Client.ISystemLog databaseCollection,
-            Model.Client.ActivatorManagerFunctionType activatorManager,
+            Model.Client.IClientTradeAccountRepository activatorManager,
             GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator,
             GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender)
         {

@@ -13,7 +13,7 @@ namespace Model.Client
             int defaultWeekDayLeverage, int defaultHolidayLeverage,
             Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<InstrumentTradeConditions> levels,
             IEventManager domainEvents, IPositionService positionService, IMarketService marketService, IClientSignalService signalService,
-            ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
+            IClientTradeAccountRepository accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, number, type, tradeAccountType, currency, balance, positions, levels, domainEvents, positionService, marketService, signalService,
                 accounts, systemLog, historyProcessor, isDealer)
         {

@@ -15,7 +15,7 @@ namespace Model.Client
         public IpammAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<InstrumentTradeConditions> levels,
             IEventManager domainEvents, IPositionService positionService, IMarketService marketService, IClientSignalService signalService,
-            ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer,
+            IClientTradeAccountRepository accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer,
             DateTime dateCreation, Func<Dictionary<Guid, int?>> minStopLosses)
             : base(id, number, type, tradeAccountType, currency, balance, positions, levels, domainEvents, positionService, marketService, signalService,
                 accounts, systemLog, historyProcessor, isDealer)

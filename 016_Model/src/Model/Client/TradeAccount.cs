@@ -13,7 +13,7 @@ namespace Model.Client
         protected TradeAccount(Guid id, string number, AccountCategory type, TradeAccountType tradeAccountType,
             Currency currency, decimal balance, IEnumerable<ClientPosition> positions, List<InstrumentTradeConditions> levels,
             IEventManager domainEvents, IPositionService positionService, IMarketService marketService, IClientSignalService signalService,
-            ActivatorManagerFunctionType accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
+            IClientTradeAccountRepository accounts, ISystemLog systemLog, IClientHistoryPositionProcessor historyProcessor, bool isDealer)
             : base(id, domainEvents)
         {
             Number = number;
@@ -58,7 +58,7 @@ namespace Model.Client
 
         public IClientSignalService SignalService { get; }
 
-        public ActivatorManagerFunctionType Accounts { get; }
+        public IClientTradeAccountRepository Accounts { get; }
 
         public ISystemLog SystemLog { get; }
 

@@ -113,7 +113,7 @@ namespace GarsaVik.Client.Infrastructure
             {
                 throw new CreateProxyException(e);
             }
-            var bookmarkSet = handlerInitialized.ShowResource<ActivatorManagerFunctionType, ClientAccount>();
+            var bookmarkSet = handlerInitialized.ShowResource<IClientTradeAccountRepository, ClientAccount>();
             var errorLogSender = new ErrorLogSender(programSettings.ErrorLogServerAddressPort);
 
             

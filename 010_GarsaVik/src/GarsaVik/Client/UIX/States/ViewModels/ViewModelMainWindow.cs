@@ -83,7 +83,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private readonly FunctionFactoryFunctionType urlProvider;
         private readonly Action<ActivityResolverClientScope> showMessage;
         private bool isStatusBarMinimal;
-        private readonly ActivatorManagerFunctionType clientTradeAccountRepository;
+        private readonly IClientTradeAccountRepository clientTradeAccountRepository;
         private readonly IProgramSettings programSettings;
         private TemplateFactoryClientScope copyDialog;
         private TemplateFactoryClientScope copyProgressDialog;
@@ -132,7 +132,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             eventLogger = eventLog;
             tradeProcessor = processor;
             chartViewManager = chartManager;
-            clientTradeAccountRepository = repositories.ShowResource<ActivatorManagerFunctionType, ClientAccount>();
+            clientTradeAccountRepository = repositories.ShowResource<IClientTradeAccountRepository, ClientAccount>();
             instrumentsProvider = instruments;
             urlProvider = urls;
             showMessage = messageHandler;
@@ -319,7 +319,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             private set { userAccounts = value; }
         }
 
-        public ActivatorManagerFunctionType ClientTradeAccountRepository {
+        public IClientTradeAccountRepository ClientTradeAccountRepository {
             get { return clientTradeAccountRepository; }
         }
 

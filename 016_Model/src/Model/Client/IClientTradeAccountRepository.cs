@@ -7,7 +7,7 @@ namespace Model.Client
     /// The trade accounts, their closed positions, money transfers and trailing stops kept in the
     /// client database.
     /// </summary>
-    public interface ActivatorManagerFunctionType : MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
+    public interface IClientTradeAccountRepository : MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
     {
         Task PrintToolbox(IEnumerable<UserTradeAccount> accounts);
 
