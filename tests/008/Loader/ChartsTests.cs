@@ -119,7 +119,7 @@ namespace Tests.ClientLoader
         }
 
         private void Tick(DateTime time, PriceType side, double price) =>
-            events.Publish(eurusd.Id, new DatabaseSerializerFunctionType(new[] { new Tick(eurusd.Id, time, side, price, 1) }));
+            events.Publish(eurusd.Id, new QuotesReceivedEvent(new[] { new Tick(eurusd.Id, time, side, price, 1) }));
 
         [Fact]
         public void SeriesTakesThePreparedBarsFromTheBarsServiceAndTheTicksBuildItsNewestBar()

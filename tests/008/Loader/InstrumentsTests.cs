@@ -36,9 +36,9 @@ namespace Tests.ClientLoader
             Assert.Same(eurusd, added.Instrumments.Single());
 
             var evening = new DateTime(2024, 1, 1, 23, 59, 0);
-            events.Publish(eurusd.Id, new DatabaseSerializerFunctionType(new[] { new Tick(eurusd.Id, evening, PriceType.Bid, 1.1, 1) }));
+            events.Publish(eurusd.Id, new QuotesReceivedEvent(new[] { new Tick(eurusd.Id, evening, PriceType.Bid, 1.1, 1) }));
             Assert.Equal(0, newDays);
-            events.Publish(eurusd.Id, new DatabaseSerializerFunctionType(new[] { new Tick(eurusd.Id, evening.AddMinutes(2), PriceType.Bid, 1.2, 1) }));
+            events.Publish(eurusd.Id, new QuotesReceivedEvent(new[] { new Tick(eurusd.Id, evening.AddMinutes(2), PriceType.Bid, 1.2, 1) }));
             Assert.Equal(1, newDays);
             Assert.Equal(evening.AddMinutes(2), processor.LastTickTime);
             Assert.Equal(new[] { 1.1, 1.2 }, processor.ToggleBitmap(eurusd.Id).PublishPciture.Select(t => t.Price));

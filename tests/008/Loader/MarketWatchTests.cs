@@ -28,7 +28,7 @@ namespace Tests.ClientLoader
 
             // The quote service publishes each instrument's ticks on the instrument's channel.
             var now = DateTime.UtcNow;
-            events.Publish(eurusd.Id, new DatabaseSerializerFunctionType(new[]
+            events.Publish(eurusd.Id, new QuotesReceivedEvent(new[]
             {
                 new Tick(eurusd.Id, now, PriceType.Bid, 1.2, 1), new Tick(eurusd.Id, now, PriceType.Ask, 1.3, 1)
             }));

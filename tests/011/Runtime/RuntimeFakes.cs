@@ -116,7 +116,7 @@ namespace Tests.ViewModel
         }
 
         public void Tick(DateTime time, double price) =>
-            Events.Publish(EurUsd.Id, new DatabaseSerializerFunctionType(new[] { new Tick(EurUsd.Id, time, GarsaVik.Model.MarketData.PriceType.Bid, price, 1) }));
+            Events.Publish(EurUsd.Id, new QuotesReceivedEvent(new[] { new Tick(EurUsd.Id, time, GarsaVik.Model.MarketData.PriceType.Bid, price, 1) }));
 
         /// <summary>A position of the account, open or pending, of the magic number and strategy.</summary>
         public ClientPosition Position(bool pending, int? magicNumber, Guid? strategyId)

@@ -131,13 +131,13 @@ namespace Client.Components {
             var firstQuote = receivedData.FirstOrDefault();
             var instrumentId = firstQuote == null ? Guid.Empty : firstQuote.InstrumentId;
 
-            var quotes = new DatabaseSerializerFunctionType(receivedData.Select(ToQuote).ToArray());
+            var quotes = new QuotesReceivedEvent(receivedData.Select(ToQuote).ToArray());
 
             if (synchronizationContext != null)
-                synchronizationContext.Post(state => Messenger.SearchStream<DatabaseSerializerFunctionType>(instrumentId, quotes), null);
+                synchronizationContext.Post(state => Messenger.SearchStream<QuotesReceivedEvent>(instrumentId, quotes), null);
         }
 
-        private void SendQuotes(DatabaseSerializerFunctionType s) {
+        private void SendQuotes(QuotesReceivedEvent s) {
             var receivedData = s.rootCaption.Select(ToQuoteDTO).ToArray();
             try {
                 if (clientFromClientPipe != null) {
@@ -217,7 +217,7 @@ namespace Client.Components {
         }
 
         private void SubscribeClient() {
-            Messenger.ShowPane<DatabaseSerializerFunctionType>(SendQuotes);
+            Messenger.ShowPane<QuotesReceivedEvent>(SendQuotes);
             Messenger.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             Messenger.ShowPane<SymbolCollectionFunctionType>(OnQuotesNotification);
             Messenger.ShowPane<AvailableColorsChangedEvent>(OnAvailableColorsChanged);

@@ -35,7 +35,7 @@ namespace Model.Client
             this.barsService = barsService;
             this.eventManager = eventManager;
             eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
-            eventManager.Subscribe<DatabaseSerializerFunctionType>(OnQuotes);
+            eventManager.Subscribe<QuotesReceivedEvent>(OnQuotes);
         }
 
         public IReadOnlyKeyedList<Instrument> TestPartition => instruments;
@@ -102,7 +102,7 @@ namespace Model.Client
         /// Each tick goes into its instrument's history and quote and is announced as a bid/ask change
         /// on the instrument's channel; a tick of a later date than the last one starts a new day.
         /// </summary>
-        private void OnQuotes(DatabaseSerializerFunctionType message)
+        private void OnQuotes(QuotesReceivedEvent message)
         {
             foreach (var tick in message.rootCaption)
             {

@@ -370,7 +370,7 @@ namespace GarsaVik.Client.Infrastructure
                 {
                     foreach (var item in quoteEvents)
                     {
-                        var msg = new DatabaseSerializerFunctionType(item.ToArray());
+                        var msg = new QuotesReceivedEvent(item.ToArray());
                         // Each message goes out on the bus keyed by its instrument id.
                         syncObjectInitialized.SearchStream(item.Key, msg);
                     }

@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// New ticks of one instrument, published on that instrument's channel.
     /// </summary>
-    public sealed class DatabaseSerializerFunctionType : DomainEvent
+    public sealed class QuotesReceivedEvent : DomainEvent
     {
-        public DatabaseSerializerFunctionType(Tick[] ticks)
+        public QuotesReceivedEvent(Tick[] ticks)
         {
             rootCaption = ticks;
         }
