@@ -104,7 +104,7 @@ namespace Client.Infrastructure
 			var barsNotification = notification as NotificationBarsDTO;
 			if (barsNotification != null)
 			{
-				var barsUpdateNotification = new ControlConverterFunctionType();
+				var barsUpdateNotification = new BarsUpdatedEvent();
 				this.logger.Trace(string.Format(@"New nofification ""{0}""", "BARS updated"));
 				this.operations.PublishNotification(barsUpdateNotification);
 			}
