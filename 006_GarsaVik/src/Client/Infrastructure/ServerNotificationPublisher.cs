@@ -162,7 +162,7 @@ namespace Client.Infrastructure
 		private void PublishSwapUpdated()
 		{
 			this.logger.Trace(string.Format(@"New nofification ""{0}""", "Swap file updated"));
-			var fileUpdateNotification = new PcitureOptionsFunctionType();
+			var fileUpdateNotification = new SwapFileUpdatedEvent();
 			this.operations.PublishNotification(fileUpdateNotification);
 		}
 
