@@ -24,7 +24,7 @@ global using WindowCommand = Common.UI.DelegateCommand;
 
 // Types that the files name without importing their namespaces.
 global using IImmediateExecutionSettings = global::Client.Contracts.IImmediateExecutionSettings;
-global using AccountSelectedEvent = Model.Client.ActionTypeFunctionType;
+global using AccountSelectedEvent = Model.Client.AccountChangedEvent;
 global using IClientTradeModel = Model.Client.TradeAccount;
 global using ILoginService = Model.Client.IClientLoginService;
 global using IPositionProcessor = Model.Client.IClientHistoryPositionProcessor;

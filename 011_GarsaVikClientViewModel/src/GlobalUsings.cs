@@ -66,7 +66,7 @@ global using IInstrumentData = Model.Client.ProgramBinary;
 global using IBinariesRepository = Model.Client.IBinariesRepository;
 global using MethodScopeFunctionType = Model.Client.IBinariesRepository;
 global using IPositionModificationInfo = Model.Client.PositionUpdatedEvent;
-global using IOptionsContext = Model.Client.ActionTypeFunctionType;
+global using IOptionsContext = Model.Client.AccountChangedEvent;
 
 // The extension methods that the files call without importing their namespaces.
 global using static Model.EventManagerNames;

@@ -73,7 +73,7 @@ namespace Tests.Infrastructure
                 Assert.Equal(new object[] { 2m, "EURUSD" }, new object[] { level.Comission, level.TestForm.Name });
                 Assert.Single(account.HidePane);
                 // The windows are told to drop the old account's data.
-                Assert.Contains(bus.Published, m => m.Item2 is ActionTypeFunctionType);
+                Assert.Contains(bus.Published, m => m.Item2 is AccountChangedEvent);
             }
         }
 

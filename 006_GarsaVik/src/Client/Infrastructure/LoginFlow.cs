@@ -434,7 +434,7 @@ namespace Client.Infrastructure
             this.logger.Trace("Очищаем окна программы от старых данных");
             // A default ModificationType is wrapped and passed to PublishNotification, which is how old
             // data is cleared from the windows.
-            var test = new ActionTypeFunctionType(default(ModificationType));
+            var test = new AccountChangedEvent(default(ModificationType));
             operationsDecorator.PublishNotification(test);
         }
 

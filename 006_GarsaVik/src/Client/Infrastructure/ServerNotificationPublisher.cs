@@ -155,7 +155,7 @@ namespace Client.Infrastructure
 		private void PublishAccountChanged(NotificationAccountDTO.ModificationType modificationType)
 		{
 			this.logger.Trace(string.Format(@"New nofification ""{0}""", @"Account details changed"));
-			var @event = new ActionTypeFunctionType(modificationType.ShowPane());
+			var @event = new AccountChangedEvent(modificationType.ShowPane());
 			this.operations.PublishNotification(@event);
 		}
 

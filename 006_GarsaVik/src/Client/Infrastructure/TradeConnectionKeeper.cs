@@ -154,7 +154,7 @@ namespace Client.Infrastructure
 
         private void NotifyAccountNotVerified()
         {
-            var notification = new ActionTypeFunctionType(ModificationType.Remove);
+            var notification = new AccountChangedEvent(ModificationType.Remove);
 
             operations.PublishNotification(notification);
         }

@@ -296,7 +296,7 @@ namespace Model.Client
                 Publish(closed, ModificationType.Close);
                 Publish(closed, ModificationType.Closed);
             }
-            eventManager.Publish(Account.Id, new ActionTypeFunctionType(AccountModification.Updated));
+            eventManager.Publish(Account.Id, new AccountChangedEvent(AccountModification.Updated));
             return closed;
         }
 

@@ -1030,7 +1030,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ShowPane<ConnectionErrorEvent>(OnConnectionError);
-            DomainEventManager.ShowPane<ActionTypeFunctionType>(OnLoggedIn);
+            DomainEventManager.ShowPane<AccountChangedEvent>(OnLoggedIn);
             DomainEventManager.ShowPane<IconQueueFunctionType>(OnNotificationMessage);
             DomainEventManager.ShowPane<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
@@ -1043,7 +1043,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ResolveAddin<ConnectionErrorEvent>(OnConnectionError);
-            DomainEventManager.ResolveAddin<ActionTypeFunctionType>(OnLoggedIn);
+            DomainEventManager.ResolveAddin<AccountChangedEvent>(OnLoggedIn);
             DomainEventManager.ResolveAddin<IconQueueFunctionType>(OnNotificationMessage);
             DomainEventManager.ResolveAddin<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
@@ -1081,7 +1081,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             ConnectionStatus = message.variableCount;
         }
 
-        private void OnLoggedIn(ActionTypeFunctionType message) {
+        private void OnLoggedIn(AccountChangedEvent message) {
             // The message's modification is passed as the continuation state, so OnAccountsLoaded
             // can tell a session id change.
             var accountsTask = connectionService.GetAccountsForCurrentUser();

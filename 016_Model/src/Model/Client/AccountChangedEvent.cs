@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// The trade account changed, or its windows are to be cleared for a new session.
     /// </summary>
-    public sealed class ActionTypeFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class AccountChangedEvent : DomainEvent, PackageSiteFunctionType
     {
-        public ActionTypeFunctionType(ModificationType modification)
+        public AccountChangedEvent(ModificationType modification)
         {
             lastWrapper = modification;
         }
