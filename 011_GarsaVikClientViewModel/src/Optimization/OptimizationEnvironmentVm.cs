@@ -704,7 +704,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
 		private IProgramEnvironment CreateNewProgramEnvironment()
 		{
-			var programEnvironment = ProgramEnvironmentFactory.ClearSymbol(
+			var programEnvironment = ProgramEnvironmentFactory.CreateTestEnvironment(
 				_instrumentId,
 				_period,
 				DateFrom,

@@ -438,7 +438,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 		public bool Start() {
 			var oldEnvironment = ProgramEnvironment;
 			foreach (var program in Programs.ToArray()) StopProgram(program);
-			var environment = ProgramEnvironmentFactory.ClearSymbol(Instrument.Id, Period, DateFrom, DateTo, DateTo, Balance, false,
+			var environment = ProgramEnvironmentFactory.CreateTestEnvironment(Instrument.Id, Period, DateFrom, DateTo, DateTo, Balance, false,
 				PositionTradeFilter, ModelingType, Spread, IsDynamicSpread, IsRealSpread, new[] { Period }, _instrumentsProcessor, _indicatorsManager.Model,
 				_tradeProcessor, _userProcessor, _repository, null, _programSettings, ProgramEnvironmentFactory.HistoryDepth, IsAsk, null, ExecutionMode.Tester);
 			ProgramEnvironment = environment;

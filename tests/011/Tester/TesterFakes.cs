@@ -55,7 +55,7 @@ namespace Tests.ViewModel.Tester
         public IProgramEnvironment Environment(ModelingType modeling = ModelingType.None, int spread = 2, bool isRealSpread = false,
             PositionTradeFilter filter = PositionTradeFilter.All, ExecutionMode mode = ExecutionMode.Tester)
         {
-            return ProgramEnvironmentFactory.ClearSymbol(InstrumentId, Period.M1, Monday, Monday.AddMinutes(Bars.Count - 2),
+            return ProgramEnvironmentFactory.CreateTestEnvironment(InstrumentId, Period.M1, Monday, Monday.AddMinutes(Bars.Count - 2),
                 Monday.AddMinutes(Bars.Count - 2), 10000m, mode == ExecutionMode.Optimization, filter, modeling, spread, false, isRealSpread,
                 new[] { Period.M1 }, this, null, this, null, null, null, null, 2, false, null, mode);
         }

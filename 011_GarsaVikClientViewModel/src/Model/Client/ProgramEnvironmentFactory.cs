@@ -29,7 +29,7 @@ namespace Model.Client
             IInstrumentsProcessor instrumentsProcessor, IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor,
             IUserManager userProcessor, ITesterRepository repository, IProgramSettings programSettings, bool isAsk)
         {
-            var environment = ClearSymbol(instrumentId, period, from, to, to, 0, false, PositionTradeFilter.All, ModelingType.None, 0, false, false,
+            var environment = CreateTestEnvironment(instrumentId, period, from, to, to, 0, false, PositionTradeFilter.All, ModelingType.None, 0, false, false,
                 new[] { period }, instrumentsProcessor, indicatorsManager, tradeProcessor, userProcessor, repository, null, programSettings, HistoryDepth,
                 isAsk, null, ExecutionMode.Tester);
             environment.SortSolution.Subscribe(new[] { instrumentId });
@@ -42,7 +42,7 @@ namespace Model.Client
         /// bars too), its series and chart, an account of its own with the balance, and the data
         /// provider that hands them to the programs.
         /// </summary>
-        internal static IProgramEnvironment ClearSymbol(Guid instrumentId, Period period, DateTime from, DateTime to, DateTime testTo,
+        internal static IProgramEnvironment CreateTestEnvironment(Guid instrumentId, Period period, DateTime from, DateTime to, DateTime testTo,
             decimal balance, bool isOptimization, PositionTradeFilter positionTradeFilter, ModelingType modelingType, int spread,
             bool isDynamicSpread, bool isRealSpread, Period[] periods, IInstrumentsProcessor instrumentsProcessor,
             IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor, IUserManager userProcessor,
