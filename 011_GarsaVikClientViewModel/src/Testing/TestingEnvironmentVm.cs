@@ -662,7 +662,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				}
 
 				// The preview environment is built with DateFrom as both range ends.
-				var environment = ProgramEnvironmentFactory.SortProcess(Instrument.Id, Period, DateFrom, DateFrom, 
+				var environment = ProgramEnvironmentFactory.CreatePreviewEnvironment(Instrument.Id, Period, DateFrom, DateFrom, 
 					_instrumentsProcessor, _indicatorsManager.Model, _tradeProcessor, _userProcessor, _repository, _programSettings, IsAsk);
 				ProgramEnvironment = environment;
 				environment.Chart.SetIndicators(oldSet, _indicatorsManager.Model);

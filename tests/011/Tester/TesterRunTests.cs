@@ -128,8 +128,8 @@ namespace Tests.ViewModel.Tester
         public void PreviewAfterTheStartAndPriceSideChangeShowsTheAskHistoryBeforeTheNewStart()
         {
             var terminal = Terminal();
-            ProgramEnvironmentFactory.SortProcess(terminal.InstrumentId, Period.M1, Monday, Monday, terminal, null, terminal, null, null, null, false).Dispose();
-            var env = ProgramEnvironmentFactory.SortProcess(terminal.InstrumentId, Period.M1, Monday.AddMinutes(3), Monday.AddMinutes(3), terminal, null,
+            ProgramEnvironmentFactory.CreatePreviewEnvironment(terminal.InstrumentId, Period.M1, Monday, Monday, terminal, null, terminal, null, null, null, false).Dispose();
+            var env = ProgramEnvironmentFactory.CreatePreviewEnvironment(terminal.InstrumentId, Period.M1, Monday.AddMinutes(3), Monday.AddMinutes(3), terminal, null,
                 terminal, null, null, null, true);
 
             // 09:58 to 10:02; the last closes at 22 points, its ask 3 points above.

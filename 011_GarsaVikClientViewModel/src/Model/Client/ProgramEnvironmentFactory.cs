@@ -25,7 +25,7 @@ namespace Model.Client
         /// <summary>
         /// The tester's preview: the history before the start, loaded at once, with no run.
         /// </summary>
-        internal static IProgramEnvironment SortProcess(Guid instrumentId, Period period, DateTime from, DateTime to,
+        internal static IProgramEnvironment CreatePreviewEnvironment(Guid instrumentId, Period period, DateTime from, DateTime to,
             IInstrumentsProcessor instrumentsProcessor, IIndicatorsManager indicatorsManager, IClientTradeProcessor tradeProcessor,
             IUserManager userProcessor, ITesterRepository repository, IProgramSettings programSettings, bool isAsk)
         {
