@@ -107,7 +107,7 @@ namespace GarsaVik.TradeSystems
             var info = new TradeSystemInfo(Guid.NewGuid(), false, compiled.CompiledAssembly.GetType("GarsaVik.TradeSystems.Probe"));
 
             // As program management's trade system (TradeSystemExVm) makes and starts it.
-            var environment = ProgramEnvironmentFactory.ShowResource(terminal.EurUsd.Id, Period.M1, terminal.Events, terminal.Instruments, terminal.TradeProcessor,
+            var environment = ProgramEnvironmentFactory.CreateLiveEnvironment(terminal.EurUsd.Id, Period.M1, terminal.Events, terminal.Instruments, terminal.TradeProcessor,
                 terminal.History, terminal.BarSeriesFactory, terminal.Log, terminal.ChartsManager, null, null, null);
             Host.WithoutWpf(() => new ProgramFactory(null).SortProcess(info, environment.BarSeries, environment.Chart, environment.ProgramDataProvider,
                 null, environment.ExecutionController));

@@ -76,7 +76,7 @@ namespace Model.Client
                 eventManager, uiEventManager, instrumentsProcessor, new TesterChartsManager(chart));
         }
 
-        internal static IProgramEnvironment ShowResource(Guid instrumentId, Period period, IEventManager eventManager,
+        internal static IProgramEnvironment CreateLiveEnvironment(Guid instrumentId, Period period, IEventManager eventManager,
             IInstrumentsProcessor instrumentsProcessor, IClientTradeProcessor tradeProcessor, IClientHistoryPositionProcessor historyProcessor,
             GarsaVik.Model.Client.Chart.IBarSeriesFactory barSeriesFactory, ISystemLog systemLog,
             IChartsManager chartsManager, IUserManager userProcessor, IBinariesRepository repository,

@@ -762,7 +762,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private void CreateTradeSystem()
         {
             //Создали режим работы для торгового терминала
-            _environment = ProgramEnvironmentFactory.ShowResource(InstrumentId, Period, DomainEventManager,
+            _environment = ProgramEnvironmentFactory.CreateLiveEnvironment(InstrumentId, Period, DomainEventManager,
                 InstrumentsProcessor, ClientTradeProcessor,
                 ClientHistoryPositionProcessor, BarSeriesFactory, SystemLog, ChartsManager, UserProcessor,
                 ProgramManagementRepository,ProgramSettings);
