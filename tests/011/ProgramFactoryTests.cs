@@ -16,7 +16,7 @@ namespace Tests.ViewModel
             var bars = new FakeBarSeries(10, 12, 11, 13, 15, 14, 16, 18);
             ProbeTradeSystem probe = null;
             Host.WithoutWpf(() => probe = (ProbeTradeSystem)new ProgramFactory(null)
-                .SortProcess(info, bars, null, Host.DataProvider(), null, Host.ActiveController()));
+                .CreateProgram(info, bars, null, Host.DataProvider(), null, Host.ActiveController()));
             bars.RaiseBarsChanged(IndexRange.FromIndex(8));
             bars.Add(17);
             bars.RaiseBarsChanged(IndexRange.FromIndex(9));

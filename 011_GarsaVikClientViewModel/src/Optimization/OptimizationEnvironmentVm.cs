@@ -738,7 +738,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		private TradeSystemVm CreateTradeSystemVm(IProgramInfoVm tsInfoVm)
 		{
 			var tsInfoViewModel = (TradeSystemInfoVm)tsInfoVm;
-			var tradeSystem = _programFactory.SortProcess(
+			var tradeSystem = _programFactory.CreateProgram(
 				tsInfoViewModel.Model,
 				ProgramEnvironment.Chart.BarSeries,
 				ProgramEnvironment.Chart,

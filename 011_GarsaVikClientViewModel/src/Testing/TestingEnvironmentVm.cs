@@ -761,7 +761,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 						return false;
 					}
 				} else {
-					var indicator = _programFactory.SortProcess(indicatorInfoVm.Model, ProgramEnvironment.Chart.BarSeries, ProgramEnvironment.Chart, 
+					var indicator = _programFactory.CreateProgram(indicatorInfoVm.Model, ProgramEnvironment.Chart.BarSeries, ProgramEnvironment.Chart, 
 						ProgramEnvironment.ProgramDataProvider, _indicatorsManager.Model);
                     ProgramEnvironment.Chart.AddIndicator(indicator, false);
 					var programVm = new IndicatorVm(indicatorInfoVm, indicator, 0);
@@ -771,7 +771,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				
 			} else {
 				var tsInfoVn = ((TradeSystemInfoVm) infoVm);
-				var ts = _programFactory.SortProcess(tsInfoVn.Model, ProgramEnvironment.Chart.BarSeries, ProgramEnvironment.Chart, 
+				var ts = _programFactory.CreateProgram(tsInfoVn.Model, ProgramEnvironment.Chart.BarSeries, ProgramEnvironment.Chart, 
 						ProgramEnvironment.ProgramDataProvider, _indicatorsManager.Model, ProgramEnvironment.ExecutionController);
 				var tsVm = new TradeSystemVm(tsInfoVn,
 											 ts);

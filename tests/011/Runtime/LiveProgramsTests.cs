@@ -80,7 +80,7 @@ namespace GarsaVik.TradeSystems
             var controller = new LiveExecutionController(terminal.Events);
             ProbeTradeSystem probe = null;
             Host.WithoutWpf(() => probe = (ProbeTradeSystem)new ProgramFactory(null)
-                .SortProcess(new TradeSystemInfo(Guid.NewGuid(), false, typeof(ProbeTradeSystem)), series, null, terminal.Provider, null, controller));
+                .CreateProgram(new TradeSystemInfo(Guid.NewGuid(), false, typeof(ProbeTradeSystem)), series, null, terminal.Provider, null, controller));
             controller.Start();
             int first = TimeConverter.DateTimeToIndex(Ten, Period.M1);
             series.PrepareRange(new IndexRange(first, first + 2));
@@ -109,7 +109,7 @@ namespace GarsaVik.TradeSystems
             // As program management's trade system (TradeSystemExVm) makes and starts it.
             var environment = ProgramEnvironmentFactory.CreateLiveEnvironment(terminal.EurUsd.Id, Period.M1, terminal.Events, terminal.Instruments, terminal.TradeProcessor,
                 terminal.History, terminal.BarSeriesFactory, terminal.Log, terminal.ChartsManager, null, null, null);
-            Host.WithoutWpf(() => new ProgramFactory(null).SortProcess(info, environment.BarSeries, environment.Chart, environment.ProgramDataProvider,
+            Host.WithoutWpf(() => new ProgramFactory(null).CreateProgram(info, environment.BarSeries, environment.Chart, environment.ProgramDataProvider,
                 null, environment.ExecutionController));
             environment.ExecutionController.Start();
             var changes = new List<PositionUpdatedEvent>();

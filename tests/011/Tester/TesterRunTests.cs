@@ -62,7 +62,7 @@ namespace Tests.ViewModel.Tester
         {
             var info = new TradeSystemInfo(Guid.NewGuid(), false, typeof(HoldingTradeSystem));
             info.Properties.Parameters.Single(p => p.Key == "Hold").Value = hold;
-            Host.WithoutWpf(() => new ProgramFactory(null).SortProcess(info, env.Chart.BarSeries, env.Chart, env.ProgramDataProvider, null,
+            Host.WithoutWpf(() => new ProgramFactory(null).CreateProgram(info, env.Chart.BarSeries, env.Chart, env.ProgramDataProvider, null,
                 env.ExecutionController));
             return Start(env, speed, () => env.ExecutionController.Start(quotes ?? ((IModelledQuotes)env.SortSolution).GetModelledTicks()));
         }

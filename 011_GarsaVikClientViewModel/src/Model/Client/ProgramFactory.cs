@@ -26,13 +26,13 @@ namespace Model.Client
             _repository = repository;
         }
 
-        public Indicator SortProcess(IndicatorInfo info, IBarSeries barSeries, IChart chart, IProgramDataProvider dataProvider,
+        public Indicator CreateProgram(IndicatorInfo info, IBarSeries barSeries, IChart chart, IProgramDataProvider dataProvider,
             IIndicatorsManager indicatorsManager)
         {
             return indicatorsManager.Create(info.Id, barSeries, chart);
         }
 
-        public TradeSystem SortProcess(TradeSystemInfo info, IBarSeries barSeries, IChart chart, IProgramDataProvider dataProvider,
+        public TradeSystem CreateProgram(TradeSystemInfo info, IBarSeries barSeries, IChart chart, IProgramDataProvider dataProvider,
             IIndicatorsManager indicatorsManager, IExecutionController executionController)
         {
             var tradeSystem = (TradeSystem)Activator.CreateInstance(FindType(info.TypeName, info.TypeAssemblyName));

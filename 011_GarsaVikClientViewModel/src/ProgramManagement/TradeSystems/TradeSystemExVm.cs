@@ -771,7 +771,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             var current = new ProgramFactory(ProgramManagementRepository);
             // An externally supplied chart takes precedence over the chart the environment
             // creates.
-            TradeSystemModel = current.SortProcess(Model.Model, _environment.BarSeries, _chart ?? _environment.Chart,
+            TradeSystemModel = current.CreateProgram(Model.Model, _environment.BarSeries, _chart ?? _environment.Chart,
                 _environment.ProgramDataProvider, IndicatorsVmManager.Model, _environment.ExecutionController);
         }
 
