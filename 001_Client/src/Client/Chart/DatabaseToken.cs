@@ -1082,7 +1082,7 @@ namespace Client.Chart
             bool checkLimits = true;
             // Moving averages get special placement. They may live in a window bound to the chart,
             // and they never offer to create a new section.
-            bool isMovAv = indicatorId == ProgramsManager.categoryCollection;
+            bool isMovAv = indicatorId == ProgramsManager.MovingAverageId;
             IndicatorLocation location = indicatorInfoVm.Model.Location;
             if (showWindows)
             {
@@ -2123,7 +2123,7 @@ namespace Client.Chart
                 var indicatorInfo = IndicatorsManager.GetIndicator(currentIndicator.Info.Id);
                 var readyIndicator = new IndicatorMarketVm(indicatorInfo, currentIndicator, countNumber, this);   
                 
-                if (readyIndicator.Id == ProgramsManager.categoryCollection)
+                if (readyIndicator.Id == ProgramsManager.MovingAverageId)
                 {
                     ((MovingAverage)readyIndicator.IndicatorModel).SetChart(ChartModel);
                 }

@@ -24,7 +24,7 @@ namespace Model.Client
         /// <summary>
         /// The id of the standard moving average.
         /// </summary>
-        public static readonly Guid categoryCollection = typeof(GarsaVik.Model.Programming.Indicators.Standard.MovingAverage).GUID;
+        public static readonly Guid MovingAverageId = typeof(GarsaVik.Model.Programming.Indicators.Standard.MovingAverage).GUID;
 
         private readonly IBinariesRepository binaries;
         private readonly IdentityList<IndicatorInfo> indicatorInfos = new IdentityList<IndicatorInfo>(i => i.Id);
