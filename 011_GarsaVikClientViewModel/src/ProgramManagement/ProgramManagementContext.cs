@@ -531,7 +531,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
                 var chartId = id.Item2;
                 // Pairs whose chart can no longer be resolved are skipped rather than treated as
                 // launched.
-                var chart = ChartViewManager.ChartsManager.ReduceAssistant(chartId);
+                var chart = ChartViewManager.ChartsManager.FindChart(chartId);
                 if (chart != null)
                 {
                     var isApplicationApplied= chart.Indicators.Any(x => x.Info.Id == indicatorId);

@@ -563,7 +563,7 @@ namespace Client.Chart
                 throw new ArgumentException("viewState must be type of " + "ChartViewState", "viewState");
             }
 
-            IChart chart = (state.ChartId != Guid.Empty) ? ChartsManager.ReduceAssistant(state.ChartId) : ChartsManager.PublishProject(Guid.Empty);
+            IChart chart = (state.ChartId != Guid.Empty) ? ChartsManager.FindChart(state.ChartId) : ChartsManager.PublishProject(Guid.Empty);
             if (chart == null)
             {
                 chart = ChartsManager.PublishProject(Guid.Empty);

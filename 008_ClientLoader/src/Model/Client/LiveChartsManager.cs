@@ -36,7 +36,7 @@ namespace Model.Client
         /// <summary>
         /// Null when the repository keeps no chart with the id.
         /// </summary>
-        public IChart ReduceAssistant(Guid chartId)
+        public IChart FindChart(Guid chartId)
         {
             return chartsRepository.FindChart(chartId, instrumentsProcessor, barSeriesFactory, programsManager);
         }

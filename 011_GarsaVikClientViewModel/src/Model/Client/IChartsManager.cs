@@ -8,7 +8,7 @@ namespace Model.Client
     /// </summary>
     public interface IChartsManager
     {
-        IChart ReduceAssistant(Guid chartId);
+        IChart FindChart(Guid chartId);
         IChart PublishProject(Guid chartId);
         void OpenQueue(IChart chart, IChartTool tool);
         void AttachOutline(IChart chart, IChartTool tool);

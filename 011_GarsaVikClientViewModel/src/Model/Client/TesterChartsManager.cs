@@ -23,7 +23,7 @@ namespace Model.Client
         /// <summary>
         /// Null for another chart's id.
         /// </summary>
-        public IChart ReduceAssistant(Guid chartId)
+        public IChart FindChart(Guid chartId)
         {
             return chartId == chart.Id ? chart : null;
         }
