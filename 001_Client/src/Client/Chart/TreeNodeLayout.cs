@@ -563,10 +563,10 @@ namespace Client.Chart
                 throw new ArgumentException("viewState must be type of " + "ChartViewState", "viewState");
             }
 
-            IChart chart = (state.ChartId != Guid.Empty) ? ChartsManager.FindChart(state.ChartId) : ChartsManager.PublishProject(Guid.Empty);
+            IChart chart = (state.ChartId != Guid.Empty) ? ChartsManager.FindChart(state.ChartId) : ChartsManager.NewChart(Guid.Empty);
             if (chart == null)
             {
-                chart = ChartsManager.PublishProject(Guid.Empty);
+                chart = ChartsManager.NewChart(Guid.Empty);
             }
 
             if (state.ChartId == Guid.Empty)

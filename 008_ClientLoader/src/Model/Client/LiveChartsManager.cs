@@ -45,7 +45,7 @@ namespace Model.Client
         /// A new chart under the id given (a new id for an empty one), on the first instrument at
         /// H1 bid; the repository saves it once it has settled.
         /// </summary>
-        public IChart PublishProject(Guid chartId)
+        public IChart NewChart(Guid chartId)
         {
             var instrument = instrumentsProcessor.Instruments.FirstOrDefault();
             var state = new ChartState

@@ -9,7 +9,7 @@ namespace Model.Client
     public interface IChartsManager
     {
         IChart FindChart(Guid chartId);
-        IChart PublishProject(Guid chartId);
+        IChart NewChart(Guid chartId);
         void OpenQueue(IChart chart, IChartTool tool);
         void AttachOutline(IChart chart, IChartTool tool);
         void SortSolution(IChart chart, IChartTool tool);

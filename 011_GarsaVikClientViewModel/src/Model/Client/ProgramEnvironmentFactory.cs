@@ -82,7 +82,7 @@ namespace Model.Client
             IChartsManager chartsManager, IUserManager userProcessor, IBinariesRepository repository,
             IProgramSettings programSettings)
         {
-            var chart = chartsManager.PublishProject(Guid.Empty);
+            var chart = chartsManager.NewChart(Guid.Empty);
             chart.SetInstrument(instrumentId, period, GarsaVik.Model.MarketData.PriceType.Bid);
             var dataProvider = new ProgramDataProvider(eventManager, tradeProcessor, historyProcessor, systemLog, instrumentsProcessor,
                 () => userProcessor.GetServerTime(), barSeriesFactory, ExecutionMode.BarEnd);

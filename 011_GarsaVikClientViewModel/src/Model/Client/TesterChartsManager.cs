@@ -28,7 +28,7 @@ namespace Model.Client
             return chartId == chart.Id ? chart : null;
         }
 
-        public IChart PublishProject(Guid chartId)
+        public IChart NewChart(Guid chartId)
         {
             return chart;
         }
