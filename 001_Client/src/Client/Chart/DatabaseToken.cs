@@ -1728,7 +1728,7 @@ namespace Client.Chart
                 items.OrderIndex = CurrentToolIndex;
                 ExtractView(items, newItem);
                 newItem.ToggleDeployment();
-                ChartManager.ChartsManager.OpenQueue(ChartModel, splitTool);
+                ChartManager.ChartsManager.AddChartTool(ChartModel, splitTool);
                 log.Trace("Tool split done");
                 return newItem;
 

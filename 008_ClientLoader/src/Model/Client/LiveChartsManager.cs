@@ -65,7 +65,7 @@ namespace Model.Client
         /// <summary>
         /// A tool added to the chart.
         /// </summary>
-        public void OpenQueue(IChart chart, IChartTool tool)
+        public void AddChartTool(IChart chart, IChartTool tool)
         {
             chartsRepository.SaveChartTool(chart.Id, tool);
         }

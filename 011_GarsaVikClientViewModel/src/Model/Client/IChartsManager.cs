@@ -10,7 +10,7 @@ namespace Model.Client
     {
         IChart FindChart(Guid chartId);
         IChart NewChart(Guid chartId);
-        void OpenQueue(IChart chart, IChartTool tool);
+        void AddChartTool(IChart chart, IChartTool tool);
         void AttachOutline(IChart chart, IChartTool tool);
         void SortSolution(IChart chart, IChartTool tool);
         void CloseDrive(IChart chart);

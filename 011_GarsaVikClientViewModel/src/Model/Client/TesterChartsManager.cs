@@ -33,7 +33,7 @@ namespace Model.Client
             return chart;
         }
 
-        public void OpenQueue(IChart chart, IChartTool tool)
+        public void AddChartTool(IChart chart, IChartTool tool)
         {
             if (!chart.ChartTools.Contains(tool))
                 chart.AddTool(tool);
@@ -46,7 +46,7 @@ namespace Model.Client
 
         public void SortSolution(IChart chart, IChartTool tool)
         {
-            OpenQueue(chart, tool);
+            AddChartTool(chart, tool);
         }
 
         public void CloseDrive(IChart chart)
