@@ -1769,7 +1769,7 @@ namespace Client.Chart
             if (tool != null)
             {
                 BuildDevice(tool);
-                ChartManager.ChartsManager.AttachOutline(_chart, e.Tool);
+                ChartManager.ChartsManager.RemoveChartTool(_chart, e.Tool);
             }
 
             if (!_actionDo)

@@ -73,7 +73,7 @@ namespace Model.Client
         /// <summary>
         /// A tool removed from the chart.
         /// </summary>
-        public void AttachOutline(IChart chart, IChartTool tool)
+        public void RemoveChartTool(IChart chart, IChartTool tool)
         {
             chartsRepository.DeleteChartTool(tool.Id);
         }

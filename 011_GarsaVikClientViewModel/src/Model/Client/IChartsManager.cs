@@ -11,7 +11,7 @@ namespace Model.Client
         IChart FindChart(Guid chartId);
         IChart NewChart(Guid chartId);
         void AddChartTool(IChart chart, IChartTool tool);
-        void AttachOutline(IChart chart, IChartTool tool);
+        void RemoveChartTool(IChart chart, IChartTool tool);
         void SortSolution(IChart chart, IChartTool tool);
         void CloseDrive(IChart chart);
         void QuoteEditor(IChart chart);

@@ -39,7 +39,7 @@ namespace Model.Client
                 chart.AddTool(tool);
         }
 
-        public void AttachOutline(IChart chart, IChartTool tool)
+        public void RemoveChartTool(IChart chart, IChartTool tool)
         {
             chart.RemoveTool(tool);
         }
