@@ -927,10 +927,10 @@ namespace Client.Chart
             // The tool is stored twice, with the active chart's model and with its owner. Both
             // calls depend on the tool having an owner.
             if (tool.ChartTool.Owner != null)
-                chartsManager.SortSolution(viewManager.ActiveChartViewModel.ChartModel, tool.ChartTool);
+                chartsManager.UpdateChartTool(viewManager.ActiveChartViewModel.ChartModel, tool.ChartTool);
 
             if (tool.ChartTool.Owner != null)
-                chartsManager.SortSolution(tool.ChartTool.Owner, tool.ChartTool);
+                chartsManager.UpdateChartTool(tool.ChartTool.Owner, tool.ChartTool);
         }
 
         private void PersistProperties(Type toolType, object properties)

@@ -1784,7 +1784,7 @@ namespace Client.Chart
             tool.ViewPath();
             if (!(e.Tool.Properties.IsIndicator))
             {
-                ChartManager.ChartsManager.SortSolution(_chart, e.Tool);
+                ChartManager.ChartsManager.UpdateChartTool(_chart, e.Tool);
             }
             // Adding any tool clears the list of tools removed by the last delete.
             RemovedTools = null;
@@ -1950,7 +1950,7 @@ namespace Client.Chart
                 IDrawingTool toolItem = (IDrawingTool) sender;
                 toolItem.OrderIndex = CurrentToolIndex;
                 toolItem.ToggleDeployment();
-                ChartManager.ChartsManager.SortSolution(_chart, toolItem.ChartTool);
+                ChartManager.ChartsManager.UpdateChartTool(_chart, toolItem.ChartTool);
             }
             OnPropertyChanged("Tools");
         }
@@ -2304,7 +2304,7 @@ namespace Client.Chart
                 {
                     ((TrendLineProperties)tool.Properties).SortSolution(undoneItem.Properties);
                     tool.ChartTool.Properties = undoneItem.NewProperties;
-                    ChartManager.ChartsManager.SortSolution(_chart, tool.ChartTool);
+                    ChartManager.ChartsManager.UpdateChartTool(_chart, tool.ChartTool);
                     if (tool.Selected)
                     {
                         tool.ViewPath();

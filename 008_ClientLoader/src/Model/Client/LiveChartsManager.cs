@@ -81,7 +81,7 @@ namespace Model.Client
         /// <summary>
         /// A tool of the chart changed.
         /// </summary>
-        public void SortSolution(IChart chart, IChartTool tool)
+        public void UpdateChartTool(IChart chart, IChartTool tool)
         {
             chartsRepository.SaveChartTool(chart.Id, tool);
         }

@@ -12,7 +12,7 @@ namespace Model.Client
         IChart NewChart(Guid chartId);
         void AddChartTool(IChart chart, IChartTool tool);
         void RemoveChartTool(IChart chart, IChartTool tool);
-        void SortSolution(IChart chart, IChartTool tool);
+        void UpdateChartTool(IChart chart, IChartTool tool);
         void CloseDrive(IChart chart);
         void QuoteEditor(IChart chart);
     }

@@ -44,7 +44,7 @@ namespace Model.Client
             chart.RemoveTool(tool);
         }
 
-        public void SortSolution(IChart chart, IChartTool tool)
+        public void UpdateChartTool(IChart chart, IChartTool tool)
         {
             AddChartTool(chart, tool);
         }
