@@ -2193,7 +2193,7 @@ namespace Client.Chart
         public void CopyTemplate()
         {
             log.Info("Copy template to clipboard: {0}", Title);
-            ChartManager.ChartsManager.CloseDrive(_chart);
+            ChartManager.ChartsManager.DeleteChart(_chart);
         }
         
         protected override void OnDispose()

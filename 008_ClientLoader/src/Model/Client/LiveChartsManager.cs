@@ -89,7 +89,7 @@ namespace Model.Client
         /// <summary>
         /// The chart and its tools leave the repository.
         /// </summary>
-        public void CloseDrive(IChart chart)
+        public void DeleteChart(IChart chart)
         {
             chartsRepository.DeleteChart(chart.Id);
         }

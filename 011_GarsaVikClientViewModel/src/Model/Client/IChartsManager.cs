@@ -13,7 +13,7 @@ namespace Model.Client
         void AddChartTool(IChart chart, IChartTool tool);
         void RemoveChartTool(IChart chart, IChartTool tool);
         void UpdateChartTool(IChart chart, IChartTool tool);
-        void CloseDrive(IChart chart);
+        void DeleteChart(IChart chart);
         void QuoteEditor(IChart chart);
     }
 }

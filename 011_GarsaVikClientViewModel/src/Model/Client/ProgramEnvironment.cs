@@ -66,7 +66,7 @@ namespace Model.Client
             (ProgramDataProvider as IDisposable)?.Dispose();
             if (Chart == null)
                 return;
-            ChartsManager?.CloseDrive(Chart);
+            ChartsManager?.DeleteChart(Chart);
             Chart.Dispose();
         }
     }

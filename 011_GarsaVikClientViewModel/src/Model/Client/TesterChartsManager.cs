@@ -49,7 +49,7 @@ namespace Model.Client
             AddChartTool(chart, tool);
         }
 
-        public void CloseDrive(IChart chart)
+        public void DeleteChart(IChart chart)
         {
             foreach (var tool in chart.ChartTools.ToArray())
                 chart.RemoveTool(tool);
