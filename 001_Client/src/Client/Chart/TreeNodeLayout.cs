@@ -1505,7 +1505,7 @@ namespace Client.Chart
 
             if (ActiveChartViewModel != null && ChartsManager != null && ActiveChartViewModel.ChartModel != null && (string.Equals(e.PropertyName, "IsEndShift") || string.Equals(e.PropertyName, "EndMarkerPos")))
             {
-                ChartsManager.QuoteEditor(ActiveChartViewModel.ChartModel);
+                ChartsManager.StoreChart(ActiveChartViewModel.ChartModel);
             }
         }
 
@@ -1740,7 +1740,7 @@ namespace Client.Chart
                 if (ChartsManager != null)
                 {
                     var viewModel = (DatabaseToken)sender;
-                    ChartsManager.QuoteEditor(viewModel.ChartModel);
+                    ChartsManager.StoreChart(viewModel.ChartModel);
                 }
             }
         }

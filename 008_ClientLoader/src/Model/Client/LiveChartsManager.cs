@@ -97,7 +97,7 @@ namespace Model.Client
         /// <summary>
         /// The chart changed.
         /// </summary>
-        public void QuoteEditor(IChart chart)
+        public void StoreChart(IChart chart)
         {
             chartsRepository.Update(chart);
         }

@@ -14,6 +14,6 @@ namespace Model.Client
         void RemoveChartTool(IChart chart, IChartTool tool);
         void UpdateChartTool(IChart chart, IChartTool tool);
         void DeleteChart(IChart chart);
-        void QuoteEditor(IChart chart);
+        void StoreChart(IChart chart);
     }
 }

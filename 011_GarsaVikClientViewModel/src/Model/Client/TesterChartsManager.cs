@@ -58,7 +58,7 @@ namespace Model.Client
         /// <summary>
         /// The chart changed: it is the one the manager gives from now on.
         /// </summary>
-        public void QuoteEditor(IChart chart)
+        public void StoreChart(IChart chart)
         {
             this.chart = chart;
         }
