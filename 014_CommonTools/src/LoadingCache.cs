@@ -8,7 +8,7 @@ public sealed class LoadingCache<TKey, TValue> : ICache<TKey, TValue> where TKey
  private readonly ICacheStore<TKey, TValue> store;
 private readonly ICacheLoader<TKey, TValue> loader;
 private readonly ICachePolicy<TKey, TValue> policy;
-public LoadingCache(ICacheLoader<TKey, TValue> loader, ICachePolicy<TKey, TValue> policy) : this(loader, policy, (ICacheStore<TKey, TValue>)new DictionaryCacheStore<TKey, TValue>()) {
+public LoadingCache(ICacheLoader<TKey, TValue> loader, ICachePolicy<TKey, TValue> policy) : this(loader, policy, new DictionaryCacheStore<TKey, TValue>()) {
 }
  private readonly ReaderWriterLockSlim syncLock = new ReaderWriterLockSlim();
 private readonly NLog.Logger logger = StoreInfoClientScope.FreeDatabase();
