@@ -253,15 +253,13 @@ namespace Common.Tools
       }
 
       //// 根据 InstrumentID 分类并分别处理。
-      IEnumerable<ITickInfo> ticks = tickList;
-      
       // These lazy static initialisations are not synchronised. A race only creates an equivalent
       // delegate twice.
       if(ultimateTickFilter == null)
       {
         ultimateTickFilter = new Func<ITickInfo, bool>(IsUltimate);
       }
-      IEnumerable<ITickInfo> ultimateTicks = ticks.Where(ultimateTickFilter);
+      IEnumerable<ITickInfo> ultimateTicks = tickList.Where(ultimateTickFilter);
       
       if (instrumentIdSelector == null)
       {
@@ -375,9 +373,7 @@ namespace Common.Tools
 
         }
 
-        IBuildingBar bar = client.PublishProject(key);
-        
-        return bar;
+        return client.PublishProject(key);
       }
     }
     #endregion
