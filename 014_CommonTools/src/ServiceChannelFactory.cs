@@ -224,9 +224,7 @@ namespace Common.Tools
             lock (syncObject) {
                 try {
                     _logger.Trace<EndpointAddress>("源：DoDuplex。EndpointAddress：{0}", channelFactory.Endpoint.Address);
-                    T0 result = channelFactory.CreateChannel();
-
-                    return result; 
+                    return channelFactory.CreateChannel();
                 }
                 catch (Exception x) {
                     LogTool.ShowPane(x, _logger, "源：OpenChannel");
@@ -258,7 +256,7 @@ namespace Common.Tools
 
             // The action is wrapped as a function returning a dummy value so both overloads share
             // the same retry and cleanup path.
-            int result = Duplex(client =>
+            Duplex(client =>
             {
                 f(client);
                 return 1;
