@@ -59,10 +59,9 @@ namespace Common.Tools
                   {
                         if (ignoredDetails.Contains(exception.Detail))
                         {
-                              var result = 0m;
                               SolutionServiceClientScope.FreeDatabase(LineDesignerClientScope.logger, LogLevel.Warn, message, exception);
 
-                              return result;
+                              return 0m;
                         }
 
                         throw;
