@@ -4,17 +4,17 @@ namespace Common.Tools
     {
         internal static GarsaVik.Common.Contracts.Client.Errors.ExceptionWithDetail<TError> FreeDatabase<TError>(TError versionList, System.Exception previousOutput)
         {
-            return DomainQueue.CreateException(versionList, previousOutput);
+            return ExceptionFactory.CreateException(versionList, previousOutput);
         }
 
         internal static GarsaVik.Common.Contracts.Client.Errors.ExceptionWithDetail<TError> FreeDatabase<TError>(TError versionList, object[] previousOutput)
         {
-            return DomainQueue.CreateException(versionList, previousOutput);
+            return ExceptionFactory.CreateException(versionList, previousOutput);
         }
 
         internal static System.Exception ShowResource<TEntity, TKey>(TKey versionList)
         {
-            return DomainQueue.ExceptionByGuid<TEntity, TKey>(versionList);
+            return ExceptionFactory.ExceptionByGuid<TEntity, TKey>(versionList);
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace Common.Tools
 {
 	/// <summary>
-	/// The errors that DomainQueue turns into texts are error-code enum values, so an error is its
+	/// The errors that ExceptionFactory turns into texts are error-code enum values, so an error is its
 	/// own code.
 	/// </summary>
 	public static class ErrorCodes

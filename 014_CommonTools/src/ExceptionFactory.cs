@@ -7,7 +7,7 @@ using GarsaVik.Common.Tools.Exceptions;
 
 namespace Common.Tools
 {
-	public static class DomainQueue
+	public static class ExceptionFactory
 	{
 		public static string GetErrorText<TError>( TError error )
 		{
@@ -96,5 +96,5 @@ namespace Common.Tools
         /// </summary>
         public delegate bool TryGetEntity<TEntity>(Guid entityID, out TEntity entity);
 		#endregion
-	} // DomainQueue
+	} // ExceptionFactory
 } // Common.Tools
