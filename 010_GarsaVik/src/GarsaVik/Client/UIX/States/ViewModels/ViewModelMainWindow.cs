@@ -549,7 +549,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             if (update != null) {
                 var note = new ServerDetailsItem {
                     UpdateCommand = NotificationUpdateCommand,
-                    Version = update.wrapperCount,
+                    Version = update.versionText,
                     Uri = urlProvider.News
                 };
 
