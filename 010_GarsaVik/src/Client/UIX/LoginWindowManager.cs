@@ -25,7 +25,7 @@ namespace Client.UIX
     #endregion
 
     #region Fields
-    private readonly PluginMain _controlLoader;
+    private readonly PluginMain _pluginMain;
     private readonly IUserManager _bitmapService;
     private readonly IProgramSettings _programSettings;
     private readonly IInstallerSettingsManager _displaySettings;
@@ -39,7 +39,7 @@ namespace Client.UIX
       IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
       IUpdateService contextAttribute)
     {
-      this._controlLoader = controlLoader;
+      this._pluginMain = controlLoader;
       this._bitmapService = bitmapService;
       this._programSettings = programSettings;
       this._displaySettings = displaySettings;
@@ -175,7 +175,7 @@ namespace Client.UIX
       _loginWindowControl = CreateLoginWindowControl();
       _loginWindow = CreateLoginWindow(_loginWindowControl);
 
-      var node = new UpdateViewModel(_loginWindowControl, _contextAttribute, _functionFactory, _programSettings, _controlLoader.ReduceBuilder);
+      var node = new UpdateViewModel(_loginWindowControl, _contextAttribute, _functionFactory, _programSettings, _pluginMain.ReduceBuilder);
       AspectOptionsTreeNodeEditor.ClearSymbol(_loginWindowControl, node);
       if (_displaySettings != null) {
         // Left and Top only take effect because CreateLoginWindow set the startup location to
