@@ -35,11 +35,11 @@ namespace Client.UIX
 
     #region Public methods
 
-    public LoginWindowManager(PluginMain controlLoader, IUserManager bitmapService, 
+    public LoginWindowManager(PluginMain pluginMain, IUserManager bitmapService, 
       IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
       IUpdateService contextAttribute)
     {
-      this._pluginMain = controlLoader;
+      this._pluginMain = pluginMain;
       this._bitmapService = bitmapService;
       this._programSettings = programSettings;
       this._displaySettings = displaySettings;
