@@ -30,7 +30,7 @@ namespace Client.UIX
     private readonly IProgramSettings _programSettings;
     private readonly IInstallerSettingsManager _displaySettings;
     private readonly FunctionFactoryFunctionType _functionFactory;
-    private readonly IUpdateService _contextAttribute;
+    private readonly IUpdateService _updateService;
     #endregion
 
     #region Public methods
@@ -44,7 +44,7 @@ namespace Client.UIX
       this._programSettings = programSettings;
       this._displaySettings = displaySettings;
       this._functionFactory = functionFactory;
-      this._contextAttribute = contextAttribute;
+      this._updateService = contextAttribute;
     }
 
     /// <summary>
@@ -175,7 +175,7 @@ namespace Client.UIX
       _loginWindowControl = CreateLoginWindowControl();
       _loginWindow = CreateLoginWindow(_loginWindowControl);
 
-      var node = new UpdateViewModel(_loginWindowControl, _contextAttribute, _functionFactory, _programSettings, _pluginMain.ReduceBuilder);
+      var node = new UpdateViewModel(_loginWindowControl, _updateService, _functionFactory, _programSettings, _pluginMain.ReduceBuilder);
       AspectOptionsTreeNodeEditor.ClearSymbol(_loginWindowControl, node);
       if (_displaySettings != null) {
         // Left and Top only take effect because CreateLoginWindow set the startup location to
