@@ -37,14 +37,14 @@ namespace Client.UIX
 
     public LoginWindowManager(PluginMain pluginMain, IUserManager bitmapService, 
       IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
-      IUpdateService contextAttribute)
+      IUpdateService updateService)
     {
       this._pluginMain = pluginMain;
       this._bitmapService = bitmapService;
       this._programSettings = programSettings;
       this._displaySettings = displaySettings;
       this._functionFactory = functionFactory;
-      this._updateService = contextAttribute;
+      this._updateService = updateService;
     }
 
     /// <summary>
