@@ -39,7 +39,7 @@ namespace GarsaVik.Client.UIX.States.Models
     {
         bool IsCollapsed { get; }
 
-        event System.EventHandler<global::Client.UIX.CollapsedChangedEventArgs> firstTimer;
+        event System.EventHandler<global::Client.UIX.CollapsedChangedEventArgs> CollapsedChanged;
     }
 
     /// <summary>

@@ -582,21 +582,21 @@ namespace GarsaVik.Client.UIX.States.Models
 			{
 				// The handlers use the splitters, so InitializeChildren must run before any
 				// collapse change can fire.
-				_leftView.firstTimer += OnLeftViewStateChanged;
+				_leftView.CollapsedChanged += OnLeftViewStateChanged;
 				UpdateLeftColumn(_leftView.IsCollapsed);
 			}
 
 			_rightView = CloneTemplate as ActionTableTreeNodeEditor;
 			if (_rightView != null)
 			{
-				_rightView.firstTimer += OnRightViewStateChanged;
+				_rightView.CollapsedChanged += OnRightViewStateChanged;
 				UpdateRightColumn(_rightView.IsCollapsed);
 			}
 
 			_bottomView = BatchBuildBitmap as ActionTableTreeNodeEditor;
 			if (_bottomView != null)
 			{
-				_bottomView.firstTimer += OnBottomViewStateChanged;
+				_bottomView.CollapsedChanged += OnBottomViewStateChanged;
 
 				bottomControlViewState = null;
 				var modelTab = _bottomView as ModelTab;

@@ -37,7 +37,7 @@ namespace GarsaVik.Client.UIX.States.Models
     public class ModelTab : ViewStateBase<ViewModelTab>, ICollapsibleViewState
     {
         public event EventHandler<EventArgs<bool>> IsCollapsedChanged;
-        public event EventHandler<global::Client.UIX.CollapsedChangedEventArgs> firstTimer;
+        public event EventHandler<global::Client.UIX.CollapsedChangedEventArgs> CollapsedChanged;
 
         [DataMember]
         protected int _selectedIndexViewState;
@@ -591,7 +591,7 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 IsCollapsedChanged(this, new EventArgs<bool>(IsCollapsed));
             }
-            firstTimer?.Invoke(this, new global::Client.UIX.CollapsedChangedEventArgs(IsCollapsed));
+            CollapsedChanged?.Invoke(this, new global::Client.UIX.CollapsedChangedEventArgs(IsCollapsed));
         }
 
         public override void Add(IViewState viewState)
