@@ -27,7 +27,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// <summary>
     /// A view state that can be collapsed to its caption.
     /// </summary>
-    public interface ICollapsibleViewState : ActionTableTreeNodeEditor
+    public interface ICollapsibleViewState : ICollapsible
     {
     }
 
@@ -35,7 +35,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// The same contract under the name the workspace layout reads it by: the collapsed state and
     /// its change.
     /// </summary>
-    public interface ActionTableTreeNodeEditor
+    public interface ICollapsible
     {
         bool IsCollapsed { get; }
 

@@ -75,9 +75,9 @@ namespace GarsaVik.Client.UIX.States.Models
 		private IEnumerable<MenuTree> _menus;
 		private ICommand _menuItemCommand;
 
-		private ActionTableTreeNodeEditor _leftView;
-		private ActionTableTreeNodeEditor _rightView;
-		private ActionTableTreeNodeEditor _bottomView;
+		private ICollapsible _leftView;
+		private ICollapsible _rightView;
+		private ICollapsible _bottomView;
 
 		private ExtendedGridSplitter _gsLeft;
 		private ExtendedGridSplitter _gsRight;
@@ -577,7 +577,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				ViewModel.GridRows[0].Height = new GridLength(1, GridUnitType.Star);
 			}
 
-			_leftView = DisposeResource as ActionTableTreeNodeEditor;
+			_leftView = DisposeResource as ICollapsible;
 			if (_leftView != null)
 			{
 				// The handlers use the splitters, so InitializeChildren must run before any
@@ -586,14 +586,14 @@ namespace GarsaVik.Client.UIX.States.Models
 				UpdateLeftColumn(_leftView.IsCollapsed);
 			}
 
-			_rightView = CloneTemplate as ActionTableTreeNodeEditor;
+			_rightView = CloneTemplate as ICollapsible;
 			if (_rightView != null)
 			{
 				_rightView.CollapsedChanged += OnRightViewStateChanged;
 				UpdateRightColumn(_rightView.IsCollapsed);
 			}
 
-			_bottomView = BatchBuildBitmap as ActionTableTreeNodeEditor;
+			_bottomView = BatchBuildBitmap as ICollapsible;
 			if (_bottomView != null)
 			{
 				_bottomView.CollapsedChanged += OnBottomViewStateChanged;
