@@ -121,7 +121,7 @@ namespace Client.UIX
 
 		public string Version { get; private set; }
 
-		public event Action<bool, Version> fontID;
+		public event Action<bool, Version> UpdateChecked;
 
 		public event Action<bool> outputSet;
 
@@ -228,11 +228,11 @@ namespace Client.UIX
 
 		private void RaiseUpdateChecked(bool available, Version version)
 		{
-			if (fontID != null)
+			if (UpdateChecked != null)
 			{
 				TemplateResolverClientScope.FreeDatabase(synchronizationContext, new SendOrPostCallback(state =>
 				{
-					ClientConverterClientScope.FreeDatabase(fontID, available, version);
+					ClientConverterClientScope.FreeDatabase(UpdateChecked, available, version);
 				}), null);
 			}
 		}

@@ -440,7 +440,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             var window = DataContext as UpdateViewModel;
             if (window != null)
             {
-                window.fontID += OnUpdateChecked;
+                window.UpdateChecked += OnUpdateChecked;
                 window.ClearBuilder();
             }
         }
