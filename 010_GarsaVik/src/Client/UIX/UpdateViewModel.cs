@@ -123,7 +123,7 @@ namespace Client.UIX
 
 		public event Action<bool, Version> UpdateChecked;
 
-		public event Action<bool> outputSet;
+		public event Action<bool> UpdateFinished;
 
 		public UpdateViewModel(LoginWindowControl view, IUpdateService updateService, FunctionFactoryFunctionType links, IProgramSettings programSettings, string version)
 		{
@@ -240,11 +240,11 @@ namespace Client.UIX
 		private void RaiseUpdateFinished(bool success)
 		{
 			TemplateTokenTreeNodeEditor.FreeDatabase(logger, MethodTreeTreeNodeEditor.FreeDatabase(MemoryTreeTreeNodeEditor.FreeDatabase(2712), (object)success));
-			if (outputSet != null)
+			if (UpdateFinished != null)
 			{
 				TemplateResolverClientScope.FreeDatabase(synchronizationContext, new SendOrPostCallback(state =>
 				{
-					FileFactoryClientScope.FreeDatabase(outputSet, success);
+					FileFactoryClientScope.FreeDatabase(UpdateFinished, success);
 				}), null);
 			}
 		}

@@ -455,7 +455,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             if (updateAvailable)
             {
                 var window = (UpdateViewModel)DataContext;
-                window.outputSet += OnUpdateFinished;
+                window.UpdateFinished += OnUpdateFinished;
                 window.OpenAction(version);
                 return;
             }
