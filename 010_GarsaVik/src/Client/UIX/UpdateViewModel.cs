@@ -328,7 +328,7 @@ namespace Client.UIX
 			}
 		}
 
-		public void ClearBuilder()
+		public void StartUpdateCheck()
 		{
 			BackgroundWorker backgroundWorker = ConfigStreamClientScope.FreeDatabase();
 			PluginTreeClientScope.FreeDatabase(backgroundWorker, true);

@@ -441,7 +441,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             if (window != null)
             {
                 window.UpdateChecked += OnUpdateChecked;
-                window.ClearBuilder();
+                window.StartUpdateCheck();
             }
         }
 
