@@ -336,7 +336,7 @@ namespace Client.UIX
 			RegistryServiceClientScope.FreeDatabase(backgroundWorker);
 		}
 
-		public void OpenAction(Version version)
+		public void StartUpdateDownload(Version version)
 		{
 			BackgroundWorker backgroundWorker = ConfigStreamClientScope.FreeDatabase();
 			PluginTreeClientScope.FreeDatabase(backgroundWorker, true);

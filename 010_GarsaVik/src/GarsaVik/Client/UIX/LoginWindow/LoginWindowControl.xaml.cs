@@ -456,7 +456,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             {
                 var window = (UpdateViewModel)DataContext;
                 window.UpdateFinished += OnUpdateFinished;
-                window.OpenAction(version);
+                window.StartUpdateDownload(version);
                 return;
             }
             ShowLoginForm();
