@@ -273,7 +273,7 @@ namespace Client.UIX
 			Unsubscribe();
 		}
 
-		internal void DisconnectPciture()
+		internal void PlayErrorSound()
 		{
 			PlaySound(SoundsUser.Error);
 		}

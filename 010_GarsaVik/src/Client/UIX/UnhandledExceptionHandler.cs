@@ -183,7 +183,7 @@ namespace Client.UIX
                 // step.
                 if (clientList != null)
                 {
-                    clientList.DisconnectPciture();
+                    clientList.PlayErrorSound();
                 }
                 if (DeviceOptionsTreeNodeEditor.FreeDatabase(StubAttributeTreeNodeEditor.FreeDatabase()))
                 {
