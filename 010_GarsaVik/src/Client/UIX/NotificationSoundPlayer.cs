@@ -77,7 +77,7 @@ namespace Client.UIX
 				// play one after another instead of overlapping.
 				System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
 
-				System.IO.Stream stream = SearchStream(sound);
+				System.IO.Stream stream = GetSoundStream(sound);
 				if (stream != null)
 				{
 					SoundPlayer.Stream = stream;
@@ -96,7 +96,7 @@ namespace Client.UIX
 			}
 		}
 
-		public static System.IO.Stream SearchStream(SoundsUser versionList)
+		public static System.IO.Stream GetSoundStream(SoundsUser versionList)
 		{
 			System.IO.Stream d;
 			switch (versionList)

@@ -28,7 +28,7 @@ namespace GarsaVik.Client.UIX.SettingsTab
             {
                 if (((int)sounds & bit) != 0)
                 {
-                    yield return global::Client.UIX.NotificationSoundPlayer.SearchStream((SoundsUser)bit);
+                    yield return global::Client.UIX.NotificationSoundPlayer.GetSoundStream((SoundsUser)bit);
                 }
             }
         }
