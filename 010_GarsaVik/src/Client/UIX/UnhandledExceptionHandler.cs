@@ -31,7 +31,7 @@ namespace Client.UIX
         #endregion
         #region imports
         // ReSharper disable InconsistentNaming
-        private NotificationSoundPlayer clientList;
+        private NotificationSoundPlayer soundPlayer;
         private static readonly Logger logger = BookmarkSiteTreeNodeEditor.FreeDatabase();
         private IEventManager domainEventManager;
         private Client.Contracts.IMefHost mefHost;
@@ -106,7 +106,7 @@ namespace Client.UIX
         {
             // Must run after the imports are set, because CreateClientListInstance reads
             // DomainEventManager.
-            clientList = Client.Contracts.MefHostExtensions.FreeComponent<NotificationSoundPlayer>(MefHost, CreateClientListInstance);
+            soundPlayer = Client.Contracts.MefHostExtensions.FreeComponent<NotificationSoundPlayer>(MefHost, CreateClientListInstance);
         }
 
         private void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs args)
@@ -179,11 +179,11 @@ namespace Client.UIX
             try
             {
                 Common.Tools.LogTool.ShowPane(exception, logger, MemoryTreeTreeNodeEditor.FreeDatabase(442));
-                // clientList stays null until OnAppCreated, so errors raised earlier skip this
+                // soundPlayer stays null until OnAppCreated, so errors raised earlier skip this
                 // step.
-                if (clientList != null)
+                if (soundPlayer != null)
                 {
-                    clientList.PlayErrorSound();
+                    soundPlayer.PlayErrorSound();
                 }
                 if (DeviceOptionsTreeNodeEditor.FreeDatabase(StubAttributeTreeNodeEditor.FreeDatabase()))
                 {
