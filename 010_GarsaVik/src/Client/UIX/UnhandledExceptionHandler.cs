@@ -102,7 +102,7 @@ namespace Client.UIX
             private set { appCreated = value; }
         }
 
-        private void CreateClientList()
+        private void CreateSoundPlayer()
         {
             // Must run after the imports are set, because CreateClientListInstance reads
             // DomainEventManager.
@@ -266,7 +266,7 @@ namespace Client.UIX
         /// </summary>
         private void OnAppCreated()
         {
-            CreateClientList();
+            CreateSoundPlayer();
             TemplateInvokerTreeNodeEditor.FreeDatabase(ResourceTreeTreeNodeEditor.FreeDatabase(), OnDispatcherUnhandledException);
         }
 
