@@ -52,7 +52,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IBarsService previousUri;
         private readonly ITradeService syncObjectCollection;
         internal volatile bool reconnectInProgress;
-        private readonly StoreTypeTreeNodeEditor captionLength;
+        private readonly StoreTypeTreeNodeEditor loginFlow;
         private readonly IClientSignalService lineDisposed;
         private readonly IBarProvider rootSyncObject;
         private readonly QuoteSubscriptionService nextSession;
@@ -122,7 +122,7 @@ namespace GarsaVik.Client.Infrastructure
             var flow = new StoreTypeTreeNodeEditor(activeGenerator, syncObjectCollection, nodeCount, domainEventManager, systemLog, bookmarkSet, 
                                                         this, errorLogSender);
 
-            captionLength = flow;
+            loginFlow = flow;
             lineDisposed = flow;
             // Whenever the login flow raises SessionIdChanged with a session id, a new quotes proxy is
             // built and wired up.
@@ -474,53 +474,53 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task<UserProfile> LoginUserExt(string userName, string hashedPassword)
         {
-            return FreeDisk(captionLength.LoginUserExt(userName, hashedPassword));
+            return FreeDisk(loginFlow.LoginUserExt(userName, hashedPassword));
         }
 
         public Task LoginUser(string userName, string hashedPassword)
         {
-            return FreeDisk(captionLength.LoginUser(userName, hashedPassword));
+            return FreeDisk(loginFlow.LoginUser(userName, hashedPassword));
         }
 
         public Task LogoutUser()
         {
-            return FreeDisk(captionLength.LogoutUser());
+            return FreeDisk(loginFlow.LogoutUser());
         }
 
         public Task<IList<UserTradeAccount>> GetAccountsForCurrentUser()
         {
-            return FreeDisk(captionLength.GetAccountsForCurrentUser());
+            return FreeDisk(loginFlow.GetAccountsForCurrentUser());
         }
 
         public Task<TradeAccount> LoginTradeAccount(Guid accountId)
         {
             // idHeader receives the wrapped task, so it sees failures after HandleServiceException has
             // already translated them.
-            Task<TradeAccount> task = FreeDisk(captionLength.LoginTradeAccount(accountId));
+            Task<TradeAccount> task = FreeDisk(loginFlow.LoginTradeAccount(accountId));
             idHeader.QuoteEditor(task, accountId);
             return task;
         }
 
         public Task<int> GetAllSystemUsers()
         {
-            return FreeDisk(captionLength.GetAllSystemUsers());
+            return FreeDisk(loginFlow.GetAllSystemUsers());
         }
 
         public Task<Tuple<Guid, bool>> SendErrorReport(string message, Exception exception)
         {
-            return FreeDisk(captionLength.SendErrorReport(message, exception));
+            return FreeDisk(loginFlow.SendErrorReport(message, exception));
         }
 
         public Task SendErrorLog(string message, Exception exception)
         {
             // This call is not wrapped, so its failures reach the caller untranslated and do not
             // affect the connection status.
-            return captionLength.SendErrorLog(message, exception);
+            return loginFlow.SendErrorLog(message, exception);
         }
 
         public Task SendFile(Guid id, string[] pathToFile)
         {
-            return FreeDisk(captionLength.SendFile(id, pathToFile));
+            return FreeDisk(loginFlow.SendFile(id, pathToFile));
         }
 
         public Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
