@@ -53,7 +53,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly ITradeService syncObjectCollection;
         internal volatile bool reconnectInProgress;
         private readonly StoreTypeTreeNodeEditor loginFlow;
-        private readonly IClientSignalService lineDisposed;
+        private readonly IClientSignalService signalService;
         private readonly IBarProvider rootSyncObject;
         private readonly QuoteSubscriptionService nextSession;
         private readonly IMarketService addressCount;
@@ -123,7 +123,7 @@ namespace GarsaVik.Client.Infrastructure
                                                         this, errorLogSender);
 
             loginFlow = flow;
-            lineDisposed = flow;
+            signalService = flow;
             // Whenever the login flow raises SessionIdChanged with a session id, a new quotes proxy is
             // built and wired up.
             flow.SessionIdChanged += RebuildQuotesProxy;
@@ -526,28 +526,28 @@ namespace GarsaVik.Client.Infrastructure
         public Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats)
         {
-            return FreeDisk(lineDisposed.AddSoundSignal(accountId, instrumentId, condition, targetPrice, signalType, interval, maxRepeats));
+            return FreeDisk(signalService.AddSoundSignal(accountId, instrumentId, condition, targetPrice, signalType, interval, maxRepeats));
         }
 
         public Task<SmsSignal> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
         {
-            return FreeDisk(lineDisposed.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
+            return FreeDisk(signalService.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
         }
 
         public Task<EmailSignal> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice
             , string message, string email)
         {
-            return FreeDisk(lineDisposed.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
+            return FreeDisk(signalService.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
         }
 
         public Task RemoveSignal(Guid signalId)
         {
-            return FreeDisk(lineDisposed.RemoveSignal(signalId));
+            return FreeDisk(signalService.RemoveSignal(signalId));
         }
 
         public Task<IEnumerable<Signal>> GetSignals()
         {
-            return FreeDisk(lineDisposed.GetSignals());
+            return FreeDisk(signalService.GetSignals());
         }
 
         public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<PackageListFunctionType> rangeDateTimes)
