@@ -54,7 +54,7 @@ namespace GarsaVik.Client.Infrastructure
         internal volatile bool reconnectInProgress;
         private readonly StoreTypeTreeNodeEditor loginFlow;
         private readonly IClientSignalService signalService;
-        private readonly IBarProvider rootSyncObject;
+        private readonly IBarProvider barProvider;
         private readonly QuoteSubscriptionService nextSession;
         private readonly IMarketService addressCount;
         private readonly IPositionService firstPropStore;
@@ -130,7 +130,7 @@ namespace GarsaVik.Client.Infrastructure
 
             var group = new BarProvider(previousUri);
 
-            rootSyncObject = group;
+            barProvider = group;
 
             var autoFit = new TradeFlow(syncObjectCollection, domainEventManager);
 
@@ -552,27 +552,27 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<PackageListFunctionType> rangeDateTimes)
         {
-            return FreeDisk(rootSyncObject.GetBars(instrumentId, period, priceType, rangeDateTimes));
+            return FreeDisk(barProvider.GetBars(instrumentId, period, priceType, rangeDateTimes));
         }
 
         public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType)
         {
-            return FreeDisk(rootSyncObject.GetBuildingBar(instrumentId, period, priceType));
+            return FreeDisk(barProvider.GetBuildingBar(instrumentId, period, priceType));
         }
 
         public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType)
         {
-            return FreeDisk(rootSyncObject.GetBuildingBars(instrumentId, period, priceType));
+            return FreeDisk(barProvider.GetBuildingBars(instrumentId, period, priceType));
         }
 
         public Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType)
         {
-            return FreeDisk(rootSyncObject.GetBarChanges(timestamp, priceType));
+            return FreeDisk(barProvider.GetBarChanges(timestamp, priceType));
         }
 
         public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
         {
-            return FreeDisk(rootSyncObject.GetBarsPackByPeriod(instrumentId, period, priceType, rangePeriods));
+            return FreeDisk(barProvider.GetBarsPackByPeriod(instrumentId, period, priceType, rangePeriods));
         }
 
         public IEnumerable<Guid> ActiveInstruments
