@@ -55,7 +55,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly StoreTypeTreeNodeEditor loginFlow;
         private readonly IClientSignalService signalService;
         private readonly IBarProvider barProvider;
-        private readonly QuoteSubscriptionService nextSession;
+        private readonly QuoteSubscriptionService quoteSubscriptions;
         private readonly IMarketService addressCount;
         private readonly IPositionService firstPropStore;
         private readonly SynchronizationContext parentHandler;
@@ -104,7 +104,7 @@ namespace GarsaVik.Client.Infrastructure
                 syncObjectCollection = nodeCount.GetInstance<ITradeService>(colorCache.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
                 // Quotes only start flowing once RebuildQuotesProxy replaces it with a fully wired proxy.
-                nextSession = new QuoteSubscriptionService
+                quoteSubscriptions = new QuoteSubscriptionService
                 {
                     QuotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec)
                 };
@@ -180,8 +180,8 @@ namespace GarsaVik.Client.Infrastructure
                     }
                     // The new proxy is stored only after its handlers are attached.
                     // ActiveInstruments, Subscribe and Unsubscribe then use it.
-                    var oldProxy = nextSession.QuotesProxy;
-                    nextSession.QuotesProxy = quotesProxy;
+                    var oldProxy = quoteSubscriptions.QuotesProxy;
+                    quoteSubscriptions.QuotesProxy = quotesProxy;
                     if (oldProxy != null && !ReferenceEquals(oldProxy, quotesProxy))
                     {
                         oldProxy.NewQuotes -= OnNewQuotes;
@@ -577,17 +577,17 @@ namespace GarsaVik.Client.Infrastructure
 
         public IEnumerable<Guid> ActiveInstruments
         {
-            get { return nextSession.ActiveInstruments; }
+            get { return quoteSubscriptions.ActiveInstruments; }
         }
 
         public Task Subscribe(Guid[] instrumentId)
         {
-            return FreeDisk(nextSession.Subscribe(instrumentId));
+            return FreeDisk(quoteSubscriptions.Subscribe(instrumentId));
         }
 
         public Task Unsubscribe(Guid[] instrumentId)
         {
-            return FreeDisk(nextSession.Unsubscribe(instrumentId));
+            return FreeDisk(quoteSubscriptions.Unsubscribe(instrumentId));
         }
 
         public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price,
@@ -691,17 +691,17 @@ namespace GarsaVik.Client.Infrastructure
 
             // Without a quotes proxy there is nothing more to release, and wrapperList and
             // idHeader are left untouched.
-            if (nextSession == null) return;
-            if (nextSession.QuotesProxy == null) return;
+            if (quoteSubscriptions == null) return;
+            if (quoteSubscriptions.QuotesProxy == null) return;
             // Handlers are removed before the proxy is disposed, so events raised during its
             // shutdown do not reach this instance. Only the proxy currently stored has its
             // handlers removed.
-            nextSession.QuotesProxy.NewQuotes -= OnNewQuotes;
-            nextSession.QuotesProxy.NewErrorStatus -= OnQuotesErrorStatus;
-            nextSession.QuotesProxy.Error -= OnQuotesProxyError;
-            nextSession.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
+            quoteSubscriptions.QuotesProxy.NewQuotes -= OnNewQuotes;
+            quoteSubscriptions.QuotesProxy.NewErrorStatus -= OnQuotesErrorStatus;
+            quoteSubscriptions.QuotesProxy.Error -= OnQuotesProxyError;
+            quoteSubscriptions.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
             wrapperList.Dispose();
-            nextSession.QuotesProxy.Dispose();
+            quoteSubscriptions.QuotesProxy.Dispose();
             idHeader.AttachOutline();
         }
 
