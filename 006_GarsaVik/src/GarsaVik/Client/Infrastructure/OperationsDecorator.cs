@@ -56,7 +56,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IClientSignalService signalService;
         private readonly IBarProvider barProvider;
         private readonly QuoteSubscriptionService quoteSubscriptions;
-        private readonly IMarketService addressCount;
+        private readonly IMarketService marketService;
         private readonly IPositionService firstPropStore;
         private readonly SynchronizationContext parentHandler;
         private readonly IProgramSettings colorCache;
@@ -134,7 +134,7 @@ namespace GarsaVik.Client.Infrastructure
 
             var autoFit = new TradeFlow(syncObjectCollection, domainEventManager);
 
-            addressCount = autoFit;
+            marketService = autoFit;
             firstPropStore = autoFit;
 
             // The alert handler needs idHeader, so idHeader must be created first. Both receive
@@ -593,52 +593,52 @@ namespace GarsaVik.Client.Infrastructure
         public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price,
             int deviation, double? stopLoss, double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(addressCount.OpenMarketPosition(instrumentId, type, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPip,
+            return FreeDisk(marketService.OpenMarketPosition(instrumentId, type, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPip,
                 takeProfitPip, magicNumber, strategyId,strategySessionId));
         }
 
         public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation,
             DateTime? expiresAt, double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(addressCount.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment,
+            return FreeDisk(marketService.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment,
                 positionStopLossPip, positionTakeProfitPip, magicNumber, strategyId,strategySessionId));
         }
 
         public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(addressCount.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId));
+            return FreeDisk(marketService.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId));
         }
 
         public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(addressCount.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId));
+            return FreeDisk(marketService.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId));
         }
 
         public Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price,
             int deviation, string comment, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(addressCount.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
+            return FreeDisk(marketService.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
         }
 
         public CancellableTask<ClosePositionResult[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(addressCount.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
+            return FreeDisk(marketService.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
         }
 
         public Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(addressCount.CancelPendingPositionExContainsAny(positionId, positionTimestamp, strategyId, strategySessionId));
+            return FreeDisk(marketService.CancelPendingPositionExContainsAny(positionId, positionTimestamp, strategyId, strategySessionId));
         }
 
         public Task<decimal> GetComissionForOneLot(Guid instrumentId)
         {
-            return FreeDisk(addressCount.GetComissionForOneLot(instrumentId));
+            return FreeDisk(marketService.GetComissionForOneLot(instrumentId));
         }
 
         public Task<List<Tuple<Guid, System.DateTime, System.DateTime?, int>>> GetIpammHistoryStoploss(Guid instrumentId, System.DateTime from, System.DateTime to)
         {
-            return FreeDisk(addressCount.GetIpammHistoryStoploss(instrumentId, from, to));
+            return FreeDisk(marketService.GetIpammHistoryStoploss(instrumentId, from, to));
         }
 
         public Task<ClientPosition[]> GetActivePositions()
@@ -685,7 +685,7 @@ namespace GarsaVik.Client.Infrastructure
         {
             // The image service is released first, before the early returns below, so it is
             // disposed even when no quotes proxy exists.
-            var imageService = ToolbarSerializerTreeNodeEditor.FreeComponent(addressCount);
+            var imageService = ToolbarSerializerTreeNodeEditor.FreeComponent(marketService);
             if (imageService != null)
                 imageService.Dispose();
 
