@@ -57,7 +57,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IBarProvider barProvider;
         private readonly QuoteSubscriptionService quoteSubscriptions;
         private readonly IMarketService marketService;
-        private readonly IPositionService firstPropStore;
+        private readonly IPositionService positionService;
         private readonly SynchronizationContext parentHandler;
         private readonly IProgramSettings colorCache;
         private ConnectionStatus managerInstance;
@@ -135,7 +135,7 @@ namespace GarsaVik.Client.Infrastructure
             var autoFit = new TradeFlow(syncObjectCollection, domainEventManager);
 
             marketService = autoFit;
-            firstPropStore = autoFit;
+            positionService = autoFit;
 
             // The alert handler needs idHeader, so idHeader must be created first. Both receive
             // this gateway so they can report status changes back through it.
@@ -643,42 +643,42 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task<ClientPosition[]> GetActivePositions()
         {
-            return FreeDisk(firstPropStore.GetActivePositions());
+            return FreeDisk(positionService.GetActivePositions());
         }
 
         public Task<ClientPosition[]> GetClosedPositions(System.DateTime from, System.DateTime till)
         {
-            return FreeDisk(firstPropStore.GetClosedPositions(from, till));
+            return FreeDisk(positionService.GetClosedPositions(from, till));
         }
 
         public Task<ClientPosition> GetActivePosition(Guid id)
         {
-            return FreeDisk(firstPropStore.GetActivePosition(id));
+            return FreeDisk(positionService.GetActivePosition(id));
         }
 
         public Task<MoneyTransferLog[]> GetMoneyTransferLog(System.DateTime from, System.DateTime till)
         {
-            return FreeDisk(firstPropStore.GetMoneyTransferLog(from, till));
+            return FreeDisk(positionService.GetMoneyTransferLog(from, till));
         }
 
         public Task<Tuple<ClientPosition[], MoneyTransferLog[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
         {
-            return FreeDisk(firstPropStore.GetClosedPositionsEx(positionTimestamp, transferLogTimestamp));
+            return FreeDisk(positionService.GetClosedPositionsEx(positionTimestamp, transferLogTimestamp));
         }
 
         public Task<ClientPosition[]> GetClosedPositions(long positionTimestamp)
         {
-            return FreeDisk(firstPropStore.GetClosedPositions(positionTimestamp));
+            return FreeDisk(positionService.GetClosedPositions(positionTimestamp));
         }
 
         public Task<decimal> GetBalance(DateTime @from)
         {
-            return FreeDisk(firstPropStore.GetBalance(from));
+            return FreeDisk(positionService.GetBalance(from));
         }
 
         public Task<decimal> GetBalance()
         {
-            return FreeDisk(firstPropStore.GetBalance());
+            return FreeDisk(positionService.GetBalance());
         }
 
         public void Dispose()
