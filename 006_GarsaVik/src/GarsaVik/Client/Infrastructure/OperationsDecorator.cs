@@ -61,7 +61,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly SynchronizationContext parentHandler;
         private readonly IProgramSettings colorCache;
         private ConnectionStatus managerInstance;
-        private readonly TradeConnectionKeeper idHeader;
+        private readonly TradeConnectionKeeper tradeConnectionKeeper;
         private readonly ServerNotificationPublisher parentSyncObject;
         private readonly QuotesPingMonitor wrapperList;
         private IClientHistoryPositionProcessor generatorDisposed;
@@ -137,10 +137,10 @@ namespace GarsaVik.Client.Infrastructure
             marketService = autoFit;
             positionService = autoFit;
 
-            // The alert handler needs idHeader, so idHeader must be created first. Both receive
+            // The alert handler needs tradeConnectionKeeper, so tradeConnectionKeeper must be created first. Both receive
             // this gateway so they can report status changes back through it.
-            idHeader = new TradeConnectionKeeper(this);
-            parentSyncObject = new ServerNotificationPublisher(idHeader, this);
+            tradeConnectionKeeper = new TradeConnectionKeeper(this);
+            parentSyncObject = new ServerNotificationPublisher(tradeConnectionKeeper, this);
             wrapperList = new QuotesPingMonitor(this);
         }
 
@@ -235,10 +235,10 @@ namespace GarsaVik.Client.Infrastructure
         internal void PublishNotification<THandler>(THandler message) where THandler : class, PackageSiteFunctionType
         {
             // Null messages are dropped. The handler runs on the captured synchronization context,
-            // and idHeader.AccountId is read when the posted delegate runs, not when it is posted.
+            // and tradeConnectionKeeper.AccountId is read when the posted delegate runs, not when it is posted.
             if (message != null)
-            if (parentHandler != null && idHeader != null)
-                parentHandler.Post(state => syncObjectInitialized.SearchStream(idHeader.AccountId, message), null);
+            if (parentHandler != null && tradeConnectionKeeper != null)
+                parentHandler.Post(state => syncObjectInitialized.SearchStream(tradeConnectionKeeper.AccountId, message), null);
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace GarsaVik.Client.Infrastructure
                 {
                     // Runs on a separate task so the exception below is still thrown right away.
                     // Re-authentication does not delay the failing call's result.
-                    Task.Factory.StartNew(idHeader.PublishProject);
+                    Task.Factory.StartNew(tradeConnectionKeeper.PublishProject);
                 }
 
                 if (code == ErrorCode.AuthenticationNotAllowed)
@@ -322,7 +322,7 @@ namespace GarsaVik.Client.Infrastructure
             if (!reconnectInProgress)
             {
                 SetConnectionStatus(ConnectionStatus.Disconnected);
-                idHeader.PublishProject();
+                tradeConnectionKeeper.PublishProject();
             }
         }
 
@@ -494,10 +494,10 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task<TradeAccount> LoginTradeAccount(Guid accountId)
         {
-            // idHeader receives the wrapped task, so it sees failures after HandleServiceException has
+            // tradeConnectionKeeper receives the wrapped task, so it sees failures after HandleServiceException has
             // already translated them.
             Task<TradeAccount> task = FreeDisk(loginFlow.LoginTradeAccount(accountId));
-            idHeader.QuoteEditor(task, accountId);
+            tradeConnectionKeeper.QuoteEditor(task, accountId);
             return task;
         }
 
@@ -690,7 +690,7 @@ namespace GarsaVik.Client.Infrastructure
                 imageService.Dispose();
 
             // Without a quotes proxy there is nothing more to release, and wrapperList and
-            // idHeader are left untouched.
+            // tradeConnectionKeeper are left untouched.
             if (quoteSubscriptions == null) return;
             if (quoteSubscriptions.QuotesProxy == null) return;
             // Handlers are removed before the proxy is disposed, so events raised during its
@@ -702,7 +702,7 @@ namespace GarsaVik.Client.Infrastructure
             quoteSubscriptions.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
             wrapperList.Dispose();
             quoteSubscriptions.QuotesProxy.Dispose();
-            idHeader.AttachOutline();
+            tradeConnectionKeeper.AttachOutline();
         }
 
         /// <summary>
