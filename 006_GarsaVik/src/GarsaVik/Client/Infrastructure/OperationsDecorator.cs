@@ -62,7 +62,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IProgramSettings colorCache;
         private ConnectionStatus managerInstance;
         private readonly TradeConnectionKeeper tradeConnectionKeeper;
-        private readonly ServerNotificationPublisher parentSyncObject;
+        private readonly ServerNotificationPublisher notificationPublisher;
         private readonly QuotesPingMonitor wrapperList;
         private IClientHistoryPositionProcessor generatorDisposed;
         private readonly Logger url = LogManager.GetCurrentClassLogger();
@@ -140,7 +140,7 @@ namespace GarsaVik.Client.Infrastructure
             // The alert handler needs tradeConnectionKeeper, so tradeConnectionKeeper must be created first. Both receive
             // this gateway so they can report status changes back through it.
             tradeConnectionKeeper = new TradeConnectionKeeper(this);
-            parentSyncObject = new ServerNotificationPublisher(tradeConnectionKeeper, this);
+            notificationPublisher = new ServerNotificationPublisher(tradeConnectionKeeper, this);
             wrapperList = new QuotesPingMonitor(this);
         }
 
@@ -164,7 +164,7 @@ namespace GarsaVik.Client.Infrastructure
                     // The old proxy's handlers are detached and it is disposed once the new one is stored.
                     var quotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec);
                     quotesProxy.Init(versionList);
-                    quotesProxy.NewAlert += parentSyncObject.SplitAddin;
+                    quotesProxy.NewAlert += notificationPublisher.SplitAddin;
                     // Only the main window subscribes to quotes, error status and transport
                     // errors. A copy window receives alerts through the event bus instead.
                     if (!MultiWindowSettings.Current.IsCopy)
@@ -187,7 +187,7 @@ namespace GarsaVik.Client.Infrastructure
                         oldProxy.NewQuotes -= OnNewQuotes;
                         oldProxy.NewErrorStatus -= OnQuotesErrorStatus;
                         oldProxy.Error -= OnQuotesProxyError;
-                        oldProxy.NewAlert -= parentSyncObject.SplitAddin;
+                        oldProxy.NewAlert -= notificationPublisher.SplitAddin;
                         oldProxy.Dispose();
                     }
                     // The instruments the old proxy carried are subscribed again on the new one.
@@ -207,7 +207,7 @@ namespace GarsaVik.Client.Infrastructure
             // Bus notifications that do not convert to an alert are dropped.
             var notification = FunctionContextTreeNodeEditor.FreeComponent(versionList.NotificationDTO);
             if (notification != null)
-                parentSyncObject.SplitAddin(notification);
+                notificationPublisher.SplitAddin(notification);
         }
 
         /// <summary>
@@ -699,7 +699,7 @@ namespace GarsaVik.Client.Infrastructure
             quoteSubscriptions.QuotesProxy.NewQuotes -= OnNewQuotes;
             quoteSubscriptions.QuotesProxy.NewErrorStatus -= OnQuotesErrorStatus;
             quoteSubscriptions.QuotesProxy.Error -= OnQuotesProxyError;
-            quoteSubscriptions.QuotesProxy.NewAlert -= parentSyncObject.SplitAddin;
+            quoteSubscriptions.QuotesProxy.NewAlert -= notificationPublisher.SplitAddin;
             wrapperList.Dispose();
             quoteSubscriptions.QuotesProxy.Dispose();
             tradeConnectionKeeper.AttachOutline();
