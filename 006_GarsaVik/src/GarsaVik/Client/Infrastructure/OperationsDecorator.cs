@@ -63,7 +63,7 @@ namespace GarsaVik.Client.Infrastructure
         private ConnectionStatus managerInstance;
         private readonly TradeConnectionKeeper tradeConnectionKeeper;
         private readonly ServerNotificationPublisher notificationPublisher;
-        private readonly QuotesPingMonitor wrapperList;
+        private readonly QuotesPingMonitor pingMonitor;
         private IClientHistoryPositionProcessor generatorDisposed;
         private readonly Logger url = LogManager.GetCurrentClassLogger();
         private readonly ProxyWrapperCreator nodeCount = new ProxyWrapperCreator();
@@ -141,7 +141,7 @@ namespace GarsaVik.Client.Infrastructure
             // this gateway so they can report status changes back through it.
             tradeConnectionKeeper = new TradeConnectionKeeper(this);
             notificationPublisher = new ServerNotificationPublisher(tradeConnectionKeeper, this);
-            wrapperList = new QuotesPingMonitor(this);
+            pingMonitor = new QuotesPingMonitor(this);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace GarsaVik.Client.Infrastructure
                         quotesProxy.NewQuotes += OnNewQuotes;
                         quotesProxy.NewErrorStatus += OnQuotesErrorStatus;
                         quotesProxy.Error += OnQuotesProxyError;
-                        wrapperList.ShowResource = quotesProxy;
+                        pingMonitor.ShowResource = quotesProxy;
                     }
                     else
                     {
@@ -689,7 +689,7 @@ namespace GarsaVik.Client.Infrastructure
             if (imageService != null)
                 imageService.Dispose();
 
-            // Without a quotes proxy there is nothing more to release, and wrapperList and
+            // Without a quotes proxy there is nothing more to release, and pingMonitor and
             // tradeConnectionKeeper are left untouched.
             if (quoteSubscriptions == null) return;
             if (quoteSubscriptions.QuotesProxy == null) return;
@@ -700,7 +700,7 @@ namespace GarsaVik.Client.Infrastructure
             quoteSubscriptions.QuotesProxy.NewErrorStatus -= OnQuotesErrorStatus;
             quoteSubscriptions.QuotesProxy.Error -= OnQuotesProxyError;
             quoteSubscriptions.QuotesProxy.NewAlert -= notificationPublisher.SplitAddin;
-            wrapperList.Dispose();
+            pingMonitor.Dispose();
             quoteSubscriptions.QuotesProxy.Dispose();
             tradeConnectionKeeper.AttachOutline();
         }
