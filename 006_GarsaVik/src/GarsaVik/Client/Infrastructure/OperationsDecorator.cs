@@ -64,15 +64,15 @@ namespace GarsaVik.Client.Infrastructure
         private readonly TradeConnectionKeeper tradeConnectionKeeper;
         private readonly ServerNotificationPublisher notificationPublisher;
         private readonly QuotesPingMonitor pingMonitor;
-        private IClientHistoryPositionProcessor generatorDisposed;
+        private IClientHistoryPositionProcessor historyPositionProcessor;
         private readonly Logger url = LogManager.GetCurrentClassLogger();
         private readonly ProxyWrapperCreator nodeCount = new ProxyWrapperCreator();
 
         [Import]
         internal IClientHistoryPositionProcessor ClientHistoryPositionProcessor
         {
-            get { return generatorDisposed; }
-            private set { generatorDisposed = value; }
+            get { return historyPositionProcessor; }
+            private set { historyPositionProcessor = value; }
         }
 
         #region ctor
