@@ -65,7 +65,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly ServerNotificationPublisher notificationPublisher;
         private readonly QuotesPingMonitor pingMonitor;
         private IClientHistoryPositionProcessor historyPositionProcessor;
-        private readonly Logger url = LogManager.GetCurrentClassLogger();
+        private readonly Logger logger = LogManager.GetCurrentClassLogger();
         private readonly ProxyWrapperCreator nodeCount = new ProxyWrapperCreator();
 
         [Import]
@@ -250,7 +250,7 @@ namespace GarsaVik.Client.Infrastructure
         {
             // This method never returns normally. Every path ends in a ServerException, which the
             // wrappers let propagate out of the returned task.
-            url.TraceException("Bars exception.", e);
+            logger.TraceException("Bars exception.", e);
 
             // During a proxy rebuild the status is left alone; see RebuildQuotesProxy.
             if (!reconnectInProgress)
@@ -263,7 +263,7 @@ namespace GarsaVik.Client.Infrastructure
                 // UnableToProcessRequest rather than Unknown.
                 if (string.IsNullOrWhiteSpace(webEx.Message))
                 {
-                    url.Error("Server exception was thrown but message is empty");
+                    logger.Error("Server exception was thrown but message is empty");
                     throw new ServerException("Error while handling server response", ServerErrorCode.UnableToProcessRequest, e);
                 }
 
@@ -276,13 +276,13 @@ namespace GarsaVik.Client.Infrastructure
                 }
                 catch (SerializationException)
                 {
-                    url.Error("Server exception can not be deserialized from Json server response");
+                    logger.Error("Server exception can not be deserialized from Json server response");
                     throw new ServerException("Error while handling server response", ServerErrorCode.UnableToProcessRequest, e);
                 }
 
                 var code = error.ErrorCode;
 
-                url.Trace("Botd.Server code {0}", (int)code);
+                logger.Trace("Botd.Server code {0}", (int)code);
 
                 // simplest way to handle Authorization is handling Transport-level exception here
                 if (code == ErrorCode.Unauthorized)
@@ -299,14 +299,14 @@ namespace GarsaVik.Client.Infrastructure
                     SetConnectionStatus(ConnectionStatus.Disconnected);
                 }
 
-                url.Trace("Botd handling.Server code {0}", (int)code);
+                logger.Trace("Botd handling.Server code {0}", (int)code);
 
                 throw new ServerException("Error while handling server response", (ServerErrorCode)code, e);
             }
 
             // Exceptions that do not convert to a server error, such as local failures, end up
             // here with code Unknown.
-            url.Trace("Botd.Server response doesn't contain error");
+            logger.Trace("Botd.Server response doesn't contain error");
             throw new ServerException("Error while handling server response", ServerErrorCode.Unknown, e);
         }
 
@@ -317,7 +317,7 @@ namespace GarsaVik.Client.Infrastructure
         /// <param name="e">Operations.Operations exception</param>
         private void OnQuotesProxyError(Exception e)
         {
-            url.TraceException("OuotesProxy error", e);
+            logger.TraceException("OuotesProxy error", e);
             // Transport errors reconnect only when no rebuild is already in progress.
             if (!reconnectInProgress)
             {
@@ -398,7 +398,7 @@ namespace GarsaVik.Client.Infrastructure
             var name = stackTrace.GetFrame(1)
                                  .GetMethod()
                                  .Name;
-            url.Trace("Summoned from '{0}'", name);
+            logger.Trace("Summoned from '{0}'", name);
 
             // The inner task must not have been started yet, because RunSynchronously throws on a
             // task that is already running or finished. The wrapping task runs it on a pool
@@ -454,7 +454,7 @@ namespace GarsaVik.Client.Infrastructure
             var name = stackTrace.GetFrame(1)
                                  .GetMethod()
                                  .Name;
-            url.Trace("Summoned from '{0}'", name);
+            logger.Trace("Summoned from '{0}'", name);
 
             // The second delegate is passed to the returned object and forwards to the inner
             // operation's FreeDatabase.
