@@ -66,7 +66,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly QuotesPingMonitor pingMonitor;
         private IClientHistoryPositionProcessor historyPositionProcessor;
         private readonly Logger logger = LogManager.GetCurrentClassLogger();
-        private readonly ProxyWrapperCreator nodeCount = new ProxyWrapperCreator();
+        private readonly ProxyWrapperCreator proxyWrapperCreator = new ProxyWrapperCreator();
 
         [Import]
         internal IClientHistoryPositionProcessor ClientHistoryPositionProcessor
@@ -99,14 +99,14 @@ namespace GarsaVik.Client.Infrastructure
             // endpoint failed.
             try
             {
-                activeGenerator = nodeCount.GetInstance<ILoginService>(colorCache.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
-                previousUri = nodeCount.GetInstance<IBarsService>(colorCache.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
-                syncObjectCollection = nodeCount.GetInstance<ITradeService>(colorCache.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                activeGenerator = proxyWrapperCreator.GetInstance<ILoginService>(colorCache.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                previousUri = proxyWrapperCreator.GetInstance<IBarsService>(colorCache.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                syncObjectCollection = proxyWrapperCreator.GetInstance<ITradeService>(colorCache.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
                 // Quotes only start flowing once RebuildQuotesProxy replaces it with a fully wired proxy.
                 quoteSubscriptions = new QuoteSubscriptionService
                 {
-                    QuotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec)
+                    QuotesProxy = proxyWrapperCreator.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec)
                 };
             }
             catch (Exception e)
@@ -119,7 +119,7 @@ namespace GarsaVik.Client.Infrastructure
             
             // A single object serves both the login calls and the signal calls. The gateway passes
             // itself in, so the flow can call back into it.
-            var flow = new StoreTypeTreeNodeEditor(activeGenerator, syncObjectCollection, nodeCount, domainEventManager, systemLog, bookmarkSet, 
+            var flow = new StoreTypeTreeNodeEditor(activeGenerator, syncObjectCollection, proxyWrapperCreator, domainEventManager, systemLog, bookmarkSet, 
                                                         this, errorLogSender);
 
             loginFlow = flow;
@@ -162,7 +162,7 @@ namespace GarsaVik.Client.Infrastructure
                 {
                     // A new proxy is created for every call rather than reusing the current one.
                     // The old proxy's handlers are detached and it is disposed once the new one is stored.
-                    var quotesProxy = nodeCount.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec);
+                    var quotesProxy = proxyWrapperCreator.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec);
                     quotesProxy.Init(versionList);
                     quotesProxy.NewAlert += notificationPublisher.SplitAddin;
                     // Only the main window subscribes to quotes, error status and transport
@@ -342,7 +342,7 @@ namespace GarsaVik.Client.Infrastructure
                 case ErrorStatus.ProxyFull:
                     // The proxy is rebuilt under the current session id, or Guid.Empty if there is
                     // none yet.
-                    RebuildQuotesProxy(nodeCount.SessionId ?? Guid.Empty);
+                    RebuildQuotesProxy(proxyWrapperCreator.SessionId ?? Guid.Empty);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("errorStatus");
