@@ -59,7 +59,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IMarketService marketService;
         private readonly IPositionService positionService;
         private readonly SynchronizationContext parentHandler;
-        private readonly IProgramSettings colorCache;
+        private readonly IProgramSettings settings;
         private ConnectionStatus managerInstance;
         private readonly TradeConnectionKeeper tradeConnectionKeeper;
         private readonly ServerNotificationPublisher notificationPublisher;
@@ -92,21 +92,21 @@ namespace GarsaVik.Client.Infrastructure
             syncObjectInitialized = domainEventManager;
             handlerInitialized = repositoryFactory;
 	        parentHandler = context;
-	        colorCache = programSettings;
+	        settings = programSettings;
 
             // Any failure while building the four service proxies surfaces as
             // CreateProxyException, so callers see a single exception type no matter which
             // endpoint failed.
             try
             {
-                activeGenerator = proxyWrapperCreator.GetInstance<ILoginService>(colorCache.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
-                previousUri = proxyWrapperCreator.GetInstance<IBarsService>(colorCache.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
-                syncObjectCollection = proxyWrapperCreator.GetInstance<ITradeService>(colorCache.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                activeGenerator = proxyWrapperCreator.GetInstance<ILoginService>(settings.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                previousUri = proxyWrapperCreator.GetInstance<IBarsService>(settings.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                syncObjectCollection = proxyWrapperCreator.GetInstance<ITradeService>(settings.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
                 // Quotes only start flowing once RebuildQuotesProxy replaces it with a fully wired proxy.
                 quoteSubscriptions = new QuoteSubscriptionService
                 {
-                    QuotesProxy = proxyWrapperCreator.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec)
+                    QuotesProxy = proxyWrapperCreator.GetInstance<IOuotesProxyOperations>(settings.QuotesServiceAddressPort, settings.PingIntervalSec)
                 };
             }
             catch (Exception e)
@@ -162,7 +162,7 @@ namespace GarsaVik.Client.Infrastructure
                 {
                     // A new proxy is created for every call rather than reusing the current one.
                     // The old proxy's handlers are detached and it is disposed once the new one is stored.
-                    var quotesProxy = proxyWrapperCreator.GetInstance<IOuotesProxyOperations>(colorCache.QuotesServiceAddressPort, colorCache.PingIntervalSec);
+                    var quotesProxy = proxyWrapperCreator.GetInstance<IOuotesProxyOperations>(settings.QuotesServiceAddressPort, settings.PingIntervalSec);
                     quotesProxy.Init(versionList);
                     quotesProxy.NewAlert += notificationPublisher.SplitAddin;
                     // Only the main window subscribes to quotes, error status and transport
