@@ -58,7 +58,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly QuoteSubscriptionService quoteSubscriptions;
         private readonly IMarketService marketService;
         private readonly IPositionService positionService;
-        private readonly SynchronizationContext parentHandler;
+        private readonly SynchronizationContext synchronizationContext;
         private readonly IProgramSettings settings;
         private ConnectionStatus managerInstance;
         private readonly TradeConnectionKeeper tradeConnectionKeeper;
@@ -91,7 +91,7 @@ namespace GarsaVik.Client.Infrastructure
 
             syncObjectInitialized = domainEventManager;
             handlerInitialized = repositoryFactory;
-	        parentHandler = context;
+	        synchronizationContext = context;
 	        settings = programSettings;
 
             // Any failure while building the four service proxies surfaces as
@@ -237,8 +237,8 @@ namespace GarsaVik.Client.Infrastructure
             // Null messages are dropped. The handler runs on the captured synchronization context,
             // and tradeConnectionKeeper.AccountId is read when the posted delegate runs, not when it is posted.
             if (message != null)
-            if (parentHandler != null && tradeConnectionKeeper != null)
-                parentHandler.Post(state => syncObjectInitialized.SearchStream(tradeConnectionKeeper.AccountId, message), null);
+            if (synchronizationContext != null && tradeConnectionKeeper != null)
+                synchronizationContext.Post(state => syncObjectInitialized.SearchStream(tradeConnectionKeeper.AccountId, message), null);
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace GarsaVik.Client.Infrastructure
             {
                 // The grouping is lazy and is first enumerated inside this posted delegate, so the
                 // conversion runs on the UI context.
-                parentHandler.Post(state =>
+                synchronizationContext.Post(state =>
                 {
                     foreach (var item in quoteEvents)
                     {
