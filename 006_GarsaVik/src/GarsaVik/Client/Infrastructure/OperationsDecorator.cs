@@ -46,7 +46,7 @@ namespace GarsaVik.Client.Infrastructure
         : IDisposable, IClientLoginService, IClientSignalService, IBarProvider, IQuoteService, IMarketService,
         IPositionService
     {
-        private readonly IEventManager syncObjectInitialized;
+        private readonly IEventManager eventManager;
         private readonly ConditionAttributeFunctionType handlerInitialized;
         private readonly ILoginService activeGenerator;
         private readonly IBarsService previousUri;
@@ -89,7 +89,7 @@ namespace GarsaVik.Client.Infrastructure
             if (context == null)
                 throw new ArgumentNullException("syncContext");
 
-            syncObjectInitialized = domainEventManager;
+            eventManager = domainEventManager;
             handlerInitialized = repositoryFactory;
 	        synchronizationContext = context;
 	        settings = programSettings;
@@ -176,7 +176,7 @@ namespace GarsaVik.Client.Infrastructure
                     }
                     else
                     {
-                        syncObjectInitialized.ShowPane<SymbolCollectionFunctionType>(OnEventBusNotification);
+                        eventManager.ShowPane<SymbolCollectionFunctionType>(OnEventBusNotification);
                     }
                     // The new proxy is stored only after its handlers are attached.
                     // ActiveInstruments, Subscribe and Unsubscribe then use it.
@@ -238,7 +238,7 @@ namespace GarsaVik.Client.Infrastructure
             // and tradeConnectionKeeper.AccountId is read when the posted delegate runs, not when it is posted.
             if (message != null)
             if (synchronizationContext != null && tradeConnectionKeeper != null)
-                synchronizationContext.Post(state => syncObjectInitialized.SearchStream(tradeConnectionKeeper.AccountId, message), null);
+                synchronizationContext.Post(state => eventManager.SearchStream(tradeConnectionKeeper.AccountId, message), null);
         }
 
         /// <summary>
@@ -372,7 +372,7 @@ namespace GarsaVik.Client.Infrastructure
                     {
                         var msg = new QuotesReceivedEvent(item.ToArray());
                         // Each message goes out on the bus keyed by its instrument id.
-                        syncObjectInitialized.SearchStream(item.Key, msg);
+                        eventManager.SearchStream(item.Key, msg);
                     }
                 }, null);
             }
