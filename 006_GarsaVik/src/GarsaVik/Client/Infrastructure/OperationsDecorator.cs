@@ -48,7 +48,7 @@ namespace GarsaVik.Client.Infrastructure
     {
         private readonly IEventManager eventManager;
         private readonly ConditionAttributeFunctionType handlerInitialized;
-        private readonly ILoginService activeGenerator;
+        private readonly ILoginService loginService;
         private readonly IBarsService previousUri;
         private readonly ITradeService syncObjectCollection;
         internal volatile bool reconnectInProgress;
@@ -99,7 +99,7 @@ namespace GarsaVik.Client.Infrastructure
             // endpoint failed.
             try
             {
-                activeGenerator = proxyWrapperCreator.GetInstance<ILoginService>(settings.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                loginService = proxyWrapperCreator.GetInstance<ILoginService>(settings.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 previousUri = proxyWrapperCreator.GetInstance<IBarsService>(settings.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 syncObjectCollection = proxyWrapperCreator.GetInstance<ITradeService>(settings.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
@@ -119,7 +119,7 @@ namespace GarsaVik.Client.Infrastructure
             
             // A single object serves both the login calls and the signal calls. The gateway passes
             // itself in, so the flow can call back into it.
-            var flow = new StoreTypeTreeNodeEditor(activeGenerator, syncObjectCollection, proxyWrapperCreator, domainEventManager, systemLog, bookmarkSet, 
+            var flow = new StoreTypeTreeNodeEditor(loginService, syncObjectCollection, proxyWrapperCreator, domainEventManager, systemLog, bookmarkSet, 
                                                         this, errorLogSender);
 
             loginFlow = flow;
