@@ -49,7 +49,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IEventManager eventManager;
         private readonly ConditionAttributeFunctionType handlerInitialized;
         private readonly ILoginService loginService;
-        private readonly IBarsService previousUri;
+        private readonly IBarsService barsService;
         private readonly ITradeService syncObjectCollection;
         internal volatile bool reconnectInProgress;
         private readonly StoreTypeTreeNodeEditor loginFlow;
@@ -100,7 +100,7 @@ namespace GarsaVik.Client.Infrastructure
             try
             {
                 loginService = proxyWrapperCreator.GetInstance<ILoginService>(settings.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
-                previousUri = proxyWrapperCreator.GetInstance<IBarsService>(settings.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                barsService = proxyWrapperCreator.GetInstance<IBarsService>(settings.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 syncObjectCollection = proxyWrapperCreator.GetInstance<ITradeService>(settings.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
                 // Quotes only start flowing once RebuildQuotesProxy replaces it with a fully wired proxy.
@@ -128,7 +128,7 @@ namespace GarsaVik.Client.Infrastructure
             // built and wired up.
             flow.SessionIdChanged += RebuildQuotesProxy;
 
-            var group = new BarProvider(previousUri);
+            var group = new BarProvider(barsService);
 
             barProvider = group;
 
