@@ -50,7 +50,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly ConditionAttributeFunctionType handlerInitialized;
         private readonly ILoginService loginService;
         private readonly IBarsService barsService;
-        private readonly ITradeService syncObjectCollection;
+        private readonly ITradeService tradeService;
         internal volatile bool reconnectInProgress;
         private readonly StoreTypeTreeNodeEditor loginFlow;
         private readonly IClientSignalService signalService;
@@ -101,7 +101,7 @@ namespace GarsaVik.Client.Infrastructure
             {
                 loginService = proxyWrapperCreator.GetInstance<ILoginService>(settings.LoginServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 barsService = proxyWrapperCreator.GetInstance<IBarsService>(settings.BarsServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
-                syncObjectCollection = proxyWrapperCreator.GetInstance<ITradeService>(settings.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
+                tradeService = proxyWrapperCreator.GetInstance<ITradeService>(settings.TradeServiceAddressPort, PackageProviderTreeNodeEditor.versionList);
                 // This first quotes proxy is created without Init and without event handlers.
                 // Quotes only start flowing once RebuildQuotesProxy replaces it with a fully wired proxy.
                 quoteSubscriptions = new QuoteSubscriptionService
@@ -119,7 +119,7 @@ namespace GarsaVik.Client.Infrastructure
             
             // A single object serves both the login calls and the signal calls. The gateway passes
             // itself in, so the flow can call back into it.
-            var flow = new StoreTypeTreeNodeEditor(loginService, syncObjectCollection, proxyWrapperCreator, domainEventManager, systemLog, bookmarkSet, 
+            var flow = new StoreTypeTreeNodeEditor(loginService, tradeService, proxyWrapperCreator, domainEventManager, systemLog, bookmarkSet, 
                                                         this, errorLogSender);
 
             loginFlow = flow;
@@ -132,7 +132,7 @@ namespace GarsaVik.Client.Infrastructure
 
             barProvider = group;
 
-            var autoFit = new TradeFlow(syncObjectCollection, domainEventManager);
+            var autoFit = new TradeFlow(tradeService, domainEventManager);
 
             marketService = autoFit;
             positionService = autoFit;
