@@ -60,7 +60,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IPositionService positionService;
         private readonly SynchronizationContext synchronizationContext;
         private readonly IProgramSettings settings;
-        private ConnectionStatus managerInstance;
+        private ConnectionStatus currentConnectionStatus;
         private readonly TradeConnectionKeeper tradeConnectionKeeper;
         private readonly ServerNotificationPublisher notificationPublisher;
         private readonly QuotesPingMonitor pingMonitor;
@@ -218,13 +218,13 @@ namespace GarsaVik.Client.Infrastructure
         internal void SetConnectionStatus(ConnectionStatus connectionStatus)
         {
             // Repeating the same status publishes nothing, so subscribers see only real changes.
-            if (managerInstance == connectionStatus)
+            if (currentConnectionStatus == connectionStatus)
                 return;
 
             // The message is published before the field is updated. The post is asynchronous, so
             // subscribers run later on the UI context.
             PublishNotification(new ConnectionStatusChanged(connectionStatus));
-            managerInstance = connectionStatus;
+            currentConnectionStatus = connectionStatus;
         }
 
         /// <summary>
