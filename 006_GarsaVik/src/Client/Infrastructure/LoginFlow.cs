@@ -28,7 +28,7 @@ namespace Client.Infrastructure
     /// <summary>
     /// Класс для управления подключением к серверу
     /// </summary>
-    internal sealed class StoreTypeTreeNodeEditor : Model.Client.IClientLoginService, Model.Client.IClientSignalService
+    internal sealed class LoginFlow : Model.Client.IClientLoginService, Model.Client.IClientSignalService
     {
         /// <summary>
         /// Upper bound on the copy buffer in CopyStream; smaller files get a buffer sized to the
@@ -51,7 +51,7 @@ namespace Client.Infrastructure
         /// Only the first four dependencies are checked for null. The other four are stored as
         /// given, and the methods that use them fail later if they are null.
         /// </summary>
-        public StoreTypeTreeNodeEditor(
+        public LoginFlow(
             ILoginService loginService,
             ITradeService tradeService,
             ProxyWrapperCreator proxyWrapperCreator,

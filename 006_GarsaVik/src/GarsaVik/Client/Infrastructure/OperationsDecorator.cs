@@ -52,7 +52,7 @@ namespace GarsaVik.Client.Infrastructure
         private readonly IBarsService barsService;
         private readonly ITradeService tradeService;
         internal volatile bool reconnectInProgress;
-        private readonly StoreTypeTreeNodeEditor loginFlow;
+        private readonly LoginFlow loginFlow;
         private readonly IClientSignalService signalService;
         private readonly IBarProvider barProvider;
         private readonly QuoteSubscriptionService quoteSubscriptions;
@@ -119,7 +119,7 @@ namespace GarsaVik.Client.Infrastructure
             
             // A single object serves both the login calls and the signal calls. The gateway passes
             // itself in, so the flow can call back into it.
-            var flow = new StoreTypeTreeNodeEditor(loginService, tradeService, proxyWrapperCreator, domainEventManager, systemLog, bookmarkSet, 
+            var flow = new LoginFlow(loginService, tradeService, proxyWrapperCreator, domainEventManager, systemLog, bookmarkSet, 
                                                         this, errorLogSender);
 
             loginFlow = flow;
