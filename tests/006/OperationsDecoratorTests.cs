@@ -158,7 +158,7 @@ namespace Tests.Infrastructure
                     // Init finds the end point through a pattern in the hidden string table, so the test
                     // connects the decorator's quotes socket itself and runs the rest of Init.
                     const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                    object session = typeof(OperationsDecorator).GetField("nextSession", flags).GetValue(operations);
+                    object session = typeof(OperationsDecorator).GetField("quoteSubscriptions", flags).GetValue(operations);
                     object proxy = session.GetType().GetProperty("QuotesProxy").GetValue(session);
                     var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                     socket.Connect(listener.LocalEndpoint);
