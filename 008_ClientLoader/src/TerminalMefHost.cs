@@ -54,68 +54,68 @@ namespace Client.Loader
 
             SqlCeConnectionFactory = new ImageManager(settings);
 
-            var functionType = new TreeNodeDictionaryFunctionType();
+            var eventManager = new TreeNodeDictionaryFunctionType();
 
-            var deploymentService = new DeploymentService(SqlCeConnectionFactory, functionType);
+            var deploymentService = new DeploymentService(SqlCeConnectionFactory, eventManager);
             var settingsManager = new InstallerSettingsManager(settings, deploymentService);
             var queueResolver = new ProgramCulture(settingsManager.CultureName);
 
-            var testerRepository = new TesterRepository(settings, functionType);
+            var testerRepository = new TesterRepository(settings, eventManager);
 
-            var programManagementRepository = new ProgramManagementRepository(settings, functionType);
+            var programManagementRepository = new ProgramManagementRepository(settings, eventManager);
 
             var serverOptions = deploymentService.ShowResource<IToolsStyleRepository, ToolStyle>();
             var conditionManager = deploymentService.ShowResource<IChartsRepository, IChart>();
 
-            var exampleSourceRepository = new ExampleSourceRepository(settings, functionType);
-            var imageHelper = new ImageHelperFunctionType(functionType, dispatcherContext);
-            var operationsDecorator = new OperationsDecorator(functionType, deploymentService, imageHelper, dispatcherContext, settings);
+            var exampleSourceRepository = new ExampleSourceRepository(settings, eventManager);
+            var imageHelper = new ImageHelperFunctionType(eventManager, dispatcherContext);
+            var operationsDecorator = new OperationsDecorator(eventManager, deploymentService, imageHelper, dispatcherContext, settings);
             FakeErrorSender.SetLoginService(operationsDecorator);
 
-            var networkManager = new NetworkManagerFunctionType(functionType, operationsDecorator, imageHelper, deploymentService);
+            var networkManager = new NetworkManagerFunctionType(eventManager, operationsDecorator, imageHelper, deploymentService);
 
-            var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, functionType, deploymentService, networkManager);
+            var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, deploymentService, networkManager);
 
-            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, functionType, operationsDecorator, deploymentService, operationsDecorator, instrumentsProcessor);
-            var builderTree = new BuilderTreeFunctionType(functionType, instrumentsProcessor, dispatcherContext);
+            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, eventManager, operationsDecorator, deploymentService, operationsDecorator, instrumentsProcessor);
+            var builderTree = new BuilderTreeFunctionType(eventManager, instrumentsProcessor, dispatcherContext);
 
-            var templateSerializer = new TemplateSerializerFunctionType(functionType, operationsDecorator, instrumentsProcessor);
+            var templateSerializer = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
 
-            var databaseFactory = new ProgramDataProvider(functionType, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
+            var databaseFactory = new ProgramDataProvider(eventManager, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
 
-            var emulatorTable = new ProgramsManager(functionType, databaseFactory, programManagementRepository, exampleSourceRepository);
+            var emulatorTable = new ProgramsManager(eventManager, databaseFactory, programManagementRepository, exampleSourceRepository);
 
-            var barSeriesFactory = new LiveBarSeriesFactory(functionType, instrumentsProcessor, builderTree, emulatorTable);
+            var barSeriesFactory = new LiveBarSeriesFactory(eventManager, instrumentsProcessor, builderTree, emulatorTable);
             databaseFactory.BarSeriesFactory = barSeriesFactory;
             var chartsManager = new LiveChartsManager(barSeriesFactory,
-                conditionManager, instrumentsProcessor, builderTree, emulatorTable, functionType);
+                conditionManager, instrumentsProcessor, builderTree, emulatorTable, eventManager);
 
-            var directoryDesigner = new DirectoryDesignerFunctionType(functionType, operationsDecorator, deploymentService);
-            var menuItemFactory = new SignalsProcessor(functionType, operationsDecorator);
+            var directoryDesigner = new DirectoryDesignerFunctionType(eventManager, operationsDecorator, deploymentService);
+            var menuItemFactory = new SignalsProcessor(eventManager, operationsDecorator);
 
-            var marketVmFactory = new FactoryMarketVm(functionType);
-            var instrumentsVm = new InstrumentsVm(instrumentsProcessor, functionType, marketVmFactory);
+            var marketVmFactory = new FactoryMarketVm(eventManager);
+            var instrumentsVm = new InstrumentsVm(instrumentsProcessor, eventManager, marketVmFactory);
 
-            var programsVmManager = new ProgramsVmManager(emulatorTable, functionType);
-            var tradeVmFactory = new FactoryTradeVm(functionType, networkManager, instrumentsVm);
+            var programsVmManager = new ProgramsVmManager(emulatorTable, eventManager);
+            var tradeVmFactory = new FactoryTradeVm(eventManager, networkManager, instrumentsVm);
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
             var userSettingsProvider = new UserSettingsProvider(settingsManager.BatchBuildSelection(), deploymentService);
             var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 
-            var reportsToolBarVm = new ReportsToolBarVm(functionType, settings, instrumentsProcessor, serverSite, networkManager);
-            var tradeVm = new TradeVm(networkManager.Current, functionType, tradeVmFactory, networkManager, reportsToolBarVm);
+            var reportsToolBarVm = new ReportsToolBarVm(eventManager, settings, instrumentsProcessor, serverSite, networkManager);
+            var tradeVm = new TradeVm(networkManager.Current, eventManager, tradeVmFactory, networkManager, reportsToolBarVm);
             var testingContext = new TestingContext();
             var contextMenuCommands = new ContextMenuCommands();
-            var testingReportsToolBarVm = new TestingReportsToolBarVm(functionType, settings, instrumentsProcessor, serverSite, networkManager, testingContext);
+            var testingReportsToolBarVm = new TestingReportsToolBarVm(eventManager, settings, instrumentsProcessor, serverSite, networkManager, testingContext);
             var reportsContext = new ReportsContext();
             var clientInfo = new ClientInfo();
             ((ReportsContext)clientInfo).IsTester = true;
             var analyseContext = new AnalyseContext();
 
             var optimizationContext = new OptimizationContext();
-            var historyOrdersVm = new HistoryOrdersReportsVm(networkManager, new FactoryHistoryTradeVm(networkManager, instrumentsVm), serverSite, reportsToolBarVm, functionType, tradeVm, reportsContext);
+            var historyOrdersVm = new HistoryOrdersReportsVm(networkManager, new FactoryHistoryTradeVm(networkManager, instrumentsVm), serverSite, reportsToolBarVm, eventManager, tradeVm, reportsContext);
             reportsContext.HistoryOrdersVm = historyOrdersVm;
             ((ReportsContext)clientInfo).HistoryOrdersVm = historyOrdersVm;
             analyseContext.HistoryOrdersVm = historyOrdersVm;
@@ -165,11 +165,11 @@ namespace Client.Loader
 
                 root[20] = new StreamOptions();
 
-                root[21] = new WindowOrderManagement(functionType, userSettingsProvider, methodList);
+                root[21] = new WindowOrderManagement(eventManager, userSettingsProvider, methodList);
 
                 root[22] = new MenuTabItemFactory();
 
-                root[23] = new WorkspaceManagement(functionType);
+                root[23] = new WorkspaceManagement(eventManager);
 
                 root[24] = new ModelProgrammingFactory();
 
@@ -186,7 +186,7 @@ namespace Client.Loader
                 root[31] = programManagementContext;
 
                 root[32] = new DatabaseTable(ResourceTokenClientScope.FreeDatabase(), serverOptions, testingContext, typeMap);
-                root[33] = new TesterProgramsVmManager(new FileConverterFunctionType(functionType, testerRepository, exampleSourceRepository), functionType);
+                root[33] = new TesterProgramsVmManager(new FileConverterFunctionType(eventManager, testerRepository, exampleSourceRepository), eventManager);
                 root[34] = marketVmFactory;
 
                 root[35] = signalVmFactory;
@@ -217,7 +217,7 @@ namespace Client.Loader
                 root[48] = new ManagementIndicatorsModelFactory();
 
                 root[49] = activityContext;
-                root[50] = new ManagementWindowOrderManagement(functionType, activityContext, userSettingsProvider, methodList);
+                root[50] = new ManagementWindowOrderManagement(eventManager, activityContext, userSettingsProvider, methodList);
 
                 root[51] = new TestingReportsModelFactory();
 
@@ -239,7 +239,7 @@ namespace Client.Loader
                 root[60] = new OptimizationChartModelFactory();
 
                 root[61] = optimizationContext;
-                root[62] = functionType;
+                root[62] = eventManager;
                 root[63] = operationsDecorator;
                 root[64] = queueResolver;
                 root[65] = instrumentsProcessor;
@@ -258,12 +258,12 @@ namespace Client.Loader
                 root[77] = reportsToolBarVm;
                 root[78] = programsVmManager;
 
-                root[79] = new MultiWindowPipeConnection(functionType, dispatcherContext, "");
+                root[79] = new MultiWindowPipeConnection(eventManager, dispatcherContext, "");
 
                 root[80] = deploymentService;
                 root[81] = programManagementRepository;
 
-                root[82] = ProgramFactory.UserSources = new UserSourceRepository(settings, functionType);
+                root[82] = ProgramFactory.UserSources = new UserSourceRepository(settings, eventManager);
 
                 root[83] = exampleSourceRepository;
                 root[84] = testerRepository;
