@@ -68,11 +68,11 @@ namespace Client.Loader
             var conditionManager = deploymentService.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, eventManager);
-            var imageHelper = new ImageHelperFunctionType(eventManager, dispatcherContext);
-            var operationsDecorator = new OperationsDecorator(eventManager, deploymentService, imageHelper, dispatcherContext, settings);
+            var systemLog = new ImageHelperFunctionType(eventManager, dispatcherContext);
+            var operationsDecorator = new OperationsDecorator(eventManager, deploymentService, systemLog, dispatcherContext, settings);
             FakeErrorSender.SetLoginService(operationsDecorator);
 
-            var networkManager = new NetworkManagerFunctionType(eventManager, operationsDecorator, imageHelper, deploymentService);
+            var networkManager = new NetworkManagerFunctionType(eventManager, operationsDecorator, systemLog, deploymentService);
 
             var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, deploymentService, networkManager);
 
@@ -81,7 +81,7 @@ namespace Client.Loader
 
             var templateSerializer = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
 
-            var databaseFactory = new ProgramDataProvider(eventManager, networkManager, serverSite, imageHelper, builderTree, templateSerializer, programManagementRepository, settings);
+            var databaseFactory = new ProgramDataProvider(eventManager, networkManager, serverSite, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
 
             var emulatorTable = new ProgramsManager(eventManager, databaseFactory, programManagementRepository, exampleSourceRepository);
 
@@ -246,7 +246,7 @@ namespace Client.Loader
                 root[66] = networkManager;
                 root[67] = emulatorTable;
                 root[68] = chartsManager;
-                root[69] = imageHelper;
+                root[69] = systemLog;
                 root[70] = directoryDesigner;
                 root[71] = menuItemFactory;
                 root[72] = new MathReportProcessor();
