@@ -29,7 +29,7 @@ using Model;
 using Model.Client;
 using NLog;
 using ImageHelperFunctionType = Model.Client.SystemLogService;
-using SolutionOptionsClientScope = Common.UI.DialogFactory;
+using DialogFactory = Common.UI.DialogFactory;
 
 namespace Client.Loader
 {
@@ -136,7 +136,7 @@ namespace Client.Loader
 
                 root[3] = templateSerializer;
                 root[4] = userSettingsProvider;
-                root[5] = new SolutionOptionsClientScope();
+                root[5] = new DialogFactory();
 
                 root[6] = new PluginMain(settings, SqlCeConnectionFactory);
 
