@@ -28,7 +28,7 @@ using GarsaVik.Model.Client.Chart;
 using Model;
 using Model.Client;
 using NLog;
-using ImageHelperFunctionType = Model.Client.SystemLogService;
+using RegistryConverterFunctionType = Model.Client.SystemLogService;
 using DialogFactory = Common.UI.DialogFactory;
 
 namespace Client.Loader
@@ -68,7 +68,7 @@ namespace Client.Loader
             var conditionManager = deploymentService.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, eventManager);
-            var systemLog = new ImageHelperFunctionType(eventManager, dispatcherContext);
+            var systemLog = new RegistryConverterFunctionType(eventManager, dispatcherContext);
             var operationsDecorator = new OperationsDecorator(eventManager, deploymentService, systemLog, dispatcherContext, settings);
             FakeErrorSender.SetLoginService(operationsDecorator);
 
