@@ -38,8 +38,8 @@ namespace Client.DataLayer
 			var type = typeof(TService);
 			if (type == typeof(IBarCacheRepository))
 			{
-				// A new PartitionEditor is created and registered on every request for this type.
-				var repository = new PartitionEditor(this.previousOutput, logDisposed);
+				// A new BarCacheRepository is created and registered on every request for this type.
+				var repository = new BarCacheRepository(this.previousOutput, logDisposed);
 				this.versionList.FreeDatabase(typeof(IBarCacheRepository), repository);
 				return repository as TService;
 			}

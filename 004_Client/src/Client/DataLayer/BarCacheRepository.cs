@@ -14,9 +14,9 @@ using System.Threading.Tasks;
 
 namespace Client.DataLayer
 {
-	internal sealed class PartitionEditor : StubAttribute, IBarCacheRepository, MethodOptionsFunctionType<ICachedBarSeries>, PageResolverFunctionType<ICachedBarSeries>
+	internal sealed class BarCacheRepository : StubAttribute, IBarCacheRepository, MethodOptionsFunctionType<ICachedBarSeries>, PageResolverFunctionType<ICachedBarSeries>
 	{
-		public PartitionEditor(DeviceOptions options, IEventManager context)
+		public BarCacheRepository(DeviceOptions options, IEventManager context)
 			: base(options, context)
 		{
 		}
