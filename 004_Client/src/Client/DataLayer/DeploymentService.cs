@@ -26,7 +26,7 @@ namespace Client.DataLayer
 			this.versionList.FreeDatabase(typeof(IClientTradeAccountRepository), new XmlFile(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new FileTree(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IToolsStyleRepository), new ConditionService(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(IChartsRepository), new MethodResolver(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(IChartsRepository), new ChartsRepository(options, logDisposed));
 		}
 
 		/// <summary>

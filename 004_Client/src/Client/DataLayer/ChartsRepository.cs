@@ -24,7 +24,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Хранение графиков и их инструментов в клиентской базе данных
     /// </summary>
-    internal sealed class MethodResolver : StubAttribute, IChartsRepository, MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
+    internal sealed class ChartsRepository : StubAttribute, IChartsRepository, MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
     {
     	/// <summary>
     	/// One serializer per process is built in the static constructor; it knows the indicator
@@ -40,7 +40,7 @@ namespace Client.DataLayer
         /// The timer is created here, so this instance has to be built on the thread whose
         /// dispatcher will run the autosave ticks.
         /// </summary>
-        public MethodResolver(DeviceOptions connectionFactory, IEventManager services)
+        public ChartsRepository(DeviceOptions connectionFactory, IEventManager services)
     		: base(connectionFactory, services)
     	{
             this.services = services;
@@ -52,9 +52,9 @@ namespace Client.DataLayer
     	}
 
     	/// <summary>
-    	/// Инициализирует статические члены <see cref="MethodResolver"/>.
+    	/// Инициализирует статические члены <see cref="ChartsRepository"/>.
     	/// </summary>
-    	static MethodResolver()
+    	static ChartsRepository()
     	{
     		stateSerializer = new XmlSerializer(typeof (ChartState), new[] {typeof (IndicatorState), typeof (SeriesState)});
     	}
