@@ -22,7 +22,7 @@ namespace Client.DataLayer
 		/// </summary>
 		private void ConnectBookmark(DeviceOptions options)
 		{
-			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new TextFileSettings(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IClientTradeAccountRepository), new XmlFile(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new FileTree(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IToolsStyleRepository), new ConditionService(options, logDisposed));

@@ -17,7 +17,7 @@ namespace Client.DataLayer
     /// Only the bulk operations work, and the single-item members throw NotSupportedException.
     /// Background work runs with CancellationToken.None and cannot be cancelled.
     /// </summary>
-    internal sealed class TextFileSettings : StubAttribute, XmlFileAttributeFunctionType, IInstrumentRepository, MethodOptionsFunctionType<Instrument>, PageResolverFunctionType<Instrument>
+    internal sealed class InstrumentRepository : StubAttribute, XmlFileAttributeFunctionType, IInstrumentRepository, MethodOptionsFunctionType<Instrument>, PageResolverFunctionType<Instrument>
     {
         /// <summary>
         /// Serialises upserts within this instance. The switch and copy paths do not take this
@@ -25,7 +25,7 @@ namespace Client.DataLayer
         /// </summary>
         private readonly object rootCaption = new object();
 
-        public TextFileSettings(DeviceOptions versionList, IEventManager previousOutput)
+        public InstrumentRepository(DeviceOptions versionList, IEventManager previousOutput)
             : base(versionList, previousOutput)
         {
         }
@@ -223,7 +223,7 @@ namespace Client.DataLayer
 
         private sealed class PartitionContext
         {
-            public TextFileSettings versionList;
+            public InstrumentRepository versionList;
 
             public IEnumerable<Instrument> previousOutput;
             public PartitionContext()
@@ -243,7 +243,7 @@ namespace Client.DataLayer
 
         private sealed class FunctionInfo
         {
-            public TextFileSettings versionList;
+            public InstrumentRepository versionList;
 
             public IEnumerable<Instrument> previousOutput;
 
@@ -261,7 +261,7 @@ namespace Client.DataLayer
 
         private sealed class VectorList
         {
-            public TextFileSettings versionList;
+            public InstrumentRepository versionList;
 
             public IEnumerable<Instrument> previousOutput;
             public VectorList()
