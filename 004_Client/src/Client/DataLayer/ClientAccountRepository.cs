@@ -11,7 +11,7 @@ using GarsaVik.Client.DataLayer;
 using GarsaVik.Client.DataLayer.DTO;
 namespace Client.DataLayer
 {
-    internal sealed class XmlFile : StubAttribute, IClientTradeAccountRepository, MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
+    internal sealed class ClientAccountRepository : StubAttribute, IClientTradeAccountRepository, MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
     {
         private const string lastTimestampPosKey = "LastTimestampPos";
 
@@ -19,7 +19,7 @@ namespace Client.DataLayer
 
         private readonly object syncRoot = new object();
 
-        public XmlFile(DeviceOptions options, IEventManager context) : base(options, context)
+        public ClientAccountRepository(DeviceOptions options, IEventManager context) : base(options, context)
         {
         }
 
