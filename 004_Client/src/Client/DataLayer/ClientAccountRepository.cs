@@ -211,7 +211,7 @@ namespace Client.DataLayer
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                 {
                     // 保存済みタイムスタンプの取得
-                    var ts = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
+                    var ts = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
                     if (ts != null)
                     {
                         var currentTimestamp = MenuItemStackTreeNodeEditor.FreeDatabase(ts);
@@ -223,7 +223,7 @@ namespace Client.DataLayer
                         }
                     }
                     // タイムスタンプの保存
-                    FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, DeploymentInvokerTreeNodeEditor.FreeDatabase(ref timestamp), connection);
+                    UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, DeploymentInvokerTreeNodeEditor.FreeDatabase(ref timestamp), connection);
                 }
             });
 
@@ -258,7 +258,7 @@ namespace Client.DataLayer
                     var collection = logs as IList<MoneyTransferLog> ?? logs.ToList();
                     // タイムスタンプの保存
                     var timestamp = TimestampTokens.FreeDatabase(TimestampTokens.ClearSymbol(collection));
-                    FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, timestamp.ToString(), connection);
+                    UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, timestamp.ToString(), connection);
                     foreach (var frame in collection)
                     {
                         // 組み立て
@@ -294,7 +294,7 @@ namespace Client.DataLayer
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 // ポジションのタイムスタンプ取得
-                var ts = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
+                var ts = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
                 long posTimestamp;
                 if (ts == null)
                 {
@@ -308,7 +308,7 @@ namespace Client.DataLayer
                     {
                         posTimestamp = timestamp.Value;
                         // タイムスタンプの保存
-                        FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref posTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
+                        UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref posTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
                     }
                     else
                     {
@@ -320,7 +320,7 @@ namespace Client.DataLayer
                     posTimestamp = MenuItemStackTreeNodeEditor.FreeDatabase(ts);
                 }
                 // 入出金履歴のタイムスタンプ取得
-                ts = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, connection);
+                ts = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, connection);
                 long trailTimestamp;
                 if (ts == null)
                 {
@@ -332,7 +332,7 @@ namespace Client.DataLayer
                     {
                         trailTimestamp = timestamp.Value;
                         // タイムスタンプの保存
-                        FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref trailTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
+                        UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref trailTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
                     }
                     else
                     {

@@ -22,7 +22,7 @@ namespace Client.DataLayer
 	/// Stores user settings as name/value rows in the client database. The generic repository
 	/// members are unsupported and always throw.
 	/// </summary>
-	internal sealed class FileTree : StubAttribute, Model.Client.DriveOptionsFunctionType, Model.MethodOptionsFunctionType<Model.Client.DirectoryDesignerFunctionType>, Model.PageResolverFunctionType<Model.Client.DirectoryDesignerFunctionType>
+	internal sealed class UserSettingsRepository : StubAttribute, Model.Client.DriveOptionsFunctionType, Model.MethodOptionsFunctionType<Model.Client.DirectoryDesignerFunctionType>, Model.PageResolverFunctionType<Model.Client.DirectoryDesignerFunctionType>
 	{
 		/// <summary>
 		/// Created once and shared, so the XML serializer for the indicator list is built only on
@@ -42,7 +42,7 @@ namespace Client.DataLayer
 		private const string testingDefaultTabClosedName = "TestingDefaultTabWasClosed";
 		private const string upgradeXmlName = "UpgradeXML";
 
-		public FileTree(DeviceOptions options, Model.IEventManager context) : base(options, context)
+		public UserSettingsRepository(DeviceOptions options, Model.IEventManager context) : base(options, context)
 		{
 		}
 
@@ -53,7 +53,7 @@ namespace Client.DataLayer
 			IDbConnection connection = options.ReduceAssistant(DataBaseType.Client);
 			try
 			{
-				return FileTree.InsertMenuItem(name, connection);
+				return UserSettingsRepository.InsertMenuItem(name, connection);
 			}
 			finally
 			{
@@ -85,7 +85,7 @@ namespace Client.DataLayer
 		/// </summary>
 		private static void SaveQueue(string name, string value, DeviceOptions options)
 		{
-			FileTree.SaveSettingWork work = new FileTree.SaveSettingWork();
+			UserSettingsRepository.SaveSettingWork work = new UserSettingsRepository.SaveSettingWork();
 			work.name = name;
 			work.value = value;
 			work.options = options;
@@ -113,7 +113,7 @@ namespace Client.DataLayer
 		/// </summary>
 		internal static void ClearOutline(string name, string value, DeviceOptions options)
 		{
-			FileTree.SaveTextSettingWork work = new FileTree.SaveTextSettingWork();
+			UserSettingsRepository.SaveTextSettingWork work = new UserSettingsRepository.SaveTextSettingWork();
 			work.name = name;
 			work.value = value;
 			work.options = options;
@@ -122,7 +122,7 @@ namespace Client.DataLayer
 
 		internal static int SplitTextFile(string name, string value, IDbConnection connection)
 		{
-			return FileTree.ViewCondition(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(9383));
+			return UserSettingsRepository.ViewCondition(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(9383));
 		}
 
 		/// <summary>
@@ -176,7 +176,7 @@ namespace Client.DataLayer
 		public long DisconnectFunction(PriceType priceType)
 		{
 			string key = (priceType == PriceType.Bid) ? PackageEditorTreeNodeEditor.FreeDatabase(10065) : PackageEditorTreeNodeEditor.FreeDatabase(10024);
-			string stored = FileTree.InsertMenuItem(key, this.versionList);
+			string stored = UserSettingsRepository.InsertMenuItem(key, this.versionList);
 			if (stored == null)
 			{
 				return -1L;
@@ -189,7 +189,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public Task ClearBuilder(PriceType priceType, long timestamp)
 		{
-			FileTree.SaveTimestampWork work = new FileTree.SaveTimestampWork();
+			UserSettingsRepository.SaveTimestampWork work = new UserSettingsRepository.SaveTimestampWork();
 			work.timestamp = timestamp;
 			work.owner = this;
 			string key;
@@ -210,7 +210,7 @@ namespace Client.DataLayer
 			get
 			{
 				// A missing trade account gives Guid.Empty.
-				string stored = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10106), this.versionList);
+				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10106), this.versionList);
 				if (stored != null)
 				{
 					return CommandTreeNodeEditor.FreeDatabase(stored);
@@ -219,7 +219,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10106), value.ToString(), this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10106), value.ToString(), this.versionList);
 			}
 		}
 
@@ -229,12 +229,12 @@ namespace Client.DataLayer
 		/// </summary>
 		private bool ReadFlagOrStoreDefault()
 		{
-			string stored = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10131), this.versionList);
+			string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10131), this.versionList);
 			if (stored == null)
 			{
 				string key = PackageEditorTreeNodeEditor.FreeDatabase(10131);
 				bool defaultValue = false;
-				FileTree.SaveQueue(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref defaultValue), this.versionList);
+				UserSettingsRepository.SaveQueue(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref defaultValue), this.versionList);
 			}
 			if (!ProjectListTreeNodeEditor.FreeDatabase(stored))
 			{
@@ -251,7 +251,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10131), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10131), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -259,7 +259,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				string stored = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10152), this.versionList);
+				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10152), this.versionList);
 				string path = stored;
 				if (stored == null)
 				{
@@ -271,7 +271,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10152), value, this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10152), value, this.versionList);
 			}
 		}
 
@@ -279,11 +279,11 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				return FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10232), this.versionList);
+				return UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10232), this.versionList);
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10232), value, this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10232), value, this.versionList);
 			}
 		}
 
@@ -291,11 +291,11 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				return FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10279), this.versionList);
+				return UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10279), this.versionList);
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10279), value, this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10279), value, this.versionList);
 			}
 		}
 
@@ -304,7 +304,7 @@ namespace Client.DataLayer
 			get
 			{
 				// A missing flag falls back to a fixed default string before it is parsed.
-				string stored = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10304), this.versionList);
+				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10304), this.versionList);
 				if (stored == null)
 				{
 					stored = PackageEditorTreeNodeEditor.FreeDatabase(10343);
@@ -313,7 +313,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10304), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10304), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -321,7 +321,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				string stored = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10352), this.versionList);
+				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10352), this.versionList);
 				if (stored == null)
 				{
 					stored = PackageEditorTreeNodeEditor.FreeDatabase(10343);
@@ -330,7 +330,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10352), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10352), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -338,7 +338,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				string stored = FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10385), this.versionList);
+				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10385), this.versionList);
 				if (stored == null)
 				{
 					// This flag has its own default string, separate from the two flags above.
@@ -348,7 +348,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				FileTree.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10385), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10385), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -358,19 +358,19 @@ namespace Client.DataLayer
 			{
 				// A missing setting gives a new empty list, while unreadable XML gives null, so
 				// callers must handle both.
-				return FileTree.DeserializeIndicators(FileTree.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10449), this.versionList));
+				return UserSettingsRepository.DeserializeIndicators(UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10449), this.versionList));
 			}
 			set
 			{
 				// On a serialization failure, an empty string is stored in place of the list.
-				FileTree.ClearOutline(PackageEditorTreeNodeEditor.FreeDatabase(10449), FileTree.SerializeIndicators(value), this.versionList);
+				UserSettingsRepository.ClearOutline(PackageEditorTreeNodeEditor.FreeDatabase(10449), UserSettingsRepository.SerializeIndicators(value), this.versionList);
 			}
 		}
 
 		public bool ListComponent(Guid id)
 		{
 			// The key is built per id from a format string, so each id gets its own row.
-			string stored = FileTree.InsertMenuItem(OutlineAttributeTreeNodeEditor.FreeDatabase(PackageEditorTreeNodeEditor.FreeDatabase(10486), (object)id), this.versionList);
+			string stored = UserSettingsRepository.InsertMenuItem(OutlineAttributeTreeNodeEditor.FreeDatabase(PackageEditorTreeNodeEditor.FreeDatabase(10486), (object)id), this.versionList);
 			if (stored == null)
 			{
 				return false;
@@ -390,7 +390,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public Task DeployClient(Guid id)
 		{
-			FileTree.SaveFlagWork work = new FileTree.SaveFlagWork();
+			UserSettingsRepository.SaveFlagWork work = new UserSettingsRepository.SaveFlagWork();
 			work.id = id;
 			work.owner = this;
 			return Model.TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
@@ -406,7 +406,7 @@ namespace Client.DataLayer
 				MemoryStream stream = StoreTokenTreeNodeEditor.FreeDatabase();
 				try
 				{
-					NodeDictionaryTreeNodeEditor.FreeDatabase(FileTree.indicatorsSerializer, stream, indicators);
+					NodeDictionaryTreeNodeEditor.FreeDatabase(UserSettingsRepository.indicatorsSerializer, stream, indicators);
 					return MethodTableTreeNodeEditor.FreeDatabase(ComponentServiceTreeNodeEditor.FreeDatabase(), ActionTreeTreeNodeEditor.FreeDatabase(stream));
 				}
 				finally
@@ -441,7 +441,7 @@ namespace Client.DataLayer
 					{
 						// A root that isn't a list of IndicatorState gives null through the
 						// as-cast.
-						return NodeDesignerTreeNodeEditor.FreeDatabase(FileTree.indicatorsSerializer, reader) as List<GarsaVik.Model.Client.DataAccess.IndicatorState>;
+						return NodeDesignerTreeNodeEditor.FreeDatabase(UserSettingsRepository.indicatorsSerializer, reader) as List<GarsaVik.Model.Client.DataAccess.IndicatorState>;
 					}
 					finally
 					{
@@ -482,7 +482,7 @@ namespace Client.DataLayer
 				IDbConnection connection = options.ReduceAssistant(DataBaseType.Client);
 				try
 				{
-					FileTree.SaveQueue(name, value, connection);
+					UserSettingsRepository.SaveQueue(name, value, connection);
 				}
 				finally
 				{
@@ -511,14 +511,14 @@ namespace Client.DataLayer
 				IDbConnection connection = options.ReduceAssistant(DataBaseType.Client);
 				try
 				{
-					int affected = FileTree.SplitTextFile(name, value, connection);
+					int affected = UserSettingsRepository.SplitTextFile(name, value, connection);
 					if (affected != 0)
 					{
 						return;
 					}
 					// The insert runs only when the update matched no row, which keeps names
 					// unique.
-					FileTree.ViewCondition(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(14293));
+					UserSettingsRepository.ViewCondition(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(14293));
 				}
 				finally
 				{
@@ -534,7 +534,7 @@ namespace Client.DataLayer
 		{
 			public string key;
 
-			public FileTree owner;
+			public UserSettingsRepository owner;
 
 			public long timestamp;
 
@@ -546,13 +546,13 @@ namespace Client.DataLayer
 			{
 				// The timestamp is formatted with an explicit culture so DisconnectFunction can
 				// parse it back on any locale.
-				FileTree.SaveQueue(key, PaneStackTreeNodeEditor.FreeDatabase(ref timestamp, DirectoryListTreeNodeEditor.FreeDatabase()), owner.versionList);
+				UserSettingsRepository.SaveQueue(key, PaneStackTreeNodeEditor.FreeDatabase(ref timestamp, DirectoryListTreeNodeEditor.FreeDatabase()), owner.versionList);
 			}
 		}
 
 		private sealed class SaveFlagWork
 		{
-			public FileTree owner;
+			public UserSettingsRepository owner;
 
 			public Guid id;
 
@@ -564,7 +564,7 @@ namespace Client.DataLayer
 			{
 				string key = OutlineAttributeTreeNodeEditor.FreeDatabase(PackageEditorTreeNodeEditor.FreeDatabase(10486), (object)id);
 				bool flag = true;
-				FileTree.SaveQueue(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref flag), owner.versionList);
+				UserSettingsRepository.SaveQueue(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref flag), owner.versionList);
 			}
 		}
 	}
