@@ -25,7 +25,7 @@ namespace Client.DataLayer
 			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new UserSettingsRepository(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(IToolsStyleRepository), new ConditionService(options, logDisposed));
+			this.versionList.FreeDatabase(typeof(IToolsStyleRepository), new ToolStyleRepository(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IChartsRepository), new ChartsRepository(options, logDisposed));
 		}
 

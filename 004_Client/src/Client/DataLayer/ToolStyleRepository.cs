@@ -13,11 +13,11 @@ using IComponentTreeModel = Model.Client.ToolStyle;
 
 namespace Client.DataLayer
 {
-    internal sealed class ConditionService : StubAttribute, IToolsStyleRepository, MethodOptionsFunctionType<IComponentTreeModel>, PageResolverFunctionType<IComponentTreeModel>
+    internal sealed class ToolStyleRepository : StubAttribute, IToolsStyleRepository, MethodOptionsFunctionType<IComponentTreeModel>, PageResolverFunctionType<IComponentTreeModel>
     {
         private readonly object syncRoot = new object();
 
-        public ConditionService(DeviceOptions settings, MemorySet memorySet)
+        public ToolStyleRepository(DeviceOptions settings, MemorySet memorySet)
             : base(settings, memorySet)
         {
         }
