@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace Client.DataLayer
 {
-	internal sealed class BarCacheRepository : StubAttribute, IBarCacheRepository, MethodOptionsFunctionType<ICachedBarSeries>, PageResolverFunctionType<ICachedBarSeries>
+	internal sealed class BarCacheRepository : DataLayerRepositoryBase, IBarCacheRepository, MethodOptionsFunctionType<ICachedBarSeries>, PageResolverFunctionType<ICachedBarSeries>
 	{
 		public BarCacheRepository(DeviceOptions options, IEventManager context)
 			: base(options, context)

@@ -24,7 +24,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Хранение графиков и их инструментов в клиентской базе данных
     /// </summary>
-    internal sealed class ChartsRepository : StubAttribute, IChartsRepository, MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
+    internal sealed class ChartsRepository : DataLayerRepositoryBase, IChartsRepository, MethodOptionsFunctionType<IChart>, PageResolverFunctionType<IChart>
     {
     	/// <summary>
     	/// One serializer per process is built in the static constructor; it knows the indicator

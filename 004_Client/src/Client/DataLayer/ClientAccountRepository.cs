@@ -11,7 +11,7 @@ using GarsaVik.Client.DataLayer;
 using GarsaVik.Client.DataLayer.DTO;
 namespace Client.DataLayer
 {
-    internal sealed class ClientAccountRepository : StubAttribute, IClientTradeAccountRepository, MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
+    internal sealed class ClientAccountRepository : DataLayerRepositoryBase, IClientTradeAccountRepository, MethodOptionsFunctionType<ClientAccount>, PageResolverFunctionType<ClientAccount>
     {
         private const string lastTimestampPosKey = "LastTimestampPos";
 

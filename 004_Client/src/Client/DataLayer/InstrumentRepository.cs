@@ -17,7 +17,7 @@ namespace Client.DataLayer
     /// Only the bulk operations work, and the single-item members throw NotSupportedException.
     /// Background work runs with CancellationToken.None and cannot be cancelled.
     /// </summary>
-    internal sealed class InstrumentRepository : StubAttribute, XmlFileAttributeFunctionType, IInstrumentRepository, MethodOptionsFunctionType<Instrument>, PageResolverFunctionType<Instrument>
+    internal sealed class InstrumentRepository : DataLayerRepositoryBase, XmlFileAttributeFunctionType, IInstrumentRepository, MethodOptionsFunctionType<Instrument>, PageResolverFunctionType<Instrument>
     {
         /// <summary>
         /// Serialises upserts within this instance. The switch and copy paths do not take this

@@ -13,7 +13,7 @@ using IComponentTreeModel = Model.Client.ToolStyle;
 
 namespace Client.DataLayer
 {
-    internal sealed class ToolStyleRepository : StubAttribute, IToolsStyleRepository, MethodOptionsFunctionType<IComponentTreeModel>, PageResolverFunctionType<IComponentTreeModel>
+    internal sealed class ToolStyleRepository : DataLayerRepositoryBase, IToolsStyleRepository, MethodOptionsFunctionType<IComponentTreeModel>, PageResolverFunctionType<IComponentTreeModel>
     {
         private readonly object syncRoot = new object();
 

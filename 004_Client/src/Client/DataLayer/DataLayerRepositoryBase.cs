@@ -5,12 +5,12 @@ namespace Client.DataLayer {
     /// Base for data-layer classes. Both dependencies are set once by the constructor and are
     /// readonly after that.
     /// </summary>
-    internal abstract class StubAttribute {
+    internal abstract class DataLayerRepositoryBase {
 
         protected readonly DeviceOptions versionList;
         protected readonly IEventManager previousOutput;
 
-        protected StubAttribute(DeviceOptions versionList, IEventManager previousOutput) {
+        protected DataLayerRepositoryBase(DeviceOptions versionList, IEventManager previousOutput) {
             this.versionList = versionList;
             this.previousOutput = previousOutput;
         }
