@@ -8,7 +8,7 @@ namespace Client.DataLayer
 	/// Exported through MEF under ConditionAttributeFunctionType so the host can discover it.
 	/// </summary>
 	[Export(typeof(ConditionAttributeFunctionType))]
-	public sealed class DeploymentService : VectorProvider
+	public sealed class DeploymentService : RepositoryFactoryBase
 	{
 		public DeploymentService(DeviceOptions options, IEventManager context)
 			: base(options, context)

@@ -9,13 +9,13 @@ namespace Client.DataLayer
     /// Base for data providers. It hands out one cached provider per provider type, keyed in
     /// versionList.
     /// </summary>
-    public abstract class VectorProvider : ConditionAttributeFunctionType
+    public abstract class RepositoryFactoryBase : ConditionAttributeFunctionType
     {
         protected readonly DeviceOptions previousOutput;
         protected readonly IEventManager logDisposed;
         protected abstract TProvider SplitAddin<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
 
-        protected VectorProvider(DeviceOptions deviceOptions, IEventManager memorySet)
+        protected RepositoryFactoryBase(DeviceOptions deviceOptions, IEventManager memorySet)
         {
             previousOutput = deviceOptions;
             logDisposed = memorySet;
