@@ -56,7 +56,7 @@ namespace Client.Loader
 
             var eventManager = new TreeNodeDictionaryFunctionType();
 
-            var deploymentService = new DeploymentService(SqlCeConnectionFactory, eventManager);
+            var deploymentService = new DataLayerRepositoryFactory(SqlCeConnectionFactory, eventManager);
             var settingsManager = new InstallerSettingsManager(settings, deploymentService);
             var queueResolver = new ProgramCulture(settingsManager.CultureName);
 

@@ -37,7 +37,7 @@ namespace Tests.DataLayer
         [Fact]
         public void HostFindsEachRepositoryUnderItsInterfaceAndTheBarCacheOnceCreated()
         {
-            var service = new DeploymentService(new NoDatabase(), null);
+            var service = new DataLayerRepositoryFactory(new NoDatabase(), null);
 
             Assert.NotNull(service.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>());
             Assert.NotNull(service.ShowResource<IClientTradeAccountRepository, ClientAccount>());

@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// Exported through MEF under ConditionAttributeFunctionType so the host can discover it.
 	/// </summary>
 	[Export(typeof(ConditionAttributeFunctionType))]
-	public sealed class DeploymentService : RepositoryFactoryBase
+	public sealed class DataLayerRepositoryFactory : RepositoryFactoryBase
 	{
-		public DeploymentService(DeviceOptions options, IEventManager context)
+		public DataLayerRepositoryFactory(DeviceOptions options, IEventManager context)
 			: base(options, context)
 		{
 			ConnectBookmark(options);
