@@ -22,7 +22,7 @@ namespace Tests.DataLayer
     // become the script executor's scripts.
     public class DataLayerTests
     {
-        private sealed class NoDatabase : DeviceOptions
+        private sealed class NoDatabase : IDbConnectionFactory
         {
             public IDbConnection ReduceAssistant(DataBaseType versionList)
             {

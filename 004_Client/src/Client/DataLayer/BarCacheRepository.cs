@@ -16,7 +16,7 @@ namespace Client.DataLayer
 {
 	internal sealed class BarCacheRepository : DataLayerRepositoryBase, IBarCacheRepository, MethodOptionsFunctionType<ICachedBarSeries>, PageResolverFunctionType<ICachedBarSeries>
 	{
-		public BarCacheRepository(DeviceOptions options, IEventManager context)
+		public BarCacheRepository(IDbConnectionFactory options, IEventManager context)
 			: base(options, context)
 		{
 		}

@@ -40,7 +40,7 @@ namespace Client.DataLayer
         /// The timer is created here, so this instance has to be built on the thread whose
         /// dispatcher will run the autosave ticks.
         /// </summary>
-        public ChartsRepository(DeviceOptions connectionFactory, IEventManager services)
+        public ChartsRepository(IDbConnectionFactory connectionFactory, IEventManager services)
     		: base(connectionFactory, services)
     	{
             this.services = services;

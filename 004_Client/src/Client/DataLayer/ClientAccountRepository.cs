@@ -19,7 +19,7 @@ namespace Client.DataLayer
 
         private readonly object syncRoot = new object();
 
-        public ClientAccountRepository(DeviceOptions options, IEventManager context) : base(options, context)
+        public ClientAccountRepository(IDbConnectionFactory options, IEventManager context) : base(options, context)
         {
         }
 

@@ -7,10 +7,10 @@ namespace Client.DataLayer {
     /// </summary>
     internal abstract class DataLayerRepositoryBase {
 
-        protected readonly DeviceOptions versionList;
+        protected readonly IDbConnectionFactory versionList;
         protected readonly IEventManager previousOutput;
 
-        protected DataLayerRepositoryBase(DeviceOptions versionList, IEventManager previousOutput) {
+        protected DataLayerRepositoryBase(IDbConnectionFactory versionList, IEventManager previousOutput) {
             this.versionList = versionList;
             this.previousOutput = previousOutput;
         }

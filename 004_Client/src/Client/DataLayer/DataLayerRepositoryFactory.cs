@@ -10,7 +10,7 @@ namespace Client.DataLayer
 	[Export(typeof(ConditionAttributeFunctionType))]
 	public sealed class DataLayerRepositoryFactory : RepositoryFactoryBase
 	{
-		public DataLayerRepositoryFactory(DeviceOptions options, IEventManager context)
+		public DataLayerRepositoryFactory(IDbConnectionFactory options, IEventManager context)
 			: base(options, context)
 		{
 			ConnectBookmark(options);
@@ -20,7 +20,7 @@ namespace Client.DataLayer
 		/// Registers each repository against its interface type at construction, before any
 		/// SplitAddin request.
 		/// </summary>
-		private void ConnectBookmark(DeviceOptions options)
+		private void ConnectBookmark(IDbConnectionFactory options)
 		{
 			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, logDisposed));

@@ -16,7 +16,7 @@ using NLog;
 
 namespace Client.DataLayer
 {
-	public sealed class ImageManager : DeviceOptions
+	public sealed class ImageManager : IDbConnectionFactory
 	{
 		public const string versionList = "GarsaVikClientDatabase.sdf";
 		public const string previousOutput = "Settings.xml";

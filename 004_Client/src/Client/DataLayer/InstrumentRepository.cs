@@ -25,7 +25,7 @@ namespace Client.DataLayer
         /// </summary>
         private readonly object rootCaption = new object();
 
-        public InstrumentRepository(DeviceOptions versionList, IEventManager previousOutput)
+        public InstrumentRepository(IDbConnectionFactory versionList, IEventManager previousOutput)
             : base(versionList, previousOutput)
         {
         }

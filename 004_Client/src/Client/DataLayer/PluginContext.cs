@@ -4,7 +4,7 @@ using GarsaVik.Client.DataLayer;
 
 namespace Client.DataLayer
 {
-    public sealed class PluginContext : DeviceOptions
+    public sealed class PluginContext : IDbConnectionFactory
     {
         /// <summary>
         /// Every database type throws NotSupportedException, so no connection is ever returned.

@@ -11,11 +11,11 @@ namespace Client.DataLayer
     /// </summary>
     public abstract class RepositoryFactoryBase : ConditionAttributeFunctionType
     {
-        protected readonly DeviceOptions previousOutput;
+        protected readonly IDbConnectionFactory previousOutput;
         protected readonly IEventManager logDisposed;
         protected abstract TProvider SplitAddin<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
 
-        protected RepositoryFactoryBase(DeviceOptions deviceOptions, IEventManager memorySet)
+        protected RepositoryFactoryBase(IDbConnectionFactory deviceOptions, IEventManager memorySet)
         {
             previousOutput = deviceOptions;
             logDisposed = memorySet;

@@ -17,7 +17,7 @@ namespace Client.DataLayer
     {
         private readonly object syncRoot = new object();
 
-        public ToolStyleRepository(DeviceOptions settings, MemorySet memorySet)
+        public ToolStyleRepository(IDbConnectionFactory settings, MemorySet memorySet)
             : base(settings, memorySet)
         {
         }

@@ -42,11 +42,11 @@ namespace Client.DataLayer
 		private const string testingDefaultTabClosedName = "TestingDefaultTabWasClosed";
 		private const string upgradeXmlName = "UpgradeXML";
 
-		public UserSettingsRepository(DeviceOptions options, Model.IEventManager context) : base(options, context)
+		public UserSettingsRepository(IDbConnectionFactory options, Model.IEventManager context) : base(options, context)
 		{
 		}
 
-		private static string InsertMenuItem(string name, DeviceOptions options)
+		private static string InsertMenuItem(string name, IDbConnectionFactory options)
 		{
 			// Opens a client database connection for this read and releases it in the finally
 			// block, even when the read throws.
@@ -83,7 +83,7 @@ namespace Client.DataLayer
 		/// Queued without waiting, so the caller can't see when the write finishes or whether it
 		/// fails.
 		/// </summary>
-		private static void SaveQueue(string name, string value, DeviceOptions options)
+		private static void SaveQueue(string name, string value, IDbConnectionFactory options)
 		{
 			UserSettingsRepository.SaveSettingWork work = new UserSettingsRepository.SaveSettingWork();
 			work.name = name;
@@ -111,7 +111,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Same queued upsert, but it goes through ViewCondition so a long value is bound as NText.
 		/// </summary>
-		internal static void ClearOutline(string name, string value, DeviceOptions options)
+		internal static void ClearOutline(string name, string value, IDbConnectionFactory options)
 		{
 			UserSettingsRepository.SaveTextSettingWork work = new UserSettingsRepository.SaveTextSettingWork();
 			work.name = name;
@@ -471,7 +471,7 @@ namespace Client.DataLayer
 
 			public string value;
 
-			public DeviceOptions options;
+			public IDbConnectionFactory options;
 
 			public SaveSettingWork()
 			{
@@ -500,7 +500,7 @@ namespace Client.DataLayer
 
 			public string value;
 
-			public DeviceOptions options;
+			public IDbConnectionFactory options;
 
 			public SaveTextSettingWork()
 			{

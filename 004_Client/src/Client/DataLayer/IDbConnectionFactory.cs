@@ -6,7 +6,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Opens a connection to one of the two local databases; the caller disposes it.
     /// </summary>
-    public interface DeviceOptions
+    public interface IDbConnectionFactory
     {
         IDbConnection ReduceAssistant(DataBaseType versionList);
     }
