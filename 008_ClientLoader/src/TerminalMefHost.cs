@@ -52,7 +52,7 @@ namespace Client.Loader
 
             var dispatcherContext = new DispatcherSynchronizationContext(PackageTokenTreeNodeEditor.FreeDatabase());
 
-            SqlCeConnectionFactory = new ImageManager(settings);
+            SqlCeConnectionFactory = new SqlCeDatabaseManager(settings);
 
             var eventManager = new TreeNodeDictionaryFunctionType();
 
@@ -286,7 +286,7 @@ namespace Client.Loader
             ProjectInvokerTreeNodeEditor.FreeDatabase(Log, DeploymentManagerTreeNodeEditor.FreeDatabase(28));
         }
 
-        public ImageManager SqlCeConnectionFactory { get; private set; }
+        public SqlCeDatabaseManager SqlCeConnectionFactory { get; private set; }
 
         public void ShowResource(object part)
         {

@@ -64,7 +64,7 @@ namespace Tests.DataLayer
 
         private static List<ScriptEntry> Scripts(IEnumerable resources)
         {
-            var method = typeof(ImageManager).GetMethod("EditActivity", BindingFlags.NonPublic | BindingFlags.Static);
+            var method = typeof(SqlCeDatabaseManager).GetMethod("EditActivity", BindingFlags.NonPublic | BindingFlags.Static);
             try
             {
                 return ((IEnumerable<ScriptEntry>)method.Invoke(null, new object[] { resources })).ToList();
@@ -90,7 +90,7 @@ namespace Tests.DataLayer
 
         private static ResourceManager Resources(string name)
         {
-            return (ResourceManager)typeof(ImageManager).Assembly.GetType("Client.DataLayer." + name)
+            return (ResourceManager)typeof(SqlCeDatabaseManager).Assembly.GetType("Client.DataLayer." + name)
                 .GetProperty("ResourceManager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 

@@ -59,7 +59,7 @@ namespace Client.UIX
       private Theme currentTheme;
       private ConnectionStatus connectionStatus;
       private readonly Action emptyAction;
-      private readonly ImageManager imageManager;
+      private readonly SqlCeDatabaseManager imageManager;
       #endregion
 
       #region Properties imported
@@ -144,7 +144,7 @@ namespace Client.UIX
 
       #region Constructor
 
-      public PluginMain(IProgramSettings programSettings, ImageManager imageManager)
+      public PluginMain(IProgramSettings programSettings, SqlCeDatabaseManager imageManager)
       {
          // Stays Unknown until the first status message arrives.
          this.connectionStatus = ConnectionStatus.Unknown;

@@ -1,7 +1,7 @@
 namespace Client.DataLayer
 {
     /// <summary>
-    /// Embedded scripts that ImageManager runs through the script executor, keyed "x_major_minor_name".
+    /// Embedded scripts that SqlCeDatabaseManager runs through the script executor, keyed "x_major_minor_name".
     /// None of them is part of this build, so the set is empty.
     /// </summary>
     internal sealed class BaseQueryScriptsResources

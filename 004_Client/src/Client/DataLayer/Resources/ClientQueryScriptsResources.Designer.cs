@@ -1,7 +1,7 @@
 namespace Client.DataLayer
 {
     /// <summary>
-    /// Embedded scripts that ImageManager runs through the script executor, keyed "x_major_minor_name":
+    /// Embedded scripts that SqlCeDatabaseManager runs through the script executor, keyed "x_major_minor_name":
     /// the client database's tables, as ServerCollection gives them.
     /// </summary>
     internal sealed class ClientQueryScriptsResources

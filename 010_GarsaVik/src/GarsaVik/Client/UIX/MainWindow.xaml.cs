@@ -114,7 +114,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly LoginWindowManager _loginWindowManager;
 
-        private readonly ImageManager _imageManager;
+        private readonly SqlCeDatabaseManager _imageManager;
 
         private readonly IProgrammingContext _programmingContext;
 
@@ -215,7 +215,7 @@ namespace GarsaVik.Client.UIX
         internal MainWindow(PluginMain appContext, IUserManager session, IWorkspaceManagement domainContext,
             IProgramSettings programSettings, IInstallerSettingsManager appSettings, IUserSettingsProvider workspaceSettings, IEventManager eventAggregator,
             IClientLoginService connectionConfig, FunctionFactoryFunctionType loginServiceFactory, IWindowOrderManagement tradeOrderManagement,
-            FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, ImageManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
+            FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, SqlCeDatabaseManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {
             Logger.Trace("Client.UIX.MainWindow.ctor");
 

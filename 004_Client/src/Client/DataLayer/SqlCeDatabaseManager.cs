@@ -16,7 +16,7 @@ using NLog;
 
 namespace Client.DataLayer
 {
-	public sealed class ImageManager : IDbConnectionFactory
+	public sealed class SqlCeDatabaseManager : IDbConnectionFactory
 	{
 		public const string versionList = "GarsaVikClientDatabase.sdf";
 		public const string previousOutput = "Settings.xml";
@@ -34,7 +34,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Инициализация.
 		/// </summary>
-		public ImageManager(IProgramSettings versionList)
+		public SqlCeDatabaseManager(IProgramSettings versionList)
 		{
 			var baseFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), versionList.HomeFolderName);
 			if (!Directory.Exists(baseFolder))
