@@ -87,7 +87,7 @@ namespace Client.DataLayer
             {
                 // Rows for which no tool is produced are skipped, so the result can hold fewer
                 // tools than rows.
-                var tool = LineStream.SplitAddin(dto, chartId, this);
+                var tool = ChartToolMapper.SplitAddin(dto, chartId, this);
                 if (tool != null)
                     ImageQueueTreeNodeEditor.FreeDatabase(result, tool);
             }
@@ -262,7 +262,7 @@ namespace Client.DataLayer
                     var updateQueries = AssemblyDesigner.ClearSymbol();
                     lock (syncRoot)
 					{
-						var dto = LineStream.ConnectBookmark(tool);
+						var dto = ChartToolMapper.ConnectBookmark(tool);
 						// Update is tried first; only when it touches no row is the tool inserted.
 						// The lock keeps two saves of the same tool from both inserting. Returns 0
 						// when the update succeeded, else the insert count.

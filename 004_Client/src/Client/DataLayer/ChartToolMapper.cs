@@ -18,7 +18,7 @@ using Model.Client;
 
 namespace Client.DataLayer
 {
-    internal static class LineStream
+    internal static class ChartToolMapper
     {
         private const int Version = 2; // Версия провайдера данных
 
