@@ -7,22 +7,22 @@ namespace Client.DataLayer
     /// </summary>
     internal sealed class ActionInfo
     {
-        public PathStack FreeComponent()
+        public SqlQuery FreeComponent()
         {
-            return new PathStack("SELECT * FROM ScriptList");
+            return new SqlQuery("SELECT * FROM ScriptList");
         }
 
         /// <summary>
         /// Rows come back ordered by the Sort column.
         /// </summary>
-        public PathStack FreeDatabase()
+        public SqlQuery FreeDatabase()
         {
-            return new PathStack(String.Concat(FreeComponent().Sql, " ORDER BY Sort"));
+            return new SqlQuery(String.Concat(FreeComponent().Sql, " ORDER BY Sort"));
         }
 
-        public PathStack ClearSymbol(Guid versionList, Guid previousOutput, bool logDisposed)
+        public SqlQuery ClearSymbol(Guid versionList, Guid previousOutput, bool logDisposed)
         {
-            return new PathStack(String.Concat(FreeComponent().Sql, " WHERE Id = @Id"), new { Id = versionList, RelatedId = previousOutput, Flag = logDisposed });
+            return new SqlQuery(String.Concat(FreeComponent().Sql, " WHERE Id = @Id"), new { Id = versionList, RelatedId = previousOutput, Flag = logDisposed });
         }
     }
 }

@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class ActivatorHelper
 	{
-		public PathStack FreeComponent(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
+		public SqlQuery FreeComponent(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
-			return new PathStack("SELECT Id FROM Bars WHERE InstrumentId = @InstrumentId AND BarAggregation = @BarAggregation AND MarketSide = @MarketSide", new
+			return new SqlQuery("SELECT Id FROM Bars WHERE InstrumentId = @InstrumentId AND BarAggregation = @BarAggregation AND MarketSide = @MarketSide", new
 			{
 				InstrumentId = instrumentId,
 				BarAggregation = (int) barAggregation,

@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Looks up a setting by name; the single string is bound as a parameter.
 		/// </summary>
-		public PathStack FreeComponent(string name)
+		public SqlQuery FreeComponent(string name)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9251), new PropertyParameters<string>(name));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(9251), new PropertyParameters<string>(name));
 		}
 	}
 }

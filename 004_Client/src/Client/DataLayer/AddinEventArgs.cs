@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(PositionDTO position)
+		public SqlQuery FreeComponent(PositionDTO position)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(8789), (object)position);
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(8789), (object)position);
 		}
 	}
 }

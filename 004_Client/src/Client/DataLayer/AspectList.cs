@@ -19,9 +19,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Bound in the order name, value, to match the two parameters in the statement.
 		/// </summary>
-		public PathStack FreeDatabase(string name, string value)
+		public SqlQuery FreeDatabase(string name, string value)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9383), new PropertyValueParameters<string, string>(name, value));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(9383), new PropertyValueParameters<string, string>(name, value));
 		}
 	}
 }

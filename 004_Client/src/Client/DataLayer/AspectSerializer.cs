@@ -15,9 +15,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(Guid id)
+		public SqlQuery FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3386), new IdParameters<Guid>(id));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(3386), new IdParameters<Guid>(id));
 		}
 	}
 }

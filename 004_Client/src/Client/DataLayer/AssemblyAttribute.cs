@@ -15,9 +15,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(TrailingStopDTO stop)
+		public SqlQuery FreeComponent(TrailingStopDTO stop)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9883), new PositionIdParameters<Guid>(stop.PositionId));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(9883), new PositionIdParameters<Guid>(stop.PositionId));
 		}
 	}
 }

@@ -36,15 +36,15 @@ namespace Client.DataLayer
         public ServerQueue()
         { }
 
-        public PathStack FreeComponent(Guid id)
+        public SqlQuery FreeComponent(Guid id)
         {
             // Both queries take an id, but each uses its own text and wrapper type.
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2512), new ChartIdParameters<Guid>(id));
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2512), new ChartIdParameters<Guid>(id));
         }
 
-        public PathStack FreeDatabase(Guid id)
+        public SqlQuery FreeDatabase(Guid id)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2615), new IdParameters<Guid>(id));
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2615), new IdParameters<Guid>(id));
         }
     }
 }

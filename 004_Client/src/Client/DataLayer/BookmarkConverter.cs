@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class BookmarkConverter
 	{
-		public PathStack FreeComponent(Guid instrumentId, BarDTO bar)
+		public SqlQuery FreeComponent(Guid instrumentId, BarDTO bar)
 		{
-			return new PathStack("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", new
+			return new SqlQuery("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", new
 			{
 				InstrumentId = instrumentId,
 				bar.Time,

@@ -15,9 +15,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// The tool fields are bound in a fixed order: id, chart id, type name, data, order.
 		/// </summary>
-		public PathStack FreeComponent(Guid chartId, ChartToolDTO tool)
+		public SqlQuery FreeComponent(Guid chartId, ChartToolDTO tool)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2904), new ChartToolParameters<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2904), new ChartToolParameters<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
 		}
 	}
 }

@@ -9,9 +9,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// The leading DEFAULT lets the database generate the row key.
 		/// </summary>
-		public PathStack FreeComponent(BarDTO bar, Guid instrumentId)
+		public SqlQuery FreeComponent(BarDTO bar, Guid instrumentId)
 		{
-			return new PathStack("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", new
+			return new SqlQuery("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", new
 			{
 				InstrumentId = instrumentId,
 				bar.Time,
@@ -26,9 +26,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Passing a sequence as parameters runs the statement once per element.
 		/// </summary>
-		public PathStack FreeDatabase(IEnumerable<BarDTO> bars)
+		public SqlQuery FreeDatabase(IEnumerable<BarDTO> bars)
 		{
-			return new PathStack("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", bars);
+			return new SqlQuery("INSERT INTO Bars VALUES (DEFAULT, @InstrumentId, @Time, @Open, @Close, @High, @Low, @TickCount)", bars);
 		}
 	}
 }

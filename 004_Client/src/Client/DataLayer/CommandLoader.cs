@@ -7,9 +7,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class CommandLoader
 	{
-		public PathStack FreeComponent(BarChangedDTO barChanged)
+		public SqlQuery FreeComponent(BarChangedDTO barChanged)
 		{
-			return new PathStack("DELETE Bars WHERE InstrumentId = @InstrumentId AND Time >= @From AND Time <= @To", new
+			return new SqlQuery("DELETE Bars WHERE InstrumentId = @InstrumentId AND Time >= @From AND Time <= @To", new
 			{
 				barChanged.InstrumentId,
 				barChanged.Timestamp,

@@ -7,9 +7,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class ConnectionSet
 	{
-		public PathStack FreeComponent(TrailingStopDTO trailingStop)
+		public SqlQuery FreeComponent(TrailingStopDTO trailingStop)
 		{
-			return new PathStack("UPDATE TrailingStops SET Pips = @Pips, Ticks = @Ticks WHERE PositionId = @PositionId AND AccountId = @AccountId", new
+			return new SqlQuery("UPDATE TrailingStops SET Pips = @Pips, Ticks = @Ticks WHERE PositionId = @PositionId AND AccountId = @AccountId", new
 			{
 				trailingStop.Pips,
 				trailingStop.Ticks,

@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class ContextEditor
 	{
-		public PathStack FreeComponent(Guid id, Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
+		public SqlQuery FreeComponent(Guid id, Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
-			return new PathStack("DELETE FROM Bars WHERE InstrumentId = @InstrumentId AND BarAggregation = @BarAggregation AND MarketSide = @MarketSide", new
+			return new SqlQuery("DELETE FROM Bars WHERE InstrumentId = @InstrumentId AND BarAggregation = @BarAggregation AND MarketSide = @MarketSide", new
 			{
 				Id = id,
 				InstrumentId = instrumentId,

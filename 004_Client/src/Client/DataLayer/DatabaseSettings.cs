@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(OrderDTO order)
+		public SqlQuery FreeComponent(OrderDTO order)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(5546), (object)order);
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(5546), (object)order);
 		}
 	}
 }

@@ -41,9 +41,9 @@ namespace Client.DataLayer
         /// Builds the query with text from FreeDatabase(1913), with the id wrapped as its
         /// parameter.
         /// </summary>
-        public PathStack FreeComponent(Guid id)
+        public SqlQuery FreeComponent(Guid id)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(1913), new ToolbarConverterTreeNodeEditor<Guid>(id));
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(1913), new ToolbarConverterTreeNodeEditor<Guid>(id));
         }
     }
 }
@@ -61,10 +61,10 @@ namespace GarsaVik.Client.DataLayer.Infrastructure.Dapper.QueryObjects.Account
         /// <summary>
         /// A query with no parameters.
         /// </summary>
-        public global::Client.DataLayer.PathStack GetAll()
+        public global::Client.DataLayer.SqlQuery GetAll()
         {
             return
-              new global::Client.DataLayer.PathStack(
+              new global::Client.DataLayer.SqlQuery(
                 global::Client.DataLayer.PackageEditorTreeNodeEditor.FreeDatabase(1984));
         }
     }

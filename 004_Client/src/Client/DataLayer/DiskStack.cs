@@ -8,9 +8,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Id and IsFollowed are bound as parameters.
 		/// </summary>
-		public PathStack FreeComponent(Guid id, bool isFollowed)
+		public SqlQuery FreeComponent(Guid id, bool isFollowed)
 		{
-			return new PathStack("SELECT * FROM Instruments ORDER BY Name Desc", new
+			return new SqlQuery("SELECT * FROM Instruments ORDER BY Name Desc", new
 			{
 				Id = id,
 				IsFollowed = isFollowed
@@ -20,9 +20,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Uses INSERT without INTO, unlike ReferenceResolver; both bind the same eight fields.
 		/// </summary>
-		public PathStack FreeDatabase(InstrumentDTO instrument)
+		public SqlQuery FreeDatabase(InstrumentDTO instrument)
 		{
-			return new PathStack("INSERT Instruments VALUES (@Id, @Name, @PriceScale, @Description, @LotSize, @IdFirstCurrency, @IdSecondCurrency, @Number)", new
+			return new SqlQuery("INSERT Instruments VALUES (@Id, @Name, @PriceScale, @Description, @LotSize, @IdFirstCurrency, @IdSecondCurrency, @Number)", new
 			{
 				instrument.Id,
 				instrument.Name,

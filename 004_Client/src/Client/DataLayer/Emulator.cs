@@ -12,16 +12,16 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(Guid id)
+		public SqlQuery FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(8198), new AccountIdParameters<Guid>(id));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(8198), new AccountIdParameters<Guid>(id));
 		}
 
 		/// <summary>
 		/// The template is formatted with orderBy, start, count and condition at indexes 0 to 3, so
 		/// placeholder positions must match.
 		/// </summary>
-		public PathStack FreeDatabase(Guid id, int start, int count, string orderBy, string condition)
+		public SqlQuery FreeDatabase(Guid id, int start, int count, string orderBy, string condition)
 		{
 			// The order and condition strings are inserted into the text, not bound, so callers
 			// must pass fixed fragments.
@@ -31,13 +31,13 @@ namespace Client.DataLayer
 			args[1] = start;
 			args[2] = count;
 			args[3] = condition;
-			return new PathStack(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), new AccountIdParameters<Guid>(id));
+			return new SqlQuery(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), new AccountIdParameters<Guid>(id));
 		}
 
 		/// <summary>
 		/// Same paging layout as FreeDatabase, with only the template text changed.
 		/// </summary>
-		public PathStack ClearSymbol(Guid id, int start, int count, string orderBy, string condition)
+		public SqlQuery ClearSymbol(Guid id, int start, int count, string orderBy, string condition)
 		{
 			string template = PackageEditorTreeNodeEditor.FreeDatabase(8549);
 			object[] args = new object[4];
@@ -45,7 +45,7 @@ namespace Client.DataLayer
 			args[1] = start;
 			args[2] = count;
 			args[3] = condition;
-			return new PathStack(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), new AccountIdParameters<Guid>(id));
+			return new SqlQuery(DirectoryEventArgsTreeNodeEditor.FreeDatabase(template, args), new AccountIdParameters<Guid>(id));
 		}
 	}
 }

@@ -16,14 +16,14 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(Guid id)
+		public SqlQuery FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3453), new IdParameters<Guid>(id));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(3453), new IdParameters<Guid>(id));
 		}
 
-		public PathStack FreeDatabase(Guid id)
+		public SqlQuery FreeDatabase(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3621), new IdParameters<Guid>(id));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(3621), new IdParameters<Guid>(id));
 		}
 	}
 }

@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent()
+		public SqlQuery FreeComponent()
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(5546));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(5546));
 		}
 	}
 }

@@ -15,9 +15,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Same argument order as BookmarkProvider, but a different stored statement is selected.
 		/// </summary>
-		public PathStack FreeComponent(Guid chartId, ChartToolDTO tool)
+		public SqlQuery FreeComponent(Guid chartId, ChartToolDTO tool)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(3146), new ChartToolParameters<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(3146), new ChartToolParameters<Guid, Guid, string, string, int>(tool.Id, chartId, tool.TypeName, tool.Data, tool.Order));
 		}
 	}
 }

@@ -7,10 +7,10 @@ namespace Client.DataLayer
         public ImageFactory()
         { }
 
-        public PathStack FreeComponent(Guid id, DateTime from, DateTime to)
+        public SqlQuery FreeComponent(Guid id, DateTime from, DateTime to)
         {
             // The id and the from/to range go in one parameter object in that order.
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2324), new InstrumentRangeParameters<Guid, DateTime, DateTime>(id, from, to));
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2324), new InstrumentRangeParameters<Guid, DateTime, DateTime>(id, from, to));
         }
     }
 }

@@ -156,7 +156,7 @@ namespace Client.DataLayer
             foreach (Instrument addin in versionList)
             {
                 InstrumentDTO instrument = ViewInvoker.FreeDatabase(addin);
-                PathStack query = StreamQueue.DisposeProject().FreeDatabase(instrument);
+                SqlQuery query = StreamQueue.DisposeProject().FreeDatabase(instrument);
                 MenuItemSet.ClearSymbol(previousOutput, query, logDisposed);
             }
         }
@@ -207,7 +207,7 @@ namespace Client.DataLayer
         {
             using (IDbConnection connection = versionList.ReduceAssistant(DataBaseType.Client))
             {
-                PathStack query = StreamQueue.TestVector().FreeDatabase();
+                SqlQuery query = StreamQueue.TestVector().FreeDatabase();
                 List<InstrumentDTO> instruments = MenuItemSet.FreeDatabase<InstrumentDTO>(connection, query, null, true, null, null).ToList();
                 Instrument[] result = new Instrument[instruments.Count];
                 int index = 0;

@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Binds type name, property name and data, in that order.
 		/// </summary>
-		public PathStack FreeComponent(ToolStyleDTO style)
+		public SqlQuery FreeComponent(ToolStyleDTO style)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9580), new ToolStylePropertyParameters<string, string, string>(style.TypeName, style.TypeNameProp, style.Data));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(9580), new ToolStylePropertyParameters<string, string, string>(style.TypeName, style.TypeNameProp, style.Data));
 		}
 	}
 }

@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(MoneyTransferLogDTO log)
+		public SqlQuery FreeComponent(MoneyTransferLogDTO log)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(4958), (object)log);
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(4958), (object)log);
 		}
 	}
 }

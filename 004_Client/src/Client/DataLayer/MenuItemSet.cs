@@ -12,7 +12,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Logs failures and rethrows with the original stack trace.
 		/// </summary>
-		public static IEnumerable<T> FreeDatabase<T>(this IDbConnection connection, PathStack query, IDbTransaction transaction = null, bool buffered = true, int? commandTimeout = null, CommandType? commandType = null)
+		public static IEnumerable<T> FreeDatabase<T>(this IDbConnection connection, SqlQuery query, IDbTransaction transaction = null, bool buffered = true, int? commandTimeout = null, CommandType? commandType = null)
 		{
 			try
 			{
@@ -28,7 +28,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// buffered is accepted for signature symmetry but not passed on.
 		/// </summary>
-		public static Int32 ClearSymbol(this IDbConnection connection, PathStack query, IDbTransaction transaction = null, bool buffered = true, int? commandTimeout = null, CommandType? commandType = null)
+		public static Int32 ClearSymbol(this IDbConnection connection, SqlQuery query, IDbTransaction transaction = null, bool buffered = true, int? commandTimeout = null, CommandType? commandType = null)
 		{
 			try
 			{

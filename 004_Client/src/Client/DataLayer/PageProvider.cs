@@ -10,9 +10,9 @@ namespace Client.DataLayer
         /// <summary>
         /// The id is wrapped as the single parameter.
         /// </summary>
-        public PathStack FreeComponent(Guid id)
+        public SqlQuery FreeComponent(Guid id)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2243), new ToolbarConverterTreeNodeEditor<Guid>(id));
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2243), new ToolbarConverterTreeNodeEditor<Guid>(id));
         }
     }
 

@@ -10,9 +10,9 @@ namespace Client.DataLayer
         /// <summary>
         /// Same form as ViewStream, with text from FreeDatabase(2140).
         /// </summary>
-        public PathStack FreeComponent(AccountDTO account)
+        public SqlQuery FreeComponent(AccountDTO account)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2140), (object) account);
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2140), (object) account);
         }
     }
 

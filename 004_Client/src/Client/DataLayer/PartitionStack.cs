@@ -5,9 +5,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class PartitionStack
 	{
-		public PathStack FreeComponent()
+		public SqlQuery FreeComponent()
 		{
-			return new PathStack("DELETE Bars");
+			return new SqlQuery("DELETE Bars");
 		}
 	}
 }

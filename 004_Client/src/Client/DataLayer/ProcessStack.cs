@@ -15,9 +15,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(ChartDTO chart)
+		public SqlQuery FreeComponent(ChartDTO chart)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(4024), new ChartParameters<Guid, Guid, int, int, int, string, string>(chart.Id, chart.InstrumentId, chart.Period, chart.PeriodCount, chart.PriceType, chart.Name, chart.Data));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(4024), new ChartParameters<Guid, Guid, int, int, int, string, string>(chart.Id, chart.InstrumentId, chart.Period, chart.PeriodCount, chart.PriceType, chart.Name, chart.Data));
 		}
 	}
 }

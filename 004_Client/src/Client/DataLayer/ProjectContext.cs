@@ -7,9 +7,9 @@ namespace Client.DataLayer
 		/// </summary>
 		public const string InsertQuery = "INSERT INTO Settings (NameSettings, ValueSettings) VALUES (@Property, @Value)";
 
-		public PathStack FreeDatabase(string property, string value)
+		public SqlQuery FreeDatabase(string property, string value)
 		{
-			return new PathStack(InsertQuery, new
+			return new SqlQuery(InsertQuery, new
 			{
 				Property = property,
 				Value = value

@@ -9,9 +9,9 @@ namespace Client.DataLayer
         /// <summary>
         /// Each call returns a new query object.
         /// </summary>
-        public PathStack FreeComponent()
+        public SqlQuery FreeComponent()
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(1352));
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(1352));
         }
     }
 }

@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class ReferenceResolver
 	{
-		public PathStack FreeComponent(InstrumentDTO instrument)
+		public SqlQuery FreeComponent(InstrumentDTO instrument)
 		{
-			return new PathStack("INSERT INTO Instruments VALUES (@Id, @Name, @PriceScale, @Description, @LotSize, @IdFirstCurrency, @IdSecondCurrency, @Number)", new
+			return new SqlQuery("INSERT INTO Instruments VALUES (@Id, @Name, @PriceScale, @Description, @LotSize, @IdFirstCurrency, @IdSecondCurrency, @Number)", new
 			{
 				instrument.Id,
 				instrument.Name,

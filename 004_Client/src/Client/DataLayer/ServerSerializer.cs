@@ -7,9 +7,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class ServerSerializer
 	{
-		public PathStack FreeComponent(DateTime from, DateTime to, Guid instrumentId)
+		public SqlQuery FreeComponent(DateTime from, DateTime to, Guid instrumentId)
 		{
-			return new PathStack("SELECT * FROM Bars WHERE InstrumentId = @InstrumentId AND Time >= @From AND Time <= @To ORDER BY Time Desc LIMIT 1;", new
+			return new SqlQuery("SELECT * FROM Bars WHERE InstrumentId = @InstrumentId AND Time >= @From AND Time <= @To ORDER BY Time Desc LIMIT 1;", new
 			{
 				From = from,
 				To = to,

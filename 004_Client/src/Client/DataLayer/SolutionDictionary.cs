@@ -7,9 +7,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class SolutionDictionary
 	{
-		public PathStack FreeComponent(Guid accountId)
+		public SqlQuery FreeComponent(Guid accountId)
 		{
-			return new PathStack("SELECT * FROM TrailingStops WHERE AccountId=@AccountId", new
+			return new SqlQuery("SELECT * FROM TrailingStops WHERE AccountId=@AccountId", new
 			{
 				AccountId = accountId
 			});

@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Binds only the type name and data, without the property name.
 		/// </summary>
-		public PathStack FreeComponent(ToolStyleDTO style)
+		public SqlQuery FreeComponent(ToolStyleDTO style)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(9768), new ToolStyleParameters<string, string>(style.TypeName, style.Data));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(9768), new ToolStyleParameters<string, string>(style.TypeName, style.Data));
 		}
 	}
 }

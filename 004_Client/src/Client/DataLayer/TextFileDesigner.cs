@@ -16,9 +16,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public PathStack FreeComponent(Guid id)
+		public SqlQuery FreeComponent(Guid id)
 		{
-			return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2698), new ChartIdParameters<Guid>(id));
+			return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2698), new ChartIdParameters<Guid>(id));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace Client.DataLayer
         /// <summary>
         /// The account record itself is the parameter object.
         /// </summary>
-        public PathStack FreeComponent(AccountDTO account)
+        public SqlQuery FreeComponent(AccountDTO account)
         {
-            return new PathStack(PackageEditorTreeNodeEditor.FreeDatabase(2029), (object) account);
+            return new SqlQuery(PackageEditorTreeNodeEditor.FreeDatabase(2029), (object) account);
         }
     }
 }

@@ -7,9 +7,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class WindowSerializer
 	{
-		public PathStack FreeComponent(TrailingStopDTO trailingStop)
+		public SqlQuery FreeComponent(TrailingStopDTO trailingStop)
 		{
-			return new PathStack("INSERT TrailingStops VALUES (@PositionId, @AccountId, @Pips, @Ticks)", new
+			return new SqlQuery("INSERT TrailingStops VALUES (@PositionId, @AccountId, @Pips, @Ticks)", new
 			{
 				trailingStop.PositionId,
 				trailingStop.AccountId,

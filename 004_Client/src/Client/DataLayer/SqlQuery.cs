@@ -6,13 +6,13 @@ namespace Client.DataLayer
     /// SQL text with an optional parameter object, fixed once built. Null or empty SQL throws
     /// ArgumentNullException. Parameters may be null.
     /// </summary>
-    internal sealed class PathStack
+    internal sealed class SqlQuery
     {
         private string versionList;
 
         private object previousOutput;
 
-        public PathStack(string versionList)
+        public SqlQuery(string versionList)
         {
             if (string.IsNullOrEmpty(versionList))
             {
@@ -22,7 +22,7 @@ namespace Client.DataLayer
             Sql = versionList;
         }
 
-        public PathStack(string versionList, object previousOutput)
+        public SqlQuery(string versionList, object previousOutput)
             : this(versionList)
         {
             QueryParams = previousOutput;
