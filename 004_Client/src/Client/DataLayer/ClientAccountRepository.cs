@@ -30,7 +30,7 @@ namespace Client.DataLayer
             {
                 var query = GroupCollection.CheckCondition();
                 var param = query.FreeComponent(server);
-                MenuItemSet.ClearSymbol(connection, param, null, true, null, null);
+                SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }
         }
 
@@ -41,7 +41,7 @@ namespace Client.DataLayer
             {
                 var query = GroupCollection.CheckDisk();
                 var param = query.FreeComponent(server);
-                var x = MenuItemSet.ClearSymbol(connection, param, null, true, null, null);
+                var x = SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Client.DataLayer
             {
                 var query = GroupCollection.CheckQueue();
                 var param = query.FreeComponent(server);
-                var x = MenuItemSet.ClearSymbol(connection, param, null, true, null, null);
+                var x = SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Client.DataLayer
             {
                 var query = GroupCollection.CheckFile();
                 var param = query.FreeComponent(serviceId);
-                definitions = MenuItemSet.FreeDatabase<TrailingStopDTO>(connection, param, null, true, null, null);
+                definitions = SqlQueryExtensions.FreeDatabase<TrailingStopDTO>(connection, param, null, true, null, null);
             }
             return definitions
                 .Select(ToTrailingStop)
@@ -236,7 +236,7 @@ namespace Client.DataLayer
                 {
                     // 抽出
                     var param = query.FreeComponent(serviceId);
-                    var transfers = MenuItemSet.FreeDatabase<MoneyTransferLogDTO>(connection, param, null, true, null, null);
+                    var transfers = SqlQueryExtensions.FreeDatabase<MoneyTransferLogDTO>(connection, param, null, true, null, null);
                     results.AddRange(transfers.Select(ToMoneyTransferLog));
                 }
                 return results.ToArray();
@@ -264,13 +264,13 @@ namespace Client.DataLayer
                         // 組み立て
                         var log = WindowProvider.FreeDatabase(frame, serviceId);
                         // 挿入
-                        var x = MenuItemSet.ClearSymbol(connection, command.FreeComponent(log), tarn, true, null, null);
+                        var x = SqlQueryExtensions.ClearSymbol(connection, command.FreeComponent(log), tarn, true, null, null);
                         // The first command is tried first, and the second one runs only when no
                         // row was affected. Each log therefore ends up as exactly one row per
                         // attempt.
                         if (x == 0)
                         {
-                            var y = MenuItemSet.ClearSymbol(connection, command2.FreeComponent(log), tarn, true, null, null);
+                            var y = SqlQueryExtensions.ClearSymbol(connection, command2.FreeComponent(log), tarn, true, null, null);
                         }
                     }
                     // All logs are committed together. Any failure rolls back every log row
@@ -300,7 +300,7 @@ namespace Client.DataLayer
                 {
                     // 最大値取得
                     var query = ProjectCollection.SortProcess();
-                    var positions = MenuItemSet.FreeDatabase<PositionDTO>(connection, query.FreeComponent(serviceId), null, true, null, null);
+                    var positions = SqlQueryExtensions.FreeDatabase<PositionDTO>(connection, query.FreeComponent(serviceId), null, true, null, null);
                     // Max over nullable values returns null for an empty set or all-null
                     // timestamps, and 0 is used in that case.
                     var timestamp = positions.Max(x => x.Timestamp);
@@ -326,7 +326,7 @@ namespace Client.DataLayer
                 {
                     // 最大値取得
                     var query = DeviceTree.FreeComponent();
-                    var trailings = MenuItemSet.FreeDatabase<PositionDTO>(connection, query.FreeComponent(serviceId), null, true, null, null);
+                    var trailings = SqlQueryExtensions.FreeDatabase<PositionDTO>(connection, query.FreeComponent(serviceId), null, true, null, null);
                     var timestamp = trailings.Max(x => x.Timestamp);
                     if (timestamp.HasValue)
                     {
@@ -364,10 +364,10 @@ namespace Client.DataLayer
                     foreach (var account in accounts)
                     {
                         var dto = PcitureSite.FreeComponent(account);
-                        var affected = MenuItemSet.ClearSymbol(connection, updateQuery.FreeComponent(dto), null, true, null, null);
+                        var affected = SqlQueryExtensions.ClearSymbol(connection, updateQuery.FreeComponent(dto), null, true, null, null);
                         if (affected == 0)
                         {
-                            var inserted = MenuItemSet.ClearSymbol(connection, insertQuery.FreeComponent(dto), null, true, null, null);
+                            var inserted = SqlQueryExtensions.ClearSymbol(connection, insertQuery.FreeComponent(dto), null, true, null, null);
                         }
                     }
                 }
@@ -387,7 +387,7 @@ namespace Client.DataLayer
                 // Ids are deleted one statement at a time without a transaction, so a failure
                 // leaves earlier deletions in place.
                 var param = query.FreeComponent(id);
-                var affected = MenuItemSet.ClearSymbol(connection, param, null, true, null, null);
+                var affected = SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Client.DataLayer
         {
             List<AccountDTO> alreadyExistingAccounts;
             var param = DeviceSettings.SortProcess();
-            alreadyExistingAccounts = MenuItemSet.FreeDatabase<AccountDTO>(connection, param.GetAll(), null, true, null, null).ToList();
+            alreadyExistingAccounts = SqlQueryExtensions.FreeDatabase<AccountDTO>(connection, param.GetAll(), null, true, null, null).ToList();
             return alreadyExistingAccounts;
         }
 

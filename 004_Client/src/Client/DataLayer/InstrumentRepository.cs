@@ -66,11 +66,11 @@ namespace Client.DataLayer
                     {
                         foreach (Instrument addin in versionList)
                         {
-                            int updated = MenuItemSet.ClearSymbol(connection, updateQueries.FreeComponent(addin.Id, true), transaction);
+                            int updated = SqlQueryExtensions.ClearSymbol(connection, updateQueries.FreeComponent(addin.Id, true), transaction);
                             if (updated == 0)
                             {
                                 InstrumentDTO instrument = ViewInvoker.FreeDatabase(addin);
-                                affected += MenuItemSet.ClearSymbol(connection, insertQueries.FreeComponent(instrument), transaction);
+                                affected += SqlQueryExtensions.ClearSymbol(connection, insertQueries.FreeComponent(instrument), transaction);
                             }
                         }
                     }
@@ -118,7 +118,7 @@ namespace Client.DataLayer
                 {
                     foreach (Instrument addin in versionList)
                     {
-                        MenuItemSet.ClearSymbol(connection, updateQueries.FreeComponent(addin.Id, previousOutput), transaction);
+                        SqlQueryExtensions.ClearSymbol(connection, updateQueries.FreeComponent(addin.Id, previousOutput), transaction);
                         count++;
                     }
                 }
@@ -157,7 +157,7 @@ namespace Client.DataLayer
             {
                 InstrumentDTO instrument = ViewInvoker.FreeDatabase(addin);
                 SqlQuery query = StreamQueue.DisposeProject().FreeDatabase(instrument);
-                MenuItemSet.ClearSymbol(previousOutput, query, logDisposed);
+                SqlQueryExtensions.ClearSymbol(previousOutput, query, logDisposed);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Client.DataLayer
             using (IDbConnection connection = versionList.ReduceAssistant(DataBaseType.Client))
             {
                 SqlQuery query = StreamQueue.TestVector().FreeDatabase();
-                List<InstrumentDTO> instruments = MenuItemSet.FreeDatabase<InstrumentDTO>(connection, query, null, true, null, null).ToList();
+                List<InstrumentDTO> instruments = SqlQueryExtensions.FreeDatabase<InstrumentDTO>(connection, query, null, true, null, null).ToList();
                 Instrument[] result = new Instrument[instruments.Count];
                 int index = 0;
                 foreach (InstrumentDTO instrument in instruments)

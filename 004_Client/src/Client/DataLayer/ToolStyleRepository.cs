@@ -59,7 +59,7 @@ namespace Client.DataLayer
             using (var dbContext = base.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 var queryEditor = EmulatorToken.ReduceAssistant();
-                var conditionDTOs = MenuItemSet.FreeDatabase<ToolStyleDTO>(dbContext, queryEditor.FreeComponent()).ToArray();
+                var conditionDTOs = SqlQueryExtensions.FreeDatabase<ToolStyleDTO>(dbContext, queryEditor.FreeComponent()).ToArray();
 
                 // The result array is sized from the query, so an empty table gives an empty array
                 // rather than null.
@@ -90,11 +90,11 @@ namespace Client.DataLayer
                     var conditionDTO = model.FreeDatabase();
                     // Update first, then insert only if no row matched, so one call both creates
                     // and overwrites a condition.
-                    int rv = MenuItemSet.ClearSymbol(dbContext, updateEditor.FreeComponent(conditionDTO));
+                    int rv = SqlQueryExtensions.ClearSymbol(dbContext, updateEditor.FreeComponent(conditionDTO));
 
                     if (rv == 0)
                     {
-                        count += MenuItemSet.ClearSymbol(dbContext, insertEditor.FreeComponent(conditionDTO));
+                        count += SqlQueryExtensions.ClearSymbol(dbContext, insertEditor.FreeComponent(conditionDTO));
                     }
                 }
                 // Only inserted rows are counted, so a save that updated an existing row returns

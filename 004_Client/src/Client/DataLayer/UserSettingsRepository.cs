@@ -71,7 +71,7 @@ namespace Client.DataLayer
 		internal static string InsertMenuItem(string name, IDbConnection connection)
 		{
 			ActivityOptions query = XmlFileCollection.PublishProject();
-			List<string> values = Enumerable.ToList<string>(MenuItemSet.FreeDatabase<string>(connection, query.FreeComponent(name), null, true, default(int?), default(CommandType?)));
+			List<string> values = Enumerable.ToList<string>(SqlQueryExtensions.FreeDatabase<string>(connection, query.FreeComponent(name), null, true, default(int?), default(CommandType?)));
 			if (PartitionTypeTreeNodeEditor.FreeDatabase(values) == 1)
 			{
 				return BitmapSetTreeNodeEditor.FreeDatabase(values, 0);
@@ -99,13 +99,13 @@ namespace Client.DataLayer
 		internal static void SaveQueue(string name, string value, IDbConnection connection)
 		{
 			AspectList update = XmlFileCollection.SearchStream();
-			int affected = MenuItemSet.ClearSymbol(connection, update.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
+			int affected = SqlQueryExtensions.ClearSymbol(connection, update.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
 			if (affected != 0)
 			{
 				return;
 			}
 			ProjectContext insert = XmlFileCollection.ResolveAddin();
-			MenuItemSet.ClearSymbol(connection, insert.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
+			SqlQueryExtensions.ClearSymbol(connection, insert.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
 		}
 
 		/// <summary>

@@ -5,7 +5,7 @@ using System.Data;
 
 namespace Client.DataLayer
 {
-	internal static class MenuItemSet
+	internal static class SqlQueryExtensions
 	{
 		private static readonly Logger Log = LogManager.GetCurrentClassLogger();
 
