@@ -507,7 +507,7 @@ namespace Client.DataLayer
         /// <param name="dto"></param>
         /// <returns></returns>
         private static PositionOrder ToOrder(OrderDTO dto)
-            => Menu.FreeComponent(dto);
+            => OrderMapper.FreeComponent(dto);
 
         /// <summary>
         /// <see cref="PositionOrder"/>から<see cref="OrderDTO"/>へ変換
@@ -515,7 +515,7 @@ namespace Client.DataLayer
         /// <param name="order"></param>
         /// <returns></returns>
         private static OrderDTO ToOrderDto(PositionOrder order)
-            => Menu.FreeDatabase(order);
+            => OrderMapper.FreeDatabase(order);
 
         /// <summary>
         /// <see cref="MoneyTransferLogDTO"/>から<see cref="MoneyTransferLog"/>へ変換

@@ -10,7 +10,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Служит для мапинга между портабельными моделями работы с БД и клиентскими моделями вкладки workspace/processing/BackOffice.
     /// </summary>
-    internal static class Menu
+    internal static class OrderMapper
     {
         #region Ордер - DTO
 
