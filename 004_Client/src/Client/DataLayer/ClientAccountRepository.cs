@@ -172,7 +172,7 @@ namespace Client.DataLayer
                             {
                                 transaction = connection.BeginTransaction();
                                 // ポジション情報
-                                var positions = chunk.Select(x => ConditionSettings.FreeDatabase(x));
+                                var positions = chunk.Select(x => PositionMapper.FreeDatabase(x));
                                 var affected = PaneLayout.IncreaseXmlFile(connection, positionQuery.FreeComponent().Sql, positions, transaction, null, null);
                                 PaneLayout.IncreaseXmlFile(connection, positionQuery2.FreeComponent().Sql, positions, transaction, null, null);
                                 // 注文情報
@@ -498,7 +498,7 @@ namespace Client.DataLayer
             // Assumes Orders is set. Positions built by the paged loader always get a list before
             // any order is added.
             var orders = dto.Orders.Select(ToOrder).ToList();
-            return ConditionSettings.FreeComponent(dto, orders);
+            return PositionMapper.FreeComponent(dto, orders);
         }
 
         /// <summary>
