@@ -116,7 +116,7 @@ namespace Client.DataLayer
 						// Materializes the sequence once so the caller's enumerable is not
 						// enumerated again.
 						IList<Bar> barList = bars as IList<Bar> ?? bars.ToList();
-						var dtos = barList.Select(bar => PaneSettings.ToDTO(bar, instrumentId)).ToList();
+						var dtos = barList.Select(bar => BarMapper.ToDTO(bar, instrumentId)).ToList();
 						return connection.ClearSymbol(query.FreeDatabase(dtos), null, true, null, null);
 					}
 				}
@@ -216,7 +216,7 @@ namespace Client.DataLayer
 
 		private static Bar ToBar(BarDTO dto)
 		{
-			return PaneSettings.ToModel(dto);
+			return BarMapper.ToModel(dto);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Barのマッピング拡張メソッド
     /// </summary>
-    static class PaneSettings
+    static class BarMapper
     {
         /// <summary>
         /// Barに変換
