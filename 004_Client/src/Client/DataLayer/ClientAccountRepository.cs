@@ -356,8 +356,8 @@ namespace Client.DataLayer
             {
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                 {
-                    var updateQuery = DeviceSettings.FreeDatabase();
-                    var insertQuery = DeviceSettings.FreeComponent();
+                    var updateQuery = AccountQueryFactory.FreeDatabase();
+                    var insertQuery = AccountQueryFactory.FreeComponent();
                     // Each account is first updated and then inserted only when the update touched
                     // no row. There is no transaction, so accounts processed before a failure stay
                     // written.
@@ -380,7 +380,7 @@ namespace Client.DataLayer
         public void HidePath(IEnumerable<Guid> ids, IDbConnection connection)
         {
             // param設定
-            var query = DeviceSettings.ClearSymbol();
+            var query = AccountQueryFactory.ClearSymbol();
             // 一つ一つ処理する
             foreach (var id in ids)
             {
@@ -394,7 +394,7 @@ namespace Client.DataLayer
         public IEnumerable<AccountDTO> RebuildSolution(IDbConnection connection)
         {
             List<AccountDTO> alreadyExistingAccounts;
-            var param = DeviceSettings.SortProcess();
+            var param = AccountQueryFactory.SortProcess();
             alreadyExistingAccounts = SqlQueryExtensions.FreeDatabase<AccountDTO>(connection, param.GetAll(), null, true, null, null).ToList();
             return alreadyExistingAccounts;
         }

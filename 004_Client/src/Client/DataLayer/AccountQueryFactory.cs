@@ -6,9 +6,9 @@ namespace Client.DataLayer
     /// <summary>
     /// Factory for the account query builders.
     /// </summary>
-    internal sealed class DeviceSettings
+    internal sealed class AccountQueryFactory
     {
-        public DeviceSettings()
+        public AccountQueryFactory()
         { }
 
         public static ViewStream FreeComponent()
