@@ -231,7 +231,7 @@ namespace Client.DataLayer
             => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 var results = new List<MoneyTransferLog>();
-                var query = DeviceTree.FreeComponent();
+                var query = MoneyTransferLogQueryFactory.FreeComponent();
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                 {
                     // 抽出
@@ -245,8 +245,8 @@ namespace Client.DataLayer
         public Task IncreasePage(Guid serviceId, IEnumerable<MoneyTransferLog> logs)
         => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
-            var command = DeviceTree.ClearSymbol();
-            var command2 = DeviceTree.FreeDatabase();
+            var command = MoneyTransferLogQueryFactory.ClearSymbol();
+            var command2 = MoneyTransferLogQueryFactory.FreeDatabase();
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 IDbTransaction tarn = null;
@@ -325,7 +325,7 @@ namespace Client.DataLayer
                 if (ts == null)
                 {
                     // 最大値取得
-                    var query = DeviceTree.FreeComponent();
+                    var query = MoneyTransferLogQueryFactory.FreeComponent();
                     var trailings = SqlQueryExtensions.FreeDatabase<PositionDTO>(connection, query.FreeComponent(serviceId), null, true, null, null);
                     var timestamp = trailings.Max(x => x.Timestamp);
                     if (timestamp.HasValue)

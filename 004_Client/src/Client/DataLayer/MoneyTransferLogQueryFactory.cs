@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Static factory for the money transfer query builders; each call returns a fresh instance.
 	/// </summary>
-	internal sealed class DeviceTree : OptionsInvoker
+	internal sealed class MoneyTransferLogQueryFactory : OptionsInvoker
 	{
-		public DeviceTree()
+		public MoneyTransferLogQueryFactory()
 		{
 		}
 
