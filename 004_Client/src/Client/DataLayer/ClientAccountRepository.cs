@@ -28,7 +28,7 @@ namespace Client.DataLayer
             var server = StreamToken.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var query = GroupCollection.CheckCondition();
+                var query = TrailingStopQueryFactory.CheckCondition();
                 var param = query.FreeComponent(server);
                 SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }
@@ -39,7 +39,7 @@ namespace Client.DataLayer
             var server = StreamToken.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var query = GroupCollection.CheckDisk();
+                var query = TrailingStopQueryFactory.CheckDisk();
                 var param = query.FreeComponent(server);
                 var x = SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }
@@ -50,7 +50,7 @@ namespace Client.DataLayer
             var server = StreamToken.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var query = GroupCollection.CheckQueue();
+                var query = TrailingStopQueryFactory.CheckQueue();
                 var param = query.FreeComponent(server);
                 var x = SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }
@@ -61,7 +61,7 @@ namespace Client.DataLayer
             IEnumerable<TrailingStopDTO> definitions;
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var query = GroupCollection.CheckFile();
+                var query = TrailingStopQueryFactory.CheckFile();
                 var param = query.FreeComponent(serviceId);
                 definitions = SqlQueryExtensions.FreeDatabase<TrailingStopDTO>(connection, param, null, true, null, null);
             }
