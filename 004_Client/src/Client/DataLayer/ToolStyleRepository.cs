@@ -58,7 +58,7 @@ namespace Client.DataLayer
         {
             using (var dbContext = base.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var queryEditor = EmulatorToken.ReduceAssistant();
+                var queryEditor = ToolStyleQueryFactory.ReduceAssistant();
                 var conditionDTOs = SqlQueryExtensions.FreeDatabase<ToolStyleDTO>(dbContext, queryEditor.FreeComponent()).ToArray();
 
                 // The result array is sized from the query, so an empty table gives an empty array
@@ -80,8 +80,8 @@ namespace Client.DataLayer
             int count = 0;
             using (var dbContext = base.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var insertEditor = EmulatorToken.InsertDatabase();
-                var updateEditor = EmulatorToken.QuoteEditor();
+                var insertEditor = ToolStyleQueryFactory.InsertDatabase();
+                var updateEditor = ToolStyleQueryFactory.QuoteEditor();
                 // The lock keeps the update-then-insert pair together, so two saves of the same
                 // condition cannot both find no row and both insert.
                 lock (this.syncRoot)

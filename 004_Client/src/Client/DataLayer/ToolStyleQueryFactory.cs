@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Static factory for the tool style query builders.
 	/// </summary>
-	internal sealed class EmulatorToken : OptionsInvoker
+	internal sealed class ToolStyleQueryFactory : OptionsInvoker
 	{
-		public EmulatorToken()
+		public ToolStyleQueryFactory()
 		{
 		}
 
