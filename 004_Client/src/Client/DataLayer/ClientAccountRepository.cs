@@ -148,7 +148,7 @@ namespace Client.DataLayer
                 lock (syncRoot)
                 {
                     var positionQuery = ProjectCollection.ShowPane();
-                    var orderQuery = AddinType.ClearSymbol();
+                    var orderQuery = OrderQueryFactory.ClearSymbol();
                     var positionQuery2 = ProjectCollection.SplitAddin();
                     IDbTransaction transaction = null;
                     // Rows are written oldest timestamp first, so if a later chunk fails, the rows

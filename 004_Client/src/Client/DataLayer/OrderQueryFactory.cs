@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Static factory for the order-related query builders.
 	/// </summary>
-	internal sealed class AddinType
+	internal sealed class OrderQueryFactory
 	{
-		public AddinType()
+		public OrderQueryFactory()
 		{
 		}
 
