@@ -76,7 +76,7 @@ namespace Client.DataLayer
                 var results = new List<ClientPosition>();
                 var dictionary = new Dictionary<Guid, PositionDTO>();
                 // 抽出
-                var query = ProjectCollection.SortProcess();
+                var query = PositionQueryFactory.SortProcess();
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                 {
                     // Each result row holds one position and one order. The callback merges rows
@@ -147,9 +147,9 @@ namespace Client.DataLayer
                 // run on background tasks at once.
                 lock (syncRoot)
                 {
-                    var positionQuery = ProjectCollection.ShowPane();
+                    var positionQuery = PositionQueryFactory.ShowPane();
                     var orderQuery = OrderQueryFactory.ClearSymbol();
-                    var positionQuery2 = ProjectCollection.SplitAddin();
+                    var positionQuery2 = PositionQueryFactory.SplitAddin();
                     IDbTransaction transaction = null;
                     // Rows are written oldest timestamp first, so if a later chunk fails, the rows
                     // already stored are the older ones.
@@ -299,7 +299,7 @@ namespace Client.DataLayer
                 if (ts == null)
                 {
                     // 最大値取得
-                    var query = ProjectCollection.SortProcess();
+                    var query = PositionQueryFactory.SortProcess();
                     var positions = SqlQueryExtensions.FreeDatabase<PositionDTO>(connection, query.FreeComponent(serviceId), null, true, null, null);
                     // Max over nullable values returns null for an empty set or all-null
                     // timestamps, and 0 is used in that case.

@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// Static factory for the position and paging query builders; every call creates a new
 	/// instance.
 	/// </summary>
-	internal sealed class ProjectCollection : OptionsInvoker
+	internal sealed class PositionQueryFactory : OptionsInvoker
 	{
-		public ProjectCollection()
+		public PositionQueryFactory()
 		{
 		}
 
