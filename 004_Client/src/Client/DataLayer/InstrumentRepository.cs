@@ -55,8 +55,8 @@ namespace Client.DataLayer
         private int ExitAssembly(IEnumerable<Instrument> versionList, DataBaseType previousOutput)
         {
             int affected = 0;
-            ReferenceResolver insertQueries = StreamQueue.UnregisterWindow();
-            DiskStack updateQueries = StreamQueue.DisposeProject();
+            ReferenceResolver insertQueries = InstrumentQueryFactory.UnregisterWindow();
+            DiskStack updateQueries = InstrumentQueryFactory.DisposeProject();
             lock (rootCaption)
             {
                 using (IDbConnection connection = this.versionList.ReduceAssistant(previousOutput))
@@ -156,7 +156,7 @@ namespace Client.DataLayer
             foreach (Instrument addin in versionList)
             {
                 InstrumentDTO instrument = ViewInvoker.FreeDatabase(addin);
-                SqlQuery query = StreamQueue.DisposeProject().FreeDatabase(instrument);
+                SqlQuery query = InstrumentQueryFactory.DisposeProject().FreeDatabase(instrument);
                 SqlQueryExtensions.ClearSymbol(previousOutput, query, logDisposed);
             }
         }
@@ -207,7 +207,7 @@ namespace Client.DataLayer
         {
             using (IDbConnection connection = versionList.ReduceAssistant(DataBaseType.Client))
             {
-                SqlQuery query = StreamQueue.TestVector().FreeDatabase();
+                SqlQuery query = InstrumentQueryFactory.TestVector().FreeDatabase();
                 List<InstrumentDTO> instruments = SqlQueryExtensions.FreeDatabase<InstrumentDTO>(connection, query, null, true, null, null).ToList();
                 Instrument[] result = new Instrument[instruments.Count];
                 int index = 0;
