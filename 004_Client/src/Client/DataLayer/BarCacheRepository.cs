@@ -47,7 +47,7 @@ namespace Client.DataLayer
 
 		private Guid UpdateDirectory(Guid instrumentId, PeriodType barAggregation, PriceType marketSide, IDbConnection connection)
 		{
-			var query = TreeNodeScope.CloseDrive();
+			var query = BarQueryFactory.CloseDrive();
 			List<Guid> ids = connection.FreeDatabase<Guid>(query.FreeComponent(instrumentId, barAggregation, marketSide), null, true, null, null).ToList();
 			// An empty result means the series has no stored row yet, and callers test for
 			// Guid.Empty.
@@ -91,7 +91,7 @@ namespace Client.DataLayer
 						// When an existing row is found, the returned id is the value from
 						// CheckNode, not the id that was found.
 						id = DomainEntity.CheckNode();
-						var query = TreeNodeScope.ExtractAction();
+						var query = BarQueryFactory.ExtractAction();
 						connection.ClearSymbol(query.FreeComponent(id, instrumentId, barAggregation, marketSide), null, true, null, null);
 					}
 
@@ -112,7 +112,7 @@ namespace Client.DataLayer
 				{
 					using (var connection = this.versionList.ReduceAssistant(DataBaseType.Base))
 					{
-						var query = TreeNodeScope.AttachOutline();
+						var query = BarQueryFactory.AttachOutline();
 						// Materializes the sequence once so the caller's enumerable is not
 						// enumerated again.
 						IList<Bar> barList = bars as IList<Bar> ?? bars.ToList();
@@ -139,7 +139,7 @@ namespace Client.DataLayer
 			{
 				// Reuses the cached connection when a previous call kept it open.
 				cachedConnection = cachedConnection ?? this.versionList.ReduceAssistant(DataBaseType.Base);
-				var query = TreeNodeScope.SortSolution();
+				var query = BarQueryFactory.SortSolution();
 				List<BarDTO> dtos = cachedConnection.FreeDatabase<BarDTO>(query.FreeComponent(from, to, instrumentId), null, true, null, null).ToList();
 				IList<Bar> bars = dtos.Select(ToBar).ToList();
 				// A failing query skips this block, so the cached connection stays open for the
@@ -164,7 +164,7 @@ namespace Client.DataLayer
 			{
 				using (var connection = this.versionList.ReduceAssistant(DataBaseType.Base))
 				{
-					var query = TreeNodeScope.DisconnectPciture();
+					var query = BarQueryFactory.DisconnectPciture();
 					try
 					{
 						connection.ClearSymbol(query.FreeComponent(instrumentId, from, to), null, true, null, null);
@@ -209,7 +209,7 @@ namespace Client.DataLayer
 		{
 			using (var connection = this.versionList.ReduceAssistant(DataBaseType.Base))
 			{
-				var query = TreeNodeScope.OpenQueue();
+				var query = BarQueryFactory.OpenQueue();
 				connection.ClearSymbol(query.FreeComponent(id), null, true, null, null);
 			}
 		}
