@@ -6,7 +6,7 @@ namespace Client.Contracts
     {
 private ToolStatus _status;
 /// <summary>
-/// Carries the status reported by a data-service event.
+/// Carries the status a chart tool reports (new, drawing, selected, moved).
 /// </summary>
 public ToolStatusEventArgs(ToolStatus status)
 {

@@ -5,7 +5,7 @@ using Model;
 namespace Client.Contracts
 {
     /// <summary>
-    /// Drag-enter data holding the dragged tab item and the workspace tab it targets.
+    /// Published when the workspace changes, with the selected tab item and the selected workspace tab.
     /// </summary>
     public sealed class WorkspaceTabSelectedEvent : DomainEvent
     {
