@@ -194,26 +194,26 @@ namespace Tests.ClientLoader
             var store = new ChartsStore();
             var manager = new LiveChartsManager(factory, store, instruments, null, null, events);
 
-            var chart = manager.PublishProject(Guid.Empty);
+            var chart = manager.NewChart(Guid.Empty);
             Assert.NotEqual(Guid.Empty, chart.Id);
             Assert.Equal(eurusd.Id, chart.BarSeries.InstrumentId);
 
             var tool = new Tool(Guid.NewGuid(), new ChartToolState { Type = ToolType.TrendLine, Text = "support" });
             chart.AddTool(tool);
-            manager.OpenQueue(chart, tool);
+            manager.AddChartTool(chart, tool);
             chart.SetInstrument(eurusd.Id, Period.M1, PriceType.Bid);
-            manager.QuoteEditor(chart);
+            manager.StoreChart(chart);
 
-            var reopened = manager.ReduceAssistant(chart.Id);
+            var reopened = manager.FindChart(chart.Id);
             Assert.NotSame(chart, reopened);
             Assert.Equal(Period.M1, reopened.BarSeries.Period);
             Assert.Equal(tool.Id, reopened.ChartTools.Single().Id);
             Assert.Equal("support", reopened.ChartTools.Single().Text);
 
-            manager.AttachOutline(chart, tool);
-            Assert.Empty(manager.ReduceAssistant(chart.Id).ChartTools);
-            manager.CloseDrive(chart);
-            Assert.Null(manager.ReduceAssistant(chart.Id));
+            manager.RemoveChartTool(chart, tool);
+            Assert.Empty(manager.FindChart(chart.Id).ChartTools);
+            manager.DeleteChart(chart);
+            Assert.Null(manager.FindChart(chart.Id));
         }
     }
 }
