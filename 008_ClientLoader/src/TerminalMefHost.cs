@@ -28,8 +28,6 @@ using GarsaVik.Model.Client.Chart;
 using Model;
 using Model.Client;
 using NLog;
-using RegistryConverterFunctionType = Model.Client.SystemLogService;
-using DialogFactory = Common.UI.DialogFactory;
 
 namespace Client.Loader
 {
@@ -68,7 +66,7 @@ namespace Client.Loader
             var conditionManager = deploymentService.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, eventManager);
-            var systemLog = new RegistryConverterFunctionType(eventManager, dispatcherContext);
+            var systemLog = new SystemLogService(eventManager, dispatcherContext);
             var operationsDecorator = new OperationsDecorator(eventManager, deploymentService, systemLog, dispatcherContext, settings);
             FakeErrorSender.SetLoginService(operationsDecorator);
 
