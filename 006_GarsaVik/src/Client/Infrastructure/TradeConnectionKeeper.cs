@@ -55,7 +55,7 @@ namespace Client.Infrastructure
             private set { accountId = value; }
         }
 
-        public void PublishProject()
+        public void Reconnect()
         {
             // Raises the disconnect notification once per lost connection before any reconnect
             // attempt.

@@ -289,7 +289,7 @@ namespace GarsaVik.Client.Infrastructure
                 {
                     // Runs on a separate task so the exception below is still thrown right away.
                     // Re-authentication does not delay the failing call's result.
-                    Task.Factory.StartNew(tradeConnectionKeeper.PublishProject);
+                    Task.Factory.StartNew(tradeConnectionKeeper.Reconnect);
                 }
 
                 if (code == ErrorCode.AuthenticationNotAllowed)
@@ -322,7 +322,7 @@ namespace GarsaVik.Client.Infrastructure
             if (!reconnectInProgress)
             {
                 SetConnectionStatus(ConnectionStatus.Disconnected);
-                tradeConnectionKeeper.PublishProject();
+                tradeConnectionKeeper.Reconnect();
             }
         }
 
