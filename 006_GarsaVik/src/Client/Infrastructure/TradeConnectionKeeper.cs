@@ -59,7 +59,7 @@ namespace Client.Infrastructure
         {
             // Raises the disconnect notification once per lost connection before any reconnect
             // attempt.
-            AttachOutline();
+            NotifyDisconnected();
 
             reconnected = false;
 
@@ -205,7 +205,7 @@ namespace Client.Infrastructure
             isReconnecting = false;
         }
 
-        public void AttachOutline()
+        public void NotifyDisconnected()
         {
             // Notifies only once per disconnect until a successful login clears the flag.
             if (AccountId == Guid.Empty || disconnectNotified)

@@ -702,7 +702,7 @@ namespace GarsaVik.Client.Infrastructure
             quoteSubscriptions.QuotesProxy.NewAlert -= notificationPublisher.SplitAddin;
             pingMonitor.Dispose();
             quoteSubscriptions.QuotesProxy.Dispose();
-            tradeConnectionKeeper.AttachOutline();
+            tradeConnectionKeeper.NotifyDisconnected();
         }
 
         /// <summary>
