@@ -169,7 +169,7 @@ namespace Client.Infrastructure
             return reconnectDelay = reconnectDelay + ReconnectDelayStep;
         }
 
-        internal void QuoteEditor(Task<TradeAccount> loginTask, Guid tradeAccountId)
+        internal void TrackLogin(Task<TradeAccount> loginTask, Guid tradeAccountId)
         {
             AccountId = tradeAccountId;
 

@@ -497,7 +497,7 @@ namespace GarsaVik.Client.Infrastructure
             // tradeConnectionKeeper receives the wrapped task, so it sees failures after HandleServiceException has
             // already translated them.
             Task<TradeAccount> task = FreeDisk(loginFlow.LoginTradeAccount(accountId));
-            tradeConnectionKeeper.QuoteEditor(task, accountId);
+            tradeConnectionKeeper.TrackLogin(task, accountId);
             return task;
         }
 
