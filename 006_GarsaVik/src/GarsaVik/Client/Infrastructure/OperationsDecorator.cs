@@ -387,7 +387,7 @@ namespace GarsaVik.Client.Infrastructure
         /// <param name="versionList">Current task</param>
         /// <typeparam name="TResult">Transition type</typeparam>
         /// <returns>Task's Transition</returns>
-        private Task<TResult> FreeDisk<TResult>(Task<TResult> versionList)
+        private Task<TResult> RunServiceCall<TResult>(Task<TResult> versionList)
         {
             // Frame 1 is the public wrapper that called this method, for example GetBars, which
             // makes the trace show which call went out. If the JIT inlines that wrapper, the name
@@ -424,7 +424,7 @@ namespace GarsaVik.Client.Infrastructure
         /// </summary>
         /// <param name="versionList">Current task</param>
         /// <returns>Task's Transition</returns>
-        private Task FreeDisk(Task versionList)
+        private Task RunServiceCall(Task versionList)
         {
             // Same scheme as the generic overload, but without a result and without the caller
             // trace.
@@ -446,7 +446,7 @@ namespace GarsaVik.Client.Infrastructure
         /// <param name="versionList">Current task</param>
         /// <typeparam name="TResult">Transition type</typeparam>
         /// <returns>Task's Transition</returns>
-        private CancellableTask<TResult> FreeDisk<TResult>(CancellableTask<TResult> versionList)
+        private CancellableTask<TResult> RunServiceCall<TResult>(CancellableTask<TResult> versionList)
         {
             StackTrace stackTrace = new StackTrace();
 
@@ -474,41 +474,41 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task<UserProfile> LoginUserExt(string userName, string hashedPassword)
         {
-            return FreeDisk(loginFlow.LoginUserExt(userName, hashedPassword));
+            return RunServiceCall(loginFlow.LoginUserExt(userName, hashedPassword));
         }
 
         public Task LoginUser(string userName, string hashedPassword)
         {
-            return FreeDisk(loginFlow.LoginUser(userName, hashedPassword));
+            return RunServiceCall(loginFlow.LoginUser(userName, hashedPassword));
         }
 
         public Task LogoutUser()
         {
-            return FreeDisk(loginFlow.LogoutUser());
+            return RunServiceCall(loginFlow.LogoutUser());
         }
 
         public Task<IList<UserTradeAccount>> GetAccountsForCurrentUser()
         {
-            return FreeDisk(loginFlow.GetAccountsForCurrentUser());
+            return RunServiceCall(loginFlow.GetAccountsForCurrentUser());
         }
 
         public Task<TradeAccount> LoginTradeAccount(Guid accountId)
         {
             // tradeConnectionKeeper receives the wrapped task, so it sees failures after HandleServiceException has
             // already translated them.
-            Task<TradeAccount> task = FreeDisk(loginFlow.LoginTradeAccount(accountId));
+            Task<TradeAccount> task = RunServiceCall(loginFlow.LoginTradeAccount(accountId));
             tradeConnectionKeeper.TrackLogin(task, accountId);
             return task;
         }
 
         public Task<int> GetAllSystemUsers()
         {
-            return FreeDisk(loginFlow.GetAllSystemUsers());
+            return RunServiceCall(loginFlow.GetAllSystemUsers());
         }
 
         public Task<Tuple<Guid, bool>> SendErrorReport(string message, Exception exception)
         {
-            return FreeDisk(loginFlow.SendErrorReport(message, exception));
+            return RunServiceCall(loginFlow.SendErrorReport(message, exception));
         }
 
         public Task SendErrorLog(string message, Exception exception)
@@ -520,59 +520,59 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task SendFile(Guid id, string[] pathToFile)
         {
-            return FreeDisk(loginFlow.SendFile(id, pathToFile));
+            return RunServiceCall(loginFlow.SendFile(id, pathToFile));
         }
 
         public Task<SoundSignal> AddSoundSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice,
             SoundType signalType, int interval, int maxRepeats)
         {
-            return FreeDisk(signalService.AddSoundSignal(accountId, instrumentId, condition, targetPrice, signalType, interval, maxRepeats));
+            return RunServiceCall(signalService.AddSoundSignal(accountId, instrumentId, condition, targetPrice, signalType, interval, maxRepeats));
         }
 
         public Task<SmsSignal> AddSmsSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone)
         {
-            return FreeDisk(signalService.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
+            return RunServiceCall(signalService.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
         }
 
         public Task<EmailSignal> AddEmailSignal(Guid accountId, Guid instrumentId, SignalCondition condition, double targetPrice
             , string message, string email)
         {
-            return FreeDisk(signalService.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
+            return RunServiceCall(signalService.AddEmailSignal(accountId, instrumentId, condition, targetPrice, message, email));
         }
 
         public Task RemoveSignal(Guid signalId)
         {
-            return FreeDisk(signalService.RemoveSignal(signalId));
+            return RunServiceCall(signalService.RemoveSignal(signalId));
         }
 
         public Task<IEnumerable<Signal>> GetSignals()
         {
-            return FreeDisk(signalService.GetSignals());
+            return RunServiceCall(signalService.GetSignals());
         }
 
         public Task<IList<Bar>> GetBars(Guid instrumentId, Period period, PriceType priceType, IEnumerable<PackageListFunctionType> rangeDateTimes)
         {
-            return FreeDisk(barProvider.GetBars(instrumentId, period, priceType, rangeDateTimes));
+            return RunServiceCall(barProvider.GetBars(instrumentId, period, priceType, rangeDateTimes));
         }
 
         public Task<Bar> GetBuildingBar(Guid instrumentId, Period period, PriceType priceType)
         {
-            return FreeDisk(barProvider.GetBuildingBar(instrumentId, period, priceType));
+            return RunServiceCall(barProvider.GetBuildingBar(instrumentId, period, priceType));
         }
 
         public Task<IReadOnlyDictionary<Guid, Bar>> GetBuildingBars(Guid[] instrumentId, Period period, PriceType priceType)
         {
-            return FreeDisk(barProvider.GetBuildingBars(instrumentId, period, priceType));
+            return RunServiceCall(barProvider.GetBuildingBars(instrumentId, period, priceType));
         }
 
         public Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType)
         {
-            return FreeDisk(barProvider.GetBarChanges(timestamp, priceType));
+            return RunServiceCall(barProvider.GetBarChanges(timestamp, priceType));
         }
 
         public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
         {
-            return FreeDisk(barProvider.GetBarsPackByPeriod(instrumentId, period, priceType, rangePeriods));
+            return RunServiceCall(barProvider.GetBarsPackByPeriod(instrumentId, period, priceType, rangePeriods));
         }
 
         public IEnumerable<Guid> ActiveInstruments
@@ -582,103 +582,103 @@ namespace GarsaVik.Client.Infrastructure
 
         public Task Subscribe(Guid[] instrumentId)
         {
-            return FreeDisk(quoteSubscriptions.Subscribe(instrumentId));
+            return RunServiceCall(quoteSubscriptions.Subscribe(instrumentId));
         }
 
         public Task Unsubscribe(Guid[] instrumentId)
         {
-            return FreeDisk(quoteSubscriptions.Unsubscribe(instrumentId));
+            return RunServiceCall(quoteSubscriptions.Unsubscribe(instrumentId));
         }
 
         public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule type, decimal lots, double price,
             int deviation, double? stopLoss, double? takeProfit, string comment, int? stopLossPip, int? takeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(marketService.OpenMarketPosition(instrumentId, type, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPip,
+            return RunServiceCall(marketService.OpenMarketPosition(instrumentId, type, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPip,
                 takeProfitPip, magicNumber, strategyId,strategySessionId));
         }
 
         public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation,
             DateTime? expiresAt, double? stopLoss, double? takeProfit, string comment, int? positionStopLossPip, int? positionTakeProfitPip, int? magicNumber = null, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(marketService.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment,
+            return RunServiceCall(marketService.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment,
                 positionStopLossPip, positionTakeProfitPip, magicNumber, strategyId,strategySessionId));
         }
 
         public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(marketService.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId));
+            return RunServiceCall(marketService.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId));
         }
 
         public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(marketService.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId));
+            return RunServiceCall(marketService.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId));
         }
 
         public Task<Tuple<ClientPosition, bool>> CloseMarketPositionExContainsAny(Guid positionId, decimal lots, double price,
             int deviation, string comment, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(marketService.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
+            return RunServiceCall(marketService.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, positionTimestamp, strategyId, strategySessionId));
         }
 
         public CancellableTask<ClosePositionResult[]> ClosePositions(Guid[] positionsId, PositionCloseFilter closeFilter, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(marketService.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
+            return RunServiceCall(marketService.ClosePositions(positionsId, closeFilter, comment, strategyId, strategySessionId));
         }
 
         public Task<Tuple<ClientPosition, bool>> CancelPendingPositionExContainsAny(Guid positionId, long positionTimestamp, Guid? strategyId = null, Guid? strategySessionId = null)
         {
-            return FreeDisk(marketService.CancelPendingPositionExContainsAny(positionId, positionTimestamp, strategyId, strategySessionId));
+            return RunServiceCall(marketService.CancelPendingPositionExContainsAny(positionId, positionTimestamp, strategyId, strategySessionId));
         }
 
         public Task<decimal> GetComissionForOneLot(Guid instrumentId)
         {
-            return FreeDisk(marketService.GetComissionForOneLot(instrumentId));
+            return RunServiceCall(marketService.GetComissionForOneLot(instrumentId));
         }
 
         public Task<List<Tuple<Guid, System.DateTime, System.DateTime?, int>>> GetIpammHistoryStoploss(Guid instrumentId, System.DateTime from, System.DateTime to)
         {
-            return FreeDisk(marketService.GetIpammHistoryStoploss(instrumentId, from, to));
+            return RunServiceCall(marketService.GetIpammHistoryStoploss(instrumentId, from, to));
         }
 
         public Task<ClientPosition[]> GetActivePositions()
         {
-            return FreeDisk(positionService.GetActivePositions());
+            return RunServiceCall(positionService.GetActivePositions());
         }
 
         public Task<ClientPosition[]> GetClosedPositions(System.DateTime from, System.DateTime till)
         {
-            return FreeDisk(positionService.GetClosedPositions(from, till));
+            return RunServiceCall(positionService.GetClosedPositions(from, till));
         }
 
         public Task<ClientPosition> GetActivePosition(Guid id)
         {
-            return FreeDisk(positionService.GetActivePosition(id));
+            return RunServiceCall(positionService.GetActivePosition(id));
         }
 
         public Task<MoneyTransferLog[]> GetMoneyTransferLog(System.DateTime from, System.DateTime till)
         {
-            return FreeDisk(positionService.GetMoneyTransferLog(from, till));
+            return RunServiceCall(positionService.GetMoneyTransferLog(from, till));
         }
 
         public Task<Tuple<ClientPosition[], MoneyTransferLog[]>> GetClosedPositionsEx(long positionTimestamp, long transferLogTimestamp)
         {
-            return FreeDisk(positionService.GetClosedPositionsEx(positionTimestamp, transferLogTimestamp));
+            return RunServiceCall(positionService.GetClosedPositionsEx(positionTimestamp, transferLogTimestamp));
         }
 
         public Task<ClientPosition[]> GetClosedPositions(long positionTimestamp)
         {
-            return FreeDisk(positionService.GetClosedPositions(positionTimestamp));
+            return RunServiceCall(positionService.GetClosedPositions(positionTimestamp));
         }
 
         public Task<decimal> GetBalance(DateTime @from)
         {
-            return FreeDisk(positionService.GetBalance(from));
+            return RunServiceCall(positionService.GetBalance(from));
         }
 
         public Task<decimal> GetBalance()
         {
-            return FreeDisk(positionService.GetBalance());
+            return RunServiceCall(positionService.GetBalance());
         }
 
         public void Dispose()
