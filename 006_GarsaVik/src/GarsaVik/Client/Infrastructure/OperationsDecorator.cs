@@ -132,10 +132,10 @@ namespace GarsaVik.Client.Infrastructure
 
             barProvider = group;
 
-            var autoFit = new TradeFlow(tradeService, domainEventManager);
+            var tradeFlow = new TradeFlow(tradeService, domainEventManager);
 
-            marketService = autoFit;
-            positionService = autoFit;
+            marketService = tradeFlow;
+            positionService = tradeFlow;
 
             // The alert handler needs tradeConnectionKeeper, so tradeConnectionKeeper must be created first. Both receive
             // this gateway so they can report status changes back through it.
