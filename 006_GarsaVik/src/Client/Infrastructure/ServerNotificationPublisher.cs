@@ -22,7 +22,7 @@ namespace Client.Infrastructure
 
 		#region Fields
 
-		private readonly TradeConnectionKeeper session;
+		private readonly TradeConnectionKeeper connectionKeeper;
 		private readonly OperationsDecorator operations;
 		private readonly Logger logger;
 		/// <summary>
@@ -35,9 +35,9 @@ namespace Client.Infrastructure
 		
 		#region Constructors
 
-		public ServerNotificationPublisher(TradeConnectionKeeper session, OperationsDecorator operations)
+		public ServerNotificationPublisher(TradeConnectionKeeper connectionKeeper, OperationsDecorator operations)
 		{
-			this.session = session;
+			this.connectionKeeper = connectionKeeper;
 			this.operations = operations;
 			this.logger = LogManager.GetCurrentClassLogger();
 			balanceLock = new object();
@@ -117,7 +117,7 @@ namespace Client.Infrastructure
 		{
 			var type = notification.Type.ShowPane();
 			var timestamp = notification.Timestamp.FreeDatabase();
-			var note = new ServerPositionChangedEvent(this.session.AccountId, notification.PositionId, timestamp, type);
+			var note = new ServerPositionChangedEvent(this.connectionKeeper.AccountId, notification.PositionId, timestamp, type);
 			this.logger.Trace(@"New nofification ""Position positionId={0}, modificationType={1}""", note.PositionId, note.Type);
 			this.operations.PublishNotification(note);
 		}
