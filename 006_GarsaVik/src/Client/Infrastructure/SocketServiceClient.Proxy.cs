@@ -305,7 +305,7 @@ namespace Client.Infrastructure
 
             if ((message.Deltas != null && message.Deltas.Count > 0) || message.Quotes != null && message.Quotes.Count > 0 || message.DeltaTicks > 0)
             {
-                var deltas = quotesMerger.ShowResource(message.Quotes, message.Deltas, message.EtalonTime, message.DeltaTicks);
+                var deltas = quotesMerger.Process(message.Quotes, message.Deltas, message.EtalonTime, message.DeltaTicks);
                 NewQuotes(deltas);
             }
 
