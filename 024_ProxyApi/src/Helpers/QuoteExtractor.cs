@@ -134,10 +134,5 @@ namespace Proxy.Api.Helpers
 
             return result;
         }
-
-        /// <summary>
-        /// Process under the name the socket client calls it by.
-        /// </summary>
-        public IList<Quote> ShowResource(List<Quote> quotes, List<long> deltas, DateTime etalonTime, long deltaTicks) => Process(quotes, deltas, etalonTime, deltaTicks);
     }
 }
