@@ -465,7 +465,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 						CollectResult();
 						((SystemLogService)ProgramEnvironment.SystemLog).Context.Post(state =>
 						{
-							((IUiEventManager)ProgramEnvironment.UIEventManager).ReduceAssistant();
+							((IUiEventManager)ProgramEnvironment.UIEventManager).DeliverQueued();
 						}, null);
 						// A run that reached the end of the range without testing a single tick
 						// means there was no data for the dates. In that case a warning is shown

@@ -878,7 +878,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 							// Without visual mode the chart is never on screen, so the UI step is
 							// posted through the log context.
 							if (!IsVisual) {
-								((SystemLogService)ProgramEnvironment.SystemLog).Context.Post(state => ((IUiEventManager)ProgramEnvironment.UIEventManager).ReduceAssistant(),
+								((SystemLogService)ProgramEnvironment.SystemLog).Context.Post(state => ((IUiEventManager)ProgramEnvironment.UIEventManager).DeliverQueued(),
 									null);
 							}
 

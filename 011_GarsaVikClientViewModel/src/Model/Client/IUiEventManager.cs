@@ -5,6 +5,6 @@ namespace Model.Client
     /// </summary>
     public interface IUiEventManager : IEventManager
     {
-        void ReduceAssistant();
+        void DeliverQueued();
     }
 }

@@ -66,7 +66,7 @@ namespace Model.Client
 
     /// <summary>
     /// The event manager of the tester's windows: a message published is queued and delivered on the
-    /// synchronization context it was made on (at once when it has none); ReduceAssistant delivers
+    /// synchronization context it was made on (at once when it has none); DeliverQueued delivers
     /// all that are queued.
     /// </summary>
     public sealed class TesterUiEventManager : IUiEventManager
@@ -105,7 +105,7 @@ namespace Model.Client
             Queue(() => handlers.Publish(channelId, message));
         }
 
-        public void ReduceAssistant()
+        public void DeliverQueued()
         {
             while (true)
             {
@@ -125,9 +125,9 @@ namespace Model.Client
             lock (queued)
                 queued.Enqueue(delivery);
             if (context == null)
-                ReduceAssistant();
+                DeliverQueued();
             else
-                context.Post(state => ReduceAssistant(), null);
+                context.Post(state => DeliverQueued(), null);
         }
     }
 }
