@@ -548,7 +548,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			};
 
 			var tAdd = (ProgressTask<BarsLoadingProgress>)
-				ProgramEnvironment.SortSolution.Subscribe(new[] { _instrumentId });
+				ProgramEnvironment.Quotes.Subscribe(new[] { _instrumentId });
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
             TaskContinuations.FreeDatabase(tAdd, (t1) =>
 			{
@@ -577,7 +577,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			timer.Stop();
 			timer.Tick -= timerOnTick;
 
-			var progProfileParser = ProgramEnvironment.SortSolution as IModelledQuotes;
+			var progProfileParser = ProgramEnvironment.Quotes as IModelledQuotes;
 			if (progProfileParser != null)
 				_quotes = progProfileParser.GetModelledTicks();
 
@@ -612,7 +612,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			// Blocks until the subscription for the new environment completes, so the controller
 			// never starts before its data source is attached. The cached _quotes are passed
 			// again, so price modeling runs only once per optimization.
-			ProgramEnvironment.SortSolution.Subscribe(new[] { _instrumentId }).Wait();
+			ProgramEnvironment.Quotes.Subscribe(new[] { _instrumentId }).Wait();
 			ProgramEnvironment.ExecutionController.StatusChanged += ExecutionControllerOnStatusChanged;
 			// Reset so the Running handler resubscribes to tick events and restarts the progress
 			// timer for this iteration.
@@ -868,9 +868,9 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
 		private void UnsubscribeQuotes()
 		{
-			if (ProgramEnvironment != null && ProgramEnvironment.SortSolution != null)
+			if (ProgramEnvironment != null && ProgramEnvironment.Quotes != null)
 			{
-				ProgramEnvironment.SortSolution.Unsubscribe(new[] { ProgramEnvironment.InstrumentId });
+				ProgramEnvironment.Quotes.Unsubscribe(new[] { ProgramEnvironment.InstrumentId });
 			}
 		}
 

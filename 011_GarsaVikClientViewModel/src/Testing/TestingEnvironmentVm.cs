@@ -443,7 +443,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				_tradeProcessor, _userProcessor, _repository, null, _programSettings, ProgramEnvironmentFactory.HistoryDepth, IsAsk, null, ExecutionMode.Tester);
 			ProgramEnvironment = environment;
 			if (oldEnvironment != null) {
-				oldEnvironment.SortSolution.Unsubscribe(new[] { oldEnvironment.InstrumentId });
+				oldEnvironment.Quotes.Unsubscribe(new[] { oldEnvironment.InstrumentId });
 				TryDispose(oldEnvironment);
 			}
 			if (IsVisual || Infos.Any(i => i.ProgramType == ProgramType.Indicator)) ReplaceChart();
@@ -669,7 +669,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				// The old environment is unsubscribed and disposed only after the new one is in
 				// place, so ProgramEnvironment is never left null here.
 				if (oldEnvironment != null) {
-					oldEnvironment.SortSolution.Unsubscribe(new[] { oldEnvironment.InstrumentId });
+					oldEnvironment.Quotes.Unsubscribe(new[] { oldEnvironment.InstrumentId });
 					TryDispose(oldEnvironment);
 				}
 				ReplaceChart();
@@ -818,7 +818,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 					case ExecutionStatus.Stopped:
 						SetCurrentParams();
 						ProgramEnvironment.EventManager.ResolveAddin<TicksTestedEvent>(OnTicksTestedEvent);
-						ProgramEnvironment.SortSolution.Unsubscribe(new[] { ProgramEnvironment.InstrumentId });
+						ProgramEnvironment.Quotes.Unsubscribe(new[] { ProgramEnvironment.InstrumentId });
 						
 
 						// A security exception in the program ends the run here: the message is
@@ -990,7 +990,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 					if(key == env.InstrumentId && item.Item2 == DateFrom && item.Item3 == DateTo) {
 						var lookup = item.Item4 as List<Tuple<Guid, DateTime, DateTime?, int>>;
 						if(lookup != null) {
-							var cut = (IModelledQuotes)env.SortSolution;
+							var cut = (IModelledQuotes)env.Quotes;
 							cut.IPammStopLossHistory.Clear();
 							cut.IPammStopLossHistory.AddRange(lookup);
 							delay = true;
@@ -999,7 +999,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 					}
 				}
 				if(!delay) {
-					var cut = env.SortSolution as IModelledQuotes;
+					var cut = env.Quotes as IModelledQuotes;
 					if(cut != null) {
 						cut.IPammStopLossHistory.Clear();
 						var task = _tradeProcessor.Current.UnregisterProject(env.InstrumentId, DateFrom, DateTo);
@@ -1073,7 +1073,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			};
 
 			ProgressTask<BarsLoadingProgress> tAdd;
-			tAdd = (ProgressTask<BarsLoadingProgress>) env.SortSolution.Subscribe(instruments);
+			tAdd = (ProgressTask<BarsLoadingProgress>) env.Quotes.Subscribe(instruments);
 			tAdd.ClearSymbol.ProgressChanged += ehAdd;
 
 			TaskContinuations.FreeDatabase(tAdd, t1 => {

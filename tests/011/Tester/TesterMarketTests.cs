@@ -24,8 +24,8 @@ namespace Tests.ViewModel.Tester
         private static Tuple<double, double, DateTime>[] Ticks(ModelingType modeling, bool isRealSpread)
         {
             var env = new Terminal().WithBars(new[] { 0, 1, -1, 0 }, new[] { 0, 1, -1, 0 }, new[] { 0, 3, -1, 2 }).Environment(modeling, 2, isRealSpread);
-            env.SortSolution.Subscribe(new[] { env.InstrumentId }).Wait();
-            var quotes = ((IModelledQuotes)env.SortSolution).GetModelledTicks();
+            env.Quotes.Subscribe(new[] { env.InstrumentId }).Wait();
+            var quotes = ((IModelledQuotes)env.Quotes).GetModelledTicks();
             return quotes.Where(q => q.Type == PriceType.Bid)
                 .Zip(quotes.Where(q => q.Type == PriceType.Ask), (b, a) => Tuple.Create(Math.Round((b.Price - 1.1) * 10000, 6),
                     Math.Round((a.Price - b.Price) * 10000, 6), b.Time)).ToArray();

@@ -64,7 +64,7 @@ namespace Tests.ViewModel.Tester
             info.Properties.Parameters.Single(p => p.Key == "Hold").Value = hold;
             Host.WithoutWpf(() => new ProgramFactory(null).CreateProgram(info, env.Chart.BarSeries, env.Chart, env.ProgramDataProvider, null,
                 env.ExecutionController));
-            return Start(env, speed, () => env.ExecutionController.Start(quotes ?? ((IModelledQuotes)env.SortSolution).GetModelledTicks()));
+            return Start(env, speed, () => env.ExecutionController.Start(quotes ?? ((IModelledQuotes)env.Quotes).GetModelledTicks()));
         }
 
         private static List<int> Start(IProgramEnvironment env, int speed, Action start, Action<IExecutionController> during = null)
@@ -89,7 +89,7 @@ namespace Tests.ViewModel.Tester
 
         private static IProgramEnvironment Modelled(IProgramEnvironment env)
         {
-            env.SortSolution.Subscribe(new[] { env.InstrumentId }).Wait();
+            env.Quotes.Subscribe(new[] { env.InstrumentId }).Wait();
             return env;
         }
 
@@ -146,7 +146,7 @@ namespace Tests.ViewModel.Tester
             // quotes; a result is the sum of the run's deals. Two rounds give the same results.
             var terminal = Terminal();
             var first = Modelled(terminal.Environment(mode: ExecutionMode.Optimization));
-            var quotes = ((IModelledQuotes)first.SortSolution).GetModelledTicks();
+            var quotes = ((IModelledQuotes)first.Quotes).GetModelledTicks();
             var results = new List<decimal>();
             foreach (var hold in new[] { 2, 3, 2, 3 })
             {

@@ -27,7 +27,7 @@ namespace Model.Client
         /// <summary>
         /// The quotes the environment subscribes to.
         /// </summary>
-        IQuoteService SortSolution { get; }
+        IQuoteService Quotes { get; }
 
         IClientTradeProcessor TradeProcessor { get; }
 

@@ -22,7 +22,7 @@ namespace Model.Client
             BarSeries = barSeries;
             ExecutionController = executionController;
             ProgramDataProvider = programDataProvider;
-            SortSolution = quotes;
+            Quotes = quotes;
             TradeProcessor = tradeProcessor;
             HistoryPositionProcessor = historyPositionProcessor;
             SystemLog = systemLog;
@@ -44,7 +44,7 @@ namespace Model.Client
 
         public IProgramDataProvider ProgramDataProvider { get; }
 
-        public IQuoteService SortSolution { get; }
+        public IQuoteService Quotes { get; }
 
         public IClientTradeProcessor TradeProcessor { get; }
 

@@ -32,7 +32,7 @@ namespace Model.Client
             var environment = CreateTestEnvironment(instrumentId, period, from, to, to, 0, false, PositionTradeFilter.All, ModelingType.None, 0, false, false,
                 new[] { period }, instrumentsProcessor, indicatorsManager, tradeProcessor, userProcessor, repository, null, programSettings, HistoryDepth,
                 isAsk, null, ExecutionMode.Tester);
-            environment.SortSolution.Subscribe(new[] { instrumentId });
+            environment.Quotes.Subscribe(new[] { instrumentId });
             return environment;
         }
 
