@@ -38,7 +38,7 @@ namespace GarsaVik.Client.ViewModel
         /// The programs of the tester repository that a program stands for: the program itself and
         /// the trade systems made from it.
         /// </summary>
-        public static IEnumerable<ProgramBinary> FreeComponent(this ITesterRepository repository, Guid programId)
+        public static IEnumerable<ProgramBinary> FindProgramBinaries(this ITesterRepository repository, Guid programId)
         {
             return repository.FindAll().Where(b => b.Id == programId
                 || b is TradeSystemBinary && ((TradeSystemBinary)b).TradeSystemInfo.ParentId == programId);

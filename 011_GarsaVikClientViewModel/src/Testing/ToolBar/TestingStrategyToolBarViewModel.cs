@@ -288,7 +288,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
             // all childs and parent programms
             if ((TestingContext.SelectedEnvironmentVm == null || TestingContext.SelectedEnvironmentVm.Infos.Count == 0) && TestingContext.SelectedProgram != null)
             {
-                binaries.AddRange(TesterRepository.FreeComponent(TestingContext.SelectedProgram.Id));
+                binaries.AddRange(TesterRepository.FindProgramBinaries(TestingContext.SelectedProgram.Id));
             }
             
             if (TestingContext.SelectedEnvironmentVm != null)
@@ -298,21 +298,21 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                 {
                     foreach (var program in TestingContext.SelectedEnvironmentVm.Programs.Where(program => program.ProgramType == ProgramType.TradeSystem))
                     {
-                        binaries.AddRange(TesterRepository.FreeComponent(program.Id));
+                        binaries.AddRange(TesterRepository.FindProgramBinaries(program.Id));
                     }
                 }
                 else // then trade systems
                 {
                     foreach (var program in TestingContext.SelectedEnvironmentVm.Infos.Where(program => program.ProgramType == ProgramType.TradeSystem))
                     {
-                        binaries.AddRange(TesterRepository.FreeComponent(program.Id));
+                        binaries.AddRange(TesterRepository.FindProgramBinaries(program.Id));
                     }
                 }
 
                 // then indicators
                 foreach (var program in TestingContext.SelectedEnvironmentVm.Programs.Where(program => program.ProgramType == ProgramType.Indicator && !program.IsBuiltIn))
                 {
-                    binaries.AddRange(TesterRepository.FreeComponent(program.Id));
+                    binaries.AddRange(TesterRepository.FindProgramBinaries(program.Id));
                 }
             }
 
