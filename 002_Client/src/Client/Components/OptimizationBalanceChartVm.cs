@@ -107,7 +107,7 @@ namespace Client.Components
         /// </summary>
         private void SelectResultByTestingData(PointSeriesItem point)
         {
-            // The chart's X value is the iteration number (see AttachReference), so a point maps
+            // The chart's X value is the iteration number (see AddResultPoint), so a point maps
             // back to its pass. If no pass matches, SelectedData is set to null.
             var data = _optimizationContext.OptimizationResults.Where(x => x.IterationNumber == point.X).FirstOrDefault();
             _optimizationContext.SelectedData = data;
@@ -180,7 +180,7 @@ namespace Client.Components
             //Update chart
             foreach (var optimizationResult in originData)
             {
-                AttachReference(optimizationResult);
+                AddResultPoint(optimizationResult);
             }
         }
 
@@ -286,7 +286,7 @@ namespace Client.Components
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Add:
                     // Only the first item of the event is plotted.
                     var result = (OptimizationResultData)e.NewItems[0];
-                    AttachReference(result);
+                    AddResultPoint(result);
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
                     //Cleat chert
@@ -299,7 +299,7 @@ namespace Client.Components
         /// <summary>
         /// Подключение
         /// </summary>
-        private void AttachReference(OptimizationResultData dat)
+        private void AddResultPoint(OptimizationResultData dat)
         {
             var optimizationResultImpl = new OptimizationResultDataVm(dat);
             // Stays 0 if SelectedChartParameter matches no case.
