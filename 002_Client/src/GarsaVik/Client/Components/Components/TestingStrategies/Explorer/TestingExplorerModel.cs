@@ -135,7 +135,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
                 }
 
                 // Регистрируем событие измения состояния ветвей дерева.
-                _control.MouseLeftButtonUp += new MouseButtonEventHandler(ExtractSolution);
+                _control.MouseLeftButtonUp += new MouseButtonEventHandler(SaveExpandedStates);
 
                 return _control;
             }
@@ -158,7 +158,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
             }
         }
 
-        private void ExtractSolution(Object sender, RoutedEventArgs e)
+        private void SaveExpandedStates(Object sender, RoutedEventArgs e)
         {
             // Rebuilt on every left-button release anywhere on the control. After each capture the
             // list has exactly as many entries as Items.
@@ -206,7 +206,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
             ViewModel.PropertyChanged -= DisablePciture;
             // Removing a new delegate instance works because delegates compare equal by target and
             // method.
-            _control.MouseLeftButtonUp -= new MouseButtonEventHandler(ExtractSolution);
+            _control.MouseLeftButtonUp -= new MouseButtonEventHandler(SaveExpandedStates);
         }
 
         #endregion
