@@ -104,9 +104,9 @@ namespace Client.UIX
 
         private void CreateSoundPlayer()
         {
-            // Must run after the imports are set, because CreateClientListInstance reads
+            // Must run after the imports are set, because CreateSoundPlayerInstance reads
             // DomainEventManager.
-            soundPlayer = Client.Contracts.MefHostExtensions.FreeComponent<NotificationSoundPlayer>(MefHost, CreateClientListInstance);
+            soundPlayer = Client.Contracts.MefHostExtensions.FreeComponent<NotificationSoundPlayer>(MefHost, CreateSoundPlayerInstance);
         }
 
         private void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs args)
@@ -270,7 +270,7 @@ namespace Client.UIX
             TemplateInvokerTreeNodeEditor.FreeDatabase(ResourceTreeTreeNodeEditor.FreeDatabase(), OnDispatcherUnhandledException);
         }
 
-        private NotificationSoundPlayer CreateClientListInstance()
+        private NotificationSoundPlayer CreateSoundPlayerInstance()
         {
             return new NotificationSoundPlayer(DomainEventManager);
         }
