@@ -18,7 +18,7 @@ namespace Client.UIX
             path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), programSettings.HomeFolderName, "Logins.txt");
         }
 
-        public IEnumerable<string> SearchStream()
+        public IEnumerable<string> ReadLogins()
         {
             return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
         }

@@ -94,7 +94,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             _settingsManager = new LoginsFileStorage(_programSettings);
             // The saved list is ordered oldest first, so its last entry is the most recent login.
             // It is preselected, and focus moves to the password.
-            _logins = _settingsManager.SearchStream().ToList();
+            _logins = _settingsManager.ReadLogins().ToList();
             if (_logins.Count > 0)
             {
                 // The dropdown is filled with every saved login. Inserting each
