@@ -23,7 +23,7 @@ namespace Client.UIX
             return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
         }
 
-        public void ResolveAddin(List<string> logins)
+        public void SaveLogins(List<string> logins)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllLines(path, logins);

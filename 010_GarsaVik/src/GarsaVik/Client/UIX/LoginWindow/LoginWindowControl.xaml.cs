@@ -388,7 +388,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
             // The trimmed list is saved before loading starts, so the constructor sees it next
             // time.
-            _settingsManager.ResolveAddin(_logins);
+            _settingsManager.SaveLogins(_logins);
 
             // The copies this terminal starts log on with the same credentials, written into their
             // command line.
