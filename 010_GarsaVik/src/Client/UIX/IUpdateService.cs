@@ -10,7 +10,7 @@ namespace Client.UIX
     /// </summary>
     internal interface IUpdateService
     {
-        WebClient QuoteEditor();
+        WebClient CreateWebClient();
 
         bool? CloseDrive(ref string url, ref Version version);
 

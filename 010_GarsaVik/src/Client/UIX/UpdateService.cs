@@ -134,7 +134,7 @@ namespace Client.UIX
             File.Delete(path);
         }
 
-        public WebClient QuoteEditor()
+        public WebClient CreateWebClient()
         {
             this.webClient = new WebClient();
 

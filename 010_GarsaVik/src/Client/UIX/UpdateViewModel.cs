@@ -272,7 +272,7 @@ namespace Client.UIX
 			Version version = null;
 			try
 			{
-				webClient = updateService.QuoteEditor();
+				webClient = updateService.CreateWebClient();
 				bool? result = updateService.CloseDrive(ref url, ref version);
 				if (result == true)
 				{
