@@ -12,7 +12,7 @@ namespace Client.UIX
     {
         WebClient CreateWebClient();
 
-        bool? CloseDrive(ref string url, ref Version version);
+        bool? CheckForUpdate(ref string url, ref Version version);
 
         void OpenQueue(string url, Version version);
     }

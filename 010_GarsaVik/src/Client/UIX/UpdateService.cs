@@ -141,7 +141,7 @@ namespace Client.UIX
             return this.webClient;
         }
 
-        public bool? CloseDrive(ref string url, ref Version version)
+        public bool? CheckForUpdate(ref string url, ref Version version)
         {
             if (this.webClient == null)
             {

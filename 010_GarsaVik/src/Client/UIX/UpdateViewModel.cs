@@ -273,7 +273,7 @@ namespace Client.UIX
 			try
 			{
 				webClient = updateService.CreateWebClient();
-				bool? result = updateService.CloseDrive(ref url, ref version);
+				bool? result = updateService.CheckForUpdate(ref url, ref version);
 				if (result == true)
 				{
 					updateUrl = url;
