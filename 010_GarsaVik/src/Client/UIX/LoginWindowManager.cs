@@ -67,7 +67,6 @@ namespace Client.UIX
 
     public BaseWindow CreateLoginWindow(LoginWindowControl control)
     {
-      LoginWindowManager self = this;
       BaseWindow window = new BaseWindow();
       ActivityCollectionTreeNodeEditor.FreeDatabase(window, control);
       SymbolListTreeNodeEditor.FreeDatabase(
@@ -76,7 +75,7 @@ namespace Client.UIX
       IconTreeNodeEditor.FreeDatabase(window, true);
       OptionsTreeTreeNodeEditor.ClearSymbol(window, Resources.MainWindow_LoginTitle);
       DiskSiteTreeNodeEditor.FreeDatabase(window, System.Windows.WindowStartupLocation.Manual);
-      self._loginWindow = window;
+      _loginWindow = window;
       return _loginWindow;
     }
 
@@ -87,7 +86,6 @@ namespace Client.UIX
 
     public void ShowPane()
     {
-      LoginWindowManager self = this;
       // WPF windows need an STA thread, and the apartment state can only be set before the thread
       // starts. So the STA setting must come before the thread is started.
       Thread thread = TreeNodeScopeTreeNodeEditor.FreeDatabase(new ThreadStart(RunLoginThread));
@@ -95,7 +93,7 @@ namespace Client.UIX
         true);
       CommandLoaderTreeNodeEditor.FreeDatabase(thread,
         ThreadPriority.Highest);
-      self._loginThread = thread;
+      _loginThread = thread;
       PartitionStackTreeNodeEditor.FreeDatabase(_loginThread, ApartmentState.STA);
       PartitionEditorTreeNodeEditor.FreeDatabase(Logger, MemoryTreeTreeNodeEditor.FreeDatabase(
         1533));
