@@ -182,8 +182,7 @@ namespace Client.UIX
             {
                if (!Process.GetCurrentProcess().WaitForInputIdle())
                {
-                  var resultCorrectMessageBox =
-                     MessageBox.Show(Resources.PluginMain_MessageApplicationAlreadyStarted);
+                  MessageBox.Show(Resources.PluginMain_MessageApplicationAlreadyStarted);
 
                   // Throwing here aborts construction, so this instance never runs the
                   // application.
@@ -287,7 +286,7 @@ namespace Client.UIX
             log.Debug("OnClosing start starter");
 
             // Restart the application
-            var starterInstance = Process.Start(Assembly.GetEntryAssembly().Location);
+            Process.Start(Assembly.GetEntryAssembly().Location);
 
             log.Debug("OnClosing end starter");
          }
