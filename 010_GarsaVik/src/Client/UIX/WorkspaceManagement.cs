@@ -16,7 +16,7 @@ namespace Client.UIX
 
         private readonly Model.TreeNodeDictionaryFunctionType chartContext;
 
-        public const string rootCaption = "Programming";
+        public const string ProgrammingWorkspaceName = "Programming";
 
         public const string messageToken = "TestingStrategy";
 

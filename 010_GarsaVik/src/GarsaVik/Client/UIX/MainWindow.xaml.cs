@@ -79,7 +79,7 @@ namespace GarsaVik.Client.UIX
 
         // The workspaces whose tabs are marked as the programming group's: programming and the
         // testing reports (the testing context names the strategy testing one).
-        private const string ProgrammingTab = WorkspaceManagement.rootCaption;
+        private const string ProgrammingTab = WorkspaceManagement.ProgrammingWorkspaceName;
 
         private const string EditorsTab = WorkspaceManagement.reasonLength;
 
