@@ -70,7 +70,7 @@ namespace Client.DataLayer
 		/// </summary>
 		internal static string InsertMenuItem(string name, IDbConnection connection)
 		{
-			ActivityOptions query = XmlFileCollection.PublishProject();
+			ActivityOptions query = SettingsQueryFactory.PublishProject();
 			List<string> values = Enumerable.ToList<string>(SqlQueryExtensions.FreeDatabase<string>(connection, query.FreeComponent(name), null, true, default(int?), default(CommandType?)));
 			if (PartitionTypeTreeNodeEditor.FreeDatabase(values) == 1)
 			{
@@ -98,13 +98,13 @@ namespace Client.DataLayer
 		/// </summary>
 		internal static void SaveQueue(string name, string value, IDbConnection connection)
 		{
-			AspectList update = XmlFileCollection.SearchStream();
+			AspectList update = SettingsQueryFactory.SearchStream();
 			int affected = SqlQueryExtensions.ClearSymbol(connection, update.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
 			if (affected != 0)
 			{
 				return;
 			}
-			ProjectContext insert = XmlFileCollection.ResolveAddin();
+			ProjectContext insert = SettingsQueryFactory.ResolveAddin();
 			SqlQueryExtensions.ClearSymbol(connection, insert.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
 		}
 

@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Static factory for the settings read, update and insert builders.
 	/// </summary>
-	internal sealed class XmlFileCollection : OptionsInvoker
+	internal sealed class SettingsQueryFactory : OptionsInvoker
 	{
-		public XmlFileCollection()
+		public SettingsQueryFactory()
 		{
 		}
 
