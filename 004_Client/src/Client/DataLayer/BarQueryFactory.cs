@@ -7,7 +7,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Factory for the bar query builders; each call returns a new builder.
 	/// </summary>
-	internal sealed class BarQueryFactory : OptionsInvoker
+	internal sealed class BarQueryFactory : QueryFactoryBase
 	{
 		public static ActivatorHelper CloseDrive()
 		{

@@ -6,7 +6,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Factory for the instrument query builders.
 	/// </summary>
-	internal sealed class InstrumentQueryFactory : OptionsInvoker
+	internal sealed class InstrumentQueryFactory : QueryFactoryBase
 	{
 		public static ActionInfo TestVector()
 		{

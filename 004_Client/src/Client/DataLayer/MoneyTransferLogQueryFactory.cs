@@ -8,7 +8,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Static factory for the money transfer query builders; each call returns a fresh instance.
 	/// </summary>
-	internal sealed class MoneyTransferLogQueryFactory : OptionsInvoker
+	internal sealed class MoneyTransferLogQueryFactory : QueryFactoryBase
 	{
 		public MoneyTransferLogQueryFactory()
 		{

@@ -9,7 +9,7 @@ namespace Client.DataLayer
 	/// Static factory for the position and paging query builders; every call creates a new
 	/// instance.
 	/// </summary>
-	internal sealed class PositionQueryFactory : OptionsInvoker
+	internal sealed class PositionQueryFactory : QueryFactoryBase
 	{
 		public PositionQueryFactory()
 		{

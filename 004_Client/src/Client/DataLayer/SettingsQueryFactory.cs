@@ -8,7 +8,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Static factory for the settings read, update and insert builders.
 	/// </summary>
-	internal sealed class SettingsQueryFactory : OptionsInvoker
+	internal sealed class SettingsQueryFactory : QueryFactoryBase
 	{
 		public SettingsQueryFactory()
 		{

@@ -8,7 +8,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Static factory for the tool style query builders.
 	/// </summary>
-	internal sealed class ToolStyleQueryFactory : OptionsInvoker
+	internal sealed class ToolStyleQueryFactory : QueryFactoryBase
 	{
 		public ToolStyleQueryFactory()
 		{

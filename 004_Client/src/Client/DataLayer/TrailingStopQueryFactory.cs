@@ -5,7 +5,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Factory for the trailing-stop query builders.
 	/// </summary>
-	internal sealed class TrailingStopQueryFactory : OptionsInvoker
+	internal sealed class TrailingStopQueryFactory : QueryFactoryBase
 	{
 		public static WindowSerializer CheckCondition()
 		{

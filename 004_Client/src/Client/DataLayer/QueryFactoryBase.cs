@@ -3,7 +3,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Base of the static factories that hand out the query builders.
     /// </summary>
-    internal abstract class OptionsInvoker
+    internal abstract class QueryFactoryBase
     {
     }
 }
