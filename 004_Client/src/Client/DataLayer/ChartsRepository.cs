@@ -96,7 +96,7 @@ namespace Client.DataLayer
 
         private IChart LoadChart(IDbConnection connection, Guid chartId, IInstrumentsProcessor period, IBarSeriesFactory seriesFactory, IIndicatorsManager indicatorsManager, IEnumerable<IChartTool> tools)
         {
-            var queries = DockingPaneHelper.FreeComponent();
+            var queries = ChartQueryFactory.FreeComponent();
             var chartDto = connection.FreeDatabase<ChartDTO>(queries.FreeComponent(chartId)).FirstOrDefault();
             if (chartDto != null)
                 return ChartStateMapper.ToChartInfo(chartDto, services, period, seriesFactory, indicatorsManager, tools);
@@ -109,7 +109,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public int EnableStore(IDbConnection connection, Guid chartId)
 		{
-            var queries = DockingPaneHelper.FreeComponent();
+            var queries = ChartQueryFactory.FreeComponent();
 
 		    lock (syncRoot)
                 return connection.FreeDatabase<int>(
@@ -182,7 +182,7 @@ namespace Client.DataLayer
                     using (var connection = versionList.ReduceAssistant(DataBaseType.Client))
                     {
                         DeleteTools(connection, chartId);
-                        var query = DockingPaneHelper.SortProcess().FreeComponent(chartId);
+                        var query = ChartQueryFactory.SortProcess().FreeComponent(chartId);
                         connection.ClearSymbol(query);
                     }
                 });

@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// Static factory for the chart and function-type query builders; each call returns a fresh
 	/// instance.
 	/// </summary>
-	internal sealed class DockingPaneHelper
+	internal sealed class ChartQueryFactory
 	{
-		public DockingPaneHelper()
+		public ChartQueryFactory()
 		{
 		}
 
