@@ -80,7 +80,7 @@ namespace Client.DataLayer
 
         private IEnumerable<IChartTool> LoadTools(IDbConnection connection, Guid chartId)
         {
-            var query = AssemblyDesigner.FreeComponent().FreeComponent(chartId);
+            var query = ChartToolQueryFactory.FreeComponent().FreeComponent(chartId);
             var dtos = connection.FreeDatabase<ChartToolDTO>(query).ToArray();
             var result = ProjectQueueTreeNodeEditor.FreeDatabase();
             foreach (var dto in dtos)
@@ -231,7 +231,7 @@ namespace Client.DataLayer
                 {
                     using (var connection = versionList.ReduceAssistant(DataBaseType.Client))
                     {
-                        var query = AssemblyDesigner.SortProcess().FreeDatabase(chartId);
+                        var query = ChartToolQueryFactory.SortProcess().FreeDatabase(chartId);
                         connection.ClearSymbol(query);
                     }
                 });
@@ -239,7 +239,7 @@ namespace Client.DataLayer
 
         private static void DeleteTools(IDbConnection connection, Guid chartId)
         {
-            var query = AssemblyDesigner.SortProcess().FreeComponent(chartId);
+            var query = ChartToolQueryFactory.SortProcess().FreeComponent(chartId);
             connection.ClearSymbol(query);
         }
 
@@ -258,8 +258,8 @@ namespace Client.DataLayer
                 var amount = 0;
                 using (var connection = versionList.ReduceAssistant(DataBaseType.Client))
                 {
-                    var insertQueries = AssemblyDesigner.FreeDatabase();
-                    var updateQueries = AssemblyDesigner.ClearSymbol();
+                    var insertQueries = ChartToolQueryFactory.FreeDatabase();
+                    var updateQueries = ChartToolQueryFactory.ClearSymbol();
                     lock (syncRoot)
 					{
 						var dto = ChartToolMapper.ConnectBookmark(tool);

@@ -5,9 +5,9 @@ namespace Client.DataLayer
     /// <summary>
     /// Factory for the query builders in this file.
     /// </summary>
-    internal sealed class AssemblyDesigner
+    internal sealed class ChartToolQueryFactory
     {
-        public AssemblyDesigner()
+        public ChartToolQueryFactory()
         { }
 
         public static TextFileDesigner FreeComponent()
