@@ -15,9 +15,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public static EmulatorManager FreeComponent()
+		public static ChartByIdQueries FreeComponent()
 		{
-			return new EmulatorManager();
+			return new ChartByIdQueries();
 		}
 
 		public static ProjectConverter FreeDatabase()

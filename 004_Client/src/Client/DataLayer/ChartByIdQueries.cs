@@ -10,9 +10,9 @@ namespace Client.DataLayer
 	/// Two statements share the same single-Guid argument shape and differ only in the text they
 	/// select.
 	/// </summary>
-	internal sealed class EmulatorManager
+	internal sealed class ChartByIdQueries
 	{
-		public EmulatorManager()
+		public ChartByIdQueries()
 		{
 		}
 
