@@ -30,9 +30,9 @@ namespace Client.DataLayer
 			return new ProcessStack();
 		}
 
-		public static AspectSerializer SortProcess()
+		public static DeleteChartQuery SortProcess()
 		{
-			return new AspectSerializer();
+			return new DeleteChartQuery();
 		}
 	}
 }

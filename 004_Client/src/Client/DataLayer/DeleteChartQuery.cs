@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Wraps one Guid in a function-type argument holder for its stored statement.
 	/// </summary>
-	internal sealed class AspectSerializer
+	internal sealed class DeleteChartQuery
 	{
-		public AspectSerializer()
+		public DeleteChartQuery()
 		{
 		}
 
