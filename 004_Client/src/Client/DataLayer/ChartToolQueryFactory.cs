@@ -10,9 +10,9 @@ namespace Client.DataLayer
         public ChartToolQueryFactory()
         { }
 
-        public static TextFileDesigner FreeComponent()
+        public static GetChartToolsQuery FreeComponent()
         {
-            return new TextFileDesigner();
+            return new GetChartToolsQuery();
         }
 
         public static BookmarkProvider FreeDatabase()

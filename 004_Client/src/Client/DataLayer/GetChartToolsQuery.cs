@@ -10,9 +10,9 @@ namespace Client.DataLayer
 	/// Builds a query keyed by a single Guid; the statement text is looked up by number at call
 	/// time.
 	/// </summary>
-	internal sealed class TextFileDesigner
+	internal sealed class GetChartToolsQuery
 	{
-		public TextFileDesigner()
+		public GetChartToolsQuery()
 		{
 		}
 
