@@ -15,9 +15,9 @@ namespace Client.DataLayer
             return new GetChartToolsQuery();
         }
 
-        public static BookmarkProvider FreeDatabase()
+        public static InsertChartToolQuery FreeDatabase()
         {
-            return new BookmarkProvider();
+            return new InsertChartToolQuery();
         }
 
         public static GroupSettings ClearSymbol()

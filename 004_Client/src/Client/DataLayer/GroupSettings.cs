@@ -13,7 +13,7 @@ namespace Client.DataLayer
 		}
 
 		/// <summary>
-		/// Same argument order as BookmarkProvider, but a different stored statement is selected.
+		/// Same argument order as InsertChartToolQuery, but a different stored statement is selected.
 		/// </summary>
 		public SqlQuery FreeComponent(Guid chartId, ChartToolDTO tool)
 		{

@@ -6,9 +6,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-	internal sealed class BookmarkProvider
+	internal sealed class InsertChartToolQuery
 	{
-		public BookmarkProvider()
+		public InsertChartToolQuery()
 		{
 		}
 
