@@ -20,9 +20,9 @@ namespace Client.DataLayer
             return new InsertChartToolQuery();
         }
 
-        public static GroupSettings ClearSymbol()
+        public static UpdateChartToolQuery ClearSymbol()
         {
-            return new GroupSettings();
+            return new UpdateChartToolQuery();
         }
 
         public static ServerQueue SortProcess()

@@ -6,9 +6,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-	internal sealed class GroupSettings
+	internal sealed class UpdateChartToolQuery
 	{
-		public GroupSettings()
+		public UpdateChartToolQuery()
 		{
 		}
 
