@@ -25,15 +25,15 @@ namespace Client.DataLayer
             return new UpdateChartToolQuery();
         }
 
-        public static ServerQueue SortProcess()
+        public static DeleteChartToolQueries SortProcess()
         {
-            return new ServerQueue();
+            return new DeleteChartToolQueries();
         }
     }
 
-    internal sealed class ServerQueue
+    internal sealed class DeleteChartToolQueries
     {
-        public ServerQueue()
+        public DeleteChartToolQueries()
         { }
 
         public SqlQuery FreeComponent(Guid id)
