@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class BarQueryFactory : QueryFactoryBase
 	{
-		public static ActivatorHelper CloseDrive()
+		public static GetBarSeriesIdsQuery CloseDrive()
 		{
-			return new ActivatorHelper();
+			return new GetBarSeriesIdsQuery();
 		}
 
 		public static PageProvider OpenQueue()

@@ -7,7 +7,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Enums are cast to int, like in ContextEditor.
 	/// </summary>
-	internal sealed class ActivatorHelper
+	internal sealed class GetBarSeriesIdsQuery
 	{
 		public SqlQuery FreeComponent(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
