@@ -29,9 +29,9 @@ namespace Client.DataLayer
 			return new ClientFactory();
 		}
 
-		public static ContextEditor ExtractAction()
+		public static DeleteBarSeriesQuery ExtractAction()
 		{
-			return new ContextEditor();
+			return new DeleteBarSeriesQuery();
 		}
 
 		public static BookmarkConverter ExtractMethod()

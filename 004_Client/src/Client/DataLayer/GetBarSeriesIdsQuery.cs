@@ -5,7 +5,7 @@ using GarsaVik.Model.MarketData;
 namespace Client.DataLayer
 {
 	/// <summary>
-	/// Enums are cast to int, like in ContextEditor.
+	/// Enums are cast to int, like in DeleteBarSeriesQuery.
 	/// </summary>
 	internal sealed class GetBarSeriesIdsQuery
 	{

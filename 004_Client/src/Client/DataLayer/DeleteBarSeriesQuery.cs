@@ -7,7 +7,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Binds enums as ints so the parameters match integer columns.
 	/// </summary>
-	internal sealed class ContextEditor
+	internal sealed class DeleteBarSeriesQuery
 	{
 		public SqlQuery FreeComponent(Guid id, Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
