@@ -24,9 +24,9 @@ namespace Client.DataLayer
 			return new ServerSerializer();
 		}
 
-		public static ClientFactory AttachOutline()
+		public static InsertBarsQuery AttachOutline()
 		{
-			return new ClientFactory();
+			return new InsertBarsQuery();
 		}
 
 		public static DeleteBarSeriesQuery ExtractAction()

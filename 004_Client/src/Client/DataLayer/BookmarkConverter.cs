@@ -4,7 +4,7 @@ using GarsaVik.Client.DataLayer.DTO;
 namespace Client.DataLayer
 {
 	/// <summary>
-	/// Builds the same single-bar insert as ClientFactory, with the arguments in reverse order.
+	/// Builds the same single-bar insert as InsertBarsQuery, with the arguments in reverse order.
 	/// </summary>
 	internal sealed class BookmarkConverter
 	{

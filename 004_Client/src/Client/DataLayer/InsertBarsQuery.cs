@@ -4,7 +4,7 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-	internal sealed class ClientFactory
+	internal sealed class InsertBarsQuery
 	{
 		/// <summary>
 		/// The leading DEFAULT lets the database generate the row key.
