@@ -34,9 +34,9 @@ namespace Client.DataLayer
 			return new DeleteBarSeriesQuery();
 		}
 
-		public static BookmarkConverter ExtractMethod()
+		public static InsertBarQuery ExtractMethod()
 		{
-			return new BookmarkConverter();
+			return new InsertBarQuery();
 		}
 
 		public static ImageFactory DisconnectPciture()

@@ -6,7 +6,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Builds the same single-bar insert as InsertBarsQuery, with the arguments in reverse order.
 	/// </summary>
-	internal sealed class BookmarkConverter
+	internal sealed class InsertBarQuery
 	{
 		public SqlQuery FreeComponent(Guid instrumentId, BarDTO bar)
 		{
