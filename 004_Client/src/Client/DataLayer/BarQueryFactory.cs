@@ -19,9 +19,9 @@ namespace Client.DataLayer
 			return new PageProvider();
 		}
 
-		public static ServerSerializer SortSolution()
+		public static GetBarsInRangeQuery SortSolution()
 		{
-			return new ServerSerializer();
+			return new GetBarsInRangeQuery();
 		}
 
 		public static InsertBarsQuery AttachOutline()

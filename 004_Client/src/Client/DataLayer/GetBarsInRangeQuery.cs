@@ -5,7 +5,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// From, To and InstrumentId are bound as parameters.
 	/// </summary>
-	internal sealed class ServerSerializer
+	internal sealed class GetBarsInRangeQuery
 	{
 		public SqlQuery FreeComponent(DateTime from, DateTime to, Guid instrumentId)
 		{
