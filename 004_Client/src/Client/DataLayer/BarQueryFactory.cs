@@ -39,9 +39,9 @@ namespace Client.DataLayer
 			return new InsertBarQuery();
 		}
 
-		public static ImageFactory DisconnectPciture()
+		public static DeleteBarsInRangeQuery DisconnectPciture()
 		{
-			return new ImageFactory();
+			return new DeleteBarsInRangeQuery();
 		}
 	}
 }

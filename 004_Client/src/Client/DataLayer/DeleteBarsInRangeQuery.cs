@@ -2,9 +2,9 @@ using System;
 
 namespace Client.DataLayer
 {
-    internal sealed class ImageFactory
+    internal sealed class DeleteBarsInRangeQuery
     {
-        public ImageFactory()
+        public DeleteBarsInRangeQuery()
         { }
 
         public SqlQuery FreeComponent(Guid id, DateTime from, DateTime to)
