@@ -14,9 +14,9 @@ namespace Client.DataLayer
 			return new GetBarSeriesIdsQuery();
 		}
 
-		public static PageProvider OpenQueue()
+		public static DeleteBarsQuery OpenQueue()
 		{
-			return new PageProvider();
+			return new DeleteBarsQuery();
 		}
 
 		public static GetBarsInRangeQuery SortSolution()

@@ -2,9 +2,9 @@ using System;
 
 namespace Client.DataLayer
 {
-    internal sealed class PageProvider
+    internal sealed class DeleteBarsQuery
     {
-        public PageProvider()
+        public DeleteBarsQuery()
         { }
 
         /// <summary>
