@@ -5,7 +5,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Binds instrument, timestamp and time range from the change record.
 	/// </summary>
-	internal sealed class CommandLoader
+	internal sealed class DeleteChangedBarsQuery
 	{
 		public SqlQuery FreeComponent(BarChangedDTO barChanged)
 		{
