@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public static ProjectContext ResolveAddin()
+		public static InsertSettingQuery ResolveAddin()
 		{
-			return new ProjectContext();
+			return new InsertSettingQuery();
 		}
 
 		public static AspectList SearchStream()

@@ -104,7 +104,7 @@ namespace Client.DataLayer
 			{
 				return;
 			}
-			ProjectContext insert = SettingsQueryFactory.ResolveAddin();
+			InsertSettingQuery insert = SettingsQueryFactory.ResolveAddin();
 			SqlQueryExtensions.ClearSymbol(connection, insert.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
 		}
 

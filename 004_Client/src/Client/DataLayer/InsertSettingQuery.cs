@@ -1,6 +1,6 @@
 namespace Client.DataLayer
 {
-	internal sealed class ProjectContext
+	internal sealed class InsertSettingQuery
 	{
 		/// <summary>
 		/// Public so other code can reuse the settings insert text.
