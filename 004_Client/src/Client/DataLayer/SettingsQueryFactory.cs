@@ -19,9 +19,9 @@ namespace Client.DataLayer
 			return new InsertSettingQuery();
 		}
 
-		public static AspectList SearchStream()
+		public static UpdateSettingQuery SearchStream()
 		{
-			return new AspectList();
+			return new UpdateSettingQuery();
 		}
 
 		public static ActivityOptions PublishProject()

@@ -98,7 +98,7 @@ namespace Client.DataLayer
 		/// </summary>
 		internal static void SaveQueue(string name, string value, IDbConnection connection)
 		{
-			AspectList update = SettingsQueryFactory.SearchStream();
+			UpdateSettingQuery update = SettingsQueryFactory.SearchStream();
 			int affected = SqlQueryExtensions.ClearSymbol(connection, update.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
 			if (affected != 0)
 			{

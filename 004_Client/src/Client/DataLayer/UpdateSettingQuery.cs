@@ -8,11 +8,11 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Updating by name alone means a call on a missing name changes zero rows.
 	/// </summary>
-	internal sealed class AspectList
+	internal sealed class UpdateSettingQuery
 	{
 		public const string versionList = "UPDATE Settings SET ValueSettings = @Value WHERE NameSettings = @Property";
 
-		public AspectList()
+		public UpdateSettingQuery()
 		{
 		}
 
