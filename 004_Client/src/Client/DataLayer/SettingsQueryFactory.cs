@@ -24,9 +24,9 @@ namespace Client.DataLayer
 			return new UpdateSettingQuery();
 		}
 
-		public static ActivityOptions PublishProject()
+		public static GetSettingQuery PublishProject()
 		{
-			return new ActivityOptions();
+			return new GetSettingQuery();
 		}
 	}
 }

@@ -70,7 +70,7 @@ namespace Client.DataLayer
 		/// </summary>
 		internal static string InsertMenuItem(string name, IDbConnection connection)
 		{
-			ActivityOptions query = SettingsQueryFactory.PublishProject();
+			GetSettingQuery query = SettingsQueryFactory.PublishProject();
 			List<string> values = Enumerable.ToList<string>(SqlQueryExtensions.FreeDatabase<string>(connection, query.FreeComponent(name), null, true, default(int?), default(CommandType?)));
 			if (PartitionTypeTreeNodeEditor.FreeDatabase(values) == 1)
 			{

@@ -5,9 +5,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-	internal sealed class ActivityOptions
+	internal sealed class GetSettingQuery
 	{
-		public ActivityOptions()
+		public GetSettingQuery()
 		{
 		}
 
