@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public static NetworkInvoker ReduceAssistant()
+		public static GetAllToolStylesQuery ReduceAssistant()
 		{
-			return new NetworkInvoker();
+			return new GetAllToolStylesQuery();
 		}
 
 		public static LineProvider InsertDatabase()

@@ -8,9 +8,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Builds a statement that takes no parameters.
 	/// </summary>
-	internal sealed class NetworkInvoker
+	internal sealed class GetAllToolStylesQuery
 	{
-		public NetworkInvoker()
+		public GetAllToolStylesQuery()
 		{
 		}
 
