@@ -19,9 +19,9 @@ namespace Client.DataLayer
 			return new GetAllToolStylesQuery();
 		}
 
-		public static LineProvider InsertDatabase()
+		public static InsertToolStyleQuery InsertDatabase()
 		{
-			return new LineProvider();
+			return new InsertToolStyleQuery();
 		}
 
 		public static StubOptions QuoteEditor()

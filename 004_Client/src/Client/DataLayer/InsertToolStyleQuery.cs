@@ -5,9 +5,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-	internal sealed class LineProvider
+	internal sealed class InsertToolStyleQuery
 	{
-		public LineProvider()
+		public InsertToolStyleQuery()
 		{
 		}
 
