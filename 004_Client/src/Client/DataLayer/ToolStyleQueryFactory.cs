@@ -24,9 +24,9 @@ namespace Client.DataLayer
 			return new InsertToolStyleQuery();
 		}
 
-		public static StubOptions QuoteEditor()
+		public static UpdateToolStyleQuery QuoteEditor()
 		{
-			return new StubOptions();
+			return new UpdateToolStyleQuery();
 		}
 	}
 }

@@ -5,9 +5,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-	internal sealed class StubOptions
+	internal sealed class UpdateToolStyleQuery
 	{
-		public StubOptions()
+		public UpdateToolStyleQuery()
 		{
 		}
 
