@@ -60,7 +60,7 @@ namespace Client.Loader
 
                 loader.SplitAddin(application.AppCreated);
             }
-            catch (PcitureToken)
+            catch (ApplicationAlreadyStartedException)
             {
             }
             catch (CreateProxyException ex)

@@ -186,7 +186,7 @@ namespace Client.UIX
 
                   // Throwing here aborts construction, so this instance never runs the
                   // application.
-                  throw new PcitureToken();
+                  throw new ApplicationAlreadyStartedException();
                }
             }
          }

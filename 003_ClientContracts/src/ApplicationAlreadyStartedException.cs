@@ -4,22 +4,22 @@ using System.Runtime.Serialization;
 namespace Client.Contracts
 {
     [Serializable()]
-    public sealed class PcitureToken : Exception
+    public sealed class ApplicationAlreadyStartedException : Exception
     {
         /// <summary>
         /// The default message is looked up at construction rather than hard-coded.
         /// </summary>
-        public PcitureToken()
+        public ApplicationAlreadyStartedException()
             : base(ComponentLayout.FreeDatabase(33))
         {
         }
 
-        public PcitureToken(string message)
+        public ApplicationAlreadyStartedException(string message)
             : base(message)
         {
         }
 
-        public PcitureToken(string message, Exception inner)
+        public ApplicationAlreadyStartedException(string message, Exception inner)
             : base(message, inner)
         {
         }
@@ -28,7 +28,7 @@ namespace Client.Contracts
         /// Deserialization calls this constructor; without it, a serialized instance cannot be
         /// restored.
         /// </summary>
-        protected PcitureToken
+        protected ApplicationAlreadyStartedException
             (SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
