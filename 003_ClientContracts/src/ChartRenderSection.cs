@@ -51,9 +51,9 @@ namespace Client.Contracts
 
         public event ConfigFactory versionList { add { RenderItemSelected += value; } remove { RenderItemSelected -= value; } }
 
-        public void SplitAddin(object sender, OutlineToken args) { Invoke(sender, args); }
+        public void SplitAddin(object sender, IndicatorsLinkedEventArgs args) { Invoke(sender, args); }
 
-        public void Invoke(object sender, OutlineToken args)
+        public void Invoke(object sender, IndicatorsLinkedEventArgs args)
         {
             ConfigFactory handler = eventHandler;
             if (handler != null)
@@ -61,12 +61,12 @@ namespace Client.Contracts
         }
     }
 
-    public sealed class OutlineToken: EventArgs
+    public sealed class IndicatorsLinkedEventArgs: EventArgs
     {
         private string owner;
         private string ma;
 
-        public OutlineToken(string owner, string ma)
+        public IndicatorsLinkedEventArgs(string owner, string ma)
         {
             this.OwnerIndicatorHeader = owner;
             this.MaIndicatorHeader = ma;

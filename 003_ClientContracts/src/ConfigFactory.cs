@@ -1,3 +1,3 @@
 namespace Client.Contracts {
-    public delegate void ConfigFactory(object sender, OutlineToken e);
+    public delegate void ConfigFactory(object sender, IndicatorsLinkedEventArgs e);
 }

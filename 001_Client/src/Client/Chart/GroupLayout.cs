@@ -564,7 +564,7 @@ namespace Client.Chart
 
             this.ArrangeBlocks();
         }
-        private void OnIndicatorsLinked(object sender, Client.Contracts.OutlineToken e)
+        private void OnIndicatorsLinked(object sender, Client.Contracts.IndicatorsLinkedEventArgs e)
         {
             this.LinkIndicatorScales(e.OwnerIndicatorHeader, e.MaIndicatorHeader);
         }

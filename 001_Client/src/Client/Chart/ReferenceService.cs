@@ -133,7 +133,7 @@ namespace Client.Chart
 
 			ChartRenderSection priceStream = Chart.RenderSections.FirstOrDefault(IsIndicatorSection);
 			if (priceStream != null) priceStream.SplitAddin(indicator.IndicatorModel, 
-				new OutlineToken(contentViewModel.Header, indicator.Header));
+				new IndicatorsLinkedEventArgs(contentViewModel.Header, indicator.Header));
 		}
 
 		/// <summary>
