@@ -5,7 +5,7 @@ namespace Client.Contracts
 
     public sealed class ChartRenderSection
     {
-        private ConfigFactory eventHandler;
+        private IndicatorsLinkedEventHandler eventHandler;
 
         public ChartRenderSection(Guid id, IRenderItem renderItemMain, IRenderItem renderItemVAxis)
         {
@@ -23,39 +23,39 @@ namespace Client.Contracts
 
         public IRenderItem RenderItemVAxis { get; private set; }
 
-        public event ConfigFactory RenderItemSelected
+        public event IndicatorsLinkedEventHandler RenderItemSelected
         {
             add
             {
-                ConfigFactory prev;
-                ConfigFactory loc = eventHandler;
+                IndicatorsLinkedEventHandler prev;
+                IndicatorsLinkedEventHandler loc = eventHandler;
                 do
                 {
                     prev = loc;
-                    ConfigFactory handler = (ConfigFactory)Delegate.Combine(prev, value);
-                    loc = System.Threading.Interlocked.CompareExchange<ConfigFactory>(ref eventHandler, handler, prev);
+                    IndicatorsLinkedEventHandler handler = (IndicatorsLinkedEventHandler)Delegate.Combine(prev, value);
+                    loc = System.Threading.Interlocked.CompareExchange<IndicatorsLinkedEventHandler>(ref eventHandler, handler, prev);
                 } while (loc != prev);
             }
             remove
             {
-                ConfigFactory prev;
-                ConfigFactory loc = eventHandler;
+                IndicatorsLinkedEventHandler prev;
+                IndicatorsLinkedEventHandler loc = eventHandler;
                 do
                 {
                     prev = loc;
-                    ConfigFactory handler = (ConfigFactory)Delegate.Remove(prev, value);
-                    loc = System.Threading.Interlocked.CompareExchange<ConfigFactory>(ref eventHandler, handler, prev);
+                    IndicatorsLinkedEventHandler handler = (IndicatorsLinkedEventHandler)Delegate.Remove(prev, value);
+                    loc = System.Threading.Interlocked.CompareExchange<IndicatorsLinkedEventHandler>(ref eventHandler, handler, prev);
                 } while (loc != prev);
             }
         }
 
-        public event ConfigFactory versionList { add { RenderItemSelected += value; } remove { RenderItemSelected -= value; } }
+        public event IndicatorsLinkedEventHandler versionList { add { RenderItemSelected += value; } remove { RenderItemSelected -= value; } }
 
         public void SplitAddin(object sender, IndicatorsLinkedEventArgs args) { Invoke(sender, args); }
 
         public void Invoke(object sender, IndicatorsLinkedEventArgs args)
         {
-            ConfigFactory handler = eventHandler;
+            IndicatorsLinkedEventHandler handler = eventHandler;
             if (handler != null)
                 handler(sender, args);
         }

@@ -1,3 +1,0 @@
-namespace Client.Contracts {
-    public delegate void ConfigFactory(object sender, IndicatorsLinkedEventArgs e);
-}

@@ -1,0 +1,3 @@
+namespace Client.Contracts {
+    public delegate void IndicatorsLinkedEventHandler(object sender, IndicatorsLinkedEventArgs e);
+}
