@@ -119,7 +119,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
                 // Запоминаем выбранную Ts.
                 ViewModel.PropertyChanged += DisablePciture;
                 // Востанавливаем состояния ветвей дерева ТС/фунционала.
-                ViewModel.Items.CollectionChanged += RebuildVector;
+                ViewModel.Items.CollectionChanged += RestoreExpandedStates;
                 MefHost.ShowResource(ViewModel);
 
                 _control = new FileExplorerView(ViewModel);
@@ -169,7 +169,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
             }
         }
 
-        private void RebuildVector(Object sender, NotifyCollectionChangedEventArgs e)
+        private void RestoreExpandedStates(Object sender, NotifyCollectionChangedEventArgs e)
         {
             // Changes are ignored until at least 4 items exist. The handler stays attached, so a
             // later change tries again.
@@ -196,7 +196,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
 
             // Detaching after the first restore stops later changes to Items from overwriting the
             // user's expansion state.
-            ViewModel.Items.CollectionChanged -= RebuildVector;
+            ViewModel.Items.CollectionChanged -= RestoreExpandedStates;
         }
 
         protected override void HideXmlFile()
