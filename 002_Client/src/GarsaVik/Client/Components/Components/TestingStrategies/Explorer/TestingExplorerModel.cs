@@ -117,7 +117,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
                 ViewModel = new TestingExplorerViewModel(DomainEventManager, _selectedTradeSystemName,
                     SystemLog, InstrumentsProcessor);
                 // Запоминаем выбранную Ts.
-                ViewModel.PropertyChanged += DisablePciture;
+                ViewModel.PropertyChanged += RememberSelectedTradeSystem;
                 // Востанавливаем состояния ветвей дерева ТС/фунционала.
                 ViewModel.Items.CollectionChanged += RestoreExpandedStates;
                 MefHost.ShowResource(ViewModel);
@@ -146,7 +146,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
 
 
         #region Methods
-        private void DisablePciture(Object sender, PropertyChangedEventArgs e)
+        private void RememberSelectedTradeSystem(Object sender, PropertyChangedEventArgs e)
         {
             // Reacts only to the property named by the looked-up key. A null selection keeps the
             // previously saved name instead of clearing it.
@@ -203,7 +203,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
         {
             base.HideXmlFile();
             // Запоминаем выбранную Ts.
-            ViewModel.PropertyChanged -= DisablePciture;
+            ViewModel.PropertyChanged -= RememberSelectedTradeSystem;
             // Removing a new delegate instance works because delegates compare equal by target and
             // method.
             _control.MouseLeftButtonUp -= new MouseButtonEventHandler(SaveExpandedStates);
