@@ -30,7 +30,7 @@ namespace GarsaVik.Client.Components.Models
         /// from the flat flags, and a null commission flag counts as visible. The handler is
         /// attached only here.
         /// </summary>
-        protected IPositionsTableViewSettingsVm ExtractComponent
+        protected IPositionsTableViewSettingsVm PositionsTableSettings
         {
             get
             {
@@ -86,7 +86,7 @@ namespace GarsaVik.Client.Components.Models
                 ViewModel.Init();
                 // The control is cached, so the view model and view are built once per model
                 // instance.
-                return _control = new HistoryOrdersView(new HistoryOrdersViewContext {Data = ViewModel, Settings = ExtractComponent});
+                return _control = new HistoryOrdersView(new HistoryOrdersViewContext {Data = ViewModel, Settings = PositionsTableSettings});
             }
         }
 
@@ -102,16 +102,16 @@ namespace GarsaVik.Client.Components.Models
             switch (e.PropertyName)
             {
                 case "IsVisibleColumnComment":
-                    _isVisibleColumnComment = ExtractComponent.IsVisibleColumnComment;
+                    _isVisibleColumnComment = PositionsTableSettings.IsVisibleColumnComment;
                     break;
                 case "IsCommissionColumnVisible":
-                    _isCommissionColumnVisible = ExtractComponent.IsCommissionColumnVisible;
+                    _isCommissionColumnVisible = PositionsTableSettings.IsCommissionColumnVisible;
                     break;
                 case "IsOverNightColumnVisible":
-                    _isOverNightColumnVisible = ExtractComponent.IsOverNightColumnVisible;
+                    _isOverNightColumnVisible = PositionsTableSettings.IsOverNightColumnVisible;
                     break;
                 case "IsPipsColumnVisible":
-                    _isPipsColumnVisible = ExtractComponent.IsPipsColumnVisible;
+                    _isPipsColumnVisible = PositionsTableSettings.IsPipsColumnVisible;
                     break;
             }
         }
@@ -119,12 +119,12 @@ namespace GarsaVik.Client.Components.Models
         protected abstract BaseHistoryOrdersVm DeleteTextFile();
 
         /// <summary>
-        /// Reading ExtractComponent here creates the settings if they were never created. The
+        /// Reading PositionsTableSettings here creates the settings if they were never created. The
         /// handler is detached before the base teardown runs.
         /// </summary>
         protected override void HideXmlFile()
         {
-            ExtractComponent.PropertyChanged -= OnSettingsPropertyChanged;
+            PositionsTableSettings.PropertyChanged -= OnSettingsPropertyChanged;
             base.HideXmlFile();
         }
     }

@@ -37,7 +37,7 @@ namespace GarsaVik.Client.Components.Models
         /// </summary>
         public ModelHistoryOrders()
         {
-            ExtractComponent.VisibleContent = Visibility.Visible;
+            PositionsTableSettings.VisibleContent = Visibility.Visible;
         }
         #endregion
 
