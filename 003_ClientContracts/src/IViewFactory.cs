@@ -19,7 +19,7 @@ namespace Client.Contracts {
         /// <summary>
         /// Creates an IViewState, which is disposable and becomes the caller's to dispose.
         /// </summary>
-        IViewState FreeDatabase();
+        IViewState CreateViewState();
         Uri ClearSymbol();
         Type GetTypeOfView {
             get;

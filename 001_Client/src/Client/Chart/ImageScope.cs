@@ -39,7 +39,7 @@ namespace Client.Chart
             get => "ModelMainToolBar";
         }
 
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             // A new model is built on each call, and each one lazily builds its own view.
             return new GarsaVik.Client.Chart.UI.ModelMainToolBar(Caption);

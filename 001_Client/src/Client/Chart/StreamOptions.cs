@@ -42,7 +42,7 @@ namespace Client.Chart
             get => "ModelTesterMainToolBar";
         }
 
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             return new GarsaVik.Client.Chart.UI.ModelTesterMainToolBar(Caption);
         }

@@ -49,7 +49,7 @@ namespace Client.Components
       return null;
     }
 
-    public abstract IViewState FreeDatabase();
+    public abstract IViewState CreateViewState();
 
     public abstract Type GetTypeOfView { get; }
   }
@@ -86,7 +86,7 @@ namespace Client.Components
     /// Creates a new history model on each call and passes it to MefHost.ShowResource before
     /// returning it. Its type must match GetTypeOfView.
     /// </summary>
-    public override IViewState FreeDatabase()
+    public override IViewState CreateViewState()
     {
       var entity = new TestingReportsHistoryModel();
       MefHost.ShowResource(entity);

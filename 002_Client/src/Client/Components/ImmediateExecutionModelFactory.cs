@@ -43,7 +43,7 @@ namespace Client.Components
             }
         }
 
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var model = new ImmediateExecutionModel();
             MefHost.ShowResource(model);

@@ -23,7 +23,7 @@ namespace Client.Components {
         /// <summary>
         /// A new model per call, passed through MefHost.ShowResource before it is returned.
         /// </summary>
-        public override IViewState FreeDatabase() {
+        public override IViewState CreateViewState() {
             var model = new TestingLogsModel();
             MefHost.ShowResource(model);
             return model;

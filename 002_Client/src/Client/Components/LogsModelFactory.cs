@@ -42,7 +42,7 @@ namespace Client.Components
         /// A new model per call, passed through MefHost.ShowResource before it is returned. Its
         /// type must match GetTypeOfView.
         /// </summary>
-        public virtual IViewState FreeDatabase()
+        public virtual IViewState CreateViewState()
         {
             var model = new LogsModel();
             MefHost.ShowResource(model);

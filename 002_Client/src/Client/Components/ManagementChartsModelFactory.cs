@@ -38,7 +38,7 @@ namespace Client.Components
         /// <summary>
         /// The new model is shown through the host first, then returned as the view state.
         /// </summary>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             ManagementChartsModel model = new ManagementChartsModel();
             MefHost.ShowResource(model);

@@ -36,7 +36,7 @@ namespace Client.Components
         public string Description { get { return AssistantManager.FreeDatabase(2683); } }
 
         /// <inheritdoc />
-        public GarsaVik.Client.Contracts.IViewState FreeDatabase()
+        public GarsaVik.Client.Contracts.IViewState CreateViewState()
         {
             // Each call makes a new explorer state and satisfies its imports through MefHost, so
             // it can build its view on the first read of Control.

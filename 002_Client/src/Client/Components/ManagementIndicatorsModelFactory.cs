@@ -36,7 +36,7 @@ namespace Client.Components
         public string Description { get { return AssistantManager.FreeDatabase(2722); } }
 
         /// <inheritdoc />
-        public GarsaVik.Client.Contracts.IViewState FreeDatabase()
+        public GarsaVik.Client.Contracts.IViewState CreateViewState()
         {
             // Each call makes a new ManagementIndicatorsModel and satisfies its imports through
             // MefHost before it is returned.

@@ -52,7 +52,7 @@ namespace Client.Components
         /// A new ManagementParametersModel per call goes through MefHost.ShowResource before it is
         /// returned. Its Control getter later reads _mefHost, which is set only through its import.
         /// </summary>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var viewState = new ManagementParametersModel();
 

@@ -39,7 +39,7 @@ namespace Client.Components
         /// Each call returns a new model, which is passed to MefHost.ShowResource before being
         /// returned.
         /// </summary>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var newPlane = new GarsaVik.Client.Components.Models.Reports.ModelReports(Caption);
             MefHost.ShowResource(newPlane);
@@ -100,7 +100,7 @@ namespace Client.Components
         /// Each call creates a separate ModelIndicators, so favorites and layout start out unset
         /// for that instance.
         /// </summary>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var frontPlane = new GarsaVik.Client.Components.Models.ModelIndicators();
             MefHost.ShowResource(frontPlane);
@@ -155,7 +155,7 @@ namespace Client.Components
             }
         }
 
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var frontPane = new GarsaVik.Client.Components.Models.ModelMarketWatch();
             MefHost.ShowResource(frontPane);
@@ -191,7 +191,7 @@ namespace Client.Components
     [System.ComponentModel.Composition.Export(typeof(IViewFactory))]
     public sealed class ModelPositionWatchFactory : PositionWatchFactoryBase
     {
-        public override IViewState FreeDatabase()
+        public override IViewState CreateViewState()
         {
             var result = new GarsaVik.Client.Components.Models.ModelPositionWatch();
             MefHost.ShowResource(result);

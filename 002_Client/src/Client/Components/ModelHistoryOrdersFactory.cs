@@ -9,7 +9,7 @@ namespace Client.Components {
     /// </summary>
     [Export(typeof(Client.Contracts.IViewFactory))]
     public class ModelHistoryOrdersFactory : HistoryOrdersFactoryBase {
-        public override IViewState FreeDatabase() {
+        public override IViewState CreateViewState() {
             var m = new ModelHistoryOrders();
             MefHost.ShowResource(m);
             return m;

@@ -15,7 +15,7 @@ namespace Client.Components {
                 return typeof(ModelHistoryOrdersReports);
             }
         }
-        public override IViewState FreeDatabase() {
+        public override IViewState CreateViewState() {
             var m = new ModelHistoryOrdersReports();
             MefHost.ShowResource(m);
             return m;

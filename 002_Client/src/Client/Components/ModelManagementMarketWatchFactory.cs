@@ -51,7 +51,7 @@ namespace Client.Components
        /// Each call makes a fresh state and passes it to MefHost.ShowResource before returning it
        /// to the host.
        /// </summary>
-       public IViewState FreeDatabase()
+       public IViewState CreateViewState()
        {
            var viewState = new ModelManagementMarketWatch();
            MefHost.ShowResource(viewState);

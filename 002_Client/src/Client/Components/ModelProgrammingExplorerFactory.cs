@@ -55,7 +55,7 @@ namespace Client.Components
         /// Получить состояние панели
         /// </summary>
         /// <returns></returns>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             // Every call creates a new programming explorer state.
             ModelProgrammingExplorer result = new ModelProgrammingExplorer();

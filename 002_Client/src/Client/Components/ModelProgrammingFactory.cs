@@ -53,7 +53,7 @@ namespace Client.Components
         /// Получить состояние панели
         /// </summary>
         /// <returns></returns>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             // Every call creates a new programming state.
             ModelProgramming result = new ModelProgramming();

@@ -33,7 +33,7 @@ namespace Client.Components
         /// Each call creates a new chart model and passes it to MefHost.ShowResource before
         /// returning it.
         /// </summary>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var model = new OptimizationChartModel();
             MefHost.ShowResource(model);

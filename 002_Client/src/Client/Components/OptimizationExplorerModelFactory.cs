@@ -31,7 +31,7 @@ namespace Client.Components
             get { return Caption; }
         }
 
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var model = new OptimizationExplorerModel();
             MefHost.ShowResource(model);

@@ -15,7 +15,7 @@ namespace Client.Components
             get { return GarsaVik.Client.Components.ResourcesLocalization.Resources.TestingLogDebug_Title; }
         }
 
-        public override GarsaVik.Client.Contracts.IViewState FreeDatabase()
+        public override GarsaVik.Client.Contracts.IViewState CreateViewState()
         {
             var model = new OptimizationLogsModel();
             MefHost.ShowResource(model);

@@ -38,7 +38,7 @@ namespace Client.Components
 			get { return Resources.OptimizationResults_Title; }
 		}
 
-		public IViewState FreeDatabase()
+		public IViewState CreateViewState()
 		{
 			// The same resource title serves as caption, description and view model title.
 			var viewModel = new OptimizationModel(Resources.OptimizationResults_Title);

@@ -39,7 +39,7 @@ namespace Client.Components
 			get { return Resources.ToolBlock_Optimization_Parameters_CommandText; }
 		}
 
-		public IViewState FreeDatabase()
+		public IViewState CreateViewState()
 		{
 			var viewModel = new OptimizationParametersModel();
 			MefHost.ShowResource(viewModel);

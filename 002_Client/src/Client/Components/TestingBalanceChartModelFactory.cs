@@ -50,7 +50,7 @@ namespace Client.Components
         /// Создает представление графика баланса.
         /// </summary>
         /// <returns>Представление.</returns>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             // Сам график баланса.
             var chart = new TestingBalanceChartModel();

@@ -31,7 +31,7 @@ namespace Client.Components
             get { return AssistantManager.FreeDatabase(5347); }
         }
 
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             var charts = new TestingChartsModel();
             // The model's Control getter reads its imported MefHost, which new alone does not set.

@@ -57,7 +57,7 @@ namespace Client.Components
         /// Получить состояние панели
         /// </summary>
         /// <returns></returns>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             // Every call creates a new state object.
             TestingExplorerModel result = new TestingExplorerModel();

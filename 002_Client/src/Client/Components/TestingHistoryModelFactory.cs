@@ -24,7 +24,7 @@ namespace Client.Components {
         /// Each call gives a new model, which goes through MefHost.ShowResource before it is
         /// returned.
         /// </summary>
-        public override IViewState FreeDatabase() {
+        public override IViewState CreateViewState() {
             var m = new TestingHistoryModel();
             MefHost.ShowResource(m);
             return m;

@@ -38,7 +38,7 @@ namespace Client.Components
         /// Each call creates a new model. It is passed to MefHost.ShowResource before it is
         /// returned.
         /// </summary>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             TestingParametersModel model = new TestingParametersModel();
             MefHost.ShowResource(model);

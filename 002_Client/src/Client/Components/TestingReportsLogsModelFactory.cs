@@ -36,7 +36,7 @@ namespace Client.Components
     /// Creates a new log model on each call and passes it to MefHost.ShowResource before returning
     /// it.
     /// </summary>
-    public override IViewState FreeDatabase()
+    public override IViewState CreateViewState()
     {
       var entity = new TestingReportsLogsModel();
       MefHost.ShowResource(entity);

@@ -47,7 +47,7 @@ namespace Client.Components
     /// Every call creates a new model titled with the module name. The model goes to
     /// MefHost.ShowResource before it is returned.
     /// </summary>
-    public GarsaVik.Client.Contracts.IViewState FreeDatabase()
+    public GarsaVik.Client.Contracts.IViewState CreateViewState()
     {
       GarsaVik.Client.Components.Components.TestingReports.Models.TestingReportsModel entity = new GarsaVik.Client.Components.Components.TestingReports.Models.TestingReportsModel(AddinSettings.ModuleName);
       MefHost.ShowResource(entity);

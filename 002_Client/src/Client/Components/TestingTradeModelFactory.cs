@@ -31,7 +31,7 @@ namespace Client.Components
         /// Each call creates a new TestingTradeModel. It goes through MefHost.ShowResource before
         /// it is returned.
         /// </summary>
-        public override IViewState FreeDatabase()
+        public override IViewState CreateViewState()
         {
             var model = new TestingTradeModel();
             MefHost.ShowResource(model);

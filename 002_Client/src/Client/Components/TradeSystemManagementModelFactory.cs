@@ -37,7 +37,7 @@ namespace Client.Components
         /// Each call creates a new management model. It passes through MefHost.ShowResource before
         /// it is returned.
         /// </summary>
-        public IViewState FreeDatabase()
+        public IViewState CreateViewState()
         {
             TradeSystemManagementModel model = new TradeSystemManagementModel();
             MefHost.ShowResource(model);

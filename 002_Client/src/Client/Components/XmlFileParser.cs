@@ -49,7 +49,7 @@ namespace Client.Components
       return null;
     }
 
-    public abstract IViewState FreeDatabase();
+    public abstract IViewState CreateViewState();
 
     public abstract Type GetTypeOfView { get; }
   }
@@ -88,7 +88,7 @@ namespace Client.Components
     /// Creates a new positions model on each call and passes it to MefHost.ShowResource. Its type
     /// must match GetTypeOfView.
     /// </summary>
-    public override IViewState FreeDatabase()
+    public override IViewState CreateViewState()
     {
       var entity = new TestingReportsTradeModel();
       MefHost.ShowResource(entity);

@@ -328,7 +328,7 @@ namespace Client.UIX
             {
                 // First throws InvalidOperationException when no factory has a caption matching
                 // this item's Caption.
-                var viewState = _functionService.ViewFactories.First(IsCurrentFactory).FreeDatabase();
+                var viewState = _functionService.ViewFactories.First(IsCurrentFactory).CreateViewState();
                 _functionService.BatchBuildSelection(viewState, position, dock);
                 
                 // Only the first entry for this position is disabled. The other entries keep their

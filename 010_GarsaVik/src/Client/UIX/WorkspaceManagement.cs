@@ -211,22 +211,22 @@ namespace Client.UIX
             Client.Contracts.IViewFactory objectProviderManagerEditor = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29922)));
 
             GarsaVik.Client.Contracts.IViewState informerView = default(GarsaVik.Client.Contracts.IViewState);
-            if (informerViewManager != null) { informerView = informerViewManager.FreeDatabase(); }
+            if (informerViewManager != null) { informerView = informerViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState objectProvider = default(GarsaVik.Client.Contracts.IViewState);
-            if (objectProviderViewManager != null) { objectProvider = objectProviderViewManager.FreeDatabase(); }
+            if (objectProviderViewManager != null) { objectProvider = objectProviderViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState valueProviderView = default(GarsaVik.Client.Contracts.IViewState);
-            if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.FreeDatabase(); }
+            if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState formatEmulator = default(GarsaVik.Client.Contracts.IViewState);
-            if (formatEmulatorViewManager != null) { formatEmulator = formatEmulatorViewManager.FreeDatabase(); }
+            if (formatEmulatorViewManager != null) { formatEmulator = formatEmulatorViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState webView = default(GarsaVik.Client.Contracts.IViewState);
-            if (webViewManager != null) { webView = webViewManager.FreeDatabase(); }
+            if (webViewManager != null) { webView = webViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState objectProviderManager = default(GarsaVik.Client.Contracts.IViewState);
-            if (objectProviderManagerEditor != null) { objectProviderManager = objectProviderManagerEditor.FreeDatabase(); }
+            if (objectProviderManagerEditor != null) { objectProviderManager = objectProviderManagerEditor.CreateViewState(); }
 
             // Инструментальные панели
             GarsaVik.Client.UIX.States.Models.ModelTabChart chartView = new
@@ -285,16 +285,16 @@ namespace Client.UIX
             Client.Contracts.IViewFactory objectProviderViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
 
             GarsaVik.Client.Contracts.IViewState valueProviderView = default(GarsaVik.Client.Contracts.IViewState);
-            if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.FreeDatabase(); }
+            if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState formLoaderView = default(GarsaVik.Client.Contracts.IViewState);
-            if (formLoaderViewManager != null) { formLoaderView = formLoaderViewManager.FreeDatabase(); }
+            if (formLoaderViewManager != null) { formLoaderView = formLoaderViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState reportsView = default(GarsaVik.Client.Contracts.IViewState);
-            if (reportsViewManager != null) { reportsView = reportsViewManager.FreeDatabase(); }
+            if (reportsViewManager != null) { reportsView = reportsViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState objectProviderView = default(GarsaVik.Client.Contracts.IViewState);
-            if (objectProviderViewManager != null) { objectProviderView = objectProviderViewManager.FreeDatabase(); }
+            if (objectProviderViewManager != null) { objectProviderView = objectProviderViewManager.CreateViewState(); }
 
             // This layout has no side panels, only bottom panels around the central reports view.
             returnValue.Add(CreateLayout(MemoryTreeTreeNodeEditor.FreeDatabase(29347), toolBars, null, null, new GarsaVik.Client.Contracts.IViewState[] { valueProviderView, formLoaderView, objectProviderView }, reportsView));
@@ -326,16 +326,16 @@ namespace Client.UIX
             Client.Contracts.IViewFactory objectProviderManagerViewManager = factories.FirstOrDefault(factory => ActionTokenTreeNodeEditor.FreeDatabase(factory.Description, MemoryTreeTreeNodeEditor.FreeDatabase(29913)));
 
             GarsaVik.Client.Contracts.IViewState valueProviderView = default(GarsaVik.Client.Contracts.IViewState);
-            if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.FreeDatabase(); }
+            if (valueProviderViewManager != null) { valueProviderView = valueProviderViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState informerView = default(GarsaVik.Client.Contracts.IViewState);
-            if (informerViewManager != null) { informerView = informerViewManager.FreeDatabase(); }
+            if (informerViewManager != null) { informerView = informerViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState programmingView = default(GarsaVik.Client.Contracts.IViewState);
-            if (programmingViewManager != null) { programmingView = programmingViewManager.FreeDatabase(); }
+            if (programmingViewManager != null) { programmingView = programmingViewManager.CreateViewState(); }
 
             GarsaVik.Client.Contracts.IViewState objectProviderManagerView = default(GarsaVik.Client.Contracts.IViewState);
-            if (objectProviderManagerViewManager != null) { objectProviderManagerView = objectProviderManagerViewManager.FreeDatabase(); }
+            if (objectProviderManagerViewManager != null) { objectProviderManagerView = objectProviderManagerViewManager.CreateViewState(); }
 
             // Informer goes on the left, no right panels, and value provider plus object provider
             // manager at the bottom.
@@ -351,7 +351,7 @@ namespace Client.UIX
         private static GarsaVik.Client.Contracts.IViewState CreateView(Client.Contracts.IViewFactory factory)
         {
             if (factory == null) { return null; }
-            return factory.FreeDatabase();
+            return factory.CreateViewState();
         }
 
         /** Тестирование стратегий */
