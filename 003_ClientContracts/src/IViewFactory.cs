@@ -20,7 +20,7 @@ namespace Client.Contracts {
         /// Creates an IViewState, which is disposable and becomes the caller's to dispose.
         /// </summary>
         IViewState CreateViewState();
-        Uri ClearSymbol();
+        Uri GetResourceDictionaryUri();
         Type GetTypeOfView {
             get;
         }

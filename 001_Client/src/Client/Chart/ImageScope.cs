@@ -48,7 +48,7 @@ namespace Client.Chart
         /// <summary>
         /// Always returns null, the same as the testing toolbar factory.
         /// </summary>
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

@@ -50,7 +50,7 @@ namespace Client.Chart
         /// <summary>
         /// Always returns null: this view has no Uri to give.
         /// </summary>
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

@@ -51,7 +51,7 @@ namespace Client.Components
         }
         #endregion
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

@@ -33,7 +33,7 @@ namespace Client.Components
             get { return Caption; }
         }
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

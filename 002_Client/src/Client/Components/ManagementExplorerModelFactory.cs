@@ -46,7 +46,7 @@ namespace Client.Components
         }
 
         /// <inheritdoc />
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

@@ -61,7 +61,7 @@ namespace Client.Components
             return viewState;
         }
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

@@ -49,7 +49,7 @@ namespace Client.Components
         /// <summary>
         /// Null means no icon is supplied.
         /// </summary>
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }
@@ -107,7 +107,7 @@ namespace Client.Components
             return frontPlane;
         }
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }
@@ -162,7 +162,7 @@ namespace Client.Components
             return frontPane;
         }
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

@@ -61,7 +61,7 @@ namespace Client.Components
         /// <summary>
         /// Null means the panel has no 16x16 logo.
         /// </summary>
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

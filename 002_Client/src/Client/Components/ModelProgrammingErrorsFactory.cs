@@ -69,7 +69,7 @@ namespace Client.Components
         /// <summary>
         /// Получить иконку окна
         /// </summary>
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             // No icon is supplied.
             return null;

@@ -40,7 +40,7 @@ namespace Client.Components
             return model;
         }
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

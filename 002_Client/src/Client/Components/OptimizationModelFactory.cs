@@ -46,7 +46,7 @@ namespace Client.Components
 			return viewModel;
 		}
 
-        public Uri ClearSymbol() { return null; }
+        public Uri GetResourceDictionaryUri() { return null; }
 
         public Type GetTypeOfView
         {

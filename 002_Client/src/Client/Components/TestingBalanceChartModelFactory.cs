@@ -64,7 +64,7 @@ namespace Client.Components
         /// Возвращает объект, стоящий за настройками.
         /// </summary>
         /// <returns>Content provider.</returns>
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             // No content object stands behind these settings.
             return null;

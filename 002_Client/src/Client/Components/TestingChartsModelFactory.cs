@@ -39,7 +39,7 @@ namespace Client.Components
             return charts;
         }
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             return null;
         }

@@ -45,7 +45,7 @@ namespace Client.Components
             return model;
         }
 
-        public Uri ClearSymbol()
+        public Uri GetResourceDictionaryUri()
         {
             // Always null.
             return null;

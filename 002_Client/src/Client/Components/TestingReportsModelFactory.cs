@@ -54,7 +54,7 @@ namespace Client.Components
       return entity;
     }
 
-    public Uri ClearSymbol()
+    public Uri GetResourceDictionaryUri()
     {
       return null;
     }

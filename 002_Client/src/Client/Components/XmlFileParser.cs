@@ -44,7 +44,7 @@ namespace Client.Components
       }
     }
 
-    public Uri ClearSymbol()
+    public Uri GetResourceDictionaryUri()
     {
       return null;
     }

@@ -1059,7 +1059,7 @@ namespace GarsaVik.Client.UIX
         {
             foreach (IViewFactory viewFactory in viewFactories)
             {
-                Uri source = viewFactory.ClearSymbol();
+                Uri source = viewFactory.GetResourceDictionaryUri();
 
                 if (source != null)
                 {
