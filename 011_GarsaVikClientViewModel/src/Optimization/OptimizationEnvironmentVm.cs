@@ -515,12 +515,12 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			EventHandler timerOnTick = (sender, args) => d.PrintToolbox = string.Format("{0:mm\\:ss}", (DateTime.Now - startTime));
 			EventHandler<BarsLoadingProgress> ehAdd = (s, p) =>
 			{
-				totalBytes = p.SplitAddin;
+				totalBytes = p.TotalBytes;
 				// The loaded fraction is reduced by 0.01 so the bar stays below 0.99, the value
 				// set when loading completes. For example, 500 of 1000 bars shows 0.49.
 				double progress = p.TotalBars > 0 ? 1.0*p.LoadedBars/p.TotalBars - 0.01 : 0;
 				d.BuildDialog = progress;
-				d.IncreasePage = string.Format("{0} / {1}", fsc.Convert(p.ConnectBookmark, null, null, null), fsc.Convert(p.SplitAddin, null, null, null));
+				d.IncreasePage = string.Format("{0} / {1}", fsc.Convert(p.ConnectBookmark, null, null, null), fsc.Convert(p.TotalBytes, null, null, null));
 			};
 
 			DispatcherTimer countDownTimer = new DispatcherTimer {Interval = TimeSpan.FromSeconds(1)};

@@ -1038,14 +1038,14 @@ namespace GarsaVik.Client.ViewModel.Testing {
 			};
 
 			EventHandler<BarsLoadingProgress> ehAdd = (s, p) => {
-				totalBytes = p.SplitAddin;
+				totalBytes = p.TotalBytes;
 				// Loaded/total bars minus 0.01, so the bar tops out near 0.99 while loading and 1
 				// is set only when the countdown ends; e.g. 500 of 1000 bars gives 0.49. With no
 				// total known it stays at 0.
 				double num = p.TotalBars > 0 ? 1d*p.LoadedBars/p.TotalBars - 0.01 : 0d;
 				d.BuildDialog = num;
 				d.IncreasePage = string.Format("{0} / {1}", fsc.Convert(p.ConnectBookmark, null, null, null),
-												fsc.Convert(p.SplitAddin, null, null, null));
+												fsc.Convert(p.TotalBytes, null, null, null));
 			};
 
 			DispatcherTimer countDownTimer = new DispatcherTimer {

@@ -2,7 +2,7 @@ namespace Model.Client
 {
     /// <summary>
     /// Progress of loading the bars of a test: the bars loaded of all, and the bytes loaded
-    /// (ConnectBookmark) of all (SplitAddin).
+    /// (ConnectBookmark) of all (TotalBytes).
     /// </summary>
     public sealed class BarsLoadingProgress
     {
@@ -11,7 +11,7 @@ namespace Model.Client
             LoadedBars = loadedBars;
             TotalBars = totalBars;
             ConnectBookmark = connectBookmark;
-            SplitAddin = splitAddin;
+            TotalBytes = splitAddin;
         }
 
         public int LoadedBars { get; }
@@ -20,6 +20,6 @@ namespace Model.Client
 
         public long ConnectBookmark { get; }
 
-        public long SplitAddin { get; }
+        public long TotalBytes { get; }
     }
 }
