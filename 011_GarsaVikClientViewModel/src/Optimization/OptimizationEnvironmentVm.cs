@@ -520,7 +520,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 				// set when loading completes. For example, 500 of 1000 bars shows 0.49.
 				double progress = p.TotalBars > 0 ? 1.0*p.LoadedBars/p.TotalBars - 0.01 : 0;
 				d.BuildDialog = progress;
-				d.IncreasePage = string.Format("{0} / {1}", fsc.Convert(p.ConnectBookmark, null, null, null), fsc.Convert(p.TotalBytes, null, null, null));
+				d.IncreasePage = string.Format("{0} / {1}", fsc.Convert(p.LoadedBytes, null, null, null), fsc.Convert(p.TotalBytes, null, null, null));
 			};
 
 			DispatcherTimer countDownTimer = new DispatcherTimer {Interval = TimeSpan.FromSeconds(1)};

@@ -1044,7 +1044,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				// total known it stays at 0.
 				double num = p.TotalBars > 0 ? 1d*p.LoadedBars/p.TotalBars - 0.01 : 0d;
 				d.BuildDialog = num;
-				d.IncreasePage = string.Format("{0} / {1}", fsc.Convert(p.ConnectBookmark, null, null, null),
+				d.IncreasePage = string.Format("{0} / {1}", fsc.Convert(p.LoadedBytes, null, null, null),
 												fsc.Convert(p.TotalBytes, null, null, null));
 			};
 

@@ -2,7 +2,7 @@ namespace Model.Client
 {
     /// <summary>
     /// Progress of loading the bars of a test: the bars loaded of all, and the bytes loaded
-    /// (ConnectBookmark) of all (TotalBytes).
+    /// (LoadedBytes) of all (TotalBytes).
     /// </summary>
     public sealed class BarsLoadingProgress
     {
@@ -10,7 +10,7 @@ namespace Model.Client
         {
             LoadedBars = loadedBars;
             TotalBars = totalBars;
-            ConnectBookmark = connectBookmark;
+            LoadedBytes = connectBookmark;
             TotalBytes = splitAddin;
         }
 
@@ -18,7 +18,7 @@ namespace Model.Client
 
         public int TotalBars { get; }
 
-        public long ConnectBookmark { get; }
+        public long LoadedBytes { get; }
 
         public long TotalBytes { get; }
     }
