@@ -6,12 +6,12 @@ namespace Model.Client
     /// </summary>
     public sealed class BarsLoadingProgress
     {
-        public BarsLoadingProgress(int loadedBars, int totalBars, long connectBookmark, long splitAddin)
+        public BarsLoadingProgress(int loadedBars, int totalBars, long connectBookmark, long totalBytes)
         {
             LoadedBars = loadedBars;
             TotalBars = totalBars;
             LoadedBytes = connectBookmark;
-            TotalBytes = splitAddin;
+            TotalBytes = totalBytes;
         }
 
         public int LoadedBars { get; }
