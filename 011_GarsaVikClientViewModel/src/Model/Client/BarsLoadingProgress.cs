@@ -6,11 +6,11 @@ namespace Model.Client
     /// </summary>
     public sealed class BarsLoadingProgress
     {
-        public BarsLoadingProgress(int loadedBars, int totalBars, long connectBookmark, long totalBytes)
+        public BarsLoadingProgress(int loadedBars, int totalBars, long loadedBytes, long totalBytes)
         {
             LoadedBars = loadedBars;
             TotalBars = totalBars;
-            LoadedBytes = connectBookmark;
+            LoadedBytes = loadedBytes;
             TotalBytes = totalBytes;
         }
 
