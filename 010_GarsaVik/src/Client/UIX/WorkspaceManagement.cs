@@ -18,7 +18,7 @@ namespace Client.UIX
 
         public const string ProgrammingWorkspaceName = "Programming";
 
-        public const string messageToken = "TestingStrategy";
+        public const string TestingStrategyWorkspaceName = "TestingStrategy";
 
         public const string reasonLength = "TestingReports";
 
