@@ -20,7 +20,7 @@ namespace Client.UIX
 
         public const string TestingStrategyWorkspaceName = "TestingStrategy";
 
-        public const string reasonLength = "TestingReports";
+        public const string TestingReportsWorkspaceName = "TestingReports";
 
         public const string previousAddress = "Optimization";
 

@@ -81,7 +81,7 @@ namespace GarsaVik.Client.UIX
         // testing reports (the testing context names the strategy testing one).
         private const string ProgrammingTab = WorkspaceManagement.ProgrammingWorkspaceName;
 
-        private const string EditorsTab = WorkspaceManagement.reasonLength;
+        private const string EditorsTab = WorkspaceManagement.TestingReportsWorkspaceName;
 
         #endregion
 
