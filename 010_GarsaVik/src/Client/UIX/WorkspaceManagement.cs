@@ -22,7 +22,7 @@ namespace Client.UIX
 
         public const string TestingReportsWorkspaceName = "TestingReports";
 
-        public const string previousAddress = "Optimization";
+        public const string OptimizationWorkspaceName = "Optimization";
 
         private const string LayoutVersion1 = "0.0.30.0";
 
