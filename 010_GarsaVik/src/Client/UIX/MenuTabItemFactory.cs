@@ -40,15 +40,15 @@ namespace Client.UIX
             // Each test masks one flag, so other bits in positions, such as Top, add no item here.
             if ((positions & ViewDockPosition.Left) == ViewDockPosition.Left)
             {
-                DatabaseInvokerTreeNodeEditor.FreeDatabase(treeItems, SortProcess(checkCurrentDock, tab, sendCommand, ViewDockPosition.Left));
+                DatabaseInvokerTreeNodeEditor.FreeDatabase(treeItems, CreateSendItem(checkCurrentDock, tab, sendCommand, ViewDockPosition.Left));
             }
             if ((positions & ViewDockPosition.Right) == ViewDockPosition.Right)
             {
-                DatabaseInvokerTreeNodeEditor.FreeDatabase(treeItems, SortProcess(checkCurrentDock, tab, sendCommand, ViewDockPosition.Right));
+                DatabaseInvokerTreeNodeEditor.FreeDatabase(treeItems, CreateSendItem(checkCurrentDock, tab, sendCommand, ViewDockPosition.Right));
             }
             if ((positions & ViewDockPosition.Bottom) == ViewDockPosition.Bottom)
             {
-                DatabaseInvokerTreeNodeEditor.FreeDatabase(treeItems, SortProcess(checkCurrentDock, tab, sendCommand, ViewDockPosition.Bottom));
+                DatabaseInvokerTreeNodeEditor.FreeDatabase(treeItems, CreateSendItem(checkCurrentDock, tab, sendCommand, ViewDockPosition.Bottom));
                 imageName = MemoryTreeTreeNodeEditor.FreeDatabase(937);
             }
 
@@ -75,7 +75,7 @@ namespace Client.UIX
         /// Header is computed in the initializer, so a position without a caption throws before the
         /// image switch runs.
         /// </summary>
-        private MenuTree SortProcess(bool checkCurrentDock, ModelTab tab, ICommand command, ViewDockPosition position)
+        private MenuTree CreateSendItem(bool checkCurrentDock, ModelTab tab, ICommand command, ViewDockPosition position)
         {
             MenuTree createItem = new MenuTree
             {
