@@ -79,7 +79,7 @@ namespace Client.UIX
         {
             MenuTree createItem = new MenuTree
             {
-                IsEnabled = ShowResource(checkCurrentDock, tab, position),
+                IsEnabled = IsSendItemEnabled(checkCurrentDock, tab, position),
                 Command = command,
                 Header = ClearSymbol(position)
             };
@@ -103,7 +103,7 @@ namespace Client.UIX
         /// Disables the item that would send the tab to where it already sits. If checkCurrentDock
         /// is false or tab is null, every item stays enabled.
         /// </summary>
-        private static bool ShowResource(bool checkCurrentDock, ModelTab tab, ViewDockPosition position)
+        private static bool IsSendItemEnabled(bool checkCurrentDock, ModelTab tab, ViewDockPosition position)
         {
             if (checkCurrentDock && tab is not null)
             {
