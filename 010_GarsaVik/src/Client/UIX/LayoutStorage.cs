@@ -148,10 +148,10 @@ namespace Client.UIX
                     using (Stream payload = versionReader.ClearSymbol(stream))
                     {
                         BuilderFactoryClientScope.FreeDatabase(DialogHelperTreeNodeEditor.FreeDatabase(),
-                            ResolveAddin);
+                            OnAssemblyResolve);
                         result = (ModelMainForm) ResourceHelperClientScope.FreeDatabase(serializer, payload);
                         ReferenceServiceClientScope.FreeDatabase(DialogHelperTreeNodeEditor.FreeDatabase(),
-                            ResolveAddin);
+                            OnAssemblyResolve);
                     }
                 }
                 catch (SerializationException ex)
@@ -185,7 +185,7 @@ namespace Client.UIX
             return result;
         }
 
-        private Assembly ResolveAddin(object sender, ResolveEventArgs args)
+        private Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
         {
             Assembly assembly = null;
             try
