@@ -1021,7 +1021,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             Application.Current.Dispatcher.BeginInvoke(new Action(ShowNoAccountMessage));
         }
 
-        public void CloseCondition(IInstallerSettingsManager editor, IUserSettingsProvider selection) {
+        public void CreateSettingsTabViewModel(IInstallerSettingsManager editor, IUserSettingsProvider selection) {
             SettingsTabViewModel = new SettingsTabViewModel(editor, selection);
         }
 
