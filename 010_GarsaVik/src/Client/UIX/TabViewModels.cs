@@ -109,7 +109,7 @@ namespace Client.UIX
         private readonly ViewFactoryMenuItem _owner;
 
         /// <summary>
-        /// The owner receives the ChangeActivator call when the command runs, so it must not be
+        /// The owner receives the PlaceView call when the command runs, so it must not be
         /// null by then.
         /// </summary>
         public ViewTransferMenuItem(ViewFactoryMenuItem owner)
@@ -213,7 +213,7 @@ namespace Client.UIX
                 throw DockingPaneTokenTreeNodeEditor.FreeDatabase();
             }
 
-            _owner.ChangeActivator(dockDockingPane, ViewDockPosition);
+            _owner.PlaceView(dockDockingPane, ViewDockPosition);
         }
     }
 
@@ -278,7 +278,7 @@ namespace Client.UIX
             {
                 _isAdd = value;
 
-                // Clearing ModelTab sends the next ChangeActivator call down the factory path. All
+                // Clearing ModelTab sends the next PlaceView call down the factory path. All
                 // disabled entries become available again. Setting true leaves both unchanged.
                 if (!_isAdd)
                 {
@@ -322,7 +322,7 @@ namespace Client.UIX
         /// With no ModelTab a new view is built from a factory. Otherwise an existing child view of
         /// the tab is moved to the requested position.
         /// </summary>
-        internal void ChangeActivator(Dock dock, ViewDockPosition position)
+        internal void PlaceView(Dock dock, ViewDockPosition position)
         {
             if (ModelTab == null)
             {
