@@ -348,7 +348,7 @@ namespace Client.UIX
                 {
                     // The entries are updated before the view is moved, so the target side's entry
                     // is already disabled when ExchangePartViewWithFileTab runs.
-                    UnregisterActivator(position);
+                    UpdateTransferEntries(position);
 
                     ModelTab.ExchangePartViewWithFileTab(childView, position);
                 }
@@ -359,7 +359,7 @@ namespace Client.UIX
         /// After this call the entries for this position are disabled and every other entry is
         /// enabled again.
         /// </summary>
-        internal void UnregisterActivator(ViewDockPosition position)
+        internal void UpdateTransferEntries(ViewDockPosition position)
         {
             foreach (var item in TransfersList)
             {
