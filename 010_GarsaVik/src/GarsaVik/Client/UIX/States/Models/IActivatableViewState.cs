@@ -12,7 +12,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// </summary>
     internal interface IActivatableViewState
     {
-        void SplitEditor();
+        void Activate();
 
         void SearchDomain();
     }

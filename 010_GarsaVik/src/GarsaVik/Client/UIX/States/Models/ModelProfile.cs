@@ -260,7 +260,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// With no focused panel the index is -1, so the Count check always passes and the else
         /// branch clears the active chart. Reading Control builds the view on first use.
         /// </summary>
-        public void SplitEditor()
+        public void Activate()
         {
             int focusedViewStateIndex = GetFocusedItemIndex();
             if (ChangeVector.Count > focusedViewStateIndex)
@@ -272,7 +272,7 @@ namespace GarsaVik.Client.UIX.States.Models
                         var viewState = ChangeVector[focusedViewStateIndex] as IActivatableViewState;
                         if (viewState != null)
                         {
-                            viewState.SplitEditor();
+                            viewState.Activate();
                         }
                     }
                     else

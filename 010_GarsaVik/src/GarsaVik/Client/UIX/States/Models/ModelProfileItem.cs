@@ -164,7 +164,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// not a chart leaves the active chart unchanged. A panel with no child clears the active
         /// chart.
         /// </summary>
-        public void SplitEditor()
+        public void Activate()
         {
             _isActiveTab = true;
             if (ChangeVector.Count > 0)

@@ -278,7 +278,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 OnPropertyChanged("IsFocused");
         }
 
-        public void SplitEditor()
+        public void Activate()
         {
             _isSelected = true;
             // The selected chart is made active only when the tab is shown and the index is in
