@@ -14,7 +14,7 @@ namespace GarsaVik.Client.UIX.States.Models
     {
         void Activate();
 
-        void SearchDomain();
+        void Deactivate();
     }
 
     /// <summary>

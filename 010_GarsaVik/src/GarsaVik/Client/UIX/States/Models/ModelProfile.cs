@@ -290,14 +290,14 @@ namespace GarsaVik.Client.UIX.States.Models
         /// <summary>
         /// Forwards to every child panel. Each panel marks itself as no longer the active tab.
         /// </summary>
-        public void SearchDomain()
+        public void Deactivate()
         {
             foreach (IViewState viewState in ChildViews)
             {
                 var activatable = viewState as IActivatableViewState;
                 if(activatable != null)
                 {
-                    activatable.SearchDomain();
+                    activatable.Deactivate();
                 }
             }
         }

@@ -186,7 +186,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        public void SearchDomain()
+        public void Deactivate()
         {
             _isActiveTab = false;
         }
@@ -194,7 +194,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// <summary>
         /// Selects this panel when the active chart's id matches its chart. It deselects only a
         /// panel that is both selected and the active tab, so a panel marked inactive by
-        /// SearchDomain keeps its selection. Panels with no child never change.
+        /// Deactivate keeps its selection. Panels with no child never change.
         /// </summary>
         private void OnChartViewManagerPropertyChanged(object sender, PropertyChangedEventArgs e)
         {

@@ -242,7 +242,7 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 ModelProfile volumesModel = new ModelProfile(volumesProfile.Profile, volumesProfile.Title, InstrumentsVm, UserInterface, ChartViewManager, Messenger, new[] { firstVolumesChart.GetState(), secondVolumesChart.GetState(), thirdVolumesChart.GetState() });
                 Add(volumesModel);
-                volumesModel.SearchDomain();
+                volumesModel.Deactivate();
             }
 
             // Overview charts are zoomed out and use grid style 1 and period M1.

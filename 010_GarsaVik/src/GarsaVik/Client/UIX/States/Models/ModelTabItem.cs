@@ -291,7 +291,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        public void SearchDomain()
+        public void Deactivate()
         {
             _isSelected = false;
         }
