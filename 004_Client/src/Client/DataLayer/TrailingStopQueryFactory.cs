@@ -7,9 +7,9 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class TrailingStopQueryFactory : QueryFactoryBase
 	{
-		public static WindowSerializer CheckCondition()
+		public static InsertTrailingStopQuery CheckCondition()
 		{
-			return new WindowSerializer();
+			return new InsertTrailingStopQuery();
 		}
 
 		public static AssemblyAttribute CheckDisk()

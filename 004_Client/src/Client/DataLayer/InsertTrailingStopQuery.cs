@@ -5,7 +5,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Values bind by position, without a column list.
 	/// </summary>
-	internal sealed class WindowSerializer
+	internal sealed class InsertTrailingStopQuery
 	{
 		public SqlQuery FreeComponent(TrailingStopDTO trailingStop)
 		{
