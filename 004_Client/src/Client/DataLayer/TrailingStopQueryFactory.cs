@@ -22,9 +22,9 @@ namespace Client.DataLayer
 			return new SolutionDictionary();
 		}
 
-		public static ConnectionSet CheckQueue()
+		public static UpdateTrailingStopQuery CheckQueue()
 		{
-			return new ConnectionSet();
+			return new UpdateTrailingStopQuery();
 		}
 	}
 }

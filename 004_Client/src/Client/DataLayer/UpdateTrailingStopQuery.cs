@@ -5,7 +5,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Binds all four trailing-stop fields.
 	/// </summary>
-	internal sealed class ConnectionSet
+	internal sealed class UpdateTrailingStopQuery
 	{
 		public SqlQuery FreeComponent(TrailingStopDTO trailingStop)
 		{
