@@ -17,9 +17,9 @@ namespace Client.DataLayer
 			return new AssemblyAttribute();
 		}
 
-		public static SolutionDictionary CheckFile()
+		public static GetTrailingStopsQuery CheckFile()
 		{
-			return new SolutionDictionary();
+			return new GetTrailingStopsQuery();
 		}
 
 		public static UpdateTrailingStopQuery CheckQueue()

@@ -5,7 +5,7 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Builds the query for the trailing stops of one account.
 	/// </summary>
-	internal sealed class SolutionDictionary
+	internal sealed class GetTrailingStopsQuery
 	{
 		public SqlQuery FreeComponent(Guid accountId)
 		{
