@@ -12,9 +12,9 @@ namespace Client.DataLayer
 			return new InsertTrailingStopQuery();
 		}
 
-		public static AssemblyAttribute CheckDisk()
+		public static DeleteTrailingStopQuery CheckDisk()
 		{
-			return new AssemblyAttribute();
+			return new DeleteTrailingStopQuery();
 		}
 
 		public static GetTrailingStopsQuery CheckFile()

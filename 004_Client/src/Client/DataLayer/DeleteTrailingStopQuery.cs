@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Only the position id of the stop is used as the key.
 	/// </summary>
-	internal sealed class AssemblyAttribute
+	internal sealed class DeleteTrailingStopQuery
 	{
-		public AssemblyAttribute()
+		public DeleteTrailingStopQuery()
 		{
 		}
 
