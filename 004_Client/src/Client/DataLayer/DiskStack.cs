@@ -18,7 +18,7 @@ namespace Client.DataLayer
 		}
 
 		/// <summary>
-		/// Uses INSERT without INTO, unlike ReferenceResolver; both bind the same eight fields.
+		/// Uses INSERT without INTO, unlike InsertInstrumentQuery; both bind the same eight fields.
 		/// </summary>
 		public SqlQuery FreeDatabase(InstrumentDTO instrument)
 		{

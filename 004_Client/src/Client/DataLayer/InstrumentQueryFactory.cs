@@ -13,9 +13,9 @@ namespace Client.DataLayer
 			return new ActionInfo();
 		}
 
-		public static ReferenceResolver UnregisterWindow()
+		public static InsertInstrumentQuery UnregisterWindow()
 		{
-			return new ReferenceResolver();
+			return new InsertInstrumentQuery();
 		}
 
 		public static DiskStack DisposeProject()

@@ -55,7 +55,7 @@ namespace Client.DataLayer
         private int ExitAssembly(IEnumerable<Instrument> versionList, DataBaseType previousOutput)
         {
             int affected = 0;
-            ReferenceResolver insertQueries = InstrumentQueryFactory.UnregisterWindow();
+            InsertInstrumentQuery insertQueries = InstrumentQueryFactory.UnregisterWindow();
             DiskStack updateQueries = InstrumentQueryFactory.DisposeProject();
             lock (rootCaption)
             {

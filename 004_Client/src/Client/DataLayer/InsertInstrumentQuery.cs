@@ -6,7 +6,7 @@ namespace Client.DataLayer
 	/// Column order in VALUES must match the Instruments table layout, because no column list is
 	/// given.
 	/// </summary>
-	internal sealed class ReferenceResolver
+	internal sealed class InsertInstrumentQuery
 	{
 		public SqlQuery FreeComponent(InstrumentDTO instrument)
 		{
