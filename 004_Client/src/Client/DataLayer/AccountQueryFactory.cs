@@ -11,9 +11,9 @@ namespace Client.DataLayer
         public AccountQueryFactory()
         { }
 
-        public static ViewStream FreeComponent()
+        public static InsertAccountQuery FreeComponent()
         {
-            return new ViewStream();
+            return new InsertAccountQuery();
         }
 
         public static PartitionEventArgs FreeDatabase()

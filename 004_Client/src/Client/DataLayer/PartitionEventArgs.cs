@@ -8,7 +8,7 @@ namespace Client.DataLayer
         { }
 
         /// <summary>
-        /// Same form as ViewStream, with text from FreeDatabase(2140).
+        /// Same form as InsertAccountQuery, with text from FreeDatabase(2140).
         /// </summary>
         public SqlQuery FreeComponent(AccountDTO account)
         {

@@ -2,9 +2,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-    internal sealed class ViewStream
+    internal sealed class InsertAccountQuery
     {
-        public ViewStream()
+        public InsertAccountQuery()
         { }
 
         /// <summary>
