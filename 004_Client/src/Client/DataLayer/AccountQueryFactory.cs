@@ -16,9 +16,9 @@ namespace Client.DataLayer
             return new InsertAccountQuery();
         }
 
-        public static PartitionEventArgs FreeDatabase()
+        public static UpdateAccountQuery FreeDatabase()
         {
-            return new PartitionEventArgs();
+            return new UpdateAccountQuery();
         }
 
         public static DirectoryOptions ClearSymbol()

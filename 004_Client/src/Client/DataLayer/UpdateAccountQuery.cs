@@ -2,9 +2,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-    internal sealed class PartitionEventArgs
+    internal sealed class UpdateAccountQuery
     {
-        public PartitionEventArgs()
+        public UpdateAccountQuery()
         { }
 
         /// <summary>
