@@ -21,9 +21,9 @@ namespace Client.DataLayer
             return new UpdateAccountQuery();
         }
 
-        public static DirectoryOptions ClearSymbol()
+        public static DeleteAccountQuery ClearSymbol()
         {
-            return new DirectoryOptions();
+            return new DeleteAccountQuery();
         }
 
         public static GetAllAccountsDTO SortProcess()
@@ -32,9 +32,9 @@ namespace Client.DataLayer
         }
     }
 
-    internal sealed class DirectoryOptions
+    internal sealed class DeleteAccountQuery
     {
-        public DirectoryOptions()
+        public DeleteAccountQuery()
         { }
 
         /// <summary>
