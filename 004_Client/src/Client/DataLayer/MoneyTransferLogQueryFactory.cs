@@ -14,9 +14,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public static MemoryList FreeComponent()
+		public static GetMoneyTransferLogsQuery FreeComponent()
 		{
-			return new MemoryList();
+			return new GetMoneyTransferLogsQuery();
 		}
 
 		public static VectorSettings FreeDatabase()

@@ -9,9 +9,9 @@ namespace Client.DataLayer
 	/// <summary>
 	/// Builds a query keyed by one Guid, using the config-service argument holder.
 	/// </summary>
-	internal sealed class MemoryList
+	internal sealed class GetMoneyTransferLogsQuery
 	{
-		public MemoryList()
+		public GetMoneyTransferLogsQuery()
 		{
 		}
 
