@@ -363,7 +363,7 @@ namespace Client.DataLayer
                     // written.
                     foreach (var account in accounts)
                     {
-                        var dto = PcitureSite.FreeComponent(account);
+                        var dto = AccountMapper.FreeComponent(account);
                         var affected = SqlQueryExtensions.ClearSymbol(connection, updateQuery.FreeComponent(dto), null, true, null, null);
                         if (affected == 0)
                         {

@@ -3,7 +3,7 @@ using Model.Client;
 
 namespace Client.DataLayer
 {
-    internal static class PcitureSite
+    internal static class AccountMapper
     {
         /// <summary>
         /// Copies only the id and number of the account into a new DTO.
