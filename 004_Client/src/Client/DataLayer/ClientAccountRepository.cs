@@ -25,7 +25,7 @@ namespace Client.DataLayer
 
         public void SplitAspect(Guid serviceId, PositionTrailingStop trailingStop)
         {
-            var server = StreamToken.FreeDatabase(trailingStop, serviceId);
+            var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 var query = TrailingStopQueryFactory.CheckCondition();
@@ -36,7 +36,7 @@ namespace Client.DataLayer
 
         public void CloseContext(Guid serviceId, PositionTrailingStop trailingStop)
         {
-            var server = StreamToken.FreeDatabase(trailingStop, serviceId);
+            var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 var query = TrailingStopQueryFactory.CheckDisk();
@@ -47,7 +47,7 @@ namespace Client.DataLayer
 
         public void QuotePackage(Guid serviceId, PositionTrailingStop trailingStop)
         {
-            var server = StreamToken.FreeDatabase(trailingStop, serviceId);
+            var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 var query = TrailingStopQueryFactory.CheckQueue();
@@ -486,7 +486,7 @@ namespace Client.DataLayer
         /// <param name="dto"></param>
         /// <returns><see cref="PositionTrailingStop"/></returns>
         private static PositionTrailingStop ToTrailingStop(TrailingStopDTO dto)
-            => StreamToken.FreeComponent(dto);
+            => TrailingStopMapper.FreeComponent(dto);
 
         /// <summary>
         /// <see cref="PositionDTO"/>から<see cref="ClientPosition"/>へ変換

@@ -7,7 +7,7 @@ using System;
 
 namespace Client.DataLayer
 {
-    internal static class StreamToken
+    internal static class TrailingStopMapper
     {
         #region TrailingStop - DTO
 
