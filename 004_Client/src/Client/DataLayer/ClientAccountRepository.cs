@@ -262,7 +262,7 @@ namespace Client.DataLayer
                     foreach (var frame in collection)
                     {
                         // 組み立て
-                        var log = WindowProvider.FreeDatabase(frame, serviceId);
+                        var log = MoneyTransferLogMapper.FreeDatabase(frame, serviceId);
                         // 挿入
                         var x = SqlQueryExtensions.ClearSymbol(connection, command.FreeComponent(log), tarn, true, null, null);
                         // The first command is tried first, and the second one runs only when no
@@ -523,6 +523,6 @@ namespace Client.DataLayer
         /// <param name="dto"></param>
         /// <returns></returns>
         private static MoneyTransferLog ToMoneyTransferLog(MoneyTransferLogDTO dto)
-            => WindowProvider.FreeComponent(dto);
+            => MoneyTransferLogMapper.FreeComponent(dto);
     }
 }

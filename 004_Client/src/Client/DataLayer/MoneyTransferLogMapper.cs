@@ -11,7 +11,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Служит для мапинга между портабельными моделями работы с БД и клиентскими моделями вкладки workspace/processing/BackOffice.
     /// </summary>
-    internal static class WindowProvider
+    internal static class MoneyTransferLogMapper
     {
         #region Перемещения средств - DTO
 
