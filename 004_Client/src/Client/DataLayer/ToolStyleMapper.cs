@@ -5,7 +5,7 @@ using Model.Client;
 
 namespace Client.DataLayer
 {
-    internal static class StreamAttribute
+    internal static class ToolStyleMapper
     {
         #region ToolStyle - DTO
 
