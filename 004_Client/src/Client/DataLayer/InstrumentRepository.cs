@@ -69,7 +69,7 @@ namespace Client.DataLayer
                             int updated = SqlQueryExtensions.ClearSymbol(connection, updateQueries.FreeComponent(addin.Id, true), transaction);
                             if (updated == 0)
                             {
-                                InstrumentDTO instrument = ViewInvoker.FreeDatabase(addin);
+                                InstrumentDTO instrument = InstrumentMapper.FreeDatabase(addin);
                                 affected += SqlQueryExtensions.ClearSymbol(connection, insertQueries.FreeComponent(instrument), transaction);
                             }
                         }
@@ -155,7 +155,7 @@ namespace Client.DataLayer
         {
             foreach (Instrument addin in versionList)
             {
-                InstrumentDTO instrument = ViewInvoker.FreeDatabase(addin);
+                InstrumentDTO instrument = InstrumentMapper.FreeDatabase(addin);
                 SqlQuery query = InstrumentQueryFactory.DisposeProject().FreeDatabase(instrument);
                 SqlQueryExtensions.ClearSymbol(previousOutput, query, logDisposed);
             }
@@ -213,7 +213,7 @@ namespace Client.DataLayer
                 int index = 0;
                 foreach (InstrumentDTO instrument in instruments)
                 {
-                    result[index] = ViewInvoker.FreeComponent(instrument, previousOutput);
+                    result[index] = InstrumentMapper.FreeComponent(instrument, previousOutput);
                     index++;
                 }
 

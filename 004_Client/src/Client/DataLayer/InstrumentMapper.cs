@@ -12,7 +12,7 @@ namespace Client.DataLayer
     /// <summary>
     /// Служит для мапинга между портабельными моделями работы с БД и клиентскими моделями вкладки workspace/processing/BackOffice.
     /// </summary>
-    internal static class ViewInvoker
+    internal static class InstrumentMapper
     {
         /// <summary>
         /// The currency codes come from the instrument name: its first three characters and the
