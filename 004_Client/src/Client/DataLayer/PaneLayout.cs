@@ -27,7 +27,7 @@ public static class PaneLayout
     /// <summary>
     /// Maps a type's columns to its constructor and members.
     /// </summary>
-    public interface TreeNodeTable
+    public interface ITypeMap
     {
     }
 

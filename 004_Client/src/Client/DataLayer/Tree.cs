@@ -11,7 +11,7 @@ namespace Client.DataLayer
     /// every visibility are captured once here, and every later member lookup searches only these
     /// lists.
     /// </summary>
-    public sealed class AssistantOptions : TreeNodeTable
+    public sealed class AssistantOptions : ITypeMap
     {
         private readonly List<FieldInfo> versionList;
 
@@ -227,7 +227,7 @@ namespace Client.DataLayer
     /// Mapping for types that are built through a parameterless constructor and then filled through
     /// members found by the supplied lookup. Constructor parameters are never bound.
     /// </summary>
-    public sealed class ContextScope : TreeNodeTable
+    public sealed class ContextScope : ITypeMap
     {
         private readonly Type logDisposed;
 
