@@ -34,11 +34,11 @@ public static class PaneLayout
     /// <summary>
     /// Where one column goes: a property, a field or a constructor parameter.
     /// </summary>
-    public interface AssistantStream
+    public interface IMemberMap
     {
     }
 
-    public sealed class EditorInvoker : AssistantStream
+    public sealed class EditorInvoker : IMemberMap
     {
         private readonly string columnName;
         private readonly MemberInfo member;

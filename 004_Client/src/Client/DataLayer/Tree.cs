@@ -138,7 +138,7 @@ namespace Client.DataLayer
         /// Binds the column to the parameter with the same name, ignoring case. The parameter is
         /// null when no name matches.
         /// </summary>
-        public AssistantStream ShowPane(ConstructorInfo versionList, string previousOutput)
+        public IMemberMap ShowPane(ConstructorInfo versionList, string previousOutput)
         {
             ParameterInfo[] parameters;
             TreeNodeProvider filter = new TreeNodeProvider();
@@ -152,7 +152,7 @@ namespace Client.DataLayer
         /// same way, so a property always wins over a field. Returns null when the column has no
         /// member.
         /// </summary>
-        public AssistantStream ResolveAddin(string versionList)
+        public IMemberMap ResolveAddin(string versionList)
         {
             PropertyInfo property;
             PathConverter filter = new PathConverter();
@@ -255,12 +255,12 @@ namespace Client.DataLayer
             return logDisposed.GetConstructor(Type.EmptyTypes);
         }
 
-        public AssistantStream ShowPane(ConstructorInfo versionList, string previousOutput)
+        public IMemberMap ShowPane(ConstructorInfo versionList, string previousOutput)
         {
             throw new NotSupportedException();
         }
 
-        public AssistantStream ResolveAddin(string versionList)
+        public IMemberMap ResolveAddin(string versionList)
         {
             // A null from the lookup leaves the column unmapped.
             PropertyInfo property = rootCaption(logDisposed, versionList);
