@@ -38,25 +38,25 @@ public static class PaneLayout
     {
     }
 
-    public sealed class EditorInvoker : IMemberMap
+    public sealed class SimpleMemberMap : IMemberMap
     {
         private readonly string columnName;
         private readonly MemberInfo member;
         private readonly ParameterInfo parameter;
 
-        public EditorInvoker(string columnName, PropertyInfo property)
+        public SimpleMemberMap(string columnName, PropertyInfo property)
         {
             this.columnName = columnName;
             member = property;
         }
 
-        public EditorInvoker(string columnName, FieldInfo field)
+        public SimpleMemberMap(string columnName, FieldInfo field)
         {
             this.columnName = columnName;
             member = field;
         }
 
-        public EditorInvoker(string columnName, ParameterInfo parameter)
+        public SimpleMemberMap(string columnName, ParameterInfo parameter)
         {
             this.columnName = columnName;
             this.parameter = parameter;

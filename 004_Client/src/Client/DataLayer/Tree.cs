@@ -144,7 +144,7 @@ namespace Client.DataLayer
             TreeNodeProvider filter = new TreeNodeProvider();
             filter.versionList = previousOutput;
             parameters = versionList.GetParameters();
-            return new EditorInvoker(filter.versionList, parameters.FirstOrDefault(new Func<ParameterInfo, bool>(filter.FreeDatabase)));
+            return new SimpleMemberMap(filter.versionList, parameters.FirstOrDefault(new Func<ParameterInfo, bool>(filter.FreeDatabase)));
         }
 
         /// <summary>
@@ -166,13 +166,13 @@ namespace Client.DataLayer
             property = propertyInfo;
             if (property != null)
             {
-                return new EditorInvoker(filter.versionList, property);
+                return new SimpleMemberMap(filter.versionList, property);
             }
 
             FieldInfo fieldInfo = this.versionList.FirstOrDefault(new Func<FieldInfo, bool>(filter.SortProcess)) ?? this.versionList.FirstOrDefault(new Func<FieldInfo, bool>(filter.ShowResource));
             if (fieldInfo != null)
             {
-                return new EditorInvoker(filter.versionList, fieldInfo);
+                return new SimpleMemberMap(filter.versionList, fieldInfo);
             }
 
             return null;
@@ -269,7 +269,7 @@ namespace Client.DataLayer
                 return null;
             }
 
-            return new EditorInvoker(versionList, property);
+            return new SimpleMemberMap(versionList, property);
         }
     }
 }
