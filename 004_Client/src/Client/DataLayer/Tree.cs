@@ -11,7 +11,7 @@ namespace Client.DataLayer
     /// every visibility are captured once here, and every later member lookup searches only these
     /// lists.
     /// </summary>
-    public sealed class AssistantOptions : ITypeMap
+    public sealed class DefaultTypeMap : ITypeMap
     {
         private readonly List<FieldInfo> versionList;
 
@@ -19,7 +19,7 @@ namespace Client.DataLayer
 
         private readonly Type logDisposed;
 
-        public AssistantOptions(Type versionList)
+        public DefaultTypeMap(Type versionList)
         {
             if (versionList == null)
             {
@@ -184,7 +184,7 @@ namespace Client.DataLayer
 
             public bool FreeDatabase(PropertyInfo versionList)
             {
-                return AssistantOptions.SearchStream(versionList, this.versionList) != null;
+                return DefaultTypeMap.SearchStream(versionList, this.versionList) != null;
             }
         }
 
