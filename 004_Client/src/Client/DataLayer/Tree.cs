@@ -227,13 +227,13 @@ namespace Client.DataLayer
     /// Mapping for types that are built through a parameterless constructor and then filled through
     /// members found by the supplied lookup. Constructor parameters are never bound.
     /// </summary>
-    public sealed class ContextScope : ITypeMap
+    public sealed class CustomPropertyTypeMap : ITypeMap
     {
         private readonly Type logDisposed;
 
         private readonly Func<Type, string, PropertyInfo> rootCaption;
 
-        public ContextScope(Type versionList, Func<Type, string, PropertyInfo> previousOutput)
+        public CustomPropertyTypeMap(Type versionList, Func<Type, string, PropertyInfo> previousOutput)
         {
             if (versionList == null)
             {
