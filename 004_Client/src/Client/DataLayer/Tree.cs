@@ -67,7 +67,7 @@ namespace Client.DataLayer
         /// private ones, each group fewest parameters first. A parameterless constructor is
         /// returned as soon as it is reached. Returns null if nothing fits.
         /// </summary>
-        public ConstructorInfo ConnectBookmark(string[] versionList, Type[] previousOutput)
+        public ConstructorInfo FindConstructor(string[] versionList, Type[] previousOutput)
         {
             ConstructorInfo[] constructors = logDisposed.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             using (IEnumerator<ConstructorInfo> enumerator = constructors.OrderBy(new Func<ConstructorInfo, int>(candidate => candidate.IsPublic ? 0 : (candidate.IsPrivate ? 2 : 1))).ThenBy(new Func<ConstructorInfo, int>(candidate => candidate.GetParameters().Length)).GetEnumerator())
@@ -249,7 +249,7 @@ namespace Client.DataLayer
             rootCaption = previousOutput;
         }
 
-        public ConstructorInfo ConnectBookmark(string[] versionList, Type[] previousOutput)
+        public ConstructorInfo FindConstructor(string[] versionList, Type[] previousOutput)
         {
             // Null when the type has no public parameterless constructor.
             return logDisposed.GetConstructor(Type.EmptyTypes);
