@@ -138,7 +138,7 @@ namespace Client.DataLayer
         /// Binds the column to the parameter with the same name, ignoring case. The parameter is
         /// null when no name matches.
         /// </summary>
-        public IMemberMap ShowPane(ConstructorInfo versionList, string previousOutput)
+        public IMemberMap GetConstructorParameter(ConstructorInfo versionList, string previousOutput)
         {
             ParameterInfo[] parameters;
             TreeNodeProvider filter = new TreeNodeProvider();
@@ -255,7 +255,7 @@ namespace Client.DataLayer
             return logDisposed.GetConstructor(Type.EmptyTypes);
         }
 
-        public IMemberMap ShowPane(ConstructorInfo versionList, string previousOutput)
+        public IMemberMap GetConstructorParameter(ConstructorInfo versionList, string previousOutput)
         {
             throw new NotSupportedException();
         }
