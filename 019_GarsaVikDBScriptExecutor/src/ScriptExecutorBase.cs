@@ -256,7 +256,7 @@ namespace GarsaVik.DBScriptExecutor
         /// without regard to case. It then splits on the separator, also ignoring case. Empty
         /// pieces between two separators are dropped, and the last piece is kept as it is.
         /// </summary>
-        protected static IEnumerable<string> DisposeProject(string text)
+        protected static IEnumerable<string> SplitBatches(string text)
         {
             text = text.Trim();
             if (text.IndexOf(DialogSerializerFunctionType.FreeDatabase(520),
@@ -442,7 +442,7 @@ namespace GarsaVik.DBScriptExecutor
         /// <summary>
         /// Splits the script on the optionsInstance separators, skipping empty pieces, and runs
         /// each piece inside the current transaction. This split matches the separators exactly,
-        /// including their case, unlike DisposeProject.
+        /// including their case, unlike SplitBatches.
         /// </summary>
         protected virtual void ExecuteEntry(ScriptEntry package,
             System.Data.IDbConnection connection)
