@@ -100,15 +100,15 @@ namespace GarsaVik.Common.NormeRix.NormeRix.ProgressiveLoader
             // The first item has no predecessor, so it is only marked loading.
             if (SelectedIndex == 0)
             {
-                ((ProgressiveLoaderItem)ViewInfoClientScope.FreeDatabase(StreamTypeClientScope.FreeDatabase(this), SelectedIndex)).ClearSymbol(ProgressiveLoaderItem.State.Loading, true);
+                ((ProgressiveLoaderItem)ViewInfoClientScope.FreeDatabase(StreamTypeClientScope.FreeDatabase(this), SelectedIndex)).SetLoadingState(ProgressiveLoaderItem.State.Loading, true);
                 // Example: with three items, calls 1 to 3 start items 0, 1 and 2; a fourth call
                 // returns early, leaving item 2 in the loading state.
                 SelectedIndex = SelectedIndex + 1;
                 return;
             }
 
-            ((ProgressiveLoaderItem)ViewInfoClientScope.FreeDatabase(StreamTypeClientScope.FreeDatabase(this), SelectedIndex - 1)).ClearSymbol(ProgressiveLoaderItem.State.Loaded, true);
-            ((ProgressiveLoaderItem)ViewInfoClientScope.FreeDatabase(StreamTypeClientScope.FreeDatabase(this), SelectedIndex)).ClearSymbol(ProgressiveLoaderItem.State.Loading, true);
+            ((ProgressiveLoaderItem)ViewInfoClientScope.FreeDatabase(StreamTypeClientScope.FreeDatabase(this), SelectedIndex - 1)).SetLoadingState(ProgressiveLoaderItem.State.Loaded, true);
+            ((ProgressiveLoaderItem)ViewInfoClientScope.FreeDatabase(StreamTypeClientScope.FreeDatabase(this), SelectedIndex)).SetLoadingState(ProgressiveLoaderItem.State.Loading, true);
             SelectedIndex = SelectedIndex + 1;
         }
 

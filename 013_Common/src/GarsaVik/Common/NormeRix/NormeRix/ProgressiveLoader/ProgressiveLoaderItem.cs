@@ -113,7 +113,7 @@ namespace GarsaVik.Common.NormeRix.NormeRix.ProgressiveLoader
         /// <summary>
         /// Maps the state to its visual state name and starts or stops the ellipsis timer to match.
         /// </summary>
-        public void ClearSymbol(State state, bool useTransitions)
+        public void SetLoadingState(State state, bool useTransitions)
         {
             string stateName = BitmapLoaderClientScope.versionList;
 
