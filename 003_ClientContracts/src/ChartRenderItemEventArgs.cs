@@ -2,11 +2,11 @@ namespace Client.Contracts
 {
     using System;
 
-    public sealed class DomainLayout: EventArgs
+    public sealed class ChartRenderItemEventArgs: EventArgs
     {
         private IRenderItem page;
 
-        public DomainLayout(IRenderItem page)
+        public ChartRenderItemEventArgs(IRenderItem page)
         {
             this.RenderItem = page;
         }
