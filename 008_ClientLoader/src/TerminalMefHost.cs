@@ -183,7 +183,7 @@ namespace Client.Loader
                 root[30] = contextMenuCommands;
                 root[31] = programManagementContext;
 
-                root[32] = new DatabaseTable(ResourceTokenClientScope.FreeDatabase(), serverOptions, testingContext, typeMap);
+                root[32] = new TesterChartViewManager(ResourceTokenClientScope.FreeDatabase(), serverOptions, testingContext, typeMap);
                 root[33] = new TesterProgramsVmManager(new FileConverterFunctionType(eventManager, testerRepository, exampleSourceRepository), eventManager);
                 root[34] = marketVmFactory;
 

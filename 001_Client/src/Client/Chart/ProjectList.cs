@@ -14,7 +14,7 @@ namespace Client.Chart
 	using GarsaVik.Client.ViewModel;
 	using GarsaVik.Client.ViewModel.Market;
 	using Common.UI;
-	using TesterChartViewManager = global::Client.Chart.DatabaseTable;
+	using TesterChartViewManager = global::Client.Chart.TesterChartViewManager;
 
 	/// <summary>
 	///   Defines the ProjectList type.

@@ -20,7 +20,7 @@ namespace Client.Chart
     /// Chart view manager for the tester
     /// </summary>
     [Export(typeof(ITesterChartViewManager))]
-    public sealed class DatabaseTable :
+    public sealed class TesterChartViewManager :
         TreeNodeLayout,
         ITesterChartViewManager
     {
@@ -76,7 +76,7 @@ namespace Client.Chart
         /// <param name="serverOptions">Server options</param>
         /// <param name="testingContext">Tester context</param>
         /// <param name="locks">Collection of synchronized lock.</param>
-        public DatabaseTable(IEnumerable<ChartTimeFrame> assemblies, IToolsStyleRepository serverOptions, ITestingContext testingContext, Dictionary<Type, object> locks)
+        public TesterChartViewManager(IEnumerable<ChartTimeFrame> assemblies, IToolsStyleRepository serverOptions, ITestingContext testingContext, Dictionary<Type, object> locks)
             : base(assemblies, serverOptions, locks)
         {
             // The context outlives this manager, so both handlers subscribed here are removed
