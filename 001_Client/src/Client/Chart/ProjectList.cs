@@ -14,7 +14,6 @@ namespace Client.Chart
 	using GarsaVik.Client.ViewModel;
 	using GarsaVik.Client.ViewModel.Market;
 	using Common.UI;
-	using TesterChartViewManager = global::Client.Chart.TesterChartViewManager;
 
 	/// <summary>
 	///   Defines the ProjectList type.
