@@ -140,7 +140,7 @@ namespace Client.Loader
 
                 root[7] = settings;
                 root[8] = settingsManager;
-                root[9] = new CommandScope(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap);
+                root[9] = new ChartViewManager(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap);
 
                 root[10] = new WebPageAddresses();
                 root[11] = new ModelMarketWatchFactory();

@@ -14,7 +14,7 @@ namespace Client.Chart
     /// Exported through MEF as the chart view manager.
     /// </summary>
     [Export(typeof (IManagementChartViewManager))]
-    public sealed class ActivityContext : CommandScope, IManagementChartViewManager
+    public sealed class ActivityContext : ChartViewManager, IManagementChartViewManager
     {
         public ActivityContext(IEnumerable<Contracts.ChartTimeFrame> assemblies, Model.Client.IToolsStyleRepository serverOptions, Dictionary<Type, object> arguments, ProgramManagementContext programManagement) : base(assemblies, serverOptions, arguments)
         {

@@ -17,7 +17,7 @@ namespace Client.Chart
     /// </summary>
     [Export(typeof(IChartViewManager))]
     [Export(typeof(IChartManager))]
-    public class CommandScope : TreeNodeLayout
+    public class ChartViewManager : TreeNodeLayout
     {
         private IChartsManager chartsManager;
         /// <summary>
@@ -37,7 +37,7 @@ namespace Client.Chart
         /// The base constructor takes the dictionaries, account manager and command map as given,
         /// and no state is added here.
         /// </summary>
-        public CommandScope(IEnumerable<ChartTimeFrame> dicts, IToolsStyleRepository commandsAccountManager, Dictionary<Type, object> commands) :
+        public ChartViewManager(IEnumerable<ChartTimeFrame> dicts, IToolsStyleRepository commandsAccountManager, Dictionary<Type, object> commands) :
             base(dicts, commandsAccountManager, commands)
         {
         }
