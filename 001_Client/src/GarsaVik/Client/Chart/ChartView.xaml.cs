@@ -45,7 +45,6 @@ using Rectangle = System.Drawing.Rectangle;
 using CachedOhlcTooltip = Client.Chart.ConfigService;
 using StopLossTooltip = Client.Chart.PathSettings;
 using TakeProfitTooltip = Client.Chart.MenuItemTable;
-using ChartViewManager = Client.Chart.ChartViewManager;
 using TestingChartVm = Client.Chart.DatabaseToken;
 
 namespace GarsaVik.Client.Chart
