@@ -209,7 +209,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             if (e.PropertyName == "CloseActiveView")
             {
-                Check();
+                RemoveActiveView();
             }
 
             if (e.PropertyName == PropertyHelper.Member<ViewModelTab>.Name(x => x.IsCollapsed))
@@ -464,7 +464,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
         }
 
-        private void Check()
+        private void RemoveActiveView()
         {
             if (OpenConnection < ChangeVector.Count)
             {
@@ -529,7 +529,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 MenuTabItemFactory.ProcessViewKey(parameter.Header, out viewDockPosition, out dockTab);
                 // The active view is removed from this pane before it is handed to another dock
                 // position.
-                Check();
+                RemoveActiveView();
                 UserInterface.BatchBuildSelection(view, viewDockPosition, Dock.Bottom);
                 var modelTabItem = view as ModelTabItem;
                 if (modelTabItem != null)
