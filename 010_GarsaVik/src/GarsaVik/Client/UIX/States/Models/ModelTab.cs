@@ -214,7 +214,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             if (e.PropertyName == PropertyHelper.Member<ViewModelTab>.Name(x => x.IsCollapsed))
             {
-                DoSomething();
+                SyncIsCollapsed();
             }
 
             if (e.PropertyName == "MoveToBottom")
@@ -473,7 +473,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        private void DoSomething()
+        private void SyncIsCollapsed()
         {
             // The setter raises IsCollapsedChanged, and then the tab control is brought into line
             // with the view model.
