@@ -172,7 +172,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
                 // ViewModel is dereferenced here without a check, so this path requires
                 // UpdateContent to have run.
-                DirectoryStorage(ViewModel.Menus, ChangeVector[_selectedIndexViewState].Name);
+                RebuildControlMenu(ViewModel.Menus, ChangeVector[_selectedIndexViewState].Name);
             }
 
             HandleActiveViewChanged();
@@ -259,7 +259,7 @@ namespace GarsaVik.Client.UIX.States.Models
             SetCurrentViewState(-1);
         }
 
-        private void DirectoryStorage(ICollection<MenuTree> menus, string lastPart)
+        private void RebuildControlMenu(ICollection<MenuTree> menus, string lastPart)
         {
             if (UserInterface != null)
             {
@@ -361,7 +361,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             if (ChangeVector.Count > 0)
             {
-                DirectoryStorage(menus, ChangeVector.ElementAt(0).Name);
+                RebuildControlMenu(menus, ChangeVector.ElementAt(0).Name);
             }
 
             ViewModel.Menus = menus;
@@ -603,7 +603,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 if (ViewModel != null)
                 {
                     SetIsCollapsed(false);
-                    DirectoryStorage(ViewModel.Menus, viewState.Name);
+                    RebuildControlMenu(ViewModel.Menus, viewState.Name);
                 }
                 else
                 {
