@@ -290,7 +290,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        private void SetOrder(int index)
+        private void AddTabItem(int index)
         {
             if (_tabControl == null)
             {
@@ -370,7 +370,7 @@ namespace GarsaVik.Client.UIX.States.Models
             _tabControl.DataContext = ViewModel;
             for (var i = 0; i < ChangeVector.Count; i++)
             {
-                SetOrder(i);
+                AddTabItem(i);
             }
 
             // -1 means nothing is selected. If views exist, the last one is chosen; with 3 views,
@@ -503,7 +503,7 @@ namespace GarsaVik.Client.UIX.States.Models
                                 {
                                     string caption = ChangeVector[OpenConnection].Caption;
                                     string normalizedCaption;
-                                    // A tagged caption keeps the header set in SetOrder; only
+                                    // A tagged caption keeps the header set in AddTabItem; only
                                     // untagged captions are copied to the header. The title always
                                     // takes the full caption.
                                     if (!ClearProjectFileTypeTag(caption, out normalizedCaption))
@@ -617,7 +617,7 @@ namespace GarsaVik.Client.UIX.States.Models
             // once.
             if (_tabControl != null)
             {
-                SetOrder(ChangeVector.Count - 1);
+                AddTabItem(ChangeVector.Count - 1);
             }
         }
 
