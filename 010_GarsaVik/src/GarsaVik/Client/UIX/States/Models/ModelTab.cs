@@ -248,7 +248,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        private void UpdateSymbol()
+        private void CollapseEmptyPane()
         {
             if (ViewModel.VisibilityCaptionPanel == Visibility.Visible)
             {
@@ -657,11 +657,11 @@ namespace GarsaVik.Client.UIX.States.Models
                 }
             }
 
-            // When the last view is gone, UpdateSymbol collapses the pane, clears the menus and
+            // When the last view is gone, CollapseEmptyPane collapses the pane, clears the menus and
             // sets the selection to -1.
             if (ChangeVector.Count == 0)
             {
-                UpdateSymbol();
+                CollapseEmptyPane();
             }
 
             UserInterface.DeleteOptions(viewState);
