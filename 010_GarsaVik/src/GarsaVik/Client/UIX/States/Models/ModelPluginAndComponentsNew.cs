@@ -604,7 +604,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				{
 					if (modelTab.ChildViews.Any())
 					{
-						var modelTabItem = modelTab.GetChild(modelTab.OpenConnection) as ModelTabItem;
+						var modelTabItem = modelTab.GetChild(modelTab.SelectedViewIndex) as ModelTabItem;
 						if (modelTabItem != null)
 						{
 							bottomControlViewState = modelTabItem.ChildViews.First() as SolutionManager;
@@ -951,12 +951,12 @@ namespace GarsaVik.Client.UIX.States.Models
 		private void OnBottomViewStateChanged(object sender, CollapsedChangedEventArgs e)
 		{
 			// The sender must be a ModelTab whose ChildViews is an IList; the item at
-			// OpenConnection supplies the first child view.
+			// SelectedViewIndex supplies the first child view.
 			var modelTab = (ModelTab) sender;
 			var childViews = (IList<IViewState>) modelTab.ChildViews;
 
 			var state = childViews.Count > 0
-				            ? childViews[modelTab.OpenConnection].ChildViews.First() as SolutionManager
+				            ? childViews[modelTab.SelectedViewIndex].ChildViews.First() as SolutionManager
 				            : null;
 
 			UpdateBottomRow(e.IsCollapsed, modelTab, state);

@@ -84,7 +84,7 @@ namespace GarsaVik.Client.UIX.States.Models
             VectorExtension.Parse(Logger, dockTab);
         }
 
-        public int OpenConnection
+        public int SelectedViewIndex
         {
             get { return _selectedIndexViewState; }
         }
@@ -96,13 +96,13 @@ namespace GarsaVik.Client.UIX.States.Models
                 // The caption is empty when nothing is selected, when the index is out of range,
                 // or when the active view has no children. Otherwise it is the first child's
                 // caption.
-                if (OpenConnection >= 0)
+                if (SelectedViewIndex >= 0)
                 {
-                    if (ChangeVector.Count > OpenConnection)
+                    if (ChangeVector.Count > SelectedViewIndex)
                     {
-                        if (ChangeVector[OpenConnection].Count > 0)
+                        if (ChangeVector[SelectedViewIndex].Count > 0)
                         {
-                            return ChangeVector[OpenConnection].GetChild(0).Caption;
+                            return ChangeVector[SelectedViewIndex].GetChild(0).Caption;
                         }
                     }
                 }
@@ -163,7 +163,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
                 if (specialHandling)
                 {
-                    _treeView = ChangeVector[OpenConnection] as ModelEditor;
+                    _treeView = ChangeVector[SelectedViewIndex] as ModelEditor;
                     if (_treeView != null)
                     {
                         _treeView.FileXmlParser();
@@ -219,7 +219,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             if (e.PropertyName == "MoveToBottom")
             {
-                var activeView = ChangeVector[OpenConnection];
+                var activeView = ChangeVector[SelectedViewIndex];
                 ExchangePartViewWithFileTab(activeView, ViewDockPosition.Bottom);
             }
 
@@ -227,14 +227,14 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 if (ChangeVector.Count > 0)
                 {
-                    var activeView = ChangeVector[OpenConnection];
+                    var activeView = ChangeVector[SelectedViewIndex];
                     ExchangePartViewWithFileTab(activeView, ViewDockPosition.Left);
                 }
             }
 
             if (e.PropertyName == "MoveToRight")
             {
-                var activeView = ChangeVector[OpenConnection];
+                var activeView = ChangeVector[SelectedViewIndex];
                 ExchangePartViewWithFileTab(activeView, ViewDockPosition.Right);
             }
 
@@ -242,7 +242,7 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 if (ChangeVector.Count > 0)
                 {
-                    var activeView = ChangeVector[OpenConnection];
+                    var activeView = ChangeVector[SelectedViewIndex];
                     activeView.Add(new ModelNewTab(ViewDockPosition));
                 }
             }
@@ -375,7 +375,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             // -1 means nothing is selected. If views exist, the last one is chosen; with 3 views,
             // index 2.
-            if (OpenConnection == -1)
+            if (SelectedViewIndex == -1)
             {
                 if (ChangeVector.Count > 0)
                 {
@@ -385,7 +385,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             // The index is set before SelectedChanged is subscribed, so this initial selection
             // never reaches UIClient_SelectedChanged.
-            _tabControl.RART_MainTab.SelectedIndex = OpenConnection;
+            _tabControl.RART_MainTab.SelectedIndex = SelectedViewIndex;
             _tabControl.RART_MainTab.SelectedChanged += UIClient_SelectedChanged;
             _tabControl.RART_MainTab.TabClosing += UIClient_PageClose;
             _tabControl.RART_MainTab.TabHeaderLeftButtonDown += HandleTabHeaderLeftButtonDown;
@@ -453,7 +453,7 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 // Skips the update when the model already has this index, for example after code
                 // set the selection itself.
-                if (OpenConnection != uiClient.RART_MainTab.SelectedIndex)
+                if (SelectedViewIndex != uiClient.RART_MainTab.SelectedIndex)
                 {
                     SetCurrentViewState(uiClient.RART_MainTab.SelectedIndex, true);
                 }
@@ -466,9 +466,9 @@ namespace GarsaVik.Client.UIX.States.Models
 
         private void RemoveActiveView()
         {
-            if (OpenConnection < ChangeVector.Count)
+            if (SelectedViewIndex < ChangeVector.Count)
             {
-                var viewToClose = ChangeVector[OpenConnection];
+                var viewToClose = ChangeVector[SelectedViewIndex];
                 Remove(viewToClose);
             }
         }
@@ -490,18 +490,18 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             if (e.PropertyName == PropertyHelper.Member<IViewState>.Name(x => x.Caption))
             {
-                if (OpenConnection >= 0)
+                if (SelectedViewIndex >= 0)
                 {
-                    if (OpenConnection < ChangeVector.Count)
+                    if (SelectedViewIndex < ChangeVector.Count)
                     {
-                        if (ChangeVector[OpenConnection].Count > 0)
+                        if (ChangeVector[SelectedViewIndex].Count > 0)
                         {
-                            if (ChangeVector[OpenConnection].Equals(sender))
+                            if (ChangeVector[SelectedViewIndex].Equals(sender))
                             {
-                                ExTabItem tabItem = _tabControl.RART_MainTab.Items.ElementAt(OpenConnection);
+                                ExTabItem tabItem = _tabControl.RART_MainTab.Items.ElementAt(SelectedViewIndex);
                                 if (tabItem != null)
                                 {
-                                    string caption = ChangeVector[OpenConnection].Caption;
+                                    string caption = ChangeVector[SelectedViewIndex].Caption;
                                     string normalizedCaption;
                                     // A tagged caption keeps the header set in AddTabItem; only
                                     // untagged captions are copied to the header. The title always
@@ -523,7 +523,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             if (parameter != null)
             {
-                var view = ChangeVector[OpenConnection];
+                var view = ChangeVector[SelectedViewIndex];
                 ViewDockPosition viewDockPosition;
                 Dock dockTab;
                 MenuTabItemFactory.ProcessViewKey(parameter.Header, out viewDockPosition, out dockTab);
@@ -569,13 +569,13 @@ namespace GarsaVik.Client.UIX.States.Models
             Remove(oldPart);
             // After the view is removed, the tab before it is selected, or the first tab when the
             // removed one was at index 0. For example, a selection of 2 becomes 1.
-            if (OpenConnection - 1 < 0 && ChangeVector.Count > 0)
+            if (SelectedViewIndex - 1 < 0 && ChangeVector.Count > 0)
             {
                 SetCurrentViewState(0);
             }
             else
             {
-                SetCurrentViewState(OpenConnection - 1);
+                SetCurrentViewState(SelectedViewIndex - 1);
             }
             UserInterface.BatchBuildSelection(oldPart, dockPosition, Dock.Bottom);
             var modelTabItem = oldPart as ModelTabItem;
@@ -649,7 +649,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             // A selection of 0 or -1 is reselected as the first view and its editor is started. A
             // higher selection is left unchanged here.
-            if (OpenConnection - 1 < 0)
+            if (SelectedViewIndex - 1 < 0)
             {
                 if (ChangeVector.Count > 0)
                 {

@@ -422,7 +422,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             // The selected layout counts as finished only when every one of its items has left
             // edit mode. Every child is cast to ModelProfileItem.
-            ModelProfile profile = GetChild(OpenConnection) as ModelProfile;
+            ModelProfile profile = GetChild(SelectedViewIndex) as ModelProfile;
             if (profile != null)
             {
                 IEnumerable<ModelProfileItem> items = profile.ChildViews.Cast<ModelProfileItem>();
@@ -454,13 +454,13 @@ namespace GarsaVik.Client.UIX.States.Models
         protected override void HandleActiveViewChanged()
         {
             if (Equals(_profilesViewModel, null)) { return; }
-            if (OpenConnection < 0)
+            if (SelectedViewIndex < 0)
             {
                 _profilesViewModel.IsEditMode = false;
                 ChartViewManager.ActiveChartView = null;
                 return;
             }
-            ModelProfile profile = GetChild(OpenConnection) as ModelProfile;
+            ModelProfile profile = GetChild(SelectedViewIndex) as ModelProfile;
             if (profile != null)
             {
                 _profilesViewModel.IsEditMode = profile.IsEditMode;
@@ -488,7 +488,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// </summary>
         private void RenameSelectedProfile(string title)
         {
-            ModelProfile profile = GetChild(OpenConnection) as ModelProfile;
+            ModelProfile profile = GetChild(SelectedViewIndex) as ModelProfile;
             if (profile == null) { return; }
             profile.Caption = title;
             ExTabControl tabControl = _tabControl.RART_MainTab;
