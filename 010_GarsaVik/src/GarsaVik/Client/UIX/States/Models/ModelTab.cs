@@ -69,7 +69,7 @@ namespace GarsaVik.Client.UIX.States.Models
             private set
             {
                 _isCollapsed = value;
-                HandleStyleChanged();
+                RaiseIsCollapsedChanged();
             }
         }
 
@@ -176,7 +176,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
 
             HandleActiveViewChanged();
-            HandleStyleChanged();
+            RaiseIsCollapsedChanged();
         }
 
         [Import]
@@ -585,7 +585,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        private void HandleStyleChanged()
+        private void RaiseIsCollapsedChanged()
         {
             if (IsCollapsedChanged != null)
             {
