@@ -719,7 +719,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
 		#region Public properties
 
-		public IViewState PrintAssistant
+		public IViewState TopViewState
 		{
 			get { return _topViewState; }
 			set { ReplaceViewState(ChangeVector, ref _topViewState, value); }
