@@ -170,7 +170,7 @@ namespace Client.UIX
             }
 
             // The property names do not follow the sides: DisposeResource takes the left tab,
-            // CloneTemplate the right, BatchBuildBitmap the bottom, AllocatePath the toolbars and
+            // CloneTemplate the right, BottomViewState the bottom, AllocatePath the toolbars and
             // FormatConfig the central view.
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew(caption)
@@ -178,7 +178,7 @@ namespace Client.UIX
                 AllocatePath = toolBars,
                 DisposeResource = modelTabLeft,
                 CloneTemplate = modelTabRight,
-                BatchBuildBitmap = modelTabBottom,
+                BottomViewState = modelTabBottom,
                 FormatConfig = centralView
             };
 

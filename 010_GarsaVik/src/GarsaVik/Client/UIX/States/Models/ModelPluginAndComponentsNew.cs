@@ -239,9 +239,9 @@ namespace GarsaVik.Client.UIX.States.Models
 							MefHost.ShowResource(state);
 							MefHost.ShowResource(bottomPane);
 
-							BatchBuildBitmap.Add(bottomPane);
+							BottomViewState.Add(bottomPane);
 
-							topMenu.Tag = BatchBuildBitmap;
+							topMenu.Tag = BottomViewState;
 
 							break;
 						case ViewDockPosition.Left:
@@ -284,9 +284,9 @@ namespace GarsaVik.Client.UIX.States.Models
 						switch (dockPosition)
 						{
 							case ViewDockPosition.Bottom:
-								BatchBuildBitmap.Add(state);
+								BottomViewState.Add(state);
 
-								topMenu.Tag = BatchBuildBitmap;
+								topMenu.Tag = BottomViewState;
 
 								break;
 							case ViewDockPosition.Left:
@@ -593,7 +593,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				UpdateRightColumn(_rightView.IsCollapsed);
 			}
 
-			_bottomView = BatchBuildBitmap as ICollapsible;
+			_bottomView = BottomViewState as ICollapsible;
 			if (_bottomView != null)
 			{
 				_bottomView.CollapsedChanged += OnBottomViewStateChanged;
@@ -637,12 +637,12 @@ namespace GarsaVik.Client.UIX.States.Models
 			_gsBottom.SetColumnSpan(5);
 			FormatConfig.Control.SetColumn(2);
 			CloneTemplate.Control.SetColumn(4);
-			BatchBuildBitmap.Control.SetRow(2);
-			BatchBuildBitmap.Control.SetColumnSpan(5);
+			BottomViewState.Control.SetRow(2);
+			BottomViewState.Control.SetColumnSpan(5);
 
 			ViewModel.ChildrenElements = new ObservableCollection<FrameworkElement>
 			{
-				BatchBuildBitmap.Control,
+				BottomViewState.Control,
 				DisposeResource.Control,
 				CloneTemplate.Control,
 				FormatConfig.Control,
@@ -725,7 +725,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			set { ReplaceViewState(ChangeVector, ref _topViewState, value); }
 		}
 
-		public IViewState BatchBuildBitmap
+		public IViewState BottomViewState
 		{
 			private get { return _bottomViewState; }
 			set { ReplaceViewState(ChangeVector, ref _bottomViewState, value); }
@@ -891,8 +891,8 @@ namespace GarsaVik.Client.UIX.States.Models
 			switch (dockPosition)
 			{
 				case ViewDockPosition.Bottom:
-					BatchBuildBitmap.Add(viewState);
-					topMenu.Tag = BatchBuildBitmap;
+					BottomViewState.Add(viewState);
+					topMenu.Tag = BottomViewState;
 					break;
 				case ViewDockPosition.Left:
 					DisposeResource.Add(viewState);
