@@ -169,14 +169,14 @@ namespace Client.UIX
                 AddTabItems(modelTabBottom, bottomPanels, System.Windows.Controls.Dock.Bottom);
             }
 
-            // The property names do not follow the sides: DisposeResource takes the left tab,
+            // The property names do not follow the sides: LeftViewState takes the left tab,
             // CloneTemplate the right, BottomViewState the bottom, AllocatePath the toolbars and
             // FormatConfig the central view.
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew(caption)
             {
                 AllocatePath = toolBars,
-                DisposeResource = modelTabLeft,
+                LeftViewState = modelTabLeft,
                 CloneTemplate = modelTabRight,
                 BottomViewState = modelTabBottom,
                 FormatConfig = centralView

@@ -251,9 +251,9 @@ namespace GarsaVik.Client.UIX.States.Models
 							MefHost.ShowResource(state);
 							MefHost.ShowResource(leftPane);
 
-							DisposeResource.Add(leftPane);
+							LeftViewState.Add(leftPane);
 
-							topMenu.Tag = DisposeResource;
+							topMenu.Tag = LeftViewState;
 
 							break;
 						case ViewDockPosition.Right:
@@ -290,9 +290,9 @@ namespace GarsaVik.Client.UIX.States.Models
 
 								break;
 							case ViewDockPosition.Left:
-								DisposeResource.Add(state);
+								LeftViewState.Add(state);
 
-								topMenu.Tag = DisposeResource;
+								topMenu.Tag = LeftViewState;
 
 								break;
 							case ViewDockPosition.Right:
@@ -577,7 +577,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				ViewModel.GridRows[0].Height = new GridLength(1, GridUnitType.Star);
 			}
 
-			_leftView = DisposeResource as ICollapsible;
+			_leftView = LeftViewState as ICollapsible;
 			if (_leftView != null)
 			{
 				// The handlers use the splitters, so InitializeChildren must run before any
@@ -643,7 +643,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			ViewModel.ChildrenElements = new ObservableCollection<FrameworkElement>
 			{
 				BottomViewState.Control,
-				DisposeResource.Control,
+				LeftViewState.Control,
 				CloneTemplate.Control,
 				FormatConfig.Control,
 				_gsLeft,
@@ -731,7 +731,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			set { ReplaceViewState(ChangeVector, ref _bottomViewState, value); }
 		}
 
-		public IViewState DisposeResource
+		public IViewState LeftViewState
 		{
 			private get { return _leftViewState; }
 			set { ReplaceViewState(ChangeVector, ref _leftViewState, value); }
@@ -895,8 +895,8 @@ namespace GarsaVik.Client.UIX.States.Models
 					topMenu.Tag = BottomViewState;
 					break;
 				case ViewDockPosition.Left:
-					DisposeResource.Add(viewState);
-					topMenu.Tag = DisposeResource;
+					LeftViewState.Add(viewState);
+					topMenu.Tag = LeftViewState;
 					break;
 				case ViewDockPosition.Right:
 					CloneTemplate.Add(viewState);
