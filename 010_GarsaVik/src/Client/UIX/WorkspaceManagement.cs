@@ -170,14 +170,14 @@ namespace Client.UIX
             }
 
             // The property names do not follow the sides: LeftViewState takes the left tab,
-            // CloneTemplate the right, BottomViewState the bottom, AllocatePath the toolbars and
+            // RightViewState the right, BottomViewState the bottom, AllocatePath the toolbars and
             // FormatConfig the central view.
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew(caption)
             {
                 AllocatePath = toolBars,
                 LeftViewState = modelTabLeft,
-                CloneTemplate = modelTabRight,
+                RightViewState = modelTabRight,
                 BottomViewState = modelTabBottom,
                 FormatConfig = centralView
             };

@@ -263,9 +263,9 @@ namespace GarsaVik.Client.UIX.States.Models
 							MefHost.ShowResource(state);
 							MefHost.ShowResource(rightPane);
 
-							CloneTemplate.Add(rightPane);
+							RightViewState.Add(rightPane);
 
-							topMenu.Tag = CloneTemplate;
+							topMenu.Tag = RightViewState;
 							break;
 						case ViewDockPosition.Top:
 							FormatConfig.Add(state);
@@ -296,9 +296,9 @@ namespace GarsaVik.Client.UIX.States.Models
 
 								break;
 							case ViewDockPosition.Right:
-								CloneTemplate.Add(state);
+								RightViewState.Add(state);
 
-								topMenu.Tag = CloneTemplate;
+								topMenu.Tag = RightViewState;
 								break;
 							case ViewDockPosition.Top:
 								FormatConfig.Add(state);
@@ -586,7 +586,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				UpdateLeftColumn(_leftView.IsCollapsed);
 			}
 
-			_rightView = CloneTemplate as ICollapsible;
+			_rightView = RightViewState as ICollapsible;
 			if (_rightView != null)
 			{
 				_rightView.CollapsedChanged += OnRightViewStateChanged;
@@ -636,7 +636,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			_gsBottom.SetRow(1);
 			_gsBottom.SetColumnSpan(5);
 			FormatConfig.Control.SetColumn(2);
-			CloneTemplate.Control.SetColumn(4);
+			RightViewState.Control.SetColumn(4);
 			BottomViewState.Control.SetRow(2);
 			BottomViewState.Control.SetColumnSpan(5);
 
@@ -644,7 +644,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			{
 				BottomViewState.Control,
 				LeftViewState.Control,
-				CloneTemplate.Control,
+				RightViewState.Control,
 				FormatConfig.Control,
 				_gsLeft,
 				_gsRight,
@@ -737,7 +737,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			set { ReplaceViewState(ChangeVector, ref _leftViewState, value); }
 		}
 
-		public IViewState CloneTemplate
+		public IViewState RightViewState
 		{
 			private get { return _rightViewState; }
 			set { ReplaceViewState(ChangeVector, ref _rightViewState, value); }
@@ -899,8 +899,8 @@ namespace GarsaVik.Client.UIX.States.Models
 					topMenu.Tag = LeftViewState;
 					break;
 				case ViewDockPosition.Right:
-					CloneTemplate.Add(viewState);
-					topMenu.Tag = CloneTemplate;
+					RightViewState.Add(viewState);
+					topMenu.Tag = RightViewState;
 					break;
 				case ViewDockPosition.Top:
 					FormatConfig.Add(viewState);
