@@ -171,7 +171,7 @@ namespace Client.UIX
 
             // The property names do not follow the sides: LeftViewState takes the left tab,
             // RightViewState the right, BottomViewState the bottom, AllocatePath the toolbars and
-            // FormatConfig the central view.
+            // CentreViewState the central view.
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew(caption)
             {
@@ -179,7 +179,7 @@ namespace Client.UIX
                 LeftViewState = modelTabLeft,
                 RightViewState = modelTabRight,
                 BottomViewState = modelTabBottom,
-                FormatConfig = centralView
+                CentreViewState = centralView
             };
 
             return returnValue;

@@ -268,9 +268,9 @@ namespace GarsaVik.Client.UIX.States.Models
 							topMenu.Tag = RightViewState;
 							break;
 						case ViewDockPosition.Top:
-							FormatConfig.Add(state);
+							CentreViewState.Add(state);
 
-							topMenu.Tag = FormatConfig;
+							topMenu.Tag = CentreViewState;
 							break;
 					}
 				}
@@ -301,9 +301,9 @@ namespace GarsaVik.Client.UIX.States.Models
 								topMenu.Tag = RightViewState;
 								break;
 							case ViewDockPosition.Top:
-								FormatConfig.Add(state);
+								CentreViewState.Add(state);
 
-								topMenu.Tag = FormatConfig;
+								topMenu.Tag = CentreViewState;
 								break;
 						}
 					}
@@ -635,7 +635,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			_gsRight.SetColumn(3);
 			_gsBottom.SetRow(1);
 			_gsBottom.SetColumnSpan(5);
-			FormatConfig.Control.SetColumn(2);
+			CentreViewState.Control.SetColumn(2);
 			RightViewState.Control.SetColumn(4);
 			BottomViewState.Control.SetRow(2);
 			BottomViewState.Control.SetColumnSpan(5);
@@ -645,7 +645,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				BottomViewState.Control,
 				LeftViewState.Control,
 				RightViewState.Control,
-				FormatConfig.Control,
+				CentreViewState.Control,
 				_gsLeft,
 				_gsRight,
 				_gsBottom
@@ -743,7 +743,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			set { ReplaceViewState(ChangeVector, ref _rightViewState, value); }
 		}
 
-		public IViewState FormatConfig
+		public IViewState CentreViewState
 		{
 			private get { return _centreViewState; }
 			set { ReplaceViewState(ChangeVector, ref _centreViewState, value); }
@@ -881,7 +881,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				// ViewDockPosition.Top - нету пункта меню
 				if (dockPosition == ViewDockPosition.Top)
 				{
-					FormatConfig.Add(viewState);
+					CentreViewState.Add(viewState);
 				}
 				return;
 			}
@@ -903,8 +903,8 @@ namespace GarsaVik.Client.UIX.States.Models
 					topMenu.Tag = RightViewState;
 					break;
 				case ViewDockPosition.Top:
-					FormatConfig.Add(viewState);
-					topMenu.Tag = FormatConfig;
+					CentreViewState.Add(viewState);
+					topMenu.Tag = CentreViewState;
 					break;
 			}
 
