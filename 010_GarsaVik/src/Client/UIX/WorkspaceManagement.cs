@@ -170,12 +170,12 @@ namespace Client.UIX
             }
 
             // The property names do not follow the sides: LeftViewState takes the left tab,
-            // RightViewState the right, BottomViewState the bottom, AllocatePath the toolbars and
+            // RightViewState the right, BottomViewState the bottom, ToolBarViewStates the toolbars and
             // CentreViewState the central view.
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew(caption)
             {
-                AllocatePath = toolBars,
+                ToolBarViewStates = toolBars,
                 LeftViewState = modelTabLeft,
                 RightViewState = modelTabRight,
                 BottomViewState = modelTabBottom,

@@ -753,7 +753,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		/// The previous toolbars are removed before the new ones are added. base.Add/Remove are
 		/// used because this class's overrides throw. value must not be null.
 		/// </summary>
-		public IEnumerable<IViewState> AllocatePath
+		public IEnumerable<IViewState> ToolBarViewStates
 		{
 			set
 			{
@@ -831,7 +831,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		}
 
 		/// <summary>
-		/// Children are placed only through the panel properties and AllocatePath.
+		/// Children are placed only through the panel properties and ToolBarViewStates.
 		/// </summary>
 		public override void Add(IViewState viewState)
 		{
