@@ -942,7 +942,7 @@ namespace Client.UIX
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew workspace = (GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew)FindView(views,
                 ReferenceInvokerTreeNodeEditor.FreeDatabase(typeof(GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew).TypeHandle));
 
-            workspace.ExitDisk(view, dockPosition);
+            workspace.DockToolView(view, dockPosition);
         }
 
         /// <summary>

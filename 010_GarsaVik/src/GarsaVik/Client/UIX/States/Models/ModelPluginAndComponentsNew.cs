@@ -116,7 +116,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
 			var toolStates = domainContext.CleanActivator(viewModelName);
 
-			// Top and ToolBar positions get no menu entry; ExitDisk relies on this when a Top view
+			// Top and ToolBar positions get no menu entry; DockToolView relies on this when a Top view
 			// has no menu.
 			var toolbarViewStates = toolStates.Where(IsMenuViewState);
 
@@ -162,7 +162,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			}
 
             // Everything sits under a single root item; UpdateMenuVisibility, RebuildGroup and
-            // ExitDisk always read ElementAt(0).
+            // DockToolView always read ElementAt(0).
             return new ObservableCollection<MenuTree>
             {
                 new MenuTree
@@ -873,7 +873,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		/// Requires Control to have built _menus. Docks viewState and disables the sub-item for its
 		/// position, matching what OnMenuItemSelected leaves.
 		/// </summary>
-		internal void ExitDisk(IViewState viewState, ViewDockPosition dockPosition)
+		internal void DockToolView(IViewState viewState, ViewDockPosition dockPosition)
 		{
 			var topMenu = _menus.ElementAt(0).Children.FirstOrDefault(v => v.Header == viewState.Name);
 			if (topMenu == null)
