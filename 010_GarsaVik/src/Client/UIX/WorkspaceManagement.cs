@@ -954,7 +954,7 @@ namespace Client.UIX
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew workspace = (GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew)FindView(views,
                 ReferenceInvokerTreeNodeEditor.FreeDatabase(typeof(GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew).TypeHandle));
 
-            workspace.RebuildGroup(view);
+            workspace.ResetToolMenu(view);
         }
 
         #endregion

@@ -161,7 +161,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				topMenus.Add(topMenu);
 			}
 
-            // Everything sits under a single root item; UpdateMenuVisibility, RebuildGroup and
+            // Everything sits under a single root item; UpdateMenuVisibility, ResetToolMenu and
             // DockToolView always read ElementAt(0).
             return new ObservableCollection<MenuTree>
             {
@@ -309,7 +309,7 @@ namespace GarsaVik.Client.UIX.States.Models
 					}
 				}
 				// The top menu's last child is made visible because the tool is now docked;
-				// RebuildGroup hides it again.
+				// ResetToolMenu hides it again.
 				topMenu.IsChecked = true;
 
 				// установить видимым последнее меню
@@ -317,7 +317,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			}
 
 			// A disabled sub-item marks the tool's current dock position; UpdateMenuVisibility and
-			// RebuildGroup look for it.
+			// ResetToolMenu look for it.
 			menuItem.IsEnabled = false;
 		}
 
@@ -850,7 +850,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		/// cleared so the next selection creates a new state. Does nothing before Control has built
 		/// the menus.
 		/// </summary>
-		internal void RebuildGroup(IViewState viewState)
+		internal void ResetToolMenu(IViewState viewState)
 		{
 			if (_menus == null) return;
 
