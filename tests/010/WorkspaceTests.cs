@@ -5,7 +5,7 @@ namespace Tests.UIX
 {
     /// <summary>
     /// The values the domain context selects for the workspaces (WorkspaceManagement's
-    /// TestAssembly), as the main window and the testing and program management contexts compare
+    /// SelectWorkspace), as the main window and the testing and program management contexts compare
     /// them. The readers themselves hold WPF types and do not load under Mono.
     /// </summary>
     public class WorkspaceTests

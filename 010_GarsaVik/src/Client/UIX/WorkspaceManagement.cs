@@ -92,7 +92,7 @@ namespace Client.UIX
         }
 
         /// <summary>
-        /// In this class only TestAssembly assigns this value.
+        /// In this class only SelectWorkspace assigns this value.
         /// </summary>
         public GarsaVik.Client.Contracts.WorkspaceTab SelectedWorkspace
         {
@@ -914,7 +914,7 @@ namespace Client.UIX
         #region Адаптация идентификаторов
 
         /// <summary>
-        /// Translates a workspace name into the value TestAssembly compares the selection against.
+        /// Translates a workspace name into the value SelectWorkspace compares the selection against.
         /// A name with no mapping, optimization included, comes back unchanged.
         /// </summary>
         public string RebuildSolution(string workspaceName)
@@ -964,7 +964,7 @@ namespace Client.UIX
         /// Sets SelectedWorkspace from the selected workspace's identifier. A null selection means
         /// NoneWorkspace.
         /// </summary>
-        internal void TestAssembly(object workspaceName)
+        internal void SelectWorkspace(object workspaceName)
         {
             if (workspaceName == null) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.NoneWorkspace; return; }
             {

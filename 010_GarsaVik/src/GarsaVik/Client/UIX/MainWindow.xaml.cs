@@ -986,7 +986,7 @@ namespace GarsaVik.Client.UIX
         private void OnWorkspaceChanged(ExTabItem tab)
         {
             var context = (WorkspaceManagement)_domainContext;
-            context.TestAssembly(tab != null ? tab.Header : null);
+            context.SelectWorkspace(tab != null ? tab.Header : null);
 
             _eventAggregator.SearchStream(new WorkspaceTabSelectedEvent(PartMainTab.SelectedTabItem, _domainContext.SelectedWorkspace));
         }
