@@ -1593,7 +1593,7 @@ namespace GarsaVik.Client.UIX
                 }
             }
 
-            Task bg = Task.Factory.StartNew(() => _viewModel.InsertStore(copiesInfo));
+            Task bg = Task.Factory.StartNew(() => _viewModel.LoadCopies(copiesInfo));
         }
 
         /// <summary>

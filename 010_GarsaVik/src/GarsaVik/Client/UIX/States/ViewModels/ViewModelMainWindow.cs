@@ -294,7 +294,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         /// <summary>
-        /// The button stays hidden until InsertStore has run at least once and while saved copies
+        /// The button stays hidden until LoadCopies has run at least once and while saved copies
         /// are loading. It is shown only in edit mode, in the first instance rather than a copy,
         /// and while CanLaunchCopy allows another copy.
         /// </summary>
@@ -675,7 +675,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// then starts through LoadNextCopy with the same list. An empty list ends the sequence and
         /// resets the counter and the loading flag.
         /// </summary>
-        public void InsertStore(List<Tuple<string, AppColor, string, int>> copies) {
+        public void LoadCopies(List<Tuple<string, AppColor, string, int>> copies) {
             copiesNotLoaded = false;
             pendingCopies = copies;
             if (pendingCopies.Count == 0) {
@@ -706,7 +706,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             // copy can be killed on exit while it is still loading.
             loadingCopyProcessId = process.Id;
 
-            // The dispatcher is passed explicitly because InsertStore is also re-entered from
+            // The dispatcher is passed explicitly because LoadCopies is also re-entered from
             // LoadNextCopy, a Task continuation, so the calling thread may not own a dispatcher.
             progressTimer = new DispatcherTimer(DispatcherPriority.Background, Application.Current.Dispatcher){Interval = TimeSpan.FromMilliseconds(100)};
             var progress = 0.0;
@@ -924,7 +924,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 OnPropertyChanged("ApplicationInstances");
             }
 
-            // Only the state message of the copy that InsertStore is loading advances the
+            // Only the state message of the copy that LoadCopies is loading advances the
             // saved-copy queue. The 1 s delay leaves a gap before the next process starts.
             if (message.messagePosition == loadingCopyProcessId) {
                 StopProgressTimer();
@@ -1307,7 +1307,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         private void LoadNextCopy(Task task) {
-            InsertStore(pendingCopies);
+            LoadCopies(pendingCopies);
         }
 
         private bool IsChartInstrument(Instrument instrument) {
