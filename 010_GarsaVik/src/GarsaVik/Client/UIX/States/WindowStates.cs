@@ -228,7 +228,7 @@ namespace GarsaVik.Client.UIX.States
         /// <summary>
         /// 恢复窗口正常状态下的大小和位置
         /// </summary>
-        private void ReMaxiable()
+        private void RestoreNormalBounds()
         {
             Window.Width = MaxWidth;
             Window.Height = MaxHeight;
@@ -250,7 +250,7 @@ namespace GarsaVik.Client.UIX.States
                 //恢复为正常显示
                 case States.Normal:
                     if (_state == States.Maximized || _state == States.FullScreen)
-                        ReMaxiable();
+                        RestoreNormalBounds();
                     break;
                 //窗口最小化
                 case States.Minimized:
