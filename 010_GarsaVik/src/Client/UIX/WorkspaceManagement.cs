@@ -866,26 +866,26 @@ namespace Client.UIX
                         if (remoteViewWorkspace != null)
                         {
                             // The expected version comes from the saved workspace's own name, and
-                            // FreeMenuItem holds the version it was saved with. The default
+                            // LastViewStateModifyVersion holds the version it was saved with. The default
                             // replaces the saved view only when the expected version is newer; an
                             // equal saved version keeps the user's layout.
-                            if (IsNewerVersion(GetLayoutVersion(remoteViewWorkspace.Name), remoteViewWorkspace.FreeMenuItem))
+                            if (IsNewerVersion(GetLayoutVersion(remoteViewWorkspace.Name), remoteViewWorkspace.LastViewStateModifyVersion))
                             {
                                 // If the default is not a ModelWorkspace there is nothing to put
                                 // in its place, so the outdated saved view falls through and is
                                 // kept.
                                 if (clientViewWorkspace != null)
                                 {
-                                    // The replacing default gets a new stamp in FreeMenuItem,
+                                    // The replacing default gets a new stamp in LastViewStateModifyVersion,
                                     // which is the field the check above reads from the saved copy
                                     // on the next merge.
-                                    clientViewWorkspace.FreeMenuItem =
+                                    clientViewWorkspace.LastViewStateModifyVersion =
                                         OptionsInvokerTreeNodeEditor.FreeDatabase(
                                         DeviceTreeTreeNodeEditor.FreeDatabase(ConfigLoaderTreeNodeEditor.FreeDatabase(MemoryDictionaryTreeNodeEditor.FreeDatabase())));
                                     result[i] = clientViewWorkspace;
 
                                     DockingPaneSetTreeNodeEditor.FreeDatabase(logger, ProcessManagerClientScope.FreeDatabase(new string[]
-                                    { MemoryTreeTreeNodeEditor.FreeDatabase(29665), savedView.Name, MemoryTreeTreeNodeEditor.FreeDatabase(29704), GetLayoutVersion(remoteViewWorkspace.Name), MemoryTreeTreeNodeEditor.FreeDatabase(29745), remoteViewWorkspace.FreeMenuItem }));
+                                    { MemoryTreeTreeNodeEditor.FreeDatabase(29665), savedView.Name, MemoryTreeTreeNodeEditor.FreeDatabase(29704), GetLayoutVersion(remoteViewWorkspace.Name), MemoryTreeTreeNodeEditor.FreeDatabase(29745), remoteViewWorkspace.LastViewStateModifyVersion }));
 
                                     // Leaves the inner loop, so the keep-saved assignment below is
                                     // skipped for this slot.

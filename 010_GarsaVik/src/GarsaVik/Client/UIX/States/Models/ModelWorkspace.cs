@@ -31,7 +31,7 @@ namespace GarsaVik.Client.UIX.States.Models
             this._lastViewStateModifyVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
 
-        internal string FreeMenuItem
+        internal string LastViewStateModifyVersion
         {
             get
             {
