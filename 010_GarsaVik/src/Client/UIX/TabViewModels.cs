@@ -122,7 +122,7 @@ namespace Client.UIX
             get
             {
                 // Only Left, Right and Bottom have a caption. Any other position, for example
-                // Divided, throws here, and so do IconUrl and CloseAction, which read Caption.
+                // Divided, throws here, and so do IconUrl and TransferView, which read Caption.
                 switch (ViewDockPosition)
                 {
                     case ViewDockPosition.Left:
@@ -185,7 +185,7 @@ namespace Client.UIX
             get
             {
                 // The command is created on first access and reused after that.
-                return _newViewCommand ?? (_newViewCommand = new DelegateCommand(CloseAction, null));
+                return _newViewCommand ?? (_newViewCommand = new DelegateCommand(TransferView, null));
             }
         }
 
@@ -193,7 +193,7 @@ namespace Client.UIX
         /// Maps the caption back to a Dock side. The original ViewDockPosition is passed along
         /// unchanged as the target position.
         /// </summary>
-        private void CloseAction()
+        private void TransferView()
         {
             Dock dockDockingPane;
             if (MethodResolverTreeNodeEditor.FreeDatabase(Caption, Resources.ViewModelTab_MenuCaptionManagementTabSendRightTab_Content))
