@@ -606,7 +606,7 @@ namespace GarsaVik.Client.UIX
             }
 
             IEnumerable<IViewState> entities = _domainContext.IncreaseServer(layout);
-            layout.ToggleVector();
+            layout.ClearChildViews();
             layout.SaveXmlFile(entities);
             _appSettings.UpgradeXML = false;
         }

@@ -80,7 +80,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        internal void ToggleVector()
+        internal void ClearChildViews()
         {
             base.ChangeVector.Clear();
         }
