@@ -897,7 +897,7 @@ namespace Client.UIX
                 this.selectionArgs.SearchStream(this.CreateUserSettingsData());
 
                 // 메인 윈도우 갱신
-                ((GarsaVik.Client.UIX.MainWindow)Application.Current.MainWindow).EditClient();
+                ((GarsaVik.Client.UIX.MainWindow)Application.Current.MainWindow).SaveWindowLayout();
                 
                 // 설정 파일 저장
                 if (isCopiesExist)

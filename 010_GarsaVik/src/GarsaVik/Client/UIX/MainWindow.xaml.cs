@@ -1075,7 +1075,7 @@ namespace GarsaVik.Client.UIX
         /// Copies the current window geometry into the layout, then writes it out. It runs on close
         /// and before creating an app copy.
         /// </summary>
-        public void EditClient()
+        public void SaveWindowLayout()
         {
             _mainForm.WindowStates = _windowStates.SaveStore(_mainForm.WindowStates);
             _layoutStorage.ConnectBookmark(_mainForm, _layoutOptions);
@@ -1090,7 +1090,7 @@ namespace GarsaVik.Client.UIX
             Logger.Trace("=> WindowClosed");
 
             _appSettings.DeviceName = _windowStates.CheckCurrentScreen().DeviceName;
-            EditClient();
+            SaveWindowLayout();
 
             if (_autoSaveTimer != null)
             {
@@ -2486,7 +2486,7 @@ namespace GarsaVik.Client.UIX
 
         private void CreateAppCopyButtonOnClick(object sender, RoutedEventArgs e)
         {
-            EditClient();
+            SaveWindowLayout();
         }
 
         private void OnLoadingCopyProgressBarFinished(object sender, RoutedEventArgs e)
