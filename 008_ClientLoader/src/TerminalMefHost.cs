@@ -98,7 +98,7 @@ namespace Client.Loader
             var tradeVmFactory = new FactoryTradeVm(eventManager, networkManager, instrumentsVm);
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
-            var userSettingsProvider = new UserSettingsProvider(settingsManager.BatchBuildSelection(), deploymentService);
+            var userSettingsProvider = new UserSettingsProvider(settingsManager.GetThemeIndex(), deploymentService);
             var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 

@@ -215,7 +215,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
             {
                 CultureName = EditorHelperTreeNodeEditor.FreeDatabase(XmlFileSettingsTreeNodeEditor.FreeDatabase());
                 DeviceName = SolutionLayoutTreeNodeEditor.FreeDatabase(ConnectionInfoTreeNodeEditor.FreeDatabase());
-                // The same default theme name that BatchBuildSelection maps to 0.
+                // The same default theme name that GetThemeIndex maps to 0.
                 NameSkinTheme = MemoryTreeTreeNodeEditor.FreeDatabase(117);
 
                 if (!BookmarkTypeTreeNodeEditor.FreeDatabase(_pathToClientSettings))
@@ -271,7 +271,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         /// Maps NameSkinTheme to an index: 0 for the default name set in ApplySettings, 1 for the
         /// second name, and -1 for any other value.
         /// </summary>
-        public int BatchBuildSelection()
+        public int GetThemeIndex()
         {
 
             if (ActionTokenTreeNodeEditor.FreeDatabase(NameSkinTheme, MemoryTreeTreeNodeEditor.FreeDatabase(117)))
