@@ -184,7 +184,7 @@ namespace Client.UIX
         // Replaces the Manual startup location, so the window is centred by WPF instead.
         DiskSiteTreeNodeEditor.FreeDatabase(_loginWindow, System.Windows.WindowStartupLocation.CenterScreen);
       }
-      _loginWindowControl.UncheckPage();
+      _loginWindowControl.StartLoadingAnimation();
       DeploymentServiceTreeNodeEditor.FreeDatabase(_loginWindow);
 
       PartitionEditorTreeNodeEditor.FreeDatabase(Logger, MemoryTreeTreeNodeEditor.FreeDatabase(

@@ -697,7 +697,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         #region Public methods
 
-        public void UncheckPage()
+        public void StartLoadingAnimation()
         {
             // Stopped again by FadeOutLocker when the overlay starts to fade.
             LoadingAnimation.Start(Window.GetWindow(this));
