@@ -52,7 +52,7 @@ namespace Client.UIX
       /// </summary>
       public static bool versionList;
       /// <summary>
-      /// Static so that the static ClearComponent can close it too.
+      /// Static so that the static RestartApplication can close it too.
       /// </summary>
       private static Mutex instanceMutex;
       private MainWindow _mainWindow;
@@ -296,7 +296,7 @@ namespace Client.UIX
       /// The finally block closes the mutex and shuts the dispatcher down even when starting the
       /// new process throws. Passing false only shuts down.
       /// </summary>
-      public static void ClearComponent(Boolean restart = true)
+      public static void RestartApplication(Boolean restart = true)
       {
          try
          {

@@ -918,8 +918,8 @@ namespace Client.UIX
             if (isCopiesExist)
             {
                 // The 500 ms delay runs as a continuation, so Save returns and the lock is
-                // released before ClearComponent(true) is called.
-                Task.Delay(500).ContinueWith(p => PluginMain.ClearComponent(true));
+                // released before RestartApplication(true) is called.
+                Task.Delay(500).ContinueWith(p => PluginMain.RestartApplication(true));
             }
         }
 
@@ -998,7 +998,7 @@ namespace Client.UIX
             // status is the confirmation dialog's ReplaceView, as in Save.
             if (status)
             {
-                Task.Delay(500).ContinueWith(p => PluginMain.ClearComponent(true));
+                Task.Delay(500).ContinueWith(p => PluginMain.RestartApplication(true));
             }
 
             this.OnPropertyChanged("IsAllSelected");

@@ -257,7 +257,7 @@ namespace Client.UIX
             {
                 PackageSerializerTreeNodeEditor.FreeDatabase(logger, MemoryTreeTreeNodeEditor.FreeDatabase(442), innerException);
             }
-            PluginMain.ClearComponent(false);
+            PluginMain.RestartApplication(false);
         }
 
         /// <summary>
