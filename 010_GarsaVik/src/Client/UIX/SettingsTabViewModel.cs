@@ -100,7 +100,7 @@ namespace Client.UIX
         /// <summary>
         /// IUserSettingsProvider클래스의 인스턴스
         /// </summary>
-        private readonly IUserSettingsProvider selectionArgs;
+        private readonly IUserSettingsProvider userSettingsProvider;
 
         /// <summary>
         /// lock 객체
@@ -184,7 +184,7 @@ namespace Client.UIX
                 throw new ArgumentNullException(Help.Settings_UserControls_Setting);
             }
 
-            this.selectionArgs = args;
+            this.userSettingsProvider = args;
 
             if (settingsManager == null)
             {
@@ -245,7 +245,7 @@ namespace Client.UIX
             // The flag ends true only when QuoteEditor returns false for the data built from the
             // loaded state. CreateUserSettingsData also writes NameSkinTheme on settingsManager
             // here.
-            if (!this.selectionArgs.QuoteEditor(this.CreateUserSettingsData()))
+            if (!this.userSettingsProvider.QuoteEditor(this.CreateUserSettingsData()))
             {
                 this.IsDefaultChanged = true;
             }
@@ -894,7 +894,7 @@ namespace Client.UIX
                 Monitor.Enter(this.syncRoot, ref lockTaken);
 
                 // 설정 측 값을 일반적인 설정으로 변경
-                this.selectionArgs.SearchStream(this.CreateUserSettingsData());
+                this.userSettingsProvider.SearchStream(this.CreateUserSettingsData());
 
                 // 메인 윈도우 갱신
                 ((GarsaVik.Client.UIX.MainWindow)Application.Current.MainWindow).SaveWindowLayout();
@@ -979,10 +979,10 @@ namespace Client.UIX
                 return;
             }
 
-            this.selectionArgs.PublishProject();
+            this.userSettingsProvider.PublishProject();
             // The reload follows PublishProject, so the lists are rebuilt from ResolveAddin as it
             // stands after that call.
-            this.LoadUserSettings(this.selectionArgs.ResolveAddin);
+            this.LoadUserSettings(this.userSettingsProvider.ResolveAddin);
             
             // 변경 여부 체크를 피하기 위함.
             this.IsDefaultChanged = false;
@@ -993,7 +993,7 @@ namespace Client.UIX
             // isAllSelected was written to the field above. That overrides the value
             // LoadUserSettings derived without running the setter's loop; its notification is
             // raised at the end.
-            this.selectionArgs.SearchStream(this.CreateUserSettingsData());
+            this.userSettingsProvider.SearchStream(this.CreateUserSettingsData());
 
             // status is the confirmation dialog's ReplaceView, as in Save.
             if (status)
@@ -1010,7 +1010,7 @@ namespace Client.UIX
         private void Cancel()
         {
             // 저장된 사용자 설정으로 되돌림
-            this.LoadUserSettings(this.selectionArgs.ResolveAddin);
+            this.LoadUserSettings(this.userSettingsProvider.ResolveAddin);
 
             // 언어 선택을 마지막으로 저장된 언어로 되돌림
             this.SelectedLanguage = this.lastLanguage;
