@@ -15,7 +15,7 @@ namespace Client.UIX
     {
         ObservableCollection<MenuTree> FreeComponent(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible);
 
-        string ClearSymbol(ViewDockPosition position);
+        string GetSendCaption(ViewDockPosition position);
 
         void FreeDatabase(string header, out ViewDockPosition position, out Dock dock);
     }

@@ -81,7 +81,7 @@ namespace Client.UIX
             {
                 IsEnabled = IsSendItemEnabled(checkCurrentDock, tab, position),
                 Command = command,
-                Header = ClearSymbol(position)
+                Header = GetSendCaption(position)
             };
             createItem.CommandParameter = createItem;
             switch (position)
@@ -120,7 +120,7 @@ namespace Client.UIX
         /// <summary>
         /// Any position other than Left, Right or Bottom reaches the throw.
         /// </summary>
-        public string ClearSymbol(ViewDockPosition position)
+        public string GetSendCaption(ViewDockPosition position)
         {
             switch (position)
             {

@@ -345,7 +345,7 @@ namespace GarsaVik.Client.UIX.States.Models
 		private static void UpdateMenuVisibility(IEnumerable<MenuTree> menus, ViewDockPosition dockPosition,
                                              IMenuTabItemFactory viewResolver, bool isVisible)
 		{
-			string dockPositionName = viewResolver.ClearSymbol(dockPosition);
+			string dockPositionName = viewResolver.GetSendCaption(dockPosition);
 
 			foreach (MenuTree topMenu in menus.ElementAt(0).Children)
 			{
@@ -908,7 +908,7 @@ namespace GarsaVik.Client.UIX.States.Models
 					break;
 			}
 
-			var dockName = MenuTabItemFactory.ClearSymbol(dockPosition);
+			var dockName = MenuTabItemFactory.GetSendCaption(dockPosition);
 			foreach (MenuTree subMenu in topMenu.Children)
 			{
 				if (subMenu.Header == dockName)
