@@ -145,7 +145,7 @@ namespace Client.UIX
                     ImageResolverClientScope.FreeDatabase(created, FormatterAssemblyStyle.Simple);
                     NetDataContractSerializer serializer = created;
                     using (Stream stream = XmlFileDictionaryTreeNodeEditor.FreeDatabase(path, FileMode.Open))
-                    using (Stream payload = versionReader.ClearSymbol(stream))
+                    using (Stream payload = versionReader.ReplaceStream(stream))
                     {
                         BuilderFactoryClientScope.FreeDatabase(DialogHelperTreeNodeEditor.FreeDatabase(),
                             OnAssemblyResolve);

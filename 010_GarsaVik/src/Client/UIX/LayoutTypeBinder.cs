@@ -183,7 +183,7 @@ namespace Client.UIX
         /// </summary>
         /// <param name="stream">The stream.</param>
         /// <returns></returns>
-        public Stream ClearSymbol(Stream stream)
+        public Stream ReplaceStream(Stream stream)
         {
             // Needs a stream that supports Length and is positioned at its start. The whole
             // content is read into memory and decoded as UTF-8.
