@@ -26,7 +26,7 @@ namespace Client.UIX
 
     #region Fields
     private readonly PluginMain _pluginMain;
-    private readonly IUserManager _bitmapService;
+    private readonly IUserManager _userManager;
     private readonly IProgramSettings _programSettings;
     private readonly IInstallerSettingsManager _displaySettings;
     private readonly FunctionFactoryFunctionType _functionFactory;
@@ -40,7 +40,7 @@ namespace Client.UIX
       IUpdateService updateService)
     {
       this._pluginMain = pluginMain;
-      this._bitmapService = bitmapService;
+      this._userManager = bitmapService;
       this._programSettings = programSettings;
       this._displaySettings = displaySettings;
       this._functionFactory = functionFactory;
@@ -81,7 +81,7 @@ namespace Client.UIX
 
     public LoginWindowControl CreateLoginWindowControl()
     {
-      return new LoginWindowControl(_bitmapService, _programSettings);
+      return new LoginWindowControl(_userManager, _programSettings);
     }
 
     public void ShowPane()

@@ -46,7 +46,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         /// </summary>
         private bool _passwordChanged;
 
-        private readonly IUserManager _bitmapService;
+        private readonly IUserManager _userManager;
 
         private readonly IProgramSettings _programSettings;
 
@@ -81,7 +81,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         public LoginWindowControl(IUserManager bitmapService, IProgramSettings programSettings)
         {
             InitializeComponent();
-            _bitmapService = bitmapService;
+            _userManager = bitmapService;
             _programSettings = programSettings;
             Progress.LoadedCommand = new DelegateCommand(OnProgressLoaded, null);
             // Deferred through the dispatcher so the fade runs after construction, once the
@@ -275,7 +275,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             }
 
             FillSettings();
-            CheckUser(_bitmapService);                                                  //async
+            CheckUser(_userManager);                                                  //async
         }
 
         private void FillSettings()
