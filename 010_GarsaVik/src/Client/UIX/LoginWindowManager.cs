@@ -35,12 +35,12 @@ namespace Client.UIX
 
     #region Public methods
 
-    public LoginWindowManager(PluginMain pluginMain, IUserManager bitmapService, 
+    public LoginWindowManager(PluginMain pluginMain, IUserManager userManager, 
       IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
       IUpdateService updateService)
     {
       this._pluginMain = pluginMain;
-      this._userManager = bitmapService;
+      this._userManager = userManager;
       this._programSettings = programSettings;
       this._displaySettings = displaySettings;
       this._functionFactory = functionFactory;

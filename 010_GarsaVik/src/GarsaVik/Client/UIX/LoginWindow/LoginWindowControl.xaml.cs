@@ -78,10 +78,10 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         #region Other Constructors
 
-        public LoginWindowControl(IUserManager bitmapService, IProgramSettings programSettings)
+        public LoginWindowControl(IUserManager userManager, IProgramSettings programSettings)
         {
             InitializeComponent();
-            _userManager = bitmapService;
+            _userManager = userManager;
             _programSettings = programSettings;
             Progress.LoadedCommand = new DelegateCommand(OnProgressLoaded, null);
             // Deferred through the dispatcher so the fade runs after construction, once the
@@ -356,11 +356,11 @@ namespace GarsaVik.Client.UIX.LoginWindow
             }
         }
 
-        private void CheckUser(IUserManager bitmapService)
+        private void CheckUser(IUserManager userManager)
         {
             // The check runs asynchronously. OnUserChecked handles success and OnUserCheckFailed
             // handles a fault.
-            var checkUserTask = bitmapService.AttachOutline(LoginInfoClient.UserName, LoginInfoClient.UserPassword);
+            var checkUserTask = userManager.AttachOutline(LoginInfoClient.UserName, LoginInfoClient.UserPassword);
             TaskContinuations.FreeDatabase(checkUserTask, OnUserChecked);
             TaskContinuations.ClearSymbol(checkUserTask, OnUserCheckFailed);                            //async
         }
