@@ -28,7 +28,7 @@ namespace Client.UIX
     private readonly PluginMain _pluginMain;
     private readonly IUserManager _userManager;
     private readonly IProgramSettings _programSettings;
-    private readonly IInstallerSettingsManager _displaySettings;
+    private readonly IInstallerSettingsManager _appSettings;
     private readonly FunctionFactoryFunctionType _functionFactory;
     private readonly IUpdateService _updateService;
     #endregion
@@ -42,7 +42,7 @@ namespace Client.UIX
       this._pluginMain = pluginMain;
       this._userManager = userManager;
       this._programSettings = programSettings;
-      this._displaySettings = displaySettings;
+      this._appSettings = displaySettings;
       this._functionFactory = functionFactory;
       this._updateService = updateService;
     }
@@ -175,10 +175,10 @@ namespace Client.UIX
 
       var node = new UpdateViewModel(_loginWindowControl, _updateService, _functionFactory, _programSettings, _pluginMain.ReduceBuilder);
       AspectOptionsTreeNodeEditor.ClearSymbol(_loginWindowControl, node);
-      if (_displaySettings != null) {
+      if (_appSettings != null) {
         // Left and Top only take effect because CreateLoginWindow set the startup location to
         // Manual.
-        _loginWindow = ReturnLoginWindowWithRihgtScreenPosition(_displaySettings.DeviceName, _loginWindow);
+        _loginWindow = ReturnLoginWindowWithRihgtScreenPosition(_appSettings.DeviceName, _loginWindow);
       }
       else {
         // Replaces the Manual startup location, so the window is centred by WPF instead.
