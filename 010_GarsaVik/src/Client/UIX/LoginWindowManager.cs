@@ -36,13 +36,13 @@ namespace Client.UIX
     #region Public methods
 
     public LoginWindowManager(PluginMain pluginMain, IUserManager userManager, 
-      IProgramSettings programSettings, IInstallerSettingsManager displaySettings, FunctionFactoryFunctionType functionFactory, 
+      IProgramSettings programSettings, IInstallerSettingsManager appSettings, FunctionFactoryFunctionType functionFactory, 
       IUpdateService updateService)
     {
       this._pluginMain = pluginMain;
       this._userManager = userManager;
       this._programSettings = programSettings;
-      this._appSettings = displaySettings;
+      this._appSettings = appSettings;
       this._functionFactory = functionFactory;
       this._updateService = updateService;
     }
