@@ -849,7 +849,7 @@ namespace GarsaVik.Client.UIX
             IEnumerable<Guid> accountIds = _viewModel.UserAccounts.Select(GetAccountId);
             if (_imageManager.OpenQueue(_programSettings, _session.UserName, accountIds))
             {
-                _viewModel.PublishMemory().Wait();
+                _viewModel.SaveUserAccounts().Wait();
             }
 
             _imageManager.SortSolution(_programSettings);
@@ -876,7 +876,7 @@ namespace GarsaVik.Client.UIX
         private void OnLoadingStarted(object sender)
         {
             UpdateViewModel();
-            Task bg = _viewModel.PublishMemory();
+            Task bg = _viewModel.SaveUserAccounts();
             _appContext.AppCreated();
             DispatcherOperation dispatcherOperation = Dispatcher.BeginInvoke(new Action(ShowMainWindow), new object[0]);
         }
@@ -2565,7 +2565,7 @@ namespace GarsaVik.Client.UIX
         private void OnAutoLogOnCompleted(Task logOnTask)
         {
             UpdateViewModel();
-            Task bg = _viewModel.PublishMemory();
+            Task bg = _viewModel.SaveUserAccounts();
             _appContext.AppCreated();
             ShowMainWindow();
             ActivateMainWindow();

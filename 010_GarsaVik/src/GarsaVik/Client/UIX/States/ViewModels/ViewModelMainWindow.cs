@@ -1097,7 +1097,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             Application.Current.MainWindow.Close();
         }
 
-        public Task PublishMemory() {
+        public Task SaveUserAccounts() {
             var getAccountsMenuPost = ClientTradeAccountRepository.ReplacePciture(UserAccounts);
 
             return ClientTradeAccountRepository.PrintToolbox(UserAccounts);
@@ -1112,7 +1112,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
 
             UpdateAccounts(accountsTask.Result);
-            var hasAccountsLoaded = PublishMemory();
+            var hasAccountsLoaded = SaveUserAccounts();
             if (accountsTask.Result.Count > 0) {
                 if (SelectedAccount == null) {
                     return;
