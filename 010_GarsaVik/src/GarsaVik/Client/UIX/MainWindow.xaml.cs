@@ -607,7 +607,7 @@ namespace GarsaVik.Client.UIX
 
             IEnumerable<IViewState> entities = _domainContext.IncreaseServer(layout);
             layout.ClearChildViews();
-            layout.SaveXmlFile(entities);
+            layout.AddViewStates(entities);
             _appSettings.UpgradeXML = false;
         }
 

@@ -72,7 +72,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        internal void SaveXmlFile(IEnumerable<IViewState> viewStates)
+        internal void AddViewStates(IEnumerable<IViewState> viewStates)
         {
             foreach (var viewState in viewStates)
             {
