@@ -205,7 +205,7 @@ namespace GarsaVik.Client.UIX.States.Models
         /// View model property names act as commands here. MoveToLeft and AddNewTab run only when
         /// there is at least one view.
         /// </summary>
-        private void HandleIsCollapsed(object sender, PropertyChangedEventArgs e)
+        private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "CloseActiveView")
             {
@@ -354,7 +354,7 @@ namespace GarsaVik.Client.UIX.States.Models
             var collapsed = ChangeVector.Count == 0 ? Visibility.Collapsed : Visibility.Visible;
 
             ViewModel = new ViewModelTab(collapsed, DockTab, IsCollapsed, ViewDockPosition);
-            ViewModel.PropertyChanged += HandleIsCollapsed;
+            ViewModel.PropertyChanged += OnViewModelPropertyChanged;
 
             _menuItemCommand = new global::Common.UI.PluginLoaderClientScope<MenuTree>(HandleMenuItemCommand);
             var menus = MenuHelpers.CreateViewListMenu();
@@ -672,7 +672,7 @@ namespace GarsaVik.Client.UIX.States.Models
             base.HideXmlFile();
             // Detaching these handlers stops the view model and the children from calling back
             // into this pane after it is hidden.
-            ViewModel.PropertyChanged -= HandleIsCollapsed;
+            ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
 
             foreach (var child in ChildViews)
             {
