@@ -40,7 +40,7 @@ namespace GarsaVik.Client.UIX.States
         
         private Screen preferedScreen;
         
-        private Point newWindowListPoint;
+        private Point mouseDownPoint;
         
         private double windowWidth;
         
@@ -432,7 +432,7 @@ namespace GarsaVik.Client.UIX.States
             }
 
             _lastClick = DateTime.Now;
-            newWindowListPoint = System.Windows.Forms.Cursor.Position;
+            mouseDownPoint = System.Windows.Forms.Cursor.Position;
             gesturing = true;
         }
 
@@ -458,7 +458,7 @@ namespace GarsaVik.Client.UIX.States
             e.Handled = true;
             //偏移量超过阈值才拖动
             var diff = GarsaVik.Client.LayoutControls.Tools.Theme.GarsaVikParameters.Common.ScrollPixelLimit;
-            if (Math.Abs(newWindowListPoint.X - System.Windows.Forms.Cursor.Position.X) > diff || Math.Abs(newWindowListPoint.Y - System.Windows.Forms.Cursor.Position.Y) > diff)
+            if (Math.Abs(mouseDownPoint.X - System.Windows.Forms.Cursor.Position.X) > diff || Math.Abs(mouseDownPoint.Y - System.Windows.Forms.Cursor.Position.Y) > diff)
             {
                 if (State == States.Maximized || State == States.FullScreen)
                 {
