@@ -13,7 +13,7 @@ namespace Client.UIX
     internal sealed class UpdateService : IUpdateService, IDisposable
     {
         public const string versionList = "version.zip";
-        public const string previousOutput = "garsaVikMarketplace_Setup_VERSIONNUMBER.exe";
+        public const string SetupFileNamePattern = "garsaVikMarketplace_Setup_VERSIONNUMBER.exe";
 
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();
         private static readonly object syncRoot = new object();
@@ -182,7 +182,7 @@ namespace Client.UIX
         public void OpenQueue(string url, Version version)
         {
             string versionText = version.ToString();
-            string setupFileName = UpdateService.previousOutput.Replace("VERSIONNUMBER", versionText);
+            string setupFileName = UpdateService.SetupFileNamePattern.Replace("VERSIONNUMBER", versionText);
 
             string tempFile = ViewEditorTreeNodeEditor.FreeDatabase(ToolboxResolverClientScope.FreeDatabase(), setupFileName);
             DeleteFileIfExists(tempFile);
