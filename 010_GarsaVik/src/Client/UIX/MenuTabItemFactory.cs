@@ -16,7 +16,7 @@ namespace Client.UIX
     [Export(typeof(ExtentRunnerNodeEditor))]
     public sealed class MenuTabItemFactory : IMenuTabItemFactory, ExtentRunnerNodeEditor
     {
-        ObservableCollection<MenuTree> ExtentRunnerNodeEditor.ReturnStrategy(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible)
+        ObservableCollection<MenuTree> ExtentRunnerNodeEditor.CreateDockMenu(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible)
             => FreeComponent(positions, checkCurrentDock, tab, sendCommand, collapseCommand, isCollapseVisible);
 
         void ExtentRunnerNodeEditor.ProcessViewKey(string header, out ViewDockPosition position, out Dock dock) => FreeDatabase(header, out position, out dock);

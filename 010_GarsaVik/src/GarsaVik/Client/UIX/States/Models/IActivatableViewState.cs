@@ -47,7 +47,7 @@ namespace GarsaVik.Client.UIX.States.Models
     /// </summary>
     public interface ExtentRunnerNodeEditor
     {
-        ObservableCollection<MenuTree> ReturnStrategy(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible);
+        ObservableCollection<MenuTree> CreateDockMenu(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible);
 
         void ProcessViewKey(string header, out ViewDockPosition position, out Dock dock);
     }

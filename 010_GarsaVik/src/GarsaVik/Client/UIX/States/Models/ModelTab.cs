@@ -275,7 +275,7 @@ namespace GarsaVik.Client.UIX.States.Models
                     menus.Clear();
 
                     var newMenuButton = new MenuTree();
-                    newMenuButton.Children = MenuTabItemFactory.ReturnStrategy(
+                    newMenuButton.Children = MenuTabItemFactory.CreateDockMenu(
                         viewFactory.ValidDockPosition,
                         true,
                         this,
