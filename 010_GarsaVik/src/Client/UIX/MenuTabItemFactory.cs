@@ -19,7 +19,7 @@ namespace Client.UIX
         ObservableCollection<MenuTree> ExtentRunnerNodeEditor.CreateDockMenu(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible)
             => FreeComponent(positions, checkCurrentDock, tab, sendCommand, collapseCommand, isCollapseVisible);
 
-        void ExtentRunnerNodeEditor.ProcessViewKey(string header, out ViewDockPosition position, out Dock dock) => FreeDatabase(header, out position, out dock);
+        void ExtentRunnerNodeEditor.ParseSendCaption(string header, out ViewDockPosition position, out Dock dock) => FreeDatabase(header, out position, out dock);
 
         public MenuTabItemFactory()
         {

@@ -49,6 +49,6 @@ namespace GarsaVik.Client.UIX.States.Models
     {
         ObservableCollection<MenuTree> CreateDockMenu(ViewDockPosition positions, bool checkCurrentDock, ModelTab tab, ICommand sendCommand, ICommand collapseCommand, bool isCollapseVisible);
 
-        void ProcessViewKey(string header, out ViewDockPosition position, out Dock dock);
+        void ParseSendCaption(string header, out ViewDockPosition position, out Dock dock);
     }
 }

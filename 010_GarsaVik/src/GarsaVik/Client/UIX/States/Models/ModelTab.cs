@@ -526,7 +526,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 var view = ChangeVector[SelectedViewIndex];
                 ViewDockPosition viewDockPosition;
                 Dock dockTab;
-                MenuTabItemFactory.ProcessViewKey(parameter.Header, out viewDockPosition, out dockTab);
+                MenuTabItemFactory.ParseSendCaption(parameter.Header, out viewDockPosition, out dockTab);
                 // The active view is removed from this pane before it is handed to another dock
                 // position.
                 RemoveActiveView();
