@@ -119,7 +119,7 @@ namespace Client.View
         /// <summary>
         /// Whether a pending order of the type can stand at the price.
         /// </summary>
-        public bool OrderControl(DirectionClient direction, Guid symbol, double price)
+        public bool CanOpenPendingOrderAt(DirectionClient direction, Guid symbol, double price)
         {
             var instrument = InstrumentOf(symbol);
             return instrument != null && OpenOrderViewModel.OnOpenPendingOrder_CanExecute(direction, instrument, price);

@@ -10,6 +10,6 @@ namespace Client.UIX
     {
         void AllocateTextFile(Guid symbol, object[] parameters);
 
-        bool OrderControl(DirectionClient direction, Guid symbol, double price);
+        bool CanOpenPendingOrderAt(DirectionClient direction, Guid symbol, double price);
     }
 }

@@ -1817,7 +1817,7 @@ namespace GarsaVik.Client.UIX
             return orderPresenter != null && chartViewManager != null
 
                            && chartViewManager.ActiveChartViewModel != null
-                           && orderPresenter.OrderControl(direction, symbol,
+                           && orderPresenter.CanOpenPendingOrderAt(direction, symbol,
                                                           chartViewManager.ActiveChartViewModel.PriceUnderMouse);
         }
 
