@@ -54,7 +54,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         private readonly List<string> _logins;
 
-        private readonly LoginsFileStorage _settingsManager;
+        private readonly LoginsFileStorage _loginsStorage;
 
         #endregion
 
@@ -91,10 +91,10 @@ namespace GarsaVik.Client.UIX.LoginWindow
             PreviewMouseDown += OnPreviewMouseDown;
             MouseDown += LoginWindowMouseDown;
 
-            _settingsManager = new LoginsFileStorage(_programSettings);
+            _loginsStorage = new LoginsFileStorage(_programSettings);
             // The saved list is ordered oldest first, so its last entry is the most recent login.
             // It is preselected, and focus moves to the password.
-            _logins = _settingsManager.ReadLogins().ToList();
+            _logins = _loginsStorage.ReadLogins().ToList();
             if (_logins.Count > 0)
             {
                 // The dropdown is filled with every saved login. Inserting each
@@ -388,7 +388,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
             // The trimmed list is saved before loading starts, so the constructor sees it next
             // time.
-            _settingsManager.SaveLogins(_logins);
+            _loginsStorage.SaveLogins(_logins);
 
             // The copies this terminal starts log on with the same credentials, written into their
             // command line.
