@@ -484,7 +484,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             Logger.Debug("");
 
             // Once loading has started, only the update model's status and progress are reset.
-            if (!_unauthorizedExit)
+            if (!_loadingStarted)
             {
                 SetLoginFormVisible(true);
                 VisualLoader.FreeDatabase();
@@ -529,7 +529,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
             // Marks loading as in progress, so ShowLoginForm no longer brings the input fields
             // back.
-            _unauthorizedExit = true;
+            _loadingStarted = true;
             _actionLoader = new DispatcherTimer();
             var index = 0;
             // Lets the next Progress.LoadedCommand callback run FinishLoading.
@@ -731,7 +731,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         /// <summary>
         ///     Флаг обозначающий, что загрузка в процессе.
         /// </summary>
-        private bool _unauthorizedExit;
+        private bool _loadingStarted;
         
         private DispatcherTimer _actionLoader;
         
