@@ -50,7 +50,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
         private readonly IProgramSettings _programSettings;
 
-        private bool _metadataCached;
+        private bool _finishLoadingPending;
 
         private readonly List<string> _logins;
 
@@ -504,10 +504,10 @@ namespace GarsaVik.Client.UIX.LoginWindow
         {
             // Acts only after StartLoading has set the flag. Clearing it means FinishLoading runs
             // once per StartLoading.
-            if (_metadataCached)
+            if (_finishLoadingPending)
             {
                 FinishLoading();
-                _metadataCached = false;
+                _finishLoadingPending = false;
             }
         }
 
@@ -533,7 +533,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             _actionLoader = new DispatcherTimer();
             var index = 0;
             // Lets the next Progress.LoadedCommand callback run FinishLoading.
-            _metadataCached = true;
+            _finishLoadingPending = true;
             Progress.IsIndeterminate = false;
 
             // Ticks every 1.6 s. Until the first mark is matched, a tick with Progress.Value at or
