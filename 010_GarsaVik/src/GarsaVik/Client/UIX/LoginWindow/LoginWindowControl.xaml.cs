@@ -530,7 +530,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
             // Marks loading as in progress, so ShowLoginForm no longer brings the input fields
             // back.
             _loadingStarted = true;
-            _actionLoader = new DispatcherTimer();
+            _progressTimer = new DispatcherTimer();
             var index = 0;
             // Lets the next Progress.LoadedCommand callback run FinishLoading.
             _finishLoadingPending = true;
@@ -538,7 +538,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
 
             // Ticks every 1.6 s. Until the first mark is matched, a tick with Progress.Value at or
             // below 0 also advances VisualLoader.
-            _actionLoader.Tick += (object s, EventArgs a) =>
+            _progressTimer.Tick += (object s, EventArgs a) =>
             {
                 if (Progress != null)
                 {
@@ -560,14 +560,14 @@ namespace GarsaVik.Client.UIX.LoginWindow
                     }
                     if (window.ProgressDownload >= 1)
                     {
-                        _actionLoader.Stop();
+                        _progressTimer.Stop();
                         window.ProgressDownload = 1;
                     }
                     window.ProgressDownload += 0.2;           
                 }
             };
-            _actionLoader.Interval = new TimeSpan(0, 0, 0, 1, 600);
-            _actionLoader.Start();
+            _progressTimer.Interval = new TimeSpan(0, 0, 0, 1, 600);
+            _progressTimer.Start();
             _logsLoader = new DispatcherTimer();
             var prefix = 0;
             window.CurrentStatus = "";
@@ -662,9 +662,9 @@ namespace GarsaVik.Client.UIX.LoginWindow
         {
             // Both timers exist only after StartLoading has reached the update model, so each is
             // checked for null before it is stopped.
-            if (_actionLoader != null)
+            if (_progressTimer != null)
             {
-                _actionLoader.Stop();
+                _progressTimer.Stop();
             }
 
             if (_logsLoader != null)
@@ -733,7 +733,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         /// </summary>
         private bool _loadingStarted;
         
-        private DispatcherTimer _actionLoader;
+        private DispatcherTimer _progressTimer;
         
         private DispatcherTimer _logsLoader;
 
