@@ -568,12 +568,12 @@ namespace GarsaVik.Client.UIX.LoginWindow
             };
             _progressTimer.Interval = new TimeSpan(0, 0, 0, 1, 600);
             _progressTimer.Start();
-            _logsLoader = new DispatcherTimer();
+            _statusTimer = new DispatcherTimer();
             var prefix = 0;
             window.CurrentStatus = "";
             // Every 200 ms the status is rebuilt from 1 to 6 appended pieces, cycling through all
             // six every 1.2 s.
-            _logsLoader.Tick += (object s, EventArgs a) =>
+            _statusTimer.Tick += (object s, EventArgs a) =>
             {
                 window.CurrentStatus = "";
                 for (var i = 0; i < prefix % 6 + 1; i++)
@@ -582,8 +582,8 @@ namespace GarsaVik.Client.UIX.LoginWindow
                 }
                 prefix++;
             };
-            _logsLoader.Interval = new TimeSpan(0, 0, 0, 0, 200);
-            _logsLoader.Start();
+            _statusTimer.Interval = new TimeSpan(0, 0, 0, 0, 200);
+            _statusTimer.Start();
             
         }
 
@@ -667,9 +667,9 @@ namespace GarsaVik.Client.UIX.LoginWindow
                 _progressTimer.Stop();
             }
 
-            if (_logsLoader != null)
+            if (_statusTimer != null)
             {
-                _logsLoader.Stop();
+                _statusTimer.Stop();
             }
 
             LoadingFinished?.Invoke(this);
@@ -735,7 +735,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         
         private DispatcherTimer _progressTimer;
         
-        private DispatcherTimer _logsLoader;
+        private DispatcherTimer _statusTimer;
 
         #endregion
     }
