@@ -147,7 +147,7 @@ namespace GarsaVik.Client.UIX
 
         private readonly ISystemLog _chartDataProvider;
 
-        private readonly IUpdateService _loginContext;
+        private readonly IUpdateService _updateService;
 
         private readonly IUserManager _session;
 
@@ -319,8 +319,8 @@ namespace GarsaVik.Client.UIX
             MergeViewResources(_appContext.ViewFactories, ref proApplicationResources);
             Logger.Trace("_mainWindowWrapper created");
 
-            _loginContext = new UpdateService(_eventAggregator, _programSettings.UpdateUrl);
-            _loginWindowManager = new LoginWindowManager(appContext, session, programSettings, appSettings, loginServiceFactory, _loginContext);
+            _updateService = new UpdateService(_eventAggregator, _programSettings.UpdateUrl);
+            _loginWindowManager = new LoginWindowManager(appContext, session, programSettings, appSettings, loginServiceFactory, _updateService);
             InitializeContextMenuCommands();
 
             // There are three start paths. The main instance shows the login window and returns. A
