@@ -223,7 +223,7 @@ namespace Client.UIX
         ///     Выпадающий список доступно для добевления нового вида.
         /// </summary>
         private bool _isAdd;
-        private readonly IUserInterface _functionService;
+        private readonly IUserInterface _userInterface;
         private IViewFactory _viewFactory;
         private GarsaVik.Client.UIX.States.Models.ModelTab _modelTab;
         private List<ViewTransferMenuItem> _transfersList;
@@ -235,7 +235,7 @@ namespace Client.UIX
             ViewFacory = viewFactory;
             TransfersList = transfersList;
             ModelTab = modelTab;
-            _functionService = functionService;
+            _userInterface = functionService;
         }
 
         private IViewFactory ViewFacory
@@ -328,8 +328,8 @@ namespace Client.UIX
             {
                 // First throws InvalidOperationException when no factory has a caption matching
                 // this item's Caption.
-                var viewState = _functionService.ViewFactories.First(IsCurrentFactory).CreateViewState();
-                _functionService.BatchBuildSelection(viewState, position, dock);
+                var viewState = _userInterface.ViewFactories.First(IsCurrentFactory).CreateViewState();
+                _userInterface.BatchBuildSelection(viewState, position, dock);
                 
                 // Only the first entry for this position is disabled. The other entries keep their
                 // state.
