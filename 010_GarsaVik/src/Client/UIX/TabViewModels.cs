@@ -230,12 +230,12 @@ namespace Client.UIX
 
         public ViewFactoryMenuItem(IViewFactory viewFactory, 
             List<ViewTransferMenuItem> transfersList, 
-            GarsaVik.Client.UIX.States.Models.ModelTab modelTab, IUserInterface functionService)
+            GarsaVik.Client.UIX.States.Models.ModelTab modelTab, IUserInterface userInterface)
         {
             ViewFacory = viewFactory;
             TransfersList = transfersList;
             ModelTab = modelTab;
-            _userInterface = functionService;
+            _userInterface = userInterface;
         }
 
         private IViewFactory ViewFacory
