@@ -387,7 +387,7 @@ namespace GarsaVik.Client.UIX.States.Models
             // never reaches UIClient_SelectedChanged.
             _tabControl.RART_MainTab.SelectedIndex = SelectedViewIndex;
             _tabControl.RART_MainTab.SelectedChanged += UIClient_SelectedChanged;
-            _tabControl.RART_MainTab.TabClosing += UIClient_PageClose;
+            _tabControl.RART_MainTab.TabClosing += OnTabStripClosing;
             _tabControl.RART_MainTab.TabHeaderLeftButtonDown += HandleTabHeaderLeftButtonDown;
             _tabControl.RART_MainTab.AllowClosingTabs = true;
             _tabControl.RART_MainTab.IsCollapsed = ViewModel.IsCollapsed;
@@ -431,7 +431,7 @@ namespace GarsaVik.Client.UIX.States.Models
             SetIsCollapsed(!ViewModel.IsCollapsed);
         }
 
-        private void UIClient_PageClose(object sender, ExTabEventArgs e)
+        private void OnTabStripClosing(object sender, ExTabEventArgs e)
         {
             // Indices at or past the end of ChangeVector are ignored, and the close goes ahead
             // uncancelled.
