@@ -384,9 +384,9 @@ namespace GarsaVik.Client.UIX.States.Models
             }
 
             // The index is set before SelectedChanged is subscribed, so this initial selection
-            // never reaches UIClient_SelectedChanged.
+            // never reaches OnTabStripSelectedChanged.
             _tabControl.RART_MainTab.SelectedIndex = SelectedViewIndex;
-            _tabControl.RART_MainTab.SelectedChanged += UIClient_SelectedChanged;
+            _tabControl.RART_MainTab.SelectedChanged += OnTabStripSelectedChanged;
             _tabControl.RART_MainTab.TabClosing += OnTabStripClosing;
             _tabControl.RART_MainTab.TabHeaderLeftButtonDown += HandleTabHeaderLeftButtonDown;
             _tabControl.RART_MainTab.AllowClosingTabs = true;
@@ -446,7 +446,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        private void UIClient_SelectedChanged(object sender, ExTabEventArgs e)
+        private void OnTabStripSelectedChanged(object sender, ExTabEventArgs e)
         {
             var uiClient = Control as TabControl;
             if (uiClient != null)
