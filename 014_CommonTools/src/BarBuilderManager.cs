@@ -158,7 +158,7 @@ namespace Common.Tools
     {
       // Each client is created for exactly one instrument id, and that id is also its key in
       // clients.
-      return new IconInfoClientScope<TBar>(instrumentId);
+      return new BarBuilder<TBar>(instrumentId);
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace Common.Tools
     using GarsaVik.Common.Tools.Helpers;
 
     [DebuggerDisplay("Instrument {_instrumentID}")]
-    internal sealed class IconInfoClientScope<T> : IBarBuilder<T>
+    internal sealed class BarBuilder<T> : IBarBuilder<T>
         where T : class, IBuildingBar, new()
     {
         private static readonly Logger Log = StoreInfoClientScope.FreeDatabase();
@@ -21,7 +21,7 @@ namespace Common.Tools
         private readonly Dictionary<BarKey, T> _bars = new Dictionary<BarKey, T>();
         private readonly Guid _instrumentID;
 
-        public IconInfoClientScope(System.Guid instrumentID)
+        public BarBuilder(System.Guid instrumentID)
         {
             _instrumentID = instrumentID;
             Log.Debug(StoreConverterClientScope.FreeDatabase(2093), instrumentID);
