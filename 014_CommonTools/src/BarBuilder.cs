@@ -77,7 +77,7 @@ namespace Common.Tools
         /// Example: with a start of 09:00, 5-minute bars and a tick at 09:13:40, elapsed is 13.67
         /// minutes, so 13 whole minutes give 10 and the bar starts at 09:10:00.
         /// </summary>
-        private static DateTime QuoteEditor(BarKey settings, DateTime time)
+        private static DateTime GetBarStartTime(BarKey settings, DateTime time)
         {
             TimeSpan elapsed = DeviceScopeClientScope.FreeDatabase(time, settings.StartTime);
             switch (settings.Period)
@@ -117,7 +117,7 @@ namespace Common.Tools
                 InstrumentID = PathAttributeClientScope.FreeDatabase(tick),
                 BarPeriod = settings.Period,
                 PeriodsCount = settings.PeriodCount,
-                StartTime = QuoteEditor(settings, StoreEventArgsClientScope.FreeDatabase(tick)),
+                StartTime = GetBarStartTime(settings, StoreEventArgsClientScope.FreeDatabase(tick)),
                 Volume = StubInvokerClientScope.FreeDatabase(tick),
                 TicksCount = 1,
                 OpenPrice = ConfigEventArgsClientScope.FreeDatabase(tick),

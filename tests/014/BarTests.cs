@@ -29,7 +29,7 @@ namespace Tests.CommonTools
         private static DateTime BarStart(BarPeriod period, DateTime keyStart, int count, DateTime tick)
         {
             Type builder = typeof(BarKey).Assembly.GetType("Common.Tools.BarBuilder`1").MakeGenericType(typeof(Bar));
-            MethodInfo start = builder.GetMethod("QuoteEditor", BindingFlags.NonPublic | BindingFlags.Static);
+            MethodInfo start = builder.GetMethod("GetBarStartTime", BindingFlags.NonPublic | BindingFlags.Static);
             return (DateTime)start.Invoke(null, new object[] { new BarKey(period, keyStart, count), tick });
         }
 
