@@ -110,7 +110,7 @@ namespace Common.Tools
         /// Opens a new bar from one tick: every price is the tick price, the tick count is 1, and
         /// BarUpdated fires before the bar is returned.
         /// </summary>
-        private T CloseDrive(BarKey settings, ITickInfo tick)
+        private T OpenBar(BarKey settings, ITickInfo tick)
         {
             T bar = new T
             {
@@ -172,7 +172,7 @@ namespace Common.Tools
                     // tick opens one.
                     if (bar == null)
                     {
-                        _bars[key] = CloseDrive(key, tick);
+                        _bars[key] = OpenBar(key, tick);
                     }
                     else if (bar.StartTime > StoreEventArgsClientScope.FreeDatabase(tick))
                     {
@@ -185,7 +185,7 @@ namespace Common.Tools
                     {
                         // The new bar goes into the map before BarClosed fires, so a handler
                         // reading this instance already sees the next bar for the period.
-                        _bars[key] = CloseDrive(key, tick);
+                        _bars[key] = OpenBar(key, tick);
                         // Here bar still refers to the finished bar, because the local was read
                         // before the map entry was replaced.
                         OpenQueue(bar, BarClosed);
@@ -231,7 +231,7 @@ namespace Common.Tools
                         {
                             // The chained assignment keeps the local and the map entry pointing at
                             // the same new bar for the rest of the batch.
-                            bar = _bars[key] = CloseDrive(key, tick);
+                            bar = _bars[key] = OpenBar(key, tick);
                         }
                         else if (bar.StartTime > StoreEventArgsClientScope.FreeDatabase(tick))
                         {
@@ -245,7 +245,7 @@ namespace Common.Tools
                             // The finished bar is kept aside because the local is about to be
                             // replaced, and BarClosed must get the old one.
                             T closedBar = bar;
-                            bar = _bars[key] = CloseDrive(key, tick);
+                            bar = _bars[key] = OpenBar(key, tick);
                             OpenQueue(closedBar, BarClosed);
                         }
                         else
