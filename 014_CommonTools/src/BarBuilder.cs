@@ -126,11 +126,11 @@ namespace Common.Tools
                 MinPrice = ConfigEventArgsClientScope.FreeDatabase(tick)
             };
             Log.Debug(StoreConverterClientScope.FreeDatabase(1347), bar);
-            OpenQueue(bar, BarUpdated);
+            RaiseBarEvent(bar, BarUpdated);
             return bar;
         }
 
-        private void OpenQueue(T bar, EventHandler<BarEventArgs<T>> handler)
+        private void RaiseBarEvent(T bar, EventHandler<BarEventArgs<T>> handler)
         {
             // The handler is copied before the null check so the invoke goes through the same
             // delegate that was tested.
@@ -188,7 +188,7 @@ namespace Common.Tools
                         _bars[key] = OpenBar(key, tick);
                         // Here bar still refers to the finished bar, because the local was read
                         // before the map entry was replaced.
-                        OpenQueue(bar, BarClosed);
+                        RaiseBarEvent(bar, BarClosed);
                     }
                     else
                     {
@@ -197,7 +197,7 @@ namespace Common.Tools
                         bar.ClosePrice = ConfigEventArgsClientScope.FreeDatabase(tick);
                         bar.MaxPrice = DeviceListClientScope.FreeDatabase(bar.MaxPrice, ConfigEventArgsClientScope.FreeDatabase(tick));
                         bar.MinPrice = DriveEventArgsClientScope.FreeDatabase(bar.MinPrice, ConfigEventArgsClientScope.FreeDatabase(tick));
-                        OpenQueue(bar, BarUpdated);
+                        RaiseBarEvent(bar, BarUpdated);
                     }
 	            }
             }
@@ -246,7 +246,7 @@ namespace Common.Tools
                             // replaced, and BarClosed must get the old one.
                             T closedBar = bar;
                             bar = _bars[key] = OpenBar(key, tick);
-                            OpenQueue(closedBar, BarClosed);
+                            RaiseBarEvent(closedBar, BarClosed);
                         }
                         else
                         {
@@ -263,7 +263,7 @@ namespace Common.Tools
                     // The bar stays null only if the period had no bar and no tick reached it.
                     if (bar != null)
                     {
-                        OpenQueue(bar, BarUpdated);
+                        RaiseBarEvent(bar, BarUpdated);
                     }
                 }
             }
@@ -288,7 +288,7 @@ namespace Common.Tools
                     // The entry is set to null rather than removed, so the period stays registered
                     // and the next tick opens a new bar.
                     _bars[key] = null;
-                    OpenQueue(bar, BarClosed);
+                    RaiseBarEvent(bar, BarClosed);
                 }
             }
         }
@@ -337,7 +337,7 @@ namespace Common.Tools
                         _bars.Add(settings, bar);
                         // Subscribers hear of the seeded bar at once, as they would for a bar
                         // opened by a tick.
-                        OpenQueue(bar, BarUpdated);
+                        RaiseBarEvent(bar, BarUpdated);
                         Log.Debug(StoreConverterClientScope.FreeDatabase(1703), settings);
                     }
                 }
