@@ -274,10 +274,10 @@ namespace Common.Tools
             BarKey[] expiredKeys;
             using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
-                // Expiry is measured against the current clock in SortSolution, not against the
+                // Expiry is measured against the current clock in IsBarExpired, not against the
                 // time argument.
                 expiredKeys =
-                    _bars.Keys.Where(SortSolution)
+                    _bars.Keys.Where(IsBarExpired)
                     .ToArray();
 
                 for (int i = 0; i < ActivatorProviderClientScope.FreeComponent(expiredKeys); i++)
@@ -387,7 +387,7 @@ namespace Common.Tools
             return DockingPaneDesignerClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(2010), _instrumentID);
         }
 
-        private bool SortSolution(BarKey settings)
+        private bool IsBarExpired(BarKey settings)
         {
             T bar = _bars[settings];
             return bar != null && _bars[settings].EndTime <= DockingPaneResolverClientScope.FreeDatabase();
