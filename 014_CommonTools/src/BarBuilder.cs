@@ -28,7 +28,7 @@ namespace Common.Tools
         }
 
         private event EventHandler<BarEventArgs<T>> BarClosed;
-        private event EventHandler<BarEventArgs<T>> BarUpdated;
+        private event EventHandler<BarEventArgs<T>> BarUpdatedCore;
 
         /// <summary>
         /// Subscriptions take the write lock, so they cannot interleave with bar processing, which
@@ -40,7 +40,7 @@ namespace Common.Tools
             {
                 using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
-                    BarUpdated += value;
+                    BarUpdatedCore += value;
                 }
             }
 
@@ -48,7 +48,7 @@ namespace Common.Tools
             {
                 using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
-                    BarUpdated -= value;
+                    BarUpdatedCore -= value;
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace Common.Tools
 
         /// <summary>
         /// Opens a new bar from one tick: every price is the tick price, the tick count is 1, and
-        /// BarUpdated fires before the bar is returned.
+        /// BarUpdatedCore fires before the bar is returned.
         /// </summary>
         private T OpenBar(BarKey settings, ITickInfo tick)
         {
@@ -126,7 +126,7 @@ namespace Common.Tools
                 MinPrice = ConfigEventArgsClientScope.FreeDatabase(tick)
             };
             Log.Debug(StoreConverterClientScope.FreeDatabase(1347), bar);
-            RaiseBarEvent(bar, BarUpdated);
+            RaiseBarEvent(bar, BarUpdatedCore);
             return bar;
         }
 
@@ -197,7 +197,7 @@ namespace Common.Tools
                         bar.ClosePrice = ConfigEventArgsClientScope.FreeDatabase(tick);
                         bar.MaxPrice = DeviceListClientScope.FreeDatabase(bar.MaxPrice, ConfigEventArgsClientScope.FreeDatabase(tick));
                         bar.MinPrice = DriveEventArgsClientScope.FreeDatabase(bar.MinPrice, ConfigEventArgsClientScope.FreeDatabase(tick));
-                        RaiseBarEvent(bar, BarUpdated);
+                        RaiseBarEvent(bar, BarUpdatedCore);
                     }
 	            }
             }
@@ -250,7 +250,7 @@ namespace Common.Tools
                         }
                         else
                         {
-                            // Inside a batch, ticks change the bar quietly; one BarUpdated is
+                            // Inside a batch, ticks change the bar quietly; one BarUpdatedCore is
                             // raised after the loop for each period, instead of one per tick.
                             bar.Volume += StubInvokerClientScope.FreeDatabase(tick);
                             bar.TicksCount += 1;
@@ -263,7 +263,7 @@ namespace Common.Tools
                     // The bar stays null only if the period had no bar and no tick reached it.
                     if (bar != null)
                     {
-                        RaiseBarEvent(bar, BarUpdated);
+                        RaiseBarEvent(bar, BarUpdatedCore);
                     }
                 }
             }
@@ -337,7 +337,7 @@ namespace Common.Tools
                         _bars.Add(settings, bar);
                         // Subscribers hear of the seeded bar at once, as they would for a bar
                         // opened by a tick.
-                        RaiseBarEvent(bar, BarUpdated);
+                        RaiseBarEvent(bar, BarUpdatedCore);
                         Log.Debug(StoreConverterClientScope.FreeDatabase(1703), settings);
                     }
                 }
