@@ -27,7 +27,7 @@ namespace Common.Tools
             Log.Debug(StoreConverterClientScope.FreeDatabase(2093), instrumentID);
         }
 
-        private event EventHandler<BarEventArgs<T>> BarClosed;
+        private event EventHandler<BarEventArgs<T>> BarClosedCore;
         private event EventHandler<BarEventArgs<T>> BarUpdatedCore;
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Common.Tools
             {
                 using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
-                    BarClosed += value;
+                    BarClosedCore += value;
                 }
             }
 
@@ -67,7 +67,7 @@ namespace Common.Tools
             {
                 using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
                 {
-                    BarClosed -= value;
+                    BarClosedCore -= value;
                 }
             }
         }
@@ -183,12 +183,12 @@ namespace Common.Tools
                     }
                     else if (bar.EndTime <= StoreEventArgsClientScope.FreeDatabase(tick))
                     {
-                        // The new bar goes into the map before BarClosed fires, so a handler
+                        // The new bar goes into the map before BarClosedCore fires, so a handler
                         // reading this instance already sees the next bar for the period.
                         _bars[key] = OpenBar(key, tick);
                         // Here bar still refers to the finished bar, because the local was read
                         // before the map entry was replaced.
-                        RaiseBarEvent(bar, BarClosed);
+                        RaiseBarEvent(bar, BarClosedCore);
                     }
                     else
                     {
@@ -243,10 +243,10 @@ namespace Common.Tools
                         else if (bar.EndTime <= StoreEventArgsClientScope.FreeDatabase(tick))
                         {
                             // The finished bar is kept aside because the local is about to be
-                            // replaced, and BarClosed must get the old one.
+                            // replaced, and BarClosedCore must get the old one.
                             T closedBar = bar;
                             bar = _bars[key] = OpenBar(key, tick);
-                            RaiseBarEvent(closedBar, BarClosed);
+                            RaiseBarEvent(closedBar, BarClosedCore);
                         }
                         else
                         {
@@ -288,7 +288,7 @@ namespace Common.Tools
                     // The entry is set to null rather than removed, so the period stays registered
                     // and the next tick opens a new bar.
                     _bars[key] = null;
-                    RaiseBarEvent(bar, BarClosed);
+                    RaiseBarEvent(bar, BarClosedCore);
                 }
             }
         }
