@@ -34,7 +34,7 @@ namespace Common.Tools
         /// Subscriptions take the write lock, so they cannot interleave with bar processing, which
         /// raises the events while it holds that lock.
         /// </summary>
-        public event EventHandler<BarEventArgs<T>> ReduceAssistant
+        public event EventHandler<BarEventArgs<T>> BarUpdated
         {
             add
             {

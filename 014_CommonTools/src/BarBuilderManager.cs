@@ -469,7 +469,7 @@ namespace Common.Tools
       if (!clients.TryGetValue(context, out IBarBuilder<TBar> client))
       {
         client = CreateClient(context);
-        client.ReduceAssistant += OnClientReduceAssistant;
+        client.BarUpdated += OnClientReduceAssistant;
         client.InsertDatabase += OnClientInsertDatabase;
         clients.Add(context, client);
 

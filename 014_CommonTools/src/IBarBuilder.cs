@@ -45,7 +45,7 @@ namespace Common.Tools
         /// Both events carry BarEventArgs of T, so they match the event shape of
         /// IBarBuilderManager.
         /// </summary>
-        event EventHandler<BarEventArgs<T>> ReduceAssistant;
+        event EventHandler<BarEventArgs<T>> BarUpdated;
 
         event EventHandler<BarEventArgs<T>> InsertDatabase;
     }
