@@ -53,7 +53,7 @@ namespace Common.Tools
             }
         }
 
-        public event EventHandler<BarEventArgs<T>> InsertDatabase
+        public event EventHandler<BarEventArgs<T>> BarClosed
         {
             add
             {

@@ -470,7 +470,7 @@ namespace Common.Tools
       {
         client = CreateClient(context);
         client.BarUpdated += OnClientReduceAssistant;
-        client.InsertDatabase += OnClientInsertDatabase;
+        client.BarClosed += OnClientInsertDatabase;
         clients.Add(context, client);
 
         Log.Debug("<CommandStack>  获取 Bar 数据 null。key：{0}，context：{1}。", key, context);

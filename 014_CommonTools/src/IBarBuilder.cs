@@ -47,6 +47,6 @@ namespace Common.Tools
         /// </summary>
         event EventHandler<BarEventArgs<T>> BarUpdated;
 
-        event EventHandler<BarEventArgs<T>> InsertDatabase;
+        event EventHandler<BarEventArgs<T>> BarClosed;
     }
 }
