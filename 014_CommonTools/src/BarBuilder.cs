@@ -293,7 +293,7 @@ namespace Common.Tools
             }
         }
 
-        public void ResolveAddin(BarKey settings)
+        public void AddBarKey(BarKey settings)
         {
             if (DiskResolverClientScope.FreeComponent(settings, DomainManagerClientScope.versionList))
             {
@@ -320,7 +320,7 @@ namespace Common.Tools
             }
         }
 
-        public void ResolveAddin(BarKey settings, T bar)
+        public void AddBarKey(BarKey settings, T bar)
         {
             if (DiskResolverClientScope.FreeComponent(settings, DomainManagerClientScope.versionList))
             {

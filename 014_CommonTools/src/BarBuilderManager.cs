@@ -299,7 +299,7 @@ namespace Common.Tools
       {
         IBarBuilder<TBar> client = GetOrAddClient(key, context);
  
-        client.ResolveAddin(key);
+        client.AddBarKey(key);
       }
     }
     /// <summary>
@@ -313,7 +313,7 @@ namespace Common.Tools
       using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {
         IBarBuilder<TBar> client = GetOrAddClient(key, context);
-        client.ResolveAddin(key, bar);
+        client.AddBarKey(key, bar);
       }
     }
 

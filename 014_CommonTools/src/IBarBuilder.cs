@@ -27,12 +27,12 @@ namespace Common.Tools
         /// </summary>
         void ShowPane(DateTime p0);
 
-        void ResolveAddin(BarKey p0);
+        void AddBarKey(BarKey p0);
 
         /// <summary>
         /// This overload differs only by supplying an existing bar of type T.
         /// </summary>
-        void ResolveAddin(BarKey p0, T previousOutput);
+        void AddBarKey(BarKey p0, T previousOutput);
 
         void SearchStream(BarKey p0);
 
