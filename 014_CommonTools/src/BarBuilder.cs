@@ -344,7 +344,7 @@ namespace Common.Tools
             }
         }
 
-        public void SearchStream(BarKey settings)
+        public void RemoveBarKey(BarKey settings)
         {
             if (DiskResolverClientScope.FreeComponent(settings, DomainManagerClientScope.versionList))
             {

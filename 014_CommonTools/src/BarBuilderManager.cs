@@ -347,7 +347,7 @@ namespace Common.Tools
         }
 
         //// 接收订阅
-        client.SearchStream(key);
+        client.RemoveBarKey(key);
 
         Log.Debug("<CommandStack>获取Key:{0},ContextID{1}订阅历史数据成功", key, context);
       }

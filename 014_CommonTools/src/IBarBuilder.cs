@@ -34,7 +34,7 @@ namespace Common.Tools
         /// </summary>
         void AddBarKey(BarKey p0, T previousOutput);
 
-        void SearchStream(BarKey p0);
+        void RemoveBarKey(BarKey p0);
 
         /// <summary>
         /// Returns the interface type, not T, so callers must cast to reach T members.
