@@ -361,7 +361,7 @@ namespace Common.Tools
             }
         }
 
-        public IBuildingBar PublishProject(BarKey settings)
+        public IBuildingBar GetBar(BarKey settings)
         {
             BarKey key;
             T bar;

@@ -373,7 +373,7 @@ namespace Common.Tools
 
         }
 
-        return client.PublishProject(key);
+        return client.GetBar(key);
       }
     }
     #endregion

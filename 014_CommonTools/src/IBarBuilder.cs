@@ -39,7 +39,7 @@ namespace Common.Tools
         /// <summary>
         /// Returns the interface type, not T, so callers must cast to reach T members.
         /// </summary>
-        IBuildingBar PublishProject(BarKey p0);
+        IBuildingBar GetBar(BarKey p0);
 
         /// <summary>
         /// Both events carry BarEventArgs of T, so they match the event shape of
