@@ -469,7 +469,7 @@ namespace Common.Tools
       if (!clients.TryGetValue(context, out IBarBuilder<TBar> client))
       {
         client = CreateClient(context);
-        client.BarUpdated += OnClientReduceAssistant;
+        client.BarUpdated += OnClientBarUpdated;
         client.BarClosed += OnClientInsertDatabase;
         clients.Add(context, client);
 
@@ -497,7 +497,7 @@ namespace Common.Tools
       return PathAttributeClientScope.FreeDatabase(tick);
     }
 
-    private void OnClientReduceAssistant(object sender, BarEventArgs<TBar> e)
+    private void OnClientBarUpdated(object sender, BarEventArgs<TBar> e)
     {
       RaiseEvent(e.AffectedBar, checkQueueHandlers);
     }
