@@ -470,7 +470,7 @@ namespace Common.Tools
       {
         client = CreateClient(context);
         client.BarUpdated += OnClientBarUpdated;
-        client.BarClosed += OnClientInsertDatabase;
+        client.BarClosed += OnClientBarClosed;
         clients.Add(context, client);
 
         Log.Debug("<CommandStack>  获取 Bar 数据 null。key：{0}，context：{1}。", key, context);
@@ -502,7 +502,7 @@ namespace Common.Tools
       RaiseEvent(e.AffectedBar, checkQueueHandlers);
     }
 
-    private void OnClientInsertDatabase(object sender, BarEventArgs<TBar> e)
+    private void OnClientBarClosed(object sender, BarEventArgs<TBar> e)
     {
       RaiseEvent(e.AffectedBar, checkFileHandlers);
     }
