@@ -25,7 +25,7 @@ namespace Common.Tools
     private static Func<ITickInfo, bool> ultimateTickFilter;
     private static Func<ITickInfo, Guid> instrumentIdSelector;
     private EventHandler<BarEventArgs<TBar>> checkFileHandlers;
-    private EventHandler<BarEventArgs<TBar>> checkQueueHandlers;
+    private EventHandler<BarEventArgs<TBar>> barUpdatedHandlers;
     /// <summary>
     ///   客户端字典集。
     /// </summary>
@@ -102,25 +102,25 @@ namespace Common.Tools
     {
       add
       {
-        // This uses the same CAS retry as CheckFileCore.add, applied to checkQueueHandlers.
-        EventHandler<BarEventArgs<TBar>> current = checkQueueHandlers;
+        // This uses the same CAS retry as CheckFileCore.add, applied to barUpdatedHandlers.
+        EventHandler<BarEventArgs<TBar>> current = barUpdatedHandlers;
         EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
           EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueEditorClientScope.FreeDatabase(original, value);
-          current = Interlocked.CompareExchange(ref checkQueueHandlers, combined, original);
+          current = Interlocked.CompareExchange(ref barUpdatedHandlers, combined, original);
         } while (current != original);
       }
       remove
       {
-        EventHandler<BarEventArgs<TBar>> current = checkQueueHandlers;
+        EventHandler<BarEventArgs<TBar>> current = barUpdatedHandlers;
         EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
           EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueContextClientScope.FreeDatabase(original, value);
-          current = Interlocked.CompareExchange(ref checkQueueHandlers, combined, original);
+          current = Interlocked.CompareExchange(ref barUpdatedHandlers, combined, original);
         } while (current != original);
       }
     }
@@ -499,7 +499,7 @@ namespace Common.Tools
 
     private void OnClientBarUpdated(object sender, BarEventArgs<TBar> e)
     {
-      RaiseEvent(e.AffectedBar, checkQueueHandlers);
+      RaiseEvent(e.AffectedBar, barUpdatedHandlers);
     }
 
     private void OnClientBarClosed(object sender, BarEventArgs<TBar> e)
