@@ -24,7 +24,7 @@ namespace Common.Tools
     private static readonly Logger Log = StoreInfoClientScope.FreeDatabase();
     private static Func<ITickInfo, bool> ultimateTickFilter;
     private static Func<ITickInfo, Guid> instrumentIdSelector;
-    private EventHandler<BarEventArgs<TBar>> checkFileHandlers;
+    private EventHandler<BarEventArgs<TBar>> barClosedHandlers;
     private EventHandler<BarEventArgs<TBar>> barUpdatedHandlers;
     /// <summary>
     ///   客户端字典集。
@@ -74,26 +74,26 @@ namespace Common.Tools
       {
         // This is a lock-free compare-and-swap loop. It retries until no other thread has replaced
         // the delegate between the read and the swap, so a concurrent add is never lost.
-        EventHandler<BarEventArgs<TBar>> current = checkFileHandlers;
+        EventHandler<BarEventArgs<TBar>> current = barClosedHandlers;
         EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
           EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueEditorClientScope.FreeDatabase(original, value);
-          current = Interlocked.CompareExchange(ref checkFileHandlers, combined, original);
+          current = Interlocked.CompareExchange(ref barClosedHandlers, combined, original);
         } while (current != original);
       }
       remove
       {
         // This uses the same CAS retry as add, so a concurrent remove and add cannot overwrite
         // each other.
-        EventHandler<BarEventArgs<TBar>> current = checkFileHandlers;
+        EventHandler<BarEventArgs<TBar>> current = barClosedHandlers;
         EventHandler<BarEventArgs<TBar>> original;
         do
         {
           original = current;
           EventHandler<BarEventArgs<TBar>> combined = (EventHandler<BarEventArgs<TBar>>)QueueContextClientScope.FreeDatabase(original, value);
-          current = Interlocked.CompareExchange(ref checkFileHandlers, combined, original);
+          current = Interlocked.CompareExchange(ref barClosedHandlers, combined, original);
         } while (current != original);
       }
     }
@@ -504,7 +504,7 @@ namespace Common.Tools
 
     private void OnClientBarClosed(object sender, BarEventArgs<TBar> e)
     {
-      RaiseEvent(e.AffectedBar, checkFileHandlers);
+      RaiseEvent(e.AffectedBar, barClosedHandlers);
     }
   }
 }
