@@ -98,7 +98,7 @@ namespace Common.Tools
       }
     }
     #region 事件(2)
-    private event EventHandler<BarEventArgs<TBar>> CheckQueueCore
+    private event EventHandler<BarEventArgs<TBar>> BarUpdatedCore
     {
       add
       {
@@ -418,7 +418,7 @@ namespace Common.Tools
       {
         using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
-          CheckQueueCore += value;
+          BarUpdatedCore += value;
         }
       }
 
@@ -426,7 +426,7 @@ namespace Common.Tools
       {
         using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
-          CheckQueueCore -= value;
+          BarUpdatedCore -= value;
         }
       }
     }
