@@ -68,7 +68,7 @@ namespace Common.Tools
     #endregion
 
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
-    private event EventHandler<BarEventArgs<TBar>> CheckFileCore
+    private event EventHandler<BarEventArgs<TBar>> BarClosedCore
     {
       add
       {
@@ -102,7 +102,7 @@ namespace Common.Tools
     {
       add
       {
-        // This uses the same CAS retry as CheckFileCore.add, applied to barUpdatedHandlers.
+        // This uses the same CAS retry as BarClosedCore.add, applied to barUpdatedHandlers.
         EventHandler<BarEventArgs<TBar>> current = barUpdatedHandlers;
         EventHandler<BarEventArgs<TBar>> original;
         do
@@ -393,7 +393,7 @@ namespace Common.Tools
         // The shared clients lock serialises subscription with the dictionary writes.
         using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
-          CheckFileCore += value;
+          BarClosedCore += value;
         }
       }
 
@@ -401,7 +401,7 @@ namespace Common.Tools
       {
         using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
         {
-          CheckFileCore -= value;
+          BarClosedCore -= value;
         }
       }
     }
