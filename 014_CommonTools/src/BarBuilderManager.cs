@@ -412,7 +412,7 @@ namespace Common.Tools
     ///   </note>
     /// </remarks>
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
-    public event EventHandler<BarEventArgs<TBar>> CheckQueue
+    public event EventHandler<BarEventArgs<TBar>> BarUpdated
     {
       add
       {

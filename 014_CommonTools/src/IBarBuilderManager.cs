@@ -46,6 +46,6 @@ namespace Common.Tools
         /// </summary>
         event EventHandler<BarEventArgs<T>> CheckFile;
 
-        event EventHandler<BarEventArgs<T>> CheckQueue;
+        event EventHandler<BarEventArgs<T>> BarUpdated;
     }
 }
