@@ -386,7 +386,7 @@ namespace Common.Tools
     ///   </note>
     /// </remarks>
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
-    public event EventHandler<BarEventArgs<TBar>> CheckFile
+    public event EventHandler<BarEventArgs<TBar>> BarClosed
     {
       add
       {

@@ -44,7 +44,7 @@ namespace Common.Tools
         /// Both events carry the bar type T, so a handler sees the concrete bar type and not only
         /// IBuildingBar.
         /// </summary>
-        event EventHandler<BarEventArgs<T>> CheckFile;
+        event EventHandler<BarEventArgs<T>> BarClosed;
 
         event EventHandler<BarEventArgs<T>> BarUpdated;
     }
