@@ -209,7 +209,7 @@ namespace Common.Tools
     /// </summary>
     /// <param name="tick"> Tick 行情数据。 </param>
     /// <exception cref="ArgumentNullException"> <paramref name="tick" /> 为 <see langword="null" />。 </exception>
-    public void UnregisterWindow(ITickInfo tick)
+    public void ProcessTicks(ITickInfo tick)
     {
       if (tick == null)
       {
@@ -245,7 +245,7 @@ namespace Common.Tools
     /// </summary>
     /// <param name="tickList"> Tick 行情数据列表。 </param>
     /// <exception cref="ArgumentNullException"> <paramref name="tickList" /> 为 <see langword="null" />。 </exception>
-    public void UnregisterWindow(IEnumerable<ITickInfo> tickList)
+    public void ProcessTicks(IEnumerable<ITickInfo> tickList)
     {
       if (tickList == null)
       {
@@ -483,8 +483,8 @@ namespace Common.Tools
     /// <param name="tickList"></param>
     public void HandleEvent(IEnumerable<ITickInfo> tickList)
     {
-      // This only forwards the ticks to UnregisterWindow. The same filtering and grouping apply.
-      UnregisterWindow(tickList);
+      // This only forwards the ticks to ProcessTicks. The same filtering and grouping apply.
+      ProcessTicks(tickList);
     }
 
     private static bool IsUltimate(ITickInfo tick)

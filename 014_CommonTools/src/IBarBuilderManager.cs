@@ -16,12 +16,12 @@ namespace Common.Tools
         /// <summary>
         /// This overload feeds a single tick.
         /// </summary>
-        void UnregisterWindow(ITickInfo p0);
+        void ProcessTicks(ITickInfo p0);
 
         /// <summary>
         /// This overload feeds a batch of ticks; an empty sequence supplies no ticks.
         /// </summary>
-        void UnregisterWindow(IEnumerable<ITickInfo> p0);
+        void ProcessTicks(IEnumerable<ITickInfo> p0);
 
         /// <summary>
         /// The Guid selects the item, and the BarKey carries the bar period, start and count.
