@@ -228,7 +228,7 @@ namespace Common.Tools
       using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Read))
       {
         // Ticks for an instrument with no registered client are dropped, not buffered. A client
-        // must be created through DisposeProject first.
+        // must be created through SubscribeBars first.
         if (!clients.TryGetValue(PathAttributeClientScope.FreeDatabase(tick), out IBarBuilder<TBar> client))
         {
           Log.Debug("<CommandStack> 未能获取 InstrumentID 客户端。InstrumentID：{0}。", PathAttributeClientScope.FreeDatabase(tick));
@@ -292,7 +292,7 @@ namespace Common.Tools
     /// </summary>
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <param name="context"> 回调上下文数据。 </param>
-    public void DisposeProject(BarKey key, Guid context)
+    public void SubscribeBars(BarKey key, Guid context)
     {
       // A write lock is needed because GetOrAddClient may add to clients.
       using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
@@ -308,7 +308,7 @@ namespace Common.Tools
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <param name="context"> 回调上下文数据。 </param>
     /// <param name="bar"> Bar 数据。 </param>
-    public void DisposeProject(BarKey key, Guid context, TBar bar)
+    public void SubscribeBars(BarKey key, Guid context, TBar bar)
     {
       using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Write))
       {

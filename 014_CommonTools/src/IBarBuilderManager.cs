@@ -26,17 +26,17 @@ namespace Common.Tools
         /// <summary>
         /// The Guid selects the item, and the BarKey carries the bar period, start and count.
         /// </summary>
-        void DisposeProject(BarKey p0, Guid previousOutput);
+        void SubscribeBars(BarKey p0, Guid previousOutput);
 
         /// <summary>
         /// This overload differs only by accepting an existing bar of type T.
         /// </summary>
-        void DisposeProject(BarKey p0, Guid previousOutput, T logDisposed);
+        void SubscribeBars(BarKey p0, Guid previousOutput, T logDisposed);
 
         void CheckCondition(BarKey p0, Guid previousOutput);
 
         /// <summary>
-        /// Note that the Guid comes first here, the reverse of the order in DisposeProject.
+        /// Note that the Guid comes first here, the reverse of the order in SubscribeBars.
         /// </summary>
         IBuildingBar CheckDisk(Guid p0, BarKey previousOutput);
         
