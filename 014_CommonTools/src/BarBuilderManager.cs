@@ -323,7 +323,7 @@ namespace Common.Tools
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <param name="context"> 回调上下文数据。 </param>
     /// <exception cref="ArgumentNullException"> <paramref name="key" /> 为 <see langword="null" />。 </exception>
-    public void CheckCondition(BarKey key, Guid context)
+    public void UnsubscribeBars(BarKey key, Guid context)
     {
       // A null key or an empty context is rejected before any lookup is made.
       if (DiskResolverClientScope.FreeComponent(key, DomainManagerClientScope.versionList))

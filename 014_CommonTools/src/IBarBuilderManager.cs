@@ -33,7 +33,7 @@ namespace Common.Tools
         /// </summary>
         void SubscribeBars(BarKey p0, Guid previousOutput, T logDisposed);
 
-        void CheckCondition(BarKey p0, Guid previousOutput);
+        void UnsubscribeBars(BarKey p0, Guid previousOutput);
 
         /// <summary>
         /// Note that the Guid comes first here, the reverse of the order in SubscribeBars.
