@@ -358,11 +358,11 @@ namespace Common.Tools
     /// <param name="instrumentId"> InstrumentID 客户端 ID。 </param>
     /// <param name="key"> Bar 数据字典集键对象。 </param>
     /// <returns> 请求的 Bar 数据。 </returns>
-    public IBuildingBar CheckDisk(Guid instrumentId, BarKey key)
+    public IBuildingBar GetBar(Guid instrumentId, BarKey key)
     {
       using (SlimLockHelper.ConnectBookmark(clientsLock, SlimLockMode.Read))
       {
-        // CheckDisk never creates a client. An unknown instrument id throws instead of returning
+        // GetBar never creates a client. An unknown instrument id throws instead of returning
         // null.
         if (!clients.TryGetValue(instrumentId, out IBarBuilder<TBar> client))
         {

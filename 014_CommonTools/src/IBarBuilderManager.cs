@@ -38,7 +38,7 @@ namespace Common.Tools
         /// <summary>
         /// Note that the Guid comes first here, the reverse of the order in SubscribeBars.
         /// </summary>
-        IBuildingBar CheckDisk(Guid p0, BarKey previousOutput);
+        IBuildingBar GetBar(Guid p0, BarKey previousOutput);
         
         /// <summary>
         /// Both events carry the bar type T, so a handler sees the concrete bar type and not only
