@@ -16,7 +16,7 @@ namespace Common.Tools
         /// The nullable decimals let a caller leave those inputs unspecified; the result is a whole
         /// OrderTotalDTO, not a single figure.
         /// </summary>
-        OrderTotalDTO ShowPane(Guid versionList, decimal previousOutput, decimal? logDisposed, decimal? @lock);
+        OrderTotalDTO CalculateOrderTotal(Guid versionList, decimal previousOutput, decimal? logDisposed, decimal? @lock);
 
         decimal ResolveAddin(ITradeCondition versionList, decimal previousOutput, Guid logDisposed);
 

@@ -29,7 +29,7 @@ namespace Common.Tools
         /// by the same id. The profit bid and margin bid are optional, so the profits built from
         /// them come back null when no price is given.
         /// </summary>
-        public OrderTotalDTO ShowPane(Guid forID, decimal profitCurrencyAsk, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
+        public OrderTotalDTO CalculateOrderTotal(Guid forID, decimal profitCurrencyAsk, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
         {
             var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, forID);
             var tradeCondition = EntityCacheExtensions.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, forID);

@@ -85,7 +85,7 @@ namespace Tests.CommonTools
             container.SatisfyImportsOnce(new LocalizableStrings());
             var totals = container.GetExportedValue<ITradeCalculator>();
 
-            OrderTotalDTO total = totals.ShowPane(eurGbp, 1m, null, 0.8602m);
+            OrderTotalDTO total = totals.CalculateOrderTotal(eurGbp, 1m, null, 0.8602m);
 
             Assert.Equal(5m, total.Commission);
             // 1 lot of 100000 EUR at leverage 100 is 1000 EUR of margin, 1100 USD.
@@ -100,7 +100,7 @@ namespace Tests.CommonTools
 
             // An instrument the cache does not know is reported as a missing entity with its id.
             Guid unknown = Guid.NewGuid();
-            var missing = Assert.Throws<ExceptionWithDetail<EntityNotFound<Guid>>>(() => totals.ShowPane(unknown, 1m, null, null));
+            var missing = Assert.Throws<ExceptionWithDetail<EntityNotFound<Guid>>>(() => totals.CalculateOrderTotal(unknown, 1m, null, null));
             Assert.Equal(unknown, missing.Detail.EntityID);
             Assert.Equal(missing.Detail.ToString(), missing.Message);
         }
