@@ -20,7 +20,7 @@ namespace Common.Tools
 
         decimal ResolveAddin(ITradeCondition versionList, decimal previousOutput, Guid logDisposed);
 
-        decimal SearchStream(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, decimal @lock);
+        decimal CalculateCommission(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, decimal @lock);
 
         decimal PublishProject(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, long @lock);
 

@@ -36,7 +36,7 @@ namespace Common.Tools
             var lots = GroupHelperClientScope.FreeDatabase(tradeCondition);
             var currentUser = TradeContext.FreeComponent;
             var orderTotal = NetworkServiceClientScope.FreeDatabase();
-            DialogStreamClientScope.FreeDatabase(orderTotal, SearchStream(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), lots));
+            DialogStreamClientScope.FreeDatabase(orderTotal, CalculateCommission(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), lots));
             VectorResolverClientScope.FreeDatabase(orderTotal, PublishProject(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
             // The same nullable CalculateProfit overload serves both the order profit here and the
             // stop profit on the next line. Only the bid price passed in differs.
@@ -68,7 +68,7 @@ namespace Common.Tools
         /// The instrument and currency arguments are not used, so this amount stays in base
         /// currency and is only rounded.
         /// </summary>
-        public decimal SearchStream(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, decimal lots)
+        public decimal CalculateCommission(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, decimal lots)
         {
             var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, lots));
             return RoundAmount(amountBaseCurrency);
