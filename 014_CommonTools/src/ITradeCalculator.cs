@@ -22,7 +22,7 @@ namespace Common.Tools
 
         decimal CalculateCommission(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, decimal @lock);
 
-        decimal PublishProject(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, long @lock);
+        decimal CalculateMargin(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, long @lock);
 
         decimal ReduceAssistant(ITradeAccount versionList);
         decimal InsertDatabase(ITradeAccount versionList);

@@ -37,7 +37,7 @@ namespace Common.Tools
             var currentUser = TradeContext.FreeComponent;
             var orderTotal = NetworkServiceClientScope.FreeDatabase();
             DialogStreamClientScope.FreeDatabase(orderTotal, CalculateCommission(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), lots));
-            VectorResolverClientScope.FreeDatabase(orderTotal, PublishProject(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
+            VectorResolverClientScope.FreeDatabase(orderTotal, CalculateMargin(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
             // The same nullable CalculateProfit overload serves both the order profit here and the
             // stop profit on the next line. Only the bid price passed in differs.
             GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, profitCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
@@ -78,7 +78,7 @@ namespace Common.Tools
         /// Scales the quantity by lot size, divides by the leverage-derived figure, then converts
         /// into the requested currency. Leverage must not give a zero divisor.
         /// </summary>
-        public decimal PublishProject(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, long leverage)
+        public decimal CalculateMargin(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, long leverage)
         {
             var amountBaseCurrency = BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(MenuOptionsClientScope.FreeDatabase(profitCurrencyAsk), instrument.LotSize), PartitionOptionsClientScope.FreeDatabase(leverage));
             return RoundAmount(CurrencyExchange.ClearSymbol(amountBaseCurrency, instrument.MarginCurrencyID, currencyLastWriteTime, OrderKind.Sell));
