@@ -18,7 +18,7 @@ namespace Common.Tools
         /// </summary>
         OrderTotalDTO CalculateOrderTotal(Guid versionList, decimal previousOutput, decimal? logDisposed, decimal? @lock);
 
-        decimal ResolveAddin(ITradeCondition versionList, decimal previousOutput, Guid logDisposed);
+        decimal CalculateSwap(ITradeCondition versionList, decimal previousOutput, Guid logDisposed);
 
         decimal CalculateCommission(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, decimal @lock);
 

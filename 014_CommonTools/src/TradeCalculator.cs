@@ -42,7 +42,7 @@ namespace Common.Tools
             // stop profit on the next line. Only the bid price passed in differs.
             GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, profitCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, marginCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
-            NetworkOptionsClientScope.FreeDatabase(orderTotal, ResolveAddin(tradeCondition, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            NetworkOptionsClientScope.FreeDatabase(orderTotal, CalculateSwap(tradeCondition, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             ActionServiceClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(ServerEventArgsClientScope.FreeDatabase(profitCurrencyAsk))), profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             return orderTotal;
         }
@@ -53,7 +53,7 @@ namespace Common.Tools
         /// picked by the sign test, and the product is divided by 10000 before conversion and
         /// rounding.
         /// </summary>
-        public decimal ResolveAddin(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid currencyLastWriteTime)
+        public decimal CalculateSwap(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid currencyLastWriteTime)
         {
             var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
             var transactionAmount = BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, instrument.LotSize);
