@@ -27,12 +27,12 @@ namespace Common.Tools
         decimal ReduceAssistant(ITradeAccount versionList);
         decimal InsertDatabase(ITradeAccount versionList);
         decimal QuoteEditor(ITradeAccount versionList);
-        decimal CloseDrive(IPosition versionList, Guid previousOutput);
+        decimal CalculatePositionProfit(IPosition versionList, Guid previousOutput);
         /// <summary>
         /// This overload takes raw decimals and two Guids rather than an IPosition; childLog
         /// defaults to null when omitted.
         /// </summary>
-        decimal CloseDrive(decimal versionList, decimal previousOutput, Guid logDisposed, Guid @lock, decimal? childLog = null);
+        decimal CalculatePositionProfit(decimal versionList, decimal previousOutput, Guid logDisposed, Guid @lock, decimal? childLog = null);
 
         /// <summary>
         /// Returns null where no TradingErrorCode applies, so callers must test HasValue before

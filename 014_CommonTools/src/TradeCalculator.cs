@@ -96,7 +96,7 @@ namespace Common.Tools
                 var ignoredErrors = GroupClientScope.FreeComponent(2);
                 ignoredErrors[0] = TradingErrorCode.NoQuotes;
                 ignoredErrors[1] = TradingErrorCode.InstrumentNotFound;
-                return ProjectSetClientScope.FreeDatabase(swap, LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CloseDrive(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors));
+                return ProjectSetClientScope.FreeDatabase(swap, LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CalculatePositionProfit(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors));
             }));
         }
         /// <summary>
@@ -110,7 +110,7 @@ namespace Common.Tools
                 var ignoredErrors = GroupClientScope.FreeComponent(2);
                 ignoredErrors[0] = TradingErrorCode.NoQuotes;
                 ignoredErrors[1] = TradingErrorCode.InstrumentNotFound;
-                return LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CloseDrive(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors);
+                return LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CalculatePositionProfit(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors);
             });
         }
         /// <summary>
@@ -121,9 +121,9 @@ namespace Common.Tools
         {
             return PackageLayoutClientScope.FreeDatabase(QueueTypeClientScope.FreeDatabase(account).GroupBy(position => GetInstrumentID(position)).Select(group => SumGroup(group)));
         }
-        public decimal CloseDrive(IPosition position, Guid profitCurrencyId)
+        public decimal CalculatePositionProfit(IPosition position, Guid profitCurrencyId)
         {
-            return CloseDrive(DeviceResolverClientScope.FreeDatabase(position), ServerEventArgsClientScope.FreeDatabase(DirectorySerializerClientScope.FreeDatabase(position)), PageTableClientScope.FreeDatabase(position), profitCurrencyId, default(decimal?));
+            return CalculatePositionProfit(DeviceResolverClientScope.FreeDatabase(position), ServerEventArgsClientScope.FreeDatabase(DirectorySerializerClientScope.FreeDatabase(position)), PageTableClientScope.FreeDatabase(position), profitCurrencyId, default(decimal?));
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace Common.Tools
         /// up the instrument. When no current price is supplied, one is taken from the instrument
         /// using the side derived from the volume.
         /// </summary>
-        public decimal CloseDrive(decimal openPrice, decimal volume, Guid instrumentID, Guid currencyID, decimal? currentPrice = default(decimal?))
+        public decimal CalculatePositionProfit(decimal openPrice, decimal volume, Guid instrumentID, Guid currencyID, decimal? currentPrice = default(decimal?))
         {
             if (NodeLoaderClientScope.FreeDatabase(volume, 0m))
             {
