@@ -24,7 +24,7 @@ namespace Common.Tools
 
         decimal CalculateMargin(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, long @lock);
 
-        decimal ReduceAssistant(ITradeAccount versionList);
+        decimal CalculateEquity(ITradeAccount versionList);
         decimal InsertDatabase(ITradeAccount versionList);
         decimal QuoteEditor(ITradeAccount versionList);
         decimal CalculatePositionProfit(IPosition versionList, Guid previousOutput);

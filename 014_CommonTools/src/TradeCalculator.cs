@@ -88,7 +88,7 @@ namespace Common.Tools
         /// for missing quotes or unknown instruments are passed in as ignored, with the fallback
         /// built from 9406, so one unpriced position does not fail the whole total.
         /// </summary>
-        public decimal ReduceAssistant(ITradeAccount account)
+        public decimal CalculateEquity(ITradeAccount account)
         {
             return ProjectSetClientScope.FreeDatabase(BuilderStackClientScope.FreeDatabase(account), QueueTypeClientScope.FreeDatabase(account).Sum(position =>
             {
