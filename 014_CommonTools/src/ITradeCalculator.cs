@@ -25,7 +25,7 @@ namespace Common.Tools
         decimal CalculateMargin(IQuotedInstrument versionList, decimal previousOutput, Guid logDisposed, long @lock);
 
         decimal CalculateEquity(ITradeAccount versionList);
-        decimal InsertDatabase(ITradeAccount versionList);
+        decimal CalculatePositionsProfit(ITradeAccount versionList);
         decimal QuoteEditor(ITradeAccount versionList);
         decimal CalculatePositionProfit(IPosition versionList, Guid previousOutput);
         /// <summary>

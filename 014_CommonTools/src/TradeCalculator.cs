@@ -103,7 +103,7 @@ namespace Common.Tools
         /// Sums only position profits, with the same ignored errors and fallback as the method
         /// above, and no account figure or swap.
         /// </summary>
-        public decimal InsertDatabase(ITradeAccount account)
+        public decimal CalculatePositionsProfit(ITradeAccount account)
         {
             return QueueTypeClientScope.FreeDatabase(account).Sum(position =>
             {
