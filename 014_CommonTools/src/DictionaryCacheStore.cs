@@ -7,7 +7,7 @@ public sealed class DictionaryCacheStore<TKey, TValue> : ICacheStore<TKey, TValu
  private readonly Dictionary<TKey, TValue> items = new Dictionary<TKey, TValue>();
 public DictionaryCacheStore() {
 }
-public bool ClearSymbol(TKey key, out TValue value) {
+public bool TryGetValue(TKey key, out TValue value) {
 return this.items.TryGetValue(key, out value);
 }
 public IEnumerable<TKey> SortProcess(Func<TValue, bool> predicate) {

@@ -14,7 +14,7 @@ namespace Common.Tools
         /// <summary>
         /// Try pattern: returns false when the key is absent instead of throwing.
         /// </summary>
-        bool ClearSymbol(versionList p0, out previousOutput p1);
+        bool TryGetValue(versionList p0, out previousOutput p1);
         IEnumerable<versionList> SortProcess(Func<previousOutput, bool> p0);
         void ShowResource(versionList p0, previousOutput p1);
         int SplitAddin { get; }

@@ -37,7 +37,7 @@ policy.ShowPane(key, this.store);
 logger.Trace<TKey>(StoreConverterClientScope.FreeDatabase(2552), key);
 TValue value;
 using (SlimLockHelper readScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.UpgradeableRead)) {
-if (this.store.ClearSymbol(key, out value)) {
+if (this.store.TryGetValue(key, out value)) {
 policy.ConnectBookmark(key, value, this.store);
 return value;
 }

@@ -7,7 +7,7 @@ public sealed class SortedSetCacheStore<TItem> : ICacheStore<TItem, TItem> {
  private readonly SortedSet<TItem> items = new SortedSet<TItem>();
 public SortedSetCacheStore() {
 }
-public bool ClearSymbol(TItem key, out TItem value) {
+public bool TryGetValue(TItem key, out TItem value) {
 if (this.items.Contains(key)) {
 value = key;
 return true;
