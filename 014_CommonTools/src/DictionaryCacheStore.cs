@@ -10,7 +10,7 @@ public DictionaryCacheStore() {
 public bool TryGetValue(TKey key, out TValue value) {
 return this.items.TryGetValue(key, out value);
 }
-public IEnumerable<TKey> SortProcess(Func<TValue, bool> predicate) {
+public IEnumerable<TKey> FindKeys(Func<TValue, bool> predicate) {
 if (predicate == null) {
 throw OptionsOptionsClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(2476));
 }

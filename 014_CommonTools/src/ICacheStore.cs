@@ -15,7 +15,7 @@ namespace Common.Tools
         /// Try pattern: returns false when the key is absent instead of throwing.
         /// </summary>
         bool TryGetValue(versionList p0, out previousOutput p1);
-        IEnumerable<versionList> SortProcess(Func<previousOutput, bool> p0);
+        IEnumerable<versionList> FindKeys(Func<previousOutput, bool> p0);
         void ShowResource(versionList p0, previousOutput p1);
         int SplitAddin { get; }
         bool ConnectBookmark(versionList p0);

@@ -81,7 +81,7 @@ throw OptionsOptionsClientScope.FreeDatabase(StoreConverterClientScope.FreeDatab
 }
 IEnumerable<TKey> keys;
 using (SlimLockHelper writeScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.Write)) {
-keys = this.store.SortProcess(predicate);
+keys = this.store.FindKeys(predicate);
 foreach (TKey key in keys) {
 RemoveEntry(key);
 }

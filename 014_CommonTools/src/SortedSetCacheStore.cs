@@ -15,7 +15,7 @@ return true;
 value = default(TItem);
 return false;
 }
-public IEnumerable<TItem> SortProcess(Func<TItem, bool> predicate) {
+public IEnumerable<TItem> FindKeys(Func<TItem, bool> predicate) {
 if (predicate == null) {
 throw OptionsOptionsClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(2476));
 }
