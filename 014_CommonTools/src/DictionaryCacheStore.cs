@@ -19,7 +19,7 @@ return this.items.Where(delegate(KeyValuePair<TKey, TValue> pair)
 return predicate.Invoke(pair.Value);}
 ).Select(pair => pair.Key).ToArray();
 }
-public void ShowResource(TKey key, TValue value) {
+public void Add(TKey key, TValue value) {
 this.items.Add(key, value);
 }
 public int SplitAddin { get {

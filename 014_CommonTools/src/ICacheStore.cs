@@ -16,7 +16,7 @@ namespace Common.Tools
         /// </summary>
         bool TryGetValue(versionList p0, out previousOutput p1);
         IEnumerable<versionList> FindKeys(Func<previousOutput, bool> p0);
-        void ShowResource(versionList p0, previousOutput p1);
+        void Add(versionList p0, previousOutput p1);
         int SplitAddin { get; }
         bool ConnectBookmark(versionList p0);
         void ShowPane();

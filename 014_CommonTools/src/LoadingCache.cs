@@ -50,7 +50,7 @@ throw VectorDesignerClientScope.FreeDatabase(StoreConverterClientScope.FreeDatab
 bool found = false;
 foreach (Tuple<TKey, TValue> entry in loaded) {
 bool existed = this.store.ConnectBookmark(entry.Item1);
-this.store.ShowResource(entry.Item1, entry.Item2);
+this.store.Add(entry.Item1, entry.Item2);
 if (!existed) {
 policy.SplitAddin(entry.Item1, entry.Item2, this.store);
 }

@@ -24,7 +24,7 @@ return this.items.Where(delegate(TItem item)
 return predicate.Invoke(item);}
 ).ToArray();
 }
-public void ShowResource(TItem key, TItem value) {
+public void Add(TItem key, TItem value) {
 this.items.Add(key);
 }
 public int SplitAddin { get {
