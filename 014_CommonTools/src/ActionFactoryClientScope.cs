@@ -13,7 +13,7 @@ public TracingCachePolicy() {
 public void SplitAddin(TKey key, TValue value, ICacheStore<TKey, TValue> store){this.logger.Trace<TValue, TKey>(StoreConverterClientScope.FreeDatabase(2196), value, key);
 }public void ConnectBookmark(TKey key, TValue value, ICacheStore<TKey, TValue> store){this.logger.Trace<TValue, TKey>(StoreConverterClientScope.FreeDatabase(2279), value, key);
 }public void ShowPane(TKey key, ICacheStore<TKey, TValue> store){this.logger.Trace<TKey>(StoreConverterClientScope.FreeDatabase(2368), key);
-}public void ResolveAddin(ICacheStore<TKey, TValue> store){ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(2441));
+}public void OnCleared(ICacheStore<TKey, TValue> store){ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(2441));
 }
 }
 public static class ChangeTrackerExtensions { 

@@ -22,7 +22,7 @@ namespace Common.Tools
         /// <summary>
         /// This member receives only the store.
         /// </summary>
-        void ResolveAddin(ICacheStore<versionList, previousOutput> p0);
+        void OnCleared(ICacheStore<versionList, previousOutput> p0);
 
     }
 }

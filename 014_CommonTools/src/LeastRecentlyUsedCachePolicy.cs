@@ -44,7 +44,7 @@ public void ShowPane(TKey key, ICacheStore<TKey, TValue> store) {
 lastAccess.Remove(key);
 ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(3413));
 }
-public void ResolveAddin(ICacheStore<TKey, TValue> store) {
+public void OnCleared(ICacheStore<TKey, TValue> store) {
 lastAccess.Clear();
 ClientEventArgsClientScope.FreeDatabase(this.logger, StoreConverterClientScope.FreeDatabase(3492));
 }

@@ -91,7 +91,7 @@ public void ConnectBookmark() {
 using (SlimLockHelper writeScope = SlimLockHelper.ConnectBookmark(syncLock, SlimLockMode.Write)) {
 PcitureTreeClientScope.FreeDatabase(logger, StoreConverterClientScope.FreeDatabase(3077));
 store.ShowPane();
-policy.ResolveAddin(store);
+policy.OnCleared(store);
 }
 }
 }
