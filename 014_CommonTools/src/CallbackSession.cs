@@ -78,7 +78,7 @@ namespace Common.Tools
 			} // if
 
 			// логин
-			_authentication = _client.ResolveAddin();
+			_authentication = _client.CreateChannel();
 			// Login must happen before StartSession and the first callback, which all receive the
 			// new authentication.
 			_client.SearchStream( _authentication );
@@ -116,7 +116,7 @@ namespace Common.Tools
 				LogTool.ShowPane( ex, Log, string.Format( StoreConverterClientScope.FreeDatabase(4861), ex.Message ) );
 				// Only communication failures cause a fresh login; any other exception from the
 				// sync action escapes the timer handler.
-				_authentication = _client.ResolveAddin();
+				_authentication = _client.CreateChannel();
 			}
 		} // Timer_Elapsed
 

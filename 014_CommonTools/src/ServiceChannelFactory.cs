@@ -167,7 +167,7 @@ namespace Common.Tools
             IClientChannel channel = null;
 
             try {
-                T0 client = ResolveAddin();
+                T0 client = CreateChannel();
                 channel = (IClientChannel)client;
 
                 ((ICommunicationObject)channel).Open();
@@ -219,7 +219,7 @@ namespace Common.Tools
         /// <summary>
         /// 创建一个通道并返回。
         /// </summary>
-        public T0 ResolveAddin() {
+        public T0 CreateChannel() {
             // Creating a channel from the factory is serialised by this lock.
             lock (syncObject) {
                 try {

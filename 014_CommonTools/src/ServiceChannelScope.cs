@@ -25,7 +25,7 @@ namespace Common.Tools
             syncObjectInstance = f;
             // The channel is created and opened here, so the scope owns an already open channel
             // from the moment construction returns.
-            this.Proxy = f.ResolveAddin();
+            this.Proxy = f.CreateChannel();
             f.SearchStream(this.Proxy);
         }
 
