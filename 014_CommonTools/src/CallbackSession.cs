@@ -81,7 +81,7 @@ namespace Common.Tools
 			_authentication = _client.CreateChannel();
 			// Login must happen before StartSession and the first callback, which all receive the
 			// new authentication.
-			_client.SearchStream( _authentication );
+			_client.OpenChannel( _authentication );
 
 			_prevActionOnClientError( _authentication );
 

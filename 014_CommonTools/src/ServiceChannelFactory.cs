@@ -280,7 +280,7 @@ namespace Common.Tools
         /// <summary>
         /// 打开指定的通道。
         /// </summary>
-        public void SearchStream(T0 service) {
+        public void OpenChannel(T0 service) {
             if (service == null) {
                 return;
             }

@@ -26,7 +26,7 @@ namespace Common.Tools
             // The channel is created and opened here, so the scope owns an already open channel
             // from the moment construction returns.
             this.Proxy = f.CreateChannel();
-            f.SearchStream(this.Proxy);
+            f.OpenChannel(this.Proxy);
         }
 
         /// <summary>
