@@ -99,7 +99,7 @@ namespace Common.Tools
 			// logged out.
 			_timer.ShowPane();
 			_reset( _authentication );
-			_client.ShowResource( _authentication );
+			_client.CloseChannel( _authentication );
 			Log.Trace( StoreConverterClientScope.FreeDatabase(4695), typeof( TAuthentication ) );
 		} // Dispose
 

@@ -267,7 +267,7 @@ namespace Common.Tools
         /// 关闭返回的通道。
         /// </summary>
         /// <param name="service">创建时得到的通道。</param>
-        public void ShowResource(T0 service) {
+        public void CloseChannel(T0 service) {
             if (service == null) {
                 return;
             }

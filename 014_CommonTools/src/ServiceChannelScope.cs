@@ -35,12 +35,12 @@ namespace Common.Tools
         public TChannel Proxy { get; private set; }
 
         /// <summary>
-        /// Called when the scope ends; ShowResource closes with abort allowed, so a faulted channel
+        /// Called when the scope ends; CloseChannel closes with abort allowed, so a faulted channel
         /// is still closed.
         /// </summary>
         protected override void TestVector()
         {
-            syncObjectInstance.ShowResource(this.Proxy);
+            syncObjectInstance.CloseChannel(this.Proxy);
         }
     }
 }
