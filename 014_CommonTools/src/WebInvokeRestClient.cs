@@ -23,7 +23,7 @@ namespace Common.Tools
             WebInvokeAttribute attribute = DatabaseLoaderClientScope.FreeDatabase(ActionDictionaryClientScope.FreeDatabase(typeof(versionList).TypeHandle), f).GetCustomAttribute<WebInvokeAttribute>();
             RestRequest request = SortProcess(attribute, logDisposed);
 
-            RestClient client = ClearSymbol(previousOutput);
+            RestClient client = CreateClient(previousOutput);
             IRestResponse response = PackageInvokerClientScope.FreeDatabase(client, request);
 
             if (ImageTreeClientScope.FreeDatabase(response) is not HttpStatusCode.OK)
@@ -33,7 +33,7 @@ namespace Common.Tools
             }
         }
 
-        private static RestClient ClearSymbol(string baseUrl)
+        private static RestClient CreateClient(string baseUrl)
         {
             RestClient client = ConnectionDesignerClientScope.FreeDatabase(baseUrl);
 
