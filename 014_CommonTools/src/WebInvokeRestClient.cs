@@ -21,7 +21,7 @@ namespace Common.Tools
         public static void FreeDatabase<versionList>(string f, string previousOutput, object logDisposed = null)
         {
             WebInvokeAttribute attribute = DatabaseLoaderClientScope.FreeDatabase(ActionDictionaryClientScope.FreeDatabase(typeof(versionList).TypeHandle), f).GetCustomAttribute<WebInvokeAttribute>();
-            RestRequest request = SortProcess(attribute, logDisposed);
+            RestRequest request = CreateRequest(attribute, logDisposed);
 
             RestClient client = CreateClient(previousOutput);
             IRestResponse response = PackageInvokerClientScope.FreeDatabase(client, request);
@@ -44,7 +44,7 @@ namespace Common.Tools
             return client;
         }
 
-        private static RestRequest SortProcess(WebInvokeAttribute attribute, object body)
+        private static RestRequest CreateRequest(WebInvokeAttribute attribute, object body)
         {
             if (attribute is null)
             {
