@@ -65,8 +65,8 @@ namespace Common.Tools
 
             // The auth header is added only after a login has stored credentials; before that,
             // requests go out without it.
-            if (ShowResource is not null)
-                _ = FormStackClientScope.FreeDatabase(request, ActivityTypeClientScope.FreeDatabase(ShowResource), ServerResolverClientScope.FreeDatabase(ShowResource));
+            if (AuthHeader is not null)
+                _ = FormStackClientScope.FreeDatabase(request, ActivityTypeClientScope.FreeDatabase(AuthHeader), ServerResolverClientScope.FreeDatabase(AuthHeader));
 
             return request;
         }
@@ -77,7 +77,7 @@ namespace Common.Tools
             set => credentials = value;
         }
 
-        private static Tuple<string, string> ShowResource
+        private static Tuple<string, string> AuthHeader
         {
             get => Credentials is not null
                 ? ImageClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(8960), WindowCollectionClientScope.FreeDatabase(Credentials).ToString())
