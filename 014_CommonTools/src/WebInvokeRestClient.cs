@@ -18,10 +18,10 @@ namespace Common.Tools
         /// The HTTP method and URL template come from the WebInvoke attribute on the named method
         /// of the contract type; any status other than 200 throws.
         /// </summary>
-        public static void FreeDatabase<TContract>(string methodName, string baseUrl, object logDisposed = null)
+        public static void FreeDatabase<TContract>(string methodName, string baseUrl, object body = null)
         {
             WebInvokeAttribute attribute = DatabaseLoaderClientScope.FreeDatabase(ActionDictionaryClientScope.FreeDatabase(typeof(TContract).TypeHandle), methodName).GetCustomAttribute<WebInvokeAttribute>();
-            RestRequest request = CreateRequest(attribute, logDisposed);
+            RestRequest request = CreateRequest(attribute, body);
 
             RestClient client = CreateClient(baseUrl);
             IRestResponse response = PackageInvokerClientScope.FreeDatabase(client, request);
