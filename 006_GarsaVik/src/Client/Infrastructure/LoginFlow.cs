@@ -39,7 +39,7 @@ namespace Client.Infrastructure
         private readonly ILoginService loginService;
         private readonly ITradeService tradeService;
         private readonly ProxyWrapperCreator proxyWrapperCreator;
-        private readonly Model.IEventManager memorySet;
+        private readonly Model.IEventManager eventManager;
         private readonly Model.Client.ISystemLog databaseCollection;
         private readonly Model.Client.IClientTradeAccountRepository activatorManager;
         private readonly GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator;
@@ -55,7 +55,7 @@ namespace Client.Infrastructure
             ILoginService loginService,
             ITradeService tradeService,
             ProxyWrapperCreator proxyWrapperCreator,
-            Model.IEventManager memorySet,
+            Model.IEventManager eventManager,
             Model.Client.ISystemLog databaseCollection,
             Model.Client.IClientTradeAccountRepository activatorManager,
             GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator,
@@ -76,15 +76,15 @@ namespace Client.Infrastructure
                 throw new ArgumentNullException(nameof(proxyWrapperCreator));
             }
 
-            if (memorySet == null)
+            if (eventManager == null)
             {
-                throw new ArgumentNullException(nameof(memorySet));
+                throw new ArgumentNullException(nameof(eventManager));
             }
 
             this.tradeService = tradeService;
             this.loginService = loginService;
             this.proxyWrapperCreator = proxyWrapperCreator;
-            this.memorySet = memorySet;
+            this.eventManager = eventManager;
             this.databaseCollection = databaseCollection;
             this.activatorManager = activatorManager;
             this.operationsDecorator = operationsDecorator;
@@ -311,7 +311,7 @@ namespace Client.Infrastructure
                     // Instrument names are requested for the keyboard layout id of the current
                     // culture, not for its name.
                     var instruments = tradeService.GetInstruments(new InstrumentInputDTO { Localization = CultureInfo.CurrentCulture.KeyboardLayoutId });
-                    var levels = tradeConditionOutputDto.InstrumentTradeConditions.Select(item => TradeDtoExtensions.ShowResource(item, memorySet, instruments)).ToList();
+                    var levels = tradeConditionOutputDto.InstrumentTradeConditions.Select(item => TradeDtoExtensions.ShowResource(item, eventManager, instruments)).ToList();
                     var positions = new List<PositionOutputDTO>();
                     ResponsePositionsOpenOutputDTO methodResult = tradeService.GetOpenPositions(
                         new PositionOpenInfoInputDTO
@@ -390,7 +390,7 @@ namespace Client.Infrastructure
                                                          balance,
                                                          trades,
                                                          levels,
-                            memorySet,
+                            eventManager,
                                                          operationsDecorator, // General
                                                          operationsDecorator, // Market
                                                          operationsDecorator, // Signal
@@ -415,7 +415,7 @@ namespace Client.Infrastructure
                         balance,
                         trades,
                         levels,
-                               memorySet,
+                               eventManager,
                                operationsDecorator, // General
                                operationsDecorator, // Market
                                operationsDecorator,  // Signal
