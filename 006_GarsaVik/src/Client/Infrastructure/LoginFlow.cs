@@ -40,7 +40,7 @@ namespace Client.Infrastructure
         private readonly ITradeService tradeService;
         private readonly ProxyWrapperCreator proxyWrapperCreator;
         private readonly Model.IEventManager eventManager;
-        private readonly Model.Client.ISystemLog databaseCollection;
+        private readonly Model.Client.ISystemLog systemLog;
         private readonly Model.Client.IClientTradeAccountRepository activatorManager;
         private readonly GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator;
         private readonly GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender;
@@ -56,7 +56,7 @@ namespace Client.Infrastructure
             ITradeService tradeService,
             ProxyWrapperCreator proxyWrapperCreator,
             Model.IEventManager eventManager,
-            Model.Client.ISystemLog databaseCollection,
+            Model.Client.ISystemLog systemLog,
             Model.Client.IClientTradeAccountRepository activatorManager,
             GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator,
             GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender)
@@ -85,7 +85,7 @@ namespace Client.Infrastructure
             this.loginService = loginService;
             this.proxyWrapperCreator = proxyWrapperCreator;
             this.eventManager = eventManager;
-            this.databaseCollection = databaseCollection;
+            this.systemLog = systemLog;
             this.activatorManager = activatorManager;
             this.operationsDecorator = operationsDecorator;
             this.errorLogSender = errorLogSender;
@@ -395,7 +395,7 @@ namespace Client.Infrastructure
                                                          operationsDecorator, // Market
                                                          operationsDecorator, // Signal
                             activatorManager,
-                            databaseCollection,
+                            systemLog,
                             operationsDecorator.ClientHistoryPositionProcessor,
                                                          isAccountActive,
                                                          dateCreation,
@@ -420,7 +420,7 @@ namespace Client.Infrastructure
                                operationsDecorator, // Market
                                operationsDecorator,  // Signal
                                activatorManager,
-                               databaseCollection,
+                               systemLog,
                                operationsDecorator.ClientHistoryPositionProcessor,
                                isAccountActive);
                 });
