@@ -41,7 +41,7 @@ namespace Client.Infrastructure
         private readonly ProxyWrapperCreator proxyWrapperCreator;
         private readonly Model.IEventManager eventManager;
         private readonly Model.Client.ISystemLog systemLog;
-        private readonly Model.Client.IClientTradeAccountRepository activatorManager;
+        private readonly Model.Client.IClientTradeAccountRepository accountRepository;
         private readonly GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator;
         private readonly GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender;
 
@@ -57,7 +57,7 @@ namespace Client.Infrastructure
             ProxyWrapperCreator proxyWrapperCreator,
             Model.IEventManager eventManager,
             Model.Client.ISystemLog systemLog,
-            Model.Client.IClientTradeAccountRepository activatorManager,
+            Model.Client.IClientTradeAccountRepository accountRepository,
             GarsaVik.Client.Infrastructure.OperationsDecorator operationsDecorator,
             GarsaVik.Client.Infrastructure.ErrorLogSender errorLogSender)
         {
@@ -86,7 +86,7 @@ namespace Client.Infrastructure
             this.proxyWrapperCreator = proxyWrapperCreator;
             this.eventManager = eventManager;
             this.systemLog = systemLog;
-            this.activatorManager = activatorManager;
+            this.accountRepository = accountRepository;
             this.operationsDecorator = operationsDecorator;
             this.errorLogSender = errorLogSender;
         }
@@ -394,7 +394,7 @@ namespace Client.Infrastructure
                                                          operationsDecorator, // General
                                                          operationsDecorator, // Market
                                                          operationsDecorator, // Signal
-                            activatorManager,
+                            accountRepository,
                             systemLog,
                             operationsDecorator.ClientHistoryPositionProcessor,
                                                          isAccountActive,
@@ -419,7 +419,7 @@ namespace Client.Infrastructure
                                operationsDecorator, // General
                                operationsDecorator, // Market
                                operationsDecorator,  // Signal
-                               activatorManager,
+                               accountRepository,
                                systemLog,
                                operationsDecorator.ClientHistoryPositionProcessor,
                                isAccountActive);
