@@ -311,7 +311,7 @@ namespace Client.Infrastructure
                     // Instrument names are requested for the keyboard layout id of the current
                     // culture, not for its name.
                     var instruments = tradeService.GetInstruments(new InstrumentInputDTO { Localization = CultureInfo.CurrentCulture.KeyboardLayoutId });
-                    var levels = tradeConditionOutputDto.InstrumentTradeConditions.Select(item => TradeDtoExtensions.ShowResource(item, eventManager, instruments)).ToList();
+                    var instrumentTradeConditions = tradeConditionOutputDto.InstrumentTradeConditions.Select(item => TradeDtoExtensions.ShowResource(item, eventManager, instruments)).ToList();
                     var positions = new List<PositionOutputDTO>();
                     ResponsePositionsOpenOutputDTO methodResult = tradeService.GetOpenPositions(
                         new PositionOpenInfoInputDTO
@@ -341,16 +341,16 @@ namespace Client.Infrastructure
                         financialResult = rightSymbol.Right.Name;
                     }
 
-                    // The loop runs over this snapshot array and not over levels. That is what
-                    // lets levels be changed inside the loop without invalidating the enumeration.
-                    Model.Instrument[] addins = levels.Select(item => ((Model.TradeConditions)item).TestForm).ToArray();
+                    // The loop runs over this snapshot array and not over instrumentTradeConditions. That is what
+                    // lets instrumentTradeConditions be changed inside the loop without invalidating the enumeration.
+                    Model.Instrument[] addins = instrumentTradeConditions.Select(item => ((Model.TradeConditions)item).TestForm).ToArray();
 
                     foreach (Model.Instrument symbol in addins)
                     {
                         try
                         {
                             // Every symbol receives the full snapshot, including symbols that are
-                            // later removed from levels.
+                            // later removed from instrumentTradeConditions.
                             symbol.UpdateStub(addins, accountInfo.CurrencyId);
                         }
                         catch (ArgumentException exception)
@@ -358,7 +358,7 @@ namespace Client.Infrastructure
                             logger.ErrorException("При конвертации символа произошла ошибка: " + symbol.Name, exception);
                             // A symbol that fails conversion is dropped from the account. Single
                             // throws if zero or more than one level wraps that symbol.
-                            levels.Remove(levels.Single(item => ((Model.TradeConditions)item).TestForm == symbol));
+                            instrumentTradeConditions.Remove(instrumentTradeConditions.Single(item => ((Model.TradeConditions)item).TestForm == symbol));
                         }
                     }
 
@@ -389,7 +389,7 @@ namespace Client.Infrastructure
                                                          new Model.Currency(accountInfo.CurrencyId, financialResult, true),
                                                          balance,
                                                          trades,
-                                                         levels,
+                                                         instrumentTradeConditions,
                             eventManager,
                                                          operationsDecorator, // General
                                                          operationsDecorator, // Market
@@ -414,7 +414,7 @@ namespace Client.Infrastructure
                         new Model.Currency(accountInfo.CurrencyId, financialResult, true),
                         balance,
                         trades,
-                        levels,
+                        instrumentTradeConditions,
                                eventManager,
                                operationsDecorator, // General
                                operationsDecorator, // Market
