@@ -343,15 +343,15 @@ namespace Client.Infrastructure
 
                     // The loop runs over this snapshot array and not over instrumentTradeConditions. That is what
                     // lets instrumentTradeConditions be changed inside the loop without invalidating the enumeration.
-                    Model.Instrument[] addins = instrumentTradeConditions.Select(item => ((Model.TradeConditions)item).TestForm).ToArray();
+                    Model.Instrument[] accountInstruments = instrumentTradeConditions.Select(item => ((Model.TradeConditions)item).TestForm).ToArray();
 
-                    foreach (Model.Instrument symbol in addins)
+                    foreach (Model.Instrument symbol in accountInstruments)
                     {
                         try
                         {
                             // Every symbol receives the full snapshot, including symbols that are
                             // later removed from instrumentTradeConditions.
-                            symbol.UpdateStub(addins, accountInfo.CurrencyId);
+                            symbol.UpdateStub(accountInstruments, accountInfo.CurrencyId);
                         }
                         catch (ArgumentException exception)
                         {
