@@ -329,16 +329,16 @@ namespace Client.Infrastructure
                     // because it is assigned last. If neither matches, the name stays empty.
                     InstrumentOutputDTO leftSymbol = instruments.FirstOrDefault(item => item.Left.Id == accountInfo.CurrencyId);
                     InstrumentOutputDTO rightSymbol = instruments.FirstOrDefault(item => item.Right.Id == accountInfo.CurrencyId);
-                    var financialResult = string.Empty;
+                    var currencyName = string.Empty;
 
                     if (leftSymbol != null)
                     {
-                        financialResult = leftSymbol.Left.Name;
+                        currencyName = leftSymbol.Left.Name;
                     }
 
                     if (rightSymbol != null)
                     {
-                        financialResult = rightSymbol.Right.Name;
+                        currencyName = rightSymbol.Right.Name;
                     }
 
                     // The loop runs over this snapshot array and not over instrumentTradeConditions. That is what
@@ -386,7 +386,7 @@ namespace Client.Infrastructure
                                                          accountInfo.AccountNumber,
                                                          AccountSignalDtoExtensions.FreeComponent(accountInfo.AccountType),
                                                          commonTradeConditions,
-                                                         new Model.Currency(accountInfo.CurrencyId, financialResult, true),
+                                                         new Model.Currency(accountInfo.CurrencyId, currencyName, true),
                                                          balance,
                                                          trades,
                                                          instrumentTradeConditions,
@@ -411,7 +411,7 @@ namespace Client.Infrastructure
                         commonTradeConditions,
                         accountInfo.DefaultWeekDayLeverage,
                         accountInfo.DefaultHolidayLeverage,
-                        new Model.Currency(accountInfo.CurrencyId, financialResult, true),
+                        new Model.Currency(accountInfo.CurrencyId, currencyName, true),
                         balance,
                         trades,
                         instrumentTradeConditions,
