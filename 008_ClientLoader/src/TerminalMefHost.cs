@@ -54,27 +54,27 @@ namespace Client.Loader
 
             var eventManager = new TreeNodeDictionaryFunctionType();
 
-            var deploymentService = new DataLayerRepositoryFactory(SqlCeConnectionFactory, eventManager);
-            var settingsManager = new InstallerSettingsManager(settings, deploymentService);
+            var repositoryFactory = new DataLayerRepositoryFactory(SqlCeConnectionFactory, eventManager);
+            var settingsManager = new InstallerSettingsManager(settings, repositoryFactory);
             var queueResolver = new ProgramCulture(settingsManager.CultureName);
 
             var testerRepository = new TesterRepository(settings, eventManager);
 
             var programManagementRepository = new ProgramManagementRepository(settings, eventManager);
 
-            var serverOptions = deploymentService.ShowResource<IToolsStyleRepository, ToolStyle>();
-            var conditionManager = deploymentService.ShowResource<IChartsRepository, IChart>();
+            var serverOptions = repositoryFactory.ShowResource<IToolsStyleRepository, ToolStyle>();
+            var conditionManager = repositoryFactory.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, eventManager);
             var systemLog = new SystemLogService(eventManager, dispatcherContext);
-            var operationsDecorator = new OperationsDecorator(eventManager, deploymentService, systemLog, dispatcherContext, settings);
+            var operationsDecorator = new OperationsDecorator(eventManager, repositoryFactory, systemLog, dispatcherContext, settings);
             FakeErrorSender.SetLoginService(operationsDecorator);
 
-            var networkManager = new NetworkManagerFunctionType(eventManager, operationsDecorator, systemLog, deploymentService);
+            var networkManager = new NetworkManagerFunctionType(eventManager, operationsDecorator, systemLog, repositoryFactory);
 
-            var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, deploymentService, networkManager);
+            var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, repositoryFactory, networkManager);
 
-            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, eventManager, operationsDecorator, deploymentService, operationsDecorator, instrumentsProcessor);
+            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, eventManager, operationsDecorator, repositoryFactory, operationsDecorator, instrumentsProcessor);
             var builderTree = new BuilderTreeFunctionType(eventManager, instrumentsProcessor, dispatcherContext);
 
             var templateSerializer = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
@@ -88,7 +88,7 @@ namespace Client.Loader
             var chartsManager = new LiveChartsManager(barSeriesFactory,
                 conditionManager, instrumentsProcessor, builderTree, emulatorTable, eventManager);
 
-            var directoryDesigner = new DirectoryDesignerFunctionType(eventManager, operationsDecorator, deploymentService);
+            var directoryDesigner = new DirectoryDesignerFunctionType(eventManager, operationsDecorator, repositoryFactory);
             var menuItemFactory = new SignalsProcessor(eventManager, operationsDecorator);
 
             var marketVmFactory = new FactoryMarketVm(eventManager);
@@ -98,7 +98,7 @@ namespace Client.Loader
             var tradeVmFactory = new FactoryTradeVm(eventManager, networkManager, instrumentsVm);
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
-            var userSettingsProvider = new UserSettingsProvider(settingsManager.GetThemeIndex(), deploymentService);
+            var userSettingsProvider = new UserSettingsProvider(settingsManager.GetThemeIndex(), repositoryFactory);
             var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 
@@ -258,7 +258,7 @@ namespace Client.Loader
 
                 root[79] = new MultiWindowPipeConnection(eventManager, dispatcherContext, "");
 
-                root[80] = deploymentService;
+                root[80] = repositoryFactory;
                 root[81] = programManagementRepository;
 
                 root[82] = ProgramFactory.UserSources = new UserSourceRepository(settings, eventManager);
