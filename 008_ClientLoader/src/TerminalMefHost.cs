@@ -56,7 +56,7 @@ namespace Client.Loader
 
             var repositoryFactory = new DataLayerRepositoryFactory(SqlCeConnectionFactory, eventManager);
             var settingsManager = new InstallerSettingsManager(settings, repositoryFactory);
-            var queueResolver = new ProgramCulture(settingsManager.CultureName);
+            var programCulture = new ProgramCulture(settingsManager.CultureName);
 
             var testerRepository = new TesterRepository(settings, eventManager);
 
@@ -239,7 +239,7 @@ namespace Client.Loader
                 root[61] = optimizationContext;
                 root[62] = eventManager;
                 root[63] = operationsDecorator;
-                root[64] = queueResolver;
+                root[64] = programCulture;
                 root[65] = instrumentsProcessor;
                 root[66] = networkManager;
                 root[67] = emulatorTable;
