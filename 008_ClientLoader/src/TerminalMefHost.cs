@@ -62,7 +62,7 @@ namespace Client.Loader
 
             var programManagementRepository = new ProgramManagementRepository(settings, eventManager);
 
-            var serverOptions = repositoryFactory.ShowResource<IToolsStyleRepository, ToolStyle>();
+            var toolStylesRepository = repositoryFactory.ShowResource<IToolsStyleRepository, ToolStyle>();
             var conditionManager = repositoryFactory.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, eventManager);
@@ -121,7 +121,7 @@ namespace Client.Loader
             var typeMap = new Dictionary<Type, object>();
             var programManagementContext = new ProgramManagementContext();
 
-            var activityContext = new ActivityContext(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap, programManagementContext);
+            var activityContext = new ActivityContext(ResourceTokenClientScope.FreeDatabase(), toolStylesRepository, typeMap, programManagementContext);
 
             try
             {
@@ -140,7 +140,7 @@ namespace Client.Loader
 
                 root[7] = settings;
                 root[8] = settingsManager;
-                root[9] = new ChartViewManager(ResourceTokenClientScope.FreeDatabase(), serverOptions, typeMap);
+                root[9] = new ChartViewManager(ResourceTokenClientScope.FreeDatabase(), toolStylesRepository, typeMap);
 
                 root[10] = new WebPageAddresses();
                 root[11] = new ModelMarketWatchFactory();
@@ -183,7 +183,7 @@ namespace Client.Loader
                 root[30] = contextMenuCommands;
                 root[31] = programManagementContext;
 
-                root[32] = new TesterChartViewManager(ResourceTokenClientScope.FreeDatabase(), serverOptions, testingContext, typeMap);
+                root[32] = new TesterChartViewManager(ResourceTokenClientScope.FreeDatabase(), toolStylesRepository, testingContext, typeMap);
                 root[33] = new TesterProgramsVmManager(new FileConverterFunctionType(eventManager, testerRepository, exampleSourceRepository), eventManager);
                 root[34] = marketVmFactory;
 
