@@ -63,7 +63,7 @@ namespace Client.Loader
             var programManagementRepository = new ProgramManagementRepository(settings, eventManager);
 
             var toolStylesRepository = repositoryFactory.ShowResource<IToolsStyleRepository, ToolStyle>();
-            var conditionManager = repositoryFactory.ShowResource<IChartsRepository, IChart>();
+            var chartsRepository = repositoryFactory.ShowResource<IChartsRepository, IChart>();
 
             var exampleSourceRepository = new ExampleSourceRepository(settings, eventManager);
             var systemLog = new SystemLogService(eventManager, dispatcherContext);
@@ -86,7 +86,7 @@ namespace Client.Loader
             var barSeriesFactory = new LiveBarSeriesFactory(eventManager, instrumentsProcessor, builderTree, emulatorTable);
             databaseFactory.BarSeriesFactory = barSeriesFactory;
             var chartsManager = new LiveChartsManager(barSeriesFactory,
-                conditionManager, instrumentsProcessor, builderTree, emulatorTable, eventManager);
+                chartsRepository, instrumentsProcessor, builderTree, emulatorTable, eventManager);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(eventManager, operationsDecorator, repositoryFactory);
             var menuItemFactory = new SignalsProcessor(eventManager, operationsDecorator);
