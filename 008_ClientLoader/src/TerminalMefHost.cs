@@ -74,12 +74,12 @@ namespace Client.Loader
 
             var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, repositoryFactory, networkManager);
 
-            var serverSite = new ClientHistoryPositionProcessor(networkManager.Current, eventManager, operationsDecorator, repositoryFactory, operationsDecorator, instrumentsProcessor);
+            var historyPositionProcessor = new ClientHistoryPositionProcessor(networkManager.Current, eventManager, operationsDecorator, repositoryFactory, operationsDecorator, instrumentsProcessor);
             var builderTree = new BuilderTreeFunctionType(eventManager, instrumentsProcessor, dispatcherContext);
 
             var templateSerializer = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
 
-            var databaseFactory = new ProgramDataProvider(eventManager, networkManager, serverSite, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
+            var databaseFactory = new ProgramDataProvider(eventManager, networkManager, historyPositionProcessor, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
 
             var emulatorTable = new ProgramsManager(eventManager, databaseFactory, programManagementRepository, exampleSourceRepository);
 
@@ -102,18 +102,18 @@ namespace Client.Loader
             var methodList = new XmlClientSettingsProvider(settings);
             methodList.SplitAddin();
 
-            var reportsToolBarVm = new ReportsToolBarVm(eventManager, settings, instrumentsProcessor, serverSite, networkManager);
+            var reportsToolBarVm = new ReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, networkManager);
             var tradeVm = new TradeVm(networkManager.Current, eventManager, tradeVmFactory, networkManager, reportsToolBarVm);
             var testingContext = new TestingContext();
             var contextMenuCommands = new ContextMenuCommands();
-            var testingReportsToolBarVm = new TestingReportsToolBarVm(eventManager, settings, instrumentsProcessor, serverSite, networkManager, testingContext);
+            var testingReportsToolBarVm = new TestingReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, networkManager, testingContext);
             var reportsContext = new ReportsContext();
             var clientInfo = new ClientInfo();
             ((ReportsContext)clientInfo).IsTester = true;
             var analyseContext = new AnalyseContext();
 
             var optimizationContext = new OptimizationContext();
-            var historyOrdersVm = new HistoryOrdersReportsVm(networkManager, new FactoryHistoryTradeVm(networkManager, instrumentsVm), serverSite, reportsToolBarVm, eventManager, tradeVm, reportsContext);
+            var historyOrdersVm = new HistoryOrdersReportsVm(networkManager, new FactoryHistoryTradeVm(networkManager, instrumentsVm), historyPositionProcessor, reportsToolBarVm, eventManager, tradeVm, reportsContext);
             reportsContext.HistoryOrdersVm = historyOrdersVm;
             ((ReportsContext)clientInfo).HistoryOrdersVm = historyOrdersVm;
             analyseContext.HistoryOrdersVm = historyOrdersVm;
@@ -249,7 +249,7 @@ namespace Client.Loader
                 root[71] = menuItemFactory;
                 root[72] = new MathReportProcessor();
 
-                root[73] = serverSite;
+                root[73] = historyPositionProcessor;
                 root[74] = builderTree;
                 root[75] = tradeVm;
                 root[76] = instrumentsVm;
