@@ -79,12 +79,12 @@ namespace Client.Loader
 
             var templateSerializer = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
 
-            var databaseFactory = new ProgramDataProvider(eventManager, networkManager, historyPositionProcessor, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
+            var programDataProvider = new ProgramDataProvider(eventManager, networkManager, historyPositionProcessor, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
 
-            var emulatorTable = new ProgramsManager(eventManager, databaseFactory, programManagementRepository, exampleSourceRepository);
+            var emulatorTable = new ProgramsManager(eventManager, programDataProvider, programManagementRepository, exampleSourceRepository);
 
             var barSeriesFactory = new LiveBarSeriesFactory(eventManager, instrumentsProcessor, builderTree, emulatorTable);
-            databaseFactory.BarSeriesFactory = barSeriesFactory;
+            programDataProvider.BarSeriesFactory = barSeriesFactory;
             var chartsManager = new LiveChartsManager(barSeriesFactory,
                 chartsRepository, instrumentsProcessor, builderTree, emulatorTable, eventManager);
 
