@@ -81,12 +81,12 @@ namespace Client.Loader
 
             var programDataProvider = new ProgramDataProvider(eventManager, networkManager, historyPositionProcessor, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
 
-            var emulatorTable = new ProgramsManager(eventManager, programDataProvider, programManagementRepository, exampleSourceRepository);
+            var programsManager = new ProgramsManager(eventManager, programDataProvider, programManagementRepository, exampleSourceRepository);
 
-            var barSeriesFactory = new LiveBarSeriesFactory(eventManager, instrumentsProcessor, builderTree, emulatorTable);
+            var barSeriesFactory = new LiveBarSeriesFactory(eventManager, instrumentsProcessor, builderTree, programsManager);
             programDataProvider.BarSeriesFactory = barSeriesFactory;
             var chartsManager = new LiveChartsManager(barSeriesFactory,
-                chartsRepository, instrumentsProcessor, builderTree, emulatorTable, eventManager);
+                chartsRepository, instrumentsProcessor, builderTree, programsManager, eventManager);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(eventManager, operationsDecorator, repositoryFactory);
             var menuItemFactory = new SignalsProcessor(eventManager, operationsDecorator);
@@ -94,7 +94,7 @@ namespace Client.Loader
             var marketVmFactory = new FactoryMarketVm(eventManager);
             var instrumentsVm = new InstrumentsVm(instrumentsProcessor, eventManager, marketVmFactory);
 
-            var programsVmManager = new ProgramsVmManager(emulatorTable, eventManager);
+            var programsVmManager = new ProgramsVmManager(programsManager, eventManager);
             var tradeVmFactory = new FactoryTradeVm(eventManager, networkManager, instrumentsVm);
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
@@ -242,7 +242,7 @@ namespace Client.Loader
                 root[64] = programCulture;
                 root[65] = instrumentsProcessor;
                 root[66] = networkManager;
-                root[67] = emulatorTable;
+                root[67] = programsManager;
                 root[68] = chartsManager;
                 root[69] = systemLog;
                 root[70] = directoryDesigner;
