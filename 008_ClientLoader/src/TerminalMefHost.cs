@@ -89,7 +89,7 @@ namespace Client.Loader
                 chartsRepository, instrumentsProcessor, builderTree, programsManager, eventManager);
 
             var directoryDesigner = new DirectoryDesignerFunctionType(eventManager, operationsDecorator, repositoryFactory);
-            var menuItemFactory = new SignalsProcessor(eventManager, operationsDecorator);
+            var signalsProcessor = new SignalsProcessor(eventManager, operationsDecorator);
 
             var marketVmFactory = new FactoryMarketVm(eventManager);
             var instrumentsVm = new InstrumentsVm(instrumentsProcessor, eventManager, marketVmFactory);
@@ -246,7 +246,7 @@ namespace Client.Loader
                 root[68] = chartsManager;
                 root[69] = systemLog;
                 root[70] = directoryDesigner;
-                root[71] = menuItemFactory;
+                root[71] = signalsProcessor;
                 root[72] = new MathReportProcessor();
 
                 root[73] = historyPositionProcessor;
