@@ -99,8 +99,8 @@ namespace Client.Loader
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
             var userSettingsProvider = new UserSettingsProvider(settingsManager.GetThemeIndex(), repositoryFactory);
-            var methodList = new XmlClientSettingsProvider(settings);
-            methodList.SplitAddin();
+            var clientSettingsProvider = new XmlClientSettingsProvider(settings);
+            clientSettingsProvider.SplitAddin();
 
             var reportsToolBarVm = new ReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, networkManager);
             var tradeVm = new TradeVm(networkManager.Current, eventManager, tradeVmFactory, networkManager, reportsToolBarVm);
@@ -129,8 +129,8 @@ namespace Client.Loader
                 object[] root = new object[92];
                 root[0] = this;
 
-                root[1] = methodList.ConnectBookmark;
-                root[2] = methodList;
+                root[1] = clientSettingsProvider.ConnectBookmark;
+                root[2] = clientSettingsProvider;
 
                 root[3] = templateSerializer;
                 root[4] = userSettingsProvider;
@@ -163,7 +163,7 @@ namespace Client.Loader
 
                 root[20] = new StreamOptions();
 
-                root[21] = new WindowOrderManagement(eventManager, userSettingsProvider, methodList);
+                root[21] = new WindowOrderManagement(eventManager, userSettingsProvider, clientSettingsProvider);
 
                 root[22] = new MenuTabItemFactory();
 
@@ -215,7 +215,7 @@ namespace Client.Loader
                 root[48] = new ManagementIndicatorsModelFactory();
 
                 root[49] = activityContext;
-                root[50] = new ManagementWindowOrderManagement(eventManager, activityContext, userSettingsProvider, methodList);
+                root[50] = new ManagementWindowOrderManagement(eventManager, activityContext, userSettingsProvider, clientSettingsProvider);
 
                 root[51] = new TestingReportsModelFactory();
 
