@@ -128,9 +128,9 @@ namespace Client.View
         /// <summary>
         /// The close or modification of the open position of this id.
         /// </summary>
-        public void BuildToolbar(Guid index)
+        public void BuildToolbar(Guid positionId)
         {
-            var position = TradeVm.ActivePositions.FirstOrDefault(p => ((IIdentifiable)p.Model).Id == index);
+            var position = TradeVm.ActivePositions.FirstOrDefault(p => ((IIdentifiable)p.Model).Id == positionId);
             if (position != null)
             {
                 ClosePosition(position);
