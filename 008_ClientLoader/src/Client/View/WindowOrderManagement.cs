@@ -140,9 +140,9 @@ namespace Client.View
         /// <summary>
         /// The modification or cancellation of the pending order.
         /// </summary>
-        public void OpenMenuItem(ClientPosition functionType)
+        public void OpenMenuItem(ClientPosition pendingOrder)
         {
-            ModifyPendingOrder(functionType, InstrumentsVm.GetInstrumentVm(functionType.InstrumentId));
+            ModifyPendingOrder(pendingOrder, InstrumentsVm.GetInstrumentVm(pendingOrder.InstrumentId));
         }
 
         public void Dispose()
