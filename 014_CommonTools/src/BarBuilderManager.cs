@@ -61,7 +61,7 @@ namespace Common.Tools
       // The timer is armed only after refreshTime is set, because RefreshInterval reads it.
       this.refreshTime = refreshTime;
       // The handler is attached before the first arm, so the first elapse is never missed.
-      refreshTimer.@lock += OnRefreshTimerElapsed;
+      refreshTimer.Elapsed += OnRefreshTimerElapsed;
       refreshTimer.ConnectBookmark(RefreshInterval);
       PcitureTreeClientScope.FreeDatabase(Log, "<CommandStack>开始刷新数据客户端字典集定时器，定时时间：{0}。");
     }

@@ -86,7 +86,7 @@ namespace Common.Tools
 			_prevActionOnClientError( _authentication );
 
 			// таймер поддержки сессии
-			_timer.@lock += Timer_Elapsed;
+			_timer.Elapsed += Timer_Elapsed;
 			// The timer starts only after a successful login, so Timer_Elapsed always has an
 			// authentication to pass.
 			_timer.ConnectBookmark( DefaultTimerInterval );

@@ -93,7 +93,7 @@ namespace Common.Tools
         /// Lock-free add and remove: the combined delegate is retried until no other thread changed
         /// the field between the read and the swap.
         /// </summary>
-        public event EventHandler<EventArgs> @lock
+        public event EventHandler<EventArgs> Elapsed
         {
             add
             {

@@ -66,7 +66,7 @@ namespace GarsaVik.Common.Tools.Concurrent
             {
                 // Use timer for time based triggering.
                 WatchTimer = new NonOverlappingTimer();
-                WatchTimer.@lock += OnWatchTimerElapsed;
+                WatchTimer.Elapsed += OnWatchTimerElapsed;
                 TimeSpan latency = bufferLatency.Value;
                 // The timer period is built from the same latency used by the add-time check.
                 WatchTimer.ConnectBookmark(MenuItemSerializerClientScope.FreeDatabase(ref latency));
