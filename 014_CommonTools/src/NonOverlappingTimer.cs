@@ -31,7 +31,7 @@ namespace Common.Tools
         /// Timer callback: the timer is stopped while handlers run and restarted in the finally
         /// block, so ticks do not overlap even if handlers take longer than the interval.
         /// </summary>
-        private void SplitAddin(
+        private void OnTimerElapsed(
             object sender, ElapsedEventArgs args )
         {
             ClientEventArgsClientScope.FreeDatabase(Logger, StoreConverterClientScope.FreeDatabase(7408));
@@ -145,7 +145,7 @@ namespace Common.Tools
                 ShowPane();
 
                 timer = DriveQueueClientScope.FreeDatabase(versionList);
-                ViewQueueClientScope.FreeDatabase(timer, SplitAddin);
+                ViewQueueClientScope.FreeDatabase(timer, OnTimerElapsed);
 
                 DirectoryInvokerClientScope.FreeDatabase(timer);
 
