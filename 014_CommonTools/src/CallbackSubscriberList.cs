@@ -24,7 +24,7 @@ namespace Common.Tools
         /// Subscribes the callback channel of the current operation context; a null channel is not
         /// added, and the same channel can be added more than once.
         /// </summary>
-        public void ShowResource()
+        public void Subscribe()
         {
             bool lockTaken = false;
             object lockObject = default;
