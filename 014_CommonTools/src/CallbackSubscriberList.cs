@@ -53,7 +53,7 @@ namespace Common.Tools
         /// Removes one occurrence of the calling client's channel; removing an absent channel only
         /// logs false.
         /// </summary>
-        public void SplitAddin()
+        public void Unsubscribe()
         {
             bool removed;
             bool lockTaken = false;
