@@ -77,7 +77,7 @@ namespace Common.Tools
         /// Drops channels that are no longer open before notifying, so a dead client is not called
         /// on every broadcast.
         /// </summary>
-        public void ConnectBookmark(Action<T> versionList)
+        public void Notify(Action<T> versionList)
         {
             int removedCount;
             bool lockTaken = false;
