@@ -87,7 +87,7 @@ namespace Common.Tools
                 ClientManagerClientScope.FreeDatabase(lockObject = syncRoot, ref lockTaken);
 
                 removedCount = subscribers.RemoveAll(
-                    ResolveAddin);
+                    IsChannelDead);
                 DriveFactoryClientScope.FreeDatabase(Logger, StoreConverterClientScope.FreeDatabase(7213), removedCount);
 
                 // The lock is held while every callback runs, so a slow subscriber delays
@@ -139,7 +139,7 @@ namespace Common.Tools
         /// Any state other than Opened, including Opening or Faulted, counts as dead and gets the
         /// subscriber removed.
         /// </summary>
-        private static bool ResolveAddin(T subscriber)
+        private static bool IsChannelDead(T subscriber)
         {
             return RegistryLoaderClientScope.FreeDatabase(DomainEventArgsClientScope.FreeComponent(subscriber)) is not System.ServiceModel.CommunicationState.Opened;
         }
