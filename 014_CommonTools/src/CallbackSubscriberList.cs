@@ -77,7 +77,7 @@ namespace Common.Tools
         /// Drops channels that are no longer open before notifying, so a dead client is not called
         /// on every broadcast.
         /// </summary>
-        public void Notify(Action<T> versionList)
+        public void Notify(Action<T> action)
         {
             int removedCount;
             bool lockTaken = false;
@@ -98,7 +98,7 @@ namespace Common.Tools
                     {
                         // One failing subscriber is logged and skipped; the rest are still
                         // notified.
-                        versionList(subscriber);
+                        action(subscriber);
                     }
                     catch (Exception ex)
                     {
