@@ -14,7 +14,7 @@ namespace Common.Tools
         private static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
         private static object syncRoot = new object();
 
-        public static void ShowResource(SynchronizationContext syncContext, Action callback)
+        public static void Post(SynchronizationContext syncContext, Action callback)
         {
             // The check and the creation run under syncRoot, so two first calls cannot race.
             lock (syncRoot)
@@ -70,7 +70,7 @@ namespace Common.Tools
                 {
 
                     // The dictionary passed as the timer's state is enumerated; once the timer is
-                    // cleared under syncRoot, ShowResource no longer changes it.
+                    // cleared under syncRoot, Post no longer changes it.
                     foreach (KeyValuePair<SynchronizationContext, Action> pair in dict)
                     {
                         // The pair is copied into a local so each posted delegate captures its own
