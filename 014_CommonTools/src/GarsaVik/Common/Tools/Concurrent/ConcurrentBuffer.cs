@@ -122,7 +122,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         ///     Method handling adding of items to buffer.
         /// </summary>
         /// <param name="item">Instance to add to the buffer.</param>
-        public void ClearComponent(T item)
+        public void Add(T item)
         {
             _queue.Enqueue(item); //Add item to buffer.
             _stopWatch.Start(); //ensure that stopWatch is start.
