@@ -49,7 +49,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         /// <summary>
         ///Removes all keys and values from the ConcurrentCachedDictionary.
         /// </summary>
-        public void ClearSymbol()
+        public void Clear()
         {
             using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.Write))
             {
