@@ -63,7 +63,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         /// <param name="key">Key of the entity to get.</param>
         /// <param name="entity">The entity.</param>
         /// <returns>true if the object was found; otherwise, false.</returns>
-        public bool SortProcess(TKey key, out TEntity entity)
+        public bool TryGetValue(TKey key, out TEntity entity)
         {
             using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.Read))
             {
