@@ -92,7 +92,7 @@ namespace GarsaVik.Common.Tools.Concurrent
         /// <param name="key">The key of the value to add.</param>
         /// <param name="entity">The value to add.</param>
         /// <returns>true if the object was added to the dictionary; otherwise, false.</returns>
-        public bool ShowResource(TKey key, TEntity entity)
+        public bool TryAdd(TKey key, TEntity entity)
         {
             using (SlimLockHelper.ConnectBookmark(_lock, SlimLockMode.UpgradeableRead))
             {
