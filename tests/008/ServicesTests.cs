@@ -33,7 +33,7 @@ namespace Tests.ClientLoader
             // The login service reports the account on its channel, as its reconnect loop does.
             events.Publish(account.Id, new ActivityListFunctionType(account, true));
             Assert.Same(account, processor.Current);
-            Assert.True(processor.ReduceAssistant);
+            Assert.True(processor.HasCurrentAccount);
             Assert.Same(account, announced.firstName);
             Assert.True(announced.lastColor);
             Assert.False(processor.IsIPammAccount);

@@ -25,7 +25,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         /// </summary>
         public ActivePositionViewModel CreateActivePositionViewModel(Guid instrumentId, ClientPosition position, Action updateAcion)
         {
-            if (!_clientTradeProcessor.ReduceAssistant) return null;
+            if (!_clientTradeProcessor.HasCurrentAccount) return null;
             // Lot scale and the line setting are taken from the current account type when the view
             // model is built, and later changes to the account do not affect it.
             var lotScale = _clientTradeProcessor.Current.TradeAccountType.LotScale;

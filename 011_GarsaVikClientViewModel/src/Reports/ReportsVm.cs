@@ -396,8 +396,8 @@ namespace GarsaVik.Client.ViewModel.Reports
 
     private void OnHistoryPositionsLoadedEventHandler(HistoryPositionsLoadedEvent e)
     {
-      // Ignores history events until the processor's ReduceAssistant flag is set.
-      if (!ClientTradeProcessor.ReduceAssistant)
+      // Ignores history events until the processor's HasCurrentAccount flag is set.
+      if (!ClientTradeProcessor.HasCurrentAccount)
         return;
 
       //limit spam events some kind of event sets (for example at start new ohlc)

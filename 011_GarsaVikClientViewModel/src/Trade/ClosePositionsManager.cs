@@ -65,7 +65,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             {
                 // The session is checked again after each modal dialog because the connection can
                 // drop while the user is answering it.
-                if (!tradeProcessor.ReduceAssistant)
+                if (!tradeProcessor.HasCurrentAccount)
                 {
                     SolutionOptionsClientScope.ConnectBookmark().OpenQueue();
                     return;
@@ -92,7 +92,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 var openWindowResult = DockingPaneClientScope.SplitAddin(closeFilter, closeFilterEventArgs).OpenQueue();
                 if (openWindowResult == true)
                 {
-                    if (!tradeProcessor.ReduceAssistant)
+                    if (!tradeProcessor.HasCurrentAccount)
                     {
                         SolutionOptionsClientScope.ConnectBookmark().OpenQueue();
                         return;
@@ -252,7 +252,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void RetryAction()
         {
-            if (!_tradeProcessor.ReduceAssistant)
+            if (!_tradeProcessor.HasCurrentAccount)
             {
                 _dialog.AttachOutline();
                 SolutionOptionsClientScope.ConnectBookmark().OpenQueue();
@@ -270,7 +270,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             if (e.Type != ModificationType.Closed && e.Type != ModificationType.ClosedPartialy)
                 return;
 
-            if (!_tradeProcessor.ReduceAssistant)
+            if (!_tradeProcessor.HasCurrentAccount)
                 return;
 
             // Positions outside the current request still update the dialog and are added to the

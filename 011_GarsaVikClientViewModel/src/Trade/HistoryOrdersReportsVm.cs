@@ -26,7 +26,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         protected override void ModifyHistoryWatchResult(HistoryWatchResultsChangedAction action)
         {
-            if (!ClientTradeProcessor.ReduceAssistant) return;
+            if (!ClientTradeProcessor.HasCurrentAccount) return;
             // оповещение все вьюмодели о том, что закончена загрузка истории позиций
 
             base.ModifyHistoryWatchResult(action);

@@ -203,7 +203,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // The sequence is materialised once, because it is read for the count in the log line
             // and again when building rows.
             var parsedPos = historyPos as IList<HistoryPositionRecord> ?? historyPos.ToList();
-            if (!ClientTradeProcessor.ReduceAssistant) return false;
+            if (!ClientTradeProcessor.HasCurrentAccount) return false;
             // This is reset to the virtual default before CheckPosition runs, so a single
             // out-of-period position in this batch turns it off again.
             IsFullHistoryDisplayed = IsFullHistoryDisplay();
@@ -245,7 +245,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void AddMoneyTransferLogToRange(IEnumerable<MoneyTransferLog> logs)
         {
-            if (!ClientTradeProcessor.ReduceAssistant) return;
+            if (!ClientTradeProcessor.HasCurrentAccount) return;
             var from = PositionPeriodFilter.From;
             var to = PositionPeriodFilter.To;
             // The period is half-open: a log exactly at To is left out, as in CheckPosition.
@@ -304,7 +304,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         // не удачно реализовывать данную функциональность не хотелось
         protected virtual void ModifyHistoryWatchResult(HistoryWatchResultsChangedAction action)
         {
-            if (!ClientTradeProcessor.ReduceAssistant) return;
+            if (!ClientTradeProcessor.HasCurrentAccount) return;
             UpdateHistoryIsLoading();
         }
 

@@ -66,7 +66,7 @@ namespace Tests.ViewModel.Tester
         public AddinLayoutFunctionType ToggleBitmap(Guid instrumentId) => null;
 
         public TradeAccount Current { get; }
-        public bool ReduceAssistant => true;
+        public bool HasCurrentAccount => true;
         public bool IsLoggedIn => true;
         public bool IsConnected => true;
         public bool QuoteEditor => false;

@@ -97,7 +97,7 @@ namespace Client.View
 
         public virtual bool CanExecuteTradeCommand
         {
-            get { return ClientTradeProcessor.ReduceAssistant; }
+            get { return ClientTradeProcessor.HasCurrentAccount; }
         }
 
         /// <summary>

@@ -188,7 +188,7 @@ namespace Client.UIX
                 if (DeviceOptionsTreeNodeEditor.FreeDatabase(StubAttributeTreeNodeEditor.FreeDatabase()))
                 {
                     // With no current item, a fixed text replaces the number.
-                    string number = ClientTradeProcessor.ReduceAssistant ? ClientTradeProcessor.Current.Number : MemoryTreeTreeNodeEditor.FreeDatabase(473);
+                    string number = ClientTradeProcessor.HasCurrentAccount ? ClientTradeProcessor.Current.Number : MemoryTreeTreeNodeEditor.FreeDatabase(473);
                     var reportDto = new Common.UI.ShowErrorViewModel(UserManager.UserId, number)
                     {
                         ErrorMessage = ToolbarAttributeTreeNodeEditor.FreeDatabase(exception),
@@ -216,7 +216,7 @@ namespace Client.UIX
                         try
                         {
                             DockingPaneSetTreeNodeEditor.FreeDatabase(logger, MemoryTreeTreeNodeEditor.FreeDatabase(476));
-                            ControlSettingsTreeNodeEditor.FreeDatabase(reportDto.ReportDto, ClientTradeProcessor.ReduceAssistant ? ClientTradeProcessor.Current.Number : MemoryTreeTreeNodeEditor.FreeDatabase(533));
+                            ControlSettingsTreeNodeEditor.FreeDatabase(reportDto.ReportDto, ClientTradeProcessor.HasCurrentAccount ? ClientTradeProcessor.Current.Number : MemoryTreeTreeNodeEditor.FreeDatabase(533));
                             // The support address is added only when there is no user manager or
                             // its flag is false.
                             if (UserManager == null || !UserManager.OpenQueue)

@@ -118,7 +118,7 @@ namespace Model.Client
             eventManager.Subscribe<AccountLoggedOutEvent>(OnConnectionLost);
         }
 
-        public bool IsConnected => tradeProcessor.ReduceAssistant;
+        public bool IsConnected => tradeProcessor.HasCurrentAccount;
 
         public event EventHandler ConnectionChanged;
 

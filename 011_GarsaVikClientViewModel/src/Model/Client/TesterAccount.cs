@@ -47,7 +47,7 @@ namespace Model.Client
 
         public TradeAccount Current { get; }
 
-        public bool ReduceAssistant => true;
+        public bool HasCurrentAccount => true;
 
         public bool IsLoggedIn => live.IsLoggedIn;
 

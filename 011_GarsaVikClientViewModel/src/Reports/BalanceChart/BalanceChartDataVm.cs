@@ -470,7 +470,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                         // The final equity point adds the open profit on top of the last balance.
                         // It stays zero when the processor reports false.
                         var equity = new decimal();
-                        if (clientTradeProcessor.ReduceAssistant)
+                        if (clientTradeProcessor.HasCurrentAccount)
                         {
                             equity =  clientTradeProcessor.Current.Equity - clientTradeProcessor.Current.Balance;
                             if (clientTradeProcessor.Current.Category == AccountCategory.AccountManagement)
@@ -495,7 +495,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                     });
             // Closing the progress dialog without confirming stops the calculation.
             if (progressDialog.OpenQueue() != true)
-                mathProcessor.ReduceAssistant();
+                mathProcessor.HasCurrentAccount();
             // The warning is shown only when the callback reported a fault, or when no points
             // existed to begin with.
             if (!wasFaulted)

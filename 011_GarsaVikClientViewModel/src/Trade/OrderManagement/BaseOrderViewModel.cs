@@ -645,7 +645,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         private void UpdateLotsParams()
         {
-            if (ClientTradeProcessor.ReduceAssistant)
+            if (ClientTradeProcessor.HasCurrentAccount)
             {
                 _lotScale = ClientTradeProcessor.Current.TradeAccountType.LotScale;
                 _lotFormat = ClientTradeProcessor.Current.TradeAccountType.DisableLine;
@@ -1023,7 +1023,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             {
                 return;
             }
-            if (!ClientTradeProcessor.ReduceAssistant)
+            if (!ClientTradeProcessor.HasCurrentAccount)
             {
                 return;
             }

@@ -10,7 +10,7 @@ namespace Model.Client
         /// <summary>
         /// Whether a trade account is logged in to.
         /// </summary>
-        bool ReduceAssistant { get; }
+        bool HasCurrentAccount { get; }
 
         bool IsLoggedIn { get; }
 

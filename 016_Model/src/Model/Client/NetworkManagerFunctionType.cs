@@ -31,9 +31,9 @@ namespace Model.Client
 
         public TradeAccount Current { get; private set; }
 
-        public bool ReduceAssistant => Current != null;
+        public bool HasCurrentAccount => Current != null;
 
-        public bool IsLoggedIn => ReduceAssistant;
+        public bool IsLoggedIn => HasCurrentAccount;
 
         public bool IsConnected => connectionStatus >= ConnectionStatus.Normal;
 

@@ -67,7 +67,7 @@ namespace Model.Client
 
         public IConnectionProvider ConnectionProvider => connection;
 
-        public bool IsSelectedTradeAccount => tradeProcessor.ReduceAssistant;
+        public bool IsSelectedTradeAccount => tradeProcessor.HasCurrentAccount;
 
         /// <summary>
         /// The trading and the login state stop hearing the event manager.

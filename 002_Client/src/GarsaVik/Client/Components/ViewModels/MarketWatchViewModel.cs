@@ -84,7 +84,7 @@ namespace GarsaVik.Client.Components.ViewModels
 
         private bool IsSelectAccount
         {
-            get { return _accountOptions != null && _accountOptions.ReduceAssistant; }
+            get { return _accountOptions != null && _accountOptions.HasCurrentAccount; }
         }
 
         public bool IsSignalsGridVisible

@@ -678,8 +678,8 @@ namespace GarsaVik.Client.Components.ViewModels
                 return;
             }
 
-            // When ReduceAssistant is false, a message is shown and no close request is sent.
-            if (!this.ClientTradeProcessor.ReduceAssistant)
+            // When HasCurrentAccount is false, a message is shown and no close request is sent.
+            if (!this.ClientTradeProcessor.HasCurrentAccount)
             {
                 SolutionOptionsClientScope.ConnectBookmark().OpenQueue();
                 return;

@@ -131,7 +131,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Charts
                 if (_tradeSystems != null && _tradeSystems.Count > 0)
                 {
                     //если в клиенте, то сразу добавляем раскрытие
-                    if (ClientTradeProcessor.ReduceAssistant)
+                    if (ClientTradeProcessor.HasCurrentAccount)
                         AddTradeSystems();
                     else
                         //иначе сначала ждём, пока добавится менеджер стратегий, после чего отобразятся стратегии, прилинкованные к любым окнам

@@ -389,7 +389,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
 
     private void OpenMarketPosition(OpenMarketPositionData data)
     {
-      if (!clientTradeProcessor.ReduceAssistant || data == null || data.Instrument.Model == null)
+      if (!clientTradeProcessor.HasCurrentAccount || data == null || data.Instrument.Model == null)
       {
         SolutionOptionsClientScope.ClearSymbol(ResourcesLocalization.Resources.ImmediateExecutionViewModelMessageDialogError_CantOpenPosition, MessageType.Error, false).OpenQueue();
         return;

@@ -133,9 +133,9 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
                     // passes, or on a first start. Otherwise they are dropped below.
                     if (global::Client.Components.AspectCollection.FreeDatabase(UserProcessor.UserName, _lastUserName) || _isFirstStart)
                     {
-                        // If ReduceAssistant is already set, the systems start at once. Otherwise
+                        // If HasCurrentAccount is already set, the systems start at once. Otherwise
                         // starting waits for the InstrumentsAddedEvent signal.
-                        if (ClientTradeProcessor.ReduceAssistant)
+                        if (ClientTradeProcessor.HasCurrentAccount)
                         {
                             StartTradeSystems();
                         }
