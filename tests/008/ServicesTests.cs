@@ -26,7 +26,7 @@ namespace Tests.ClientLoader
             AccountLoggedInEvent announced = null;
             events.Subscribe<AccountLoggedInEvent>(m => announced = m);
 
-            processor.InsertDatabase(account.Id);
+            processor.LoginToTradeAccount(account.Id);
             Assert.Equal(new[] { account.Id }, login.AccountsAsked);
             Assert.False(processor.IsLoggedIn);
 

@@ -72,7 +72,7 @@ namespace Tests.ViewModel.Tester
         public bool QuoteEditor => false;
         public bool IsIPammAccount => false;
         public DriveOptionsFunctionType CloseDrive => null;
-        public Task<TradeAccount> InsertDatabase(Guid accountId) => Task.FromResult(Current);
+        public Task<TradeAccount> LoginToTradeAccount(Guid accountId) => Task.FromResult(Current);
 
         public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
         {

@@ -62,7 +62,7 @@ namespace Model.Client
         /// <summary>
         /// A test trades on its own account only.
         /// </summary>
-        public Task<TradeAccount> InsertDatabase(Guid accountId)
+        public Task<TradeAccount> LoginToTradeAccount(Guid accountId)
         {
             return Task.FromResult(Current);
         }

@@ -31,6 +31,6 @@ namespace Model.Client
         /// <summary>
         /// Logs in to the trade account of this id.
         /// </summary>
-        System.Threading.Tasks.Task<TradeAccount> InsertDatabase(System.Guid accountId);
+        System.Threading.Tasks.Task<TradeAccount> LoginToTradeAccount(System.Guid accountId);
     }
 }

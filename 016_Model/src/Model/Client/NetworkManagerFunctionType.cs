@@ -47,7 +47,7 @@ namespace Model.Client
         /// Logs in to the trade account; the account becomes Current when the login service reports
         /// it logged in.
         /// </summary>
-        public Task<TradeAccount> InsertDatabase(Guid accountId)
+        public Task<TradeAccount> LoginToTradeAccount(Guid accountId)
         {
             return loginService.LoginTradeAccount(accountId);
         }

@@ -990,7 +990,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             // in every case.
             if (SelectedAccount == null || (accountId != SelectedAccount.Id || force)) {
                 IsLogging = false;
-                tradeProcessor.InsertDatabase(accountId);
+                tradeProcessor.LoginToTradeAccount(accountId);
             }
 
             SelectAccountPopupIsOpen = false;
