@@ -41,8 +41,8 @@ namespace Tests.ClientLoader
             events.Publish(eurusd.Id, new QuotesReceivedEvent(new[] { new Tick(eurusd.Id, evening.AddMinutes(2), PriceType.Bid, 1.2, 1) }));
             Assert.Equal(1, newDays);
             Assert.Equal(evening.AddMinutes(2), processor.LastTickTime);
-            Assert.Equal(new[] { 1.1, 1.2 }, processor.ToggleBitmap(eurusd.Id).PublishPciture.Select(t => t.Price));
-            Assert.Null(processor.ToggleBitmap(Guid.NewGuid()));
+            Assert.Equal(new[] { 1.1, 1.2 }, processor.GetInstrumentHistory(eurusd.Id).PublishPciture.Select(t => t.Price));
+            Assert.Null(processor.GetInstrumentHistory(Guid.NewGuid()));
         }
     }
 }

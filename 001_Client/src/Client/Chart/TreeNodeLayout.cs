@@ -1685,7 +1685,7 @@ namespace Client.Chart
         {
             try
             {
-                var chartViewModel = new DatabaseToken(base.DomainEventManager, GetChartStyle(), InstrumentsProcessor.ToggleBitmap(instrumentId));
+                var chartViewModel = new DatabaseToken(base.DomainEventManager, GetChartStyle(), InstrumentsProcessor.GetInstrumentHistory(instrumentId));
 
                 if (ActiveChartViewModel != null)
                 {
@@ -1747,7 +1747,7 @@ namespace Client.Chart
 
         public AddinLayoutFunctionType GetInstrumentProcessor(Guid instrumntId)
         {
-            return InstrumentsProcessor.ToggleBitmap(instrumntId);
+            return InstrumentsProcessor.GetInstrumentHistory(instrumntId);
         }
 
         internal void RemovePciture(IChartViewModel chartViewModel)

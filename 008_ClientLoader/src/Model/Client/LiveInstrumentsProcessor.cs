@@ -49,7 +49,7 @@ namespace Model.Client
         /// <summary>
         /// Null for an instrument the processor does not hold.
         /// </summary>
-        public AddinLayoutFunctionType ToggleBitmap(Guid instrumentId)
+        public AddinLayoutFunctionType GetInstrumentHistory(Guid instrumentId)
         {
             InstrumentHistory history;
             lock (histories)

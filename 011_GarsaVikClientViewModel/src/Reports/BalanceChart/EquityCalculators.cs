@@ -26,7 +26,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
         {
             var length = TimeSpan.FromMinutes(Math.Max(1, _period.ToMinutes()));
             var start = new DateTime(time.Ticks - time.Ticks % length.Ticks, time.Kind);
-            var history = _instrumentsProcessor.ToggleBitmap(instrumentId);
+            var history = _instrumentsProcessor.GetInstrumentHistory(instrumentId);
             var ticks = history == null
                 ? new Tick[0]
                 : history.PublishPciture.Where(t => t.Time >= start && t.Time < start + length).OrderBy(t => t.Time).ToArray();

@@ -22,6 +22,6 @@ namespace Model.Client
         /// <summary>
         /// The tick history of an instrument.
         /// </summary>
-        AddinLayoutFunctionType ToggleBitmap(Guid instrumentId);
+        AddinLayoutFunctionType GetInstrumentHistory(Guid instrumentId);
     }
 }
