@@ -92,13 +92,13 @@ namespace Tests.ClientLoader
             Assert.Equal("Ivan Petrov", users.Fio);
             Assert.Equal("ivan", users.UserName);
             Assert.Equal("u1", users.UserId);
-            Assert.True(users.OpenQueue);
+            Assert.True(users.IsUserLoggedOn);
 
             var failure = new InvalidOperationException("wrong password");
             var refused = new TemplateSerializerFunctionType(events, new LoginService { Failure = failure }, new InstrumentList());
             var logon = refused.AttachOutline("ivan", "bad");
             Assert.Same(failure, Assert.Throws<AggregateException>(() => logon.Wait()).InnerException);
-            Assert.False(refused.OpenQueue);
+            Assert.False(refused.IsUserLoggedOn);
             Assert.Null(refused.UserName);
         }
 

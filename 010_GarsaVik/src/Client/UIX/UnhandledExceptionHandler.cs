@@ -124,7 +124,7 @@ namespace Client.UIX
                 && UserManager != null
                 && PartitionCollectionTreeNodeEditor.FreeDatabase(MenuManagerTreeNodeEditor.FreeDatabase(PluginTypeTreeNodeEditor.FreeDatabase(DirectoryTypeTreeNodeEditor.FreeDatabase(args))), UserManager.UserName))
             {
-                SolutionOptionsClientScope.ClearSymbol(GarsaVik.Common.UI.ResourcesLocalization.Resources.ShowError_UnauthorizedAccessException_Dialog_Text, GarsaVik.Model.Client.Login.Enums.MessageType.Message, false).OpenQueue();
+                SolutionOptionsClientScope.ClearSymbol(GarsaVik.Common.UI.ResourcesLocalization.Resources.ShowError_UnauthorizedAccessException_Dialog_Text, GarsaVik.Model.Client.Login.Enums.MessageType.Message, false).IsUserLoggedOn();
                 DialogInvokerTreeNodeEditor.FreeDatabase(args, true);
                 return;
             }
@@ -219,7 +219,7 @@ namespace Client.UIX
                             ControlSettingsTreeNodeEditor.FreeDatabase(reportDto.ReportDto, ClientTradeProcessor.HasCurrentAccount ? ClientTradeProcessor.Current.Number : MemoryTreeTreeNodeEditor.FreeDatabase(533));
                             // The support address is added only when there is no user manager or
                             // its flag is false.
-                            if (UserManager == null || !UserManager.OpenQueue)
+                            if (UserManager == null || !UserManager.IsUserLoggedOn)
                             {
                                 ContextInvokerTreeNodeEditor.FreeDatabase(reportDto.ReportDto, supportAddress);
                             }

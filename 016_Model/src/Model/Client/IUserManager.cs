@@ -20,7 +20,7 @@ namespace Model.Client
         /// </summary>
         string UserName { get; }
         string UserId { get; }
-        bool OpenQueue { get; }
+        bool IsUserLoggedOn { get; }
         System.Threading.Tasks.Task AttachOutline(string userName, string password);
     }
 

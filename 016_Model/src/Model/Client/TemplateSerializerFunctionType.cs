@@ -30,7 +30,7 @@ namespace Model.Client
         /// <summary>
         /// Whether a user is logged on, so that support reaches the user by the report's user id.
         /// </summary>
-        public bool OpenQueue => profile != null;
+        public bool IsUserLoggedOn => profile != null;
 
         /// <summary>
         /// Before the first tick, the local UTC time.
