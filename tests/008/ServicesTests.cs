@@ -88,7 +88,7 @@ namespace Tests.ClientLoader
             var login = new LoginService { Profile = new UserProfile("Ivan", "Ivan", "Petrov", "Petrov", "mail", "p1", "u1") };
             var users = new TemplateSerializerFunctionType(events, login, new InstrumentList());
 
-            users.AttachOutline("ivan", "hash").Wait();
+            users.LogOnUser("ivan", "hash").Wait();
             Assert.Equal("Ivan Petrov", users.Fio);
             Assert.Equal("ivan", users.UserName);
             Assert.Equal("u1", users.UserId);
@@ -96,7 +96,7 @@ namespace Tests.ClientLoader
 
             var failure = new InvalidOperationException("wrong password");
             var refused = new TemplateSerializerFunctionType(events, new LoginService { Failure = failure }, new InstrumentList());
-            var logon = refused.AttachOutline("ivan", "bad");
+            var logon = refused.LogOnUser("ivan", "bad");
             Assert.Same(failure, Assert.Throws<AggregateException>(() => logon.Wait()).InnerException);
             Assert.False(refused.IsUserLoggedOn);
             Assert.Null(refused.UserName);

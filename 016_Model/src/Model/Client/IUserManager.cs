@@ -21,7 +21,7 @@ namespace Model.Client
         string UserName { get; }
         string UserId { get; }
         bool IsUserLoggedOn { get; }
-        System.Threading.Tasks.Task AttachOutline(string userName, string password);
+        System.Threading.Tasks.Task LogOnUser(string userName, string password);
     }
 
     /// <summary>

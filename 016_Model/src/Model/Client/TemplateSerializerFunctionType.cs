@@ -44,7 +44,7 @@ namespace Model.Client
         /// <summary>
         /// Logs the user on; a failed logon faults the task and keeps the previous user.
         /// </summary>
-        public async Task AttachOutline(string userName, string password)
+        public async Task LogOnUser(string userName, string password)
         {
             profile = await loginService.LoginUserExt(userName, password);
             UserName = userName;

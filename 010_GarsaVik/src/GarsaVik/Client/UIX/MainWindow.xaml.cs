@@ -338,7 +338,7 @@ namespace GarsaVik.Client.UIX
                 string[] credentials = App.CopyInfo.Credentials;
                 Icon = App.GetAppIcon();
                 var credential = new LoginCredentials(credentials[0], StubHelperClientScope.FreeComponent(credentials[1]));
-                Task logOnTask = _session.AttachOutline(credential.UserName, credential.UserPassword);
+                Task logOnTask = _session.LogOnUser(credential.UserName, credential.UserPassword);
                 // Two continuations are attached to the same logon task. One builds and shows the
                 // window on completion, and the other shuts the application down on failure.
                 Task completedTask = TaskContinuations.FreeDatabase(logOnTask, OnAutoLogOnCompleted);

@@ -360,7 +360,7 @@ namespace GarsaVik.Client.UIX.LoginWindow
         {
             // The check runs asynchronously. OnUserChecked handles success and OnUserCheckFailed
             // handles a fault.
-            var checkUserTask = userManager.AttachOutline(LoginInfoClient.UserName, LoginInfoClient.UserPassword);
+            var checkUserTask = userManager.LogOnUser(LoginInfoClient.UserName, LoginInfoClient.UserPassword);
             TaskContinuations.FreeDatabase(checkUserTask, OnUserChecked);
             TaskContinuations.ClearSymbol(checkUserTask, OnUserCheckFailed);                            //async
         }
