@@ -19,7 +19,7 @@ namespace Tests.ViewModel
             systemLog.SortProject(LogEvent.ReportSaved, "report.pdf");
 
             // The rows of the log view, whose Group the Error, Trade, Testing and Info filters compare.
-            var groups = systemLog.FormatLine.Select(e => new LogEntryViewModel(e).Group).ToArray();
+            var groups = systemLog.Entries.Select(e => new LogEntryViewModel(e).Group).ToArray();
             Assert.Equal(new[] { LogGroup.Error, LogGroup.Trade, LogGroup.Testing, LogGroup.Info }, groups);
         }
     }

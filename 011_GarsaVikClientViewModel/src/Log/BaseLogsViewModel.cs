@@ -96,10 +96,10 @@ namespace GarsaVik.Client.ViewModel.Log
             {
                 // The whole snapshot is read into an array and goes to Logs.Reset in a single
                 // call, replacing what was shown before.
-                var entries = new LogEntryViewModel[SystemLogLocal.FormatLine.Count];
-                for (int i = 0; i < SystemLogLocal.FormatLine.Count; i++)
+                var entries = new LogEntryViewModel[SystemLogLocal.Entries.Count];
+                for (int i = 0; i < SystemLogLocal.Entries.Count; i++)
                 {
-                    entries[i] = new LogEntryViewModel(SystemLogLocal.FormatLine[i]);
+                    entries[i] = new LogEntryViewModel(SystemLogLocal.Entries[i]);
                 }
                 Logs.Reset(entries);
             }

@@ -27,8 +27,8 @@ namespace Tests.ClientLoader
             journal.WriteLog(new LogMessage(MessageType.Warning, true));
             journal.WriteLog(new LogMessage(MessageType.Error, false));
 
-            Assert.Equal(new[] { LogEvent.V_304_C_ErrorOccurred, LogEvent.V_305_C_NotificationOccurred }, systemLog.FormatLine.Select(e => e.Code).ToArray());
-            Assert.Equal(LogEvent.V_305_C_NotificationOccurred + ": " + MessageType.Warning, systemLog.FormatLine[1].Message);
+            Assert.Equal(new[] { LogEvent.V_304_C_ErrorOccurred, LogEvent.V_305_C_NotificationOccurred }, systemLog.Entries.Select(e => e.Code).ToArray());
+            Assert.Equal(LogEvent.V_305_C_NotificationOccurred + ": " + MessageType.Warning, systemLog.Entries[1].Message);
         }
     }
 }

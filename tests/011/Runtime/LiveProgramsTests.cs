@@ -121,7 +121,7 @@ namespace GarsaVik.TradeSystems
             // Among the trade system's open positions from then on.
             Assert.Equal(position.Id, environment.ProgramDataProvider.TradeProvider.GetActivePositions(true).Single().Id);
             Assert.Equal(new object[] { 0.1m, 1.1002, PositionState.Opened }, new object[] { position.Lots, position.OpenPrice, position.State });
-            Assert.Contains(terminal.Log.FormatLine, e => e.Message.Contains("Starting TS on account: 1001, comment: Hello, world!"));
+            Assert.Contains(terminal.Log.Entries, e => e.Message.Contains("Starting TS on account: 1001, comment: Hello, world!"));
         }
 
         [Fact]

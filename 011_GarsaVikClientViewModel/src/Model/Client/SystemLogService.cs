@@ -23,7 +23,7 @@ namespace Model.Client
 
         public SynchronizationContext Context { get; }
 
-        public IList<LogEntryModel> FormatLine
+        public IList<LogEntryModel> Entries
         {
             get
             {

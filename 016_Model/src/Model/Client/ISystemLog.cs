@@ -11,7 +11,7 @@ namespace Model.Client
         /// <summary>
         /// The entries written so far.
         /// </summary>
-        IList<LogEntryModel> FormatLine { get; }
+        IList<LogEntryModel> Entries { get; }
 
         /// <summary>
         /// Writes an event with the values its text takes.
