@@ -13,10 +13,10 @@ namespace Tests.ViewModel
         public void EachEntryTakesTheGroupThatItsEventNames()
         {
             var systemLog = new SystemLogService(null, null);
-            systemLog.SortProject(LogEvent.V_304_C_ErrorOccurred);
-            systemLog.SortProject(LogEvent.TradePermitted, "EURUSD");
-            systemLog.SortProject(LogEvent.StartTesting, "MA cross", "2024");
-            systemLog.SortProject(LogEvent.ReportSaved, "report.pdf");
+            systemLog.WriteEvent(LogEvent.V_304_C_ErrorOccurred);
+            systemLog.WriteEvent(LogEvent.TradePermitted, "EURUSD");
+            systemLog.WriteEvent(LogEvent.StartTesting, "MA cross", "2024");
+            systemLog.WriteEvent(LogEvent.ReportSaved, "report.pdf");
 
             // The rows of the log view, whose Group the Error, Trade, Testing and Info filters compare.
             var groups = systemLog.Entries.Select(e => new LogEntryViewModel(e).Group).ToArray();

@@ -698,7 +698,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             // Prints the last generated _image, not a fresh render, so the preview must already
             // have been built.
             _printerHelper.PrintChartAsDocument(_printerSettings, _image, PageSize.Width, PageSize.Height);
-            _systemLog.SortProject(LogEvent.ReportsChart, ViewManager.ChartManager.ActiveChart.Name);
+            _systemLog.WriteEvent(LogEvent.ReportsChart, ViewManager.ChartManager.ActiveChart.Name);
             if (WasPrintButtonClicked)
             {
                 base.OnDispose();           

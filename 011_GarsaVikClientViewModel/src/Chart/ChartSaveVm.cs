@@ -403,7 +403,7 @@ namespace GarsaVik.Client.ViewModel.Chart
                                 return;
                         }
                         _modifiedBitmapImage.SaveUsingEncoder(chartSaveFilename, encoder);
-                         _systemLog.SortProject(LogEvent.UserAction, new object[] { chartSaveFilename });
+                         _systemLog.WriteEvent(LogEvent.UserAction, new object[] { chartSaveFilename });
                     }
             }
         }

@@ -308,7 +308,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         /// </summary>
         private void NewScriptCommandExecute()
         {
-            _systemLog.SortProject(LogEvent.PtCreateSourceSelected);
+            _systemLog.WriteEvent(LogEvent.PtCreateSourceSelected);
             CreateProgramViewModel viewModel = new CreateProgramViewModel(UserSourceRepository);
             CreateProgramView view = new CreateProgramView(viewModel);
             BaseWindowWrapper vwWrapper = new BaseWindowWrapper { Content = view, Header = ResourcesLocalization.Resources.CreateProgramView_WindowTitle };
@@ -332,7 +332,7 @@ namespace GarsaVik.Client.ViewModel.Programming
                 // recursively; this repeats until the user picks a free name or cancels.
                 if (DomainEntity.EnableImage(existingSource, null))
                 {
-                    _systemLog.SortProject(LogEvent.PtOverwritingQueried, viewModel.Title);
+                    _systemLog.WriteEvent(LogEvent.PtOverwritingQueried, viewModel.Title);
 
                     string text = String.Format(ResourcesLocalization.Resources.CreateProgram_FileExists_Warning, viewModel.Title);
                     PaneSetClientScope dialog = SolutionOptionsClientScope.ClearSymbol(text, GarsaVik.Model.Client.Login.Enums.MessageType.Warning, false);
@@ -460,7 +460,7 @@ namespace GarsaVik.Libralies
                 SelectedFileTreeView = treeViewItem;
                 BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, newSource, true);
 
-                _systemLog.SortProject(LogEvent.PtSourceFileCreated, newSource.FileInfo.Name);
+                _systemLog.WriteEvent(LogEvent.PtSourceFileCreated, newSource.FileInfo.Name);
             }
         }
 

@@ -968,7 +968,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 
 
 				var dialog = SolutionOptionsClientScope.ClearSymbol(messageText, MessageType.Error, false);
-				ProgramEnvironment.SystemLog.SortProject(
+				ProgramEnvironment.SystemLog.WriteEvent(
 					LogEvent.CannotSendSecurity,
 					_base.SecurityExceptionOccurred.IsTradeSystem
 						? Resources.Programming_Dialogs_Message_CannotSendSystem
@@ -1142,15 +1142,15 @@ namespace GarsaVik.Client.ViewModel.Testing {
 				string instrumentSymbol = Instrument != null ? Instrument.Symbol : _lastKnownInstrSymbol;
 				string systemName = String.Format("{0}, {1}:{2}", tradeSystemInfoVm.Header, instrumentSymbol, Period);
 				if (isResumed) {
-					ProgramEnvironment.SystemLog.SortProject(LogEvent.FlowTesting, systemName, tradeSystemInfoVm.AppliedParameterSet.Title);
+					ProgramEnvironment.SystemLog.WriteEvent(LogEvent.FlowTesting, systemName, tradeSystemInfoVm.AppliedParameterSet.Title);
 				} else {
-					ProgramEnvironment.SystemLog.SortProject(isStartProgramm ? LogEvent.StartTesting : LogEvent.FinishTesting, systemName
+					ProgramEnvironment.SystemLog.WriteEvent(isStartProgramm ? LogEvent.StartTesting : LogEvent.FinishTesting, systemName
 						, tradeSystemInfoVm.AppliedParameterSet.Title, s);
 				}
 			}
 			if (isStartProgramm) {
 				foreach (IProgramInfoVm indicator in indicatorInfoVm) {
-					ProgramEnvironment.SystemLog.SortProject(LogEvent.StartTestingIndicator, indicator.Header
+					ProgramEnvironment.SystemLog.WriteEvent(LogEvent.StartTestingIndicator, indicator.Header
 						, ChartView.ViewModel.ChartModel.Instrument.Name, ChartView.ViewModel.ChartModel.Period);
 				}
 			}

@@ -564,7 +564,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             SortItems(folder.Items);
             var eventLog = vm.ProgramType == ProgramType.Indicator ? LogEvent.ProgramsIndicatorAdded : LogEvent.ProgramsTradeSystemAdded;
             // Every added node is written to the system log, including re-adds after an update.
-            _systemLog.SortProject(eventLog, vm.Header);
+            _systemLog.WriteEvent(eventLog, vm.Header);
             SetFolderVisibility();
         }
 

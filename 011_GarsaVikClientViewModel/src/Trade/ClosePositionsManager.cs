@@ -196,7 +196,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             _domainEventManager.ResolveAddin<ServerPositionChangedEvent>(OnServerPositionModified);
             _dialog.ClearComponent();
             // The log receives the counted total first and the successes second.
-            _systemLog.SortProject(LogEvent.AllPositionsWereClosed, new Object[]{(successCount + errorsCount), successCount});
+            _systemLog.WriteEvent(LogEvent.AllPositionsWereClosed, new Object[]{(successCount + errorsCount), successCount});
 
         }
 

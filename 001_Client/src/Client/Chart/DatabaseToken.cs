@@ -943,7 +943,7 @@ namespace Client.Chart
             Refresh();
             if (instrumentChanged && Instrument != null)
             {
-                _globalAppService.SortProject(LogEvent.ChartInstrumentChanged, new object[] { Instrument.Name });
+                _globalAppService.WriteEvent(LogEvent.ChartInstrumentChanged, new object[] { Instrument.Name });
             }
             if (titleChanged || periodChanged)
             {
@@ -1212,7 +1212,7 @@ namespace Client.Chart
                     return;
                 }
 
-                _globalAppService.SortProject(LogEvent.IndicatorAdded, new object[]{string.Concat(indicatorInfoVm.Model.Name, ListPlugin(indicatorInfoVm)), ChartManager.ActiveChart.ChartModel.Instrument.Name, ChartManager.ActiveChart.ChartModel.Period });
+                _globalAppService.WriteEvent(LogEvent.IndicatorAdded, new object[]{string.Concat(indicatorInfoVm.Model.Name, ListPlugin(indicatorInfoVm)), ChartManager.ActiveChart.ChartModel.Instrument.Name, ChartManager.ActiveChart.ChartModel.Period });
                 // An indicator type that cannot load is logged and reported as failed instead of
                 // propagating. This happens only on the chart path; the window path below is not
                 // wrapped.
@@ -1222,7 +1222,7 @@ namespace Client.Chart
                 }
                 catch (TypeLoadException ex)
                 {
-                    _globalAppService.SortProject(LogEvent.IndicatorAddFailed, new object[]{string.Concat(indicatorInfoVm.Model.Name, ListPlugin(indicatorInfoVm)), ChartManager.ActiveChart.ChartModel.Instrument.Name, ChartManager.ActiveChart.ChartModel.Period });
+                    _globalAppService.WriteEvent(LogEvent.IndicatorAddFailed, new object[]{string.Concat(indicatorInfoVm.Model.Name, ListPlugin(indicatorInfoVm)), ChartManager.ActiveChart.ChartModel.Instrument.Name, ChartManager.ActiveChart.ChartModel.Period });
                     log.Error(string.Concat("Indicator loading error: ", ex.Message));
                 }
                 return;
@@ -1278,7 +1278,7 @@ namespace Client.Chart
                     movingAverage.SetChart(ChartModel);
                 }
             }
-            _globalAppService.SortProject(LogEvent.IndicatorAdded, new object[]{string.Concat(indicatorInfoVm.Model.Name, ListPlugin(indicatorInfoVm)), ChartManager.ActiveChart.ChartModel.Instrument.Name, ChartManager.ActiveChart.ChartModel.Period });
+            _globalAppService.WriteEvent(LogEvent.IndicatorAdded, new object[]{string.Concat(indicatorInfoVm.Model.Name, ListPlugin(indicatorInfoVm)), ChartManager.ActiveChart.ChartModel.Instrument.Name, ChartManager.ActiveChart.ChartModel.Period });
             _chart.AddIndicator(newIndicator, createNewSection);
         }
         
@@ -2217,7 +2217,7 @@ namespace Client.Chart
                 }
                 else
                 {
-                    _globalAppService.SortProject(LogEvent.ChartClosed, new object[] { _instrument != null ? _instrument.Name : "" });
+                    _globalAppService.WriteEvent(LogEvent.ChartClosed, new object[] { _instrument != null ? _instrument.Name : "" });
                 }
                 _messageServiceClient.ResolveAddin<InstrumentSubscriptionNeededMessage>(BuildPackage);
                 _messageServiceClient.ResolveAddin<BarRangeChangedEvent>(OpenRegistry);

@@ -97,7 +97,7 @@ namespace Model.Client
 
         public void SendLog(string message)
         {
-            systemLog.SortProject(LogEvent.UserAction, message);
+            systemLog.WriteEvent(LogEvent.UserAction, message);
         }
     }
 

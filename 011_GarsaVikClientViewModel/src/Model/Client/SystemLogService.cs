@@ -32,7 +32,7 @@ namespace Model.Client
             }
         }
 
-        public void SortProject(LogEvent logEvent, params object[] parameters)
+        public void WriteEvent(LogEvent logEvent, params object[] parameters)
         {
             var message = parameters == null || parameters.Length == 0
                 ? logEvent.ToString()

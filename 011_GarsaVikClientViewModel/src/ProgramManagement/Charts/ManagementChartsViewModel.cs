@@ -431,7 +431,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
                 _settingRepository.DeployClient(tsId);
             }
 
-            SystemLog.SortProject(GarsaVik.Model.Client.Log.LogEvent.TradePermitted, new object[] { message });
+            SystemLog.WriteEvent(GarsaVik.Model.Client.Log.LogEvent.TradePermitted, new object[] { message });
         }
 
         /// <summary>

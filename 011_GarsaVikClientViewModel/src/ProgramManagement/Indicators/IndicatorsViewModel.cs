@@ -279,7 +279,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
         private void Log(LogEvent logEvent, params object[] parameters)
         {
-            _systemLog.SortProject(logEvent, parameters);
+            _systemLog.WriteEvent(logEvent, parameters);
         }
 
         public void TryAnimateSelectedIndicator(IndicatorVm indicatorVm)

@@ -1107,7 +1107,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
 
         private void Log(LogEvent logEvent, params object[] parameters)
         {
-            SystemLog.SortProject(logEvent, parameters);
+            SystemLog.WriteEvent(logEvent, parameters);
         }
 
         #endregion

@@ -285,7 +285,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             {
                 _saveReportThread.Join();
                 _saveReportThread = null;
-                _systemLog.SortProject(LogEvent.ReportSaved, new object[] { _executionPath });
+                _systemLog.WriteEvent(LogEvent.ReportSaved, new object[] { _executionPath });
             }
 
             if (resultReport == true)

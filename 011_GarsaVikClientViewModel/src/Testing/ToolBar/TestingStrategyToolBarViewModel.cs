@@ -510,7 +510,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                     {
                         if (TestingContext.SelectedEnvironmentVm != null)
                         {
-                            TestingContext.SelectedEnvironmentVm.ProgramEnvironment.SystemLog.SortProject(LogEvent.IndicatorTestingLaunch, ((IndicatorBinary)bin).IndicatorInfo.Name);
+                            TestingContext.SelectedEnvironmentVm.ProgramEnvironment.SystemLog.WriteEvent(LogEvent.IndicatorTestingLaunch, ((IndicatorBinary)bin).IndicatorInfo.Name);
                         }
                         PublishLog(successEvent, name, true);
                     }
@@ -618,16 +618,16 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         {
             if (_testingContext.SelectedEnvironmentVm != null && _testingContext.SelectedEnvironmentVm.ProgramEnvironment != null)
             {
-                _testingContext.SelectedEnvironmentVm.ProgramEnvironment.SystemLog.SortProject(logEventevent, text);
+                _testingContext.SelectedEnvironmentVm.ProgramEnvironment.SystemLog.WriteEvent(logEventevent, text);
             }
             else 
             if (_testingContext.SelectedEnvironmentVm == null)
             {
-                TestingContext.TestingSystemLog.SortProject(logEventevent, text);
+                TestingContext.TestingSystemLog.WriteEvent(logEventevent, text);
             }
             if (dublicateInRealLog)
             {
-                SystemLog.SortProject(logEventevent, text);
+                SystemLog.WriteEvent(logEventevent, text);
             }
         }
 

@@ -16,17 +16,17 @@ namespace Model.Client
         /// <summary>
         /// Writes an event with the values its text takes.
         /// </summary>
-        void SortProject(LogEvent logEvent, params object[] parameters);
+        void WriteEvent(LogEvent logEvent, params object[] parameters);
     }
 
     /// <summary>
-    /// <see cref="ISystemLog.SortProject"/> under the name the callers use.
+    /// <see cref="ISystemLog.WriteEvent"/> under the name the callers use.
     /// </summary>
     public static class SystemLogNames
     {
         public static void Write(this ISystemLog log, LogEvent logEvent, params object[] parameters)
         {
-            log.SortProject(logEvent, parameters);
+            log.WriteEvent(logEvent, parameters);
         }
     }
 }

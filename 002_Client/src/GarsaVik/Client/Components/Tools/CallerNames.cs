@@ -47,7 +47,7 @@ namespace GarsaVik.Client.Components
 
         internal static void Log(this ISystemLog log, LogEvent logEvent, object[] parameters)
         {
-            log.SortProject(logEvent, parameters);
+            log.WriteEvent(logEvent, parameters);
         }
 
         /// <summary>

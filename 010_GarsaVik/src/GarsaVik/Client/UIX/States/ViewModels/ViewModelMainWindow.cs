@@ -157,10 +157,10 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             ApplicationInstances = sameNameProcesses.Count(IsSameExecutable);
 
             if (ApplicationInstances == 1) {
-                eventLogger.SortProject(LogEvent.V_300_T_OpenNewTerminal, Version);
+                eventLogger.WriteEvent(LogEvent.V_300_T_OpenNewTerminal, Version);
             }
             else {
-                eventLogger.SortProject(LogEvent.V_303_T_OpenNewTerminalsMultiple, ApplicationInstances - 1, Version);
+                eventLogger.WriteEvent(LogEvent.V_303_T_OpenNewTerminalsMultiple, ApplicationInstances - 1, Version);
             }
 
             Application.Current.MainWindow.SizeChanged += OnMainWindowSizeChanged;
@@ -517,7 +517,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private void OnUpdatesChanged(object sender, NotifyCollectionChangedEventArgs e) {
             if (e.NewItems != null) {
                 foreach (UpdateNotice note in e.NewItems) {
-                    eventLogger.SortProject(note.isCritical ? LogEvent.V_304_C_ErrorOccurred : LogEvent.V_305_C_NotificationOccurred);
+                    eventLogger.WriteEvent(note.isCritical ? LogEvent.V_304_C_ErrorOccurred : LogEvent.V_305_C_NotificationOccurred);
                     var styleId = note.isCritical ? "GreenAlertButton" : "NoAlert";
                     var notificationButton = new AdvancedButton {
                         ContentDefault = new Control {
@@ -861,7 +861,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                     }
                 }
 
-                eventLogger.SortProject(LogEvent.V_301_C_NewCopyCreated, ApplicationInstances - 1,
+                eventLogger.WriteEvent(LogEvent.V_301_C_NewCopyCreated, ApplicationInstances - 1,
                     string.Join(", ", selectedOptions));
             }
         }
@@ -917,7 +917,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                 }
 
                 if (LoadingCopyNumber != 0) {
-                    eventLogger.SortProject(LogEvent.V_303_T_OpenNewTerminalsMultiple, LoadingCopyNumber,
+                    eventLogger.WriteEvent(LogEvent.V_303_T_OpenNewTerminalsMultiple, LoadingCopyNumber,
                         Version);
                 }
 
@@ -976,7 +976,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
                     // mainCopyProcessId.
                     var singleCopy = !(mainCopyProcessId == process.Id);
                     DomainEventManager.SearchStream(new AvailableColorsChangedEvent(freeColors, singleCopy));
-                    eventLogger.SortProject(LogEvent.V_302_T_CopyClosed, ApplicationInstances - 1);
+                    eventLogger.WriteEvent(LogEvent.V_302_T_CopyClosed, ApplicationInstances - 1);
                 }
             }
 
@@ -1017,7 +1017,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         }
 
         private void ReportNoAccountAvailable() {
-            eventLogger.SortProject(LogEvent.V_334_C_NoAccountAvailable);
+            eventLogger.WriteEvent(LogEvent.V_334_C_NoAccountAvailable);
             Application.Current.Dispatcher.BeginInvoke(new Action(ShowNoAccountMessage));
         }
 
