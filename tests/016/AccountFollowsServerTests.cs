@@ -51,29 +51,29 @@ namespace Tests.TradeModel
             events.Subscribe<ServerPositionChangedEvent>(account.Id, m =>
             {
                 if (m.Type == ModificationType.Closed)
-                    heldAtClose = account.HidePane.FirstOrDefault(p => p.Id == m.PositionId);
+                    heldAtClose = account.OpenPositions.FirstOrDefault(p => p.Id == m.PositionId);
             });
             var id = Guid.NewGuid();
 
             var opened = service.Active[id] = Position(id, 7);
             Notify(id, ModificationType.Opened);
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             ui.Drain();
-            Assert.Same(opened, account.HidePane.Single());
+            Assert.Same(opened, account.OpenPositions.Single());
             Assert.Equal(ModificationType.Added, announced.Last().Type);
             Assert.Equal(ModificationSource.External, announced.Last().Source);
 
             var modified = service.Active[id] = Position(id, 8);
             Notify(id, ModificationType.Modified);
             ui.Drain();
-            Assert.Same(modified, account.HidePane.Single());
+            Assert.Same(modified, account.OpenPositions.Single());
             Assert.Same(modified, announced.Last().Position);
             Assert.Equal(ModificationType.Modified, announced.Last().Type);
 
             // A failed request changes nothing.
             Notify(Guid.NewGuid(), ModificationType.Modified);
             ui.Drain();
-            Assert.Same(modified, account.HidePane.Single());
+            Assert.Same(modified, account.OpenPositions.Single());
             Assert.Equal(2, announced.Count);
 
             service.Active.Remove(id);
@@ -83,7 +83,7 @@ namespace Tests.TradeModel
             Notify(id, ModificationType.Closed);
             Assert.Same(modified, heldAtClose);
             ui.Drain();
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             Assert.Equal(new long[] { 8 }, service.ClosedAsked);
             Assert.Same(closed, announced.Last().Position);
             Assert.Equal(ModificationType.Closed, announced.Last().Type);
@@ -94,10 +94,10 @@ namespace Tests.TradeModel
             service.Active[pending] = Position(pending, 10);
             Notify(pending, ModificationType.PendingCreated);
             ui.Drain();
-            Assert.Equal(pending, account.HidePane.Single().Id);
+            Assert.Equal(pending, account.OpenPositions.Single().Id);
             Notify(pending, ModificationType.Canceled);
             ui.Drain();
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             Assert.Equal(5, announced.Count);
             Assert.Equal(ModificationType.Added, announced[3].Type);
             Assert.Equal(ModificationType.Canceled, announced[4].Type);
@@ -130,7 +130,7 @@ namespace Tests.TradeModel
             Notify(id, ModificationType.Opened);
             events.Publish(account.Id, new BalanceChangedEvent(5m));
             ui.Drain();
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             Assert.Empty(announced);
             Assert.Equal(1000m, account.Balance);
 
@@ -157,7 +157,7 @@ namespace Tests.TradeModel
             ui.Drain();
             service.Reading.SetResult(Position(id, 7));
             ui.Drain();
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             Assert.Equal(id, history.Positions.Single().Id);
 
             var pending = Guid.NewGuid();
@@ -167,7 +167,7 @@ namespace Tests.TradeModel
             ui.Drain();
             service.Reading.SetResult(Position(pending, 8));
             ui.Drain();
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             Assert.Single(history.Positions);
             Assert.Equal(new[] { ModificationType.Added, ModificationType.Closed, ModificationType.Added, ModificationType.Canceled },
                 announced.Select(a => a.Type).ToArray());

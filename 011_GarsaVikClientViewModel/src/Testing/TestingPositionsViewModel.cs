@@ -117,7 +117,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             if (position == null)
                 return;
             // Ignores positions the current trade processor no longer lists.
-            if (!_testingContext.SelectedEnvironmentVm.ProgramEnvironment.TradeProcessor.Current.HidePane.Any(p => p.Id == position.ID))
+            if (!_testingContext.SelectedEnvironmentVm.ProgramEnvironment.TradeProcessor.Current.OpenPositions.Any(p => p.Id == position.ID))
                 return;
             OrderOperation orderOperation = OrderOperation.Closed;
             Task<ClientPosition> task = null;

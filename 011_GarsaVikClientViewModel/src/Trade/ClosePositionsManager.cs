@@ -231,7 +231,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                     // After re-login, any requested id no longer among the account's open
                     // positions is treated as closed, replacing whatever the close events had
                     // collected.
-                    var itemsToClose = _idsToClose.Except(_tradeProcessor.Current.HidePane.Select(p => p.Id)).ToList();
+                    var itemsToClose = _idsToClose.Except(_tradeProcessor.Current.OpenPositions.Select(p => p.Id)).ToList();
                     _idsClosed.Clear();
                     _idsClosed.AddRange(itemsToClose);
                     Stop(null);
@@ -275,7 +275,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
             // Positions outside the current request still update the dialog and are added to the
             // closed list.
-            var p = _tradeProcessor.Current.HidePane.FirstOrDefault(x => x.Id == e.PositionId);
+            var p = _tradeProcessor.Current.OpenPositions.FirstOrDefault(x => x.Id == e.PositionId);
             if (DomainEntity.ReduceSymbol(p, null))
                 return;
 
@@ -295,7 +295,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             var hasProfitablePositions = false;
             var pendingPositionsExist = false;
             var isReal = account.Category == AccountCategory.Real;
-            foreach (var position in account.HidePane)
+            foreach (var position in account.OpenPositions)
             {
                 // A null guid list means every position on the account is considered.
                 if (guids == null || guids.Contains(position.Id))
@@ -336,7 +336,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             var result = new List<Guid>();
             var isReal = account.Category == AccountCategory.Real;
-            foreach (var p in account.HidePane.OrderBy(p => p.Number))
+            foreach (var p in account.OpenPositions.OrderBy(p => p.Number))
             {
                 if (p.InsertToolbox(closeFilter, isReal))
                     result.Add(p.Id);

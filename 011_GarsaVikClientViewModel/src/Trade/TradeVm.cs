@@ -143,7 +143,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 _isLoadedInstrument = true;
                 // An empty instrument batch still sets the flag but fills nothing.
                 if (_isLoadedActivePosition && e.Instrumments.Length > 0)
-                    FillActivePosition(Model.HidePane);
+                    FillActivePosition(Model.OpenPositions);
                 Logger.Info("Fill Active Position from OnInstrumentsAdded. End");
             }
         }
@@ -195,7 +195,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 Logger.Info("Fill Active Position from OnAccountLoggedIn. Start");
                 _isLoadedActivePosition = true;
                 if (_isLoadedInstrument)
-                    FillActivePosition(Model.HidePane);
+                    FillActivePosition(Model.OpenPositions);
                 Logger.Info("Fill Active Position from OnAccountLoggedIn. End");
             }
             // The weekly-close timer starts only for Ipamm accounts and is stopped on logout and
@@ -207,7 +207,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void OnReloadActivePositions(ReloadActivePositionsEvent obj)
         {
-            ReloadActivePositions(Model.HidePane);
+            ReloadActivePositions(Model.OpenPositions);
         }
 
         /// <summary>

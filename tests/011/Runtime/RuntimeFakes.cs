@@ -127,7 +127,7 @@ namespace Tests.ViewModel
                 pending ? (DateTime?)null : DateTime.UtcNow, 1m, 1.1, pending ? OrderState.PendingOpen : OrderState.Executed, null, default(OrderCloseReason),
                 default(TradeServerErrorCode), null, null);
             var position = new ClientPosition(id, 1, Account.Id, EurUsd.Id, magicNumber, 0m, 0m, new[] { order }, 0m, null);
-            Account.HidePane.Add(position);
+            Account.OpenPositions.Add(position);
             return position;
         }
     }

@@ -61,13 +61,13 @@ namespace Tests.ViewModel.Tester
             var position = account.SearchDrive(env.InstrumentId, ExecutionRule.Buy, 1m, 0, 0, P(-10), null, null, null, null).Result;
             var refused = account.SearchDrive(env.InstrumentId, ExecutionRule.Sell, 1m, 0, 0, null, null, null, null, null);
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(1), P(-9), P(-7));
-            Assert.Equal(1, account.HidePane.Count);
+            Assert.Equal(1, account.OpenPositions.Count);
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(2), P(-11), P(-9));
 
             // Bought at the ask 1.1002, stopped at 1.0990: -12 points of a lot at 10 USD = -120.
             Assert.Equal(P(2), position.OpenPrice, 9);
             Assert.Equal(ServerErrorCode.Forbidden, ((ServerException)refused.Exception.InnerException).ErrorCode);
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             Assert.Equal(9880m, account.Balance);
             var record = (HistoryPositionRecord)env.HistoryPositionProcessor.DisableConnection.Single();
             Assert.Equal(P(-10), record.ClosePrice.Value, 9);
@@ -84,9 +84,9 @@ namespace Tests.ViewModel.Tester
             var pending = account.CopyLine(env.InstrumentId, ExecutionRule.BuyLimit, 2m, P(-5), 0, null, null, P(8), null, null, null).Result;
 
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(1), P(-6), P(-4));
-            Assert.True(account.HidePane.Single().IsPendingOrder());
+            Assert.True(account.OpenPositions.Single().IsPendingOrder());
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(2), P(-7), P(-5));
-            var opened = account.HidePane.Single();
+            var opened = account.OpenPositions.Single();
             Assert.True(opened.IsOpened());
             Assert.Equal(P(-5), opened.OpenPrice, 9);
 
@@ -94,9 +94,9 @@ namespace Tests.ViewModel.Tester
             // take-profit 1.1008: +13 points, 130 USD.
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(3), P(3), P(5));
             account.PublishMethod(pending.Id, 1m, 0, 0, null).Wait();
-            Assert.Equal(1m, account.HidePane.Single().Lots);
+            Assert.Equal(1m, account.OpenPositions.Single().Lots);
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(4), P(8), P(10));
-            Assert.Empty(account.HidePane);
+            Assert.Empty(account.OpenPositions);
             Assert.Equal(10210m, account.Balance);
             Assert.Equal(new decimal[] { 80, 130 }, env.HistoryPositionProcessor.DisableConnection.Select(r => r.Profit));
         }

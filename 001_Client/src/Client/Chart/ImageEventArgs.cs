@@ -237,7 +237,7 @@ namespace Client.Chart
 			{
                 var positions = new List<Client.Contracts.ChartPositionInfo>();
                 var historyPositions = new List<FunctionType>();
-                var pane=_clientState.Current.HidePane;
+                var pane=_clientState.Current.OpenPositions;
                 for (int i = 0; i < pane.Count; i++)
                 {
                     var position = pane[i];

@@ -250,7 +250,7 @@ namespace Model.Client
         private IEnumerable<ClientPosition> OpenPositions()
         {
             var account = tradeProcessor.Current;
-            return account == null ? Enumerable.Empty<ClientPosition>() : account.HidePane.ToArray();
+            return account == null ? Enumerable.Empty<ClientPosition>() : account.OpenPositions.ToArray();
         }
 
         private ClientPosition Find(Guid positionId)

@@ -191,8 +191,8 @@ namespace Model.Client
                 lock (syncRoot)
                 {
                     var positions = positionsId != null && positionsId.Length > 0
-                        ? Account.HidePane.Where(p => positionsId.Contains(p.Id)).ToArray()
-                        : Account.HidePane.Where(p => p.InsertToolbox(closeFilter, true)).ToArray();
+                        ? Account.OpenPositions.Where(p => positionsId.Contains(p.Id)).ToArray()
+                        : Account.OpenPositions.Where(p => p.InsertToolbox(closeFilter, true)).ToArray();
                     return positions.Select(p => new ClosePositionResult(p.IsPendingOrder()
                         ? CancelPendingPositionExContainsAny(p.Id, 0).Result.Item1
                         : CloseMarketPositionExContainsAny(p.Id, p.Lots, 0, 0, comment, 0).Result.Item1, ServerErrorCode.NoErrors)).ToArray();
@@ -240,7 +240,7 @@ namespace Model.Client
             {
                 Time = time;
                 quotes[instrumentId] = Tuple.Create(bid, ask);
-                foreach (var position in Account.HidePane.Where(p => p.InstrumentId == instrumentId).ToArray())
+                foreach (var position in Account.OpenPositions.Where(p => p.InstrumentId == instrumentId).ToArray())
                 {
                     var origin = position.GetOrigin();
                     if (position.IsPendingOrder())
@@ -372,12 +372,12 @@ namespace Model.Client
 
         private ClientPosition Find(Guid positionId)
         {
-            return Account.HidePane.FirstOrDefault(p => p.Id == positionId);
+            return Account.OpenPositions.FirstOrDefault(p => p.Id == positionId);
         }
 
         private ClientPosition Add(ClientPosition position)
         {
-            Account.HidePane.Add(position);
+            Account.OpenPositions.Add(position);
             Publish(position, ModificationType.Added);
             return position;
         }
@@ -386,7 +386,7 @@ namespace Model.Client
         {
             var changed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, orders, position.Comission, position.MinStopLoss);
-            Account.HidePane[Account.HidePane.IndexOf(position)] = changed;
+            Account.OpenPositions[Account.OpenPositions.IndexOf(position)] = changed;
             Publish(changed, type);
             return changed;
         }

@@ -30,13 +30,13 @@ namespace Model.Client
         /// <summary>
         /// The balance with the current result of the open positions.
         /// </summary>
-        public decimal Equity => Balance + HidePane.Where(p => p.IsOpened()).Sum(p => p.Total);
+        public decimal Equity => Balance + OpenPositions.Where(p => p.IsOpened()).Sum(p => p.Total);
 
         /// <summary>
         /// The margin of the open positions, what is left of the equity, and the equity as a
         /// percentage of the margin.
         /// </summary>
-        public decimal Margin => HidePane.Where(p => p.IsOpened()).Sum(p => p.Margin);
+        public decimal Margin => OpenPositions.Where(p => p.IsOpened()).Sum(p => p.Margin);
 
         public decimal FreeMargin => Equity - Margin;
 
@@ -78,7 +78,7 @@ namespace Model.Client
 
         public void RemoveAssembly(ClientPosition position)
         {
-            HidePane.Remove(position);
+            OpenPositions.Remove(position);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Model.Client
         /// </summary>
         public void RemoveAssistant(ClientPosition position, ModificationType type, ModificationSource source)
         {
-            var index = HidePane.FindIndex(p => p.Id == position.Id);
+            var index = OpenPositions.FindIndex(p => p.Id == position.Id);
             switch (type)
             {
                 case ModificationType.Added:
@@ -96,21 +96,21 @@ namespace Model.Client
                 case ModificationType.Opened:
                 case ModificationType.PendingCreated:
                     if (index < 0)
-                        HidePane.Add(position);
+                        OpenPositions.Add(position);
                     else
-                        HidePane[index] = position;
+                        OpenPositions[index] = position;
                     break;
                 case ModificationType.Closed:
                 case ModificationType.Canceled:
                 case ModificationType.DeletedFromActive:
                     if (index >= 0)
-                        HidePane.RemoveAt(index);
+                        OpenPositions.RemoveAt(index);
                     if (type == ModificationType.Closed)
                         HistoryProcessor.Add(new HistoryPositionRecord(position));
                     break;
                 default:
                     if (index >= 0)
-                        HidePane[index] = position;
+                        OpenPositions[index] = position;
                     break;
             }
             DomainEvents.Publish(Id, new PositionUpdatedEvent(position, type, source));
@@ -228,7 +228,7 @@ namespace Model.Client
             var scheduler = TaskContinuations.ConnectBookmark();
             following = following.ContinueWith(_ =>
             {
-                var held = HidePane.FirstOrDefault(p => p.Id == message.PositionId);
+                var held = OpenPositions.FirstOrDefault(p => p.Id == message.PositionId);
                 var type = message.Type == ModificationType.Opened || message.Type == ModificationType.PendingCreated ? ModificationType.Added : message.Type;
                 if (held == null && (type == ModificationType.Closed || type == ModificationType.Canceled))
                     return Task.CompletedTask;
@@ -255,7 +255,7 @@ namespace Model.Client
 
         private long PositionTimestamp(Guid positionId)
         {
-            var position = HidePane.FirstOrDefault(p => p.Id == positionId);
+            var position = OpenPositions.FirstOrDefault(p => p.Id == positionId);
             return position == null ? 0 : position.Timestamp.FreeDatabase() ?? 0;
         }
     }

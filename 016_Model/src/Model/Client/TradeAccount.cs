@@ -21,7 +21,7 @@ namespace Model.Client
             TradeAccountType = tradeAccountType;
             Currency = currency;
             Balance = balance;
-            HidePane = new List<ClientPosition>(positions);
+            OpenPositions = new List<ClientPosition>(positions);
             Levels = levels;
             PositionService = positionService;
             MarketService = marketService;
@@ -45,7 +45,7 @@ namespace Model.Client
         /// <summary>
         /// The open positions.
         /// </summary>
-        public List<ClientPosition> HidePane { get; }
+        public List<ClientPosition> OpenPositions { get; }
 
         /// <summary>
         /// Trade conditions of the account's instruments.
