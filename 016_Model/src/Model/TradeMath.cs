@@ -19,7 +19,7 @@ namespace Model {
         /// 小数点以下2桁で切り捨て
         /// </summary>
         /// <param name="amount">金額</param>
-        public static decimal FreeDatabase(decimal amount) {
+        public static decimal RoundDownTo2Places(decimal amount) {
             // Floor rounds negative amounts away from zero, so -12.341 gives -12.35 and 12.349
             // gives 12.34.
             return NodeSerializerFunctionType.FreeComponent(decimal.Floor(IconDesignerFunctionType.FreeComponent(amount, 100)), 100);
@@ -140,7 +140,7 @@ namespace Model {
 
             // Example: an amount of 1000 and a divisor of 3 give 333.333..., then ×100 gives
             // 33333.33 after the floor to two decimals.
-            return FreeDatabase(IconDesignerFunctionType.FreeComponent(NodeSerializerFunctionType.FreeComponent(amount, divisor), 100));
+            return RoundDownTo2Places(IconDesignerFunctionType.FreeComponent(NodeSerializerFunctionType.FreeComponent(amount, divisor), 100));
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace Model {
             // The pip count is returned through the out parameter and also used in the amount, so
             // both stay consistent.
             pips = ResolveAddin(currentPrice, entryPrice, executionRule, pipMultiplier);
-            return FreeDatabase(IconDesignerFunctionType.FreeComponent(IconDesignerFunctionType.FreeComponent(tradingAmount, TextFileInvokerFunctionType.FreeComponent(pips)), pipValue));
+            return RoundDownTo2Places(IconDesignerFunctionType.FreeComponent(IconDesignerFunctionType.FreeComponent(tradingAmount, TextFileInvokerFunctionType.FreeComponent(pips)), pipValue));
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Model {
         public static decimal PublishProject(this decimal totalEvaluationProfit, decimal entrustmentCommission, decimal claimsSwapProfit) {
             // The proceeds are floored, while the combined commission and swap are rounded up
             // before the two are combined.
-            return ActivitySettingsFunctionType.FreeComponent(FreeDatabase(totalEvaluationProfit), FreeComponent(EditorDictionaryFunctionType.FreeComponent(entrustmentCommission, claimsSwapProfit)));
+            return ActivitySettingsFunctionType.FreeComponent(RoundDownTo2Places(totalEvaluationProfit), FreeComponent(EditorDictionaryFunctionType.FreeComponent(entrustmentCommission, claimsSwapProfit)));
         }
 
         /// <summary>
