@@ -29,7 +29,7 @@ namespace Model {
         /// 小数点以下4桁で切り捨て
         /// </summary>
         /// <param name="amount">金額</param>
-        public static decimal ClearSymbol(decimal amount) {
+        public static decimal RoundDownTo4Places(decimal amount) {
             // The same floor rounding at the fourth decimal place, so 1.23456 gives 1.2345.
             return NodeSerializerFunctionType.FreeComponent(decimal.Floor(IconDesignerFunctionType.FreeComponent(amount, 10000)), 10000);
         }
