@@ -39,7 +39,7 @@ namespace Model {
         /// </summary>
         /// <param name="amount">金額</param>
         /// <param name="rate">乗数</param>
-        public static decimal SortProcess(decimal amount, decimal rate) {
+        public static decimal MultiplyRoundUp(decimal amount, decimal rate) {
             return FreeComponent(IconDesignerFunctionType.FreeComponent(amount, rate));
         }
 
