@@ -49,7 +49,7 @@ namespace Model {
         /// <param name="amount">金額</param>
         /// <param name="divisor">除数</param>
         /// <param name="multiplier">乗数</param>
-        public static decimal ShowResource(this decimal amount, decimal divisor, decimal multiplier) {
+        public static decimal MultiplyDivideRoundUp(this decimal amount, decimal divisor, decimal multiplier) {
             // Multiplies before dividing so the product keeps full precision. Only the final
             // result is rounded up to two decimal places.
             return FreeComponent(NodeSerializerFunctionType.FreeComponent(IconDesignerFunctionType.FreeComponent(amount, multiplier), divisor));

@@ -397,7 +397,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// </summary>
         private decimal GetTotalByLot()
         {
-            // A position with zero lots shows 0, and the proportional ShowResource calls below are
+            // A position with zero lots shows 0, and the proportional MultiplyDivideRoundUp calls below are
             // skipped.
             if (Position.Lots == 0)
             {
@@ -414,8 +414,8 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             var profit = GetProfit(lot, CurrentPrice, Position.OpenPrice);
             // Commission and overnight are passed with both the full and the chosen lot, so that a
             // partial close shows only its share of them.
-            var comission = ((Position.Comission).ShowResource(Position.Lots, lot) );
-            var overnight = (Position.OverNight.ShowResource(Position.Lots, lot));
+            var comission = ((Position.Comission).MultiplyDivideRoundUp(Position.Lots, lot) );
+            var overnight = (Position.OverNight.MultiplyDivideRoundUp(Position.Lots, lot));
             return profit.PublishProject(comission, overnight);
         }
 
