@@ -5,7 +5,7 @@ namespace Model {
     public abstract class TradeConditions : AggregateRoot {
 
         /// <summary>
-        /// The swap values set here are the ones that ConnectBookmark reads for buy and sell
+        /// The swap values set here are the ones that CalculateSwap reads for buy and sell
         /// positions.
         /// </summary>
         protected TradeConditions(Guid id, decimal comission, decimal longPositionSwap, decimal shortPositionSwap, decimal maxAggregatedLot, int maxPendingOrders, int maxOpenPositions, IEventManager settings) : 

@@ -120,7 +120,7 @@ namespace Model {
         /// <param name="condition">スワップポイントを持つ取引条件</param>
         /// <param name="executionRule">売買区分</param>
         /// <param name="amount">建玉数量</param>
-        public static decimal ConnectBookmark(TradeConditions condition, ExecutionRule executionRule, decimal amount) {
+        public static decimal CalculateSwap(TradeConditions condition, ExecutionRule executionRule, decimal amount) {
             // Buy positions use the long swap and all others use the short swap. The result is not
             // rounded.
             var swapPoint = executionRule.IsBuy() ? condition.LongPositionSwap : condition.ShortPositionSwap;
