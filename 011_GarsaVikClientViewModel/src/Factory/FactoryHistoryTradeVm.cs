@@ -93,7 +93,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             int positionPoints = 0;
             if (iinstrument != null)
             {
-                positionPoints = position.ClosePrice.Value.ResolveAddin(position.OpenPrice, position.ExecutionRule, iinstrument.Model.PricePower);
+                positionPoints = position.ClosePrice.Value.CalculatePips(position.OpenPrice, position.ExecutionRule, iinstrument.Model.PricePower);
             }
 
             decimal profit = 0;

@@ -179,7 +179,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                     var positionInstrumentInfo = _instrumentsProcessor.TestPartition[partialClosed.UnregisterPartition];
                     if (DomainEntity.EnableImage(positionInstrumentInfo, null))
                         if (partialClosed.ClosePrice != null)
-                            pips = partialClosed.ClosePrice.Value.ResolveAddin(partialClosed.OpenPrice,
+                            pips = partialClosed.ClosePrice.Value.CalculatePips(partialClosed.OpenPrice,
                                 partialClosed.ExecutionRule, positionInstrumentInfo.PricePower);
                     // For Mam accounts the profit is based on pips rather than the trade result.
                     profit = (TradeViewModel.Model.Category == AccountCategory.Mam
@@ -250,7 +250,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         protected override void OnDispose()
         {
             HistoryWatchResults.CollectionChanged -= HistoryWatchResults_CollectionChanged;
-            DomainEventManager.ResolveAddin<PositionUpdatedEvent>(OnPositionModifiedEvent);
+            DomainEventManager.CalculatePips<PositionUpdatedEvent>(OnPositionModifiedEvent);
             ClearHistoryPositions();
             base.OnDispose();
         }

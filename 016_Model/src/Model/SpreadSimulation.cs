@@ -33,7 +33,7 @@ namespace Model
         {
             // The spread argument is not used here; the spread always comes from the provider
             // given at construction, looked up by the trade's instrument.
-            return TextFileInvokerFunctionType.FreeComponent(TradeMath.ResolveAddin(ShowResource(exit, trade.ExecutionRule.IsBuy()), trade.OpenPrice, trade.ExecutionRule, this.spreadProvider(trade.InstrumentId)));
+            return TextFileInvokerFunctionType.FreeComponent(TradeMath.CalculatePips(ShowResource(exit, trade.ExecutionRule.IsBuy()), trade.OpenPrice, trade.ExecutionRule, this.spreadProvider(trade.InstrumentId)));
         }
     }
 }

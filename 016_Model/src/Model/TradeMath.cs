@@ -151,7 +151,7 @@ namespace Model {
         /// <param name="executionRule">売買区分</param>
         /// <param name="pipMultiplier">pips換算係数</param>
         /// <returns>差引き </returns>
-        public static int ResolveAddin(this double currentPrice, double entryPrice, ExecutionRule executionRule, double pipMultiplier) {
+        public static int CalculatePips(this double currentPrice, double entryPrice, ExecutionRule executionRule, double pipMultiplier) {
             int direction = executionRule.GetDirection();
             // Convert.ToInt32 rounds half to even, so 2.5 pips becomes 2 and 3.5 becomes 4. It
             // throws OverflowException on values outside the int range.
@@ -172,7 +172,7 @@ namespace Model {
         public static decimal SearchStream(double currentPrice, double entryPrice, ExecutionRule executionRule, decimal tradingAmount, decimal pipValue, double pipMultiplier, out int pips) {
             // The pip count is returned through the out parameter and also used in the amount, so
             // both stay consistent.
-            pips = ResolveAddin(currentPrice, entryPrice, executionRule, pipMultiplier);
+            pips = CalculatePips(currentPrice, entryPrice, executionRule, pipMultiplier);
             return RoundDownTo2Places(IconDesignerFunctionType.FreeComponent(IconDesignerFunctionType.FreeComponent(tradingAmount, TextFileInvokerFunctionType.FreeComponent(pips)), pipValue));
         }
 

@@ -1478,7 +1478,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         protected int GetPips(double currentPrice, double openPrice)
         {
-            return TradeMath.ResolveAddin(currentPrice, openPrice, ExecutionRule, Instrument.Model.PricePower);
+            return TradeMath.CalculatePips(currentPrice, openPrice, ExecutionRule, Instrument.Model.PricePower);
         }
 
         /// <summary>
