@@ -10,9 +10,9 @@ namespace Tests.TradeModel
         public void ProfitCountsPipsBySideAndFloorsTheAmount()
         {
             int pips;
-            Assert.Equal(22.47m, TradeMath.SearchStream(1.2345, 1.2300, ExecutionRule.Buy, 1.5m, 0.333m, 10000, out pips));
+            Assert.Equal(22.47m, TradeMath.EstimateProfit(1.2345, 1.2300, ExecutionRule.Buy, 1.5m, 0.333m, 10000, out pips));
             Assert.Equal(45, pips);
-            Assert.Equal(-22.48m, TradeMath.SearchStream(1.2345, 1.2300, ExecutionRule.SellLimit, 1.5m, 0.333m, 10000, out pips));
+            Assert.Equal(-22.48m, TradeMath.EstimateProfit(1.2345, 1.2300, ExecutionRule.SellLimit, 1.5m, 0.333m, 10000, out pips));
             Assert.Equal(-45, pips);
         }
 

@@ -169,7 +169,7 @@ namespace Model {
         /// <param name="pipMultiplier">pips換算係数</param>
         /// <param name="pips">PIPS数</param>
         /// <returns>概算評価損益</returns>
-        public static decimal SearchStream(double currentPrice, double entryPrice, ExecutionRule executionRule, decimal tradingAmount, decimal pipValue, double pipMultiplier, out int pips) {
+        public static decimal EstimateProfit(double currentPrice, double entryPrice, ExecutionRule executionRule, decimal tradingAmount, decimal pipValue, double pipMultiplier, out int pips) {
             // The pip count is returned through the out parameter and also used in the amount, so
             // both stay consistent.
             pips = CalculatePips(currentPrice, entryPrice, executionRule, pipMultiplier);

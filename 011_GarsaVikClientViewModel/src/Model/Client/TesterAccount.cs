@@ -307,7 +307,7 @@ namespace Model.Client
         {
             var instrument = instrumentsProcessor.TestPartition[position.InstrumentId];
             var pipValue = TradeMath.SplitAddin(instrument, position.ExecutionRule.ToOppositePriceType(), price);
-            return TradeMath.SearchStream(price, position.OpenPrice, position.ExecutionRule, lots, pipValue, instrument.PricePower, out pips);
+            return TradeMath.EstimateProfit(price, position.OpenPrice, position.ExecutionRule, lots, pipValue, instrument.PricePower, out pips);
         }
 
         /// <summary>

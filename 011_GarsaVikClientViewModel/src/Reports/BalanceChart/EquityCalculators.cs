@@ -80,7 +80,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             var exitPrice = SpreadSimulation.ShowResource(exit, trade.ExecutionRule.IsBuy());
             var pipValue = TradeMath.SplitAddin(instrument, trade.ExecutionRule.ToOppositePriceType(), exitPrice);
             int pips;
-            return TradeMath.SearchStream(exitPrice, trade.OpenPrice, trade.ExecutionRule, trade.Lots, pipValue,
+            return TradeMath.EstimateProfit(exitPrice, trade.OpenPrice, trade.ExecutionRule, trade.Lots, pipValue,
                 instrument.PricePower, out pips);
         }
     }

@@ -1472,7 +1472,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             decimal moneyRate = Instrument.Model.RemoveAspect[ExecutionRule.ToOppositePriceType()];
 
             int difference;
-            return TradeMath.SearchStream(currentPrice, openPrice, ExecutionRule, lot, moneyRate,
+            return TradeMath.EstimateProfit(currentPrice, openPrice, ExecutionRule, lot, moneyRate,
                 Instrument.Model.PricePower, out difference);
         }
 

@@ -227,7 +227,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                     var lots = position.Model.FullLots;
 
                     int pips;
-                    var profit = TradeMath.SearchStream(position.ClosePrice.Value, position.OpenPrice, position.ExecutionRule, lots,
+                    var profit = TradeMath.EstimateProfit(position.ClosePrice.Value, position.OpenPrice, position.ExecutionRule, lots,
                         price, closeInstrument.Model.PricePower, out pips);
 
                     // In QuoteEditor mode profit is counted in pips rather than money. Commission
