@@ -788,7 +788,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 					decimal execPrice = TradeMath.SplitAddin(instrument, current.ExecutionRule.ToOppositePriceType(), current.ClosePrice);
 					decimal size = ((HistoryPositionRecord)current).Model.FullLots;
 					decimal dealProfit = TradeMath.EstimateProfit(current.ClosePrice.Value, current.OpenPrice, current.ExecutionRule, size, execPrice, instrument.PricePower, out int termType);
-					decimal profit = TradeMath.PublishProject(dealProfit, current.FullCommission, current.FullOvernight);
+					decimal profit = TradeMath.EstimateProceeds(dealProfit, current.FullCommission, current.FullOvernight);
 					((HistoryPositionRecord)current).Profit = profit;
 					totalProfitability += profit;
 					if (profit > 0) sumProfit += profit;

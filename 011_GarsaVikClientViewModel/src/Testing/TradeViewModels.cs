@@ -185,7 +185,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                     profit = (TradeViewModel.Model.Category == AccountCategory.Mam
                             ? (decimal) pips 
                             : profitFinal)
-                        .PublishProject(partialClosed.IncreaseFunction, partialClosed.FullOvernight);
+                        .EstimateProceeds(partialClosed.IncreaseFunction, partialClosed.FullOvernight);
                 }
                 else
                 {

@@ -21,7 +21,7 @@ namespace GarsaVik.Client.ViewModel.Trade
       double closePrice, ExecutionRule executionRule, int pips, decimal overNight, double stopLoss,
       double takeProfit, double askedStopLoss, double askedTakeProfit, decimal comission, double openPrice,
       IInstrumentsVm instrumentsVm, Guid? strategyId, int? magicNumber = null)
-      : base(id, number, partiallyNumber, created, comment, TradeMath.PublishProject(profit, comission, overNight),
+      : base(id, number, partiallyNumber, created, comment, TradeMath.EstimateProceeds(profit, comission, overNight),
              instrumentId, strategyId)
     {
       _instrumentsVm = instrumentsVm;

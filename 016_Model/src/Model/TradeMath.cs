@@ -182,7 +182,7 @@ namespace Model {
         /// <param name="totalEvaluationProfit">約定代金合計</param>
         /// <param name="entrustmentCommission">委託手数料</param>
         /// <param name="claimsSwapProfit">受渡代金(スワップ)</param>
-        public static decimal PublishProject(this decimal totalEvaluationProfit, decimal entrustmentCommission, decimal claimsSwapProfit) {
+        public static decimal EstimateProceeds(this decimal totalEvaluationProfit, decimal entrustmentCommission, decimal claimsSwapProfit) {
             // The proceeds are floored, while the combined commission and swap are rounded up
             // before the two are combined.
             return ActivitySettingsFunctionType.FreeComponent(RoundDownTo2Places(totalEvaluationProfit), FreeComponent(EditorDictionaryFunctionType.FreeComponent(entrustmentCommission, claimsSwapProfit)));

@@ -281,7 +281,7 @@ namespace Model.Client
                 origin.Comment, origin.StrategyId, origin.StrategySessionId, Time, lots, price, OrderState.Executed, 0, reason, TradeServerErrorCode.NoError, 0, profit);
             var closed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, position.Orders.Concat(new[] { deal }), position.Comission, position.MinStopLoss);
-            Account.AddToBalance(TradeMath.PublishProject(profit, 0, 0));
+            Account.AddToBalance(TradeMath.EstimateProceeds(profit, 0, 0));
             var parts = closed.SortProcess();
             var part = parts.Last();
             part.Pips = pips;

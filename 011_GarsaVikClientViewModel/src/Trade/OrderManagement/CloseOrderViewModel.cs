@@ -416,7 +416,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             // partial close shows only its share of them.
             var comission = ((Position.Comission).MultiplyDivideRoundUp(Position.Lots, lot) );
             var overnight = (Position.OverNight.MultiplyDivideRoundUp(Position.Lots, lot));
-            return profit.PublishProject(comission, overnight);
+            return profit.EstimateProceeds(comission, overnight);
         }
 
         private void SetBindingProperties(bool isEnabledLot, bool isEnabledStopLossAndTakeProfit)

@@ -125,7 +125,7 @@ namespace Model.Client
         /// <summary>
         /// The result less the commission and the swap.
         /// </summary>
-        public decimal Total => TradeMath.PublishProject(Profit, FullCommission, FullOvernight);
+        public decimal Total => TradeMath.EstimateProceeds(Profit, FullCommission, FullOvernight);
 
         public bool IsValid => Orders.Length > 0;
 

@@ -231,11 +231,11 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                         price, closeInstrument.Model.PricePower, out pips);
 
                     // In QuoteEditor mode profit is counted in pips rather than money. Commission
-                    // and overnight are still applied by PublishProject.
+                    // and overnight are still applied by EstimateProceeds.
                     if (TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor)
                         profit = (decimal) pips;
 
-                    var totalProfit = TradeMath.PublishProject(profit, position.FullCommission, position.FullOvernight);
+                    var totalProfit = TradeMath.EstimateProceeds(profit, position.FullCommission, position.FullOvernight);
                     _selectedResaultProfit += totalProfit;
 
                     position.Pips = pips;
