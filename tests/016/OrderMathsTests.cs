@@ -40,10 +40,10 @@ namespace Tests.TradeModel
         [Fact]
         public void PriceToleranceAndEntryTrigger()
         {
-            Assert.True(TradeMath.CloseDrive(1.5, null, null, 100));
-            Assert.False(TradeMath.CloseDrive(1.5, 0, 2, 100));
-            Assert.True(TradeMath.CloseDrive(1.0234, 1.0, 2, 100));
-            Assert.False(TradeMath.CloseDrive(1.03, 1.0, 2, 100));
+            Assert.True(TradeMath.IsWithinAllowedPips(1.5, null, null, 100));
+            Assert.False(TradeMath.IsWithinAllowedPips(1.5, 0, 2, 100));
+            Assert.True(TradeMath.IsWithinAllowedPips(1.0234, 1.0, 2, 100));
+            Assert.False(TradeMath.IsWithinAllowedPips(1.03, 1.0, 2, 100));
 
             Assert.True(TradeMath.OpenQueue(1.1, 1.1, true));
             Assert.False(TradeMath.OpenQueue(1.0, 1.1, true));

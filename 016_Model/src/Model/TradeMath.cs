@@ -271,7 +271,7 @@ namespace Model {
         /// <param name="referencePrice">基準価格</param>
         /// <param name="allowedPips">許容pips数</param>
         /// <param name="pipMultiplier">pips換算係数</param>
-        public static bool CloseDrive(double currentPrice, double? referencePrice, int? allowedPips, double pipMultiplier) {
+        public static bool IsWithinAllowedPips(double currentPrice, double? referencePrice, int? allowedPips, double pipMultiplier) {
             // No tolerance configured means any price is accepted.
             if (!allowedPips.HasValue) {
                 return true;

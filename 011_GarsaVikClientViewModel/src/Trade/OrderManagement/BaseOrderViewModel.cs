@@ -1225,7 +1225,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                                                         Math.Abs(CurrentPrice - Position.OpenPrice) <
                                                         double.Epsilon))
                 ? TradeMath.OpenQueue(StopLoss, Position.MinStopLoss, Position.ExecutionRule.IsBuy())
-                : TradeMath.CloseDrive(CurrentPrice, StopLoss,
+                : TradeMath.IsWithinAllowedPips(CurrentPrice, StopLoss,
                     GetMinIPammStopLossInPips(Instrument.Id), Math.Pow(10, Instrument.PriceScale));
 
             return result;
