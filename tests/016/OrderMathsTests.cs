@@ -45,10 +45,10 @@ namespace Tests.TradeModel
             Assert.True(TradeMath.IsWithinAllowedPips(1.0234, 1.0, 2, 100));
             Assert.False(TradeMath.IsWithinAllowedPips(1.03, 1.0, 2, 100));
 
-            Assert.True(TradeMath.OpenQueue(1.1, 1.1, true));
-            Assert.False(TradeMath.OpenQueue(1.0, 1.1, true));
-            Assert.True(TradeMath.OpenQueue(1.0, 1.1, false));
-            Assert.False(TradeMath.OpenQueue(0, 1.1, false));
+            Assert.True(TradeMath.IsEntryTriggered(1.1, 1.1, true));
+            Assert.False(TradeMath.IsEntryTriggered(1.0, 1.1, true));
+            Assert.True(TradeMath.IsEntryTriggered(1.0, 1.1, false));
+            Assert.False(TradeMath.IsEntryTriggered(0, 1.1, false));
         }
     }
 }

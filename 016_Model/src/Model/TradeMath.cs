@@ -295,7 +295,7 @@ namespace Model {
         /// <param name="price">価格</param>
         /// <param name="triggerPrice">判定価格</param>
         /// <param name="isBuy">買いの場合 true</param>
-        public static bool OpenQueue(double price, double? triggerPrice, bool isBuy) {
+        public static bool IsEntryTriggered(double price, double? triggerPrice, bool isBuy) {
             // No trigger price means entry is always allowed.
             if (!triggerPrice.HasValue) {
                 return true;

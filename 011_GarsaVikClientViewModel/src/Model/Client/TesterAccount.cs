@@ -316,7 +316,7 @@ namespace Model.Client
         /// </summary>
         private bool Reached(Guid instrumentId, ExecutionRule rule, double price)
         {
-            return TradeMath.OpenQueue(Quote(instrumentId, rule), price, rule.IsStop() == rule.IsBuy());
+            return TradeMath.IsEntryTriggered(Quote(instrumentId, rule), price, rule.IsStop() == rule.IsBuy());
         }
 
         /// <summary>

@@ -234,7 +234,7 @@ namespace Common.UI
                     // accepts MinStopLoss.
                     if (ActivatorTreeFunctionType.FreeDatabase(ref stopLevel))
                     {
-                        var isValidStop = Model.TradeMath.OpenQueue(Value, stopLevel, GarsaVik.Model.Trade.ExecutionRuleExtensions.IsBuy(order.ExecutionRule));
+                        var isValidStop = Model.TradeMath.IsEntryTriggered(Value, stopLevel, GarsaVik.Model.Trade.ExecutionRuleExtensions.IsBuy(order.ExecutionRule));
                         isInvalid = isInvalid || !isValidStop;
                     }
                 }

@@ -448,7 +448,7 @@ namespace Common.UI
 				double? minStopLoss = ((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)Position).MinStopLoss;
 				if (ActivatorTreeFunctionType.FreeDatabase(ref minStopLoss))
 				{
-					flag2 = Model.TradeMath.OpenQueue((double)AssistantOptionsClientScope.FreeDatabase(StopLoss), minStopLoss, GarsaVik.Model.Trade.ExecutionRuleExtensions.IsBuy(Position.ExecutionRule));
+					flag2 = Model.TradeMath.IsEntryTriggered((double)AssistantOptionsClientScope.FreeDatabase(StopLoss), minStopLoss, GarsaVik.Model.Trade.ExecutionRuleExtensions.IsBuy(Position.ExecutionRule));
 				}
 				// This check applies only when the new price differs from the open price. The
 				// distance from Value to the stop in points, taken as absolute and truncated, must
