@@ -124,7 +124,7 @@ namespace Client.UIX
                 && UserManager != null
                 && PartitionCollectionTreeNodeEditor.FreeDatabase(MenuManagerTreeNodeEditor.FreeDatabase(PluginTypeTreeNodeEditor.FreeDatabase(DirectoryTypeTreeNodeEditor.FreeDatabase(args))), UserManager.UserName))
             {
-                SolutionOptionsClientScope.ClearSymbol(GarsaVik.Common.UI.ResourcesLocalization.Resources.ShowError_UnauthorizedAccessException_Dialog_Text, GarsaVik.Model.Client.Login.Enums.MessageType.Message, false).IsUserLoggedOn();
+                SolutionOptionsClientScope.ClearSymbol(GarsaVik.Common.UI.ResourcesLocalization.Resources.ShowError_UnauthorizedAccessException_Dialog_Text, GarsaVik.Model.Client.Login.Enums.MessageType.Message, false).OpenQueue();
                 DialogInvokerTreeNodeEditor.FreeDatabase(args, true);
                 return;
             }
