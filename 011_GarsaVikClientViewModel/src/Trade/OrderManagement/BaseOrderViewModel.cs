@@ -669,7 +669,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                     : ResourcesOrderManagement.BaseOperationOrderViewModel_OrderTypeEnum_Pending;
             window.Owner = owner;
             window.DetachActivity = false;
-            window.IsEntryTriggered();
+            window.OpenQueue();
             Application.Current.MainWindow.Focus();
             if (Application.Current.MainWindow.OwnedWindows.Count > 0)
             {
@@ -684,7 +684,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             PaneSetClientScope window = SolutionOptionsClientScope.ClearSymbol(messageError,
                 MessageType.Error, false);
             window.Owner = Application.Current.MainWindow;
-            window.IsEntryTriggered();
+            window.OpenQueue();
             Application.Current.MainWindow.Focus();
         }
 
@@ -724,7 +724,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             // A closed market gets its own window and no generic error message.
             if (marketIsClosed)
             {
-                SolutionOptionsClientScope.SortProcess().IsEntryTriggered();
+                SolutionOptionsClientScope.SortProcess().OpenQueue();
                 Logger.Info(GarsaVik.Common.UI.ResourcesLocalization.Resources.TradeVm_IpammMarketIsClosed);
                 return;
             }
@@ -735,7 +735,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             {
                 if (!strategyId.HasValue)//ATS can be deleted and then we get NotFounded ats error
                 {
-                    SolutionOptionsClientScope.ShowResource(Instrument.Symbol).IsEntryTriggered();
+                    SolutionOptionsClientScope.ShowResource(Instrument.Symbol).OpenQueue();
                 }
 
                 return;
@@ -1442,7 +1442,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             if (UserInterface.CheckStream)
             {
                 PaneSetClientScope window = SolutionOptionsClientScope.ConnectBookmark();
-                window.IsEntryTriggered();
+                window.OpenQueue();
                 Application.Current.MainWindow.Focus();
 
                 return false;
