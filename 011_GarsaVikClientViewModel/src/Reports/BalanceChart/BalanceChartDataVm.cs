@@ -495,7 +495,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                     });
             // Closing the progress dialog without confirming stops the calculation.
             if (progressDialog.OpenQueue() != true)
-                mathProcessor.HasCurrentAccount();
+                mathProcessor.ReduceAssistant();
             // The warning is shown only when the callback reported a fault, or when no points
             // existed to begin with.
             if (!wasFaulted)
