@@ -250,7 +250,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         protected override void OnDispose()
         {
             HistoryWatchResults.CollectionChanged -= HistoryWatchResults_CollectionChanged;
-            DomainEventManager.CalculatePips<PositionUpdatedEvent>(OnPositionModifiedEvent);
+            DomainEventManager.ResolveAddin<PositionUpdatedEvent>(OnPositionModifiedEvent);
             ClearHistoryPositions();
             base.OnDispose();
         }
