@@ -23,7 +23,7 @@ namespace Tests.TradeModel
             Assert.Equal(-12.34m, TradeMath.FreeComponent(-12.341m));
             Assert.Equal(-12.35m, TradeMath.RoundDownTo2Places(-12.341m));
             Assert.Equal(1.2345m, TradeMath.RoundDownTo4Places(1.23456m));
-            Assert.Equal(33.34m, TradeMath.ShowResource(100m, 3m, 1m));
+            Assert.Equal(33.34m, TradeMath.MultiplyDivideRoundUp(100m, 3m, 1m));
             // proceeds floored, commission and swap together rounded up, then taken off
             Assert.Equal(97.11m, TradeMath.EstimateProceeds(100.129m, 1.001m, 2m));
         }
