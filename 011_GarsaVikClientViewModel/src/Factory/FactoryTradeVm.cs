@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.Factory
 
             var activePos = new ActivePositionViewModel(instrumentId, position, lotScale, disableLine, DomainEventManager, updateAcion, _instrumentsVm);
 
-            var trailingStop = _clientTradeProcessor.Current.AllocatePartition(position.Id);
+            var trailingStop = _clientTradeProcessor.Current.GetTrailingStop(position.Id);
             // -1 means the position has no trailing stop, so the view model keeps its default.
             if (trailingStop != -1)
             {

@@ -60,7 +60,7 @@ namespace Model.Client
         /// <summary>
         /// The trailing stop of a position in pips, -1 when it has none.
         /// </summary>
-        public int AllocatePartition(Guid positionId)
+        public int GetTrailingStop(Guid positionId)
         {
             int value;
             return trailingStops.TryGetValue(positionId, out value) ? value : -1;
