@@ -355,7 +355,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             if (trailingStop == 0 || trailingStop == -1)
                 Model.ExitGroup(SelectedPosition.Model.Id);
             else
-                Model.AddReference(SelectedPosition.Model.Id, trailingStop);
+                Model.SetTrailingStop(SelectedPosition.Model.Id, trailingStop);
             SelectedPosition.TrailingStop = trailingStop;
         }
 

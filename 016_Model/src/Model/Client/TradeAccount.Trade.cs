@@ -66,7 +66,7 @@ namespace Model.Client
             return trailingStops.TryGetValue(positionId, out value) ? value : -1;
         }
 
-        public void AddReference(Guid positionId, int trailingStop)
+        public void SetTrailingStop(Guid positionId, int trailingStop)
         {
             trailingStops[positionId] = trailingStop;
         }
