@@ -353,7 +353,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
             // Both 0 and -1 clear the trailing stop; any other value sets it.
             if (trailingStop == 0 || trailingStop == -1)
-                Model.ExitGroup(SelectedPosition.Model.Id);
+                Model.RemoveTrailingStop(SelectedPosition.Model.Id);
             else
                 Model.SetTrailingStop(SelectedPosition.Model.Id, trailingStop);
             SelectedPosition.TrailingStop = trailingStop;

@@ -71,7 +71,7 @@ namespace Model.Client
             trailingStops[positionId] = trailingStop;
         }
 
-        public void ExitGroup(Guid positionId)
+        public void RemoveTrailingStop(Guid positionId)
         {
             trailingStops.Remove(positionId);
         }
