@@ -210,7 +210,7 @@ namespace Model.Client
                 var position = Find(positionId);
                 if (position == null || !position.IsPendingOrder())
                     return Refused<Tuple<ClientPosition, bool>>();
-                Account.RemoveAssembly(position);
+                Account.RemovePosition(position);
                 Publish(position, ModificationType.DeletedFromActive);
                 return Task.FromResult(Tuple.Create(position, true));
             }
@@ -292,7 +292,7 @@ namespace Model.Client
             }
             else
             {
-                Account.RemoveAssembly(position);
+                Account.RemovePosition(position);
                 Publish(closed, ModificationType.Close);
                 Publish(closed, ModificationType.Closed);
             }

@@ -748,7 +748,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             // For this server code the position is also removed from the current account's
             // collection.
             if ((int)TextFileLayoutFunctionType.FreeDatabase(task.Exception) == 10041) //The requested operation is disabled by the broker
-                ClientTradeProcessor.Current.RemoveAssembly(Position);
+                ClientTradeProcessor.Current.RemovePosition(Position);
         }
 
         /// <summary>

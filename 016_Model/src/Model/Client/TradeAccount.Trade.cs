@@ -76,7 +76,7 @@ namespace Model.Client
             trailingStops.Remove(positionId);
         }
 
-        public void RemoveAssembly(ClientPosition position)
+        public void RemovePosition(ClientPosition position)
         {
             OpenPositions.Remove(position);
         }
