@@ -105,8 +105,8 @@ namespace Tests.TradeModel
 
             // A position that its own request closed is no longer kept: the server's Closed asks nothing.
             var own = Guid.NewGuid();
-            account.RemoveAssistant(Position(own, 11), ModificationType.Added, ModificationSource.User);
-            account.RemoveAssistant(Position(own, 12), ModificationType.Closed, ModificationSource.User);
+            account.ApplyPositionChange(Position(own, 11), ModificationType.Added, ModificationSource.User);
+            account.ApplyPositionChange(Position(own, 12), ModificationType.Closed, ModificationSource.User);
             Notify(own, ModificationType.Closed);
             ui.Drain();
             Assert.Equal(new long[] { 8 }, service.ClosedAsked);

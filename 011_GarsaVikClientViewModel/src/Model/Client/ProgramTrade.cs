@@ -227,7 +227,7 @@ namespace Model.Client
             {
                 var position = request(account).Result;
                 if (!(tradeProcessor is ITesterTradeProcessor))
-                    account.RemoveAssistant(position, change(position), ModificationSource.User);
+                    account.ApplyPositionChange(position, change(position), ModificationSource.User);
                 return new TradeResult(new ProgramPosition(position));
             }
             catch (AggregateException e)

@@ -86,7 +86,7 @@ namespace Model.Client
         /// added position is kept (in place of one with its id), a modified one takes the place of
         /// the one kept, a closed or canceled one is taken out, and a closed one joins the history.
         /// </summary>
-        public void RemoveAssistant(ClientPosition position, ModificationType type, ModificationSource source)
+        public void ApplyPositionChange(ClientPosition position, ModificationType type, ModificationSource source)
         {
             var index = OpenPositions.FindIndex(p => p.Id == position.Id);
             switch (type)
@@ -243,7 +243,7 @@ namespace Model.Client
                 return read.ContinueWith(t =>
                 {
                     if (t.Result != null)
-                        RemoveAssistant(t.Result, type, ModificationSource.External);
+                        ApplyPositionChange(t.Result, type, ModificationSource.External);
                 }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, scheduler);
             }, CancellationToken.None, TaskContinuationOptions.None, scheduler).Unwrap();
         }

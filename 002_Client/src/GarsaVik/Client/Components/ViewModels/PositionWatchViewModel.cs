@@ -794,7 +794,7 @@ namespace GarsaVik.Client.Components.ViewModels
                     {
                         if (this.ClientTradeProcessor.Current != null)
                         {
-                            this.ClientTradeProcessor.Current.RemoveAssistant(task.Result, ModificationType.Update, ModificationSource.User);
+                            this.ClientTradeProcessor.Current.ApplyPositionChange(task.Result, ModificationType.Update, ModificationSource.User);
                         }
                     };
             confirmation.SortSolution();
