@@ -58,8 +58,8 @@ namespace Tests.ViewModel.Tester
             env.EventManager.Subscribe<PositionUpdatedEvent>(e => events.Add(e.Type));
             market.OnQuotes(env.InstrumentId, Monday, P(0), P(2));
 
-            var position = account.SearchDrive(env.InstrumentId, ExecutionRule.Buy, 1m, 0, 0, P(-10), null, null, null, null).Result;
-            var refused = account.SearchDrive(env.InstrumentId, ExecutionRule.Sell, 1m, 0, 0, null, null, null, null, null);
+            var position = account.OpenMarketPosition(env.InstrumentId, ExecutionRule.Buy, 1m, 0, 0, P(-10), null, null, null, null).Result;
+            var refused = account.OpenMarketPosition(env.InstrumentId, ExecutionRule.Sell, 1m, 0, 0, null, null, null, null, null);
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(1), P(-9), P(-7));
             Assert.Equal(1, account.OpenPositions.Count);
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(2), P(-11), P(-9));

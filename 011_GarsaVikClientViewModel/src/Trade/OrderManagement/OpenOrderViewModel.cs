@@ -383,7 +383,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                      ResourcesOrderManagement.OpenOrderViewModel_Type + rule));
 
                 ExecutionRule = rule;
-                Complete(() => ClientTradeProcessor.Current.SearchDrive(Instrument.Id, rule, _lot, 
+                Complete(() => ClientTradeProcessor.Current.OpenMarketPosition(Instrument.Id, rule, _lot, 
                                 CurrentPrice, _deviation, sl, tp, Comment, slPips, tpPips),
                                 OrderOperation.Open);
             }

@@ -136,7 +136,7 @@ namespace Model.Client
         /// <summary>
         /// Opens a market position.
         /// </summary>
-        public Task<ClientPosition> SearchDrive(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, double? stopLoss,
+        public Task<ClientPosition> OpenMarketPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, double? stopLoss,
             double? takeProfit, string comment, int? stopLossPips, int? takeProfitPips)
         {
             return MarketService.OpenMarketPosition(instrumentId, rule, lots, price, deviation, stopLoss, takeProfit, comment, stopLossPips, takeProfitPips);

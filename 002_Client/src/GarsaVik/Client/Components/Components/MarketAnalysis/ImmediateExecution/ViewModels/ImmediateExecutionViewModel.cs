@@ -397,7 +397,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
 
       // The position is opened on the current account with the values captured in data, not with
       // the panel's present values.
-      var task = clientTradeProcessor.Current.SearchDrive(data.Instrument.Id, data.ExecutionRule, data.Lot, data.Price, data.Deviation, null, null, "", data.SL, data.TP);
+      var task = clientTradeProcessor.Current.OpenMarketPosition(data.Instrument.Id, data.ExecutionRule, data.Lot, data.Price, data.Deviation, null, null, "", data.SL, data.TP);
 
       // The ordered instrument is passed along. OnOrderIsOpened therefore reports that
       // instrument even if the selection changes before the reply arrives.
