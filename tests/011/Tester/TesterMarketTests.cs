@@ -81,7 +81,7 @@ namespace Tests.ViewModel.Tester
             var account = env.TradeProcessor.Current;
             var market = (TesterMarket)account.MarketService;
             market.OnQuotes(env.InstrumentId, Monday, P(0), P(2));
-            var pending = account.CopyLine(env.InstrumentId, ExecutionRule.BuyLimit, 2m, P(-5), 0, null, null, P(8), null, null, null).Result;
+            var pending = account.OpenPendingPosition(env.InstrumentId, ExecutionRule.BuyLimit, 2m, P(-5), 0, null, null, P(8), null, null, null).Result;
 
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(1), P(-6), P(-4));
             Assert.True(account.OpenPositions.Single().IsPendingOrder());

@@ -363,7 +363,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                         Resources.PositionWatchView_ColumnTakeProfit_Header + tp,
                         Resources.PositionWatchView_GridColumnComment_Header, Comment, slPips, tpPips));
 
-                Complete(() => ClientTradeProcessor.Current.CopyLine(Instrument.Id, rule, _lot, 
+                Complete(() => ClientTradeProcessor.Current.OpenPendingPosition(Instrument.Id, rule, _lot, 
                                 CurrentPrice, _deviation, expiresAt, sl, tp, Comment, slPips, tpPips),
                                 OrderOperation.PendingOpen);
             }

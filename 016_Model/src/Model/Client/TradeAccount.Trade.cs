@@ -145,7 +145,7 @@ namespace Model.Client
         /// <summary>
         /// Places a pending order.
         /// </summary>
-        public Task<ClientPosition> CopyLine(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
+        public Task<ClientPosition> OpenPendingPosition(Guid instrumentId, ExecutionRule rule, decimal lots, double price, int deviation, DateTime? expiresAt,
             double? stopLoss, double? takeProfit, string comment, int? stopLossPips, int? takeProfitPips)
         {
             return MarketService.OpenPendingPosition(instrumentId, rule, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, stopLossPips, takeProfitPips);
