@@ -120,7 +120,7 @@ namespace Model.Client
 
         public TradeResult UpdateMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment = null)
         {
-            return Request(account => account.CloneBookmark(positionId, stopLoss, takeProfit, comment, StrategyId), position => ModificationType.Update);
+            return Request(account => account.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, StrategyId), position => ModificationType.Update);
         }
 
         /// <summary>

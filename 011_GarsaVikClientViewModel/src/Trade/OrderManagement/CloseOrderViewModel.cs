@@ -371,11 +371,11 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                 {
                     if (ClientTradeProcessor is NetTradeProcessor)
                     {
-                        Complete(() => ClientTradeProcessor.Current.CloneBookmark(Position.Id, sl, tp, AddStrategyName(Comment), Guid.Empty, null), OrderOperation.Modify);
+                        Complete(() => ClientTradeProcessor.Current.ModifyMarketPosition(Position.Id, sl, tp, AddStrategyName(Comment), Guid.Empty, null), OrderOperation.Modify);
                     }
                     else
                     {
-                        Complete(() => ClientTradeProcessor.Current.CloneBookmark(Position.Id, sl, tp, AddStrategyName(Comment), null, null), OrderOperation.Modify);
+                        Complete(() => ClientTradeProcessor.Current.ModifyMarketPosition(Position.Id, sl, tp, AddStrategyName(Comment), null, null), OrderOperation.Modify);
                     }
                 }
                 catch (NullReferenceException e)

@@ -154,7 +154,7 @@ namespace Model.Client
         /// <summary>
         /// Changes the stop-loss, take-profit and comment of a market position.
         /// </summary>
-        public Task<ClientPosition> CloneBookmark(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
+        public Task<ClientPosition> ModifyMarketPosition(Guid positionId, double? stopLoss, double? takeProfit, string comment, Guid? strategyId = null,
             Guid? strategySessionId = null)
         {
             return MarketService.ModifyMarketPosition(positionId, stopLoss, takeProfit, comment, strategyId, strategySessionId);
