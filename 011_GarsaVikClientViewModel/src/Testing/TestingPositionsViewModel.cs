@@ -132,7 +132,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             {
                 if (position.Model.SelectDockingPane())
                     task = _testingContext.SelectedEnvironmentVm.ProgramEnvironment.TradeProcessor.Current.
-                    PublishMethod(position.ID, position.Lots, position.CurrentPrice, -1, position.Comment, null,
+                    CloseMarketPosition(position.ID, position.Lots, position.CurrentPrice, -1, position.Comment, null,
                     null, true);
 
             }

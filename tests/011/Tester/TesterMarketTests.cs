@@ -93,7 +93,7 @@ namespace Tests.ViewModel.Tester
             // One of two lots closed at the bid 1.1003: +8 points, 80 USD; the other at the
             // take-profit 1.1008: +13 points, 130 USD.
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(3), P(3), P(5));
-            account.PublishMethod(pending.Id, 1m, 0, 0, null).Wait();
+            account.CloseMarketPosition(pending.Id, 1m, 0, 0, null).Wait();
             Assert.Equal(1m, account.OpenPositions.Single().Lots);
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(4), P(8), P(10));
             Assert.Empty(account.OpenPositions);

@@ -128,7 +128,7 @@ namespace Model.Client
         /// </summary>
         public TradeResult CloseMarketPosition(Guid positionId, decimal lots, double price, int deviation, string comment = null)
         {
-            return Request(account => account.PublishMethod(positionId, lots, price, deviation, comment, StrategyId),
+            return Request(account => account.CloseMarketPosition(positionId, lots, price, deviation, comment, StrategyId),
                 position => position.State == PositionState.Closed ? ModificationType.Closed : ModificationType.Update);
         }
 

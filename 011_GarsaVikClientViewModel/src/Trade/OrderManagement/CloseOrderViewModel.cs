@@ -298,15 +298,15 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                 {
                     _positionVM.IsClosingProcess = true;
                 }
-                // NetTradeProcessor takes a PublishMethod overload with two extra arguments.
+                // NetTradeProcessor takes a CloseMarketPosition overload with two extra arguments.
                 if (ClientTradeProcessor is NetTradeProcessor)
                 {
-                    Complete(() => ClientTradeProcessor.Current.PublishMethod(Position.Id, _lot,
+                    Complete(() => ClientTradeProcessor.Current.CloseMarketPosition(Position.Id, _lot,
                         price, _deviation, GetRightComment(), Guid.Empty, null), OrderOperation.Closed);
                 }
                 else
                 {
-                    Complete(() => ClientTradeProcessor.Current.PublishMethod(Position.Id, _lot, price, _deviation, GetRightComment()), OrderOperation.Closed);
+                    Complete(() => ClientTradeProcessor.Current.CloseMarketPosition(Position.Id, _lot, price, _deviation, GetRightComment()), OrderOperation.Closed);
                 }
             }
             catch (NullReferenceException e)

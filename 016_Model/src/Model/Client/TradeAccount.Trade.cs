@@ -163,7 +163,7 @@ namespace Model.Client
         /// <summary>
         /// Closes all or part of a market position; the tester's trade processor passes fromTester.
         /// </summary>
-        public Task<ClientPosition> PublishMethod(Guid positionId, decimal lots, double price, int deviation, string comment, Guid? strategyId = null,
+        public Task<ClientPosition> CloseMarketPosition(Guid positionId, decimal lots, double price, int deviation, string comment, Guid? strategyId = null,
             Guid? strategySessionId = null, bool fromTester = false)
         {
             return MarketService.CloseMarketPositionExContainsAny(positionId, lots, price, deviation, comment, PositionTimestamp(positionId), strategyId,

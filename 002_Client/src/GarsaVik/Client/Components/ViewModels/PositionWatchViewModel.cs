@@ -696,7 +696,7 @@ namespace GarsaVik.Client.Components.ViewModels
 
                 position.IsClosingProcess = true;
                 // When DisposeActivator is true the position is closed through CloseResource.
-                // Otherwise its lots, current price and comment go to PublishMethod.
+                // Otherwise its lots, current price and comment go to CloseMarketPosition.
                 if (position.Model.DisposeActivator())
                 {
                     this.ClosePosition(
@@ -707,7 +707,7 @@ namespace GarsaVik.Client.Components.ViewModels
                 {
                     this.ClosePosition(
                         () =>
-                        this.ClientTradeProcessor.Current.PublishMethod(
+                        this.ClientTradeProcessor.Current.CloseMarketPosition(
                             position.Model.Id,
                             position.Model.Lots,
                             position.CurrentPrice,
