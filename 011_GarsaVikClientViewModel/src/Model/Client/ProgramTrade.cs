@@ -94,7 +94,7 @@ namespace Model.Client
         public TradeResult UpdatePendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
             double? takeProfit, string comment = null)
         {
-            return Request(account => account.DetachIcon(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, StrategyId),
+            return Request(account => account.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, StrategyId),
                 position => ModificationType.Update);
         }
 

@@ -244,7 +244,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         Func<System.Threading.Tasks.Task<ClientPosition>> func = () =>
                                                                   {
                                                                     return ClientTradeProcessor.Current
-                                                                            .DetachIcon(
+                                                                            .ModifyPendingPosition(
                                                                               Position.Id, _lot, CurrentPrice, 
                                                                               _deviation, expiresAt, sl, tp, Comment, 
                                                                               null, null);

@@ -173,7 +173,7 @@ namespace Model.Client
         /// <summary>
         /// Changes a pending order.
         /// </summary>
-        public Task<ClientPosition> DetachIcon(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
+        public Task<ClientPosition> ModifyPendingPosition(Guid positionId, decimal lots, double price, int deviation, DateTime? expiresAt, double? stopLoss,
             double? takeProfit, string comment, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return MarketService.ModifyPendingPosition(positionId, lots, price, deviation, expiresAt, stopLoss, takeProfit, comment, strategyId, strategySessionId);
