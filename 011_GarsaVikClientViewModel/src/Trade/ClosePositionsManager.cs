@@ -153,7 +153,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             _dialog.ReduceBuilder = null;
             _dialog.LoadToolbar();
 
-            var task = account.DetachFunction(_idsToClose.ToArray(), _closeFilter);
+            var task = account.ClosePositions(_idsToClose.ToArray(), _closeFilter);
 
             task.FreeDatabase(t => Stop(t.Result));
 

@@ -182,7 +182,7 @@ namespace Model.Client
         /// <summary>
         /// Closes the given positions, or those of the kinds of the filter, in one request.
         /// </summary>
-        public CancellableTask<ClosePositionResult[]> DetachFunction(Guid[] positionIds, PositionCloseFilter closeFilter)
+        public CancellableTask<ClosePositionResult[]> ClosePositions(Guid[] positionIds, PositionCloseFilter closeFilter)
         {
             return MarketService.ClosePositions(positionIds, closeFilter, null);
         }
