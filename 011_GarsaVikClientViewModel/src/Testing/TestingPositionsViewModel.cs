@@ -125,7 +125,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             if (position.Model.DisposeActivator())
             {
                 task = _testingContext.SelectedEnvironmentVm.ProgramEnvironment.TradeProcessor.Current.
-                    CloseResource(position.ID);
+                    CancelPendingPosition(position.ID);
                 orderOperation = OrderOperation.PendingClosed;
             }
             else

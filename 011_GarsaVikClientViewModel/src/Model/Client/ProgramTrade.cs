@@ -150,7 +150,7 @@ namespace Model.Client
 
         public TradeResult CancelPendingPosition(Guid positionId)
         {
-            return Request(account => account.CloseResource(positionId, StrategyId), position => ModificationType.Delete);
+            return Request(account => account.CancelPendingPosition(positionId, StrategyId), position => ModificationType.Delete);
         }
 
         public IPosition GetPosition(Guid positionId)

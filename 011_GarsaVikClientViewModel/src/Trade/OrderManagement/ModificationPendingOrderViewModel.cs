@@ -201,7 +201,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         {
           Func<System.Threading.Tasks.Task<ClientPosition>> func = () =>
                                                                     {
-                                                                      return ClientTradeProcessor.Current.CloseResource(Position.Id,
+                                                                      return ClientTradeProcessor.Current.CancelPendingPosition(Position.Id,
                                                                           null, null);
                                                                     };
           Complete(func, OrderOperation.PendingClosed);

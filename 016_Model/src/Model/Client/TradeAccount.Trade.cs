@@ -190,7 +190,7 @@ namespace Model.Client
         /// <summary>
         /// Cancels a pending order.
         /// </summary>
-        public Task<ClientPosition> CloseResource(Guid positionId, Guid? strategyId = null, Guid? strategySessionId = null)
+        public Task<ClientPosition> CancelPendingPosition(Guid positionId, Guid? strategyId = null, Guid? strategySessionId = null)
         {
             return MarketService.CancelPendingPositionExContainsAny(positionId, PositionTimestamp(positionId), strategyId, strategySessionId)
                 .ContinueWith(t => t.Result.Item1, TaskContinuationOptions.ExecuteSynchronously);

@@ -695,12 +695,12 @@ namespace GarsaVik.Client.Components.ViewModels
                 }
 
                 position.IsClosingProcess = true;
-                // When DisposeActivator is true the position is closed through CloseResource.
+                // When DisposeActivator is true the position is closed through CancelPendingPosition.
                 // Otherwise its lots, current price and comment go to CloseMarketPosition.
                 if (position.Model.DisposeActivator())
                 {
                     this.ClosePosition(
-                        () => this.ClientTradeProcessor.Current.CloseResource(position.Model.Id, null, null),
+                        () => this.ClientTradeProcessor.Current.CancelPendingPosition(position.Model.Id, null, null),
                         position);
                 }
                 else
