@@ -442,7 +442,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                     try
                     {
                         var instrument = Instrument.Symbol;
-                        _comissionForOneLot = await ClientTradeProcessor.Current.ExtractCommand(Instrument.Id);
+                        _comissionForOneLot = await ClientTradeProcessor.Current.GetCommissionForOneLot(Instrument.Id);
                         _logger.Trace("GetComission for instrumment " + instrument + " " + _comissionForOneLot);
                         // Stored per lot so that a later lot change can rescale it without a new
                         // request. Example: 3.5 per lot at 2 lots gives 7.

@@ -199,7 +199,7 @@ namespace Model.Client
         /// <summary>
         /// The commission of one lot of an instrument.
         /// </summary>
-        public Task<decimal> ExtractCommand(Guid instrumentId)
+        public Task<decimal> GetCommissionForOneLot(Guid instrumentId)
         {
             return MarketService.GetComissionForOneLot(instrumentId);
         }
