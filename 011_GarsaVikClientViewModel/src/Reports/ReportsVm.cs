@@ -754,7 +754,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         _cancellationTokenSource.Cancel();
       _cancellationTokenSource = new System.Threading.CancellationTokenSource();
       var token = _cancellationTokenSource.Token;
-      System.Threading.Tasks.Task.Factory.StartNew(() => Model.UnregisterProject(firstSymbolInstrumentId, dateFrom, serverTime)
+      System.Threading.Tasks.Task.Factory.StartNew(() => Model.GetIpammHistoryStoploss(firstSymbolInstrumentId, dateFrom, serverTime)
                                                  .ContinueWith(t =>
                                                                {
                                                                  Application.Current.Dispatcher.BeginInvoke(new Action(() =>

@@ -1002,7 +1002,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 					var cut = env.Quotes as IModelledQuotes;
 					if(cut != null) {
 						cut.IPammStopLossHistory.Clear();
-						var task = _tradeProcessor.Current.UnregisterProject(env.InstrumentId, DateFrom, DateTo);
+						var task = _tradeProcessor.Current.GetIpammHistoryStoploss(env.InstrumentId, DateFrom, DateTo);
 						// The continuation runs when the request finishes, which may be after the
 						// dialog has opened.
 						task.ContinueWith(task1 => {

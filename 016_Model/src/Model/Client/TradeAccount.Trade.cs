@@ -207,7 +207,7 @@ namespace Model.Client
         /// <summary>
         /// The IPamm stop-loss history of an instrument over a period.
         /// </summary>
-        public Task<List<Tuple<Guid, DateTime, DateTime?, int>>> UnregisterProject(Guid instrumentId, DateTime from, DateTime to)
+        public Task<List<Tuple<Guid, DateTime, DateTime?, int>>> GetIpammHistoryStoploss(Guid instrumentId, DateTime from, DateTime to)
         {
             return MarketService.GetIpammHistoryStoploss(instrumentId, from, to);
         }
