@@ -435,7 +435,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             {
                 if (IsIPamm)
                 {
-                    Comission = ClientTradeProcessor.Current.SortEditor[Instrument.Id].Comission;
+                    Comission = ClientTradeProcessor.Current.TradeConditionsByInstrument[Instrument.Id].Comission;
                 }
                 else
                 {

@@ -45,7 +45,7 @@ namespace Model.Client
         /// <summary>
         /// The trade conditions of the account's instruments, by instrument.
         /// </summary>
-        public IReadOnlyDictionary<Guid, InstrumentTradeConditions> SortEditor => Levels.ToDictionary(l => l.Id);
+        public IReadOnlyDictionary<Guid, InstrumentTradeConditions> TradeConditionsByInstrument => Levels.ToDictionary(l => l.Id);
 
         /// <summary>
         /// The account's instruments, by id.
