@@ -74,8 +74,8 @@ namespace GarsaVik.Client.ViewModel.Factory
                                                                         IClientTradeProcessor clientTradeProcessor, IInstrumentsVm instrumentsVm, 
                                                                         bool isIPamm)
         {
-            var openingOrder = position.ViewDrive();
-            var closingOrder = position.ViewDrive();
+            var openingOrder = position.GetStateOrder();
+            var closingOrder = position.GetStateOrder();
             var closedOrders = position.CopyDisk();
 
             // Only a single closed order is accepted; the indexing below also assumes there is at
@@ -145,7 +145,7 @@ namespace GarsaVik.Client.ViewModel.Factory
                 double sl = 0, tp = 0, askedSl = 0, askedTp = 0;
                 GetSLAndTP(position, null, out sl, out tp, out askedSl, out askedTp);
 
-                var closeTime = position.ViewDrive();
+                var closeTime = position.GetStateOrder();
                 System.DateTime? payTime = closeTime.DateExecuted;
 
                 // Without an execution time the row is dropped and the method returns null.

@@ -143,7 +143,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             // для учёта "частичности" используем последующие номера - начиная с 1
             bool needCreatePartialResult = (partiallyPositions.Count() > 1 || clientPosition.Lots > 0) && !clientPosition.DisposeActivator();
             int partialTradeNumber = 1;
-            OrderDetails statePosition = clientPosition.ViewDrive();
+            OrderDetails statePosition = clientPosition.GetStateOrder();
             DateTime? closeDate = null;
 
             foreach (var partialClosed in partiallyPositions)
@@ -155,7 +155,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 decimal profit = 0;
                 if (!partialClosed.DisposeActivator())
                 {
-                    var statePartialClosed = partialClosed.ViewDrive();
+                    var statePartialClosed = partialClosed.GetStateOrder();
                     // The executed lots are taken as an absolute value, so a sell shows positive
                     // lots; when none are executed, the position's lots are kept.
                     if (statePartialClosed.ExecutionLots != null) lots = Math.Abs(statePartialClosed.ExecutionLots.Value);

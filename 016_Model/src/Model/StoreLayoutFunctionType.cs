@@ -10,6 +10,6 @@ namespace Model
 
         int Number { get; }
 
-        T ViewDrive();
+        T GetStateOrder();
     }
 }

@@ -249,7 +249,7 @@ namespace Client.Chart
                         positions.Add(new Client.Contracts.ChartPositionInfo
                         {
 							PositionId = ((Model.DomainEntity)position).Id,
-                            StrategyId = ((Model.OrderDetails)((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).ViewDrive()).StrategyId,
+                            StrategyId = ((Model.OrderDetails)((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).GetStateOrder()).StrategyId,
 							Volume = AssistantFactory.FreeDatabase(position.Lots),
 							Kind = BuilderQueue.FreeDatabase((object)position.ExecutionRule),
 							OpenPrice = position.OpenPrice,
@@ -267,7 +267,7 @@ namespace Client.Chart
 						historyPositions.Add(new FunctionType				//Показываем позицию на графике
 						{
 							versionList = ((Model.DomainEntity)position).Id,
-							messageToken = ((Model.OrderDetails)((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).ViewDrive()).StrategyId,
+							messageToken = ((Model.OrderDetails)((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).GetStateOrder()).StrategyId,
                             previousOutput = ((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)position).Number,
 							logDisposed = position.ExecutionRule,
 							@lock = new Point(openTimePoint, position.OpenPrice),

@@ -1337,7 +1337,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         private string SplitStrategyName(string comment)
         {
             if (Position == null || Position.Comment == null || !Position.Comment.StartsWith("[") || _commentAtsName.Length != 0 ||
-                Position.ViewDrive().StrategyId == null)
+                Position.GetStateOrder().StrategyId == null)
                 return comment;
 
             // If the comment has no "]", IndexOf gives -1 and the sum is 0, so nothing is cut; for

@@ -517,7 +517,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         }
 
         /// <summary>
-        /// When ViewDrive reports a pending execution rule that differs from the position's own
+        /// When GetStateOrder reports a pending execution rule that differs from the position's own
         /// rule, the comment is prefixed with it, e.g. "[BuyLimit] text". Otherwise the comment is
         /// only passed through AddStrategyName.
         /// </summary>
@@ -525,7 +525,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         {
             if (Position != null)
             {
-                var rightDrive = Position.ViewDrive();
+                var rightDrive = Position.GetStateOrder();
                 if (Position.ExecutionRule != rightDrive.ExecutionRule)
                 {
                     var driveExecutionRule = rightDrive.ExecutionRule.IsPending()

@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
       LastCurrentPtice = position.OpenPrice;
       CurrentPrice = position.OpenPrice;
       // The original deviation is kept so that a changed deviation can be detected against it.
-      _positionDeviation = position.ViewDrive().Deviation;
+      _positionDeviation = position.GetStateOrder().Deviation;
       _deviation = _positionDeviation;
     }
 

@@ -41,7 +41,7 @@ namespace Model.Client
         {
             get
             {
-                var state = ViewDrive();
+                var state = GetStateOrder();
                 // Once its opening order is executed a pending position is a market one.
                 return state.DateExecuted.HasValue ? state.ExecutionRule.ToMarketRule() : state.ExecutionRule;
             }
@@ -72,7 +72,7 @@ namespace Model.Client
         {
             get
             {
-                var state = ViewDrive();
+                var state = GetStateOrder();
                 return state.ExecutionPrice ?? state.AskedPrice;
             }
         }
@@ -91,7 +91,7 @@ namespace Model.Client
 
         public string Comment
         {
-            get { return comment ?? ViewDrive().Comment; }
+            get { return comment ?? GetStateOrder().Comment; }
             set { comment = value; }
         }
 
@@ -153,7 +153,7 @@ namespace Model.Client
         /// The order that gives the position's state: its last executed opening order, or the order
         /// that opened it while none is executed.
         /// </summary>
-        public PositionOrder ViewDrive()
+        public PositionOrder GetStateOrder()
         {
             return Opening().Where(IsDeal).OrderBy(o => o.DateExecuted).LastOrDefault() ?? GetOrigin();
         }
