@@ -76,7 +76,7 @@ namespace GarsaVik.Client.ViewModel.Factory
         {
             var openingOrder = position.GetStateOrder();
             var closingOrder = position.GetStateOrder();
-            var closedOrders = position.CopyDisk();
+            var closedOrders = position.GetClosingDeals();
 
             // Only a single closed order is accepted; the indexing below also assumes there is at
             // least one.

@@ -172,9 +172,9 @@ namespace GarsaVik.Client.ViewModel.Testing
                     }
                     comment = $"{strLotsForComment}{partialClosed.Comment}";
 
-                    // Takes the first element of CopyDisk(), so that result must hold at least one
+                    // Takes the first element of GetClosingDeals(), so that result must hold at least one
                     // item.
-                    var sumProfit = partialClosed.CopyDisk()[0].TradeResult;
+                    var sumProfit = partialClosed.GetClosingDeals()[0].TradeResult;
                     var profitFinal = sumProfit.HasValue ? sumProfit.Value : 0;
                     var positionInstrumentInfo = _instrumentsProcessor.TestPartition[partialClosed.UnregisterPartition];
                     if (DomainEntity.EnableImage(positionInstrumentInfo, null))

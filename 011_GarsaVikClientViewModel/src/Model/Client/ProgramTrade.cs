@@ -335,7 +335,7 @@ namespace Model.Client
         /// </summary>
         public CloseOrder[] GetCloseOrders()
         {
-            return position.CopyDisk().OrderBy(o => o.DateExecuted)
+            return position.GetClosingDeals().OrderBy(o => o.DateExecuted)
                 .Select(o => new CloseOrder(position.Id, Math.Abs(o.ExecutionLots ?? 0), o.DateExecuted ?? DateTime.MinValue, o.ExecutionPrice ?? 0, o.TradeResult ?? 0))
                 .ToArray();
         }

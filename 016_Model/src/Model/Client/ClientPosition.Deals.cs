@@ -100,7 +100,7 @@ namespace Model.Client
         /// </summary>
         public decimal Profit
         {
-            get { return profit ?? CopyDisk().Sum(o => o.TradeResult ?? 0); }
+            get { return profit ?? GetClosingDeals().Sum(o => o.TradeResult ?? 0); }
             set { profit = value; }
         }
 
@@ -171,7 +171,7 @@ namespace Model.Client
         /// <summary>
         /// The deals that closed the position, the latest first.
         /// </summary>
-        public PositionOrder[] CopyDisk()
+        public PositionOrder[] GetClosingDeals()
         {
             return Closing().Where(IsDeal).OrderByDescending(o => o.DateExecuted).ToArray();
         }
@@ -256,7 +256,7 @@ namespace Model.Client
 
         private PositionOrder LastClosingDeal()
         {
-            return CopyDisk().FirstOrDefault();
+            return GetClosingDeals().FirstOrDefault();
         }
 
         private static bool IsDeal(OrderDetails order)
