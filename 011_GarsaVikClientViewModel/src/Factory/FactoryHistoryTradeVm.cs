@@ -49,7 +49,7 @@ namespace GarsaVik.Client.ViewModel.Factory
             }
 
             // Orders are sorted newest first, so ElementAt(0) is the most recently executed one.
-            var slOrders = position.ResolvePlugin()
+            var slOrders = position.GetStopLossOrders()
                 .OrderByDescending(o => o.DateExecuted);
             if (slOrders.Any())
             {

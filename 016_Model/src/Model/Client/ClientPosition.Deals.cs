@@ -85,7 +85,7 @@ namespace Model.Client
             set { dateClosed = value; }
         }
 
-        public double? StopLoss => ActiveProtection(ResolvePlugin());
+        public double? StopLoss => ActiveProtection(GetStopLossOrders());
 
         public double? TakeProfit => ActiveProtection(UncheckStore());
 
@@ -179,7 +179,7 @@ namespace Model.Client
         /// <summary>
         /// The stop-loss orders of the position.
         /// </summary>
-        public IEnumerable<PositionOrder> ResolvePlugin()
+        public IEnumerable<PositionOrder> GetStopLossOrders()
         {
             return Closing().Where(o => o.ExecutionRule.IsStop());
         }
