@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Factory
                     askedSl = lastSlOrder.AskedPrice;
             }
 
-            var tpOrders = position.UncheckStore()
+            var tpOrders = position.GetTakeProfitOrders()
                 .OrderByDescending(o => o.DateExecuted);
             if (tpOrders.Any())
             {

@@ -87,7 +87,7 @@ namespace Model.Client
 
         public double? StopLoss => ActiveProtection(GetStopLossOrders());
 
-        public double? TakeProfit => ActiveProtection(UncheckStore());
+        public double? TakeProfit => ActiveProtection(GetTakeProfitOrders());
 
         public string Comment
         {
@@ -187,7 +187,7 @@ namespace Model.Client
         /// <summary>
         /// The take-profit orders of the position.
         /// </summary>
-        public IEnumerable<PositionOrder> UncheckStore()
+        public IEnumerable<PositionOrder> GetTakeProfitOrders()
         {
             return Closing().Where(o => o.ExecutionRule.IsLimit());
         }
