@@ -302,11 +302,11 @@ namespace GarsaVik.Client.ViewModel.Trade
                 {
                     // The kinds are tested in the order pending, winning, losing, so each position
                     // counts toward only one kind.
-                    if (position.InsertToolbox(PositionCloseFilter.Pending, isReal))
+                    if (position.MatchesCloseFilter(PositionCloseFilter.Pending, isReal))
                         pendingPositionsExist = true;
-                    else if (position.InsertToolbox(PositionCloseFilter.Winning, isReal))
+                    else if (position.MatchesCloseFilter(PositionCloseFilter.Winning, isReal))
                         hasProfitablePositions = true;
-                    else if (position.InsertToolbox(PositionCloseFilter.Losing, isReal))
+                    else if (position.MatchesCloseFilter(PositionCloseFilter.Losing, isReal))
                         hasNonProfitablePositions = true;
                 }
                 // The scan stops early once all three kinds have been found, since further
@@ -338,7 +338,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             var isReal = account.Category == AccountCategory.Real;
             foreach (var p in account.OpenPositions.OrderBy(p => p.Number))
             {
-                if (p.InsertToolbox(closeFilter, isReal))
+                if (p.MatchesCloseFilter(closeFilter, isReal))
                     result.Add(p.Id);
             }
 

@@ -192,7 +192,7 @@ namespace Model.Client
                 {
                     var positions = positionsId != null && positionsId.Length > 0
                         ? Account.OpenPositions.Where(p => positionsId.Contains(p.Id)).ToArray()
-                        : Account.OpenPositions.Where(p => p.InsertToolbox(closeFilter, true)).ToArray();
+                        : Account.OpenPositions.Where(p => p.MatchesCloseFilter(closeFilter, true)).ToArray();
                     return positions.Select(p => new ClosePositionResult(p.IsPendingOrder()
                         ? CancelPendingPositionExContainsAny(p.Id, 0).Result.Item1
                         : CloseMarketPositionExContainsAny(p.Id, p.Lots, 0, 0, comment, 0).Result.Item1, ServerErrorCode.NoErrors)).ToArray();

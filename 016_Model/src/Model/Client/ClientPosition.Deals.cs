@@ -210,7 +210,7 @@ namespace Model.Client
         /// Whether the position is one of the kinds a close-many request takes; on a real account the
         /// result counts with the commission and the swap.
         /// </summary>
-        public bool InsertToolbox(PositionCloseFilter filter, bool isReal)
+        public bool MatchesCloseFilter(PositionCloseFilter filter, bool isReal)
         {
             var result = isReal ? Total : Profit;
             return (filter & PositionCloseFilter.Pending) != 0 && IsPendingOrder()
