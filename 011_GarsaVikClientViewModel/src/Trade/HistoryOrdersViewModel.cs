@@ -154,7 +154,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                     // This returns from the whole handler, so later items in the same batch are
                     // not examined.
                     if (position.Model.DisposeActivator()) return;
-                    var vector = position.Model.SortProcess();
+                    var vector = position.Model.GetClosedParts();
                     var result = ClientHistoryPositionProcessor.OrderReference(
                         vector.ToList(),
                         position.Model);

@@ -282,7 +282,7 @@ namespace Model.Client
             var closed = new ClientPosition(position.Id, position.Number, position.AccountId, position.InstrumentId, position.MagicNumber,
                 position.OverNight, position.Margin, position.Orders.Concat(new[] { deal }), position.Comission, position.MinStopLoss);
             Account.AddToBalance(TradeMath.EstimateProceeds(profit, 0, 0));
-            var parts = closed.SortProcess();
+            var parts = closed.GetClosedParts();
             var part = parts.Last();
             part.Pips = pips;
             history.Add(new HistoryPositionRecord(part) { PNumber = closed.Lots > 0 || parts.Count > 1 ? parts.Count : (int?)null });

@@ -222,7 +222,7 @@ namespace Model.Client
         /// The parts a position was closed in: for each closing deal, the position made of its
         /// opening order and that deal.
         /// </summary>
-        public IList<ClientPosition> SortProcess()
+        public IList<ClientPosition> GetClosedParts()
         {
             var origin = GetOrigin();
             return Closing().Where(IsDeal).OrderBy(o => o.DateExecuted)
