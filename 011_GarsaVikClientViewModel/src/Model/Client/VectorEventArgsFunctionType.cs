@@ -9,7 +9,7 @@ namespace Model.Client
     {
         internal static IList<ClientPosition> SortProcess(ClientPosition position)
         {
-            return position.SortProcess();
+            return position.GetClosedParts();
         }
     }
 }
