@@ -142,7 +142,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             {
                 if (string.IsNullOrEmpty(_reportSaveFolder))
                 {
-                    _reportSaveFolder = IsTestingReport ? ClientTradeProcessor.CloseDrive.ListTextFile : ClientTradeProcessor.CloseDrive.ListTextFile;
+                    _reportSaveFolder = IsTestingReport ? ClientTradeProcessor.UserSettings.ListTextFile : ClientTradeProcessor.UserSettings.ListTextFile;
                 }
                 return _reportSaveFolder;
             }
@@ -155,11 +155,11 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
 
                 if (IsTestingReport)
                 {
-                    ClientTradeProcessor.CloseDrive.ListTextFile = _reportSaveFolder;
+                    ClientTradeProcessor.UserSettings.ListTextFile = _reportSaveFolder;
                     return;
                 }
 
-                ClientTradeProcessor.CloseDrive.ListTextFile = _reportSaveFolder;
+                ClientTradeProcessor.UserSettings.ListTextFile = _reportSaveFolder;
             }
         }
 
@@ -249,7 +249,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             // did not report success, this is a cancel: a PDF build is told to stop, the worker is
             // joined, and the partial output is removed, a folder for HTML and a single file for
             // PDF.
-            _saveReportProgressDialog.CloseDrive += (sender, args) =>
+            _saveReportProgressDialog.UserSettings += (sender, args) =>
             {
                 if (_saveReportThread != null && !_saveReportProgressDialog.Result)
                 {

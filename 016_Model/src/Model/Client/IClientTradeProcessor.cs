@@ -26,7 +26,7 @@ namespace Model.Client
         /// <summary>
         /// The user's settings.
         /// </summary>
-        DriveOptionsFunctionType CloseDrive { get; }
+        DriveOptionsFunctionType UserSettings { get; }
 
         /// <summary>
         /// Logs in to the trade account of this id.

@@ -23,7 +23,7 @@ namespace Model.Client
         {
             this.eventManager = eventManager;
             this.loginService = loginService;
-            CloseDrive = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
+            UserSettings = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
             eventManager.Subscribe<ActivityListFunctionType>(OnAccountLoggedIn);
             eventManager.Subscribe<ConnectionStatusChanged>(OnConnectionStatusChanged);
             eventManager.Subscribe<AccountLoggedOutEvent>(OnAccountLoggedOut);
@@ -41,7 +41,7 @@ namespace Model.Client
 
         public bool IsIPammAccount => QuoteEditor;
 
-        public DriveOptionsFunctionType CloseDrive { get; }
+        public DriveOptionsFunctionType UserSettings { get; }
 
         /// <summary>
         /// Logs in to the trade account; the account becomes Current when the login service reports
