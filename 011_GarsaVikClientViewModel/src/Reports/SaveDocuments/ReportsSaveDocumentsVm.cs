@@ -249,7 +249,7 @@ namespace GarsaVik.Client.ViewModel.Reports.SaveDocuments
             // did not report success, this is a cancel: a PDF build is told to stop, the worker is
             // joined, and the partial output is removed, a folder for HTML and a single file for
             // PDF.
-            _saveReportProgressDialog.UserSettings += (sender, args) =>
+            _saveReportProgressDialog.CloseDrive += (sender, args) =>
             {
                 if (_saveReportThread != null && !_saveReportProgressDialog.Result)
                 {
