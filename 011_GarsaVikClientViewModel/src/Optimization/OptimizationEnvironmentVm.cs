@@ -472,7 +472,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 						// and the progress value is left unchanged.
 						if (ProgressValue >= 1 && TicksTested == 0)
 						{
-							SolutionOptionsClientScope.ClearSymbol(string.Format(ResourcesLocalization.Resources.TestingContext_NoDataForModelingDialog_Text,
+							SolutionOptionsClientScope.Progress(string.Format(ResourcesLocalization.Resources.TestingContext_NoDataForModelingDialog_Text,
 								DateFrom.ToString("d"), DateTo.ToString("d")), MessageType.Warning, false).OpenQueue();
 						}
 						else
@@ -549,10 +549,10 @@ namespace GarsaVik.Client.ViewModel.Optimization
 
 			var tAdd = (ProgressTask<BarsLoadingProgress>)
 				ProgramEnvironment.Quotes.Subscribe(new[] { _instrumentId });
-			tAdd.ClearSymbol.ProgressChanged += ehAdd;
+			tAdd.Progress.ProgressChanged += ehAdd;
             TaskContinuations.FreeDatabase(tAdd, (t1) =>
 			{
-				tAdd.ClearSymbol.ProgressChanged -= ehAdd;
+				tAdd.Progress.ProgressChanged -= ehAdd;
 				// The result is still null while the dialog is open, so this runs only if the
 				// dialog was not closed with a negative result before loading finished.
 				if (result == true || result == null)

@@ -886,7 +886,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 							// told there was no data for the range instead of being offered the
 							// chart.
 							if (ProgressValue >= 1 && TicksTested == 0) {
-								var noDataDialog = SolutionOptionsClientScope.ClearSymbol(
+								var noDataDialog = SolutionOptionsClientScope.Progress(
 									string.Format(Resources.TestingContext_NoDataForModelingDialog_Text, DateFrom.ToString("d"), DateTo.ToString("d")),
 									MessageType.Warning, false);
 								noDataDialog.OpenQueue();
@@ -903,7 +903,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 										// at least one info, since an empty list would make the
 										// length negative.
 										headers.Remove(headers.Length - 2, 2);
-										var question = SolutionOptionsClientScope.ClearSymbol(
+										var question = SolutionOptionsClientScope.Progress(
 											string.Format(Resources.TestingContext_OpenChartAfterTesting, headers, ProgramEnvironment.Chart.Title),
 											MessageType.Question, false);
 										question.InsertDatabase = Resources.TestingContext_OpenChartAfterTesting_Header;
@@ -967,7 +967,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 						_base.SecurityExceptionOccurred.StackTrace);
 
 
-				var dialog = SolutionOptionsClientScope.ClearSymbol(messageText, MessageType.Error, false);
+				var dialog = SolutionOptionsClientScope.Progress(messageText, MessageType.Error, false);
 				ProgramEnvironment.SystemLog.WriteEvent(
 					LogEvent.CannotSendSecurity,
 					_base.SecurityExceptionOccurred.IsTradeSystem
@@ -1074,10 +1074,10 @@ namespace GarsaVik.Client.ViewModel.Testing {
 
 			ProgressTask<BarsLoadingProgress> tAdd;
 			tAdd = (ProgressTask<BarsLoadingProgress>) env.Quotes.Subscribe(instruments);
-			tAdd.ClearSymbol.ProgressChanged += ehAdd;
+			tAdd.Progress.ProgressChanged += ehAdd;
 
 			TaskContinuations.FreeDatabase(tAdd, t1 => {
-				tAdd.ClearSymbol.ProgressChanged -= ehAdd;
+				tAdd.Progress.ProgressChanged -= ehAdd;
 				// The dialog was closed with a negative result, so the countdown is not started.
 				if (result[0].HasValue && !result[0].Value)
 					return;

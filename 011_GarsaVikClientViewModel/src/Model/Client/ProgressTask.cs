@@ -11,12 +11,12 @@ namespace Model.Client
         public ProgressTask(Action action, Progress<TProgress> progress)
             : base(action)
         {
-            ClearSymbol = progress;
+            Progress = progress;
         }
 
         /// <summary>
         /// The progress of the loading.
         /// </summary>
-        public Progress<TProgress> ClearSymbol { get; }
+        public Progress<TProgress> Progress { get; }
     }
 }
