@@ -72,7 +72,7 @@ namespace GarsaVik.Client.Contracts
         /// <summary>
         /// Cleanup hook for derived states, run when the state is disposed.
         /// </summary>
-        protected virtual void HideXmlFile()
+        protected virtual void OnDisposing()
         {
         }
 
@@ -86,7 +86,7 @@ namespace GarsaVik.Client.Contracts
 
         public virtual void Dispose()
         {
-            HideXmlFile();
+            OnDisposing();
             foreach (IViewState child in _childViews)
             {
                 child.Dispose();

@@ -122,10 +122,10 @@ namespace GarsaVik.Client.Components.Models
         /// Reading PositionsTableSettings here creates the settings if they were never created. The
         /// handler is detached before the base teardown runs.
         /// </summary>
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             PositionsTableSettings.PropertyChanged -= OnSettingsPropertyChanged;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
     }
 }

@@ -71,12 +71,12 @@ namespace GarsaVik.Client.Components.Models
             }
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             // Detach the handler so the view model no longer holds a reference to this state once
             // the panel is hidden.
             ViewModel.PropertyChanged -= SavePane;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
     }
 }

@@ -161,11 +161,11 @@ namespace GarsaVik.Client.Components.Models
     /// <summary>
     /// Expects Control to have been read, because ViewModel is assigned only there.
     /// </summary>
-    protected override void HideXmlFile()
+    protected override void OnDisposing()
     {
       ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
       ViewModel.PositionsTableViewSettingsVm.PropertyChanged -= PositionsTableViewSettingsVmOnPropertyChanged;
-      base.HideXmlFile();
+      base.OnDisposing();
     }
   }
 }

@@ -81,7 +81,7 @@ namespace GarsaVik.Client.Components.Models
         }
         #endregion
 
-        #region HideXmlFile
+        #region OnDisposing
 
         #region vars
 
@@ -157,12 +157,12 @@ namespace GarsaVik.Client.Components.Models
         /// Writes the favorites back to OpenQueue and detaches the handler before the base hides
         /// the panel.
         /// </summary>
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             UserSettingsProvider.OpenQueue = _favoriteIndicatorsState.ToList();
             ViewModel.PropertyChanged -=
                     OnViewModelPropertyChanged;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
     }
 }

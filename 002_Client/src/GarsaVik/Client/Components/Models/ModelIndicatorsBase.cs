@@ -110,12 +110,12 @@ namespace GarsaVik.Client.Components.Models
                 _gridLayout = ViewModel.GridLayout;
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
-            // Detaches the handler before base.HideXmlFile runs.
+            // Detaches the handler before base.OnDisposing runs.
             if (ViewModel != null)
                 ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
         #endregion IViewState Members
 

@@ -209,9 +209,9 @@ namespace GarsaVik.Client.Components.Models.Programming
         /// Passing a new delegate to RemoveHandler still removes the registered one, because
         /// delegates compare equal by target and method.
         /// </summary>
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
-            base.HideXmlFile();
+            base.OnDisposing();
             ViewModel.PropertyChanged -=
                     DisableNewDeleteFileCommand;
             _control.RemoveHandler(System.Windows.Controls.TreeViewItem.MouseDoubleClickEvent, new MouseButtonEventHandler(SaveExpandedState));

@@ -396,12 +396,12 @@ namespace GarsaVik.Client.Components.Models.Reports
         /// reference back to this instance. Relies on Control having been read, since
         /// base.ViewModel is set there.
         /// </summary>
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             base.ViewModel.PropertyChanged -= this.OnViewModelPropertyChanged;
             ReportsToolBarVm.PropertyChanged -= this.OnToolBarPropertyChanged;
 
-            base.HideXmlFile();
+            base.OnDisposing();
         }
 
         /// <summary>

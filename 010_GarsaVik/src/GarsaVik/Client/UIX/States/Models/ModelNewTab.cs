@@ -45,7 +45,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 if (_control != null)
                     return _control;
 
-                // The view model is created together with the control, so Caption and HideXmlFile
+                // The view model is created together with the control, so Caption and OnDisposing
                 // expect Control to have been read first.
                 ViewModel = new NewTabViewModel(ViewDockPosition);
                 ViewModel.PropertyChanged += OnViewModelPropertyChanged;
@@ -65,12 +65,12 @@ namespace GarsaVik.Client.UIX.States.Models
             var itemModel = ((NewTabControl)Control)._factoriesListBox.DataContext as NewTabItemModelsHelper;
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             // Unsubscribes so the view model no longer calls back into this state after it is
             // hidden.
             ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
     }
 }

@@ -348,10 +348,10 @@ namespace GarsaVik.Client.UIX.States.Models
         /// <summary>
         /// Detaches the grid layout handler that Control attached.
         /// </summary>
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             ViewModel.PropertyChanged -= OnViewModelPropertyChanged;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
     }
 }

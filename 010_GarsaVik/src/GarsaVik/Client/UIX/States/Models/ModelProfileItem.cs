@@ -145,13 +145,13 @@ namespace GarsaVik.Client.UIX.States.Models
             }
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             if (_chartViewManager != null)
             {
                 _chartViewManager.PropertyChanged -= OnChartViewManagerPropertyChanged;
             }
-            base.HideXmlFile();
+            base.OnDisposing();
         }
 
         public bool IsFocused

@@ -340,7 +340,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             tabControl.Items.Add(tabItem);
 
-            // Unsubscribed again in Remove and HideXmlFile.
+            // Unsubscribed again in Remove and OnDisposing.
             var supportPropertyChanged = viewState as INotifyPropertyChanged;
             if (supportPropertyChanged != null)
             {
@@ -667,9 +667,9 @@ namespace GarsaVik.Client.UIX.States.Models
             UserInterface.DeleteOptions(viewState);
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
-            base.HideXmlFile();
+            base.OnDisposing();
             // Detaching these handlers stops the view model and the children from calling back
             // into this pane after it is hidden.
             ViewModel.PropertyChanged -= OnViewModelPropertyChanged;

@@ -305,7 +305,7 @@ namespace GarsaVik.Client.UIX.States.Models
             }
 
             // The flag is cleared before the handler is removed, so a later
-            // InstrumentsLoadedMessage is ignored and the Unsubscribe call in HideXmlFile does
+            // InstrumentsLoadedMessage is ignored and the Unsubscribe call in OnDisposing does
             // nothing instead of removing the handler a second time.
             _createDefaultCharts = false;
 
@@ -675,11 +675,11 @@ namespace GarsaVik.Client.UIX.States.Models
         }
 
         /// <summary> Скрытие контрола. </summary>
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             // The active chart is cleared before the base hides the control.
             ChartViewManager.ActiveChartView = null;
-            base.HideXmlFile();
+            base.OnDisposing();
             // Does nothing once the defaults have been built, because the flag is already false.
             Unsubscribe();
             if (_tabControl.RART_MainTab.Items.Count == 0)

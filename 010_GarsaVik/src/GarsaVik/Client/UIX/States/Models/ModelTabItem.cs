@@ -423,7 +423,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 childViewState.PropertyChanged -= OnChildPropertyChanged;
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             // Handlers are removed from every child before the base runs, so this tab no longer
             // receives their focus changes.
@@ -435,7 +435,7 @@ namespace GarsaVik.Client.UIX.States.Models
                     notifyPropertyChanged.PropertyChanged -= OnChildPropertyChanged;
                 }
             }
-            base.HideXmlFile();
+            base.OnDisposing();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

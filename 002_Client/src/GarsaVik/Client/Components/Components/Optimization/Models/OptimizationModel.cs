@@ -59,9 +59,9 @@ namespace GarsaVik.Client.Components.Components.Optimization.Models
             }
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
-            base.HideXmlFile();
+            base.OnDisposing();
         }
 
         private OptimizationViewModel EditMenu()

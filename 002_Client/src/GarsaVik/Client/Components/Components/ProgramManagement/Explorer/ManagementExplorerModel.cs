@@ -133,11 +133,11 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Explorer
             ViewModel.Items.CollectionChanged -= ItemsOnCollectionChanged;
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             if (ViewModel != null)
                 ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
         #endregion IViewState Members
 

@@ -168,11 +168,11 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     /// <summary>
     /// Expects Control to have been read first, because ViewModel is only set there.
     /// </summary>
-    protected override void HideXmlFile()
+    protected override void OnDisposing()
     {
       ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
       TestingReportsToolBarVm.PropertyChanged -= TestingReportsToolBarVmOnPropertyChanged;
-      base.HideXmlFile();
+      base.OnDisposing();
     }
 
     private TestingReportsVm EditMenu()

@@ -199,9 +199,9 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
             ViewModel.Items.CollectionChanged -= RestoreExpandedStates;
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
-            base.HideXmlFile();
+            base.OnDisposing();
             // Запоминаем выбранную Ts.
             ViewModel.PropertyChanged -= RememberSelectedTradeSystem;
             // Removing a new delegate instance works because delegates compare equal by target and

@@ -53,10 +53,10 @@ namespace GarsaVik.Client.UIX.States.ToolBarPanels.Models
         /// Disposes the imported view model when the state is hidden, before the base class hides
         /// it.
         /// </summary>
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             ViewModelStyleToolBar.Dispose();
-            base.HideXmlFile();
+            base.OnDisposing();
         }
     }
 

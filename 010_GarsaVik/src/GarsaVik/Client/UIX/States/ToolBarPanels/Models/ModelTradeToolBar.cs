@@ -19,7 +19,7 @@ namespace GarsaVik.Client.UIX.States.ToolBarPanels.Models
         }
 
         /// <summary>
-        /// The imported view model goes straight into ViewModel. HideXmlFile later clears it.
+        /// The imported view model goes straight into ViewModel. OnDisposing later clears it.
         /// </summary>
         [Import]
         TradeToolBarViewModel ToolBarViewModel
@@ -34,9 +34,9 @@ namespace GarsaVik.Client.UIX.States.ToolBarPanels.Models
             get { return m_Control ?? (m_Control = new TradeToolBarControl {DataContext = ViewModel}); }
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
-            base.HideXmlFile();
+            base.OnDisposing();
             // Runs after the base hide. The cached control keeps the DataContext it was built
             // with.
             ViewModel = null;

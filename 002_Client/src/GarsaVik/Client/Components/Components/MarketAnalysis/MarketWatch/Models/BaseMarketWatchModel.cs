@@ -131,11 +131,11 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.Model
             }
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
             SymbolInfo.FreeDatabase(InstrumentsVm, OnViewModelPropertyChanged);
             ((ViewModelBase)ViewModel).PropertyChanged -= OnViewModelPropertyChanged;
-            base.HideXmlFile();
+            base.OnDisposing();
         }
 
         protected void SetIsLight(bool isLight)

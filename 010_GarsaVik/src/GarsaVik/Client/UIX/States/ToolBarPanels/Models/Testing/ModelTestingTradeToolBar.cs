@@ -29,9 +29,9 @@ namespace GarsaVik.Client.UIX.States.ToolBarPanels.Models.Testing
             get { return _control ?? (_control = new TestingTradeToolBarControl(TestingContext)); }
         }
 
-        protected override void HideXmlFile()
+        protected override void OnDisposing()
         {
-            base.HideXmlFile();
+            base.OnDisposing();
             // Clears the view model after the base hide has run.
             ViewModel = null;
         }
