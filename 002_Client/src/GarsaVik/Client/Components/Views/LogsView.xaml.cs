@@ -44,7 +44,7 @@ namespace GarsaVik.Client.Components.Views
             _radioButtonHelper.Items.Add(RadioBtnInfo);
             _radioButtonHelper.Changed += RbHelperOnChanged;
 
-            DisconnectPciture();
+            UpdateCopyButton();
         }
 
         protected override DxGridControl GridControl
@@ -156,13 +156,13 @@ namespace GarsaVik.Client.Components.Views
 
         private void LogFocusedRowOnHandleChanged(object sender, FocusedRowHandleChangedEventArgs e)
         {
-            DisconnectPciture();
+            UpdateCopyButton();
         }
 
         /// <summary>
         /// The copy button works only while a row is focused.
         /// </summary>
-        private void DisconnectPciture()
+        private void UpdateCopyButton()
         {
             CopyBtn.IsEnabled = GridControl.GetFocusedRow() != null;
         }
