@@ -25,7 +25,7 @@ namespace GarsaVik.Client.View.Programming
         /// <summary>
         /// Opens the program's source file in the editor.
         /// </summary>
-        public void TestVector(ProgramSourceFile file, bool isActive)
+        public void OpenSourceFile(ProgramSourceFile file, bool isActive)
         {
             _viewModel.ProgrammingContext.OpenFileCommand.ExecuteIfCan(file, isActive);
         }

@@ -205,7 +205,7 @@ namespace GarsaVik.Client.Components.Models.Programming
 
             if (global::Client.Components.ResourceLoader.FreeComponent(project, global::Client.Components.ImageToken.versionList))
             {
-                global::Client.Components.PaneAttribute.FreeComponent(this._control).TestVector(project, false);
+                global::Client.Components.PaneAttribute.FreeComponent(this._control).OpenSourceFile(project, false);
             }
 
             // WPF raises Loaded again each time the control re-enters the visual tree, so the
