@@ -157,9 +157,9 @@ namespace Client.Components
 
         public IViewState CreateViewState()
         {
-            var frontPane = new GarsaVik.Client.Components.Models.ModelMarketWatch();
-            MefHost.ShowResource(frontPane);
-            return frontPane;
+            var marketWatch = new GarsaVik.Client.Components.Models.ModelMarketWatch();
+            MefHost.ShowResource(marketWatch);
+            return marketWatch;
         }
 
         public Uri GetResourceDictionaryUri()
