@@ -420,15 +420,15 @@ namespace GarsaVik.Client.ViewModel.Optimization
 					_debugDialog.BuildDialog = value;
 					CurrentProfit = ProgramEnvironment.TradeProcessor.Current.Equity - _balance;
 
-					var inspectAssistant = Environment.NewLine;
+					var newLine = Environment.NewLine;
 					var tsVmName = "";
 					if (_currentlyOptimizedTs != null)
 						tsVmName = _currentlyOptimizedTs.Header;
 
-					_debugDialog.ChangeActivator = string.Format("Optimization" + inspectAssistant + inspectAssistant +
-					                                              "{0}" + inspectAssistant +
-					                                              "Iteration: {1}" + inspectAssistant +
-					                                              "Current profit: {2}" + inspectAssistant +
+					_debugDialog.ChangeActivator = string.Format("Optimization" + newLine + newLine +
+					                                              "{0}" + newLine +
+					                                              "Iteration: {1}" + newLine +
+					                                              "Current profit: {2}" + newLine +
 					                                              "Closed positions: {3}",
 						tsVmName, IterationCount, CurrentProfit, ProgramEnvironment.HistoryPositionProcessor.DisableConnection.Count);
 				}
