@@ -87,9 +87,9 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
                 // scopes and the publish callback.
-                TestingChartMenuViewModel menuQueue = new TestingChartMenuViewModel(testerChartViewManager, symbolQueue, methodTimeStack, instrumentsVm, PublishMenuItem);
+                TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, symbolQueue, methodTimeStack, instrumentsVm, PublishMenuItem);
 
-                ViewModel.ChartMenu = new ChartMenuView(menuQueue);
+                ViewModel.ChartMenu = new ChartMenuView(menuViewModel);
 
                 // Assigning and returning together caches the view for later reads.
                 return _control = new TestingChartsView(ViewModel);
