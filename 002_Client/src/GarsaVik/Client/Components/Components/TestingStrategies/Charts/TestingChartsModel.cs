@@ -82,7 +82,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
                 ViewModel = MefHost.FreeComponent<TestingChartsViewModel>();
 
                 ITesterChartViewManager testerChartViewManager = TesterChartViewManager;
-                DelegateCommand symbolQueue = new DelegateCommand(EditMenu, AddinToken.AddinName);
+                DelegateCommand symbolQueue = new DelegateCommand(AddFavorites, AddinToken.AddinName);
                 DelegateCommand methodTimeStack = new DelegateCommand(ShowFunction, AddinToken.AddinName);
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
@@ -101,7 +101,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
         /// <summary>
         /// Passed as the callback of the first window-queue scope built in Control.
         /// </summary>
-        static void EditMenu()
+        static void AddFavorites()
         {
         }
 
