@@ -83,7 +83,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
 
                 ITesterChartViewManager testerChartViewManager = TesterChartViewManager;
                 DelegateCommand symbolQueue = new DelegateCommand(AddFavorites, AddinToken.AddinName);
-                DelegateCommand methodTimeStack = new DelegateCommand(ShowFunction, AddinToken.AddinName);
+                DelegateCommand methodTimeStack = new DelegateCommand(RemoveFavorites, AddinToken.AddinName);
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
                 // scopes and the publish callback.
@@ -105,7 +105,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
         {
         }
 
-        static void ShowFunction()
+        static void RemoveFavorites()
         {
         }
 
