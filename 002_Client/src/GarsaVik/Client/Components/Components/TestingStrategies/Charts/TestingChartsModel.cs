@@ -87,7 +87,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
                 // scopes and the publish callback.
-                TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, symbolQueue, methodTimeStack, instrumentsVm, PublishMenuItem);
+                TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, symbolQueue, methodTimeStack, instrumentsVm, SelectChart);
 
                 ViewModel.ChartMenu = new ChartMenuView(menuViewModel);
 
@@ -109,7 +109,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
         {
         }
 
-        private static void PublishMenuItem(Guid numbers)
+        private static void SelectChart(Guid numbers)
         {
         }
 
