@@ -82,12 +82,12 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
                 ViewModel = MefHost.FreeComponent<TestingChartsViewModel>();
 
                 ITesterChartViewManager testerChartViewManager = TesterChartViewManager;
-                DelegateCommand symbolQueue = new DelegateCommand(AddFavorites, AddinToken.AddinName);
+                DelegateCommand addFavoritesCommand = new DelegateCommand(AddFavorites, AddinToken.AddinName);
                 DelegateCommand methodTimeStack = new DelegateCommand(RemoveFavorites, AddinToken.AddinName);
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
                 // scopes and the publish callback.
-                TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, symbolQueue, methodTimeStack, instrumentsVm, SelectChart);
+                TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, addFavoritesCommand, methodTimeStack, instrumentsVm, SelectChart);
 
                 ViewModel.ChartMenu = new ChartMenuView(menuViewModel);
 
