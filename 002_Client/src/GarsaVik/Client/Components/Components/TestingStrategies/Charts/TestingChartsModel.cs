@@ -83,11 +83,11 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
 
                 ITesterChartViewManager testerChartViewManager = TesterChartViewManager;
                 DelegateCommand addFavoritesCommand = new DelegateCommand(AddFavorites, AddinToken.AddinName);
-                DelegateCommand methodTimeStack = new DelegateCommand(RemoveFavorites, AddinToken.AddinName);
+                DelegateCommand removeFavoritesCommand = new DelegateCommand(RemoveFavorites, AddinToken.AddinName);
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
                 // scopes and the publish callback.
-                TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, addFavoritesCommand, methodTimeStack, instrumentsVm, SelectChart);
+                TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, addFavoritesCommand, removeFavoritesCommand, instrumentsVm, SelectChart);
 
                 ViewModel.ChartMenu = new ChartMenuView(menuViewModel);
 
