@@ -86,7 +86,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Charts
                 DelegateCommand removeFavoritesCommand = new DelegateCommand(RemoveFavorites, AddinToken.AddinName);
                 IInstrumentsVm instrumentsVm = InstrumentsVm;
                 // The menu receives the injected chart manager and instruments, two window-queue
-                // scopes and the publish callback.
+                // scopes and the chart selection callback.
                 TestingChartMenuViewModel menuViewModel = new TestingChartMenuViewModel(testerChartViewManager, addFavoritesCommand, removeFavoritesCommand, instrumentsVm, SelectChart);
 
                 ViewModel.ChartMenu = new ChartMenuView(menuViewModel);
