@@ -376,7 +376,7 @@ namespace GarsaVik.Client.Components.ViewModels
             }
 
             // The window is shown modeless, and the save is handled in OnSignalWindowClosed. While
-            // _signalWindow is set, CreateSignalCanExecute and ResolveWindow do not open a second
+            // _signalWindow is set, CreateSignalCanExecute and OpenSignalEditor do not open a second
             // editor.
             var control = new SignalEditorView(_signalHelper);
             BaseWindowWrapper baseWindowWrapper = new BaseWindowWrapper
@@ -530,7 +530,7 @@ namespace GarsaVik.Client.Components.ViewModels
         /// A SignalVm context opens it for editing unless it is completed. Any other context opens
         /// a new-signal editor with defaults.
         /// </summary>
-        public void ResolveWindow(object dataContext)
+        public void OpenSignalEditor(object dataContext)
         {
             var item = dataContext as SignalVm;
             if (item != null)

@@ -37,7 +37,7 @@ namespace GarsaVik.Client.Components.Views
         {
             if (e.HitInfo.RowHandle >= 0 && e.ChangedButton == MouseButton.Left)
             {
-                _viewModel.ResolveWindow(SignalsGrid.GetRow(e.HitInfo.RowHandle));
+                _viewModel.OpenSignalEditor(SignalsGrid.GetRow(e.HitInfo.RowHandle));
             }
         }
 
