@@ -57,12 +57,12 @@ namespace GarsaVik.Client.Components.Models
                 ViewModel = MefHost.FreeComponent<T>();
                 // Загружаем доступное состояние
                 ViewModel.Layout = _layout;
-                ViewModel.PropertyChanged += SavePane;
+                ViewModel.PropertyChanged += RememberLayout;
                 return _control= new LogsView(ViewModel) ;
             }
         }
 
-        private void SavePane(object sender, PropertyChangedEventArgs e)
+        private void RememberLayout(object sender, PropertyChangedEventArgs e)
         {
             // Only one property name triggers the copy; every other change is ignored.
             if (e.PropertyName == global::Client.Components.AssistantManager.FreeDatabase(1262))
@@ -75,7 +75,7 @@ namespace GarsaVik.Client.Components.Models
         {
             // Detach the handler so the view model no longer holds a reference to this state once
             // the panel is hidden.
-            ViewModel.PropertyChanged -= SavePane;
+            ViewModel.PropertyChanged -= RememberLayout;
             base.OnDisposing();
         }
     }
