@@ -23,7 +23,7 @@ namespace Client.DataLayer
         {
         }
 
-        public void SplitAspect(Guid serviceId, PositionTrailingStop trailingStop)
+        public void InsertTrailingStop(Guid serviceId, PositionTrailingStop trailingStop)
         {
             var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
