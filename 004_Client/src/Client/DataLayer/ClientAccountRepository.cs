@@ -34,7 +34,7 @@ namespace Client.DataLayer
             }
         }
 
-        public void CloseContext(Guid serviceId, PositionTrailingStop trailingStop)
+        public void DeleteTrailingStop(Guid serviceId, PositionTrailingStop trailingStop)
         {
             var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
