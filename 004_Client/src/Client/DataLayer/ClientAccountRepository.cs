@@ -45,7 +45,7 @@ namespace Client.DataLayer
             }
         }
 
-        public void QuotePackage(Guid serviceId, PositionTrailingStop trailingStop)
+        public void UpdateTrailingStop(Guid serviceId, PositionTrailingStop trailingStop)
         {
             var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
