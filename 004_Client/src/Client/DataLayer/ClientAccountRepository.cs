@@ -56,7 +56,7 @@ namespace Client.DataLayer
             }
         }
 
-        public PositionTrailingStop[] ReplaceTextFile(Guid serviceId)
+        public PositionTrailingStop[] GetTrailingStops(Guid serviceId)
         {
             IEnumerable<TrailingStopDTO> definitions;
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
