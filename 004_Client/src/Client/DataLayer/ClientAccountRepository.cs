@@ -227,7 +227,7 @@ namespace Client.DataLayer
                 }
             });
 
-        public Task<MoneyTransferLog[]> ExitMenu(Guid serviceId)
+        public Task<MoneyTransferLog[]> GetMoneyTransferLogs(Guid serviceId)
             => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 var results = new List<MoneyTransferLog>();
