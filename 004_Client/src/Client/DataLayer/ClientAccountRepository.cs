@@ -242,7 +242,7 @@ namespace Client.DataLayer
                 return results.ToArray();
             });
 
-        public Task IncreasePage(Guid serviceId, IEnumerable<MoneyTransferLog> logs)
+        public Task SaveMoneyTransferLogs(Guid serviceId, IEnumerable<MoneyTransferLog> logs)
         => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
         {
             var command = MoneyTransferLogQueryFactory.ClearSymbol();
