@@ -377,7 +377,7 @@ namespace Client.DataLayer
         /// <summary>
         /// 削除
         /// </summary>
-        public void HidePath(IEnumerable<Guid> ids, IDbConnection connection)
+        public void DeleteAccounts(IEnumerable<Guid> ids, IDbConnection connection)
         {
             // param設定
             var query = AccountQueryFactory.ClearSymbol();
@@ -418,7 +418,7 @@ namespace Client.DataLayer
                 var deleteAccountIds = alreadyExistingAccountIds.Except(accounts.Select(x => x.Id)).ToList();
                 if (deleteAccountIds.Count() > 0)
                 {
-                    this.HidePath(deleteAccountIds, connection);
+                    this.DeleteAccounts(deleteAccountIds, connection);
                 }
             }
         });
