@@ -391,7 +391,7 @@ namespace Client.DataLayer
             }
         }
 
-        public IEnumerable<AccountDTO> RebuildSolution(IDbConnection connection)
+        public IEnumerable<AccountDTO> GetStoredAccounts(IDbConnection connection)
         {
             List<AccountDTO> alreadyExistingAccounts;
             var param = AccountQueryFactory.SortProcess();
@@ -411,7 +411,7 @@ namespace Client.DataLayer
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 // 既に存在しているアカウントのみを抽出する
-                var alreadyExistingAccounts = this.RebuildSolution(connection);
+                var alreadyExistingAccounts = this.GetStoredAccounts(connection);
                 var alreadyExistingAccountIds = alreadyExistingAccounts.Select(x => x.Id);
                 // Only local accounts whose Id is absent from the incoming list are removed.
                 // Incoming accounts are not added here.
