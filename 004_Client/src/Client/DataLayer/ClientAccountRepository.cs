@@ -205,7 +205,7 @@ namespace Client.DataLayer
         /// <summary>
         /// Update内部処理
         /// </summary>
-        public Task PublishXmlFile(Guid serviceId, long timestamp)
+        public Task SavePositionsTimestamp(Guid serviceId, long timestamp)
             => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
