@@ -70,7 +70,7 @@ namespace Client.DataLayer
                 .ToArray();
         }
 
-        public Task<ClientPosition[]> PublishBookmark(Guid serviceId, int n, int size, string orderBy, string sortOrder, Action<ClientPosition[], Guid, bool> forceLogin = null)
+        public Task<ClientPosition[]> GetPositionsPage(Guid serviceId, int n, int size, string orderBy, string sortOrder, Action<ClientPosition[], Guid, bool> forceLogin = null)
             => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 var results = new List<ClientPosition>();
