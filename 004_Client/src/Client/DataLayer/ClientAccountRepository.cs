@@ -140,7 +140,7 @@ namespace Client.DataLayer
             return results;
         }
 
-        public Task ListToolbox(Guid serviceId, IEnumerable<ClientPosition> updated)
+        public Task SavePositions(Guid serviceId, IEnumerable<ClientPosition> updated)
             => TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), () =>
             {
                 // This lock serialises position writes with the account sync below, since both may
