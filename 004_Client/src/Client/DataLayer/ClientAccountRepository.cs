@@ -444,7 +444,7 @@ namespace Client.DataLayer
         /// <summary>
         /// ポジションの一括アップロード
         /// </summary>
-        public static void TestStream(string connectionString, string tableName, IList<ClientPosition> alreadyExistingTrailings)
+        public static void BulkUploadPositions(string connectionString, string tableName, IList<ClientPosition> alreadyExistingTrailings)
         {
             using (SqlBulkCopy bulkCopy = new SqlBulkCopy(connectionString))
             {
