@@ -211,7 +211,7 @@ namespace Client.DataLayer
                 using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
                 {
                     // 保存済みタイムスタンプの取得
-                    var ts = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
+                    var ts = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
                     if (ts != null)
                     {
                         var currentTimestamp = MenuItemStackTreeNodeEditor.FreeDatabase(ts);
@@ -294,7 +294,7 @@ namespace Client.DataLayer
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
                 // ポジションのタイムスタンプ取得
-                var ts = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
+                var ts = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, connection);
                 long posTimestamp;
                 if (ts == null)
                 {
@@ -320,7 +320,7 @@ namespace Client.DataLayer
                     posTimestamp = MenuItemStackTreeNodeEditor.FreeDatabase(ts);
                 }
                 // 入出金履歴のタイムスタンプ取得
-                ts = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, connection);
+                ts = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, connection);
                 long trailTimestamp;
                 if (ts == null)
                 {

@@ -46,14 +46,14 @@ namespace Client.DataLayer
 		{
 		}
 
-		private static string InsertMenuItem(string name, IDbConnectionFactory options)
+		private static string GetSetting(string name, IDbConnectionFactory options)
 		{
 			// Opens a client database connection for this read and releases it in the finally
 			// block, even when the read throws.
 			IDbConnection connection = options.ReduceAssistant(DataBaseType.Client);
 			try
 			{
-				return UserSettingsRepository.InsertMenuItem(name, connection);
+				return UserSettingsRepository.GetSetting(name, connection);
 			}
 			finally
 			{
@@ -68,7 +68,7 @@ namespace Client.DataLayer
 		/// Returns a value only when exactly one row matches. Zero rows or duplicate rows both give
 		/// null.
 		/// </summary>
-		internal static string InsertMenuItem(string name, IDbConnection connection)
+		internal static string GetSetting(string name, IDbConnection connection)
 		{
 			GetSettingQuery query = SettingsQueryFactory.PublishProject();
 			List<string> values = Enumerable.ToList<string>(SqlQueryExtensions.FreeDatabase<string>(connection, query.FreeComponent(name), null, true, default(int?), default(CommandType?)));
@@ -176,7 +176,7 @@ namespace Client.DataLayer
 		public long DisconnectFunction(PriceType priceType)
 		{
 			string key = (priceType == PriceType.Bid) ? PackageEditorTreeNodeEditor.FreeDatabase(10065) : PackageEditorTreeNodeEditor.FreeDatabase(10024);
-			string stored = UserSettingsRepository.InsertMenuItem(key, this.versionList);
+			string stored = UserSettingsRepository.GetSetting(key, this.versionList);
 			if (stored == null)
 			{
 				return -1L;
@@ -210,7 +210,7 @@ namespace Client.DataLayer
 			get
 			{
 				// A missing trade account gives Guid.Empty.
-				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10106), this.versionList);
+				string stored = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10106), this.versionList);
 				if (stored != null)
 				{
 					return CommandTreeNodeEditor.FreeDatabase(stored);
@@ -229,7 +229,7 @@ namespace Client.DataLayer
 		/// </summary>
 		private bool ReadFlagOrStoreDefault()
 		{
-			string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10131), this.versionList);
+			string stored = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10131), this.versionList);
 			if (stored == null)
 			{
 				string key = PackageEditorTreeNodeEditor.FreeDatabase(10131);
@@ -259,7 +259,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10152), this.versionList);
+				string stored = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10152), this.versionList);
 				string path = stored;
 				if (stored == null)
 				{
@@ -279,7 +279,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				return UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10232), this.versionList);
+				return UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10232), this.versionList);
 			}
 			set
 			{
@@ -291,7 +291,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				return UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10279), this.versionList);
+				return UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10279), this.versionList);
 			}
 			set
 			{
@@ -304,7 +304,7 @@ namespace Client.DataLayer
 			get
 			{
 				// A missing flag falls back to a fixed default string before it is parsed.
-				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10304), this.versionList);
+				string stored = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10304), this.versionList);
 				if (stored == null)
 				{
 					stored = PackageEditorTreeNodeEditor.FreeDatabase(10343);
@@ -321,7 +321,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10352), this.versionList);
+				string stored = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10352), this.versionList);
 				if (stored == null)
 				{
 					stored = PackageEditorTreeNodeEditor.FreeDatabase(10343);
@@ -338,7 +338,7 @@ namespace Client.DataLayer
 		{
 			get
 			{
-				string stored = UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10385), this.versionList);
+				string stored = UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10385), this.versionList);
 				if (stored == null)
 				{
 					// This flag has its own default string, separate from the two flags above.
@@ -358,7 +358,7 @@ namespace Client.DataLayer
 			{
 				// A missing setting gives a new empty list, while unreadable XML gives null, so
 				// callers must handle both.
-				return UserSettingsRepository.DeserializeIndicators(UserSettingsRepository.InsertMenuItem(PackageEditorTreeNodeEditor.FreeDatabase(10449), this.versionList));
+				return UserSettingsRepository.DeserializeIndicators(UserSettingsRepository.GetSetting(PackageEditorTreeNodeEditor.FreeDatabase(10449), this.versionList));
 			}
 			set
 			{
@@ -370,7 +370,7 @@ namespace Client.DataLayer
 		public bool ListComponent(Guid id)
 		{
 			// The key is built per id from a format string, so each id gets its own row.
-			string stored = UserSettingsRepository.InsertMenuItem(OutlineAttributeTreeNodeEditor.FreeDatabase(PackageEditorTreeNodeEditor.FreeDatabase(10486), (object)id), this.versionList);
+			string stored = UserSettingsRepository.GetSetting(OutlineAttributeTreeNodeEditor.FreeDatabase(PackageEditorTreeNodeEditor.FreeDatabase(10486), (object)id), this.versionList);
 			if (stored == null)
 			{
 				return false;
