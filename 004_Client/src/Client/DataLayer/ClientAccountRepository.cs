@@ -223,7 +223,7 @@ namespace Client.DataLayer
                         }
                     }
                     // タイムスタンプの保存
-                    UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, DeploymentInvokerTreeNodeEditor.FreeDatabase(ref timestamp), connection);
+                    UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, DeploymentInvokerTreeNodeEditor.FreeDatabase(ref timestamp), connection);
                 }
             });
 
@@ -258,7 +258,7 @@ namespace Client.DataLayer
                     var collection = logs as IList<MoneyTransferLog> ?? logs.ToList();
                     // タイムスタンプの保存
                     var timestamp = TimestampTokens.FreeDatabase(TimestampTokens.ClearSymbol(collection));
-                    UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, timestamp.ToString(), connection);
+                    UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, timestamp.ToString(), connection);
                     foreach (var frame in collection)
                     {
                         // 組み立て
@@ -308,7 +308,7 @@ namespace Client.DataLayer
                     {
                         posTimestamp = timestamp.Value;
                         // タイムスタンプの保存
-                        UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref posTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
+                        UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(21621) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref posTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
                     }
                     else
                     {
@@ -332,7 +332,7 @@ namespace Client.DataLayer
                     {
                         trailTimestamp = timestamp.Value;
                         // タイムスタンプの保存
-                        UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref trailTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
+                        UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(21654) + serviceId, PaneStackTreeNodeEditor.FreeDatabase(ref trailTimestamp, DirectoryListTreeNodeEditor.FreeDatabase()), connection);
                     }
                     else
                     {

@@ -83,7 +83,7 @@ namespace Client.DataLayer
 		/// Queued without waiting, so the caller can't see when the write finishes or whether it
 		/// fails.
 		/// </summary>
-		private static void SaveQueue(string name, string value, IDbConnectionFactory options)
+		private static void SaveSetting(string name, string value, IDbConnectionFactory options)
 		{
 			UserSettingsRepository.SaveSettingWork work = new UserSettingsRepository.SaveSettingWork();
 			work.name = name;
@@ -96,7 +96,7 @@ namespace Client.DataLayer
 		/// Upsert: the update runs first, and the insert runs only when the update touched no rows,
 		/// so a name is not added twice.
 		/// </summary>
-		internal static void SaveQueue(string name, string value, IDbConnection connection)
+		internal static void SaveSetting(string name, string value, IDbConnection connection)
 		{
 			UpdateSettingQuery update = SettingsQueryFactory.SearchStream();
 			int affected = SqlQueryExtensions.ClearSymbol(connection, update.FreeDatabase(name, value), null, true, default(int?), default(CommandType?));
@@ -219,7 +219,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10106), value.ToString(), this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10106), value.ToString(), this.versionList);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace Client.DataLayer
 			{
 				string key = PackageEditorTreeNodeEditor.FreeDatabase(10131);
 				bool defaultValue = false;
-				UserSettingsRepository.SaveQueue(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref defaultValue), this.versionList);
+				UserSettingsRepository.SaveSetting(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref defaultValue), this.versionList);
 			}
 			if (!ProjectListTreeNodeEditor.FreeDatabase(stored))
 			{
@@ -251,7 +251,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10131), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10131), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -271,7 +271,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10152), value, this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10152), value, this.versionList);
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10232), value, this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10232), value, this.versionList);
 			}
 		}
 
@@ -295,7 +295,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10279), value, this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10279), value, this.versionList);
 			}
 		}
 
@@ -313,7 +313,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10304), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10304), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -330,7 +330,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10352), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10352), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -348,7 +348,7 @@ namespace Client.DataLayer
 			}
 			set
 			{
-				UserSettingsRepository.SaveQueue(PackageEditorTreeNodeEditor.FreeDatabase(10385), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
+				UserSettingsRepository.SaveSetting(PackageEditorTreeNodeEditor.FreeDatabase(10385), ConditionSerializerTreeNodeEditor.FreeDatabase(ref value), this.versionList);
 			}
 		}
 
@@ -482,7 +482,7 @@ namespace Client.DataLayer
 				IDbConnection connection = options.ReduceAssistant(DataBaseType.Client);
 				try
 				{
-					UserSettingsRepository.SaveQueue(name, value, connection);
+					UserSettingsRepository.SaveSetting(name, value, connection);
 				}
 				finally
 				{
@@ -546,7 +546,7 @@ namespace Client.DataLayer
 			{
 				// The timestamp is formatted with an explicit culture so DisconnectFunction can
 				// parse it back on any locale.
-				UserSettingsRepository.SaveQueue(key, PaneStackTreeNodeEditor.FreeDatabase(ref timestamp, DirectoryListTreeNodeEditor.FreeDatabase()), owner.versionList);
+				UserSettingsRepository.SaveSetting(key, PaneStackTreeNodeEditor.FreeDatabase(ref timestamp, DirectoryListTreeNodeEditor.FreeDatabase()), owner.versionList);
 			}
 		}
 
@@ -564,7 +564,7 @@ namespace Client.DataLayer
 			{
 				string key = OutlineAttributeTreeNodeEditor.FreeDatabase(PackageEditorTreeNodeEditor.FreeDatabase(10486), (object)id);
 				bool flag = true;
-				UserSettingsRepository.SaveQueue(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref flag), owner.versionList);
+				UserSettingsRepository.SaveSetting(key, ConditionSerializerTreeNodeEditor.FreeDatabase(ref flag), owner.versionList);
 			}
 		}
 	}
