@@ -111,7 +111,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Same queued upsert, but it goes through ViewCondition so a long value is bound as NText.
 		/// </summary>
-		internal static void ClearOutline(string name, string value, IDbConnectionFactory options)
+		internal static void SaveTextSetting(string name, string value, IDbConnectionFactory options)
 		{
 			UserSettingsRepository.SaveTextSettingWork work = new UserSettingsRepository.SaveTextSettingWork();
 			work.name = name;
@@ -363,7 +363,7 @@ namespace Client.DataLayer
 			set
 			{
 				// On a serialization failure, an empty string is stored in place of the list.
-				UserSettingsRepository.ClearOutline(PackageEditorTreeNodeEditor.FreeDatabase(10449), UserSettingsRepository.SerializeIndicators(value), this.versionList);
+				UserSettingsRepository.SaveTextSetting(PackageEditorTreeNodeEditor.FreeDatabase(10449), UserSettingsRepository.SerializeIndicators(value), this.versionList);
 			}
 		}
 
