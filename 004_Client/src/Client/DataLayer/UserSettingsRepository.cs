@@ -120,7 +120,7 @@ namespace Client.DataLayer
 			Model.TaskContinuations.SortProcess(ImageScopeTreeNodeEditor.FreeDatabase(), new Action(work.Run));
 		}
 
-		internal static int SplitTextFile(string name, string value, IDbConnection connection)
+		internal static int UpdateTextSetting(string name, string value, IDbConnection connection)
 		{
 			return UserSettingsRepository.ViewCondition(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(9383));
 		}
@@ -511,7 +511,7 @@ namespace Client.DataLayer
 				IDbConnection connection = options.ReduceAssistant(DataBaseType.Client);
 				try
 				{
-					int affected = UserSettingsRepository.SplitTextFile(name, value, connection);
+					int affected = UserSettingsRepository.UpdateTextSetting(name, value, connection);
 					if (affected != 0)
 					{
 						return;
