@@ -109,7 +109,7 @@ namespace Client.DataLayer
 		}
 
 		/// <summary>
-		/// Same queued upsert, but it goes through ViewCondition so a long value is bound as NText.
+		/// Same queued upsert, but it goes through ExecuteTextSettingCommand so a long value is bound as NText.
 		/// </summary>
 		internal static void SaveTextSetting(string name, string value, IDbConnectionFactory options)
 		{
@@ -122,14 +122,14 @@ namespace Client.DataLayer
 
 		internal static int UpdateTextSetting(string name, string value, IDbConnection connection)
 		{
-			return UserSettingsRepository.ViewCondition(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(9383));
+			return UserSettingsRepository.ExecuteTextSettingCommand(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(9383));
 		}
 
 		/// <summary>
 		/// Name is bound as NVarChar and value as NText; the statement has to use these two
 		/// parameter names. Returns the number of affected rows.
 		/// </summary>
-		internal static int ViewCondition(string name, string value, IDbConnection connection, string commandText)
+		internal static int ExecuteTextSettingCommand(string name, string value, IDbConnection connection, string commandText)
 		{
 			SqlCeParameter nameParameter = ComponentEditorTreeNodeEditor.FreeDatabase(PackageEditorTreeNodeEditor.FreeDatabase(9996), SqlDbType.NVarChar);
 			FileResolverTreeNodeEditor.FreeDatabase(nameParameter, name);
@@ -518,7 +518,7 @@ namespace Client.DataLayer
 					}
 					// The insert runs only when the update matched no row, which keeps names
 					// unique.
-					UserSettingsRepository.ViewCondition(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(14293));
+					UserSettingsRepository.ExecuteTextSettingCommand(name, value, connection, PackageEditorTreeNodeEditor.FreeDatabase(14293));
 				}
 				finally
 				{
