@@ -15,9 +15,9 @@ namespace Client.DataLayer
 		{
 		}
 
-		public static Emulator SortProcess()
+		public static PositionPageQueries SortProcess()
 		{
-			return new Emulator();
+			return new PositionPageQueries();
 		}
 
 		public static XmlFileType ShowResource()

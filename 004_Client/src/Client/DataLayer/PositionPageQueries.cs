@@ -6,9 +6,9 @@ using GarsaVik.Client.DataLayer.DTO;
 
 namespace Client.DataLayer
 {
-	internal sealed class Emulator
+	internal sealed class PositionPageQueries
 	{
-		public Emulator()
+		public PositionPageQueries()
 		{
 		}
 
