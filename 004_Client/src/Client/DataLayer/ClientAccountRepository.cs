@@ -103,7 +103,7 @@ namespace Client.DataLayer
                                 // The callback receives each flushed batch with isLast false. The
                                 // same positions also go into results, so the returned array is
                                 // the union of all batches.
-                                results.AddRange(CleanActivator(forceLogin, dictionary, serviceId, false));
+                                results.AddRange(ConvertPositions(forceLogin, dictionary, serviceId, false));
                                 BuilderOptionsTreeNodeEditor.FreeDatabase(dictionary);
                             }
                             p = ps;
@@ -120,7 +120,7 @@ namespace Client.DataLayer
                     }, param.QueryParams, null, true, PackageEditorTreeNodeEditor.FreeDatabase(21616), null, null);
                 }
                 // 残りの変換
-                results.AddRange(CleanActivator(forceLogin, dictionary, serviceId, true));
+                results.AddRange(ConvertPositions(forceLogin, dictionary, serviceId, true));
                 // コレクションの返却
                 return results.ToArray();
             });
@@ -131,7 +131,7 @@ namespace Client.DataLayer
         /// <param name="forceLogin"></param>
         /// <param name="dictionary">Key: PositionDTO.Id</param>
         /// <returns></returns>
-        private static IEnumerable<ClientPosition> CleanActivator(Action<ClientPosition[], Guid, bool> forceLogin, Dictionary<Guid, PositionDTO> dictionary, Guid serviceId, bool isLast)
+        private static IEnumerable<ClientPosition> ConvertPositions(Action<ClientPosition[], Guid, bool> forceLogin, Dictionary<Guid, PositionDTO> dictionary, Guid serviceId, bool isLast)
         {
             // The batch follows the dictionary's value order, which is not guaranteed to match the
             // query's orderBy.
