@@ -29,12 +29,12 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Opens its own connection and always disposes it, even when the lookup throws.
 		/// </summary>
-		public Guid UpdateDirectory(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
+		public Guid GetBarSeriesId(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
 			var connection = this.versionList.ReduceAssistant(DataBaseType.Base);
 			try
 			{
-				return UpdateDirectory(instrumentId, barAggregation, marketSide, connection);
+				return GetBarSeriesId(instrumentId, barAggregation, marketSide, connection);
 			}
 			finally
 			{
@@ -45,7 +45,7 @@ namespace Client.DataLayer
 			}
 		}
 
-		private Guid UpdateDirectory(Guid instrumentId, PeriodType barAggregation, PriceType marketSide, IDbConnection connection)
+		private Guid GetBarSeriesId(Guid instrumentId, PeriodType barAggregation, PriceType marketSide, IDbConnection connection)
 		{
 			var query = BarQueryFactory.CloseDrive();
 			List<Guid> ids = connection.FreeDatabase<Guid>(query.FreeComponent(instrumentId, barAggregation, marketSide), null, true, null, null).ToList();
@@ -83,7 +83,7 @@ namespace Client.DataLayer
 			{
 				using (var connection = this.versionList.ReduceAssistant(DataBaseType.Base))
 				{
-					var id = UpdateDirectory(instrumentId, barAggregation, marketSide, connection);
+					var id = GetBarSeriesId(instrumentId, barAggregation, marketSide, connection);
 					if (id != Guid.Empty)
 					{
 						Log.Warn(string.Format("Deleting bars by Instrument ID: {0} BarAggregation: {1}", instrumentId, barAggregation));
