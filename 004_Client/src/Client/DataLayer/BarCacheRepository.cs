@@ -77,7 +77,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Runs under syncRoot, so it never overlaps ProcessPage on this instance.
 		/// </summary>
-		public Guid RemoveServer(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
+		public Guid DeleteBarSeries(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
 			lock (syncRoot)
 			{
