@@ -104,7 +104,7 @@ namespace Client.DataLayer
 		/// Runs on the instance scheduler; any exception is logged and the task yields 0 rather
 		/// than faulting.
 		/// </summary>
-		public Task<Int32> PrintFunction(Guid instrumentId, IEnumerable<Bar> bars)
+		public Task<Int32> InsertBars(Guid instrumentId, IEnumerable<Bar> bars)
 		{
 			return Task.Factory.StartNew(new Func<int>(delegate
 			{
