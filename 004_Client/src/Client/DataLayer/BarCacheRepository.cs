@@ -75,7 +75,7 @@ namespace Client.DataLayer
 		}
 
 		/// <summary>
-		/// Runs under syncRoot, so it never overlaps ProcessPage on this instance.
+		/// Runs under syncRoot, so it never overlaps GetBarsInRange on this instance.
 		/// </summary>
 		public Guid DeleteBarSeries(Guid instrumentId, PeriodType barAggregation, PriceType marketSide)
 		{
@@ -133,7 +133,7 @@ namespace Client.DataLayer
 		/// keepConnection leaves the connection cached for the next call under the same lock;
 		/// passing false closes it after the read.
 		/// </summary>
-		public IList<Bar> ProcessPage(Guid instrumentId, DateTime from, DateTime to, bool keepConnection = false)
+		public IList<Bar> GetBarsInRange(Guid instrumentId, DateTime from, DateTime to, bool keepConnection = false)
 		{
 			lock (syncRoot)
 			{
