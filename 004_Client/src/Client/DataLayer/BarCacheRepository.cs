@@ -157,7 +157,7 @@ namespace Client.DataLayer
 			}
 		}
 
-		public Task EditClient(Guid instrumentId, DateTime from, DateTime to)
+		public Task DeleteBarsInRange(Guid instrumentId, DateTime from, DateTime to)
 		{
 			// Failures are logged and swallowed, so the task always completes successfully.
 			return Task.Factory.StartNew(delegate
