@@ -36,7 +36,7 @@ namespace Client.DataLayer
         /// Upserts into the base database first, then into the client database. The result is the
         /// number of rows inserted into the client database, and the base count is dropped.
         /// </summary>
-        public Task<int> ExitAssembly(IEnumerable<Instrument> versionList)
+        public Task<int> SaveInstruments(IEnumerable<Instrument> versionList)
         {
             Task<int> task;
             PartitionContext context = new PartitionContext();
@@ -52,7 +52,7 @@ namespace Client.DataLayer
         /// only switched on, not rewritten. Returns the inserted count. Any failure rolls back
         /// every add-in in this database and is rethrown as ClientDbException.
         /// </summary>
-        private int ExitAssembly(IEnumerable<Instrument> versionList, DataBaseType previousOutput)
+        private int SaveInstruments(IEnumerable<Instrument> versionList, DataBaseType previousOutput)
         {
             int affected = 0;
             InsertInstrumentQuery insertQueries = InstrumentQueryFactory.UnregisterWindow();
@@ -236,8 +236,8 @@ namespace Client.DataLayer
             /// </summary>
             public int ClearSymbol()
             {
-                versionList.ExitAssembly(previousOutput, DataBaseType.Base);
-                return versionList.ExitAssembly(previousOutput, DataBaseType.Client);
+                versionList.SaveInstruments(previousOutput, DataBaseType.Base);
+                return versionList.SaveInstruments(previousOutput, DataBaseType.Client);
             }
         }
 
