@@ -47,7 +47,7 @@ namespace Client.DataLayer
         }
 
         /// <summary>
-        /// For each add-in, the switch query used by HideAssembly runs first with the flag set, and
+        /// For each add-in, the switch query used by SetInstrumentsFollowed runs first with the flag set, and
         /// the add-in is inserted only when that touches no row. An existing record is therefore
         /// only switched on, not rewritten. Returns the inserted count. Any failure rolls back
         /// every add-in in this database and is rethrown as ClientDbException.
@@ -92,7 +92,7 @@ namespace Client.DataLayer
         /// Switches the client database first, then the base database, and returns the base count.
         /// If the base step throws, the client changes are already committed.
         /// </summary>
-        public Task<int> HideAssembly(IEnumerable<Instrument> versionList, bool previousOutput)
+        public Task<int> SetInstrumentsFollowed(IEnumerable<Instrument> versionList, bool previousOutput)
         {
             Task<int> task;
             FunctionInfo context = new FunctionInfo();
@@ -107,7 +107,7 @@ namespace Client.DataLayer
         /// The count is the number of add-ins processed, not rows changed, so an Id with no row
         /// still adds one. All switches in one database commit together or roll back together.
         /// </summary>
-        public int HideAssembly(IEnumerable<Instrument> versionList, bool previousOutput, DataBaseType logDisposed)
+        public int SetInstrumentsFollowed(IEnumerable<Instrument> versionList, bool previousOutput, DataBaseType logDisposed)
         {
             int count = 0;
             using (IDbConnection connection = this.versionList.ReduceAssistant(logDisposed))
@@ -254,8 +254,8 @@ namespace Client.DataLayer
 
             public int SortProcess()
             {
-                versionList.HideAssembly(previousOutput, logDisposed, DataBaseType.Client);
-                return versionList.HideAssembly(previousOutput, logDisposed, DataBaseType.Base);
+                versionList.SetInstrumentsFollowed(previousOutput, logDisposed, DataBaseType.Client);
+                return versionList.SetInstrumentsFollowed(previousOutput, logDisposed, DataBaseType.Base);
             }
         }
 
