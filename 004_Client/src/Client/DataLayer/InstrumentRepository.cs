@@ -164,7 +164,7 @@ namespace Client.DataLayer
         /// <summary>
         /// Loads from the client database only.
         /// </summary>
-        public Task<Instrument[]> ClearAssembly()
+        public Task<Instrument[]> GetAllInstruments()
         {
             Task<Instrument[]> task = InventoryOptions.RunAsync<Instrument[]>(CancellationToken.None, new Func<Instrument[]>(JoinAddin));
             return task;
