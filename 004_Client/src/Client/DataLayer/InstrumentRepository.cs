@@ -166,7 +166,7 @@ namespace Client.DataLayer
         /// </summary>
         public Task<Instrument[]> GetAllInstruments()
         {
-            Task<Instrument[]> task = InventoryOptions.RunAsync<Instrument[]>(CancellationToken.None, new Func<Instrument[]>(JoinAddin));
+            Task<Instrument[]> task = InventoryOptions.RunAsync<Instrument[]>(CancellationToken.None, new Func<Instrument[]>(LoadInstruments));
             return task;
         }
 
@@ -203,7 +203,7 @@ namespace Client.DataLayer
         /// <summary>
         /// The result keeps the query's order, and an empty table gives an empty array.
         /// </summary>
-        private Instrument[] JoinAddin()
+        private Instrument[] LoadInstruments()
         {
             using (IDbConnection connection = versionList.ReduceAssistant(DataBaseType.Client))
             {
