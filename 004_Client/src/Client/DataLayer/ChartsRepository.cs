@@ -107,7 +107,7 @@ namespace Client.DataLayer
 		/// Returns the first value of the count query for the chart; zero means no row exists yet.
 		/// The lock serialises this read with the tool update-or-insert.
 		/// </summary>
-		public int EnableStore(IDbConnection connection, Guid chartId)
+		public int CountChartRows(IDbConnection connection, Guid chartId)
 		{
             var queries = ChartQueryFactory.FreeComponent();
 
@@ -133,7 +133,7 @@ namespace Client.DataLayer
 							// The count is taken without holding the lock over the write, so two
 							// saves of the same new chart running at once can both choose the
 							// insert query.
-							var amount = EnableStore(connection, chart.Id);
+							var amount = CountChartRows(connection, chart.Id);
 
                             var query = amount == 0 ? PackageEditorTreeNodeEditor.FreeDatabase(19700) : PackageEditorTreeNodeEditor.FreeDatabase(19360);
 
