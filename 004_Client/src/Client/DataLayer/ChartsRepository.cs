@@ -120,7 +120,7 @@ namespace Client.DataLayer
         /// Saves the chart state as one row, inserting when none exists and updating otherwise. A
         /// chart with an empty instrument id is never written and the task returns 0.
         /// </summary>
-        public Task<int> CleanSymbol(IChart chart)
+        public Task<int> SaveChartState(IChart chart)
 		{
             return TaskContinuations.SortProcess<int>(
 				ImageScopeTreeNodeEditor.FreeDatabase(),
@@ -199,7 +199,7 @@ namespace Client.DataLayer
                 if(cachedChart != chart)
                 {
                     // The returned task is not awaited; a failed save is not seen here.
-                    CleanSymbol(cachedChart);
+                    SaveChartState(cachedChart);
                 }
             }
 
@@ -216,7 +216,7 @@ namespace Client.DataLayer
         {
             if (cachedChart != null)
             {
-                CleanSymbol(cachedChart);
+                SaveChartState(cachedChart);
                 cachedChart = null;
             }
 
