@@ -34,7 +34,7 @@ namespace Client.DataLayer
         /// points, the record is read again in the old format; if that also has no points, null is
         /// returned and the caller gets no tool.
         /// </summary>
-        public static IChartTool SplitAddin(this ChartToolDTO toolDto, Guid chartId, IChartsRepository chartToolManager)
+        public static IChartTool ToChartTool(this ChartToolDTO toolDto, Guid chartId, IChartsRepository chartToolManager)
         {
             ChartToolState stateOld = DeserializeState(toolDto.Data);
             if (stateOld.Points == null || stateOld.Points.Length == 0)
@@ -58,7 +58,7 @@ namespace Client.DataLayer
                     Order = toolDto.Order,
                     TypeName = type.ToString(),
                 };
-                var chartTool = dto.SplitAddin(chartId, chartToolManager);
+                var chartTool = dto.ToChartTool(chartId, chartToolManager);
                 // The tool built from the upgraded record is handed to SaveChartTool. The method
                 // then goes on to build and return a second tool from stateOld.
                 chartToolManager.SaveChartTool(chartId, chartTool);
@@ -69,7 +69,7 @@ namespace Client.DataLayer
 
         /// <summary>
         /// Writes a tool to its stored record. The type is saved by enum name, which is the form
-        /// SplitAddin parses back.
+        /// ToChartTool parses back.
         /// </summary>
         public static ChartToolDTO ConnectBookmark(this IChartTool tool)
         {
@@ -112,7 +112,7 @@ namespace Client.DataLayer
 
         /// <summary>
         /// Any exception, including a record in another format, gives an empty state with null
-        /// Points. SplitAddin takes that as the signal to try the old format.
+        /// Points. ToChartTool takes that as the signal to try the old format.
         /// </summary>
         private static ChartToolState DeserializeState(string xml)
         {

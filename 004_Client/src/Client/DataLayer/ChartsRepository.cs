@@ -87,7 +87,7 @@ namespace Client.DataLayer
             {
                 // Rows for which no tool is produced are skipped, so the result can hold fewer
                 // tools than rows.
-                var tool = ChartToolMapper.SplitAddin(dto, chartId, this);
+                var tool = ChartToolMapper.ToChartTool(dto, chartId, this);
                 if (tool != null)
                     ImageQueueTreeNodeEditor.FreeDatabase(result, tool);
             }
