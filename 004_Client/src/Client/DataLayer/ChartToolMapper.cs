@@ -71,7 +71,7 @@ namespace Client.DataLayer
         /// Writes a tool to its stored record. The type is saved by enum name, which is the form
         /// ToChartTool parses back.
         /// </summary>
-        public static ChartToolDTO ConnectBookmark(this IChartTool tool)
+        public static ChartToolDTO ToChartToolDto(this IChartTool tool)
         {
             var state = tool.GetState();
             string data = SerializeState(state);

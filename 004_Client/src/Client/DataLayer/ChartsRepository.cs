@@ -262,7 +262,7 @@ namespace Client.DataLayer
                     var updateQueries = ChartToolQueryFactory.ClearSymbol();
                     lock (syncRoot)
 					{
-						var dto = ChartToolMapper.ConnectBookmark(tool);
+						var dto = ChartToolMapper.ToChartToolDto(tool);
 						// Update is tried first; only when it touches no row is the tool inserted.
 						// The lock keeps two saves of the same tool from both inserting. Returns 0
 						// when the update succeeded, else the insert count.
