@@ -18,7 +18,7 @@ namespace Client.DataLayer
 
 		/// <summary>
 		/// Registers each repository against its interface type at construction, before any
-		/// SplitAddin request.
+		/// CreateRepository request.
 		/// </summary>
 		private void ConnectBookmark(IDbConnectionFactory options)
 		{
@@ -33,7 +33,7 @@ namespace Client.DataLayer
 		/// Only IBarCacheRepository is built on demand; every other requested type yields
 		/// default, which is null for reference types.
 		/// </summary>
-		protected override TService SplitAddin<TService, TImplementation>()
+		protected override TService CreateRepository<TService, TImplementation>()
 		{
 			var type = typeof(TService);
 			if (type == typeof(IBarCacheRepository))

@@ -13,7 +13,7 @@ namespace Client.DataLayer
     {
         protected readonly IDbConnectionFactory previousOutput;
         protected readonly IEventManager logDisposed;
-        protected abstract TProvider SplitAddin<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
+        protected abstract TProvider CreateRepository<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
 
         protected RepositoryFactoryBase(IDbConnectionFactory deviceOptions, IEventManager memorySet)
         {
@@ -24,7 +24,7 @@ namespace Client.DataLayer
         /// <summary>
         /// This is a double-checked lookup. A cached provider is returned from a short check under the lock.
         /// On a miss the cache is checked again under the lock, so only one thread at a time
-        /// reaches SplitAddin.
+        /// reaches CreateRepository.
         /// </summary>
         public TProvider ShowResource<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot
         {
@@ -47,9 +47,9 @@ namespace Client.DataLayer
                 {
                     return versionList[providerType] as TProvider;
                 }
-                // The result of SplitAddin is returned as is. This method itself adds nothing to
+                // The result of CreateRepository is returned as is. This method itself adds nothing to
                 // versionList.
-                return SplitAddin<TProvider, TInstrument>();
+                return CreateRepository<TProvider, TInstrument>();
             }
             finally
             {
