@@ -13,14 +13,14 @@ namespace Client.DataLayer
 		public DataLayerRepositoryFactory(IDbConnectionFactory options, IEventManager context)
 			: base(options, context)
 		{
-			ConnectBookmark(options);
+			RegisterRepositories(options);
 		}
 
 		/// <summary>
 		/// Registers each repository against its interface type at construction, before any
 		/// CreateRepository request.
 		/// </summary>
-		private void ConnectBookmark(IDbConnectionFactory options)
+		private void RegisterRepositories(IDbConnectionFactory options)
 		{
 			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, logDisposed));
 			this.versionList.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, logDisposed));
