@@ -22,11 +22,11 @@ namespace Client.DataLayer
 		/// </summary>
 		private void RegisterRepositories(IDbConnectionFactory options)
 		{
-			this.versionList.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(DriveOptionsFunctionType), new UserSettingsRepository(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(IToolsStyleRepository), new ToolStyleRepository(options, logDisposed));
-			this.versionList.FreeDatabase(typeof(IChartsRepository), new ChartsRepository(options, logDisposed));
+			this.registeredRepositories.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, logDisposed));
+			this.registeredRepositories.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, logDisposed));
+			this.registeredRepositories.FreeDatabase(typeof(DriveOptionsFunctionType), new UserSettingsRepository(options, logDisposed));
+			this.registeredRepositories.FreeDatabase(typeof(IToolsStyleRepository), new ToolStyleRepository(options, logDisposed));
+			this.registeredRepositories.FreeDatabase(typeof(IChartsRepository), new ChartsRepository(options, logDisposed));
 		}
 
 		/// <summary>
@@ -40,7 +40,7 @@ namespace Client.DataLayer
 			{
 				// A new BarCacheRepository is created and registered on every request for this type.
 				var repository = new BarCacheRepository(this.previousOutput, logDisposed);
-				this.versionList.FreeDatabase(typeof(IBarCacheRepository), repository);
+				this.registeredRepositories.FreeDatabase(typeof(IBarCacheRepository), repository);
 				return repository as TService;
 			}
 

@@ -7,7 +7,7 @@ namespace Client.DataLayer
 {
     /// <summary>
     /// Base for data providers. It hands out one cached provider per provider type, keyed in
-    /// versionList.
+    /// registeredRepositories.
     /// </summary>
     public abstract class RepositoryFactoryBase : ConditionAttributeFunctionType
     {
@@ -32,9 +32,9 @@ namespace Client.DataLayer
             var providerType = typeof(TProvider);
             lock (@lock)
             {
-                if (versionList.ContainsKey(providerType))
+                if (registeredRepositories.ContainsKey(providerType))
                 {
-                    return versionList[providerType] as TProvider;
+                    return registeredRepositories[providerType] as TProvider;
                 }
             }
             var lockTaken = false;
@@ -43,12 +43,12 @@ namespace Client.DataLayer
                 // Assigning lockObject in the same call as Enter lets finally release exactly the
                 // object taken, and only when lockTaken reports success.
                 Monitor.Enter(lockObject = @lock, ref lockTaken);
-                if (versionList.ContainsKey(providerType))
+                if (registeredRepositories.ContainsKey(providerType))
                 {
-                    return versionList[providerType] as TProvider;
+                    return registeredRepositories[providerType] as TProvider;
                 }
                 // The result of CreateRepository is returned as is. This method itself adds nothing to
-                // versionList.
+                // registeredRepositories.
                 return CreateRepository<TProvider, TInstrument>();
             }
             finally
@@ -60,7 +60,7 @@ namespace Client.DataLayer
             }
         }
 
-        protected readonly Dictionary<Type, PageResolverFunctionType<IAggregateRoot>> versionList = new Dictionary<Type, PageResolverFunctionType<IAggregateRoot>>();
+        protected readonly Dictionary<Type, PageResolverFunctionType<IAggregateRoot>> registeredRepositories = new Dictionary<Type, PageResolverFunctionType<IAggregateRoot>>();
 
         private readonly object @lock = new object();
 
