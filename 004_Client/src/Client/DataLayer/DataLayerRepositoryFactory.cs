@@ -39,7 +39,7 @@ namespace Client.DataLayer
 			if (type == typeof(IBarCacheRepository))
 			{
 				// A new BarCacheRepository is created and registered on every request for this type.
-				var repository = new BarCacheRepository(this.previousOutput, logDisposed);
+				var repository = new BarCacheRepository(this.dbConnectionFactory, logDisposed);
 				this.registeredRepositories.FreeDatabase(typeof(IBarCacheRepository), repository);
 				return repository as TService;
 			}

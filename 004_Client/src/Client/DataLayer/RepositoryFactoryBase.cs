@@ -11,13 +11,13 @@ namespace Client.DataLayer
     /// </summary>
     public abstract class RepositoryFactoryBase : ConditionAttributeFunctionType
     {
-        protected readonly IDbConnectionFactory previousOutput;
+        protected readonly IDbConnectionFactory dbConnectionFactory;
         protected readonly IEventManager logDisposed;
         protected abstract TProvider CreateRepository<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
 
         protected RepositoryFactoryBase(IDbConnectionFactory deviceOptions, IEventManager memorySet)
         {
-            previousOutput = deviceOptions;
+            dbConnectionFactory = deviceOptions;
             logDisposed = memorySet;
         }
 
