@@ -22,11 +22,11 @@ namespace Client.DataLayer
 		/// </summary>
 		private void RegisterRepositories(IDbConnectionFactory options)
 		{
-			this.registeredRepositories.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, logDisposed));
-			this.registeredRepositories.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, logDisposed));
-			this.registeredRepositories.FreeDatabase(typeof(DriveOptionsFunctionType), new UserSettingsRepository(options, logDisposed));
-			this.registeredRepositories.FreeDatabase(typeof(IToolsStyleRepository), new ToolStyleRepository(options, logDisposed));
-			this.registeredRepositories.FreeDatabase(typeof(IChartsRepository), new ChartsRepository(options, logDisposed));
+			this.registeredRepositories.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, domainEventService));
+			this.registeredRepositories.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, domainEventService));
+			this.registeredRepositories.FreeDatabase(typeof(DriveOptionsFunctionType), new UserSettingsRepository(options, domainEventService));
+			this.registeredRepositories.FreeDatabase(typeof(IToolsStyleRepository), new ToolStyleRepository(options, domainEventService));
+			this.registeredRepositories.FreeDatabase(typeof(IChartsRepository), new ChartsRepository(options, domainEventService));
 		}
 
 		/// <summary>
@@ -39,7 +39,7 @@ namespace Client.DataLayer
 			if (type == typeof(IBarCacheRepository))
 			{
 				// A new BarCacheRepository is created and registered on every request for this type.
-				var repository = new BarCacheRepository(this.dbConnectionFactory, logDisposed);
+				var repository = new BarCacheRepository(this.dbConnectionFactory, domainEventService);
 				this.registeredRepositories.FreeDatabase(typeof(IBarCacheRepository), repository);
 				return repository as TService;
 			}

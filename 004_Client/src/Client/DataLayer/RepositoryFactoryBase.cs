@@ -12,13 +12,13 @@ namespace Client.DataLayer
     public abstract class RepositoryFactoryBase : ConditionAttributeFunctionType
     {
         protected readonly IDbConnectionFactory dbConnectionFactory;
-        protected readonly IEventManager logDisposed;
+        protected readonly IEventManager domainEventService;
         protected abstract TProvider CreateRepository<TProvider, TInstrument>() where TProvider : class, PageResolverFunctionType<TInstrument> where TInstrument : class, IAggregateRoot;
 
         protected RepositoryFactoryBase(IDbConnectionFactory deviceOptions, IEventManager memorySet)
         {
             dbConnectionFactory = deviceOptions;
-            logDisposed = memorySet;
+            domainEventService = memorySet;
         }
 
         /// <summary>
