@@ -121,7 +121,7 @@ namespace Client.Loader
             var typeMap = new Dictionary<Type, object>();
             var programManagementContext = new ProgramManagementContext();
 
-            var activityContext = new ActivityContext(ResourceTokenClientScope.FreeDatabase(), toolStylesRepository, typeMap, programManagementContext);
+            var activityContext = new ManagementChartViewManager(ResourceTokenClientScope.FreeDatabase(), toolStylesRepository, typeMap, programManagementContext);
 
             try
             {

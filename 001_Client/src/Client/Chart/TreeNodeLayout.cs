@@ -1579,7 +1579,7 @@ namespace Client.Chart
         /// <summary>
         /// Raises "ActiveChart" and then an all-properties change, so every toolbar binding rereads
         /// the new chart. When a chart is active, its instrument is published on the domain event
-        /// manager. Derived types TesterChartViewManager and ActivityContext turn on trade system positions
+        /// manager. Derived types TesterChartViewManager and ManagementChartViewManager turn on trade system positions
         /// each time a chart becomes active.
         /// </summary>
         private void OnActiveChartChanged()
@@ -1594,7 +1594,7 @@ namespace Client.Chart
                 }
             }
 
-            if (ActiveChart != null && (this is TesterChartViewManager || this is ActivityContext))
+            if (ActiveChart != null && (this is TesterChartViewManager || this is ManagementChartViewManager))
             {
                 ShowTradeSystemPositions = true;
             }

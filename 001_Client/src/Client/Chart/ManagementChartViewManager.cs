@@ -14,9 +14,9 @@ namespace Client.Chart
     /// Exported through MEF as the chart view manager.
     /// </summary>
     [Export(typeof (IManagementChartViewManager))]
-    public sealed class ActivityContext : ChartViewManager, IManagementChartViewManager
+    public sealed class ManagementChartViewManager : ChartViewManager, IManagementChartViewManager
     {
-        public ActivityContext(IEnumerable<Contracts.ChartTimeFrame> assemblies, Model.Client.IToolsStyleRepository serverOptions, Dictionary<Type, object> arguments, ProgramManagementContext programManagement) : base(assemblies, serverOptions, arguments)
+        public ManagementChartViewManager(IEnumerable<Contracts.ChartTimeFrame> assemblies, Model.Client.IToolsStyleRepository serverOptions, Dictionary<Type, object> arguments, ProgramManagementContext programManagement) : base(assemblies, serverOptions, arguments)
         {
             _tradeSystemsManagementVm = programManagement;
             // Fixed instrument id returned by DefaultInstrumentId.
