@@ -1164,7 +1164,7 @@ namespace Client.Chart
                         // Entry 0 is preselected. Its kind (0 = chart, 1 = new section, 2 =
                         // existing section) decides the location. Cancelling the dialog adds
                         // nothing.
-                        var selectIndicatorSectionDialog = new ControlProvider(values)
+                        var selectIndicatorSectionDialog = new SelectIndicatorSectionDialog(values)
                         {
                             SelectedItem = values[0]
                         };

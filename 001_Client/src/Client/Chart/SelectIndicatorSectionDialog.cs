@@ -14,11 +14,11 @@ using GarsaVik.Client.Chart.ResourcesLocalization;
 
 namespace Client.Chart
 {
-    public sealed class ControlProvider
+    public sealed class SelectIndicatorSectionDialog
     {
         #region Constructors (1) 
 
-        public ControlProvider(List<Tuple<int, string, object>> items)
+        public SelectIndicatorSectionDialog(List<Tuple<int, string, object>> items)
         {
             this.items = items;
         }
