@@ -41,7 +41,7 @@ namespace Client.Chart
         {
             // Seeds the dialog with the current choice so it opens with that section already
             // selected.
-            var vm = new DeviceHelper(items) { SelectedItem = SelectedItem };
+            var vm = new SelectIndicatorSectionViewModel(items) { SelectedItem = SelectedItem };
             var dialogView = new SelectIndicatorSectionView(vm);
             var windowWrapper = new BaseWindowWrapper
             {

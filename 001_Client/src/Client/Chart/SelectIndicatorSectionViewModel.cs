@@ -13,11 +13,11 @@ namespace Client.Chart
     /// View model for the section dialog: the sections on offer and the one picked. Each entry
     /// holds an int, a string and an object.
     /// </summary>
-    internal sealed class DeviceHelper
+    internal sealed class SelectIndicatorSectionViewModel
     {
         #region Constructors (1) 
 
-        internal DeviceHelper(List<Tuple<int, string, object>> items)
+        internal SelectIndicatorSectionViewModel(List<Tuple<int, string, object>> items)
         {
             Items = items;
         }
