@@ -14,7 +14,7 @@ namespace Client.Chart
 		#region  Поля
 
 		readonly Model.IEventManager _context;
-		readonly ImageSerializer _positionsRenderer;
+		readonly PositionsRenderer _positionsRenderer;
 		readonly ConfigOptions _historyRenderer;
 
         readonly Model.Client.IClientTradeProcessor _clientState;
@@ -45,7 +45,7 @@ namespace Client.Chart
 		public ImageEventArgs(Model.IEventManager context, IChartViewModel chart, Model.Client.IClientTradeProcessor clientState, GarsaVik.Client.ViewModel.Workspace.IAnalyseContext analyseContext)
 		{
 			_context = context;
-			_positionsRenderer = new ImageSerializer(this, chart, clientState);
+			_positionsRenderer = new PositionsRenderer(this, chart, clientState);
 			_historyRenderer = new ConfigOptions(this, chart, analyseContext);
 			_clientState = clientState;
 
@@ -150,7 +150,7 @@ namespace Client.Chart
 		/// <summary>
 		/// Прорисовщик торгуемых объектов
 		/// </summary>
-		public ImageSerializer.EmulatorLoader ModPosOperationProp
+		public PositionsRenderer.EmulatorLoader ModPosOperationProp
 		{
 			get { return _positionsRenderer.ModPosOperationProp; }
 		}

@@ -55,7 +55,7 @@ namespace Client.Chart
                     return AddinEditor.FreeDatabase();
                 }
 
-                if (this.source.ModPosOperationProp == ImageSerializer.EmulatorLoader.PendingOrder)
+                if (this.source.ModPosOperationProp == PositionsRenderer.EmulatorLoader.PendingOrder)
                 {
                     return Color.FromRgb(230, 230, 230);
                 }
@@ -72,7 +72,7 @@ namespace Client.Chart
                 return;
             }
 
-            var modChart = this.source.BodyRenderer as ImageSerializer;
+            var modChart = this.source.BodyRenderer as PositionsRenderer;
 
             if (modChart != null)
             {
@@ -98,15 +98,15 @@ namespace Client.Chart
             {
                 switch (this.source.ModPosOperationProp)
                 {
-                    case ImageSerializer.EmulatorLoader.PendingOrder:
+                    case PositionsRenderer.EmulatorLoader.PendingOrder:
                         // Border and fill always share one color so the label reads as a single
                         // block.
                         this.lineStyle.Color = this.fillStyle.Color = this.source.Chart.Style.TradePositionLineStyleHl.Color;
                         break;
-                    case ImageSerializer.EmulatorLoader.TakeProfit:
+                    case PositionsRenderer.EmulatorLoader.TakeProfit:
                         this.lineStyle.Color = this.fillStyle.Color = this.source.Chart.Style.TradeTakeProfitLineStyleHl.Color;
                         break;
-                    case ImageSerializer.EmulatorLoader.StopLoss:
+                    case PositionsRenderer.EmulatorLoader.StopLoss:
                         this.lineStyle.Color = this.fillStyle.Color = this.source.Chart.Style.TradeStopLossLineStyleHl.Color;
                         break;
                     default:

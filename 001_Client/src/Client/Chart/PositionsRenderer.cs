@@ -29,7 +29,7 @@ namespace Client.Chart
     /// hovered position and turns a line drag into a price-change request. A drag sets modPos,
     /// updates modPosPrice while the button is held, and is sent on mouse up.
     /// </summary>
-    internal sealed class ImageSerializer : PackageSettings, IDisposable
+    internal sealed class PositionsRenderer : PackageSettings, IDisposable
     {
         private const string StopLossTag = "SL";
         private const string TakeProfitTag = "TP";
@@ -72,7 +72,7 @@ namespace Client.Chart
         /// The timer delays hover selection by 150 ms, so a line is only highlighted once the
         /// pointer stays near it.
         /// </summary>
-        public ImageSerializer(ImageEventArgs chartModel, IChartViewModel viewModel, IClientTradeProcessor userSession)
+        public PositionsRenderer(ImageEventArgs chartModel, IChartViewModel viewModel, IClientTradeProcessor userSession)
         {
             hoverTimer = new Timer();
             hoverPrice = double.NaN;
@@ -531,7 +531,7 @@ namespace Client.Chart
         /// </summary>
         public Rectangle RebuildConnection(PathProvider chart)
         {
-            var chartControl = ImageSerializer.NavigateStub(chart);
+            var chartControl = PositionsRenderer.NavigateStub(chart);
             if (chartControl != null)
             {
                 var hostedChart = chart as MenuScope;
