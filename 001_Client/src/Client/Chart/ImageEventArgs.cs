@@ -15,7 +15,7 @@ namespace Client.Chart
 
 		readonly Model.IEventManager _context;
 		readonly PositionsRenderer _positionsRenderer;
-		readonly ConfigOptions _historyRenderer;
+		readonly HistoryRenderer _historyRenderer;
 
         readonly Model.Client.IClientTradeProcessor _clientState;
 
@@ -46,7 +46,7 @@ namespace Client.Chart
 		{
 			_context = context;
 			_positionsRenderer = new PositionsRenderer(this, chart, clientState);
-			_historyRenderer = new ConfigOptions(this, chart, analyseContext);
+			_historyRenderer = new HistoryRenderer(this, chart, analyseContext);
 			_clientState = clientState;
 
 			Chart = chart;

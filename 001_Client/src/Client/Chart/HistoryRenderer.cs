@@ -12,7 +12,7 @@ namespace Client.Chart
 	/// <summary>
 	/// Отображает закрытые позиции истории на графике
 	/// </summary>
-	internal sealed class ConfigOptions : PackageSettings, System.IDisposable
+	internal sealed class HistoryRenderer : PackageSettings, System.IDisposable
 	{
 		#region  Поля
 
@@ -55,12 +55,12 @@ namespace Client.Chart
 		/// <summary>  
 		/// Конструктор по умолчанию
 		/// </summary>
-		public ConfigOptions()
+		public HistoryRenderer()
 		{
 			
 		}
 
-		public ConfigOptions(ImageEventArgs controller, IChartViewModel chart, IAnalyseContext analyseContext)
+		public HistoryRenderer(ImageEventArgs controller, IChartViewModel chart, IAnalyseContext analyseContext)
 		{
 			// The 100 ms timer throttles hit-testing. Mouse moves only record the point and start
 			// the timer; the selection work happens on Tick.
