@@ -20,36 +20,36 @@ namespace GarsaVik.Client.UIX
 
         public static RoutedUICommand OpenFindWindow { get { return FindWindowCommand.OpenFindWindowCommand; } }
 
-        public static RoutedUICommand ZoomIn { get { return MenuItemScope.ZoomIn; } }
+        public static RoutedUICommand ZoomIn { get { return ChartCommands.ZoomIn; } }
 
-        public static RoutedUICommand ZoomOut { get { return MenuItemScope.ZoomOut; } }
+        public static RoutedUICommand ZoomOut { get { return ChartCommands.ZoomOut; } }
 
-        public static RoutedUICommand AskBid { get { return MenuItemScope.AskBid; } }
+        public static RoutedUICommand AskBid { get { return ChartCommands.AskBid; } }
 
-        public static RoutedUICommand Print { get { return MenuItemScope.Print; } }
+        public static RoutedUICommand Print { get { return ChartCommands.Print; } }
 
-        public static RoutedUICommand SaveChart { get { return MenuItemScope.Save; } }
+        public static RoutedUICommand SaveChart { get { return ChartCommands.Save; } }
 
-        public static RoutedUICommand DeleteTool { get { return MenuItemScope.DeleteTool; } }
+        public static RoutedUICommand DeleteTool { get { return ChartCommands.DeleteTool; } }
 
-        public static RoutedUICommand ShowDays { get { return MenuItemScope.ShowDays; } }
+        public static RoutedUICommand ShowDays { get { return ChartCommands.ShowDays; } }
 
-        public static RoutedUICommand ShowVolumes { get { return MenuItemScope.ShowVolumes; } }
+        public static RoutedUICommand ShowVolumes { get { return ChartCommands.ShowVolumes; } }
 
-        public static RoutedUICommand GridStyleChange { get { return MenuItemScope.GridStyleChange; } }
+        public static RoutedUICommand GridStyleChange { get { return ChartCommands.GridStyleChange; } }
 
-        public static RoutedUICommand ScrollToEnd { get { return MenuItemScope.ScrollToEnd; } }
+        public static RoutedUICommand ScrollToEnd { get { return ChartCommands.ScrollToEnd; } }
 
-        public static RoutedUICommand UndoTool { get { return MenuItemScope.UndoTool; } }
+        public static RoutedUICommand UndoTool { get { return ChartCommands.UndoTool; } }
 
-        public static RoutedUICommand RedoTool { get { return MenuItemScope.RedoTool; } }
+        public static RoutedUICommand RedoTool { get { return ChartCommands.RedoTool; } }
 
-        public static RoutedUICommand ScrollBarBack { get { return MenuItemScope.ScrollBarBack; } }
+        public static RoutedUICommand ScrollBarBack { get { return ChartCommands.ScrollBarBack; } }
 
-        public static RoutedUICommand ScrollBarForward { get { return MenuItemScope.ScrollBarForward; } }
+        public static RoutedUICommand ScrollBarForward { get { return ChartCommands.ScrollBarForward; } }
 
-        public static RoutedUICommand ScrollScreenBack { get { return MenuItemScope.ScrollScreenBack; } }
+        public static RoutedUICommand ScrollScreenBack { get { return ChartCommands.ScrollScreenBack; } }
 
-        public static RoutedUICommand ScrollScreenForward { get { return MenuItemScope.ScrollScreenForward; } }
+        public static RoutedUICommand ScrollScreenForward { get { return ChartCommands.ScrollScreenForward; } }
     }
 }
