@@ -109,7 +109,7 @@ namespace Client.Chart
         private IndicatorVm _selectedIndicator;
         private readonly ObservableCollection<TradeSystemVm> _tradeSystems = new ObservableCollection<TradeSystemVm>();
         private readonly ObservableChangeHelper<TradeSystemVm> _tradeSystemsHelper;
-        private readonly OptionsLayout _layoutPropertyManager;
+        private readonly ChartToolsUndoRedoManager _layoutPropertyManager;
         public const int namesCount = 10;
         public const int syncObjectLength = 10;
         public const int generatorCount = 4;
@@ -119,7 +119,7 @@ namespace Client.Chart
             // The cache-invalidation handler must be hooked before any item is added, so the
             // private constructor runs first via this() in both public constructors.
             _itemsInternal.CollectionChanged += ListActivator;
-            _layoutPropertyManager = new OptionsLayout();
+            _layoutPropertyManager = new ChartToolsUndoRedoManager();
             _layoutPropertyManager.ItemsChanged += BatchBuildFile;
             _layoutPropertyManager.ItemsUndone += ReduceWindow;
         }
@@ -2278,7 +2278,7 @@ namespace Client.Chart
         {
             get { return _layoutPropertyManager; }
         }
-        private void ReduceWindow(object sender, IEnumerable<OptionsLayout.NetworkDictionary> e)
+        private void ReduceWindow(object sender, IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> e)
         {
             IncreaseConfig(e);
             var manager = ChartManager.ToolPropertiesSetter as BookmarkOptions;
@@ -2286,7 +2286,7 @@ namespace Client.Chart
                 manager.BatchBuildFile(e);
         }
 
-        private void IncreaseConfig(IEnumerable<OptionsLayout.NetworkDictionary> itemsForReload)
+        private void IncreaseConfig(IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> itemsForReload)
         {
             _actionDo = true;
             var oldTools = Tools.ToList();
@@ -2314,7 +2314,7 @@ namespace Client.Chart
             Refresh();
             _actionDo = false;
         }
-        private void BatchBuildFile(object sender, IEnumerable<OptionsLayout.NetworkDictionary> e)
+        private void BatchBuildFile(object sender, IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> e)
         {
             IncreaseConfig(e);
             var manager = ChartManager.ToolPropertiesSetter as BookmarkOptions;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Client.Chart
 {
     /// <summary>
-    /// Push for the undo and redo stacks of <see cref="OptionsLayout"/>: a stack keeps at most 10
+    /// Push for the undo and redo stacks of <see cref="ChartToolsUndoRedoManager"/>: a stack keeps at most 10
     /// states, and the oldest one is dropped when an eleventh is pushed.
     /// </summary>
     internal static class StackExtensions

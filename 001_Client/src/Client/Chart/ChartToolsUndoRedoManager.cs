@@ -12,7 +12,7 @@ namespace Client.Chart
     /// Undo/redo history of chart tool snapshots. CurrentState is the live snapshot and is never on
     /// either stack. Undo moves it onto the redo stack, and redo does the reverse.
     /// </summary>
-    internal sealed class OptionsLayout : IUndoRedoManager
+    internal sealed class ChartToolsUndoRedoManager : IUndoRedoManager
     {
         #region Fields
 
