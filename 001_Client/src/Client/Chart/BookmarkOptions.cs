@@ -1443,7 +1443,7 @@ namespace Client.Chart
         /// Обновляет визуальные опции объектов, выделенных на диаграмме.
         /// </summary>
         /// <param name="tools">Коллекция выделенных объектов.</param>
-        internal void ReduceWindow(IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> tools)
+        internal void ReduceWindow(IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> tools)
         {
             foreach (var tool in tools)
             {
@@ -1466,7 +1466,7 @@ namespace Client.Chart
         /// Обновляет свойства объектов, выделенных на диаграмме.
         /// </summary>
         /// <param name="tools">Коллекция выделенных объектов.</param>
-        internal void BatchBuildFile(IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> tools)
+        internal void BatchBuildFile(IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> tools)
         {
             foreach (var tool in tools)
             {

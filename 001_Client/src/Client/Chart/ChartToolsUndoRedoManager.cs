@@ -19,21 +19,21 @@ namespace Client.Chart
         /// <summary>
         /// The initial capacity of 10 matches the cap that FreeComponent enforces.
         /// </summary>
-        private readonly System.Collections.Generic.Stack<IEnumerable<NetworkDictionary>> UndoStack =
-            new System.Collections.Generic.Stack<IEnumerable<NetworkDictionary>>(10);
-        private readonly System.Collections.Generic.Stack<IEnumerable<NetworkDictionary>> RedoStack =
-            new System.Collections.Generic.Stack<IEnumerable<NetworkDictionary>>(10);
+        private readonly System.Collections.Generic.Stack<IEnumerable<ToolSnapshot>> UndoStack =
+            new System.Collections.Generic.Stack<IEnumerable<ToolSnapshot>>(10);
+        private readonly System.Collections.Generic.Stack<IEnumerable<ToolSnapshot>> RedoStack =
+            new System.Collections.Generic.Stack<IEnumerable<ToolSnapshot>>(10);
 
-        private IList<NetworkDictionary> CurrentState;
+        private IList<ToolSnapshot> CurrentState;
 
         #endregion
 
         #region IUndoRedoManager Members
 
-        public event EventHandler<IEnumerable<NetworkDictionary>> @lock;
-        public event EventHandler<IEnumerable<NetworkDictionary>> childLog;
-        public event EventHandler<IEnumerable<NetworkDictionary>> ItemsUndone { add { @lock += value; } remove { @lock -= value; } }
-        public event EventHandler<IEnumerable<NetworkDictionary>> ItemsChanged { add { childLog += value; } remove { childLog -= value; } }
+        public event EventHandler<IEnumerable<ToolSnapshot>> @lock;
+        public event EventHandler<IEnumerable<ToolSnapshot>> childLog;
+        public event EventHandler<IEnumerable<ToolSnapshot>> ItemsUndone { add { @lock += value; } remove { @lock -= value; } }
+        public event EventHandler<IEnumerable<ToolSnapshot>> ItemsChanged { add { childLog += value; } remove { childLog -= value; } }
 
         /// <summary>
         /// If no handler is attached, the undo is not performed at all, so the history stays
@@ -102,9 +102,9 @@ namespace Client.Chart
         /// </summary>
         public void ResolveAddin(IEnumerable<IDrawingTool> state)
         {
-            var newList = Enumerable.Empty<NetworkDictionary>().ToList();
+            var newList = Enumerable.Empty<ToolSnapshot>().ToList();
             if (state.Any())
-                newList.AddRange(state.Select(q => new NetworkDictionary(q, q.Points,
+                newList.AddRange(state.Select(q => new ToolSnapshot(q, q.Points,
                     (GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties)q.Properties, q.ChartTool.Properties)));
 
             CurrentState = newList.ToList();
@@ -116,7 +116,7 @@ namespace Client.Chart
         public void AddState(IEnumerable<IDrawingTool> tools)
         {
             var curr = tools.ToList();
-            var @new = curr.Select(q => new NetworkDictionary(q, q.Points,
+            var @new = curr.Select(q => new ToolSnapshot(q, q.Points,
                 (GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties)q.Properties,
                 q.ChartTool.Properties)).ToList();
             if (CurrentState != null && CheckIfEqual(@new))
@@ -137,7 +137,7 @@ namespace Client.Chart
         /// Two states match only when both have the same non-zero count and each pair matches by
         /// index. Two empty states always count as different.
         /// </summary>
-        private bool CheckIfEqual(List<NetworkDictionary> next)
+        private bool CheckIfEqual(List<ToolSnapshot> next)
         {
             var curr = CurrentState;
             if (curr.Count == 0 || curr.Count != next.Count)
@@ -171,7 +171,7 @@ namespace Client.Chart
         /// tool do not change the stored state. The tool and its tool properties are kept by
         /// reference.
         /// </summary>
-        public sealed class NetworkDictionary
+        public sealed class ToolSnapshot
         {
             public System.Windows.Point[] versionList;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties previousOutput;
@@ -184,7 +184,7 @@ namespace Client.Chart
             public GarsaVik.Model.Client.Chart.IChartToolProperties NewProperties => logDisposed;
             public IDrawingTool Tool => @lock;
 
-            public NetworkDictionary(IDrawingTool tool, Point[] points,
+            public ToolSnapshot(IDrawingTool tool, Point[] points,
                 GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties properties, GarsaVik.Model.Client.Chart.IChartToolProperties toolProperties)
             {
                 this.versionList = new Point[points.Length];

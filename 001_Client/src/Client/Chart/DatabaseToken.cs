@@ -2278,7 +2278,7 @@ namespace Client.Chart
         {
             get { return _layoutPropertyManager; }
         }
-        private void ReduceWindow(object sender, IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> e)
+        private void ReduceWindow(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
             IncreaseConfig(e);
             var manager = ChartManager.ToolPropertiesSetter as BookmarkOptions;
@@ -2286,7 +2286,7 @@ namespace Client.Chart
                 manager.BatchBuildFile(e);
         }
 
-        private void IncreaseConfig(IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> itemsForReload)
+        private void IncreaseConfig(IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> itemsForReload)
         {
             _actionDo = true;
             var oldTools = Tools.ToList();
@@ -2314,7 +2314,7 @@ namespace Client.Chart
             Refresh();
             _actionDo = false;
         }
-        private void BatchBuildFile(object sender, IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary> e)
+        private void BatchBuildFile(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
             IncreaseConfig(e);
             var manager = ChartManager.ToolPropertiesSetter as BookmarkOptions;

@@ -11,8 +11,8 @@ namespace Client.Chart
         /// Pushes a copy of the state onto the stack. Once the stack holds ten or more entries, the
         /// oldest entries are dropped so the history stays bounded.
         /// </summary>
-        internal static void FreeComponent(this Stack<IEnumerable<ChartToolsUndoRedoManager.NetworkDictionary>> stack,
-            IList<ChartToolsUndoRedoManager.NetworkDictionary> currentState)
+        internal static void FreeComponent(this Stack<IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot>> stack,
+            IList<ChartToolsUndoRedoManager.ToolSnapshot> currentState)
         {
             const int levelOfSingle = 10;
             if (stack.Count() < levelOfSingle)

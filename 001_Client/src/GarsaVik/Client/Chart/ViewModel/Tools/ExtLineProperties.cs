@@ -62,7 +62,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// Adds IsRay, the fill colour and the chart section to the base comparison; any difference
 		/// makes the result false. Types other than ExtLineProperties only get the base result.
 		/// </summary>
-		internal override bool AttachOutline(ChartToolsUndoRedoManager.NetworkDictionary first, ChartToolsUndoRedoManager.NetworkDictionary second)
+		internal override bool AttachOutline(ChartToolsUndoRedoManager.ToolSnapshot first, ChartToolsUndoRedoManager.ToolSnapshot second)
 		{
 			var result = base.AttachOutline(first, second);
 

@@ -315,7 +315,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		/// <param name="first">1-ая переменная</param>
 		/// <param name="second">2-ая переменная</param>
 		/// <returns>The result of the test for equality</returns>
-		internal override bool AttachOutline(ChartToolsUndoRedoManager.NetworkDictionary first, ChartToolsUndoRedoManager.NetworkDictionary second)
+		internal override bool AttachOutline(ChartToolsUndoRedoManager.ToolSnapshot first, ChartToolsUndoRedoManager.ToolSnapshot second)
 		{
 			var result = base.AttachOutline(first, second);
 			var firstProperties = first.previousOutput as ShareProperties;

@@ -52,7 +52,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <param name="propertiesCount">The properties to compare.</param>
         /// <param name="properties">The properties to compare with.</param>
         /// <returns>False if the symbol properties differ; otherwise the result of the base comparison.</returns>
-        internal override bool AttachOutline(global::Client.Chart.ChartToolsUndoRedoManager.NetworkDictionary propertiesCount, global::Client.Chart.ChartToolsUndoRedoManager.NetworkDictionary properties)
+        internal override bool AttachOutline(global::Client.Chart.ChartToolsUndoRedoManager.ToolSnapshot propertiesCount, global::Client.Chart.ChartToolsUndoRedoManager.ToolSnapshot properties)
         {
             // The base comparison runs first so its result is returned whenever both sides are
             // symbol properties and no symbol field below differs.

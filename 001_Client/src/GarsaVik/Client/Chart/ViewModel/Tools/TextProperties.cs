@@ -96,7 +96,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			base.SortSolution(other);
 		}
 
-		internal override bool AttachOutline(ChartToolsUndoRedoManager.NetworkDictionary first, ChartToolsUndoRedoManager.NetworkDictionary second)
+		internal override bool AttachOutline(ChartToolsUndoRedoManager.ToolSnapshot first, ChartToolsUndoRedoManager.ToolSnapshot second)
 		{
 			var result = base.AttachOutline(first, second);
 

@@ -5,7 +5,7 @@ using GarsaVik.Client.Contracts.Chart.Styles;
 using GarsaVik.Model.Client.Chart;
 using GarsaVik.Model.Programming.Chart;
 using System.Runtime.Serialization;
-using PropStore = global::Client.Chart.ChartToolsUndoRedoManager.NetworkDictionary;
+using PropStore = global::Client.Chart.ChartToolsUndoRedoManager.ToolSnapshot;
 
 namespace GarsaVik.Client.Chart.ViewModel.Tools
 {
