@@ -10,7 +10,7 @@ namespace Client.Chart
     /// Price-axis renderer for a horizontal line: draws the line's price label in the line's own
     /// colours.
     /// </summary>
-    internal sealed class ClientToken : ConfigInvoker
+    internal sealed class ClientToken : PriceLabelRenderer
     {
         private readonly FillStyle parentCancel = new FillStyle() { Color = AddinEditor.FreeDatabase() };
         private readonly GarsaVik.Client.Contracts.Chart.Styles.LineStyle rootLog = new GarsaVik.Client.Contracts.Chart.Styles.LineStyle();

@@ -385,7 +385,7 @@ namespace Client.Chart
     /// Y axis renderer that marks the crosshair price on the price axis, only in the crosshair's
     /// own section.
     /// </summary>
-    internal sealed class ToolboxResolver : ConfigInvoker
+    internal sealed class ToolboxResolver : PriceLabelRenderer
     {
         private readonly ContextList rootCancel;
         private readonly GarsaVik.Client.Contracts.Chart.Styles.FillStyle nameInitialized = new FillStyle { Color = AddinEditor.FreeDatabase() };

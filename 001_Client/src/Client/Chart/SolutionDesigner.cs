@@ -10,7 +10,7 @@ namespace Client.Chart
     /// <summary>
     /// Draws the price label of an order line being modified on the vertical axis
     /// </summary>
-    internal sealed class SolutionDesigner : ConfigInvoker
+    internal sealed class SolutionDesigner : PriceLabelRenderer
     {
         /// <summary>
         /// Order line source
@@ -139,7 +139,7 @@ namespace Client.Chart
             // Same cached lookup as the base draw, since this overload bypasses it.
             if (DeviceSerializer.FreeDatabase(this.PriceFormat))
             {
-                this.PriceFormat = ConfigInvoker.DetachXmlFile(renderer);
+                this.PriceFormat = PriceLabelRenderer.DetachXmlFile(renderer);
             }
 
             this.EditTemplate(renderer, color);

@@ -9,14 +9,14 @@ namespace Client.Chart
     /// <summary>
     /// Base renderer for price labels on the vertical axis of the active chart
     /// </summary>
-    internal class ConfigInvoker : PackageSettings
+    internal class PriceLabelRenderer : PackageSettings
     {
         /// <summary>
         /// Store price format for usage, which is read from current active chart
         /// </summary>
         private string priceFormat;
 
-        public ConfigInvoker()
+        public PriceLabelRenderer()
             : base()
         {
         }
@@ -77,7 +77,7 @@ namespace Client.Chart
             // The format is looked up once and cached; later calls reuse it.
             if (DeviceSerializer.FreeDatabase(this.PriceFormat))
             {
-                this.PriceFormat = ConfigInvoker.DetachXmlFile(renderer);
+                this.PriceFormat = PriceLabelRenderer.DetachXmlFile(renderer);
             }
 
             // The label line runs from x = 1 to the bounds measure minus 1, at the price's y,
