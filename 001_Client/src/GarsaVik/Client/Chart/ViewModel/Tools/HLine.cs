@@ -28,7 +28,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// </summary>
         protected const double outputHeader = 5;
         private bool captionMap;
-        private readonly ClientToken activeCaption;
+        private readonly HLinePriceLabelRenderer activeCaption;
         protected bool uriList;
         private EventHandler<double> closeSymbol;
 
@@ -46,15 +46,15 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         public HLine(ToolType toolType) : base(toolType)
         {
-            activeCaption = new ClientToken(this);
+            activeCaption = new HLinePriceLabelRenderer(this);
             parentPropStore = new ExtLineProperties();
         }
 
         public HLine(IChartTool ToolObj) : base(ToolObj)
         {
-            activeCaption = new ClientToken(this);
+            activeCaption = new HLinePriceLabelRenderer(this);
             // A tool built from an existing object counts as applied at once, so its price label
-            // follows section filtering in ClientToken.
+            // follows section filtering in HLinePriceLabelRenderer.
             captionMap = true;
             parentPropStore = new ExtLineProperties(ToolObj.Properties) { ChartSectionId = ToolObj.Properties.ChartSectionId };
         }

@@ -10,13 +10,13 @@ namespace Client.Chart
     /// Price-axis renderer for a horizontal line: draws the line's price label in the line's own
     /// colours.
     /// </summary>
-    internal sealed class ClientToken : PriceLabelRenderer
+    internal sealed class HLinePriceLabelRenderer : PriceLabelRenderer
     {
         private readonly FillStyle parentCancel = new FillStyle() { Color = AddinEditor.FreeDatabase() };
         private readonly GarsaVik.Client.Contracts.Chart.Styles.LineStyle rootLog = new GarsaVik.Client.Contracts.Chart.Styles.LineStyle();
         private readonly HLine _owner;
 
-        public ClientToken(HLine versionList)
+        public HLinePriceLabelRenderer(HLine versionList)
         {
             _owner = versionList;
         }
