@@ -9,7 +9,7 @@ namespace Client.Chart
     /// </summary>
     internal sealed class ConditionCollection : ControlTree
     {
-        private readonly SolutionDesigner yAxisRenderer;
+        private readonly OrderLinePriceLabelRenderer yAxisRenderer;
 
         /// <summary>
         /// Price on the plot right away after click in pixel
@@ -25,7 +25,7 @@ namespace Client.Chart
             : base()
         {
             // A single renderer is created per source and returned on every access.
-            this.yAxisRenderer = new SolutionDesigner(source);
+            this.yAxisRenderer = new OrderLinePriceLabelRenderer(source);
         }
 
         public double PriceFromPostionWatchDragMove

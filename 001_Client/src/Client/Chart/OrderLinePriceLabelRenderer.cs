@@ -10,7 +10,7 @@ namespace Client.Chart
     /// <summary>
     /// Draws the price label of an order line being modified on the vertical axis
     /// </summary>
-    internal sealed class SolutionDesigner : PriceLabelRenderer
+    internal sealed class OrderLinePriceLabelRenderer : PriceLabelRenderer
     {
         /// <summary>
         /// Order line source
@@ -36,7 +36,7 @@ namespace Client.Chart
         /// Instantiate interactively
         /// </summary>
         /// <param name="source">Order line source</param>
-        public SolutionDesigner(ImageEventArgs source)
+        public OrderLinePriceLabelRenderer(ImageEventArgs source)
             : base()
         {
             this.source = source;
