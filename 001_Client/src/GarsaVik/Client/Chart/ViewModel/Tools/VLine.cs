@@ -13,7 +13,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
     public class VLine : HLine
     {
         #region Variables
-        private readonly global::Client.Chart.PageInvoker axisMarker;
+        private readonly global::Client.Chart.VLineTimeAxisMarker axisMarker;
         private Period? lastPeriod;
         private double? anchorX;
         private DateTime anchorTime;
@@ -25,7 +25,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         public VLine()
             : base(ToolType.VerticalLine)
         {
-            this.axisMarker = new global::Client.Chart.PageInvoker(this);
+            this.axisMarker = new global::Client.Chart.VLineTimeAxisMarker(this);
             this.parentPropStore = new ExtLineProperties
             {
                 Style = new LineStyle
@@ -37,7 +37,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         public VLine(IChartTool coords)
             : base(coords)
         {
-            this.axisMarker = new global::Client.Chart.PageInvoker(this);
+            this.axisMarker = new global::Client.Chart.VLineTimeAxisMarker(this);
             this.parentPropStore = new ExtLineProperties(coords.Properties) { ChartSectionId = coords.Properties.ChartSectionId };
         }
         #endregion

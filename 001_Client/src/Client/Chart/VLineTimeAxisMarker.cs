@@ -8,11 +8,11 @@ namespace Client.Chart
     /// <summary>
     /// Time-axis marker for a vertical line; draws its fill in the line's own fill style.
     /// </summary>
-    sealed class PageInvoker : DirectoryEventArgs
+    sealed class VLineTimeAxisMarker : DirectoryEventArgs
     {
         private readonly LineStyle lineStyle = new LineStyle();
 
-        public PageInvoker(global::GarsaVik.Client.Chart.ViewModel.Tools.VLine data)
+        public VLineTimeAxisMarker(global::GarsaVik.Client.Chart.ViewModel.Tools.VLine data)
             : base(data, new GarsaVik.Client.Contracts.Chart.Styles.FillStyle { Color = global::Client.Chart.AddinEditor.FreeDatabase() })
         {
         }
