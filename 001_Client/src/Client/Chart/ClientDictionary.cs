@@ -78,7 +78,7 @@ namespace Client.Chart
             rendererVAxis = new MenuItemInvoker(chartData, masterStyle, this.tickValue);
         }
 
-        public NetworkScope RatesRendererVAxis
+        public CurrentPriceAxisRenderer RatesRendererVAxis
         {
             get { return rendererVAxis; }
         }

@@ -592,7 +592,7 @@ namespace Client.Chart
 			Properties.PropertyChanged += OnPropertiesChanged;
 			viewModel.PropertyChanged += OnViewModelPropertyChanged;
 			bodyRenderer = new ClientSite(this, viewModel);
-			yAxisRenderer = new NetworkScope(viewModel.ChartModel,
+			yAxisRenderer = new CurrentPriceAxisRenderer(viewModel.ChartModel,
 												  viewModel.Style, false);
 			instrumentId = chartViewModel.InstrumentId;
 			period = chartViewModel.Period;
@@ -619,7 +619,7 @@ namespace Client.Chart
 			set { model = value; }
 		}
 
-		public NetworkScope VAxisRenderer
+		public CurrentPriceAxisRenderer VAxisRenderer
 		{
 			get { return yAxisRenderer; }
 		}
@@ -880,7 +880,7 @@ namespace Client.Chart
 		private readonly ClientSite
 			bodyRenderer;
 
-		private readonly NetworkScope
+		private readonly CurrentPriceAxisRenderer
 			yAxisRenderer;
 
 		private readonly GarsaVik.Client.ViewModel.Chart.IChartViewModel

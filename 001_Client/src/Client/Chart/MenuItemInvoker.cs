@@ -10,7 +10,7 @@ namespace Client.Chart
     /// Axis renderer for ClientStream, drawing both ask and bid markers with the same tick offset
     /// as the body lines.
     /// </summary>
-    sealed class MenuItemInvoker : NetworkScope
+    sealed class MenuItemInvoker : CurrentPriceAxisRenderer
     {
         readonly double tickValue;
 

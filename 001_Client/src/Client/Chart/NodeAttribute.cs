@@ -575,7 +575,7 @@ namespace Client.Chart
     /// </summary>
     sealed class FileOptions : PackageSettings
     {
-        readonly NetworkScope ratesRendererVAxis;
+        readonly CurrentPriceAxisRenderer ratesRendererVAxis;
         readonly IChartViewModel viewModel;
         readonly LineStyle bidLineStyle = new LineStyle();
         readonly LineStyle askLineStyle = new LineStyle();
@@ -585,7 +585,7 @@ namespace Client.Chart
         {
             viewModel = chartViewModel;
             // OffsetPriceRectangle is set so the axis price label is drawn offset.
-            ratesRendererVAxis = new NetworkScope(chartViewModel.ChartModel, style, true){ OffsetPriceRectangle = true };
+            ratesRendererVAxis = new CurrentPriceAxisRenderer(chartViewModel.ChartModel, style, true){ OffsetPriceRectangle = true };
             // Only the bid colour depends on the scheme; the ask colour is the same in every
             // theme.
             bidLineStyle.Color = chartViewModel.Style.ColorSchemeName == ThemeManager.ColorSchemeName.Dark ? ControlResolver.FindBookmark(true) : ControlResolver.FindBookmark(true, false);
@@ -602,7 +602,7 @@ namespace Client.Chart
             get { return viewModel.PriceType == PriceType.Ask ? bidLineStyle : askLineStyle; }
         }
 
-        public NetworkScope RatesRendererVAxis
+        public CurrentPriceAxisRenderer RatesRendererVAxis
         {
             get
             {

@@ -14,7 +14,7 @@ namespace Client.Chart
     /// Draws the current price line and its label on the price axis. With reverse set, it shows the
     /// opposite side of the chart's price type.
     /// </summary>
-    public class NetworkScope : FileSite
+    public class CurrentPriceAxisRenderer : FileSite
     {
         protected readonly IChart chart;
         readonly bool reverse;
@@ -22,7 +22,7 @@ namespace Client.Chart
         IChartStyle _style;
         protected readonly FillStyle palette = new FillStyle();
 
-        public NetworkScope(IChart chart, IChartStyle style, bool reverse = false)
+        public CurrentPriceAxisRenderer(IChart chart, IChartStyle style, bool reverse = false)
         {
             this.chart = chart;
             Style = style;
