@@ -59,7 +59,7 @@ namespace Client.Chart
         readonly IChart chart;
         readonly int tickValue;
 
-        readonly MenuItemInvoker rendererVAxis;
+        readonly AskBidAxisRenderer rendererVAxis;
 
         //lines
         readonly LineStyle _askLineStyle = new LineStyle { DashStyle = LineDashStyle.Dot, Color = Color.FromArgb(0xff, 0x72, 0x15, 0x18) };
@@ -75,7 +75,7 @@ namespace Client.Chart
             masterStyle.PriceTextStyle.Color = _fillStyle.Color;
             masterStyle.PriceLineStyle.Color = _bidLineStyle.Color;
 
-            rendererVAxis = new MenuItemInvoker(chartData, masterStyle, this.tickValue);
+            rendererVAxis = new AskBidAxisRenderer(chartData, masterStyle, this.tickValue);
         }
 
         public CurrentPriceAxisRenderer RatesRendererVAxis

@@ -10,11 +10,11 @@ namespace Client.Chart
     /// Axis renderer for ClientStream, drawing both ask and bid markers with the same tick offset
     /// as the body lines.
     /// </summary>
-    sealed class MenuItemInvoker : CurrentPriceAxisRenderer
+    sealed class AskBidAxisRenderer : CurrentPriceAxisRenderer
     {
         readonly double tickValue;
 
-        public MenuItemInvoker(IChart chartData, IChartStyle masterStyle, double tickValue, bool reverse = false) : base(chartData, masterStyle, reverse)
+        public AskBidAxisRenderer(IChart chartData, IChartStyle masterStyle, double tickValue, bool reverse = false) : base(chartData, masterStyle, reverse)
         {
             this.tickValue = tickValue;
         }
