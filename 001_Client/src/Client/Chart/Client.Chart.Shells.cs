@@ -466,7 +466,7 @@ namespace Client.Chart {
 	}
 	internal sealed class NetworkLayout {
 		internal static readonly NetworkLayout Instance;
-		internal static int FreeDatabase(System.Collections.Generic.List<AddinTable> versionList)
+		internal static int FreeDatabase(System.Collections.Generic.List<TickRecord> versionList)
 		{
 			return versionList.Count;
 		}
@@ -1005,7 +1005,7 @@ namespace Client.Chart {
 	}
 	internal sealed class RegistryConverter {
 		internal static readonly RegistryConverter Instance;
-		internal static int FreeDatabase(System.Collections.Generic.ICollection<AddinTable> versionList)
+		internal static int FreeDatabase(System.Collections.Generic.ICollection<TickRecord> versionList)
 		{
 			return versionList.Count;
 		}

@@ -203,7 +203,7 @@ namespace Client.Chart {
 	}
 	internal sealed class DatabaseCollection {
 		protected internal static readonly DatabaseCollection Instance;
-		internal static void FreeDatabase(System.Collections.Generic.List<AddinTable> versionList)
+		internal static void FreeDatabase(System.Collections.Generic.List<TickRecord> versionList)
 		{
 			versionList.Clear();
 		}
@@ -1292,7 +1292,7 @@ namespace Client.Chart {
 	}
 	internal sealed class ImageHelper {
 		protected internal static readonly ImageHelper Instance;
-		internal static AddinTable FreeDatabase(System.Collections.Generic.IList<AddinTable> versionList, int previousOutput)
+		internal static TickRecord FreeDatabase(System.Collections.Generic.IList<TickRecord> versionList, int previousOutput)
 		{
 			return versionList[previousOutput];
 		}
@@ -1568,7 +1568,7 @@ namespace Client.Chart {
 	}
 	internal sealed class MenuTable {
 		protected internal static readonly MenuTable Instance;
-		internal static void FreeDatabase(System.Collections.Generic.List<AddinTable> versionList, AddinTable previousOutput)
+		internal static void FreeDatabase(System.Collections.Generic.List<TickRecord> versionList, TickRecord previousOutput)
 		{
 			versionList.Add(previousOutput);
 		}

@@ -373,7 +373,7 @@ namespace Client.Chart {
     #region XmlFileLayout
     internal sealed class XmlFileLayout {
         protected internal static readonly XmlFileLayout versionList;
-        internal static void FreeDatabase(System.Collections.Generic.List<AddinTable> versionList, int previousOutput)
+        internal static void FreeDatabase(System.Collections.Generic.List<TickRecord> versionList, int previousOutput)
         {
             versionList.RemoveAt(previousOutput);
         }

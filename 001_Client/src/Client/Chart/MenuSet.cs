@@ -59,7 +59,7 @@ namespace Client.Chart
         /// <summary>
         /// 记录.
         /// </summary>
-        private readonly List<AddinTable> userDataDisposed = new List<AddinTable>();
+        private readonly List<TickRecord> userDataDisposed = new List<TickRecord>();
 
         /// <summary>
         /// Builds both axis renderers before loading the history, because the history load reads
@@ -134,7 +134,7 @@ namespace Client.Chart
         /// <summary>
         /// 记录.
         /// </summary>
-        public IList<AddinTable> TicksHistory
+        public IList<TickRecord> TicksHistory
         {
             get { return userDataDisposed; }
         }
@@ -181,7 +181,7 @@ namespace Client.Chart
                     bid = zoneList.Price;
                 }
 
-                MenuTable.FreeDatabase(userDataDisposed, new AddinTable(bid, ask, zoneList.Time));
+                MenuTable.FreeDatabase(userDataDisposed, new TickRecord(bid, ask, zoneList.Time));
                 // Caps the history at currentKeywords (400) by dropping the oldest record from the
                 // front. With 403 records, three are removed.
                 while (NetworkLayout.FreeDatabase(userDataDisposed) > currentKeywords)
@@ -210,7 +210,7 @@ namespace Client.Chart
             DateTime time = DialogContext.FreeDatabase(quote.Bid.Time, quote.Ask.Time)
                                 ? quote.Bid.Time
                                 : quote.Ask.Time;
-            MenuTable.FreeDatabase(userDataDisposed, new AddinTable(Bid, Ask, time));
+            MenuTable.FreeDatabase(userDataDisposed, new TickRecord(Bid, Ask, time));
             // Uses the same 400-record cap as the rebuild, so the live updates and the rebuild
             // keep the list the same length.
             while (NetworkLayout.FreeDatabase(userDataDisposed) > currentKeywords)

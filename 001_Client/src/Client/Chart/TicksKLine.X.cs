@@ -79,7 +79,7 @@ namespace Client.Chart
             double top = double.NegativeInfinity;
             for (int i = index; i < RegistryConverter.FreeDatabase(rootCancel.TicksHistory); ++i)
             {
-                AddinTable ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
+                TickRecord ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
 
                 // Prices of zero or below mean "not yet known" and are left out of the lower
                 // bound, so that empty sides do not pull the range down to 0.
@@ -140,7 +140,7 @@ namespace Client.Chart
             double lastAsk = 0;
             int lastBidLeft = 0;
 
-            AddinTable firstTicks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, left);
+            TickRecord firstTicks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, left);
             DateTime lastMinuteData01 = firstTicks.Time;
             DateTime lastMinuteData05 = ImageHelper.FreeDatabase(rootCancel.TicksHistory, left).Time;
 
@@ -151,7 +151,7 @@ namespace Client.Chart
             {
                 // x is negative, counting back from the newest record at -1.
                 int x = i - offset;
-                AddinTable  ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
+                TickRecord  ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
                 bool exist = false;
                 DateTime time = ticks.Time;
                 // Draws a long tick (8 px) wherever the helper's value crosses a multiple of 20,
@@ -185,7 +185,7 @@ namespace Client.Chart
             for (int i = left; i < RegistryConverter.FreeDatabase(rootCancel.TicksHistory); ++i)
             {
                 int x = i - offset;
-                AddinTable  ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
+                TickRecord  ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
                 // Draws line segments only between consecutive known prices. A zero price leaves a
                 // gap, and the next known price joins from x-1 rather than from its last known
                 // position.
@@ -220,7 +220,7 @@ namespace Client.Chart
             for (int i = left; i < RegistryConverter.FreeDatabase(rootCancel.TicksHistory); ++i)
             {
                 int x = i - offset;
-                AddinTable  ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
+                TickRecord  ticks = ImageHelper.FreeDatabase(rootCancel.TicksHistory, i);
                 if (ticks.Ask > 0)
                 {
                     if (lastAsk > 0)

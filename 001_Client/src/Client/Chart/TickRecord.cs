@@ -6,9 +6,9 @@ namespace Client.Chart
     /// One record of the tick history: the last known bid and ask and the time of the quote that
     /// produced it.
     /// </summary>
-    internal sealed class AddinTable
+    internal sealed class TickRecord
     {
-        internal AddinTable(double bid, double ask, DateTime time)
+        internal TickRecord(double bid, double ask, DateTime time)
         {
             Bid = bid;
             Ask = ask;
