@@ -49,7 +49,7 @@ namespace Client.Chart
         private static readonly Logger log = LogManager.GetCurrentClassLogger();
         private readonly Period defaultPeriod = Period.H1;
         private readonly SyncObservableCollection<IChartItem> _itemsInternal = new SyncObservableCollection<IChartItem>();
-        private readonly List<BitmapSet> _logs = new List<BitmapSet>();
+        private readonly List<ChartLogEntry> _logs = new List<ChartLogEntry>();
         private readonly IEventManager _messageServiceClient;
         private readonly ISystemLog _globalAppService;
         private readonly AddinLayoutFunctionType _chartClient;
@@ -318,7 +318,7 @@ namespace Client.Chart
 
         internal ImageEventArgs TradeChartItem => _chartItem; 
 
-        internal IList<BitmapSet> Log => _logs; 
+        internal IList<ChartLogEntry> Log => _logs; 
         
         public TradeViewModelBase TradeVm => _tradeVm; 
         
@@ -1010,7 +1010,7 @@ namespace Client.Chart
             {
                 _logs.RemoveAt(0);
             }
-            _logs.Add(new BitmapSet{Time = DateTime.Now, Message = message});
+            _logs.Add(new ChartLogEntry{Time = DateTime.Now, Message = message});
         }
         
         internal double InsertNode()
@@ -1715,7 +1715,7 @@ namespace Client.Chart
         public IDrawingTool SplitDevice(IDrawingTool items)
         {
             log.Trace("Split tool of type {0}", items.ChartTool.Type);
-            _logs.Add(new BitmapSet{Message = "Split tool!!"});
+            _logs.Add(new ChartLogEntry{Message = "Split tool!!"});
             items.ToggleDeployment();
             // The split copy is registered with a new id. The original then takes a fresh order
             // index, and the two items swap positions, so the copy sits where the original was.

@@ -6,13 +6,13 @@ namespace Client.Chart
 	/// <summary>
 	///     Класс, хранящий время сделки и сообщение
 	/// </summary>
-	internal sealed class BitmapSet
+	internal sealed class ChartLogEntry
 	{
 		/// <summary>
 		/// Both properties stay at their defaults until set: Time is the minimum DateTime and
 		/// Message is null.
 		/// </summary>
-		public BitmapSet()
+		public ChartLogEntry()
 		{}
 
 		/// <summary>
