@@ -147,7 +147,7 @@ namespace Client.Loader
 
                 root[12] = new ImmediateExecutionModelFactory();
 
-                root[13] = new ImageScope();
+                root[13] = new ModelMainToolBarFactory();
 
                 root[14] = new ModelPositionWatchFactory();
 

@@ -14,9 +14,9 @@ namespace Client.Chart
     /// Exported to MEF as an IViewFactory for the live-trading main toolbar.
     /// </summary>
     [Export(typeof(IViewFactory))]
-    public sealed class ImageScope : IViewFactory
+    public sealed class ModelMainToolBarFactory : IViewFactory
     {
-        public ImageScope()
+        public ModelMainToolBarFactory()
         {
         }
 
