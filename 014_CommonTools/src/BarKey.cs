@@ -241,7 +241,7 @@ namespace Common.Tools
     /// <param name="left"> 第一个键对象。 </param>
     /// <param name="right"> 第二个键对象。 </param>
     /// <returns> 如果 <paramref name="left" /> 不等于 <paramref name="right" />，则为 true；否则为 false。 </returns>
-    public static bool ConnectBookmark(BarKey left, BarKey right)
+    public static bool AreNotEqual(BarKey left, BarKey right)
     {
       return !DeploymentStreamClientScope.FreeDatabase(left, right);
     }

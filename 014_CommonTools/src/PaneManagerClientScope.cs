@@ -4,7 +4,7 @@ namespace Common.Tools
     {
         internal static bool FreeComponent(BarKey versionList, BarKey previousOutput)
         {
-            return BarKey.ConnectBookmark(versionList, previousOutput);
+            return BarKey.AreNotEqual(versionList, previousOutput);
         }
     }
 }
