@@ -28,10 +28,10 @@ namespace GarsaVik.Common.Tools.Concurrent
 
         public override bool Equals(object other)
         {
-            return SortProcess(other as Weak<T>);
+            return Equals(other as Weak<T>);
         }
 
-        public bool SortProcess(Weak<T> other)
+        public bool Equals(Weak<T> other)
         {
             if (ReferenceEquals(null, other)) return false;
             if (ReferenceEquals(this, other)) return true;
