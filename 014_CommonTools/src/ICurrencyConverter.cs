@@ -9,6 +9,6 @@ namespace Common.Tools
         /// Returns a decimal computed from an amount, two identifiers and the order kind; decimal
         /// keeps price arithmetic free of binary rounding.
         /// </summary>
-        decimal ClearSymbol(decimal amount, Guid fromCurrencyId, Guid toCurrencyId, OrderKind @lock);
+        decimal ClearSymbol(decimal amount, Guid fromCurrencyId, Guid toCurrencyId, OrderKind orderKind);
     }
 }
