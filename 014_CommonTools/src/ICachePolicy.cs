@@ -4,25 +4,25 @@ namespace Common.Tools
     /// Every member takes a ICacheStore with the same two type arguments, so an
     /// implementation is tied to one pair of types.
     /// </summary>
-    public interface ICachePolicy<versionList, previousOutput>
+    public interface ICachePolicy<TKey, previousOutput>
     {
         /// <summary>
         /// The first two parameters follow the order of the two type parameters.
         /// </summary>
-        void SplitAddin(versionList p0, previousOutput p1, ICacheStore<versionList, previousOutput> logDisposed);
+        void SplitAddin(TKey p0, previousOutput p1, ICacheStore<TKey, previousOutput> logDisposed);
 
-        void ConnectBookmark(versionList p0, previousOutput p1, ICacheStore<versionList, previousOutput> logDisposed);
+        void ConnectBookmark(TKey p0, previousOutput p1, ICacheStore<TKey, previousOutput> logDisposed);
 
         /// <summary>
         /// Only the first type's value is passed here; the second type comes in solely through the
         /// store.
         /// </summary>
-        void ShowPane(versionList p0, ICacheStore<versionList, previousOutput> p1);
+        void ShowPane(TKey p0, ICacheStore<TKey, previousOutput> p1);
 
         /// <summary>
         /// This member receives only the store.
         /// </summary>
-        void OnCleared(ICacheStore<versionList, previousOutput> p0);
+        void OnCleared(ICacheStore<TKey, previousOutput> p0);
 
     }
 }
