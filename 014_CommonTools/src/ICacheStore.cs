@@ -9,14 +9,14 @@ namespace Common.Tools
     /// Keyed store contract with try-get, predicate-based key search, set, a count, removal and
     /// clearing.
     /// </summary>
-    public interface ICacheStore<TKey, previousOutput>
+    public interface ICacheStore<TKey, TValue>
     {
         /// <summary>
         /// Try pattern: returns false when the key is absent instead of throwing.
         /// </summary>
-        bool TryGetValue(TKey p0, out previousOutput p1);
-        IEnumerable<TKey> FindKeys(Func<previousOutput, bool> p0);
-        void Add(TKey p0, previousOutput p1);
+        bool TryGetValue(TKey p0, out TValue p1);
+        IEnumerable<TKey> FindKeys(Func<TValue, bool> p0);
+        void Add(TKey p0, TValue p1);
         int SplitAddin { get; }
         bool ConnectBookmark(TKey p0);
         void ShowPane();
