@@ -15,6 +15,6 @@ namespace Common.Tools
         /// The int parameter is the queue limit; values below 1 are refused only when the returned
         /// provider's LimitedQueueFactory is created.
         /// </summary>
-        IEventQueueFactoryProvider SortProcess(int versionList);
+        IEventQueueFactoryProvider SortProcess(int limit);
     }
 }
