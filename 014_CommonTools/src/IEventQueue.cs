@@ -2,14 +2,14 @@ namespace Common.Tools
 {
     using System.ComponentModel.Composition;
 
-    public interface IEventQueue<versionList>
+    public interface IEventQueue<T>
     {
         /// <summary>
         /// Boolean results report success, so callers branch on them rather than catching
         /// exceptions.
         /// </summary>
-        bool ClearSymbol(versionList p0);
-        bool SortProcess(out versionList p0);
+        bool ClearSymbol(T p0);
+        bool SortProcess(out T p0);
         bool ShowResource();
     }
 }

@@ -3,12 +3,12 @@ using System.ServiceModel.Configuration;
 
 namespace Common.Tools
 {
-    public interface IEventQueueFactory<versionList>
+    public interface IEventQueueFactory<T>
     {
         /// <summary>
         /// Returns a IEventQueue for the same type argument.
         /// </summary>
-        IEventQueue<versionList> FreeComponent();
+        IEventQueue<T> FreeComponent();
     }
 
 }

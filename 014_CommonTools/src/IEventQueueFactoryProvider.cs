@@ -8,6 +8,6 @@ namespace Common.Tools
         /// The element type is chosen per call; implementations return a IEventQueueFactory of
         /// that type.
         /// </summary>
-        IEventQueueFactory<versionList> FreeDatabase<versionList>();
+        IEventQueueFactory<T> FreeDatabase<T>();
     }
 }

@@ -4,12 +4,12 @@ namespace Common.Tools
     /// Holds IEventHandler consumers for one value type; the first two members take a
     /// consumer and the third takes a value.
     /// </summary>
-    public interface ISubscription<versionList>
+    public interface ISubscription<T>
     {
-        void FreeComponent(IEventHandler<versionList> p0);
+        void FreeComponent(IEventHandler<T> p0);
 
-        void FreeDatabase(IEventHandler<versionList> p0);
+        void FreeDatabase(IEventHandler<T> p0);
 
-        void ClearSymbol(versionList p0);
+        void ClearSymbol(T p0);
     }
 }

@@ -5,6 +5,6 @@ namespace Common.Tools
     /// </summary>
     public interface ISubscriptionFactory
     {
-        ISubscription<versionList> FreeDatabase<versionList>();
+        ISubscription<T> FreeDatabase<T>();
     }
 }

@@ -11,6 +11,6 @@ namespace Common.Tools
         /// Has the same IEquatable constraint as IUniqueQueuedSubscriptionFactory, so one type argument can
         /// flow through both.
         /// </summary>
-        IEventQueueFactory<versionList> FreeComponent<versionList>() where versionList : IEquatable<versionList>;
+        IEventQueueFactory<T> FreeComponent<T>() where T : IEquatable<T>;
     }
 }

@@ -9,6 +9,6 @@ namespace Common.Tools
         /// <summary>
         /// The IEquatable constraint lets implementations compare values without boxing.
         /// </summary>
-        ISubscription<versionList> FreeComponent<versionList>() where versionList : IEquatable<versionList>;
+        ISubscription<T> FreeComponent<T>() where T : IEquatable<T>;
     }
 }
