@@ -9,6 +9,6 @@ namespace Common.Tools
     public interface IQueuedSubscriptionFactory : ISubscriptionFactory
     {
         IUniqueQueuedSubscriptionFactory ClearSymbol();
-        ISubscriptionFactory SortProcess(int versionList);
+        ISubscriptionFactory SortProcess(int limit);
     }
 }
