@@ -2,12 +2,12 @@ namespace Common.Tools
 {
     using GarsaVik.Common.Contracts;
 
-    public interface IEntityCache<versionList, in previousOutput>
+    public interface IEntityCache<TEntity, in previousOutput>
     {
          /// <summary>
          /// Try pattern: returns false on a miss, with the out value left at its default.
          /// </summary>
-         bool FreeComponent(previousOutput p0, out versionList p1);
+         bool FreeComponent(previousOutput p0, out TEntity p1);
      }
 
 }
