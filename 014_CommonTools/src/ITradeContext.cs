@@ -17,6 +17,6 @@ namespace Common.Tools
          /// <summary>
          /// Returns false when no Guid is available; the out value is then undefined for use.
          /// </summary>
-         bool SortProcess(out Guid versionList);
+         bool SortProcess(out Guid id);
      }
 }
