@@ -32,7 +32,7 @@ namespace Common.Tools
         /// <summary>
         /// This overload differs only by supplying an existing bar of type T.
         /// </summary>
-        void AddBarKey(BarKey p0, T previousOutput);
+        void AddBarKey(BarKey p0, T bar);
 
         void RemoveBarKey(BarKey p0);
 
