@@ -31,7 +31,7 @@ namespace Common.Tools
         /// <summary>
         /// This overload differs only by accepting an existing bar of type T.
         /// </summary>
-        void SubscribeBars(BarKey p0, Guid previousOutput, T logDisposed);
+        void SubscribeBars(BarKey p0, Guid previousOutput, T bar);
 
         void UnsubscribeBars(BarKey p0, Guid previousOutput);
 
