@@ -22,7 +22,7 @@ namespace Common.Tools
 
         public SessionIdInspector(int sessionID)
         {
-            this.ClearSymbol = sessionID;
+            this.SessionID = sessionID;
         }
 
         private void ValidateSessionID(Message message)
@@ -32,12 +32,12 @@ namespace Common.Tools
             // WrongSessionIDException carrying that zero.
             if (global::GarsaVik.Common.Contracts.Client.Global.KnownHeaders.FindKnownHeader<int>(message, "SessionID", out sid))
             {
-                if (sid == this.ClearSymbol)
+                if (sid == this.SessionID)
                     return;
             }
             throw new WrongSessionIDException(sid);
         }
-        public int ClearSymbol
+        public int SessionID
         {
             get { return sessionID; }
             set { ToolbarClientScope.FreeDatabase(ref sessionID, value); }
@@ -56,7 +56,7 @@ namespace Common.Tools
 
         public object BeforeSendRequest(ref Message request, IClientChannel channel)
         {
-            global::GarsaVik.Common.Contracts.Client.Global.KnownHeaders.AddKnownHeader<int>(request, "SessionID", this.ClearSymbol);
+            global::GarsaVik.Common.Contracts.Client.Global.KnownHeaders.AddKnownHeader<int>(request, "SessionID", this.SessionID);
             return null;
         }
 
@@ -73,7 +73,7 @@ namespace Common.Tools
 
         public void BeforeSendReply(ref Message reply, object correlationState)
         {
-            global::GarsaVik.Common.Contracts.Client.Global.KnownHeaders.AddKnownHeader<int>(reply, "SessionID", this.ClearSymbol);
+            global::GarsaVik.Common.Contracts.Client.Global.KnownHeaders.AddKnownHeader<int>(reply, "SessionID", this.SessionID);
         }
 
         #endregion
