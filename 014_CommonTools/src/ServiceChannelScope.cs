@@ -7,7 +7,7 @@ namespace Common.Tools
     public sealed class ServiceChannelScope<TChannel> : DisposableResourceBase where TChannel : class
     {
         // 连接到服务端的通道附着到此对象上。
-        private readonly ServiceChannelFactory<TChannel> syncObjectInstance;
+        private readonly ServiceChannelFactory<TChannel> channelFactory;
 
         /// <summary>
         /// 创建并打开连接到服务端的通道。
@@ -22,7 +22,7 @@ namespace Common.Tools
                 throw new ArgumentNullException("factory");
             }
 
-            syncObjectInstance = f;
+            channelFactory = f;
             // The channel is created and opened here, so the scope owns an already open channel
             // from the moment construction returns.
             this.Proxy = f.CreateChannel();
@@ -40,7 +40,7 @@ namespace Common.Tools
         /// </summary>
         protected override void TestVector()
         {
-            syncObjectInstance.CloseChannel(this.Proxy);
+            channelFactory.CloseChannel(this.Proxy);
         }
     }
 }
