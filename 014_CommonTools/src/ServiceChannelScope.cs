@@ -12,21 +12,21 @@ namespace Common.Tools
         /// <summary>
         /// 创建并打开连接到服务端的通道。
         /// </summary>
-        /// <param name="f">创建通道的工厂。</param>
-        public ServiceChannelScope(ServiceChannelFactory<TChannel> f)
+        /// <param name="factory">创建通道的工厂。</param>
+        public ServiceChannelScope(ServiceChannelFactory<TChannel> factory)
         {
             // The factory is kept so that TestVector can close the same channel through it when
             // the scope ends.
-            if (f == null)
+            if (factory == null)
             {
                 throw new ArgumentNullException("factory");
             }
 
-            channelFactory = f;
+            channelFactory = factory;
             // The channel is created and opened here, so the scope owns an already open channel
             // from the moment construction returns.
-            this.Proxy = f.CreateChannel();
-            f.OpenChannel(this.Proxy);
+            this.Proxy = factory.CreateChannel();
+            factory.OpenChannel(this.Proxy);
         }
 
         /// <summary>
