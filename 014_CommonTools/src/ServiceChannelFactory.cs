@@ -237,7 +237,7 @@ namespace Common.Tools
         /// </summary>
         /// <typeparam name="TResult">返回值的类型。</typeparam>
         /// <param name="f">调用服务的委托。</param>
-        public TResult ConnectBookmark<TResult>(Func<T0, TResult> f) {
+        public TResult Call<TResult>(Func<T0, TResult> f) {
             if (f == null) {
                 throw new ArgumentNullException("指定的委托对象为空。");
             }
@@ -249,7 +249,7 @@ namespace Common.Tools
         /// 通过通道调用服务。
         /// </summary>
         /// <param name="f">调用服务的委托。</param>
-        public void ConnectBookmark(Action<T0> f) {
+        public void Call(Action<T0> f) {
             if (f == null) {
                 throw new ArgumentNullException("指定的委托对象为空。");
             }
