@@ -8,13 +8,13 @@ namespace Common.Tools
     /// <summary>
     /// 管理客户端通讯对象的实例化。
     /// </summary>
-    /// <typeparam name="T0">服务端契约的类型。</typeparam>
-    public sealed class ServiceChannelFactory<T0> where T0 : class
+    /// <typeparam name="TChannel">服务端契约的类型。</typeparam>
+    public sealed class ServiceChannelFactory<TChannel> where TChannel : class
     {
         /// <summary>
         /// 创建通道的工厂。
         /// </summary>
-        private readonly ChannelFactory<T0> channelFactory;
+        private readonly ChannelFactory<TChannel> channelFactory;
 
         /// <summary>
         /// 传输访问令牌。
@@ -51,8 +51,8 @@ namespace Common.Tools
             this.LoginTokenInfo = LoginTokenInfo;
 
             this.channelFactory = isDuplex
-                ? new DuplexChannelFactory<T0>(instanceContext, configName)
-                : new ChannelFactory<T0>(configName);
+                ? new DuplexChannelFactory<TChannel>(instanceContext, configName)
+                : new ChannelFactory<TChannel>(configName);
 
             //提供了访问令牌的情况下，将设置访问令牌的行为附加到通道上。
             if (LoginTokenInfo != null) {
@@ -163,11 +163,11 @@ namespace Common.Tools
         /// <summary>
         /// 打开通道，调用服务并返回结果。
         /// </summary>
-        private TResult Duplex<TResult>(Func<T0, TResult> f, int retryTimes) {
+        private TResult Duplex<TResult>(Func<TChannel, TResult> f, int retryTimes) {
             IClientChannel channel = null;
 
             try {
-                T0 client = CreateChannel();
+                TChannel client = CreateChannel();
                 channel = (IClientChannel)client;
 
                 ((ICommunicationObject)channel).Open();
@@ -212,14 +212,14 @@ namespace Common.Tools
         /// <summary>
         /// 获取创建通道的工厂。
         /// </summary>
-        public ChannelFactory<T0> ShowPane {
+        public ChannelFactory<TChannel> ShowPane {
             get { return channelFactory; }
         }
 
         /// <summary>
         /// 创建一个通道并返回。
         /// </summary>
-        public T0 CreateChannel() {
+        public TChannel CreateChannel() {
             // Creating a channel from the factory is serialised by this lock.
             lock (syncObject) {
                 try {
@@ -237,7 +237,7 @@ namespace Common.Tools
         /// </summary>
         /// <typeparam name="TResult">返回值的类型。</typeparam>
         /// <param name="f">调用服务的委托。</param>
-        public TResult Call<TResult>(Func<T0, TResult> f) {
+        public TResult Call<TResult>(Func<TChannel, TResult> f) {
             if (f == null) {
                 throw new ArgumentNullException("指定的委托对象为空。");
             }
@@ -249,7 +249,7 @@ namespace Common.Tools
         /// 通过通道调用服务。
         /// </summary>
         /// <param name="f">调用服务的委托。</param>
-        public void Call(Action<T0> f) {
+        public void Call(Action<TChannel> f) {
             if (f == null) {
                 throw new ArgumentNullException("指定的委托对象为空。");
             }
@@ -267,7 +267,7 @@ namespace Common.Tools
         /// 关闭返回的通道。
         /// </summary>
         /// <param name="service">创建时得到的通道。</param>
-        public void CloseChannel(T0 service) {
+        public void CloseChannel(TChannel service) {
             if (service == null) {
                 return;
             }
@@ -280,7 +280,7 @@ namespace Common.Tools
         /// <summary>
         /// 打开指定的通道。
         /// </summary>
-        public void OpenChannel(T0 service) {
+        public void OpenChannel(TChannel service) {
             if (service == null) {
                 return;
             }
