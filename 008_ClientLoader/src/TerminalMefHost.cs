@@ -70,16 +70,16 @@ namespace Client.Loader
             var operationsDecorator = new OperationsDecorator(eventManager, repositoryFactory, systemLog, dispatcherContext, settings);
             FakeErrorSender.SetLoginService(operationsDecorator);
 
-            var networkManager = new NetworkManagerFunctionType(eventManager, operationsDecorator, systemLog, repositoryFactory);
+            var clientTradeProcessor = new NetworkManagerFunctionType(eventManager, operationsDecorator, systemLog, repositoryFactory);
 
-            var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, repositoryFactory, networkManager);
+            var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, repositoryFactory, clientTradeProcessor);
 
-            var historyPositionProcessor = new ClientHistoryPositionProcessor(networkManager.Current, eventManager, operationsDecorator, repositoryFactory, operationsDecorator, instrumentsProcessor);
+            var historyPositionProcessor = new ClientHistoryPositionProcessor(clientTradeProcessor.Current, eventManager, operationsDecorator, repositoryFactory, operationsDecorator, instrumentsProcessor);
             var builderTree = new BuilderTreeFunctionType(eventManager, instrumentsProcessor, dispatcherContext);
 
             var templateSerializer = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
 
-            var programDataProvider = new ProgramDataProvider(eventManager, networkManager, historyPositionProcessor, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
+            var programDataProvider = new ProgramDataProvider(eventManager, clientTradeProcessor, historyPositionProcessor, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
 
             var programsManager = new ProgramsManager(eventManager, programDataProvider, programManagementRepository, exampleSourceRepository);
 
@@ -95,25 +95,25 @@ namespace Client.Loader
             var instrumentsVm = new InstrumentsVm(instrumentsProcessor, eventManager, marketVmFactory);
 
             var programsVmManager = new ProgramsVmManager(programsManager, eventManager);
-            var tradeVmFactory = new FactoryTradeVm(eventManager, networkManager, instrumentsVm);
+            var tradeVmFactory = new FactoryTradeVm(eventManager, clientTradeProcessor, instrumentsVm);
             var signalVmFactory = new FactorySignalVm(instrumentsVm);
 
             var userSettingsProvider = new UserSettingsProvider(settingsManager.GetThemeIndex(), repositoryFactory);
             var clientSettingsProvider = new XmlClientSettingsProvider(settings);
             clientSettingsProvider.SplitAddin();
 
-            var reportsToolBarVm = new ReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, networkManager);
-            var tradeVm = new TradeVm(networkManager.Current, eventManager, tradeVmFactory, networkManager, reportsToolBarVm);
+            var reportsToolBarVm = new ReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, clientTradeProcessor);
+            var tradeVm = new TradeVm(clientTradeProcessor.Current, eventManager, tradeVmFactory, clientTradeProcessor, reportsToolBarVm);
             var testingContext = new TestingContext();
             var contextMenuCommands = new ContextMenuCommands();
-            var testingReportsToolBarVm = new TestingReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, networkManager, testingContext);
+            var testingReportsToolBarVm = new TestingReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, clientTradeProcessor, testingContext);
             var reportsContext = new ReportsContext();
             var clientInfo = new ClientInfo();
             ((ReportsContext)clientInfo).IsTester = true;
             var analyseContext = new AnalyseContext();
 
             var optimizationContext = new OptimizationContext();
-            var historyOrdersVm = new HistoryOrdersReportsVm(networkManager, new FactoryHistoryTradeVm(networkManager, instrumentsVm), historyPositionProcessor, reportsToolBarVm, eventManager, tradeVm, reportsContext);
+            var historyOrdersVm = new HistoryOrdersReportsVm(clientTradeProcessor, new FactoryHistoryTradeVm(clientTradeProcessor, instrumentsVm), historyPositionProcessor, reportsToolBarVm, eventManager, tradeVm, reportsContext);
             reportsContext.HistoryOrdersVm = historyOrdersVm;
             ((ReportsContext)clientInfo).HistoryOrdersVm = historyOrdersVm;
             analyseContext.HistoryOrdersVm = historyOrdersVm;
@@ -241,7 +241,7 @@ namespace Client.Loader
                 root[63] = operationsDecorator;
                 root[64] = programCulture;
                 root[65] = instrumentsProcessor;
-                root[66] = networkManager;
+                root[66] = clientTradeProcessor;
                 root[67] = programsManager;
                 root[68] = chartsManager;
                 root[69] = systemLog;
