@@ -77,9 +77,9 @@ namespace Client.Loader
             var historyPositionProcessor = new ClientHistoryPositionProcessor(clientTradeProcessor.Current, eventManager, operationsDecorator, repositoryFactory, operationsDecorator, instrumentsProcessor);
             var builderTree = new BuilderTreeFunctionType(eventManager, instrumentsProcessor, dispatcherContext);
 
-            var templateSerializer = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
+            var userManager = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
 
-            var programDataProvider = new ProgramDataProvider(eventManager, clientTradeProcessor, historyPositionProcessor, systemLog, builderTree, templateSerializer, programManagementRepository, settings);
+            var programDataProvider = new ProgramDataProvider(eventManager, clientTradeProcessor, historyPositionProcessor, systemLog, builderTree, userManager, programManagementRepository, settings);
 
             var programsManager = new ProgramsManager(eventManager, programDataProvider, programManagementRepository, exampleSourceRepository);
 
@@ -132,7 +132,7 @@ namespace Client.Loader
                 root[1] = clientSettingsProvider.ConnectBookmark;
                 root[2] = clientSettingsProvider;
 
-                root[3] = templateSerializer;
+                root[3] = userManager;
                 root[4] = userSettingsProvider;
                 root[5] = new DialogFactory();
 
@@ -177,7 +177,7 @@ namespace Client.Loader
 
                 root[27] = new ComponentDictionary();
 
-                root[28] = new ProgrammingContext(settings, templateSerializer);
+                root[28] = new ProgrammingContext(settings, userManager);
 
                 root[29] = testingContext;
                 root[30] = contextMenuCommands;
