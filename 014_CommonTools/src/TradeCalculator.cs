@@ -53,7 +53,7 @@ namespace Common.Tools
         /// picked by the sign test, and the product is divided by 10000 before conversion and
         /// rounding.
         /// </summary>
-        public decimal CalculateSwap(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid currencyLastWriteTime)
+        public decimal CalculateSwap(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid toCurrencyId)
         {
             var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
             var transactionAmount = BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, instrument.LotSize);
@@ -62,13 +62,13 @@ namespace Common.Tools
                 return 0m;
             }
             var priceBidOrAsk = NodeStackClientScope.FreeDatabase(transactionAmount, 0m) ? DialogEditorClientScope.FreeDatabase(forTradeCondition) : SelectionStackClientScope.FreeDatabase(forTradeCondition);
-            return RoundAmount(CurrencyExchange.ClearSymbol(BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(transactionAmount, priceBidOrAsk), 10000m), instrument.MarginCurrencyID, currencyLastWriteTime, OrderKind.Sell));
+            return RoundAmount(CurrencyExchange.ClearSymbol(BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(transactionAmount, priceBidOrAsk), 10000m), instrument.MarginCurrencyID, toCurrencyId, OrderKind.Sell));
         }
         /// <summary>
         /// The instrument and currency arguments are not used, so this amount stays in base
         /// currency and is only rounded.
         /// </summary>
-        public decimal CalculateCommission(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, decimal lots)
+        public decimal CalculateCommission(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid toCurrencyId, decimal lots)
         {
             var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, lots));
             return RoundAmount(amountBaseCurrency);
@@ -78,10 +78,10 @@ namespace Common.Tools
         /// Scales the quantity by lot size, divides by the leverage-derived figure, then converts
         /// into the requested currency. Leverage must not give a zero divisor.
         /// </summary>
-        public decimal CalculateMargin(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid currencyLastWriteTime, long leverage)
+        public decimal CalculateMargin(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid toCurrencyId, long leverage)
         {
             var amountBaseCurrency = BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(MenuOptionsClientScope.FreeDatabase(profitCurrencyAsk), instrument.LotSize), PartitionOptionsClientScope.FreeDatabase(leverage));
-            return RoundAmount(CurrencyExchange.ClearSymbol(amountBaseCurrency, instrument.MarginCurrencyID, currencyLastWriteTime, OrderKind.Sell));
+            return RoundAmount(CurrencyExchange.ClearSymbol(amountBaseCurrency, instrument.MarginCurrencyID, toCurrencyId, OrderKind.Sell));
         }
         /// <summary>
         /// Combines the account figure with every position's swap plus its profit. Profit errors
@@ -159,25 +159,25 @@ namespace Common.Tools
             return OutlineSetClientScope.FreeDatabase(amount, 2);
         }
 
-        private decimal? CalculateProfit(IQuotedInstrument instrument, decimal? price, decimal volume, Guid currencyLastWriteTime)
+        private decimal? CalculateProfit(IQuotedInstrument instrument, decimal? price, decimal volume, Guid toCurrencyId)
         {
             if (ProcessClientScope.FreeDatabase(ref price))
             {
-                return CalculateProfit(instrument, MethodEventArgsClientScope.FreeDatabase(ref price), volume, currencyLastWriteTime);
+                return CalculateProfit(instrument, MethodEventArgsClientScope.FreeDatabase(ref price), volume, toCurrencyId);
             }
             return default(decimal?);
         }
-        private decimal CalculateProfit(IQuotedInstrument instrument, decimal price, decimal volume, Guid currencyLastWriteTime)
+        private decimal CalculateProfit(IQuotedInstrument instrument, decimal price, decimal volume, Guid toCurrencyId)
         {
             var gav = BookmarkSerializerClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, DomainTokenClientScope.FreeDatabase(price, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(volume)))), instrument.LotSize);
             var marginCurrency = instrument.MarginCurrencyID;
             // When the margin currency matches the target currency, the value is divided by price
             // instead of being converted through the exchange.
-            if (LineLoaderClientScope.FreeDatabase(ref marginCurrency, currencyLastWriteTime))
+            if (LineLoaderClientScope.FreeDatabase(ref marginCurrency, toCurrencyId))
             {
                 return BuilderDictionaryClientScope.FreeDatabase(gav, price);
             }
-            return CurrencyExchange.ClearSymbol(gav, instrument.ProfitCurrencyID, currencyLastWriteTime, OrderKind.Buy);
+            return CurrencyExchange.ClearSymbol(gav, instrument.ProfitCurrencyID, toCurrencyId, OrderKind.Buy);
         }
 
         private static Guid GetInstrumentID(IPosition position)
