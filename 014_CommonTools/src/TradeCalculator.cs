@@ -29,21 +29,21 @@ namespace Common.Tools
         /// by the same id. The profit bid and margin bid are optional, so the profits built from
         /// them come back null when no price is given.
         /// </summary>
-        public OrderTotalDTO CalculateOrderTotal(Guid forID, decimal profitCurrencyAsk, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
+        public OrderTotalDTO CalculateOrderTotal(Guid forID, decimal volume, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
         {
             var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, forID);
             var tradeCondition = EntityCacheExtensions.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, forID);
             var lots = GroupHelperClientScope.FreeDatabase(tradeCondition);
             var currentUser = TradeContext.FreeComponent;
             var orderTotal = NetworkServiceClientScope.FreeDatabase();
-            DialogStreamClientScope.FreeDatabase(orderTotal, CalculateCommission(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), lots));
-            VectorResolverClientScope.FreeDatabase(orderTotal, CalculateMargin(instrument, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
+            DialogStreamClientScope.FreeDatabase(orderTotal, CalculateCommission(instrument, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser), lots));
+            VectorResolverClientScope.FreeDatabase(orderTotal, CalculateMargin(instrument, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
             // The same nullable CalculateProfit overload serves both the order profit here and the
             // stop profit on the next line. Only the bid price passed in differs.
-            GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, profitCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
-            RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, marginCurrencyBid, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
-            NetworkOptionsClientScope.FreeDatabase(orderTotal, CalculateSwap(tradeCondition, profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
-            ActionServiceClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(ServerEventArgsClientScope.FreeDatabase(profitCurrencyAsk))), profitCurrencyAsk, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, profitCurrencyBid, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, marginCurrencyBid, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            NetworkOptionsClientScope.FreeDatabase(orderTotal, CalculateSwap(tradeCondition, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            ActionServiceClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(ServerEventArgsClientScope.FreeDatabase(volume))), volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             return orderTotal;
         }
 
@@ -53,10 +53,10 @@ namespace Common.Tools
         /// picked by the sign test, and the product is divided by 10000 before conversion and
         /// rounding.
         /// </summary>
-        public decimal CalculateSwap(ITradeCondition forTradeCondition, decimal profitCurrencyAsk, Guid toCurrencyId)
+        public decimal CalculateSwap(ITradeCondition forTradeCondition, decimal volume, Guid toCurrencyId)
         {
             var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, XmlFileFactoryClientScope.FreeDatabase(forTradeCondition));
-            var transactionAmount = BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, instrument.LotSize);
+            var transactionAmount = BookmarkSerializerClientScope.FreeDatabase(volume, instrument.LotSize);
             if (NodeLoaderClientScope.FreeDatabase(transactionAmount, 0m))
             {
                 return 0m;
@@ -68,9 +68,9 @@ namespace Common.Tools
         /// The instrument and currency arguments are not used, so this amount stays in base
         /// currency and is only rounded.
         /// </summary>
-        public decimal CalculateCommission(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid toCurrencyId, decimal lots)
+        public decimal CalculateCommission(IQuotedInstrument instrument, decimal volume, Guid toCurrencyId, decimal lots)
         {
-            var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(profitCurrencyAsk, lots));
+            var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, lots));
             return RoundAmount(amountBaseCurrency);
         }
 
@@ -78,9 +78,9 @@ namespace Common.Tools
         /// Scales the quantity by lot size, divides by the leverage-derived figure, then converts
         /// into the requested currency. Leverage must not give a zero divisor.
         /// </summary>
-        public decimal CalculateMargin(IQuotedInstrument instrument, decimal profitCurrencyAsk, Guid toCurrencyId, long leverage)
+        public decimal CalculateMargin(IQuotedInstrument instrument, decimal volume, Guid toCurrencyId, long leverage)
         {
-            var amountBaseCurrency = BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(MenuOptionsClientScope.FreeDatabase(profitCurrencyAsk), instrument.LotSize), PartitionOptionsClientScope.FreeDatabase(leverage));
+            var amountBaseCurrency = BuilderDictionaryClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(MenuOptionsClientScope.FreeDatabase(volume), instrument.LotSize), PartitionOptionsClientScope.FreeDatabase(leverage));
             return RoundAmount(CurrencyExchange.ClearSymbol(amountBaseCurrency, instrument.MarginCurrencyID, toCurrencyId, OrderKind.Sell));
         }
         /// <summary>
