@@ -147,9 +147,9 @@ namespace Common.Tools
             var gav = BookmarkSerializerClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, DomainTokenClientScope.FreeDatabase(openPrice, MethodEventArgsClientScope.FreeDatabase(ref currentPrice))), instrument.LotSize);
             return CurrencyExchange.ClearSymbol(gav, instrument.ProfitCurrencyID, currencyID, OrderKind.Buy);
         }
-        public TradingErrorCode? OpenQueue(Guid marginCallLevel)
+        public TradingErrorCode? OpenQueue(Guid instrumentId)
         {
-            return LineDesignerClientScope.ShowResource(TradeContext.FreeComponent, marginCallLevel, TradeConditionCache);
+            return LineDesignerClientScope.ShowResource(TradeContext.FreeComponent, instrumentId, TradeConditionCache);
         }
         /// <summary>
         /// Amounts are rounded to two decimal places.
