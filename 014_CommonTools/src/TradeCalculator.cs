@@ -29,10 +29,10 @@ namespace Common.Tools
         /// by the same id. The profit bid and margin bid are optional, so the profits built from
         /// them come back null when no price is given.
         /// </summary>
-        public OrderTotalDTO CalculateOrderTotal(Guid forID, decimal volume, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
+        public OrderTotalDTO CalculateOrderTotal(Guid instrumentId, decimal volume, decimal? marginCurrencyBid, decimal? profitCurrencyBid)
         {
-            var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, forID);
-            var tradeCondition = EntityCacheExtensions.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, forID);
+            var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, instrumentId);
+            var tradeCondition = EntityCacheExtensions.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, instrumentId);
             var lots = GroupHelperClientScope.FreeDatabase(tradeCondition);
             var currentUser = TradeContext.FreeComponent;
             var orderTotal = NetworkServiceClientScope.FreeDatabase();
