@@ -29,7 +29,7 @@ namespace Common.Tools
         /// by the same id. The profit bid and margin bid are optional, so the profits built from
         /// them come back null when no price is given.
         /// </summary>
-        public OrderTotalDTO CalculateOrderTotal(Guid instrumentId, decimal volume, decimal? marginCurrencyBid, decimal? takeProfitPrice)
+        public OrderTotalDTO CalculateOrderTotal(Guid instrumentId, decimal volume, decimal? stopLossPrice, decimal? takeProfitPrice)
         {
             var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, instrumentId);
             var tradeCondition = EntityCacheExtensions.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, instrumentId);
@@ -41,7 +41,7 @@ namespace Common.Tools
             // The same nullable CalculateProfit overload serves both the order profit here and the
             // stop profit on the next line. Only the bid price passed in differs.
             GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, takeProfitPrice, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
-            RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, marginCurrencyBid, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
+            RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, stopLossPrice, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             NetworkOptionsClientScope.FreeDatabase(orderTotal, CalculateSwap(tradeCondition, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             ActionServiceClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, QuotedInstrumentExtensions.FreeDatabase(instrument, FileTableClientScope.FreeDatabase(ServerEventArgsClientScope.FreeDatabase(volume))), volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             return orderTotal;
