@@ -33,10 +33,10 @@ namespace Common.Tools
         {
             var instrument = EntityCacheExtensions.FreeComponent<IQuotedInstrument, Guid>(InstrumentsCache, instrumentId);
             var tradeCondition = EntityCacheExtensions.FreeComponent<ITradeCondition, Guid>(TradeConditionCache, instrumentId);
-            var lots = GroupHelperClientScope.FreeDatabase(tradeCondition);
+            var commissionPerLot = GroupHelperClientScope.FreeDatabase(tradeCondition);
             var currentUser = TradeContext.FreeComponent;
             var orderTotal = NetworkServiceClientScope.FreeDatabase();
-            DialogStreamClientScope.FreeDatabase(orderTotal, CalculateCommission(instrument, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser), lots));
+            DialogStreamClientScope.FreeDatabase(orderTotal, CalculateCommission(instrument, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser), commissionPerLot));
             VectorResolverClientScope.FreeDatabase(orderTotal, CalculateMargin(instrument, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
             // The same nullable CalculateProfit overload serves both the order profit here and the
             // stop profit on the next line. Only the bid price passed in differs.
@@ -68,9 +68,9 @@ namespace Common.Tools
         /// The instrument and currency arguments are not used, so this amount stays in base
         /// currency and is only rounded.
         /// </summary>
-        public decimal CalculateCommission(IQuotedInstrument instrument, decimal volume, Guid toCurrencyId, decimal lots)
+        public decimal CalculateCommission(IQuotedInstrument instrument, decimal volume, Guid toCurrencyId, decimal commissionPerLot)
         {
-            var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, lots));
+            var amountBaseCurrency = MenuOptionsClientScope.FreeDatabase(BookmarkSerializerClientScope.FreeDatabase(volume, commissionPerLot));
             return RoundAmount(amountBaseCurrency);
         }
 
