@@ -26,7 +26,7 @@ namespace Common.Tools
         private ITradeContext TradeContext { get; set; }
         /// <summary>
         /// Fills one order total from a single instrument and its trade condition, both looked up
-        /// by the same id. The profit bid and margin bid are optional, so the profits built from
+        /// by the same id. The take-profit and stop-loss prices are optional, so the profits built from
         /// them come back null when no price is given.
         /// </summary>
         public OrderTotalDTO CalculateOrderTotal(Guid instrumentId, decimal volume, decimal? stopLossPrice, decimal? takeProfitPrice)
@@ -39,7 +39,7 @@ namespace Common.Tools
             DialogStreamClientScope.FreeDatabase(orderTotal, CalculateCommission(instrument, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser), commissionPerLot));
             VectorResolverClientScope.FreeDatabase(orderTotal, CalculateMargin(instrument, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser), ConnectionEventArgsClientScope.FreeDatabase(currentUser)));
             // The same nullable CalculateProfit overload serves both the order profit here and the
-            // stop profit on the next line. Only the bid price passed in differs.
+            // stop profit on the next line. Only the price passed in differs.
             GroupResolverClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, takeProfitPrice, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             RegistryAttributeClientScope.FreeDatabase(orderTotal, CalculateProfit(instrument, stopLossPrice, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
             NetworkOptionsClientScope.FreeDatabase(orderTotal, CalculateSwap(tradeCondition, volume, MenuItemCollectionClientScope.FreeDatabase(currentUser)));
