@@ -35,7 +35,7 @@ namespace Client.Infrastructure
 				position.PositionMagicNumber,
 				position.Swap,
 				0m,
-				position.Orders.Where(SearchStream).Select(order => order.SortProcess(position.PositionId)),
+				position.Orders.Where(IsNotNull).Select(order => order.SortProcess(position.PositionId)),
 				position.PositionCommision,
 				position.MinStopLoss);
 			((DomainEntity)aspectContextFunctionType).Timestamp = position.Timestamp.FreeDatabase();
@@ -188,7 +188,7 @@ namespace Client.Infrastructure
 		/// </summary>
 		public static ClosePositionResult ConnectBookmark(this ClosePositionsOutputDTO result)
 		{
-			return result.Position.Orders == null || !result.Position.Orders.Any(SearchStream)
+			return result.Position.Orders == null || !result.Position.Orders.Any(IsNotNull)
 				? new ClosePositionResult(result.Position.PositionId, (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error)
 				: new ClosePositionResult(result.Position.FreeDatabase(), (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error);
 		}
@@ -225,7 +225,7 @@ namespace Client.Infrastructure
 		/// Predicate for Any in ConnectBookmark: a position counts as having orders only if at
 		/// least one entry is not null.
 		/// </summary>
-		private static bool SearchStream(OrderOutputDTO order)
+		private static bool IsNotNull(OrderOutputDTO order)
 		{
 			return order != null;
 		}
