@@ -171,7 +171,7 @@ namespace Client.Infrastructure
                     records.AddRange(changesResult);
                 }
 
-                return QuoteDtoExtensions.ResolveAddin(records);
+                return QuoteDtoExtensions.ToBarChanges(records);
             });
         }
 

@@ -24,7 +24,7 @@ namespace Client.Infrastructure
 				: new Tick(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Ask, (double)quote.Ask, 0));
 		}
 
-		public static BarChange[] ResolveAddin(this List<BarChangedDto> changes)
+		public static BarChange[] ToBarChanges(this List<BarChangedDto> changes)
 		{
 			return changes.Select(change => new BarChange(change.InstrumentId, change.Timestamp, change.DateMin, change.DateMax,
 				BarDtoExtensions.SplitAddin(change.TimeFrame))).ToArray();
