@@ -197,7 +197,7 @@ namespace Client.Infrastructure
 		/// Each client flag is copied only when all of its bits are set, so a filter with none of
 		/// the three flags yields zero.
 		/// </summary>
-		public static ClosePositionsInputDTO.PositionsType ResolveAddin(this PositionCloseFilter filter)
+		public static ClosePositionsInputDTO.PositionsType ToPositionsType(this PositionCloseFilter filter)
 		{
 			ClosePositionsInputDTO.PositionsType positionType = 0;
 			if ((filter & PositionCloseFilter.AllPositive) == PositionCloseFilter.AllPositive)

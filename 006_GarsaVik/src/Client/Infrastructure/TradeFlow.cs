@@ -121,7 +121,7 @@ namespace Client.Infrastructure
 				() => tradeService.ClosePositions(new ClosePositionsInputDTO
 				{
 					PositionIds = positionsId,
-					TypeOfPositions = closeFilter.ResolveAddin(),
+					TypeOfPositions = closeFilter.ToPositionsType(),
 					Comment = comment,
 					StrategyId = strategyId,
 					StrategySessionId = strategySessionId,
