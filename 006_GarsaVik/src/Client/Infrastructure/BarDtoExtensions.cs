@@ -15,7 +15,7 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// The server numbers the periods from 1, the client from 0, in the same order.
 		/// </summary>
-		public static BarPeriod ConnectBookmark(this PeriodType periodType)
+		public static BarPeriod ToBarPeriod(this PeriodType periodType)
 		{
 			return (BarPeriod)(periodType + 1);
 		}

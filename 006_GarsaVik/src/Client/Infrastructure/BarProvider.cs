@@ -76,7 +76,7 @@ namespace Client.Infrastructure
                 {
                     InstrumentId = instrumentId,
                     TimeCount = Convert.ToUInt32(period.Count),
-                    TimeFrame = BarDtoExtensions.ConnectBookmark(period.Type)
+                    TimeFrame = BarDtoExtensions.ToBarPeriod(period.Type)
                 };
 
                 // Any price type other than Bid asks for ask-side bars, so Bid is the only value
@@ -105,7 +105,7 @@ namespace Client.Infrastructure
             return new System.Threading.Tasks.Task<IReadOnlyDictionary<Guid, Bar>>(() =>
             {
                 var serviceSelectTimeFrame =
-                    BarDtoExtensions.ConnectBookmark(period.Type);
+                    BarDtoExtensions.ToBarPeriod(period.Type);
                 var timeCountPeriod = Convert.ToUInt32(period.Count);
 
                 var barsBuildDtos = instrumentId
@@ -193,7 +193,7 @@ namespace Client.Infrastructure
                     DateFrames = BarDtoExtensions.PublishProject(rangePeriods),
                     InstrumentId = instrumentId,
                     TimeCount = Convert.ToUInt32(period.Count),
-                    TimeFrame = BarDtoExtensions.ConnectBookmark(period.Type)
+                    TimeFrame = BarDtoExtensions.ToBarPeriod(period.Type)
                 };
 
                 // A null result triggers one more identical request before the method falls back
