@@ -20,19 +20,19 @@ namespace Client.Infrastructure
 			return (BarPeriod)(periodType + 1);
 		}
 
-		public static PeriodType SplitAddin(this BarPeriod barPeriod)
+		public static PeriodType ToModel(this BarPeriod barPeriod)
 		{
 			return (PeriodType)(barPeriod - 1);
 		}
 
-		public static Bar SplitAddin(this BarDto bar)
+		public static Bar ToModel(this BarDto bar)
 		{
 			return new Bar(bar.Time, bar.Open, bar.Close, bar.High, bar.Low, (int)bar.Volume);
 		}
 
 		public static IList<Bar> ShowResource(this List<BarDto> bars)
 		{
-			return bars.Select(SplitAddin).ToList();
+			return bars.Select(ToModel).ToList();
 		}
 
 		public static DateFrameDto[] PublishProject(this IEnumerable<OptionsTableFunctionType> rangePeriods)

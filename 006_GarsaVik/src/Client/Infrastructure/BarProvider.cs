@@ -87,7 +87,7 @@ namespace Client.Infrastructure
                 // Only the first element is read because exactly one request object was sent; a
                 // null entry there yields an empty bar, not an exception.
                 return barsPackBuildBytes[0] != null
-                    ? BarDtoExtensions.SplitAddin(barsPackBuildBytes[0].Bar)
+                    ? BarDtoExtensions.ToModel(barsPackBuildBytes[0].Bar)
                     : GarsaVik.Model.Client.MarketData.Bar.GetEmptyBar();
             });
         }
@@ -130,7 +130,7 @@ namespace Client.Infrastructure
                 // InstrumentId, and instruments missing from the reply are simply absent from the
                 // result.
                 return new System.Collections.ObjectModel.ReadOnlyDictionary<Guid, Bar>(barsPackBuildBytesSet.ToDictionary(x => x.InstrumentId,
-                    x => BarDtoExtensions.SplitAddin(x.Bar)));
+                    x => BarDtoExtensions.ToModel(x.Bar)));
             });
         }
 

@@ -27,7 +27,7 @@ namespace Client.Infrastructure
 		public static BarChange[] ToBarChanges(this List<BarChangedDto> changes)
 		{
 			return changes.Select(change => new BarChange(change.InstrumentId, change.Timestamp, change.DateMin, change.DateMax,
-				BarDtoExtensions.SplitAddin(change.TimeFrame))).ToArray();
+				BarDtoExtensions.ToModel(change.TimeFrame))).ToArray();
 		}
 	}
 }
