@@ -30,7 +30,7 @@ namespace Client.Infrastructure
 			return new Bar(bar.Time, bar.Open, bar.Close, bar.High, bar.Low, (int)bar.Volume);
 		}
 
-		public static IList<Bar> ShowResource(this List<BarDto> bars)
+		public static IList<Bar> ToBars(this List<BarDto> bars)
 		{
 			return bars.Select(ToModel).ToList();
 		}

@@ -220,7 +220,7 @@ namespace Client.Infrastructure
                     : api.GetBarsPackByPeriod(barGetModel);
                 // A Bid request goes to the plain endpoint and every other price type goes to the
                 // ask endpoint.
-                return BarDtoExtensions.ShowResource(Serializer<List<BarDto>>.DeserializeBarsPack(bars));
+                return BarDtoExtensions.ToBars(Serializer<List<BarDto>>.DeserializeBarsPack(bars));
             }
             catch (WebException excpetion)
             {
