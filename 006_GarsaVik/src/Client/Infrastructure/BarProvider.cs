@@ -190,7 +190,7 @@ namespace Client.Infrastructure
             {
                 var barGetModel = new PeriodBarGetDto
                 {
-                    DateFrames = BarDtoExtensions.PublishProject(rangePeriods),
+                    DateFrames = BarDtoExtensions.ToDateFrames(rangePeriods),
                     InstrumentId = instrumentId,
                     TimeCount = Convert.ToUInt32(period.Count),
                     TimeFrame = BarDtoExtensions.ToBarPeriod(period.Type)
