@@ -17,7 +17,7 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// A quote carries one side: the bid when it is not zero, otherwise the ask.
 		/// </summary>
-		public static IEnumerable<Tick> ConnectBookmark(this IList<Quote> quotes)
+		public static IEnumerable<Tick> ToTicks(this IList<Quote> quotes)
 		{
 			return quotes.Select(quote => quote.Bid != 0
 				? new Tick(quote.InstrumentId.ToGuid(), quote.Time, PriceType.Bid, (double)quote.Bid, 0)

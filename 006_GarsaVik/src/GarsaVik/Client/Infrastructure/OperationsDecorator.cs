@@ -359,7 +359,7 @@ namespace GarsaVik.Client.Infrastructure
         private void OnNewQuotes(IList<Quote> quotes)
         {
             // REQ-2.0-83 - Client Polls Quotes from MT5 for Individual Requested Instruments
-            var quoteEvents = QuoteDtoExtensions.ConnectBookmark(quotes).GroupBy(GetInstrumentId);
+            var quoteEvents = QuoteDtoExtensions.ToTicks(quotes).GroupBy(GetInstrumentId);
 
             // Copy windows drop the batch entirely. Only the main window publishes quotes.
             if (!MultiWindowSettings.Current.IsCopy)
