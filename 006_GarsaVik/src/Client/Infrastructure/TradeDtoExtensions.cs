@@ -186,7 +186,7 @@ namespace Client.Infrastructure
 		/// position id. Otherwise the whole position is converted. The server error is cast
 		/// straight across, so both error enums must keep matching numeric values.
 		/// </summary>
-		public static ClosePositionResult ConnectBookmark(this ClosePositionsOutputDTO result)
+		public static ClosePositionResult ToClosePositionResult(this ClosePositionsOutputDTO result)
 		{
 			return result.Position.Orders == null || !result.Position.Orders.Any(IsNotNull)
 				? new ClosePositionResult(result.Position.PositionId, (GarsaVik.Model.Exceptions.ServerErrorCode)result.Error)
@@ -222,7 +222,7 @@ namespace Client.Infrastructure
 		#region Methods
 
 		/// <summary>
-		/// Predicate for Any in ConnectBookmark: a position counts as having orders only if at
+		/// Predicate for Any in ToClosePositionResult: a position counts as having orders only if at
 		/// least one entry is not null.
 		/// </summary>
 		private static bool IsNotNull(OrderOutputDTO order)

@@ -126,7 +126,7 @@ namespace Client.Infrastructure
 					StrategyId = strategyId,
 					StrategySessionId = strategySessionId,
 					TransactionId = transactionId
-				}).Select(result => result.ConnectBookmark()).ToArray(),
+				}).Select(result => result.ToClosePositionResult()).ToArray(),
 				() => Task.Factory.StartNew(() => tradeService.CancelOperation(transactionId)));
 		}
 
