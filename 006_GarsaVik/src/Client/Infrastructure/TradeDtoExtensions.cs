@@ -35,7 +35,7 @@ namespace Client.Infrastructure
 				position.PositionMagicNumber,
 				position.Swap,
 				0m,
-				position.Orders.Where(IsNotNull).Select(order => order.SortProcess(position.PositionId)),
+				position.Orders.Where(IsNotNull).Select(order => order.ToPositionOrder(position.PositionId)),
 				position.PositionCommision,
 				position.MinStopLoss);
 			((DomainEntity)aspectContextFunctionType).Timestamp = position.Timestamp.FreeDatabase();
@@ -46,7 +46,7 @@ namespace Client.Infrastructure
 		/// Converts one order DTO. Dates whose Kind is not Utc are relabelled as UTC without
 		/// shifting the clock value, so 10:00 Local becomes 10:00 UTC.
 		/// </summary>
-		public static PositionOrder SortProcess(this OrderOutputDTO order, System.Guid positionId)
+		public static PositionOrder ToPositionOrder(this OrderOutputDTO order, System.Guid positionId)
 		{
 			var orderCreationDate = order.OrderCreationDate;
 			if (orderCreationDate.Kind != DateTimeKind.Utc)
