@@ -18,12 +18,12 @@ namespace Client.Infrastructure
 			return (AccountCategory)accountType;
 		}
 
-		public static bool ConnectBookmark(this AccountInfoShortOutputDTO account)
+		public static bool IsDealer(this AccountInfoShortOutputDTO account)
 		{
 			return (account.AdditionalRoles & AccountAdditionalRoles.Dealer) == AccountAdditionalRoles.Dealer;
 		}
 
-		public static bool ConnectBookmark(this AccountInfoOutputDTO account)
+		public static bool IsDealer(this AccountInfoOutputDTO account)
 		{
 			return (account.AdditionalRoles & AccountAdditionalRoles.Dealer) == AccountAdditionalRoles.Dealer;
 		}

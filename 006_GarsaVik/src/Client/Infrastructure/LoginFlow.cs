@@ -365,7 +365,7 @@ namespace Client.Infrastructure
                     // Windows are cleared and the new session id is broadcast only after every
                     // server call above has succeeded. If the load fails partway, the windows are
                     // not cleared.
-                    bool isAccountActive = AccountSignalDtoExtensions.ConnectBookmark(accountInfo);
+                    bool isAccountActive = AccountSignalDtoExtensions.IsDealer(accountInfo);
                     decimal balance = methodResult.AccountInfo.Balance;
                     ClearWindows();
                     // With no session id, subscribers receive Guid.Empty rather than no event at
@@ -792,7 +792,7 @@ namespace Client.Infrastructure
             // Every account is mapped through the same converters that LoginTradeAccount uses, so
             // the type and active flag shown in the list match what is used when the account is
             // opened.
-            return accounts.Select(item => new Model.Client.UserTradeAccount(item.AccountId, item.AccountNumber, AccountSignalDtoExtensions.FreeComponent(item.AccountType), AccountSignalDtoExtensions.ConnectBookmark(item), item.DateCreation)).ToList();
+            return accounts.Select(item => new Model.Client.UserTradeAccount(item.AccountId, item.AccountNumber, AccountSignalDtoExtensions.FreeComponent(item.AccountType), AccountSignalDtoExtensions.IsDealer(item), item.DateCreation)).ToList();
         }
 
         private int GetSystemUsersCount()
