@@ -28,7 +28,7 @@ namespace Client.Infrastructure
 			return (account.AdditionalRoles & AccountAdditionalRoles.Dealer) == AccountAdditionalRoles.Dealer;
 		}
 
-		public static SoundSignal ClearSymbol(this SignalBaseDTO signal)
+		public static SoundSignal ToSoundSignal(this SignalBaseDTO signal)
 		{
 			var sound = (SignalSoundDTO)signal;
 			return new SoundSignal(sound.Id, sound.AccountID, sound.InstrumentID, (SignalCondition)sound.ConditionType, sound.Price,
@@ -55,7 +55,7 @@ namespace Client.Infrastructure
 		public static Signal FreeDatabase(this SignalBaseDTO signal)
 		{
 			if (signal is SignalSoundDTO)
-				return signal.ClearSymbol();
+				return signal.ToSoundSignal();
 			if (signal is SignalSmsDTO)
 				return signal.SortProcess();
 			return signal.ShowResource();

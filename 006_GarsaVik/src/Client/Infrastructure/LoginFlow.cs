@@ -682,7 +682,7 @@ namespace Client.Infrastructure
                 // Each signal type has its own converter for the reply, so the result matches the
                 // model type this method returns.
                 var result = this.loginService.CreateSignal(input); // Вызов метода из библиотеки GarsaVik.Proxy.Api.dll
-                return AccountSignalDtoExtensions.ClearSymbol(result);
+                return AccountSignalDtoExtensions.ToSoundSignal(result);
             });
         }
 
