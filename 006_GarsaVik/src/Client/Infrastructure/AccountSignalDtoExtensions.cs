@@ -35,7 +35,7 @@ namespace Client.Infrastructure
 				sound.ServerTime, (GarsaVik.Model.Client.Signals.SoundType)(int)sound.TypeOfSound, sound.MaximumRepetition, sound.Timeout);
 		}
 
-		public static SmsSignal SortProcess(this SignalBaseDTO signal)
+		public static SmsSignal ToSmsSignal(this SignalBaseDTO signal)
 		{
 			var sms = (SignalSmsDTO)signal;
 			return new SmsSignal(sms.Id, sms.AccountID, sms.InstrumentID, (SignalCondition)sms.ConditionType, sms.Price,
@@ -57,7 +57,7 @@ namespace Client.Infrastructure
 			if (signal is SignalSoundDTO)
 				return signal.ToSoundSignal();
 			if (signal is SignalSmsDTO)
-				return signal.SortProcess();
+				return signal.ToSmsSignal();
 			return signal.ShowResource();
 		}
 	}

@@ -714,7 +714,7 @@ namespace Client.Infrastructure
                 };
 
                 var result = this.loginService.CreateSignal(input); // Вызов метода из библиотеки GarsaVik.Proxy.Api.dll
-                return AccountSignalDtoExtensions.SortProcess(result);
+                return AccountSignalDtoExtensions.ToSmsSignal(result);
             });
         }
 
