@@ -115,7 +115,7 @@ namespace Client.Infrastructure
 
 		private void PublishPositionChanged(NotificationPositionsDTO notification)
 		{
-			var type = notification.Type.ShowPane();
+			var type = notification.Type.ToModel();
 			var timestamp = notification.Timestamp.FreeDatabase();
 			var note = new ServerPositionChangedEvent(this.connectionKeeper.AccountId, notification.PositionId, timestamp, type);
 			this.logger.Trace(@"New nofification ""Position positionId={0}, modificationType={1}""", note.PositionId, note.Type);
@@ -155,7 +155,7 @@ namespace Client.Infrastructure
 		private void PublishAccountChanged(NotificationAccountDTO.ModificationType modificationType)
 		{
 			this.logger.Trace(string.Format(@"New nofification ""{0}""", @"Account details changed"));
-			var @event = new AccountChangedEvent(modificationType.ShowPane());
+			var @event = new AccountChangedEvent(modificationType.ToModel());
 			this.operations.PublishNotification(@event);
 		}
 

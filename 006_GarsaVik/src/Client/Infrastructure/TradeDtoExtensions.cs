@@ -97,7 +97,7 @@ namespace Client.Infrastructure
 		/// Maps the notification's modification kind one to one onto the client enum. Any value not
 		/// listed throws InvalidCastException instead of being silently dropped.
 		/// </summary>
-		public static GarsaVik.Model.Client.Trade.ModificationType ShowPane(this GarsaVik.DTO.NotificationPositionsDTO.ModificationType modificationType)
+		public static GarsaVik.Model.Client.Trade.ModificationType ToModel(this GarsaVik.DTO.NotificationPositionsDTO.ModificationType modificationType)
 		{
 			switch (modificationType)
 			{
@@ -119,7 +119,7 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// The account notification's kinds have the same names on the client.
 		/// </summary>
-		public static GarsaVik.Model.Client.Login.Enums.ModificationType ShowPane(this GarsaVik.DTO.NotificationAccountDTO.ModificationType modificationType)
+		public static GarsaVik.Model.Client.Login.Enums.ModificationType ToModel(this GarsaVik.DTO.NotificationAccountDTO.ModificationType modificationType)
 		{
 			return (GarsaVik.Model.Client.Login.Enums.ModificationType)Enum.Parse(typeof(GarsaVik.Model.Client.Login.Enums.ModificationType), modificationType.ToString());
 		}
