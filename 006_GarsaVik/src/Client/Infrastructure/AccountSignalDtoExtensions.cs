@@ -13,7 +13,7 @@ namespace Client.Infrastructure
 		/// <summary>
 		/// Both enums number the account types alike.
 		/// </summary>
-		public static AccountCategory FreeComponent(this AccountTypeAMC accountType)
+		public static AccountCategory ToAccountCategory(this AccountTypeAMC accountType)
 		{
 			return (AccountCategory)accountType;
 		}

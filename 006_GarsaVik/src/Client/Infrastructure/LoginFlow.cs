@@ -384,7 +384,7 @@ namespace Client.Infrastructure
                         return new Model.Client.IpammAccount(
                                                          accountId,
                                                          accountInfo.AccountNumber,
-                                                         AccountSignalDtoExtensions.FreeComponent(accountInfo.AccountType),
+                                                         AccountSignalDtoExtensions.ToAccountCategory(accountInfo.AccountType),
                                                          commonTradeConditions,
                                                          new Model.Currency(accountInfo.CurrencyId, currencyName, true),
                                                          balance,
@@ -407,7 +407,7 @@ namespace Client.Infrastructure
                     return new Model.Client.ClientAccount(
                         accountId,
                         accountInfo.AccountNumber,
-                        AccountSignalDtoExtensions.FreeComponent(accountInfo.AccountType),
+                        AccountSignalDtoExtensions.ToAccountCategory(accountInfo.AccountType),
                         commonTradeConditions,
                         accountInfo.DefaultWeekDayLeverage,
                         accountInfo.DefaultHolidayLeverage,
@@ -792,7 +792,7 @@ namespace Client.Infrastructure
             // Every account is mapped through the same converters that LoginTradeAccount uses, so
             // the type and active flag shown in the list match what is used when the account is
             // opened.
-            return accounts.Select(item => new Model.Client.UserTradeAccount(item.AccountId, item.AccountNumber, AccountSignalDtoExtensions.FreeComponent(item.AccountType), AccountSignalDtoExtensions.IsDealer(item), item.DateCreation)).ToList();
+            return accounts.Select(item => new Model.Client.UserTradeAccount(item.AccountId, item.AccountNumber, AccountSignalDtoExtensions.ToAccountCategory(item.AccountType), AccountSignalDtoExtensions.IsDealer(item), item.DateCreation)).ToList();
         }
 
         private int GetSystemUsersCount()
