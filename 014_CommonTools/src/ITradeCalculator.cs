@@ -26,7 +26,7 @@ namespace Common.Tools
 
         decimal CalculateEquity(ITradeAccount versionList);
         decimal CalculatePositionsProfit(ITradeAccount versionList);
-        decimal QuoteEditor(ITradeAccount versionList);
+        decimal CalculateAccountMargin(ITradeAccount versionList);
         decimal CalculatePositionProfit(IPosition versionList, Guid previousOutput);
         /// <summary>
         /// This overload takes raw decimals and two Guids rather than an IPosition; childLog

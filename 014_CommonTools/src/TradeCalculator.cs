@@ -117,7 +117,7 @@ namespace Common.Tools
         /// Positions are grouped by instrument so long and short sides of the same instrument are
         /// combined per group before the totals are joined.
         /// </summary>
-        public decimal QuoteEditor(ITradeAccount account)
+        public decimal CalculateAccountMargin(ITradeAccount account)
         {
             return PackageLayoutClientScope.FreeDatabase(QueueTypeClientScope.FreeDatabase(account).GroupBy(position => GetInstrumentID(position)).Select(group => SumGroup(group)));
         }
