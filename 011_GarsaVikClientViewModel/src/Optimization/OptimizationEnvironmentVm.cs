@@ -472,7 +472,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 						// and the progress value is left unchanged.
 						if (ProgressValue >= 1 && TicksTested == 0)
 						{
-							SolutionOptionsClientScope.Progress(string.Format(ResourcesLocalization.Resources.TestingContext_NoDataForModelingDialog_Text,
+							SolutionOptionsClientScope.ClearSymbol(string.Format(ResourcesLocalization.Resources.TestingContext_NoDataForModelingDialog_Text,
 								DateFrom.ToString("d"), DateTo.ToString("d")), MessageType.Warning, false).OpenQueue();
 						}
 						else

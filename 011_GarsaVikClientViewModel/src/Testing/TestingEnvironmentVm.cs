@@ -886,7 +886,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 							// told there was no data for the range instead of being offered the
 							// chart.
 							if (ProgressValue >= 1 && TicksTested == 0) {
-								var noDataDialog = SolutionOptionsClientScope.Progress(
+								var noDataDialog = SolutionOptionsClientScope.ClearSymbol(
 									string.Format(Resources.TestingContext_NoDataForModelingDialog_Text, DateFrom.ToString("d"), DateTo.ToString("d")),
 									MessageType.Warning, false);
 								noDataDialog.OpenQueue();
@@ -903,7 +903,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 										// at least one info, since an empty list would make the
 										// length negative.
 										headers.Remove(headers.Length - 2, 2);
-										var question = SolutionOptionsClientScope.Progress(
+										var question = SolutionOptionsClientScope.ClearSymbol(
 											string.Format(Resources.TestingContext_OpenChartAfterTesting, headers, ProgramEnvironment.Chart.Title),
 											MessageType.Question, false);
 										question.InsertDatabase = Resources.TestingContext_OpenChartAfterTesting_Header;
@@ -967,7 +967,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 						_base.SecurityExceptionOccurred.StackTrace);
 
 
-				var dialog = SolutionOptionsClientScope.Progress(messageText, MessageType.Error, false);
+				var dialog = SolutionOptionsClientScope.ClearSymbol(messageText, MessageType.Error, false);
 				ProgramEnvironment.SystemLog.WriteEvent(
 					LogEvent.CannotSendSecurity,
 					_base.SecurityExceptionOccurred.IsTradeSystem
