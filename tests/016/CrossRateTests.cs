@@ -23,10 +23,10 @@ namespace Tests.TradeModel
 
             Assert.Equal(InstrumentsDependency.CrossRateDirect, eurJpy.Dependency);
             Assert.Same(eurUsd, eurJpy.BaseInstrument);
-            Assert.Equal(0.001 * 100000 * 1.1 / 130, (double)eurJpy.RemoveAspect[PriceType.Bid], 10);
+            Assert.Equal(0.001 * 100000 * 1.1 / 130, (double)eurJpy.Margins[PriceType.Bid], 10);
 
             eurUsd.Tick(1.3);
-            Assert.Equal(0.001 * 100000 * 1.3 / 130, (double)eurJpy.RemoveAspect[PriceType.Ask], 10);
+            Assert.Equal(0.001 * 100000 * 1.3 / 130, (double)eurJpy.Margins[PriceType.Ask], 10);
             Assert.Equal(100000 * 1.3, (double)eurJpy.QuoteDevice[PriceType.Bid], 6);
         }
 
@@ -42,13 +42,13 @@ namespace Tests.TradeModel
                 pair.UpdateStub(all, Usd.Id);
 
             Assert.Equal(InstrumentsDependency.Indirect, eurUsd.Dependency);
-            Assert.Equal(10, (double)eurUsd.RemoveAspect.Ask, 10);
+            Assert.Equal(10, (double)eurUsd.Margins.Ask, 10);
             Assert.Equal(125000, (double)eurUsd.QuoteDevice.Ask, 6);
             Assert.Equal(InstrumentsDependency.Direct, usdJpy.Dependency);
-            Assert.Equal(1, (double)usdJpy.RemoveAspect.Bid, 10);
+            Assert.Equal(1, (double)usdJpy.Margins.Bid, 10);
             Assert.Equal(InstrumentsDependency.CrossRateIndirect, chfJpy.Dependency);
             Assert.Same(usdChf, chfJpy.BaseInstrument);
-            Assert.Equal(0.001 * 100000 / (125 * 0.8), (double)chfJpy.RemoveAspect.Bid, 10);
+            Assert.Equal(0.001 * 100000 / (125 * 0.8), (double)chfJpy.Margins.Bid, 10);
             Assert.Equal(100000 / 0.8, (double)chfJpy.QuoteDevice.Bid, 6);
             Assert.Equal(0m, TradeMath.SplitAddin(usdJpy, PriceType.Bid, 0));
         }

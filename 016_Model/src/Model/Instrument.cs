@@ -85,7 +85,7 @@ namespace Model
 
         public int Number { get; protected set; }
 
-        public IPriceValues<decimal> RemoveAspect
+        public IPriceValues<decimal> Margins
         {
             get { return margins; }
         }

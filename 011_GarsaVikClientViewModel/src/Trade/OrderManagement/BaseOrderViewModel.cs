@@ -1469,7 +1469,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             if (ClientTradeProcessor == null || Instrument == null)
                 return 0;
             //должен быть противоположный тип цены
-            decimal moneyRate = Instrument.Model.RemoveAspect[ExecutionRule.ToOppositePriceType()];
+            decimal moneyRate = Instrument.Model.Margins[ExecutionRule.ToOppositePriceType()];
 
             int difference;
             return TradeMath.EstimateProfit(currentPrice, openPrice, ExecutionRule, lot, moneyRate,
