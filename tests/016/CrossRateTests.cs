@@ -27,7 +27,7 @@ namespace Tests.TradeModel
 
             eurUsd.Tick(1.3);
             Assert.Equal(0.001 * 100000 * 1.3 / 130, (double)eurJpy.Margins[PriceType.Ask], 10);
-            Assert.Equal(100000 * 1.3, (double)eurJpy.QuoteDevice[PriceType.Bid], 6);
+            Assert.Equal(100000 * 1.3, (double)eurJpy.Profits[PriceType.Bid], 6);
         }
 
         [Fact]
@@ -43,13 +43,13 @@ namespace Tests.TradeModel
 
             Assert.Equal(InstrumentsDependency.Indirect, eurUsd.Dependency);
             Assert.Equal(10, (double)eurUsd.Margins.Ask, 10);
-            Assert.Equal(125000, (double)eurUsd.QuoteDevice.Ask, 6);
+            Assert.Equal(125000, (double)eurUsd.Profits.Ask, 6);
             Assert.Equal(InstrumentsDependency.Direct, usdJpy.Dependency);
             Assert.Equal(1, (double)usdJpy.Margins.Bid, 10);
             Assert.Equal(InstrumentsDependency.CrossRateIndirect, chfJpy.Dependency);
             Assert.Same(usdChf, chfJpy.BaseInstrument);
             Assert.Equal(0.001 * 100000 / (125 * 0.8), (double)chfJpy.Margins.Bid, 10);
-            Assert.Equal(100000 / 0.8, (double)chfJpy.QuoteDevice.Bid, 6);
+            Assert.Equal(100000 / 0.8, (double)chfJpy.Profits.Bid, 6);
             Assert.Equal(0m, TradeMath.SplitAddin(usdJpy, PriceType.Bid, 0));
         }
 

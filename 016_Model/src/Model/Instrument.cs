@@ -90,7 +90,7 @@ namespace Model
             get { return margins; }
         }
 
-        public IPriceValues<decimal> QuoteDevice
+        public IPriceValues<decimal> Profits
         {
             get { return profits; }
         }

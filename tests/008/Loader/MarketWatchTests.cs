@@ -36,7 +36,7 @@ namespace Tests.ClientLoader
             var instrument = marketWatch.GetInstrumentVm(eurusd.Id);
             Assert.Equal(new[] { 1.2, 1.3 }, new[] { instrument.Bid, instrument.Ask });
             // The profits are worked from the new prices: a lot of EURUSD in a USD account is worth its size times the price.
-            Assert.Equal(new[] { 2.4m, 2.6m }, new[] { eurusd.QuoteDevice[PriceType.Bid], eurusd.QuoteDevice[PriceType.Ask] });
+            Assert.Equal(new[] { 2.4m, 2.6m }, new[] { eurusd.Profits[PriceType.Bid], eurusd.Profits[PriceType.Ask] });
         }
     }
 }
