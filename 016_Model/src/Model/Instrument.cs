@@ -29,7 +29,7 @@ namespace Model
             BaseCurrency = baseCurrency;
             CounterCurrency = counterCurrency;
             // Must run before PriceFormat is built, because the format reads PriceScale.
-            SelectMenuItem(priceScale);
+            SetPriceScale(priceScale);
             LotSize = lotPrecision;
 
             Description = description;
@@ -131,7 +131,7 @@ namespace Model
         /// Derives Point and PricePower from the scale; for scale 5, Point is 0.00001 and
         /// PricePower is 100000, so Point * PricePower is always 1.
         /// </summary>
-        protected void SelectMenuItem(int priceScale)
+        protected void SetPriceScale(int priceScale)
         {
             PriceScale = priceScale;
             Point = Math.Pow(10, -priceScale);
