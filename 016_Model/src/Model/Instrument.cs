@@ -152,9 +152,9 @@ namespace Model
         /// </summary>
         private void ResolveAspect(Tick value)
         {
-            SortResource(value);
+            UpdateMarginAndProfit(value);
             foreach (Instrument dependentInstrument in DependentInstruments)
-                dependentInstrument.SortResource(value);
+                dependentInstrument.UpdateMarginAndProfit(value);
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace Model
         /// <summary>
         /// Only the side named by the tick's Type is updated; the other side keeps its last value.
         /// </summary>
-        protected void SortResource(Tick value)
+        protected void UpdateMarginAndProfit(Tick value)
         {
             var margin = TradeMath.SplitAddin(this, value.Type);
             margins[value.Type] = margin;
