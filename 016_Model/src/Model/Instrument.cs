@@ -33,7 +33,7 @@ namespace Model
             LotSize = lotPrecision;
 
             Description = description;
-            // Starts empty so ResolveAspect can loop over it before UpdateStub has linked any
+            // Starts empty so UpdateValuesWithDependents can loop over it before UpdateStub has linked any
             // dependents.
             DependentInstruments = new Instrument[0];
 
@@ -150,7 +150,7 @@ namespace Model
         /// Recomputes this pair's values for the tick's side, then those of every pair that depends
         /// on it, so dependents see the new price.
         /// </summary>
-        private void ResolveAspect(Tick value)
+        private void UpdateValuesWithDependents(Tick value)
         {
             UpdateMarginAndProfit(value);
             foreach (Instrument dependentInstrument in DependentInstruments)
@@ -176,7 +176,7 @@ namespace Model
         /// </summary>
         protected void CloneXmlFile(Tick value, Tick oldAsk = null, Tick oldBid = null)
         {
-            ResolveAspect(value);
+            UpdateValuesWithDependents(value);
             EditDisk(value, oldAsk, oldBid);
         }
 
@@ -274,8 +274,8 @@ namespace Model
 
             // Both sides are computed so margins and profits are filled for Ask and Bid before the
             // hook runs.
-            ResolveAspect(Ask);
-            ResolveAspect(Bid);
+            UpdateValuesWithDependents(Ask);
+            UpdateValuesWithDependents(Bid);
             UpdateStub();
         }
 
