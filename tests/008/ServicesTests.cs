@@ -74,10 +74,10 @@ namespace Tests.ClientLoader
             Assert.Equal(2, announced.Count);
 
             history.LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
-            history.RebuildFunction(new[] { "EURUSD" }, new List<Guid?>(), history.DeployRegistry, false);
-            Assert.Equal(new[] { eur }, history.DeployRegistry.Select(p => p.InstrumentId));
-            history.RebuildFunction(new List<string>(), new List<Guid?> { strategy }, history.DeployRegistry, false);
-            Assert.Equal(new[] { gbp }, history.DeployRegistry.Select(p => p.InstrumentId));
+            history.RebuildFunction(new[] { "EURUSD" }, new List<Guid?>(), history.FilteredPositions, false);
+            Assert.Equal(new[] { eur }, history.FilteredPositions.Select(p => p.InstrumentId));
+            history.RebuildFunction(new List<string>(), new List<Guid?> { strategy }, history.FilteredPositions, false);
+            Assert.Equal(new[] { gbp }, history.FilteredPositions.Select(p => p.InstrumentId));
             Assert.Equal(new[] { eur }, history.ChangePlugin(day, eur).Select(p => p.InstrumentId));
             Assert.Equal(new[] { gbp, eur }, history.ViewFile(true).Select(p => p.InstrumentId));
         }

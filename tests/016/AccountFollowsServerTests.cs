@@ -88,7 +88,7 @@ namespace Tests.TradeModel
             Assert.Same(closed, announced.Last().Position);
             Assert.Equal(ModificationType.Closed, announced.Last().Type);
             Assert.Same(closed, history.Positions.Single());
-            Assert.Equal(id, history.DeployRegistry.Single().Id);
+            Assert.Equal(id, history.FilteredPositions.Single().Id);
 
             var pending = Guid.NewGuid();
             service.Active[pending] = Position(pending, 10);

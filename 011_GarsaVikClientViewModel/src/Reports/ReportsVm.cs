@@ -486,11 +486,11 @@ namespace GarsaVik.Client.ViewModel.Reports
       ClientHistoryPositionProcessor.DisableConnection.Clear();
 
       if (CurrencyPairsTradeReportsVm.AllSymbolsChecked)
-        CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.DeployRegistry, _isIpamm, true,
+        CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.FilteredPositions, _isIpamm, true,
                                            ValueFormat);
 
       if (TradeSystemReportsVm.AllOptionsChecked)
-        TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.DeployRegistry,
+        TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.FilteredPositions,
                                                       CurrencyPairsTradeReportsVm.AllSymbolsChecked);
 
       // true means the instrument filter changed and false means the strategy filter changed. null
@@ -518,7 +518,7 @@ namespace GarsaVik.Client.ViewModel.Reports
           CurrencyPairsTradeReportsVm.Symbols.Where(t => t.Checked).Select(s => s.Symbol).ToList();
       ClientHistoryPositionProcessor.RebuildFunction(symbols,
                                         new List<Guid?>(),
-                                        ClientHistoryPositionProcessor.DeployRegistry,
+                                        ClientHistoryPositionProcessor.FilteredPositions,
                                         true);
     }
 
@@ -528,7 +528,7 @@ namespace GarsaVik.Client.ViewModel.Reports
                                             .Where(t => t.Checked).Select(tsd => tsd.StrategyId).ToList();
       ClientHistoryPositionProcessor.RebuildFunction(new List<string>(),
                                         strategyIds,
-                                        ClientHistoryPositionProcessor.DeployRegistry,
+                                        ClientHistoryPositionProcessor.FilteredPositions,
                                         true);
 
       // With every strategy checked, instruments are rebuilt from all positions. Otherwise only
@@ -556,7 +556,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     /// </summary>
     private void UpdateData(bool? isUpdateStateChanged)
     {
-      if (ClientHistoryPositionProcessor.DeployRegistry.Count == 0)
+      if (ClientHistoryPositionProcessor.FilteredPositions.Count == 0)
         return;
 
       IsNotActualData = true;

@@ -325,8 +325,8 @@ namespace GarsaVik.Client.ViewModel.Trade
             if (DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null))
                 return;
             // This value is computed and not used further.
-            var hasHistory = ClientHistoryPositionProcessor.DeployRegistry.Any();
-            AddClosedPositionToRange(ClientHistoryPositionProcessor.DeployRegistry);
+            var hasHistory = ClientHistoryPositionProcessor.FilteredPositions.Any();
+            AddClosedPositionToRange(ClientHistoryPositionProcessor.FilteredPositions);
             AddMoneyTransferLogToRange(ClientHistoryPositionProcessor.MoneyTransferLogs);
 
         }

@@ -29,7 +29,7 @@ namespace Model.Client
 
         public IEnumerable<ClientPosition> Positions { get; private set; }
 
-        public IList<HistoryPositionRecord> DeployRegistry { get; private set; }
+        public IList<HistoryPositionRecord> FilteredPositions { get; private set; }
 
         public IList<IHistoryRecord> DisableConnection { get; }
 
@@ -55,10 +55,10 @@ namespace Model.Client
             loadedTo = to;
             lock (DisableConnection)
             {
-                DeployRegistry = DisableConnection.OfType<HistoryPositionRecord>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
+                FilteredPositions = DisableConnection.OfType<HistoryPositionRecord>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
                 MoneyTransferLogs = DisableConnection.OfType<MoneyTransferLog>().Where(l => l.Time >= from && l.Time <= to).ToArray();
             }
-            Positions = DeployRegistry.ToArray();
+            Positions = FilteredPositions.ToArray();
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Model.Client
 
         public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify)
         {
-            var passed = DeployRegistry.Where(r => (symbols.Count == 0 || symbols.Contains(instrumentsProcessor.TestPartition[r.InstrumentId]?.Name))
+            var passed = FilteredPositions.Where(r => (symbols.Count == 0 || symbols.Contains(instrumentsProcessor.TestPartition[r.InstrumentId]?.Name))
                                                    && (strategyIds.Count == 0 || strategyIds.Contains(r.StrategyId))).ToList();
             positions.Clear();
             foreach (var record in passed)

@@ -39,7 +39,7 @@ namespace Model.Client
             this.positionService = positionService;
             this.instrumentsProcessor = instrumentsProcessor;
             Positions = allPositions;
-            DeployRegistry = new List<HistoryPositionRecord>();
+            FilteredPositions = new List<HistoryPositionRecord>();
             DisableConnection = new List<IHistoryRecord>();
             MoneyTransferLogs = allMoneyTransfers;
             eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
@@ -47,7 +47,7 @@ namespace Model.Client
 
         public IEnumerable<ClientPosition> Positions { get; private set; }
 
-        public IList<HistoryPositionRecord> DeployRegistry { get; private set; }
+        public IList<HistoryPositionRecord> FilteredPositions { get; private set; }
 
         public IList<IHistoryRecord> DisableConnection { get; private set; }
 
@@ -68,7 +68,7 @@ namespace Model.Client
             Positions = allPositions.Where(p => p.DateClosed >= from && p.DateClosed <= to).ToArray();
             MoneyTransferLogs = allMoneyTransfers.Where(l => l.Time >= from && l.Time <= to).ToArray();
             records = Positions.Select(p => new HistoryPositionRecord(p)).ToList();
-            DeployRegistry = new List<HistoryPositionRecord>(records);
+            FilteredPositions = new List<HistoryPositionRecord>(records);
             DisableConnection = records.Cast<IHistoryRecord>().ToList();
             Announce();
         }
@@ -157,7 +157,7 @@ namespace Model.Client
         {
             if (account == null)
                 return;
-            eventManager.Publish(account.Id, new ClosedPositionsModifiedEvent(DeployRegistry.ToArray(), TestAddin));
+            eventManager.Publish(account.Id, new ClosedPositionsModifiedEvent(FilteredPositions.ToArray(), TestAddin));
             eventManager.Publish(account.Id, new MoneyTransferLogsModifiedEvent(MoneyTransferLogs, TestAddin));
         }
     }

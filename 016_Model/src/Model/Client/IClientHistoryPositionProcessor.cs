@@ -18,7 +18,7 @@ namespace Model.Client
         /// <summary>
         /// The closed positions that pass the instrument and strategy filters.
         /// </summary>
-        IList<HistoryPositionRecord> DeployRegistry { get; }
+        IList<HistoryPositionRecord> FilteredPositions { get; }
 
         /// <summary>
         /// The records of the history.
