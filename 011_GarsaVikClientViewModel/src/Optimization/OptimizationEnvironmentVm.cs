@@ -430,7 +430,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 					                                              "Iteration: {1}" + newLine +
 					                                              "Current profit: {2}" + newLine +
 					                                              "Closed positions: {3}",
-						tsVmName, IterationCount, CurrentProfit, ProgramEnvironment.HistoryPositionProcessor.DisableConnection.Count);
+						tsVmName, IterationCount, CurrentProfit, ProgramEnvironment.HistoryPositionProcessor.HistoryRecords.Count);
 				}
 			}
 		}
@@ -762,7 +762,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 		/// </summary>
 		private void CollectResult()
 		{
-			List<IHistoryRecord> stops = ProgramEnvironment.HistoryPositionProcessor.DisableConnection.ToList();
+			List<IHistoryRecord> stops = ProgramEnvironment.HistoryPositionProcessor.HistoryRecords.ToList();
 
 			var dealsCount = (uint)stops.Count;
 			decimal sumProfit = 0;
@@ -770,7 +770,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 			decimal totalProfitability = 0;
 			var instrument = _instrumentsProcessor.TestPartition[_instrumentId];
 
-			List<IHistoryRecord> positions = ProgramEnvironment.HistoryPositionProcessor.DisableConnection.ToList();
+			List<IHistoryRecord> positions = ProgramEnvironment.HistoryPositionProcessor.HistoryRecords.ToList();
 			if (positions.Any())
 			{
 				var drawdownCurrency = new decimal(0);

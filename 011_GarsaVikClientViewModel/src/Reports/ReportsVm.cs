@@ -483,7 +483,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     {
       // Refresh rebuilds the filtered history, then re-publishes DataChangedAfterClear so this
       // view model and any other subscriber rebuild their reports.
-      ClientHistoryPositionProcessor.DisableConnection.Clear();
+      ClientHistoryPositionProcessor.HistoryRecords.Clear();
 
       if (CurrencyPairsTradeReportsVm.AllSymbolsChecked)
         CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.FilteredPositions, _isIpamm, true,
@@ -538,7 +538,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         ? _reportsPositionManager.ReportPositionsAll
             .Where(p => p.InstrumentId != Guid.Empty)
             .Cast<HistoryPositionRecord>().Where(p => !p.DisposeActivator())
-        : ClientHistoryPositionProcessor.DisableConnection
+        : ClientHistoryPositionProcessor.HistoryRecords
                  .Where(h => strategyIds.Contains(h.StrategyId) && h.InstrumentId != Guid.Empty)
                  .Cast<HistoryPositionRecord>().Where(p => !p.DisposeActivator());
 

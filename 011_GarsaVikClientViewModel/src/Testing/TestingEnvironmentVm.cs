@@ -859,7 +859,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 								// history as a deposit entry, with the amount negated.
 								if (!ProgramEnvironment.TradeProcessor.QuoteEditor) {
 									var deposit = new MoneyTransferLog(DateFrom, string.Empty, -Balance, MoneyTransactionType.Deposit, 0, 1);
-									test.DisableConnection.Insert(0, deposit);
+									test.HistoryRecords.Insert(0, deposit);
 								}
 
 								var historyPosition = new TestingResault(this.EnvironmentId, logINfo, 

@@ -69,7 +69,7 @@ namespace Tests.ViewModel.Tester
             Assert.Equal(ServerErrorCode.Forbidden, ((ServerException)refused.Exception.InnerException).ErrorCode);
             Assert.Empty(account.OpenPositions);
             Assert.Equal(9880m, account.Balance);
-            var record = (HistoryPositionRecord)env.HistoryPositionProcessor.DisableConnection.Single();
+            var record = (HistoryPositionRecord)env.HistoryPositionProcessor.HistoryRecords.Single();
             Assert.Equal(P(-10), record.ClosePrice.Value, 9);
             Assert.Equal(new[] { ModificationType.Added, ModificationType.Close, ModificationType.Closed }.Select(t => (int)t), events.Select(t => (int)t));
         }
@@ -98,7 +98,7 @@ namespace Tests.ViewModel.Tester
             market.OnQuotes(env.InstrumentId, Monday.AddSeconds(4), P(8), P(10));
             Assert.Empty(account.OpenPositions);
             Assert.Equal(10210m, account.Balance);
-            Assert.Equal(new decimal[] { 80, 130 }, env.HistoryPositionProcessor.DisableConnection.Select(r => r.Profit));
+            Assert.Equal(new decimal[] { 80, 130 }, env.HistoryPositionProcessor.HistoryRecords.Select(r => r.Profit));
         }
     }
 }

@@ -104,7 +104,7 @@ namespace Tests.ViewModel.Tester
             // Bought at the 10:01 open's ask 1.1012, sold at the 10:03 open's bid 1.1040: +28 points
             // of a lot at 10 USD = +280. Bought at 10:04's ask 1.1032, sold at 10:06's bid 1.1015:
             // -17 points = -170. 10000 + 280 - 170 = 10110.
-            var records = env.HistoryPositionProcessor.DisableConnection.OfType<ClientPosition>().ToList();
+            var records = env.HistoryPositionProcessor.HistoryRecords.OfType<ClientPosition>().ToList();
             Assert.Equal(new[] { P(12), P(32) }, records.Select(r => r.OpenPrice));
             Assert.Equal(new[] { P(40), P(15) }, records.Select(r => r.ClosePrice.Value));
             Assert.Equal(10110m, env.TradeProcessor.Current.Balance);
@@ -152,7 +152,7 @@ namespace Tests.ViewModel.Tester
             {
                 var env = results.Count == 0 ? first : Modelled(terminal.Environment(mode: ExecutionMode.Optimization));
                 Run(env, hold, quotes, 1024);
-                results.Add(env.HistoryPositionProcessor.DisableConnection.Sum(r => r.Profit));
+                results.Add(env.HistoryPositionProcessor.HistoryRecords.Sum(r => r.Profit));
                 env.Dispose();
             }
 

@@ -23,7 +23,7 @@ namespace Model.Client
             this.balance = balance;
             this.instrumentsProcessor = instrumentsProcessor;
             FirstMoneyTransferDateTime = from;
-            DisableConnection = new List<IHistoryRecord>();
+            HistoryRecords = new List<IHistoryRecord>();
             LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
         }
 
@@ -31,7 +31,7 @@ namespace Model.Client
 
         public IList<HistoryPositionRecord> FilteredPositions { get; private set; }
 
-        public IList<IHistoryRecord> DisableConnection { get; }
+        public IList<IHistoryRecord> HistoryRecords { get; }
 
         public IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; private set; }
 
@@ -44,8 +44,8 @@ namespace Model.Client
         /// </summary>
         public void Add(HistoryPositionRecord record)
         {
-            lock (DisableConnection)
-                DisableConnection.Add(record);
+            lock (HistoryRecords)
+                HistoryRecords.Add(record);
             LoadHistoryPositions(loadedFrom, loadedTo, false);
         }
 
@@ -53,10 +53,10 @@ namespace Model.Client
         {
             loadedFrom = from;
             loadedTo = to;
-            lock (DisableConnection)
+            lock (HistoryRecords)
             {
-                FilteredPositions = DisableConnection.OfType<HistoryPositionRecord>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
-                MoneyTransferLogs = DisableConnection.OfType<MoneyTransferLog>().Where(l => l.Time >= from && l.Time <= to).ToArray();
+                FilteredPositions = HistoryRecords.OfType<HistoryPositionRecord>().Where(p => p.DateClosed >= from && p.DateClosed <= to).ToList();
+                MoneyTransferLogs = HistoryRecords.OfType<MoneyTransferLog>().Where(l => l.Time >= from && l.Time <= to).ToArray();
             }
             Positions = FilteredPositions.ToArray();
         }
@@ -66,8 +66,8 @@ namespace Model.Client
         /// </summary>
         public Task<decimal> GetBalance(DateTime from)
         {
-            lock (DisableConnection)
-                return Task.FromResult(balance + DisableConnection.OfType<HistoryPositionRecord>().Where(p => p.DateClosed < from).Sum(p => p.Total));
+            lock (HistoryRecords)
+                return Task.FromResult(balance + HistoryRecords.OfType<HistoryPositionRecord>().Where(p => p.DateClosed < from).Sum(p => p.Total));
         }
 
         public DateTime CleanCondition(DateTime from)

@@ -40,7 +40,7 @@ namespace Model.Client
             this.instrumentsProcessor = instrumentsProcessor;
             Positions = allPositions;
             FilteredPositions = new List<HistoryPositionRecord>();
-            DisableConnection = new List<IHistoryRecord>();
+            HistoryRecords = new List<IHistoryRecord>();
             MoneyTransferLogs = allMoneyTransfers;
             eventManager.Subscribe<AccountLoggedInEvent>(OnAccountLoggedIn);
         }
@@ -49,7 +49,7 @@ namespace Model.Client
 
         public IList<HistoryPositionRecord> FilteredPositions { get; private set; }
 
-        public IList<IHistoryRecord> DisableConnection { get; private set; }
+        public IList<IHistoryRecord> HistoryRecords { get; private set; }
 
         public IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; private set; }
 
@@ -69,7 +69,7 @@ namespace Model.Client
             MoneyTransferLogs = allMoneyTransfers.Where(l => l.Time >= from && l.Time <= to).ToArray();
             records = Positions.Select(p => new HistoryPositionRecord(p)).ToList();
             FilteredPositions = new List<HistoryPositionRecord>(records);
-            DisableConnection = records.Cast<IHistoryRecord>().ToList();
+            HistoryRecords = records.Cast<IHistoryRecord>().ToList();
             Announce();
         }
 

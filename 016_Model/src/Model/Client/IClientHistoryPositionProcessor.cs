@@ -23,7 +23,7 @@ namespace Model.Client
         /// <summary>
         /// The records of the history.
         /// </summary>
-        IList<IHistoryRecord> DisableConnection { get; }
+        IList<IHistoryRecord> HistoryRecords { get; }
 
         IEnumerable<MoneyTransferLog> MoneyTransferLogs { get; }
 

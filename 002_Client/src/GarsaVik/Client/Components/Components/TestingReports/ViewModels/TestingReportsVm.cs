@@ -151,7 +151,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                 ClearAll();
                 // With nothing checked, adviser names are reset with false after the report is
                 // cleared.
-                TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.DisableConnection, false);
+                TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.HistoryRecords, false);
                 return;
             }
 
@@ -214,7 +214,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
 
             Guid strategyId = Guid.Empty;
 
-            foreach (var position in ClientHistoryPositionProcessor.DisableConnection.OfType<HistoryPositionRecord>())
+            foreach (var position in ClientHistoryPositionProcessor.HistoryRecords.OfType<HistoryPositionRecord>())
             {
                 var closeInstrument = _instrumentsVm.Instruments.FirstOrDefault(instr => instr.Id == position.InstrumentId);
                 // Only closed positions with a known instrument get pips, profit and lots. Open
@@ -258,10 +258,10 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
             }
 
             TradeSystemReportsVm.FillTestingReportsNamesDictionary(strategyId, TestingContext.SelectedTestingResault.StrategyName);
-            TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.DisableConnection, true);
+            TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.HistoryRecords, true);
 
             // Only closed positions feed the currency pair view.
-            CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.DisableConnection.OfType<HistoryPositionRecord>().Where(t => t.LoadOptions != null),
+            CurrencyPairsTradeReportsVm.Update(ClientHistoryPositionProcessor.HistoryRecords.OfType<HistoryPositionRecord>().Where(t => t.LoadOptions != null),
                 TestingContext.SelectedTestingResault.TradeProcessor.QuoteEditor, allSymbolslChecked: true, valueFormat: ValueFormat);
 
             ReportsBalanceChartVm.TradeProcessor = TestingContext.SelectedTestingResault.TradeProcessor;
@@ -285,7 +285,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
             // again in the loop below.
             var testingDataItemVms = TradeSystemReportsVm.TradeSystemsData.Where(t => t.Checked).Select(t => t.StrategyId).ToList();
             ClearAll();
-            TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.DisableConnection, false);
+            TradeSystemReportsVm.SetAutomaticAdviserNames(ClientHistoryPositionProcessor.HistoryRecords, false);
             // Positions are appended to the manager's own list, and that same list is passed to
             // TestingReportsUpdate.
             var reportPositions = _reportsPositionManager.ReportPositions;            
@@ -297,7 +297,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
                     strategy.Checked = true;
                 }                
 
-                foreach (var reportPosition in ClientHistoryPositionProcessor.DisableConnection.OfType<ClientPosition>())
+                foreach (var reportPosition in ClientHistoryPositionProcessor.HistoryRecords.OfType<ClientPosition>())
                 {
                     if (reportPosition.StrategyId == selectedStrategyId)
                     {
@@ -341,8 +341,8 @@ namespace GarsaVik.Client.Components.Components.TestingReports.ViewModels
         private bool TestingReportsSaveCommandCanExecute()
         {
             // Save requires the selected result to have at least one position in
-            // DisableConnection.
-            return TestingContext.SelectedTestingResault.PositionProcessor != null && TestingContext.SelectedTestingResault.PositionProcessor.DisableConnection != null && TestingContext.SelectedTestingResault.PositionProcessor.DisableConnection.Count > 0;
+            // HistoryRecords.
+            return TestingContext.SelectedTestingResault.PositionProcessor != null && TestingContext.SelectedTestingResault.PositionProcessor.HistoryRecords != null && TestingContext.SelectedTestingResault.PositionProcessor.HistoryRecords.Count > 0;
         }
     }
 }
