@@ -59,10 +59,10 @@ namespace Tests.ClientLoader
             var account = Make.Account(events);
             var announced = new List<ClosedPositionsModifiedEvent>();
             events.Subscribe<ClosedPositionsModifiedEvent>(account.Id, announced.Add);
-            Assert.False(history.TestAddin);
+            Assert.False(history.IsHistoryLoaded);
 
             events.Publish(new AccountLoggedInEvent(account, false));
-            Assert.True(history.TestAddin);
+            Assert.True(history.IsHistoryLoaded);
             Assert.Equal(day.AddDays(-7), history.FirstMoneyTransferDateTime);
             Assert.Equal(day.AddDays(-7), history.CleanCondition(default(DateTime)));
             Assert.Equal(2, announced.Single().Positions.Count());

@@ -501,7 +501,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       if (_isUpdateStateChanged.HasValue && !_isUpdateStateChanged.Value)
         FilterByTradeSystems();
 
-      var e = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.TestAddin,
+      var e = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.IsHistoryLoaded,
                                   HistoryWatchResultsChangedAction.DataChangedAfterClear);
       _domainEventManager.SearchStream(ClientTradeProcessor.Current.Id, e);
 
@@ -991,15 +991,15 @@ namespace GarsaVik.Client.ViewModel.Reports
     }
 
     /// <summary>
-    /// Starts a full recalculation only if the history processor's TestAddin flag is already set.
+    /// Starts a full recalculation only if the history processor's IsHistoryLoaded flag is already set.
     /// Otherwise the first history event drives it.
     /// </summary>
     public virtual void Init()
     {
-      if (!ClientHistoryPositionProcessor.TestAddin)
+      if (!ClientHistoryPositionProcessor.IsHistoryLoaded)
         return;
 
-      var historyOrderData = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.TestAddin,
+      var historyOrderData = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.IsHistoryLoaded,
                                                       HistoryWatchResultsChangedAction.DataChangedAfterCheck);
       DomainEventManager.SearchStream(ClientTradeProcessor.Current.Id, historyOrderData);
     }

@@ -125,7 +125,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // если запрос полностью завершен, то сбрасываем индикатор прогресса
             if (e.IsLoaded)
             {
-                if (ClientHistoryPositionProcessor.TestAddin)
+                if (ClientHistoryPositionProcessor.IsHistoryLoaded)
                     ModifyHistoryWatchResult (HistoryWatchResultsChangedAction.HistoryOrderReady);
             }
             else if (added)
@@ -134,7 +134,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         private void OnMoneyTransferLogsModified(MoneyTransferLogsModifiedEvent e)
         {
             AddMoneyTransferLogToRange(e.MoneyTransferLogs);
-            if (ClientHistoryPositionProcessor.TestAddin)
+            if (ClientHistoryPositionProcessor.IsHistoryLoaded)
                 ModifyHistoryWatchResult(e.IsLoaded ? HistoryWatchResultsChangedAction.HistoryOrderReady : HistoryWatchResultsChangedAction.HistoryOrderAdded);
         }
 
@@ -163,7 +163,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                         var test = CheckPartialClosed(resultPos, ClientTradeProcessor.QuoteEditor);
                         if (test)
                         {
-                            var processor = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.TestAddin, HistoryWatchResultsChangedAction.HistoryOrderAdded);
+                            var processor = new HistoryPositionsLoadedEvent(ClientHistoryPositionProcessor.IsHistoryLoaded, HistoryWatchResultsChangedAction.HistoryOrderAdded);
                             DomainEventManager.SearchStream<HistoryPositionsLoadedEvent>(ClientTradeProcessor.Current.Id, processor);
                         }
                     }
@@ -275,7 +275,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// </summary>
         protected void UpdateHistoryIsLoading()
         {
-         if (ClientHistoryPositionProcessor.TestAddin)
+         if (ClientHistoryPositionProcessor.IsHistoryLoaded)
             {
                 HistoryIsLoading = false;
                 return;
@@ -336,7 +336,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// </summary>
         public override void Init()
         {
-            if (!ClientHistoryPositionProcessor.TestAddin) return;
+            if (!ClientHistoryPositionProcessor.IsHistoryLoaded) return;
             ResetHistoryVmCollection();
             RegisterModifingEvents();
         }

@@ -37,7 +37,7 @@ namespace Model.Client
 
         public DateTime FirstMoneyTransferDateTime { get; }
 
-        public bool TestAddin => true;
+        public bool IsHistoryLoaded => true;
 
         /// <summary>
         /// A position or part closed in the run; it joins the period loaded when it falls in it.

@@ -55,7 +55,7 @@ namespace Model.Client
 
         public DateTime FirstMoneyTransferDateTime { get; private set; }
 
-        public bool TestAddin { get; private set; }
+        public bool IsHistoryLoaded { get; private set; }
 
         /// <summary>
         /// The positions closed and the money transferred in the period, from the history requested
@@ -116,7 +116,7 @@ namespace Model.Client
             foreach (var record in passed)
                 positions.Add(record);
             if (notify && account != null)
-                eventManager.Publish(account.Id, new HistoryPositionsLoadedEvent(TestAddin, HistoryWatchResultsChangedAction.DataChangedAfterCheck));
+                eventManager.Publish(account.Id, new HistoryPositionsLoadedEvent(IsHistoryLoaded, HistoryWatchResultsChangedAction.DataChangedAfterCheck));
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace Model.Client
         private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
             account = message.firstName;
-            TestAddin = false;
+            IsHistoryLoaded = false;
             allPositions = new ClientPosition[0];
             allMoneyTransfers = new MoneyTransferLog[0];
             positionService.GetClosedPositionsEx(0, 0).FreeDatabase(task =>
@@ -148,7 +148,7 @@ namespace Model.Client
                 allPositions = task.Result.Item1;
                 allMoneyTransfers = task.Result.Item2;
                 FirstMoneyTransferDateTime = allMoneyTransfers.Length == 0 ? DateTime.MinValue : allMoneyTransfers.Min(l => l.Time);
-                TestAddin = true;
+                IsHistoryLoaded = true;
                 LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
             });
         }
@@ -157,8 +157,8 @@ namespace Model.Client
         {
             if (account == null)
                 return;
-            eventManager.Publish(account.Id, new ClosedPositionsModifiedEvent(FilteredPositions.ToArray(), TestAddin));
-            eventManager.Publish(account.Id, new MoneyTransferLogsModifiedEvent(MoneyTransferLogs, TestAddin));
+            eventManager.Publish(account.Id, new ClosedPositionsModifiedEvent(FilteredPositions.ToArray(), IsHistoryLoaded));
+            eventManager.Publish(account.Id, new MoneyTransferLogsModifiedEvent(MoneyTransferLogs, IsHistoryLoaded));
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Model.Client
         /// <summary>
         /// Whether the history of the account logged in to is loaded.
         /// </summary>
-        bool TestAddin { get; }
+        bool IsHistoryLoaded { get; }
 
         void LoadHistoryPositions(DateTime from, DateTime to, bool ipamm4Weeks);
 
