@@ -64,7 +64,7 @@ namespace Tests.ClientLoader
             events.Publish(new AccountLoggedInEvent(account, false));
             Assert.True(history.IsHistoryLoaded);
             Assert.Equal(day.AddDays(-7), history.FirstMoneyTransferDateTime);
-            Assert.Equal(day.AddDays(-7), history.CleanCondition(default(DateTime)));
+            Assert.Equal(day.AddDays(-7), history.GetTradeQualityStart(default(DateTime)));
             Assert.Equal(2, announced.Single().Positions.Count());
             Assert.True(announced.Single().IsLoaded);
 

@@ -735,7 +735,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         return;
       }
 
-      var dateFrom = ClientHistoryPositionProcessor.CleanCondition(default(DateTime));
+      var dateFrom = ClientHistoryPositionProcessor.GetTradeQualityStart(default(DateTime));
       var serverTime = InstrumentsProcessor.TestPartition[firstSymbolInstrumentId].Bid.Time;
       double durationOfAccountExistingInDays = (serverTime - Model.DateCreation).TotalDays;
 

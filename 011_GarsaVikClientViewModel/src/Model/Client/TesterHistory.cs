@@ -70,7 +70,7 @@ namespace Model.Client
                 return Task.FromResult(balance + HistoryRecords.OfType<HistoryPositionRecord>().Where(p => p.DateClosed < from).Sum(p => p.Total));
         }
 
-        public DateTime CleanCondition(DateTime from)
+        public DateTime GetTradeQualityStart(DateTime from)
         {
             return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
         }

@@ -88,7 +88,7 @@ namespace Model.Client
             return positionService.GetBalance(from);
         }
 
-        public DateTime CleanCondition(DateTime from)
+        public DateTime GetTradeQualityStart(DateTime from)
         {
             return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
         }

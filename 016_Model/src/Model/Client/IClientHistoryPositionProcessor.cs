@@ -46,7 +46,7 @@ namespace Model.Client
         /// <summary>
         /// The date the trade quality period starts from; a default date asks for the default one.
         /// </summary>
-        DateTime CleanCondition(DateTime from);
+        DateTime GetTradeQualityStart(DateTime from);
 
         /// <summary>
         /// The last positions of the history, or all when last is false.
