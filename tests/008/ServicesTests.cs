@@ -79,7 +79,7 @@ namespace Tests.ClientLoader
             history.RebuildFunction(new List<string>(), new List<Guid?> { strategy }, history.FilteredPositions, false);
             Assert.Equal(new[] { gbp }, history.FilteredPositions.Select(p => p.InstrumentId));
             Assert.Equal(new[] { eur }, history.ChangePlugin(day, eur).Select(p => p.InstrumentId));
-            Assert.Equal(new[] { gbp, eur }, history.ViewFile(true).Select(p => p.InstrumentId));
+            Assert.Equal(new[] { gbp, eur }, history.GetLastPositions(true).Select(p => p.InstrumentId));
         }
 
         [Fact]

@@ -696,7 +696,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         firstSymbolInstrumentId = SelectedSymbolItemVmItem.InstrumentId;
 
       var last100PositionsByInstrument =
-          ClientHistoryPositionProcessor.ViewFile(true)
+          ClientHistoryPositionProcessor.GetLastPositions(true)
                           .Select(p => p as IHistoryRecord)
                           .Where(r => r.InstrumentId == firstSymbolInstrumentId)
                           .ToList();

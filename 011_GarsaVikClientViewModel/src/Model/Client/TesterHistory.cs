@@ -75,7 +75,7 @@ namespace Model.Client
             return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
         }
 
-        public IEnumerable<ClientPosition> ViewFile(bool last)
+        public IEnumerable<ClientPosition> GetLastPositions(bool last)
         {
             var positions = Positions.OrderByDescending(p => p.DateClosed);
             return last ? positions.Take(LastPositionsCount).ToArray() : positions.ToArray();

@@ -18,7 +18,7 @@ namespace Model.Client
     public sealed class ClientHistoryPositionProcessor : IClientHistoryPositionProcessor
     {
         /// <summary>
-        /// How many of the last positions ViewFile(true) gives.
+        /// How many of the last positions GetLastPositions(true) gives.
         /// </summary>
         private const int LastPositionsCount = 100;
 
@@ -93,7 +93,7 @@ namespace Model.Client
             return from == default(DateTime) || from < FirstMoneyTransferDateTime ? FirstMoneyTransferDateTime : from;
         }
 
-        public IEnumerable<ClientPosition> ViewFile(bool last)
+        public IEnumerable<ClientPosition> GetLastPositions(bool last)
         {
             var positions = Positions.OrderByDescending(p => p.DateClosed);
             return last ? positions.Take(LastPositionsCount).ToArray() : positions.ToArray();

@@ -51,7 +51,7 @@ namespace Model.Client
         /// <summary>
         /// The last positions of the history, or all when last is false.
         /// </summary>
-        IEnumerable<ClientPosition> ViewFile(bool last);
+        IEnumerable<ClientPosition> GetLastPositions(bool last);
 
         /// <summary>
         /// The positions of an instrument closed on a day.
