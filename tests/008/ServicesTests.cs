@@ -78,7 +78,7 @@ namespace Tests.ClientLoader
             Assert.Equal(new[] { eur }, history.FilteredPositions.Select(p => p.InstrumentId));
             history.RebuildFunction(new List<string>(), new List<Guid?> { strategy }, history.FilteredPositions, false);
             Assert.Equal(new[] { gbp }, history.FilteredPositions.Select(p => p.InstrumentId));
-            Assert.Equal(new[] { eur }, history.ChangePlugin(day, eur).Select(p => p.InstrumentId));
+            Assert.Equal(new[] { eur }, history.GetPositionsClosedOn(day, eur).Select(p => p.InstrumentId));
             Assert.Equal(new[] { gbp, eur }, history.GetLastPositions(true).Select(p => p.InstrumentId));
         }
 

@@ -840,7 +840,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         if (fromDate.DayOfWeek != DayOfWeek.Saturday && fromDate.DayOfWeek != DayOfWeek.Sunday)
         {
           var list =
-            ClientHistoryPositionProcessor.ChangePlugin(fromDate.Date, instrumentId)
+            ClientHistoryPositionProcessor.GetPositionsClosedOn(fromDate.Date, instrumentId)
                                .Select(
                                  p => p as IHistoryRecord)
                                .OrderBy(o => o.DateClosed)

@@ -99,7 +99,7 @@ namespace Model.Client
             return last ? positions.Take(LastPositionsCount).ToArray() : positions.ToArray();
         }
 
-        public IEnumerable<ClientPosition> ChangePlugin(DateTime day, Guid instrumentId)
+        public IEnumerable<ClientPosition> GetPositionsClosedOn(DateTime day, Guid instrumentId)
         {
             return Positions.Where(p => p.InstrumentId == instrumentId && p.DateClosed.Date == day.Date).ToArray();
         }

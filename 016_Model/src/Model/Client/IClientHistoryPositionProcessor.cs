@@ -56,7 +56,7 @@ namespace Model.Client
         /// <summary>
         /// The positions of an instrument closed on a day.
         /// </summary>
-        IEnumerable<ClientPosition> ChangePlugin(DateTime day, Guid instrumentId);
+        IEnumerable<ClientPosition> GetPositionsClosedOn(DateTime day, Guid instrumentId);
 
         /// <summary>
         /// Filters the closed positions by instrument symbols and strategies.
