@@ -74,9 +74,9 @@ namespace Tests.ClientLoader
             Assert.Equal(2, announced.Count);
 
             history.LoadHistoryPositions(DateTime.MinValue, DateTime.MaxValue, false);
-            history.RebuildFunction(new[] { "EURUSD" }, new List<Guid?>(), history.FilteredPositions, false);
+            history.FilterPositions(new[] { "EURUSD" }, new List<Guid?>(), history.FilteredPositions, false);
             Assert.Equal(new[] { eur }, history.FilteredPositions.Select(p => p.InstrumentId));
-            history.RebuildFunction(new List<string>(), new List<Guid?> { strategy }, history.FilteredPositions, false);
+            history.FilterPositions(new List<string>(), new List<Guid?> { strategy }, history.FilteredPositions, false);
             Assert.Equal(new[] { gbp }, history.FilteredPositions.Select(p => p.InstrumentId));
             Assert.Equal(new[] { eur }, history.GetPositionsClosedOn(day, eur).Select(p => p.InstrumentId));
             Assert.Equal(new[] { gbp, eur }, history.GetLastPositions(true).Select(p => p.InstrumentId));

@@ -516,7 +516,7 @@ namespace GarsaVik.Client.ViewModel.Reports
         return;
       var symbols =
           CurrencyPairsTradeReportsVm.Symbols.Where(t => t.Checked).Select(s => s.Symbol).ToList();
-      ClientHistoryPositionProcessor.RebuildFunction(symbols,
+      ClientHistoryPositionProcessor.FilterPositions(symbols,
                                         new List<Guid?>(),
                                         ClientHistoryPositionProcessor.FilteredPositions,
                                         true);
@@ -526,7 +526,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     {
       var strategyIds = TradeSystemReportsVm.TradeSystemsData
                                             .Where(t => t.Checked).Select(tsd => tsd.StrategyId).ToList();
-      ClientHistoryPositionProcessor.RebuildFunction(new List<string>(),
+      ClientHistoryPositionProcessor.FilterPositions(new List<string>(),
                                         strategyIds,
                                         ClientHistoryPositionProcessor.FilteredPositions,
                                         true);

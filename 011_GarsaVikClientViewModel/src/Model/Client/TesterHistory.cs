@@ -86,7 +86,7 @@ namespace Model.Client
             return Positions.Where(p => p.InstrumentId == instrumentId && p.DateClosed.Date == day.Date).ToArray();
         }
 
-        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify)
+        public void FilterPositions(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify)
         {
             var passed = FilteredPositions.Where(r => (symbols.Count == 0 || symbols.Contains(instrumentsProcessor.TestPartition[r.InstrumentId]?.Name))
                                                    && (strategyIds.Count == 0 || strategyIds.Contains(r.StrategyId))).ToList();

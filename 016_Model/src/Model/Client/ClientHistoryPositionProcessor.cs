@@ -108,7 +108,7 @@ namespace Model.Client
         /// Fills positions with the loaded ones whose instrument is among the symbols and whose
         /// strategy is among the strategies; an empty list lets all through.
         /// </summary>
-        public void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify)
+        public void FilterPositions(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify)
         {
             var passed = records.Where(r => (symbols.Count == 0 || symbols.Contains(InstrumentName(r.InstrumentId)))
                                             && (strategyIds.Count == 0 || strategyIds.Contains(r.StrategyId))).ToList();

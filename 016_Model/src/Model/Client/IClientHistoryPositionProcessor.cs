@@ -61,7 +61,7 @@ namespace Model.Client
         /// <summary>
         /// Filters the closed positions by instrument symbols and strategies.
         /// </summary>
-        void RebuildFunction(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify);
+        void FilterPositions(IList<string> symbols, IList<Guid?> strategyIds, IList<HistoryPositionRecord> positions, bool notify);
 
         /// <summary>
         /// The history records of the parts of a partially closed position.
