@@ -155,7 +155,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                     // not examined.
                     if (position.Model.DisposeActivator()) return;
                     var vector = position.Model.GetClosedParts();
-                    var result = ClientHistoryPositionProcessor.OrderReference(
+                    var result = ClientHistoryPositionProcessor.GetPartRecords(
                         vector.ToList(),
                         position.Model);
                     foreach (var resultPos in result)

@@ -95,7 +95,7 @@ namespace Model.Client
                 positions.Add(record);
         }
 
-        public IEnumerable<HistoryPositionRecord> OrderReference(IList<ClientPosition> parts, ClientPosition position)
+        public IEnumerable<HistoryPositionRecord> GetPartRecords(IList<ClientPosition> parts, ClientPosition position)
         {
             return parts.OrderBy(p => p.DateClosed).Select((p, i) => new HistoryPositionRecord(p) { PNumber = i + 1 }).ToArray();
         }

@@ -122,7 +122,7 @@ namespace Model.Client
         /// <summary>
         /// One record for each part, numbered from 1 in the order the parts were closed.
         /// </summary>
-        public IEnumerable<HistoryPositionRecord> OrderReference(IList<ClientPosition> parts, ClientPosition position)
+        public IEnumerable<HistoryPositionRecord> GetPartRecords(IList<ClientPosition> parts, ClientPosition position)
         {
             return parts.OrderBy(p => p.DateClosed).Select((p, i) => new HistoryPositionRecord(p) { PNumber = i + 1 }).ToArray();
         }

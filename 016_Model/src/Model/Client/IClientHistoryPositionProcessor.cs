@@ -66,6 +66,6 @@ namespace Model.Client
         /// <summary>
         /// The history records of the parts of a partially closed position.
         /// </summary>
-        IEnumerable<HistoryPositionRecord> OrderReference(IList<ClientPosition> parts, ClientPosition position);
+        IEnumerable<HistoryPositionRecord> GetPartRecords(IList<ClientPosition> parts, ClientPosition position);
     }
 }
