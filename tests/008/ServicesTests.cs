@@ -34,7 +34,7 @@ namespace Tests.ClientLoader
             events.Publish(account.Id, new ActivityListFunctionType(account, true));
             Assert.Same(account, processor.Current);
             Assert.True(processor.HasCurrentAccount);
-            Assert.Same(account, announced.firstName);
+            Assert.Same(account, announced.Account);
             Assert.True(announced.lastColor);
             Assert.False(processor.IsIPammAccount);
 

@@ -374,11 +374,11 @@ namespace GarsaVik.Client.ViewModel.Reports
       if (_reportsPositionManager.CleanReportPositions != null)
         _reportsPositionManager.CleanReportPositions.Clear();
 
-      Model = e.firstName;
+      Model = e.Account;
       DomainEventManager.ShowPane<HistoryPositionsLoadedEvent>(Model.Id, OnHistoryPositionsLoadedEventHandler);
       DomainEventManager.ShowPane<BalanceChangedEvent>(ClientTradeProcessor.Current.Id, OnBalanceUpdated);
 
-      IsIpamm = e.firstName.Category == AccountCategory.Ipamm;
+      IsIpamm = e.Account.Category == AccountCategory.Ipamm;
       // Managed-investment values are shown without decimals and others with two.
       ValueFormat = _isIpamm ? "n0" : "n2";
       Balance = Model.Balance;

@@ -107,7 +107,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // при входе/выходе сбрасываем историю ордеров
             ClearHistoryPositions();
             // только для активного аккаунта
-            if (DomainEntity.EnableImage(e.firstName, ClientTradeProcessor.Current))
+            if (DomainEntity.EnableImage(e.Account, ClientTradeProcessor.Current))
                 return;
             // Loading stays on until a history event reports the load as complete.
             this.HistoryIsLoading = true;

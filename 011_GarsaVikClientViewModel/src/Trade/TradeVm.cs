@@ -172,15 +172,15 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             // A login for the account already shown is ignored, so its positions and timer are not
             // built twice.
-            if (DomainEntity.EnableImage(e.firstName, _clientTradeProcessor.Current))
+            if (DomainEntity.EnableImage(e.Account, _clientTradeProcessor.Current))
                 return;
 
             // Clearing first drops the previous account's handlers and rows before the new model
             // is set.
             ClearTradeVm();
-            Model = e.firstName;
+            Model = e.Account;
             
-            IsIpamm = e.firstName.Category == AccountCategory.Ipamm;
+            IsIpamm = e.Account.Category == AccountCategory.Ipamm;
             UpdateTotalString();
             // These handlers are keyed by account id, so only events for the current account reach
             // this view model.

@@ -62,7 +62,7 @@ namespace Model.Client
         /// </summary>
         private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
-            var account = message.firstName;
+            var account = message.Account;
             var loaded = account.TestPartition.Values.ToArray();
             foreach (var instrument in loaded)
             {

@@ -234,7 +234,7 @@ namespace Client.UIX
 				return;
 			}
 
-			var text = $@"{nameof(message.Time)} = {((Model.DomainEvent)message).Time}; Color = {message.firstName.Number}";
+			var text = $@"{nameof(message.Time)} = {((Model.DomainEvent)message).Time}; Color = {message.Account.Number}";
 			LogDebug(text);
 
 			// The first account info after start plays Connect; every later one plays

@@ -1,17 +1,17 @@
 namespace Model.Client
 {
     /// <summary>
-    /// The trade processor logged in to a trade account (at first or again after a reconnect); firstName is the account, lastColor tells whether its instruments are already loaded.
+    /// The trade processor logged in to a trade account (at first or again after a reconnect); Account is the account, lastColor tells whether its instruments are already loaded.
     /// </summary>
     public sealed class AccountLoggedInEvent : DomainEvent
     {
         public AccountLoggedInEvent(TradeAccount firstNameValue, bool lastColorValue)
         {
-            firstName = firstNameValue;
+            Account = firstNameValue;
             lastColor = lastColorValue;
         }
 
-        public readonly TradeAccount firstName;
+        public readonly TradeAccount Account;
 
         public readonly bool lastColor;
     }

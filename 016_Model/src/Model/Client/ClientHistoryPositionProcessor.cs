@@ -139,7 +139,7 @@ namespace Model.Client
         /// </summary>
         private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
-            account = message.firstName;
+            account = message.Account;
             IsHistoryLoaded = false;
             allPositions = new ClientPosition[0];
             allMoneyTransfers = new MoneyTransferLog[0];

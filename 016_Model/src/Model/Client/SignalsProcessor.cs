@@ -65,7 +65,7 @@ namespace Model.Client
         /// </summary>
         private void OnAccountLoggedIn(AccountLoggedInEvent message)
         {
-            accountId = message.firstName.Id;
+            accountId = message.Account.Id;
             signals.Clear();
             signalService.GetSignals().FreeDatabase(task =>
             {

@@ -1201,13 +1201,13 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         /// the processor's five-digit setting for that account.
         /// </summary>
         private void OnAccountSelected(AccountLoggedInEvent message) {
-            var targetAccount = popupAccountItems.FirstOrDefault(popup => popup.Id == ((DomainEntity)message.firstName).Id);
+            var targetAccount = popupAccountItems.FirstOrDefault(popup => popup.Id == ((DomainEntity)message.Account).Id);
             if (targetAccount == null) {
                 HandleMissingAccount();
                 return;
             }
             SelectedAccount = targetAccount;
-            UITradeHelper.CurrentTradeAccountType = message.firstName.TradeAccountType;
+            UITradeHelper.CurrentTradeAccountType = message.Account.TradeAccountType;
             IsLogging = true;
             // PriceFormat is shared through XamlParams, so this setting applies to every binding
             // that uses it.
