@@ -5,9 +5,9 @@ namespace Model.Client
     /// </summary>
     public sealed class AccountLoggedInEvent : DomainEvent
     {
-        public AccountLoggedInEvent(TradeAccount firstNameValue, bool lastColorValue)
+        public AccountLoggedInEvent(TradeAccount account, bool lastColorValue)
         {
-            Account = firstNameValue;
+            Account = account;
             lastColor = lastColorValue;
         }
 
