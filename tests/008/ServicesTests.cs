@@ -35,7 +35,7 @@ namespace Tests.ClientLoader
             Assert.Same(account, processor.Current);
             Assert.True(processor.HasCurrentAccount);
             Assert.Same(account, announced.Account);
-            Assert.True(announced.lastColor);
+            Assert.True(announced.IsReconnect);
             Assert.False(processor.IsIPammAccount);
 
             events.Publish(new ConnectionStatusChanged(ConnectionStatus.NormalHight));

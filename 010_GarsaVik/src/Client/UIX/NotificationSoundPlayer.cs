@@ -229,7 +229,7 @@ namespace Client.UIX
 
 		private void OnAccountInfo(Model.Client.AccountLoggedInEvent message)
 		{
-			if (message.lastColor)
+			if (message.IsReconnect)
 			{
 				return;
 			}

@@ -657,7 +657,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         {
             // A login that leaves this flag false defers handling until instruments arrive.
             // OnInstrumentsAdded then pauses any running strategy.
-            if (!e.lastColor)
+            if (!e.IsReconnect)
             {
                 _waitInstrumentsAfterChangeAcc = true;
 

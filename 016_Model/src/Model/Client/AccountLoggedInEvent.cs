@@ -1,18 +1,18 @@
 namespace Model.Client
 {
     /// <summary>
-    /// The trade processor logged in to a trade account (at first or again after a reconnect); Account is the account, lastColor tells whether its instruments are already loaded.
+    /// The trade processor logged in to a trade account (at first or again after a reconnect); Account is the account, IsReconnect tells whether its instruments are already loaded.
     /// </summary>
     public sealed class AccountLoggedInEvent : DomainEvent
     {
         public AccountLoggedInEvent(TradeAccount account, bool lastColorValue)
         {
             Account = account;
-            lastColor = lastColorValue;
+            IsReconnect = lastColorValue;
         }
 
         public readonly TradeAccount Account;
 
-        public readonly bool lastColor;
+        public readonly bool IsReconnect;
     }
 }
