@@ -5,10 +5,10 @@ namespace Model.Client
     /// </summary>
     public sealed class AccountLoggedInEvent : DomainEvent
     {
-        public AccountLoggedInEvent(TradeAccount account, bool lastColorValue)
+        public AccountLoggedInEvent(TradeAccount account, bool isReconnect)
         {
             Account = account;
-            IsReconnect = lastColorValue;
+            IsReconnect = isReconnect;
         }
 
         public readonly TradeAccount Account;
