@@ -2011,7 +2011,7 @@ namespace Client.Chart
             }
             // A coefficient item exists only when the account yields an id for the instrument. Any
             // previous item is removed first so at most one is present.
-            var koefId = ((IpammAccount)_chartPropertyManager.Current).FindFile(Instrument.Id);
+            var koefId = ((IpammAccount)_chartPropertyManager.Current).GetMinStopLoss(Instrument.Id);
             if (koefId != null)
             {
                 _klineHostView = new ClientDictionary(ChartModel, DisconnectMethod(), koefId.Value);

@@ -1208,7 +1208,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         protected int? GetMinIPammStopLossInPips(Guid instrumentId)
         {
             return IsIPamm
-                ? ((IpammAccount)ClientTradeProcessor.Current).FindFile(instrumentId)
+                ? ((IpammAccount)ClientTradeProcessor.Current).GetMinStopLoss(instrumentId)
                 : null;
         }
 

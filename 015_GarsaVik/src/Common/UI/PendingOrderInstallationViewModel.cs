@@ -456,7 +456,7 @@ namespace Common.UI
 				// PricePower 10000 give 50, so the limit must be at least 50.
 				if (MenuLayoutFunctionType.FreeDatabase(Position.OpenPrice - Value) > double.Epsilon)
 				{
-					int? num = ((Model.Client.IpammAccount)(object)account).FindFile(((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)Position).UnregisterPartition);
+					int? num = ((Model.Client.IpammAccount)(object)account).GetMinStopLoss(((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)Position).UnregisterPartition);
 					if (ActionInfoClientScope.FreeDatabase(ref num))
 					{
 						int? num2 = num;
@@ -554,7 +554,7 @@ namespace Common.UI
 			// of 30 give 1.2020 for a buy and 1.2080 for a sell.
 			if (MenuLayoutFunctionType.FreeDatabase(Position.OpenPrice - Value) > double.Epsilon)
 			{
-				int? num = ((Model.Client.IpammAccount)(object)account).FindFile(((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)Position).UnregisterPartition);
+				int? num = ((Model.Client.IpammAccount)(object)account).GetMinStopLoss(((Model.StoreLayoutFunctionType<Model.Client.PositionOrder>)Position).UnregisterPartition);
 				if (ActionInfoClientScope.FreeDatabase(ref num))
 				{
 					double num2 = Value * instrument.PricePower + DeviceLoaderClientScope.FreeDatabase(ref num);

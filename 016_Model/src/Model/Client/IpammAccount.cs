@@ -34,7 +34,7 @@ namespace Model.Client
         /// <summary>
         /// The minimum stop-loss of an instrument in pips, null when it has none.
         /// </summary>
-        public int? FindFile(Guid instrumentId)
+        public int? GetMinStopLoss(Guid instrumentId)
         {
             int? value;
             return InstrumentsMinIPammStopLosses.TryGetValue(instrumentId, out value) ? value : null;

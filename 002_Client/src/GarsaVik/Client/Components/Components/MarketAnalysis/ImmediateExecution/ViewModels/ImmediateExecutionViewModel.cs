@@ -560,7 +560,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
         return result;
       }
 
-      return ((IpammAccount)clientTradeProcessor.Current).FindFile(instrumetnId);
+      return ((IpammAccount)clientTradeProcessor.Current).GetMinStopLoss(instrumetnId);
     }
 
     /// <summary>
