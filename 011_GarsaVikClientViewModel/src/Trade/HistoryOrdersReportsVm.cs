@@ -38,7 +38,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // pending orders and positions without a close price add 0. The instrument lookup
             // throws if the current account has no entry for the position's instrument.
             var balance = ClientHistoryPositionProcessor.HistoryRecords.Where(p => p.DateClosed >= DatePeriodExt.GetIpamm4WeeksDateStart(DatePeriod.IPamm4Weeks)).Sum(p => !p.ExecutionRule.IsPending() && p.ClosePrice.HasValue ? (decimal)TradeMath.CalculatePips(p.ClosePrice.Value, p.OpenPrice, p.ExecutionRule, ClientTradeProcessor.Current.TestPartition[p.InstrumentId].PricePower) - p.Comission : 0);
-            type.ListRegistry(balance);
+            type.SetIpammBalance(balance);
             _reportsContext.ReportsVm.Balance = balance;
         }
 

@@ -40,7 +40,7 @@ namespace Model.Client
             return InstrumentsMinIPammStopLosses.TryGetValue(instrumentId, out value) ? value : null;
         }
 
-        public void ListRegistry(decimal balance)
+        public void SetIpammBalance(decimal balance)
         {
             IpammBalance = balance;
         }
