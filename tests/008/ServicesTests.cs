@@ -122,7 +122,7 @@ namespace Tests.ClientLoader
             Assert.Equal(account.Id, sms.AccountId);
             Assert.Equal(new Signal[] { own, sms }, created);
 
-            signals.DestroyNotification(own.Id).Wait();
+            signals.RemoveSignal(own.Id).Wait();
             Assert.Equal(new[] { sms }, signals.Signals);
             Assert.Equal(new[] { own.Id }, removed);
         }

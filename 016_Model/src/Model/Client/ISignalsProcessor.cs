@@ -20,6 +20,6 @@ namespace Model.Client
 
         Task<SmsSignal> CreateSms(Guid instrumentId, SignalCondition condition, double targetPrice, string message, string phone);
 
-        Task DestroyNotification(Guid signalId);
+        Task RemoveSignal(Guid signalId);
     }
 }

@@ -45,7 +45,7 @@ namespace Model.Client
             return Add(await signalService.AddSmsSignal(accountId, instrumentId, condition, targetPrice, message, phone));
         }
 
-        public async Task DestroyNotification(Guid signalId)
+        public async Task RemoveSignal(Guid signalId)
         {
             await signalService.RemoveSignal(signalId);
             signals.RemoveAll(s => s.Id == signalId);

@@ -201,7 +201,7 @@ namespace GarsaVik.Client.Components.ViewModels
             var signalIds = _notificationsManager.Signals.Select(signal => signal.Id);
             if (signalIds.Contains(signalVm.Model.Id))
             {
-                Task task = _notificationsManager.DestroyNotification(signalVm.Model.Id);
+                Task task = _notificationsManager.RemoveSignal(signalVm.Model.Id);
             }
 
             signalVm.Dispose();
