@@ -44,7 +44,7 @@ namespace Tests.TradeModel
                 Closed(ExecutionRule.Sell, 3, 3, 2m, 300m, 30, 10m),
                 Closed(ExecutionRule.Buy, 4, 1, 1m, 60m, 8),
             };
-            var report = processor.ShowResource(positions, 1000m, false);
+            var report = processor.CreateMathReport(positions, 1000m, false);
 
             Assert.Equal(1000m, report.InitialDeposit);
             Assert.Equal(250m, report.NetProfit);
@@ -97,11 +97,11 @@ namespace Tests.TradeModel
             Assert.Equal(0.6, report.EstimationAccuracy, 6);
 
             // A managed-investment account has no deposit: its figures are measured against 10000.
-            var ipamm = processor.ShowResource(positions, 0m, true);
+            var ipamm = processor.CreateMathReport(positions, 0m, true);
             Assert.Equal(2.9m, ipamm.TheBiggestProfitabilityDealPercent);
             Assert.Equal(RiskValue.VeryLow, ipamm.RiskAssessment);
 
-            var none = processor.ShowResource(new List<ClientPosition>(), 1000m, false);
+            var none = processor.CreateMathReport(new List<ClientPosition>(), 1000m, false);
             Assert.Equal(0, none.CountOfAllTrades);
             Assert.Equal(0m, none.MaximumDrawdown);
             Assert.True(double.IsNaN(none.SharpeRatio));

@@ -628,7 +628,7 @@ namespace GarsaVik.Client.ViewModel.Reports
       if (_reportsPositionManager.ReportPositions.Count > 0)
       {
         initialDeposit = _reportsPositionManager.MergedBalance;
-        ReportsTableVm.ResultReport = MathReportProcessor.ShowResource(_reportsPositionManager.CleanReportPositions,
+        ReportsTableVm.ResultReport = MathReportProcessor.CreateMathReport(_reportsPositionManager.CleanReportPositions,
                                                                        initialDeposit, IsIpamm);
 
         if (IsIpamm)

@@ -113,7 +113,7 @@ namespace Tests.ViewModel.Tester
             Assert.Equal(Monday.AddMinutes(7), env.ProgramDataProvider.TimeProvider.GetServerTime());
 
             // Net 110 = 280 - 170; profit factor 280 / 170; the drawdown from 10280 to 10110 is 170.
-            var report = new MathReportProcessor().ShowResource(records, 10000m, false);
+            var report = new MathReportProcessor().CreateMathReport(records, 10000m, false);
             Assert.Equal(110m, report.NetProfit);
             Assert.Equal(280m, report.TotalProfit);
             Assert.Equal(-170m, report.TotalLoss);

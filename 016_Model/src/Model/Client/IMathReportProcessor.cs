@@ -7,6 +7,6 @@ namespace Model.Client
     /// </summary>
     public interface IMathReportProcessor
     {
-        MathReport ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm);
+        MathReport CreateMathReport(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm);
     }
 }

@@ -25,7 +25,7 @@ namespace Model.Client
         /// </summary>
         private const decimal IpammInitialDeposit = 10000;
 
-        public MathReport ShowResource(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm)
+        public MathReport CreateMathReport(IList<ClientPosition> positions, decimal initialDeposit, bool isIpamm)
         {
             var deals = positions.Select(p =>
             {
