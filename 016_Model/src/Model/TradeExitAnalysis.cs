@@ -61,7 +61,7 @@ namespace Model
             }
         }
 
-        public void ReduceAssistant()
+        public void CancelAnalysis()
         {
             cancelRequested = true;
         }
