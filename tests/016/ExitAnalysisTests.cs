@@ -47,7 +47,7 @@ namespace Tests.TradeModel
             bool? faulted = null;
             using (var done = new ManualResetEventSlim())
             {
-                analysis.InsertDatabase((total, trade) => Assert.True(results.TryAdd(trade, total)), f => { faulted = f; done.Set(); });
+                analysis.StartAnalysis((total, trade) => Assert.True(results.TryAdd(trade, total)), f => { faulted = f; done.Set(); });
                 Assert.True(done.Wait(10000));
             }
 

@@ -66,7 +66,7 @@ namespace Model
             cancelRequested = true;
         }
 
-        public void InsertDatabase(Action<decimal, BitmapConverterFunctionType> onResult, Action<bool> onFinished)
+        public void StartAnalysis(Action<decimal, BitmapConverterFunctionType> onResult, Action<bool> onFinished)
         {
             // The first continuation reports false only when no cancel was requested; on cancel it
             // clears the flag instead. The outer continuation then always reports true.
