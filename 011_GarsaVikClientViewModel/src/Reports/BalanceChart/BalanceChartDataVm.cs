@@ -411,7 +411,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             // Stays true when there are no balance points. It is only overwritten by the
             // completion callback.
             var wasFaulted = Points == null;
-            mathProcessor.InsertDatabase(
+            mathProcessor.StartAnalysis(
                     (equity, position) =>
                     {
                         // Each position may report only once. A second report for the same
@@ -495,7 +495,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                     });
             // Closing the progress dialog without confirming stops the calculation.
             if (progressDialog.OpenQueue() != true)
-                mathProcessor.ReduceAssistant();
+                mathProcessor.CancelAnalysis();
             // The warning is shown only when the callback reported a fault, or when no points
             // existed to begin with.
             if (!wasFaulted)
