@@ -86,7 +86,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Инициализация БД (пользователя).
 		/// </summary>
-		public void CloseDrive(IProgramSettings versionList, string previousOutput)
+		public void InitializeUserDatabase(IProgramSettings versionList, string previousOutput)
 		{
 			var connectionStringBuilder = CheckCondition(versionList, previousOutput);
 			reasonLength = connectionStringBuilder.ConnectionString;
@@ -112,7 +112,7 @@ namespace Client.DataLayer
 			if (messagePosition)
 			{
 				// The data file is copied into the user folder before the update scripts run
-				// against reasonLength. CloseDrive must have been called first so that
+				// against reasonLength. InitializeUserDatabase must have been called first so that
 				// reasonLength is set.
 				CopyControl(versionList, previousOutput);
 				var functionScripts = EditActivity(UpdateFunctionScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true));
@@ -260,7 +260,7 @@ namespace Client.DataLayer
 		/// </summary>
 		private void UnregisterWindow(IEnumerable<Guid> versionList)
 		{
-			// ReduceAssistant(Client) needs reasonLength, so CloseDrive must have run first.
+			// ReduceAssistant(Client) needs reasonLength, so InitializeUserDatabase must have run first.
 			IDbConnection connection = ReduceAssistant(DataBaseType.Client);
 			try
 			{

@@ -835,11 +835,11 @@ namespace GarsaVik.Client.UIX
 
         /// <summary>
         /// Uses the account ids from the current view model, so _viewModel must already be set.
-        /// Nothing after CloseDrive runs when InsertDatabase is false.
+        /// Nothing after InitializeUserDatabase runs when InsertDatabase is false.
         /// </summary>
         private void SaveImages()
         {
-            _imageManager.CloseDrive(_programSettings, _session.UserName);
+            _imageManager.InitializeUserDatabase(_programSettings, _session.UserName);
 
             if (!_imageManager.InsertDatabase)
             {
