@@ -43,7 +43,7 @@ namespace Client.DataLayer
 			}
 
 			// This is not a path to the base database. GarsaVikClientBase.sdf is treated as a
-			// folder here, and the client database file inside it is the target. InsertDatabase
+			// folder here, and the client database file inside it is the target. ClientDatabaseExists
 			// tests this file, and DeleteOptions uses its folder as the place to put backups.
 			urlToken = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), versionList.HomeFolderName, @"GarsaVikClientBase.sdf", @"GarsaVikClientDatabase.sdf");
 
@@ -68,7 +68,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Признак первого запуска.
 		/// </summary>
-		public bool InsertDatabase
+		public bool ClientDatabaseExists
 		{
 			// This is true once a client database file exists under the GarsaVikClientBase.sdf
 			// folder.
@@ -94,7 +94,7 @@ namespace Client.DataLayer
 
 			// The user database is set up here only when the file at urlToken does not exist.
 			// Otherwise SortSolution runs the same step later.
-			if (!InsertDatabase)
+			if (!ClientDatabaseExists)
 			{
 				CheckDisk(versionList, reasonLength, previousAddress, DataBaseType.Client);
 			}
@@ -478,7 +478,7 @@ namespace Client.DataLayer
 				// When the data file at urlToken already exists, an old client database in the
 				// home folder is deleted rather than backed up. In that case the method reports
 				// false.
-				if (InsertDatabase)
+				if (ClientDatabaseExists)
 				{
 					if (string.Equals(Path.GetFileName(file), @"GarsaVikClientDatabase.sdf"))
 					{

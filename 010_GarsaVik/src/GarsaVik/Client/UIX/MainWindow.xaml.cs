@@ -835,13 +835,13 @@ namespace GarsaVik.Client.UIX
 
         /// <summary>
         /// Uses the account ids from the current view model, so _viewModel must already be set.
-        /// Nothing after InitializeUserDatabase runs when InsertDatabase is false.
+        /// Nothing after InitializeUserDatabase runs when ClientDatabaseExists is false.
         /// </summary>
         private void SaveImages()
         {
             _imageManager.InitializeUserDatabase(_programSettings, _session.UserName);
 
-            if (!_imageManager.InsertDatabase)
+            if (!_imageManager.ClientDatabaseExists)
             {
                 return;
             }
