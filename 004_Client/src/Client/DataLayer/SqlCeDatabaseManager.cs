@@ -93,7 +93,7 @@ namespace Client.DataLayer
 			previousAddress = connectionStringBuilder.DataSource;
 
 			// The user database is set up here only when the file at urlToken does not exist.
-			// Otherwise SortSolution runs the same step later.
+			// Otherwise CompleteDatabaseUpdate runs the same step later.
 			if (!ClientDatabaseExists)
 			{
 				CheckDisk(versionList, reasonLength, previousAddress, DataBaseType.Client);
@@ -131,7 +131,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Завершить обновление БД.
 		/// </summary>
-		public void SortSolution(IProgramSettings versionList)
+		public void CompleteDatabaseUpdate(IProgramSettings versionList)
 		{
 			if (messagePosition)
 			{

@@ -852,7 +852,7 @@ namespace GarsaVik.Client.UIX
                 _viewModel.SaveUserAccounts().Wait();
             }
 
-            _imageManager.SortSolution(_programSettings);
+            _imageManager.CompleteDatabaseUpdate(_programSettings);
         }
 
         /// <summary>
