@@ -78,7 +78,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Признак того, что требуется обновить БД.
 		/// </summary>
-		public bool QuoteEditor
+		public bool IsUpdateNeeded
 		{
 			get { return messagePosition; }
 		}
