@@ -187,7 +187,7 @@ namespace Client.DataLayer
 			bool extractMethod = false;
 			// If any candidate guid appears in the client list, the database must change. The
 			// remaining guids are queued for deletion.
-			var possiblyObsoleteGuids = DisconnectPciture();
+			var possiblyObsoleteGuids = GetObsoleteGuidCandidates();
 
 			foreach (var possiblyObsoleteGuid in possiblyObsoleteGuids)
 			{
@@ -210,7 +210,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Получить набор кандидатов на удаление (возможно не нужных, это проверяет вызывающий метод).
 		/// </summary>
-		private IEnumerable<Guid> DisconnectPciture()
+		private IEnumerable<Guid> GetObsoleteGuidCandidates()
 		{
 			var result = new List<Guid>();
 
