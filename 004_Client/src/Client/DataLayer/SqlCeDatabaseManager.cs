@@ -222,10 +222,10 @@ namespace Client.DataLayer
 				
 				SqlCeCommand queryCommand = connection.CreateCommand();
 				
-				var tagValuesGuids = TestVector(queryCommand, @"ExpressionScripts");
+				var tagValuesGuids = ReadGuids(queryCommand, @"ExpressionScripts");
 				result.AddRange(tagValuesGuids);
 
-				var deviceTypesGuids = TestVector(queryCommand, @"QueryScripts");
+				var deviceTypesGuids = ReadGuids(queryCommand, @"QueryScripts");
 				result.AddRange(deviceTypesGuids);
 			}
 
@@ -236,7 +236,7 @@ namespace Client.DataLayer
 		/// <summary>
 		/// Определить используемые guid'ы по выбранном запросу.
 		/// </summary>
-		private List<Guid> TestVector(IDbCommand versionList, string previousOutput)
+		private List<Guid> ReadGuids(IDbCommand versionList, string previousOutput)
 		{
 			var result = new List<Guid>();
 
