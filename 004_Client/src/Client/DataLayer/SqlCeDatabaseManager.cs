@@ -264,9 +264,9 @@ namespace Client.DataLayer
 			IDbConnection connection = ReduceAssistant(DataBaseType.Client);
 			try
 			{
-				DisposeProject(connection, @"QueryScripts", versionList);
-				DisposeProject(connection, @"ExpressionScripts", versionList);
-				DisposeProject(connection, @"Temp", versionList);
+				DeleteGuidRows(connection, @"QueryScripts", versionList);
+				DeleteGuidRows(connection, @"ExpressionScripts", versionList);
+				DeleteGuidRows(connection, @"Temp", versionList);
 			}
 			finally
 			{
@@ -277,7 +277,7 @@ namespace Client.DataLayer
 			}
 		}
 
-		private void DisposeProject(IDbConnection versionList, string previousOutput, IEnumerable<Guid> logDisposed)
+		private void DeleteGuidRows(IDbConnection versionList, string previousOutput, IEnumerable<Guid> logDisposed)
 		{
 			var command = versionList.CreateCommand();
 			foreach (var invalidGuid in logDisposed)
