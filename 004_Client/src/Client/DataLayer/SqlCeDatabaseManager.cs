@@ -49,7 +49,7 @@ namespace Client.DataLayer
 
 			// The base connection string is built from HomeFolderName and DatabaseFileName. It is
 			// stored before UncheckPage runs because ReduceAssistant(Base) reads messageToken.
-			var connectionStringBuilder = CheckCondition(versionList);
+			var connectionStringBuilder = CreateConnectionStringBuilder(versionList);
 			messageToken = connectionStringBuilder.ConnectionString;
 
 			// Old database files must be moved or copied aside before CheckDisk. Otherwise
@@ -88,7 +88,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public void InitializeUserDatabase(IProgramSettings versionList, string previousOutput)
 		{
-			var connectionStringBuilder = CheckCondition(versionList, previousOutput);
+			var connectionStringBuilder = CreateConnectionStringBuilder(versionList, previousOutput);
 			reasonLength = connectionStringBuilder.ConnectionString;
 			previousAddress = connectionStringBuilder.DataSource;
 
@@ -296,7 +296,7 @@ namespace Client.DataLayer
 			}
 		}
 
-		private static SqlCeConnectionStringBuilder CheckCondition(IProgramSettings versionList, string previousOutput = null)
+		private static SqlCeConnectionStringBuilder CreateConnectionStringBuilder(IProgramSettings versionList, string previousOutput = null)
 		{
 			var connectionStringBuilder = new SqlCeConnectionStringBuilder();
 			connectionStringBuilder.DataSource = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), versionList.HomeFolderName,
