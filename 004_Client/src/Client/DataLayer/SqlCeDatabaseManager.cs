@@ -52,11 +52,11 @@ namespace Client.DataLayer
 			var connectionStringBuilder = CreateConnectionStringBuilder(versionList);
 			messageToken = connectionStringBuilder.ConnectionString;
 
-			// Old database files must be moved or copied aside before CheckDisk. Otherwise
-			// CheckDisk could find an old file and choose upgrade instead of createdb.
+			// Old database files must be moved or copied aside before CreateOrUpgradeDatabase. Otherwise
+			// CreateOrUpgradeDatabase could find an old file and choose upgrade instead of createdb.
 			UncheckPage(versionList, connectionStringBuilder);
 
-			CheckDisk(versionList, connectionStringBuilder.ConnectionString, connectionStringBuilder.DataSource, DataBaseType.Base);
+			CreateOrUpgradeDatabase(versionList, connectionStringBuilder.ConnectionString, connectionStringBuilder.DataSource, DataBaseType.Base);
 
 			// This connection stays open for the lifetime of the instance, and nothing shown here
 			// disposes it.
@@ -96,7 +96,7 @@ namespace Client.DataLayer
 			// Otherwise CompleteDatabaseUpdate runs the same step later.
 			if (!ClientDatabaseExists)
 			{
-				CheckDisk(versionList, reasonLength, previousAddress, DataBaseType.Client);
+				CreateOrUpgradeDatabase(versionList, reasonLength, previousAddress, DataBaseType.Client);
 			}
 		}
 
@@ -148,7 +148,7 @@ namespace Client.DataLayer
 
 			// This runs even when no update was needed. The step selects upgrade when the user
 			// database file exists and createdb when it does not.
-			CheckDisk(versionList, reasonLength, previousAddress, DataBaseType.Client);
+			CreateOrUpgradeDatabase(versionList, reasonLength, previousAddress, DataBaseType.Client);
 		}
 
 		private void AttachOutline(IProgramSettings versionList)
@@ -312,7 +312,7 @@ namespace Client.DataLayer
 			return connectionStringBuilder;
 		}
 
-		private void CheckDisk(IProgramSettings versionList, string previousOutput, string logDisposed, DataBaseType @lock)
+		private void CreateOrUpgradeDatabase(IProgramSettings versionList, string previousOutput, string logDisposed, DataBaseType @lock)
 		{
 			var defaultScriptMode = DBScriptExecutor.ScriptMode.Alter;
 
