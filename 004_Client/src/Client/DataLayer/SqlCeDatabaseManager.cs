@@ -156,14 +156,14 @@ namespace Client.DataLayer
 			var resources = ObjectParamsAssemblyResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
 			// Each file is written only when table Temp has no row with that name. An existing row
 			// blocks rewriting.
-			CheckFile(versionList, DataBaseType.Client, reasonLength, resources, @"Temp", @"ControlSystemObjectParams.dll");
+			WriteFileIfMissing(versionList, DataBaseType.Client, reasonLength, resources, @"Temp", @"ControlSystemObjectParams.dll");
 
 
 			var resources1 = ObjectParamsSymbolsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
-			CheckFile(versionList, DataBaseType.Client, reasonLength, resources1, @"Temp", @"ControlSystemObjectParams.pdb");
+			WriteFileIfMissing(versionList, DataBaseType.Client, reasonLength, resources1, @"Temp", @"ControlSystemObjectParams.pdb");
 
 			var resources2 = ObjectParamsConfiguratorResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
-			CheckFile(versionList, DataBaseType.Client, reasonLength, resources2, @"Temp", @"ControlSystemObjectParams.DialogConfigurator.dll");
+			WriteFileIfMissing(versionList, DataBaseType.Client, reasonLength, resources2, @"Temp", @"ControlSystemObjectParams.DialogConfigurator.dll");
 		}
 
 		private bool ExtractAction(IEnumerable<Guid> versionList, IProgramSettings previousOutput, string logDisposed)
@@ -331,12 +331,12 @@ namespace Client.DataLayer
 			var baseFunctionScripts = BaseObjectParamsSymbolsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
 			// The symbols file row is checked in the base database even when the Client scripts
 			// were run above.
-			CheckFile(versionList, DataBaseType.Base, previousOutput, baseFunctionScripts, @"Temp", @"ControlSystemObjectParams.pdb");
+			WriteFileIfMissing(versionList, DataBaseType.Base, previousOutput, baseFunctionScripts, @"Temp", @"ControlSystemObjectParams.pdb");
 
 			rootCaption.Info(@"Database initialized OK.");
 		}
 
-		private void CheckFile(IProgramSettings versionList, DataBaseType previousOutput, string logDisposed, ResourceSet @lock, string childLog, string rootCaption)
+		private void WriteFileIfMissing(IProgramSettings versionList, DataBaseType previousOutput, string logDisposed, ResourceSet @lock, string childLog, string rootCaption)
 		{
 			// If the file name is already registered, this returns early and the scripts are not
 			// run again.
