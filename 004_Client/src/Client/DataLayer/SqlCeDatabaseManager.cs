@@ -340,7 +340,7 @@ namespace Client.DataLayer
 		{
 			// If the file name is already registered, this returns early and the scripts are not
 			// run again.
-			var fileExists = CheckQueue(previousOutput, childLog, rootCaption);
+			var fileExists = IsFileStored(previousOutput, childLog, rootCaption);
 			if (fileExists)
 			{
 				return;
@@ -350,7 +350,7 @@ namespace Client.DataLayer
 			ReplaceView(versionList, logDisposed, baseFunctionScripts, DBScriptExecutor.ScriptMode.Alter);
 		}
 
-		public bool CheckQueue(DataBaseType versionList, string previousOutput, string logDisposed)
+		public bool IsFileStored(DataBaseType versionList, string previousOutput, string logDisposed)
 		{
 			using (IDbConnection connection = ReduceAssistant(versionList))
 			{
