@@ -117,8 +117,8 @@ namespace Client.DataLayer
 				CopyControl(versionList, previousOutput);
 				var functionScripts = EditActivity(UpdateFunctionScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true));
 				var queryScripts = EditActivity(UpdateQueryScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true));
-				ReplaceView(versionList, reasonLength, functionScripts, DBScriptExecutor.ScriptMode.Alter);
-				ReplaceView(versionList, reasonLength, queryScripts, DBScriptExecutor.ScriptMode.Alter);
+				RunScripts(versionList, reasonLength, functionScripts, DBScriptExecutor.ScriptMode.Alter);
+				RunScripts(versionList, reasonLength, queryScripts, DBScriptExecutor.ScriptMode.Alter);
 
 				// удаляем устаревшие guid'ы
 				if (optionsInstance.Count() > 0)
@@ -142,7 +142,7 @@ namespace Client.DataLayer
 
 				// Helper component files are written before the client scripts run.
 				AttachOutline(versionList);
-				ReplaceView(versionList, reasonLength, clientFunctionScripts, DBScriptExecutor.ScriptMode.Alter); // только для БД Пользователя
+				RunScripts(versionList, reasonLength, clientFunctionScripts, DBScriptExecutor.ScriptMode.Alter); // только для БД Пользователя
 				SaveStore(reasonLength, clientQueryScripts, DataBaseType.Client);
 			}
 
@@ -326,7 +326,7 @@ namespace Client.DataLayer
 
 			var resources = @lock == DataBaseType.Base ? BaseQueryScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true) : ClientQueryScriptsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
 			var baseQueryScripts = EditActivity(resources);
-			ReplaceView(versionList, previousOutput, baseQueryScripts, defaultScriptMode);
+			RunScripts(versionList, previousOutput, baseQueryScripts, defaultScriptMode);
 
 			var baseFunctionScripts = BaseObjectParamsSymbolsResources.ResourceManager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
 			// The symbols file row is checked in the base database even when the Client scripts
@@ -347,7 +347,7 @@ namespace Client.DataLayer
 			}
 
 			var baseFunctionScripts = EditActivity(@lock);
-			ReplaceView(versionList, logDisposed, baseFunctionScripts, DBScriptExecutor.ScriptMode.Alter);
+			RunScripts(versionList, logDisposed, baseFunctionScripts, DBScriptExecutor.ScriptMode.Alter);
 		}
 
 		public bool IsFileStored(DataBaseType versionList, string previousOutput, string logDisposed)
@@ -395,7 +395,7 @@ namespace Client.DataLayer
 			return result;
 		}
 
-		private static void ReplaceView(IProgramSettings versionList, string previousOutput, IEnumerable<GarsaVik.DBScriptExecutor.ScriptEntry> logDisposed, DBScriptExecutor.ScriptMode @lock)
+		private static void RunScripts(IProgramSettings versionList, string previousOutput, IEnumerable<GarsaVik.DBScriptExecutor.ScriptEntry> logDisposed, DBScriptExecutor.ScriptMode @lock)
 		{
 			var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), versionList.HomeFolderName);
 			var executor = GarsaVik.DBScriptExecutor.ExecutorFactory.Create(previousOutput, DBScriptExecutor.DataProvider.SqlServerCe.ToString());
@@ -444,7 +444,7 @@ namespace Client.DataLayer
 				return;
 			}
 
-			ReplaceView(versionList, previousOutput.ConnectionString, userQueryScripts, DBScriptExecutor.ScriptMode.Alter);
+			RunScripts(versionList, previousOutput.ConnectionString, userQueryScripts, DBScriptExecutor.ScriptMode.Alter);
 			SaveStore(previousOutput.ConnectionString, userFunctionsScripts, DataBaseType.Base);
 		}
 
