@@ -382,7 +382,7 @@ namespace Client.DataLayer
 				// The key is split on '_'. Part 1 and part 2 must be integers, and part 3 is taken
 				// as text. For example, "s_3_7_name" gives 3, 7 and "name". A key with fewer than
 				// four parts, or with text that is not a number, raises ExecutorExeption.
-				IncreaseXmlFile((string)dictionaryEntry.Key, out sign, out appearanceCount, out sortOrder, out aspectMap);
+				ParseScriptKey((string)dictionaryEntry.Key, out sign, out appearanceCount, out sortOrder, out aspectMap);
 				result.Add(new GarsaVik.DBScriptExecutor.ScriptEntry(
 					sign,
 					appearanceCount,
@@ -402,7 +402,7 @@ namespace Client.DataLayer
 			executor.ReduceAssistant(logDisposed, versionList.DatabaseFileName, file, @lock, false);
 		}
 
-		private static void IncreaseXmlFile(string versionList, out int previousOutput, out int logDisposed, out string @lock, out string childLog)
+		private static void ParseScriptKey(string versionList, out int previousOutput, out int logDisposed, out string @lock, out string childLog)
 		{
 			try
 			{
