@@ -97,7 +97,7 @@ namespace Tests.DataLayer
         [Fact]
         public void ClientDatabaseIsCreatedFromTheSchemaThatServerCollectionGives()
         {
-            // The set that the create path (CheckDisk for the client database) reads, as it reads it.
+            // The set that the create path (CreateOrUpgradeDatabase for the client database) reads, as it reads it.
             var scripts = Scripts(Resources("ClientQueryScriptsResources").GetResourceSet(CultureInfo.CurrentUICulture, true, true))
                 .OrderBy(s => s.versionList).ThenBy(s => s.previousOutput).ToList();
             Assert.Equal(new[]
