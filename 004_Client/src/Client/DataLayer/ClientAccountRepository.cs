@@ -28,7 +28,7 @@ namespace Client.DataLayer
             var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var query = TrailingStopQueryFactory.CheckCondition();
+                var query = TrailingStopQueryFactory.CreateInsertQuery();
                 var param = query.FreeComponent(server);
                 SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }

@@ -7,7 +7,7 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class TrailingStopQueryFactory : QueryFactoryBase
 	{
-		public static InsertTrailingStopQuery CheckCondition()
+		public static InsertTrailingStopQuery CreateInsertQuery()
 		{
 			return new InsertTrailingStopQuery();
 		}
