@@ -12,7 +12,7 @@ namespace Client.DataLayer
 			return new InsertTrailingStopQuery();
 		}
 
-		public static DeleteTrailingStopQuery CheckDisk()
+		public static DeleteTrailingStopQuery CreateDeleteQuery()
 		{
 			return new DeleteTrailingStopQuery();
 		}
