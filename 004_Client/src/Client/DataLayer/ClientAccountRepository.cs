@@ -61,7 +61,7 @@ namespace Client.DataLayer
             IEnumerable<TrailingStopDTO> definitions;
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var query = TrailingStopQueryFactory.CheckFile();
+                var query = TrailingStopQueryFactory.CreateSelectQuery();
                 var param = query.FreeComponent(serviceId);
                 definitions = SqlQueryExtensions.FreeDatabase<TrailingStopDTO>(connection, param, null, true, null, null);
             }

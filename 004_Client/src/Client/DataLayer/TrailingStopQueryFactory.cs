@@ -17,7 +17,7 @@ namespace Client.DataLayer
 			return new DeleteTrailingStopQuery();
 		}
 
-		public static GetTrailingStopsQuery CheckFile()
+		public static GetTrailingStopsQuery CreateSelectQuery()
 		{
 			return new GetTrailingStopsQuery();
 		}
