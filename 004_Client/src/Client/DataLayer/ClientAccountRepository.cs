@@ -50,7 +50,7 @@ namespace Client.DataLayer
             var server = TrailingStopMapper.FreeDatabase(trailingStop, serviceId);
             using (var connection = this.versionList.ReduceAssistant(DataBaseType.Client))
             {
-                var query = TrailingStopQueryFactory.CheckQueue();
+                var query = TrailingStopQueryFactory.CreateUpdateQuery();
                 var param = query.FreeComponent(server);
                 var x = SqlQueryExtensions.ClearSymbol(connection, param, null, true, null, null);
             }

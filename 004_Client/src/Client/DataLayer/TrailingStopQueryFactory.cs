@@ -22,7 +22,7 @@ namespace Client.DataLayer
 			return new GetTrailingStopsQuery();
 		}
 
-		public static UpdateTrailingStopQuery CheckQueue()
+		public static UpdateTrailingStopQuery CreateUpdateQuery()
 		{
 			return new UpdateTrailingStopQuery();
 		}
