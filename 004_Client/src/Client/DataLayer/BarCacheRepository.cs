@@ -47,7 +47,7 @@ namespace Client.DataLayer
 
 		private Guid GetBarSeriesId(Guid instrumentId, PeriodType barAggregation, PriceType marketSide, IDbConnection connection)
 		{
-			var query = BarQueryFactory.CloseDrive();
+			var query = BarQueryFactory.CreateSelectIdsQuery();
 			List<Guid> ids = connection.FreeDatabase<Guid>(query.FreeComponent(instrumentId, barAggregation, marketSide), null, true, null, null).ToList();
 			// An empty result means the series has no stored row yet, and callers test for
 			// Guid.Empty.

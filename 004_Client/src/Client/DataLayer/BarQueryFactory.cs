@@ -9,7 +9,7 @@ namespace Client.DataLayer
 	/// </summary>
 	internal sealed class BarQueryFactory : QueryFactoryBase
 	{
-		public static GetBarSeriesIdsQuery CloseDrive()
+		public static GetBarSeriesIdsQuery CreateSelectIdsQuery()
 		{
 			return new GetBarSeriesIdsQuery();
 		}
