@@ -209,7 +209,7 @@ namespace Client.DataLayer
 		{
 			using (var connection = this.versionList.ReduceAssistant(DataBaseType.Base))
 			{
-				var query = BarQueryFactory.OpenQueue();
+				var query = BarQueryFactory.CreateDeleteBarsQuery();
 				connection.ClearSymbol(query.FreeComponent(id), null, true, null, null);
 			}
 		}

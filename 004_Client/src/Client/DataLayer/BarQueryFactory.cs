@@ -14,7 +14,7 @@ namespace Client.DataLayer
 			return new GetBarSeriesIdsQuery();
 		}
 
-		public static DeleteBarsQuery OpenQueue()
+		public static DeleteBarsQuery CreateDeleteBarsQuery()
 		{
 			return new DeleteBarsQuery();
 		}
