@@ -139,7 +139,7 @@ namespace Client.DataLayer
 			{
 				// Reuses the cached connection when a previous call kept it open.
 				cachedConnection = cachedConnection ?? this.versionList.ReduceAssistant(DataBaseType.Base);
-				var query = BarQueryFactory.SortSolution();
+				var query = BarQueryFactory.CreateSelectInRangeQuery();
 				List<BarDTO> dtos = cachedConnection.FreeDatabase<BarDTO>(query.FreeComponent(from, to, instrumentId), null, true, null, null).ToList();
 				IList<Bar> bars = dtos.Select(ToBar).ToList();
 				// A failing query skips this block, so the cached connection stays open for the

@@ -19,7 +19,7 @@ namespace Client.DataLayer
 			return new DeleteBarsQuery();
 		}
 
-		public static GetBarsInRangeQuery SortSolution()
+		public static GetBarsInRangeQuery CreateSelectInRangeQuery()
 		{
 			return new GetBarsInRangeQuery();
 		}
