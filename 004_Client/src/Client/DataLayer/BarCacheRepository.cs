@@ -112,7 +112,7 @@ namespace Client.DataLayer
 				{
 					using (var connection = this.versionList.ReduceAssistant(DataBaseType.Base))
 					{
-						var query = BarQueryFactory.AttachOutline();
+						var query = BarQueryFactory.CreateInsertBarsQuery();
 						// Materializes the sequence once so the caller's enumerable is not
 						// enumerated again.
 						IList<Bar> barList = bars as IList<Bar> ?? bars.ToList();

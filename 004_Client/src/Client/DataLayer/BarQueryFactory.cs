@@ -24,7 +24,7 @@ namespace Client.DataLayer
 			return new GetBarsInRangeQuery();
 		}
 
-		public static InsertBarsQuery AttachOutline()
+		public static InsertBarsQuery CreateInsertBarsQuery()
 		{
 			return new InsertBarsQuery();
 		}
