@@ -91,7 +91,7 @@ namespace Client.DataLayer
 						// When an existing row is found, the returned id is the value from
 						// CheckNode, not the id that was found.
 						id = DomainEntity.CheckNode();
-						var query = BarQueryFactory.ExtractAction();
+						var query = BarQueryFactory.CreateDeleteSeriesQuery();
 						connection.ClearSymbol(query.FreeComponent(id, instrumentId, barAggregation, marketSide), null, true, null, null);
 					}
 

@@ -29,7 +29,7 @@ namespace Client.DataLayer
 			return new InsertBarsQuery();
 		}
 
-		public static DeleteBarSeriesQuery ExtractAction()
+		public static DeleteBarSeriesQuery CreateDeleteSeriesQuery()
 		{
 			return new DeleteBarSeriesQuery();
 		}
