@@ -34,7 +34,7 @@ namespace Client.DataLayer
 			return new DeleteBarSeriesQuery();
 		}
 
-		public static InsertBarQuery ExtractMethod()
+		public static InsertBarQuery CreateInsertBarQuery()
 		{
 			return new InsertBarQuery();
 		}
