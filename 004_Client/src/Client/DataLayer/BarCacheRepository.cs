@@ -164,7 +164,7 @@ namespace Client.DataLayer
 			{
 				using (var connection = this.versionList.ReduceAssistant(DataBaseType.Base))
 				{
-					var query = BarQueryFactory.DisconnectPciture();
+					var query = BarQueryFactory.CreateDeleteInRangeQuery();
 					try
 					{
 						connection.ClearSymbol(query.FreeComponent(instrumentId, from, to), null, true, null, null);

@@ -39,7 +39,7 @@ namespace Client.DataLayer
 			return new InsertBarQuery();
 		}
 
-		public static DeleteBarsInRangeQuery DisconnectPciture()
+		public static DeleteBarsInRangeQuery CreateDeleteInRangeQuery()
 		{
 			return new DeleteBarsInRangeQuery();
 		}
