@@ -161,7 +161,7 @@ namespace Client.Loader
 
                 root[19] = new ModelReportsFactory();
 
-                root[20] = new StreamOptions();
+                root[20] = new ModelTesterMainToolBarFactory();
 
                 root[21] = new WindowOrderManagement(eventManager, userSettingsProvider, clientSettingsProvider);
 

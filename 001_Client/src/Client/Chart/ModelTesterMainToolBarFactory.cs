@@ -15,9 +15,9 @@ namespace Client.Chart
     /// it.
     /// </summary>
     [Export(typeof(IViewFactory))]
-    public sealed class StreamOptions : IViewFactory
+    public sealed class ModelTesterMainToolBarFactory : IViewFactory
     {
-        public StreamOptions()
+        public ModelTesterMainToolBarFactory()
         {
 
         }
