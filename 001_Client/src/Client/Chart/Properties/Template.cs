@@ -1,7 +1,7 @@
 namespace Client.Chart.Properties
 {
     /// <summary>
-    /// Resource keys of the tooltip templates that <see cref="QueueInvoker"/> picks; the
+    /// Resource keys of the tooltip templates that <see cref="ChartToolTipTemplateSelector"/> picks; the
     /// templates are in Themes/Generic.xaml of this assembly.
     /// </summary>
     internal static class Template

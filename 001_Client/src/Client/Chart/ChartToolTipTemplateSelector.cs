@@ -7,9 +7,9 @@ using Client.Chart.Properties;
 
 namespace Client.Chart
 {
-    internal sealed class QueueInvoker : DataTemplateSelector
+    internal sealed class ChartToolTipTemplateSelector : DataTemplateSelector
     {
-        public QueueInvoker()
+        public ChartToolTipTemplateSelector()
         {            
         }
         /// <summary>
