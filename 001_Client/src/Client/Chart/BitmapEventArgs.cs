@@ -557,7 +557,7 @@ namespace Client.Chart
                 if (m_mouseDownLocation.X > (_control.ChartControl.Width - _control.VRulerWidth))
                 {
                     m_editManagerProvider = EditorProvider.ScaleY;
-                    m_cedManager = new CommandTable(this);
+                    m_cedManager = new VerticalScaleZoomDrag(this);
                     isHandle |= m_cedManager.AttachOutline(e);
                 }
                 if (m_mouseDownLocation.Y > (_control.ChartControl.Height - _control.HRulerHeight))

@@ -10,14 +10,14 @@ namespace Client.Chart
     /// Drag-to-zoom of the vertical scale, which is stored as a negative value, centred on the
     /// middle of the chart area.
     /// </summary>
-    internal sealed class CommandTable : PcitureService
+    internal sealed class VerticalScaleZoomDrag : PcitureService
     {
         private Point startPoint = new Point(0, 0);
         private double startScale;
         private double startOffset;
         private bool scaleChanged;
 
-        public CommandTable(BitmapEventArgs versionList)
+        public VerticalScaleZoomDrag(BitmapEventArgs versionList)
             : base(versionList)
         {
             SaveStartState();
