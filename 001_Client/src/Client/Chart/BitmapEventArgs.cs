@@ -563,7 +563,7 @@ namespace Client.Chart
                 if (m_mouseDownLocation.Y > (_control.ChartControl.Height - _control.HRulerHeight))
                 {
                     m_editManagerProvider = EditorProvider.ScaleX;
-                    m_cedManager = new PartitionInfo(this);
+                    m_cedManager = new BarWidthZoomDrag(this);
                     isHandle |= m_cedManager.AttachOutline(e);
                 }
                 // After the rulers, splitters are tried first, then drawing tools, then plain
@@ -693,9 +693,9 @@ namespace Client.Chart
         {
             this.m_editManagerProvider = EditorProvider.ScaleX;
             this.m_cedManager = new
-                PartitionInfo
+                BarWidthZoomDrag
                 (this);
-            ((PartitionInfo) this.m_cedManager).DisposeProject(new Point(e.ShowResource.X + 200.0, e.ShowResource.X + 200.0));
+            ((BarWidthZoomDrag) this.m_cedManager).DisposeProject(new Point(e.ShowResource.X + 200.0, e.ShowResource.X + 200.0));
             bool bRet = this.m_cedManager.ExtractMethod(e);
         }
 

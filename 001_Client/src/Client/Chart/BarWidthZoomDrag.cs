@@ -8,7 +8,7 @@ namespace Client.Chart
     /// Drag-to-zoom of bar width, keeping the data end marker fixed on screen while the bars
     /// rescale.
     /// </summary>
-    internal sealed class PartitionInfo : PcitureService
+    internal sealed class BarWidthZoomDrag : PcitureService
     {
         private int[] allowedWidths;
         private Point startPoint;
@@ -16,7 +16,7 @@ namespace Client.Chart
         private double startOffset;
         private double currentBarWidth;
 
-        public PartitionInfo(BitmapEventArgs versionList)
+        public BarWidthZoomDrag(BitmapEventArgs versionList)
             : base(versionList)
         {
         }
