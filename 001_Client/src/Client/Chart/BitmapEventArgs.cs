@@ -70,12 +70,12 @@ namespace Client.Chart
             _checkTimer.Tick += CheckTimerElapsed;
 
             m_emuCreator = new ActivatorEditor(this);
-            m_nodeHeader = new StreamInvoker(this);
+            m_nodeHeader = new ScrollDrag(this);
         }
 
         private readonly ChartView _control;
         private readonly ActivatorEditor m_emuCreator;
-        private readonly StreamInvoker m_nodeHeader;
+        private readonly ScrollDrag m_nodeHeader;
         private PcitureService m_cedManager;
         private EditorProvider m_editManagerProvider;
         private bool useDefaultSize;

@@ -9,7 +9,7 @@ namespace Client.Chart
     /// Drag scrolling with inertia, plus dragging the data end marker along the top edge of the
     /// chart.
     /// </summary>
-    internal sealed class StreamInvoker : PcitureService
+    internal sealed class ScrollDrag : PcitureService
     {
         /// <summary>
         /// Keeps the end marker between half and 99% of the chart width.
@@ -22,7 +22,7 @@ namespace Client.Chart
         private double velocityX;
         private double velocityY;
 
-        public StreamInvoker(BitmapEventArgs versionList)
+        public ScrollDrag(BitmapEventArgs versionList)
             : base(versionList)
         {
             // Each 15 ms tick moves the chart once by the current velocity, which then decays.
@@ -92,7 +92,7 @@ namespace Client.Chart
         /// Takes over the drag state of another instance so a drag in progress survives moving to a
         /// new owner.
         /// </summary>
-        public void CheckQueue(StreamInvoker other, BitmapEventArgs owner)
+        public void CheckQueue(ScrollDrag other, BitmapEventArgs owner)
         {
             this.versionList = owner;
             lastPoint = other.lastPoint;
