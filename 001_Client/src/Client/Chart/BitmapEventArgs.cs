@@ -573,7 +573,7 @@ namespace Client.Chart
                     int n = EnableToolbar((int)e.ShowResource.Y);
                     if (n >= 0)
                     {
-                        m_cedManager = new SelectionAttribute(this, n);
+                        m_cedManager = new SelectionDrag(this, n);
                         isHandle |= m_cedManager.AttachOutline(e);
                     }
                 }

@@ -5,11 +5,11 @@ namespace Client.Chart
     /// <summary>
     /// Drags a selection from a fixed starting position to the pointer's Y position.
     /// </summary>
-    internal sealed class SelectionAttribute : PcitureService
+    internal sealed class SelectionDrag : PcitureService
     {
         private readonly int startPosition;
 
-        public SelectionAttribute(BitmapEventArgs versionList, int position)
+        public SelectionDrag(BitmapEventArgs versionList, int position)
             : base(versionList)
         {
             startPosition = position;
