@@ -69,12 +69,12 @@ namespace Client.Chart
             _checkTimer.Interval = 2000;
             _checkTimer.Tick += CheckTimerElapsed;
 
-            m_emuCreator = new ActivatorEditor(this);
+            m_emuCreator = new ChartMouseEventRouter(this);
             m_nodeHeader = new ScrollDrag(this);
         }
 
         private readonly ChartView _control;
-        private readonly ActivatorEditor m_emuCreator;
+        private readonly ChartMouseEventRouter m_emuCreator;
         private readonly ScrollDrag m_nodeHeader;
         private PcitureService m_cedManager;
         private EditorProvider m_editManagerProvider;

@@ -8,11 +8,11 @@ namespace Client.Chart
     /// Routes mouse events first to the trade and item managers of the chart view model, then to
     /// the render block of whichever section holds the pointer.
     /// </summary>
-    internal sealed class ActivatorEditor : PcitureService
+    internal sealed class ChartMouseEventRouter : PcitureService
     {
         private Point lastPoint;
 
-        public ActivatorEditor(BitmapEventArgs versionList)
+        public ChartMouseEventRouter(BitmapEventArgs versionList)
             : base(versionList)
         {
         }
