@@ -8,7 +8,7 @@ namespace Client.Chart
     /// Drag-to-zoom of bar width, keeping the data end marker fixed on screen while the bars
     /// rescale.
     /// </summary>
-    internal sealed class BarWidthZoomDrag : PcitureService
+    internal sealed class BarWidthZoomDrag : ChartMouseHandler
     {
         private int[] allowedWidths;
         private Point startPoint;

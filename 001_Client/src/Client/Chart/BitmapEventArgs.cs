@@ -76,7 +76,7 @@ namespace Client.Chart
         private readonly ChartView _control;
         private readonly ChartMouseEventRouter m_emuCreator;
         private readonly ScrollDrag m_nodeHeader;
-        private PcitureService m_cedManager;
+        private ChartMouseHandler m_cedManager;
         private EditorProvider m_editManagerProvider;
         private bool useDefaultSize;
         private bool m_isMouseOver;

@@ -8,7 +8,7 @@ namespace Client.Chart
     /// Routes mouse events first to the trade and item managers of the chart view model, then to
     /// the render block of whichever section holds the pointer.
     /// </summary>
-    internal sealed class ChartMouseEventRouter : PcitureService
+    internal sealed class ChartMouseEventRouter : ChartMouseHandler
     {
         private Point lastPoint;
 

@@ -9,7 +9,7 @@ namespace Client.Chart
     /// Drag scrolling with inertia, plus dragging the data end marker along the top edge of the
     /// chart.
     /// </summary>
-    internal sealed class ScrollDrag : PcitureService
+    internal sealed class ScrollDrag : ChartMouseHandler
     {
         /// <summary>
         /// Keeps the end marker between half and 99% of the chart width.

@@ -5,7 +5,7 @@ namespace Client.Chart
     /// <summary>
     /// Drags a selection from a fixed starting position to the pointer's Y position.
     /// </summary>
-    internal sealed class SelectionDrag : PcitureService
+    internal sealed class SelectionDrag : ChartMouseHandler
     {
         private readonly int startPosition;
 

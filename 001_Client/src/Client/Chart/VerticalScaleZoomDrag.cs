@@ -10,7 +10,7 @@ namespace Client.Chart
     /// Drag-to-zoom of the vertical scale, which is stored as a negative value, centred on the
     /// middle of the chart area.
     /// </summary>
-    internal sealed class VerticalScaleZoomDrag : PcitureService
+    internal sealed class VerticalScaleZoomDrag : ChartMouseHandler
     {
         private Point startPoint = new Point(0, 0);
         private double startScale;

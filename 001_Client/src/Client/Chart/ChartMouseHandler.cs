@@ -6,11 +6,11 @@ namespace Client.Chart
     /// Every operation in this class returns false, and Dispose does nothing beyond calling
     /// UnregisterWindow. A derived type overrides these members to supply behaviour.
     /// </summary>
-    internal class PcitureService : IDisposable
+    internal class ChartMouseHandler : IDisposable
     {
         protected BitmapEventArgs versionList;
 
-        public PcitureService(BitmapEventArgs versionList)
+        public ChartMouseHandler(BitmapEventArgs versionList)
         {
             this.versionList = versionList;
         }
