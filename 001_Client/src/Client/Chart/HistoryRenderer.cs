@@ -43,7 +43,7 @@ namespace Client.Chart
 			
 		Client.Contracts.PathProvider _drawContext;
 
-		readonly LineResolver _selector;
+		readonly TradeLinePicker _selector;
 
 		bool _barsAreLoaded;
 
@@ -73,7 +73,7 @@ namespace Client.Chart
 			// Rebinds to the history orders when that context property changes. It is unsubscribed
 			// in Dispose so the context doesn't keep this object alive.
 			_analyseContext.PropertyChanged += UpdatePciture;
-			_selector = new LineResolver(controller);
+			_selector = new TradeLinePicker(controller);
 
 			UpdateEditor();
 

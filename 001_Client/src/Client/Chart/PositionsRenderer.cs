@@ -50,7 +50,7 @@ namespace Client.Chart
         private EmulatorLoader modPosOperation;
         private double modPosPrice;
         private readonly ActivityEventArgs positionPainter;
-        private readonly LineResolver positionTracker;
+        private readonly TradeLinePicker positionTracker;
         private System.Windows.Point lastMousePoint;
         private PathProvider lastChart;
 
@@ -85,7 +85,7 @@ namespace Client.Chart
             this.chartModel = chartModel;
             this.viewModel = viewModel;
             this.userSession = userSession;
-            positionTracker = new LineResolver(chartModel);
+            positionTracker = new TradeLinePicker(chartModel);
             positionPainter.ResolveAddin(this.viewModel);
         }
 

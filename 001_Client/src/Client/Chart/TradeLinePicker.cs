@@ -16,11 +16,11 @@ namespace Client.Chart
     /// Picks the trade line under the mouse cursor and reports the choice, with its position id,
     /// through the ImageEventArgs passed in.
     /// </summary>
-    internal sealed class LineResolver
+    internal sealed class TradeLinePicker
     {
         #region Constructors (1) 
 
-        public LineResolver(ImageEventArgs previousOutputs)
+        public TradeLinePicker(ImageEventArgs previousOutputs)
         {
             previousOutput = previousOutputs;
         }
