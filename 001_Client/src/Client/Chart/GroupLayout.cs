@@ -23,13 +23,13 @@ namespace Client.Chart
         private const double MinRelativeSectionHeight = 0.01;
         public int VerticalAxisWidth = 46;
         public int HorizontalAxisHeight = 14;
-        private readonly List<MenuScope> renderBlocks = new List<MenuScope>();
+        private readonly List<ChartRenderBlock> renderBlocks = new List<ChartRenderBlock>();
         private readonly List<WindowEventArgs> sections = new List<WindowEventArgs>();
-        private MenuScope mainBlock;
-        private MenuScope headerBlock;
-        private MenuScope tradeSystemsBlock;
-        private MenuScope horizontalAxisBlock;
-        private MenuScope verticalAxisBlock;
+        private ChartRenderBlock mainBlock;
+        private ChartRenderBlock headerBlock;
+        private ChartRenderBlock tradeSystemsBlock;
+        private ChartRenderBlock horizontalAxisBlock;
+        private ChartRenderBlock verticalAxisBlock;
         private bool blocksInitialized;
         private IChartViewModel viewModel;
         private BitmapEventArgs controller;
@@ -226,11 +226,11 @@ namespace Client.Chart
         }
         public void InitializeRenderBlocks()
         {
-            this.mainBlock = new MenuScope(this, Guid.Empty);
-            this.headerBlock = new MenuScope(this, Guid.Empty);
-            this.tradeSystemsBlock = new MenuScope(this, Guid.Empty);
-            this.horizontalAxisBlock = new MenuScope(this, Guid.Empty);
-            this.verticalAxisBlock = new MenuScope(this, Guid.Empty);
+            this.mainBlock = new ChartRenderBlock(this, Guid.Empty);
+            this.headerBlock = new ChartRenderBlock(this, Guid.Empty);
+            this.tradeSystemsBlock = new ChartRenderBlock(this, Guid.Empty);
+            this.horizontalAxisBlock = new ChartRenderBlock(this, Guid.Empty);
+            this.verticalAxisBlock = new ChartRenderBlock(this, Guid.Empty);
 
             // Blocks are drawn in list order, so the axes come first and the header last, on top
             // of the main chart. Panel blocks are appended after these.
@@ -729,7 +729,7 @@ namespace Client.Chart
             }
             if (this.controller != null)
                 this.controller.Dispose();
-            foreach (MenuScope e in this.renderBlocks)
+            foreach (ChartRenderBlock e in this.renderBlocks)
             {
                 e.Dispose();
             }

@@ -534,7 +534,7 @@ namespace Client.Chart
             var chartControl = PositionsRenderer.NavigateStub(chart);
             if (chartControl != null)
             {
-                var hostedChart = chart as MenuScope;
+                var hostedChart = chart as ChartRenderBlock;
                 var bodyRectangle = hostedChart == null ? ((GroupLayout)chartControl.Control.ChartControl).BodyRectangle : hostedChart.DeployClient;
                 return RebuildConnection(chartControl.Control.ChartControl, bodyRectangle);
             }
@@ -570,7 +570,7 @@ namespace Client.Chart
                 {
                     return standaloneChart;
                 }
-                var hostedChart = chart as MenuScope;
+                var hostedChart = chart as ChartRenderBlock;
                 if (hostedChart != null)
                 {
                     return ((GroupLayout)hostedChart.BuildAspect).Controller;

@@ -37,8 +37,8 @@ namespace Client.Chart
         /// <returns>Price format</returns>
         protected static string DetachXmlFile(IChartDrawingSurface renderer)
         {
-            // Renderers that are not MenuScope give no format, and null is returned.
-            var componentModel = renderer as MenuScope;
+            // Renderers that are not ChartRenderBlock give no format, and null is returned.
+            var componentModel = renderer as ChartRenderBlock;
 
             if (componentModel != null)
             {

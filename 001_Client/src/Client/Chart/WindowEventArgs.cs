@@ -40,15 +40,15 @@ namespace Client.Chart
 		private double _downToMinimum;
 		private ChartRenderSection _viewport;
 		private double _headerHeight;
-		private MenuScope _positionBlock;
-		private MenuScope _inputBlock;
+		private ChartRenderBlock _positionBlock;
+		private ChartRenderBlock _inputBlock;
 		private bool _isMaximumView;
 		private bool _isMinimumView;
 		private double _tempDownLimit;
 		private double _tempUpLimit;
 		private double _downIntersection;
 		private double _upIntersection;
-		private IList<MenuScope> _models;
+		private IList<ChartRenderBlock> _models;
 		private bool _existEditor;
 		/// <summary>
 		/// Starts true, so UpdateInitialScale does nothing until OnScaleModeChanged first reports
@@ -69,13 +69,13 @@ namespace Client.Chart
 			_renderControl = renderControl;
 			_synchronizer = synchronizer;
 			_uiContext = System.Threading.SynchronizationContext.Current;
-			Blocks = new List<MenuScope>();
+			Blocks = new List<ChartRenderBlock>();
 			RenderSection = viewport;
 			RelativeHeight = panelWidth;
 
 			// *** Main Segment Block ***
-			MainRenderBlock = new MenuScope(renderControl, viewport.Id);
-			AxisRenderBlock = new MenuScope(renderControl, viewport.Id);
+			MainRenderBlock = new ChartRenderBlock(renderControl, viewport.Id);
+			AxisRenderBlock = new ChartRenderBlock(renderControl, viewport.Id);
 			MainRenderBlock.UncheckAssistant = true;
 
 			MainRenderBlock.UnregisterFunction = viewport.RenderItemMain;
@@ -112,7 +112,7 @@ namespace Client.Chart
 			foreach (var segmentViewModel in viewport.RenderItemHeaders)
 			{
 				var segmentModel = segmentViewModel as ReferenceService;
-				var block = new MenuScope(renderControl, viewport.Id) { UncheckAssistant = true, UnregisterFunction = segmentViewModel };
+				var block = new ChartRenderBlock(renderControl, viewport.Id) { UncheckAssistant = true, UnregisterFunction = segmentViewModel };
 				synchronizer.logInstance += block.ExtractFile;
 				synchronizer.handlerDisposed += block.IncreaseProject;
 				block.GenerateServer(synchronizer);
@@ -176,7 +176,7 @@ namespace Client.Chart
 		/// <summary>
 		/// View port for primary viewport model
 		/// </summary>
-		public MenuScope MainRenderBlock
+		public ChartRenderBlock MainRenderBlock
 		{
 			get { return _positionBlock; }
 			private set { _positionBlock = value; }
@@ -185,7 +185,7 @@ namespace Client.Chart
 		/// <summary>
 		/// View port for seperating value axes
 		/// </summary>
-		public MenuScope AxisRenderBlock
+		public ChartRenderBlock AxisRenderBlock
 		{
 			get { return _inputBlock; }
 			private set { _inputBlock = value; }
@@ -225,7 +225,7 @@ namespace Client.Chart
 			set { _upIntersection = value; }
 		}
 
-		public IList<MenuScope> Blocks
+		public IList<ChartRenderBlock> Blocks
 		{
 			get { return _models; }
 			private set { _models = value; }
@@ -265,7 +265,7 @@ namespace Client.Chart
 			AxisRenderBlock.ResolveDevice.QuoteEditor = MainRenderBlock.ResolveDevice.QuoteEditor;
 			AxisRenderBlock.ResolveDevice.ReduceAssistant = MainRenderBlock.ResolveDevice.ReduceAssistant;
 
-			var b = (MenuScope)block;
+			var b = (ChartRenderBlock)block;
 			b.UncheckAssistant = true;
 			double pBottom = b.ClearAssembly.Bottom,
 					pTop = b.ClearAssembly.Top;
@@ -688,7 +688,7 @@ namespace Client.Chart
 		/// </summary>
 		private void ApplyInitialScale(object block, EventArgs e)
 		{
-			var b = (MenuScope)block;
+			var b = (ChartRenderBlock)block;
 			if (b.Equals(MainRenderBlock))
 			{
 				if (_indicator != null)
@@ -746,7 +746,7 @@ namespace Client.Chart
 		/// The scale's maximum becomes the bottom and its minimum the top, matching the bottom/top
 		/// pairing used elsewhere.
 		/// </summary>
-		private void ApplyScaleParameters(IndicatorVm indic, MenuScope block, bool useCheck)
+		private void ApplyScaleParameters(IndicatorVm indic, ChartRenderBlock block, bool useCheck)
 		{
 			var bottom = GetScaleValueAsDouble(indic, 0);
 			var top = GetScaleValueAsDouble(indic, 1);
@@ -754,7 +754,7 @@ namespace Client.Chart
 			SetRange(block, top, bottom, useCheck);
 		}
 
-		private void SubscribeIndicator(IndicatorVm indic, MenuScope block)
+		private void SubscribeIndicator(IndicatorVm indic, ChartRenderBlock block)
 		{
 			indic.MaxScaleChanged += OnMaxScaleChanged;
 			indic.MinScaleChanged += OnMinScaleChanged;
@@ -766,7 +766,7 @@ namespace Client.Chart
 			block.logAvailable += UpdateInitialScale;
 		}
 
-		private void UnsubscribeIndicator(IndicatorVm indic, MenuScope block)
+		private void UnsubscribeIndicator(IndicatorVm indic, ChartRenderBlock block)
 		{
 			indic.MaxScaleChanged -= OnMaxScaleChanged;
 			indic.MinScaleChanged -= OnMinScaleChanged;
@@ -802,7 +802,7 @@ namespace Client.Chart
 			AxisRenderBlock.ResolveDevice.ReduceAssistant = MainRenderBlock.ResolveDevice.ReduceAssistant;
 		}
 
-		private static void UpdateAssistant(MenuScope block, IIndicatorInfoVm indicatorInfoModel)
+		private static void UpdateAssistant(ChartRenderBlock block, IIndicatorInfoVm indicatorInfoModel)
 		{
 			block.UncheckAssistant = IsNoScalingEnabled(indicatorInfoModel);
 		}
@@ -831,7 +831,7 @@ namespace Client.Chart
 		/// Returns the block at the same index as the matching header, or null if no header holds
 		/// this indicator.
 		/// </summary>
-		private MenuScope FindBlock(IProgramInfoVm program)
+		private ChartRenderBlock FindBlock(IProgramInfoVm program)
 		{
 			for (int i = 0; i < RenderSection.RenderItemHeaders.Count; i++)
 			{
@@ -851,7 +851,7 @@ namespace Client.Chart
 		/// <summary>
 		/// Turns off the assistant so the explicit range is not replaced by automatic scaling.
 		/// </summary>
-		private void SetRange(MenuScope block, double val1, double val2, bool useCheck = false)
+		private void SetRange(ChartRenderBlock block, double val1, double val2, bool useCheck = false)
 		{
 			block.UncheckAssistant = false;
 			var rect = new DoubleRange(val1, val2);

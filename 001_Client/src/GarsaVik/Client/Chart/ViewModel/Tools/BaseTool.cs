@@ -1348,8 +1348,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             BitmapEventArgs chartArgs = NavigateStub(context);
             if (chartArgs != null)
             {
-                var scope = context as MenuScope;
-                // A MenuScope context supplies its own area. Otherwise the chart control's body
+                var scope = context as ChartRenderBlock;
+                // A ChartRenderBlock context supplies its own area. Otherwise the chart control's body
                 // rectangle is used, and the control is expected to be a GroupLayout.
                 var workingRectangle = scope != null ? scope.DeployClient : ((GroupLayout)chartArgs.Control.ChartControl).BodyRectangle;
                 return RebuildConnection(chartArgs.Control.ChartControl, workingRectangle);
@@ -1568,13 +1568,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     return chartArgs;
                 }
 
-                var scope = context as MenuScope;
+                var scope = context as ChartRenderBlock;
                 if (scope != null)
                 {
                     return ((GroupLayout)scope.BuildAspect).Controller;
                 }
 
-                // Only BitmapEventArgs or MenuScope contexts are supported. Any other context
+                // Only BitmapEventArgs or ChartRenderBlock contexts are supported. Any other context
                 // throws, and so does a null one.
                 throw QueueLayout.FreeDatabase(OutlineService.FreeDatabase(10652));
             }
@@ -1739,10 +1739,10 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             if (convert)
             {
                 point = chartArgs.Control.BuildActivator(modelPoint);
-                MenuScope ctrl = context as MenuScope;
+                ChartRenderBlock ctrl = context as ChartRenderBlock;
                 if (ctrl != null)
                 {
-                    // For a MenuScope, Y is recomputed from the model value with the scope's scale
+                    // For a ChartRenderBlock, Y is recomputed from the model value with the scope's scale
                     // and offsets, instead of using the control's conversion.
                     point.Y = ClearDirectory(ctrl, chartArgs, modelPoint.Y);
                 }
@@ -1767,7 +1767,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 System.Drawing.Point targetPoint = chartArgs.Control.ChartControl.PointToClient(new System.Drawing.Point((int)screenPoint.X, (int)screenPoint.Y));
                 point = chartArgs.Control.IncreaseAssistant(new Point(targetPoint.X, targetPoint.Y));
 
-                var ctrl = context as MenuScope;
+                var ctrl = context as ChartRenderBlock;
                 if (ctrl != null)
                 {
                     // The inverse of ClearDirectory: subtract the offsets, then divide by the Y
@@ -1787,13 +1787,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             throw QueueLayout.FreeDatabase(OutlineService.FreeDatabase(10745));
         }
 
-        internal double ClearDirectory(MenuScope scope, BitmapEventArgs chartArgs, double value)
+        internal double ClearDirectory(ChartRenderBlock scope, BitmapEventArgs chartArgs, double value)
         {
             Rect drawArea = scope.DetachDrive;
             return value * scope.ListComponent + scope.ResolveDevice.ReduceAssistant + ProcessContext.FreeDatabase(ref drawArea);
         }
 
-        internal double ChangeToolbar(MenuScope scope, BitmapEventArgs chartArgs, int value)
+        internal double ChangeToolbar(ChartRenderBlock scope, BitmapEventArgs chartArgs, int value)
         {
             Rect drawArea = scope.DetachDrive;
             return (value - scope.ResolveDevice.ReduceAssistant - ProcessContext.FreeDatabase(ref drawArea)) / scope.ListComponent;

@@ -381,7 +381,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 }
             }
 
-            var d = view as MenuScope;
+            var d = view as ChartRenderBlock;
             if (d != null)
             {
                 // Picks the section whose id equals the stored ChartSectionId. With no stored id,

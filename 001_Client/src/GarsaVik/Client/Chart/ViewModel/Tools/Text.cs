@@ -374,7 +374,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				bodyRect = ((GroupLayout)args.Control.ChartControl).BodyRect;
 				this._areaBottomRight = this.ReduceDisk(chart, StreamDictionary.FreeDatabase(ref bodyRect), true);
 			}
-			MenuScope frm = chart as MenuScope;
+			ChartRenderBlock frm = chart as ChartRenderBlock;
 			if (frm != null)
 			{
 				System.Drawing.Rectangle clientRect = frm.DeployClient;
@@ -893,8 +893,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				}
 				else
 				{
-					MenuScope frm;
-					if ((frm = (this._chart as MenuScope)) != null)
+					ChartRenderBlock frm;
+					if ((frm = (this._chart as ChartRenderBlock)) != null)
 					{
 						DomainStream.FreeDatabase(BaseTool.RebuildConnection(frm.BuildAspect, frm.DeployClient));
 					}

@@ -17,7 +17,7 @@ namespace Client.Chart
     /// <summary>
     /// 图表画布
     /// </summary>
-    internal sealed class MenuScope : OutlineQueue, IChartDrawingSurface, PathProvider
+    internal sealed class ChartRenderBlock : OutlineQueue, IChartDrawingSurface, PathProvider
     {
         #region 常量与字段
 
@@ -59,7 +59,7 @@ namespace Client.Chart
         /// <param name="chartGuid">
         /// 图表片表ID
         /// </param>
-        public MenuScope(GroupLayout layout, Guid chartGuid) : base(layout)
+        public ChartRenderBlock(GroupLayout layout, Guid chartGuid) : base(layout)
         {
             // Only the identifier is stored; the context, viewport and scale are supplied later
             // through the properties and event handlers, so a new instance draws nothing until a
