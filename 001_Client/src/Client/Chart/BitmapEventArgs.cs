@@ -41,7 +41,7 @@ namespace Client.Chart
         /// Adds the Windows Forms panel's own mouse events on top of the WPF ones, since that panel
         /// receives input directly.
         /// </summary>
-        public BitmapEventArgs(ChartView chart, GroupLayout factory):
+        public BitmapEventArgs(ChartView chart, ChartRenderControl factory):
             this(chart)
         {
             factory.MouseMove += OnMouseHandled;

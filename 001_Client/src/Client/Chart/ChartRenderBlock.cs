@@ -59,7 +59,7 @@ namespace Client.Chart
         /// <param name="chartGuid">
         /// 图表片表ID
         /// </param>
-        public ChartRenderBlock(GroupLayout layout, Guid chartGuid) : base(layout)
+        public ChartRenderBlock(ChartRenderControl layout, Guid chartGuid) : base(layout)
         {
             // Only the identifier is stored; the context, viewport and scale are supplied later
             // through the properties and event handlers, so a new instance draws nothing until a

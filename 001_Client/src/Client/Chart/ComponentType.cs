@@ -36,7 +36,7 @@ namespace Client.Chart
         /// <summary>
         /// 画布控件
         /// </summary>
-        private readonly GroupLayout layout;
+        private readonly ChartRenderControl layout;
 
         /// <summary>
         /// 绘制矩形
@@ -64,7 +64,7 @@ namespace Client.Chart
         /// <summary>
         /// 当前类的构造方法
         /// </summary>
-        public ComponentType(GroupLayout layout)
+        public ComponentType(ChartRenderControl layout)
             : base(layout)
         {
             // The layout is kept so that the border colour can be read from it, and it is also

@@ -23,7 +23,7 @@ namespace Client.Chart
 		/// <summary>
 		/// 初始化 OutlineQueue 类的新实例。
 		/// </summary>
-		protected OutlineQueue(GroupLayout host)
+		protected OutlineQueue(ChartRenderControl host)
 		{
 			// HostControl must be assigned before the handler runs, because OnHostStyleChanged and
 			// PrintToolbox read it. The handler is invoked directly once so the styles and tools
@@ -40,7 +40,7 @@ namespace Client.Chart
 
 		public abstract void RemoveServer(Rect area, System.Drawing.Graphics canvas);
 
-		internal GroupLayout HostControl
+		internal ChartRenderControl HostControl
 		{
 			get
 			{
@@ -864,7 +864,7 @@ namespace Client.Chart
 		/// <summary>
 		/// 获取或设置控件。
 		/// </summary>
-		private GroupLayout hostControl;
+		private ChartRenderControl hostControl;
 
 		/// <summary>
 		/// 获取画笔列表。画笔列表用于画笔缓冲。

@@ -535,7 +535,7 @@ namespace Client.Chart
             if (chartControl != null)
             {
                 var hostedChart = chart as ChartRenderBlock;
-                var bodyRectangle = hostedChart == null ? ((GroupLayout)chartControl.Control.ChartControl).BodyRectangle : hostedChart.DeployClient;
+                var bodyRectangle = hostedChart == null ? ((ChartRenderControl)chartControl.Control.ChartControl).BodyRectangle : hostedChart.DeployClient;
                 return RebuildConnection(chartControl.Control.ChartControl, bodyRectangle);
             }
             throw new InvalidOperationException("Chart is null");
@@ -573,7 +573,7 @@ namespace Client.Chart
                 var hostedChart = chart as ChartRenderBlock;
                 if (hostedChart != null)
                 {
-                    return ((GroupLayout)hostedChart.BuildAspect).Controller;
+                    return ((ChartRenderControl)hostedChart.BuildAspect).Controller;
                 }
                 throw new InvalidOperationException("The _OperationInteractable object is neither Chart nor GarsaVikChart");
             }

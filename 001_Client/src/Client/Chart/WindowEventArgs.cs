@@ -28,7 +28,7 @@ namespace Client.Chart
 		/// </summary>
 		private const int _delay = 50;
 
-		private readonly GroupLayout _renderControl;
+		private readonly ChartRenderControl _renderControl;
 		private readonly BitmapEventArgs _synchronizer;
 
 		private readonly Timer _resetTimer = new Timer();
@@ -61,7 +61,7 @@ namespace Client.Chart
 		// ***************************
 
 		public WindowEventArgs(
-							GroupLayout renderControl,
+							ChartRenderControl renderControl,
 							BitmapEventArgs synchronizer,
 							ChartRenderSection viewport,
 							double panelWidth)

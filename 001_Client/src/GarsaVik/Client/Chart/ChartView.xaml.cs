@@ -111,9 +111,9 @@ namespace GarsaVik.Client.Chart
 			SetViewProperties(viewProperties);
 		}
 
-		internal GroupLayout QuotesChart
+		internal ChartRenderControl QuotesChart
 		{
-			get { return (GroupLayout)_windowsFormsHost.Child; }
+			get { return (ChartRenderControl)_windowsFormsHost.Child; }
 		}
 
 		public ChartView(IChartViewModel model)
@@ -488,7 +488,7 @@ namespace GarsaVik.Client.Chart
 		/// </summary>
 		public Bitmap IncreaseScale(System.Windows.Forms.Control control)
 		{
-			var chart = control as GroupLayout;
+			var chart = control as ChartRenderControl;
 			if (chart != null)
 			{
 				double scale = chart.Controller.QuoteStub;

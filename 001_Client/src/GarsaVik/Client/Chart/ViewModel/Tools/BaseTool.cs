@@ -1350,8 +1350,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             {
                 var scope = context as ChartRenderBlock;
                 // A ChartRenderBlock context supplies its own area. Otherwise the chart control's body
-                // rectangle is used, and the control is expected to be a GroupLayout.
-                var workingRectangle = scope != null ? scope.DeployClient : ((GroupLayout)chartArgs.Control.ChartControl).BodyRectangle;
+                // rectangle is used, and the control is expected to be a ChartRenderControl.
+                var workingRectangle = scope != null ? scope.DeployClient : ((ChartRenderControl)chartArgs.Control.ChartControl).BodyRectangle;
                 return RebuildConnection(chartArgs.Control.ChartControl, workingRectangle);
             }
 
@@ -1571,7 +1571,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 var scope = context as ChartRenderBlock;
                 if (scope != null)
                 {
-                    return ((GroupLayout)scope.BuildAspect).Controller;
+                    return ((ChartRenderControl)scope.BuildAspect).Controller;
                 }
 
                 // Only BitmapEventArgs or ChartRenderBlock contexts are supported. Any other context

@@ -369,9 +369,9 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			BitmapEventArgs args = BaseTool.NavigateStub(chart);
 			if (chart is BitmapEventArgs)
 			{
-				System.Windows.Rect bodyRect = ((GroupLayout)args.Control.ChartControl).BodyRect;
+				System.Windows.Rect bodyRect = ((ChartRenderControl)args.Control.ChartControl).BodyRect;
 				this._areaTopLeft = this.ReduceDisk(chart, SolutionStack.FreeDatabase(ref bodyRect), true);
-				bodyRect = ((GroupLayout)args.Control.ChartControl).BodyRect;
+				bodyRect = ((ChartRenderControl)args.Control.ChartControl).BodyRect;
 				this._areaBottomRight = this.ReduceDisk(chart, StreamDictionary.FreeDatabase(ref bodyRect), true);
 			}
 			ChartRenderBlock frm = chart as ChartRenderBlock;
@@ -501,7 +501,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			}
 			// The chart's style maps the stored colour to the one shown in the current scheme;
 			// before a chart is attached the raw colour is used.
-			return ((GroupLayout)this._args.Control.ChartControl).Style[color];
+			return ((ChartRenderControl)this._args.Control.ChartControl).Style[color];
 		}
 
 		private void SubscribeEvents()
@@ -678,7 +678,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					this._needAdjustEditor = true;
 					if (chart is BitmapEventArgs && this._args != null)
 					{
-						DomainStream.FreeDatabase(BaseTool.RebuildConnection(this._args.Control.ChartControl, ((GroupLayout)this._args.Control.ChartControl).BodyRectangle));
+						DomainStream.FreeDatabase(BaseTool.RebuildConnection(this._args.Control.ChartControl, ((ChartRenderControl)this._args.Control.ChartControl).BodyRectangle));
 					}
 				}
 			}
@@ -889,7 +889,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				if (this._chart is BitmapEventArgs && this._args != null)
 				{
-					DomainStream.FreeDatabase(BaseTool.RebuildConnection(this._args.Control.ChartControl, ((GroupLayout)this._args.Control.ChartControl).BodyRectangle));
+					DomainStream.FreeDatabase(BaseTool.RebuildConnection(this._args.Control.ChartControl, ((ChartRenderControl)this._args.Control.ChartControl).BodyRectangle));
 				}
 				else
 				{

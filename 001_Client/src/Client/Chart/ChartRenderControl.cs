@@ -16,7 +16,7 @@ using NLog;
 
 namespace Client.Chart
 {
-    internal sealed class GroupLayout : Control, IChartControl
+    internal sealed class ChartRenderControl : Control, IChartControl
     {
         protected static Logger Logger = NLog.LogManager.GetCurrentClassLogger();
         private const int MinSectionHeight = 5;
@@ -37,7 +37,7 @@ namespace Client.Chart
         private IChartViewManager viewManager;
         private Client.Contracts.IChartViewProperties viewProperties;
 
-        public GroupLayout()
+        public ChartRenderControl()
         {
             this.InitializeComponent();
         }
@@ -216,7 +216,7 @@ namespace Client.Chart
                 return this.mainBlock.DeployClient;
             }
         }
-        public GroupLayout CopyBlocksTo(GroupLayout source, GroupLayout target)
+        public ChartRenderControl CopyBlocksTo(ChartRenderControl source, ChartRenderControl target)
         {
             // All of the target's blocks are removed before the source blocks are added.
             target.renderBlocks.Clear();
