@@ -17,7 +17,7 @@ namespace Client.Chart
     /// <summary>
     /// 图表画布
     /// </summary>
-    internal sealed class ChartRenderBlock : OutlineQueue, IChartDrawingSurface, PathProvider
+    internal sealed class ChartRenderBlock : ChartRenderBlockBase, IChartDrawingSurface, PathProvider
     {
         #region 常量与字段
 

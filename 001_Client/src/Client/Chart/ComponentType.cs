@@ -18,7 +18,7 @@ namespace Client.Chart
     /// <summary>
     ///  表示缓冲绘图图形位图类型
     /// </summary>
-    internal sealed class ComponentType : OutlineQueue, IChartDrawingSurface
+    internal sealed class ComponentType : ChartRenderBlockBase, IChartDrawingSurface
     {
         #region 常量与字段
 

@@ -777,7 +777,7 @@ namespace Client.Chart
 		}
 
 		private void ApplyRange(DoubleRange rect,
-								OutlineQueue block,
+								ChartRenderBlockBase block,
 								bool isMain)
 		{
 			// Both bounds at zero are taken as "no range yet". The reset timer then retries

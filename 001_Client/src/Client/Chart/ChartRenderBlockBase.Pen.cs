@@ -2,7 +2,7 @@ using GarsaVik.Client.Contracts.Chart.Styles;
 
 namespace Client.Chart
 {
-    internal abstract partial class OutlineQueue
+    internal abstract partial class ChartRenderBlockBase
     {
         /// <summary>
         /// 配置画笔: takes the cached pen at penIndex when it was made for the same line style,

@@ -18,12 +18,12 @@ namespace Client.Chart
 	/// <summary>
 	/// 图表队列基类。
 	/// </summary>
-	internal abstract partial class OutlineQueue : IDisposable
+	internal abstract partial class ChartRenderBlockBase : IDisposable
 	{
 		/// <summary>
-		/// 初始化 OutlineQueue 类的新实例。
+		/// 初始化 ChartRenderBlockBase 类的新实例。
 		/// </summary>
-		protected OutlineQueue(ChartRenderControl host)
+		protected ChartRenderBlockBase(ChartRenderControl host)
 		{
 			// HostControl must be assigned before the handler runs, because OnHostStyleChanged and
 			// PrintToolbox read it. The handler is invoked directly once so the styles and tools
