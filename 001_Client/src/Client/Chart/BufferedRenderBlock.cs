@@ -18,7 +18,7 @@ namespace Client.Chart
     /// <summary>
     ///  表示缓冲绘图图形位图类型
     /// </summary>
-    internal sealed class ComponentType : ChartRenderBlockBase, IChartDrawingSurface
+    internal sealed class BufferedRenderBlock : ChartRenderBlockBase, IChartDrawingSurface
     {
         #region 常量与字段
 
@@ -64,7 +64,7 @@ namespace Client.Chart
         /// <summary>
         /// 当前类的构造方法
         /// </summary>
-        public ComponentType(ChartRenderControl layout)
+        public BufferedRenderBlock(ChartRenderControl layout)
             : base(layout)
         {
             // The layout is kept so that the border colour can be read from it, and it is also
