@@ -132,7 +132,7 @@ namespace Model {
         /// </summary>
         /// <param name="divisor">除数</param>
         /// <param name="amount">金額</param>
-        public static decimal ShowPane(decimal divisor, decimal amount) {
+        public static decimal CalculateTradingAmount(decimal divisor, decimal amount) {
             // A zero divisor returns 0 instead of dividing by it.
             if (DeviceCollectionFunctionType.FreeComponent(divisor, 0)) {
                 return 0;
