@@ -31,8 +31,8 @@ namespace Tests.TradeModel
         [Fact]
         public void CommissionTradingAmountAndSwap()
         {
-            Assert.Equal(0.34m, TradeMath.InsertDatabase(1000m, 0.001m, 3));
-            Assert.Equal(0m, TradeMath.InsertDatabase(1000m, 0.001m, 0));
+            Assert.Equal(0.34m, TradeMath.EstimatePositionTax(1000m, 0.001m, 3));
+            Assert.Equal(0m, TradeMath.EstimatePositionTax(1000m, 0.001m, 0));
             Assert.Equal(33333.33m, TradeMath.CalculateTradingAmount(3m, 1000m));
             Assert.Equal(0m, TradeMath.CalculateTradingAmount(0m, 1000m));
         }

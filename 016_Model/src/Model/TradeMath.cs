@@ -242,7 +242,7 @@ namespace Model {
         /// <param name="amount">金額</param>
         /// <param name="rate">乗数</param>
         /// <param name="quantity">数量</param>
-        public static decimal InsertDatabase(decimal amount, decimal rate, long quantity) {
+        public static decimal EstimatePositionTax(decimal amount, decimal rate, long quantity) {
             // A zero quantity returns 0 before the division by quantity.
             if (quantity == 0) {
                 return 0;
