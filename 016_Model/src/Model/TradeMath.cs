@@ -258,7 +258,7 @@ namespace Model {
         /// <param name="shortInterestCost">売方金利調整額</param>
         /// <param name="tradingAmount">建玉数量</param>
         /// <param name="dividendAdjustment">スワップ金利調整額（ロールオーバー金利調整額）</param>
-        public static decimal QuoteEditor(double longInterestCost, decimal swap, double shortInterestCost, decimal tradingAmount, double dividendAdjustment) {
+        public static decimal CalculateMSwap(double longInterestCost, decimal swap, double shortInterestCost, decimal tradingAmount, double dividendAdjustment) {
             // Interest costs are converted through the double path before combining. The dividend
             // adjustment is applied last, as a multiplier on the whole product.
             return IconDesignerFunctionType.FreeComponent(IconDesignerFunctionType.FreeComponent(ActivitySettingsFunctionType.FreeComponent(PageStackFunctionType.FreeComponent((double)shortInterestCost), IconDesignerFunctionType.FreeComponent(PageStackFunctionType.FreeComponent((double)longInterestCost), swap)), tradingAmount), PageStackFunctionType.FreeComponent((double)dividendAdjustment));
