@@ -59,9 +59,9 @@ namespace GarsaVik.Client.ViewModel.Converters
 
             var position = values[1] as PositionViewModel;
 
-            // Rows that are not positions, or that ReduceSymbol rejects, show their raw commission
+            // Rows that are not positions, or that AreEqual rejects, show their raw commission
             // value with no merging.
-            if (position == null || DomainEntity.ReduceSymbol(position.Model, null))
+            if (position == null || DomainEntity.AreEqual(position.Model, null))
                 return values[0];
 
             // Market positions take no span. Any other execution rule spans the number of cells

@@ -34,7 +34,7 @@ namespace GarsaVik.Client.ViewModel.Converters
             if (tokens[0] == "opened")
             {
                 var positionItem = value as ActivePositionViewModel;
-                if (positionItem == null || DomainEntity.ReduceSymbol(positionItem.Model, null))
+                if (positionItem == null || DomainEntity.AreEqual(positionItem.Model, null))
                     return null;
 
                 return new PositionOrderStatusItem

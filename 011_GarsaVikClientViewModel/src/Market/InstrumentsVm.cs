@@ -157,7 +157,7 @@ namespace GarsaVik.Client.ViewModel.Market
                 instruments as Instrument[] ?? instruments.ToArray();
             foreach (var instrument in instrumentsArray)
             {
-                var instrumentVm = _sortableCollection.SingleOrDefault(i => Instrument.ReduceSymbol(i.Model, instrument));
+                var instrumentVm = _sortableCollection.SingleOrDefault(i => Instrument.AreEqual(i.Model, instrument));
                 if (instrumentVm != null)
                 {
                     _sortableCollection.Remove(instrumentVm);

@@ -782,7 +782,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 				decimal maxEquity = _balance;
 				foreach (IHistoryRecord current in positions)
 				{
-					if (current is MoneyTransferLog || DomainEntity.ReduceSymbol(instrument, null) || !current.ClosePrice.HasValue) 
+					if (current is MoneyTransferLog || DomainEntity.AreEqual(instrument, null) || !current.ClosePrice.HasValue) 
 						continue;
 
 					decimal execPrice = TradeMath.SplitAddin(instrument, current.ExecutionRule.ToOppositePriceType(), current.ClosePrice);

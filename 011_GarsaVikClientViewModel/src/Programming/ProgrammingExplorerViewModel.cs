@@ -745,7 +745,7 @@ namespace GarsaVik.Libralies
             var fileEntity = item as ProgramSourceFile;
             // Anything other than a source file is rejected with an exception rather than shown as
             // an empty item.
-            if (DomainEntity.ReduceSymbol(fileEntity, null))
+            if (DomainEntity.AreEqual(fileEntity, null))
                 throw new NotSupportedException("Only source files are supported");
             return new SourceTreeViewItem(fileEntity);
         }

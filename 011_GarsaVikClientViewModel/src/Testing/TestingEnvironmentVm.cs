@@ -641,7 +641,7 @@ namespace GarsaVik.Client.ViewModel.Testing {
 
 		private void UpdatePreview(bool reinitEnvironment) {
 			// While this check on the current trade processor holds, no preview is built at all.
-			if (DomainEntity.ReduceSymbol(_tradeProcessor.Current, null)) {
+			if (DomainEntity.AreEqual(_tradeProcessor.Current, null)) {
 				return;
 			}
 			ThrowIfStarted();

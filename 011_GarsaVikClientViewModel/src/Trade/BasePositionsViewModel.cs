@@ -376,7 +376,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 Logger.Error("SelectedPosition is null");
                 return;
             }
-            if (DomainEntity.ReduceSymbol(TradeViewModel.SelectedPosition.Model, null))
+            if (DomainEntity.AreEqual(TradeViewModel.SelectedPosition.Model, null))
             {
                 Logger.Error("SelectedPosition.Model is null");
                 return;

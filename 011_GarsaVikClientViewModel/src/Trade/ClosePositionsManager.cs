@@ -276,7 +276,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // Positions outside the current request still update the dialog and are added to the
             // closed list.
             var p = _tradeProcessor.Current.OpenPositions.FirstOrDefault(x => x.Id == e.PositionId);
-            if (DomainEntity.ReduceSymbol(p, null))
+            if (DomainEntity.AreEqual(p, null))
                 return;
 
             var instrument = _instrumentsVm.GetInstrumentVm(p.UnregisterPartition);

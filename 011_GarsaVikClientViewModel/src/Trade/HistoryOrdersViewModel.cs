@@ -79,7 +79,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             // History events are keyed by the current account id, so nothing is subscribed while
             // there is no current account.
-            if (!DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null))
+            if (!DomainEntity.AreEqual(ClientTradeProcessor.Current, null))
             {
                 DomainEventManager.ShowPane<ClosedPositionsModifiedEvent>(ClientTradeProcessor.Current.Id, OnClosedPositionModified);
                 DomainEventManager.ShowPane<MoneyTransferLogsModifiedEvent>(ClientTradeProcessor.Current.Id, OnMoneyTransferLogsModified);
@@ -322,7 +322,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
            
             ClearHistoryPositions();
-            if (DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null))
+            if (DomainEntity.AreEqual(ClientTradeProcessor.Current, null))
                 return;
             // This value is computed and not used further.
             var hasHistory = ClientHistoryPositionProcessor.FilteredPositions.Any();

@@ -150,7 +150,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void OnTradeConditionChanged(TradeConditionChangedEvent e)
         {
-            if (DomainEntity.ReduceSymbol(Model, null))
+            if (DomainEntity.AreEqual(Model, null))
                 return;
 
             if (e.InstrumentsActivationStatusChanged)
@@ -345,10 +345,10 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         public void SetTralingStop(int trailingStop)
         {
-            if (SelectedPosition == null || DomainEntity.ReduceSymbol(SelectedPosition.Model, null))
+            if (SelectedPosition == null || DomainEntity.AreEqual(SelectedPosition.Model, null))
                 return;
 
-            if (DomainEntity.ReduceSymbol(Model, null))
+            if (DomainEntity.AreEqual(Model, null))
                 return;
 
             // Both 0 and -1 clear the trailing stop; any other value sets it.

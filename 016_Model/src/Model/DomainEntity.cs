@@ -28,7 +28,7 @@ namespace Model
         /// <summary>
         /// Entities are equal when both are null or both have the same Id.
         /// </summary>
-        public static bool ReduceSymbol(DomainEntity left, DomainEntity right)
+        public static bool AreEqual(DomainEntity left, DomainEntity right)
         {
             if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
             {
@@ -40,7 +40,7 @@ namespace Model
         /// <summary>
         /// The same for programs of a repository: equal when both are null or both have the same Id.
         /// </summary>
-        public static bool ReduceSymbol(global::Model.Client.ProgramBinary left, global::Model.Client.ProgramBinary right)
+        public static bool AreEqual(global::Model.Client.ProgramBinary left, global::Model.Client.ProgramBinary right)
         {
             if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
             {
@@ -51,7 +51,7 @@ namespace Model
 
         public static bool EnableImage(DomainEntity left, DomainEntity right)
         {
-            return !ReduceSymbol(left, right);
+            return !AreEqual(left, right);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Client.Components
         /// </summary>
         internal static bool FreeComponent(DomainEntity left, DomainEntity right)
         {
-            return DomainEntity.ReduceSymbol(left, right);
+            return DomainEntity.AreEqual(left, right);
         }
     }
 }

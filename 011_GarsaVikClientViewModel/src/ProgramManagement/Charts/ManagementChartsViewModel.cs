@@ -322,7 +322,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
         private bool StartTradeSystemCanExecute()
         {
             // Trading is not allowed without a current user, or for a dealer account.
-            if (ClientTradeProcessor == null || DomainEntity.ReduceSymbol(ClientTradeProcessor.Current, null) || ClientTradeProcessor.Current.IsDealer)
+            if (ClientTradeProcessor == null || DomainEntity.AreEqual(ClientTradeProcessor.Current, null) || ClientTradeProcessor.Current.IsDealer)
                 return false;
 
             if (ChartsManager == null

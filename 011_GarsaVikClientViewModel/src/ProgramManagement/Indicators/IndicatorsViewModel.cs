@@ -570,7 +570,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
             // Starting is skipped when the active chart's instrument fails this check; the same
             // check in StopIndicator logs an empty symbol.
-            if (DomainEntity.ReduceSymbol(_chartManager.ActiveChart.ChartModel.Instrument, null))
+            if (DomainEntity.AreEqual(_chartManager.ActiveChart.ChartModel.Instrument, null))
             {
                 return;
             }
@@ -603,7 +603,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
 
             var chart = _chartManager.ActiveChart;
 
-            string symbol = DomainEntity.ReduceSymbol(chart.ChartModel.Instrument, null) ? "" : chart.ChartModel.Instrument.Name;
+            string symbol = DomainEntity.AreEqual(chart.ChartModel.Instrument, null) ? "" : chart.ChartModel.Instrument.Name;
             Log(LogEvent.ShowingIndicator,
                 indicatorVm.Header,
                 symbol,

@@ -226,7 +226,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             // a different id. A removed instrument clears it.
             if (newInstrument == null)
                 Instrument = null;
-            else if (Instrument == null || DomainEntity.ReduceSymbol(Instrument.Model, null) || Instrument.Model.Id != newInstrument.Model.Id)
+            else if (Instrument == null || DomainEntity.AreEqual(Instrument.Model, null) || Instrument.Model.Id != newInstrument.Model.Id)
                 Instrument = newInstrument;
         }
 
@@ -985,7 +985,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private double CalculateTrend(Instrument instrument)
         {
             var trend = 0d;
-            if (DomainEntity.ReduceSymbol(instrument, null) || _series == null)
+            if (DomainEntity.AreEqual(instrument, null) || _series == null)
                 return trend;
 
             // The last 25 hourly bars are prepared once per new series. The flag stays set until
@@ -1049,7 +1049,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         {
             // Returns null until the factory has been imported and an instrument is known. Trend
             // then stays 0 because CalculateTrend also checks for a null series.
-            if (barSeriesFactory == null || DomainEntity.ReduceSymbol(instrument, null))
+            if (barSeriesFactory == null || DomainEntity.AreEqual(instrument, null))
                 return null;
 
             // Disposes the previous series before replacing it, because each instrument or period

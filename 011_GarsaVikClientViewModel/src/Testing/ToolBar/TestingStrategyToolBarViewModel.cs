@@ -393,7 +393,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
                 PublishLog(launchEvent, name);
 
                 // if program is not in management, then ask for sending
-                if (DomainEntity.ReduceSymbol(ProgramManagementRepository.FindBy(bin.Id), null))
+                if (DomainEntity.AreEqual(ProgramManagementRepository.FindBy(bin.Id), null))
                 {
                     var overwriteMessage = SolutionOptionsClientScope.ClearSymbol(string.Format(confirmationText, name), MessageType.Warning, true);
                     overwriteMessage.InsertDatabase = Resources.ReplaceBinariesManager_SendToConfirmation_Header;

@@ -395,7 +395,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         public Instrument SelectedInstrument {
             get { return selectedInstrument; }
             private set {
-                if (DomainEntity.ReduceSymbol((DomainEntity)selectedInstrument, (DomainEntity)value)) {
+                if (DomainEntity.AreEqual((DomainEntity)selectedInstrument, (DomainEntity)value)) {
                     return;
                 }
 
@@ -998,9 +998,9 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
 
         private void OnChartViewModelPropertyChanged(object sender, PropertyChangedEventArgs e) {
             // && binds tighter than ||. A TimeScaleUnit change always refreshes, and an
-            // InstrumentId change refreshes only when the ReduceSymbol check on SelectedInstrument
+            // InstrumentId change refreshes only when the AreEqual check on SelectedInstrument
             // and null passes.
-            if (DomainEntity.ReduceSymbol((DomainEntity)SelectedInstrument, null) && (e.PropertyName == "InstrumentId") ||
+            if (DomainEntity.AreEqual((DomainEntity)SelectedInstrument, null) && (e.PropertyName == "InstrumentId") ||
                 (e.PropertyName == "TimeScaleUnit")) {
                 UpdateSelectedInstrument();
             }
