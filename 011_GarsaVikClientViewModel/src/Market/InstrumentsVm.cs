@@ -135,7 +135,7 @@ namespace GarsaVik.Client.ViewModel.Market
             {
               // Items already present by this comparison are not added again, but their bid time
               // still counts toward LastUpdateTick.
-              if (_sortableCollection.All(i => Instrument.EnableImage(i.Model, instrument)))
+              if (_sortableCollection.All(i => Instrument.AreNotEqual(i.Model, instrument)))
               {
                   _sortableCollection.Add(_factoryMarket.CreateInstrumentVm(instrument));
               }

@@ -126,9 +126,9 @@ namespace GarsaVik.Client.ViewModel.Programming
 		{
 			set
 			{
-                // The tree is rebuilt only when EnableImage accepts the imported processor's
+                // The tree is rebuilt only when AreNotEqual accepts the imported processor's
                 // Current value.
-                if (DomainEntity.EnableImage(value.Current, null))
+                if (DomainEntity.AreNotEqual(value.Current, null))
                     RebuildTree();
 			}
 		}

@@ -161,7 +161,7 @@ namespace GarsaVik.Client.ViewModel.Programming
                 Guid sourceId = ((DomainEntity)ProgrammingContext.ActiveEditor.Model).Id;
                 foreach (SourceTreeViewItem child in EnumeratePrograms<SourceTreeViewItem>())
                 {
-                    if (DomainEntity.EnableImage(child.SourceFile, null) && ((DomainEntity)child.SourceFile).Id == sourceId)
+                    if (DomainEntity.AreNotEqual(child.SourceFile, null) && ((DomainEntity)child.SourceFile).Id == sourceId)
                     {
                         SelectedFileTreeView = child;
                         break;
@@ -188,7 +188,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         protected override void OnItemSelected()
         {
             SourceTreeViewItem item = SelectedFileTreeView as SourceTreeViewItem;
-            if (item != null && !item.IsFolder && DomainEntity.EnableImage(item.SourceFile, null))
+            if (item != null && !item.IsFolder && DomainEntity.AreNotEqual(item.SourceFile, null))
             {
                 ProgrammingContext.SelectedSource = item.SourceFile;
                 // A source type outside the three cases leaves IsSelectedStrategy at its previous
@@ -330,7 +330,7 @@ namespace GarsaVik.Client.ViewModel.Programming
                 ProgramSourceFile newSource = new ProgramSourceFile(viewModel.Title, viewModel.SelectedProgramType, false);
                 // When the name already exists, a warning is shown and the dialog is reopened
                 // recursively; this repeats until the user picks a free name or cancels.
-                if (DomainEntity.EnableImage(existingSource, null))
+                if (DomainEntity.AreNotEqual(existingSource, null))
                 {
                     _systemLog.WriteEvent(LogEvent.PtOverwritingQueried, viewModel.Title);
 

@@ -177,7 +177,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                     var sumProfit = partialClosed.GetClosingDeals()[0].TradeResult;
                     var profitFinal = sumProfit.HasValue ? sumProfit.Value : 0;
                     var positionInstrumentInfo = _instrumentsProcessor.TestPartition[partialClosed.UnregisterPartition];
-                    if (DomainEntity.EnableImage(positionInstrumentInfo, null))
+                    if (DomainEntity.AreNotEqual(positionInstrumentInfo, null))
                         if (partialClosed.ClosePrice != null)
                             pips = partialClosed.ClosePrice.Value.CalculatePips(partialClosed.OpenPrice,
                                 partialClosed.ExecutionRule, positionInstrumentInfo.PricePower);

@@ -33,7 +33,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // The balance is only computed for accounts of this type; other accounts get just the
             // loading-state update.
             var type = ClientTradeProcessor.Current as IpammAccount;
-            if (!DomainEntity.EnableImage(type, null)) return;
+            if (!DomainEntity.AreNotEqual(type, null)) return;
             // Sum of profit minus commission for positions closed since the IPamm4Weeks start;
             // pending orders and positions without a close price add 0. The instrument lookup
             // throws if the current account has no entry for the position's instrument.

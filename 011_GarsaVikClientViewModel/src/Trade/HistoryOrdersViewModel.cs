@@ -107,7 +107,7 @@ namespace GarsaVik.Client.ViewModel.Trade
             // при входе/выходе сбрасываем историю ордеров
             ClearHistoryPositions();
             // только для активного аккаунта
-            if (DomainEntity.EnableImage(e.Account, ClientTradeProcessor.Current))
+            if (DomainEntity.AreNotEqual(e.Account, ClientTradeProcessor.Current))
                 return;
             // Loading stays on until a history event reports the load as complete.
             this.HistoryIsLoading = true;
@@ -150,7 +150,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 foreach (var item in e.NewItems)
                 {
                     var position = item as ActivePositionViewModel;
-                    if (position == null || !DomainEntity.EnableImage(position.Model, null)) continue;
+                    if (position == null || !DomainEntity.AreNotEqual(position.Model, null)) continue;
                     // This returns from the whole handler, so later items in the same batch are
                     // not examined.
                     if (position.Model.DisposeActivator()) return;

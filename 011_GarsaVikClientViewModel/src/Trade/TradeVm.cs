@@ -172,7 +172,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         {
             // A login for the account already shown is ignored, so its positions and timer are not
             // built twice.
-            if (DomainEntity.EnableImage(e.Account, _clientTradeProcessor.Current))
+            if (DomainEntity.AreNotEqual(e.Account, _clientTradeProcessor.Current))
                 return;
 
             // Clearing first drops the previous account's handlers and rows before the new model

@@ -49,7 +49,7 @@ namespace Model
             return left.Id == right.Id;
         }
 
-        public static bool EnableImage(DomainEntity left, DomainEntity right)
+        public static bool AreNotEqual(DomainEntity left, DomainEntity right)
         {
             return !AreEqual(left, right);
         }

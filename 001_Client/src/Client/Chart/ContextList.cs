@@ -178,7 +178,7 @@ namespace Client.Chart
 
                 // The distance panel needs the current point to differ from the anchor and an
                 // instrument to be set.
-                if (ConfigCollection.FreeDatabase(outputCollection[0], lockToken) && DomainEntity.EnableImage(Instrument, null))
+                if (ConfigCollection.FreeDatabase(outputCollection[0], lockToken) && DomainEntity.AreNotEqual(Instrument, null))
                 {
                     TreeNodeResolver.FreeDatabase(ref point, PathManager.FreeDatabase(ref lockToken), MemoryEditor.FreeDatabase(ref lockToken));
                     logDisposed.SplitAspect(new Point(PathManager.FreeDatabase(ref outputCollection[0]), MemoryEditor.FreeDatabase(ref outputCollection[0])), point, true);

@@ -233,7 +233,7 @@ namespace Client.Chart
 		{
 			//Если грпфику нельзя предоставить информацию из за отсутствия настроек не выводим позиции
 
-            if (Model.DomainEntity.EnableImage((Model.DomainEntity)_clientState.Current, (Model.DomainEntity)null))
+            if (Model.DomainEntity.AreNotEqual((Model.DomainEntity)_clientState.Current, (Model.DomainEntity)null))
 			{
                 var positions = new List<Client.Contracts.ChartPositionInfo>();
                 var historyPositions = new List<FunctionType>();

@@ -56,7 +56,7 @@ namespace Client.Chart
 
                 var chartModel = componentModel.HostControl.Controller.Control.ViewModel.ChartModel;
 
-                if (Model.DomainEntity.EnableImage(chartModel.Instrument, null))
+                if (Model.DomainEntity.AreNotEqual(chartModel.Instrument, null))
                 {
                     return chartModel.Instrument.PriceFormat;
                 }

@@ -355,7 +355,7 @@ namespace Client.Chart
         }
 
         /// <summary>
-        /// Visible only for a DemoIpamm account that passes EnableImage. Collapsed when there is no
+        /// Visible only for a DemoIpamm account that passes AreNotEqual. Collapsed when there is no
         /// trade processor.
         /// </summary>
         public Visibility IpammStopLossVisibility
@@ -368,7 +368,7 @@ namespace Client.Chart
                 }
 
                 var account = ClientTradeProcessor.Current;
-                if (DomainEntity.EnableImage(account, null) && account.Category == AccountCategory.IPamm)
+                if (DomainEntity.AreNotEqual(account, null) && account.Category == AccountCategory.IPamm)
                 {
                     return Visibility.Visible;
                 }

@@ -7,7 +7,7 @@ namespace Client.Components
         internal static bool FreeComponent(DomainEntity left, DomainEntity right)
         {
             // Forwards left and right in that order and returns the static method's result.
-            return DomainEntity.EnableImage(left, right);
+            return DomainEntity.AreNotEqual(left, right);
         }
     }
 }

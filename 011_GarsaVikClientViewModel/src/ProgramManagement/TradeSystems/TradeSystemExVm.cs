@@ -954,7 +954,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private void OnBidAskChanged(ViewResolverFunctionType<Instrument> e)
         {
             CalculateTotal();
-            if (Instrument != null && DomainEntity.EnableImage(Instrument.Model, null) && Instrument.Model.Id == e.Instrument.Id)
+            if (Instrument != null && DomainEntity.AreNotEqual(Instrument.Model, null) && Instrument.Model.Id == e.Instrument.Id)
             {
                 Trend = CalculateTrend(Instrument.Model);
                 UpdateTickChart();
