@@ -70,7 +70,7 @@ namespace Tests.Infrastructure
                 Assert.Equal(new[] { "/account/login-into-account", "/order/get-trade-conditions", "/order/get-instruments", "/order/get-open-positions" }, host.Requests.Select(r => r.Path));
                 Assert.Equal(new object[] { accountId, "7001", 250.5m, "USD", 100, 50m }, new object[] { account.Id, account.Number, account.Balance, account.Currency.Symbol, account.DefaultWeekDayLeverage, account.TradeAccountType.MaxLot });
                 var level = Assert.Single(account.Levels);
-                Assert.Equal(new object[] { 2m, "EURUSD" }, new object[] { level.Comission, level.TestForm.Name });
+                Assert.Equal(new object[] { 2m, "EURUSD" }, new object[] { level.Comission, level.Instrument.Name });
                 Assert.Single(account.OpenPositions);
                 // The windows are told to drop the old account's data.
                 Assert.Contains(bus.Published, m => m.Item2 is AccountChangedEvent);

@@ -53,6 +53,6 @@ namespace Model {
         /// <summary>
         /// 対象銘柄
         /// </summary>
-        public abstract Instrument TestForm { get; }
+        public abstract Instrument Instrument { get; }
     }
 }

@@ -244,7 +244,7 @@ namespace Client.Chart
             IsTickChartMode = true;
             _inputForm = new DirectoryDictionary(this);
             _inputForm.PropertyChanged += TestActivator;
-            Instrument = chart.TestForm;
+            Instrument = chart.Instrument;
             Style = style;
             _tickChart = new MenuSet(chart, this);
             var mainRenderItem = new DriveInfo(this);
@@ -859,7 +859,7 @@ namespace Client.Chart
             {
                 var instrumentProcessor = ChartManager.GetInstrumentProcessor(instrumentId);
                 _tickChart.BuildXmlFile(instrumentProcessor);
-                Instrument = instrumentProcessor.TestForm;
+                Instrument = instrumentProcessor.Instrument;
             }
             else
             {

@@ -157,9 +157,9 @@ namespace Client.Chart
         {
             // Takes the price format and the last bid and ask from the symbol's current quote, not
             // from the tick list, so the anchors show the live quote even when the list is empty.
-            reasonEnabled = volumeSeries.TestForm.PriceFormat;
-            Ask = volumeSeries.TestForm.Ask.Price;
-            Bid = volumeSeries.TestForm.Bid.Price;
+            reasonEnabled = volumeSeries.Instrument.PriceFormat;
+            Ask = volumeSeries.Instrument.Ask.Price;
+            Bid = volumeSeries.Instrument.Bid.Price;
 
             // The list is cleared first, so a rebuild replaces the history and never appends a
             // second copy.

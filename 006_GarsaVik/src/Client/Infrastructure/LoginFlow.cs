@@ -343,7 +343,7 @@ namespace Client.Infrastructure
 
                     // The loop runs over this snapshot array and not over instrumentTradeConditions. That is what
                     // lets instrumentTradeConditions be changed inside the loop without invalidating the enumeration.
-                    Model.Instrument[] accountInstruments = instrumentTradeConditions.Select(item => ((Model.TradeConditions)item).TestForm).ToArray();
+                    Model.Instrument[] accountInstruments = instrumentTradeConditions.Select(item => ((Model.TradeConditions)item).Instrument).ToArray();
 
                     foreach (Model.Instrument symbol in accountInstruments)
                     {
@@ -358,7 +358,7 @@ namespace Client.Infrastructure
                             logger.ErrorException("При конвертации символа произошла ошибка: " + symbol.Name, exception);
                             // A symbol that fails conversion is dropped from the account. Single
                             // throws if zero or more than one level wraps that symbol.
-                            instrumentTradeConditions.Remove(instrumentTradeConditions.Single(item => ((Model.TradeConditions)item).TestForm == symbol));
+                            instrumentTradeConditions.Remove(instrumentTradeConditions.Single(item => ((Model.TradeConditions)item).Instrument == symbol));
                         }
                     }
 

@@ -117,8 +117,8 @@ namespace Model.Client
                 var previous = LastTickTime;
                 if (tick.Time > previous)
                     LastTickTime = tick.Time;
-                history.TestForm.UpdateQuote(tick);
-                eventManager.Publish(tick.InstrumentId, new ViewResolverFunctionType<Instrument>(history.TestForm, tick));
+                history.Instrument.UpdateQuote(tick);
+                eventManager.Publish(tick.InstrumentId, new ViewResolverFunctionType<Instrument>(history.Instrument, tick));
                 if (previous != DateTime.MinValue && tick.Time.Date > previous.Date)
                     NewDay?.Invoke(this, EventArgs.Empty);
             }
@@ -130,10 +130,10 @@ namespace Model.Client
 
             public InstrumentHistory(Instrument instrument)
             {
-                TestForm = instrument;
+                Instrument = instrument;
             }
 
-            public Instrument TestForm { get; }
+            public Instrument Instrument { get; }
 
             public IEnumerable<Tick> PublishPciture
             {

@@ -9,6 +9,6 @@ namespace Model.Client
     {
         IEnumerable<Tick> PublishPciture { get; }
 
-        Instrument TestForm { get; }
+        Instrument Instrument { get; }
     }
 }

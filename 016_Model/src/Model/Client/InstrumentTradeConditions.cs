@@ -16,7 +16,7 @@ namespace Model.Client
             this.symbol = symbol;
         }
 
-        public override Instrument TestForm
+        public override Instrument Instrument
         {
             get { return symbol; }
         }

@@ -50,7 +50,7 @@ namespace Model.Client
         /// <summary>
         /// The account's instruments, by id.
         /// </summary>
-        public IReadOnlyDictionary<Guid, Instrument> TestPartition => Levels.ToDictionary(l => l.Id, l => l.TestForm);
+        public IReadOnlyDictionary<Guid, Instrument> TestPartition => Levels.ToDictionary(l => l.Id, l => l.Instrument);
 
         /// <summary>
         /// The account that stands for no account.

@@ -465,12 +465,12 @@ namespace GarsaVik.Client.Chart
 
 		public void SetInstrument(Guid instrumentId, Period period, PriceType priceType)
 		{
-			Instrument instrument = ViewModel.ChartManager.GetInstrumentProcessor(instrumentId).TestForm;
+			Instrument instrument = ViewModel.ChartManager.GetInstrumentProcessor(instrumentId).Instrument;
 
 			OnInstrumentChanged(instrument);
 
 			ViewModel.SetInstrument(instrumentId, period, priceType);
-			Instrument newInstrument = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).TestForm;
+			Instrument newInstrument = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).Instrument;
 
 			// A price scale of 5 allows a Y zoom factor of 1000000; any other scale, or no
 			// instrument, allows 10000.
@@ -1537,7 +1537,7 @@ namespace GarsaVik.Client.Chart
 
 		private void ShowBarTooltip()
 		{
-			int priceScale = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).TestForm.PriceScale;
+			int priceScale = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).Instrument.PriceScale;
 
 			var tooltip = new CachedOhlcTooltip(ViewModel.BarUnderMouse, priceScale);
 
@@ -1565,7 +1565,7 @@ namespace GarsaVik.Client.Chart
 
 			bool? isSLBarIncluded = null;
 
-			int priceScale = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).TestForm.PriceScale;
+			int priceScale = ViewModel.ChartManager.GetInstrumentProcessor(ViewModel.InstrumentId).Instrument.PriceScale;
 
 			DateTime stopTime = ViewModel.Period.BarTime(pos.OpenTime);
 			DateTime takeTime = ViewModel.Period.BarTime(pos.CloseTime);
