@@ -89,11 +89,11 @@ namespace Tests.ViewModel
             Assert.Equal(0m, MathReportProcessor.DisconnectPciture(new BitmapConverterFunctionType[0]));
 
             // The deepest fall, 300 of 1000, is 30 %: an average risk.
-            Assert.Equal(RiskValue.Average, MathReportProcessor.ExtractMethod(deals, 1m, 1000m));
+            Assert.Equal(RiskValue.Average, MathReportProcessor.AssessRisk(deals, 1m, 1000m));
             // A losing expectation is at least a high risk.
-            Assert.Equal(RiskValue.High, MathReportProcessor.ExtractMethod(deals, -50m, 1000m));
-            Assert.Equal(RiskValue.VeryLow, MathReportProcessor.ExtractMethod(deals, 1m, 100000m));
-            Assert.Equal(RiskValue.WithoutCalculation, MathReportProcessor.ExtractMethod(deals, 1m, 0m));
+            Assert.Equal(RiskValue.High, MathReportProcessor.AssessRisk(deals, -50m, 1000m));
+            Assert.Equal(RiskValue.VeryLow, MathReportProcessor.AssessRisk(deals, 1m, 100000m));
+            Assert.Equal(RiskValue.WithoutCalculation, MathReportProcessor.AssessRisk(deals, 1m, 0m));
         }
     }
 }

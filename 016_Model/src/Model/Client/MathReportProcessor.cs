@@ -81,7 +81,7 @@ namespace Model.Client
             }
 
             var expectation = DisconnectPciture(deals);
-            report.RiskAssessment = ExtractMethod(deals, expectation, amount);
+            report.RiskAssessment = AssessRisk(deals, expectation, amount);
             if (!detailed)
                 return report;
 
@@ -137,7 +137,7 @@ namespace Model.Client
             return list.Count == 0 ? 0 : list.Average(d => d.Profit);
         }
 
-        public static RiskValue ExtractMethod(IEnumerable<IOrder> deals, decimal expectation, decimal initialBalance)
+        public static RiskValue AssessRisk(IEnumerable<IOrder> deals, decimal expectation, decimal initialBalance)
         {
             var list = deals.OrderBy(d => d.DateClosed).ToList();
             if (list.Count == 0 || initialBalance <= 0)
