@@ -85,8 +85,8 @@ namespace Tests.ViewModel
                 ClosedDeal(Monday.AddDays(1), 1, -300),
                 ClosedDeal(Monday.AddDays(2), 1, 50),
             };
-            Assert.Equal(-50m, MathReportProcessor.DisconnectPciture(deals));
-            Assert.Equal(0m, MathReportProcessor.DisconnectPciture(new BitmapConverterFunctionType[0]));
+            Assert.Equal(-50m, MathReportProcessor.CalculateExpectation(deals));
+            Assert.Equal(0m, MathReportProcessor.CalculateExpectation(new BitmapConverterFunctionType[0]));
 
             // The deepest fall, 300 of 1000, is 30 %: an average risk.
             Assert.Equal(RiskValue.Average, MathReportProcessor.AssessRisk(deals, 1m, 1000m));

@@ -825,7 +825,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 				}
 
 				var coefficientOfTrust = sumLoss == 0 ? sumProfit : Math.Abs(sumProfit/sumLoss);
-				var mathExpectation = MathReportProcessor.DisconnectPciture(stops);
+				var mathExpectation = MathReportProcessor.CalculateExpectation(stops);
 				decimal ownVar = 0;
 
 				ParameterSet test = null;

@@ -1069,7 +1069,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
 #region calculation risk
         private void CalculateRisk(ICollection<IReportPositionVm> closedPositions)
         {
-            var risk = MathReportProcessor.AssessRisk(closedPositions, MathReportProcessor.DisconnectPciture(closedPositions), _initialBalance);
+            var risk = MathReportProcessor.AssessRisk(closedPositions, MathReportProcessor.CalculateExpectation(closedPositions), _initialBalance);
             SetRisk(risk);
         }
 

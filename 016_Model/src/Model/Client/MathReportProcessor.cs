@@ -80,7 +80,7 @@ namespace Model.Client
                 }
             }
 
-            var expectation = DisconnectPciture(deals);
+            var expectation = CalculateExpectation(deals);
             report.RiskAssessment = AssessRisk(deals, expectation, amount);
             if (!detailed)
                 return report;
@@ -131,7 +131,7 @@ namespace Model.Client
             return report;
         }
 
-        public static decimal DisconnectPciture(IEnumerable<IOrder> deals)
+        public static decimal CalculateExpectation(IEnumerable<IOrder> deals)
         {
             var list = deals.ToList();
             return list.Count == 0 ? 0 : list.Average(d => d.Profit);
