@@ -14,7 +14,7 @@ namespace Tests.TradeModel
                 MultiStageLeverageForHoliday = holiday;
             }
 
-            public override TimeSpan FreeOutline { get { return TimeSpan.FromHours(21); } }
+            public override TimeSpan FridayMarginTime { get { return TimeSpan.FromHours(21); } }
 
             public override TimeSpan CloneForm { get { return TimeSpan.FromHours(3); } }
         }

@@ -216,7 +216,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         /// </summary>
         private void SetIpammTimer()
         {
-            var fridayCloseTimeSpan = Model.TradeAccountType.FreeOutline;
+            var fridayCloseTimeSpan = Model.TradeAccountType.FridayMarginTime;
             var fridayCloseTimeSpanDay = Model.TradeAccountType.GenerateBookmark;
             var serverTime = UserProcessor.SortSolution();
             var fridayCloseTime = serverTime.Date + fridayCloseTimeSpan;
@@ -262,7 +262,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         void IpammTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             var serverTime = UserProcessor.SortSolution();
-            var fridayCloseTime = serverTime.Date + Model.TradeAccountType.FreeOutline;
+            var fridayCloseTime = serverTime.Date + Model.TradeAccountType.FridayMarginTime;
             Logger.Info("FridayCloseTime: {0}", fridayCloseTime);
             Logger.Info("ServerTime: {0}", serverTime);
             // An early tick is treated as a false trigger and the timer is set again for the real

@@ -12,7 +12,7 @@ namespace Model {
                 base(id) {
         }
 
-        public abstract TimeSpan FreeOutline {
+        public abstract TimeSpan FridayMarginTime {
             get;
         }
 
@@ -52,7 +52,7 @@ namespace Model {
 
         public int? GetHolidayLeverage(decimal balance) => ReplaceSelection(balance);
 
-        public TimeSpan HolidayStart => FreeOutline;
+        public TimeSpan HolidayStart => FridayMarginTime;
 
         public TimeSpan HolidayEnd => CloneForm;
 
@@ -83,10 +83,10 @@ namespace Model {
             }
 
             var isHoliday = currentEvaluationTime.DayOfWeek == DayOfWeek.Saturday || currentEvaluationTime.DayOfWeek == DayOfWeek.Sunday;
-            // Monday before the CloneForm time and Friday after the FreeOutline time count as
+            // Monday before the CloneForm time and Friday after the FridayMarginTime time count as
             // holiday, along with the weekend.
             var isMondayMorning = currentEvaluationTime.DayOfWeek == DayOfWeek.Monday && SelectionResolverFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, CloneForm);
-            var isFridayNight = currentEvaluationTime.DayOfWeek == DayOfWeek.Friday && DomainStreamFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, FreeOutline);
+            var isFridayNight = currentEvaluationTime.DayOfWeek == DayOfWeek.Friday && DomainStreamFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, FridayMarginTime);
             var holiday = isHoliday || isMondayMorning || isFridayNight;
 
             return holiday;

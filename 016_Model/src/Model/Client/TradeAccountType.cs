@@ -36,7 +36,7 @@ namespace Model.Client
             LotScale = lotScale;
         }
 
-        public override TimeSpan FreeOutline
+        public override TimeSpan FridayMarginTime
         {
             get { return fridayMarginTime; }
         }
