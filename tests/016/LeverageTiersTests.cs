@@ -16,7 +16,7 @@ namespace Tests.TradeModel
 
             public override TimeSpan FridayMarginTime { get { return TimeSpan.FromHours(21); } }
 
-            public override TimeSpan CloneForm { get { return TimeSpan.FromHours(3); } }
+            public override TimeSpan MondayMarginTime { get { return TimeSpan.FromHours(3); } }
         }
 
         private static MultiStageLeverage Tier(bool weekday, int leverage, decimal balance)

@@ -16,7 +16,7 @@ namespace Model {
             get;
         }
 
-        public abstract TimeSpan CloneForm {
+        public abstract TimeSpan MondayMarginTime {
             get;
         }
 
@@ -54,7 +54,7 @@ namespace Model {
 
         public TimeSpan HolidayStart => FridayMarginTime;
 
-        public TimeSpan HolidayEnd => CloneForm;
+        public TimeSpan HolidayEnd => MondayMarginTime;
 
         private int? PublishSymbol(decimal balance, MultiStageLeverage[] policies){
 			MultiStageLeverage appliedPolicy;
@@ -83,9 +83,9 @@ namespace Model {
             }
 
             var isHoliday = currentEvaluationTime.DayOfWeek == DayOfWeek.Saturday || currentEvaluationTime.DayOfWeek == DayOfWeek.Sunday;
-            // Monday before the CloneForm time and Friday after the FridayMarginTime time count as
+            // Monday before the MondayMarginTime time and Friday after the FridayMarginTime time count as
             // holiday, along with the weekend.
-            var isMondayMorning = currentEvaluationTime.DayOfWeek == DayOfWeek.Monday && SelectionResolverFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, CloneForm);
+            var isMondayMorning = currentEvaluationTime.DayOfWeek == DayOfWeek.Monday && SelectionResolverFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, MondayMarginTime);
             var isFridayNight = currentEvaluationTime.DayOfWeek == DayOfWeek.Friday && DomainStreamFunctionType.FreeComponent(currentEvaluationTime.TimeOfDay, FridayMarginTime);
             var holiday = isHoliday || isMondayMorning || isFridayNight;
 

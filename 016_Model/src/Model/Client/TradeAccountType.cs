@@ -41,7 +41,7 @@ namespace Model.Client
             get { return fridayMarginTime; }
         }
 
-        public override TimeSpan CloneForm
+        public override TimeSpan MondayMarginTime
         {
             get { return mondayMarginTime; }
         }
