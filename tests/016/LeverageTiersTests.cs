@@ -43,11 +43,11 @@ namespace Tests.TradeModel
         [Fact]
         public void WeekendMondayMorningAndFridayNightAreHoliday()
         {
-            Assert.True(Account.BatchBuildToolbar(new DateTime(2024, 6, 8, 12, 0, 0)));   // Saturday
-            Assert.True(Account.BatchBuildToolbar(new DateTime(2024, 6, 10, 2, 0, 0)));   // Monday 02:00
-            Assert.False(Account.BatchBuildToolbar(new DateTime(2024, 6, 10, 4, 0, 0)));  // Monday 04:00
-            Assert.True(Account.BatchBuildToolbar(new DateTime(2024, 6, 14, 22, 0, 0)));  // Friday 22:00
-            Assert.False(Account.BatchBuildToolbar(new DateTime(2024, 6, 14, 20, 0, 0))); // Friday 20:00
+            Assert.True(Account.IsHolidayTime(new DateTime(2024, 6, 8, 12, 0, 0)));   // Saturday
+            Assert.True(Account.IsHolidayTime(new DateTime(2024, 6, 10, 2, 0, 0)));   // Monday 02:00
+            Assert.False(Account.IsHolidayTime(new DateTime(2024, 6, 10, 4, 0, 0)));  // Monday 04:00
+            Assert.True(Account.IsHolidayTime(new DateTime(2024, 6, 14, 22, 0, 0)));  // Friday 22:00
+            Assert.False(Account.IsHolidayTime(new DateTime(2024, 6, 14, 20, 0, 0))); // Friday 20:00
         }
 
         [Fact]

@@ -75,7 +75,7 @@ namespace Model {
             return leverage.HasValue && leverage.Value < maxLeverage ? leverage.Value : maxLeverage;
         }
 
-        public bool BatchBuildToolbar(DateTime currentEvaluationTime = default(DateTime)) {
+        public bool IsHolidayTime(DateTime currentEvaluationTime = default(DateTime)) {
             // The default DateTime means "now". The time is taken in UTC, so the day-of-week
             // checks are in UTC.
             if (ResourceTableFunctionType.FreeComponent(currentEvaluationTime, default(DateTime))) {
@@ -93,7 +93,7 @@ namespace Model {
         }
 
         public long DeleteLine(long? weekdayLeverage, long weekdayMaxLeverage, long? holidayLeverage, long holidayMaxLeverage, DateTime currentEvaluationTime = default(DateTime)) {
-            if (BatchBuildToolbar(currentEvaluationTime) == false) {
+            if (IsHolidayTime(currentEvaluationTime) == false) {
                 return ViewMethod(weekdayLeverage, weekdayMaxLeverage);
             
             }
