@@ -55,11 +55,11 @@ namespace Tests.TradeModel
         {
             var wednesday = new DateTime(2024, 6, 12, 12, 0, 0);
             var sunday = new DateTime(2024, 6, 9, 12, 0, 0);
-            Assert.Equal(100, Account.DeleteLine(100, 200, 5, 10, wednesday));
-            Assert.Equal(200, Account.DeleteLine(500, 200, 5, 10, wednesday));
-            Assert.Equal(200, Account.DeleteLine(null, 200, 5, 10, wednesday));
-            Assert.Equal(5, Account.DeleteLine(100, 200, 5, 10, sunday));
-            Assert.Equal(10, Account.DeleteLine(100, 200, null, 10, sunday));
+            Assert.Equal(100, Account.GetEffectiveLeverage(100, 200, 5, 10, wednesday));
+            Assert.Equal(200, Account.GetEffectiveLeverage(500, 200, 5, 10, wednesday));
+            Assert.Equal(200, Account.GetEffectiveLeverage(null, 200, 5, 10, wednesday));
+            Assert.Equal(5, Account.GetEffectiveLeverage(100, 200, 5, 10, sunday));
+            Assert.Equal(10, Account.GetEffectiveLeverage(100, 200, null, 10, sunday));
         }
     }
 }

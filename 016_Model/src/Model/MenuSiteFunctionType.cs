@@ -92,7 +92,7 @@ namespace Model {
             return holiday;
         }
 
-        public long DeleteLine(long? weekdayLeverage, long weekdayMaxLeverage, long? holidayLeverage, long holidayMaxLeverage, DateTime currentEvaluationTime = default(DateTime)) {
+        public long GetEffectiveLeverage(long? weekdayLeverage, long weekdayMaxLeverage, long? holidayLeverage, long holidayMaxLeverage, DateTime currentEvaluationTime = default(DateTime)) {
             if (IsHolidayTime(currentEvaluationTime) == false) {
                 return ViewMethod(weekdayLeverage, weekdayMaxLeverage);
             
