@@ -60,7 +60,7 @@ namespace Client.Chart
             }
 
             // 計算格子間距。
-            var horzStep = DirectoryInfo.QuoteEditor(ViewEventArgs.FreeDatabase(ref headerBounds), ViewEventArgs.FreeDatabase(ref plotBounds), idCache.Model.ViewProperties.GridStyle == 1);
+            var horzStep = ChartScaleConverter.QuoteEditor(ViewEventArgs.FreeDatabase(ref headerBounds), ViewEventArgs.FreeDatabase(ref plotBounds), idCache.Model.ViewProperties.GridStyle == 1);
 
             // 更新 Step(若需要時)。
             this.dataHeader.Step = horzStep;

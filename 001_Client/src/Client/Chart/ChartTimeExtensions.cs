@@ -19,7 +19,7 @@ namespace Client.Chart
         /// </summary>
         internal static double ConvertToNumber(this DateTime time, PeriodType periodType)
         {
-            return DirectoryInfo.PublishProject(time, periodType);
+            return ChartScaleConverter.PublishProject(time, periodType);
         }
     }
 }

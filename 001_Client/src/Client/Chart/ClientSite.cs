@@ -56,12 +56,12 @@ namespace Client.Chart
 
         private int XToIndex(double x)
         {
-            return DirectoryInfo.ReduceAssistant(x, chart.Period);
+            return ChartScaleConverter.ReduceAssistant(x, chart.Period);
         }
 
         private double IndexToX(int index)
         {
-            return DirectoryInfo.PublishProject(
+            return ChartScaleConverter.PublishProject(
                 TimeConverter.IndexToDateTime(index, chart.Period), chart.Period.Type);
         }
 

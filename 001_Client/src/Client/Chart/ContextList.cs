@@ -190,8 +190,8 @@ namespace Client.Chart
                     int roundPrice = (int)(lastColorPrice * DeploymentSettings.FreeDatabase(10, Instrument.PriceScale));
                     // Both X values are turned into bar times for the current Period, and the
                     // absolute difference becomes the bar interval.
-                    int seconds = DirectoryInfo.ReduceAssistant(PathManager.FreeDatabase(ref outputCollection[0]), Period);
-                    int lastSeconds = DirectoryInfo.ReduceAssistant(PathManager.FreeDatabase(ref lockToken), Period);
+                    int seconds = ChartScaleConverter.ReduceAssistant(PathManager.FreeDatabase(ref outputCollection[0]), Period);
+                    int lastSeconds = ChartScaleConverter.ReduceAssistant(PathManager.FreeDatabase(ref lockToken), Period);
                     int interval = OptionsScope.FreeDatabase(seconds - lastSeconds);
 
                     var text = "";

@@ -1019,7 +1019,7 @@ namespace Client.Chart
             {
                 // Rate charts derive this value from the period. Tick charts use a fixed 10, and
                 // anything else uses 1.
-                return DirectoryInfo.ShowPane(_chart.Period);
+                return ChartScaleConverter.ShowPane(_chart.Period);
             }
             if (_tickChart != null)
             {
@@ -1041,12 +1041,12 @@ namespace Client.Chart
         internal DateTime EditDomain(double x)
         {
             // This conversion always uses the default H1 period, not the chart period.
-            return DirectoryInfo.SearchStream(x, defaultPeriod);
+            return ChartScaleConverter.SearchStream(x, defaultPeriod);
         }
 
         internal int AddDialog(double x)
         {
-            return DirectoryInfo.ReduceAssistant(x, Period);
+            return ChartScaleConverter.ReduceAssistant(x, Period);
         }
         
         internal DateTime CheckActivator(int i)

@@ -49,7 +49,7 @@ namespace Client.Chart
 			{
 				if (Model.IsTickChartMode)
 				{
-					gridStep = DirectoryInfo.InsertDatabase(viewRect, screenRect, false);
+					gridStep = ChartScaleConverter.InsertDatabase(viewRect, screenRect, false);
 					// In tick mode the width is forced to zero. Every vertical-line loop checks
 					// gridStep.Width > 0, so this turns off vertical grid lines and day lines from
 					// this path.
@@ -57,8 +57,8 @@ namespace Client.Chart
 				}
 				else
 					gridStep = Model.ViewProperties.GridStyle == 1
-						? DirectoryInfo.InsertDatabase(viewRect, screenRect, true)
-						: DirectoryInfo.InsertDatabase(viewRect, screenRect, false);
+						? ChartScaleConverter.InsertDatabase(viewRect, screenRect, true)
+						: ChartScaleConverter.InsertDatabase(viewRect, screenRect, false);
 				lastScaleX = scaleX;
 				lastScaleY = scaleY;
 			}
@@ -214,10 +214,10 @@ namespace Client.Chart
 			// The start is aligned to the period's separator unit (week start or month start), so
 			// the lines fall on the same dates the stepping in GetNextDay produces.
 			var day =
-				GetFirstDay(DirectoryInfo.SearchStream(viewRect.Left, owner.Model.Period.Type), owner.Model.Period).Date;
+				GetFirstDay(ChartScaleConverter.SearchStream(viewRect.Left, owner.Model.Period.Type), owner.Model.Period).Date;
 
 			var lastDay =
-				DirectoryInfo.SearchStream(viewRect.Right, owner.Model.Period.Type).Date;
+				ChartScaleConverter.SearchStream(viewRect.Right, owner.Model.Period.Type).Date;
 
 			canvas.ExitMenu(owner.Model.Style.DayLineStyle,
 			                        false);
@@ -461,7 +461,7 @@ namespace Client.Chart
 		private double
 			IndexToX(int index)
 		{
-			return DirectoryInfo.PublishProject(
+			return ChartScaleConverter.PublishProject(
 				TimeConverter.IndexToDateTime(index, owner.Model.Period),
 				owner.Model.Period.Type);
 		}

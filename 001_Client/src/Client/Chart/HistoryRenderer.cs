@@ -201,8 +201,8 @@ namespace Client.Chart
 					{
 						if (item.ExecutionRule.IsMarket())
 						{
-							var openTimePoint = DirectoryInfo.PublishProject(_period.BarTime(item.DateCreated), _period.Type);
-							var closeTimePoint = DirectoryInfo.PublishProject(_period.BarTime(item.DateClosed), _period.Type);
+							var openTimePoint = ChartScaleConverter.PublishProject(_period.BarTime(item.DateCreated), _period.Type);
+							var closeTimePoint = ChartScaleConverter.PublishProject(_period.BarTime(item.DateClosed), _period.Type);
 							_historyPositions.Add(new FunctionType						//Показываем позицию на графике
 							{
 								versionList = item.ID,

@@ -262,7 +262,7 @@ namespace Client.Chart
 
 						// Open time is snapped to the start of its bar on the chart's period, so
 						// the marker sits on a bar rather than between bars.
-						var openTimePoint = DirectoryInfo.PublishProject(Chart.Period.BarTime(position.DateCreated), Chart.Period.Type);
+						var openTimePoint = ChartScaleConverter.PublishProject(Chart.Period.BarTime(position.DateCreated), Chart.Period.Type);
 
 						historyPositions.Add(new FunctionType				//Показываем позицию на графике
 						{

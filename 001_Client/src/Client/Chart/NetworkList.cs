@@ -64,7 +64,7 @@ namespace Client.Chart
 		/// </summary>
 		private double CloseOutline(int index)
 		{
-			return DirectoryInfo.PublishProject(TimeConverter.IndexToDateTime(index, chart.Chart.Period),
+			return ChartScaleConverter.PublishProject(TimeConverter.IndexToDateTime(index, chart.Chart.Period),
 				chart.Chart.Period.Type);
 		} // CloseOutline
 

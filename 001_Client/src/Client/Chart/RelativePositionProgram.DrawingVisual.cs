@@ -52,12 +52,12 @@ namespace Client.Chart
 			if (namesSet.Period.Count == 0)
 				return;
 
-			periodLength = DirectoryInfo.ShowPane(namesSet.Period);
+			periodLength = ChartScaleConverter.ShowPane(namesSet.Period);
 
 			double position = PathManager.FreeDatabase(ref namesSet.Points[0]);
 			// Snaps the X position down to a whole multiple of the period length, then turns it
 			// into the bar time.
-			DateTime time = DirectoryInfo.SearchStream(AddinSite.FreeDatabase(position / periodLength) * periodLength, namesSet.Period.Type);
+			DateTime time = ChartScaleConverter.SearchStream(AddinSite.FreeDatabase(position / periodLength) * periodLength, namesSet.Period.Type);
 
 			DisableClient(view);
 
@@ -67,7 +67,7 @@ namespace Client.Chart
 				namesSet.Period.Type == PeriodType.Day)
 			{
 				if (namesSet.Period.Type == PeriodType.Day)
-					time = DirectoryInfo.SearchStream(AddinSite.FreeDatabase((position/24)/5)*24*5, PeriodType.Day);
+					time = ChartScaleConverter.SearchStream(AddinSite.FreeDatabase((position/24)/5)*24*5, PeriodType.Day);
 				if (namesSet.Period.Type == PeriodType.Month)
 					ConfigDesigner.FreeDatabase(ref time, VectorSerializer.FreeDatabase(ref time),
 						ClientTree.FreeDatabase(ref time), 1);

@@ -948,7 +948,7 @@ namespace GarsaVik.Client.Chart
 
 		private int GetMinBarIndex(double time, IBarSeries rates)
 		{
-			int minIdx = global::Client.Chart.DirectoryInfo.ReduceAssistant(time, ViewModel.Period);
+			int minIdx = global::Client.Chart.ChartScaleConverter.ReduceAssistant(time, ViewModel.Period);
 			if (minIdx < rates.MaxRange.From)
 			{
 				minIdx = rates.MaxRange.From;
@@ -960,7 +960,7 @@ namespace GarsaVik.Client.Chart
 		{
 			// The end index is one past the bar at the time, clamped to MaxRange; a NaN right edge
 			// means the whole loaded range.
-			int maxIdx = global::Client.Chart.DirectoryInfo.ReduceAssistant(time, ViewModel.Period) + 1;
+			int maxIdx = global::Client.Chart.ChartScaleConverter.ReduceAssistant(time, ViewModel.Period) + 1;
 			if (double.IsNaN(_controller.ClearOutline.Max))
 			{
 				maxIdx = int.MaxValue;

@@ -439,7 +439,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         {
             get
             {
-                return DirectoryInfo.ShowPane(Period);
+                return ChartScaleConverter.ShowPane(Period);
             }
         }
 
@@ -1452,14 +1452,14 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         {
             // Model X is mapped to a time at tick resolution so that a stored point keeps its
             // position across periods. Y is the price and is used unchanged.
-            DateTime time = DirectoryInfo.SearchStream(point.X, PeriodType.Tick);
+            DateTime time = ChartScaleConverter.SearchStream(point.X, PeriodType.Tick);
             var price = point.Y;
             return new ChartPoint(time, price);
         }
 
         protected static Point EditView(ChartPoint chartPoint)
         {
-            double x = DirectoryInfo.PublishProject(chartPoint.Time, PeriodType.Tick);
+            double x = ChartScaleConverter.PublishProject(chartPoint.Time, PeriodType.Tick);
             double price = chartPoint.Price;
             return new Point(x, price);
         }
@@ -1477,7 +1477,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         private double IndexToX(int index)
         {
             // Converts a bar index in the current period into a model X coordinate.
-            return DirectoryInfo.PublishProject(GarsaVik.Model.Client.Chart.TimeConverter.IndexToDateTime(index, this.Period), this.Period.Type);
+            return ChartScaleConverter.PublishProject(GarsaVik.Model.Client.Chart.TimeConverter.IndexToDateTime(index, this.Period), this.Period.Type);
         }
 
         protected Point ConnectDirectory(PathProvider context, Point mousePoint)
@@ -1516,7 +1516,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                         halfWidth--;
                     }
 
-                    double x = DirectoryInfo.PublishProject(GarsaVik.Model.Client.Chart.TimeConverter.IndexToDateTime(barIndex, span.Period), span.Period.Type);
+                    double x = ChartScaleConverter.PublishProject(GarsaVik.Model.Client.Chart.TimeConverter.IndexToDateTime(barIndex, span.Period), span.Period.Type);
                     double leftX = this.lockCache.UpdateNode.UnregisterWindow(this.lockCache.UpdateNode.ExtractAction(new PointSegment(x, bar.Open, -halfWidth, 0)));
                     double rightX = this.lockCache.UpdateNode.UnregisterWindow(this.lockCache.UpdateNode.ExtractAction(new PointSegment(x, bar.Open, halfWidth, 0)));
                     // Six snap targets: the high and low at the bar centre, and the open and close

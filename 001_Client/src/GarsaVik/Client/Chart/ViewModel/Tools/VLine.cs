@@ -226,7 +226,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // in the new period.
                 index = TimeConverter.DateTimeToIndex(this.anchorTime, Period);
                 time = TimeConverter.IndexToDateTime(index, Period);
-                this.Points[0].X = global::Client.Chart.DirectoryInfo.PublishProject(time, Period.Type);
+                this.Points[0].X = global::Client.Chart.ChartScaleConverter.PublishProject(time, Period.Type);
                 this.lastPeriod = new Period(Period.Type, Period.Count);
                 this.anchorX = this.Points[0].X;
                 this.hasDirty = false;

@@ -14,7 +14,7 @@ namespace Client.Chart
     /// <summary>
     /// 像素与距离的转换.
     /// </summary>
-    internal static class DirectoryInfo
+    internal static class ChartScaleConverter
     {
         /// <summary>
         /// 转换系数.
@@ -127,7 +127,7 @@ namespace Client.Chart
                 // Whole months are added to the base time, and the fraction of a month is spread
                 // over that month's real length. For example, 783 hours gives 1.5 months, which is
                 // the base plus 1 month plus half of the following month.
-                double months = versionList / DirectoryInfo.previousOutput;
+                double months = versionList / ChartScaleConverter.previousOutput;
                 int month = (int)PartitionFactory.FreeDatabase(months);
                 DateTime start = reasonLength;
                 DateTime date = TextFileType.FreeDatabase(ref start, month);
@@ -138,9 +138,9 @@ namespace Client.Chart
 
             // Turns axis hours back into calendar time. The base time is advanced by the hours,
             // then by 2 more days for every full 5-day week, to put the skipped weekends back in.
-            int week = (int)PartitionFactory.FreeDatabase(DirectoryInfo.versionList * versionList / 86400d / 5d);
+            int week = (int)PartitionFactory.FreeDatabase(ChartScaleConverter.versionList * versionList / 86400d / 5d);
             return LineToken.FreeDatabase(
-                LineToken.FreeDatabase(reasonLength, DockingPaneCollection.FreeDatabase(DirectoryInfo.versionList * versionList)),
+                LineToken.FreeDatabase(reasonLength, DockingPaneCollection.FreeDatabase(ChartScaleConverter.versionList * versionList)),
                 ToolboxDesigner.FreeDatabase(week * 2));
         }
 
@@ -183,7 +183,7 @@ namespace Client.Chart
             // written here separately from the BaseTime used elsewhere.
             if (previousOutput == PeriodType.Month)
             {
-                return ((versionList.Year - 2001) * 12 + (versionList.Month - 1)) * DirectoryInfo.previousOutput;
+                return ((versionList.Year - 2001) * 12 + (versionList.Month - 1)) * ChartScaleConverter.previousOutput;
             }
 
             TimeSpan span = versionList.Subtract(reasonLength);
@@ -200,7 +200,7 @@ namespace Client.Chart
             // full week.
             var days = (int)StoreQueue.FreeDatabase(ref versionList) - 1;
             TimeSpan time = new TimeSpan(days, versionList.Hour, versionList.Minute, versionList.Second, versionList.Millisecond);
-            double hours = DockingPaneSettings.FreeDatabase(ref time) / DirectoryInfo.versionList;
+            double hours = DockingPaneSettings.FreeDatabase(ref time) / ChartScaleConverter.versionList;
             return weeks * 5 * 24 + hours;
         }
 
@@ -265,7 +265,7 @@ namespace Client.Chart
             // of 100 on X, and 75 instead of 40 on Y.
             double xAxisGridHardSpan = verticalSpan > 400 ? @lock : rootCaption;
             double xSignInterval = InsertDatabase(horzontalSpan, verticalSpan, (int)xAxisGridHardSpan);
-            double yAxisGridHardSpan = DockingPaneEventArgs.FreeDatabase(ref previousOutput) - ProcessContext.FreeDatabase(ref previousOutput) > 400 ? DirectoryInfo.logDisposed : childLog;
+            double yAxisGridHardSpan = DockingPaneEventArgs.FreeDatabase(ref previousOutput) - ProcessContext.FreeDatabase(ref previousOutput) > 400 ? ChartScaleConverter.logDisposed : childLog;
             double ySignInterval = InsertDatabase(DockingPaneEventArgs.FreeDatabase(ref versionList) - ProcessContext.FreeDatabase(ref versionList), DockingPaneEventArgs.FreeDatabase(ref previousOutput) - ProcessContext.FreeDatabase(ref previousOutput), (int)yAxisGridHardSpan, logDisposed);
             return new Size(xSignInterval, ySignInterval);
         }
@@ -279,7 +279,7 @@ namespace Client.Chart
         /// <returns>标识字符串需要占据的大小.</returns>
         internal static double QuoteEditor(double versionList, double previousOutput, bool logDisposed = false)
         {
-            return InsertDatabase(versionList, previousOutput, DirectoryInfo.logDisposed, logDisposed);
+            return InsertDatabase(versionList, previousOutput, ChartScaleConverter.logDisposed, logDisposed);
         }
 
         /// <summary>
