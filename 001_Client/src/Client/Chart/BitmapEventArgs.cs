@@ -928,7 +928,7 @@ namespace Client.Chart
             if (crossTool != null)
             {
                 var DeleteShape = new Action(() => this.Control.ViewModel.DeleteTool(crossTool.ChartTool));
-                ContextMenu toolContextMenu = WindowResolver.GetToolsContextMenu(DeleteShape, crossTool.ChartTool.Type);
+                ContextMenu toolContextMenu = ToolsContextMenuFactory.GetToolsContextMenu(DeleteShape, crossTool.ChartTool.Type);
                 toolContextMenu.IsOpen = true;
                 return;
             }

@@ -12,7 +12,7 @@ using System.Windows;
 
 namespace Client.Chart
 {
-    internal static class WindowResolver
+    internal static class ToolsContextMenuFactory
     {
         /// <summary>
         /// Both styles are read once, when the class is first used, so Application.Current must
