@@ -724,7 +724,7 @@ namespace Client.Chart
             {
                 _control.ListMemory();
             }
-            foreach (WindowEventArgs psV in _control.Sections)
+            foreach (ChartControlSection psV in _control.Sections)
             {
                 if ((psV.MainRenderBlock.DetachDrive.Contains(e.ShowResource)))
                 {
@@ -791,7 +791,7 @@ namespace Client.Chart
             int nRet = -1;
             for (int i = 0; i < _control.Sections.Count; i++)
             {
-                WindowEventArgs psV = _control.Sections[i];
+                ChartControlSection psV = _control.Sections[i];
                 // The bounds are strict, so a splitter at 200 counts only for Y 198..202. The loop
                 // keeps scanning and returns the last matching section, or -1 when none match.
                 if (mouseLocationY > psV.UnregisterWindow - SplitterHitTolerance)

@@ -24,7 +24,7 @@ namespace Client.Chart
         public int VerticalAxisWidth = 46;
         public int HorizontalAxisHeight = 14;
         private readonly List<ChartRenderBlock> renderBlocks = new List<ChartRenderBlock>();
-        private readonly List<WindowEventArgs> sections = new List<WindowEventArgs>();
+        private readonly List<ChartControlSection> sections = new List<ChartControlSection>();
         private ChartRenderBlock mainBlock;
         private ChartRenderBlock headerBlock;
         private ChartRenderBlock tradeSystemsBlock;
@@ -42,7 +42,7 @@ namespace Client.Chart
             this.InitializeComponent();
         }
 
-        internal IList<WindowEventArgs> Sections
+        internal IList<ChartControlSection> Sections
         {
             get
             {
@@ -554,7 +554,7 @@ namespace Client.Chart
             renderSection.versionList += this.OnIndicatorsLinked;
             // New panels start with a share of 0.2, which ResetSectionHeights then overwrites for
             // all panels.
-            var section = new WindowEventArgs(this, this.controller, renderSection, 0.2);
+            var section = new ChartControlSection(this, this.controller, renderSection, 0.2);
             this.sections.Add(section);
             this.renderBlocks.Add(section.MainRenderBlock);
             this.renderBlocks.AddRange(section.Blocks);
@@ -613,7 +613,7 @@ namespace Client.Chart
                 // The replacement keeps its predecessor's index, height share and top edge, so the
                 // layout does not jump when the panel is replaced.
                 var position = this.sections.IndexOf(section);
-                var newSection = new WindowEventArgs(this, this.controller, renderSection, section.RelativeHeight);
+                var newSection = new ChartControlSection(this, this.controller, renderSection, section.RelativeHeight);
                 newSection.UnregisterWindow = section.UnregisterWindow;
                 
                 this.sections[position] = newSection;

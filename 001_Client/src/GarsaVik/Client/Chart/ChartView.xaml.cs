@@ -214,7 +214,7 @@ namespace GarsaVik.Client.Chart
 		/// <summary>
 		/// Секции контрола.
 		/// </summary>
-		internal IList<WindowEventArgs> Sections
+		internal IList<ChartControlSection> Sections
 		{
 			get { return QuotesChart.Sections; }
 		}
@@ -1466,7 +1466,7 @@ namespace GarsaVik.Client.Chart
 			// chart.
 			for (int i = QuotesChart.Sections.Count - 1; i >= 0; i--)
 			{
-				WindowEventArgs quoteSection = QuotesChart.Sections[i];
+				ChartControlSection quoteSection = QuotesChart.Sections[i];
 				if (quoteSection.UnregisterWindow < src)
 				{
 					return quoteSection.RenderSection.Id;

@@ -931,7 +931,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         /// <summary>
         ///     Функция для проверки подходит ли активный документ под запрошенный section id с учетом undefined id.
         /// </summary>
-        private bool IsChartSection(WindowEventArgs section)
+        private bool IsChartSection(ChartControlSection section)
         {
             Guid sectionId = section.MainRenderBlock.SectionId;
             Guid? chartSectionId = this.parentPropStore.ChartSectionId;

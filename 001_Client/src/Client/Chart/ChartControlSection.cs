@@ -21,7 +21,7 @@ namespace Client.Chart
 	/// order as RenderSection.RenderItemHeaders, so index i in one list matches index i in the
 	/// other.
 	/// </summary>
-	internal sealed class WindowEventArgs : IDisposable
+	internal sealed class ChartControlSection : IDisposable
 	{
 		/// <summary>
 		/// Interval in milliseconds for both reset timers.
@@ -60,7 +60,7 @@ namespace Client.Chart
 
 		// ***************************
 
-		public WindowEventArgs(
+		public ChartControlSection(
 							ChartRenderControl renderControl,
 							BitmapEventArgs synchronizer,
 							ChartRenderSection viewport,
