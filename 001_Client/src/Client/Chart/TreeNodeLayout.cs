@@ -586,7 +586,7 @@ namespace Client.Chart
             chartViewModel.PropertyChanged += OnChartViewModelPropertyChanged;
 
             base.DomainEventManager.ShowPane<WorkspaceTabSelectedEvent>(OnSelectedToolsEvent);
-            var symbolLegendViewModel = new ProjectList(base.DomainEventManager, chartViewModel, InstrumentsVm, this, ContextMenuCommands);
+            var symbolLegendViewModel = new SymbolLegendViewModel(base.DomainEventManager, chartViewModel, InstrumentsVm, this, ContextMenuCommands);
 
             // The view's DataContext is the symbol legend view model, not the chart view model.
             var chartView = new ChartView(chartViewModel)
@@ -609,7 +609,7 @@ namespace Client.Chart
         /// Sets a context menu only when the view defines a "SymbolLegend" resource; otherwise the
         /// view gets no menu.
         /// </summary>
-        private void SetSymbolLegendContextMenu(ChartView chartView, ProjectList symbolLegendViewModel)
+        private void SetSymbolLegendContextMenu(ChartView chartView, SymbolLegendViewModel symbolLegendViewModel)
         {
             const string SymbolLegendName = "SymbolLegend";
             var contextMenu = chartView.Resources[SymbolLegendName] as ContextMenu;

@@ -16,9 +16,9 @@ namespace Client.Chart
 	using Common.UI;
 
 	/// <summary>
-	///   Defines the ProjectList type.
+	///   Defines the SymbolLegendViewModel type.
 	/// </summary>
-	internal sealed class ProjectList : ViewModelBase
+	internal sealed class SymbolLegendViewModel : ViewModelBase
 	{
 		private string selectedInstrumentName;
 		private bool isReplaceChartPopupOpen;
@@ -36,14 +36,14 @@ namespace Client.Chart
 		private bool isAskEnabled;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="ProjectList"/> class.
+		/// Initializes a new instance of the <see cref="SymbolLegendViewModel"/> class.
 		/// </summary>
 		/// <param name="domainEventManager">The domain event manager.</param>
 		/// <param name="chartViewModel">The instrument chart view model.</param>
 		/// <param name="instrumentsViewModel">The instruments view model.</param>
 		/// <param name="chartViewManager">The instrument chart view manager.</param>
 		/// <param name="contextMenuCommands">The context menu commands.</param>
-		public ProjectList(
+		public SymbolLegendViewModel(
 			IEventManager domainEventManager, 
 			IChartViewModel chartViewModel, 
 			IInstrumentsVm instrumentsViewModel,
