@@ -77,7 +77,7 @@ namespace Client.Chart
             protected set
             {
                 chartsManager = value;
-                ((BookmarkOptions)ToolPropertiesSetter).ChartsManager = chartsManager;
+                ((ChartToolPropertiesViewModel)ToolPropertiesSetter).ChartsManager = chartsManager;
             }
         }
 

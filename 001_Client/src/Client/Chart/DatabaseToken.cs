@@ -2281,7 +2281,7 @@ namespace Client.Chart
         private void ReduceWindow(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
             IncreaseConfig(e);
-            var manager = ChartManager.ToolPropertiesSetter as BookmarkOptions;
+            var manager = ChartManager.ToolPropertiesSetter as ChartToolPropertiesViewModel;
             if(manager != null)
                 manager.BatchBuildFile(e);
         }
@@ -2317,7 +2317,7 @@ namespace Client.Chart
         private void BatchBuildFile(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
             IncreaseConfig(e);
-            var manager = ChartManager.ToolPropertiesSetter as BookmarkOptions;
+            var manager = ChartManager.ToolPropertiesSetter as ChartToolPropertiesViewModel;
             if(manager != null)
                 manager.BatchBuildFile(e);
         }

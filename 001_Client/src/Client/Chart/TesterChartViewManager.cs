@@ -155,7 +155,7 @@ namespace Client.Chart
             protected set
             {
                 this.chartsManager = value;
-                ((BookmarkOptions)this.ToolPropertiesSetter).ChartsManager = this.chartsManager;
+                ((ChartToolPropertiesViewModel)this.ToolPropertiesSetter).ChartsManager = this.chartsManager;
             }
         }
 

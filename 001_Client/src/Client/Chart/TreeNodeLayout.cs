@@ -95,7 +95,7 @@ namespace Client.Chart
 
         /// <summary>
         /// _toolManager is created by a field initializer, so it exists before it is subscribed to
-        /// and handed to BookmarkOptions. "this" is passed to BookmarkOptions before derived
+        /// and handed to ChartToolPropertiesViewModel. "this" is passed to ChartToolPropertiesViewModel before derived
         /// constructors have run. The ObservableCollection constructor throws if timeFrames is
         /// null.
         /// </summary>
@@ -104,7 +104,7 @@ namespace Client.Chart
             TimeFrames = new ObservableCollection<ChartTimeFrame>(timeFrames);
             _deleteInstrumentCommand = new DelegateCommand(() => DeleteSelectedTools(), () => CanDeleteSelectedTools());
             _toolManager.PropertyChanged += OnToolManagerPropertyChanged;
-            _toolPropertiesSetter = new BookmarkOptions(_toolManager, toolSettings, this)
+            _toolPropertiesSetter = new ChartToolPropertiesViewModel(_toolManager, toolSettings, this)
             {
                 ToolsStyleRepository = toolsStyleRepository
             };
@@ -1835,7 +1835,7 @@ namespace Client.Chart
         /// <summary>
         /// Object that gives methods to work with Chart Tools
         /// </summary>
-        private readonly BookmarkOptions _toolPropertiesSetter;
+        private readonly ChartToolPropertiesViewModel _toolPropertiesSetter;
         private ObservableCollection<ChartTimeFrame> _timeFrames;
 
         private ICommand _selecteSymbolCommand;

@@ -28,7 +28,7 @@ namespace Client.Chart
     /// Представляет объект, поддерживающий панель свойств для объекта на диаграмме, 
     /// выбранного в данный момент.
     /// </summary>
-    public sealed class BookmarkOptions : ViewModelBase, OutlineHelperClientScope, INotifyPropertyChanged
+    public sealed class ChartToolPropertiesViewModel : ViewModelBase, OutlineHelperClientScope, INotifyPropertyChanged
     {
         /// <summary>
         /// Хранилище сохранённых свойств инструментов.
@@ -127,12 +127,12 @@ namespace Client.Chart
         private decimal step;
 
         /// <summary>
-        /// Initializes a new instance of BookmarkOptions class
+        /// Initializes a new instance of ChartToolPropertiesViewModel class
         /// </summary>
         /// <param name="options">The object to manage properties of.</param>
         /// <param name="settings">The properties cache to read and write properties.</param>
         /// <param name="view">The current view of the diagram.</param>
-        public BookmarkOptions(DeploymentSet options, Dictionary<Type, Object> settings, IChartViewManager view)
+        public ChartToolPropertiesViewModel(DeploymentSet options, Dictionary<Type, Object> settings, IChartViewManager view)
         {
             // Two number formats are built once. Price text that contains the separator string is
             // parsed with separatorNumberFormat, and any other text with defaultNumberFormat.
