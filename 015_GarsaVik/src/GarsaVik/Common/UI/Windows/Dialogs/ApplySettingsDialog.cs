@@ -95,7 +95,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 			}
 		}
 
-		protected override bool ExtractAction()
+		protected override bool PrepareToShow()
 		{
 			// A title set by the caller wins. Otherwise it comes from Type, and a type not listed
 			// leaves it null.
@@ -117,7 +117,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 						break;
 				}
 			}
-			return base.ExtractAction();
+			return base.PrepareToShow();
 		}
 
 		#region MenuItemDesignerClientScope: the names its callers use

@@ -58,7 +58,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// Provides control action with delegates and returns boolean value - result.
         /// </summary>
         /// <returns>True value when success.</returns>
-        protected virtual Boolean ExtractAction()
+        protected virtual Boolean PrepareToShow()
         {
             // Returning false from an override stops the dialog from being shown. OpenQueue then
             // returns false and SortSolution returns without showing.
@@ -130,7 +130,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// </summary>
         private Boolean PrepareOwner()
         {
-            if (!ExtractAction())
+            if (!PrepareToShow())
             {
                 return false;
             }

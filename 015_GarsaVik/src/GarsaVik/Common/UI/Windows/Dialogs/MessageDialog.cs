@@ -329,7 +329,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// <summary>
         /// Перед показом окна
         /// </summary>
-        protected override bool ExtractAction()
+        protected override bool PrepareToShow()
         {
             // A title is derived from the message type only when Title is null, just before the
             // dialog is shown. A caller's title, even an empty one, is kept. Types other than the
@@ -364,7 +364,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             }
 
             // The base class's result is returned unchanged.
-            return base.ExtractAction();
+            return base.PrepareToShow();
         }
 
         #region PaneSetClientScope (the names part 011 calls)

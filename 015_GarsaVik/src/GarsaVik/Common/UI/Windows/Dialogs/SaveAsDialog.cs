@@ -176,7 +176,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
             set { ViewModel.ErrorMessage = value; }
         }
 
-        protected override bool ExtractAction()
+        protected override bool PrepareToShow()
         {
             // A missing target folder is created before the dialog is shown, so a default folder that does not exist
             // yet is not an error.
@@ -196,7 +196,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
                 }
             }
             // Reached only when the folder exists or was just created.
-            return base.ExtractAction();
+            return base.PrepareToShow();
         }
 
         Window IPopupWindow.Owner

@@ -139,7 +139,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 		/// <summary>
 		/// Makes sure the target folder exists before the base dialog extracts the result.
 		/// </summary>
-		protected override bool ExtractAction()
+		protected override bool PrepareToShow()
 		{
 			// Directory.Exists returns false for a null or invalid path as well, so such input
 			// also goes to CreateDirectory and fails there.
@@ -156,7 +156,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 					return false;
 				}
 			}
-			return base.ExtractAction();
+			return base.PrepareToShow();
 		}
 
 		#region EmulatorListClientScope: the names its callers use
