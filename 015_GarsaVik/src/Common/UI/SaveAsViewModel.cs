@@ -22,7 +22,7 @@ namespace Common.UI
 
     /// <summary>
     /// Save-file dialog model. It validates the name and folder through INotifyDataErrorInfo, and
-    /// InsertDatabase decides whether saving may go ahead.
+    /// ConfirmSave decides whether saving may go ahead.
     /// </summary>
     internal class SaveAsViewModel : INotifyPropertyChanged, INotifyDataErrorInfo
     {
@@ -199,7 +199,7 @@ namespace Common.UI
         /// Returns true when the caller may write FullPath. That means either no file exists there,
         /// or the user agreed to overwrite and the old file was deleted.
         /// </summary>
-        internal virtual bool InsertDatabase()
+        internal virtual bool ConfirmSave()
         {
             if (File.Exists(FullPath))
             {
@@ -323,7 +323,7 @@ namespace Common.UI
         /// <summary>
         /// Always lets the save go ahead, whether or not the file exists.
         /// </summary>
-        internal override bool InsertDatabase()
+        internal override bool ConfirmSave()
         {
             return true;
         }

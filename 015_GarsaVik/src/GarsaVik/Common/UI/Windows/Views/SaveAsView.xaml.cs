@@ -21,12 +21,12 @@ namespace GarsaVik.Common.UI.Windows.Views
         }
 
         /// <summary>
-        /// OK closes the window only when InsertDatabase returns true. Otherwise the dialog stays
+        /// OK closes the window only when ConfirmSave returns true. Otherwise the dialog stays
         /// open.
         /// </summary>
         protected override void ButtonOkOnClick(object sender, RoutedEventArgs e)
         {
-            if (viewModel.InsertDatabase())
+            if (viewModel.ConfirmSave())
                 base.ButtonOkOnClick(sender, e);
         }
     }
