@@ -18,7 +18,7 @@ namespace Common.UI
 
         /// <summary>
         /// The names the view models deriving from this one use for Validator, ClearBuilder and
-        /// OpenAction.
+        /// OnPropertyChanged.
         /// </summary>
         protected NotifyDataErrorInfoHelper versionList => Validator;
 
@@ -26,7 +26,7 @@ namespace Common.UI
 
         protected void RaiseErrorsChanged(string propertyName) => ClearBuilder(propertyName);
 
-        protected void NotifyOfPropertyChange(string propertyName) => OpenAction(propertyName);
+        protected void NotifyOfPropertyChange(string propertyName) => OnPropertyChanged(propertyName);
         
         /// <summary>
         /// Возвращает ошибки для <paramref name="propertyName"/>.
@@ -63,7 +63,7 @@ namespace Common.UI
                 PartitionContextClientScope.FreeDatabase(ErrorsChanged, this, FunctionInfoClientScope.FreeDatabase(propertyName));
                 // After the errors event, a property change is raised with the name that
                 // ControlOptionsClientScope.FreeDatabase returns for 20141, not with propertyName.
-                OpenAction(ControlOptionsClientScope.FreeDatabase(20141));
+                OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(20141));
             }
         }
         #endregion
@@ -80,7 +80,7 @@ namespace Common.UI
         /// </summary>
         /// <param name="propertyName">Имя измененного свойства. Если пусто, имя будет получено с использованием <see cref="CallerMemberNameAttribute" />.</param>
         [NotifyPropertyChangedInvocator]
-        protected void OpenAction([CallerMemberName] string propertyName = null!)
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null!)
         {
             // Copying the handler to a local keeps a concurrent unsubscribe from nulling it
             // between the check and the call.

@@ -31,7 +31,7 @@ namespace Common.UI
 					return;
 				}
 				name = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21195));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21195));
 				ValidateName();
 			}
 		}
@@ -49,7 +49,7 @@ namespace Common.UI
 					return;
 				}
 				comment = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21204));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21204));
 				// A length over 160 is rejected, so exactly 160 passes.
 				if (!WindowStackFunctionType.FreeDatabase(Comment) && DiskInfoFunctionType.FreeDatabase(Comment) > 160)
 				{

@@ -49,7 +49,7 @@ namespace Common.UI
 				// Setters in this class have no equality check, so every assignment notifies, even
 				// when the value is unchanged.
 				isMinBalanceChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21267));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21267));
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace Common.UI
 				// Thresholds are whole numbers and no range is enforced here, so zero and negative
 				// values are stored as given.
 				minBalance = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21306));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21306));
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace Common.UI
 			set
 			{
 				isMaxProfitChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21327));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21327));
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace Common.UI
 			set
 			{
 				maxProfit = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21364));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21364));
 			}
 		}
 
@@ -103,7 +103,7 @@ namespace Common.UI
 			set
 			{
 				isMinMarginChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21383));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21383));
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace Common.UI
 			set
 			{
 				minMargin = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21420));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21420));
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace Common.UI
 			set
 			{
 				isMaxDrawdownChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21439));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21439));
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace Common.UI
 			set
 			{
 				maxDrawdown = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21480));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21480));
 			}
 		}
 
@@ -155,7 +155,7 @@ namespace Common.UI
 			set
 			{
 				isContinuousLossChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21503));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21503));
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Common.UI
 			set
 			{
 				continuousLoss = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21550));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21550));
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace Common.UI
 			set
 			{
 				isContinuousLossPositionsCountChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21579));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21579));
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace Common.UI
 			set
 			{
 				continuousLossPositionsCount = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21654));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21654));
 			}
 		}
 
@@ -207,7 +207,7 @@ namespace Common.UI
 			set
 			{
 				isContinuousProfitChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21711));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21711));
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace Common.UI
 			set
 			{
 				continuousProfit = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21762));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21762));
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace Common.UI
 			set
 			{
 				isContinuousProfitPositionsCountChecked = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21795));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21795));
 			}
 		}
 
@@ -246,7 +246,7 @@ namespace Common.UI
 			set
 			{
 				continuousProfitPositionsCount = value;
-				OpenAction(ControlOptionsClientScope.FreeDatabase(21874));
+				OnPropertyChanged(ControlOptionsClientScope.FreeDatabase(21874));
 			}
 		}
 	}

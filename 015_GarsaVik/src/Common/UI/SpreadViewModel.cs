@@ -34,7 +34,7 @@ namespace Common.UI
                 if (value == spread)
                     return;
                 spread = value;
-                OpenAction();
+                OnPropertyChanged();
 
                 // Checks the standard separator if selected
                 // Standard 0, the user 0
@@ -53,7 +53,7 @@ namespace Common.UI
                 else
                     versionList.RemoveError("Spread", error);
                 ClearBuilder("Spread");
-                OpenAction("CanApply"); // updates CanApply
+                OnPropertyChanged("CanApply"); // updates CanApply
             }
         }
 
@@ -72,8 +72,8 @@ namespace Common.UI
                     IsReal = false;
                     IsFixed = false;
                 }
-                OpenAction();
-                OpenAction("CanApply"); // updates CanApply
+                OnPropertyChanged();
+                OnPropertyChanged("CanApply"); // updates CanApply
             }
         }
 
@@ -90,8 +90,8 @@ namespace Common.UI
                     IsDynamic = false;
                     IsFixed = false;
                 }
-                OpenAction();
-                OpenAction("CanApply"); // updates CanApply
+                OnPropertyChanged();
+                OnPropertyChanged("CanApply"); // updates CanApply
             }
         }
 
@@ -108,8 +108,8 @@ namespace Common.UI
                     IsDynamic = false;
                     IsReal = false;
                 }
-                OpenAction();
-                OpenAction("CanApply"); // updates CanApply
+                OnPropertyChanged();
+                OnPropertyChanged("CanApply"); // updates CanApply
             }
         }
 
