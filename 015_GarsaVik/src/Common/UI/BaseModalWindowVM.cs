@@ -17,14 +17,14 @@ namespace Common.UI
         protected readonly NotifyDataErrorInfoHelper Validator = new NotifyDataErrorInfoHelper();
 
         /// <summary>
-        /// The names the view models deriving from this one use for Validator, ClearBuilder and
+        /// The names the view models deriving from this one use for Validator, OnErrorsChanged and
         /// OnPropertyChanged.
         /// </summary>
         protected NotifyDataErrorInfoHelper versionList => Validator;
 
         protected NotifyDataErrorInfoHelper errors => Validator;
 
-        protected void RaiseErrorsChanged(string propertyName) => ClearBuilder(propertyName);
+        protected void RaiseErrorsChanged(string propertyName) => OnErrorsChanged(propertyName);
 
         protected void NotifyOfPropertyChange(string propertyName) => OnPropertyChanged(propertyName);
         
@@ -52,7 +52,7 @@ namespace Common.UI
         /// Уведомляет привязки о валидаторе свойства.
         /// </summary>
         /// <param name="propertyName">Название свойства.</param>
-        protected void ClearBuilder([CallerMemberName] string? propertyName = null)
+        protected void OnErrorsChanged([CallerMemberName] string? propertyName = null)
         {
             // The property notification below fires only when ErrorsChanged has subscribers. With
             // none, neither event is raised.

@@ -57,7 +57,7 @@ namespace Common.UI
 					// removed before it is rebuilt. Otherwise stale messages would pile up under
 					// the same key.
 					versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError);
-					ClearBuilder(ControlOptionsClientScope.FreeDatabase(21204));
+					OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21204));
 					commentLengthError = NetworkInvokerClientScope.FreeDatabase(Resources.Dialogs_CreateParametersSet_Error_CommentLength, (object)DiskInfoFunctionType.FreeDatabase(Comment));
 					versionList.AddError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError, (string)null);
 				}
@@ -65,7 +65,7 @@ namespace Common.UI
 				{
 					versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError);
 				}
-				ClearBuilder(ControlOptionsClientScope.FreeDatabase(21204));
+				OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21204));
 			}
 		}
 
@@ -92,7 +92,7 @@ namespace Common.UI
 			if (!WindowStackFunctionType.FreeDatabase(Name) && DiskInfoFunctionType.FreeDatabase(Name) > 32)
 			{
 				versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError);
-				ClearBuilder(ControlOptionsClientScope.FreeDatabase(21195));
+				OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21195));
 				nameLengthError = NetworkInvokerClientScope.FreeDatabase(Resources.Dialogs_CreateParametersSet_Error_MaxNameLength, (object)DiskInfoFunctionType.FreeDatabase(Name));
 				versionList.AddError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError, (string)null);
 			}
@@ -100,7 +100,7 @@ namespace Common.UI
 			{
 				versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError);
 			}
-			ClearBuilder(ControlOptionsClientScope.FreeDatabase(21195));
+			OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21195));
 		}
 	}
 }

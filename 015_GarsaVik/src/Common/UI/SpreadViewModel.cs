@@ -52,7 +52,7 @@ namespace Common.UI
                     versionList.AddError("Spread", error, "Spread");
                 else
                     versionList.RemoveError("Spread", error);
-                ClearBuilder("Spread");
+                OnErrorsChanged("Spread");
                 OnPropertyChanged("CanApply"); // updates CanApply
             }
         }
