@@ -69,7 +69,7 @@ namespace Common.UI
 			}
 		}
 
-		public bool BuildDialog()
+		public bool Validate()
 		{
 			// The name is checked again here so that a name the user never edited is still
 			// validated before the dialog is accepted.

@@ -35,7 +35,7 @@ namespace GarsaVik.Common.UI.Windows.Views
 
 		protected override void ButtonOkOnClick(object sender, RoutedEventArgs e)
 		{
-			if (_viewModel.BuildDialog())
+			if (_viewModel.Validate())
 				base.ButtonOkOnClick(sender, e);
 		}
 
