@@ -73,7 +73,7 @@ namespace GarsaVik.Common.UI.Windows
         /// <summary>
         /// Closes the window while closing is temporarily allowed.
         /// </summary>
-        public void TestAssembly()
+        public void ForceClose()
         {
             // Closing is enabled only for this call. Afterwards IsCloseDisabled is true whatever
             // its earlier value was.

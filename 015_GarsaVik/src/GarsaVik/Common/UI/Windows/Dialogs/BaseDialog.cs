@@ -196,7 +196,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
         /// </summary>
         void ActivityResolverClientScope.AttachOutline()
         {
-            // Uses the same call as the Escape key path, but unlike TestAssembly it does not lift
+            // Uses the same call as the Escape key path, but unlike ForceClose it does not lift
             // IsCloseDisabled first.
             ReferenceResolverClientScope.ClearSymbol(this);
         }
