@@ -29,7 +29,7 @@ namespace Client.Components {
                                           Height = 768,
                                       };
 
-            root.TestEmulator();
+            root.FitToContent();
             return root;
         }
     }

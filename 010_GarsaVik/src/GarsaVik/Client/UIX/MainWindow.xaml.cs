@@ -2151,7 +2151,7 @@ namespace GarsaVik.Client.UIX
             confirmViewWrapperWindow.Title = "Print";
 
             BaseWindow bw = confirmViewWrapperWindow;
-            bw.TestEmulator();
+            bw.FitToContent();
 
             // Image rendering starts before ShowDialog, so the preview fills in while the dialog
             // is open.

@@ -85,7 +85,7 @@ namespace GarsaVik.Common.UI.Windows
         /// <summary>
         /// Tests the size of window and update its position.
         /// </summary>
-        public void TestEmulator()
+        public void FitToContent()
         {
             FrameworkElement rootElement = (FrameworkElement)ConnectionSetClientScope.ClearSymbol(this);
             SolutionDictionaryClientScope.FreeDatabase(rootElement, new System.Windows.Size(GroupCollectionClientScope.FreeDatabase(this), ProjectContextClientScope.FreeDatabase(this)));
