@@ -145,7 +145,7 @@ namespace Client.UIX
             set
             {
                 _viewDockPosition = value;
-                CloneTreeNode(() => ViewDockPosition);
+                RaisePropertyChanged(() => ViewDockPosition);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Client.UIX
             set
             {
                 _isEnabled = value;
-                CloneTreeNode(() => IsEnabled);
+                RaisePropertyChanged(() => IsEnabled);
             }
         }
 
@@ -290,10 +290,10 @@ namespace Client.UIX
                     }
                 }
 
-                CloneTreeNode(() => IsAdd);
+                RaisePropertyChanged(() => IsAdd);
                 // VisibilityAddIcon is derived from IsAdd, so it has to be announced with every
                 // IsAdd change.
-                CloneTreeNode(() => VisibilityAddIcon);
+                RaisePropertyChanged(() => VisibilityAddIcon);
             }
         }
 

@@ -56,7 +56,7 @@ namespace Client.UIX
 				if (!string.Equals(value, certificateByWho))
 				{
 					certificateByWho = value;
-					CloneTreeNode(MemoryTreeTreeNodeEditor.FreeDatabase(2128));
+					RaisePropertyChanged(MemoryTreeTreeNodeEditor.FreeDatabase(2128));
 				}
 			}
 		}
@@ -72,7 +72,7 @@ namespace Client.UIX
 				if (!string.Equals(value, certificateName))
 				{
 					certificateName = value;
-					CloneTreeNode(MemoryTreeTreeNodeEditor.FreeDatabase(2161));
+					RaisePropertyChanged(MemoryTreeTreeNodeEditor.FreeDatabase(2161));
 				}
 			}
 		}
@@ -86,7 +86,7 @@ namespace Client.UIX
 			set
 			{
 				progressDownload = value;
-				CloneTreeNode(MemoryTreeTreeNodeEditor.FreeDatabase(2192));
+				RaisePropertyChanged(MemoryTreeTreeNodeEditor.FreeDatabase(2192));
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace Client.UIX
 			set
 			{
 				currentStatus = value;
-				CloneTreeNode(MemoryTreeTreeNodeEditor.FreeDatabase(2225));
+				RaisePropertyChanged(MemoryTreeTreeNodeEditor.FreeDatabase(2225));
 			}
 		}
 

@@ -17,7 +17,7 @@ namespace Common.UI
             set
             {
                 showMessage = value;
-                CloneTreeNode(ControlOptionsClientScope.FreeDatabase(25854));
+                RaisePropertyChanged(ControlOptionsClientScope.FreeDatabase(25854));
             }
         }
 
@@ -29,7 +29,7 @@ namespace Common.UI
             set
             {
                 listButton = value;
-                CloneTreeNode(ControlOptionsClientScope.FreeDatabase(25877));
+                RaisePropertyChanged(ControlOptionsClientScope.FreeDatabase(25877));
             }
         }
     }

@@ -73,8 +73,8 @@ namespace Common.UI
                 userMessage = value;
                 // Raises two notifications, so the button state bound to the message refreshes
                 // along with it.
-                CloneTreeNode(ControlOptionsClientScope.FreeDatabase(25636));
-                CloneTreeNode(ControlOptionsClientScope.FreeDatabase(25659));
+                RaisePropertyChanged(ControlOptionsClientScope.FreeDatabase(25636));
+                RaisePropertyChanged(ControlOptionsClientScope.FreeDatabase(25659));
             }
         }
 
@@ -84,7 +84,7 @@ namespace Common.UI
             set
             {
                 errorMessage = value;
-                CloneTreeNode(ControlOptionsClientScope.FreeDatabase(25698));
+                RaisePropertyChanged(ControlOptionsClientScope.FreeDatabase(25698));
             }
         }
 

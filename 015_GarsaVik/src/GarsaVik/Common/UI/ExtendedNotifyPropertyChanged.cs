@@ -32,12 +32,12 @@ namespace GarsaVik.Common.UI
         /// <summary>
         /// The name the derived view models call OnPropertyChanged by.
         /// </summary>
-        protected void CloneTreeNode(string propertyName)
+        protected void RaisePropertyChanged(string propertyName)
         {
             this.OnPropertyChanged(propertyName);
         }
 
-        protected void CloneTreeNode<TProperty>(Expression<Func<TProperty>> expression)
+        protected void RaisePropertyChanged<TProperty>(Expression<Func<TProperty>> expression)
         {
             this.OnPropertyChanged(expression);
         }
