@@ -28,7 +28,7 @@ namespace Common.UI {
          set => DomainSettingsClientScope.ClearSymbol(this, versionList, value);
       }
 
-      public GridLength SortProcess {
+      public GridLength To {
          get => (GridLength)ResourceAttributeClientScope.ClearSymbol(this, previousOutput);
          set => DomainSettingsClientScope.ClearSymbol(this, previousOutput, value);
       }
@@ -60,14 +60,14 @@ namespace Common.UI {
             const int full = 1;
             shrinkProgress = DialogHelperClientScope.FreeDatabase(animationClock);
             Double shrunk = (full - PaneQueueClientScope.FreeDatabase(ref shrinkProgress)) * (from - to) + to;
-            var shrinkTarget = SortProcess;
-            // The result is Star when the check on SortProcess passes and Pixel otherwise. The
+            var shrinkTarget = To;
+            // The result is Star when the check on To passes and Pixel otherwise. The
             // start length's unit is never consulted.
             return new GridLength(shrunk, GroupTreeClientScope.FreeDatabase(ref shrinkTarget) ? GridUnitType.Star : GridUnitType.Pixel);
          }
          growProgress = DialogHelperClientScope.FreeDatabase(animationClock);
          Double grown = PaneQueueClientScope.FreeDatabase(ref growProgress) * (to - from) + from;
-         var growTarget = SortProcess;
+         var growTarget = To;
          return new GridLength(grown, GroupTreeClientScope.FreeDatabase(ref growTarget) ? GridUnitType.Star : GridUnitType.Pixel);
       }
    }
