@@ -4,7 +4,7 @@ namespace Common.UI
 {
 	/// <summary>
 	/// View model for naming a saved parameter set. Errors for both fields go through the inherited
-	/// versionList.
+	/// Validator.
 	/// </summary>
 	internal sealed class CreateParametersSetViewModel : BaseModalWindowVM
 	{
@@ -56,14 +56,14 @@ namespace Common.UI
 					// The message embeds the current length, so the previous text has to be
 					// removed before it is rebuilt. Otherwise stale messages would pile up under
 					// the same key.
-					versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError);
+					Validator.RemoveError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError);
 					OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21204));
 					commentLengthError = NetworkInvokerClientScope.FreeDatabase(Resources.Dialogs_CreateParametersSet_Error_CommentLength, (object)DiskInfoFunctionType.FreeDatabase(Comment));
-					versionList.AddError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError, (string)null);
+					Validator.AddError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError, (string)null);
 				}
 				else
 				{
-					versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError);
+					Validator.RemoveError(ControlOptionsClientScope.FreeDatabase(21204), (object)commentLengthError);
 				}
 				OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21204));
 			}
@@ -81,24 +81,24 @@ namespace Common.UI
 		{
 			if (WindowStackFunctionType.FreeDatabase(Name))
 			{
-				versionList.AddError(ControlOptionsClientScope.FreeDatabase(21195), (object)Resources.Dialogs_CreateParametersSet_Error_NameLength, (string)null);
+				Validator.AddError(ControlOptionsClientScope.FreeDatabase(21195), (object)Resources.Dialogs_CreateParametersSet_Error_NameLength, (string)null);
 			}
 			else
 			{
-				versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)Resources.Dialogs_CreateParametersSet_Error_NameLength);
+				Validator.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)Resources.Dialogs_CreateParametersSet_Error_NameLength);
 			}
 			// The limit is 32: a length of 33 adds the error and 32 does not. This error is kept
 			// separately from the fixed error added above.
 			if (!WindowStackFunctionType.FreeDatabase(Name) && DiskInfoFunctionType.FreeDatabase(Name) > 32)
 			{
-				versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError);
+				Validator.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError);
 				OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21195));
 				nameLengthError = NetworkInvokerClientScope.FreeDatabase(Resources.Dialogs_CreateParametersSet_Error_MaxNameLength, (object)DiskInfoFunctionType.FreeDatabase(Name));
-				versionList.AddError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError, (string)null);
+				Validator.AddError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError, (string)null);
 			}
 			else
 			{
-				versionList.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError);
+				Validator.RemoveError(ControlOptionsClientScope.FreeDatabase(21195), (object)nameLengthError);
 			}
 			OnErrorsChanged(ControlOptionsClientScope.FreeDatabase(21195));
 		}

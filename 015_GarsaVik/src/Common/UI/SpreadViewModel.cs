@@ -49,9 +49,9 @@ namespace Common.UI
                 // The range is inclusive: 0 and 1000 pass, while -1 and 1001 record the
                 // out-of-range error.
                 if (spread < 0 || spread > 1000)
-                    versionList.AddError("Spread", error, "Spread");
+                    Validator.AddError("Spread", error, "Spread");
                 else
-                    versionList.RemoveError("Spread", error);
+                    Validator.RemoveError("Spread", error);
                 OnErrorsChanged("Spread");
                 OnPropertyChanged("CanApply"); // updates CanApply
             }
@@ -121,9 +121,9 @@ namespace Common.UI
                 // be in range, and with no mode selected nothing can be applied.
                 return
                     (
-                        (IsDynamic && !versionList.GroupHasErrors("Spread")) ||
+                        (IsDynamic && !Validator.GroupHasErrors("Spread")) ||
                         IsReal ||
-                        (IsFixed && !versionList.GroupHasErrors("Spread"))
+                        (IsFixed && !Validator.GroupHasErrors("Spread"))
                     );
             }
         }
