@@ -20,8 +20,6 @@ namespace Common.UI
         /// The names the view models deriving from this one use for Validator, OnErrorsChanged and
         /// OnPropertyChanged.
         /// </summary>
-        protected NotifyDataErrorInfoHelper versionList => Validator;
-
         protected NotifyDataErrorInfoHelper errors => Validator;
 
         protected void RaiseErrorsChanged(string propertyName) => OnErrorsChanged(propertyName);
