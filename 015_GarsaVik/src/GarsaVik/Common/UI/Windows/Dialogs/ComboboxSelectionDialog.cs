@@ -54,7 +54,7 @@ namespace GarsaVik.Common.UI.Windows.Dialogs
 		Tuple<int, string, object> global::Common.UI.OutlineProviderClientScope.IncreaseQueue { get { return SelectedItem; } set { SelectedItem = value; } }
 		string global::Common.UI.OutlineProviderClientScope.ListReference { get { return OkButtonText; } set { OkButtonText = value; } }
 		string global::Common.UI.OutlineProviderClientScope.DisconnectFunction { get { return CancelButtonText; } set { CancelButtonText = value; } }
-		bool? global::Common.UI.OutlineProviderClientScope.OpenQueue(string title, string previousOutput) { return Open(title, previousOutput); }
+		bool? global::Common.UI.OutlineProviderClientScope.OpenQueue(string title, string msg) { return Open(title, msg); }
 		#endregion
 	}
 }
