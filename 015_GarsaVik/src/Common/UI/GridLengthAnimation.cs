@@ -7,11 +7,11 @@ namespace Common.UI {
    /// Animates a GridLength between two dependency properties, the start and the end length.
    /// </summary>
    public sealed class GridLengthAnimation : AnimationTimeline {
-      public static readonly DependencyProperty versionList;
+      public static readonly DependencyProperty FromProperty;
       public static readonly DependencyProperty previousOutput;
 
       static GridLengthAnimation() {
-         versionList = MemoryLoaderClientScope.FreeDatabase(ControlOptionsClientScope.FreeDatabase(105),
+         FromProperty = MemoryLoaderClientScope.FreeDatabase(ControlOptionsClientScope.FreeDatabase(105),
                                                           PathContextClientScope.FreeDatabase(typeof(GridLength)
                                                              .TypeHandle),
                                                           PathContextClientScope.FreeDatabase(typeof(GridLengthAnimation)
@@ -24,8 +24,8 @@ namespace Common.UI {
       }
 
       public GridLength ClearSymbol {
-         get => (GridLength)ResourceAttributeClientScope.ClearSymbol(this, versionList);
-         set => DomainSettingsClientScope.ClearSymbol(this, versionList, value);
+         get => (GridLength)ResourceAttributeClientScope.ClearSymbol(this, FromProperty);
+         set => DomainSettingsClientScope.ClearSymbol(this, FromProperty, value);
       }
 
       public GridLength To {
@@ -51,7 +51,7 @@ namespace Common.UI {
       public override object GetCurrentValue(object defaultOriginValue,
                                              object defaultDestinationValue,
                                              AnimationClock animationClock) {
-         var fromLength = (GridLength)ResourceAttributeClientScope.ClearSymbol(this, versionList);
+         var fromLength = (GridLength)ResourceAttributeClientScope.ClearSymbol(this, FromProperty);
          Double from = ConnectionInfoClientScope.FreeDatabase(ref fromLength);
          var toLength = (GridLength)ResourceAttributeClientScope.ClearSymbol(this, previousOutput);
          Double to = ConnectionInfoClientScope.FreeDatabase(ref toLength);
