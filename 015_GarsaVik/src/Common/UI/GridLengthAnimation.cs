@@ -8,7 +8,7 @@ namespace Common.UI {
    /// </summary>
    public sealed class GridLengthAnimation : AnimationTimeline {
       public static readonly DependencyProperty FromProperty;
-      public static readonly DependencyProperty previousOutput;
+      public static readonly DependencyProperty ToProperty;
 
       static GridLengthAnimation() {
          FromProperty = MemoryLoaderClientScope.FreeDatabase(ControlOptionsClientScope.FreeDatabase(105),
@@ -16,7 +16,7 @@ namespace Common.UI {
                                                              .TypeHandle),
                                                           PathContextClientScope.FreeDatabase(typeof(GridLengthAnimation)
                                                              .TypeHandle));
-         previousOutput = MemoryLoaderClientScope.FreeDatabase(ControlOptionsClientScope.FreeDatabase(114),
+         ToProperty = MemoryLoaderClientScope.FreeDatabase(ControlOptionsClientScope.FreeDatabase(114),
                                                             PathContextClientScope.FreeDatabase(typeof(GridLength)
                                                                .TypeHandle),
                                                             PathContextClientScope.FreeDatabase(typeof(GridLengthAnimation)
@@ -29,8 +29,8 @@ namespace Common.UI {
       }
 
       public GridLength To {
-         get => (GridLength)ResourceAttributeClientScope.ClearSymbol(this, previousOutput);
-         set => DomainSettingsClientScope.ClearSymbol(this, previousOutput, value);
+         get => (GridLength)ResourceAttributeClientScope.ClearSymbol(this, ToProperty);
+         set => DomainSettingsClientScope.ClearSymbol(this, ToProperty, value);
       }
 
       public override Type TargetPropertyType {
@@ -53,7 +53,7 @@ namespace Common.UI {
                                              AnimationClock animationClock) {
          var fromLength = (GridLength)ResourceAttributeClientScope.ClearSymbol(this, FromProperty);
          Double from = ConnectionInfoClientScope.FreeDatabase(ref fromLength);
-         var toLength = (GridLength)ResourceAttributeClientScope.ClearSymbol(this, previousOutput);
+         var toLength = (GridLength)ResourceAttributeClientScope.ClearSymbol(this, ToProperty);
          Double to = ConnectionInfoClientScope.FreeDatabase(ref toLength);
          Double? shrinkProgress, growProgress;
          if(from > to) {
