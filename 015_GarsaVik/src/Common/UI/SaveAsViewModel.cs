@@ -219,8 +219,8 @@ namespace Common.UI
                 {
                     dialog = new OverwriteConfirmationDialog(fileInfo.Name, fileInfo.Length, fileInfo.CreationTimeUtc);
                 }
-                var queueBase = dialog.OpenQueue();
-                if (queueBase != null && (bool)queueBase)
+                var overwrite = dialog.OpenQueue();
+                if (overwrite != null && (bool)overwrite)
                 {
                     try
                     {
