@@ -11,14 +11,14 @@ namespace Common.UI
 		/// <summary>
 		/// Leaves ForceFullStates false.
 		/// </summary>
-		public MenuItemManagerClientScope([ComponentLayoutClientScope]string versionList)
-			: this(versionList, false)
+		public MenuItemManagerClientScope([ComponentLayoutClientScope]string contract)
+			: this(contract, false)
 		{
 		}
 
-		public MenuItemManagerClientScope([ComponentLayoutClientScope]string versionList, bool previousOutput)
+		public MenuItemManagerClientScope([ComponentLayoutClientScope]string contract, bool previousOutput)
 		{
-			FDT = versionList;
+			FDT = contract;
 			// ForceFullStates comes from previousOutput; the setters are private, so both values
 			// are fixed once the attribute is built.
 			ForceFullStates = previousOutput;
