@@ -16,12 +16,12 @@ namespace Common.UI
 		{
 		}
 
-		public MenuItemManagerClientScope([ComponentLayoutClientScope]string contract, bool previousOutput)
+		public MenuItemManagerClientScope([ComponentLayoutClientScope]string contract, bool forceFullStates)
 		{
 			FDT = contract;
-			// ForceFullStates comes from previousOutput; the setters are private, so both values
+			// ForceFullStates comes from forceFullStates; the setters are private, so both values
 			// are fixed once the attribute is built.
-			ForceFullStates = previousOutput;
+			ForceFullStates = forceFullStates;
 		}
 
 		public string FDT
