@@ -18,13 +18,13 @@ namespace Common.UI
 
 		public MenuItemManagerClientScope([ComponentLayoutClientScope]string contract, bool forceFullStates)
 		{
-			FDT = contract;
+			Contract = contract;
 			// ForceFullStates comes from forceFullStates; the setters are private, so both values
 			// are fixed once the attribute is built.
 			ForceFullStates = forceFullStates;
 		}
 
-		public string FDT
+		public string Contract
 		{
 			get;
 			private set;
