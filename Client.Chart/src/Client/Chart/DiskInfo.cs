@@ -21,7 +21,7 @@ namespace Client.Chart
             Required = required;
         }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public bool Required { get; private set; }
 
         #region object

@@ -17,7 +17,7 @@ namespace Client.Chart
             ParameterName = parameterName;
         }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public string ParameterName { get; private set; }
     }
 }

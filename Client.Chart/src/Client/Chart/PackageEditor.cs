@@ -12,13 +12,13 @@ namespace Client.Chart
     {
         public PackageEditor() { }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public PackageEditor([PackageEditor] string basePath)
         {
             BasePath = basePath;
         }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public string BasePath { get; private set; }
     }
 }

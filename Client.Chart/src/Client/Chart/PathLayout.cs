@@ -12,7 +12,7 @@ namespace Client.Chart
         /// <summary>
         /// Uses the Default value of both flag sets.
         /// </summary>
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public PathLayout()
             : this(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.Default)
         {
@@ -22,20 +22,20 @@ namespace Client.Chart
         /// All other constructors chain here, so the two properties are assigned only in this one
         /// place.
         /// </summary>
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public PathLayout(ImplicitUseKindFlags useKindFlags, ImplicitUseTargetFlags targetFlags)
         {
             UseKindFlags = useKindFlags;
             TargetFlags = targetFlags;
         }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public PathLayout(ImplicitUseKindFlags useKindFlags)
             : this(useKindFlags, ImplicitUseTargetFlags.Default)
         {
         }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public PathLayout(ImplicitUseTargetFlags targetFlags)
             : this(ImplicitUseKindFlags.Default, targetFlags)
         {
@@ -44,9 +44,9 @@ namespace Client.Chart
         /// <summary>
         /// Fixed at construction, because the setter is private.
         /// </summary>
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public ImplicitUseKindFlags UseKindFlags { get; private set; }
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public ImplicitUseTargetFlags TargetFlags { get; private set; }
     }
 }

@@ -17,7 +17,7 @@ namespace Client.Chart
             AnonymousProperty = formatString;
         }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public string AnonymousProperty { get; private set; }
     }
 }

@@ -10,7 +10,7 @@ namespace Client.Chart
     [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class ReferenceType : PackageEditor
     {
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public ReferenceType() { }
 
         public ReferenceType(string basePath)
@@ -21,7 +21,7 @@ namespace Client.Chart
         /// <summary>
         /// Hides nothing in the base class and holds only the value passed in.
         /// </summary>
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public string AnonymousProperty { get; private set; }
     }
 }

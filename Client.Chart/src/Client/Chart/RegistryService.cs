@@ -15,7 +15,7 @@ namespace Client.Chart
             // Stored as given, so it stays null when the parameterless constructor is used.
             AnonymousProperty = formatString;
         }
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public string AnonymousProperty { get; private set; }
 
     }

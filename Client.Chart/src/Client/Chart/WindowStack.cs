@@ -18,7 +18,7 @@ namespace Client.Chart
         /// <summary>
         /// Gets the name of the format parameter.
         /// </summary>
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public string FormatParameterName { get; private set; }
     }
 }

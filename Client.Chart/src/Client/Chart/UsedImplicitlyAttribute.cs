@@ -8,37 +8,37 @@ namespace Client.Chart
     /// flag it is not given.
     /// </summary>
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
-    public sealed class VectorCollection : Attribute
+    public sealed class UsedImplicitlyAttribute : Attribute
     {
-        [VectorCollection]
-        public VectorCollection()
+        [UsedImplicitlyAttribute]
+        public UsedImplicitlyAttribute()
             : this(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.Default)
         {
         }
 
-        [VectorCollection]
-        public VectorCollection(ImplicitUseKindFlags useKindFlags, ImplicitUseTargetFlags targetFlags)
+        [UsedImplicitlyAttribute]
+        public UsedImplicitlyAttribute(ImplicitUseKindFlags useKindFlags, ImplicitUseTargetFlags targetFlags)
         {
             UseKindFlags = useKindFlags;
             TargetFlags = targetFlags;
         }
 
-        [VectorCollection]
-        public VectorCollection(ImplicitUseKindFlags useKindFlags)
+        [UsedImplicitlyAttribute]
+        public UsedImplicitlyAttribute(ImplicitUseKindFlags useKindFlags)
             : this(useKindFlags, ImplicitUseTargetFlags.Default)
         {
         }
 
-        [VectorCollection]
-        public VectorCollection(ImplicitUseTargetFlags targetFlags)
+        [UsedImplicitlyAttribute]
+        public UsedImplicitlyAttribute(ImplicitUseTargetFlags targetFlags)
             : this(ImplicitUseKindFlags.Default, targetFlags)
         {
         }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public ImplicitUseKindFlags UseKindFlags { get; private set; }
 
-        [VectorCollection]
+        [UsedImplicitlyAttribute]
         public ImplicitUseTargetFlags TargetFlags { get; private set; }
     }
 }
