@@ -3,9 +3,9 @@ using System;
 namespace Client.Chart
 {
     /// <summary>
-    /// Marked with PathLayout using both default flag sets.
+    /// Marked with MeansImplicitUseAttribute using both default flag sets.
     /// </summary>
-    [PathLayout]
+    [MeansImplicitUseAttribute]
     public sealed class PcitureEditor : Attribute
     {
         /// <summary>

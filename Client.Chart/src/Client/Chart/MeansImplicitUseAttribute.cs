@@ -7,13 +7,13 @@ namespace Client.Chart
     /// Applies to classes only, once per class, and derived classes inherit it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
-    public sealed class PathLayout : Attribute
+    public sealed class MeansImplicitUseAttribute : Attribute
     {
         /// <summary>
         /// Uses the Default value of both flag sets.
         /// </summary>
         [UsedImplicitlyAttribute]
-        public PathLayout()
+        public MeansImplicitUseAttribute()
             : this(ImplicitUseKindFlags.Default, ImplicitUseTargetFlags.Default)
         {
         }
@@ -23,20 +23,20 @@ namespace Client.Chart
         /// place.
         /// </summary>
         [UsedImplicitlyAttribute]
-        public PathLayout(ImplicitUseKindFlags useKindFlags, ImplicitUseTargetFlags targetFlags)
+        public MeansImplicitUseAttribute(ImplicitUseKindFlags useKindFlags, ImplicitUseTargetFlags targetFlags)
         {
             UseKindFlags = useKindFlags;
             TargetFlags = targetFlags;
         }
 
         [UsedImplicitlyAttribute]
-        public PathLayout(ImplicitUseKindFlags useKindFlags)
+        public MeansImplicitUseAttribute(ImplicitUseKindFlags useKindFlags)
             : this(useKindFlags, ImplicitUseTargetFlags.Default)
         {
         }
 
         [UsedImplicitlyAttribute]
-        public PathLayout(ImplicitUseTargetFlags targetFlags)
+        public MeansImplicitUseAttribute(ImplicitUseTargetFlags targetFlags)
             : this(ImplicitUseKindFlags.Default, targetFlags)
         {
         }
