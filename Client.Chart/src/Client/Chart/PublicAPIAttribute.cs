@@ -6,15 +6,15 @@ namespace Client.Chart
     /// Marked with MeansImplicitUseAttribute using both default flag sets.
     /// </summary>
     [MeansImplicitUseAttribute]
-    public sealed class PcitureEditor : Attribute
+    public sealed class PublicAPIAttribute : Attribute
     {
         /// <summary>
         /// Takes no arguments and keeps nothing.
         /// </summary>
-        public PcitureEditor() { }
+        public PublicAPIAttribute() { }
         /// <summary>
         /// The format string is accepted but never stored.
         /// </summary>
-        public PcitureEditor(string formatString) { }
+        public PublicAPIAttribute(string formatString) { }
     }
 }
