@@ -8,9 +8,9 @@ namespace Client.Chart
     [AttributeUsage(
         AttributeTargets.Constructor | AttributeTargets.Method,
         AllowMultiple = false, Inherited = true)]
-    public sealed class WindowStack : Attribute
+    public sealed class StringFormatMethodAttribute : Attribute
     {
-        public WindowStack(string formatParameterName)
+        public StringFormatMethodAttribute(string formatParameterName)
         {
             FormatParameterName = formatParameterName;
         }
