@@ -231,7 +231,7 @@ namespace Client.UIX
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        [MenuLayout]
+        [global::Client.Chart.MenuLayout]
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChangedEventHandler handler = PropertyChanged;
