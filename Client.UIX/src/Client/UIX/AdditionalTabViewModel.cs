@@ -231,7 +231,7 @@ namespace Client.UIX
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        [global::Client.Chart.MenuLayout]
+        [global::Client.Chart.NotifyPropertyChangedInvocatorAttribute]
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChangedEventHandler handler = PropertyChanged;

@@ -440,7 +440,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        [global::Client.Chart.MenuLayout]
+        [global::Client.Chart.NotifyPropertyChangedInvocatorAttribute]
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChangedEventHandler handler = PropertyChanged;

@@ -154,7 +154,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.Model
         /// Raises the <see cref="PropertyChanged"/> event.
         /// </summary>
         /// <param name="propertyName">The name of the property that was changed.</param>
-        [MenuLayout]
+        [NotifyPropertyChangedInvocatorAttribute]
         protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             var handler = PropertyChanged;

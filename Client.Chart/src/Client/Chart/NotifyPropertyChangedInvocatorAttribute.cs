@@ -6,13 +6,13 @@ namespace Client.Chart
     /// Marks a method and can name one of its parameters.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
-    public sealed class MenuLayout : Attribute
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
     {
-        public MenuLayout()
+        public NotifyPropertyChangedInvocatorAttribute()
         {
         }
 
-        public MenuLayout(string parameterName)
+        public NotifyPropertyChangedInvocatorAttribute(string parameterName)
         {
             ParameterName = parameterName;
         }
