@@ -8,15 +8,15 @@ namespace Client.Chart
     /// </summary>
     [AttributeUsage(
         AttributeTargets.All, AllowMultiple = false, Inherited = true)]
-    public sealed class DiskInfo : Attribute
+    public sealed class LocalizationRequiredAttribute : Attribute
     {
         // ReSharper disable once MemberCanBePrivate.Global
         
-        public DiskInfo() : this(true)
+        public LocalizationRequiredAttribute() : this(true)
         {
         }
 
-        public DiskInfo(bool required)
+        public LocalizationRequiredAttribute(bool required)
         {
             Required = required;
         }
@@ -31,7 +31,7 @@ namespace Client.Chart
         /// </summary>
         public override bool Equals(object obj)
         {
-            var other = obj as DiskInfo;
+            var other = obj as LocalizationRequiredAttribute;
             if (other == null) return false;
 
             return other.Required == this.Required;
