@@ -8,9 +8,9 @@ namespace Client.Chart
     [AttributeUsage(
         AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface,
         AllowMultiple = false, Inherited = true)]
-    public sealed class TemplateResolver : Attribute
+    public sealed class CannotApplyEqualityOperatorAttribute : Attribute
     {
-        public TemplateResolver()
+        public CannotApplyEqualityOperatorAttribute()
         {
         }
     }
