@@ -7,10 +7,10 @@ namespace Client.Chart
     /// to itself with Attribute.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
-    [ProjectResolver(typeof(Attribute))]
-    public sealed class ProjectResolver : Attribute
+    [BaseTypeRequiredAttribute(typeof(Attribute))]
+    public sealed class BaseTypeRequiredAttribute : Attribute
     {
-        public ProjectResolver(Type baseType)
+        public BaseTypeRequiredAttribute(Type baseType)
         {
             BaseTypes = new Type[] { baseType };
         }
