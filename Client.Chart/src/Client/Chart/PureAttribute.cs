@@ -6,5 +6,5 @@ namespace Client.Chart
     /// Applies to methods only, and derived members inherit it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method, Inherited = true)]
-    public sealed class ContextContext : Attribute { }
+    public sealed class PureAttribute : Attribute { }
 }
