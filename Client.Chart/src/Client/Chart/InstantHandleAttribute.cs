@@ -6,5 +6,5 @@ namespace Client.Chart
     /// Applies to parameters only, and derived members inherit it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter, Inherited = true)]
-    public sealed class ControlDictionary : Attribute { }
+    public sealed class InstantHandleAttribute : Attribute { }
 }
