@@ -5,11 +5,11 @@ namespace Client.Chart
     /// Marker attribute for parameters. It carries no data.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
-    public sealed class XmlFileStack : Attribute
+    public sealed class InvokerParameterNameAttribute : Attribute
     {
         // ReSharper disable once MemberCanBePrivate.Global
 
-        public XmlFileStack()
+        public InvokerParameterNameAttribute()
         {
         }
 
