@@ -6,5 +6,5 @@ namespace Client.Chart
     /// Inherits BasePath, which stays null because only the parameterless base constructor runs.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
-    public sealed class MemoryService : PackageEditor { }
+    public sealed class MemoryService : PathReferenceAttribute { }
 }

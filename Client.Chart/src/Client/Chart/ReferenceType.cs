@@ -8,7 +8,7 @@ namespace Client.Chart
     /// Applies to parameters only.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
-    public sealed class ReferenceType : PackageEditor
+    public sealed class ReferenceType : PathReferenceAttribute
     {
         [UsedImplicitlyAttribute]
         public ReferenceType() { }

@@ -8,12 +8,12 @@ namespace Client.Chart
     /// derive from it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
-    public class PackageEditor : Attribute
+    public class PathReferenceAttribute : Attribute
     {
-        public PackageEditor() { }
+        public PathReferenceAttribute() { }
 
         [UsedImplicitlyAttribute]
-        public PackageEditor([PackageEditor] string basePath)
+        public PathReferenceAttribute([PathReferenceAttribute] string basePath)
         {
             BasePath = basePath;
         }
