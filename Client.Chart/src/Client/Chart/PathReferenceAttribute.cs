@@ -4,7 +4,7 @@ using GarsaVik.Client.Chart.Annotations;
 namespace Client.Chart
 {
     /// <summary>
-    /// Applies to parameters. It is not sealed, so ReferenceType, NetworkSite and MemoryService
+    /// Applies to parameters. It is not sealed, so AspMvcAreaAttribute, NetworkSite and MemoryService
     /// derive from it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]

@@ -8,12 +8,12 @@ namespace Client.Chart
     /// Applies to parameters only.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
-    public sealed class ReferenceType : PathReferenceAttribute
+    public sealed class AspMvcAreaAttribute : PathReferenceAttribute
     {
         [UsedImplicitlyAttribute]
-        public ReferenceType() { }
+        public AspMvcAreaAttribute() { }
 
-        public ReferenceType(string basePath)
+        public AspMvcAreaAttribute(string basePath)
         {
             AnonymousProperty = basePath;
         }
