@@ -6,5 +6,5 @@ namespace Client.Chart
     /// Applies to classes and methods.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
-    public sealed class OptionsProvider : Attribute { }
+    public sealed class AspMvcSupressViewErrorAttribute : Attribute { }
 }
