@@ -6,5 +6,5 @@ namespace Client.Chart
     /// Applies to properties and parameters.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
-    public sealed class DomainDesigner : Attribute { }
+    public sealed class AspMvcActionSelectorAttribute : Attribute { }
 }
