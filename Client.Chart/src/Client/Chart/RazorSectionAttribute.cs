@@ -6,5 +6,5 @@ namespace Client.Chart
     /// Applies to methods and parameters, and derived members inherit it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter, Inherited = true)]
-    public sealed class XmlFileResolver : Attribute { }
+    public sealed class RazorSectionAttribute : Attribute { }
 }
