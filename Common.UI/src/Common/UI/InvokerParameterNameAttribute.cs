@@ -6,7 +6,7 @@ namespace Common.UI {
       global::System.AttributeTargets.Parameter,
       AllowMultiple = false,
       Inherited = true)]
-   public sealed class BuilderContextClientScope : global::System.Attribute {
-      public BuilderContextClientScope() { }
+   public sealed class InvokerParameterNameAttribute : global::System.Attribute {
+      public InvokerParameterNameAttribute() { }
    }
 }
