@@ -5,7 +5,7 @@ namespace Common.UI {
    /// Marker for classes, structs and interfaces. It carries no data.
    /// </summary>
    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface, AllowMultiple = false, Inherited = true)]
-   public sealed class DockingPaneTreeClientScope : Attribute {
-      public DockingPaneTreeClientScope() { }
+   public sealed class CannotApplyEqualityOperatorAttribute : Attribute {
+      public CannotApplyEqualityOperatorAttribute() { }
    }
 }
