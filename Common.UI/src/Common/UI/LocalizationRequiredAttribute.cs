@@ -5,10 +5,10 @@ namespace Common.UI {
    /// Equality compares only Required. The parameterless constructor sets Required to true.
    /// </summary>
    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
-   public sealed class EditorCollectionClientScope : Attribute {
-      public EditorCollectionClientScope() : this(true) { }
+   public sealed class LocalizationRequiredAttribute : Attribute {
+      public LocalizationRequiredAttribute() : this(true) { }
 
-      public EditorCollectionClientScope(bool required) {
+      public LocalizationRequiredAttribute(bool required) {
          Required=required;
       }
 
@@ -19,7 +19,7 @@ namespace Common.UI {
       }
 
       public override bool Equals(Object obj) {
-         var other = obj as EditorCollectionClientScope;
+         var other = obj as LocalizationRequiredAttribute;
          if(other != null) {
             return other.Required == Required;
          }
