@@ -6,17 +6,17 @@ namespace Common.UI
 	/// Задает версии, которые будут встроены в форму
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true, Inherited = true)]
-	public sealed class MenuItemManagerClientScope : Attribute
+	public sealed class ContractAnnotationAttribute : Attribute
 	{
 		/// <summary>
 		/// Leaves ForceFullStates false.
 		/// </summary>
-		public MenuItemManagerClientScope([ComponentLayoutClientScope]string contract)
+		public ContractAnnotationAttribute([ComponentLayoutClientScope]string contract)
 			: this(contract, false)
 		{
 		}
 
-		public MenuItemManagerClientScope([ComponentLayoutClientScope]string contract, bool forceFullStates)
+		public ContractAnnotationAttribute([ComponentLayoutClientScope]string contract, bool forceFullStates)
 		{
 			Contract = contract;
 			// ForceFullStates comes from forceFullStates; the setters are private, so both values
