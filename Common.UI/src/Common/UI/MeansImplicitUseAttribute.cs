@@ -10,9 +10,9 @@ namespace Common.UI
     /// Marks an attribute class whose use means the marked code is used implicitly.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
-    public sealed class ProcessProviderClientScope : Attribute
+    public sealed class MeansImplicitUseAttribute : Attribute
     {
-        public ProcessProviderClientScope()
+        public MeansImplicitUseAttribute()
         {
         }
     }
@@ -45,7 +45,7 @@ namespace Common.UI
     /// Without AttributeUsage this may target anything, once per target, and is inherited. The
     /// string argument is discarded, so both constructors give identical instances.
     /// </summary>
-    [ProcessProviderClientScope]
+    [MeansImplicitUseAttribute]
     public sealed class MemoryProviderClientScope : Attribute
     {
         /// <summary>
