@@ -21,15 +21,15 @@ namespace Common.UI
     /// The attribute is applied to itself with typeof(Attribute). AllowMultiple lets a class carry
     /// several instances, and Inherited passes them to derived classes.
     /// </summary>
-    [StreamFactoryClientScope(typeof(Attribute))]
+    [BaseTypeRequiredAttribute(typeof(Attribute))]
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
-    public sealed class StreamFactoryClientScope : Attribute
+    public sealed class BaseTypeRequiredAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="versionList"></param>
-        public StreamFactoryClientScope(Type versionList)
+        public BaseTypeRequiredAttribute(Type versionList)
         {
             // This is always a one-element array. A null argument gives an array holding a single
             // null.
