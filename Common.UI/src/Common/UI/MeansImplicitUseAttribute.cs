@@ -46,19 +46,19 @@ namespace Common.UI
     /// string argument is discarded, so both constructors give identical instances.
     /// </summary>
     [MeansImplicitUseAttribute]
-    public sealed class MemoryProviderClientScope : Attribute
+    public sealed class PublicAPIAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public MemoryProviderClientScope()
+        public PublicAPIAttribute()
         {
         }
         /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="versionList"></param>
-        public MemoryProviderClientScope(string versionList)
+        public PublicAPIAttribute(string versionList)
         {
         }
     }
