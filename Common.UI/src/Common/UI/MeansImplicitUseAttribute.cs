@@ -68,12 +68,12 @@ namespace Common.UI
     /// carry only one instance.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter, Inherited = true)]
-    public sealed class DockingPaneStreamClientScope : Attribute
+    public sealed class InstantHandleAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public DockingPaneStreamClientScope()
+        public InstantHandleAttribute()
         {
         }           
     }
