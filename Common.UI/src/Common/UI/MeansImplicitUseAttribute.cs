@@ -79,12 +79,12 @@ namespace Common.UI
     }
 
     [AttributeUsage(AttributeTargets.Method, Inherited = true)]
-    public sealed class RegistryManagerClientScope : Attribute
+    public sealed class PureAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public RegistryManagerClientScope()
+        public PureAttribute()
         {
         }
     }
