@@ -258,12 +258,12 @@ namespace Common.UI
     }
 
     [AttributeUsage(AttributeTargets.Parameter)]
-    public class AddinScopeClientScope : Attribute
+    public class PathReferenceAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public AddinScopeClientScope()
+        public PathReferenceAttribute()
         {
         }
         /// <summary>
@@ -271,7 +271,7 @@ namespace Common.UI
         /// </summary>
         /// <param name="versionList"></param>
         [UsedImplicitlyAttribute]
-        public AddinScopeClientScope([AddinScopeClientScope]string versionList)
+        public PathReferenceAttribute([PathReferenceAttribute]string versionList)
         {
             // The path is stored as given, including null. The parameterless constructor leaves it
             // null.
@@ -584,7 +584,7 @@ namespace Common.UI
     /// AnonymousProperty instead.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
-    public sealed class DialogManagerClientScope : AddinScopeClientScope
+    public sealed class DialogManagerClientScope : PathReferenceAttribute
     {
         /// <summary>
         /// 构造函数
@@ -659,7 +659,7 @@ namespace Common.UI
     /// Only the parameterless constructor exists, so the inherited BasePath is always null.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
-    public sealed class StoreDesignerClientScope : AddinScopeClientScope
+    public sealed class StoreDesignerClientScope : PathReferenceAttribute
     {
         /// <summary>
         /// 构造函数
@@ -706,7 +706,7 @@ namespace Common.UI
     /// Only the parameterless constructor exists, so the inherited BasePath is always null.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
-    public sealed class FormTableClientScope : AddinScopeClientScope
+    public sealed class FormTableClientScope : PathReferenceAttribute
     {
         /// <summary>
         /// 构造函数
