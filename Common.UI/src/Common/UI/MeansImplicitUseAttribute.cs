@@ -584,20 +584,20 @@ namespace Common.UI
     /// AnonymousProperty instead.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
-    public sealed class DialogManagerClientScope : PathReferenceAttribute
+    public sealed class AspMvcAreaAttribute : PathReferenceAttribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
         [UsedImplicitlyAttribute]
-        public DialogManagerClientScope()
+        public AspMvcAreaAttribute()
         {
         }
         /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="versionList"></param>
-        public DialogManagerClientScope(string versionList)
+        public AspMvcAreaAttribute(string versionList)
         {
             AnonymousProperty = versionList;
         }
