@@ -670,12 +670,12 @@ namespace Common.UI
     }
 
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
-    public sealed class VectorClientScope : Attribute
+    public sealed class AspMvcSupressViewErrorAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public VectorClientScope()
+        public AspMvcSupressViewErrorAttribute()
         {
         }
     }
