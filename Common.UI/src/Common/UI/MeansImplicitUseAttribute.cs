@@ -717,12 +717,12 @@ namespace Common.UI
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
-    public sealed class SolutionScopeClientScope : Attribute
+    public sealed class AspMvcActionSelectorAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public SolutionScopeClientScope()
+        public AspMvcActionSelectorAttribute()
         {
         }
     }
