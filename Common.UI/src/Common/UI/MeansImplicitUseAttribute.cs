@@ -728,12 +728,12 @@ namespace Common.UI
     }
 
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter, Inherited = true)]
-    public sealed class BuilderTokenClientScope : Attribute
+    public sealed class RazorSectionAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public BuilderTokenClientScope()
+        public RazorSectionAttribute()
         {
         }
     }
