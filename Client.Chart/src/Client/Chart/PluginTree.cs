@@ -11,10 +11,10 @@ namespace Client.Chart
     {
         public PluginTree() { }
 
-        public PluginTree(string formatString)
+        public PluginTree(string anonymousProperty)
         {
             // Stored as given, so it stays null when the parameterless constructor is used.
-            AnonymousProperty = formatString;
+            AnonymousProperty = anonymousProperty;
         }
 
         [UsedImplicitlyAttribute]

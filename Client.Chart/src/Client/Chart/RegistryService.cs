@@ -10,10 +10,10 @@ namespace Client.Chart
     public sealed class RegistryService : Attribute
     {
         public RegistryService() { }
-        public RegistryService(string formatString)
+        public RegistryService(string anonymousProperty)
         {
             // Stored as given, so it stays null when the parameterless constructor is used.
-            AnonymousProperty = formatString;
+            AnonymousProperty = anonymousProperty;
         }
         [UsedImplicitlyAttribute]
         public string AnonymousProperty { get; private set; }
