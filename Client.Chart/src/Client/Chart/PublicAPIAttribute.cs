@@ -15,6 +15,6 @@ namespace Client.Chart
         /// <summary>
         /// The format string is accepted but never stored.
         /// </summary>
-        public PublicAPIAttribute(string formatString) { }
+        public PublicAPIAttribute(string comment) { }
     }
 }
