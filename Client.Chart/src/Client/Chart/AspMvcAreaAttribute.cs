@@ -13,9 +13,9 @@ namespace Client.Chart
         [UsedImplicitlyAttribute]
         public AspMvcAreaAttribute() { }
 
-        public AspMvcAreaAttribute(string basePath)
+        public AspMvcAreaAttribute(string anonymousProperty)
         {
-            AnonymousProperty = basePath;
+            AnonymousProperty = anonymousProperty;
         }
 
         /// <summary>
