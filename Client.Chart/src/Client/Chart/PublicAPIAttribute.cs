@@ -13,7 +13,7 @@ namespace Client.Chart
         /// </summary>
         public PublicAPIAttribute() { }
         /// <summary>
-        /// The format string is accepted but never stored.
+        /// The comment is accepted but never stored.
         /// </summary>
         public PublicAPIAttribute(string comment) { }
     }
