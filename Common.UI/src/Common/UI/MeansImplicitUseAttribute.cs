@@ -420,19 +420,19 @@ namespace Common.UI
     }
 
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
-    public sealed class ControlEventArgsClientScope: Attribute
+    public sealed class AspMvcActionAttribute: Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public ControlEventArgsClientScope()
+        public AspMvcActionAttribute()
         {
         }
         /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="versionList"></param>
-        public ControlEventArgsClientScope(string versionList)
+        public AspMvcActionAttribute(string versionList)
         {
             // The parameterless constructor leaves this null.
             AnonymousProperty = versionList;
