@@ -609,19 +609,19 @@ namespace Common.UI
     }
 
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
-    public sealed class AssemblyTreeClientScope : Attribute
+    public sealed class AspMvcControllerAttribute : Attribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public AssemblyTreeClientScope()
+        public AspMvcControllerAttribute()
         {
         }
         /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="versionList"></param>
-        public AssemblyTreeClientScope(string versionList)
+        public AspMvcControllerAttribute(string versionList)
         {
             // The parameterless constructor leaves this null.
             AnonymousProperty = versionList;
