@@ -659,12 +659,12 @@ namespace Common.UI
     /// Only the parameterless constructor exists, so the inherited BasePath is always null.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
-    public sealed class StoreDesignerClientScope : PathReferenceAttribute
+    public sealed class AspMvcPartialViewAttribute : PathReferenceAttribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public StoreDesignerClientScope()
+        public AspMvcPartialViewAttribute()
         {
         }
     }
