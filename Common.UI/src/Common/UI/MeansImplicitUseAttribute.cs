@@ -706,12 +706,12 @@ namespace Common.UI
     /// Only the parameterless constructor exists, so the inherited BasePath is always null.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter)]
-    public sealed class FormTableClientScope : PathReferenceAttribute
+    public sealed class AspMvcViewAttribute : PathReferenceAttribute
     {
         /// <summary>
         /// 构造函数
         /// </summary>
-        public FormTableClientScope()
+        public AspMvcViewAttribute()
         {
         }
     }
