@@ -223,7 +223,7 @@ namespace Common.UI
 
             if (IsStopLoss)
             {
-                isInvalid = !Model.VectorLoaderFunctionType.FreeDatabase(Value,
+                isInvalid = !Model.OrderPriceChecks.FreeDatabase(Value,
                     GarsaVik.Model.Trade.ExecutionRuleExtensions.IsMarket(order.ExecutionRule) ? CurrentPrice : order.OpenPrice, order.ExecutionRule, account.TradeAccountType.FreezeLevel, symbol.PricePower);
                 // ECN accounts add a MinStopLoss check, and failing either check makes the value
                 // invalid.
@@ -241,7 +241,7 @@ namespace Common.UI
             }
             else // TakeProfit
             {
-                isInvalid = !Model.VectorLoaderFunctionType.ClearSymbol(Value,
+                isInvalid = !Model.OrderPriceChecks.ClearSymbol(Value,
                     GarsaVik.Model.Trade.ExecutionRuleExtensions.IsMarket(order.ExecutionRule) ? CurrentPrice : order.OpenPrice, order.ExecutionRule, account.TradeAccountType.FreezeLevel, symbol.PricePower);
             }
 

@@ -417,7 +417,7 @@ namespace Common.UI
 			// This starts as invalid. It is cleared only when the price passes the check against
 			// current price and freeze level, is not negative and rounds to a value.
 			bool flag = true;
-			if (Model.VectorLoaderFunctionType.FreeComponent(Value, CurrentPrice, Position.ExecutionRule, account.TradeAccountType.FreezeLevel, instrument.PricePower) && !(Value < 0.0))
+			if (Model.OrderPriceChecks.FreeComponent(Value, CurrentPrice, Position.ExecutionRule, account.TradeAccountType.FreezeLevel, instrument.PricePower) && !(Value < 0.0))
 			{
 				double? roundedValue = Model.Client.MenuEditorFunctionType.FreeComponent(Value, instrument.PricePower, instrument.PriceScale);
 				flag = !ActivatorTreeFunctionType.FreeDatabase(ref roundedValue);
@@ -440,7 +440,7 @@ namespace Common.UI
 			// A stop loss flagged by IsBelowPriceStep skips the distance check.
 			if (!IsBelowPriceStep(StopLoss))
 			{
-				flag = !Model.VectorLoaderFunctionType.FreeDatabase((double)AssistantOptionsClientScope.FreeDatabase(StopLoss), Value, Position.ExecutionRule, account.TradeAccountType.FreezeLevel, instrument.PricePower);
+				flag = !Model.OrderPriceChecks.FreeDatabase((double)AssistantOptionsClientScope.FreeDatabase(StopLoss), Value, Position.ExecutionRule, account.TradeAccountType.FreezeLevel, instrument.PricePower);
 			}
 			if (account.Category == AccountCategory.LimitedRisk)
 			{
@@ -484,7 +484,7 @@ namespace Common.UI
 			bool flag = false;
 			if (!IsBelowPriceStep(TakeProfit))
 			{
-				flag = !Model.VectorLoaderFunctionType.ClearSymbol((double)AssistantOptionsClientScope.FreeDatabase(TakeProfit), Value, Position.ExecutionRule, account.TradeAccountType.FreezeLevel, instrument.PricePower);
+				flag = !Model.OrderPriceChecks.ClearSymbol((double)AssistantOptionsClientScope.FreeDatabase(TakeProfit), Value, Position.ExecutionRule, account.TradeAccountType.FreezeLevel, instrument.PricePower);
 			}
 			if (flag)
 			{

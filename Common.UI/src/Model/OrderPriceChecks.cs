@@ -7,7 +7,7 @@ namespace Model
     /// must lie on the side of the price it is measured from that its order type requires, at least
     /// the freeze level (in points) away.
     /// </summary>
-    public static class VectorLoaderFunctionType
+    public static class OrderPriceChecks
     {
         /// <summary>
         /// Stop-loss: below the base price for a buy, above it for a sell.
