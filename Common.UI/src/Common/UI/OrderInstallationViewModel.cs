@@ -94,7 +94,7 @@ namespace Common.UI
 
             isUpdating = true;
             var basePrice = order.SelectDockingPane() ? CurrentPrice : order.OpenPrice;
-            var roundedValue = MenuEditorFunctionType.FreeComponent(Value, symbol.PricePower, symbol.PriceScale);
+            var roundedValue = OrderPriceRounding.FreeComponent(Value, symbol.PricePower, symbol.PriceScale);
             // When ActivatorTreeFunctionType.FreeDatabase rejects the rounded value, Pips becomes
             // 0 instead of a distance.
             if (!ActivatorTreeFunctionType.FreeDatabase(ref roundedValue))
@@ -250,7 +250,7 @@ namespace Common.UI
                 isInvalid = true;
             else
             {
-                var roundedValue = MenuEditorFunctionType.FreeComponent(Value, symbol.PricePower, symbol.PriceScale);
+                var roundedValue = OrderPriceRounding.FreeComponent(Value, symbol.PricePower, symbol.PriceScale);
                 // When the rounded value is rejected, this replaces the result of the checks
                 // above: invalid for a new level, valid during modification.
                 if (!ActivatorTreeFunctionType.FreeDatabase(ref roundedValue))

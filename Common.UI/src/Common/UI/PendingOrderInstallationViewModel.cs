@@ -387,15 +387,15 @@ namespace Common.UI
 			// instrument's price grid, all equal the position's. Both sides must also have or lack
 			// a value alike, and a mismatch in an earlier comparison skips the later ones.
 			bool unchanged = false;
-			double? newStopLoss = Model.Client.MenuEditorFunctionType.FreeComponent((double)AssistantOptionsClientScope.FreeDatabase(StopLoss), instrument.PricePower, instrument.PriceScale);
+			double? newStopLoss = Model.Client.OrderPriceRounding.FreeComponent((double)AssistantOptionsClientScope.FreeDatabase(StopLoss), instrument.PricePower, instrument.PriceScale);
 			double? positionStopLoss = Position.StopLoss;
 			if ((double)ControlInvokerFunctionType.FreeDatabase(ref newStopLoss) == (double)ControlInvokerFunctionType.FreeDatabase(ref positionStopLoss) && ActivatorTreeFunctionType.FreeDatabase(ref newStopLoss) == ActivatorTreeFunctionType.FreeDatabase(ref positionStopLoss))
 			{
-				double? newTakeProfit = Model.Client.MenuEditorFunctionType.FreeComponent((double)AssistantOptionsClientScope.FreeDatabase(TakeProfit), instrument.PricePower, instrument.PriceScale);
+				double? newTakeProfit = Model.Client.OrderPriceRounding.FreeComponent((double)AssistantOptionsClientScope.FreeDatabase(TakeProfit), instrument.PricePower, instrument.PriceScale);
 				double? positionTakeProfit = Position.TakeProfit;
 				if ((double)ControlInvokerFunctionType.FreeDatabase(ref newTakeProfit) == (double)ControlInvokerFunctionType.FreeDatabase(ref positionTakeProfit) && ActivatorTreeFunctionType.FreeDatabase(ref newTakeProfit) == ActivatorTreeFunctionType.FreeDatabase(ref positionTakeProfit))
 				{
-					double? newValue = Model.Client.MenuEditorFunctionType.FreeComponent(Value, instrument.PricePower, instrument.PriceScale);
+					double? newValue = Model.Client.OrderPriceRounding.FreeComponent(Value, instrument.PricePower, instrument.PriceScale);
 					double openPrice = Position.OpenPrice;
 					unchanged = (double)ControlInvokerFunctionType.FreeDatabase(ref newValue) == openPrice && ActivatorTreeFunctionType.FreeDatabase(ref newValue);
 				}
@@ -419,7 +419,7 @@ namespace Common.UI
 			bool flag = true;
 			if (Model.OrderPriceChecks.FreeComponent(Value, CurrentPrice, Position.ExecutionRule, account.TradeAccountType.FreezeLevel, instrument.PricePower) && !(Value < 0.0))
 			{
-				double? roundedValue = Model.Client.MenuEditorFunctionType.FreeComponent(Value, instrument.PricePower, instrument.PriceScale);
+				double? roundedValue = Model.Client.OrderPriceRounding.FreeComponent(Value, instrument.PricePower, instrument.PriceScale);
 				flag = !ActivatorTreeFunctionType.FreeDatabase(ref roundedValue);
 			}
 			if (flag)

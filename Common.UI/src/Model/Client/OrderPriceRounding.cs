@@ -6,7 +6,7 @@ namespace Model.Client
     /// A price as the order dialogs take it: positive and on the instrument's price step, rounded to
     /// its price scale; otherwise no price.
     /// </summary>
-    public static class MenuEditorFunctionType
+    public static class OrderPriceRounding
     {
         public static double? FreeComponent(double value, double pricePower, int priceScale)
         {
