@@ -588,10 +588,10 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
 
         private void InitializeContext()
         {
-            ProgramManagementContext.AddTradeSystemCommand = new PluginLoaderClientScope<TradeSystemInfo>(AddTradeSystemExecute, null);
+            ProgramManagementContext.AddTradeSystemCommand = new TypedCommand<TradeSystemInfo>(AddTradeSystemExecute, null);
             // The delete command takes a bool that selects the silent path. The tree's delete
             // button shares this same command.
-            ProgramManagementContext.RemoveTradeSystemCommand = new PluginLoaderClientScope<bool>(DeleteExecute, DeleteCanExecute);
+            ProgramManagementContext.RemoveTradeSystemCommand = new TypedCommand<bool>(DeleteExecute, DeleteCanExecute);
             DeleteCommand = ProgramManagementContext.RemoveTradeSystemCommand;
             DoubleClickCommand = ProgramManagementContext.AddToExecutionCommand;
             ProgramManagementContext.DuplicateTradeSystemCommand = new DelegateCommand(DuplicateCommandExecute, DuplicateCommandCanExecute);

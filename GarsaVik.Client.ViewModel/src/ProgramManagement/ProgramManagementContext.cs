@@ -267,7 +267,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
                 // Created lazily on first read; a value assigned through the setter replaces it
                 // and is never recreated.
                 if (_addIndicatorCommand == null)
-                    _addIndicatorCommand = new PluginLoaderClientScope<IndicatorInfo>(AddIndicatorExecute);
+                    _addIndicatorCommand = new TypedCommand<IndicatorInfo>(AddIndicatorExecute);
 
                 return _addIndicatorCommand;
             }

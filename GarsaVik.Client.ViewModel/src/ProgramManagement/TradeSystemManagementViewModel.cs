@@ -173,7 +173,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
             ProgramManagementContext.DuplicateTradeSystemCommand = new DelegateCommand(DuplicateCommandExecute, DuplicateCommandCanExecute);
             // Passing null for CanExecute leaves removal governed only by the command type. The
             // strategy is removed from the list first and then disposed.
-            ProgramManagementContext.RemoveFromExecutionCommand = new PluginLoaderClientScope<TradeSystemExVm>(RemoveFromExecutionExecute, null);
+            ProgramManagementContext.RemoveFromExecutionCommand = new TypedCommand<TradeSystemExVm>(RemoveFromExecutionExecute, null);
             ProgramManagementContext.StartTradeSystemCommand = new DelegateCommand(StartTradeSystemExecute, StartTradeSystemCanExecute);
             // Every add, remove or move in the running list raises the shared collection-changed
             // domain event. The handler is detached in OnDispose.

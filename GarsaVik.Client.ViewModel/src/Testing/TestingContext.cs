@@ -99,8 +99,8 @@ namespace GarsaVik.Client.ViewModel.Testing
 
             StartPauseTestingCommand = new DelegateCommand(StartPauseTestingExecute, StartPauseTestingCanExecute);
             StopTestingCommand = new DelegateCommand(StopTestingExecute, () => IsTesting);
-            AddToSessionCommand = new PluginLoaderClientScope<object>(AddToSessionExecute, p => SelectedInfo != null && !IsTesting);
-            RemoveFromSessionCommand = new PluginLoaderClientScope<object>(p => RemoveFromSessionExecute(), p => CanRemoveFromSession());
+            AddToSessionCommand = new TypedCommand<object>(AddToSessionExecute, p => SelectedInfo != null && !IsTesting);
+            RemoveFromSessionCommand = new TypedCommand<object>(p => RemoveFromSessionExecute(), p => CanRemoveFromSession());
             RecreateSessionCommand = new DelegateCommand(RecreateSessionExecute, () => SelectedEnvironmentVm != null && !IsTesting);
         }
 

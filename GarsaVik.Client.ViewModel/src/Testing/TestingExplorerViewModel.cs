@@ -446,7 +446,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 
         private void InitializeContext()
         {
-            TestingContext.AddProgramCommand = new global::Common.UI.PluginLoaderClientScope<IInstrumentData[]>(AddToTestingExecute);
+            TestingContext.AddProgramCommand = new global::Common.UI.TypedCommand<IInstrumentData[]>(AddToTestingExecute);
             TestingContext.RemoveProgramCommand = new RelayCommand(RemoveProgramExecute, RemoveProgramCanExecute);
             DeleteCommand = TestingContext.RemoveProgramCommand;
             DoubleClickCommand = new RelayCommand(DoubleClickExecute, DoubleClickCanExecute);

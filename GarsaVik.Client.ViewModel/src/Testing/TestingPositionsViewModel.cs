@@ -52,7 +52,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         {
             CloseAllPositionsCommand = new DelegateCommand(CloseAllPositionsCommandExecute,
                                                                   CloseAllPositionsCommandCanExecute);
-            ClosePositionCommand = new PluginLoaderClientScope<PositionViewModel>(ClosePositionCommandExecute,
+            ClosePositionCommand = new TypedCommand<PositionViewModel>(ClosePositionCommandExecute,
                                                                                   (canExecute) =>
                                                                                   _testingContext != null &&
                                                                                   _testingContext.IsTesting);

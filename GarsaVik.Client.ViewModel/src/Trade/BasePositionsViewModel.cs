@@ -284,15 +284,15 @@ namespace GarsaVik.Client.ViewModel.Trade
         }
         public ICommand DragStopLossCompletedCommand
         {
-            get { return _dragStopLossCompleted ?? (_dragStopLossCompleted = new PluginLoaderClientScope<DragDropEffects>(DragStopLossCompletedCommandExecute)); }
+            get { return _dragStopLossCompleted ?? (_dragStopLossCompleted = new TypedCommand<DragDropEffects>(DragStopLossCompletedCommandExecute)); }
         }
         public ICommand DragTakeProfitCompletedCommand
         {
-            get { return _dragTakeProfitCompleted ?? (_dragTakeProfitCompleted = new PluginLoaderClientScope<DragDropEffects>(DragTakeProfitCompletedCommandExecute)); }
+            get { return _dragTakeProfitCompleted ?? (_dragTakeProfitCompleted = new TypedCommand<DragDropEffects>(DragTakeProfitCompletedCommandExecute)); }
         }
         public ICommand DragPendingPositionPriceCompletedCommand
         {
-            get { return _dragOpenPriceCompleted ?? (_dragOpenPriceCompleted = new PluginLoaderClientScope<DragDropEffects>(DragPendingPositionPriceCompletedCommandExecute)); }
+            get { return _dragOpenPriceCompleted ?? (_dragOpenPriceCompleted = new TypedCommand<DragDropEffects>(DragPendingPositionPriceCompletedCommandExecute)); }
         }
         /// <summary>
         /// Built lazily and cached until UpdateDragData. Returns null when nothing is selected,

@@ -45,7 +45,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 			// Selects the clicked position if nothing is selected yet or if it has a different Id,
 			// then builds the toolbar for an active position or opens the menu item for an
 			// inactive one.
-			DefaultPositionCommand = new PluginLoaderClientScope<ActivePositionViewModel>(
+			DefaultPositionCommand = new TypedCommand<ActivePositionViewModel>(
 				delegate(ActivePositionViewModel activePosVm)
                 {                 
                     if (SelectedPosition == null || (activePosVm != null && (ICollateralized)activePosVm.Model != null && ((ICollateralized)activePosVm.Model).Id != ((ICollateralized)SelectedPosition.Model).Id))

@@ -118,7 +118,7 @@ namespace Client.Chart
 			{
 				// The command is created once on first use, so every ContextMenuItemViewModel shares the same
 				// instance and passes its own Id as the parameter.
-				return this.selectInstrumentCommand ?? (this.selectInstrumentCommand = new PluginLoaderClientScope<Guid>(this.ChangeInstrument));
+				return this.selectInstrumentCommand ?? (this.selectInstrumentCommand = new TypedCommand<Guid>(this.ChangeInstrument));
 			}
 		}
 

@@ -140,7 +140,7 @@ namespace Client.Chart
 
         private ICommand SelectSymbolCommand
         {
-            get { return _selecteSymbolCommand ?? (_selecteSymbolCommand = new PluginLoaderClientScope<SymbolType>((s) => SelectSymbol(s), null)); }
+            get { return _selecteSymbolCommand ?? (_selecteSymbolCommand = new TypedCommand<SymbolType>((s) => SelectSymbol(s), null)); }
         }
 
         /// <summary>

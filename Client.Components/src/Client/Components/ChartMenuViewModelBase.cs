@@ -64,7 +64,7 @@ namespace Client.Components
       {
           return _selectInstrumentCommand ?? 
                  (_selectInstrumentCommand = 
-                 new PluginLoaderClientScope<Guid>(OnInstrumentSelected, null));
+                 new TypedCommand<Guid>(OnInstrumentSelected, null));
       }
     }
 
@@ -151,7 +151,7 @@ namespace Client.Components
         get
         {
             return _patternCommand ??
-                   (_patternCommand = new PluginLoaderClientScope<string>(ExecutePattern, CanExecutePattern));
+                   (_patternCommand = new TypedCommand<string>(ExecutePattern, CanExecutePattern));
         }
     }
 

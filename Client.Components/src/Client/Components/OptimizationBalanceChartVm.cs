@@ -87,7 +87,7 @@ namespace Client.Components
         {
             get
             {
-                return _selectParametersCommand ?? (_selectParametersCommand = new PluginLoaderClientScope<ChartParameter>(SelectParameters, null));
+                return _selectParametersCommand ?? (_selectParametersCommand = new TypedCommand<ChartParameter>(SelectParameters, null));
             }
         }
 
@@ -98,7 +98,7 @@ namespace Client.Components
         {
             get
             {
-                return _selectResultItemCommand ?? (_selectResultItemCommand = new PluginLoaderClientScope<PointSeriesItem>(SelectResultByTestingData, null));
+                return _selectResultItemCommand ?? (_selectResultItemCommand = new TypedCommand<PointSeriesItem>(SelectResultByTestingData, null));
             }
         }
 

@@ -57,7 +57,7 @@ namespace Client.UIX
                 // Created once and shared by every menu item. Each item passes its instrument id
                 // as the parameter.
                 return selectInstrumentCommand
-                       ?? (selectInstrumentCommand = new PluginLoaderClientScope<Guid>(OnSelectInstrument, null));
+                       ?? (selectInstrumentCommand = new TypedCommand<Guid>(OnSelectInstrument, null));
             }
         }
 

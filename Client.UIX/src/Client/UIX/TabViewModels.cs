@@ -845,7 +845,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels
         {
             get
             {
-                return _selectedManagementMenuCommand ?? (_selectedManagementMenuCommand = new PluginLoaderClientScope<object>(OnSelectedManagementMenu, null));
+                return _selectedManagementMenuCommand ?? (_selectedManagementMenuCommand = new TypedCommand<object>(OnSelectedManagementMenu, null));
             }
         }
     }

@@ -158,7 +158,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
             ProgramManagementContext.StartTradeSystemCommand = new DelegateCommand(StartTradeSystemExecute, StartTradeSystemCanExecute);
             ProgramManagementContext.RemoveFromExecutionCommand = new DelegateCommand(RemoveFromExecutionExecute, RemoveFromExecutionCanExecute);
 
-		    ProgramManagementContext.RebuildTradeSystemCommand = new PluginLoaderClientScope<Guid>(RebuildTradeSystemCommand, arg => true);
+		    ProgramManagementContext.RebuildTradeSystemCommand = new TypedCommand<Guid>(RebuildTradeSystemCommand, arg => true);
 		}
 
         /// <summary>

@@ -255,7 +255,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
         {
             get
             {
-                return _startIndicatorCommand ?? (_startIndicatorCommand = new PluginLoaderClientScope<IndicatorInfoVm>(StartIndicator, vm => _chartManager.ActiveChart != null));
+                return _startIndicatorCommand ?? (_startIndicatorCommand = new TypedCommand<IndicatorInfoVm>(StartIndicator, vm => _chartManager.ActiveChart != null));
             }
         }
 
@@ -263,7 +263,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
         {
             get
             {
-                return _stopIndicatorCommand ?? (_stopIndicatorCommand = new PluginLoaderClientScope<IndicatorVm>(StopIndicator));
+                return _stopIndicatorCommand ?? (_stopIndicatorCommand = new TypedCommand<IndicatorVm>(StopIndicator));
             }
         }
 

@@ -267,7 +267,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
             }
         }
 
-        public ICommand ModificationOrderCommand { get { return _modCommand ?? (_modCommand = new PluginLoaderClientScope<string>(OnModOrder)); } }
+        public ICommand ModificationOrderCommand { get { return _modCommand ?? (_modCommand = new TypedCommand<string>(OnModOrder)); } }
 
         #endregion
 

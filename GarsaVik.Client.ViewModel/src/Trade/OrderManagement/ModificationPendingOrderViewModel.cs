@@ -181,7 +181,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
     {
       get
       {
-        return _modCommand ?? (_modCommand = new PluginLoaderClientScope<string>(OnModOrder));
+        return _modCommand ?? (_modCommand = new TypedCommand<string>(OnModOrder));
       }
     }
 

@@ -117,7 +117,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         public ICommand OpenOrderCommand
         {
-            get { return _openOrderCommand ?? (_openOrderCommand = new PluginLoaderClientScope<string>(OpenOrderExecute, OpenOrderCanExecute)); }
+            get { return _openOrderCommand ?? (_openOrderCommand = new TypedCommand<string>(OpenOrderExecute, OpenOrderCanExecute)); }
         }
 
         /// <summary>

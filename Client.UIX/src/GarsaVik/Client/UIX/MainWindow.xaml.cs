@@ -693,7 +693,7 @@ namespace GarsaVik.Client.UIX
             _contextMenuCommands.OpenOrderCommand
                 = new DelegateCommand(OpenOrderForActiveInstrument, CanOpenOrder);
             _contextMenuCommands.OpenPendingOrderCommand
-                = new PluginLoaderClientScope<DirectionClient>(OpenPendingOrder, CanOpenPendingOrder);
+                = new TypedCommand<DirectionClient>(OpenPendingOrder, CanOpenPendingOrder);
             _contextMenuCommands.SaveChartCommand
                 = new DelegateCommand(SaveChartImage, HasActiveChart);
             _contextMenuCommands.PrintChartCommand

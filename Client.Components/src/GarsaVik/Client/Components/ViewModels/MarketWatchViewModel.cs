@@ -56,8 +56,8 @@ namespace GarsaVik.Client.Components.ViewModels
         {
             _newChartCommand = new Lazy<ICommand>(CreateNewCommand);
 
-            CreateSignalCommand = new PluginLoaderClientScope<InstrumentVm>(CreateSignal, CreateSignalCanExecute);
-            DeleteSignalCommand = new PluginLoaderClientScope<SignalVm>(OnDeleteSignal, CanDeleteSignal);
+            CreateSignalCommand = new TypedCommand<InstrumentVm>(CreateSignal, CreateSignalCanExecute);
+            DeleteSignalCommand = new TypedCommand<SignalVm>(OnDeleteSignal, CanDeleteSignal);
             _factorySignalVm = factorySignalVm;
             MefHost = mefHost;
             _accountOptions = accountOptions;
@@ -617,7 +617,7 @@ namespace GarsaVik.Client.Components.ViewModels
 
         private ICommand CreateNewCommand()
         {
-            return new PluginLoaderClientScope<InstrumentVm>(OpenChart, CanOpenChart);
+            return new TypedCommand<InstrumentVm>(OpenChart, CanOpenChart);
         }
 
         private bool CreateSignalCanExecute(InstrumentVm symbol)

@@ -159,7 +159,7 @@ namespace GarsaVik.Client.Components.ViewModels
                 this.CloseAllPositionsCommandExecute,
                 this.CloseAllPositionsCommandCanExecute);
 
-            this.ClosePositionCommand = new PluginLoaderClientScope<PositionViewModel>(
+            this.ClosePositionCommand = new TypedCommand<PositionViewModel>(
                 this.ClosePositionCommandExecute,
                 (PositionViewModel position) => this.IsDealer);
 
@@ -342,7 +342,7 @@ namespace GarsaVik.Client.Components.ViewModels
         {
             // Created lazily so that every entry in TrailingStopValues shares this one command
             // instance.
-            get { return this._trailingStopCheckedCommand ?? (this._trailingStopCheckedCommand = new PluginLoaderClientScope<object>(this.TrailingStopCheckedCommandExecute)); }
+            get { return this._trailingStopCheckedCommand ?? (this._trailingStopCheckedCommand = new TypedCommand<object>(this.TrailingStopCheckedCommandExecute)); }
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				}
 
 				ObservableCollection<MenuTree> subMenus = menuFactory.FreeComponent(state.ValidDockPosition, isChecked, modelTab, menuItemCommand,
-                                                                                  new PluginLoaderClientScope<MenuTree>(OnCloseMenuItem, null), isChecked);
+                                                                                  new TypedCommand<MenuTree>(OnCloseMenuItem, null), isChecked);
 
 
 				var topMenu = new MenuTree
@@ -798,7 +798,7 @@ namespace GarsaVik.Client.UIX.States.Models
 					return _control;
 				}
 
-                _menuItemCommand = new PluginLoaderClientScope<MenuTree>(OnMenuItemSelected, null);
+                _menuItemCommand = new TypedCommand<MenuTree>(OnMenuItemSelected, null);
 
 				_menus = BuildMenus(WorkspaceManagement, Name, ChildViews, _menuItemCommand, MenuTabItemFactory);
 

@@ -356,7 +356,7 @@ namespace GarsaVik.Client.UIX.States.Models
             ViewModel = new ViewModelTab(collapsed, DockTab, IsCollapsed, ViewDockPosition);
             ViewModel.PropertyChanged += OnViewModelPropertyChanged;
 
-            _menuItemCommand = new global::Common.UI.PluginLoaderClientScope<MenuTree>(HandleMenuItemCommand);
+            _menuItemCommand = new global::Common.UI.TypedCommand<MenuTree>(HandleMenuItemCommand);
             var menus = MenuHelpers.CreateViewListMenu();
 
             if (ChangeVector.Count > 0)

@@ -98,7 +98,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 // Created once and cached, so the popup's view model always gets the same
                 // instance.
                 return _addChartCommand ?? (_addChartCommand 
-                    = new PluginLoaderClientScope<Guid>(OpenChart, null));
+                    = new TypedCommand<Guid>(OpenChart, null));
             }
         }
 
@@ -108,7 +108,7 @@ namespace GarsaVik.Client.UIX.States.Models
             get 
             {
                 return _createProfileCommand ?? (_createProfileCommand
-                    = new PluginLoaderClientScope<Profile>(CreateProfile, null));
+                    = new TypedCommand<Profile>(CreateProfile, null));
             }
         }
 

@@ -451,21 +451,21 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private ICommand NotificationClickedCommand {
             get {
                 return notificationClickedCommand ??
-                       (notificationClickedCommand = new PluginLoaderClientScope<UpdateNotice>(OnNotificationClicked));
+                       (notificationClickedCommand = new TypedCommand<UpdateNotice>(OnNotificationClicked));
             }
         }
 
         private ICommand NotificationUpdateCommand {
             get {
                 return notificationUpdateCommand ??
-                       (notificationUpdateCommand = new PluginLoaderClientScope<UpdateNotice>(OnNotificationUpdate));
+                       (notificationUpdateCommand = new TypedCommand<UpdateNotice>(OnNotificationUpdate));
             }
         }
 
         private ICommand SetAccountCommand {
             get {
                 return setAccountCommand ??
-                       (setAccountCommand = new PluginLoaderClientScope<PopupAccountItem>(OnSetAccount));
+                       (setAccountCommand = new TypedCommand<PopupAccountItem>(OnSetAccount));
             }
         }
 

@@ -67,7 +67,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       {
         if (sellCommand == null)
         {
-          sellCommand = new PluginLoaderClientScope<InstrumentVm>(SellCommandExecute, CanExecuteSellCommand);
+          sellCommand = new TypedCommand<InstrumentVm>(SellCommandExecute, CanExecuteSellCommand);
         }
 
         return sellCommand;
@@ -80,7 +80,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
       {
         if (buyCommand == null)
         {
-          buyCommand = new PluginLoaderClientScope<InstrumentVm>(BuyCommandExecute, CanExecuteBuyCommand);
+          buyCommand = new TypedCommand<InstrumentVm>(BuyCommandExecute, CanExecuteBuyCommand);
         }
 
         return buyCommand;

@@ -7,11 +7,11 @@ namespace Common.UI {
    /// Command with one typed argument. The parameter is cast to T0, so a value of another type
    /// throws InvalidCastException.
    /// </summary>
-   public sealed class PluginLoaderClientScope<T0> : ICommand {
+   public sealed class TypedCommand<T0> : ICommand {
       private readonly Action<T0> execute;
       private readonly Func<T0, Boolean> canExecute;
 
-      public PluginLoaderClientScope(Action<T0> execute,
+      public TypedCommand(Action<T0> execute,
                                      Func<T0, Boolean> canExecute = null) {
          if(execute == null) {
             throw new ArgumentNullException(ControlOptionsClientScope.FreeDatabase(1));
