@@ -12,7 +12,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         /// "new" hides the inherited member of the same name; code typed as the base interface
         /// still reaches the base member, not this one.
         /// </summary>
-        new global::Common.UI.ReferenceOptionsClientScope<Guid, Period?> AdNewChartCommand { get; set; }
+        new global::Common.UI.TwoArgumentCommand<Guid, Period?> AdNewChartCommand { get; set; }
         /// <summary>
         /// Also hides an inherited member; which member is bound depends on the static type the
         /// caller uses.

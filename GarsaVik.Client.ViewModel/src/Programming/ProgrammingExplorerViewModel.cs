@@ -134,7 +134,7 @@ namespace GarsaVik.Client.ViewModel.Programming
         private void InitializeContext()
         {
             ProgrammingContext.NewScriptCommand = new DelegateCommand(NewScriptCommandExecute, null);
-            ProgrammingContext.NewScriptFromExistingCommand = new ReferenceOptionsClientScope<string, string>(NewScriptFromExistingCommand, null);
+            ProgrammingContext.NewScriptFromExistingCommand = new TwoArgumentCommand<string, string>(NewScriptFromExistingCommand, null);
             ProgrammingContext.CopyScriptCommand = new DelegateCommand(CopyScriptCommandExecute, CanCopyScript);
             ProgrammingContext.DeleteScriptCommand = new DelegateCommand(DeleteScriptCommandExecute, CanDeleteScript);
             // The explorer's own Delete and Copy buttons reuse the same command objects as the

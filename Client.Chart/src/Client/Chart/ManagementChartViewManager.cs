@@ -59,7 +59,7 @@ namespace Client.Chart
             AdNewChartCommand.SplitAddin(new object[] { instrumentId, null });
         }
 
-        public ReferenceOptionsClientScope<Guid, Period?> AdNewChartCommand { get; set; }
+        public TwoArgumentCommand<Guid, Period?> AdNewChartCommand { get; set; }
 
         #endregion IChartViewManager
 

@@ -7,11 +7,11 @@ namespace Common.UI {
    /// Two-argument command. The parameter must be an object array with at least two items, in
    /// argument order, as SplitAddin packs them.
    /// </summary>
-   public sealed class ReferenceOptionsClientScope<T0, T1> : ICommand {
+   public sealed class TwoArgumentCommand<T0, T1> : ICommand {
       private readonly Action<T0, T1> execute;
       private readonly Func<T0, T1, bool> canExecute;
 
-      public ReferenceOptionsClientScope(Action<T0, T1> execute,
+      public TwoArgumentCommand(Action<T0, T1> execute,
                                          Func<T0, T1, Boolean> canExecute = null) {
          if(execute == null) {
             throw new ArgumentNullException(ControlOptionsClientScope.FreeDatabase(1));
