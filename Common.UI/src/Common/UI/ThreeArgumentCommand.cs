@@ -7,7 +7,7 @@ namespace Common.UI {
    /// Three-argument command. The parameter must be an object array with at least three items,
    /// ordered like the action's arguments.
    /// </summary>
-   public sealed class AssemblyDictionaryClientScope<T0, T1, T2> : ICommand {
+   public sealed class ThreeArgumentCommand<T0, T1, T2> : ICommand {
       private readonly Action<T0, T1, T2> execute;
       private readonly Func<T0, T1, T2, Boolean> canExecute;
 
@@ -22,7 +22,7 @@ namespace Common.UI {
          return canExecute((T0)args[0], (T1)args[1], (T2)args[2]);
       }
 
-      public AssemblyDictionaryClientScope(Action<T0, T1, T2> execute,
+      public ThreeArgumentCommand(Action<T0, T1, T2> execute,
                                            Func<T0, T1, T2, Boolean>
                                               canExecute = null) {
          if(execute == null) {
