@@ -154,7 +154,7 @@ namespace Common.UI
             {
                 // The command is created once and then reused, and it can always execute.
                 return closeWindowCommand ??
-                       (closeWindowCommand = new MethodListClientScope(new Action<object>(CloseWindow), () => true));
+                       (closeWindowCommand = new ObjectParameterCommand(new Action<object>(CloseWindow), () => true));
             }
         }
         #endregion

@@ -7,16 +7,16 @@ namespace Common.UI {
    /// Command whose action receives the raw parameter. The predicate takes no argument and so never
    /// sees the parameter.
    /// </summary>
-   public sealed class MethodListClientScope : ICommand {
+   public sealed class ObjectParameterCommand : ICommand {
       private readonly Action<object> execute;
       private readonly Func<Boolean> canExecute;
 
       /// <summary>
       /// Without a predicate the command can always execute.
       /// </summary>
-      public MethodListClientScope(Action<object> execute) : this(execute, null) { }
+      public ObjectParameterCommand(Action<object> execute) : this(execute, null) { }
 
-      public MethodListClientScope(Action<object> execute,
+      public ObjectParameterCommand(Action<object> execute,
                                    Func<Boolean> canExecute) {
          if(execute == null) {
             throw new ArgumentNullException(ControlOptionsClientScope.FreeDatabase(1));
