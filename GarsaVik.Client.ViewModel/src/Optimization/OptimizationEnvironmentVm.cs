@@ -178,7 +178,7 @@ namespace GarsaVik.Client.ViewModel.Optimization
 						RecreateAndStart();
 					else
 					{
-						BitmapStackClientScope.SplitAddin(_optimizationContext.StartStopClearCommand, null);
+						CommandExecutionExtensions.SplitAddin(_optimizationContext.StartStopClearCommand, null);
 						if (_debugDialog != null)
 							_debugDialog.AttachOutline();
 						UnsubscribeQuotes();

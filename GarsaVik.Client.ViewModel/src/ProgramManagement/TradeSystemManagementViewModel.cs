@@ -256,7 +256,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
                 {
                     if (tsToLaunchPause.Count > tsIndex)
                     {
-                        BitmapStackClientScope.SplitAddin(tsToLaunchPause[tsIndex].PauseResumeCommand, null);
+                        CommandExecutionExtensions.SplitAddin(tsToLaunchPause[tsIndex].PauseResumeCommand, null);
                         tsIndex++;
                     }
                     else

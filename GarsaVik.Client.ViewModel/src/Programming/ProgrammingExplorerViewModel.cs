@@ -283,7 +283,7 @@ namespace GarsaVik.Client.ViewModel.Programming
             SourceTreeViewItem item = SelectedFileTreeView as SourceTreeViewItem;
             if (item == null)
                 return;
-            BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, item.SourceFile, false);
+            CommandExecutionExtensions.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, item.SourceFile, false);
         }
         
         private void NewScriptFromExistingCommand(string codeFromFile, string fileName)
@@ -300,7 +300,7 @@ namespace GarsaVik.Client.ViewModel.Programming
             UserSourceRepository.SetContent(newSource, codeFromFile);
 
             SelectedFileTreeView = treeViewItem;
-            BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, newSource, false);
+            CommandExecutionExtensions.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, newSource, false);
         }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace GarsaVik.Libralies
                 UserSourceRepository.SetContent(newSource, String.Format(content, newSource.Name, shortName));
 
                 SelectedFileTreeView = treeViewItem;
-                BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, newSource, true);
+                CommandExecutionExtensions.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.OpenFileCommand, newSource, true);
 
                 _systemLog.WriteEvent(LogEvent.PtSourceFileCreated, newSource.FileInfo.Name);
             }
@@ -797,7 +797,7 @@ namespace GarsaVik.Libralies
             ProgramSourceFile file = item.SourceFile;
 
             // Закрыть файл.
-            BitmapStackClientScope.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.CloseFileCommand, file, false);
+            CommandExecutionExtensions.SplitAddin<ProgramSourceFile, bool>(ProgrammingContext.CloseFileCommand, file, false);
 
             SourceTreeViewItem parent = (item.Parent) as SourceTreeViewItem;
             UserSourceRepository.Remove(file);

@@ -544,7 +544,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
 
         public void PauseOrResumeTs()
         {
-            BitmapStackClientScope.SplitAddin(PauseResumeCommand, null);
+            CommandExecutionExtensions.SplitAddin(PauseResumeCommand, null);
             if (ProgramManagementContext != null && ProgramManagementContext.ManagementTabControl != null)
             {
                 var pages = ProgramManagementContext.ManagementTabControl.Items.ToList();

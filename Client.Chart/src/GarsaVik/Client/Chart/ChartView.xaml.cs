@@ -1349,7 +1349,7 @@ namespace GarsaVik.Client.Chart
 				if (values.Data is ITestingContext)
 				{
 					var model = (ITestingContext)values.Data;
-					bool value = BitmapStackClientScope.ConnectBookmark(model.AddToSessionCommand);
+					bool value = CommandExecutionExtensions.ConnectBookmark(model.AddToSessionCommand);
 					e.Effect = value ? System.Windows.Forms.DragDropEffects.Move : System.Windows.Forms.DragDropEffects.None;
 					Mouse.SetCursor(value ? ThemeCursors.ClosedHand : System.Windows.Input.Cursors.No);
 					return;
@@ -1360,7 +1360,7 @@ namespace GarsaVik.Client.Chart
 				if (values.Data is IProgramManagementContext)
 				{
 					var model = (IProgramManagementContext)values.Data;
-					bool value = BitmapStackClientScope.ConnectBookmark(model.AddToExecutionCommand);
+					bool value = CommandExecutionExtensions.ConnectBookmark(model.AddToExecutionCommand);
 					e.Effect = value ? System.Windows.Forms.DragDropEffects.Move : System.Windows.Forms.DragDropEffects.None;
 					Mouse.SetCursor(value ? ThemeCursors.ClosedHand : System.Windows.Input.Cursors.No);
 				}
@@ -1407,14 +1407,14 @@ namespace GarsaVik.Client.Chart
 			else if (values.Type == typeof(BinaryTreeViewItem) && values.Data is ITestingContext)
 			{
 				var model = (ITestingContext)values.Data;
-				BitmapStackClientScope.SplitAddin(model.AddToSessionCommand, null);
+				CommandExecutionExtensions.SplitAddin(model.AddToSessionCommand, null);
 			}
 			else if (values.Type == typeof(BinaryTreeViewItem))
 			{
 				if (values.Data is IProgramManagementContext)
 				{
 					var model = (IProgramManagementContext)values.Data;
-					BitmapStackClientScope.SplitAddin(model.AddToExecutionCommand, null);
+					CommandExecutionExtensions.SplitAddin(model.AddToExecutionCommand, null);
 				}
 			}
 			e.Effect = System.Windows.Forms.DragDropEffects.Move;

@@ -720,7 +720,7 @@ namespace GarsaVik.Client.UIX
                 return;
             }
 
-            BitmapStackClientScope.ShowPane(tradeSystemManager.OnStartTradeSystem);
+            CommandExecutionExtensions.ShowPane(tradeSystemManager.OnStartTradeSystem);
         }
 
         private bool CanStartTradeSystem()
@@ -747,7 +747,7 @@ namespace GarsaVik.Client.UIX
                 return false;
             }
 
-            return BitmapStackClientScope.ConnectBookmark(tradeSystemManager.OnStartTradeSystem);
+            return CommandExecutionExtensions.ConnectBookmark(tradeSystemManager.OnStartTradeSystem);
         }
 
         private void StopTradeSystem()
@@ -766,7 +766,7 @@ namespace GarsaVik.Client.UIX
                 return;
             }
 
-            BitmapStackClientScope.ShowPane(tradeSystemManager.OnStopTradeSystem);
+            CommandExecutionExtensions.ShowPane(tradeSystemManager.OnStopTradeSystem);
         }
 
         private bool CanStopTradeSystem()
@@ -792,7 +792,7 @@ namespace GarsaVik.Client.UIX
                 return false;
             }
 
-            return BitmapStackClientScope.ConnectBookmark(tradeSystemManager.OnStopTradeSystem);
+            return CommandExecutionExtensions.ConnectBookmark(tradeSystemManager.OnStopTradeSystem);
         }
 
         /// <summary>
@@ -2174,9 +2174,9 @@ namespace GarsaVik.Client.UIX
             {
                 if (_programmingContext != null && _programmingContext.SaveFileCommand != null)
                 {
-                    if (BitmapStackClientScope.ConnectBookmark(_programmingContext.SaveFileCommand))
+                    if (CommandExecutionExtensions.ConnectBookmark(_programmingContext.SaveFileCommand))
                     {
-                        bool executed = BitmapStackClientScope.SplitAddin(_programmingContext.SaveFileCommand, null);
+                        bool executed = CommandExecutionExtensions.SplitAddin(_programmingContext.SaveFileCommand, null);
                     }
                 }
             }
@@ -2433,7 +2433,7 @@ namespace GarsaVik.Client.UIX
 
         private void OpenFindWindowCommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            bool executed = BitmapStackClientScope.SplitAddin(_programmingContext.OpenFindWindowCommand, null);
+            bool executed = CommandExecutionExtensions.SplitAddin(_programmingContext.OpenFindWindowCommand, null);
         }
 
         /// <summary>

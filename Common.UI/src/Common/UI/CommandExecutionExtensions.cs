@@ -7,14 +7,14 @@ namespace Common.UI {
    /// Extension helpers that invoke an ICommand, plus two shared commands kept in a map keyed by
    /// bool.
    /// </summary>
-   public static class BitmapStackClientScope {
+   public static class CommandExecutionExtensions {
       private static readonly Dictionary<bool, ICommand> commands;
 
       /// <summary>
       /// Both entries go in before the map is stored in the field. The false entry's predicate
       /// always returns false and the true entry's always returns true. Both actions do nothing.
       /// </summary>
-      static BitmapStackClientScope() {
+      static CommandExecutionExtensions() {
          Dictionary<bool, ICommand> map = BookmarkSiteClientScope.FreeDatabase();
          ReferenceInvokerClientScope.FreeDatabase(map, false, new DelegateCommand(() => { }, () => false));
          ReferenceInvokerClientScope.FreeDatabase(map, true, new DelegateCommand(() => { }, () => true));
@@ -70,7 +70,7 @@ namespace Common.UI {
       }
 
       public static ICommand ResolveAddin(bool canExecute) {
-         return VectorAttributeClientScope.FreeDatabase(BitmapStackClientScope.commands,
+         return VectorAttributeClientScope.FreeDatabase(CommandExecutionExtensions.commands,
                                                         canExecute);
       }
    }
