@@ -166,7 +166,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             bool IsNotRunning = _testingContext.SelectedEnvironmentVm.ProgramEnvironment.ExecutionController.Status == ExecutionStatus.Working;
             if (!IsNotRunning)
                 _testingContext.SelectedEnvironmentVm.ProgramEnvironment.ExecutionController.Pause();
-            var closeDialog = DockingPaneClientScope.ShowResource();
+            var closeDialog = TradeDialogFactory.ShowResource();
             if (closeDialog.OpenQueue() == true)
             {
                 var uncheckPage = closeDialog.UncheckPage;
@@ -189,7 +189,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                         batchBuildValue++;
                     }
                 }
-                var resultDialog = DockingPaneClientScope.SortProcess();
+                var resultDialog = TradeDialogFactory.SortProcess();
                 resultDialog.CheckStream = 1;
                 resultDialog.InsertEditor = batchBuildValue;
                 resultDialog.ReduceBuilder = null;

@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
         private void Process(IClientTradeProcessor tradeProcessor, IEventManager domainEventManager, IInstrumentsVm instrumentsVm, ISystemLog systemLog, Guid[] guidsToClose, string tradeSystemName = null)
         {
-            var filterDialog = DockingPaneClientScope.ShowResource();
+            var filterDialog = TradeDialogFactory.ShowResource();
             var openResult = filterDialog.OpenQueue();
             if (openResult == true)
             {
@@ -89,7 +89,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
                 // The second dialog is offered only the kinds computed from the positions actually
                 // present.
-                var openWindowResult = DockingPaneClientScope.SplitAddin(closeFilter, closeFilterEventArgs).OpenQueue();
+                var openWindowResult = TradeDialogFactory.SplitAddin(closeFilter, closeFilterEventArgs).OpenQueue();
                 if (openWindowResult == true)
                 {
                     if (!tradeProcessor.HasCurrentAccount)
@@ -107,7 +107,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 
                     // The handler fields are assigned before Start, because the server events and
                     // the retry action read them.
-                    _dialog = DockingPaneClientScope.SortProcess();
+                    _dialog = TradeDialogFactory.SortProcess();
                     _dialog.CleanSymbol = RetryAction;
                     var success = Start(guidsToClose);
                     if (!success)

@@ -8,7 +8,7 @@ namespace Common.UI
     /// <summary>
     /// Создание торговых диалогов.
     /// </summary>
-    public sealed class DockingPaneClientScope
+    public sealed class TradeDialogFactory
     {
         /// <summary>
         /// Each factory method builds a new dialog on every call. Nothing is cached or reused.

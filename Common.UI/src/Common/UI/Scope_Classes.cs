@@ -5227,7 +5227,7 @@ namespace Common.UI
 	#region Dialog interfaces without members in this part
 
 	/// <summary>
-	/// The dialogs that DialogFactory and DockingPaneClientScope hand out under these names: the
+	/// The dialogs that DialogFactory and TradeDialogFactory hand out under these names: the
 	/// message, progress, report progress, spread, pending order, close positions and close
 	/// options dialogs.
 	/// </summary>
