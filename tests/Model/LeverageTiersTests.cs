@@ -6,7 +6,7 @@ namespace Tests.TradeModel
 {
     public class LeverageTiersTests
     {
-        private sealed class AccountType : MenuSiteFunctionType
+        private sealed class AccountType : TradeAccountTypeBase
         {
             public AccountType(MultiStageLeverage[] weekday, MultiStageLeverage[] holiday) : base(Guid.NewGuid())
             {

@@ -7,7 +7,7 @@ namespace Model.Client
     /// Trade conditions common to all instruments of a trade account. The Friday and Monday margin
     /// times bound the holiday leverage period.
     /// </summary>
-    public sealed class TradeAccountType : MenuSiteFunctionType
+    public sealed class TradeAccountType : TradeAccountTypeBase
     {
         private readonly TimeSpan fridayMarginTime;
         private readonly TimeSpan mondayMarginTime;

@@ -2,13 +2,13 @@ namespace Model {
     using System;
     using System.Linq;
 
-    public abstract class MenuSiteFunctionType : DomainEntity {
+    public abstract class TradeAccountTypeBase : DomainEntity {
         private MultiStageLeverage[] weekdayPolicy;
 
         private MultiStageLeverage[] holidayPolicy;
 
         
-        protected MenuSiteFunctionType(Guid id) : 
+        protected TradeAccountTypeBase(Guid id) : 
                 base(id) {
         }
 
