@@ -31,7 +31,7 @@ namespace Tests.ClientLoader
             Assert.False(processor.IsLoggedIn);
 
             // The login service reports the account on its channel, as its reconnect loop does.
-            events.Publish(account.Id, new ActivityListFunctionType(account, true));
+            events.Publish(account.Id, new AccountLoggedInNotification(account, true));
             Assert.Same(account, processor.Current);
             Assert.True(processor.HasCurrentAccount);
             Assert.Same(account, announced.Account);

@@ -44,7 +44,7 @@ namespace Tests.TradeModel
         [Fact]
         public void PositionsHistoryAndBalanceFollowTheServerWhileTheAccountIsLoggedIn()
         {
-            events.Publish(account.Id, new ActivityListFunctionType(account, false));
+            events.Publish(account.Id, new AccountLoggedInNotification(account, false));
             // A dialog that subscribes after the login, as ClosePositionsManager does, reads the
             // closed position from the account when it hears it closed.
             ClientPosition heldAtClose = null;
@@ -122,7 +122,7 @@ namespace Tests.TradeModel
         [Fact]
         public void AnAccountNoLongerLoggedInFollowsNothing()
         {
-            events.Publish(account.Id, new ActivityListFunctionType(account, false));
+            events.Publish(account.Id, new AccountLoggedInNotification(account, false));
             events.Publish(account.Id, new AccountLoggedOutEvent(account.Id));
             Assert.Null(processor.Current);
             var id = Guid.NewGuid();
@@ -135,10 +135,10 @@ namespace Tests.TradeModel
             Assert.Equal(1000m, account.Balance);
 
             // Logged in again, then another account is chosen.
-            events.Publish(account.Id, new ActivityListFunctionType(account, true));
+            events.Publish(account.Id, new AccountLoggedInNotification(account, true));
             events.Publish(account.Id, new BalanceChangedEvent(900m));
             var other = Account();
-            events.Publish(other.Id, new ActivityListFunctionType(other, false));
+            events.Publish(other.Id, new AccountLoggedInNotification(other, false));
             events.Publish(account.Id, new BalanceChangedEvent(800m));
             events.Publish(other.Id, new BalanceChangedEvent(700m));
             Assert.Equal(900m, account.Balance);
@@ -148,7 +148,7 @@ namespace Tests.TradeModel
         [Fact]
         public void AClosedOrCanceledThatArrivesWhileThePositionIsReadIsDecidedOnceItIsHeld()
         {
-            events.Publish(account.Id, new ActivityListFunctionType(account, false));
+            events.Publish(account.Id, new AccountLoggedInNotification(account, false));
             var id = Guid.NewGuid();
             service.Reading = new TaskCompletionSource<ClientPosition>();
             Notify(id, ModificationType.Opened);

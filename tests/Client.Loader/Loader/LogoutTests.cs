@@ -28,7 +28,7 @@ namespace Tests.ClientLoader
             windows.PropertyChanged += (sender, e) => announced.Add(windows.CanExecuteTradeCommand);
             var account = Make.Account(events);
 
-            events.Publish(account.Id, new ActivityListFunctionType(account, false));
+            events.Publish(account.Id, new AccountLoggedInNotification(account, false));
             // A lost connection and a logout's closing of it are announced alike, on the account's channel.
             events.Publish(account.Id, new AccountLoggedOutEvent(account.Id));
 

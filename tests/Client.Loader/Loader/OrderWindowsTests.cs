@@ -104,7 +104,7 @@ namespace Tests.ClientLoader
             /// <summary>The login service reports the account; the instruments arrive.</summary>
             public void LogIn()
             {
-                Events.Publish(Account.Id, new ActivityListFunctionType(Account, false));
+                Events.Publish(Account.Id, new AccountLoggedInNotification(Account, false));
                 Events.Publish(new InstrumentsAddedEvent(Model.TestPartition.ToArray()));
             }
 

@@ -112,7 +112,7 @@ namespace Tests.ViewModel
             Account = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 1000m, new ClientPosition[0],
                 new List<InstrumentTradeConditions> { new InstrumentTradeConditions(EurUsd.Id, 0, 0, 0, 0, 0, 0, Events, EurUsd) }, Events,
                 null, Market, null, null, Log, History, false);
-            Events.Publish(new ActivityListFunctionType(Account, false));
+            Events.Publish(new AccountLoggedInNotification(Account, false));
         }
 
         public void Tick(DateTime time, double price) =>

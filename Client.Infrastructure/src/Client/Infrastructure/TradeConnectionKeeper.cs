@@ -195,7 +195,7 @@ namespace Client.Infrastructure
             Logger.Info(string.Format(ContextLoaderTreeNodeEditor.FreeDatabase(5107), tradeAccount.Number));
             // isReconnecting tells the receiver whether this login came from the retry loop or
             // from a first login.
-            var notification = new ActivityListFunctionType(tradeAccount, isReconnecting);
+            var notification = new AccountLoggedInNotification(tradeAccount, isReconnecting);
 
             operations.PublishNotification(notification);
 

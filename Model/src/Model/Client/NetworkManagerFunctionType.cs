@@ -24,7 +24,7 @@ namespace Model.Client
             this.eventManager = eventManager;
             this.loginService = loginService;
             UserSettings = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
-            eventManager.Subscribe<ActivityListFunctionType>(OnAccountLoggedIn);
+            eventManager.Subscribe<AccountLoggedInNotification>(OnAccountLoggedIn);
             eventManager.Subscribe<ConnectionStatusChanged>(OnConnectionStatusChanged);
             eventManager.Subscribe<AccountLoggedOutEvent>(OnAccountLoggedOut);
         }
@@ -52,7 +52,7 @@ namespace Model.Client
             return loginService.LoginTradeAccount(accountId);
         }
 
-        private void OnAccountLoggedIn(ActivityListFunctionType message)
+        private void OnAccountLoggedIn(AccountLoggedInNotification message)
         {
             Current?.StopFollowing();
             Current = message.Account;

@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// A trade account was logged in, at first or by the reconnect loop.
     /// </summary>
-    public sealed class ActivityListFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class AccountLoggedInNotification : DomainEvent, PackageSiteFunctionType
     {
-        public ActivityListFunctionType(TradeAccount account, bool isReconnect)
+        public AccountLoggedInNotification(TradeAccount account, bool isReconnect)
         {
             Account = account;
             IsReconnect = isReconnect;
