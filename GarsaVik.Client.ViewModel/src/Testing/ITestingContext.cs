@@ -120,6 +120,6 @@ namespace GarsaVik.Client.ViewModel.Testing
         bool IsSelectedExplorerInChart { get; }
 
         global::Model.IEventManager TestingUiEventManager { get; set; }
-        global::Model.Client.DriveOptionsFunctionType UserSettingRepository { get; set; }
+        global::Model.Client.IUserSettingsRepository UserSettingRepository { get; set; }
     }
 }

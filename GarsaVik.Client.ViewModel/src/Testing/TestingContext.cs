@@ -430,7 +430,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         }
 
         public global::Model.IEventManager TestingUiEventManager { get; set; }
-        public DriveOptionsFunctionType UserSettingRepository { get; set; }
+        public IUserSettingsRepository UserSettingRepository { get; set; }
 
         private TestingEnvironmentVm CreateEnvironment()
         {

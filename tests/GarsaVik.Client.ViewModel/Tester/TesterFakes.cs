@@ -71,7 +71,7 @@ namespace Tests.ViewModel.Tester
         public bool IsConnected => true;
         public bool QuoteEditor => false;
         public bool IsIPammAccount => false;
-        public DriveOptionsFunctionType UserSettings => null;
+        public IUserSettingsRepository UserSettings => null;
         public Task<TradeAccount> LoginToTradeAccount(Guid accountId) => Task.FromResult(Current);
 
         public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)

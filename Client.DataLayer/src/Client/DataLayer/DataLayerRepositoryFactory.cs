@@ -24,7 +24,7 @@ namespace Client.DataLayer
 		{
 			this.registeredRepositories.FreeDatabase(typeof(XmlFileAttributeFunctionType), new InstrumentRepository(options, domainEventService));
 			this.registeredRepositories.FreeDatabase(typeof(IClientTradeAccountRepository), new ClientAccountRepository(options, domainEventService));
-			this.registeredRepositories.FreeDatabase(typeof(DriveOptionsFunctionType), new UserSettingsRepository(options, domainEventService));
+			this.registeredRepositories.FreeDatabase(typeof(IUserSettingsRepository), new UserSettingsRepository(options, domainEventService));
 			this.registeredRepositories.FreeDatabase(typeof(IToolsStyleRepository), new ToolStyleRepository(options, domainEventService));
 			this.registeredRepositories.FreeDatabase(typeof(IChartsRepository), new ChartsRepository(options, domainEventService));
 		}

@@ -22,7 +22,7 @@ namespace Client.DataLayer
 	/// Stores user settings as name/value rows in the client database. The generic repository
 	/// members are unsupported and always throw.
 	/// </summary>
-	internal sealed class UserSettingsRepository : DataLayerRepositoryBase, Model.Client.DriveOptionsFunctionType, Model.MethodOptionsFunctionType<Model.Client.DirectoryDesignerFunctionType>, Model.PageResolverFunctionType<Model.Client.DirectoryDesignerFunctionType>
+	internal sealed class UserSettingsRepository : DataLayerRepositoryBase, Model.Client.IUserSettingsRepository, Model.MethodOptionsFunctionType<Model.Client.DirectoryDesignerFunctionType>, Model.PageResolverFunctionType<Model.Client.DirectoryDesignerFunctionType>
 	{
 		/// <summary>
 		/// Created once and shared, so the XML serializer for the indicator list is built only on

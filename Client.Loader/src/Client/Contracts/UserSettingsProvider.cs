@@ -22,12 +22,12 @@ namespace Client.Contracts
         private static readonly DataContractSerializer Serializer = new DataContractSerializer(typeof(UserSettingsData));
 
         private readonly int themeIndex;
-        private readonly DriveOptionsFunctionType repository;
+        private readonly IUserSettingsRepository repository;
 
         public UserSettingsProvider(int themeIndex, ConditionAttributeFunctionType repositoryFactory)
         {
             this.themeIndex = themeIndex;
-            repository = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
+            repository = repositoryFactory.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
             OpenQueue = new List<IndicatorState>();
         }
 

@@ -57,7 +57,7 @@ namespace Model.Client
 
         public bool IsIPammAccount => live.IsIPammAccount;
 
-        public DriveOptionsFunctionType UserSettings => live.UserSettings;
+        public IUserSettingsRepository UserSettings => live.UserSettings;
 
         /// <summary>
         /// A test trades on its own account only.

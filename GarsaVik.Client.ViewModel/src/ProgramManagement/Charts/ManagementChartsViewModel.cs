@@ -22,7 +22,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 	public sealed class ManagementChartsViewModel : ViewModelBase
 	{
 	    private IProgramManagementContext _programManagementContext;
-	    private DriveOptionsFunctionType _settingRepository;
+	    private IUserSettingsRepository _settingRepository;
 
 		public FrameworkElement ChartMenu { get; set; }
 		[Import]
@@ -420,7 +420,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
                 return;
 
             // The settings repository is created lazily, once per view model.
-            _settingRepository = _settingRepository ?? RepositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
+            _settingRepository = _settingRepository ?? RepositoryFactory.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
 
             var message = ResourcesLocalization.Resources.TradeSystemManagement_IpaStoploss_Warning;
             // The error message is shown once per system id, because the id is then recorded in

@@ -26,7 +26,7 @@ namespace Model.Client
         /// <summary>
         /// The user's settings.
         /// </summary>
-        DriveOptionsFunctionType UserSettings { get; }
+        IUserSettingsRepository UserSettings { get; }
 
         /// <summary>
         /// Logs in to the trade account of this id.

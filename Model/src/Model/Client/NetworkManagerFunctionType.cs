@@ -23,7 +23,7 @@ namespace Model.Client
         {
             this.eventManager = eventManager;
             this.loginService = loginService;
-            UserSettings = repositoryFactory.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
+            UserSettings = repositoryFactory.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
             eventManager.Subscribe<AccountLoggedInNotification>(OnAccountLoggedIn);
             eventManager.Subscribe<ConnectionStatusChanged>(OnConnectionStatusChanged);
             eventManager.Subscribe<AccountLoggedOutEvent>(OnAccountLoggedOut);
@@ -41,7 +41,7 @@ namespace Model.Client
 
         public bool IsIPammAccount => QuoteEditor;
 
-        public DriveOptionsFunctionType UserSettings { get; }
+        public IUserSettingsRepository UserSettings { get; }
 
         /// <summary>
         /// Logs in to the trade account; the account becomes Current when the login service reports

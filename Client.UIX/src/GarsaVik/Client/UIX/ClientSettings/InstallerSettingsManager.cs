@@ -32,7 +32,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         public const string versionList = "ClientSettings.xml";
 
         private static readonly Logger ClientLog = BookmarkSiteTreeNodeEditor.FreeDatabase();
-        private readonly DriveOptionsFunctionType _settingRepository;
+        private readonly IUserSettingsRepository _settingRepository;
         /// <summary>
         /// One static serializer is shared by ReplaceView and LoadSettings, so reading and writing
         /// always use the same mapping of this type.
@@ -54,7 +54,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         {         
             var settingsDirectory = CommandLayoutTreeNodeEditor.FreeDatabase(GroupAttributeTreeNodeEditor.FreeDatabase(Environment.SpecialFolder.ApplicationData), MemoryTreeTreeNodeEditor.FreeDatabase(139), AssistantSetTreeNodeEditor.FreeDatabase(programSettings));
             _pathToClientSettings = ControlOptionsTreeNodeEditor.FreeDatabase(MemoryTreeTreeNodeEditor.FreeDatabase(142), settingsDirectory, MemoryTreeTreeNodeEditor.FreeDatabase(157));
-            _settingRepository = serviceLocator.ShowResource<DriveOptionsFunctionType, DirectoryDesignerFunctionType>();
+            _settingRepository = serviceLocator.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
             // LoadSettings returns null when the file is absent or unreadable, and ApplySettings
             // then falls back to defaults.
             ApplySettings(LoadSettings(_pathToClientSettings));

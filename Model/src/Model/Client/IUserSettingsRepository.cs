@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The user's settings, kept as name/value rows of the client database.
     /// </summary>
-    public interface DriveOptionsFunctionType : MethodOptionsFunctionType<DirectoryDesignerFunctionType>, PageResolverFunctionType<DirectoryDesignerFunctionType>
+    public interface IUserSettingsRepository : MethodOptionsFunctionType<DirectoryDesignerFunctionType>, PageResolverFunctionType<DirectoryDesignerFunctionType>
     {
         bool ExtractProcess { get; set; }
 
