@@ -88,7 +88,7 @@ namespace Client.Loader
             var chartsManager = new LiveChartsManager(barSeriesFactory,
                 chartsRepository, instrumentsProcessor, builderTree, programsManager, eventManager);
 
-            var directoryDesigner = new DirectoryDesignerFunctionType(eventManager, operationsDecorator, repositoryFactory);
+            var directoryDesigner = new UserSettingsEntity(eventManager, operationsDecorator, repositoryFactory);
             var signalsProcessor = new SignalsProcessor(eventManager, operationsDecorator);
 
             var marketVmFactory = new FactoryMarketVm(eventManager);

@@ -39,7 +39,7 @@ namespace Tests.DataLayer
         {
             var service = new DataLayerRepositoryFactory(new NoDatabase(), null);
 
-            Assert.NotNull(service.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>());
+            Assert.NotNull(service.ShowResource<IUserSettingsRepository, UserSettingsEntity>());
             Assert.NotNull(service.ShowResource<IClientTradeAccountRepository, ClientAccount>());
             Assert.NotNull(service.ShowResource<XmlFileAttributeFunctionType, Instrument>());
             Assert.NotNull(service.ShowResource<IToolsStyleRepository, ToolStyle>());

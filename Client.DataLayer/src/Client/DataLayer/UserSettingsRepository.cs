@@ -22,7 +22,7 @@ namespace Client.DataLayer
 	/// Stores user settings as name/value rows in the client database. The generic repository
 	/// members are unsupported and always throw.
 	/// </summary>
-	internal sealed class UserSettingsRepository : DataLayerRepositoryBase, Model.Client.IUserSettingsRepository, Model.MethodOptionsFunctionType<Model.Client.DirectoryDesignerFunctionType>, Model.PageResolverFunctionType<Model.Client.DirectoryDesignerFunctionType>
+	internal sealed class UserSettingsRepository : DataLayerRepositoryBase, Model.Client.IUserSettingsRepository, Model.MethodOptionsFunctionType<Model.Client.UserSettingsEntity>, Model.PageResolverFunctionType<Model.Client.UserSettingsEntity>
 	{
 		/// <summary>
 		/// Created once and shared, so the XML serializer for the indicator list is built only on
@@ -145,27 +145,27 @@ namespace Client.DataLayer
 			return TemplateConverterTreeNodeEditor.FreeDatabase(command);
 		}
 
-		public void Add(Model.Client.DirectoryDesignerFunctionType item)
+		public void Add(Model.Client.UserSettingsEntity item)
 		{
 			throw MemoryServiceTreeNodeEditor.FreeDatabase();
 		}
 
-		public void Update(Model.Client.DirectoryDesignerFunctionType item)
+		public void Update(Model.Client.UserSettingsEntity item)
 		{
 			throw MemoryServiceTreeNodeEditor.FreeDatabase();
 		}
 
-		public void Remove(Model.Client.DirectoryDesignerFunctionType item)
+		public void Remove(Model.Client.UserSettingsEntity item)
 		{
 			throw MemoryServiceTreeNodeEditor.FreeDatabase();
 		}
 
-		public Model.Client.DirectoryDesignerFunctionType FindBy(Guid key)
+		public Model.Client.UserSettingsEntity FindBy(Guid key)
 		{
 			throw MemoryServiceTreeNodeEditor.FreeDatabase();
 		}
 
-		public IEnumerable<Model.Client.DirectoryDesignerFunctionType> FindAll()
+		public IEnumerable<Model.Client.UserSettingsEntity> FindAll()
 		{
 			throw MemoryServiceTreeNodeEditor.FreeDatabase();
 		}

@@ -27,7 +27,7 @@ namespace Client.Contracts
         public UserSettingsProvider(int themeIndex, ConditionAttributeFunctionType repositoryFactory)
         {
             this.themeIndex = themeIndex;
-            repository = repositoryFactory.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
+            repository = repositoryFactory.ShowResource<IUserSettingsRepository, UserSettingsEntity>();
             OpenQueue = new List<IndicatorState>();
         }
 

@@ -420,7 +420,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
                 return;
 
             // The settings repository is created lazily, once per view model.
-            _settingRepository = _settingRepository ?? RepositoryFactory.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
+            _settingRepository = _settingRepository ?? RepositoryFactory.ShowResource<IUserSettingsRepository, UserSettingsEntity>();
 
             var message = ResourcesLocalization.Resources.TradeSystemManagement_IpaStoploss_Warning;
             // The error message is shown once per system id, because the id is then recorded in

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// The user's settings, kept as name/value rows of the client database.
     /// </summary>
-    public interface IUserSettingsRepository : MethodOptionsFunctionType<DirectoryDesignerFunctionType>, PageResolverFunctionType<DirectoryDesignerFunctionType>
+    public interface IUserSettingsRepository : MethodOptionsFunctionType<UserSettingsEntity>, PageResolverFunctionType<UserSettingsEntity>
     {
         bool ExtractProcess { get; set; }
 

@@ -23,7 +23,7 @@ namespace Model.Client
         {
             this.eventManager = eventManager;
             this.loginService = loginService;
-            UserSettings = repositoryFactory.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
+            UserSettings = repositoryFactory.ShowResource<IUserSettingsRepository, UserSettingsEntity>();
             eventManager.Subscribe<AccountLoggedInNotification>(OnAccountLoggedIn);
             eventManager.Subscribe<ConnectionStatusChanged>(OnConnectionStatusChanged);
             eventManager.Subscribe<AccountLoggedOutEvent>(OnAccountLoggedOut);

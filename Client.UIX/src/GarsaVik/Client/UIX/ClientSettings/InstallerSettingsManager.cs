@@ -54,7 +54,7 @@ namespace GarsaVik.Client.UIX.ClientSettings
         {         
             var settingsDirectory = CommandLayoutTreeNodeEditor.FreeDatabase(GroupAttributeTreeNodeEditor.FreeDatabase(Environment.SpecialFolder.ApplicationData), MemoryTreeTreeNodeEditor.FreeDatabase(139), AssistantSetTreeNodeEditor.FreeDatabase(programSettings));
             _pathToClientSettings = ControlOptionsTreeNodeEditor.FreeDatabase(MemoryTreeTreeNodeEditor.FreeDatabase(142), settingsDirectory, MemoryTreeTreeNodeEditor.FreeDatabase(157));
-            _settingRepository = serviceLocator.ShowResource<IUserSettingsRepository, DirectoryDesignerFunctionType>();
+            _settingRepository = serviceLocator.ShowResource<IUserSettingsRepository, UserSettingsEntity>();
             // LoadSettings returns null when the file is absent or unreadable, and ApplySettings
             // then falls back to defaults.
             ApplySettings(LoadSettings(_pathToClientSettings));

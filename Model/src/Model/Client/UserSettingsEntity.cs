@@ -4,9 +4,9 @@ namespace Model.Client
     /// The entity of the user settings repository; the MEF host makes one with the event manager,
     /// the login service and the repository factory.
     /// </summary>
-    public class DirectoryDesignerFunctionType : IAggregateRoot
+    public class UserSettingsEntity : IAggregateRoot
     {
-        public DirectoryDesignerFunctionType(IEventManager eventManager, IClientLoginService loginService, ConditionAttributeFunctionType repositoryFactory)
+        public UserSettingsEntity(IEventManager eventManager, IClientLoginService loginService, ConditionAttributeFunctionType repositoryFactory)
         {
         }
     }
