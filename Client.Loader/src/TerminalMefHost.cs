@@ -52,7 +52,7 @@ namespace Client.Loader
 
             SqlCeConnectionFactory = new SqlCeDatabaseManager(settings);
 
-            var eventManager = new TreeNodeDictionaryFunctionType();
+            var eventManager = new DomainEventService();
 
             var repositoryFactory = new DataLayerRepositoryFactory(SqlCeConnectionFactory, eventManager);
             var settingsManager = new InstallerSettingsManager(settings, repositoryFactory);

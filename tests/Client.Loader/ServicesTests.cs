@@ -15,7 +15,7 @@ namespace Tests.ClientLoader
     /// <summary>The services the MEF host makes and hands on: trade, history, user and signals.</summary>
     public class ServicesTests
     {
-        private readonly TreeNodeDictionaryFunctionType events = new TreeNodeDictionaryFunctionType();
+        private readonly DomainEventService events = new DomainEventService();
 
         [Fact]
         public void TradeProcessorLogsInAndTakesTheAccountTheLoginServiceReports()

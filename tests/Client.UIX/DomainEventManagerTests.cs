@@ -16,7 +16,7 @@ namespace Tests.UIX
         [Fact]
         public void PublishedMessageReachesSubscribersOfItsTypeUntilUnsubscribed()
         {
-            IEventManager events = new TreeNodeDictionaryFunctionType();
+            IEventManager events = new DomainEventService();
             var statuses = new List<ConnectionStatus>();
             int exits = 0;
             Action<ConnectionStatusChanged> onStatus = m => statuses.Add(m.variableCount);
@@ -34,7 +34,7 @@ namespace Tests.UIX
         [Fact]
         public void ChannelMessageReachesOnlyThatChannelAndAllChannelSubscribers()
         {
-            IEventManager events = new TreeNodeDictionaryFunctionType();
+            IEventManager events = new DomainEventService();
             Guid mine = Guid.NewGuid();
             var seen = new List<string>();
             events.ShowPane<VectorSetFunctionType>(m => seen.Add("all"));

@@ -16,7 +16,7 @@ namespace Tests.ViewModel
         [Fact]
         public void AfterALoginEveryStrategyStaysShown()
         {
-            IEventManager events = new TreeNodeDictionaryFunctionType();
+            IEventManager events = new DomainEventService();
             var filter = new AutomaticSystemReportsVm(_ => { }, events);
             events.SearchStream(new AccountLoggedInEvent(null, true));
 

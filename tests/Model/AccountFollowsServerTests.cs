@@ -23,7 +23,7 @@ namespace Tests.TradeModel
     {
         private readonly SynchronizationContext previous = SynchronizationContext.Current;
         private readonly QueueContext ui = new QueueContext();
-        private readonly TreeNodeDictionaryFunctionType events = new TreeNodeDictionaryFunctionType();
+        private readonly DomainEventService events = new DomainEventService();
         private readonly Positions service = new Positions();
         private readonly ClientHistoryPositionProcessor history;
         private readonly NetworkManagerFunctionType processor;

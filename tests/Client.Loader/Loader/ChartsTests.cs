@@ -97,7 +97,7 @@ namespace Tests.ClientLoader
             public IEnumerable<IChart> FindAll() => throw new NotSupportedException();
         }
 
-        private readonly TreeNodeDictionaryFunctionType events = new TreeNodeDictionaryFunctionType();
+        private readonly DomainEventService events = new DomainEventService();
         private readonly BarsService bars = new BarsService();
         private readonly LiveInstrumentsProcessor instruments;
         private readonly LiveBarSeriesFactory factory;

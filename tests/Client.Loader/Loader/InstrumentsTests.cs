@@ -17,7 +17,7 @@ namespace Tests.ClientLoader
         [Fact]
         public void InstrumentsOfTheAccountAreSubscribedAndTheirTicksKeptAcrossANewDay()
         {
-            var events = new TreeNodeDictionaryFunctionType();
+            var events = new DomainEventService();
             var quotes = new QuoteService();
             var processor = new LiveInstrumentsProcessor(quotes, new BarsService(), events, null, null);
             var usd = new Currency(Guid.NewGuid(), "USD", true);

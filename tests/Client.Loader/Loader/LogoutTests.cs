@@ -21,7 +21,7 @@ namespace Tests.ClientLoader
         public void TradeCommandsCannotRunOnceTheAccountIsLoggedOutOrItsConnectionLost()
         {
             // The trade processor is made before the order windows, as the MEF host makes them.
-            var events = new TreeNodeDictionaryFunctionType();
+            var events = new DomainEventService();
             var processor = new NetworkManagerFunctionType(events, new LoginService(), null, new NoRepositories());
             var windows = new Windows(events, processor);
             var announced = new List<bool>();

@@ -16,7 +16,7 @@ namespace Tests.ClientLoader
         [Fact]
         public void AQuoteMovesTheInstrumentsBidAndAskInTheMarketWatch()
         {
-            var events = new TreeNodeDictionaryFunctionType();
+            var events = new DomainEventService();
             var processor = new LiveInstrumentsProcessor(new QuoteService(), new BarsService(), events, null, null);
             var marketWatch = new InstrumentsVm(processor, events, new FactoryMarketVm(events));
             var usd = new Currency(Guid.NewGuid(), "USD", true);

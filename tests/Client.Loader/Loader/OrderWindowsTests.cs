@@ -76,7 +76,7 @@ namespace Tests.ClientLoader
         /// </summary>
         private sealed class Trading
         {
-            public readonly TreeNodeDictionaryFunctionType Events = new TreeNodeDictionaryFunctionType();
+            public readonly DomainEventService Events = new DomainEventService();
             public readonly InstrumentList Model = new InstrumentList("EURUSD", "GBPUSD");
             public readonly NetworkManagerFunctionType Processor;
             public readonly InstrumentsVm Instruments;

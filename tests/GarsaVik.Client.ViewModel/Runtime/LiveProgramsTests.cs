@@ -151,7 +151,7 @@ namespace GarsaVik.TradeSystems
         [Fact]
         public void LiveControllerIsSuspendedOnlyWhileStartedAndNothingRestartsItOnceStopped()
         {
-            var events = new Model.TreeNodeDictionaryFunctionType();
+            var events = new Model.DomainEventService();
             var controller = new LiveExecutionController(events);
             var lost = new AccountLoggedOutEvent(Guid.NewGuid());
             controller.Start();

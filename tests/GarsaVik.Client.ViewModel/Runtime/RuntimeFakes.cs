@@ -80,7 +80,7 @@ namespace Tests.ViewModel
     /// </summary>
     internal sealed class Terminal
     {
-        public readonly TreeNodeDictionaryFunctionType Events = new TreeNodeDictionaryFunctionType();
+        public readonly DomainEventService Events = new DomainEventService();
         public readonly BarsService Bars = new BarsService();
         public readonly MarketService Market = new MarketService();
         public readonly SystemLogService Log;

@@ -35,7 +35,7 @@ namespace Tests.ViewModel.Tester
             instrument.UpdateStub(new[] { instrument }, usd.Id);
             instruments.Add(instrument);
             Current = new ClientAccount(Guid.NewGuid(), "1001", default(AccountCategory), null, 100, 50, usd, 500m,
-                new ClientPosition[0], new List<InstrumentTradeConditions>(), new TreeNodeDictionaryFunctionType(), null, this, null, null, null, null,
+                new ClientPosition[0], new List<InstrumentTradeConditions>(), new DomainEventService(), null, this, null, null, null, null,
                 false);
         }
 

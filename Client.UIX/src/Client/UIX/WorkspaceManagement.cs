@@ -14,7 +14,7 @@ namespace Client.UIX
 
         private static readonly NLog.Logger logger = BookmarkSiteTreeNodeEditor.FreeDatabase();
 
-        private readonly Model.TreeNodeDictionaryFunctionType chartContext;
+        private readonly Model.DomainEventService chartContext;
 
         public const string ProgrammingWorkspaceName = "Programming";
 
@@ -69,7 +69,7 @@ namespace Client.UIX
         /// chartContext is kept for the chart in the disk workspace, which is rebuilt on every
         /// ResolveDockingPane call.
         /// </summary>
-        public WorkspaceManagement(Model.TreeNodeDictionaryFunctionType chartContext)
+        public WorkspaceManagement(Model.DomainEventService chartContext)
         {
             this.chartContext = chartContext;
         }

@@ -8,7 +8,7 @@ namespace Model
     /// type, on all channels or on the message's channel, in the order they subscribed.
     /// </summary>
     [System.ComponentModel.Composition.Export(typeof(IEventManager))]
-    public sealed class TreeNodeDictionaryFunctionType : IEventManager
+    public sealed class DomainEventService : IEventManager
     {
         private readonly object syncRoot = new object();
         private readonly List<Tuple<Type, Guid?, Delegate>> handlers = new List<Tuple<Type, Guid?, Delegate>>();
