@@ -77,7 +77,7 @@ namespace Client.Loader
             var historyPositionProcessor = new ClientHistoryPositionProcessor(clientTradeProcessor.Current, eventManager, operationsDecorator, repositoryFactory, operationsDecorator, instrumentsProcessor);
             var builderTree = new BuilderTreeFunctionType(eventManager, instrumentsProcessor, dispatcherContext);
 
-            var userManager = new TemplateSerializerFunctionType(eventManager, operationsDecorator, instrumentsProcessor);
+            var userManager = new UserManagerService(eventManager, operationsDecorator, instrumentsProcessor);
 
             var programDataProvider = new ProgramDataProvider(eventManager, clientTradeProcessor, historyPositionProcessor, systemLog, builderTree, userManager, programManagementRepository, settings);
 

@@ -86,7 +86,7 @@ namespace Tests.ClientLoader
         public void UserManagerKeepsTheProfileOfASuccessfulLogonOnly()
         {
             var login = new LoginService { Profile = new UserProfile("Ivan", "Ivan", "Petrov", "Petrov", "mail", "p1", "u1") };
-            var users = new TemplateSerializerFunctionType(events, login, new InstrumentList());
+            var users = new UserManagerService(events, login, new InstrumentList());
 
             users.LogOnUser("ivan", "hash").Wait();
             Assert.Equal("Ivan Petrov", users.Fio);
@@ -95,7 +95,7 @@ namespace Tests.ClientLoader
             Assert.True(users.IsUserLoggedOn);
 
             var failure = new InvalidOperationException("wrong password");
-            var refused = new TemplateSerializerFunctionType(events, new LoginService { Failure = failure }, new InstrumentList());
+            var refused = new UserManagerService(events, new LoginService { Failure = failure }, new InstrumentList());
             var logon = refused.LogOnUser("ivan", "bad");
             Assert.Same(failure, Assert.Throws<AggregateException>(() => logon.Wait()).InnerException);
             Assert.False(refused.IsUserLoggedOn);
@@ -145,7 +145,7 @@ namespace Tests.ClientLoader
             {
                 events, new NetworkManagerFunctionType(events, login, null, new NoRepositories()),
                 new ClientHistoryPositionProcessor(null, events, new PositionService(), null, null, new InstrumentList()),
-                new TemplateSerializerFunctionType(events, login, new InstrumentList()), new SignalsProcessor(events, new SignalService())
+                new UserManagerService(events, login, new InstrumentList()), new SignalsProcessor(events, new SignalService())
             };
             var importer = new Importer();
 

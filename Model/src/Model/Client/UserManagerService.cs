@@ -9,13 +9,13 @@ namespace Model.Client
     /// login server returns; the server's time is the time of the last tick.
     /// </summary>
     [Export(typeof(IUserManager))]
-    public sealed class TemplateSerializerFunctionType : IUserManager
+    public sealed class UserManagerService : IUserManager
     {
         private readonly IClientLoginService loginService;
         private readonly IInstrumentsProcessor instrumentsProcessor;
         private UserProfile profile;
 
-        public TemplateSerializerFunctionType(IEventManager eventManager, IClientLoginService loginService, IInstrumentsProcessor instrumentsProcessor)
+        public UserManagerService(IEventManager eventManager, IClientLoginService loginService, IInstrumentsProcessor instrumentsProcessor)
         {
             this.loginService = loginService;
             this.instrumentsProcessor = instrumentsProcessor;
