@@ -70,7 +70,7 @@ namespace Client.Loader
             var operationsDecorator = new OperationsDecorator(eventManager, repositoryFactory, systemLog, dispatcherContext, settings);
             FakeErrorSender.SetLoginService(operationsDecorator);
 
-            var clientTradeProcessor = new NetworkManagerFunctionType(eventManager, operationsDecorator, systemLog, repositoryFactory);
+            var clientTradeProcessor = new ClientTradeService(eventManager, operationsDecorator, systemLog, repositoryFactory);
 
             var instrumentsProcessor = new LiveInstrumentsProcessor(operationsDecorator, operationsDecorator, eventManager, repositoryFactory, clientTradeProcessor);
 

@@ -21,7 +21,7 @@ namespace Tests.ClientLoader
         public void TradeProcessorLogsInAndTakesTheAccountTheLoginServiceReports()
         {
             var login = new LoginService();
-            var processor = new NetworkManagerFunctionType(events, login, null, new NoRepositories());
+            var processor = new ClientTradeService(events, login, null, new NoRepositories());
             var account = Make.Account(events);
             AccountLoggedInEvent announced = null;
             events.Subscribe<AccountLoggedInEvent>(m => announced = m);
@@ -143,7 +143,7 @@ namespace Tests.ClientLoader
             var login = new LoginService();
             object[] parts =
             {
-                events, new NetworkManagerFunctionType(events, login, null, new NoRepositories()),
+                events, new ClientTradeService(events, login, null, new NoRepositories()),
                 new ClientHistoryPositionProcessor(null, events, new PositionService(), null, null, new InstrumentList()),
                 new UserManagerService(events, login, new InstrumentList()), new SignalsProcessor(events, new SignalService())
             };

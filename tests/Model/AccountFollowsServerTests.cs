@@ -26,7 +26,7 @@ namespace Tests.TradeModel
         private readonly DomainEventService events = new DomainEventService();
         private readonly Positions service = new Positions();
         private readonly ClientHistoryPositionProcessor history;
-        private readonly NetworkManagerFunctionType processor;
+        private readonly ClientTradeService processor;
         private readonly TradeAccount account;
         private readonly List<PositionUpdatedEvent> announced = new List<PositionUpdatedEvent>();
 
@@ -34,7 +34,7 @@ namespace Tests.TradeModel
         {
             SynchronizationContext.SetSynchronizationContext(ui);
             history = new ClientHistoryPositionProcessor(null, events, service, null, null, null);
-            processor = new NetworkManagerFunctionType(events, null, null, new Tests.ClientLoader.NoRepositories());
+            processor = new ClientTradeService(events, null, null, new Tests.ClientLoader.NoRepositories());
             account = Account();
             events.Subscribe<PositionUpdatedEvent>(account.Id, announced.Add);
         }

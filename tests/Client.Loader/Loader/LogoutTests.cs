@@ -22,7 +22,7 @@ namespace Tests.ClientLoader
         {
             // The trade processor is made before the order windows, as the MEF host makes them.
             var events = new DomainEventService();
-            var processor = new NetworkManagerFunctionType(events, new LoginService(), null, new NoRepositories());
+            var processor = new ClientTradeService(events, new LoginService(), null, new NoRepositories());
             var windows = new Windows(events, processor);
             var announced = new List<bool>();
             windows.PropertyChanged += (sender, e) => announced.Add(windows.CanExecuteTradeCommand);

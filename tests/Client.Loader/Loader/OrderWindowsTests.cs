@@ -78,7 +78,7 @@ namespace Tests.ClientLoader
         {
             public readonly DomainEventService Events = new DomainEventService();
             public readonly InstrumentList Model = new InstrumentList("EURUSD", "GBPUSD");
-            public readonly NetworkManagerFunctionType Processor;
+            public readonly ClientTradeService Processor;
             public readonly InstrumentsVm Instruments;
             public readonly FactoryTradeVm Factory;
             public readonly TradeVm TradeVm;
@@ -87,7 +87,7 @@ namespace Tests.ClientLoader
 
             public Trading()
             {
-                Processor = new NetworkManagerFunctionType(Events, new LoginService(), null, new NoRepositories());
+                Processor = new ClientTradeService(Events, new LoginService(), null, new NoRepositories());
                 Instruments = new InstrumentsVm(new InstrumentList(), Events, new FactoryMarketVm(Events));
                 Factory = new FactoryTradeVm(Events, Processor, Instruments);
                 TradeVm = new TradeVm(Processor.Current, Events, Factory, Processor, null);

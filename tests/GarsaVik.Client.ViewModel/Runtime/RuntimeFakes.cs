@@ -85,7 +85,7 @@ namespace Tests.ViewModel
         public readonly MarketService Market = new MarketService();
         public readonly SystemLogService Log;
         public readonly LiveInstrumentsProcessor Instruments;
-        public readonly NetworkManagerFunctionType TradeProcessor;
+        public readonly ClientTradeService TradeProcessor;
         public readonly ClientHistoryPositionProcessor History;
         public readonly ProgramDataProvider Provider;
         public readonly LiveBarSeriesFactory BarSeriesFactory;
@@ -97,7 +97,7 @@ namespace Tests.ViewModel
         {
             Log = new SystemLogService(Events, null);
             Instruments = new LiveInstrumentsProcessor(new QuoteService(), Bars, Events, null, null);
-            TradeProcessor = new NetworkManagerFunctionType(Events, new LoginService(), Log, new NoRepositories());
+            TradeProcessor = new ClientTradeService(Events, new LoginService(), Log, new NoRepositories());
             History = new ClientHistoryPositionProcessor(null, Events, new PositionService(), null, null, Instruments);
             var builderTree = new BuilderTreeFunctionType(Events, Instruments, null);
             Provider = new ProgramDataProvider(Events, TradeProcessor, History, Log, builderTree, null, null, null);

@@ -442,10 +442,10 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             }
         }
 
-        public NetworkManagerFunctionType ClientTradeProcessor {
+        public ClientTradeService ClientTradeProcessor {
             // The cast goes through object because the two types are unrelated at compile time. It
             // is checked only at run time.
-            get { return (NetworkManagerFunctionType)(object)tradeProcessor; }
+            get { return (ClientTradeService)(object)tradeProcessor; }
         }
 
         private ICommand NotificationClickedCommand {

@@ -12,13 +12,13 @@ namespace Model.Client
     /// logged out or its connection is lost, and follows the connection status.
     /// </summary>
     [Export(typeof(IClientTradeProcessor))]
-    public sealed class NetworkManagerFunctionType : IClientTradeProcessor
+    public sealed class ClientTradeService : IClientTradeProcessor
     {
         private readonly IEventManager eventManager;
         private readonly IClientLoginService loginService;
         private ConnectionStatus connectionStatus;
 
-        public NetworkManagerFunctionType(IEventManager eventManager, IClientLoginService loginService, ISystemLog systemLog,
+        public ClientTradeService(IEventManager eventManager, IClientLoginService loginService, ISystemLog systemLog,
             ConditionAttributeFunctionType repositoryFactory)
         {
             this.eventManager = eventManager;
