@@ -48,7 +48,7 @@ namespace Common.Tools
             try
             {
                 // This runs before the lock and before the timer is cleared, so if it throws
-                // ViewServiceClientScope the timer is kept and the work waits for the next tick.
+                // TerminalEndpointNotFoundException the timer is kept and the work waits for the next tick.
                 StubHelperClientScope.FreeDatabase();
 
                 lock (syncRoot)
@@ -80,7 +80,7 @@ namespace Common.Tools
                     }
                 }
             }
-            catch (ViewServiceClientScope ex)
+            catch (TerminalEndpointNotFoundException ex)
             {
                 logger.Error(ex.Message);
             }

@@ -200,7 +200,7 @@ namespace Common.Tools
             catch (EndpointNotFoundException ex) {
                 LogTool.ShowPane(ex, _logger, "OpenWCF - EndpointNotFoundException");
                 CloseChannel((ICommunicationObject)channel, false);
-                throw new ViewServiceClientScope("无法查找请求的终端连接，请检查网络或设置终端地址的文件是否正确。", ex);
+                throw new TerminalEndpointNotFoundException("无法查找请求的终端连接，请检查网络或设置终端地址的文件是否正确。", ex);
             }
             catch (Exception ex) {
                 LogTool.ShowPane(ex, _logger, "OpenWCF");

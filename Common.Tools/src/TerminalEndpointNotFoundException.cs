@@ -5,19 +5,19 @@ namespace Common.Tools
     /// <summary>
     /// Raised when a backed version mismatch is   found on a system 
     /// </summary>
-    public sealed class ViewServiceClientScope : ApplicationException
+    public sealed class TerminalEndpointNotFoundException : ApplicationException
     {
         /// <summary>
         /// Basic constructor
         /// </summary>
-        public ViewServiceClientScope(string versionList)
+        public TerminalEndpointNotFoundException(string versionList)
             : base(versionList)
         { }
 
         /// <summary>
         /// Basic constructor
         /// </summary>
-        public ViewServiceClientScope(string versionList, Exception previousOutput)
+        public TerminalEndpointNotFoundException(string versionList, Exception previousOutput)
             : base(versionList, previousOutput)
         { }
     }
