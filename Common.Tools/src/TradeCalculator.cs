@@ -96,7 +96,7 @@ namespace Common.Tools
                 var ignoredErrors = GroupClientScope.FreeComponent(2);
                 ignoredErrors[0] = TradingErrorCode.NoQuotes;
                 ignoredErrors[1] = TradingErrorCode.InstrumentNotFound;
-                return ProjectSetClientScope.FreeDatabase(swap, LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CalculatePositionProfit(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors));
+                return ProjectSetClientScope.FreeDatabase(swap, TradeCalculatorExtensions.ClearSymbol<TradingErrorCode>(() => CalculatePositionProfit(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors));
             }));
         }
         /// <summary>
@@ -110,7 +110,7 @@ namespace Common.Tools
                 var ignoredErrors = GroupClientScope.FreeComponent(2);
                 ignoredErrors[0] = TradingErrorCode.NoQuotes;
                 ignoredErrors[1] = TradingErrorCode.InstrumentNotFound;
-                return LineDesignerClientScope.ClearSymbol<TradingErrorCode>(() => CalculatePositionProfit(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors);
+                return TradeCalculatorExtensions.ClearSymbol<TradingErrorCode>(() => CalculatePositionProfit(position, MenuItemCollectionClientScope.FreeDatabase(account)), StoreConverterClientScope.FreeDatabase(9406), ignoredErrors);
             });
         }
         /// <summary>
@@ -149,7 +149,7 @@ namespace Common.Tools
         }
         public TradingErrorCode? OpenQueue(Guid instrumentId)
         {
-            return LineDesignerClientScope.ShowResource(TradeContext.FreeComponent, instrumentId, TradeConditionCache);
+            return TradeCalculatorExtensions.ShowResource(TradeContext.FreeComponent, instrumentId, TradeConditionCache);
         }
         /// <summary>
         /// Amounts are rounded to two decimal places.

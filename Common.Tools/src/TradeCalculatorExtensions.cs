@@ -14,7 +14,7 @@ using System.ComponentModel.Composition;
 
 namespace Common.Tools
 {
-      public static class LineDesignerClientScope
+      public static class TradeCalculatorExtensions
       {
             private static readonly Logger logger = StoreInfoClientScope.FreeDatabase();
 
@@ -59,7 +59,7 @@ namespace Common.Tools
                   {
                         if (ignoredDetails.Contains(exception.Detail))
                         {
-                              SolutionServiceClientScope.FreeDatabase(LineDesignerClientScope.logger, LogLevel.Warn, message, exception);
+                              SolutionServiceClientScope.FreeDatabase(TradeCalculatorExtensions.logger, LogLevel.Warn, message, exception);
 
                               return 0m;
                         }
@@ -90,7 +90,7 @@ namespace Common.Tools
                         return TradingErrorCode.NoInstrument;
                   }
 
-                  if (!LineDesignerClientScope.SortProcess(account, condition, instrumentId))
+                  if (!TradeCalculatorExtensions.SortProcess(account, condition, instrumentId))
                   {
                         return TradingErrorCode.MaxPositionsExceededForInstrument;
                   }
