@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 namespace Common.Tools
 {
-    public static class PageTreeClientScope {
+    public static class WaitCursorGuard {
         /// <summary>
         /// 对指定的程序块使用异常捕获包裹。
         /// </summary>
