@@ -8,7 +8,7 @@ namespace Common.Tools
     /// Extends the try-get lookup, so any implementation must also provide FreeComponent; the key
     /// parameter is contravariant.
     /// </summary>
-    public interface MethodStackClientScope<versionList, in previousOutput> : IEntityCache<versionList, previousOutput>
+    public interface IListableEntityCache<versionList, in previousOutput> : IEntityCache<versionList, previousOutput>
     {
        LockedEntity<IEnumerable<versionList>> FreeDatabase();
     }
