@@ -8,8 +8,8 @@ namespace Common.Tools
     /// Extends the try-get lookup, so any implementation must also provide FreeComponent; the key
     /// parameter is contravariant.
     /// </summary>
-    public interface IListableEntityCache<versionList, in previousOutput> : IEntityCache<versionList, previousOutput>
+    public interface IListableEntityCache<TEntity, in previousOutput> : IEntityCache<TEntity, previousOutput>
     {
-       LockedEntity<IEnumerable<versionList>> FreeDatabase();
+       LockedEntity<IEnumerable<TEntity>> FreeDatabase();
     }
 }
