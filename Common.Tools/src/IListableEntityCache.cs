@@ -8,7 +8,7 @@ namespace Common.Tools
     /// Extends the try-get lookup, so any implementation must also provide FreeComponent; the key
     /// parameter is contravariant.
     /// </summary>
-    public interface IListableEntityCache<TEntity, in previousOutput> : IEntityCache<TEntity, previousOutput>
+    public interface IListableEntityCache<TEntity, in TKey> : IEntityCache<TEntity, TKey>
     {
        LockedEntity<IEnumerable<TEntity>> FreeDatabase();
     }
