@@ -10,15 +10,15 @@ namespace Common.Tools
         /// <summary>
         /// Basic constructor
         /// </summary>
-        public TerminalEndpointNotFoundException(string versionList)
-            : base(versionList)
+        public TerminalEndpointNotFoundException(string message)
+            : base(message)
         { }
 
         /// <summary>
         /// Basic constructor
         /// </summary>
-        public TerminalEndpointNotFoundException(string versionList, Exception previousOutput)
-            : base(versionList, previousOutput)
+        public TerminalEndpointNotFoundException(string message, Exception previousOutput)
+            : base(message, previousOutput)
         { }
     }
 }
