@@ -17,8 +17,8 @@ namespace Common.Tools
         /// <summary>
         /// Basic constructor
         /// </summary>
-        public TerminalEndpointNotFoundException(string message, Exception previousOutput)
-            : base(message, previousOutput)
+        public TerminalEndpointNotFoundException(string message, Exception innerException)
+            : base(message, innerException)
         { }
     }
 }
