@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// A trade account was logged in, at first or by the reconnect loop.
     /// </summary>
-    public sealed class AccountLoggedInNotification : DomainEvent, PackageSiteFunctionType
+    public sealed class AccountLoggedInNotification : DomainEvent, IAccountChannelMessage
     {
         public AccountLoggedInNotification(TradeAccount account, bool isReconnect)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The connection of the trade account was lost.
     /// </summary>
-    public sealed class AccountLoggedOutEvent : DomainEvent, PackageSiteFunctionType
+    public sealed class AccountLoggedOutEvent : DomainEvent, IAccountChannelMessage
     {
         public AccountLoggedOutEvent(System.Guid accountId)
         {

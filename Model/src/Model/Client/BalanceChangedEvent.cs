@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The balance of the trade account changed.
     /// </summary>
-    public sealed class BalanceChangedEvent : DomainEvent, PackageSiteFunctionType
+    public sealed class BalanceChangedEvent : DomainEvent, IAccountChannelMessage
     {
         public BalanceChangedEvent(decimal balance)
         {

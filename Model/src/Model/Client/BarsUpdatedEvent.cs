@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The server's bars were updated.
     /// </summary>
-    public sealed class BarsUpdatedEvent : DomainEvent, PackageSiteFunctionType
+    public sealed class BarsUpdatedEvent : DomainEvent, IAccountChannelMessage
     {
     }
 }

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The connection status changed.
     /// </summary>
-    public sealed class ConnectionStatusChanged : DomainEvent, PackageSiteFunctionType
+    public sealed class ConnectionStatusChanged : DomainEvent, IAccountChannelMessage
     {
         public ConnectionStatusChanged(ConnectionStatus status)
         {

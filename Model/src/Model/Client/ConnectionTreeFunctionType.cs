@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The trade account is no longer found on the server.
     /// </summary>
-    public sealed class ConnectionTreeFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class ConnectionTreeFunctionType : DomainEvent, IAccountChannelMessage
     {
         public ConnectionTreeFunctionType(System.Guid accountId)
         {

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The server announces a program update.
     /// </summary>
-    public sealed class IconQueueFunctionType : DomainEvent, PackageSiteFunctionType
+    public sealed class IconQueueFunctionType : DomainEvent, IAccountChannelMessage
     {
         public IconQueueFunctionType(NotificationUpdate update)
         {

@@ -6,7 +6,7 @@ namespace Model.Client
     /// <summary>
     /// A position of the trade account changed on the server.
     /// </summary>
-    public sealed class ServerPositionChangedEvent : DomainEvent, PackageSiteFunctionType
+    public sealed class ServerPositionChangedEvent : DomainEvent, IAccountChannelMessage
     {
         public ServerPositionChangedEvent(Guid accountId, Guid positionId, byte[] timestamp, ModificationType type)
         {

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The server's swap file was updated.
     /// </summary>
-    public sealed class SwapFileUpdatedEvent : DomainEvent, PackageSiteFunctionType
+    public sealed class SwapFileUpdatedEvent : DomainEvent, IAccountChannelMessage
     {
     }
 }

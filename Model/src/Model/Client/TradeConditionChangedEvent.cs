@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The trade conditions changed: all of them, or the instruments' activation.
     /// </summary>
-    public sealed class TradeConditionChangedEvent : DomainEvent, PackageSiteFunctionType
+    public sealed class TradeConditionChangedEvent : DomainEvent, IAccountChannelMessage
     {
         public TradeConditionChangedEvent(bool all, bool activationChanged)
         {

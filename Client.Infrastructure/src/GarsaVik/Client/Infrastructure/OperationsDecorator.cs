@@ -232,7 +232,7 @@ namespace GarsaVik.Client.Infrastructure
         /// REQ-2.0-10.4.4 - Mind Node: "Calling Bars robot for Close Status change".
         /// </summary>
         /// <param name="message">Operations.Closed message</param>
-        internal void PublishNotification<THandler>(THandler message) where THandler : class, PackageSiteFunctionType
+        internal void PublishNotification<THandler>(THandler message) where THandler : class, IAccountChannelMessage
         {
             // Null messages are dropped. The handler runs on the captured synchronization context,
             // and tradeConnectionKeeper.AccountId is read when the posted delegate runs, not when it is posted.

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// A message the connection publishes on the channel of the current trade account.
     /// </summary>
-    public interface PackageSiteFunctionType : ITimedMessage
+    public interface IAccountChannelMessage : ITimedMessage
     {
     }
 }
