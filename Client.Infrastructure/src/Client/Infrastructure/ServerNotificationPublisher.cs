@@ -81,7 +81,7 @@ namespace Client.Infrastructure
 				var updateType = updateNotification.Type.SplitAddin();
 				this.logger.Trace(string.Format(@"New nofification ""{0}""", string.Format(@"Update: {0}", updateType)));
 				// The update type is converted to the client enum before the event is built.
-				this.operations.PublishNotification(new IconQueueFunctionType(updateType));
+				this.operations.PublishNotification(new UpdateNotificationEvent(updateType));
 				return;
 			}
 

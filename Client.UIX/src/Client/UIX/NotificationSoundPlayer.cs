@@ -144,7 +144,7 @@ namespace Client.UIX
 			eventAggregator.ShowPane<Client.Contracts.SoundRequestedEvent>(OnSoundRequested);
 			eventAggregator.ShowPane<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ShowPane<Model.Client.MarginCallEvent>(OnMarginCallStatus);
-			eventAggregator.ShowPane<Model.Client.IconQueueFunctionType>(OnAccountChanged);
+			eventAggregator.ShowPane<Model.Client.UpdateNotificationEvent>(OnAccountChanged);
 			eventAggregator.ShowPane<Model.Client.FunctionFunctionType>(OnMessage);
 		}
 
@@ -155,11 +155,11 @@ namespace Client.UIX
 			eventAggregator.ResolveAddin<Client.Contracts.SoundRequestedEvent>(OnSoundRequested);
 			eventAggregator.ResolveAddin<Model.Client.ConnectionStatusChanged>(OnConnectionStatusChanged);
 			eventAggregator.ResolveAddin<Model.Client.MarginCallEvent>(OnMarginCallStatus);
-			eventAggregator.ResolveAddin<Model.Client.IconQueueFunctionType>(OnAccountChanged);
+			eventAggregator.ResolveAddin<Model.Client.UpdateNotificationEvent>(OnAccountChanged);
 			eventAggregator.ResolveAddin<Model.Client.FunctionFunctionType>(OnMessage);
 		}
 
-		private void OnAccountChanged(Model.Client.IconQueueFunctionType message)
+		private void OnAccountChanged(Model.Client.UpdateNotificationEvent message)
 		{
 			PlaySound(SoundsUser.Update);
 		}

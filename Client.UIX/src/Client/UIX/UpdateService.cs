@@ -75,7 +75,7 @@ namespace Client.UIX
                             newVersionDownloaded = VersionReader.IsUpdate(out newVersion, ref versionUrl, ref localVersionPath);
                             if (newVersionDownloaded == true && !this.notificationSent)
                             {
-                                eventAggregator.SearchStream<Model.Client.IconQueueFunctionType>(new IconQueueFunctionType(NotificationUpdate.None));
+                                eventAggregator.SearchStream<Model.Client.UpdateNotificationEvent>(new UpdateNotificationEvent(NotificationUpdate.None));
 
                                 notificationSent = true;
                             }

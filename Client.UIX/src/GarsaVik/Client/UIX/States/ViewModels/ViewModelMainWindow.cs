@@ -486,7 +486,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             throw new Exception("!!!this is a test exception!!!");
         }
 
-        private void OnNotificationMessage(IconQueueFunctionType message) {
+        private void OnNotificationMessage(UpdateNotificationEvent message) {
             logger.Debug(string.Format("ProcessNotificationMessage message = [{0}]", message.addressHeader));
             try {
                 Version notificationVersion;
@@ -1031,7 +1031,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ShowPane<ConnectionErrorEvent>(OnConnectionError);
             DomainEventManager.ShowPane<AccountChangedEvent>(OnLoggedIn);
-            DomainEventManager.ShowPane<IconQueueFunctionType>(OnNotificationMessage);
+            DomainEventManager.ShowPane<UpdateNotificationEvent>(OnNotificationMessage);
             DomainEventManager.ShowPane<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
                 DomainEventManager.ShowPane<AvailableColorsChangedEvent>(OnCopiesColorsChanged);
@@ -1044,7 +1044,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountSelected);
             DomainEventManager.ResolveAddin<ConnectionErrorEvent>(OnConnectionError);
             DomainEventManager.ResolveAddin<AccountChangedEvent>(OnLoggedIn);
-            DomainEventManager.ResolveAddin<IconQueueFunctionType>(OnNotificationMessage);
+            DomainEventManager.ResolveAddin<UpdateNotificationEvent>(OnNotificationMessage);
             DomainEventManager.ResolveAddin<AppCopyStateChangedEvent>(OnCopyStateChanged);
             if (IsCopy) {
                 DomainEventManager.ResolveAddin<AvailableColorsChangedEvent>(OnCopiesColorsChanged);

@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// The server announces a program update.
     /// </summary>
-    public sealed class IconQueueFunctionType : DomainEvent, IAccountChannelMessage
+    public sealed class UpdateNotificationEvent : DomainEvent, IAccountChannelMessage
     {
-        public IconQueueFunctionType(NotificationUpdate update)
+        public UpdateNotificationEvent(NotificationUpdate update)
         {
             Update = update;
         }
