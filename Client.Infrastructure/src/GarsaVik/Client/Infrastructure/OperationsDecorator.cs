@@ -337,7 +337,7 @@ namespace GarsaVik.Client.Infrastructure
                 case ErrorStatus.BadData:
                     break;
                 case ErrorStatus.InvalidInstrument:
-                    PublishNotification(new MenuFactoryFunctionType());
+                    PublishNotification(new InvalidInstrumentEvent());
                     break;
                 case ErrorStatus.ProxyFull:
                     // The proxy is rebuilt under the current session id, or Guid.Empty if there is

@@ -3,7 +3,7 @@ namespace Model.Client
     /// <summary>
     /// The quotes server rejected an instrument.
     /// </summary>
-    public sealed class MenuFactoryFunctionType : DomainEvent, IAccountChannelMessage
+    public sealed class InvalidInstrumentEvent : DomainEvent, IAccountChannelMessage
     {
     }
 }
