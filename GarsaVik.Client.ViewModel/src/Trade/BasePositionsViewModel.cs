@@ -382,7 +382,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                 return;
             }
 
-            EventManager.SearchStream(new FunctionAttributeFunctionType(
+            EventManager.SearchStream(new PositionLineMovedEvent(
                 TradeViewModel.SelectedPosition.Model.Id,
                 PriceOnChart,
                 0,

@@ -510,19 +510,19 @@ namespace Client.Chart
         {
             // Both requests use the same message. The fourth argument picks the line: true for
             // stop-loss, false for take-profit, null for the open price.
-            chartModel.EventManager.SearchStream(new FunctionAttributeFunctionType(position.PositionId, price, 0, true, false));
+            chartModel.EventManager.SearchStream(new PositionLineMovedEvent(position.PositionId, price, 0, true, false));
             chartModel.IncreaseStream();
         }
 
         private void MoveTakeProfit(ChartPositionInfo position, double price)
         {
-            chartModel.EventManager.SearchStream(new FunctionAttributeFunctionType(position.PositionId, price, 0, false, false));
+            chartModel.EventManager.SearchStream(new PositionLineMovedEvent(position.PositionId, price, 0, false, false));
             chartModel.IncreaseStream();
         }
 
         private void MovePendingOrder(ChartPositionInfo position, double price, double shift)
         {
-            chartModel.EventManager.SearchStream(new FunctionAttributeFunctionType(position.PositionId, price, shift, null, false));
+            chartModel.EventManager.SearchStream(new PositionLineMovedEvent(position.PositionId, price, shift, null, false));
         }
 
         /// <summary>

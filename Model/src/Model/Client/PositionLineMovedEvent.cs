@@ -6,9 +6,9 @@ namespace Model.Client
     /// A position's line was moved on a chart: IsStopLoss is true for the stop loss, false for the
     /// take profit and null for the open price of a pending order, which moves by Shift.
     /// </summary>
-    public sealed class FunctionAttributeFunctionType : DomainEvent
+    public sealed class PositionLineMovedEvent : DomainEvent
     {
-        public FunctionAttributeFunctionType(Guid positionId, double price, double shift, bool? isStopLoss, bool isAts)
+        public PositionLineMovedEvent(Guid positionId, double price, double shift, bool? isStopLoss, bool isAts)
         {
             PositionId = positionId;
             Price = price;
