@@ -126,9 +126,9 @@ namespace Tests.ClientLoader
     internal sealed class BarsService : IBarProvider
     {
         public Task<IList<Bar>> Answer;
-        public readonly List<OptionsTableFunctionType> Asked = new List<OptionsTableFunctionType>();
+        public readonly List<DateFrame> Asked = new List<DateFrame>();
 
-        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
+        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<DateFrame> rangePeriods)
         {
             Asked.AddRange(rangePeriods);
             return Answer;

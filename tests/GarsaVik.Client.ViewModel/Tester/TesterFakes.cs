@@ -74,7 +74,7 @@ namespace Tests.ViewModel.Tester
         public IUserSettingsRepository UserSettings => null;
         public Task<TradeAccount> LoginToTradeAccount(Guid accountId) => Task.FromResult(Current);
 
-        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
+        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<DateFrame> rangePeriods)
         {
             var shift = priceType == PriceType.Ask ? 0.0003 : 0;
             return Task.FromResult<IList<Bar>>(Bars.Select(b => new Bar(b.Time, b.Open + shift, b.Close + shift, b.High + shift, b.Low + shift, 4)).ToList());

@@ -35,7 +35,7 @@ namespace Client.Infrastructure
 			return bars.Select(ToModel).ToList();
 		}
 
-		public static DateFrameDto[] ToDateFrames(this IEnumerable<OptionsTableFunctionType> rangePeriods)
+		public static DateFrameDto[] ToDateFrames(this IEnumerable<DateFrame> rangePeriods)
 		{
 			return rangePeriods.Select(range => new DateFrameDto { DateStart = range.Start, Frames = range.Frames }).ToArray();
 		}

@@ -184,7 +184,7 @@ namespace Client.Infrastructure
         /// <param name="rangePeriods">Набор периодов</param>
         /// <returns>Набор баров</returns>
         public System.Threading.Tasks.Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period,
-            PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
+            PriceType priceType, IEnumerable<DateFrame> rangePeriods)
         {
             return new System.Threading.Tasks.Task<IList<Bar>>(() =>
             {

@@ -19,6 +19,6 @@ namespace Model.Client
 
         Task<BarChange[]> GetBarChanges(long timestamp, PriceType priceType);
 
-        Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods);
+        Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<DateFrame> rangePeriods);
     }
 }

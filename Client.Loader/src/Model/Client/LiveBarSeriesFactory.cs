@@ -144,7 +144,7 @@ namespace Model.Client
                     requested = requested.Expand(range);
                 }
                 BarsPreparing?.Invoke(this, range);
-                var frames = new[] { new OptionsTableFunctionType(IndexToDateTime(range.From), range.Length) };
+                var frames = new[] { new DateFrame(IndexToDateTime(range.From), range.Length) };
                 factory.BarsService.GetBarsPackByPeriod(InstrumentId, Period, PriceType, frames)
                     .ContinueWith(OnBarsLoaded, TaskContinuationOptions.ExecuteSynchronously);
             }

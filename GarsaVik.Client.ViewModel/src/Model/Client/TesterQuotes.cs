@@ -108,7 +108,7 @@ namespace Model.Client
         {
             var first = TimeConverter.DateTimeToIndex(from, period);
             var count = Math.Max(0, TimeConverter.DateTimeToIndex(to, period) - first);
-            var frames = new[] { new OptionsTableFunctionType(TimeConverter.IndexToDateTime(first - historyDepth, period), historyDepth + count) };
+            var frames = new[] { new DateFrame(TimeConverter.IndexToDateTime(first - historyDepth, period), historyDepth + count) };
             var total = frames[0].Frames * 2;
             progress.Report(new BarsLoadingProgress(0, total, 0, (long)total * BarSize));
             var bid = barsService.GetBarsPackByPeriod(instrumentId, period, PriceType.Bid, frames).Result;

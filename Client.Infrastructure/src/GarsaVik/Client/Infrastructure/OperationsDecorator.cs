@@ -570,7 +570,7 @@ namespace GarsaVik.Client.Infrastructure
             return RunServiceCall(barProvider.GetBarChanges(timestamp, priceType));
         }
 
-        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<OptionsTableFunctionType> rangePeriods)
+        public Task<IList<Bar>> GetBarsPackByPeriod(Guid instrumentId, Period period, PriceType priceType, IEnumerable<DateFrame> rangePeriods)
         {
             return RunServiceCall(barProvider.GetBarsPackByPeriod(instrumentId, period, priceType, rangePeriods));
         }

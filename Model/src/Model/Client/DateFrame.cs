@@ -5,9 +5,9 @@ namespace Model.Client
     /// <summary>
     /// A run of bars: the time of the first and how many follow.
     /// </summary>
-    public sealed class OptionsTableFunctionType
+    public sealed class DateFrame
     {
-        public OptionsTableFunctionType(DateTime start, int frames)
+        public DateFrame(DateTime start, int frames)
         {
             Start = start;
             Frames = frames;
