@@ -261,7 +261,7 @@ namespace GarsaVik.Client.ViewModel.Market {
         }
         private void OnRegisterEvents() {
             if (DomainEventManager == null) return;
-            DomainEventManager.Subscribe<global::Model.Client.ViewResolverFunctionType<Instrument>>(Model.Id, OnBidAskChanged);
+            DomainEventManager.Subscribe<global::Model.Client.QuoteChangedEvent<Instrument>>(Model.Id, OnBidAskChanged);
         }
 
         private void ResetHighLow() {
@@ -279,10 +279,10 @@ namespace GarsaVik.Client.ViewModel.Market {
         }
 
         private void OnUnregisterEvents() {
-            DomainEventManager.Unsubscribe<global::Model.Client.ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
+            DomainEventManager.Unsubscribe<global::Model.Client.QuoteChangedEvent<Instrument>>(OnBidAskChanged);
         }
 
-        private void OnBidAskChanged(global::Model.Client.ViewResolverFunctionType<Instrument> e) {
+        private void OnBidAskChanged(global::Model.Client.QuoteChangedEvent<Instrument> e) {
             Time = e.Quote.Time;
             if (e.Quote.Type == PriceType.Ask) {
                 // This is true for any difference apart from exactly 0 or 2×Epsilon. The displayed

@@ -174,7 +174,7 @@ namespace GarsaVik.Client.ViewModel.Market
         #region event handlers
         private void RegisterEvents()
         {
-            DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
+            DomainEventManager.ShowPane<QuoteChangedEvent<Instrument>>(OnBidAskChanged);
             DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ShowPane<InstrumentsChangedEvent>(OnInstrumentsChanged);
             DomainEventManager.ShowPane<InstrumentsRemovedEvent>(OnInstrumentsRemoved);
@@ -198,7 +198,7 @@ namespace GarsaVik.Client.ViewModel.Market
 
         private void UnRegisterEvents()
         {
-            DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
+            DomainEventManager.ResolveAddin<QuoteChangedEvent<Instrument>>(OnBidAskChanged);
             DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
             DomainEventManager.ResolveAddin<InstrumentsChangedEvent>(OnInstrumentsChanged);
             DomainEventManager.ResolveAddin<InstrumentsRemovedEvent>(OnInstrumentsRemoved);
@@ -223,7 +223,7 @@ namespace GarsaVik.Client.ViewModel.Market
             Add(e.Instrumments);
         }
 
-        private void OnBidAskChanged(ViewResolverFunctionType<Instrument> e)
+        private void OnBidAskChanged(QuoteChangedEvent<Instrument> e)
         {
             LastUpdateTick = Model.LastTickTime;
         }

@@ -61,10 +61,10 @@ namespace GarsaVik.Client.ViewModel.Trade {
             // itself.
             DomainEventManager.Subscribe<PositionUpdatedEvent>(Model.AccountId, OnPositionUpdatedEvent);
             DomainEventManager.Subscribe<PositionUpdateTotalsEvent>(Model.Id, OnPositionUpdateTotalsEvent);
-            DomainEventManager.Subscribe<global::Model.Client.ViewResolverFunctionType<Instrument>>(InstrumentId, OnQuoteOccurred);
+            DomainEventManager.Subscribe<global::Model.Client.QuoteChangedEvent<Instrument>>(InstrumentId, OnQuoteOccurred);
         }
 
-        private void OnQuoteOccurred(global::Model.Client.ViewResolverFunctionType<Instrument> obj) {
+        private void OnQuoteOccurred(global::Model.Client.QuoteChangedEvent<Instrument> obj) {
             if (Model == null) return;
             UpdateCurrentPrice();
         }
@@ -72,7 +72,7 @@ namespace GarsaVik.Client.ViewModel.Trade {
         private void UnregisterEvents() {
             DomainEventManager.Unsubscribe<PositionUpdatedEvent>(OnPositionUpdatedEvent);
             DomainEventManager.Unsubscribe<PositionUpdateTotalsEvent>(OnPositionUpdateTotalsEvent);
-            DomainEventManager.Unsubscribe<global::Model.Client.ViewResolverFunctionType<Instrument>>(OnQuoteOccurred);
+            DomainEventManager.Unsubscribe<global::Model.Client.QuoteChangedEvent<Instrument>>(OnQuoteOccurred);
             DomainEventManager.Unsubscribe<InstrumentsAddedEvent>(OnInstrumentsAdded);
         }
 

@@ -210,7 +210,7 @@ namespace Client.Chart
             messageServiceClient.ShowPane<InstrumentSubscriptionNeededMessage>(_chart.Id, BuildPackage);
             messageServiceClient.ShowPane<BarRangeChangedEvent>(_chart.Id, OpenRegistry);
             messageServiceClient.ShowPane<InstrumentSubscriptionStoppedMessage>(_chart.Id, DisposeDirectory);
-            messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
+            messageServiceClient.ShowPane<QuoteChangedEvent<Instrument>>(ConnectOutline);
             messageServiceClient.ShowPane<AccountLoggedInEvent>(IncreaseRegistry);
             messageServiceClient.ShowPane<AccountLoggedOutEvent>(ReplaceDatabase);
             messageServiceClient.ShowPane<PositionUpdatedEvent>(DetachAspect);
@@ -261,7 +261,7 @@ namespace Client.Chart
             _chartClient = chart;
             // Only the quote message is subscribed here. OnDispose removes exactly this one
             // subscription when IsTickChartMode is set.
-            _messageServiceClient.ShowPane<ViewResolverFunctionType<Instrument>>(ConnectOutline);
+            _messageServiceClient.ShowPane<QuoteChangedEvent<Instrument>>(ConnectOutline);
         }
         
         public event Action OnForceRefresh;
@@ -2020,7 +2020,7 @@ namespace Client.Chart
             SaveControl();
         }
 
-        private void ConnectOutline(ViewResolverFunctionType<Instrument> message)
+        private void ConnectOutline(QuoteChangedEvent<Instrument> message)
         {
             if (_tickChart != null)
             {
@@ -2205,7 +2205,7 @@ namespace Client.Chart
             
             if (IsTickChartMode)
             {
-                _messageServiceClient.ResolveAddin<ViewResolverFunctionType < Instrument >> (ConnectOutline);
+                _messageServiceClient.ResolveAddin<QuoteChangedEvent < Instrument >> (ConnectOutline);
             }
             else
             {
@@ -2222,7 +2222,7 @@ namespace Client.Chart
                 _messageServiceClient.ResolveAddin<InstrumentSubscriptionNeededMessage>(BuildPackage);
                 _messageServiceClient.ResolveAddin<BarRangeChangedEvent>(OpenRegistry);
                 _messageServiceClient.ResolveAddin<InstrumentSubscriptionStoppedMessage>(DisposeDirectory);
-                _messageServiceClient.ResolveAddin<ViewResolverFunctionType <Instrument >> (ConnectOutline);
+                _messageServiceClient.ResolveAddin<QuoteChangedEvent <Instrument >> (ConnectOutline);
                 _messageServiceClient.ResolveAddin<AccountLoggedInEvent>(IncreaseRegistry);
                 _messageServiceClient.ResolveAddin<AccountLoggedOutEvent>(ReplaceDatabase);
                 _messageServiceClient.ResolveAddin<PositionUpdatedEvent>(DetachAspect);

@@ -32,7 +32,7 @@ namespace Model.Client
         {
             this.eventManager = eventManager;
             this.instrumentsProcessor = instrumentsProcessor;
-            eventManager.Subscribe<ViewResolverFunctionType<Instrument>>(OnQuote);
+            eventManager.Subscribe<QuoteChangedEvent<Instrument>>(OnQuote);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Model.Client
             return created;
         }
 
-        private void OnQuote(ViewResolverFunctionType<Instrument> message)
+        private void OnQuote(QuoteChangedEvent<Instrument> message)
         {
             var targets = new List<BarSeries>();
             lock (series)

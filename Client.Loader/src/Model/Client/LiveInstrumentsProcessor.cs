@@ -118,7 +118,7 @@ namespace Model.Client
                 if (tick.Time > previous)
                     LastTickTime = tick.Time;
                 history.Instrument.UpdateQuote(tick);
-                eventManager.Publish(tick.InstrumentId, new ViewResolverFunctionType<Instrument>(history.Instrument, tick));
+                eventManager.Publish(tick.InstrumentId, new QuoteChangedEvent<Instrument>(history.Instrument, tick));
                 if (previous != DateTime.MinValue && tick.Time.Date > previous.Date)
                     NewDay?.Invoke(this, EventArgs.Empty);
             }

@@ -635,7 +635,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             DomainEventManager.ShowPane<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ShowPane<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ShowPane<InstrumentsAddedEvent>(OnInstrumentsAdded);
-            DomainEventManager.ShowPane<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
+            DomainEventManager.ShowPane<QuoteChangedEvent<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged += ActivePositionsCollectionChanged;
             AnalyseContext.HistoryOrdersVm.HistoryWatchResults.CollectionChanged += HistoryWatchResultsOnCollectionChanged;
             ActivePositionsChanged();
@@ -647,7 +647,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
             DomainEventManager.ResolveAddin<AccountLoggedInEvent>(OnAccountLoggedIn);
             DomainEventManager.ResolveAddin<AccountLoggedOutEvent>(OnAccountLoggedOut);
             DomainEventManager.ResolveAddin<InstrumentsAddedEvent>(OnInstrumentsAdded);
-            DomainEventManager.ResolveAddin<ViewResolverFunctionType<Instrument>>(OnBidAskChanged);
+            DomainEventManager.ResolveAddin<QuoteChangedEvent<Instrument>>(OnBidAskChanged);
             TradeVm.ActivePositions.CollectionChanged -= ActivePositionsCollectionChanged;
             AnalyseContext.HistoryOrdersVm.HistoryWatchResults.CollectionChanged -=
                 HistoryWatchResultsOnCollectionChanged;
@@ -951,7 +951,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
                 ReceivedBalance, _strategyHistoryPositions);
         }
 
-        private void OnBidAskChanged(ViewResolverFunctionType<Instrument> e)
+        private void OnBidAskChanged(QuoteChangedEvent<Instrument> e)
         {
             CalculateTotal();
             if (Instrument != null && DomainEntity.AreNotEqual(Instrument.Model, null) && Instrument.Model.Id == e.Instrument.Id)

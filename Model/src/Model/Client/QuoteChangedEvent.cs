@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// A new bid or ask of an instrument, published on the instrument's channel.
     /// </summary>
-    public sealed class ViewResolverFunctionType<TInstrument> : DomainEvent
+    public sealed class QuoteChangedEvent<TInstrument> : DomainEvent
     {
-        public ViewResolverFunctionType(TInstrument instrument, Tick quote)
+        public QuoteChangedEvent(TInstrument instrument, Tick quote)
         {
             Instrument = instrument;
             Quote = quote;
