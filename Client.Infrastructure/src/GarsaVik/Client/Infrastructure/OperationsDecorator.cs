@@ -458,7 +458,7 @@ namespace GarsaVik.Client.Infrastructure
 
             // The second delegate is passed to the returned object and forwards to the inner
             // operation's FreeDatabase.
-            return EmulatorInvokerFunctionType.FreeComponent<TResult>(Task.Factory, () =>
+            return CancellableTaskFactoryExtensions.FreeComponent<TResult>(Task.Factory, () =>
             {
                 versionList.RunSynchronously();
 

@@ -7,7 +7,7 @@ namespace Model.Client
     /// Starts a cancellable task on the default scheduler, as TaskContinuations.SortProcess
     /// does for plain tasks.
     /// </summary>
-    public static class EmulatorInvokerFunctionType
+    public static class CancellableTaskFactoryExtensions
     {
         public static CancellableTask<TResult> FreeComponent<TResult>(this TaskFactory taskFactory, Func<TResult> function, Func<Task> cancel)
         {
