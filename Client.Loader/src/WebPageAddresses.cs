@@ -10,8 +10,8 @@ namespace Client.Loader
     /// read from the appSettings of the terminal's configuration file as the program settings are.
     /// A page whose address is left empty there is null.
     /// </summary>
-    [Export(typeof(FunctionFactoryFunctionType))]
-    internal sealed class WebPageAddresses : FunctionFactoryFunctionType
+    [Export(typeof(IWebPageAddresses))]
+    internal sealed class WebPageAddresses : IWebPageAddresses
     {
         public Uri Registration
         {

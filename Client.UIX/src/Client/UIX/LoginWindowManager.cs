@@ -29,14 +29,14 @@ namespace Client.UIX
     private readonly IUserManager _userManager;
     private readonly IProgramSettings _programSettings;
     private readonly IInstallerSettingsManager _appSettings;
-    private readonly FunctionFactoryFunctionType _functionFactory;
+    private readonly IWebPageAddresses _functionFactory;
     private readonly IUpdateService _updateService;
     #endregion
 
     #region Public methods
 
     public LoginWindowManager(PluginMain pluginMain, IUserManager userManager, 
-      IProgramSettings programSettings, IInstallerSettingsManager appSettings, FunctionFactoryFunctionType functionFactory, 
+      IProgramSettings programSettings, IInstallerSettingsManager appSettings, IWebPageAddresses functionFactory, 
       IUpdateService updateService)
     {
       this._pluginMain = pluginMain;

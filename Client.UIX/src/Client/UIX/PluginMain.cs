@@ -117,8 +117,8 @@ namespace Client.UIX
       [Import(typeof(IClientTradeProcessor))]
       private IClientTradeProcessor ClientTradeProcessor { get; set; }
 
-      [Import(typeof(FunctionFactoryFunctionType))]
-      private FunctionFactoryFunctionType CultureManager { get; set; }
+      [Import(typeof(IWebPageAddresses))]
+      private IWebPageAddresses CultureManager { get; set; }
 
       [Import(typeof(IInstrumentsProcessor))]
       private IInstrumentsProcessor InstrumentProcessorFactory { get; set; }

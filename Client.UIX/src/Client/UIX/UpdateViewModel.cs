@@ -31,7 +31,7 @@ namespace Client.UIX
 
 		private readonly IUpdateService updateService;
 
-		private readonly FunctionFactoryFunctionType links;
+		private readonly IWebPageAddresses links;
 
 		private readonly IProgramSettings programSettings;
 
@@ -125,7 +125,7 @@ namespace Client.UIX
 
 		public event Action<bool> UpdateFinished;
 
-		public UpdateViewModel(LoginWindowControl view, IUpdateService updateService, FunctionFactoryFunctionType links, IProgramSettings programSettings, string version)
+		public UpdateViewModel(LoginWindowControl view, IUpdateService updateService, IWebPageAddresses links, IProgramSettings programSettings, string version)
 		{
 			this.currentStatus = "";
 			this.synchronizationContext = new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher);

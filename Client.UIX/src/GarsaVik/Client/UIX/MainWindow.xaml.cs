@@ -214,7 +214,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         internal MainWindow(PluginMain appContext, IUserManager session, IWorkspaceManagement domainContext,
             IProgramSettings programSettings, IInstallerSettingsManager appSettings, IUserSettingsProvider workspaceSettings, IEventManager eventAggregator,
-            IClientLoginService connectionConfig, FunctionFactoryFunctionType loginServiceFactory, IWindowOrderManagement tradeOrderManagement,
+            IClientLoginService connectionConfig, IWebPageAddresses loginServiceFactory, IWindowOrderManagement tradeOrderManagement,
             FileConverterClientScope programmingOrderManagement, IChartViewManager tradeChartViewManager, ITesterChartViewManager testerChartViewManager, IManagementChartViewManager managementChartViewManager, ITestingContext testingContext, ISystemLog chartDataProvider, IClientSettingsProvider layoutOptions, SqlCeDatabaseManager imageManager, IProgrammingContext programmingContext, IContextMenuCommands contextMenuCommands)
         {
             Logger.Trace("Client.UIX.MainWindow.ctor");

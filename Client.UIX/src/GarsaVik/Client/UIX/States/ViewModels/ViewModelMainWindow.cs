@@ -80,7 +80,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         private bool isNotificationsVisible;
         private Instrument selectedInstrument;
         private readonly IInstrumentsProcessor instrumentsProvider;
-        private readonly FunctionFactoryFunctionType urlProvider;
+        private readonly IWebPageAddresses urlProvider;
         private readonly Action<ActivityResolverClientScope> showMessage;
         private bool isStatusBarMinimal;
         private readonly IClientTradeAccountRepository clientTradeAccountRepository;
@@ -123,7 +123,7 @@ namespace GarsaVik.Client.UIX.States.ViewModels {
         public ViewModelMainWindow(IEventManager context, IClientLoginService connection,
             ISystemLog eventLog,
             IClientTradeProcessor processor, IChartViewManager chartManager, IInstrumentsProcessor instruments,
-            FunctionFactoryFunctionType urls, string applicationVersion,
+            IWebPageAddresses urls, string applicationVersion,
             Action<ActivityResolverClientScope> messageHandler, ConditionAttributeFunctionType repositories,
             IProgramSettings settings) : base(context) {
             Version = applicationVersion;

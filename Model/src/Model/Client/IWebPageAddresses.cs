@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The web pages the terminal links to: registration, the account's login page and the news.
     /// </summary>
-    public interface FunctionFactoryFunctionType
+    public interface IWebPageAddresses
     {
         Uri Registration { get; }
 
