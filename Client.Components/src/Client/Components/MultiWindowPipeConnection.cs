@@ -167,7 +167,7 @@ namespace Client.Components {
             }
 
             if (pipeDTO.QuotesNotificationBaseDTO != null)
-                Messenger.SearchStream(new SymbolCollectionFunctionType(pipeDTO.QuotesNotificationBaseDTO));
+                Messenger.SearchStream(new QuotesNotificationEvent(pipeDTO.QuotesNotificationBaseDTO));
 
             if (pipeDTO.AvaibleColors != null)
                 Messenger.SearchStream(new AvailableColorsChangedEvent(pipeDTO.AvaibleColors, pipeDTO.IsCopyClosed));
@@ -219,11 +219,11 @@ namespace Client.Components {
         private void SubscribeClient() {
             Messenger.ShowPane<QuotesReceivedEvent>(SendQuotes);
             Messenger.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
-            Messenger.ShowPane<SymbolCollectionFunctionType>(OnQuotesNotification);
+            Messenger.ShowPane<QuotesNotificationEvent>(OnQuotesNotification);
             Messenger.ShowPane<AvailableColorsChangedEvent>(OnAvailableColorsChanged);
         }
 
-        private void OnQuotesNotification(SymbolCollectionFunctionType symbolCollectionFunctionType) {
+        private void OnQuotesNotification(QuotesNotificationEvent symbolCollectionFunctionType) {
             var notificationDTO = symbolCollectionFunctionType.NotificationDTO as NotificationBaseDTO;
             if (notificationDTO != null) {
                 var pipeDTO = new PipeDTO(notificationDTO);
@@ -284,7 +284,7 @@ namespace Client.Components {
         private void UnsubscribeClient() {
             if (Messenger != null) {
                 Messenger.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
-                Messenger.ResolveAddin<SymbolCollectionFunctionType>(OnQuotesNotification);
+                Messenger.ResolveAddin<QuotesNotificationEvent>(OnQuotesNotification);
                 Messenger.ResolveAddin<AvailableColorsChangedEvent>(OnAvailableColorsChanged);
             }
         }

@@ -176,7 +176,7 @@ namespace GarsaVik.Client.Infrastructure
                     }
                     else
                     {
-                        eventManager.ShowPane<SymbolCollectionFunctionType>(OnEventBusNotification);
+                        eventManager.ShowPane<QuotesNotificationEvent>(OnEventBusNotification);
                     }
                     // The new proxy is stored only after its handlers are attached.
                     // ActiveInstruments, Subscribe and Unsubscribe then use it.
@@ -202,7 +202,7 @@ namespace GarsaVik.Client.Infrastructure
 
         #endregion
 
-        private void OnEventBusNotification(SymbolCollectionFunctionType versionList)
+        private void OnEventBusNotification(QuotesNotificationEvent versionList)
         {
             // Bus notifications that do not convert to an alert are dropped.
             var notification = FunctionContextTreeNodeEditor.FreeComponent(versionList.NotificationDTO);

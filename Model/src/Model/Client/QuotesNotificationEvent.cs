@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// A server notification that reached this window through the bus instead of the quotes socket.
     /// </summary>
-    public sealed class SymbolCollectionFunctionType : DomainEvent
+    public sealed class QuotesNotificationEvent : DomainEvent
     {
-        public SymbolCollectionFunctionType(object notification)
+        public QuotesNotificationEvent(object notification)
         {
             NotificationDTO = notification;
         }
