@@ -339,7 +339,7 @@ namespace GarsaVik.Client.ViewModel.Trade
         }
         private void DragStartedCommandExecute()
         {
-            EventManager.SearchStream(new XmlFileLayoutFunctionType(true));
+            EventManager.SearchStream(new PositionLinesMovableChangedEvent(true));
         }
         /// <summary>
         /// Only a completed Move drop counts. Cancelled or other effects leave prices unchanged.

@@ -410,7 +410,7 @@ namespace Client.Chart
             {
                 if (mouse.ConnectBookmark == EventMouseButton.Left)
                 {
-                    chartModel.EventManager.SearchStream(new XmlFileLayoutFunctionType(true));
+                    chartModel.EventManager.SearchStream(new PositionLinesMovableChangedEvent(true));
                     foreach (var position in chartModel.generatorToken)
                     {
                         modPosPrice = mouse.ShowResource.Y;

@@ -3,9 +3,9 @@ namespace Model.Client
     /// <summary>
     /// Moving position lines on the charts was switched on or off.
     /// </summary>
-    public sealed class XmlFileLayoutFunctionType : DomainEvent
+    public sealed class PositionLinesMovableChangedEvent : DomainEvent
     {
-        public XmlFileLayoutFunctionType(bool enabled)
+        public PositionLinesMovableChangedEvent(bool enabled)
         {
             Enabled = enabled;
         }
