@@ -97,7 +97,7 @@ namespace Tests.ClientLoader
         public IReadOnlyKeyedList<Instrument> TestPartition => list;
         public IReadOnlyKeyedList<Instrument> Instruments => list;
         public DateTime LastTickTime => DateTime.MinValue;
-        public AddinLayoutFunctionType GetInstrumentHistory(Guid instrumentId) => null;
+        public IInstrumentHistory GetInstrumentHistory(Guid instrumentId) => null;
     }
 
     internal sealed class NoRepositories : ConditionAttributeFunctionType

@@ -319,7 +319,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 		/// The parameter name is spelled instrumntId; renaming it breaks callers that use named
 		/// arguments.
 		/// </summary>
-		AddinLayoutFunctionType GetInstrumentProcessor(Guid instrumntId);
+		IInstrumentHistory GetInstrumentProcessor(Guid instrumntId);
 
 		IChartsManager ChartsManager { get; }
 

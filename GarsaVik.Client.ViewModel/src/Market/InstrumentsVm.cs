@@ -107,7 +107,7 @@ namespace GarsaVik.Client.ViewModel.Market
         /// </summary>
         public Tick[] GetTicksHistory(Guid instrumentId, int ticksLimit)
         {
-            AddinLayoutFunctionType instrumentHistory = Model.GetInstrumentHistory(instrumentId);
+            IInstrumentHistory instrumentHistory = Model.GetInstrumentHistory(instrumentId);
             if (instrumentHistory == null)
             {
                 return new Tick[0];

@@ -63,7 +63,7 @@ namespace Tests.ViewModel.Tester
         public IReadOnlyKeyedList<Instrument> TestPartition => instruments;
         public IReadOnlyKeyedList<Instrument> Instruments => instruments;
         public DateTime LastTickTime => DateTime.MinValue;
-        public AddinLayoutFunctionType GetInstrumentHistory(Guid instrumentId) => null;
+        public IInstrumentHistory GetInstrumentHistory(Guid instrumentId) => null;
 
         public TradeAccount Current { get; }
         public bool HasCurrentAccount => true;

@@ -52,7 +52,7 @@ namespace Client.Chart
         private readonly List<ChartLogEntry> _logs = new List<ChartLogEntry>();
         private readonly IEventManager _messageServiceClient;
         private readonly ISystemLog _globalAppService;
-        private readonly AddinLayoutFunctionType _chartClient;
+        private readonly IInstrumentHistory _chartClient;
         private bool _instrumentSubscriptionNeeded;
         private bool _isSettingInstrument;
         private bool _actionDo;
@@ -239,7 +239,7 @@ namespace Client.Chart
         /// _globalAppService stay null. Members that touch them without a check, such as
         /// Period-based SetInstrument, must not be called in this mode.
         /// </summary>
-        public DatabaseToken(IEventManager messageServiceClient, IChartStyle style, AddinLayoutFunctionType chart): this()
+        public DatabaseToken(IEventManager messageServiceClient, IChartStyle style, IInstrumentHistory chart): this()
         {
             IsTickChartMode = true;
             _inputForm = new DirectoryDictionary(this);

@@ -65,7 +65,7 @@ namespace Client.Chart
         /// Builds both axis renderers before loading the history, because the history load reads
         /// the price format and the last bid and ask that the renderers draw.
         /// </summary>
-        public MenuSet(AddinLayoutFunctionType volumeSeries, GarsaVik.Client.ViewModel.Chart.IChartViewModel chart)
+        public MenuSet(IInstrumentHistory volumeSeries, GarsaVik.Client.ViewModel.Chart.IChartViewModel chart)
         {
             previousAddress = chart;
             idCount = new PcitureEventArgs(this);
@@ -153,7 +153,7 @@ namespace Client.Chart
         /// 重新计算记录.
         /// </summary>
         /// <param name="volumeSeries">交易品种.</param>
-        public void BuildXmlFile(AddinLayoutFunctionType volumeSeries)
+        public void BuildXmlFile(IInstrumentHistory volumeSeries)
         {
             // Takes the price format and the last bid and ask from the symbol's current quote, not
             // from the tick list, so the anchors show the live quote even when the list is empty.

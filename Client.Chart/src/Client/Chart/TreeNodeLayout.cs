@@ -1745,7 +1745,7 @@ namespace Client.Chart
             }
         }
 
-        public AddinLayoutFunctionType GetInstrumentProcessor(Guid instrumntId)
+        public IInstrumentHistory GetInstrumentProcessor(Guid instrumntId)
         {
             return InstrumentsProcessor.GetInstrumentHistory(instrumntId);
         }

@@ -49,7 +49,7 @@ namespace Model.Client
         /// <summary>
         /// Null for an instrument the processor does not hold.
         /// </summary>
-        public AddinLayoutFunctionType GetInstrumentHistory(Guid instrumentId)
+        public IInstrumentHistory GetInstrumentHistory(Guid instrumentId)
         {
             InstrumentHistory history;
             lock (histories)
@@ -124,7 +124,7 @@ namespace Model.Client
             }
         }
 
-        private sealed class InstrumentHistory : AddinLayoutFunctionType
+        private sealed class InstrumentHistory : IInstrumentHistory
         {
             private readonly Queue<Tick> ticks = new Queue<Tick>();
 

@@ -22,6 +22,6 @@ namespace Model.Client
         /// <summary>
         /// The tick history of an instrument.
         /// </summary>
-        AddinLayoutFunctionType GetInstrumentHistory(Guid instrumentId);
+        IInstrumentHistory GetInstrumentHistory(Guid instrumentId);
     }
 }

@@ -5,7 +5,7 @@ namespace Model.Client
     /// <summary>
     /// The history of one instrument: its last ticks.
     /// </summary>
-    public interface AddinLayoutFunctionType : System.IDisposable
+    public interface IInstrumentHistory : System.IDisposable
     {
         IEnumerable<Tick> PublishPciture { get; }
 
