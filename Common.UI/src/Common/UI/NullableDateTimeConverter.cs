@@ -6,7 +6,7 @@ namespace Common.UI {
    /// Formats a nullable DateTime. A value that is not a DateTime becomes null through the as-cast,
    /// and null is returned when the check on date fails.
    /// </summary>
-   public sealed class FunctionServiceClientScope : IValueConverter {
+   public sealed class NullableDateTimeConverter : IValueConverter {
       #region IValueConverter Members
 
       public object Convert(object value,
