@@ -7,7 +7,7 @@ namespace Common.UI {
    /// Multiplies every double and GridLength in values into one pixel GridLength and skips items of
    /// other types. For example, 2.0 and 3.0 give 6. Empty input gives a length of 1.
    /// </summary>
-   public sealed class ReferenceSettingsClientScope : IMultiValueConverter {
+   public sealed class GridLengthProductConverter : IMultiValueConverter {
       #region IMultiValueConverter Members
 
       public object Convert(object[] values,
