@@ -11,7 +11,7 @@ namespace Client.Contracts {
     /// views.
     /// </summary>
     public interface IUserInterface {
-        void IncreaseXmlFile(Action action);
+        void RunApplication(Action action);
         Theme UncheckPage {
             get;
         }

@@ -293,7 +293,7 @@ namespace Client.Loader
 
         public void SplitAddin(Action action)
         {
-            UI.IncreaseXmlFile(action);
+            UI.RunApplication(action);
         }
     }
 }

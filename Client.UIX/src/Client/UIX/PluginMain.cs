@@ -195,7 +195,7 @@ namespace Client.UIX
       #endregion
 
       #region Public Methods
-      public void IncreaseXmlFile(Action appCreated)
+      public void RunApplication(Action appCreated)
       {
          log.Info("Plugin Run");
 
