@@ -12,7 +12,7 @@ namespace Client.Contracts {
     /// </summary>
     public interface IUserInterface {
         void RunApplication(Action action);
-        Theme UncheckPage {
+        Theme CurrentTheme {
             get;
         }
         IEnumerable<Client.Contracts.IViewFactory> ViewFactories {

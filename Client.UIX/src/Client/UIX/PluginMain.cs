@@ -417,7 +417,7 @@ namespace Client.UIX
       /// The resolved theme is cached, and Default means not yet resolved. An unknown skin name
       /// throws on every read, because the cache stays Default.
       /// </summary>
-      public Theme UncheckPage
+      public Theme CurrentTheme
       {
          get
          {

@@ -2223,7 +2223,7 @@ namespace GarsaVik.Client.UIX
 
                 string programName = GetProgramName(manager);
 
-                bool isDarkTheme = _appContext.UncheckPage == Contracts.UI.Theme.Dark;
+                bool isDarkTheme = _appContext.CurrentTheme == Contracts.UI.Theme.Dark;
 
                 var saveChartViewModel = new ChartSaveVm(_toolbox,
                     manager, transitChartView, _chartDataProvider, isDarkTheme, _mainForm.ModelSaveChartSettings.ActiveChartWidth, _mainForm.ModelSaveChartSettings.ActiveChartHeight, _mainForm.ModelSaveChartSettings.PreviewPosition, _mainForm.ModelSaveChartSettings.AreaChartWidth, _mainForm.ModelSaveChartSettings.AreaChartHeight, _mainForm.ModelSaveChartSettings.IsSaveToFile, _mainForm.ModelSaveChartSettings.IsActiveChartSize, _mainForm.ModelSaveChartSettings.IsAreaChartSize, GetChartImagesFolder(), programName);
