@@ -21,7 +21,7 @@ namespace Client.Contracts {
         /// <summary>
         /// If no direction is given, the view is placed toward Dock.Bottom.
         /// </summary>
-        void BatchBuildSelection(IViewState viewState, ViewDockPosition position, Dock direction = Dock.Bottom);
+        void ShowView(IViewState viewState, ViewDockPosition position, Dock direction = Dock.Bottom);
         void DeleteOptions(IViewState viewState);
         /// <summary>
         /// Runs the action through the WPF dispatcher at the given priority.

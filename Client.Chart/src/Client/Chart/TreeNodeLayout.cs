@@ -501,7 +501,7 @@ namespace Client.Chart
             }
 
             IChartView chartView = CreateChartView(instrumentId);
-            UserInterface.BatchBuildSelection(chartView.GetState(), ViewDockPosition.Center, Dock.Bottom);
+            UserInterface.ShowView(chartView.GetState(), ViewDockPosition.Center, Dock.Bottom);
         }
 
         /// <summary>

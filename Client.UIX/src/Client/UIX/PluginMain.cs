@@ -321,7 +321,7 @@ namespace Client.UIX
          }
       }
 
-      public void BatchBuildSelection(IViewState viewState, ViewDockPosition position, Dock dock)
+      public void ShowView(IViewState viewState, ViewDockPosition position, Dock dock)
       {
          // A view that is already a ModelTabItem is docked as it is. Any other view is wrapped in
          // a new ModelTabItem with the given dock, and both are shown through MefHost.

@@ -329,7 +329,7 @@ namespace Client.UIX
                 // First throws InvalidOperationException when no factory has a caption matching
                 // this item's Caption.
                 var viewState = _userInterface.ViewFactories.First(IsCurrentFactory).CreateViewState();
-                _userInterface.BatchBuildSelection(viewState, position, dock);
+                _userInterface.ShowView(viewState, position, dock);
                 
                 // Only the first entry for this position is disabled. The other entries keep their
                 // state.

@@ -530,7 +530,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 // The active view is removed from this pane before it is handed to another dock
                 // position.
                 RemoveActiveView();
-                UserInterface.BatchBuildSelection(view, viewDockPosition, Dock.Bottom);
+                UserInterface.ShowView(view, viewDockPosition, Dock.Bottom);
                 var modelTabItem = view as ModelTabItem;
                 if (modelTabItem != null)
                 {
@@ -577,7 +577,7 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 SetCurrentViewState(SelectedViewIndex - 1);
             }
-            UserInterface.BatchBuildSelection(oldPart, dockPosition, Dock.Bottom);
+            UserInterface.ShowView(oldPart, dockPosition, Dock.Bottom);
             var modelTabItem = oldPart as ModelTabItem;
             if (modelTabItem != null)
             {
