@@ -22,7 +22,7 @@ namespace Client.Contracts {
         /// If no direction is given, the view is placed toward Dock.Bottom.
         /// </summary>
         void ShowView(IViewState viewState, ViewDockPosition position, Dock direction = Dock.Bottom);
-        void DeleteOptions(IViewState viewState);
+        void RemoveDockedView(IViewState viewState);
         /// <summary>
         /// Runs the action through the WPF dispatcher at the given priority.
         /// </summary>

@@ -338,7 +338,7 @@ namespace Client.UIX
          _mainWindow.AddView(collection, position);
       }
 
-      public void DeleteOptions(IViewState viewState)
+      public void RemoveDockedView(IViewState viewState)
       {
          _mainWindow.RemoveView(viewState);
       }

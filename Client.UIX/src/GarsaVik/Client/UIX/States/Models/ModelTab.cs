@@ -664,7 +664,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 CollapseEmptyPane();
             }
 
-            UserInterface.DeleteOptions(viewState);
+            UserInterface.RemoveDockedView(viewState);
         }
 
         protected override void OnDisposing()
