@@ -26,7 +26,7 @@ namespace Client.Contracts {
         /// <summary>
         /// Runs the action through the WPF dispatcher at the given priority.
         /// </summary>
-        void CopyControl(Action action, DispatcherPriority priority);
+        void BeginInvokeOnUIThread(Action action, DispatcherPriority priority);
         void SaveStore(Action action);
         void CloneTreeNode();
         bool CheckStream {

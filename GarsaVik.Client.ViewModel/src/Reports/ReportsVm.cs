@@ -607,7 +607,7 @@ namespace GarsaVik.Client.ViewModel.Reports
     {
       if (!_isReportsTabSelected)
       {
-        UserInterface.CopyControl(GetReports, DispatcherPriority.Background);
+        UserInterface.BeginInvokeOnUIThread(GetReports, DispatcherPriority.Background);
         return;
       }
 

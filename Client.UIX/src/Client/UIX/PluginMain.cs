@@ -381,7 +381,7 @@ namespace Client.UIX
          }
       }
 
-      public void CopyControl(Action action, DispatcherPriority priority)
+      public void BeginInvokeOnUIThread(Action action, DispatcherPriority priority)
       {
          // Queues the action and returns at once.
          InvokeOnDispatcher(dispatcher => dispatcher.BeginInvoke(action, priority));
