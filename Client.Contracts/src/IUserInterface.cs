@@ -27,7 +27,7 @@ namespace Client.Contracts {
         /// Runs the action through the WPF dispatcher at the given priority.
         /// </summary>
         void BeginInvokeOnUIThread(Action action, DispatcherPriority priority);
-        void SaveStore(Action action);
+        void InvokeOnUIThread(Action action);
         void CloneTreeNode();
         bool CheckStream {
             get;

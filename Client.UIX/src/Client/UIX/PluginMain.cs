@@ -387,7 +387,7 @@ namespace Client.UIX
          InvokeOnDispatcher(dispatcher => dispatcher.BeginInvoke(action, priority));
       }
 
-      public void SaveStore(Action action)
+      public void InvokeOnUIThread(Action action)
       {
          // Blocks the caller until the action has run on the UI thread.
          InvokeOnDispatcher(dispatcher => dispatcher.Invoke(action));
