@@ -28,7 +28,7 @@ namespace Client.Contracts {
         /// </summary>
         void BeginInvokeOnUIThread(Action action, DispatcherPriority priority);
         void InvokeOnUIThread(Action action);
-        void CloneTreeNode();
+        void ProcessPendingUIEvents();
         bool CheckStream {
             get;
         }

@@ -393,7 +393,7 @@ namespace Client.UIX
          InvokeOnDispatcher(dispatcher => dispatcher.Invoke(action));
       }
 
-      public void CloneTreeNode()
+      public void ProcessPendingUIEvents()
       {
          // Returns only after the UI thread has worked through everything queued above Background
          // priority.
