@@ -29,7 +29,7 @@ namespace Client.Contracts {
         void BeginInvokeOnUIThread(Action action, DispatcherPriority priority);
         void InvokeOnUIThread(Action action);
         void ProcessPendingUIEvents();
-        bool CheckStream {
+        bool IsNotConnected {
             get;
         }
         bool InsertEditor();

@@ -451,7 +451,7 @@ namespace Client.UIX
       /// True when NotConnected or GarsaVikConnected. False for Unknown, which holds before any
       /// status message, and for every other status.
       /// </summary>
-      public Boolean CheckStream
+      public Boolean IsNotConnected
       {
          get
          {

@@ -1439,7 +1439,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         /// </summary>
         protected bool IsConnectionExists()
         {
-            if (UserInterface.CheckStream)
+            if (UserInterface.IsNotConnected)
             {
                 PaneSetClientScope window = SolutionOptionsClientScope.ConnectBookmark();
                 window.OpenQueue();

@@ -327,7 +327,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 		public static bool CanOpenOrder(IUserInterface userInterface, double currentPrice)
 		{
 			// A closed stream or a price of zero or below shows a message box, then returns false.
-			if (userInterface.CheckStream)
+			if (userInterface.IsNotConnected)
 			{
 				MessageBoxFactory.CreateNoConnectMessage().SortSolution();
 				return false;
