@@ -32,7 +32,7 @@ namespace Client.Contracts {
         bool IsNotConnected {
             get;
         }
-        bool InsertEditor();
+        bool CanOpenNewChart();
         string ReduceBuilder {
             get;
         }

@@ -490,12 +490,12 @@ namespace Client.Chart
         }
 
         /// <summary>
-        /// Does nothing when InsertEditor returns false. Otherwise the new chart is docked as a
+        /// Does nothing when CanOpenNewChart returns false. Otherwise the new chart is docked as a
         /// document.
         /// </summary>
         public virtual void OpenChart(Guid instrumentId)
         {
-            if (!UserInterface.InsertEditor())
+            if (!UserInterface.CanOpenNewChart())
             {
                 return;
             }

@@ -343,7 +343,7 @@ namespace Client.UIX
          _mainWindow.RemoveView(viewState);
       }
 
-      public bool InsertEditor()
+      public bool CanOpenNewChart()
       {
          return _mainWindow.CanOpenChartTab();
       }

@@ -509,11 +509,11 @@ namespace GarsaVik.Client.UIX.States.Models
         /// <param name="isEdit"> Открыть в режиме редактирования. </param>
         private void ShowProfileDialog(Profile profile, string name = "", bool isEdit = false)
         {
-            // A new layout needs InsertEditor to succeed first. Editing an existing one skips this
+            // A new layout needs CanOpenNewChart to succeed first. Editing an existing one skips this
             // check.
             if (!isEdit)
             {
-                if (!UserInterface.InsertEditor())
+                if (!UserInterface.CanOpenNewChart())
                 {
                     return;
                 }
