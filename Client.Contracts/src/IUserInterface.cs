@@ -33,7 +33,7 @@ namespace Client.Contracts {
             get;
         }
         bool CanOpenNewChart();
-        string ReduceBuilder {
+        string ApplicationVersion {
             get;
         }
     }

@@ -173,7 +173,7 @@ namespace Client.UIX
       _loginWindowControl = CreateLoginWindowControl();
       _loginWindow = CreateLoginWindow(_loginWindowControl);
 
-      var node = new UpdateViewModel(_loginWindowControl, _updateService, _functionFactory, _programSettings, _pluginMain.ReduceBuilder);
+      var node = new UpdateViewModel(_loginWindowControl, _updateService, _functionFactory, _programSettings, _pluginMain.ApplicationVersion);
       AspectOptionsTreeNodeEditor.ClearSymbol(_loginWindowControl, node);
       if (_appSettings != null) {
         // Left and Top only take effect because CreateLoginWindow set the startup location to

@@ -235,7 +235,7 @@ namespace Client.UIX
             ChartViewManager,
             InstrumentProcessorFactory,
             CultureManager,
-            ReduceBuilder,
+            ApplicationVersion,
             root.ShowPendingModalWindows,
             RepositoryFactory,
             this.ProgramSettings);
@@ -351,7 +351,7 @@ namespace Client.UIX
       /// <summary>
       /// Rebuilt from the executing assembly's file version info on every read.
       /// </summary>
-      public string ReduceBuilder
+      public string ApplicationVersion
       {
          get
          {
