@@ -13,7 +13,7 @@ namespace Client.Contracts {
         /// <summary>
         /// Returns the views as a list. Callers should not assume a particular order.
         /// </summary>
-        IList<IViewState> ResolveDockingPane();
+        IList<IViewState> CreateDefaultWorkspaces();
         IList<string> DisposeFile();
         /// <summary>
         /// Takes one view and returns a sequence of views related to it.

@@ -67,7 +67,7 @@ namespace Client.UIX
 
         /// <summary>
         /// chartContext is kept for the chart in the disk workspace, which is rebuilt on every
-        /// ResolveDockingPane call.
+        /// CreateDefaultWorkspaces call.
         /// </summary>
         public WorkspaceManagement(Model.DomainEventService chartContext)
         {
@@ -780,7 +780,7 @@ namespace Client.UIX
         /// if DisposeFile lists it. Otherwise all six listed workspaces are built in a fixed order.
         /// The optimization workspace is built on neither path.
         /// </summary>
-        public System.Collections.Generic.IList<GarsaVik.Client.Contracts.IViewState> ResolveDockingPane()
+        public System.Collections.Generic.IList<GarsaVik.Client.Contracts.IViewState> CreateDefaultWorkspaces()
         {
             if (DeviceOptionsTreeNodeEditor.FreeDatabase(StubAttributeTreeNodeEditor.FreeDatabase()))
             {
@@ -824,7 +824,7 @@ namespace Client.UIX
 
         /// <summary>
         /// Merges the saved workspaces under rootView with freshly built defaults. The result
-        /// always has exactly one entry per default, in the order ResolveDockingPane returned them.
+        /// always has exactly one entry per default, in the order CreateDefaultWorkspaces returned them.
         /// A saved workspace whose name matches no default is dropped, and a default with no saved
         /// counterpart is used as built.
         /// </summary>
@@ -839,7 +839,7 @@ namespace Client.UIX
             System.Collections.Generic.List<GarsaVik.Client.Contracts.IViewState> savedViews = System.Linq.Enumerable.ToList(rootView.ChildViews);
             DockingPaneSetTreeNodeEditor.FreeDatabase(logger, MemoryTreeTreeNodeEditor.FreeDatabase(29620));
 
-            System.Collections.Generic.IList<GarsaVik.Client.Contracts.IViewState> defaultViews = ResolveDockingPane();
+            System.Collections.Generic.IList<GarsaVik.Client.Contracts.IViewState> defaultViews = CreateDefaultWorkspaces();
             // One slot per default. The loop fills every slot with the saved view, a restamped
             // default, or the default itself.
             GarsaVik.Client.Contracts.IViewState[] result = new GarsaVik.Client.Contracts.IViewState[DatabaseServiceClientScope.FreeDatabase(defaultViews)];

@@ -504,7 +504,7 @@ namespace GarsaVik.Client.UIX
             Logger.Trace("Start RestoreLayout");
 
             var root = new ModelMainForm(this);
-            IList<IViewState> entities = _domainContext.ResolveDockingPane();
+            IList<IViewState> entities = _domainContext.CreateDefaultWorkspaces();
 
             foreach (IViewState entity in entities)
             {
