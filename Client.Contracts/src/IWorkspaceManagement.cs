@@ -14,7 +14,7 @@ namespace Client.Contracts {
         /// Returns the views as a list. Callers should not assume a particular order.
         /// </summary>
         IList<IViewState> CreateDefaultWorkspaces();
-        IList<string> DisposeFile();
+        IList<string> GetWorkspaceNames();
         /// <summary>
         /// Takes one view and returns a sequence of views related to it.
         /// </summary>

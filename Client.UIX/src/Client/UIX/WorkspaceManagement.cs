@@ -748,7 +748,7 @@ namespace Client.UIX
         /// Names of the workspaces on offer, in display-independent order. Optimization is not
         /// among them.
         /// </summary>
-        public System.Collections.Generic.IList<string> DisposeFile()
+        public System.Collections.Generic.IList<string> GetWorkspaceNames()
         {
             string[] workspaceNames = CommandHelperClientScope.FreeDatabase(new string[]
             {
@@ -777,7 +777,7 @@ namespace Client.UIX
         /// <summary>
         /// Builds the default workspaces; the order of this list is the order of IncreaseServer's
         /// output. Under the first condition only disk, reports and trading can appear, each only
-        /// if DisposeFile lists it. Otherwise all six listed workspaces are built in a fixed order.
+        /// if GetWorkspaceNames lists it. Otherwise all six listed workspaces are built in a fixed order.
         /// The optimization workspace is built on neither path.
         /// </summary>
         public System.Collections.Generic.IList<GarsaVik.Client.Contracts.IViewState> CreateDefaultWorkspaces()
@@ -786,7 +786,7 @@ namespace Client.UIX
             {
                 System.Collections.Generic.List<GarsaVik.Client.Contracts.IViewState> returnViewStateCollection = QueueHelperClientScope.FreeDatabase();
                 // These are the names the membership checks below are made against.
-                System.Collections.Generic.IList<string> supportedViewTypes = DisposeFile();
+                System.Collections.Generic.IList<string> supportedViewTypes = GetWorkspaceNames();
 
                 if (DockingPaneOptionsClientScope.FreeDatabase(supportedViewTypes, MemoryTreeTreeNodeEditor.FreeDatabase(29332)))
                 {

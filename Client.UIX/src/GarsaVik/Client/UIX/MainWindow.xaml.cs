@@ -533,7 +533,7 @@ namespace GarsaVik.Client.UIX
         {
             bool isCopy = App.CopyInfo.IsCopy;
             List<DataItem> workspaces = isCopy
-                ? _domainContext.DisposeFile().Select(CreateWorkspaceItem).ToList()
+                ? _domainContext.GetWorkspaceNames().Select(CreateWorkspaceItem).ToList()
                 : _workspaceSettings.ResolveAddin.WorkspacesSelected.ToList();
 
             for (int d = 0; d < layout.Count; d++)
