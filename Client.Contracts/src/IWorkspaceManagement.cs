@@ -18,7 +18,7 @@ namespace Client.Contracts {
         /// <summary>
         /// Takes one view and returns a sequence of views related to it.
         /// </summary>
-        IEnumerable<IViewState> IncreaseServer(IViewState viewState);
+        IEnumerable<IViewState> MergeSavedWorkspaces(IViewState viewState);
         /// <summary>
         /// Returns a list for the given name, so callers should expect zero, one or several
         /// matches.

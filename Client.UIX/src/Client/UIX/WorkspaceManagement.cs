@@ -193,7 +193,7 @@ namespace Client.UIX
         private static GarsaVik.Client.Contracts.IViewState CreateDiskWorkspace(System.Collections.Generic.IList<Client.Contracts.IViewFactory> factories, Model.IEventManager chartContext)
         {
             // The workspace and its single layout share one caption key. GetLayoutVersion and
-            // IncreaseServer match saved workspaces by this name, so if it changes, the saved
+            // MergeSavedWorkspaces match saved workspaces by this name, so if it changes, the saved
             // layout under the old name is dropped on the next merge.
             GarsaVik.Client.UIX.States.Models.ModelWorkspace returnValue = new
                 GarsaVik.Client.UIX.States.Models.ModelWorkspace(MemoryTreeTreeNodeEditor.FreeDatabase(29332));
@@ -775,7 +775,7 @@ namespace Client.UIX
         }
 
         /// <summary>
-        /// Builds the default workspaces; the order of this list is the order of IncreaseServer's
+        /// Builds the default workspaces; the order of this list is the order of MergeSavedWorkspaces's
         /// output. Under the first condition only disk, reports and trading can appear, each only
         /// if GetWorkspaceNames lists it. Otherwise all six listed workspaces are built in a fixed order.
         /// The optimization workspace is built on neither path.
@@ -828,7 +828,7 @@ namespace Client.UIX
         /// A saved workspace whose name matches no default is dropped, and a default with no saved
         /// counterpart is used as built.
         /// </summary>
-        public System.Collections.Generic.IEnumerable<GarsaVik.Client.Contracts.IViewState> IncreaseServer(GarsaVik.Client.Contracts.IViewState rootView)
+        public System.Collections.Generic.IEnumerable<GarsaVik.Client.Contracts.IViewState> MergeSavedWorkspaces(GarsaVik.Client.Contracts.IViewState rootView)
         {
             // A root without child views is rejected with the helper's exception before any
             // defaults are built.

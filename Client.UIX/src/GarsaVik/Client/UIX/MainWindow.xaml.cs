@@ -605,7 +605,7 @@ namespace GarsaVik.Client.UIX
                 return;
             }
 
-            IEnumerable<IViewState> entities = _domainContext.IncreaseServer(layout);
+            IEnumerable<IViewState> entities = _domainContext.MergeSavedWorkspaces(layout);
             layout.ClearChildViews();
             layout.AddViewStates(entities);
             _appSettings.UpgradeXML = false;
