@@ -23,7 +23,7 @@ namespace Client.Contracts {
         /// Returns a list for the given name, so callers should expect zero, one or several
         /// matches.
         /// </summary>
-        IList<IViewFactory> CleanActivator(string name);
+        IList<IViewFactory> GetWorkspaceViewFactories(string name);
         IViewFactory HidePath(string name, string caption);
         string RebuildSolution(string name);
         /// <summary>

@@ -81,7 +81,7 @@ namespace Client.UIX
         #region Свойства
 
         /// <summary>
-        /// MEF sets this import after construction, so CleanActivator and everything that calls it
+        /// MEF sets this import after construction, so GetWorkspaceViewFactories and everything that calls it
         /// need composition to be finished first.
         /// </summary>
         [Import]
@@ -593,7 +593,7 @@ namespace Client.UIX
         /// The Create*Workspace methods search only this list, so a factory left out here leaves
         /// its panel view null. A name matching no branch gets a list with nothing added.
         /// </summary>
-        public System.Collections.Generic.IList<Client.Contracts.IViewFactory> CleanActivator(string workspaceName)
+        public System.Collections.Generic.IList<Client.Contracts.IViewFactory> GetWorkspaceViewFactories(string workspaceName)
         {
             // When the helper check on the name succeeds, every registered factory is returned,
             // unfiltered.
@@ -735,7 +735,7 @@ namespace Client.UIX
         public Client.Contracts.IViewFactory HidePath(
             string workspaceName, string caption)
         {
-            return CleanActivator(workspaceName).First(delegate(Client.Contracts.IViewFactory factory)
+            return GetWorkspaceViewFactories(workspaceName).First(delegate(Client.Contracts.IViewFactory factory)
             {
                 return MethodResolverTreeNodeEditor.FreeDatabase(factory.Caption, caption);
             });
@@ -790,17 +790,17 @@ namespace Client.UIX
 
                 if (DockingPaneOptionsClientScope.FreeDatabase(supportedViewTypes, MemoryTreeTreeNodeEditor.FreeDatabase(29332)))
                 {
-                    MenuSiteClientScope.FreeDatabase(returnViewStateCollection, CreateDiskWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(29332)), chartContext));
+                    MenuSiteClientScope.FreeDatabase(returnViewStateCollection, CreateDiskWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(29332)), chartContext));
                 }
 
                 if (DockingPaneOptionsClientScope.FreeDatabase(supportedViewTypes, MemoryTreeTreeNodeEditor.FreeDatabase(29347)))
                 {
-                    MenuSiteClientScope.FreeDatabase(returnViewStateCollection, CreateReportsWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(29347))));
+                    MenuSiteClientScope.FreeDatabase(returnViewStateCollection, CreateReportsWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(29347))));
                 }
 
                 if (DockingPaneOptionsClientScope.FreeDatabase(supportedViewTypes, MemoryTreeTreeNodeEditor.FreeDatabase(29362)))
                 {
-                    MenuSiteClientScope.FreeDatabase(returnViewStateCollection, CreateTradingWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(29362))));
+                    MenuSiteClientScope.FreeDatabase(returnViewStateCollection, CreateTradingWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(29362))));
                 }
 
                 return returnViewStateCollection;
@@ -808,12 +808,12 @@ namespace Client.UIX
 
             System.Collections.Generic.List<GarsaVik.Client.Contracts.IViewState> returnValue = QueueHelperClientScope.FreeDatabase();
             {
-                MenuSiteClientScope.FreeDatabase(returnValue, CreateDiskWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(29332)), chartContext));
-                MenuSiteClientScope.FreeDatabase(returnValue, CreateReportsWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(29347))));
-                MenuSiteClientScope.FreeDatabase(returnValue, CreateTradingWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(29362))));
-                MenuSiteClientScope.FreeDatabase(returnValue, CreateProgrammingWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(5991))));
-                MenuSiteClientScope.FreeDatabase(returnValue, CreateStrategyTestingWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(5960))));
-                MenuSiteClientScope.FreeDatabase(returnValue, CreateTestingWorkspace(CleanActivator(MemoryTreeTreeNodeEditor.FreeDatabase(5931))));
+                MenuSiteClientScope.FreeDatabase(returnValue, CreateDiskWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(29332)), chartContext));
+                MenuSiteClientScope.FreeDatabase(returnValue, CreateReportsWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(29347))));
+                MenuSiteClientScope.FreeDatabase(returnValue, CreateTradingWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(29362))));
+                MenuSiteClientScope.FreeDatabase(returnValue, CreateProgrammingWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(5991))));
+                MenuSiteClientScope.FreeDatabase(returnValue, CreateStrategyTestingWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(5960))));
+                MenuSiteClientScope.FreeDatabase(returnValue, CreateTestingWorkspace(GetWorkspaceViewFactories(MemoryTreeTreeNodeEditor.FreeDatabase(5931))));
             }
 
             return returnValue;

@@ -114,7 +114,7 @@ namespace GarsaVik.Client.UIX.States.Models
 			if (string.IsNullOrEmpty(viewModelName))
 				throw new InvalidOperationException(MemoryTreeTreeNodeEditor.FreeDatabase(6436));
 
-			var toolStates = domainContext.CleanActivator(viewModelName);
+			var toolStates = domainContext.GetWorkspaceViewFactories(viewModelName);
 
 			// Top and ToolBar positions get no menu entry; DockToolView relies on this when a Top view
 			// has no menu.
