@@ -24,7 +24,7 @@ namespace Client.Contracts {
         /// matches.
         /// </summary>
         IList<IViewFactory> GetWorkspaceViewFactories(string name);
-        IViewFactory HidePath(string name, string caption);
+        IViewFactory FindWorkspaceViewFactory(string name, string caption);
         string RebuildSolution(string name);
         /// <summary>
         /// Docks the given views against the target view at the given position. The position comes

@@ -732,7 +732,7 @@ namespace Client.UIX
         /// Picks one factory of a workspace by caption. First throws InvalidOperationException when
         /// no factory in that workspace's list matches, which includes the case of an empty list.
         /// </summary>
-        public Client.Contracts.IViewFactory HidePath(
+        public Client.Contracts.IViewFactory FindWorkspaceViewFactory(
             string workspaceName, string caption)
         {
             return GetWorkspaceViewFactories(workspaceName).First(delegate(Client.Contracts.IViewFactory factory)

@@ -228,7 +228,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				{
 					// Bottom, Left and Right wrap the state in a ModelTabItem; Top adds it
 					// straight to the centre panel.
-					IViewState state = WorkspaceManagement.HidePath(Name, topMenu.Header).CreateViewState();
+					IViewState state = WorkspaceManagement.FindWorkspaceViewFactory(Name, topMenu.Header).CreateViewState();
 
 					switch (dockPosition)
 					{
