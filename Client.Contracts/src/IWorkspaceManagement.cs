@@ -25,7 +25,7 @@ namespace Client.Contracts {
         /// </summary>
         IList<IViewFactory> GetWorkspaceViewFactories(string name);
         IViewFactory FindWorkspaceViewFactory(string name, string caption);
-        string RebuildSolution(string name);
+        string TranslateWorkspaceName(string name);
         /// <summary>
         /// Docks the given views against the target view at the given position. The position comes
         /// from the flags enum, so it can carry combined bits.

@@ -917,7 +917,7 @@ namespace Client.UIX
         /// Translates a workspace name into the value SelectWorkspace compares the selection against.
         /// A name with no mapping, optimization included, comes back unchanged.
         /// </summary>
-        public string RebuildSolution(string workspaceName)
+        public string TranslateWorkspaceName(string workspaceName)
         {
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(29332)) { return ClientLayoutClientScope.FreeDatabase(); }
             if (workspaceName == MemoryTreeTreeNodeEditor.FreeDatabase(29347)) { return ImageEditorClientScope.FreeDatabase(); }
@@ -976,25 +976,25 @@ namespace Client.UIX
                 /** Адаптация рабочих областей в соответствии с публикациями ссылок связных объектов */
 
                 /** Диск */
-                if (ActionTokenTreeNodeEditor.FreeDatabase(track, RebuildSolution(MemoryTreeTreeNodeEditor.FreeDatabase(29332)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.DiskWorkspace; { return; } }
+                if (ActionTokenTreeNodeEditor.FreeDatabase(track, TranslateWorkspaceName(MemoryTreeTreeNodeEditor.FreeDatabase(29332)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.DiskWorkspace; { return; } }
 
                 /** Аналитика */
-                if (ActionTokenTreeNodeEditor.FreeDatabase(track, RebuildSolution(MemoryTreeTreeNodeEditor.FreeDatabase(29347)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.ReportsWorkspace; { return; } }
+                if (ActionTokenTreeNodeEditor.FreeDatabase(track, TranslateWorkspaceName(MemoryTreeTreeNodeEditor.FreeDatabase(29347)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.ReportsWorkspace; { return; } }
 
                 /** Торговля */
-                if (ActionTokenTreeNodeEditor.FreeDatabase(track, RebuildSolution(MemoryTreeTreeNodeEditor.FreeDatabase(29362)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.TradingWorkspace; { return; } }
+                if (ActionTokenTreeNodeEditor.FreeDatabase(track, TranslateWorkspaceName(MemoryTreeTreeNodeEditor.FreeDatabase(29362)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.TradingWorkspace; { return; } }
 
                 /** Программирование */
-                if (ActionTokenTreeNodeEditor.FreeDatabase(track, RebuildSolution(MemoryTreeTreeNodeEditor.FreeDatabase(5991)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.ProgrammingWorkspace; { return; } }
+                if (ActionTokenTreeNodeEditor.FreeDatabase(track, TranslateWorkspaceName(MemoryTreeTreeNodeEditor.FreeDatabase(5991)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.ProgrammingWorkspace; { return; } }
 
                 /** Тестирование стратегий */
-                if (ActionTokenTreeNodeEditor.FreeDatabase(track, RebuildSolution(MemoryTreeTreeNodeEditor.FreeDatabase(5960)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.AutoTradingWorkspace; { return; } }
+                if (ActionTokenTreeNodeEditor.FreeDatabase(track, TranslateWorkspaceName(MemoryTreeTreeNodeEditor.FreeDatabase(5960)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.AutoTradingWorkspace; { return; } }
 
                 /** Тестирование */
-                if (ActionTokenTreeNodeEditor.FreeDatabase(track, RebuildSolution(MemoryTreeTreeNodeEditor.FreeDatabase(5931)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.TestingWorkspace; { return; } }
+                if (ActionTokenTreeNodeEditor.FreeDatabase(track, TranslateWorkspaceName(MemoryTreeTreeNodeEditor.FreeDatabase(5931)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.TestingWorkspace; { return; } }
 
                 /** Оптимизация */
-                if (ActionTokenTreeNodeEditor.FreeDatabase(track, RebuildSolution(MemoryTreeTreeNodeEditor.FreeDatabase(29420)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.OptimizationWorkspace; }
+                if (ActionTokenTreeNodeEditor.FreeDatabase(track, TranslateWorkspaceName(MemoryTreeTreeNodeEditor.FreeDatabase(29420)))) { SelectedWorkspace = GarsaVik.Client.Contracts.WorkspaceTab.OptimizationWorkspace; }
             }
         }
 

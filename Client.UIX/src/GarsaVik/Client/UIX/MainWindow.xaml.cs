@@ -2607,7 +2607,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         private DataItem CreateWorkspaceItem(string workspaceName)
         {
-            return new DataItem(true, workspaceName, _domainContext.RebuildSolution(workspaceName));
+            return new DataItem(true, workspaceName, _domainContext.TranslateWorkspaceName(workspaceName));
         }
 
         private static bool IsNotNull(IViewState view)

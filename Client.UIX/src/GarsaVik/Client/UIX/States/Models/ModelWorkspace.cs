@@ -63,7 +63,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             get
             {
-                return this.WorkspaceManagement.RebuildSolution(this.Name);
+                return this.WorkspaceManagement.TranslateWorkspaceName(this.Name);
             }
         }
 
