@@ -30,7 +30,7 @@ namespace Client.Contracts {
         /// Docks the given views against the target view at the given position. The position comes
         /// from the flags enum, so it can carry combined bits.
         /// </summary>
-        void TestStream(IEnumerable<IViewState> viewStates, IViewState target, ViewDockPosition position);
+        void DockViewInWorkspace(IEnumerable<IViewState> viewStates, IViewState target, ViewDockPosition position);
         void RebuildDrive(IEnumerable<IViewState> viewStates, IViewState target);
     }
 }

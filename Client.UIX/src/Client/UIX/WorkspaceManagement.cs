@@ -936,7 +936,7 @@ namespace Client.UIX
         /// Docks view into the first ModelPluginAndComponentsNew layout found anywhere in views. If
         /// there is none, FindView returns null and the call below throws NullReferenceException.
         /// </summary>
-        public void TestStream(System.Collections.Generic.IEnumerable<GarsaVik.Client.Contracts.IViewState> views, GarsaVik.Client.Contracts.IViewState view,
+        public void DockViewInWorkspace(System.Collections.Generic.IEnumerable<GarsaVik.Client.Contracts.IViewState> views, GarsaVik.Client.Contracts.IViewState view,
         GarsaVik.Client.Contracts.ViewDockPosition dockPosition)
         {
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew workspace = (GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew)FindView(views,
@@ -947,7 +947,7 @@ namespace Client.UIX
 
         /// <summary>
         /// Regroups view inside the first ModelPluginAndComponentsNew layout found in views. It
-        /// throws NullReferenceException when no such layout exists, just as TestStream does.
+        /// throws NullReferenceException when no such layout exists, just as DockViewInWorkspace does.
         /// </summary>
         public void RebuildDrive(System.Collections.Generic.IEnumerable<GarsaVik.Client.Contracts.IViewState> views, GarsaVik.Client.Contracts.IViewState view)
         {

@@ -1334,7 +1334,7 @@ namespace GarsaVik.Client.UIX
         /// </summary>
         internal void AddView(IViewState view, ViewDockPosition position)
         {
-            _domainContext.TestStream(_mainForm.ChildViews.ElementAt(GetSelectedTabIndex()).ChildViews, view, position);
+            _domainContext.DockViewInWorkspace(_mainForm.ChildViews.ElementAt(GetSelectedTabIndex()).ChildViews, view, position);
         }
 
         internal void RemoveView(IViewState view)
