@@ -31,7 +31,7 @@ namespace Client.Contracts {
         /// from the flags enum, so it can carry combined bits.
         /// </summary>
         void DockViewInWorkspace(IEnumerable<IViewState> viewStates, IViewState target, ViewDockPosition position);
-        void RebuildDrive(IEnumerable<IViewState> viewStates, IViewState target);
+        void ResetWorkspaceToolMenu(IEnumerable<IViewState> viewStates, IViewState target);
     }
 }
 

@@ -949,7 +949,7 @@ namespace Client.UIX
         /// Regroups view inside the first ModelPluginAndComponentsNew layout found in views. It
         /// throws NullReferenceException when no such layout exists, just as DockViewInWorkspace does.
         /// </summary>
-        public void RebuildDrive(System.Collections.Generic.IEnumerable<GarsaVik.Client.Contracts.IViewState> views, GarsaVik.Client.Contracts.IViewState view)
+        public void ResetWorkspaceToolMenu(System.Collections.Generic.IEnumerable<GarsaVik.Client.Contracts.IViewState> views, GarsaVik.Client.Contracts.IViewState view)
         {
             GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew workspace = (GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew)FindView(views,
                 ReferenceInvokerTreeNodeEditor.FreeDatabase(typeof(GarsaVik.Client.UIX.States.Models.ModelPluginAndComponentsNew).TypeHandle));

@@ -1339,7 +1339,7 @@ namespace GarsaVik.Client.UIX
 
         internal void RemoveView(IViewState view)
         {
-            _domainContext.RebuildDrive(_mainForm.ChildViews.ElementAt(GetSelectedTabIndex()).ChildViews, view);
+            _domainContext.ResetWorkspaceToolMenu(_mainForm.ChildViews.ElementAt(GetSelectedTabIndex()).ChildViews, view);
         }
 
         /// <summary>
