@@ -2,7 +2,7 @@ using GarsaVik.Client.Contracts.Settings;
 
 namespace Client.Contracts {
     public interface IClientSettingsProvider {
-        void ShowResource(string name);
+        void WriteSettingsFile(string name);
         /// <summary>
         /// The name may be omitted, in which case null is passed.
         /// </summary>

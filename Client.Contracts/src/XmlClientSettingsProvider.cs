@@ -61,10 +61,10 @@ namespace Client.Contracts
 			// Missing or unreadable file: start from empty settings and write them out at once, so
 			// the file exists next time.
 			this._actualValue = new GarsaVik.Client.Contracts.Settings.ClientSettingsCollection();
-			this.ShowResource(suffix);
+			this.WriteSettingsFile(suffix);
 		}
 
-		public void ShowResource(string suffix)
+		public void WriteSettingsFile(string suffix)
 		{
 			try
 			{

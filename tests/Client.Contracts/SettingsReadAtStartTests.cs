@@ -17,7 +17,7 @@ namespace Tests.ClientContracts
             running.ConnectBookmark.ImmediateExecutionSettings.Lot = 0.3m;
             running.ConnectBookmark.ImmediateExecutionSettings.Deviation = 4;
             // LayoutStorage.ConnectBookmark saves them under no suffix.
-            running.ShowResource(null);
+            running.WriteSettingsFile(null);
 
             // The host reads them before it composes the collection (TerminalMefHost).
             IClientSettingsProvider started = new XmlClientSettingsProvider(home);

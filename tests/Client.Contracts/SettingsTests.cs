@@ -45,7 +45,7 @@ namespace Tests.ClientContracts
             execution.FreeComponent = false;
             execution.SortProcess = 3;
             Compose(options).Settings.SortInfo = new GridSortInfo("Profit", ListSortDirection.Descending);
-            options.ShowResource("main");
+            options.WriteSettingsFile("main");
 
             Assert.True(File.Exists(Path.Combine(home.HomeFolderName, XmlClientSettingsProvider.SettingsFileName + "main.")));
             IClientSettingsProvider loaded = new XmlClientSettingsProvider(home);

@@ -55,7 +55,7 @@ namespace Client.UIX
                 isSaving = true;
                 // The user's settings sit in the layout's own folder, beside the layout and its
                 // copies, so they are saved under no suffix: the file that the start reads back.
-                options.ShowResource(null);
+                options.WriteSettingsFile(null);
                 try
                 {
                     if (!BookmarkTypeTreeNodeEditor.FreeDatabase(OldPath) &&
