@@ -7,7 +7,7 @@ namespace Client.Contracts {
         /// The name may be omitted, in which case null is passed.
         /// </summary>
         void SplitAddin(string name = null);
-        ClientSettingsCollection ConnectBookmark {
+        ClientSettingsCollection CurrentSettings {
             get;
         }
     }

@@ -30,7 +30,7 @@ namespace Client.Contracts
             _filename = fileName;
 		}
 
-		public GarsaVik.Client.Contracts.Settings.ClientSettingsCollection ConnectBookmark
+		public GarsaVik.Client.Contracts.Settings.ClientSettingsCollection CurrentSettings
 		{
 			get { return _actualValue; }
 		}

@@ -129,7 +129,7 @@ namespace Client.Loader
                 object[] root = new object[92];
                 root[0] = this;
 
-                root[1] = clientSettingsProvider.ConnectBookmark;
+                root[1] = clientSettingsProvider.CurrentSettings;
                 root[2] = clientSettingsProvider;
 
                 root[3] = userManager;

@@ -14,16 +14,16 @@ namespace Tests.ClientContracts
             var home = new LoopbackSettings(null) { HomeFolderName = Path.Combine(Path.GetTempPath(), "contracts-" + Path.GetRandomFileName()) };
             Directory.CreateDirectory(home.HomeFolderName);
             IClientSettingsProvider running = new XmlClientSettingsProvider(home);
-            running.ConnectBookmark.ImmediateExecutionSettings.Lot = 0.3m;
-            running.ConnectBookmark.ImmediateExecutionSettings.Deviation = 4;
-            // LayoutStorage.ConnectBookmark saves them under no suffix.
+            running.CurrentSettings.ImmediateExecutionSettings.Lot = 0.3m;
+            running.CurrentSettings.ImmediateExecutionSettings.Deviation = 4;
+            // LayoutStorage.CurrentSettings saves them under no suffix.
             running.WriteSettingsFile(null);
 
             // The host reads them before it composes the collection (TerminalMefHost).
             IClientSettingsProvider started = new XmlClientSettingsProvider(home);
             started.SplitAddin();
-            Assert.Equal(0.3m, started.ConnectBookmark.ImmediateExecutionSettings.Lot);
-            Assert.Equal(4, started.ConnectBookmark.ImmediateExecutionSettings.Deviation);
+            Assert.Equal(0.3m, started.CurrentSettings.ImmediateExecutionSettings.Lot);
+            Assert.Equal(4, started.CurrentSettings.ImmediateExecutionSettings.Deviation);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Tests.ClientContracts
         private static PositionWatch Compose(IClientSettingsProvider options)
         {
             var watch = new PositionWatch();
-            new CompositionContainer().ComposeParts(options.ConnectBookmark, watch);
+            new CompositionContainer().ComposeParts(options.CurrentSettings, watch);
             return watch;
         }
 
@@ -40,7 +40,7 @@ namespace Tests.ClientContracts
         {
             var home = HomeSettings();
             IClientSettingsProvider options = new XmlClientSettingsProvider(home);
-            IImmediateExecutionSettings execution = options.ConnectBookmark.ImmediateExecutionSettings;
+            IImmediateExecutionSettings execution = options.CurrentSettings.ImmediateExecutionSettings;
             execution.ClearSymbol = 2.5m;
             execution.FreeComponent = false;
             execution.SortProcess = 3;
@@ -50,7 +50,7 @@ namespace Tests.ClientContracts
             Assert.True(File.Exists(Path.Combine(home.HomeFolderName, XmlClientSettingsProvider.SettingsFileName + "main.")));
             IClientSettingsProvider loaded = new XmlClientSettingsProvider(home);
             loaded.SplitAddin("main");
-            IImmediateExecutionSettings read = loaded.ConnectBookmark.ImmediateExecutionSettings;
+            IImmediateExecutionSettings read = loaded.CurrentSettings.ImmediateExecutionSettings;
             Assert.Equal(2.5m, read.ClearSymbol);
             Assert.False(read.FreeComponent);
             Assert.True(read.FreeDatabase);
@@ -66,16 +66,16 @@ namespace Tests.ClientContracts
             var options = new XmlClientSettingsProvider(home);
             options.SplitAddin("new");
             Assert.True(File.Exists(file));
-            IImmediateExecutionSettings defaults = options.ConnectBookmark.ImmediateExecutionSettings;
+            IImmediateExecutionSettings defaults = options.CurrentSettings.ImmediateExecutionSettings;
             Assert.Equal(-1, defaults.SortProcess);
             Assert.True(defaults.FreeComponent && defaults.FreeDatabase);
             Assert.Null(Compose(options).Settings.SortInfo);
-            Assert.NotNull(options.ConnectBookmark.WindowOrderManagementSettings);
+            Assert.NotNull(options.CurrentSettings.WindowOrderManagementSettings);
 
             File.WriteAllText(file, "<not settings");
-            options.ConnectBookmark.ImmediateExecutionSettings.Deviation = 7;
+            options.CurrentSettings.ImmediateExecutionSettings.Deviation = 7;
             options.SplitAddin("new");
-            Assert.Equal(-1, options.ConnectBookmark.ImmediateExecutionSettings.Deviation);
+            Assert.Equal(-1, options.CurrentSettings.ImmediateExecutionSettings.Deviation);
         }
 
         [Fact]

@@ -84,7 +84,7 @@ namespace Client.View
         /// </summary>
         protected virtual IWindowOrderManagementSettings Settings
         {
-            get { return clientSettings.ConnectBookmark.WindowOrderManagementSettings; }
+            get { return clientSettings.CurrentSettings.WindowOrderManagementSettings; }
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.ImmediateExecutio
 
         protected override void CreateViewAndViewModel()
         {
-            ViewModel = new ImmediateExecutionViewModel(DomainEventManager, UserInterface, InstrumentsVm, RepositoryFactory, ClientSettingsProvider.ConnectBookmark.ImmediateExecutionSettings, ClientTradeProcessor);
+            ViewModel = new ImmediateExecutionViewModel(DomainEventManager, UserInterface, InstrumentsVm, RepositoryFactory, ClientSettingsProvider.CurrentSettings.ImmediateExecutionSettings, ClientTradeProcessor);
             View = new ImmediateExecutionView(ViewModel);
             ViewModel.IsSlTpEnabled = _isSlTpEnabled;
             ViewModel.StopLoss = _stopLoss;
