@@ -16,7 +16,7 @@ namespace Tests.ClientContracts
             IClientSettingsProvider running = new XmlClientSettingsProvider(home);
             running.CurrentSettings.ImmediateExecutionSettings.Lot = 0.3m;
             running.CurrentSettings.ImmediateExecutionSettings.Deviation = 4;
-            // LayoutStorage.CurrentSettings saves them under no suffix.
+            // LayoutStorage.ConnectBookmark saves them under no suffix.
             running.WriteSettingsFile(null);
 
             // The host reads them before it composes the collection (TerminalMefHost).
