@@ -10,7 +10,7 @@ namespace Client.Contracts {
     public interface IWindowOrderManagement : INotifyPropertyChanged, IDisposable {
         void AllocateTextFile(object value);
         void OpenMenuItem(ClientPosition functionType);
-        void BuildToolbar(Guid index);
+        void OpenPositionWindow(Guid index);
         bool CanExecuteTradeCommand {
             get;
         }

@@ -55,7 +55,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 				
                     if (SelectedPosition.IsActive)
                     {
-                        WindowOrderManagement.BuildToolbar(((ICollateralized)(SelectedPosition.Model)).Id);
+                        WindowOrderManagement.OpenPositionWindow(((ICollateralized)(SelectedPosition.Model)).Id);
                     }
                     else if(!SelectedPosition.IsActive)
                     {

@@ -134,8 +134,8 @@ namespace Tests.ClientLoader
             // A row of the positions: the close window of an open position, the modification of a
             // pending order; a position no longer shown opens nothing.
             var open = trading.TradeVm.ActivePositions.Single(p => p.IsActive);
-            windows.BuildToolbar(trading.Open.Id);
-            windows.BuildToolbar(Guid.NewGuid());
+            windows.OpenPositionWindow(trading.Open.Id);
+            windows.OpenPositionWindow(Guid.NewGuid());
             windows.OpenMenuItem(trading.Pending);
 
             Assert.Equal(5, windows.Opened.Count);

@@ -128,7 +128,7 @@ namespace Client.View
         /// <summary>
         /// The close or modification of the open position of this id.
         /// </summary>
-        public void BuildToolbar(Guid positionId)
+        public void OpenPositionWindow(Guid positionId)
         {
             var position = TradeVm.ActivePositions.FirstOrDefault(p => ((IIdentifiable)p.Model).Id == positionId);
             if (position != null)
