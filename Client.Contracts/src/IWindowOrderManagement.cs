@@ -9,7 +9,7 @@ namespace Client.Contracts {
     /// </summary>
     public interface IWindowOrderManagement : INotifyPropertyChanged, IDisposable {
         void AllocateTextFile(object value);
-        void OpenMenuItem(ClientPosition functionType);
+        void OpenPendingOrderWindow(ClientPosition functionType);
         void OpenPositionWindow(Guid index);
         bool CanExecuteTradeCommand {
             get;

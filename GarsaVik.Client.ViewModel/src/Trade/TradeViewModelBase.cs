@@ -59,7 +59,7 @@ namespace GarsaVik.Client.ViewModel.Trade
                     }
                     else if(!SelectedPosition.IsActive)
                     {
-                        WindowOrderManagement.OpenMenuItem(SelectedPosition.Model);
+                        WindowOrderManagement.OpenPendingOrderWindow(SelectedPosition.Model);
                     }
 
                 },(_) => SelectedPosition != null && WindowOrderManagement.CanExecuteTradeCommand);

@@ -136,7 +136,7 @@ namespace Tests.ClientLoader
             var open = trading.TradeVm.ActivePositions.Single(p => p.IsActive);
             windows.OpenPositionWindow(trading.Open.Id);
             windows.OpenPositionWindow(Guid.NewGuid());
-            windows.OpenMenuItem(trading.Pending);
+            windows.OpenPendingOrderWindow(trading.Pending);
 
             Assert.Equal(5, windows.Opened.Count);
             Assert.Equal(new object[] { "open", gbp, null, 0.0 }, windows.Opened[0]);

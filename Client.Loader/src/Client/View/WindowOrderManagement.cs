@@ -140,7 +140,7 @@ namespace Client.View
         /// <summary>
         /// The modification or cancellation of the pending order.
         /// </summary>
-        public void OpenMenuItem(ClientPosition pendingOrder)
+        public void OpenPendingOrderWindow(ClientPosition pendingOrder)
         {
             ModifyPendingOrder(pendingOrder, InstrumentsVm.GetInstrumentVm(pendingOrder.InstrumentId));
         }
