@@ -11,7 +11,7 @@ namespace Client.Contracts {
         UserSettingsData ResolveAddin {
             get;
         }
-        void SearchStream(UserSettingsData settings);
+        void SaveUserSettings(UserSettingsData settings);
         void PublishProject();
         bool ReduceAssistant {
             get;

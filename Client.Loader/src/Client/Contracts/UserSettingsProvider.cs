@@ -36,7 +36,7 @@ namespace Client.Contracts
             get { return string.IsNullOrEmpty(repository.BuildDialog) ? Defaults() : Deserialize(repository.BuildDialog); }
         }
 
-        public void SearchStream(UserSettingsData settings)
+        public void SaveUserSettings(UserSettingsData settings)
         {
             repository.BuildDialog = Serialize(settings);
         }

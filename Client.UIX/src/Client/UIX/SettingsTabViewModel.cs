@@ -894,7 +894,7 @@ namespace Client.UIX
                 Monitor.Enter(this.syncRoot, ref lockTaken);
 
                 // 설정 측 값을 일반적인 설정으로 변경
-                this.userSettingsProvider.SearchStream(this.CreateUserSettingsData());
+                this.userSettingsProvider.SaveUserSettings(this.CreateUserSettingsData());
 
                 // 메인 윈도우 갱신
                 ((GarsaVik.Client.UIX.MainWindow)Application.Current.MainWindow).SaveWindowLayout();
@@ -993,7 +993,7 @@ namespace Client.UIX
             // isAllSelected was written to the field above. That overrides the value
             // LoadUserSettings derived without running the setter's loop; its notification is
             // raised at the end.
-            this.userSettingsProvider.SearchStream(this.CreateUserSettingsData());
+            this.userSettingsProvider.SaveUserSettings(this.CreateUserSettingsData());
 
             // status is the confirmation dialog's ReplaceView, as in Save.
             if (status)
