@@ -25,7 +25,7 @@ namespace Client.Contracts {
         /// Returns a bool for the given settings instead of throwing.
         /// </summary>
         bool QuoteEditor(UserSettingsData settings);
-        System.Windows.Point CloseDrive {
+        System.Windows.Point OrderWindowPosition {
             get;
             set;
         }

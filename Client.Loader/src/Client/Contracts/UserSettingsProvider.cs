@@ -69,7 +69,7 @@ namespace Client.Contracts
             return Serialize(settings) == Serialize(Defaults());
         }
 
-        public Point CloseDrive
+        public Point OrderWindowPosition
         {
             get { return string.IsNullOrEmpty(repository.CloseEditor) ? new Point() : Point.Parse(repository.CloseEditor); }
             set { repository.CloseEditor = value.ToString(CultureInfo.InvariantCulture); }

@@ -220,7 +220,7 @@ namespace Client.View
                 SizeToContent = SizeToContent.WidthAndHeight
             };
 
-            var location = userSettingsProvider.CloseDrive;
+            var location = userSettingsProvider.OrderWindowPosition;
             if (location != new Point())
             {
                 window.WindowStartupLocation = WindowStartupLocation.Manual;
@@ -240,7 +240,7 @@ namespace Client.View
             window.Closed += (sender, e) =>
             {
                 viewModel.PropertyChanged -= completed;
-                userSettingsProvider.CloseDrive = new Point(window.Left, window.Top);
+                userSettingsProvider.OrderWindowPosition = new Point(window.Left, window.Top);
                 viewModel.Dispose();
             };
             window.ShowDialog();
