@@ -12,7 +12,7 @@ namespace Client.Contracts {
             get;
         }
         void SaveUserSettings(UserSettingsData settings);
-        void PublishProject();
+        void ResetUserSettings();
         bool ReduceAssistant {
             get;
             set;

@@ -44,7 +44,7 @@ namespace Client.Contracts
         /// <summary>
         /// Back to the defaults.
         /// </summary>
-        public void PublishProject()
+        public void ResetUserSettings()
         {
             repository.BuildDialog = string.Empty;
         }

@@ -979,8 +979,8 @@ namespace Client.UIX
                 return;
             }
 
-            this.userSettingsProvider.PublishProject();
-            // The reload follows PublishProject, so the lists are rebuilt from ResolveAddin as it
+            this.userSettingsProvider.ResetUserSettings();
+            // The reload follows ResetUserSettings, so the lists are rebuilt from ResolveAddin as it
             // stands after that call.
             this.LoadUserSettings(this.userSettingsProvider.ResolveAddin);
             
