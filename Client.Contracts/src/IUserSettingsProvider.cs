@@ -24,7 +24,7 @@ namespace Client.Contracts {
         /// <summary>
         /// Returns a bool for the given settings instead of throwing.
         /// </summary>
-        bool QuoteEditor(UserSettingsData settings);
+        bool IsDefaultUserSettings(UserSettingsData settings);
         System.Windows.Point OrderWindowPosition {
             get;
             set;

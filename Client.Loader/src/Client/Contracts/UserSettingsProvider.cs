@@ -64,7 +64,7 @@ namespace Client.Contracts
         /// <summary>
         /// Whether the settings are the defaults.
         /// </summary>
-        public bool QuoteEditor(UserSettingsData settings)
+        public bool IsDefaultUserSettings(UserSettingsData settings)
         {
             return Serialize(settings) == Serialize(Defaults());
         }

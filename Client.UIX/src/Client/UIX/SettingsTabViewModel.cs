@@ -242,10 +242,10 @@ namespace Client.UIX
 
             this.AdditionalSettings = new AdditionalTabViewModel();
 
-            // The flag ends true only when QuoteEditor returns false for the data built from the
+            // The flag ends true only when IsDefaultUserSettings returns false for the data built from the
             // loaded state. CreateUserSettingsData also writes NameSkinTheme on settingsManager
             // here.
-            if (!this.userSettingsProvider.QuoteEditor(this.CreateUserSettingsData()))
+            if (!this.userSettingsProvider.IsDefaultUserSettings(this.CreateUserSettingsData()))
             {
                 this.IsDefaultChanged = true;
             }
