@@ -42,7 +42,7 @@ namespace GarsaVik.Client.Contracts
         /// <summary>
         /// The child views themselves, for derived states that rearrange them.
         /// </summary>
-        protected IList<IViewState> ChangeVector
+        protected IList<IViewState> ChildViewList
         {
             get { return _childViews; }
         }

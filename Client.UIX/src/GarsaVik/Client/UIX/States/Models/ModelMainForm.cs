@@ -82,7 +82,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
         internal void ClearChildViews()
         {
-            base.ChangeVector.Clear();
+            base.ChildViewList.Clear();
         }
 
         /// <summary>

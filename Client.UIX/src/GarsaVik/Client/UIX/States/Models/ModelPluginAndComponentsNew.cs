@@ -722,31 +722,31 @@ namespace GarsaVik.Client.UIX.States.Models
 		public IViewState TopViewState
 		{
 			get { return _topViewState; }
-			set { ReplaceViewState(ChangeVector, ref _topViewState, value); }
+			set { ReplaceViewState(ChildViewList, ref _topViewState, value); }
 		}
 
 		public IViewState BottomViewState
 		{
 			private get { return _bottomViewState; }
-			set { ReplaceViewState(ChangeVector, ref _bottomViewState, value); }
+			set { ReplaceViewState(ChildViewList, ref _bottomViewState, value); }
 		}
 
 		public IViewState LeftViewState
 		{
 			private get { return _leftViewState; }
-			set { ReplaceViewState(ChangeVector, ref _leftViewState, value); }
+			set { ReplaceViewState(ChildViewList, ref _leftViewState, value); }
 		}
 
 		public IViewState RightViewState
 		{
 			private get { return _rightViewState; }
-			set { ReplaceViewState(ChangeVector, ref _rightViewState, value); }
+			set { ReplaceViewState(ChildViewList, ref _rightViewState, value); }
 		}
 
 		public IViewState CentreViewState
 		{
 			private get { return _centreViewState; }
-			set { ReplaceViewState(ChangeVector, ref _centreViewState, value); }
+			set { ReplaceViewState(ChildViewList, ref _centreViewState, value); }
 		}
 
 		/// <summary>
@@ -761,7 +761,7 @@ namespace GarsaVik.Client.UIX.States.Models
 				{
 					foreach (IViewState toolBar in _toolBars)
 					{
-						if (ChangeVector.Contains(toolBar))
+						if (ChildViewList.Contains(toolBar))
 						{
 							base.Remove(toolBar);
 						}

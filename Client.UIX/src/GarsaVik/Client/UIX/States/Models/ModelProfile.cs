@@ -263,13 +263,13 @@ namespace GarsaVik.Client.UIX.States.Models
         public void Activate()
         {
             int focusedViewStateIndex = GetFocusedItemIndex();
-            if (ChangeVector.Count > focusedViewStateIndex)
+            if (ChildViewList.Count > focusedViewStateIndex)
             {
                 if (Control != null)
                 {
                     if (focusedViewStateIndex >= 0)
                     {
-                        var viewState = ChangeVector[focusedViewStateIndex] as IActivatableViewState;
+                        var viewState = ChildViewList[focusedViewStateIndex] as IActivatableViewState;
                         if (viewState != null)
                         {
                             viewState.Activate();
@@ -313,11 +313,11 @@ namespace GarsaVik.Client.UIX.States.Models
         /// <summary>
         /// Returns the focused panel's Number minus one, or -1 when no panel is focused. For
         /// example, a focused panel numbered 3 gives index 2. This index matches the panel's
-        /// position in ChangeVector only while panels are added in numbering order.
+        /// position in ChildViewList only while panels are added in numbering order.
         /// </summary>
         private int GetFocusedItemIndex()
         {
-            foreach (IViewState viewState in ChangeVector)
+            foreach (IViewState viewState in ChildViewList)
             {
                 var itemViewState = viewState as ModelProfileItem;
 

@@ -120,12 +120,12 @@ namespace GarsaVik.Client.UIX.States.Models
 
                 object control = null;
 
-                if (ChangeVector.Count > 0)
+                if (ChildViewList.Count > 0)
                 {
-                    control = ChangeVector[0].Control;
+                    control = ChildViewList[0].Control;
                     if (_isSelected && _isActiveTab)
                     {
-                        var state = ChangeVector[0] as ChartViewState;
+                        var state = ChildViewList[0] as ChartViewState;
                         if (state != null)
                         {
                             ChartViewManager.ActiveChartView = state.View;
@@ -167,11 +167,11 @@ namespace GarsaVik.Client.UIX.States.Models
         public void Activate()
         {
             _isActiveTab = true;
-            if (ChangeVector.Count > 0)
+            if (ChildViewList.Count > 0)
             {
                 if (Control != null)
                 {
-                    var viewState = ChangeVector[0] as ChartViewState;
+                    var viewState = ChildViewList[0] as ChartViewState;
                     if (viewState != null)
                     {
                         ChartViewManager.ActiveChartView = viewState.View;
@@ -200,9 +200,9 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             if (e.PropertyName == Resources.ChartViewManagerActiveChartViewModelProperty)
             {
-                if (ChangeVector.Count > 0)
+                if (ChildViewList.Count > 0)
                 {
-                    var viewState = ChangeVector[0] as ChartViewState;
+                    var viewState = ChildViewList[0] as ChartViewState;
                     if (viewState != null)
                     {
                         if (ChartViewManager.ActiveChartViewModel != null)

@@ -98,11 +98,11 @@ namespace GarsaVik.Client.UIX.States.Models
                 // caption.
                 if (SelectedViewIndex >= 0)
                 {
-                    if (ChangeVector.Count > SelectedViewIndex)
+                    if (ChildViewList.Count > SelectedViewIndex)
                     {
-                        if (ChangeVector[SelectedViewIndex].Count > 0)
+                        if (ChildViewList[SelectedViewIndex].Count > 0)
                         {
-                            return ChangeVector[SelectedViewIndex].GetChild(0).Caption;
+                            return ChildViewList[SelectedViewIndex].GetChild(0).Caption;
                         }
                     }
                 }
@@ -143,9 +143,9 @@ namespace GarsaVik.Client.UIX.States.Models
 
             if (_selectedIndexViewState >= 0)
             {
-                if (_selectedIndexViewState >= ChangeVector.Count)
+                if (_selectedIndexViewState >= ChildViewList.Count)
                 {
-                    if (ChangeVector.Count == 0)
+                    if (ChildViewList.Count == 0)
                     {
                         _selectedIndexViewState = -1;
                         return;
@@ -157,13 +157,13 @@ namespace GarsaVik.Client.UIX.States.Models
                 {
                     if (ViewModel.VisibilityCaptionPanel == Visibility.Visible)
                     {
-                        ViewModel.Title = ChangeVector[_selectedIndexViewState].Caption;
+                        ViewModel.Title = ChildViewList[_selectedIndexViewState].Caption;
                     }
                 }
 
                 if (specialHandling)
                 {
-                    _treeView = ChangeVector[SelectedViewIndex] as ModelEditor;
+                    _treeView = ChildViewList[SelectedViewIndex] as ModelEditor;
                     if (_treeView != null)
                     {
                         _treeView.FileXmlParser();
@@ -172,7 +172,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
                 // ViewModel is dereferenced here without a check, so this path requires
                 // UpdateContent to have run.
-                RebuildControlMenu(ViewModel.Menus, ChangeVector[_selectedIndexViewState].Name);
+                RebuildControlMenu(ViewModel.Menus, ChildViewList[_selectedIndexViewState].Name);
             }
 
             HandleActiveViewChanged();
@@ -219,30 +219,30 @@ namespace GarsaVik.Client.UIX.States.Models
 
             if (e.PropertyName == "MoveToBottom")
             {
-                var activeView = ChangeVector[SelectedViewIndex];
+                var activeView = ChildViewList[SelectedViewIndex];
                 ExchangePartViewWithFileTab(activeView, ViewDockPosition.Bottom);
             }
 
             if (e.PropertyName == "MoveToLeft")
             {
-                if (ChangeVector.Count > 0)
+                if (ChildViewList.Count > 0)
                 {
-                    var activeView = ChangeVector[SelectedViewIndex];
+                    var activeView = ChildViewList[SelectedViewIndex];
                     ExchangePartViewWithFileTab(activeView, ViewDockPosition.Left);
                 }
             }
 
             if (e.PropertyName == "MoveToRight")
             {
-                var activeView = ChangeVector[SelectedViewIndex];
+                var activeView = ChildViewList[SelectedViewIndex];
                 ExchangePartViewWithFileTab(activeView, ViewDockPosition.Right);
             }
 
             if (e.PropertyName == "AddNewTab")
             {
-                if (ChangeVector.Count > 0)
+                if (ChildViewList.Count > 0)
                 {
-                    var activeView = ChangeVector[SelectedViewIndex];
+                    var activeView = ChildViewList[SelectedViewIndex];
                     activeView.Add(new ModelNewTab(ViewDockPosition));
                 }
             }
@@ -312,7 +312,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 SetIsCollapsed(false);
             }
 
-            var viewState = ChangeVector[index];
+            var viewState = ChildViewList[index];
             var modelTabItem = viewState as ModelTabItem;
             if (modelTabItem != null)
             {
@@ -351,7 +351,7 @@ namespace GarsaVik.Client.UIX.States.Models
         protected virtual void UpdateContent()
         {
             // Holds the caption panel visibility. The panel is shown only when there are views.
-            var collapsed = ChangeVector.Count == 0 ? Visibility.Collapsed : Visibility.Visible;
+            var collapsed = ChildViewList.Count == 0 ? Visibility.Collapsed : Visibility.Visible;
 
             ViewModel = new ViewModelTab(collapsed, DockTab, IsCollapsed, ViewDockPosition);
             ViewModel.PropertyChanged += OnViewModelPropertyChanged;
@@ -359,16 +359,16 @@ namespace GarsaVik.Client.UIX.States.Models
             _menuItemCommand = new global::Common.UI.TypedCommand<MenuTree>(HandleMenuItemCommand);
             var menus = MenuHelpers.CreateViewListMenu();
 
-            if (ChangeVector.Count > 0)
+            if (ChildViewList.Count > 0)
             {
-                RebuildControlMenu(menus, ChangeVector.ElementAt(0).Name);
+                RebuildControlMenu(menus, ChildViewList.ElementAt(0).Name);
             }
 
             ViewModel.Menus = menus;
 
             _tabControl = new TabControl();
             _tabControl.DataContext = ViewModel;
-            for (var i = 0; i < ChangeVector.Count; i++)
+            for (var i = 0; i < ChildViewList.Count; i++)
             {
                 AddTabItem(i);
             }
@@ -377,9 +377,9 @@ namespace GarsaVik.Client.UIX.States.Models
             // index 2.
             if (SelectedViewIndex == -1)
             {
-                if (ChangeVector.Count > 0)
+                if (ChildViewList.Count > 0)
                 {
-                    _selectedIndexViewState = ChangeVector.Count - 1;
+                    _selectedIndexViewState = ChildViewList.Count - 1;
                 }
             }
 
@@ -404,11 +404,11 @@ namespace GarsaVik.Client.UIX.States.Models
 
         private void ChildReorder(object sender, ExTabOrderChangedEventArgs e)
         {
-            var child = ChangeVector[e.Index1];
-            // Swapping ChangeVector keeps its order matching the tab strip. Remove and
+            var child = ChildViewList[e.Index1];
+            // Swapping ChildViewList keeps its order matching the tab strip. Remove and
             // HandleNameChanged find tab items by that index.
-            ChangeVector[e.Index1] = ChangeVector[e.Index2];
-            ChangeVector[e.Index2] = child;
+            ChildViewList[e.Index1] = ChildViewList[e.Index2];
+            ChildViewList[e.Index2] = child;
 
             // Делаем перевыбор активной вкладки.
             _selectedIndexViewState = e.Index2;
@@ -422,7 +422,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 return;
             }
 
-            var activeView = ChangeVector[_selectedIndexViewState];
+            var activeView = ChildViewList[_selectedIndexViewState];
             HandleDoubleClickView(activeView);
         }
 
@@ -433,11 +433,11 @@ namespace GarsaVik.Client.UIX.States.Models
 
         private void OnTabStripClosing(object sender, ExTabEventArgs e)
         {
-            // Indices at or past the end of ChangeVector are ignored, and the close goes ahead
+            // Indices at or past the end of ChildViewList are ignored, and the close goes ahead
             // uncancelled.
-            if (e.Index < ChangeVector.Count)
+            if (e.Index < ChildViewList.Count)
             {
-                var viewStateToClose = ChangeVector[e.Index];
+                var viewStateToClose = ChildViewList[e.Index];
                 viewStateToClose.Close();
                 Remove(viewStateToClose);
                 // Remove has already taken the tab item out of the strip, so the close is
@@ -466,9 +466,9 @@ namespace GarsaVik.Client.UIX.States.Models
 
         private void RemoveActiveView()
         {
-            if (SelectedViewIndex < ChangeVector.Count)
+            if (SelectedViewIndex < ChildViewList.Count)
             {
-                var viewToClose = ChangeVector[SelectedViewIndex];
+                var viewToClose = ChildViewList[SelectedViewIndex];
                 Remove(viewToClose);
             }
         }
@@ -492,16 +492,16 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 if (SelectedViewIndex >= 0)
                 {
-                    if (SelectedViewIndex < ChangeVector.Count)
+                    if (SelectedViewIndex < ChildViewList.Count)
                     {
-                        if (ChangeVector[SelectedViewIndex].Count > 0)
+                        if (ChildViewList[SelectedViewIndex].Count > 0)
                         {
-                            if (ChangeVector[SelectedViewIndex].Equals(sender))
+                            if (ChildViewList[SelectedViewIndex].Equals(sender))
                             {
                                 ExTabItem tabItem = _tabControl.RART_MainTab.Items.ElementAt(SelectedViewIndex);
                                 if (tabItem != null)
                                 {
-                                    string caption = ChangeVector[SelectedViewIndex].Caption;
+                                    string caption = ChildViewList[SelectedViewIndex].Caption;
                                     string normalizedCaption;
                                     // A tagged caption keeps the header set in AddTabItem; only
                                     // untagged captions are copied to the header. The title always
@@ -523,7 +523,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             if (parameter != null)
             {
-                var view = ChangeVector[SelectedViewIndex];
+                var view = ChildViewList[SelectedViewIndex];
                 ViewDockPosition viewDockPosition;
                 Dock dockTab;
                 MenuTabItemFactory.ParseSendCaption(parameter.Header, out viewDockPosition, out dockTab);
@@ -569,7 +569,7 @@ namespace GarsaVik.Client.UIX.States.Models
             Remove(oldPart);
             // After the view is removed, the tab before it is selected, or the first tab when the
             // removed one was at index 0. For example, a selection of 2 becomes 1.
-            if (SelectedViewIndex - 1 < 0 && ChangeVector.Count > 0)
+            if (SelectedViewIndex - 1 < 0 && ChildViewList.Count > 0)
             {
                 SetCurrentViewState(0);
             }
@@ -598,7 +598,7 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             // The first view expands the pane. When a view model exists, it also builds menus for
             // that view; otherwise only the stored flag changes.
-            if (ChangeVector.Count == 0)
+            if (ChildViewList.Count == 0)
             {
                 if (ViewModel != null)
                 {
@@ -617,7 +617,7 @@ namespace GarsaVik.Client.UIX.States.Models
             // once.
             if (_tabControl != null)
             {
-                AddTabItem(ChangeVector.Count - 1);
+                AddTabItem(ChildViewList.Count - 1);
             }
         }
 
@@ -631,8 +631,8 @@ namespace GarsaVik.Client.UIX.States.Models
 
             // The index has to be read before base.Remove, because IndexOf cannot find the view
             // once it is removed. The tab item is then removed at the same index, which relies on
-            // the tab items staying in ChangeVector order.
-            var index = ChangeVector.IndexOf(viewState);
+            // the tab items staying in ChildViewList order.
+            var index = ChildViewList.IndexOf(viewState);
             base.Remove(viewState);
 
             // Reading Control builds the tab control through UpdateContent if it does not exist
@@ -651,7 +651,7 @@ namespace GarsaVik.Client.UIX.States.Models
             // higher selection is left unchanged here.
             if (SelectedViewIndex - 1 < 0)
             {
-                if (ChangeVector.Count > 0)
+                if (ChildViewList.Count > 0)
                 {
                     SetCurrentViewState(0, true);
                 }
@@ -659,7 +659,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             // When the last view is gone, CollapseEmptyPane collapses the pane, clears the menus and
             // sets the selection to -1.
-            if (ChangeVector.Count == 0)
+            if (ChildViewList.Count == 0)
             {
                 CollapseEmptyPane();
             }

@@ -55,7 +55,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 {
                     _sizeChildren.Add(100);
                 }
-                if (ChangeVector.Count() > 1)
+                if (ChildViewList.Count() > 1)
                 {
                     double item = _sizeChildren[_sizeChildren.Count()-1]/2;
                     _sizeChildren[_sizeChildren.Count()-1] = item;
@@ -77,9 +77,9 @@ namespace GarsaVik.Client.UIX.States.Models
             UIElement element;
             Grid grid1;
             // A lone child is shown directly, without a grid, splitter or caption header.
-            if (ChangeVector.Count() == 1)
+            if (ChildViewList.Count() == 1)
             {
-                element = ChangeVector[0].Control;
+                element = ChildViewList[0].Control;
             }
             else
             {
@@ -104,7 +104,7 @@ namespace GarsaVik.Client.UIX.States.Models
                         // splitter.
                         rowDefinition.MinHeight = 40;
                         grid1.RowDefinitions.Add(rowDefinition);
-                        ChangeVector[zIndex].Control.SetValue(Grid.RowProperty, zIndex);
+                        ChildViewList[zIndex].Control.SetValue(Grid.RowProperty, zIndex);
                         break;
                     case Dock.Top:
                     case Dock.Bottom:
@@ -112,24 +112,24 @@ namespace GarsaVik.Client.UIX.States.Models
                         columnDefinition1.Width = gridLength;
                         columnDefinition1.MinWidth = 40;
                         grid1.ColumnDefinitions.Add(columnDefinition1);
-                        ChangeVector[zIndex].Control.SetValue(Grid.ColumnProperty, zIndex);
+                        ChildViewList[zIndex].Control.SetValue(Grid.ColumnProperty, zIndex);
                         break;
                 }
                 // The control may still belong to the previous grid built for this tab. A
                 // UIElement can have only one logical parent, so it is detached before being added
                 // here.
-                Panel panel = LogicalTreeHelper.GetParent(ChangeVector[zIndex].Control) as Panel;
+                Panel panel = LogicalTreeHelper.GetParent(ChildViewList[zIndex].Control) as Panel;
                 if (panel != null)
                 {
                     panel.Children.Clear();
                 }
-                int num = grid1.Children.Add(ChangeVector[zIndex].Control);
+                int num = grid1.Children.Add(ChildViewList[zIndex].Control);
                 ++zIndex;
-                for (int index = 1; index <= ChangeVector.Count() - 2; ++index)
+                for (int index = 1; index <= ChildViewList.Count() - 2; ++index)
                 {
-                    AddSplitView((ChangeVector[index - 1]), (ChangeVector[index]), dockLayout, grid1, ref zIndex, new GridLength(_sizeChildren[2 * index], GridUnitType.Star));
+                    AddSplitView((ChildViewList[index - 1]), (ChildViewList[index]), dockLayout, grid1, ref zIndex, new GridLength(_sizeChildren[2 * index], GridUnitType.Star));
                 }
-                AddSplitView((ChangeVector[ChangeVector.Count() - 2]), (ChangeVector[ChangeVector.Count() - 1]), dockLayout, grid1, ref zIndex, new GridLength(_sizeChildren[_sizeChildren.Count() - 1], GridUnitType.Star));
+                AddSplitView((ChildViewList[ChildViewList.Count() - 2]), (ChildViewList[ChildViewList.Count() - 1]), dockLayout, grid1, ref zIndex, new GridLength(_sizeChildren[_sizeChildren.Count() - 1], GridUnitType.Star));
                 element = grid1;
             }
             return element;
@@ -283,9 +283,9 @@ namespace GarsaVik.Client.UIX.States.Models
             _isSelected = true;
             // The selected chart is made active only when the tab is shown and the index is in
             // range. _selectedIndex starts at -1.
-            if (ChangeVector.Count() > _selectedIndex && Control.Visibility == Visibility.Visible && _selectedIndex >= 0)
+            if (ChildViewList.Count() > _selectedIndex && Control.Visibility == Visibility.Visible && _selectedIndex >= 0)
             {
-                ChartViewState chartViewState = ChangeVector[_selectedIndex] as ChartViewState;
+                ChartViewState chartViewState = ChildViewList[_selectedIndex] as ChartViewState;
                 if (chartViewState != null)
                     chartViewState.ViewManager.ActiveChartView = chartViewState.View;
             }
@@ -307,17 +307,17 @@ namespace GarsaVik.Client.UIX.States.Models
         {
             get
             {
-                if (ChangeVector.Count() > 0)
+                if (ChildViewList.Count() > 0)
                 {
                     var returnString = "";
 
                     // Child captions are joined with ", ", so three views give "A, B, C". With no
                     // children the result is an empty string.
-                    for (int i = 0; i < ChangeVector.Count() - 1; i++)
+                    for (int i = 0; i < ChildViewList.Count() - 1; i++)
                     {
-                        returnString = string.Concat(returnString, ChangeVector[i].Caption, ", ");
+                        returnString = string.Concat(returnString, ChildViewList[i].Caption, ", ");
                     }
-                    returnString = String.Concat(returnString, ChangeVector[(ChangeVector.Count() - 1)].Caption);
+                    returnString = String.Concat(returnString, ChildViewList[(ChildViewList.Count() - 1)].Caption);
 
                     return returnString;
                 }
@@ -331,9 +331,9 @@ namespace GarsaVik.Client.UIX.States.Models
             {
                 // This returns the selected child's name, so _selectedIndex must be a valid index
                 // whenever there are children.
-                if (ChangeVector.Count() > 0)
+                if (ChildViewList.Count() > 0)
                 {
-                    return ChangeVector[_selectedIndex].Name;
+                    return ChildViewList[_selectedIndex].Name;
                 }
                 return "";
             }
@@ -367,9 +367,9 @@ namespace GarsaVik.Client.UIX.States.Models
 
                 if (_isSelected)
                 {
-                    if (ChangeVector.Count() > _selectedIndex && _selectedIndex >= 0)
+                    if (ChildViewList.Count() > _selectedIndex && _selectedIndex >= 0)
                     {
-                        ChartViewState chartViewState = ChangeVector[_selectedIndex] as ChartViewState;
+                        ChartViewState chartViewState = ChildViewList[_selectedIndex] as ChartViewState;
                         if (chartViewState != null)
                             chartViewState.ViewManager.ActiveChartView = chartViewState.View;
                     }
@@ -386,7 +386,7 @@ namespace GarsaVik.Client.UIX.States.Models
 
             // The new view's index equals the count before it is added, so it becomes the selected
             // view. With two views already present, it becomes index 2.
-            _selectedIndex = ChangeVector.Count();
+            _selectedIndex = ChildViewList.Count();
             base.Add(viewState);
             INotifyPropertyChanged childViewState = viewState as INotifyPropertyChanged;
             if (childViewState != null)
@@ -400,9 +400,9 @@ namespace GarsaVik.Client.UIX.States.Models
         public override void Remove(IViewState viewState)
         {
             int removedIndex = -1;
-            for (int i = 0; i < ChangeVector.Count(); i++)
+            for (int i = 0; i < ChildViewList.Count(); i++)
             {
-                if (ReferenceEquals(ChangeVector[i], viewState))
+                if (ReferenceEquals(ChildViewList[i], viewState))
                 {
                     removedIndex = i;
                     break;
@@ -414,8 +414,8 @@ namespace GarsaVik.Client.UIX.States.Models
                 int start = removedIndex > 0 ? 2 * removedIndex - 1 : 0;
                 _sizeChildren.RemoveRange(start, Math.Min(2, _sizeChildren.Count() - start));
             }
-            if (_selectedIndex >= ChangeVector.Count())
-                _selectedIndex = ChangeVector.Count() - 1;
+            if (_selectedIndex >= ChildViewList.Count())
+                _selectedIndex = ChildViewList.Count() - 1;
             
             
             INotifyPropertyChanged childViewState = viewState as INotifyPropertyChanged;

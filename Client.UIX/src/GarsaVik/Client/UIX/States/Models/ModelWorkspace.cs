@@ -81,7 +81,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 // Assigned before the loop, so AttachView, which reads Control, gets this instance
                 // instead of building another.
                 this._control = new WorkspaceControl();
-                foreach (var viewState in base.ChangeVector)
+                foreach (var viewState in base.ChildViewList)
                 {
                     this.AttachView(viewState);
                 }
