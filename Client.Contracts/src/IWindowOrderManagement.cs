@@ -8,7 +8,7 @@ namespace Client.Contracts {
     /// CanExecuteTradeCommand is read-only, so changes to it are announced through PropertyChanged.
     /// </summary>
     public interface IWindowOrderManagement : INotifyPropertyChanged, IDisposable {
-        void AllocateTextFile(object value);
+        void OpenNewOrderWindow(object value);
         void OpenPendingOrderWindow(ClientPosition functionType);
         void OpenPositionWindow(Guid index);
         bool CanExecuteTradeCommand {

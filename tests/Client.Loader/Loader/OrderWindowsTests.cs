@@ -128,9 +128,9 @@ namespace Tests.ClientLoader
 
             // A new order: of the instrument given (the market watch, the active chart), else of the
             // first one; a pending order of the type and at the price under the chart's mouse.
-            windows.AllocateTextFile(gbp.Id);
-            windows.AllocateTextFile(null);
-            windows.AllocateTextFile(eur.Id, new object[] { DirectionClient.SellStop, 1.25 });
+            windows.OpenNewOrderWindow(gbp.Id);
+            windows.OpenNewOrderWindow(null);
+            windows.OpenNewOrderWindow(eur.Id, new object[] { DirectionClient.SellStop, 1.25 });
             // A row of the positions: the close window of an open position, the modification of a
             // pending order; a position no longer shown opens nothing.
             var open = trading.TradeVm.ActivePositions.Single(p => p.IsActive);

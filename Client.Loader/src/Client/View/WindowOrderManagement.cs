@@ -103,7 +103,7 @@ namespace Client.View
         /// <summary>
         /// A new order of the instrument whose id is given (any other value: the first instrument).
         /// </summary>
-        public void AllocateTextFile(object value)
+        public void OpenNewOrderWindow(object value)
         {
             OpenOrder(InstrumentOf(value is Guid ? (Guid)value : Guid.Empty), null, 0);
         }
@@ -111,7 +111,7 @@ namespace Client.View
         /// <summary>
         /// A new pending order of the instrument: the parameters are its type and its price.
         /// </summary>
-        public void AllocateTextFile(Guid symbol, object[] parameters)
+        public void OpenNewOrderWindow(Guid symbol, object[] parameters)
         {
             OpenOrder(InstrumentOf(symbol), (DirectionClient)parameters[0], (double)parameters[1]);
         }

@@ -8,7 +8,7 @@ namespace Client.UIX
     /// </summary>
     public interface IOrderPresenter
     {
-        void AllocateTextFile(Guid symbol, object[] parameters);
+        void OpenNewOrderWindow(Guid symbol, object[] parameters);
 
         bool CanOpenPendingOrderAt(DirectionClient direction, Guid symbol, double price);
     }

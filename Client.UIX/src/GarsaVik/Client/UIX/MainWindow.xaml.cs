@@ -1779,7 +1779,7 @@ namespace GarsaVik.Client.UIX
             var orderPresenter = orderManagement as IOrderPresenter;
             if (orderPresenter != null)
             {
-                orderPresenter.AllocateTextFile(symbol, new object[] { direction, chartViewManager.ActiveChartViewModel.PriceUnderMouse });
+                orderPresenter.OpenNewOrderWindow(symbol, new object[] { direction, chartViewManager.ActiveChartViewModel.PriceUnderMouse });
             }
         }
 
@@ -1796,7 +1796,7 @@ namespace GarsaVik.Client.UIX
         {
             IWindowOrderManagement orderManagement = GetOrderManagement();
 
-            orderManagement?.AllocateTextFile(parameter);
+            orderManagement?.OpenNewOrderWindow(parameter);
         }
 
         private bool CanOpenPendingOrder(DirectionClient direction)
