@@ -24,7 +24,7 @@ namespace Client.Contracts {
         FillStyle BgFillStyle {
             get;
         }
-        void PrintFunction(double x, double y, double z);
+        void DrawVerticalLine(double x, double y, double z);
         void EditClient(double x, double y, double z);
         /// <summary>
         /// Most drawing calls default suspendTradingUpdate to true. A caller that needs trading

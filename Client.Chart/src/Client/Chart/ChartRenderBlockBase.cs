@@ -119,7 +119,7 @@ namespace Client.Chart
 		/// <param name="x">垂直线的位置（轴坐标）。</param> 
 		/// <param name="top">垂直线的顶部（轴坐标）。</param> 
 		/// <param name="bottom">线的底部（轴坐标）。</param> 
-		public void PrintFunction(double x, double top, double bottom)
+		public void DrawVerticalLine(double x, double top, double bottom)
 		{
 			// Both endpoints share the one converted x, so the line is always vertical in pixels
 			// whatever the top and bottom values are.

@@ -750,7 +750,7 @@ namespace Client.Chart
                         {
                             if (bar.Open > 0 && bar.Open > bar.Close)
                             {
-                                view.PrintFunction(barX, bar.Low, bar.High);
+                                view.DrawVerticalLine(barX, bar.Low, bar.High);
 
                                 if (barWidth > 0)
                                 {
@@ -775,7 +775,7 @@ namespace Client.Chart
                         {
                             if (bar.Open > 0 && bar.Open <= bar.Close)
                             {
-                                view.PrintFunction(barX, bar.Low, bar.High);
+                                view.DrawVerticalLine(barX, bar.Low, bar.High);
 
                                 if (barWidth > 0)
                                 {
@@ -883,7 +883,7 @@ namespace Client.Chart
                             {
                                 if (bar.Low < bar.High)
                                 {
-                                    view.PrintFunction(barX, bar.Low, bar.High);
+                                    view.DrawVerticalLine(barX, bar.Low, bar.High);
                                 }
                                 else
                                 {

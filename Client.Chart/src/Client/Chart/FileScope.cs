@@ -194,7 +194,7 @@ namespace Client.Chart
 						x = firstX;
 					while (x < viewRect.Right + gridStep.Width)
 					{
-						canvas.PrintFunction(x, viewRect.Bottom, viewRect.Top);
+						canvas.DrawVerticalLine(x, viewRect.Bottom, viewRect.Top);
 						x += gridStep.Width;
 					}
 
@@ -229,7 +229,7 @@ namespace Client.Chart
 				double
 					x = IndexToX(index);
 
-				canvas.PrintFunction(x, viewRect.Bottom,
+				canvas.DrawVerticalLine(x, viewRect.Bottom,
 				                             viewRect.Top);
 				day =
 					GetNextDay(day, owner.Model.Period);
@@ -408,7 +408,7 @@ namespace Client.Chart
 				x = firstX;
 			while (x < viewRect.Right + gridStep.Width)
 			{
-				canvas.PrintFunction(x,
+				canvas.DrawVerticalLine(x,
 				                             viewRect.Bottom, viewRect.Top);
 				x += gridStep.Width;
 			}
@@ -423,7 +423,7 @@ namespace Client.Chart
 				mediumX = firstMediumX;
 				mediumX < viewRect.Right + gridStep.Width;
 				mediumX += gridStep.Width)
-				canvas.PrintFunction(mediumX,
+				canvas.DrawVerticalLine(mediumX,
 				                             viewRect.Bottom, viewRect.Top);
 
 			canvas.ExitMenu(owner.Model.Style.GridStyleMinor,
@@ -445,7 +445,7 @@ namespace Client.Chart
 					++line)
 				{
 					if (line != 5)
-						canvas.PrintFunction(minorX,
+						canvas.DrawVerticalLine(minorX,
 						                             viewRect.Bottom, viewRect.Top);
 					minorX += minorStepX;
 				}

@@ -241,7 +241,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
             renderer.ExitMenu(this.parentPropStore.Style, true);
 
-            renderer.PrintFunction(this.Points[0].X, global::Client.Chart.DockingPaneEventArgs.FreeDatabase(ref viewport), global::Client.Chart.ProcessContext.FreeDatabase(ref viewport));
+            renderer.DrawVerticalLine(this.Points[0].X, global::Client.Chart.DockingPaneEventArgs.FreeDatabase(ref viewport), global::Client.Chart.ProcessContext.FreeDatabase(ref viewport));
         }
     }
 }
