@@ -393,7 +393,7 @@ namespace Client.Chart
 		/// <param name="second">三角形顶点（逻辑坐标）。</param>
 		/// <param name="third">三角形顶点（逻辑坐标）。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void ListToolbox(Point first, Point second, Point third, bool isLogical = true)
+		public void DrawTriangle(Point first, Point second, Point third, bool isLogical = true)
 		{
 			System.Drawing.Point[] points;
 			if (isLogical)
@@ -439,7 +439,7 @@ namespace Client.Chart
 		/// <param name="second">三角形顶点（逻辑坐标）。</param>
 		/// <param name="third">三角形顶点（逻辑坐标）。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void ListToolbox(PointSegment first, PointSegment second, PointSegment third, bool isLogical = true)
+		public void DrawTriangle(PointSegment first, PointSegment second, PointSegment third, bool isLogical = true)
 		{
 			System.Drawing.Point[] points;
 			if (isLogical)

@@ -259,7 +259,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             previous.ExitMenu(rootStyle, true);
             previous.ExitMenu(arrowFill, true);
             // Draws the arrow head as a shape from its two side corners to the tip at Points[1].
-            previous.ListToolbox(end, Points[1], start, true);
+            previous.DrawTriangle(end, Points[1], start, true);
         }
 
         protected override void SearchServer(Rect clientRect, Rect viewOnZipRect, IChartDrawingSurface viewOnZipMapper)

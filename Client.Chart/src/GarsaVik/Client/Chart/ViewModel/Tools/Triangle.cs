@@ -497,7 +497,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // The second style is read through a cast to ShareProperties, which throws if the
             // stored properties are of another type.
             context.ExitMenu(((global::GarsaVik.Client.Chart.ViewModel.Tools.ShareProperties)parentPropStore).Style2, true);
-            context.ListToolbox(Points[0], Points[1], Points[2], IsAbsolutePositioning);
+            context.DrawTriangle(Points[0], Points[1], Points[2], IsAbsolutePositioning);
         }
     }
 }
