@@ -25,7 +25,7 @@ namespace Client.Contracts {
             get;
         }
         void DrawVerticalLine(double x, double y, double z);
-        void EditClient(double x, double y, double z);
+        void DrawHorizontalLine(double x, double y, double z);
         /// <summary>
         /// Most drawing calls default suspendTradingUpdate to true. A caller that needs trading
         /// updates to continue during the call must pass false explicitly.

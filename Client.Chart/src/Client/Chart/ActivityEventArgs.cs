@@ -193,12 +193,12 @@ namespace Client.Chart
                             var open = item.@lock;
                             var close = item.childLog;
 
-                            // When this test on the close point passes, EditClient is drawn from
+                            // When this test on the close point passes, DrawHorizontalLine is drawn from
                             // the open point across the whole widened range. Otherwise a segment
                             // is drawn, but only if the trade overlaps the range.
                             if (AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                             {
-                                view.EditClient(MemoryEditor.FreeDatabase(ref open), left, right);
+                                view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             }
                             else if (PathManager.FreeDatabase(ref close) > left && PathManager.FreeDatabase(ref open) < right)
                                 view.SplitAspect(item.@lock, item.childLog, true);
@@ -228,7 +228,7 @@ namespace Client.Chart
 
                             if (AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                             {
-                                view.EditClient(MemoryEditor.FreeDatabase(ref open), left, right);
+                                view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             }
                             else if (PathManager.FreeDatabase(ref close) > left && PathManager.FreeDatabase(ref open) < right)
                                 view.SplitAspect(item.@lock, item.childLog, true);
@@ -258,7 +258,7 @@ namespace Client.Chart
 
                             if (AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                             {
-                                view.EditClient(MemoryEditor.FreeDatabase(ref open), left, right);
+                                view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             }
                             else if (PathManager.FreeDatabase(ref close) > left && PathManager.FreeDatabase(ref open) < right)
                                 view.SplitAspect(item.@lock, item.childLog, true);
@@ -295,7 +295,7 @@ namespace Client.Chart
                                 view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsHoverPositions[1], true);
 
                             // The close marker uses the same test on the close point that chooses
-                            // between EditClient and SplitAspect. When the test passes, there is
+                            // between DrawHorizontalLine and SplitAspect. When the test passes, there is
                             // no separate close marker.
                             if (!AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                                 view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref close), MemoryEditor.FreeDatabase(ref close), -9d, -9d), this.ImgsHoverPositions[2], true);
@@ -309,7 +309,7 @@ namespace Client.Chart
                             // earlier pass also sets its own style before drawing, so the order of
                             // ExitMenu and drawing calls matters.
                             if (AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
-                                view.EditClient(MemoryEditor.FreeDatabase(ref open), left, right);
+                                view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             else
                                 view.SplitAspect(item.@lock, item.childLog, true);
 

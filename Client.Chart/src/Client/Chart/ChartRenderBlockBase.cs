@@ -185,7 +185,7 @@ namespace Client.Chart
 		/// <param name="y">水平线的位置（轴坐标）。</param> 
 		/// <param name="left">水平线的左端（轴坐标）。</param> 
 		/// <param name="right">水平线的右端（轴坐标）。</param> 
-		public void EditClient(double y, double left, double right)
+		public void DrawHorizontalLine(double y, double left, double right)
 		{
 			// One converted y is used for both endpoints, which keeps the line horizontal.
 			var x0 = coordinateConverter.ExtractMethod(y);

@@ -283,7 +283,7 @@ namespace Client.Chart
             {
                 view.ExitMenu(chart.Properties.PriceLineStyle);
 
-                view.EditClient(lastPrice, range.Left, range.Right);
+                view.DrawHorizontalLine(lastPrice, range.Left, range.Right);
             }
 
             view.ExitMenu(view.FgFillStyle);
@@ -309,7 +309,7 @@ namespace Client.Chart
                         break;
                 }
 
-                view.EditClient(chart.Model.PriceUnderMouse, double.NegativeInfinity,
+                view.DrawHorizontalLine(chart.Model.PriceUnderMouse, double.NegativeInfinity,
                                                                   double.PositiveInfinity);
             }
 
@@ -321,7 +321,7 @@ namespace Client.Chart
                 {
                     view.ExitMenu(viewModel.Style.TradePositionLineStyle);
 
-                    view.EditClient(
+                    view.DrawHorizontalLine(
                         chart.Model.VisualPosition.OpenPrice, double.NegativeInfinity, double.PositiveInfinity);
 
                     string positionLabel = string.Format(
@@ -343,7 +343,7 @@ namespace Client.Chart
                 {
                     view.ExitMenu(viewModel.Style.TradeStopLossLineStyle);
 
-                    view.EditClient(
+                    view.DrawHorizontalLine(
                         chart.Model.VisualPosition.StopLoss, double.NegativeInfinity, double.PositiveInfinity);
 
                     view.PublishBookmark(
@@ -359,7 +359,7 @@ namespace Client.Chart
                 {
                     view.ExitMenu(viewModel.Style.TradeTakeProfitLineStyle);
 
-                    view.EditClient(
+                    view.DrawHorizontalLine(
                         chart.Model.VisualPosition.TakeProfit, double.NegativeInfinity, double.PositiveInfinity);
 
                     view.PublishBookmark(

@@ -180,7 +180,7 @@ namespace Client.Chart
 					y = firstY;
 				while (y < viewRect.Bottom + gridStep.Height)
 				{
-					canvas.EditClient(y,
+					canvas.DrawHorizontalLine(y,
 					                       viewRect.Left, viewRect.Right
 					);
 					y += gridStep.Height;
@@ -345,7 +345,7 @@ namespace Client.Chart
 				y = firstY;
 			while (y < viewRect.Bottom + majorStepY)
 			{
-				canvas.EditClient(y,
+				canvas.DrawHorizontalLine(y,
 				                          viewRect.Left, viewRect.Right);
 				y += majorStepY;
 			}
@@ -362,7 +362,7 @@ namespace Client.Chart
 				mediumY < viewRect.Bottom + majorStepY;
 				mediumY +=
 				majorStepY)
-				canvas.EditClient(mediumY,
+				canvas.DrawHorizontalLine(mediumY,
 				                          viewRect.Left, viewRect.Right);
 
 			canvas.ExitMenu(owner.Model.Style.GridStyleMinor,
@@ -388,7 +388,7 @@ namespace Client.Chart
 					// The 5th of the 9 inner minor lines coincides with the medium line, so it is
 					// skipped rather than drawn twice in a lighter style.
 					if (line != 5)
-						canvas.EditClient(minorY,
+						canvas.DrawHorizontalLine(minorY,
 						                          viewRect.Left, viewRect.Right);
 					minorY += minorStepY;
 				}

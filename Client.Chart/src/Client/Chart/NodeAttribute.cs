@@ -629,7 +629,7 @@ namespace Client.Chart
             context.ExitMenu(priceFillStyle, false);
 
             // The line is drawn across the horizontal extent of drawRect.
-            context.EditClient(LastOppositePrice, DomainStack.FreeDatabase(ref drawRect), StubFactory.FreeDatabase(ref drawRect));
+            context.DrawHorizontalLine(LastOppositePrice, DomainStack.FreeDatabase(ref drawRect), StubFactory.FreeDatabase(ref drawRect));
         }
     }
 

@@ -218,7 +218,7 @@ namespace Client.Chart
                     }
                     label = string.Format(CultureInfo.CurrentCulture, "{0} {1} @ {2}", modPos.Kind, modPos.Volume, modPos.Id);
                     painter.ExitMenu(viewModel.Style.TradePositionLineStyleHl, false);
-                    painter.EditClient(modPosPrice, double.NegativeInfinity, double.PositiveInfinity);
+                    painter.DrawHorizontalLine(modPosPrice, double.NegativeInfinity, double.PositiveInfinity);
                     painter.PublishBookmark(new PointSegment(double.NegativeInfinity, modPosPrice, 4, -14), label, true);
                 }
                 // These checks are not exclusive with the pending branch. An Any drag on a pending
@@ -232,7 +232,7 @@ namespace Client.Chart
                         label = AppendDistance(label);
                     }
                     painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl, false);
-                    painter.EditClient(stopLossPrice, double.NegativeInfinity, double.PositiveInfinity);
+                    painter.DrawHorizontalLine(stopLossPrice, double.NegativeInfinity, double.PositiveInfinity);
                     painter.PublishBookmark(new PointSegment(double.NegativeInfinity, stopLossPrice, 4, -14), label, true);
                 }
                 if (IsTakeProfitMove(modPos) || modPosOperation == EmulatorLoader.PendingTripleMode)
@@ -244,7 +244,7 @@ namespace Client.Chart
                         label = AppendDistance(label);
                     }
                     painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl, false);
-                    painter.EditClient(takeProfitPrice, double.NegativeInfinity, double.PositiveInfinity);
+                    painter.DrawHorizontalLine(takeProfitPrice, double.NegativeInfinity, double.PositiveInfinity);
                     painter.PublishBookmark(new PointSegment(double.NegativeInfinity, takeProfitPrice, 4, -14), label, true);
                 }
             }
@@ -623,7 +623,7 @@ namespace Client.Chart
                         if (selected == null || position.Id != selected.Id)
                         {
                             painter.PublishBookmark(new PointSegment(double.NegativeInfinity, position.StopLoss, 4, -14), "Stop Loss", true);
-                            painter.EditClient(position.StopLoss, area.Left, area.Right);
+                            painter.DrawHorizontalLine(position.StopLoss, area.Left, area.Right);
                         }
                     }
                 }
@@ -643,7 +643,7 @@ namespace Client.Chart
                             }
                         }
                         painter.PublishBookmark(new PointSegment(double.NegativeInfinity, position.TakeProfit, 4, -14), "Take Profit", true);
-                        painter.EditClient(position.TakeProfit, area.Left, area.Right);
+                        painter.DrawHorizontalLine(position.TakeProfit, area.Left, area.Right);
                     }
                 }
             }
@@ -670,7 +670,7 @@ namespace Client.Chart
                         painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl, false);
                     }
                     painter.PublishBookmark(new PointSegment(double.NegativeInfinity, selected.StopLoss, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Stop Loss", selected.Id), true);
-                    painter.EditClient(selected.StopLoss, area.Left, area.Right);
+                    painter.DrawHorizontalLine(selected.StopLoss, area.Left, area.Right);
                 }
                 if (selected.TakeProfit > 0)
                 {
@@ -690,7 +690,7 @@ namespace Client.Chart
                         painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl, false);
                     }
                     painter.PublishBookmark(new PointSegment(double.NegativeInfinity, selected.TakeProfit, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Take Profit", selected.Id), true);
-                    painter.EditClient(selected.TakeProfit, area.Left, area.Right);
+                    painter.DrawHorizontalLine(selected.TakeProfit, area.Left, area.Right);
                 }
             }
         }

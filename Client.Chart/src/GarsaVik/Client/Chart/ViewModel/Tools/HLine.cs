@@ -303,7 +303,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
             logDisposed.ExitMenu(this.parentPropStore.Style, true);
 
-            logDisposed.EditClient(MemoryEditor.FreeDatabase(ref Points[0]), DomainStack.FreeDatabase(ref versionList), StubFactory.FreeDatabase(ref versionList));
+            logDisposed.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref Points[0]), DomainStack.FreeDatabase(ref versionList), StubFactory.FreeDatabase(ref versionList));
         }
 
         #endregion
