@@ -32,8 +32,8 @@ namespace Client.Contracts {
         /// </summary>
         void ProcessPage(Rect rectangle, bool suspendTradingUpdate = true);
         void ProcessPage(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
-        void SplitAspect(System.Windows.Point point1, System.Windows.Point point2, bool suspendTradingUpdate = true);
-        void SplitAspect(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
+        void DrawLineSegment(System.Windows.Point point1, System.Windows.Point point2, bool suspendTradingUpdate = true);
+        void DrawLineSegment(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         /// <summary>
         /// Takes an arbitrary number of points as an array, unlike the fixed one-, two- and
         /// three-point overloads.

@@ -201,7 +201,7 @@ namespace Client.Chart
                                 view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             }
                             else if (PathManager.FreeDatabase(ref close) > left && PathManager.FreeDatabase(ref open) < right)
-                                view.SplitAspect(item.@lock, item.childLog, true);
+                                view.DrawLineSegment(item.@lock, item.childLog, true);
 
 
                         }
@@ -231,7 +231,7 @@ namespace Client.Chart
                                 view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             }
                             else if (PathManager.FreeDatabase(ref close) > left && PathManager.FreeDatabase(ref open) < right)
-                                view.SplitAspect(item.@lock, item.childLog, true);
+                                view.DrawLineSegment(item.@lock, item.childLog, true);
                         }
                     }
                 }
@@ -261,7 +261,7 @@ namespace Client.Chart
                                 view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             }
                             else if (PathManager.FreeDatabase(ref close) > left && PathManager.FreeDatabase(ref open) < right)
-                                view.SplitAspect(item.@lock, item.childLog, true);
+                                view.DrawLineSegment(item.@lock, item.childLog, true);
                         }
                     }
                 }
@@ -295,7 +295,7 @@ namespace Client.Chart
                                 view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsHoverPositions[1], true);
 
                             // The close marker uses the same test on the close point that chooses
-                            // between DrawHorizontalLine and SplitAspect. When the test passes, there is
+                            // between DrawHorizontalLine and DrawLineSegment. When the test passes, there is
                             // no separate close marker.
                             if (!AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                                 view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref close), MemoryEditor.FreeDatabase(ref close), -9d, -9d), this.ImgsHoverPositions[2], true);
@@ -311,7 +311,7 @@ namespace Client.Chart
                             if (AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                                 view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             else
-                                view.SplitAspect(item.@lock, item.childLog, true);
+                                view.DrawLineSegment(item.@lock, item.childLog, true);
 
                             // Only the first item that matches the selected id is highlighted. Any
                             // later item with the same id gets no hover marker and is also skipped

@@ -198,7 +198,7 @@ namespace Client.Chart
 		/// <param name="start">线的起点（逻辑坐标）。</param>
 		/// <param name="end">线的终点（逻辑坐标）。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void SplitAspect(Point start, Point end, bool isLogical = true)
+		public void DrawLineSegment(Point start, Point end, bool isLogical = true)
 		{
 			var x1 = (int)PathManager.FreeDatabase(ref start);
 			var x2 = (int)PathManager.FreeDatabase(ref end);
@@ -249,7 +249,7 @@ namespace Client.Chart
 		/// <param name="start">线的起点（逻辑坐标）。</param>
 		/// <param name="end">线的终点（逻辑坐标）。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void SplitAspect(PointSegment start, PointSegment end, bool isLogical = true)
+		public void DrawLineSegment(PointSegment start, PointSegment end, bool isLogical = true)
 		{
 			var x1 = (int)GetLocationX(start);
 			var x2 = (int)GetLocationX(end);
@@ -409,7 +409,7 @@ namespace Client.Chart
 				{
 					if (ComponentResolver.FreeDatabase(MemoryEditor.FreeDatabase(ref third) - 0d) < double.Epsilon)
 					{
-						SplitAspect(first, second);
+						DrawLineSegment(first, second);
 						return;
 					}
 				}
@@ -427,9 +427,9 @@ namespace Client.Chart
 			}
 			// The edges are drawn after the fill so the outline stays on top. The original points
 			// are passed with isLogical, so each edge converts its endpoints again.
-			SplitAspect(first, second, isLogical);
-			SplitAspect(first, third, isLogical);
-			SplitAspect(second, third, isLogical);
+			DrawLineSegment(first, second, isLogical);
+			DrawLineSegment(first, third, isLogical);
+			DrawLineSegment(second, third, isLogical);
 		}
 
 		/// <summary>

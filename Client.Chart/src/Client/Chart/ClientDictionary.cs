@@ -106,23 +106,23 @@ namespace Client.Chart
 
             // The dotted style applies to the two horizontal lines that follow.
             view.ExitMenu(_askLineStyle);
-            view.SplitAspect(new PointSegment(lastVisibleBarTime, askPrice, 0, 0),
+            view.DrawLineSegment(new PointSegment(lastVisibleBarTime, askPrice, 0, 0),
                 new PointSegment(double.PositiveInfinity, askPrice, 0, 0), true);
 
             // Runs from the last bar time to positive infinity, so the line reaches the right
             // edge.
-            view.SplitAspect(new PointSegment(lastVisibleBarTime, (bidPrice), 0, 0),
+            view.DrawLineSegment(new PointSegment(lastVisibleBarTime, (bidPrice), 0, 0),
                 new PointSegment(double.PositiveInfinity, bidPrice, 0, 0), true);
 
             // The solid style applies to the short marks that follow.
             view.ExitMenu(_bidLineStyle);
             // The same point with an offset of 25 in the third coordinate gives a short stub at
             // the last bar.
-            view.SplitAspect(new PointSegment(lastVisibleBarTime, (askPrice), 0, 0),
+            view.DrawLineSegment(new PointSegment(lastVisibleBarTime, (askPrice), 0, 0),
                 new PointSegment(lastVisibleBarTime, (askPrice), 25, 0), true);
 
 
-            view.SplitAspect(new PointSegment(lastVisibleBarTime, (bidPrice), 0, 0),
+            view.DrawLineSegment(new PointSegment(lastVisibleBarTime, (bidPrice), 0, 0),
                 new PointSegment(lastVisibleBarTime, (bidPrice), 25 , 0), true);
         }
 

@@ -673,7 +673,7 @@ namespace Client.Chart
                         {
                             double height = bar.TickCount * maxVolumeHeight / maxVolume;
 
-                            view.SplitAspect(
+                            view.DrawLineSegment(
                                 new Point(originalPosition, range.Bottom),
                                 new Point(originalPosition, range.Bottom + height),
                                 true);
@@ -799,13 +799,13 @@ namespace Client.Chart
                         {
                             if (bar.Open > 0 && Math.Abs(bar.Open - bar.Close) < double.Epsilon)
                             {
-                                view.SplitAspect(
+                                view.DrawLineSegment(
                                     new PointSegment(barX, bar.Open, 0), new PointSegment(barX, bar.Close, 0, 1), true);
                                 // Open and close ticks are only drawn when a bar has more than two
                                 // pixels, so they do not blur at high zoom-out.
                                 if (pixelsPerPoint > 2)
                                 {
-                                    view.SplitAspect(
+                                    view.DrawLineSegment(
                                         new PointSegment(barX, bar.Open, -barWidth),
                                         new PointSegment(barX, bar.Close, barWidth),
                                         true);
@@ -856,12 +856,12 @@ namespace Client.Chart
                         {
                             if (bar.Open > 0 && bar.Open > bar.Close)
                             {
-                                view.SplitAspect(new Point(barX, bar.Low), new Point(barX, bar.High), true);
+                                view.DrawLineSegment(new Point(barX, bar.Low), new Point(barX, bar.High), true);
                                 if (pixelsPerPoint > 2)
                                 {
-                                    view.SplitAspect(
+                                    view.DrawLineSegment(
                                         new Point(barX - 0.35 * originalPosition, bar.Open), new Point(barX, bar.Open), true);
-                                    view.SplitAspect(
+                                    view.DrawLineSegment(
                                         new Point(barX, bar.Close), new Point(barX + 0.35 * originalPosition, bar.Close), true);
                                 }
                             }
@@ -887,15 +887,15 @@ namespace Client.Chart
                                 }
                                 else
                                 {
-                                    view.SplitAspect(
+                                    view.DrawLineSegment(
                                         new PointSegment(barX, bar.Low, 0), new PointSegment(barX, bar.High, 0, 1), true);
                                 }
 
                                 if (pixelsPerPoint > 2)
                                 {
-                                    view.SplitAspect(
+                                    view.DrawLineSegment(
                                         new Point(barX - 0.35 * originalPosition, bar.Open), new Point(barX, bar.Open), true);
-                                    view.SplitAspect(
+                                    view.DrawLineSegment(
                                         new Point(barX, bar.Close), new Point(barX + 0.35 * originalPosition, bar.Close), true);
                                 }
                             }
@@ -959,7 +959,7 @@ namespace Client.Chart
                         {
                             if (oldY >= closePrice && index - oldIndex < 100)
                             {
-                                view.SplitAspect(new Point(oldX, oldY), new Point(barX, closePrice), true);
+                                view.DrawLineSegment(new Point(oldX, oldY), new Point(barX, closePrice), true);
                             }
 
                             oldY = closePrice;
@@ -991,7 +991,7 @@ namespace Client.Chart
                         {
                             if (oldY < closePrice && index - oldIndex < 100)
                             {
-                                view.SplitAspect(new Point(oldX, oldY), new Point(barX, closePrice), true);
+                                view.DrawLineSegment(new Point(oldX, oldY), new Point(barX, closePrice), true);
                             }
 
                             oldY = closePrice;

@@ -166,7 +166,7 @@ namespace Client.Chart
             }
 
             logDisposed.ExitMenu(childReason, true);
-            logDisposed.SplitAspect(new Point(PathManager.FreeDatabase(ref outputCollection[0]), DockingPaneEventArgs.FreeDatabase(ref versionList)), new Point(PathManager.FreeDatabase(ref outputCollection[0]), ProcessContext.FreeDatabase(ref versionList)), true);
+            logDisposed.DrawLineSegment(new Point(PathManager.FreeDatabase(ref outputCollection[0]), DockingPaneEventArgs.FreeDatabase(ref versionList)), new Point(PathManager.FreeDatabase(ref outputCollection[0]), ProcessContext.FreeDatabase(ref versionList)), true);
 
             Point point = default;
 
@@ -174,14 +174,14 @@ namespace Client.Chart
             // placed.
             if (NodeEditor.FreeDatabase(logDisposed.SectionId, rootPath))
             {
-                logDisposed.SplitAspect(new Point(DomainStack.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref outputCollection[0])), new Point(StubFactory.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref outputCollection[0])), true);
+                logDisposed.DrawLineSegment(new Point(DomainStack.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref outputCollection[0])), new Point(StubFactory.FreeDatabase(ref versionList), MemoryEditor.FreeDatabase(ref outputCollection[0])), true);
 
                 // The distance panel needs the current point to differ from the anchor and an
                 // instrument to be set.
                 if (ConfigCollection.FreeDatabase(outputCollection[0], lockToken) && DomainEntity.AreNotEqual(Instrument, null))
                 {
                     TreeNodeResolver.FreeDatabase(ref point, PathManager.FreeDatabase(ref lockToken), MemoryEditor.FreeDatabase(ref lockToken));
-                    logDisposed.SplitAspect(new Point(PathManager.FreeDatabase(ref outputCollection[0]), MemoryEditor.FreeDatabase(ref outputCollection[0])), point, true);
+                    logDisposed.DrawLineSegment(new Point(PathManager.FreeDatabase(ref outputCollection[0]), MemoryEditor.FreeDatabase(ref outputCollection[0])), point, true);
 
                     // Price distance is taken from the absolute Y difference and scaled by the
                     // instrument's PriceScale; roundPrice turns it into whole points, e.g. 0.0125

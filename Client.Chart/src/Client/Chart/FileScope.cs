@@ -543,7 +543,7 @@ namespace Client.Chart
 				x < endX;
 				x += step)
 			{
-				canvas.SplitAspect(new Point(x, 0.0)
+				canvas.DrawLineSegment(new Point(x, 0.0)
 				                             , new Point(x, 2.0), true);
 				if (owner != null)
 				{

@@ -350,7 +350,7 @@ namespace Client.Chart
 				// X comes from the index's time rather than index times step, unlike the other
 				// series styles.
 				double x = CloseOutline(i);
-				context.SplitAspect(new System.Windows.Point(x, value3),
+				context.DrawLineSegment(new System.Windows.Point(x, value3),
 				                   new System.Windows.Point(x, value4), true);
 
 				// Intervals too narrow for a body (half-width 0 or less) get only the vertical
@@ -407,16 +407,16 @@ namespace Client.Chart
 						DashStyle = properties.DashStyle
 					}, true);
 
-					context.SplitAspect(new System.Windows.Point(i * horizontalStepPixels, value1),
+					context.DrawLineSegment(new System.Windows.Point(i * horizontalStepPixels, value1),
 					                      new System.Windows.Point(i * horizontalStepPixels, value2), true);
 
 					double nextValue1 = series[i + 1];
 					double nextValue2 = fillSeries[i + 1];
 					if (!(nextValue1 <= 0 || double.IsNaN(nextValue1)) && !(nextValue2 <= 0 || double.IsNaN(nextValue2)))
 					{
-						context.SplitAspect(new System.Windows.Point(i * horizontalStepPixels, value1),
+						context.DrawLineSegment(new System.Windows.Point(i * horizontalStepPixels, value1),
 						                      new System.Windows.Point((i + 1) * horizontalStepPixels, nextValue1), true);
-						context.SplitAspect(new System.Windows.Point(i * horizontalStepPixels, value2),
+						context.DrawLineSegment(new System.Windows.Point(i * horizontalStepPixels, value2),
 						                      new System.Windows.Point((i + 1) * horizontalStepPixels, nextValue2), true);
 					} // if
 				} // if
@@ -517,7 +517,7 @@ namespace Client.Chart
 
 				var currentPoint = new System.Windows.Point(i * horizontalStepPixels, y);
 				if (prevPoint != new System.Windows.Point())
-					context.SplitAspect(prevPoint, currentPoint, true);
+					context.DrawLineSegment(prevPoint, currentPoint, true);
 				prevPoint = currentPoint;
 				if (i >= rightIndex)
 				{

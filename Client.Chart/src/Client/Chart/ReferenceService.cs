@@ -172,7 +172,7 @@ namespace Client.Chart
 				{
 					// Infinite x endpoints make each level span the full width whatever the scroll
 					// position.
-					renderer.SplitAspect(new Point(double.NegativeInfinity, level.Value), new Point(double.PositiveInfinity, level.Value), true);
+					renderer.DrawLineSegment(new Point(double.NegativeInfinity, level.Value), new Point(double.PositiveInfinity, level.Value), true);
 					if (!string.IsNullOrEmpty(level.Name))
 					{
 						renderer.ExitMenu(Chart.Style.HeaderStyle, false);
@@ -227,7 +227,7 @@ namespace Client.Chart
 
 							// Line style draws each value as a vertical segment from 0 to v at the
 							// bar's x.
-							renderer.SplitAspect(new Point(i * barWidth, 0), new Point(i * barWidth, v), true);
+							renderer.DrawLineSegment(new Point(i * barWidth, 0), new Point(i * barWidth, v), true);
 						}
 					}
 						break;

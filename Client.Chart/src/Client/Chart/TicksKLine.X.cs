@@ -159,7 +159,7 @@ namespace Client.Chart
                 // long tick was already drawn at that x.
                 if (QueueDesigner.FreeDatabase(ref time) / 20 != QueueDesigner.FreeDatabase(ref lastMinuteData01) / 20)
                 {
-                    logDisposed.SplitAspect(
+                    logDisposed.DrawLineSegment(
                         new PointSegment(x, double.PositiveInfinity, 0, 0),
                         new PointSegment(x, double.PositiveInfinity, 0, -8), true);
                     lastMinuteData01 = ticks.Time;
@@ -171,7 +171,7 @@ namespace Client.Chart
                 {
                     if (!exist)
                     {
-                        logDisposed.SplitAspect(
+                        logDisposed.DrawLineSegment(
                             new PointSegment(x, double.PositiveInfinity, 0, 0),
                             new PointSegment(x, double.PositiveInfinity, 0, -5), true);
                     }
@@ -193,7 +193,7 @@ namespace Client.Chart
                 {
                     if (lastBid > 0)
                     {
-                        logDisposed.SplitAspect(
+                        logDisposed.DrawLineSegment(
                             new Point(x - 1, lastBid),
                             new Point(x, ticks.Bid), true);
                     }
@@ -207,7 +207,7 @@ namespace Client.Chart
             // != 0 also skips this extension when the last bid sits at x 0.
             if (lastBid > 0 && lastBidLeft != 0)
             {
-                logDisposed.SplitAspect(
+                logDisposed.DrawLineSegment(
                     new Point(lastBidLeft, lastBid),
                     new Point(StubFactory.FreeDatabase(ref versionList), lastBid), true);
             }
@@ -225,7 +225,7 @@ namespace Client.Chart
                 {
                     if (lastAsk > 0)
                     {
-                        logDisposed.SplitAspect(
+                        logDisposed.DrawLineSegment(
                             new Point(x - 1, lastAsk),
                             new Point(x, ticks.Ask), true);
                     }
@@ -237,7 +237,7 @@ namespace Client.Chart
 
             if (lastAsk > 0 && lastBidLeft != 0)
             {
-                logDisposed.SplitAspect(
+                logDisposed.DrawLineSegment(
                     new Point(lastBidLeft, lastAsk),
                     new Point(StubFactory.FreeDatabase(ref versionList), lastAsk), true);
             }

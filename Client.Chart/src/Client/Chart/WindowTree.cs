@@ -93,7 +93,7 @@ namespace Client.Chart
 					if (i > visibleRect.Bottom + verticalViewRatio && i < visibleRect.Top - verticalViewRatio ||
 						i > visibleRect.Top + verticalViewRatio && i < visibleRect.Bottom - verticalViewRatio)
 					{
-						renderer.SplitAspect(new System.Windows.Point(0, i),
+						renderer.DrawLineSegment(new System.Windows.Point(0, i),
 										new System.Windows.Point(2, (i)), true);
 
 						// The label uses the instrument's price format, with a pixel offset of 2

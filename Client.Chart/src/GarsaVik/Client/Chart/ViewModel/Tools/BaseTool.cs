@@ -1690,7 +1690,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         protected void HideProject(Rect bounds, IChartDrawingSurface renderer, Point first, Point second)
         {
-            renderer.SplitAspect(ClipLeft(bounds, first, second), ClipRight(bounds, first, second), this.IsAbsolutePositioning);
+            renderer.DrawLineSegment(ClipLeft(bounds, first, second), ClipRight(bounds, first, second), this.IsAbsolutePositioning);
         }
 
         public event EventHandler<ToolStatusEventArgs> propStore;

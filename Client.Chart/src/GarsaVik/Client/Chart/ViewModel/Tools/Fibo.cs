@@ -157,7 +157,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // In absolute positioning the level line runs to +infinity; otherwise it runs to
                 // the right edge of the view.
                 p4 = new Point(IsAbsolutePositioning ? double.PositiveInfinity : (viewOnZip.Left + viewOnZip.Width), Points[1].Y - diff * d);
-                viewOnZipMapper.SplitAspect(p3, p4, true);
+                viewOnZipMapper.DrawLineSegment(p3, p4, true);
                 // The percent format scales the level itself, so 0.618 prints as "61.8%".
                 viewOnZipMapper.PublishBookmark(new PointSegment(p4, labelOffset), string.Format("{0:0.##%}", d), IsAbsolutePositioning);
             }
