@@ -30,8 +30,8 @@ namespace Client.Contracts {
         /// Most drawing calls default suspendTradingUpdate to true. A caller that needs trading
         /// updates to continue during the call must pass false explicitly.
         /// </summary>
-        void ProcessPage(Rect rectangle, bool suspendTradingUpdate = true);
-        void ProcessPage(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
+        void DrawRect(Rect rectangle, bool suspendTradingUpdate = true);
+        void DrawRect(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         void DrawLineSegment(System.Windows.Point point1, System.Windows.Point point2, bool suspendTradingUpdate = true);
         void DrawLineSegment(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         /// <summary>

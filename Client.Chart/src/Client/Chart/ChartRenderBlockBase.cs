@@ -134,7 +134,7 @@ namespace Client.Chart
 		/// </summary> 
 		/// <param name="area">矩形框（逻辑坐标）。</param> 
 		/// <param name="isLogical">是否需要转换逻辑坐标。</param> 
-		public void ProcessPage(Rect area, bool isLogical = true)
+		public void DrawRect(Rect area, bool isLogical = true)
 		{
 			// With isLogical false the Rect is used as pixels as it stands. Its doubles are
 			// truncated to int when they are passed to the draw call.
@@ -152,7 +152,7 @@ namespace Client.Chart
 		/// <param name="start">矩形框的起点。</param> 
 		/// <param name="end">矩形框的终点。</param> 
 		/// <param name="isLogical">是否需要转换逻辑坐标。</param> 
-		public void ProcessPage(PointSegment start, PointSegment end, bool isLogical = true)
+		public void DrawRect(PointSegment start, PointSegment end, bool isLogical = true)
 		{
 			var x1 = (int)GetLocationX(start);
 			var x2 = (int)GetLocationX(end);

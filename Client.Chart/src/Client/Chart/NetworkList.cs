@@ -209,7 +209,7 @@ namespace Client.Chart
 
 								if (double.IsNaN(value) || value <= 0) { continue; }
 
-								context.ProcessPage(new PointSegment(i * horizontalStepPixels, value, -halfWidthPixels, -halfWidthPixels),
+								context.DrawRect(new PointSegment(i * horizontalStepPixels, value, -halfWidthPixels, -halfWidthPixels),
 												   new PointSegment(i * horizontalStepPixels, value, halfWidthPixels, halfWidthPixels), true);
 							} // for
 

@@ -260,7 +260,7 @@ namespace Client.Chart
 							// Zero and negative values get no histogram box.
 							if (double.IsNaN(v) || v <= 0) continue;
 
-							renderer.ProcessPage(
+							renderer.DrawRect(
 								new PointSegment(k * barWidth, v, -halfWidth, -halfWidth),
 								new PointSegment(k * barWidth, v, halfWidth, halfWidth),
 								true

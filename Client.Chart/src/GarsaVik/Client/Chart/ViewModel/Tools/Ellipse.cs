@@ -40,7 +40,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			// The same two opposite corners as the rectangle define the bounding box of the
 			// ellipse.
-			drawer.ProcessPage(new PointSegment(Points[0], EmptyOffset), new PointSegment(Points[Points.Length - 1], EmptyOffset), IsAbsolutePositioning);
+			drawer.DrawRect(new PointSegment(Points[0], EmptyOffset), new PointSegment(Points[Points.Length - 1], EmptyOffset), IsAbsolutePositioning);
 		}
 
 		protected override System.Windows.Forms.Cursor JoinCommand()
