@@ -38,7 +38,7 @@ namespace Client.Contracts {
         /// Takes an arbitrary number of points as an array, unlike the fixed one-, two- and
         /// three-point overloads.
         /// </summary>
-        void CloseContext(System.Windows.Point[] points, bool suspendTradingUpdate = true);
+        void DrawPolyline(System.Windows.Point[] points, bool suspendTradingUpdate = true);
         void QuotePackage(Rect rectangle, bool suspendTradingUpdate = true);
         void QuotePackage(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         void PublishBookmark(System.Windows.Point point, string text, bool suspendTradingUpdate = true);

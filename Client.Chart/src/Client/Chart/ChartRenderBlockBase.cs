@@ -219,7 +219,7 @@ namespace Client.Chart
 		/// </summary> 
 		/// <param name="vertices">多边形的点列（逻辑坐标）。</param> 
 		/// <param name="isLogical">是否需要会执逻辑坐标。</param> 
-		public void CloseContext(Point[] vertices, bool isLogical = true)
+		public void DrawPolyline(Point[] vertices, bool isLogical = true)
 		{
 			// An empty vertex array gives an empty point array, and the draw call receives it
 			// unchanged.

@@ -461,7 +461,7 @@ namespace Client.Chart
 						// A polyline needs at least two points; a single isolated point is
 						// dropped.
 						if (pointsBuffer.Count > 1)
-							context.CloseContext(pointsBuffer.ToArray(), true);
+							context.DrawPolyline(pointsBuffer.ToArray(), true);
 
 						pointsBuffer.Clear();
 						pointsCount = 0;
@@ -476,7 +476,7 @@ namespace Client.Chart
 			} // for
 
 			if (pointsBuffer.Count > 1)
-				context.CloseContext(pointsBuffer.ToArray(), true);
+				context.DrawPolyline(pointsBuffer.ToArray(), true);
 		} // RemoveStore()
 
 

@@ -304,14 +304,14 @@ namespace Client.Chart
 								{
 									// A polyline needs at least two points; a lone point is
 									// dropped.
-									if (linePoints.Count > 1) renderer.CloseContext(linePoints.ToArray(), true);
+									if (linePoints.Count > 1) renderer.DrawPolyline(linePoints.ToArray(), true);
 									linePoints.Clear();
 									emptyValues = 0;
 								}
 							}
 						}
 
-						if (linePoints.Count > 1) renderer.CloseContext(linePoints.ToArray(), true);
+						if (linePoints.Count > 1) renderer.DrawPolyline(linePoints.ToArray(), true);
 
 						if (indicator.Model.Levels.Count > 0)
 						{
@@ -328,7 +328,7 @@ namespace Client.Chart
 									{
 										points[i] = new Point(linePoints[i].X, linePoints[i].Y + level.Value);
 									}
-									if (points.Length > 1) renderer.CloseContext(points, true);
+									if (points.Length > 1) renderer.DrawPolyline(points, true);
 								}
 							}
 						}

@@ -259,7 +259,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			}
 			else
 			{
-				painter.CloseContext(toolPoints.ToArray(), IsAbsolutePositioning);
+				painter.DrawPolyline(toolPoints.ToArray(), IsAbsolutePositioning);
 			}
 		}
 	}
