@@ -39,8 +39,8 @@ namespace Client.Contracts {
         /// three-point overloads.
         /// </summary>
         void DrawPolyline(System.Windows.Point[] points, bool suspendTradingUpdate = true);
-        void QuotePackage(Rect rectangle, bool suspendTradingUpdate = true);
-        void QuotePackage(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
+        void DrawEllipseShape(Rect rectangle, bool suspendTradingUpdate = true);
+        void DrawEllipseShape(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
         void PublishBookmark(System.Windows.Point point, string text, bool suspendTradingUpdate = true);
         void PublishBookmark(PointSegment point1, string text, bool suspendTradingUpdate = true);
         /// <summary>

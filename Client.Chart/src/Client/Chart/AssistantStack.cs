@@ -195,7 +195,7 @@ namespace Client.Chart
 				context.ExitMenu(chartViewModel.Style.TradeSystemsListFrameFillStyle, true);
 				context.ExitMenu(chartViewModel.Style.TradeSystemsListFrameLineStyle, true);
 				// Each row is 23 high; for 2 strategies the height is 2 + 6 + 46 - 6 = 48.
-				context.QuotePackage(new Rect(frameLeft, FrameTop, frameWidth, FrameTop + offset + 23 * tradeSystems.Length - 6), true);
+				context.DrawEllipseShape(new Rect(frameLeft, FrameTop, frameWidth, FrameTop + offset + 23 * tradeSystems.Length - 6), true);
 
 				context.ExitMenu(textStyle, true);
 

@@ -270,7 +270,7 @@ namespace Client.Chart
 		/// </summary> 
 		/// <param name="area">椭圆（逻辑坐标）。</param> 
 		/// <param name="isLogical">是否需要转换逻辑坐标。</param> 
-		public void QuotePackage(Rect area, bool isLogical = true)
+		public void DrawEllipseShape(Rect area, bool isLogical = true)
 		{
 			var rc = isLogical ? coordinateConverter.TestVector(area) : area;
 			if (brush != null)
@@ -301,7 +301,7 @@ namespace Client.Chart
 		/// <param name="start">椭圆外接矩形的起点。</param> 
 		/// <param name="end">椭圆外接矩形的终点。</param> 
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void QuotePackage(PointSegment start, PointSegment end, bool isLogical = true)
+		public void DrawEllipseShape(PointSegment start, PointSegment end, bool isLogical = true)
 		{
 			var x1 = (int)GetLocationX(start);
 			var x2 = (int)GetLocationX(end);

@@ -754,7 +754,7 @@ namespace Client.Chart
 
                                 if (barWidth > 0)
                                 {
-                                    view.QuotePackage(
+                                    view.DrawEllipseShape(
                                         new PointSegment(barX, bar.Close, -barWidth),
                                         new PointSegment(barX, bar.Open, barWidth),
                                         true);
@@ -779,7 +779,7 @@ namespace Client.Chart
 
                                 if (barWidth > 0)
                                 {
-                                    view.QuotePackage(
+                                    view.DrawEllipseShape(
                                         new PointSegment(barX, bar.Open, -barWidth),
                                         new PointSegment(barX, bar.Close, barWidth),
                                         true);

@@ -218,7 +218,7 @@ namespace Client.Chart
                     logDisposed.ExitMenu(activeMessage, true);
                     logDisposed.ExitMenu(new LineStyle { Color = activeMessage.Color }, true);
                     logDisposed.BgFillStyle.Color = activeMessage.Color;
-                    logDisposed.QuotePackage(new PointSegment(point, new Point(4, 4)), new PointSegment(PathManager.FreeDatabase(ref point), MemoryEditor.FreeDatabase(ref point), xOffset, 16), true);
+                    logDisposed.DrawEllipseShape(new PointSegment(point, new Point(4, 4)), new PointSegment(PathManager.FreeDatabase(ref point), MemoryEditor.FreeDatabase(ref point), xOffset, 16), true);
                     logDisposed.ExitMenu(lastColor, true);
                     logDisposed.PublishBookmark(new PointSegment(point, new Point(4, 4)), text, true);
                 }

@@ -155,7 +155,7 @@ namespace Client.Chart
                 return;
 
             FormatFunction( view);
-            view.QuotePackage(new PointSegment(0, lastPriceValue, 1, textPriceShiftX), new PointSegment(0, lastPriceValue, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
+            view.DrawEllipseShape(new PointSegment(0, lastPriceValue, 1, textPriceShiftX), new PointSegment(0, lastPriceValue, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
             view.ExitMenu(Style.PriceTextStyle);
             InsertToolbar(lastPriceValue);
             // The label is placed left of the axis for negative prices; this branch is unreachable

@@ -359,12 +359,12 @@ namespace Client.Chart
 				{
 					if (value1 > value2)
 					{
-						context.QuotePackage(new PointSegment(x, value2, -halfWidth, 0),
+						context.DrawEllipseShape(new PointSegment(x, value2, -halfWidth, 0),
 										new PointSegment(x, value1, halfWidth, 0), true);
 					}
 					else
 					{
-						context.QuotePackage(new PointSegment(x, value1, -halfWidth, 0),
+						context.DrawEllipseShape(new PointSegment(x, value1, -halfWidth, 0),
 										new PointSegment(x, value2, halfWidth, 0), true);
 					} // if - else
 				} // if

@@ -144,7 +144,7 @@ namespace Client.Chart
 
             this.EditTemplate(renderer, color);
 
-            renderer.QuotePackage(new PointSegment(0, price, 1, -6), new PointSegment(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
+            renderer.DrawEllipseShape(new PointSegment(0, price, 1, -6), new PointSegment(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
 
             // Switching to the text style after the outline keeps the text from being drawn in the
             // fill color.

@@ -82,7 +82,7 @@ namespace Client.Chart
 
             // The label line runs from x = 1 to the bounds measure minus 1, at the price's y,
             // offset -6 and +6 vertically.
-            renderer.QuotePackage(new PointSegment(0, price, 1, -6), new PointSegment(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
+            renderer.DrawEllipseShape(new PointSegment(0, price, 1, -6), new PointSegment(0, price, ControlTable.FreeDatabase(ref bounds) - 1, 6), true);
 
             // Derived classes set fill and line styles here, between drawing the outline and the
             // text.

@@ -72,7 +72,7 @@ namespace Client.Chart
 					ConfigDesigner.FreeDatabase(ref time, VectorSerializer.FreeDatabase(ref time),
 						ClientTree.FreeDatabase(ref time), 1);
 
-				view.QuotePackage(new Client.Contracts.PointSegment(position, 0, -32, 1),
+				view.DrawEllipseShape(new Client.Contracts.PointSegment(position, 0, -32, 1),
 					new Client.Contracts.PointSegment(position, 0, 32, ViewEventArgs.FreeDatabase(ref bounds)), true);
 				view.ExitMenu(fillStyle, true);
 				view.PublishBookmark(new Client.Contracts.PointSegment(position, 0, -28, 1),
@@ -80,7 +80,7 @@ namespace Client.Chart
 			}
 			else
 			{
-				view.QuotePackage(new Client.Contracts.PointSegment(position, 0, -46, 1),
+				view.DrawEllipseShape(new Client.Contracts.PointSegment(position, 0, -46, 1),
 					new Client.Contracts.PointSegment(position, 0, 46, ViewEventArgs.FreeDatabase(ref bounds)), true);
 				view.ExitMenu(fillStyle, true);
 				view.PublishBookmark(new Client.Contracts.PointSegment(position, 0, -44, 1),

@@ -61,7 +61,7 @@ namespace Client.Chart
             double v = titleItems;
 
             // 绘制锚横线.
-            logDisposed.QuotePackage(
+            logDisposed.DrawEllipseShape(
                 new PointSegment(0, v, 1, -6),
                 new PointSegment(0, v, ControlTable.FreeDatabase(ref previousOutput) - 1, 6), true);
 

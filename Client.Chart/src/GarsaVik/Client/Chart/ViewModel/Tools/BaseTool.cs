@@ -471,7 +471,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     renderer.ExitMenu(renderer.FgFillStyle, true);
                 }
 
-                renderer.QuotePackage(new PointSegment(workingPoint, new Point(-2, -2)), new PointSegment(workingPoint, new Point(2, 2)), this.IsAbsolutePositioning);
+                renderer.DrawEllipseShape(new PointSegment(workingPoint, new Point(-2, -2)), new PointSegment(workingPoint, new Point(2, 2)), this.IsAbsolutePositioning);
             }
         }
 
@@ -498,7 +498,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             start.SplitAddin(-2, -2);
             var end = point;
             end.SplitAddin(2, 2);
-            renderer.QuotePackage(start, end, this.IsAbsolutePositioning);
+            renderer.DrawEllipseShape(start, end, this.IsAbsolutePositioning);
 
             return point.ClearSymbol;
         }

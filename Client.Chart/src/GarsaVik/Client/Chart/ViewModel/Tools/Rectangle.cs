@@ -357,7 +357,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		protected virtual void DrawShape(IChartDrawingSurface drawer)
 		{
 			// Only corners 0 and 3 are passed; as opposite corners they fully define the box.
-			drawer.QuotePackage(new PointSegment(Points[0], EmptyOffset), new PointSegment(Points[Points.Length - 1], EmptyOffset), IsAbsolutePositioning);
+			drawer.DrawEllipseShape(new PointSegment(Points[0], EmptyOffset), new PointSegment(Points[Points.Length - 1], EmptyOffset), IsAbsolutePositioning);
 		}
 
 		protected override Cursor JoinCommand()
