@@ -71,6 +71,6 @@ namespace Client.Contracts {
         /// <summary>
         /// The Pen comes from System.Drawing, while the Rect comes from WPF.
         /// </summary>
-        void ReplaceTextFile(Pen priceLinePen, Rect visibleBarsRange, bool suspendTradingUpdate = true);
+        void DrawEllipseWithPen(Pen priceLinePen, Rect visibleBarsRange, bool suspendTradingUpdate = true);
     }
 }

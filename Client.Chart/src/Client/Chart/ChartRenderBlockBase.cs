@@ -278,9 +278,9 @@ namespace Client.Chart
 				FormManager.FreeDatabase(graphics, brush, (int)NetworkType.FreeDatabase(ref rc), (int)FileEventArgs.FreeDatabase(ref rc), (int)ControlTable.FreeDatabase(ref rc), (int)ViewEventArgs.FreeDatabase(ref rc));
 			}
 			// The fill uses the converted rectangle, but the outline gets the original area with
-			// isLogical. ReplaceTextFile converts it again, so the fill and the outline share the
+			// isLogical. DrawEllipseWithPen converts it again, so the fill and the outline share the
 			// same coordinates.
-			ReplaceTextFile(pen, area, isLogical);
+			DrawEllipseWithPen(pen, area, isLogical);
 		}
 
 		/// <summary>
@@ -289,7 +289,7 @@ namespace Client.Chart
 		/// <param name="linePen">画笔。</param> 
 		/// <param name="area">椭圆（逻辑坐标）。</param> 
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void ReplaceTextFile(System.Drawing.Pen linePen, Rect area, bool isLogical = true)
+		public void DrawEllipseWithPen(System.Drawing.Pen linePen, Rect area, bool isLogical = true)
 		{
 			var rc = isLogical ? coordinateConverter.TestVector(area) : area;
 			RegistryList.FreeDatabase(graphics, linePen, (int)NetworkType.FreeDatabase(ref rc), (int)FileEventArgs.FreeDatabase(ref rc), (int)ControlTable.FreeDatabase(ref rc), (int)ViewEventArgs.FreeDatabase(ref rc));
