@@ -41,18 +41,18 @@ namespace Client.Contracts {
         void DrawPolyline(System.Windows.Point[] points, bool suspendTradingUpdate = true);
         void DrawEllipseShape(Rect rectangle, bool suspendTradingUpdate = true);
         void DrawEllipseShape(PointSegment point1, PointSegment point2, bool suspendTradingUpdate = true);
-        void PublishBookmark(System.Windows.Point point, string text, bool suspendTradingUpdate = true);
-        void PublishBookmark(PointSegment point1, string text, bool suspendTradingUpdate = true);
+        void DrawTextAt(System.Windows.Point point, string text, bool suspendTradingUpdate = true);
+        void DrawTextAt(PointSegment point1, string text, bool suspendTradingUpdate = true);
         /// <summary>
         /// These overloads take lockEditing instead of suspendTradingUpdate, and it also defaults
         /// to true.
         /// </summary>
-        void PublishBookmark(PointSegment point1, string text, Font font, bool lockEditing = true);
+        void DrawTextAt(PointSegment point1, string text, Font font, bool lockEditing = true);
         /// <summary>
         /// The RectangleF overload has no optional flag, so every call spells out its full
         /// behaviour.
         /// </summary>
-        void PublishBookmark(RectangleF point1, string text, Font font);
+        void DrawTextAt(RectangleF point1, string text, Font font);
         void DrawTriangle(System.Windows.Point point1, System.Windows.Point point2, System.Windows.Point point3, bool lockEditing = true);
         void DrawTriangle(PointSegment point1, PointSegment point2, PointSegment point3, bool lockEditing = true);
         void PublishXmlFile(System.Windows.Point point, object value, bool suspendTradingUpdate = true);

@@ -42,8 +42,8 @@ namespace Client.Chart
             // The format and scale come from the chart's own price, but they are then applied to
             // both the ask and bid labels.
             InsertToolbar(lastPriceValue);
-            view.PublishBookmark(new PointSegment(0, askPrice, askPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(askPrice, PriceScale).ToString(PriceFormat), true);
-            view.PublishBookmark(new PointSegment(0, bidPrice, bidPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(bidPrice, PriceScale).ToString(PriceFormat), true);
+            view.DrawTextAt(new PointSegment(0, askPrice, askPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(askPrice, PriceScale).ToString(PriceFormat), true);
+            view.DrawTextAt(new PointSegment(0, bidPrice, bidPrice < 0 ? -1 : 3, textPriceShiftX), Project.FreeDatabase(bidPrice, PriceScale).ToString(PriceFormat), true);
         }
 
 

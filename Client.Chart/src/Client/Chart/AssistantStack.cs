@@ -209,13 +209,13 @@ namespace Client.Chart
 					// Active strategies are drawn in the highlight style, and their button shows
 					// the stop bitmap instead of the start bitmap.
 					context.ExitMenu(ts.IsActive ? chartViewModel.Style.TradeSystemsListTextHlStyle : chartViewModel.Style.TradeSystemsListTextStyle, true);
-					context.PublishBookmark(new RectangleF(x, y, maxTextWidth, 0), ts.Header, font);
+					context.DrawTextAt(new RectangleF(x, y, maxTextWidth, 0), ts.Header, font);
 
 					SizeF headerSize = context.IncreasePage(ts.Header, font);
 					// The timeframe starts right after the name, but no further right than the
 					// widest name, so a trimmed long name does not push it out of line.
 					x = x + ActivitySettings.FreeDatabase(maxTextWidth, IconDesigner.FreeDatabase(ref headerSize));
-					context.PublishBookmark(new RectangleF(x, y, 0, 0), FileSerializer.FreeDatabase(OutlineService.FreeDatabase(10619), ts.TimeFrame), font);
+					context.DrawTextAt(new RectangleF(x, y, 0, 0), FileSerializer.FreeDatabase(OutlineService.FreeDatabase(10619), ts.TimeFrame), font);
 
 					// The button sits 7 to the right of the frame's left edge and 3 above the text
 					// line, in the 28-wide gap left before the text.

@@ -124,7 +124,7 @@ namespace Client.Chart
             {
                 // The header style is set before the names are drawn so the text uses it.
                 renderer.ExitMenu(this.Chart.Style.HeaderStyle, false);
-                renderer.PublishBookmark(new PointSegment(double.NegativeInfinity, double.NegativeInfinity, 4, 4), BuilderQueue.FreeDatabase(list), true);
+                renderer.DrawTextAt(new PointSegment(double.NegativeInfinity, double.NegativeInfinity, 4, 4), BuilderQueue.FreeDatabase(list), true);
             }
 
             // 個別繪製 Header

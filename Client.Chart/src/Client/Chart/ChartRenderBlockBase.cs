@@ -331,7 +331,7 @@ namespace Client.Chart
 		/// <param name="origin">开始点（逻辑坐标）。</param>
 		/// <param name="text">字符串。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishBookmark(Point origin, string text, bool isLogical = true)
+		public void DrawTextAt(Point origin, string text, bool isLogical = true)
 		{
 			var x = isLogical ? coordinateConverter.ExtractAction(PathManager.FreeDatabase(ref origin)) : (int)PathManager.FreeDatabase(ref origin);
 			var y = isLogical ? coordinateConverter.ExtractMethod(MemoryEditor.FreeDatabase(ref origin)) : (int)MemoryEditor.FreeDatabase(ref origin);
@@ -344,7 +344,7 @@ namespace Client.Chart
 		/// <param name="origin">开始点（逻辑坐标）。</param>
 		/// <param name="text">字符串。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishBookmark(PointSegment origin, string text, bool isLogical = true)
+		public void DrawTextAt(PointSegment origin, string text, bool isLogical = true)
 		{
 			var x = (int)GetLocationX(origin);
 			var y = (int)GetLocationY(origin);
@@ -363,7 +363,7 @@ namespace Client.Chart
 		/// <param name="text">字符串。</param>
 		/// <param name="textFont">字体。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishBookmark(PointSegment origin, string text, System.Drawing.Font textFont, bool isLogical = true)
+		public void DrawTextAt(PointSegment origin, string text, System.Drawing.Font textFont, bool isLogical = true)
 		{
 			var x = (int)GetLocationX(origin);
 			var y = (int)GetLocationY(origin);
@@ -381,7 +381,7 @@ namespace Client.Chart
 		/// <param name="layout">字符串的布局矩形。</param>
 		/// <param name="text">字符串。</param>
 		/// <param name="textFont">字体。</param>
-		public void PublishBookmark(System.Drawing.RectangleF layout, string text, System.Drawing.Font textFont)
+		public void DrawTextAt(System.Drawing.RectangleF layout, string text, System.Drawing.Font textFont)
 		{
 			MenuService.FreeDatabase(graphics, text, textFont, brush, layout, stringFormat);
 		}

@@ -294,13 +294,13 @@ namespace Client.Chart
                 {
                     case PositionParameter.StopLoss:
                         view.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl);
-                        view.PublishBookmark(
+                        view.DrawTextAt(
                             new PointSegment(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5165), true);
                         break;
                     case PositionParameter.TakeProfit:
                         view.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl);
-                        view.PublishBookmark(
+                        view.DrawTextAt(
                             new PointSegment(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5170), true);
                         break;
@@ -330,7 +330,7 @@ namespace Client.Chart
                         chart.Model.VisualPosition.Volume,
                         chart.Model.VisualPosition.Id);
 
-                    view.PublishBookmark(
+                    view.DrawTextAt(
                         new PointSegment(new Point(double.NegativeInfinity, chart.Model.VisualPosition.OpenPrice), labelOffset),
                         positionLabel, true);
                 }
@@ -346,7 +346,7 @@ namespace Client.Chart
                     view.DrawHorizontalLine(
                         chart.Model.VisualPosition.StopLoss, double.NegativeInfinity, double.PositiveInfinity);
 
-                    view.PublishBookmark(
+                    view.DrawTextAt(
                         new PointSegment(new Point(double.NegativeInfinity, chart.Model.VisualPosition.StopLoss), labelOffset),
                         OutlineService.FreeDatabase(5165), true);
                 }
@@ -362,7 +362,7 @@ namespace Client.Chart
                     view.DrawHorizontalLine(
                         chart.Model.VisualPosition.TakeProfit, double.NegativeInfinity, double.PositiveInfinity);
 
-                    view.PublishBookmark(
+                    view.DrawTextAt(
                         new PointSegment(new Point(double.NegativeInfinity, chart.Model.VisualPosition.TakeProfit), labelOffset),
                         OutlineService.FreeDatabase(5170), true);
                 }

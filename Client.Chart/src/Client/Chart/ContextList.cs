@@ -220,7 +220,7 @@ namespace Client.Chart
                     logDisposed.BgFillStyle.Color = activeMessage.Color;
                     logDisposed.DrawEllipseShape(new PointSegment(point, new Point(4, 4)), new PointSegment(PathManager.FreeDatabase(ref point), MemoryEditor.FreeDatabase(ref point), xOffset, 16), true);
                     logDisposed.ExitMenu(lastColor, true);
-                    logDisposed.PublishBookmark(new PointSegment(point, new Point(4, 4)), text, true);
+                    logDisposed.DrawTextAt(new PointSegment(point, new Point(4, 4)), text, true);
                 }
             }
         }

@@ -160,7 +160,7 @@ namespace Client.Chart
             InsertToolbar(lastPriceValue);
             // The label is placed left of the axis for negative prices; this branch is unreachable
             // after the positive-price check.
-            view.PublishBookmark(new PointSegment(0, lastPriceValue, lastPriceValue < 0 ? -1 : 3, valuePriceShiftY), Project.FreeDatabase(lastPriceValue, PriceScale).ToString(PriceFormat), true);
+            view.DrawTextAt(new PointSegment(0, lastPriceValue, lastPriceValue < 0 ? -1 : 3, valuePriceShiftY), Project.FreeDatabase(lastPriceValue, PriceScale).ToString(PriceFormat), true);
         }
         #endregion tool methods
     }

@@ -553,12 +553,12 @@ namespace Client.Chart
 					// Wider spacing, over 100 units per step, switches the labels to a different
 					// date format than the one built for this renderer's culture.
 					if (step > 100.0)
-						canvas.PublishBookmark(new PointSegment(x, 0.0, -24.0, 1.0),
+						canvas.DrawTextAt(new PointSegment(x, 0.0, -24.0, 1.0),
 						                            time.ToString(
 							                            AspectAttribute.FreeDatabase(FileStack.FreeDatabase().DateTimeFormat)),
 						                            true);
 					else
-						canvas.PublishBookmark(new PointSegment(x, 0.0, -24.0, 1.0),
+						canvas.DrawTextAt(new PointSegment(x, 0.0, -24.0, 1.0),
 						                            time.ToString(EmulatorFactory.FreeDatabase(culture.DateTimeFormat)),
 						                            true);
 				}

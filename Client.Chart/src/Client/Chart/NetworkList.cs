@@ -159,7 +159,7 @@ namespace Client.Chart
 								// Only data with a positive value.
 								if (!double.IsNaN(value) && value > 0)
 								{
-									context.PublishBookmark(new PointSegment(i * horizontalStepPixels, value, 0, properties.PixelShift),
+									context.DrawTextAt(new PointSegment(i * horizontalStepPixels, value, 0, properties.PixelShift),
 													   properties.Char, true);
 								} // if
 
@@ -187,7 +187,7 @@ namespace Client.Chart
 								if (!double.IsNaN(series[rightSeriesIndex]))
 								{
 									context.ExitMenu(context.FgFillStyle, true);
-									context.PublishBookmark(new PointSegment(new System.Windows.Point((series.Range.To - 1) * horizontalStepPixels, series[rightSeriesIndex]), labelOffset),
+									context.DrawTextAt(new PointSegment(new System.Windows.Point((series.Range.To - 1) * horizontalStepPixels, series[rightSeriesIndex]), labelOffset),
 												   string.Format(":Loc", properties.Name, series[rightSeriesIndex].ToString(chart.Chart.Instrument.PriceFormat)), true);
 								} // if
 							} // if

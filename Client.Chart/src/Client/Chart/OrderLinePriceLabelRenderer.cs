@@ -150,7 +150,7 @@ namespace Client.Chart
             // fill color.
             renderer.ExitMenu(this.textStyle, false);
 
-            renderer.PublishBookmark(new PointSegment(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
+            renderer.DrawTextAt(new PointSegment(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
         }
     }
 }

@@ -219,7 +219,7 @@ namespace Client.Chart
                     label = string.Format(CultureInfo.CurrentCulture, "{0} {1} @ {2}", modPos.Kind, modPos.Volume, modPos.Id);
                     painter.ExitMenu(viewModel.Style.TradePositionLineStyleHl, false);
                     painter.DrawHorizontalLine(modPosPrice, double.NegativeInfinity, double.PositiveInfinity);
-                    painter.PublishBookmark(new PointSegment(double.NegativeInfinity, modPosPrice, 4, -14), label, true);
+                    painter.DrawTextAt(new PointSegment(double.NegativeInfinity, modPosPrice, 4, -14), label, true);
                 }
                 // These checks are not exclusive with the pending branch. An Any drag on a pending
                 // order draws only the stop-loss or the take-profit preview.
@@ -233,7 +233,7 @@ namespace Client.Chart
                     }
                     painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl, false);
                     painter.DrawHorizontalLine(stopLossPrice, double.NegativeInfinity, double.PositiveInfinity);
-                    painter.PublishBookmark(new PointSegment(double.NegativeInfinity, stopLossPrice, 4, -14), label, true);
+                    painter.DrawTextAt(new PointSegment(double.NegativeInfinity, stopLossPrice, 4, -14), label, true);
                 }
                 if (IsTakeProfitMove(modPos) || modPosOperation == EmulatorLoader.PendingTripleMode)
                 {
@@ -245,7 +245,7 @@ namespace Client.Chart
                     }
                     painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl, false);
                     painter.DrawHorizontalLine(takeProfitPrice, double.NegativeInfinity, double.PositiveInfinity);
-                    painter.PublishBookmark(new PointSegment(double.NegativeInfinity, takeProfitPrice, 4, -14), label, true);
+                    painter.DrawTextAt(new PointSegment(double.NegativeInfinity, takeProfitPrice, 4, -14), label, true);
                 }
             }
         }
@@ -607,7 +607,7 @@ namespace Client.Chart
                         selected = position;
                     }
                 }
-                painter.PublishBookmark(new PointSegment(area.Left, position.OpenPrice, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0} {1} @ {2}", position.Kind, position.Volume, position.Id), true);
+                painter.DrawTextAt(new PointSegment(area.Left, position.OpenPrice, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0} {1} @ {2}", position.Kind, position.Volume, position.Id), true);
                 hasStopLoss |= position.StopLoss > 0;
                 hasTakeProfit |= position.TakeProfit > 0;
             }
@@ -622,7 +622,7 @@ namespace Client.Chart
                         // styles, so its lines sit on top.
                         if (selected == null || position.Id != selected.Id)
                         {
-                            painter.PublishBookmark(new PointSegment(double.NegativeInfinity, position.StopLoss, 4, -14), "Stop Loss", true);
+                            painter.DrawTextAt(new PointSegment(double.NegativeInfinity, position.StopLoss, 4, -14), "Stop Loss", true);
                             painter.DrawHorizontalLine(position.StopLoss, area.Left, area.Right);
                         }
                     }
@@ -642,7 +642,7 @@ namespace Client.Chart
                                 continue;
                             }
                         }
-                        painter.PublishBookmark(new PointSegment(double.NegativeInfinity, position.TakeProfit, 4, -14), "Take Profit", true);
+                        painter.DrawTextAt(new PointSegment(double.NegativeInfinity, position.TakeProfit, 4, -14), "Take Profit", true);
                         painter.DrawHorizontalLine(position.TakeProfit, area.Left, area.Right);
                     }
                 }
@@ -669,7 +669,7 @@ namespace Client.Chart
                     {
                         painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl, false);
                     }
-                    painter.PublishBookmark(new PointSegment(double.NegativeInfinity, selected.StopLoss, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Stop Loss", selected.Id), true);
+                    painter.DrawTextAt(new PointSegment(double.NegativeInfinity, selected.StopLoss, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Stop Loss", selected.Id), true);
                     painter.DrawHorizontalLine(selected.StopLoss, area.Left, area.Right);
                 }
                 if (selected.TakeProfit > 0)
@@ -689,7 +689,7 @@ namespace Client.Chart
                     {
                         painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl, false);
                     }
-                    painter.PublishBookmark(new PointSegment(double.NegativeInfinity, selected.TakeProfit, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Take Profit", selected.Id), true);
+                    painter.DrawTextAt(new PointSegment(double.NegativeInfinity, selected.TakeProfit, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Take Profit", selected.Id), true);
                     painter.DrawHorizontalLine(selected.TakeProfit, area.Left, area.Right);
                 }
             }

@@ -90,7 +90,7 @@ namespace Client.Chart
 
             // Negative prices start the text at x = -1 instead of 3, leaving room for the minus
             // sign.
-            renderer.PublishBookmark(new PointSegment(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
+            renderer.DrawTextAt(new PointSegment(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
         }
 
         public void CloseMemory()

@@ -109,7 +109,7 @@ namespace Client.Chart
 				if (ReferenceEquals(visibleIndicator, indicator))
 				{
 					foreach (IndicatorLevel indicatorLevel in visibleIndicator.IndicatorModel.Levels)
-						context.PublishBookmark(new PointSegment(0, indicatorLevel.Value, 2, -6), indicatorLevel.Value.ToString(levelFormat), true);
+						context.DrawTextAt(new PointSegment(0, indicatorLevel.Value, 2, -6), indicatorLevel.Value.ToString(levelFormat), true);
 
 					if (visibleIndicator.Scale.Count > 0)
 					{
@@ -123,7 +123,7 @@ namespace Client.Chart
 							double upperValue = Convert.ToDouble(upperScale.ScaleValue);
 							// The upper and lower labels use offsets 0 and -12, against -6 for
 							// levels, which keeps them from overlapping the value they mark.
-							context.PublishBookmark(new PointSegment(0, upperValue, 2, 0), upperValue.ToString(levelFormat), true);
+							context.DrawTextAt(new PointSegment(0, upperValue, 2, 0), upperValue.ToString(levelFormat), true);
 						} // if
 
 						var lowerScale = (ScaleParameter)visibleIndicator.Scale[1];
@@ -131,7 +131,7 @@ namespace Client.Chart
 						if (lowerScale.IsScalingEnabled)
 						{
 							double lowerValue = Convert.ToDouble(lowerScale.ScaleValue);
-							context.PublishBookmark(new PointSegment(0, lowerValue, 2, -12), lowerValue.ToString(levelFormat), true);
+							context.DrawTextAt(new PointSegment(0, lowerValue, 2, -12), lowerValue.ToString(levelFormat), true);
 						} // if
 
 						// Flush.
@@ -157,7 +157,7 @@ namespace Client.Chart
 
 					foreach (IndicatorLevel indicatorLevel in visibleIndicator.IndicatorModel.Levels)
 					{
-						context.PublishBookmark(new PointSegment(0, indicatorMinScale + indicatorDisplayRange * indicatorLevel.Value, 2, -6), indicatorLevel.Value.ToString(levelFormat), true);
+						context.DrawTextAt(new PointSegment(0, indicatorMinScale + indicatorDisplayRange * indicatorLevel.Value, 2, -6), indicatorLevel.Value.ToString(levelFormat), true);
 					} // foreach
 				} // else
 			} // foreach

@@ -178,7 +178,7 @@ namespace Client.Chart
 						renderer.ExitMenu(Chart.Style.HeaderStyle, false);
 						// The label is anchored at the left edge of the level, with a pixel offset
 						// of 2 right and -14 vertically.
-						renderer.PublishBookmark(new PointSegment(double.NegativeInfinity, level.Value, 2, -14), level.Name, true);
+						renderer.DrawTextAt(new PointSegment(double.NegativeInfinity, level.Value, 2, -14), level.Name, true);
 					}
 				}
 			}

@@ -75,7 +75,7 @@ namespace Client.Chart
 				view.DrawEllipseShape(new Client.Contracts.PointSegment(position, 0, -32, 1),
 					new Client.Contracts.PointSegment(position, 0, 32, ViewEventArgs.FreeDatabase(ref bounds)), true);
 				view.ExitMenu(fillStyle, true);
-				view.PublishBookmark(new Client.Contracts.PointSegment(position, 0, -28, 1),
+				view.DrawTextAt(new Client.Contracts.PointSegment(position, 0, -28, 1),
 					MenuItemLoader.FreeDatabase(ref time, OutlineService.FreeDatabase(11213)), true);
 			}
 			else
@@ -83,7 +83,7 @@ namespace Client.Chart
 				view.DrawEllipseShape(new Client.Contracts.PointSegment(position, 0, -46, 1),
 					new Client.Contracts.PointSegment(position, 0, 46, ViewEventArgs.FreeDatabase(ref bounds)), true);
 				view.ExitMenu(fillStyle, true);
-				view.PublishBookmark(new Client.Contracts.PointSegment(position, 0, -44, 1),
+				view.DrawTextAt(new Client.Contracts.PointSegment(position, 0, -44, 1),
 					MenuItemLoader.FreeDatabase(ref time, OutlineService.FreeDatabase(11234)), true);
 			}
 		}

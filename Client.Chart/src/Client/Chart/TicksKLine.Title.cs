@@ -33,7 +33,7 @@ namespace Client.Chart
             if (optionsHandle.Name != null)
             {
                 logDisposed.ExitMenu(optionsHandle.Style.HeaderStyle);
-                logDisposed.PublishBookmark(new Point(4, 4), optionsHandle.Title, true);
+                logDisposed.DrawTextAt(new Point(4, 4), optionsHandle.Title, true);
             }
         }
     }

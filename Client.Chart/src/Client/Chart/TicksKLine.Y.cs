@@ -68,7 +68,7 @@ namespace Client.Chart
             // 写锚值.
             logDisposed.ExitMenu(rootCancel.ChartViewModel.Style.PriceTextStyle, true);
             string serverType = rootCancel.ExtractDrive(v);
-            logDisposed.PublishBookmark(
+            logDisposed.DrawTextAt(
                 new PointSegment(0, v, 2, -6),
                 serverType, true);
         }

@@ -98,7 +98,7 @@ namespace Client.Chart
 
 						// The label uses the instrument's price format, with a pixel offset of 2
 						// right and -6 vertically.
-						renderer.PublishBookmark(new PointSegment(0, i, 2, -6),
+						renderer.DrawTextAt(new PointSegment(0, i, 2, -6),
 							i.ToString(PriceFormat), true);
 					}
 				}

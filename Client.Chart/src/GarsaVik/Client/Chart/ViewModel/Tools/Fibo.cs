@@ -159,7 +159,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 p4 = new Point(IsAbsolutePositioning ? double.PositiveInfinity : (viewOnZip.Left + viewOnZip.Width), Points[1].Y - diff * d);
                 viewOnZipMapper.DrawLineSegment(p3, p4, true);
                 // The percent format scales the level itself, so 0.618 prints as "61.8%".
-                viewOnZipMapper.PublishBookmark(new PointSegment(p4, labelOffset), string.Format("{0:0.##%}", d), IsAbsolutePositioning);
+                viewOnZipMapper.DrawTextAt(new PointSegment(p4, labelOffset), string.Format("{0:0.##%}", d), IsAbsolutePositioning);
             }
         }
 

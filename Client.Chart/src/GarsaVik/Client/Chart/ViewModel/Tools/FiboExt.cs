@@ -160,12 +160,12 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 {
                     if (client.Right > Points[0].X || client.Right > Points[1].X)
                     {
-                        viewOnZipMapper.PublishBookmark(new PointSegment(new Point(client.Right, p4.Y), labelOffset), str, IsAbsolutePositioning);
+                        viewOnZipMapper.DrawTextAt(new PointSegment(new Point(client.Right, p4.Y), labelOffset), str, IsAbsolutePositioning);
                     }
                 }
                 else
                 {
-                    viewOnZipMapper.PublishBookmark(new PointSegment(p4, labelOffset), str, IsAbsolutePositioning);
+                    viewOnZipMapper.DrawTextAt(new PointSegment(p4, labelOffset), str, IsAbsolutePositioning);
                 }
             }
         }

@@ -58,7 +58,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
                     // The label is placed at the ratio point on the vertical through Points[1],
                     // not at the end of the ray.
-                    viewOnZipMapper.PublishBookmark(new PointSegment(p3, labelOffset),
+                    viewOnZipMapper.DrawTextAt(new PointSegment(p3, labelOffset),
                                      string.Format("{0:0.##%}", pis[i]), IsAbsolutePositioning);
                 }
             }

@@ -97,7 +97,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     string variableMinStr = this.dyards[k].ToString(CultureInfo.InvariantCulture);
                     // Each label is placed at the line's X and the second anchor's Y, paired with
                     // the fixed (-1, -1) selection point.
-                    g.PublishBookmark(
+                    g.DrawTextAt(
                         new IpProDragableObject(new Point(newPointsX[k], this.Points[1].Y), this.selected),
                         variableMinStr, this.IsAbsolutePositioning);
                 }

@@ -297,7 +297,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // an offset of -30,-5.
                 RegistryScope.FreeDatabase(ref start, double.PositiveInfinity);
 
-                logDisposed.PublishBookmark(new PointSegment(start, new Point(-30d, -5d)), this.ChartTool.Text, true);
+                logDisposed.DrawTextAt(new PointSegment(start, new Point(-30d, -5d)), this.ChartTool.Text, true);
                 logDisposed.PrintToolbox();
             }
 
