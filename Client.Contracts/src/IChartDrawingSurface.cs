@@ -55,8 +55,8 @@ namespace Client.Contracts {
         void DrawTextAt(RectangleF point1, string text, Font font);
         void DrawTriangle(System.Windows.Point point1, System.Windows.Point point2, System.Windows.Point point3, bool lockEditing = true);
         void DrawTriangle(PointSegment point1, PointSegment point2, PointSegment point3, bool lockEditing = true);
-        void PublishXmlFile(System.Windows.Point point, object value, bool suspendTradingUpdate = true);
-        void PublishXmlFile(PointSegment point, object value, bool suspendTradingUpdate = true);
+        void DrawImageAt(System.Windows.Point point, object value, bool suspendTradingUpdate = true);
+        void DrawImageAt(PointSegment point, object value, bool suspendTradingUpdate = true);
         void ExitMenu(BaseStyle newStyle, bool suspendTradingUpdate = true);
         void PrintToolbox();
         void ReplacePciture();

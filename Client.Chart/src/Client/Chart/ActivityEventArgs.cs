@@ -290,15 +290,15 @@ namespace Client.Chart
                             if (item.logDisposed == ExecutionRule.BuyLimit
                                 || item.logDisposed == ExecutionRule.BuyStopLimit
                                 || item.logDisposed == ExecutionRule.BuyClose)
-                                view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsHoverPositions[0], true);
+                                view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsHoverPositions[0], true);
                             else
-                                view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsHoverPositions[1], true);
+                                view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsHoverPositions[1], true);
 
                             // The close marker uses the same test on the close point that chooses
                             // between DrawHorizontalLine and DrawLineSegment. When the test passes, there is
                             // no separate close marker.
                             if (!AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
-                                view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref close), MemoryEditor.FreeDatabase(ref close), -9d, -9d), this.ImgsHoverPositions[2], true);
+                                view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref close), MemoryEditor.FreeDatabase(ref close), -9d, -9d), this.ImgsHoverPositions[2], true);
 
                             if (item.logDisposed == ExecutionRule.BuyLimit)
                                 view.ExitMenu(isHistory ? viewModel.Style.HistoryLineBuyStyleHl : viewModel.Style.TradePositionLineStyleHl, false);
@@ -342,24 +342,24 @@ namespace Client.Chart
                         // whose line crosses the view but opens outside it shows a line with no
                         // open marker.
                         if (PathManager.FreeDatabase(ref open) > left && PathManager.FreeDatabase(ref open) < right)
-                            view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[0], true);
+                            view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[0], true);
                     }
                     else if (item.logDisposed == ExecutionRule.SellLimit)
                     {
                         if (PathManager.FreeDatabase(ref open) > left && PathManager.FreeDatabase(ref open) < right)
-                            view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[1], true);
+                            view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[1], true);
                     }
                     else if (item.logDisposed == ExecutionRule.SellStop
                         || item.logDisposed == ExecutionRule.SellClose)
                     {
                         if (PathManager.FreeDatabase(ref open) > left && PathManager.FreeDatabase(ref open) < right)
-                            view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[1], true);
+                            view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[1], true);
                     }
                     else if (item.logDisposed == ExecutionRule.BuyStopLimit
                         || item.logDisposed == ExecutionRule.BuyClose)
                     {
                         if (PathManager.FreeDatabase(ref open) > left && PathManager.FreeDatabase(ref open) < right)
-                            view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[0], true);
+                            view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref open), MemoryEditor.FreeDatabase(ref open), -9d, -9d), this.ImgsDefaultPositions[0], true);
                     }
 
                     // Close markers are drawn only when the close test fails and the close point
@@ -368,7 +368,7 @@ namespace Client.Chart
                     if (!AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                     {
                         if (PathManager.FreeDatabase(ref close) > left && PathManager.FreeDatabase(ref close) < right)
-                            view.PublishXmlFile(new PointSegment(PathManager.FreeDatabase(ref close), MemoryEditor.FreeDatabase(ref close), -9d, -9d), this.ImgsDefaultPositions[2], true);
+                            view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref close), MemoryEditor.FreeDatabase(ref close), -9d, -9d), this.ImgsDefaultPositions[2], true);
                     }
                 }
             }

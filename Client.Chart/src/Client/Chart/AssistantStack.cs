@@ -269,7 +269,7 @@ namespace Client.Chart
 			/// <param name="context">Контекст отрисовки</param>
 			public override void HideDrive(Rect chartRect, Rect physicalRect, IChartDrawingSurface context)
 			{
-				context.PublishXmlFile(location, bitmap, true);
+				context.DrawImageAt(location, bitmap, true);
 			}
 
 			/// <summary>

@@ -476,7 +476,7 @@ namespace Client.Chart
 		/// <param name="origin">开始点。</param>
 		/// <param name="image">位图。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishXmlFile(Point origin, object image, bool isLogical = true)
+		public void DrawImageAt(Point origin, object image, bool isLogical = true)
 		{
 			var x = (int)PathManager.FreeDatabase(ref origin);
 			var y = (int)MemoryEditor.FreeDatabase(ref origin);
@@ -496,7 +496,7 @@ namespace Client.Chart
 		/// <param name="origin">开始点。</param>
 		/// <param name="image">位图。</param>
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
-		public void PublishXmlFile(PointSegment origin, object image, bool isLogical = true)
+		public void DrawImageAt(PointSegment origin, object image, bool isLogical = true)
 		{
 			var x = (int)GetLocationX(origin);
 			var y = (int)GetLocationY(origin);

@@ -318,7 +318,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				WasMoved = false;
 			}
 
-			view.PublishXmlFile(managerInitialized, Bitmap, IsAbsolutePositioning);
+			view.DrawImageAt(managerInitialized, Bitmap, IsAbsolutePositioning);
 
 			if (Selected)
 			{

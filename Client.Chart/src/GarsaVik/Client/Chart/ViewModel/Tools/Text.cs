@@ -1015,7 +1015,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					this.Bitmap = this.RenderTextBitmap(renderer);
 					this._isModify = false;
 				}
-				renderer.PublishXmlFile(new PointSegment(this.Points[0], this._textOffset), this.Bitmap, base.IsAbsolutePositioning);
+				renderer.DrawImageAt(new PointSegment(this.Points[0], this._textOffset), this.Bitmap, base.IsAbsolutePositioning);
 			}
 		}
 
