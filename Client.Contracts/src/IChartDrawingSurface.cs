@@ -63,7 +63,7 @@ namespace Client.Contracts {
         /// <summary>
         /// Measures the text with the given font and returns its size in System.Drawing units.
         /// </summary>
-        SizeF IncreasePage(string abbreviation, Font font);
+        SizeF MeasureTextSize(string abbreviation, Font font);
         /// <summary>
         /// Derives a color from the normal foreground color passed in.
         /// </summary>

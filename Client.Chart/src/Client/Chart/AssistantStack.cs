@@ -178,7 +178,7 @@ namespace Client.Chart
 				foreach (TradeSystemExVm ts in tradeSystems)
 				{
 					float current = maxTextWidth;
-					SizeF textSize = context.IncreasePage(ts.Header, font);
+					SizeF textSize = context.MeasureTextSize(ts.Header, font);
 					maxTextWidth = NodeSettings.FreeDatabase(current, (float)ServerEditor.FreeDatabase(IconDesigner.FreeDatabase(ref textSize)));
 				}
 
@@ -211,7 +211,7 @@ namespace Client.Chart
 					context.ExitMenu(ts.IsActive ? chartViewModel.Style.TradeSystemsListTextHlStyle : chartViewModel.Style.TradeSystemsListTextStyle, true);
 					context.DrawTextAt(new RectangleF(x, y, maxTextWidth, 0), ts.Header, font);
 
-					SizeF headerSize = context.IncreasePage(ts.Header, font);
+					SizeF headerSize = context.MeasureTextSize(ts.Header, font);
 					// The timeframe starts right after the name, but no further right than the
 					// widest name, so a trimmed long name does not push it out of line.
 					x = x + ActivitySettings.FreeDatabase(maxTextWidth, IconDesigner.FreeDatabase(ref headerSize));

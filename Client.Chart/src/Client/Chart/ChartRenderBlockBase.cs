@@ -611,7 +611,7 @@ namespace Client.Chart
 		/// <param name="text">字符串。</param>
 		/// <param name="textFont">字体。</param>
 		/// <returns>宽度。</returns>
-		public SizeF IncreasePage(string text, System.Drawing.Font textFont)
+		public SizeF MeasureTextSize(string text, System.Drawing.Font textFont)
 		{
 			return DiskType.FreeDatabase(graphics, text, textFont);
 		}
