@@ -59,7 +59,7 @@ namespace Client.Contracts {
         void DrawImageAt(PointSegment point, object value, bool suspendTradingUpdate = true);
         void ExitMenu(BaseStyle newStyle, bool suspendTradingUpdate = true);
         void PrintToolbox();
-        void ReplacePciture();
+        void InitTextStyle();
         /// <summary>
         /// Measures the text with the given font and returns its size in System.Drawing units.
         /// </summary>

@@ -642,13 +642,13 @@ namespace Client.Chart
 			fontIndex = 0;
 			penIndex = 0;
 			brushIndex = 0;
-			ReplacePciture();
+			InitTextStyle();
 		}
 
 		/// <summary>
 		/// 初始化字符样式。
 		/// </summary>
-		public void ReplacePciture()
+		public void InitTextStyle()
 		{
 			font = TextFileLoader.FreeDatabase(HostControl);
 			// The string format is cleared together with the font, so text drawn before the next
@@ -798,7 +798,7 @@ namespace Client.Chart
 			LineService.FreeDatabase(HostControl, OnHostStyleChanged);
 			ImageType.FreeDatabase(HostControl, OnHostStyleChanged);
 
-			// This is the same expression ReplacePciture uses to obtain the font from the host.
+			// This is the same expression InitTextStyle uses to obtain the font from the host.
 			// The font is released only when the check between it and the current font fails.
 			if (!ActivitySerializer.FreeDatabase(font, TextFileLoader.FreeDatabase(HostControl)))
 			{

@@ -163,7 +163,7 @@ namespace Client.Chart
 													   properties.Char, true);
 								} // if
 
-								context.ReplacePciture();
+								context.InitTextStyle();
 							} // for
 
 							// Bars and Cloud break any pending Fill pairing, so a Fill after them
