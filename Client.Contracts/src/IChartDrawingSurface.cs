@@ -13,7 +13,7 @@ namespace Client.Contracts {
             get;
         }
         /// <summary>
-        /// Default line and fill styles for drawing, which ExitMenu can replace with a new style.
+        /// Default line and fill styles for drawing, which SetDrawingTools can replace with a new style.
         /// </summary>
         LineStyle DefaultLineStyle {
             get;
@@ -57,7 +57,7 @@ namespace Client.Contracts {
         void DrawTriangle(PointSegment point1, PointSegment point2, PointSegment point3, bool lockEditing = true);
         void DrawImageAt(System.Windows.Point point, object value, bool suspendTradingUpdate = true);
         void DrawImageAt(PointSegment point, object value, bool suspendTradingUpdate = true);
-        void ExitMenu(BaseStyle newStyle, bool suspendTradingUpdate = true);
+        void SetDrawingTools(BaseStyle newStyle, bool suspendTradingUpdate = true);
         void PrintToolbox();
         void InitTextStyle();
         /// <summary>

@@ -177,7 +177,7 @@ namespace Client.Chart
             var right = StubFactory.FreeDatabase(ref dataBounds) + CircleSizeRealBounds;
             // First pass: lines for BuyLimit items in the buy line style, or in the position style
             // when not drawing history.
-            view.ExitMenu(isHistory ? viewModel.Style.HistoryLineBuyStyle : viewModel.Style.TradePositionLineStyle, false);
+            view.SetDrawingTools(isHistory ? viewModel.Style.HistoryLineBuyStyle : viewModel.Style.TradePositionLineStyle, false);
             var item = default(FunctionType);
 
             using (var enumerator = functions.GetEnumerator())
@@ -211,7 +211,7 @@ namespace Client.Chart
 
             // Second pass: lines for SellLimit items. It repeats the first pass with the sell
             // style.
-            view.ExitMenu(isHistory ? viewModel.Style.HistoryLineSellStyle : viewModel.Style.TradePositionLineStyle, false);
+            view.SetDrawingTools(isHistory ? viewModel.Style.HistoryLineSellStyle : viewModel.Style.TradePositionLineStyle, false);
 
             using (var enumerator = functions.GetEnumerator())
             {
@@ -238,7 +238,7 @@ namespace Client.Chart
             }
             // Third pass: lines for the other order kinds. Unlike the first two passes, it tests
             // the id with IconConverter rather than NodeEditor.
-            view.ExitMenu(isHistory ? viewModel.Style.TradePositionLineStyleHl : viewModel.Style.TradePositionLineStyle, false);
+            view.SetDrawingTools(isHistory ? viewModel.Style.TradePositionLineStyleHl : viewModel.Style.TradePositionLineStyle, false);
 
             using (var enumerator = functions.GetEnumerator())
             {
@@ -301,13 +301,13 @@ namespace Client.Chart
                                 view.DrawImageAt(new PointSegment(PathManager.FreeDatabase(ref close), MemoryEditor.FreeDatabase(ref close), -9d, -9d), this.ImgsHoverPositions[2], true);
 
                             if (item.logDisposed == ExecutionRule.BuyLimit)
-                                view.ExitMenu(isHistory ? viewModel.Style.HistoryLineBuyStyleHl : viewModel.Style.TradePositionLineStyleHl, false);
+                                view.SetDrawingTools(isHistory ? viewModel.Style.HistoryLineBuyStyleHl : viewModel.Style.TradePositionLineStyleHl, false);
                             else
-                                view.ExitMenu(isHistory ? viewModel.Style.HistoryLineSellStyleHl : viewModel.Style.TradePositionLineStyleHl, false);
+                                view.SetDrawingTools(isHistory ? viewModel.Style.HistoryLineSellStyleHl : viewModel.Style.TradePositionLineStyleHl, false);
 
                             // The line style set just above applies to this single line. Each
                             // earlier pass also sets its own style before drawing, so the order of
-                            // ExitMenu and drawing calls matters.
+                            // SetDrawingTools and drawing calls matters.
                             if (AddinProvider.FreeDatabase(PathManager.FreeDatabase(ref close)))
                                 view.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref open), left, right);
                             else

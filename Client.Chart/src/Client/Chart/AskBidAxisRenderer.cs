@@ -38,7 +38,7 @@ namespace Client.Chart
 
             view.DrawEllipseShape(new PointSegment(0, askPrice, 1, textPriceShiftX), new PointSegment(0, askPrice, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
             view.DrawEllipseShape(new PointSegment(0, bidPrice, 1, textPriceShiftX), new PointSegment(0, bidPrice, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
-            view.ExitMenu(Style.PriceTextStyle);
+            view.SetDrawingTools(Style.PriceTextStyle);
             // The format and scale come from the chart's own price, but they are then applied to
             // both the ask and bid labels.
             InsertToolbar(lastPriceValue);

@@ -192,12 +192,12 @@ namespace Client.Chart
 				// 2 plus 3 more.
 				double frameLeft = StubFactory.FreeDatabase(ref physicalRect) - frameWidth - FrameRightMargin - 3d;
 
-				context.ExitMenu(chartViewModel.Style.TradeSystemsListFrameFillStyle, true);
-				context.ExitMenu(chartViewModel.Style.TradeSystemsListFrameLineStyle, true);
+				context.SetDrawingTools(chartViewModel.Style.TradeSystemsListFrameFillStyle, true);
+				context.SetDrawingTools(chartViewModel.Style.TradeSystemsListFrameLineStyle, true);
 				// Each row is 23 high; for 2 strategies the height is 2 + 6 + 46 - 6 = 48.
 				context.DrawEllipseShape(new Rect(frameLeft, FrameTop, frameWidth, FrameTop + offset + 23 * tradeSystems.Length - 6), true);
 
-				context.ExitMenu(textStyle, true);
+				context.SetDrawingTools(textStyle, true);
 
 				for (int which = 0; which < tradeSystems.Length; which++)
 				{
@@ -208,7 +208,7 @@ namespace Client.Chart
 
 					// Active strategies are drawn in the highlight style, and their button shows
 					// the stop bitmap instead of the start bitmap.
-					context.ExitMenu(ts.IsActive ? chartViewModel.Style.TradeSystemsListTextHlStyle : chartViewModel.Style.TradeSystemsListTextStyle, true);
+					context.SetDrawingTools(ts.IsActive ? chartViewModel.Style.TradeSystemsListTextHlStyle : chartViewModel.Style.TradeSystemsListTextStyle, true);
 					context.DrawTextAt(new RectangleF(x, y, maxTextWidth, 0), ts.Header, font);
 
 					SizeF headerSize = context.MeasureTextSize(ts.Header, font);

@@ -123,7 +123,7 @@ namespace Client.Chart
             if (ToolbarManager.FreeDatabase(list) > 0)
             {
                 // The header style is set before the names are drawn so the text uses it.
-                renderer.ExitMenu(this.Chart.Style.HeaderStyle, false);
+                renderer.SetDrawingTools(this.Chart.Style.HeaderStyle, false);
                 renderer.DrawTextAt(new PointSegment(double.NegativeInfinity, double.NegativeInfinity, 4, 4), BuilderQueue.FreeDatabase(list), true);
             }
 

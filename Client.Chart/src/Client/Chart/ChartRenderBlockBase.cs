@@ -584,7 +584,7 @@ namespace Client.Chart
 		/// </summary> 
 		/// <param name="style">设置用的样式。</param> 
 		/// <param name="convertColor">是否需要转换颜色。</param> 
-		public void ExitMenu(BaseStyle style, bool convertColor)
+		public void SetDrawingTools(BaseStyle style, bool convertColor)
 		{
 			// The three type checks are independent, so a style that passes more than one of them
 			// configures each matching tool in this order.
@@ -632,7 +632,7 @@ namespace Client.Chart
 		public void PrintToolbox()
 		{
 			// This resets the pen and brush to the host foreground and rewinds all cache indices
-			// to 0. Every later ExitMenu call therefore starts matching from the first cached
+			// to 0. Every later SetDrawingTools call therefore starts matching from the first cached
 			// slot.
 			pen = NodeInfo.FreeDatabase(DomainLoader.FreeDatabase(HostControl));
 			brush = ToolbarList.FreeDatabase(DomainLoader.FreeDatabase(HostControl));

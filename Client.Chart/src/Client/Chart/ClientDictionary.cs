@@ -105,7 +105,7 @@ namespace Client.Chart
 
 
             // The dotted style applies to the two horizontal lines that follow.
-            view.ExitMenu(_askLineStyle);
+            view.SetDrawingTools(_askLineStyle);
             view.DrawLineSegment(new PointSegment(lastVisibleBarTime, askPrice, 0, 0),
                 new PointSegment(double.PositiveInfinity, askPrice, 0, 0), true);
 
@@ -115,7 +115,7 @@ namespace Client.Chart
                 new PointSegment(double.PositiveInfinity, bidPrice, 0, 0), true);
 
             // The solid style applies to the short marks that follow.
-            view.ExitMenu(_bidLineStyle);
+            view.SetDrawingTools(_bidLineStyle);
             // The same point with an offset of 25 in the third coordinate gives a short stub at
             // the last bar.
             view.DrawLineSegment(new PointSegment(lastVisibleBarTime, (askPrice), 0, 0),

@@ -281,31 +281,31 @@ namespace Client.Chart
 
             if (lastPrice > 0)
             {
-                view.ExitMenu(chart.Properties.PriceLineStyle);
+                view.SetDrawingTools(chart.Properties.PriceLineStyle);
 
                 view.DrawHorizontalLine(lastPrice, range.Left, range.Right);
             }
 
-            view.ExitMenu(view.FgFillStyle);
+            view.SetDrawingTools(view.FgFillStyle);
 
             if (chart.Model.ShowPriceLine)
             {
                 switch (chart.Model.PositionParameter)
                 {
                     case PositionParameter.StopLoss:
-                        view.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl);
+                        view.SetDrawingTools(viewModel.Style.TradeStopLossLineStyleHl);
                         view.DrawTextAt(
                             new PointSegment(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5165), true);
                         break;
                     case PositionParameter.TakeProfit:
-                        view.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl);
+                        view.SetDrawingTools(viewModel.Style.TradeTakeProfitLineStyleHl);
                         view.DrawTextAt(
                             new PointSegment(new Point(double.NegativeInfinity, chart.Model.PriceUnderMouse), labelOffset),
                             OutlineService.FreeDatabase(5170), true);
                         break;
                     case PositionParameter.OpenPrice:
-                        view.ExitMenu(viewModel.Style.TradePositionLineStyleHl);
+                        view.SetDrawingTools(viewModel.Style.TradePositionLineStyleHl);
                         break;
                 }
 
@@ -319,7 +319,7 @@ namespace Client.Chart
 
                 if (chart.Model.VisualPosition.OpenPrice > 0)
                 {
-                    view.ExitMenu(viewModel.Style.TradePositionLineStyle);
+                    view.SetDrawingTools(viewModel.Style.TradePositionLineStyle);
 
                     view.DrawHorizontalLine(
                         chart.Model.VisualPosition.OpenPrice, double.NegativeInfinity, double.PositiveInfinity);
@@ -341,7 +341,7 @@ namespace Client.Chart
 
                 if (chart.Model.VisualPosition.StopLoss > 0)
                 {
-                    view.ExitMenu(viewModel.Style.TradeStopLossLineStyle);
+                    view.SetDrawingTools(viewModel.Style.TradeStopLossLineStyle);
 
                     view.DrawHorizontalLine(
                         chart.Model.VisualPosition.StopLoss, double.NegativeInfinity, double.PositiveInfinity);
@@ -357,7 +357,7 @@ namespace Client.Chart
 
                 if (chart.Model.VisualPosition.TakeProfit > 0)
                 {
-                    view.ExitMenu(viewModel.Style.TradeTakeProfitLineStyle);
+                    view.SetDrawingTools(viewModel.Style.TradeTakeProfitLineStyle);
 
                     view.DrawHorizontalLine(
                         chart.Model.VisualPosition.TakeProfit, double.NegativeInfinity, double.PositiveInfinity);
@@ -662,7 +662,7 @@ namespace Client.Chart
 
                     double originalPosition = IndexToX(firstIndex);
 
-                    view.ExitMenu(chart.Properties.VolumesStyle);
+                    view.SetDrawingTools(chart.Properties.VolumesStyle);
 
                     for (int index = Math.Max(firstIndex, barsFirstIndex);
                          index <= lastIndex && index <= barsLastIndex;
@@ -736,8 +736,8 @@ namespace Client.Chart
                 {
                     // Down, up and flat bars are drawn in three passes so each style is set only
                     // once; flat bars are those with Open and Close equal.
-                    view.ExitMenu(chart.Properties.DownBarBorderStyle);
-                    view.ExitMenu(chart.Properties.DownBarFillStyle);
+                    view.SetDrawingTools(chart.Properties.DownBarBorderStyle);
+                    view.SetDrawingTools(chart.Properties.DownBarFillStyle);
 
                     int defaultIndex = Math.Max(firstIndex, barsFirstIndex);
 
@@ -763,8 +763,8 @@ namespace Client.Chart
                         }
                     }
 
-                    view.ExitMenu(chart.Properties.UpBarBorderStyle);
-                    view.ExitMenu(chart.Properties.UpBarFillStyle);
+                    view.SetDrawingTools(chart.Properties.UpBarBorderStyle);
+                    view.SetDrawingTools(chart.Properties.UpBarFillStyle);
 
                     for (int index = defaultIndex; index <= lastIndex && index <= barsLastIndex; index += indexStep)
                     {
@@ -788,7 +788,7 @@ namespace Client.Chart
                         }
                     }
 
-                    view.ExitMenu(chart.Properties.ZeroBarBorderStyle);
+                    view.SetDrawingTools(chart.Properties.ZeroBarBorderStyle);
 
                     for (int index = defaultIndex; index <= lastIndex && index <= barsLastIndex; index += indexStep)
                     {
@@ -843,7 +843,7 @@ namespace Client.Chart
 
                 if (bars != null)
                 {
-                    view.ExitMenu(chart.Properties.DownBarBorderStyle);
+                    view.SetDrawingTools(chart.Properties.DownBarBorderStyle);
 
                     for (int index = Math.Max(firstIndex, barsFirstIndex);
                          index <= lastIndex && index <= barsLastIndex;
@@ -868,7 +868,7 @@ namespace Client.Chart
                         }
                     }
 
-                    view.ExitMenu(chart.Properties.UpBarBorderStyle);
+                    view.SetDrawingTools(chart.Properties.UpBarBorderStyle);
 
                     for (int index = Math.Max(firstIndex, barsFirstIndex);
                          index <= lastIndex && index <= barsLastIndex;
@@ -934,7 +934,7 @@ namespace Client.Chart
 
                     int oldIndex = 0;
 
-                    view.ExitMenu(chart.Properties.DownBarBorderStyle);
+                    view.SetDrawingTools(chart.Properties.DownBarBorderStyle);
 
                     // The first pass draws only falling or flat steps and the second only rising
                     // steps, each in its own style; a gap of 100 bars or more between two closes
@@ -971,7 +971,7 @@ namespace Client.Chart
                     oldX = 0;
                     oldY = 0;
 
-                    view.ExitMenu(chart.Properties.UpBarBorderStyle);
+                    view.SetDrawingTools(chart.Properties.UpBarBorderStyle);
 
                     for (int index = Math.Max(firstIndex, barsFirstIndex) + indexStep;
                          index <= lastIndex && index <= barsLastIndex;

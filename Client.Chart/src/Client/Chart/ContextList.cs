@@ -165,7 +165,7 @@ namespace Client.Chart
                 return;
             }
 
-            logDisposed.ExitMenu(childReason, true);
+            logDisposed.SetDrawingTools(childReason, true);
             logDisposed.DrawLineSegment(new Point(PathManager.FreeDatabase(ref outputCollection[0]), DockingPaneEventArgs.FreeDatabase(ref versionList)), new Point(PathManager.FreeDatabase(ref outputCollection[0]), ProcessContext.FreeDatabase(ref versionList)), true);
 
             Point point = default;
@@ -215,11 +215,11 @@ namespace Client.Chart
 
                     // Fill, border and background all take the same colour before the rectangle,
                     // then the text colour is set just before the text is drawn.
-                    logDisposed.ExitMenu(activeMessage, true);
-                    logDisposed.ExitMenu(new LineStyle { Color = activeMessage.Color }, true);
+                    logDisposed.SetDrawingTools(activeMessage, true);
+                    logDisposed.SetDrawingTools(new LineStyle { Color = activeMessage.Color }, true);
                     logDisposed.BgFillStyle.Color = activeMessage.Color;
                     logDisposed.DrawEllipseShape(new PointSegment(point, new Point(4, 4)), new PointSegment(PathManager.FreeDatabase(ref point), MemoryEditor.FreeDatabase(ref point), xOffset, 16), true);
-                    logDisposed.ExitMenu(lastColor, true);
+                    logDisposed.SetDrawingTools(lastColor, true);
                     logDisposed.DrawTextAt(new PointSegment(point, new Point(4, 4)), text, true);
                 }
             }
@@ -418,7 +418,7 @@ namespace Client.Chart
         {
             if (previousOutput != null)
             {
-                versionList.ExitMenu(previousOutput, true);
+                versionList.SetDrawingTools(previousOutput, true);
                 return;
             }
 

@@ -93,7 +93,7 @@ namespace Client.Chart
             view.PrintToolbox();
 
 
-            view.ExitMenu(Style.PriceLineStyle);
+            view.SetDrawingTools(Style.PriceLineStyle);
 
             // Assigned only when different, so repeated draws leave the fill untouched.
             if (!palette.Color.Equals(Style.PriceLineStyle.Color))
@@ -101,7 +101,7 @@ namespace Client.Chart
                 palette.Color = Style.PriceLineStyle.Color;
             }
 
-            view.ExitMenu(palette);
+            view.SetDrawingTools(palette);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Client.Chart
 
             FormatFunction( view);
             view.DrawEllipseShape(new PointSegment(0, lastPriceValue, 1, textPriceShiftX), new PointSegment(0, lastPriceValue, ControlTable.FreeDatabase(ref bounds) - 1, textPriceShiftY), true);
-            view.ExitMenu(Style.PriceTextStyle);
+            view.SetDrawingTools(Style.PriceTextStyle);
             InsertToolbar(lastPriceValue);
             // The label is placed left of the axis for negative prices; this branch is unreachable
             // after the positive-price check.

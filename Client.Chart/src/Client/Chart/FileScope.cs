@@ -169,7 +169,7 @@ namespace Client.Chart
 			}
 			else
 			{
-				canvas.ExitMenu(owner.Model.Style.GridStyle, false);
+				canvas.SetDrawingTools(owner.Model.Style.GridStyle, false);
 				// The int cast truncates toward zero, which snaps the first line to a multiple of
 				// the step. Looping up to Bottom plus one step draws the line just past the edge,
 				// so a partly visible band still shows its border.
@@ -219,7 +219,7 @@ namespace Client.Chart
 			var lastDay =
 				ChartScaleConverter.SearchStream(viewRect.Right, owner.Model.Period.Type).Date;
 
-			canvas.ExitMenu(owner.Model.Style.DayLineStyle,
+			canvas.SetDrawingTools(owner.Model.Style.DayLineStyle,
 			                        false);
 
 			while (day <= lastDay)
@@ -330,7 +330,7 @@ namespace Client.Chart
 			canvas, Size
 			                         gridStep)
 		{
-			canvas.ExitMenu(owner.Model.Style.GridStyleMajor,
+			canvas.SetDrawingTools(owner.Model.Style.GridStyleMajor,
 			                        false);
 
 			// A major line is two grid steps apart. For example, with gridStep.Height 5, major
@@ -350,7 +350,7 @@ namespace Client.Chart
 				y += majorStepY;
 			}
 
-			canvas.ExitMenu(owner.Model.Style.GridStyleMedium,
+			canvas.SetDrawingTools(owner.Model.Style.GridStyleMedium,
 			                        false);
 
 			// Medium lines sit halfway between major lines, starting from the same truncated major
@@ -365,7 +365,7 @@ namespace Client.Chart
 				canvas.DrawHorizontalLine(mediumY,
 				                          viewRect.Left, viewRect.Right);
 
-			canvas.ExitMenu(owner.Model.Style.GridStyleMinor,
+			canvas.SetDrawingTools(owner.Model.Style.GridStyleMinor,
 			                        false);
 
 			// Minor blocks start one major step early, so the block that straddles the top edge
@@ -398,7 +398,7 @@ namespace Client.Chart
 
 			// With no horizontal step (tick mode), only the horizontal lines are drawn.
 			if (!(gridStep.Width > 0.0)) return;
-			canvas.ExitMenu(owner.Model.Style.GridStyleMajor,
+			canvas.SetDrawingTools(owner.Model.Style.GridStyleMajor,
 			                        false);
 
 			double
@@ -413,7 +413,7 @@ namespace Client.Chart
 				x += gridStep.Width;
 			}
 
-			canvas.ExitMenu(owner.Model.Style.GridStyleMedium,
+			canvas.SetDrawingTools(owner.Model.Style.GridStyleMedium,
 			                        false);
 
 			double
@@ -426,7 +426,7 @@ namespace Client.Chart
 				canvas.DrawVerticalLine(mediumX,
 				                             viewRect.Bottom, viewRect.Top);
 
-			canvas.ExitMenu(owner.Model.Style.GridStyleMinor,
+			canvas.SetDrawingTools(owner.Model.Style.GridStyleMinor,
 			                        false);
 
 			double

@@ -45,15 +45,15 @@ namespace Client.Chart
         {
             if (previousOutput != null)
             {
-                versionList.ExitMenu(previousOutput, true);
+                versionList.SetDrawingTools(previousOutput, true);
                 return;
             }
 
             // The line's style colour is copied into the shared LineStyle on each draw, so colour
             // changes show without a new renderer.
             rootLog.Color = _owner.ExtLineProperties.Style.Color;
-            versionList.ExitMenu(rootLog, true);
-            versionList.ExitMenu(_owner.ExtLineProperties.FillStyle, true);
+            versionList.SetDrawingTools(rootLog, true);
+            versionList.SetDrawingTools(_owner.ExtLineProperties.FillStyle, true);
         }
     }
 }

@@ -120,7 +120,7 @@ namespace Client.Chart
 							// Line.
 						case SeriesStyle.Line:
 
-							context.ExitMenu(new LineStyle
+							context.SetDrawingTools(new LineStyle
 							{
 								Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity),
 								Width = properties.Width,
@@ -148,11 +148,11 @@ namespace Client.Chart
 
 							// Bars.
 						case SeriesStyle.Bars:
-							context.ExitMenu(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
+							context.SetDrawingTools(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
 
 							for (int i = leftSeriesIndex; i <= rightSeriesIndex; i++)
 							{
-								context.ExitMenu(textStyles[properties.Width], true);
+								context.SetDrawingTools(textStyles[properties.Width], true);
 
 								double value = series[i];
 
@@ -186,7 +186,7 @@ namespace Client.Chart
 								// The label is shown only when the value at the right edge exists.
 								if (!double.IsNaN(series[rightSeriesIndex]))
 								{
-									context.ExitMenu(context.FgFillStyle, true);
+									context.SetDrawingTools(context.FgFillStyle, true);
 									context.DrawTextAt(new PointSegment(new System.Windows.Point((series.Range.To - 1) * horizontalStepPixels, series[rightSeriesIndex]), labelOffset),
 												   string.Format(":Loc", properties.Name, series[rightSeriesIndex].ToString(chart.Chart.Instrument.PriceFormat)), true);
 								} // if
@@ -197,8 +197,8 @@ namespace Client.Chart
 
 							// Cloud.
 						case SeriesStyle.Cloud:
-							context.ExitMenu(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
-							context.ExitMenu(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
+							context.SetDrawingTools(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
+							context.SetDrawingTools(new FillStyle { Color = MediaColorConversions.FreeComponent(properties.Color, indicatorVm.Opacity) }, true);
 
 							for (int i = leftSeriesIndex; i <= rightSeriesIndex; i++)
 							{
@@ -314,14 +314,14 @@ namespace Client.Chart
 					{
 						properties = lowAboveHighSeries.Properties;
 
-						context.ExitMenu(new LineStyle
+						context.SetDrawingTools(new LineStyle
 						{
 							Color = MediaColorConversions.FreeComponent(lowAboveHighSeries.Properties.Color, opacity),
 							Width = lowAboveHighSeries.Properties.Width,
 							DashStyle = lowAboveHighSeries.Properties.DashStyle
 						}, true);
 
-						context.ExitMenu(new FillStyle
+						context.SetDrawingTools(new FillStyle
 						{
 							Color = MediaColorConversions.FreeComponent(lowAboveHighSeries.Properties.Color, opacity),
 						}, true);
@@ -332,14 +332,14 @@ namespace Client.Chart
 				{
 					properties = highAboveLowSeries.Properties;
 
-					context.ExitMenu(new LineStyle
+					context.SetDrawingTools(new LineStyle
 					{
 						Color = MediaColorConversions.FreeComponent(highAboveLowSeries.Properties.Color, opacity),
 						Width = highAboveLowSeries.Properties.Width,
 						DashStyle = highAboveLowSeries.Properties.DashStyle
 					}, true);
 
-					context.ExitMenu(new FillStyle
+					context.SetDrawingTools(new FillStyle
 					{
 						Color = MediaColorConversions.FreeComponent(highAboveLowSeries.Properties.Color, opacity),
 					}, true);
@@ -400,7 +400,7 @@ namespace Client.Chart
 					// vertical stroke.
 					SeriesProperties properties = value1 > value2 ? series.Properties : fillSeries.Properties;
 
-					context.ExitMenu(new LineStyle
+					context.SetDrawingTools(new LineStyle
 					{
 						Color = MediaColorConversions.FreeComponent(properties.Color, opacity),
 						Width = properties.Width,
@@ -438,7 +438,7 @@ namespace Client.Chart
 			double horizontalStepPixels, double opacity)
 		{
 			SeriesProperties properties = series.Properties;
-			context.ExitMenu(new LineStyle
+			context.SetDrawingTools(new LineStyle
 			{
 				Color = MediaColorConversions.FreeComponent(properties.Color, opacity),
 				Width = properties.Width,
@@ -484,7 +484,7 @@ namespace Client.Chart
 		private void CleanView(IIndicatorSeries series, IChartDrawingSurface context, int leftIndex, int rightIndex,
 			double horizontalStepPixels, double opacity)
 		{
-			context.ExitMenu(new LineStyle
+			context.SetDrawingTools(new LineStyle
 			{
 				Color = MediaColorConversions.FreeComponent(series.Properties.Color, opacity),
 				Width = series.Properties.Width,

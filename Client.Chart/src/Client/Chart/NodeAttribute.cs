@@ -615,7 +615,7 @@ namespace Client.Chart
 
         public override void HideDrive(Rect drawRect, Rect renderRect, IChartDrawingSurface context)
         {
-            context.ExitMenu(LastOppositePriceStyle, false);
+            context.SetDrawingTools(LastOppositePriceStyle, false);
 
             var color = priceFillStyle.Color;
 
@@ -626,7 +626,7 @@ namespace Client.Chart
                 priceFillStyle.Color = LastOppositePriceStyle.Color;
             }
 
-            context.ExitMenu(priceFillStyle, false);
+            context.SetDrawingTools(priceFillStyle, false);
 
             // The line is drawn across the horizontal extent of drawRect.
             context.DrawHorizontalLine(LastOppositePrice, DomainStack.FreeDatabase(ref drawRect), StubFactory.FreeDatabase(ref drawRect));

@@ -123,8 +123,8 @@ namespace Client.Chart
 
             // Fill and border are applied before the outline is drawn; the text style is applied
             // afterwards.
-            renderer.ExitMenu(this.fillStyle, true);
-            renderer.ExitMenu(this.lineStyle, true);
+            renderer.SetDrawingTools(this.fillStyle, true);
+            renderer.SetDrawingTools(this.lineStyle, true);
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace Client.Chart
 
             // Switching to the text style after the outline keeps the text from being drawn in the
             // fill color.
-            renderer.ExitMenu(this.textStyle, false);
+            renderer.SetDrawingTools(this.textStyle, false);
 
             renderer.DrawTextAt(new PointSegment(0, price, price < 0 ? -1 : 3, -6), MenuLoader.FreeDatabase(ref price, this.PriceFormat), true);
         }

@@ -217,7 +217,7 @@ namespace Client.Chart
                         shift = modPosPrice - modPos.OpenPrice;
                     }
                     label = string.Format(CultureInfo.CurrentCulture, "{0} {1} @ {2}", modPos.Kind, modPos.Volume, modPos.Id);
-                    painter.ExitMenu(viewModel.Style.TradePositionLineStyleHl, false);
+                    painter.SetDrawingTools(viewModel.Style.TradePositionLineStyleHl, false);
                     painter.DrawHorizontalLine(modPosPrice, double.NegativeInfinity, double.PositiveInfinity);
                     painter.DrawTextAt(new PointSegment(double.NegativeInfinity, modPosPrice, 4, -14), label, true);
                 }
@@ -231,7 +231,7 @@ namespace Client.Chart
                     {
                         label = AppendDistance(label);
                     }
-                    painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl, false);
+                    painter.SetDrawingTools(viewModel.Style.TradeStopLossLineStyleHl, false);
                     painter.DrawHorizontalLine(stopLossPrice, double.NegativeInfinity, double.PositiveInfinity);
                     painter.DrawTextAt(new PointSegment(double.NegativeInfinity, stopLossPrice, 4, -14), label, true);
                 }
@@ -243,7 +243,7 @@ namespace Client.Chart
                     {
                         label = AppendDistance(label);
                     }
-                    painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl, false);
+                    painter.SetDrawingTools(viewModel.Style.TradeTakeProfitLineStyleHl, false);
                     painter.DrawHorizontalLine(takeProfitPrice, double.NegativeInfinity, double.PositiveInfinity);
                     painter.DrawTextAt(new PointSegment(double.NegativeInfinity, takeProfitPrice, 4, -14), label, true);
                 }
@@ -596,8 +596,8 @@ namespace Client.Chart
             var hasTakeProfit = false;
             // An ongoing drag takes priority over hover when choosing the highlighted position.
             var selected = modPos;
-            painter.ExitMenu(viewModel.Style.TradePositionLineStyle, false);
-            painter.ExitMenu(painter.FgFillStyle, false);
+            painter.SetDrawingTools(viewModel.Style.TradePositionLineStyle, false);
+            painter.SetDrawingTools(painter.FgFillStyle, false);
             foreach (var position in positions)
             {
                 if (selected == null)
@@ -613,7 +613,7 @@ namespace Client.Chart
             }
             if (hasStopLoss)
             {
-                painter.ExitMenu(viewModel.Style.TradeStopLossLineStyle, false);
+                painter.SetDrawingTools(viewModel.Style.TradeStopLossLineStyle, false);
                 foreach (var position in positions)
                 {
                     if (position.StopLoss > 0)
@@ -630,7 +630,7 @@ namespace Client.Chart
             }
             if (hasTakeProfit)
             {
-                painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyle, false);
+                painter.SetDrawingTools(viewModel.Style.TradeTakeProfitLineStyle, false);
                 foreach (var position in positions)
                 {
                     if (position.TakeProfit > 0)
@@ -658,16 +658,16 @@ namespace Client.Chart
                     {
                         if (modPosOperation == EmulatorLoader.StopLoss || modPosOperation == EmulatorLoader.Any)
                         {
-                            painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleShadow, false);
+                            painter.SetDrawingTools(viewModel.Style.TradeStopLossLineStyleShadow, false);
                         }
                         else
                         {
-                            painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl, false);
+                            painter.SetDrawingTools(viewModel.Style.TradeStopLossLineStyleHl, false);
                         }
                     }
                     else
                     {
-                        painter.ExitMenu(viewModel.Style.TradeStopLossLineStyleHl, false);
+                        painter.SetDrawingTools(viewModel.Style.TradeStopLossLineStyleHl, false);
                     }
                     painter.DrawTextAt(new PointSegment(double.NegativeInfinity, selected.StopLoss, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Stop Loss", selected.Id), true);
                     painter.DrawHorizontalLine(selected.StopLoss, area.Left, area.Right);
@@ -678,16 +678,16 @@ namespace Client.Chart
                     {
                         if (modPosOperation == EmulatorLoader.TakeProfit || modPosOperation == EmulatorLoader.Any)
                         {
-                            painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleShadow, false);
+                            painter.SetDrawingTools(viewModel.Style.TradeTakeProfitLineStyleShadow, false);
                         }
                         else
                         {
-                            painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl, false);
+                            painter.SetDrawingTools(viewModel.Style.TradeTakeProfitLineStyleHl, false);
                         }
                     }
                     else
                     {
-                        painter.ExitMenu(viewModel.Style.TradeTakeProfitLineStyleHl, false);
+                        painter.SetDrawingTools(viewModel.Style.TradeTakeProfitLineStyleHl, false);
                     }
                     painter.DrawTextAt(new PointSegment(double.NegativeInfinity, selected.TakeProfit, 4, -14), string.Format(CultureInfo.CurrentCulture, "{0}/{1}", "Take Profit", selected.Id), true);
                     painter.DrawHorizontalLine(selected.TakeProfit, area.Left, area.Right);

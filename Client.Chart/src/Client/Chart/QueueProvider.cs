@@ -113,7 +113,7 @@ namespace Client.Chart
 
 					if (visibleIndicator.Scale.Count > 0)
 					{
-						context.ExitMenu(scaleFillStyle, true);
+						context.SetDrawingTools(scaleFillStyle, true);
 						// Scale is read as exactly two entries: index 0 is the upper bound and
 						// index 1 the lower, so a one-entry Scale would throw at index 1.
 						var upperScale = (ScaleParameter)visibleIndicator.Scale[0];

@@ -166,7 +166,7 @@ namespace Client.Chart
 
 			if (indicator.Model.Levels.Count > 0 && !drawMAPrice)
 			{
-				renderer.ExitMenu(Chart.Style.DayLineStyle, false);
+				renderer.SetDrawingTools(Chart.Style.DayLineStyle, false);
 
 				foreach (var level in indicator.IndicatorModel.Levels)
 				{
@@ -175,7 +175,7 @@ namespace Client.Chart
 					renderer.DrawLineSegment(new Point(double.NegativeInfinity, level.Value), new Point(double.PositiveInfinity, level.Value), true);
 					if (!string.IsNullOrEmpty(level.Name))
 					{
-						renderer.ExitMenu(Chart.Style.HeaderStyle, false);
+						renderer.SetDrawingTools(Chart.Style.HeaderStyle, false);
 						// The label is anchored at the left edge of the level, with a pixel offset
 						// of 2 right and -14 vertically.
 						renderer.DrawTextAt(new PointSegment(double.NegativeInfinity, level.Value, 2, -14), level.Name, true);
@@ -211,7 +211,7 @@ namespace Client.Chart
 					case SeriesStyle.Line:
 					{
 
-						renderer.ExitMenu(new LineStyle
+						renderer.SetDrawingTools(new LineStyle
 						{
 							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity),
 							Width = properties.Width,
@@ -244,9 +244,9 @@ namespace Client.Chart
 							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity)
 						};
 
-						renderer.ExitMenu(eraser, true);
+						renderer.SetDrawingTools(eraser, true);
 
-						renderer.ExitMenu(new FillStyle
+						renderer.SetDrawingTools(new FillStyle
 						{
 							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity)
 						}, true);
@@ -275,7 +275,7 @@ namespace Client.Chart
 					default:
 					{
 						// Draw line / line with holes
-						renderer.ExitMenu(new LineStyle
+						renderer.SetDrawingTools(new LineStyle
 						{
 							Color = global::Model.Client.MediaColorConversions.FreeComponent(properties.Color, indicator.Opacity),
 							Width = properties.Width,
@@ -317,7 +317,7 @@ namespace Client.Chart
 						{
 							if (drawMAPrice)
 							{
-								renderer.ExitMenu(Chart.Style.DayLineStyle, false);
+								renderer.SetDrawingTools(Chart.Style.DayLineStyle, false);
 								foreach (var level in indicator.IndicatorModel.Levels)
 								{
 									// Each level draws a copy of the last MA segment shifted by

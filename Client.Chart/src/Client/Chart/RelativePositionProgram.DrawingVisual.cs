@@ -74,7 +74,7 @@ namespace Client.Chart
 
 				view.DrawEllipseShape(new Client.Contracts.PointSegment(position, 0, -32, 1),
 					new Client.Contracts.PointSegment(position, 0, 32, ViewEventArgs.FreeDatabase(ref bounds)), true);
-				view.ExitMenu(fillStyle, true);
+				view.SetDrawingTools(fillStyle, true);
 				view.DrawTextAt(new Client.Contracts.PointSegment(position, 0, -28, 1),
 					MenuItemLoader.FreeDatabase(ref time, OutlineService.FreeDatabase(11213)), true);
 			}
@@ -82,7 +82,7 @@ namespace Client.Chart
 			{
 				view.DrawEllipseShape(new Client.Contracts.PointSegment(position, 0, -46, 1),
 					new Client.Contracts.PointSegment(position, 0, 46, ViewEventArgs.FreeDatabase(ref bounds)), true);
-				view.ExitMenu(fillStyle, true);
+				view.SetDrawingTools(fillStyle, true);
 				view.DrawTextAt(new Client.Contracts.PointSegment(position, 0, -44, 1),
 					MenuItemLoader.FreeDatabase(ref time, OutlineService.FreeDatabase(11234)), true);
 			}

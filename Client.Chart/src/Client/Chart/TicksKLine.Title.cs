@@ -32,7 +32,7 @@ namespace Client.Chart
             // that the text drawn is the chart's Title, not its Name.
             if (optionsHandle.Name != null)
             {
-                logDisposed.ExitMenu(optionsHandle.Style.HeaderStyle);
+                logDisposed.SetDrawingTools(optionsHandle.Style.HeaderStyle);
                 logDisposed.DrawTextAt(new Point(4, 4), optionsHandle.Title, true);
             }
         }

@@ -144,7 +144,7 @@ namespace Client.Chart
             DateTime lastMinuteData01 = firstTicks.Time;
             DateTime lastMinuteData05 = ImageHelper.FreeDatabase(rootCancel.TicksHistory, left).Time;
 
-            logDisposed.ExitMenu(logDisposed.DefaultLineStyle);
+            logDisposed.SetDrawingTools(logDisposed.DefaultLineStyle);
 
             // 绘制横坐标.
             for (int i = left; i < RegistryConverter.FreeDatabase(rootCancel.TicksHistory); ++i)
@@ -181,7 +181,7 @@ namespace Client.Chart
             }
 
             // 绘制买线.
-            logDisposed.ExitMenu(rootCancel.BidStyle);
+            logDisposed.SetDrawingTools(rootCancel.BidStyle);
             for (int i = left; i < RegistryConverter.FreeDatabase(rootCancel.TicksHistory); ++i)
             {
                 int x = i - offset;
@@ -216,7 +216,7 @@ namespace Client.Chart
             lastBidLeft = 0;
 
             // 绘制卖线.
-            logDisposed.ExitMenu(rootCancel.AskStyle);
+            logDisposed.SetDrawingTools(rootCancel.AskStyle);
             for (int i = left; i < RegistryConverter.FreeDatabase(rootCancel.TicksHistory); ++i)
             {
                 int x = i - offset;

@@ -38,12 +38,12 @@ namespace Client.Chart
                 return;
             }
 
-            logDisposed.ExitMenu(rootCancel.BidStyle);
-            logDisposed.ExitMenu(rootCancel.BidFillStyle);
+            logDisposed.SetDrawingTools(rootCancel.BidStyle);
+            logDisposed.SetDrawingTools(rootCancel.BidFillStyle);
             BatchBuildActivator(previousOutput, logDisposed, rootCancel.Bid);
 
-            logDisposed.ExitMenu(rootCancel.AskStyle);
-            logDisposed.ExitMenu(rootCancel.AskFillStyle);
+            logDisposed.SetDrawingTools(rootCancel.AskStyle);
+            logDisposed.SetDrawingTools(rootCancel.AskFillStyle);
             BatchBuildActivator(previousOutput, logDisposed, rootCancel.Ask);
         }
 
@@ -66,7 +66,7 @@ namespace Client.Chart
                 new PointSegment(0, v, ControlTable.FreeDatabase(ref previousOutput) - 1, 6), true);
 
             // 写锚值.
-            logDisposed.ExitMenu(rootCancel.ChartViewModel.Style.PriceTextStyle, true);
+            logDisposed.SetDrawingTools(rootCancel.ChartViewModel.Style.PriceTextStyle, true);
             string serverType = rootCancel.ExtractDrive(v);
             logDisposed.DrawTextAt(
                 new PointSegment(0, v, 2, -6),

@@ -28,9 +28,9 @@ namespace Client.Chart
         {
             base.DisableClient(data);
 
-            data.ExitMenu(this.lineStyle, true);
+            data.SetDrawingTools(this.lineStyle, true);
             // The owner is always a VLine, since the only constructor takes one.
-            data.ExitMenu(((VLine)this.namesSet).ExtLineProperties.FillStyle, true);
+            data.SetDrawingTools(((VLine)this.namesSet).ExtLineProperties.FillStyle, true);
         }
     }
 }

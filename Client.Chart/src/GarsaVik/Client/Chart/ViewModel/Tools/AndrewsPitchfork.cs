@@ -255,7 +255,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			}
 
 			// The style is applied before the ray drawing in CalculatePoints.
-			view.ExitMenu((BaseStyle) parentPropStore.Style, true);
+			view.SetDrawingTools((BaseStyle) parentPropStore.Style, true);
 
 			CalculatePoints(Points[0], Points[1], Points[2], view, area);
 

@@ -323,7 +323,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			if (Selected)
 			{
 				GenerateTextFile(managerPosition.Style.Color);
-				view.ExitMenu(new LineStyle
+				view.SetDrawingTools(new LineStyle
 				{
 					DashStyle = LineDashStyle.Solid,
 					Color = managerPosition.Style.Color

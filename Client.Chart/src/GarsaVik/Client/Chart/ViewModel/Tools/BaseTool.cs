@@ -464,11 +464,11 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 Point workingPoint = this.Points[i];
                 if (Highlighted)
                 {
-                    renderer.ExitMenu(highlightFillStyle, true);
+                    renderer.SetDrawingTools(highlightFillStyle, true);
                 }
                 else
                 {
-                    renderer.ExitMenu(renderer.FgFillStyle, true);
+                    renderer.SetDrawingTools(renderer.FgFillStyle, true);
                 }
 
                 renderer.DrawEllipseShape(new PointSegment(workingPoint, new Point(-2, -2)), new PointSegment(workingPoint, new Point(2, 2)), this.IsAbsolutePositioning);
@@ -487,11 +487,11 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         {
             if (Highlighted)
             {
-                renderer.ExitMenu(highlightFillStyle, true);
+                renderer.SetDrawingTools(highlightFillStyle, true);
             }
             else
             {
-                renderer.ExitMenu(renderer.FgFillStyle, true);
+                renderer.SetDrawingTools(renderer.FgFillStyle, true);
             }
 
             var start = point;
@@ -1408,7 +1408,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 this.nodeLength.Width = style.Width;
             }
 
-            renderer.ExitMenu(this.nodeLength, true);
+            renderer.SetDrawingTools(this.nodeLength, true);
         }
 
         protected void ResolveOptions()

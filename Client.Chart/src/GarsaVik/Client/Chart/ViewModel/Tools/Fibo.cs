@@ -144,8 +144,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // Draw the key line
             var diff = Points[1].Y - Points[0].Y;
 
-            viewOnZipMapper.ExitMenu(viewOnZipMapper.FgFillStyle, true);
-            viewOnZipMapper.ExitMenu(prop2.Style2, true);
+            viewOnZipMapper.SetDrawingTools(viewOnZipMapper.FgFillStyle, true);
+            viewOnZipMapper.SetDrawingTools(prop2.Style2, true);
             labelOffset.Y = Offset2 - parentPropStore.Style.Width;
             var values = prop2.AppliedAdditionalLevels ? ActualDisplayValues : KeyValues;
             foreach (var d in values)

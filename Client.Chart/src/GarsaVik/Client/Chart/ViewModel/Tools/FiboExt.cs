@@ -121,7 +121,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             if (PointsCount < 1) 
                 return;
             
-            viewOnZipMapper.ExitMenu(parentPropStore.Style, true);
+            viewOnZipMapper.SetDrawingTools(parentPropStore.Style, true);
             // two lines at minimum before drawing of a trapezoid
             HideProject(client, viewOnZipMapper, Points[0], Points[1]);
 
@@ -129,9 +129,9 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             if (PointsCount < 2) 
                 return;
 
-            viewOnZipMapper.ExitMenu(prop2.Style2, true);
+            viewOnZipMapper.SetDrawingTools(prop2.Style2, true);
             HideProject(client, viewOnZipMapper, Points[1], Points[2]);
-            viewOnZipMapper.ExitMenu(viewOnZipMapper.FgFillStyle, true);
+            viewOnZipMapper.SetDrawingTools(viewOnZipMapper.FgFillStyle, true);
 
             // Drawing a auxiliary line
             float dd = (float)Math.Abs((Points[1].X - Points[0].X) * 10);
@@ -144,7 +144,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 point[i] = new Point(Points[0].X, Points[2].Y + diff * KeyValues[i]);
             }
 
-            viewOnZipMapper.ExitMenu(prop2.Style2, true);
+            viewOnZipMapper.SetDrawingTools(prop2.Style2, true);
             labelOffset.Y = -12 - parentPropStore.Style.Width;
             for (var i = 0; i < point.Length; i++)
             {

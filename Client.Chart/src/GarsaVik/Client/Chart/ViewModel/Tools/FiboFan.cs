@@ -29,8 +29,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             if (PointsCount < 1) 
                 return;
             
-            viewOnZipMapper.ExitMenu(parentPropStore.Style, true);
-            viewOnZipMapper.ExitMenu(viewOnZipMapper.FgFillStyle, true);
+            viewOnZipMapper.SetDrawingTools(parentPropStore.Style, true);
+            viewOnZipMapper.SetDrawingTools(viewOnZipMapper.FgFillStyle, true);
             
             // two lines at minimum before drawing of a trapezoid
             if (PointsCount > 1)
@@ -44,7 +44,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 {
                     keyValues[i] = distance * pis[i];
                 }
-                viewOnZipMapper.ExitMenu(prop2.Style2, true);
+                viewOnZipMapper.SetDrawingTools(prop2.Style2, true);
                 for (var i = 0; i < keyValues.Length; i++)
                 {
                     Point p3, p4;

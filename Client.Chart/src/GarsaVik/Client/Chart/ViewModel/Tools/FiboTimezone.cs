@@ -37,8 +37,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // are set.
             if (this.PointsCount < 1)
                 return;
-            g.ExitMenu(this.parentPropStore.Style, true);
-            g.ExitMenu(g.FgFillStyle, true);
+            g.SetDrawingTools(this.parentPropStore.Style, true);
+            g.SetDrawingTools(g.FgFillStyle, true);
 
             double variableX;
             double[] newPointsX;
@@ -82,7 +82,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 double variableMinY = this.IsAbsolutePositioning ? seriesBounds.Y :
                     axesBounds.Y + variableMaxX;
 
-                g.ExitMenu(this.prop2.Style2, true);
+                g.SetDrawingTools(this.prop2.Style2, true);
 
                 for (int k = 0; k < newPointsX.Length; k++)
                 {

@@ -288,8 +288,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
             if (!DeviceSerializer.FreeDatabase(this.ChartTool.Text))
             {
-                logDisposed.ExitMenu(colorCount, true);
-                logDisposed.ExitMenu(new FillStyle { Color = this.parentPropStore.Style.Color }, true);
+                logDisposed.SetDrawingTools(colorCount, true);
+                logDisposed.SetDrawingTools(new FillStyle { Color = this.parentPropStore.Style.Color }, true);
 
                 var start = EditView(this.ChartTool.Points[0]);
 
@@ -301,7 +301,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 logDisposed.PrintToolbox();
             }
 
-            logDisposed.ExitMenu(this.parentPropStore.Style, true);
+            logDisposed.SetDrawingTools(this.parentPropStore.Style, true);
 
             logDisposed.DrawHorizontalLine(MemoryEditor.FreeDatabase(ref Points[0]), DomainStack.FreeDatabase(ref versionList), StubFactory.FreeDatabase(ref versionList));
         }

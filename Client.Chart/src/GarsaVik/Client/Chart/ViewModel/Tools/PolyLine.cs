@@ -250,7 +250,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				return;
 			}
-			painter.ExitMenu(parentPropStore.Style, true);
+			painter.SetDrawingTools(parentPropStore.Style, true);
 			// With two points the line is drawn as a single segment from the second point to the
 			// first; more points are drawn as a connected chain.
 			if (toolPoints.Count == 2)

@@ -373,8 +373,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				return;
 
 			// Both styles are applied before the shape is drawn.
-			drawer.ExitMenu(parentPropStore.Style, true);
-			drawer.ExitMenu(((ShareProperties)parentPropStore).Style2, true);
+			drawer.SetDrawingTools(parentPropStore.Style, true);
+			drawer.SetDrawingTools(((ShareProperties)parentPropStore).Style2, true);
 			DrawShape(drawer);
 		}
 	}

@@ -1005,7 +1005,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				return;
 			}
-			renderer.ExitMenu(this._textProperties.Style, true);
+			renderer.SetDrawingTools(this._textProperties.Style, true);
 			// Empty text draws nothing, and the bitmap is rebuilt only after a change, not on
 			// every paint.
 			if (!DeviceSerializer.FreeDatabase(this._textProperties.Text))

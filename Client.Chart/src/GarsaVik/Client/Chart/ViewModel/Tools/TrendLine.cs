@@ -256,8 +256,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             arrowFill.Color = parentPropStore.Style.Color;
             rootStyle.Color = parentPropStore.Style.Color;
 
-            previous.ExitMenu(rootStyle, true);
-            previous.ExitMenu(arrowFill, true);
+            previous.SetDrawingTools(rootStyle, true);
+            previous.SetDrawingTools(arrowFill, true);
             // Draws the arrow head as a shape from its two side corners to the tip at Points[1].
             previous.DrawTriangle(end, Points[1], start, true);
         }
@@ -274,7 +274,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         {
             // Complete drawing of arrows and lines
             if (PointsCount != 2) return;
-            viewOnZipMapper.ExitMenu(parentPropStore.Style, true);
+            viewOnZipMapper.SetDrawingTools(parentPropStore.Style, true);
 
             Point p2;
             if (parentPropStore.IsRay)
@@ -295,7 +295,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
 
             // Draw lines
-            viewOnZipMapper.ExitMenu(parentPropStore.Style, true);
+            viewOnZipMapper.SetDrawingTools(parentPropStore.Style, true);
 
             HideProject(IsAbsolutePositioning ? client : viewOnZip, viewOnZipMapper, Points[0], Points[1]);
         }

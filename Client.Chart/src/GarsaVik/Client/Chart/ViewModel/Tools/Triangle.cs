@@ -493,10 +493,10 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 return;
             }
 
-            context.ExitMenu(parentPropStore.Style, true);
+            context.SetDrawingTools(parentPropStore.Style, true);
             // The second style is read through a cast to ShareProperties, which throws if the
             // stored properties are of another type.
-            context.ExitMenu(((global::GarsaVik.Client.Chart.ViewModel.Tools.ShareProperties)parentPropStore).Style2, true);
+            context.SetDrawingTools(((global::GarsaVik.Client.Chart.ViewModel.Tools.ShareProperties)parentPropStore).Style2, true);
             context.DrawTriangle(Points[0], Points[1], Points[2], IsAbsolutePositioning);
         }
     }

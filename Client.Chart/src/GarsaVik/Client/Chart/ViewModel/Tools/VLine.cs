@@ -239,7 +239,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 this.hasDirty = false;
             }
 
-            renderer.ExitMenu(this.parentPropStore.Style, true);
+            renderer.SetDrawingTools(this.parentPropStore.Style, true);
 
             renderer.DrawVerticalLine(this.Points[0].X, global::Client.Chart.DockingPaneEventArgs.FreeDatabase(ref viewport), global::Client.Chart.ProcessContext.FreeDatabase(ref viewport));
         }
