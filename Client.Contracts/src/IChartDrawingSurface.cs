@@ -58,7 +58,7 @@ namespace Client.Contracts {
         void DrawImageAt(System.Windows.Point point, object value, bool suspendTradingUpdate = true);
         void DrawImageAt(PointSegment point, object value, bool suspendTradingUpdate = true);
         void SetDrawingTools(BaseStyle newStyle, bool suspendTradingUpdate = true);
-        void PrintToolbox();
+        void InitDrawingTools();
         void InitTextStyle();
         /// <summary>
         /// Measures the text with the given font and returns its size in System.Drawing units.

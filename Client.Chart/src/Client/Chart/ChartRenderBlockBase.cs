@@ -26,7 +26,7 @@ namespace Client.Chart
 		protected ChartRenderBlockBase(ChartRenderControl host)
 		{
 			// HostControl must be assigned before the handler runs, because OnHostStyleChanged and
-			// PrintToolbox read it. The handler is invoked directly once so the styles and tools
+			// InitDrawingTools read it. The handler is invoked directly once so the styles and tools
 			// exist before the first style-change event.
 			HostControl = host;
 			DomainDictionary.FreeDatabase(host, OnHostStyleChanged);
@@ -98,7 +98,7 @@ namespace Client.Chart
 			};
 			// Refreshing the tools after the styles change means cached brushes and fonts are
 			// compared from slot 0 again on the next pass.
-			PrintToolbox();
+			InitDrawingTools();
 		}
 
 		/// <summary> 
@@ -107,10 +107,10 @@ namespace Client.Chart
 		/// <param name="canvas">绘图对象。</param> 
 		protected void InsertXmlFile(System.Drawing.Graphics canvas)
 		{
-			// Setting a new canvas also resets the tools through PrintToolbox. Each paint pass
+			// Setting a new canvas also resets the tools through InitDrawingTools. Each paint pass
 			// therefore begins with the default pen, brush and font and with fresh cache indices.
 			graphics = canvas;
-			PrintToolbox();
+			InitDrawingTools();
 		}
 
 		/// <summary>
@@ -629,7 +629,7 @@ namespace Client.Chart
 		/// <summary>
 		/// 初始化绘图工具。
 		/// </summary>
-		public void PrintToolbox()
+		public void InitDrawingTools()
 		{
 			// This resets the pen and brush to the host foreground and rewinds all cache indices
 			// to 0. Every later SetDrawingTools call therefore starts matching from the first cached
@@ -667,7 +667,7 @@ namespace Client.Chart
 			{
 				// The font cache is matched by position, not searched. Only the slot at fontIndex
 				// is compared with the style Id, so repeated lookups hit only when text styles are
-				// applied in the same order on every pass after PrintToolbox has reset fontIndex
+				// applied in the same order on every pass after InitDrawingTools has reset fontIndex
 				// to 0.
 				if (NodeEditor.FreeDatabase(style.Id, PageType.FreeDatabase(MethodInfo.FreeDatabase(fonts, fontIndex))))
 				{

@@ -84,14 +84,14 @@ namespace Client.Chart
 
                 this.BackColor = ((SolidBrush)Style.Background).Color;
                 this.ForeColor = Style.FramePen.Color;
-                this.mainBlock.PrintToolbox();
-                this.headerBlock.PrintToolbox();
-                this.tradeSystemsBlock.PrintToolbox();
-                this.horizontalAxisBlock.PrintToolbox();
-                this.verticalAxisBlock.PrintToolbox();
+                this.mainBlock.InitDrawingTools();
+                this.headerBlock.InitDrawingTools();
+                this.tradeSystemsBlock.InitDrawingTools();
+                this.horizontalAxisBlock.InitDrawingTools();
+                this.verticalAxisBlock.InitDrawingTools();
 
                 foreach (var point in this.renderBlocks) 
-                    point.PrintToolbox();
+                    point.InitDrawingTools();
             }
         }
         public System.Windows.Size GridStep

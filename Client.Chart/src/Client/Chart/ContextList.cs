@@ -373,7 +373,7 @@ namespace Client.Chart
 
         protected override void DisableClient(IChartDrawingSurface versionList)
         {
-            versionList.PrintToolbox();
+            versionList.InitDrawingTools();
             base.DisableClient(versionList);
         }
 
@@ -412,7 +412,7 @@ namespace Client.Chart
 
         /// <summary>
         /// A given fill style replaces the default; without one the style is reset through
-        /// PrintToolbox.
+        /// InitDrawingTools.
         /// </summary>
         protected override void SearchDeployment(IChartDrawingSurface versionList, FillStyle previousOutput = null)
         {
@@ -422,7 +422,7 @@ namespace Client.Chart
                 return;
             }
 
-            versionList.PrintToolbox();
+            versionList.InitDrawingTools();
         }
     }
 }

@@ -90,7 +90,7 @@ namespace Client.Chart
 
          protected void FormatFunction( IChartDrawingSurface view)
         {
-            view.PrintToolbox();
+            view.InitDrawingTools();
 
 
             view.SetDrawingTools(Style.PriceLineStyle);

@@ -135,7 +135,7 @@ namespace Client.Chart
 						} // if
 
 						// Flush.
-						context.PrintToolbox();
+						context.InitDrawingTools();
 					} // if
 				}
 				else

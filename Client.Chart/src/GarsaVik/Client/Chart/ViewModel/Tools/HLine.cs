@@ -298,7 +298,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 RegistryScope.FreeDatabase(ref start, double.PositiveInfinity);
 
                 logDisposed.DrawTextAt(new PointSegment(start, new Point(-30d, -5d)), this.ChartTool.Text, true);
-                logDisposed.PrintToolbox();
+                logDisposed.InitDrawingTools();
             }
 
             logDisposed.SetDrawingTools(this.parentPropStore.Style, true);
