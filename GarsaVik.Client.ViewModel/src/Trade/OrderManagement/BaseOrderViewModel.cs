@@ -1435,7 +1435,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         }
 
         /// <summary>
-        /// Shows the no-connection window and returns false when the stream flag is set.
+        /// Shows the no-connection window and returns false when the terminal is not connected.
         /// </summary>
         protected bool IsConnectionExists()
         {

@@ -326,7 +326,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 
 		public static bool CanOpenOrder(IUserInterface userInterface, double currentPrice)
 		{
-			// A closed stream or a price of zero or below shows a message box, then returns false.
+			// No connection or a price of zero or below shows a message box, then returns false.
 			if (userInterface.IsNotConnected)
 			{
 				MessageBoxFactory.CreateNoConnectMessage().SortSolution();
