@@ -16,7 +16,6 @@ global using ProfileCreationInfo = Client.UIX.CreateProfileViewModel;
 global using InstrumentStorage = Model.Client.IInstrumentsProcessor;
 global using InstrumentsLoadedMessage = Model.Client.InstrumentsAddedEvent;
 global using ApplicationParameters = Model.Client.ISystemLog;
-global using ChartMenuViewModel = Client.Components.ChartMenuViewModel;
 // The command without an argument, under the name the view states use.
 global using DelegateCommand = Common.UI.DelegateCommand;
 // The window factory of the chart preview and the instrument a drag carries, under the names
