@@ -36,8 +36,8 @@ namespace Client.Components {
 
         #region Constructors
 
-        private void OnAppCopyLaunched(AppCopyStateChangedEvent deviceTableFunctionType) {
-            var pipeDTO = new PipeDTO(new AppCopyLaunchedDTO(deviceTableFunctionType.messagePosition, deviceTableFunctionType.optionsInstance, deviceTableFunctionType.urlToken));
+        private void OnAppCopyLaunched(AppCopyStateChangedEvent appCopyEvent) {
+            var pipeDTO = new PipeDTO(new AppCopyLaunchedDTO(appCopyEvent.messagePosition, appCopyEvent.optionsInstance, appCopyEvent.urlToken));
             SendToPipe(pipeDTO);
         }
 
