@@ -211,8 +211,8 @@ namespace Client.Components {
 
         #region Client Callback
 
-        private void OnConnectionStatusChanged(ConnectionStatusChanged outlineStreamFunctionType) {
-            var pipeDTO = new PipeDTO(outlineStreamFunctionType.variableCount);
+        private void OnConnectionStatusChanged(ConnectionStatusChanged statusEvent) {
+            var pipeDTO = new PipeDTO(statusEvent.variableCount);
             SendToPipe(pipeDTO);
         }
 
