@@ -223,8 +223,8 @@ namespace Client.Components {
             Messenger.ShowPane<AvailableColorsChangedEvent>(OnAvailableColorsChanged);
         }
 
-        private void OnQuotesNotification(QuotesNotificationEvent symbolCollectionFunctionType) {
-            var notificationDTO = symbolCollectionFunctionType.NotificationDTO as NotificationBaseDTO;
+        private void OnQuotesNotification(QuotesNotificationEvent notificationEvent) {
+            var notificationDTO = notificationEvent.NotificationDTO as NotificationBaseDTO;
             if (notificationDTO != null) {
                 var pipeDTO = new PipeDTO(notificationDTO);
                 SendToPipe(pipeDTO);
