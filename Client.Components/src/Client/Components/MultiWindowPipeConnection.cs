@@ -231,8 +231,8 @@ namespace Client.Components {
             }
         }
 
-        private void OnAvailableColorsChanged(AvailableColorsChangedEvent assistantListFunctionType) {
-            var pipeDTO = new PipeDTO(assistantListFunctionType.propStoreEnabled, assistantListFunctionType.fontID);
+        private void OnAvailableColorsChanged(AvailableColorsChangedEvent colorsEvent) {
+            var pipeDTO = new PipeDTO(colorsEvent.propStoreEnabled, colorsEvent.fontID);
             SendToPipe(pipeDTO);
         }
 
