@@ -80,9 +80,9 @@ namespace GarsaVik.Client.Components.Models
             {
                 if (_control != null)
                     return _control;
-                // The subclass supplies its view model through DeleteTextFile. Init runs before
+                // The subclass supplies its view model through CreateHistoryViewModel. Init runs before
                 // the view is built around it.
-                ViewModel = MefHost.FreeComponent<BaseHistoryOrdersVm>(DeleteTextFile);
+                ViewModel = MefHost.FreeComponent<BaseHistoryOrdersVm>(CreateHistoryViewModel);
                 ViewModel.Init();
                 // The control is cached, so the view model and view are built once per model
                 // instance.
@@ -116,7 +116,7 @@ namespace GarsaVik.Client.Components.Models
             }
         }
 
-        protected abstract BaseHistoryOrdersVm DeleteTextFile();
+        protected abstract BaseHistoryOrdersVm CreateHistoryViewModel();
 
         /// <summary>
         /// Reading PositionsTableSettings here creates the settings if they were never created. The

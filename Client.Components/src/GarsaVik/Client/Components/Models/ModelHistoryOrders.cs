@@ -75,7 +75,7 @@ namespace GarsaVik.Client.Components.Models
 		/// The new view model is also put into AnalyseContext.HistoryOrdersVm, so other code that
 		/// reads it there gets the instance shown in this panel.
 		/// </summary>
-		protected override BaseHistoryOrdersVm DeleteTextFile()
+		protected override BaseHistoryOrdersVm CreateHistoryViewModel()
         {
             var viewModel = new HistoryOrdersViewModel(ClientTradeProcessor,
                 new FactoryHistoryTradeVm(ClientTradeProcessor, InstrumentsVm),

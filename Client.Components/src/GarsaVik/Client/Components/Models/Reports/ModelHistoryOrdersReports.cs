@@ -38,7 +38,7 @@ namespace GarsaVik.Client.Components.Models.Reports
 		/// Replaces the base body rather than calling it. The view model is registered in
 		/// ReportsContext only, and AnalyseContext.HistoryOrdersVm is not touched here.
 		/// </summary>
-		protected override BaseHistoryOrdersVm DeleteTextFile()
+		protected override BaseHistoryOrdersVm CreateHistoryViewModel()
         {
             var viewModel = new HistoryOrdersReportsVm(ClientTradeProcessor,
                                                        new FactoryHistoryTradeVm(ClientTradeProcessor, InstrumentsVm),
