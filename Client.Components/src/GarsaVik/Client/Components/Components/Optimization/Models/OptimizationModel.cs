@@ -52,9 +52,9 @@ namespace GarsaVik.Client.Components.Components.Optimization.Models
                     return _control;
                 }
 
-                // EditMenu is passed as a factory for MefHost to call, and it reads two imported
+                // CreateOptimizationViewModel is passed as a factory for MefHost to call, and it reads two imported
                 // properties. Both imports must be satisfied before Control is first read.
-                ViewModel = MefHost.FreeComponent(EditMenu);
+                ViewModel = MefHost.FreeComponent(CreateOptimizationViewModel);
                 return _control = new OptimizationView(ViewModel);
             }
         }
@@ -64,7 +64,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Models
             base.OnDisposing();
         }
 
-        private OptimizationViewModel EditMenu()
+        private OptimizationViewModel CreateOptimizationViewModel()
         {
             return new OptimizationViewModel(ClientTradeProcessor, DomainEventManager);
         }
