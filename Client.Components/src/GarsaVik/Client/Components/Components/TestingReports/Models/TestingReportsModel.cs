@@ -115,7 +115,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
         }
 
         // Building the view model also places it on the shared reports context before Init runs.
-        var viewModel = MefHost.Component(EditMenu);
+        var viewModel = MefHost.Component(CreateTestingReportsVm);
         TestingReportsContext.ReportsVm = viewModel;
         ViewModel = viewModel;
         ViewModel.Init();
@@ -175,7 +175,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
       base.OnDisposing();
     }
 
-    private TestingReportsVm EditMenu()
+    private TestingReportsVm CreateTestingReportsVm()
     {
       return new TestingReportsVm(
         ClientTradeProcessor,
