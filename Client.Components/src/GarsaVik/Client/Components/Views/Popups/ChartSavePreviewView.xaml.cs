@@ -144,7 +144,7 @@ namespace GarsaVik.Client.Components.Views.Popups
             Canvas.SetTop(DragableRect, value.Y);
             // The Container background brush draws its light fill only inside this viewport, so
             // the viewport must follow the frame to highlight the selected area.
-            messagePosition.Viewport = new Rect(value, _sliderContainerSize);
+            SelectionBrush.Viewport = new Rect(value, _sliderContainerSize);
         }
 
         /// <summary>
