@@ -175,7 +175,7 @@ namespace Client.Loader
 
                 root[26] = new ModelProgrammingExplorerFactory();
 
-                root[27] = new ComponentDictionary();
+                root[27] = new MarketAnalysisLogsModelFactory();
 
                 root[28] = new ProgrammingContext(settings, userManager);
 

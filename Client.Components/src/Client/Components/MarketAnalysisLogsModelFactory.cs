@@ -9,13 +9,13 @@ namespace Client.Components
     /// Класс окна Programming.
     /// </summary>
     [Export(typeof(IViewFactory))]
-    public sealed class ComponentDictionary : LogsModelFactory
+    public sealed class MarketAnalysisLogsModelFactory : LogsModelFactory
     {
         #region Constructor
         /// <summary>
         /// Конструктор.
         /// </summary>
-        public ComponentDictionary()
+        public MarketAnalysisLogsModelFactory()
         {
 
         }
