@@ -25,7 +25,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         /// <summary>
         /// Заголовок представления.
         /// </summary>
-        public const string cancelInitialized = "TradeSystem Management";
+        public const string ViewTitle = "TradeSystem Management";
 
         /// <summary>
         /// Признак первого запуска представления, когда сохраненного состояния еще нет.
