@@ -6,7 +6,7 @@ using Model;
 namespace Client.Components
 {
     /// <summary>
-    /// Класс окна Programming.
+    /// Фабрика панели логов анализа рынка.
     /// </summary>
     [Export(typeof(IViewFactory))]
     public sealed class MarketAnalysisLogsModelFactory : LogsModelFactory
