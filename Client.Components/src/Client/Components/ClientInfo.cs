@@ -5,11 +5,11 @@ namespace Client.Components
   using GarsaVik.Client.ViewModel.Workspace;
 
   /// <summary>
-  /// Exported as AssemblyProvider. TestingReportsModel imports it and stores its reports view model
+  /// Exported as ITestingReportsContext. TestingReportsModel imports it and stores its reports view model
   /// on it.
   /// </summary>
-  [Export(typeof(AssemblyProvider))]
-  public sealed class ClientInfo : ReportsContext, AssemblyProvider
+  [Export(typeof(ITestingReportsContext))]
+  public sealed class ClientInfo : ReportsContext, ITestingReportsContext
   {
   }
 }

@@ -68,7 +68,7 @@ namespace GarsaVik.Client.Components.Components.TestingReports.Models
     private IClientLoginService LoginService { get; set; }
 
     [Import]
-    private AssemblyProvider TestingReportsContext { get; set; }
+    private ITestingReportsContext TestingReportsContext { get; set; }
 
     [Import]
     private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }

@@ -6,7 +6,7 @@ namespace Client.Components
     /// The reports context of the testing reports workspace, a contract apart from the reports
     /// workspace's own IReportsContext.
     /// </summary>
-    public interface AssemblyProvider : IReportsContext
+    public interface ITestingReportsContext : IReportsContext
     {
     }
 }
