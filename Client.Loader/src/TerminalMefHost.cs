@@ -108,7 +108,7 @@ namespace Client.Loader
             var contextMenuCommands = new ContextMenuCommands();
             var testingReportsToolBarVm = new TestingReportsToolBarVm(eventManager, settings, instrumentsProcessor, historyPositionProcessor, clientTradeProcessor, testingContext);
             var reportsContext = new ReportsContext();
-            var clientInfo = new ClientInfo();
+            var clientInfo = new TesterReportsContext();
             ((ReportsContext)clientInfo).IsTester = true;
             var analyseContext = new AnalyseContext();
 

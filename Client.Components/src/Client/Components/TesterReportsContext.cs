@@ -9,7 +9,7 @@ namespace Client.Components
   /// on it.
   /// </summary>
   [Export(typeof(ITestingReportsContext))]
-  public sealed class ClientInfo : ReportsContext, ITestingReportsContext
+  public sealed class TesterReportsContext : ReportsContext, ITestingReportsContext
   {
   }
 }
