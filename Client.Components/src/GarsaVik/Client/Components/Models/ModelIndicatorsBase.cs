@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Components.Models
     /// the chart manager to subclasses.
     /// </summary>
     [DataContract]
-    abstract class ModelIndicatorsBase : ViewStateBase<IndicatorsViewModel>, global::Client.Contracts.ContextProvider
+    abstract class ModelIndicatorsBase : ViewStateBase<IndicatorsViewModel>, global::Client.Contracts.IDockPositionAware
     {
         #region Fields
 

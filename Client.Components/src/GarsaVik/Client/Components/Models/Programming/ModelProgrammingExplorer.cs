@@ -28,7 +28,7 @@ namespace GarsaVik.Client.Components.Models.Programming
     /// the top-level folders, and restores both when the view is rebuilt.
     /// </summary>
     [DataContract]
-	public class ModelProgrammingExplorer : ViewStateBase<ProgrammingExplorerViewModel>, ContextProvider
+	public class ModelProgrammingExplorer : ViewStateBase<ProgrammingExplorerViewModel>, IDockPositionAware
     {
         #region Contsants
 
@@ -218,7 +218,7 @@ namespace GarsaVik.Client.Components.Models.Programming
         }
         #endregion
 
-        #region ContextProvider Members
+        #region IDockPositionAware Members
 
         /// <summary>
         /// Assigning the current value is a no-op. Only actual changes are forwarded to the view

@@ -332,7 +332,7 @@ namespace GarsaVik.Client.UIX.States.Models
                 Content = viewState.Control
             };
 
-            var contextProvider = viewState.ChildViews.FirstOrDefault() as ContextProvider;
+            var contextProvider = viewState.ChildViews.FirstOrDefault() as IDockPositionAware;
             if (contextProvider != null)
             {
                 contextProvider.DockPosition = ViewDockPosition;

@@ -16,7 +16,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Explorer
     /// the selected one is saved with the workspace.
     /// </summary>
     [DataContract]
-    public class OptimizationExplorerModel : ViewStateBase<OptimizationExplorerViewModel>, ContextProvider
+    public class OptimizationExplorerModel : ViewStateBase<OptimizationExplorerViewModel>, IDockPositionAware
     {
         private FrameworkElement _control;
         private ViewDockPosition _dockPosition;

@@ -15,7 +15,7 @@ namespace GarsaVik.Client.Components.Components.Optimization.Models
     /// created only when Control is first read.
     /// </summary>
     [DataContract]
-    public class OptimizationParametersModel : ViewStateBase<OptimizationParametersViewModel>, ContextProvider
+    public class OptimizationParametersModel : ViewStateBase<OptimizationParametersViewModel>, IDockPositionAware
     {
         private FrameworkElement _control;
 

@@ -18,7 +18,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Explorer
     /// top-level item are saved.
     /// </summary>
     [DataContract]
-    public class ManagementExplorerModel : ViewStateBase<ManagementExplorerViewModel>, global::Client.Contracts.ContextProvider
+    public class ManagementExplorerModel : ViewStateBase<ManagementExplorerViewModel>, global::Client.Contracts.IDockPositionAware
     {
         #region Constants
         

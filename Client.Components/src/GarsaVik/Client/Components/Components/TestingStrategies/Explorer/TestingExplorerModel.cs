@@ -26,7 +26,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Explorer
     /// of the top-level tree items are data members, so they persist across save and restore.
     /// </summary>
     [DataContract]
-    public class TestingExplorerModel : ViewStateBase<TestingExplorerViewModel>, ContextProvider
+    public class TestingExplorerModel : ViewStateBase<TestingExplorerViewModel>, IDockPositionAware
     {
         #region Constants
         private const int RootItemsCount = 4;

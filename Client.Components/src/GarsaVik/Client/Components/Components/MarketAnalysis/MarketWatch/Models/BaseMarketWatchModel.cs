@@ -20,7 +20,7 @@ namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.Model
     /// </summary>
     /// <typeparam name="TViewModel">View model type that uses this model.</typeparam>
     [DataContract]
-    internal abstract class BaseMarketWatchModel<TViewModel> : ViewStateBase<TViewModel>, INotifyPropertyChanged, ContextProvider
+    internal abstract class BaseMarketWatchModel<TViewModel> : ViewStateBase<TViewModel>, INotifyPropertyChanged, IDockPositionAware
         where TViewModel : BaseMarketWatchViewModel
     {
 

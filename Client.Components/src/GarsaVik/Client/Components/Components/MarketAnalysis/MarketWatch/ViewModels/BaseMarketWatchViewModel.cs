@@ -13,7 +13,7 @@ using GarsaVik.Client.ViewModel.Market;
 
 namespace GarsaVik.Client.Components.Components.MarketAnalysis.MarketWatch.ViewModels
 {
-    internal abstract class BaseMarketWatchViewModel : ExViewModelBase, ContextProvider
+    internal abstract class BaseMarketWatchViewModel : ExViewModelBase, IDockPositionAware
     {
         #region Private fields.
 

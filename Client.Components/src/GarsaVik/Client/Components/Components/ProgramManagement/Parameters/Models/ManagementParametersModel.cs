@@ -14,7 +14,7 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Parameters.Mod
     /// lazily, on first access to Control.
     /// </summary>
     [DataContract]
-    public class ManagementParametersModel : ViewStateBase<ManagementParametersViewModel>, ContextProvider
+    public class ManagementParametersModel : ViewStateBase<ManagementParametersViewModel>, IDockPositionAware
     {
         #region Fields
 

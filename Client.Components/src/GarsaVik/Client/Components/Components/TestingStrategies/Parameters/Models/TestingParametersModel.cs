@@ -12,7 +12,7 @@ namespace GarsaVik.Client.Components.Components.TestingStrategies.Parameters.Mod
     /// No field here is a data member, so the cached control and view model are not saved.
     /// </summary>
     [DataContract]
-    public class TestingParametersModel : ViewStateBase<TestingParametersViewModel>, ContextProvider
+    public class TestingParametersModel : ViewStateBase<TestingParametersViewModel>, IDockPositionAware
     {
         private System.Windows.FrameworkElement _control;
 

@@ -5,7 +5,7 @@ namespace Client.Contracts
     /// <summary>
     /// A pane or view model that is told where it is docked.
     /// </summary>
-    public interface ContextProvider
+    public interface IDockPositionAware
     {
         ViewDockPosition DockPosition { get; set; }
     }
