@@ -169,7 +169,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             var closeDialog = TradeDialogFactory.ShowResource();
             if (closeDialog.OpenQueue() == true)
             {
-                var uncheckPage = closeDialog.UncheckPage;
+                var closeWinning = closeDialog.UncheckPage;
                 var batchBuildSelection = closeDialog.BatchBuildSelection;
                 var deleteOptions = closeDialog.DeleteOptions;
 
@@ -183,7 +183,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 {
                     // && binds tighter than ||, so the pending test applies only when
                     // deleteOptions is set.
-                    if (deleteOptions && position.ExecutionRule.IsPending() || (uncheckPage && position.Profit >= 0) || (batchBuildSelection && position.Profit < 0))
+                    if (deleteOptions && position.ExecutionRule.IsPending() || (closeWinning && position.Profit >= 0) || (batchBuildSelection && position.Profit < 0))
                     {
                         ClosePosition(position, false);
                         batchBuildValue++;
