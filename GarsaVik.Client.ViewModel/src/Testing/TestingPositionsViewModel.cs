@@ -170,7 +170,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             if (closeDialog.OpenQueue() == true)
             {
                 var closeWinning = closeDialog.UncheckPage;
-                var batchBuildSelection = closeDialog.BatchBuildSelection;
+                var closeLosing = closeDialog.BatchBuildSelection;
                 var deleteOptions = closeDialog.DeleteOptions;
 
                 // Copied to a list because closing positions changes ActivePositions during the
@@ -183,7 +183,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 {
                     // && binds tighter than ||, so the pending test applies only when
                     // deleteOptions is set.
-                    if (deleteOptions && position.ExecutionRule.IsPending() || (closeWinning && position.Profit >= 0) || (batchBuildSelection && position.Profit < 0))
+                    if (deleteOptions && position.ExecutionRule.IsPending() || (closeWinning && position.Profit >= 0) || (closeLosing && position.Profit < 0))
                     {
                         ClosePosition(position, false);
                         batchBuildValue++;
