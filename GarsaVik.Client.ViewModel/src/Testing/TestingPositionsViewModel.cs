@@ -171,7 +171,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             {
                 var closeWinning = closeDialog.UncheckPage;
                 var closeLosing = closeDialog.BatchBuildSelection;
-                var deleteOptions = closeDialog.DeleteOptions;
+                var closePending = closeDialog.DeleteOptions;
 
                 // Copied to a list because closing positions changes ActivePositions during the
                 // loop.
@@ -182,8 +182,8 @@ namespace GarsaVik.Client.ViewModel.Testing
                 foreach (var position in positions)
                 {
                     // && binds tighter than ||, so the pending test applies only when
-                    // deleteOptions is set.
-                    if (deleteOptions && position.ExecutionRule.IsPending() || (closeWinning && position.Profit >= 0) || (closeLosing && position.Profit < 0))
+                    // closePending is set.
+                    if (closePending && position.ExecutionRule.IsPending() || (closeWinning && position.Profit >= 0) || (closeLosing && position.Profit < 0))
                     {
                         ClosePosition(position, false);
                         batchBuildValue++;
