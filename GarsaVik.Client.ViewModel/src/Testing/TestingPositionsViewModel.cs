@@ -178,7 +178,7 @@ namespace GarsaVik.Client.ViewModel.Testing
                 var positions =
                     _testingContext.SelectedEnvironmentVm.TradeVm.ActivePositions.ToList();
 
-                var batchBuildValue = 0;
+                var closedCount = 0;
                 foreach (var position in positions)
                 {
                     // && binds tighter than ||, so the pending test applies only when
@@ -186,15 +186,15 @@ namespace GarsaVik.Client.ViewModel.Testing
                     if (closePending && position.ExecutionRule.IsPending() || (closeWinning && position.Profit >= 0) || (closeLosing && position.Profit < 0))
                     {
                         ClosePosition(position, false);
-                        batchBuildValue++;
+                        closedCount++;
                     }
                 }
                 var resultDialog = TradeDialogFactory.SortProcess();
                 resultDialog.CheckStream = 1;
-                resultDialog.InsertEditor = batchBuildValue;
+                resultDialog.InsertEditor = closedCount;
                 resultDialog.ReduceBuilder = null;
-                resultDialog.CopyControl = batchBuildValue;
-                resultDialog.SaveStore = batchBuildValue;
+                resultDialog.CopyControl = closedCount;
+                resultDialog.SaveStore = closedCount;
                 resultDialog.OpenQueue();
             }
             if (!IsNotRunning)
