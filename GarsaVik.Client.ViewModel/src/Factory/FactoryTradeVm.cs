@@ -29,9 +29,9 @@ namespace GarsaVik.Client.ViewModel.Factory
             // Lot scale and the line setting are taken from the current account type when the view
             // model is built, and later changes to the account do not affect it.
             var lotScale = _clientTradeProcessor.Current.TradeAccountType.LotScale;
-            var disableLine = _clientTradeProcessor.Current.TradeAccountType.DisableLine;
+            var lotFormat = _clientTradeProcessor.Current.TradeAccountType.DisableLine;
 
-            var activePos = new ActivePositionViewModel(instrumentId, position, lotScale, disableLine, DomainEventManager, updateAcion, _instrumentsVm);
+            var activePos = new ActivePositionViewModel(instrumentId, position, lotScale, lotFormat, DomainEventManager, updateAcion, _instrumentsVm);
 
             var trailingStop = _clientTradeProcessor.Current.GetTrailingStop(position.Id);
             // -1 means the position has no trailing stop, so the view model keeps its default.
