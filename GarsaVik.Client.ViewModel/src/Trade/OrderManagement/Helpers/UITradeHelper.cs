@@ -203,7 +203,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 				case OrderOperation.Open:
 						// The result uses the last deal; ExecutionLots and ExecutionPrice must
 						// have values or .Value throws.
-						var drive1 = position.GetLastDeal();
+						var openDeal = position.GetLastDeal();
 						returnResult =
 							string.Format(
 								ResourcesOrderManagement.BaseOperationView_BrokerInfo_ExecutedSuccessfully,
@@ -212,11 +212,11 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 								//csharp {1} - Order operation - Buy/Sell
 								position.ExecutionRule,
 								//csharp {2} - lots value
-								drive1.ExecutionLots.Value.ToString(lotFormat),
+								openDeal.ExecutionLots.Value.ToString(lotFormat),
 								instrument.Name,
 								ResourcesOrderManagement.
 									UITradeHelper_ResultMessageOfSuccessOrderOperation_Label_At,
-								drive1.ExecutionPrice.Value.ToString(instrument.PriceFormat));
+								openDeal.ExecutionPrice.Value.ToString(instrument.PriceFormat));
 					break;
 				case OrderOperation.PendingOpen:
 						var drive2 = position.GetLastDeal();
