@@ -219,17 +219,17 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 								openDeal.ExecutionPrice.Value.ToString(instrument.PriceFormat));
 					break;
 				case OrderOperation.PendingOpen:
-						var drive2 = position.GetLastDeal();
+						var pendingDeal = position.GetLastDeal();
 						returnResult = String.Format("{0} {1} {2} {3} {4} {5} {6}",
 							//csharp {0} - Order id - clean
 							position.Number,
 							//csharp {1} - Order operation - Buy Stop/Limit || Sell Stop/Limit
 							position.ExecutionRule,
 							//csharp {2} - lots value
-							drive2.AskedLots.ToString(lotFormat),
+							pendingDeal.AskedLots.ToString(lotFormat),
 							instrument.Name,
 							ResourcesOrderManagement.UITradeHelper_ResultMessageOfSuccessOrderOperation_Label_To,
-							drive2.AskedPrice.ToString(instrument.PriceFormat),
+							pendingDeal.AskedPrice.ToString(instrument.PriceFormat),
 							ResourcesOrderManagement.BaseOperationView_BrokerInfo_SetPendingOrder);
 					break;
 				case OrderOperation.Modify:
