@@ -234,14 +234,14 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 					break;
 				case OrderOperation.Modify:
 				case OrderOperation.PendingModify:
-						var drive3 = position.GetLastDeal();
+						var modifyDeal = position.GetLastDeal();
 						returnResult = String.Format("{0} {1} {2} {3} {4}",
 							//csharp {0} - Order id - clean
 							position.Number,
 							//csharp {1} - Order operation - Buy/Sell
 							position.ExecutionRule,
 							//csharp {2} - lots value
-							drive3.AskedLots.ToString(lotFormat),
+							modifyDeal.AskedLots.ToString(lotFormat),
 							instrument.Name,
 							ResourcesOrderManagement.BaseOperationView_BrokerInfo_Modify);
 					break;
