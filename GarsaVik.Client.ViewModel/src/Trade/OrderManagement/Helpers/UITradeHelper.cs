@@ -248,7 +248,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 				case OrderOperation.Closed:
 						// Takes the most recent deal by execution date; throws when the order has
 						// no deals.
-						var drive4 = position.GetDeals().OrderByDescending(o=>o.DateExecuted).ElementAt(0);
+						var closeDeal = position.GetDeals().OrderByDescending(o=>o.DateExecuted).ElementAt(0);
 						returnResult =
 							String.Format("{0} {1} {2} {3} {4} {5} {6}",
 							//csharp {0} - Order id - clean
@@ -256,12 +256,12 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 							//csharp {1} - Order operation - Buy/Sell
 							position.ExecutionRule,
 							//csharp {2} - lots value
-							Math.Abs(drive4.ExecutionLots.Value).ToString(lotFormat),
+							Math.Abs(closeDeal.ExecutionLots.Value).ToString(lotFormat),
 							instrument.Name,
 							ResourcesOrderManagement.BaseOperationView_BrokerInfo_Closed,
 							ResourcesOrderManagement.
 							  UITradeHelper_ResultMessageOfSuccessOrderOperation_Label_At,
-							drive4.ExecutionPrice.Value.ToString(instrument.PriceFormat));
+							closeDeal.ExecutionPrice.Value.ToString(instrument.PriceFormat));
 					break;
 				case OrderOperation.PendingClosed:
 					// Only this message puts "#" before the order number.
