@@ -525,11 +525,11 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
         {
             if (Position != null)
             {
-                var rightDrive = Position.GetStateOrder();
-                if (Position.ExecutionRule != rightDrive.ExecutionRule)
+                var stateOrder = Position.GetStateOrder();
+                if (Position.ExecutionRule != stateOrder.ExecutionRule)
                 {
-                    var driveExecutionRule = rightDrive.ExecutionRule.IsPending()
-                                                  ? rightDrive.ExecutionRule.ToString()
+                    var driveExecutionRule = stateOrder.ExecutionRule.IsPending()
+                                                  ? stateOrder.ExecutionRule.ToString()
                                                   : null;
                     return string.Format(
                                          "{0}{1}",
