@@ -528,14 +528,14 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
                 var stateOrder = Position.GetStateOrder();
                 if (Position.ExecutionRule != stateOrder.ExecutionRule)
                 {
-                    var driveExecutionRule = stateOrder.ExecutionRule.IsPending()
+                    var pendingRuleText = stateOrder.ExecutionRule.IsPending()
                                                   ? stateOrder.ExecutionRule.ToString()
                                                   : null;
                     return string.Format(
                                          "{0}{1}",
-                                         (string.IsNullOrEmpty(driveExecutionRule))
+                                         (string.IsNullOrEmpty(pendingRuleText))
                                              ? null
-                                             : string.Format("[{0}] ", driveExecutionRule),
+                                             : string.Format("[{0}] ", pendingRuleText),
                                          AddStrategyName(Comment));
                 }
             }
