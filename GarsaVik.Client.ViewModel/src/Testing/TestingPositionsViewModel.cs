@@ -141,8 +141,8 @@ namespace GarsaVik.Client.ViewModel.Testing
             {
                 if (showConfirmation)
                 {
-                    var account = _testingContext.SelectedEnvironmentVm.ProgramEnvironment.TradeProcessor.Current.TradeAccountType.DisableLine;
-                    var resultMessage = UITradeHelper.GetResultMessageOfSuccessOrderOperation(task.Result, position.InstrumentVm.Model, account, orderOperation);
+                    var lotFormat = _testingContext.SelectedEnvironmentVm.ProgramEnvironment.TradeProcessor.Current.TradeAccountType.DisableLine;
+                    var resultMessage = UITradeHelper.GetResultMessageOfSuccessOrderOperation(task.Result, position.InstrumentVm.Model, lotFormat, orderOperation);
                     // Pause and resume happen only when the status is not Working, so a running
                     // tester is not paused here.
                     bool testerRunning = _testingContext.SelectedEnvironmentVm.ProgramEnvironment.ExecutionController.Status == ExecutionStatus.Working;
