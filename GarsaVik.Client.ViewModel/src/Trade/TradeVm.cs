@@ -281,8 +281,8 @@ namespace GarsaVik.Client.ViewModel.Trade
                 {
                     Logger.Info("IpammTimerElapsed. Ipamm messagebox will be displayed.");
                     UnsubscribeIpammTimer();
-                    var paneManager = SolutionOptionsClientScope.SortProcess();
-                    paneManager.OpenQueue();
+                    var marketClosedMessage = SolutionOptionsClientScope.SortProcess();
+                    marketClosedMessage.OpenQueue();
                     SetIpammTimer();
                     System.Windows.Application.Current.MainWindow.Focus();
                 });
