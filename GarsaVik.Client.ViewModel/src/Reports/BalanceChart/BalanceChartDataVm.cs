@@ -391,20 +391,20 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
                 positions = closedPositionsForEquity;
             }
 
-            IExitSimulation strategyCurrencyCount;
+            IExitSimulation exitSimulation;
             ISpreadCalculator localeResolver = null;
             if (clientTradeProcessor.Current.Category == AccountCategory.AccountManagement)
             {
-                strategyCurrencyCount = new SpreadSimulation(id => instrumentsProcessor.TestPartition[id].PricePower);
+                exitSimulation = new SpreadSimulation(id => instrumentsProcessor.TestPartition[id].PricePower);
             }
             else
             {
-                strategyCurrencyCount = new CurrencyExitResultCalculator(clientTradeProcessor.Current, instrumentsProcessor);
+                exitSimulation = new CurrencyExitResultCalculator(clientTradeProcessor.Current, instrumentsProcessor);
                 localeResolver = new CurrentSpreadCalculator(clientTradeProcessor.Current, instrumentsProcessor);
             }
 
             var mathProcessor = new TradeExitAnalysis(positions, activePositionsFrozen,
-                new TickBarQuoteProvider(period, instrumentsProcessor), strategyCurrencyCount, localeResolver);
+                new TickBarQuoteProvider(period, instrumentsProcessor), exitSimulation, localeResolver);
             var arrayData = new Dictionary<BitmapConverterFunctionType, decimal>(positions.Count);
 
 
