@@ -392,7 +392,7 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             }
 
             IExitSimulation exitSimulation;
-            ISpreadCalculator localeResolver = null;
+            ISpreadCalculator spreadCalculator = null;
             if (clientTradeProcessor.Current.Category == AccountCategory.AccountManagement)
             {
                 exitSimulation = new SpreadSimulation(id => instrumentsProcessor.TestPartition[id].PricePower);
@@ -400,11 +400,11 @@ namespace GarsaVik.Client.ViewModel.Reports.BalanceChart
             else
             {
                 exitSimulation = new CurrencyExitResultCalculator(clientTradeProcessor.Current, instrumentsProcessor);
-                localeResolver = new CurrentSpreadCalculator(clientTradeProcessor.Current, instrumentsProcessor);
+                spreadCalculator = new CurrentSpreadCalculator(clientTradeProcessor.Current, instrumentsProcessor);
             }
 
             var mathProcessor = new TradeExitAnalysis(positions, activePositionsFrozen,
-                new TickBarQuoteProvider(period, instrumentsProcessor), exitSimulation, localeResolver);
+                new TickBarQuoteProvider(period, instrumentsProcessor), exitSimulation, spreadCalculator);
             var arrayData = new Dictionary<BitmapConverterFunctionType, decimal>(positions.Count);
 
 
