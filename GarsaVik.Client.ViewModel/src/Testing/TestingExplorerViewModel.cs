@@ -48,7 +48,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// Инициализирует экземпляр класса <see cref="TestingExplorerViewModel"/>.
         /// </summary>
-        public TestingExplorerViewModel(IDomainEventManager domainEventManager, String selectedItemheader, IDatabaseCollection systemLog, IDeviceAttribute instrumentsProcessor)
+        public TestingExplorerViewModel(IDomainEventManager domainEventManager, String selectedItemheader, ISystemLog systemLog, IDeviceAttribute instrumentsProcessor)
             : base(domainEventManager, selectedItemheader)
         {
             _systemLog = systemLog;
@@ -701,7 +701,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         }
         #endregion
 
-        private readonly IDatabaseCollection _systemLog;
+        private readonly ISystemLog _systemLog;
         private readonly IDeviceAttribute _instrumentsProcessor;
         private ViewDockPosition _dockPosition;
 
