@@ -48,7 +48,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         /// <summary>
         /// Инициализирует экземпляр класса <see cref="TestingExplorerViewModel"/>.
         /// </summary>
-        public TestingExplorerViewModel(IDomainEventManager domainEventManager, String selectedItemheader, ISystemLog systemLog, IDeviceAttribute instrumentsProcessor)
+        public TestingExplorerViewModel(IDomainEventManager domainEventManager, String selectedItemheader, ISystemLog systemLog, IInstrumentsProcessor instrumentsProcessor)
             : base(domainEventManager, selectedItemheader)
         {
             _systemLog = systemLog;
@@ -702,7 +702,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         #endregion
 
         private readonly ISystemLog _systemLog;
-        private readonly IDeviceAttribute _instrumentsProcessor;
+        private readonly IInstrumentsProcessor _instrumentsProcessor;
         private ViewDockPosition _dockPosition;
 
         public ViewDockPosition DockPosition
