@@ -54,7 +54,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             _systemLog = systemLog;
             _instrumentsProcessor = instrumentsProcessor;
 
-            DomainEventManager.ShowPane<OutlineStream>(OnConnectionStatusChanged);
+            DomainEventManager.ShowPane<ConnectionStatusChanged>(OnConnectionStatusChanged);
             DomainEventManager.ShowPane<global::Model.Client.InstrumentsAddedEvent>(OnInstrumentsAdded);
         }
 
@@ -647,7 +647,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             }
         }
         
-        private void OnConnectionStatusChanged(OutlineStream e)
+        private void OnConnectionStatusChanged(ConnectionStatusChanged e)
         {
             // Losing the connection always disables the explorer; on reconnect it is re-enabled
             // only when testing state allows.
@@ -679,7 +679,7 @@ namespace GarsaVik.Client.ViewModel.Testing
         {
             // OnInstrumentsAdded is not unsubscribed here; it removes itself when it first runs.
             _testingContext.PropertyChanged -= TestingContextOnPropertyChanged;
-            DomainEventManager.ResolveAddin<OutlineStream>(OnConnectionStatusChanged);
+            DomainEventManager.ResolveAddin<ConnectionStatusChanged>(OnConnectionStatusChanged);
             base.OnDispose();
         }
 
