@@ -420,9 +420,9 @@ namespace GarsaVik.Client.ViewModel.Testing
 
                 if (item.Type == ProgramType.Indicator)
                 {
-                    // The cast assumes indicator items are ExIndicatorProcessVm and all others are
+                    // The cast assumes indicator items are IndicatorBinary and all others are
                     // TradeSystemVm; another type would give null and fail on the next line.
-                    var binaryIndicatorVm = item as ExIndicatorProcessVm;
+                    var binaryIndicatorVm = item as IndicatorBinary;
                     TestingContext.ProgramsVmManager.Model.UpdateIndicatorInfo(binaryIndicatorVm.IndicatorInfo, InfoUpdateType.Metadata);
                     programInfoVm = TestingContext.ProgramsVmManager.GetIndicator(binaryIndicatorVm.Id);
                 }
