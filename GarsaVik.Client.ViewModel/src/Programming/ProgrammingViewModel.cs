@@ -44,13 +44,13 @@ namespace GarsaVik.Client.ViewModel.Programming
 
         private readonly Action<Guid> _removeFileAction;
 
-        private readonly ClientLogBuilder _systemLog;
+        private readonly ISystemLog _systemLog;
         #endregion
 
         /// <summary>
         /// Инициализирует новый экземпляр класса ProgrammingViewModel.
         /// </summary>
-        public ProgrammingViewModel(IEnumerable<Guid> filesToOpen, Action<Guid> addFileAction, Action<Guid> removeFileAction, ClientLogBuilder systemLog)
+        public ProgrammingViewModel(IEnumerable<Guid> filesToOpen, Action<Guid> addFileAction, Action<Guid> removeFileAction, ISystemLog systemLog)
         {
             _filesToOpen = filesToOpen;
             _addFileAction = addFileAction;
