@@ -20,7 +20,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 {
 	public sealed class TesterTradeVm : TradeViewModelBase
 	{
-		public TesterTradeVm(IQueue model, IEventManager domainEventManager, IFactoryTradeVm factory) : base(model, domainEventManager, factory)
+		public TesterTradeVm(AccountBase model, IEventManager domainEventManager, IFactoryTradeVm factory) : base(model, domainEventManager, factory)
 		{
             // Must be set before UpdateTotalString so the caption and number format match the
             // account category.

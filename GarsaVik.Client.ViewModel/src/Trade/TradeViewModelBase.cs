@@ -28,7 +28,7 @@ using GarsaVik.Client.ViewModel.Testing;
 
 namespace GarsaVik.Client.ViewModel.Trade
 {
-	public abstract class TradeViewModelBase : ViewModelBase<IQueue>
+	public abstract class TradeViewModelBase : ViewModelBase<AccountBase>
 	{
 		private readonly IFactoryTradeVm _factoryTradeVm;
 
@@ -36,7 +36,7 @@ namespace GarsaVik.Client.ViewModel.Trade
 			new ObservableCollection<ActivePositionViewModel>();
 		
 		
-		protected TradeViewModelBase(IQueue model, IEventManager domainEventManager, IFactoryTradeVm factoryTradeVm) : base(model, domainEventManager)
+		protected TradeViewModelBase(AccountBase model, IEventManager domainEventManager, IFactoryTradeVm factoryTradeVm) : base(model, domainEventManager)
 		{
 			_factoryTradeVm = factoryTradeVm;
 
