@@ -51,7 +51,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement
 
         public CloseOrderViewModel(
                                    ActivePositionViewModel position,
-                                   ClientType userManager,
+                                   IUserProcessingContext userManager,
                                    InstrumentVm instrumentVm,
                                    ReadOnlyObservableCollection<InstrumentVm> instruments,
                                    ClientTradeProcessor clientTradeProcessor,
