@@ -77,7 +77,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         }
 
         [Import]
-        private MethodScopeFunctionType ProgramManagementRepository { get; set; }
+        private IBinariesRepository ProgramManagementRepository { get; set; }
 
         public override bool IsDeleteButtonVisible
         {

@@ -108,7 +108,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement
         private Model.Client.Chart.IBarSeriesFactory BarSeriesFactory { get; set; }
 
         [Import]
-        private MethodScopeFunctionType ProgramManagementRepository { get; set; }
+        private IBinariesRepository ProgramManagementRepository { get; set; }
 
         [Import]
         private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }

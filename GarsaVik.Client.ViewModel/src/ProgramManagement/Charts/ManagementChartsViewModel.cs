@@ -97,7 +97,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Charts
 
 
         [Import]
-        MethodScopeFunctionType ProgramManagementRepository
+        IBinariesRepository ProgramManagementRepository
         {
             get;
             set;

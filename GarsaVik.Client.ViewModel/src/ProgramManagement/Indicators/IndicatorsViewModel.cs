@@ -51,7 +51,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
         private GridLayout _gridLayout;
         private readonly IUserSettingsProvider _userSettingsProvider;
         private IProgramManagementContext _programManagementContext;
-        private readonly MethodScopeFunctionType _programManagementRepository;
+        private readonly IBinariesRepository _programManagementRepository;
 
         public IndicatorsViewModel(
             IChartManager chartManager,
@@ -61,7 +61,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Indicators
             ISystemLog systemLog,
             IUserSettingsProvider userSettingsProvider,
             IProgramManagementContext programManagementContext,
-            MethodScopeFunctionType programManagementRepository)
+            IBinariesRepository programManagementRepository)
             : base(domainEventManager)
         {
             _chartManager = chartManager;

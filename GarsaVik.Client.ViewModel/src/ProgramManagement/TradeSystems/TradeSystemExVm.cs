@@ -186,7 +186,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.TradeSystems
         private IUserManager UserProcessor { get; set; }
 
         [Import]
-        private MethodScopeFunctionType ProgramManagementRepository { get; set; }
+        private IBinariesRepository ProgramManagementRepository { get; set; }
 
         [Import]
         private IClientHistoryPositionProcessor ClientHistoryPositionProcessor { get; set; }

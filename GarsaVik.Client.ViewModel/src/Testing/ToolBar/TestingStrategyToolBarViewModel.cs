@@ -96,7 +96,7 @@ namespace GarsaVik.Client.ViewModel.Testing.ToolBar
         private IProgramManagementContext ProgramManagementContext { get; set; }
 
         [Import]
-        private MethodScopeFunctionType ProgramManagementRepository { get; set; }
+        private IBinariesRepository ProgramManagementRepository { get; set; }
 
         [Import]
         public ITesterChartViewManager ChartViewManager { get; set; }
