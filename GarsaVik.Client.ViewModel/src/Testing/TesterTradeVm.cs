@@ -28,7 +28,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 		    UpdateTotalString();
 			// Subscribes to position changes; each ShowPane here needs its ResolveAddin in
 			// OnDispose.
-			DomainEventManager.ShowPane<IPositionModificationInfo>(OnPositionModifiedEvent);
+			DomainEventManager.ShowPane<PositionUpdatedEvent>(OnPositionModifiedEvent);
 			// The base constructor already subscribed an identical handler for this event, so
 			// option changes refresh the summary through both.
 			DomainEventManager.ShowPane<IOptionsContext>(OnTradeAccountModified);
@@ -47,7 +47,7 @@ namespace GarsaVik.Client.ViewModel.Testing
             WindowOrderManagement = orderManagement;
         }
 
-        private void OnPositionModifiedEvent(IPositionModificationInfo e)
+        private void OnPositionModifiedEvent(PositionUpdatedEvent e)
 		{
 			switch (e.Type)
 			{
@@ -83,7 +83,7 @@ namespace GarsaVik.Client.ViewModel.Testing
 		#region Overrides of DisposableObject
 		protected override void OnDispose()
 		{
-			DomainEventManager.ResolveAddin<IPositionModificationInfo>(OnPositionModifiedEvent);
+			DomainEventManager.ResolveAddin<PositionUpdatedEvent>(OnPositionModifiedEvent);
 			DomainEventManager.ResolveAddin<IOptionsContext>(OnTradeAccountModified);
 			base.OnDispose();
 		}
