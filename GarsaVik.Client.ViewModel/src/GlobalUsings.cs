@@ -54,8 +54,6 @@ global using ITesterRepository = Model.Client.ITesterRepository;
 global using ITesterRepositoryFactory = Model.Client.ITesterRepository;
 global using IProgramManagementRepository = Model.Client.ITesterRepository;
 global using IInstrumentData = Model.Client.ProgramBinary;
-global using MethodScopeFunctionType = Model.Client.IBinariesRepository;
-global using IPositionModificationInfo = Model.Client.PositionUpdatedEvent;
 global using IOptionsContext = Model.Client.AccountChangedEvent;
 
 // The extension methods that the files call without importing their namespaces.
