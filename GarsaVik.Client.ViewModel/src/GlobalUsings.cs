@@ -24,6 +24,7 @@ global using ICollateralized = Model.IIdentifiable;
 global using ReportPosition = Model.Client.ClientPosition;
 global using Position = Model.Client.ClientPosition;
 global using ClientInstrument = Model.Client.ClientInstrument;
+global using IndicatorBinary = Model.Client.IndicatorBinary;
 global using ITradeAccountCommon = Model.Client.TradeAccount;
 global using IUserSettingRepositoryView = Model.Client.IUserSettingsRepository;
 global using IUserSettingRepository = Model.Client.UserSettingsEntity;
