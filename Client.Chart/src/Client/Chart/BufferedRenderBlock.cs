@@ -293,7 +293,7 @@ namespace Client.Chart
         /// <summary>
         /// A new Rectangle is built on every read, with each coordinate truncated to an int.
         /// </summary>
-        public override Rectangle DeployClient
+        public override Rectangle BlockBounds
         {
             get
             {

@@ -366,7 +366,7 @@ namespace Client.Chart
         /// <summary>
         /// 最小矩形
         /// </summary>
-        public override Rectangle DeployClient
+        public override Rectangle BlockBounds
         {
             // A new Rectangle is built on every read, and each coordinate is truncated to an int.
             get

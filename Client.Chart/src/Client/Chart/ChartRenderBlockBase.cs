@@ -34,7 +34,7 @@ namespace Client.Chart
 			OnHostStyleChanged(host, System.EventArgs.Empty);
 		}
 
-		public abstract System.Drawing.Rectangle DeployClient { get; }
+		public abstract System.Drawing.Rectangle BlockBounds { get; }
 
 		public abstract void UpdateDirectory(Rect area);
 

@@ -213,7 +213,7 @@ namespace Client.Chart
         {
             get
             {
-                return this.mainBlock.DeployClient;
+                return this.mainBlock.BlockBounds;
             }
         }
         public ChartRenderControl CopyBlocksTo(ChartRenderControl source, ChartRenderControl target)
@@ -327,12 +327,12 @@ namespace Client.Chart
 
                 foreach (var eInstance in this.renderBlocks)
                 {
-                    var rect = eInstance.DeployClient;
+                    var rect = eInstance.BlockBounds;
                     if (!rect.IsEmpty)
                     {
                         // Each block is clipped to its own rectangle, so its drawing cannot spill
                         // into a neighbouring block.
-                        pe.Graphics.SetClip(eInstance.DeployClient);
+                        pe.Graphics.SetClip(eInstance.BlockBounds);
                         eInstance.RemoveServer(ToRect(pe.ClipRectangle), pe.Graphics);
                     }
                 }
@@ -346,7 +346,7 @@ namespace Client.Chart
             pe.Graphics.SetClip(pe.ClipRectangle);
 
             //А здесь происходит собственно отрисовка.
-            Rectangle systemRect = this.mainBlock.DeployClient;
+            Rectangle systemRect = this.mainBlock.BlockBounds;
             // The frame is moved up and left by 1 px so that it lies in the 1 px margin
             // ArrangeBlocks leaves around the blocks.
             systemRect = new Rectangle(systemRect.X - 1, systemRect.Y - 1, systemRect.Width, systemRect.Height);
@@ -364,7 +364,7 @@ namespace Client.Chart
             {
                 if (!section.IsShowed) continue;
 
-                var rect = section.MainRenderBlock.DeployClient;
+                var rect = section.MainRenderBlock.BlockBounds;
                 rect = new Rectangle(rect.X - 1, rect.Y - 1, rect.Width, rect.Height);
                 pe.Graphics.DrawRectangle(framePen, rect);
                 //Вертикальные полоски при широком графике.
@@ -380,7 +380,7 @@ namespace Client.Chart
                 return;
             }
 
-            pe.Graphics.SetClip(this.mainBlock.DeployClient);
+            pe.Graphics.SetClip(this.mainBlock.BlockBounds);
 
             // DataEndMarkerPos is a fraction of the chart width. For example, 0.5 on a 400 px wide
             // chart puts the marker tip 200 px from the left edge.

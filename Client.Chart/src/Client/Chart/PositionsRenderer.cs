@@ -535,7 +535,7 @@ namespace Client.Chart
             if (chartControl != null)
             {
                 var hostedChart = chart as ChartRenderBlock;
-                var bodyRectangle = hostedChart == null ? ((ChartRenderControl)chartControl.Control.ChartControl).BodyRectangle : hostedChart.DeployClient;
+                var bodyRectangle = hostedChart == null ? ((ChartRenderControl)chartControl.Control.ChartControl).BodyRectangle : hostedChart.BlockBounds;
                 return RebuildConnection(chartControl.Control.ChartControl, bodyRectangle);
             }
             throw new InvalidOperationException("Chart is null");

@@ -1351,7 +1351,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 var scope = context as ChartRenderBlock;
                 // A ChartRenderBlock context supplies its own area. Otherwise the chart control's body
                 // rectangle is used, and the control is expected to be a ChartRenderControl.
-                var workingRectangle = scope != null ? scope.DeployClient : ((ChartRenderControl)chartArgs.Control.ChartControl).BodyRectangle;
+                var workingRectangle = scope != null ? scope.BlockBounds : ((ChartRenderControl)chartArgs.Control.ChartControl).BodyRectangle;
                 return RebuildConnection(chartArgs.Control.ChartControl, workingRectangle);
             }
 

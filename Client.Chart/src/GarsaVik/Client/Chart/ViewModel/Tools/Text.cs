@@ -377,10 +377,10 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			ChartRenderBlock frm = chart as ChartRenderBlock;
 			if (frm != null)
 			{
-				System.Drawing.Rectangle clientRect = frm.DeployClient;
+				System.Drawing.Rectangle clientRect = frm.BlockBounds;
 				System.Drawing.Point topLeft = PageStack.FreeDatabase(args.Control.ChartControl, new System.Drawing.Point(ResourceTable.FreeDatabase(ref clientRect), SymbolFactory.FreeDatabase(ref clientRect)));
 				this._areaTopLeft = new Point(PcitureContext.FreeDatabase(ref topLeft), ResourceQueue.FreeDatabase(ref topLeft));
-				clientRect = frm.DeployClient;
+				clientRect = frm.BlockBounds;
 				System.Drawing.Point bottomRight = PageStack.FreeDatabase(args.Control.ChartControl, new System.Drawing.Point(FileEditor.FreeDatabase(ref clientRect), CommandConverter.FreeDatabase(ref clientRect)));
 				this._areaBottomRight = new Point(PcitureContext.FreeDatabase(ref bottomRight), ResourceQueue.FreeDatabase(ref bottomRight));
 			}
@@ -896,7 +896,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					ChartRenderBlock frm;
 					if ((frm = (this._chart as ChartRenderBlock)) != null)
 					{
-						DomainStream.FreeDatabase(BaseTool.RebuildConnection(frm.BuildAspect, frm.DeployClient));
+						DomainStream.FreeDatabase(BaseTool.RebuildConnection(frm.BuildAspect, frm.BlockBounds));
 					}
 				}
 				this._needAdjustEditor = true;
