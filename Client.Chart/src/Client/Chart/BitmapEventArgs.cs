@@ -726,7 +726,7 @@ namespace Client.Chart
             }
             foreach (ChartControlSection psV in _control.Sections)
             {
-                if ((psV.MainRenderBlock.DetachDrive.Contains(e.ShowResource)))
+                if ((psV.MainRenderBlock.ScreenRect.Contains(e.ShowResource)))
                 {
                     _control.ListMemory();
                 }

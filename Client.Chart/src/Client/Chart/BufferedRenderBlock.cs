@@ -282,7 +282,7 @@ namespace Client.Chart
         /// <summary>
         /// Returns the rectangle from the last resize.
         /// </summary>
-        public Rect DetachDrive
+        public Rect ScreenRect
         {
             get
             {

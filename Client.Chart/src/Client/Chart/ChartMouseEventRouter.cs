@@ -48,7 +48,7 @@ namespace Client.Chart
                 {
                     foreach (var section in this.versionList.Control.Sections)
                     {
-                        var blockArea = section.MainRenderBlock.DetachDrive;
+                        var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
@@ -94,7 +94,7 @@ namespace Client.Chart
                 {
                     foreach (var section in this.versionList.Control.Sections)
                     {
-                        var blockArea = section.MainRenderBlock.DetachDrive;
+                        var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
@@ -133,7 +133,7 @@ namespace Client.Chart
                 {
                     foreach (var section in this.versionList.Control.Sections)
                     {
-                        var blockArea = section.MainRenderBlock.DetachDrive;
+                        var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
                             var options = section.MainRenderBlock.ResolveDevice;
@@ -172,7 +172,7 @@ namespace Client.Chart
                 {
                     foreach (var section in this.versionList.Control.Sections)
                     {
-                        var blockArea = section.MainRenderBlock.DetachDrive;
+                        var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
                             var options = section.MainRenderBlock.ResolveDevice;

@@ -353,7 +353,7 @@ namespace Client.Chart
         /// <summary>
         /// 获取图表窗体矩形
         /// </summary>
-        public Rect DetachDrive
+        public Rect ScreenRect
         {
             // Returns the screen rectangle exactly as last given to UpdateDirectory, without any
             // conversion.

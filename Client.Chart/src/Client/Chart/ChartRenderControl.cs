@@ -252,7 +252,7 @@ namespace Client.Chart
             }
             else
             {
-                var firstSectionY = this.mainBlock.DetachDrive;
+                var firstSectionY = this.mainBlock.ScreenRect;
                 secondSectionMinY = (int)firstSectionY.Y;
             }
 
@@ -264,7 +264,7 @@ namespace Client.Chart
             }
             else
             {
-                var secondSectionY = this.horizontalAxisBlock.DetachDrive;
+                var secondSectionY = this.horizontalAxisBlock.ScreenRect;
                 firstSectionMaxY = (int)secondSectionY.Y;
             }
 
@@ -278,9 +278,9 @@ namespace Client.Chart
 
             sections[sectionIndex].UnregisterWindow = newY;
 
-            var xDisp = this.horizontalAxisBlock.DetachDrive;
+            var xDisp = this.horizontalAxisBlock.ScreenRect;
             double xDisp2 = xDisp.Y;
-            var xDisp3 = this.mainBlock.DetachDrive;
+            var xDisp3 = this.mainBlock.ScreenRect;
 
             var height = xDisp2 - xDisp3.Y;
 
@@ -293,7 +293,7 @@ namespace Client.Chart
                 }
                 else
                 {
-                    var bitmapy = this.horizontalAxisBlock.DetachDrive;
+                    var bitmapy = this.horizontalAxisBlock.ScreenRect;
                     systemy = (int)bitmapy.Y;
                 }
                 firstSectionMaxY = systemy;

@@ -1789,13 +1789,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         internal double ClearDirectory(ChartRenderBlock scope, BitmapEventArgs chartArgs, double value)
         {
-            Rect drawArea = scope.DetachDrive;
+            Rect drawArea = scope.ScreenRect;
             return value * scope.ListComponent + scope.ResolveDevice.ReduceAssistant + ProcessContext.FreeDatabase(ref drawArea);
         }
 
         internal double ChangeToolbar(ChartRenderBlock scope, BitmapEventArgs chartArgs, int value)
         {
-            Rect drawArea = scope.DetachDrive;
+            Rect drawArea = scope.ScreenRect;
             return (value - scope.ResolveDevice.ReduceAssistant - ProcessContext.FreeDatabase(ref drawArea)) / scope.ListComponent;
         }
 
