@@ -253,7 +253,7 @@ namespace Client.Chart
         /// A resize replaces the bitmap with one sized to the new width and height, truncated to
         /// whole pixels, and then redraws into it straight away.
         /// </summary>
-        public override void UpdateDirectory(Rect rectangle)
+        public override void UpdateRectangle(Rect rectangle)
         {
             // The rectangle is stored first, because the bitmap size and the later drawing both
             // read mapRect.

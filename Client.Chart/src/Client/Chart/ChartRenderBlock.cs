@@ -323,7 +323,7 @@ namespace Client.Chart
         /// <param name="rectangle">
         /// 指定矩形
         /// </param>
-        public override void UpdateDirectory(Rect rectangle)
+        public override void UpdateRectangle(Rect rectangle)
         {
             // The screen rectangle is stored before the converter is updated, because the refit
             // below reads namesInstance.
@@ -355,7 +355,7 @@ namespace Client.Chart
         /// </summary>
         public Rect ScreenRect
         {
-            // Returns the screen rectangle exactly as last given to UpdateDirectory, without any
+            // Returns the screen rectangle exactly as last given to UpdateRectangle, without any
             // conversion.
             get
             {

@@ -36,7 +36,7 @@ namespace Client.Chart
 
 		public abstract System.Drawing.Rectangle BlockBounds { get; }
 
-		public abstract void UpdateDirectory(Rect area);
+		public abstract void UpdateRectangle(Rect area);
 
 		public abstract void RemoveServer(Rect area, System.Drawing.Graphics canvas);
 

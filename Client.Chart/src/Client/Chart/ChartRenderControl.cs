@@ -455,15 +455,15 @@ namespace Client.Chart
                 int sectionWidth = this.ClientRectangle.Width - this.Padding.Right - this.Padding.Left - this.VerticalAxisWidth - 1;
 
                 var mainRect = new Rect(1 + this.Padding.Left, 1 + this.Padding.Top, sectionWidth, sectionHeight);
-                this.mainBlock.UpdateDirectory(mainRect);
-                this.headerBlock.UpdateDirectory(mainRect);
-                this.tradeSystemsBlock.UpdateDirectory(mainRect);
+                this.mainBlock.UpdateRectangle(mainRect);
+                this.headerBlock.UpdateRectangle(mainRect);
+                this.tradeSystemsBlock.UpdateRectangle(mainRect);
 
                 var horizontalAxisRect = new Rect(1 + this.Padding.Left, this.ClientRectangle.Height - this.Padding.Top - selectionPanelHeight, this.ClientRectangle.Width - this.Padding.Right - this.Padding.Left - this.VerticalAxisWidth, selectionPanelHeight);
-                this.horizontalAxisBlock.UpdateDirectory(horizontalAxisRect);
+                this.horizontalAxisBlock.UpdateRectangle(horizontalAxisRect);
 
                 int axisX = this.ClientRectangle.Width - this.Padding.Left - this.VerticalAxisWidth;
-                this.verticalAxisBlock.UpdateDirectory(new Rect(axisX, 1 + this.Padding.Top, this.VerticalAxisWidth, sectionHeight));
+                this.verticalAxisBlock.UpdateRectangle(new Rect(axisX, 1 + this.Padding.Top, this.VerticalAxisWidth, sectionHeight));
 
                 // The controller is resized with the main chart, so Controller must be set before
                 // the first layout.
@@ -507,12 +507,12 @@ namespace Client.Chart
                     }
 
                     var sectionRect = new Rect(this.Padding.Left + 1, yCoord, sectionWidth, secionY);
-                    section.MainRenderBlock.UpdateDirectory(sectionRect);
-                    section.AxisRenderBlock.UpdateDirectory(new Rect(axisX, yCoord, this.VerticalAxisWidth, secionY));
+                    section.MainRenderBlock.UpdateRectangle(sectionRect);
+                    section.AxisRenderBlock.UpdateRectangle(new Rect(axisX, yCoord, this.VerticalAxisWidth, secionY));
 
                     for (int subRenIndx = 0; subRenIndx < section.Blocks.Count; subRenIndx++)
                     {
-                        section.Blocks[subRenIndx].UpdateDirectory(sectionRect);
+                        section.Blocks[subRenIndx].UpdateRectangle(sectionRect);
                     }
                     yCoord = nextsecionY;
                 }
