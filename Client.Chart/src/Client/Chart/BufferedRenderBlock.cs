@@ -131,7 +131,7 @@ namespace Client.Chart
         /// <param name="graphics">
         /// 图面
         /// </param>
-        public override void RemoveServer(Rect rectangle, Graphics graphics)
+        public override void PaintBlock(Rect rectangle, Graphics graphics)
         {
             // 检测交叉部分
             if (ResourceStream.FreeDatabase(ref this.mapRect, rectangle))

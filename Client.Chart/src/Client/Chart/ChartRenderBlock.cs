@@ -169,7 +169,7 @@ namespace Client.Chart
         /// <param name="graphics">
         /// 绘图图面
         /// </param>
-        public override void RemoveServer(Rect srcRect, Graphics graphics)
+        public override void PaintBlock(Rect srcRect, Graphics graphics)
         {
             // 绘制图表
             if (this.context != null)
@@ -551,7 +551,7 @@ namespace Client.Chart
             // redundant repaints.
             if (this.syncBound)
             {
-                // The flag is cleared by RemoveServer once painting has run, not here.
+                // The flag is cleared by PaintBlock once painting has run, not here.
                 DriveSet.FreeDatabase(this.HostControl);
             }
         }

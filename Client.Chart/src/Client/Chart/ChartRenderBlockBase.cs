@@ -38,7 +38,7 @@ namespace Client.Chart
 
 		public abstract void UpdateRectangle(Rect area);
 
-		public abstract void RemoveServer(Rect area, System.Drawing.Graphics canvas);
+		public abstract void PaintBlock(Rect area, System.Drawing.Graphics canvas);
 
 		internal ChartRenderControl HostControl
 		{

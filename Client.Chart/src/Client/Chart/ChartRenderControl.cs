@@ -333,7 +333,7 @@ namespace Client.Chart
                         // Each block is clipped to its own rectangle, so its drawing cannot spill
                         // into a neighbouring block.
                         pe.Graphics.SetClip(eInstance.BlockBounds);
-                        eInstance.RemoveServer(ToRect(pe.ClipRectangle), pe.Graphics);
+                        eInstance.PaintBlock(ToRect(pe.ClipRectangle), pe.Graphics);
                     }
                 }
             }
