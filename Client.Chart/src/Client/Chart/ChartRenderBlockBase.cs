@@ -55,7 +55,7 @@ namespace Client.Chart
 		/// <summary>
 		/// 获取控件。
 		/// </summary>
-		public Control BuildAspect
+		public Control OwnerControl
 		{
 			get
 			{

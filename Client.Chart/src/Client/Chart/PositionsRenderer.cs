@@ -573,7 +573,7 @@ namespace Client.Chart
                 var hostedChart = chart as ChartRenderBlock;
                 if (hostedChart != null)
                 {
-                    return ((ChartRenderControl)hostedChart.BuildAspect).Controller;
+                    return ((ChartRenderControl)hostedChart.OwnerControl).Controller;
                 }
                 throw new InvalidOperationException("The _OperationInteractable object is neither Chart nor GarsaVikChart");
             }

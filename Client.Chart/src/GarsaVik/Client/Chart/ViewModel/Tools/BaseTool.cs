@@ -1571,7 +1571,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 var scope = context as ChartRenderBlock;
                 if (scope != null)
                 {
-                    return ((ChartRenderControl)scope.BuildAspect).Controller;
+                    return ((ChartRenderControl)scope.OwnerControl).Controller;
                 }
 
                 // Only BitmapEventArgs or ChartRenderBlock contexts are supported. Any other context

@@ -896,7 +896,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					ChartRenderBlock frm;
 					if ((frm = (this._chart as ChartRenderBlock)) != null)
 					{
-						DomainStream.FreeDatabase(BaseTool.RebuildConnection(frm.BuildAspect, frm.BlockBounds));
+						DomainStream.FreeDatabase(BaseTool.RebuildConnection(frm.OwnerControl, frm.BlockBounds));
 					}
 				}
 				this._needAdjustEditor = true;
