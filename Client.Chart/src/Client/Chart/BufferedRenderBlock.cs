@@ -351,7 +351,7 @@ namespace Client.Chart
                 try
                 {
                     // 重构图面
-                    InsertXmlFile(native);
+                    SetCanvas(native);
 
                     // 绘制视图边框
                     OutlineFactory.FreeDatabase(native, this.borderColor);
@@ -391,7 +391,7 @@ namespace Client.Chart
                 try
                 {
                     // 重构图面
-                    InsertXmlFile(graphics);
+                    SetCanvas(graphics);
 
                     // 绘制视图边框
                     OutlineFactory.FreeDatabase(graphics, this.borderColor);

@@ -182,7 +182,7 @@ namespace Client.Chart
                     {
                         // The surface is prepared before the panes draw, so the pane output lands
                         // on top of it rather than being covered by it.
-                        this.InsertXmlFile(graphics);
+                        this.SetCanvas(graphics);
 
                         // A copy is taken because the conversion below works on its own value;
                         // namesInstance stays the screen rectangle and is passed on unchanged as

@@ -105,7 +105,7 @@ namespace Client.Chart
 		/// 初始化绘图工具。
 		/// </summary> 
 		/// <param name="canvas">绘图对象。</param> 
-		protected void InsertXmlFile(System.Drawing.Graphics canvas)
+		protected void SetCanvas(System.Drawing.Graphics canvas)
 		{
 			// Setting a new canvas also resets the tools through InitDrawingTools. Each paint pass
 			// therefore begins with the default pen, brush and font and with fresh cache indices.
