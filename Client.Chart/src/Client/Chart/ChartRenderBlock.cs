@@ -616,11 +616,11 @@ namespace Client.Chart
         /// <summary>
         /// 释放缓冲区
         /// </summary>
-        protected override void NavigateStore()
+        protected override void DisposeResources()
         {
             // The base buffer is released first, then the context subscription is removed, so the
             // released surface stops receiving redraw requests from the context.
-            base.NavigateStore();
+            base.DisposeResources();
 
             // 释放图表
             if (this.context != null)

@@ -777,13 +777,13 @@ namespace Client.Chart
 		/// </summary>
 		public void Dispose()
 		{
-			NavigateStore();
+			DisposeResources();
 		}
 
 		/// <summary>
 		/// 释放非托管及托管资源。
 		/// </summary>
-		protected virtual void NavigateStore()
+		protected virtual void DisposeResources()
 		{
 			// Repeated Dispose calls return here. Because the flag is set only at the end, an
 			// exception thrown earlier leaves the instance undisposed, and a later call repeats
