@@ -186,7 +186,7 @@ namespace Client.Chart
         public void ExtractFile(object sender, EventArgs e)
         {
             // 属性滚动更新
-            ResolveDevice.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
+            CoordinateConverter.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
 
             // 刷新
             this.AttachForm();
@@ -198,7 +198,7 @@ namespace Client.Chart
         /// </summary>
         public void ProcessXmlFile(object sender, EventArgs e)
         {
-            ResolveDevice.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
+            CoordinateConverter.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
 
 
             // 刷新
@@ -211,7 +211,7 @@ namespace Client.Chart
         public void IncreaseProject(object sender, EventArgs e)
         {
             // 属性滚动更新
-            ResolveDevice.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
+            CoordinateConverter.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
 
             // 合成图表
             this.PublishSolution();
@@ -224,7 +224,7 @@ namespace Client.Chart
         public void CopyStore(object sender, EventArgs e)
         {
             // 属性滚动更新
-            ResolveDevice.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
+            CoordinateConverter.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
 
             // 合成图表
             this.PublishSolution();
@@ -260,7 +260,7 @@ namespace Client.Chart
             this.mapRect = rectangle;
 
             // 属性滚动更新
-            ResolveDevice.CloseDrive(rectangle);
+            CoordinateConverter.CloseDrive(rectangle);
 
             // 重构图表矩阵位图
             if (this.mediaPixels != null)
@@ -319,7 +319,7 @@ namespace Client.Chart
                     return ServerTable.FreeDatabase();
                 }
 
-                return ResolveDevice.CheckCondition(this.mapRect);
+                return CoordinateConverter.CheckCondition(this.mapRect);
             }
         }
 
@@ -360,7 +360,7 @@ namespace Client.Chart
                     Rect chartRect = this.mapRect;
 
                     // 转换显示矩形
-                    Rect viewRect = ResolveDevice.CheckCondition(chartRect);
+                    Rect viewRect = CoordinateConverter.CheckCondition(chartRect);
 
                     // 重绘
                     this.context.HideDrive(viewRect, this.mapRect, this);
@@ -400,7 +400,7 @@ namespace Client.Chart
                     Rect chartRect = this.mapRect;
 
                     // 转换显示矩形
-                    Rect viewRect = ResolveDevice.CheckCondition(chartRect);
+                    Rect viewRect = CoordinateConverter.CheckCondition(chartRect);
 
                     // 重绘
                     this.context.HideDrive(viewRect, this.mapRect, this);

@@ -262,8 +262,8 @@ namespace Client.Chart
 			if (IsMinScaleEnabled || IsMaxScaleEnabled)
 				return;
 
-			AxisRenderBlock.ResolveDevice.QuoteEditor = MainRenderBlock.ResolveDevice.QuoteEditor;
-			AxisRenderBlock.ResolveDevice.ReduceAssistant = MainRenderBlock.ResolveDevice.ReduceAssistant;
+			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
+			AxisRenderBlock.CoordinateConverter.ReduceAssistant = MainRenderBlock.CoordinateConverter.ReduceAssistant;
 
 			var b = (ChartRenderBlock)block;
 			b.UncheckAssistant = true;
@@ -791,15 +791,15 @@ namespace Client.Chart
 				_resetTimer.Start();
 			}
 
-			var x = block.ResolveDevice.CheckDisk(rect);
-			var width = block.ResolveDevice.CheckFile(rect);
+			var x = block.CoordinateConverter.CheckDisk(rect);
+			var width = block.CoordinateConverter.CheckFile(rect);
 			if (!isMain)
 			{
 				return;
 			}
 			// Only the main pane has a separate axis block to keep in step.
-			AxisRenderBlock.ResolveDevice.QuoteEditor = MainRenderBlock.ResolveDevice.QuoteEditor;
-			AxisRenderBlock.ResolveDevice.ReduceAssistant = MainRenderBlock.ResolveDevice.ReduceAssistant;
+			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
+			AxisRenderBlock.CoordinateConverter.ReduceAssistant = MainRenderBlock.CoordinateConverter.ReduceAssistant;
 		}
 
 		private static void UpdateAssistant(ChartRenderBlock block, IIndicatorInfoVm indicatorInfoModel)
@@ -925,8 +925,8 @@ namespace Client.Chart
 		[SuppressMessage("ReSharper", "UnusedParameter.Local")]
 		private void SyncAxisBlock(object sender, EventArgs e)
 		{
-			AxisRenderBlock.ResolveDevice.QuoteEditor = MainRenderBlock.ResolveDevice.QuoteEditor;
-			AxisRenderBlock.ResolveDevice.ReduceAssistant = MainRenderBlock.ResolveDevice.ReduceAssistant;
+			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
+			AxisRenderBlock.CoordinateConverter.ReduceAssistant = MainRenderBlock.CoordinateConverter.ReduceAssistant;
 		}
 
 		// Delegates

@@ -51,7 +51,7 @@ namespace Client.Chart
                         var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
-                            var options = section.MainRenderBlock.ResolveDevice;
+                            var options = section.MainRenderBlock.CoordinateConverter;
                             // Block coordinates come from the section's own options, with the
                             // pixel position truncated to int first.
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
@@ -97,7 +97,7 @@ namespace Client.Chart
                         var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
-                            var options = section.MainRenderBlock.ResolveDevice;
+                            var options = section.MainRenderBlock.CoordinateConverter;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
                             handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).PrintDevice(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, args.ShowPane));
                             break;
@@ -136,7 +136,7 @@ namespace Client.Chart
                         var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
-                            var options = section.MainRenderBlock.ResolveDevice;
+                            var options = section.MainRenderBlock.CoordinateConverter;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
                             handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectAddin(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;
@@ -175,7 +175,7 @@ namespace Client.Chart
                         var blockArea = section.MainRenderBlock.ScreenRect;
                         if (blockArea.Contains(args.ShowResource))
                         {
-                            var options = section.MainRenderBlock.ResolveDevice;
+                            var options = section.MainRenderBlock.CoordinateConverter;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
                             handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectTemplate(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;

@@ -126,7 +126,7 @@ namespace Client.Chart
         {
             get
             {
-                return ResolveDevice.InsertDatabase;
+                return CoordinateConverter.InsertDatabase;
             }
         }
 
@@ -137,7 +137,7 @@ namespace Client.Chart
         {
             get
             {
-                return ResolveDevice.QuoteEditor;
+                return CoordinateConverter.QuoteEditor;
             }
         }
 
@@ -188,10 +188,10 @@ namespace Client.Chart
                         // namesInstance stays the screen rectangle and is passed on unchanged as
                         // the second argument.
                         Rect chartRect = this.namesInstance;
-                        // ResolveDevice converts the screen rectangle into chart values, so the
+                        // CoordinateConverter converts the screen rectangle into chart values, so the
                         // panes receive the visible value range together with the pixel rectangle
                         // to draw into.
-                        Rect viewPort = ResolveDevice.CheckCondition(chartRect);
+                        Rect viewPort = CoordinateConverter.CheckCondition(chartRect);
 
                         // 请求上下文绘制
                         this.context.HideDrive(viewPort, this.namesInstance, this);
@@ -212,10 +212,10 @@ namespace Client.Chart
         internal void GenerateServer(BitmapEventArgs args)
         {
             // 属性滚动更新
-            ResolveDevice.PublishProject = (int)args.SelectContext;
+            CoordinateConverter.PublishProject = (int)args.SelectContext;
             // The horizontal origin and the horizontal scale are both taken from the same scroll
             // arguments, so position and zoom always change together.
-            ResolveDevice.InsertDatabase = args.QuoteStub;
+            CoordinateConverter.InsertDatabase = args.QuoteStub;
 
             // 更改属性
             if (this.showingAnimation)
@@ -236,7 +236,7 @@ namespace Client.Chart
         public void ExtractFile(object sender, EventArgs e)
         {
             // 属性滚动更新
-            ResolveDevice.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
+            CoordinateConverter.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
 
             // 更改属性
             if (this.showingAnimation)
@@ -257,7 +257,7 @@ namespace Client.Chart
         public void ProcessXmlFile(object sender, EventArgs e)
         {
             // The value is truncated to an int because the origin is held in whole pixels.
-            ResolveDevice.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
+            CoordinateConverter.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
 
             // 刷新
             this.AttachForm();
@@ -270,7 +270,7 @@ namespace Client.Chart
         public void IncreaseProject(object sender, EventArgs e)
         {
             // 属性滚动更新
-            ResolveDevice.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
+            CoordinateConverter.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
 
             // 更改属性
             if (this.showingAnimation)
@@ -291,7 +291,7 @@ namespace Client.Chart
         public void CopyStore(object sender, EventArgs e)
         {
             // 属性滚动更新
-            ResolveDevice.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
+            CoordinateConverter.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
 
             // 通知更新
             this.PublishSolution();
@@ -330,7 +330,7 @@ namespace Client.Chart
             this.namesInstance = rectangle;
 
             // 渲染属性滚轮
-            ResolveDevice.CloseDrive(rectangle);
+            CoordinateConverter.CloseDrive(rectangle);
 
             // 更改属性
             if (this.showingAnimation)
@@ -395,7 +395,7 @@ namespace Client.Chart
                     return ServerTable.FreeDatabase();
                 }
 
-                return ResolveDevice.CheckCondition(this.namesInstance);
+                return CoordinateConverter.CheckCondition(this.namesInstance);
             }
         }
 
@@ -514,7 +514,7 @@ namespace Client.Chart
                     DoubleRange zoomChartArgs = this.ClearStore();
 
                     // 动态更改
-                    bool changed = ResolveDevice.AttachOutline(zoomChartArgs);
+                    bool changed = CoordinateConverter.AttachOutline(zoomChartArgs);
 
                     // 设置需要绘制
                     this.syncBound = this.syncBound || changed;
@@ -607,7 +607,7 @@ namespace Client.Chart
             Rect chartRect = this.namesInstance;
 
             // 获取视片矩形
-            Rect viewRect = ResolveDevice.CheckCondition(chartRect);
+            Rect viewRect = CoordinateConverter.CheckCondition(chartRect);
 
             // 定义范围
             return this.context.DisconnectPartition(new DoubleRange(DomainStack.FreeDatabase(ref viewRect), StubFactory.FreeDatabase(ref viewRect)));

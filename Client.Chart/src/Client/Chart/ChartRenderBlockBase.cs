@@ -67,7 +67,7 @@ namespace Client.Chart
 		/// 获取坐标转换器。
 		/// 坐标转换器用于逻辑坐标和像素坐标的转换。
 		/// </summary> 
-		public DatabaseOptions ResolveDevice
+		public DatabaseOptions CoordinateConverter
 		{
 			get
 			{

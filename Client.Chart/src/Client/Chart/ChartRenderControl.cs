@@ -711,10 +711,10 @@ namespace Client.Chart
             // The four scale settings are copied from the owner indicator to the linked indicator,
             // so both draw on the same scale.
             int tickBlockIndex = this.renderBlocks.IndexOf(tickRenderer);
-            this.renderBlocks[tickBlockIndex].ResolveDevice.InsertDatabase = renderer.ResolveDevice.InsertDatabase;
-            this.renderBlocks[tickBlockIndex].ResolveDevice.QuoteEditor = renderer.ResolveDevice.QuoteEditor;
-            this.renderBlocks[tickBlockIndex].ResolveDevice.PublishProject = renderer.ResolveDevice.PublishProject;
-            this.renderBlocks[tickBlockIndex].ResolveDevice.ReduceAssistant = renderer.ResolveDevice.ReduceAssistant;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.InsertDatabase = renderer.CoordinateConverter.InsertDatabase;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.QuoteEditor = renderer.CoordinateConverter.QuoteEditor;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.PublishProject = renderer.CoordinateConverter.PublishProject;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.ReduceAssistant = renderer.CoordinateConverter.ReduceAssistant;
         }
 
         protected override void Dispose(bool disposing)
