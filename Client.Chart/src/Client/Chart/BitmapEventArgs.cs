@@ -132,8 +132,8 @@ namespace Client.Chart
 
         public Rect ClearAssembly
         {
-            get { return new Rect(m_scaleFacade.SearchStream.X, m_scaleFacade.SearchStream.Y, m_scaleFacade.SearchStream.Width,
-                            m_scaleFacade.SearchStream.Height); }
+            get { return new Rect(m_scaleFacade.MapRect.X, m_scaleFacade.MapRect.Y, m_scaleFacade.MapRect.Width,
+                            m_scaleFacade.MapRect.Height); }
         }
 
         public double QuoteStub
@@ -197,7 +197,7 @@ namespace Client.Chart
                 DeleteBookmark(EventArgs.Empty);
                 // A zero or negative body width contributes no margin, which keeps an unlaid-out
                 // chart from storing a negative offset.
-                _control.ViewProperties.ShiftX = value - (m_scaleFacade.SearchStream.Width <= 0 ? 0d : m_scaleFacade.SearchStream.Width*Control.DataEndMarkerPos);
+                _control.ViewProperties.ShiftX = value - (m_scaleFacade.MapRect.Width <= 0 ? 0d : m_scaleFacade.MapRect.Width*Control.DataEndMarkerPos);
             }
         }
 
@@ -340,8 +340,8 @@ namespace Client.Chart
             {
                 // Screen Y grows downward, so the bottom edge (Y + Height) gives the lower price
                 // and the top edge gives the higher one.
-                double minEndPrice = m_scaleFacade.DisposeProject(m_scaleFacade.SearchStream.Y + m_scaleFacade.SearchStream.Height);
-                double maxEndPrice = m_scaleFacade.DisposeProject(m_scaleFacade.SearchStream.Y);
+                double minEndPrice = m_scaleFacade.DisposeProject(m_scaleFacade.MapRect.Y + m_scaleFacade.MapRect.Height);
+                double maxEndPrice = m_scaleFacade.DisposeProject(m_scaleFacade.MapRect.Y);
                 double priceSpan = maxEndPrice - minEndPrice;
                 // Shrinks the band by 10% at each end. For prices 100..200 the inner band is
                 // 110..190, so a focus at 195 shifts Y by (190 - 195) * ScaleY, bringing it back
@@ -388,7 +388,7 @@ namespace Client.Chart
                         // The scale is negative because screen Y runs opposite to price. The
                         // factor 1.2 reserves 10% of the span above and below. With height 500 and
                         // prices 100..200, ScaleY = -500/120 ≈ -4.167.
-                        ListComponent = -m_scaleFacade.SearchStream.Height / (priceRange.SplitAddin * 1.2);
+                        ListComponent = -m_scaleFacade.MapRect.Height / (priceRange.SplitAddin * 1.2);
                         // Places max + 10% of span at the top. Continuing the example, ShiftY =
                         // -(200 + 10) * -4.167 ≈ 875.
                         CheckEmulator = -(priceRange.Max + priceRange.SplitAddin * AutoScaleMargin) * ListComponent;
@@ -424,7 +424,7 @@ namespace Client.Chart
         {
             QuoteStub = zoomScale.ScaleX;
             ListComponent = zoomScale.ScaleY;
-            SelectContext = zoomScale.ShiftX + (m_scaleFacade.SearchStream.Width <= 0 ? 0d : m_scaleFacade.SearchStream.Width*Control.DataEndMarkerPos);
+            SelectContext = zoomScale.ShiftX + (m_scaleFacade.MapRect.Width <= 0 ? 0d : m_scaleFacade.MapRect.Width*Control.DataEndMarkerPos);
             CheckEmulator = zoomScale.ShiftY;
             m_visibleRange = Client.Contracts.DoubleRange.versionList;
         }
@@ -479,9 +479,9 @@ namespace Client.Chart
             RegisterEditor(EventArgs.Empty);
             // Records the right-marker column before and after the area change, then shifts by the
             // difference so that column stays in place.
-            int nLeftIndex = (int) (m_scaleFacade.SearchStream.X + m_scaleFacade.SearchStream.Width*Control.DataEndMarkerPos), nRightIndex;
+            int nLeftIndex = (int) (m_scaleFacade.MapRect.X + m_scaleFacade.MapRect.Width*Control.DataEndMarkerPos), nRightIndex;
             m_scaleFacade.CloseDrive(dragRect);
-            nRightIndex = (int) (m_scaleFacade.SearchStream.X + m_scaleFacade.SearchStream.Width*Control.DataEndMarkerPos);
+            nRightIndex = (int) (m_scaleFacade.MapRect.X + m_scaleFacade.MapRect.Width*Control.DataEndMarkerPos);
             SelectContext += nRightIndex - nLeftIndex;
             // The shift is not allowed below the value that pins the last bar to the marker,
             // unless m_range.ShowResource is set.

@@ -90,7 +90,7 @@ namespace Client.Chart
             : this()
         {
             // The map rectangle is not copied; a copy starts with an empty map rectangle until
-            // CloseDrive or SearchStream sets one.
+            // CloseDrive or MapRect sets one.
             this.originX = source.originX;
             this.originY = source.originY;
             this.xRate = source.xRate;
@@ -104,7 +104,7 @@ namespace Client.Chart
         /// <summary>
         /// 地图矩形
         /// </summary>
-        public Int32Rect SearchStream
+        public Int32Rect MapRect
         {
             // The map rectangle is the pixel area that the origins and the logic-to-screen
             // conversions are measured from.
@@ -199,7 +199,7 @@ namespace Client.Chart
         public void CloseDrive(Rect viewRect)
         {
             // 设置地图位置
-            this.SearchStream = new Int32Rect(
+            this.MapRect = new Int32Rect(
                 (int)NetworkType.FreeDatabase(ref viewRect),
                 (int)FileEventArgs.FreeDatabase(ref viewRect),
                 (int)ControlTable.FreeDatabase(ref viewRect),
@@ -268,7 +268,7 @@ namespace Client.Chart
                 if (args.SplitAddin > 0)
                 {
                     // 取原始地图时该矩形的高度
-                    Int32Rect selectedRect = this.SearchStream;
+                    Int32Rect selectedRect = this.MapRect;
                     // The range is stretched by 1.2, so the data fills 1/1.2 of the height.
                     // Example: height 600 and span 100 give -600 / 120 = -5 pixels per unit.
                     this.QuoteEditor = -ConditionTree.FreeDatabase(ref selectedRect) / (args.SplitAddin * 1.2);
@@ -771,7 +771,7 @@ namespace Client.Chart
                 if (chartMap.SplitAddin > 0)
                 {
                     // 取原始地图时该矩形的高度
-                    Int32Rect selectedRect = this.SearchStream;
+                    Int32Rect selectedRect = this.MapRect;
                     // Unlike AttachOutline there is no 1.2 margin: height 600 and span 100 give
                     // -6.
                     this.QuoteEditor = -ConditionTree.FreeDatabase(ref selectedRect) / chartMap.SplitAddin;
