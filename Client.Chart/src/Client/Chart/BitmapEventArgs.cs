@@ -186,14 +186,14 @@ namespace Client.Chart
         {
             get
             {
-                return m_scaleFacade.PublishProject;
+                return m_scaleFacade.OriginX;
             }
             set
             {
                 // The facade keeps a truncated int, while ViewProperties gets the exact value
                 // minus the right-margin width. PublishSolution adds that width back, so a saved
                 // and restored shift round-trips.
-                m_scaleFacade.PublishProject = (int) value;
+                m_scaleFacade.OriginX = (int) value;
                 DeleteBookmark(EventArgs.Empty);
                 // A zero or negative body width contributes no margin, which keeps an unlaid-out
                 // chart from storing a negative offset.

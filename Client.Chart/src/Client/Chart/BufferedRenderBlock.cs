@@ -186,7 +186,7 @@ namespace Client.Chart
         public void ExtractFile(object sender, EventArgs e)
         {
             // 属性滚动更新
-            CoordinateConverter.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
+            CoordinateConverter.OriginX = (int)((BitmapEventArgs)sender).SelectContext;
 
             // 刷新
             this.AttachForm();

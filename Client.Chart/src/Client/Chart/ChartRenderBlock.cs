@@ -212,7 +212,7 @@ namespace Client.Chart
         internal void GenerateServer(BitmapEventArgs args)
         {
             // 属性滚动更新
-            CoordinateConverter.PublishProject = (int)args.SelectContext;
+            CoordinateConverter.OriginX = (int)args.SelectContext;
             // The horizontal origin and the horizontal scale are both taken from the same scroll
             // arguments, so position and zoom always change together.
             CoordinateConverter.InsertDatabase = args.QuoteStub;
@@ -236,7 +236,7 @@ namespace Client.Chart
         public void ExtractFile(object sender, EventArgs e)
         {
             // 属性滚动更新
-            CoordinateConverter.PublishProject = (int)((BitmapEventArgs)sender).SelectContext;
+            CoordinateConverter.OriginX = (int)((BitmapEventArgs)sender).SelectContext;
 
             // 更改属性
             if (this.showingAnimation)

@@ -713,7 +713,7 @@ namespace Client.Chart
             int tickBlockIndex = this.renderBlocks.IndexOf(tickRenderer);
             this.renderBlocks[tickBlockIndex].CoordinateConverter.InsertDatabase = renderer.CoordinateConverter.InsertDatabase;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.QuoteEditor = renderer.CoordinateConverter.QuoteEditor;
-            this.renderBlocks[tickBlockIndex].CoordinateConverter.PublishProject = renderer.CoordinateConverter.PublishProject;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.OriginX = renderer.CoordinateConverter.OriginX;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.ReduceAssistant = renderer.CoordinateConverter.ReduceAssistant;
         }
 

@@ -122,7 +122,7 @@ namespace Client.Chart
         /// <summary>
         /// 绘图起始x坐标
         /// </summary>
-        public int PublishProject
+        public int OriginX
         {
             // Horizontal offset in pixels, added after scaling and before the map left edge.
             get
