@@ -42,7 +42,7 @@ namespace Tests.Chart
 
             // 600 px for 120% of the span of 100: -5 px per unit, the maximum plus 10% at the top.
             Assert.Equal(-5d, options.QuoteEditor);
-            Assert.Equal(1050, options.ReduceAssistant);
+            Assert.Equal(1050, options.OriginY);
             Assert.Equal(210d, options.DisposeProject(20));
             Assert.Equal(70, options.ExtractMethod(200d));
             Assert.Equal(620, options.ExtractMethod(double.PositiveInfinity));

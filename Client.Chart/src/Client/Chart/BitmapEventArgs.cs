@@ -205,11 +205,11 @@ namespace Client.Chart
         {
             get
             {
-                return m_scaleFacade.ReduceAssistant;
+                return m_scaleFacade.OriginY;
             }
             set
             {
-                m_scaleFacade.ReduceAssistant = (int) value;
+                m_scaleFacade.OriginY = (int) value;
                 CheckCommand(EventArgs.Empty);
                 _control.ViewProperties.ShiftY = value;
             }

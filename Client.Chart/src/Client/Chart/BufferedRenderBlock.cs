@@ -198,7 +198,7 @@ namespace Client.Chart
         /// </summary>
         public void ProcessXmlFile(object sender, EventArgs e)
         {
-            CoordinateConverter.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
+            CoordinateConverter.OriginY = (int)((BitmapEventArgs)sender).CheckEmulator;
 
 
             // 刷新

@@ -263,7 +263,7 @@ namespace Client.Chart
 				return;
 
 			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
-			AxisRenderBlock.CoordinateConverter.ReduceAssistant = MainRenderBlock.CoordinateConverter.ReduceAssistant;
+			AxisRenderBlock.CoordinateConverter.OriginY = MainRenderBlock.CoordinateConverter.OriginY;
 
 			var b = (ChartRenderBlock)block;
 			b.UncheckAssistant = true;
@@ -799,7 +799,7 @@ namespace Client.Chart
 			}
 			// Only the main pane has a separate axis block to keep in step.
 			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
-			AxisRenderBlock.CoordinateConverter.ReduceAssistant = MainRenderBlock.CoordinateConverter.ReduceAssistant;
+			AxisRenderBlock.CoordinateConverter.OriginY = MainRenderBlock.CoordinateConverter.OriginY;
 		}
 
 		private static void UpdateAssistant(ChartRenderBlock block, IIndicatorInfoVm indicatorInfoModel)
@@ -926,7 +926,7 @@ namespace Client.Chart
 		private void SyncAxisBlock(object sender, EventArgs e)
 		{
 			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
-			AxisRenderBlock.CoordinateConverter.ReduceAssistant = MainRenderBlock.CoordinateConverter.ReduceAssistant;
+			AxisRenderBlock.CoordinateConverter.OriginY = MainRenderBlock.CoordinateConverter.OriginY;
 		}
 
 		// Delegates

@@ -257,7 +257,7 @@ namespace Client.Chart
         public void ProcessXmlFile(object sender, EventArgs e)
         {
             // The value is truncated to an int because the origin is held in whole pixels.
-            CoordinateConverter.ReduceAssistant = (int)((BitmapEventArgs)sender).CheckEmulator;
+            CoordinateConverter.OriginY = (int)((BitmapEventArgs)sender).CheckEmulator;
 
             // 刷新
             this.AttachForm();

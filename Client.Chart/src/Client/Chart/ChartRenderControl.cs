@@ -714,7 +714,7 @@ namespace Client.Chart
             this.renderBlocks[tickBlockIndex].CoordinateConverter.InsertDatabase = renderer.CoordinateConverter.InsertDatabase;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.QuoteEditor = renderer.CoordinateConverter.QuoteEditor;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.OriginX = renderer.CoordinateConverter.OriginX;
-            this.renderBlocks[tickBlockIndex].CoordinateConverter.ReduceAssistant = renderer.CoordinateConverter.ReduceAssistant;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.OriginY = renderer.CoordinateConverter.OriginY;
         }
 
         protected override void Dispose(bool disposing)

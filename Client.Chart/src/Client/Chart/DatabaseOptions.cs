@@ -138,7 +138,7 @@ namespace Client.Chart
         /// <summary>
         /// 绘图起始y坐标
         /// </summary>
-        public int ReduceAssistant
+        public int OriginY
         {
             // Vertical offset in pixels; AttachOutline and CheckFile overwrite it to place the
             // data maximum near the top edge.
@@ -274,7 +274,7 @@ namespace Client.Chart
                     this.QuoteEditor = -ConditionTree.FreeDatabase(ref selectedRect) / (args.SplitAddin * 1.2);
                     // The origin puts max + 10% of the span at the top edge. Example: max 200,
                     // span 100, scale -5 gives -((200 + 10) * -5) = 1050.
-                    this.ReduceAssistant = -(int)((args.Max + (args.SplitAddin * DatabaseOptions.rate)) * this.QuoteEditor);
+                    this.OriginY = -(int)((args.Max + (args.SplitAddin * DatabaseOptions.rate)) * this.QuoteEditor);
 
                     // 属性已经更改
                     return true;
@@ -803,12 +803,12 @@ namespace Client.Chart
                 if (chartMap.SplitAddin > 0)
                 {
                     // 按y轴比例计算起始位置
-                    this.ReduceAssistant = -(int)(chartMap.Max * this.QuoteEditor);
+                    this.OriginY = -(int)(chartMap.Max * this.QuoteEditor);
                 }
             }
 
             // Returns the existing origin when nothing was set.
-            return this.ReduceAssistant;
+            return this.OriginY;
         }
         #endregion
     }

@@ -1790,13 +1790,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
         internal double ClearDirectory(ChartRenderBlock scope, BitmapEventArgs chartArgs, double value)
         {
             Rect drawArea = scope.ScreenRect;
-            return value * scope.ListComponent + scope.CoordinateConverter.ReduceAssistant + ProcessContext.FreeDatabase(ref drawArea);
+            return value * scope.ListComponent + scope.CoordinateConverter.OriginY + ProcessContext.FreeDatabase(ref drawArea);
         }
 
         internal double ChangeToolbar(ChartRenderBlock scope, BitmapEventArgs chartArgs, int value)
         {
             Rect drawArea = scope.ScreenRect;
-            return (value - scope.CoordinateConverter.ReduceAssistant - ProcessContext.FreeDatabase(ref drawArea)) / scope.ListComponent;
+            return (value - scope.CoordinateConverter.OriginY - ProcessContext.FreeDatabase(ref drawArea)) / scope.ListComponent;
         }
 
         private bool IsSameAsFirstPoint(Point point)
