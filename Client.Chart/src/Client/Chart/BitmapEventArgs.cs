@@ -140,25 +140,25 @@ namespace Client.Chart
         {
             get
             {
-                return m_scaleFacade.InsertDatabase;
+                return m_scaleFacade.XRate;
             }
             set
             {
-                m_scaleFacade.InsertDatabase = value;
+                m_scaleFacade.XRate = value;
                 // Clamping only applies once SplitWindow has been assigned. The allowed range is
                 // [1/size.Width, 24/size.Width], so a width of 2 allows 0.5 to 12.
                 if (useDefaultSize)
                 {
-                    if (m_scaleFacade.InsertDatabase > MaxScaleXFactor/size.Width)
-                        m_scaleFacade.InsertDatabase = MaxScaleXFactor/size.Width;
+                    if (m_scaleFacade.XRate > MaxScaleXFactor/size.Width)
+                        m_scaleFacade.XRate = MaxScaleXFactor/size.Width;
                 }
                 if (useDefaultSize)
                 {
-                    if (m_scaleFacade.InsertDatabase < MinScaleXFactor/size.Width)
-                        m_scaleFacade.InsertDatabase = MinScaleXFactor/size.Width;
+                    if (m_scaleFacade.XRate < MinScaleXFactor/size.Width)
+                        m_scaleFacade.XRate = MinScaleXFactor/size.Width;
                 }
                 IncreasePlugin(EventArgs.Empty);
-                _control.ViewProperties.ScaleX = m_scaleFacade.InsertDatabase;
+                _control.ViewProperties.ScaleX = m_scaleFacade.XRate;
                 _control.ViewProperties.ScaleInitialized = true;
                 // Resets the cached visible range that SplitTextFile and SaveQueue compare
                 // against, so the next auto pass does not treat the old view as still covering the

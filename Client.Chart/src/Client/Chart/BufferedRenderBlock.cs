@@ -211,7 +211,7 @@ namespace Client.Chart
         public void IncreaseProject(object sender, EventArgs e)
         {
             // 属性滚动更新
-            CoordinateConverter.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
+            CoordinateConverter.XRate = ((BitmapEventArgs)sender).QuoteStub;
 
             // 合成图表
             this.PublishSolution();

@@ -126,7 +126,7 @@ namespace Client.Chart
         {
             get
             {
-                return CoordinateConverter.InsertDatabase;
+                return CoordinateConverter.XRate;
             }
         }
 
@@ -215,7 +215,7 @@ namespace Client.Chart
             CoordinateConverter.OriginX = (int)args.SelectContext;
             // The horizontal origin and the horizontal scale are both taken from the same scroll
             // arguments, so position and zoom always change together.
-            CoordinateConverter.InsertDatabase = args.QuoteStub;
+            CoordinateConverter.XRate = args.QuoteStub;
 
             // 更改属性
             if (this.showingAnimation)
@@ -270,7 +270,7 @@ namespace Client.Chart
         public void IncreaseProject(object sender, EventArgs e)
         {
             // 属性滚动更新
-            CoordinateConverter.InsertDatabase = ((BitmapEventArgs)sender).QuoteStub;
+            CoordinateConverter.XRate = ((BitmapEventArgs)sender).QuoteStub;
 
             // 更改属性
             if (this.showingAnimation)

@@ -711,7 +711,7 @@ namespace Client.Chart
             // The four scale settings are copied from the owner indicator to the linked indicator,
             // so both draw on the same scale.
             int tickBlockIndex = this.renderBlocks.IndexOf(tickRenderer);
-            this.renderBlocks[tickBlockIndex].CoordinateConverter.InsertDatabase = renderer.CoordinateConverter.InsertDatabase;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.XRate = renderer.CoordinateConverter.XRate;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.QuoteEditor = renderer.CoordinateConverter.QuoteEditor;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.OriginX = renderer.CoordinateConverter.OriginX;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.OriginY = renderer.CoordinateConverter.OriginY;

@@ -155,7 +155,7 @@ namespace Client.Chart
         /// <summary>
         /// x轴比例
         /// </summary>
-        public double InsertDatabase
+        public double XRate
         {
             // Pixels per logic unit on X. It is divided by in UnregisterWindow and CheckCondition,
             // so zero gives infinite or NaN results.
