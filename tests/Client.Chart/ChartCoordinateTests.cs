@@ -41,7 +41,7 @@ namespace Tests.Chart
             Assert.True(options.AttachOutline(new DoubleRange(100, 200)));
 
             // 600 px for 120% of the span of 100: -5 px per unit, the maximum plus 10% at the top.
-            Assert.Equal(-5d, options.QuoteEditor);
+            Assert.Equal(-5d, options.YRate);
             Assert.Equal(1050, options.OriginY);
             Assert.Equal(210d, options.DisposeProject(20));
             Assert.Equal(70, options.ExtractMethod(200d));
@@ -54,7 +54,7 @@ namespace Tests.Chart
             DatabaseOptions options = Converter();
 
             Assert.False(options.AttachOutline(new DoubleRange(150, 150)));
-            Assert.Equal(-5d, options.QuoteEditor);
+            Assert.Equal(-5d, options.YRate);
         }
     }
 }

@@ -171,11 +171,11 @@ namespace Client.Chart
         {
             get
             {
-                return m_scaleFacade.QuoteEditor;
+                return m_scaleFacade.YRate;
             }
             set
             {
-                m_scaleFacade.QuoteEditor = value;
+                m_scaleFacade.YRate = value;
                 JoinConnection(EventArgs.Empty);
                 _control.ViewProperties.ScaleY = value;
                 _control.ViewProperties.ScaleInitialized = true;
@@ -350,10 +350,10 @@ namespace Client.Chart
                 maxEndPrice -= priceSpan * AutoScaleMargin;
                 // 置顶
                 if (p.Y > maxEndPrice)
-                    CheckEmulator = CheckEmulator + (maxEndPrice - p.Y) * m_scaleFacade.QuoteEditor;
+                    CheckEmulator = CheckEmulator + (maxEndPrice - p.Y) * m_scaleFacade.YRate;
                 // 置底
                 if (p.Y < minEndPrice)
-                    CheckEmulator = CheckEmulator + (minEndPrice - p.Y) * m_scaleFacade.QuoteEditor;
+                    CheckEmulator = CheckEmulator + (minEndPrice - p.Y) * m_scaleFacade.YRate;
                 NavigateEditor();
                 return true;
             }

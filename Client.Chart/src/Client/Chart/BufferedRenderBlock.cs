@@ -224,7 +224,7 @@ namespace Client.Chart
         public void CopyStore(object sender, EventArgs e)
         {
             // 属性滚动更新
-            CoordinateConverter.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
+            CoordinateConverter.YRate = ((BitmapEventArgs)sender).ListComponent;
 
             // 合成图表
             this.PublishSolution();

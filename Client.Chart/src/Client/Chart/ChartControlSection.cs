@@ -262,7 +262,7 @@ namespace Client.Chart
 			if (IsMinScaleEnabled || IsMaxScaleEnabled)
 				return;
 
-			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
+			AxisRenderBlock.CoordinateConverter.YRate = MainRenderBlock.CoordinateConverter.YRate;
 			AxisRenderBlock.CoordinateConverter.OriginY = MainRenderBlock.CoordinateConverter.OriginY;
 
 			var b = (ChartRenderBlock)block;
@@ -798,7 +798,7 @@ namespace Client.Chart
 				return;
 			}
 			// Only the main pane has a separate axis block to keep in step.
-			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
+			AxisRenderBlock.CoordinateConverter.YRate = MainRenderBlock.CoordinateConverter.YRate;
 			AxisRenderBlock.CoordinateConverter.OriginY = MainRenderBlock.CoordinateConverter.OriginY;
 		}
 
@@ -925,7 +925,7 @@ namespace Client.Chart
 		[SuppressMessage("ReSharper", "UnusedParameter.Local")]
 		private void SyncAxisBlock(object sender, EventArgs e)
 		{
-			AxisRenderBlock.CoordinateConverter.QuoteEditor = MainRenderBlock.CoordinateConverter.QuoteEditor;
+			AxisRenderBlock.CoordinateConverter.YRate = MainRenderBlock.CoordinateConverter.YRate;
 			AxisRenderBlock.CoordinateConverter.OriginY = MainRenderBlock.CoordinateConverter.OriginY;
 		}
 

@@ -137,7 +137,7 @@ namespace Client.Chart
         {
             get
             {
-                return CoordinateConverter.QuoteEditor;
+                return CoordinateConverter.YRate;
             }
         }
 
@@ -291,7 +291,7 @@ namespace Client.Chart
         public void CopyStore(object sender, EventArgs e)
         {
             // 属性滚动更新
-            CoordinateConverter.QuoteEditor = ((BitmapEventArgs)sender).ListComponent;
+            CoordinateConverter.YRate = ((BitmapEventArgs)sender).ListComponent;
 
             // 通知更新
             this.PublishSolution();

@@ -712,7 +712,7 @@ namespace Client.Chart
             // so both draw on the same scale.
             int tickBlockIndex = this.renderBlocks.IndexOf(tickRenderer);
             this.renderBlocks[tickBlockIndex].CoordinateConverter.XRate = renderer.CoordinateConverter.XRate;
-            this.renderBlocks[tickBlockIndex].CoordinateConverter.QuoteEditor = renderer.CoordinateConverter.QuoteEditor;
+            this.renderBlocks[tickBlockIndex].CoordinateConverter.YRate = renderer.CoordinateConverter.YRate;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.OriginX = renderer.CoordinateConverter.OriginX;
             this.renderBlocks[tickBlockIndex].CoordinateConverter.OriginY = renderer.CoordinateConverter.OriginY;
         }

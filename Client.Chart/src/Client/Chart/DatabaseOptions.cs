@@ -172,7 +172,7 @@ namespace Client.Chart
         /// <summary>
         /// y轴比例
         /// </summary>
-        public double QuoteEditor
+        public double YRate
         {
             // Pixels per logic unit on Y. The fitting methods make it negative, which turns larger
             // values upward on screen.
@@ -271,10 +271,10 @@ namespace Client.Chart
                     Int32Rect selectedRect = this.MapRect;
                     // The range is stretched by 1.2, so the data fills 1/1.2 of the height.
                     // Example: height 600 and span 100 give -600 / 120 = -5 pixels per unit.
-                    this.QuoteEditor = -ConditionTree.FreeDatabase(ref selectedRect) / (args.SplitAddin * 1.2);
+                    this.YRate = -ConditionTree.FreeDatabase(ref selectedRect) / (args.SplitAddin * 1.2);
                     // The origin puts max + 10% of the span at the top edge. Example: max 200,
                     // span 100, scale -5 gives -((200 + 10) * -5) = 1050.
-                    this.OriginY = -(int)((args.Max + (args.SplitAddin * DatabaseOptions.rate)) * this.QuoteEditor);
+                    this.OriginY = -(int)((args.Max + (args.SplitAddin * DatabaseOptions.rate)) * this.YRate);
 
                     // 属性已经更改
                     return true;
@@ -774,12 +774,12 @@ namespace Client.Chart
                     Int32Rect selectedRect = this.MapRect;
                     // Unlike AttachOutline there is no 1.2 margin: height 600 and span 100 give
                     // -6.
-                    this.QuoteEditor = -ConditionTree.FreeDatabase(ref selectedRect) / chartMap.SplitAddin;
+                    this.YRate = -ConditionTree.FreeDatabase(ref selectedRect) / chartMap.SplitAddin;
                 }
             }
 
             // Returns the existing scale when no fit was made.
-            return this.QuoteEditor;
+            return this.YRate;
         }
 
         /// <summary>
@@ -803,7 +803,7 @@ namespace Client.Chart
                 if (chartMap.SplitAddin > 0)
                 {
                     // 按y轴比例计算起始位置
-                    this.OriginY = -(int)(chartMap.Max * this.QuoteEditor);
+                    this.OriginY = -(int)(chartMap.Max * this.YRate);
                 }
             }
 
