@@ -480,7 +480,7 @@ namespace Client.Chart
             // Records the right-marker column before and after the area change, then shifts by the
             // difference so that column stays in place.
             int nLeftIndex = (int) (m_scaleFacade.MapRect.X + m_scaleFacade.MapRect.Width*Control.DataEndMarkerPos), nRightIndex;
-            m_scaleFacade.CloseDrive(dragRect);
+            m_scaleFacade.SetMapRect(dragRect);
             nRightIndex = (int) (m_scaleFacade.MapRect.X + m_scaleFacade.MapRect.Width*Control.DataEndMarkerPos);
             SelectContext += nRightIndex - nLeftIndex;
             // The shift is not allowed below the value that pins the last bar to the marker,

@@ -260,7 +260,7 @@ namespace Client.Chart
             this.mapRect = rectangle;
 
             // 属性滚动更新
-            CoordinateConverter.CloseDrive(rectangle);
+            CoordinateConverter.SetMapRect(rectangle);
 
             // 重构图表矩阵位图
             if (this.mediaPixels != null)

@@ -330,7 +330,7 @@ namespace Client.Chart
             this.namesInstance = rectangle;
 
             // 渲染属性滚轮
-            CoordinateConverter.CloseDrive(rectangle);
+            CoordinateConverter.SetMapRect(rectangle);
 
             // 更改属性
             if (this.showingAnimation)

@@ -90,7 +90,7 @@ namespace Client.Chart
             : this()
         {
             // The map rectangle is not copied; a copy starts with an empty map rectangle until
-            // CloseDrive or MapRect sets one.
+            // SetMapRect or MapRect sets one.
             this.originX = source.originX;
             this.originY = source.originY;
             this.xRate = source.xRate;
@@ -196,7 +196,7 @@ namespace Client.Chart
         /// <param name="viewRect">
         /// 可见区域
         /// </param>
-        public void CloseDrive(Rect viewRect)
+        public void SetMapRect(Rect viewRect)
         {
             // 设置地图位置
             this.MapRect = new Int32Rect(
