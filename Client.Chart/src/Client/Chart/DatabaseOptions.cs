@@ -215,7 +215,7 @@ namespace Client.Chart
         /// <param name="y">
         /// 新原点位置
         /// </param>
-        public void OpenQueue(int x, int y)
+        public void SetOrigin(int x, int y)
         {
             // Writes only when a coordinate differs from the current one; setting the same values
             // again changes nothing.
