@@ -16,7 +16,7 @@ namespace Tests.Chart
             var options = new DatabaseOptions();
             options.SearchStream = new Int32Rect(100, 20, 800, 600);
             options.SetOrigin(5, 0);
-            options.SortSolution(2, -5);
+            options.SetRates(2, -5);
             return options;
         }
 

@@ -236,7 +236,7 @@ namespace Client.Chart
         /// <param name="yRate">
         /// Y轴比例
         /// </param>
-        public void SortSolution(double xRate, double yRate)
+        public void SetRates(double xRate, double yRate)
         {
             // A change is applied only when a scale differs by more than double.Epsilon, so an
             // identical pair leaves the fields untouched.
