@@ -14,7 +14,7 @@ namespace Tests.Chart
         private static DatabaseOptions Converter()
         {
             var options = new DatabaseOptions();
-            options.SearchStream = new Int32Rect(100, 20, 800, 600);
+            options.MapRect = new Int32Rect(100, 20, 800, 600);
             options.SetOrigin(5, 0);
             options.SetRates(2, -5);
             return options;
