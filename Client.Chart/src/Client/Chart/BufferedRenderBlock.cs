@@ -319,7 +319,7 @@ namespace Client.Chart
                     return ServerTable.FreeDatabase();
                 }
 
-                return CoordinateConverter.CheckCondition(this.mapRect);
+                return CoordinateConverter.ScreenToLogicRect(this.mapRect);
             }
         }
 
@@ -360,7 +360,7 @@ namespace Client.Chart
                     Rect chartRect = this.mapRect;
 
                     // 转换显示矩形
-                    Rect viewRect = CoordinateConverter.CheckCondition(chartRect);
+                    Rect viewRect = CoordinateConverter.ScreenToLogicRect(chartRect);
 
                     // 重绘
                     this.context.HideDrive(viewRect, this.mapRect, this);
@@ -400,7 +400,7 @@ namespace Client.Chart
                     Rect chartRect = this.mapRect;
 
                     // 转换显示矩形
-                    Rect viewRect = CoordinateConverter.CheckCondition(chartRect);
+                    Rect viewRect = CoordinateConverter.ScreenToLogicRect(chartRect);
 
                     // 重绘
                     this.context.HideDrive(viewRect, this.mapRect, this);

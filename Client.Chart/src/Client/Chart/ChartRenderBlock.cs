@@ -191,7 +191,7 @@ namespace Client.Chart
                         // CoordinateConverter converts the screen rectangle into chart values, so the
                         // panes receive the visible value range together with the pixel rectangle
                         // to draw into.
-                        Rect viewPort = CoordinateConverter.CheckCondition(chartRect);
+                        Rect viewPort = CoordinateConverter.ScreenToLogicRect(chartRect);
 
                         // 请求上下文绘制
                         this.context.HideDrive(viewPort, this.namesInstance, this);
@@ -395,7 +395,7 @@ namespace Client.Chart
                     return ServerTable.FreeDatabase();
                 }
 
-                return CoordinateConverter.CheckCondition(this.namesInstance);
+                return CoordinateConverter.ScreenToLogicRect(this.namesInstance);
             }
         }
 
@@ -607,7 +607,7 @@ namespace Client.Chart
             Rect chartRect = this.namesInstance;
 
             // 获取视片矩形
-            Rect viewRect = CoordinateConverter.CheckCondition(chartRect);
+            Rect viewRect = CoordinateConverter.ScreenToLogicRect(chartRect);
 
             // 定义范围
             return this.context.DisconnectPartition(new DoubleRange(DomainStack.FreeDatabase(ref viewRect), StubFactory.FreeDatabase(ref viewRect)));

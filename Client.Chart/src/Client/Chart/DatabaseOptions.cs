@@ -157,7 +157,7 @@ namespace Client.Chart
         /// </summary>
         public double XRate
         {
-            // Pixels per logic unit on X. It is divided by in UnregisterWindow and CheckCondition,
+            // Pixels per logic unit on X. It is divided by in UnregisterWindow and ScreenToLogicRect,
             // so zero gives infinite or NaN results.
             get
             {
@@ -685,7 +685,7 @@ namespace Client.Chart
         /// <returns>
         /// 逻辑矩形
         /// </returns>
-        public Rect CheckCondition(Rect screenRect)
+        public Rect ScreenToLogicRect(Rect screenRect)
         {
             // Uses > 0 here but >= 0 in TestVector, so a zero scale takes the negative branch
             // here.
