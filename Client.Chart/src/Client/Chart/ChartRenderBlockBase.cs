@@ -138,7 +138,7 @@ namespace Client.Chart
 		{
 			// With isLogical false the Rect is used as pixels as it stands. Its doubles are
 			// truncated to int when they are passed to the draw call.
-			var rc = isLogical ? coordinateConverter.TestVector(area) : area;
+			var rc = isLogical ? coordinateConverter.LogicToScreenRect(area) : area;
 			if (brush != null)
 			{
 				PageSerializer.FreeDatabase(graphics, brush, (int)NetworkType.FreeDatabase(ref rc), (int)FileEventArgs.FreeDatabase(ref rc), (int)ControlTable.FreeDatabase(ref rc), (int)ViewEventArgs.FreeDatabase(ref rc));
@@ -272,7 +272,7 @@ namespace Client.Chart
 		/// <param name="isLogical">是否需要转换逻辑坐标。</param> 
 		public void DrawEllipseShape(Rect area, bool isLogical = true)
 		{
-			var rc = isLogical ? coordinateConverter.TestVector(area) : area;
+			var rc = isLogical ? coordinateConverter.LogicToScreenRect(area) : area;
 			if (brush != null)
 			{
 				FormManager.FreeDatabase(graphics, brush, (int)NetworkType.FreeDatabase(ref rc), (int)FileEventArgs.FreeDatabase(ref rc), (int)ControlTable.FreeDatabase(ref rc), (int)ViewEventArgs.FreeDatabase(ref rc));
@@ -291,7 +291,7 @@ namespace Client.Chart
 		/// <param name="isLogical">否需要会执逻辑坐标。</param>
 		public void DrawEllipseWithPen(System.Drawing.Pen linePen, Rect area, bool isLogical = true)
 		{
-			var rc = isLogical ? coordinateConverter.TestVector(area) : area;
+			var rc = isLogical ? coordinateConverter.LogicToScreenRect(area) : area;
 			RegistryList.FreeDatabase(graphics, linePen, (int)NetworkType.FreeDatabase(ref rc), (int)FileEventArgs.FreeDatabase(ref rc), (int)ControlTable.FreeDatabase(ref rc), (int)ViewEventArgs.FreeDatabase(ref rc));
 		}
 

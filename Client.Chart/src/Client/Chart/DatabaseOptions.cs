@@ -594,7 +594,7 @@ namespace Client.Chart
         /// <returns>
         /// 屏幕矩形
         /// </returns>
-        public Rect TestVector(Rect logicRect)
+        public Rect LogicToScreenRect(Rect logicRect)
         {
             // Width and height are scaled without the origin, because a size does not depend on
             // position.
@@ -687,7 +687,7 @@ namespace Client.Chart
         /// </returns>
         public Rect ScreenToLogicRect(Rect screenRect)
         {
-            // Uses > 0 here but >= 0 in TestVector, so a zero scale takes the negative branch
+            // Uses > 0 here but >= 0 in LogicToScreenRect, so a zero scale takes the negative branch
             // here.
             Rect viewRect;
 
