@@ -322,7 +322,7 @@ namespace Client.Chart
             {
                 modPosPrice = mouse.ShowResource.Y;
                 isCursorClipped = true;
-                Cursor.Clip = this.RebuildConnection(chart);
+                Cursor.Clip = this.GetCursorClipRectangle(chart);
                 this.TestToolbox(EventArgs.Empty);
                 return true;
             }
@@ -529,14 +529,14 @@ namespace Client.Chart
         /// Screen rectangle for the cursor clip. It throws when the chart is neither kind handled
         /// by NavigateStub.
         /// </summary>
-        public Rectangle RebuildConnection(PathProvider chart)
+        public Rectangle GetCursorClipRectangle(PathProvider chart)
         {
             var chartControl = PositionsRenderer.NavigateStub(chart);
             if (chartControl != null)
             {
                 var hostedChart = chart as ChartRenderBlock;
                 var bodyRectangle = hostedChart == null ? ((ChartRenderControl)chartControl.Control.ChartControl).BodyRectangle : hostedChart.BlockBounds;
-                return RebuildConnection(chartControl.Control.ChartControl, bodyRectangle);
+                return GetCursorClipRectangle(chartControl.Control.ChartControl, bodyRectangle);
             }
             throw new InvalidOperationException("Chart is null");
         }
@@ -545,7 +545,7 @@ namespace Client.Chart
         /// Shrinks the bounds by 10 on each side, then maps them to screen coordinates. Example:
         /// 800×600 at (0,0) becomes 780×580 at control point (10,10). Size stays in client units.
         /// </summary>
-        public static Rectangle RebuildConnection(Control control, Rectangle bounds)
+        public static Rectangle GetCursorClipRectangle(Control control, Rectangle bounds)
         {
             bounds.Inflate(-10, -10);
             var location = new Point();

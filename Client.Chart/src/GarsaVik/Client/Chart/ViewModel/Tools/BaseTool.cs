@@ -752,7 +752,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // Pressing on any part of the tool clips the cursor to the tool's screen
                 // rectangle. Move events with no button pressed apply CursorClip instead.
                 if (OpenPciture(context, mouseArgs.ShowResource))
-                    DomainStream.FreeDatabase(this.RebuildConnection(context));
+                    DomainStream.FreeDatabase(this.GetCursorClipRectangle(context));
             }
 
             bool isUpdated = this.UpdateTextFile(context.SectionId);
@@ -1343,7 +1343,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             }
         }
 
-        public virtual System.Drawing.Rectangle RebuildConnection(PathProvider context)
+        public virtual System.Drawing.Rectangle GetCursorClipRectangle(PathProvider context)
         {
             BitmapEventArgs chartArgs = NavigateStub(context);
             if (chartArgs != null)
@@ -1352,7 +1352,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 // A ChartRenderBlock context supplies its own area. Otherwise the chart control's body
                 // rectangle is used, and the control is expected to be a ChartRenderControl.
                 var workingRectangle = scope != null ? scope.BlockBounds : ((ChartRenderControl)chartArgs.Control.ChartControl).BodyRectangle;
-                return RebuildConnection(chartArgs.Control.ChartControl, workingRectangle);
+                return GetCursorClipRectangle(chartArgs.Control.ChartControl, workingRectangle);
             }
 
             throw Pane.FreeDatabase(OutlineService.FreeDatabase(10637));
@@ -1597,7 +1597,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return 2.0 * distanceToLine / bc;
         }
 
-        public static System.Drawing.Rectangle RebuildConnection(System.Windows.Forms.Control control, System.Drawing.Rectangle bounds)
+        public static System.Drawing.Rectangle GetCursorClipRectangle(System.Windows.Forms.Control control, System.Drawing.Rectangle bounds)
         {
             // The rectangle is adjusted by -10 on both axes before it is mapped to screen
             // coordinates. The top-left is converted twice with the same input, and X and Y are

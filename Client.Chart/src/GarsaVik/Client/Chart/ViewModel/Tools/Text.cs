@@ -678,7 +678,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 					this._needAdjustEditor = true;
 					if (chart is BitmapEventArgs && this._args != null)
 					{
-						DomainStream.FreeDatabase(BaseTool.RebuildConnection(this._args.Control.ChartControl, ((ChartRenderControl)this._args.Control.ChartControl).BodyRectangle));
+						DomainStream.FreeDatabase(BaseTool.GetCursorClipRectangle(this._args.Control.ChartControl, ((ChartRenderControl)this._args.Control.ChartControl).BodyRectangle));
 					}
 				}
 			}
@@ -889,14 +889,14 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				if (this._chart is BitmapEventArgs && this._args != null)
 				{
-					DomainStream.FreeDatabase(BaseTool.RebuildConnection(this._args.Control.ChartControl, ((ChartRenderControl)this._args.Control.ChartControl).BodyRectangle));
+					DomainStream.FreeDatabase(BaseTool.GetCursorClipRectangle(this._args.Control.ChartControl, ((ChartRenderControl)this._args.Control.ChartControl).BodyRectangle));
 				}
 				else
 				{
 					ChartRenderBlock frm;
 					if ((frm = (this._chart as ChartRenderBlock)) != null)
 					{
-						DomainStream.FreeDatabase(BaseTool.RebuildConnection(frm.OwnerControl, frm.BlockBounds));
+						DomainStream.FreeDatabase(BaseTool.GetCursorClipRectangle(frm.OwnerControl, frm.BlockBounds));
 					}
 				}
 				this._needAdjustEditor = true;
