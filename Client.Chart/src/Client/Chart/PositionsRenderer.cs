@@ -527,11 +527,11 @@ namespace Client.Chart
 
         /// <summary>
         /// Screen rectangle for the cursor clip. It throws when the chart is neither kind handled
-        /// by NavigateStub.
+        /// by ResolveChartController.
         /// </summary>
         public Rectangle GetCursorClipRectangle(PathProvider chart)
         {
-            var chartControl = PositionsRenderer.NavigateStub(chart);
+            var chartControl = PositionsRenderer.ResolveChartController(chart);
             if (chartControl != null)
             {
                 var hostedChart = chart as ChartRenderBlock;
@@ -561,7 +561,7 @@ namespace Client.Chart
         /// Resolves the chart control for both chart kinds. It throws on null or any other type
         /// rather than returning null.
         /// </summary>
-        internal static BitmapEventArgs NavigateStub(PathProvider chart)
+        internal static BitmapEventArgs ResolveChartController(PathProvider chart)
         {
             if (chart != null)
             {

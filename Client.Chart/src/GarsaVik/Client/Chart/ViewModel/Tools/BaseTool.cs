@@ -663,7 +663,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             {
                 if (this.Selected)
                 {
-                    BitmapEventArgs chartArgs = NavigateStub(context);
+                    BitmapEventArgs chartArgs = ResolveChartController(context);
                     ChartTool.InstrumentPositioning.CalculateOffsets(chartArgs.ClearAssembly, this.Points[0], ChartTool.InstrumentPositioning.AnglePositioning);
                 }
             }
@@ -1345,7 +1345,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         public virtual System.Drawing.Rectangle GetCursorClipRectangle(PathProvider context)
         {
-            BitmapEventArgs chartArgs = NavigateStub(context);
+            BitmapEventArgs chartArgs = ResolveChartController(context);
             if (chartArgs != null)
             {
                 var scope = context as ChartRenderBlock;
@@ -1486,7 +1486,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // moved to another context keeps the first one it saw.
             if (this.lockCache == null)
             {
-                this.lockCache = NavigateStub(context);
+                this.lockCache = ResolveChartController(context);
             }
 
             var span = this.lockCache.Control.ViewModel as DatabaseToken;
@@ -1558,7 +1558,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             return Math.Sqrt(dx * dx + dy * dy);
         }
 
-        internal static BitmapEventArgs NavigateStub(PathProvider context)
+        internal static BitmapEventArgs ResolveChartController(PathProvider context)
         {
             if (context != null)
             {
@@ -1723,13 +1723,13 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
         protected Point ReduceDisk(PathProvider context, Point point, bool convert = true)
         {
-            BitmapEventArgs e = NavigateStub(context);
+            BitmapEventArgs e = ResolveChartController(context);
             return ModelToScreen(context, e, point, convert);
         }
 
         protected Point EditAspect(PathProvider context, Point point, bool convert = true)
         {
-            BitmapEventArgs e = NavigateStub(context);
+            BitmapEventArgs e = ResolveChartController(context);
             return ScreenToModel(context, e, point, convert);
         }
 

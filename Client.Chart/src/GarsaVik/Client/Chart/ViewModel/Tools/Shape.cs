@@ -110,7 +110,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 				// later calls with another provider still use the first one.
 				if (lockCache == null)
 				{
-					lockCache = BaseTool.NavigateStub(provider);
+					lockCache = BaseTool.ResolveChartController(provider);
 				}
 				// A new array is filled so the caller's points are left unchanged; with convert
 				// false the input array is passed on as is.

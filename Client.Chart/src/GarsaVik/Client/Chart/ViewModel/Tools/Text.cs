@@ -307,7 +307,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			if (this._chart == null)
 			{
 				this._chart = chart;
-				this._args = BaseTool.NavigateStub(this._chart);
+				this._args = BaseTool.ResolveChartController(this._chart);
 			}
 			// The editor window is placed in screen coordinates, so the chart point goes through
 			// the DPI transform first.
@@ -366,7 +366,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 			{
 				return;
 			}
-			BitmapEventArgs args = BaseTool.NavigateStub(chart);
+			BitmapEventArgs args = BaseTool.ResolveChartController(chart);
 			if (chart is BitmapEventArgs)
 			{
 				System.Windows.Rect bodyRect = ((ChartRenderControl)args.Control.ChartControl).BodyRect;
@@ -559,7 +559,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 
 		private static bool HitTestAnyText(PathProvider chart, Point p)
 		{
-			BitmapEventArgs args = BaseTool.NavigateStub(chart);
+			BitmapEventArgs args = BaseTool.ResolveChartController(chart);
 			DatabaseToken viewModel = args.Control.ViewModel as DatabaseToken;
 			if (viewModel != null)
 			{

@@ -335,7 +335,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                 if (!Created)
                 {
                     if (lockCache == null)
-                        lockCache = NavigateStub(eventData);
+                        lockCache = ResolveChartController(eventData);
                     if (!fontEnabled)
                     {
                         var point1 = lockCache.ResolveDevice(Points[0]);
