@@ -124,7 +124,7 @@ namespace Client.Chart
                 return;
             }
 
-            // The first AddState after PublishProject pushes nothing, because there is no previous
+            // The first AddState after ClearHistory pushes nothing, because there is no previous
             // state to undo to.
             if (CurrentState != null)
                 UndoStack.FreeComponent(CurrentState.ToList());
@@ -158,7 +158,7 @@ namespace Client.Chart
         /// <summary>
         /// Drops all history and the current state, so the next AddState starts fresh.
         /// </summary>
-        internal void PublishProject()
+        internal void ClearHistory()
         {
             UndoStack.Clear();
             RedoStack.Clear();

@@ -2199,7 +2199,7 @@ namespace Client.Chart
         protected override void OnDispose()
         {
             SelectedIndicator = null;
-            _layoutPropertyManager.PublishProject();
+            _layoutPropertyManager.ClearHistory();
             _layoutPropertyManager.ItemsChanged -= BatchBuildFile;
             _layoutPropertyManager.ItemsUndone -= ReduceWindow;
             
