@@ -109,7 +109,7 @@ namespace Client.Chart
         private IndicatorVm _selectedIndicator;
         private readonly ObservableCollection<TradeSystemVm> _tradeSystems = new ObservableCollection<TradeSystemVm>();
         private readonly ObservableChangeHelper<TradeSystemVm> _tradeSystemsHelper;
-        private readonly ChartToolsUndoRedoManager _layoutPropertyManager;
+        private readonly ChartToolsUndoRedoManager _toolsUndoRedoManager;
         public const int namesCount = 10;
         public const int syncObjectLength = 10;
         public const int generatorCount = 4;
@@ -119,9 +119,9 @@ namespace Client.Chart
             // The cache-invalidation handler must be hooked before any item is added, so the
             // private constructor runs first via this() in both public constructors.
             _itemsInternal.CollectionChanged += ListActivator;
-            _layoutPropertyManager = new ChartToolsUndoRedoManager();
-            _layoutPropertyManager.ItemsChanged += BatchBuildFile;
-            _layoutPropertyManager.ItemsUndone += ReduceWindow;
+            _toolsUndoRedoManager = new ChartToolsUndoRedoManager();
+            _toolsUndoRedoManager.ItemsChanged += BatchBuildFile;
+            _toolsUndoRedoManager.ItemsUndone += ReduceWindow;
         }
         
         public DatabaseToken(IEventManager messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, IChartViewProperties previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, IUserSettingsProvider userSettingsProvider): this()
@@ -1624,11 +1624,11 @@ namespace Client.Chart
             // goes past the loaded state.
             if (Tools.Any())
             {
-                _layoutPropertyManager.ResolveAddin(Tools);
+                _toolsUndoRedoManager.ResolveAddin(Tools);
             }
             else
             {
-                _layoutPropertyManager.ResolveAddin(new List<IDrawingTool>());
+                _toolsUndoRedoManager.ResolveAddin(new List<IDrawingTool>());
             }
         }
 
@@ -1704,7 +1704,7 @@ namespace Client.Chart
             }
             OnPropertyChanged("Tools");
             _actionDo = false;
-            _layoutPropertyManager.AddState(Tools);
+            _toolsUndoRedoManager.AddState(Tools);
         }
         public void DeleteTool(IChartTool chartTool)
         {
@@ -1774,7 +1774,7 @@ namespace Client.Chart
 
             if (!_actionDo)
             {
-                _layoutPropertyManager.AddState(Tools);
+                _toolsUndoRedoManager.AddState(Tools);
             }
         }
 
@@ -1790,7 +1790,7 @@ namespace Client.Chart
             RemovedTools = null;
             if (!_actionDo)
             {
-                _layoutPropertyManager.AddState(Tools);
+                _toolsUndoRedoManager.AddState(Tools);
             }
         }
         #endregion  
@@ -2199,9 +2199,9 @@ namespace Client.Chart
         protected override void OnDispose()
         {
             SelectedIndicator = null;
-            _layoutPropertyManager.ClearHistory();
-            _layoutPropertyManager.ItemsChanged -= BatchBuildFile;
-            _layoutPropertyManager.ItemsUndone -= ReduceWindow;
+            _toolsUndoRedoManager.ClearHistory();
+            _toolsUndoRedoManager.ItemsChanged -= BatchBuildFile;
+            _toolsUndoRedoManager.ItemsUndone -= ReduceWindow;
             
             if (IsTickChartMode)
             {
@@ -2276,7 +2276,7 @@ namespace Client.Chart
         
         public IUndoRedoManager UndoRedoManager
         {
-            get { return _layoutPropertyManager; }
+            get { return _toolsUndoRedoManager; }
         }
         private void ReduceWindow(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
