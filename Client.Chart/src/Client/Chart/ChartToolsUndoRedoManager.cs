@@ -173,12 +173,12 @@ namespace Client.Chart
         /// </summary>
         public sealed class ToolSnapshot
         {
-            public System.Windows.Point[] versionList;
+            public System.Windows.Point[] snapshotPoints;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties previousOutput;
             public GarsaVik.Model.Client.Chart.IChartToolProperties logDisposed;
             public IDrawingTool @lock;
-            public Point[] PointsArray => versionList;
-            public Point[] NewPoints => versionList;
+            public Point[] PointsArray => snapshotPoints;
+            public Point[] NewPoints => snapshotPoints;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Prop => previousOutput;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Properties => previousOutput;
             public GarsaVik.Model.Client.Chart.IChartToolProperties NewProperties => logDisposed;
@@ -187,8 +187,8 @@ namespace Client.Chart
             public ToolSnapshot(IDrawingTool tool, Point[] points,
                 GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties properties, GarsaVik.Model.Client.Chart.IChartToolProperties toolProperties)
             {
-                this.versionList = new Point[points.Length];
-                Array.Copy(points, this.versionList, points.Length);
+                this.snapshotPoints = new Point[points.Length];
+                Array.Copy(points, this.snapshotPoints, points.Length);
                 this.previousOutput = CopyProperties(properties);
                 this.logDisposed = toolProperties;
 
