@@ -175,13 +175,13 @@ namespace Client.Chart
         {
             public System.Windows.Point[] snapshotPoints;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties previousOutput;
-            public GarsaVik.Model.Client.Chart.IChartToolProperties logDisposed;
+            public GarsaVik.Model.Client.Chart.IChartToolProperties snapshotToolProperties;
             public IDrawingTool @lock;
             public Point[] PointsArray => snapshotPoints;
             public Point[] NewPoints => snapshotPoints;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Prop => previousOutput;
             public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Properties => previousOutput;
-            public GarsaVik.Model.Client.Chart.IChartToolProperties NewProperties => logDisposed;
+            public GarsaVik.Model.Client.Chart.IChartToolProperties NewProperties => snapshotToolProperties;
             public IDrawingTool Tool => @lock;
 
             public ToolSnapshot(IDrawingTool tool, Point[] points,
@@ -190,7 +190,7 @@ namespace Client.Chart
                 this.snapshotPoints = new Point[points.Length];
                 Array.Copy(points, this.snapshotPoints, points.Length);
                 this.previousOutput = CopyProperties(properties);
-                this.logDisposed = toolProperties;
+                this.snapshotToolProperties = toolProperties;
 
                 this.@lock = tool;
             }
