@@ -1453,7 +1453,7 @@ namespace Client.Chart
                 {
                     if (tool.@lock == CurrentlySelectedTool)
                     {
-                        ReadToolProperties(tool.previousOutput);
+                        ReadToolProperties(tool.snapshotProperties);
                     }
                 }
             }
@@ -1474,7 +1474,7 @@ namespace Client.Chart
                 {
                     // Every selected tool's properties are read in turn, so the last one read sets
                     // the values before the selection reload.
-                    ReadToolProperties(tool.previousOutput);
+                    ReadToolProperties(tool.snapshotProperties);
                 }
             }
 

@@ -146,7 +146,7 @@ namespace Client.Chart
             var res = true;
             for (int i = 0; i < curr.Count; i++)
             {
-                if (!curr[i].previousOutput.AttachOutline(curr[i], next[i]))
+                if (!curr[i].snapshotProperties.AttachOutline(curr[i], next[i]))
                 {
                     res = false;
                     break;
@@ -174,13 +174,13 @@ namespace Client.Chart
         public sealed class ToolSnapshot
         {
             public System.Windows.Point[] snapshotPoints;
-            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties previousOutput;
+            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties snapshotProperties;
             public GarsaVik.Model.Client.Chart.IChartToolProperties snapshotToolProperties;
             public IDrawingTool @lock;
             public Point[] PointsArray => snapshotPoints;
             public Point[] NewPoints => snapshotPoints;
-            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Prop => previousOutput;
-            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Properties => previousOutput;
+            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Prop => snapshotProperties;
+            public GarsaVik.Client.Chart.ViewModel.Tools.TrendLineProperties Properties => snapshotProperties;
             public GarsaVik.Model.Client.Chart.IChartToolProperties NewProperties => snapshotToolProperties;
             public IDrawingTool Tool => @lock;
 
@@ -189,7 +189,7 @@ namespace Client.Chart
             {
                 this.snapshotPoints = new Point[points.Length];
                 Array.Copy(points, this.snapshotPoints, points.Length);
-                this.previousOutput = CopyProperties(properties);
+                this.snapshotProperties = CopyProperties(properties);
                 this.snapshotToolProperties = toolProperties;
 
                 this.@lock = tool;

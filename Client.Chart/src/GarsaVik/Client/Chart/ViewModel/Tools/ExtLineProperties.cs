@@ -66,8 +66,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			var result = base.AttachOutline(first, second);
 
-			var xUi = first.previousOutput as ExtLineProperties;
-			var yUi = second.previousOutput as ExtLineProperties;
+			var xUi = first.snapshotProperties as ExtLineProperties;
+			var yUi = second.snapshotProperties as ExtLineProperties;
 
 			if (xUi != null && yUi != null)
 			{

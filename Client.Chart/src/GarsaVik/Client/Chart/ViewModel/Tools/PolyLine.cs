@@ -318,8 +318,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		internal override bool AttachOutline(ChartToolsUndoRedoManager.ToolSnapshot first, ChartToolsUndoRedoManager.ToolSnapshot second)
 		{
 			var result = base.AttachOutline(first, second);
-			var firstProperties = first.previousOutput as ShareProperties;
-			var secondProperties = second.previousOutput as ShareProperties;
+			var firstProperties = first.snapshotProperties as ShareProperties;
+			var secondProperties = second.snapshotProperties as ShareProperties;
 			// When both sides are ShareProperties, a difference in IsRay, fill colour or chart
 			// section makes them unequal regardless of the base result; otherwise the base result
 			// stands.

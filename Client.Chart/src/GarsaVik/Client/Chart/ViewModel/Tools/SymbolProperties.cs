@@ -59,8 +59,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             var hasDifferences = base.AttachOutline(propertiesCount, properties);
             // Either cast yields null when that side is not SymbolProperties; the symbol checks
             // are then skipped and only the base result counts.
-            var symBaseProps = propertiesCount.previousOutput as global::GarsaVik.Client.Chart.ViewModel.Tools.SymbolProperties;
-            var symCompareProps = properties.previousOutput as global::GarsaVik.Client.Chart.ViewModel.Tools.SymbolProperties;
+            var symBaseProps = propertiesCount.snapshotProperties as global::GarsaVik.Client.Chart.ViewModel.Tools.SymbolProperties;
+            var symCompareProps = properties.snapshotProperties as global::GarsaVik.Client.Chart.ViewModel.Tools.SymbolProperties;
             if (symBaseProps != null && symCompareProps != null)
             {
                 // Local copies are needed because the section id is passed by ref; this keeps the

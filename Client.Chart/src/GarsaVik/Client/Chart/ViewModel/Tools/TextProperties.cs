@@ -100,8 +100,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
 		{
 			var result = base.AttachOutline(first, second);
 
-			var xUi = first.previousOutput as TextProperties;
-			var yUi = second.previousOutput as TextProperties;
+			var xUi = first.snapshotProperties as TextProperties;
+			var yUi = second.snapshotProperties as TextProperties;
 
 			if (xUi != null && yUi != null)
 			{
