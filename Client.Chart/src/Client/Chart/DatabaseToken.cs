@@ -2280,13 +2280,13 @@ namespace Client.Chart
         }
         private void ReduceWindow(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
-            IncreaseConfig(e);
+            ReloadToolsFromSnapshots(e);
             var manager = ChartManager.ToolPropertiesSetter as ChartToolPropertiesViewModel;
             if(manager != null)
                 manager.BatchBuildFile(e);
         }
 
-        private void IncreaseConfig(IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> itemsForReload)
+        private void ReloadToolsFromSnapshots(IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> itemsForReload)
         {
             _actionDo = true;
             var oldTools = Tools.ToList();
@@ -2316,7 +2316,7 @@ namespace Client.Chart
         }
         private void BatchBuildFile(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
-            IncreaseConfig(e);
+            ReloadToolsFromSnapshots(e);
             var manager = ChartManager.ToolPropertiesSetter as ChartToolPropertiesViewModel;
             if(manager != null)
                 manager.BatchBuildFile(e);
