@@ -121,7 +121,7 @@ namespace Client.Chart
             _itemsInternal.CollectionChanged += ListActivator;
             _toolsUndoRedoManager = new ChartToolsUndoRedoManager();
             _toolsUndoRedoManager.ItemsChanged += BatchBuildFile;
-            _toolsUndoRedoManager.ItemsUndone += ReduceWindow;
+            _toolsUndoRedoManager.ItemsUndone += OnToolsUndone;
         }
         
         public DatabaseToken(IEventManager messageServiceClient, ISystemLog globalAppService, IChart chart, IChartStyle style, IChartManager chartManager, IIndicatorsVmManager indicatorsVmManager, TradeViewModelBase tradeVm, IClientTradeProcessor chartPropertyManager, IChartViewProperties previousChart, IAnalyseContext analyseContext, IProgramManagementContext programManagementContext, IUserSettingsProvider userSettingsProvider): this()
@@ -2201,7 +2201,7 @@ namespace Client.Chart
             SelectedIndicator = null;
             _toolsUndoRedoManager.ClearHistory();
             _toolsUndoRedoManager.ItemsChanged -= BatchBuildFile;
-            _toolsUndoRedoManager.ItemsUndone -= ReduceWindow;
+            _toolsUndoRedoManager.ItemsUndone -= OnToolsUndone;
             
             if (IsTickChartMode)
             {
@@ -2278,7 +2278,7 @@ namespace Client.Chart
         {
             get { return _toolsUndoRedoManager; }
         }
-        private void ReduceWindow(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
+        private void OnToolsUndone(object sender, IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> e)
         {
             ReloadToolsFromSnapshots(e);
             var manager = ChartManager.ToolPropertiesSetter as ChartToolPropertiesViewModel;
