@@ -189,7 +189,7 @@ namespace Client.Chart
             CoordinateConverter.OriginX = (int)((BitmapEventArgs)sender).SelectContext;
 
             // 刷新
-            this.AttachForm();
+            this.MarkDirty();
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace Client.Chart
 
 
             // 刷新
-            this.AttachForm();
+            this.MarkDirty();
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace Client.Chart
                 (int)ViewEventArgs.FreeDatabase(ref rectangle));
 
             // 刷新图表
-            this.AttachForm();
+            this.MarkDirty();
 
             // 绘制图表
             this.CopyToolbar();
@@ -330,7 +330,7 @@ namespace Client.Chart
         /// <summary>
         /// 刷新
         /// </summary>
-        private void AttachForm()
+        private void MarkDirty()
         {
             // 标记为更新
             this.needUpdate = true;

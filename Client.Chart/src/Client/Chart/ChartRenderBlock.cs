@@ -226,7 +226,7 @@ namespace Client.Chart
             }
 
             // 刷新
-            this.AttachForm();
+            this.MarkDirty();
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace Client.Chart
             }
 
             // 刷新
-            this.AttachForm();
+            this.MarkDirty();
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace Client.Chart
             CoordinateConverter.OriginY = (int)((BitmapEventArgs)sender).CheckEmulator;
 
             // 刷新
-            this.AttachForm();
+            this.MarkDirty();
         }
 
         /// <summary>
@@ -344,7 +344,7 @@ namespace Client.Chart
             this.syncBound = true;
 
             // 刷新
-            this.AttachForm();
+            this.MarkDirty();
 
             // 绘制图表
             this.CopyToolbar();
@@ -536,7 +536,7 @@ namespace Client.Chart
         /// <summary>
         /// 刷新
         /// </summary>
-        private void AttachForm()
+        private void MarkDirty()
         {
             // Marks the surface dirty only; the actual repaint happens in CopyToolbar.
             this.syncBound = true;
@@ -561,7 +561,7 @@ namespace Client.Chart
         /// </summary>
         private void PublishSolution()
         {
-            // The result is the same as AttachForm: both only set the dirty flag.
+            // The result is the same as MarkDirty: both only set the dirty flag.
             this.syncBound = true;
         }
 
