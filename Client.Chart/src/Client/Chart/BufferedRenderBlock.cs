@@ -93,7 +93,7 @@ namespace Client.Chart
             {
                 if (this.context != null)
                 {
-                    // Detach from the old context first, so it does not keep calling CopyToolbar
+                    // Detach from the old context first, so it does not keep calling RepaintBlock
                     // on this surface.
                     this.context.versionList -= this.OrderQueue;
                 }
@@ -141,7 +141,7 @@ namespace Client.Chart
                 {
                     // The off-screen buffers are redrawn only when they are marked out of date, so
                     // a plain repaint simply copies the last image.
-                    this.CopyToolbar();
+                    this.RepaintBlock();
                 }
 
                 // 检测缓冲图面
@@ -237,7 +237,7 @@ namespace Client.Chart
         public void OpenDialog(object sender, EventArgs e)
         {
             // 绘制图表
-            this.CopyToolbar();
+            this.RepaintBlock();
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace Client.Chart
             this.MarkDirty();
 
             // 绘制图表
-            this.CopyToolbar();
+            this.RepaintBlock();
         }
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace Client.Chart
         /// <summary>
         /// 绘制
         /// </summary>
-        private void CopyToolbar()
+        private void RepaintBlock()
         {
             // 检测介质图形
             if (this.mediaPixels != null)
@@ -442,7 +442,7 @@ namespace Client.Chart
         private void OrderQueue(object sender, EventArgs e)
         {
             // A context change redraws into the buffers right away, whatever the dirty flag says.
-            this.CopyToolbar();
+            this.RepaintBlock();
         }
 
         #endregion

@@ -304,7 +304,7 @@ namespace Client.Chart
         public void OpenDialog(object sender, EventArgs e)
         {
             // 绘制图表
-            this.CopyToolbar();
+            this.RepaintBlock();
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace Client.Chart
             this.MarkDirty();
 
             // 绘制图表
-            this.CopyToolbar();
+            this.RepaintBlock();
         }
 
         /// <summary>
@@ -538,14 +538,14 @@ namespace Client.Chart
         /// </summary>
         private void MarkDirty()
         {
-            // Marks the surface dirty only; the actual repaint happens in CopyToolbar.
+            // Marks the surface dirty only; the actual repaint happens in RepaintBlock.
             this.syncBound = true;
         }
 
         /// <summary>
         /// 绘制
         /// </summary>
-        private void CopyToolbar()
+        private void RepaintBlock()
         {
             // Nothing is repainted unless something has marked the surface dirty, which avoids
             // redundant repaints.
@@ -592,7 +592,7 @@ namespace Client.Chart
             this.syncBound = true;
 
             // 刷新绘制
-            this.CopyToolbar();
+            this.RepaintBlock();
         }
 
         /// <summary>
