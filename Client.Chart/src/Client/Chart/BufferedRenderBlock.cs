@@ -214,7 +214,7 @@ namespace Client.Chart
             CoordinateConverter.XRate = ((BitmapEventArgs)sender).QuoteStub;
 
             // 合成图表
-            this.PublishSolution();
+            this.NotifyUpdate();
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace Client.Chart
             CoordinateConverter.YRate = ((BitmapEventArgs)sender).ListComponent;
 
             // 合成图表
-            this.PublishSolution();
+            this.NotifyUpdate();
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace Client.Chart
         /// <summary>
         /// 通知更新
         /// </summary>
-        private void PublishSolution()
+        private void NotifyUpdate()
         {
             // Marks the buffers stale; the redraw happens at the next paint.
             this.needUpdate = true;

@@ -281,7 +281,7 @@ namespace Client.Chart
             }
 
             // 通知更新
-            this.PublishSolution();
+            this.NotifyUpdate();
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace Client.Chart
             CoordinateConverter.YRate = ((BitmapEventArgs)sender).ListComponent;
 
             // 通知更新
-            this.PublishSolution();
+            this.NotifyUpdate();
         }
 
         /// <summary>
@@ -559,7 +559,7 @@ namespace Client.Chart
         /// <summary>
         /// 通知更新
         /// </summary>
-        private void PublishSolution()
+        private void NotifyUpdate()
         {
             // The result is the same as MarkDirty: both only set the dirty flag.
             this.syncBound = true;
