@@ -95,7 +95,7 @@ namespace Client.Chart
                 {
                     // Detach from the old context first, so it does not keep calling RepaintBlock
                     // on this surface.
-                    this.context.versionList -= this.OrderQueue;
+                    this.context.versionList -= this.OnContextChanged;
                 }
 
                 this.context = value;
@@ -103,8 +103,8 @@ namespace Client.Chart
                 if (this.context != null)
                 {
                     // Each change in the context redraws the buffers straight away through
-                    // OrderQueue.
-                    this.context.versionList += this.OrderQueue;
+                    // OnContextChanged.
+                    this.context.versionList += this.OnContextChanged;
                 }
             }
         }
@@ -439,7 +439,7 @@ namespace Client.Chart
         /// <param name="e">
         /// 消息参数
         /// </param>
-        private void OrderQueue(object sender, EventArgs e)
+        private void OnContextChanged(object sender, EventArgs e)
         {
             // A context change redraws into the buffers right away, whatever the dirty flag says.
             this.RepaintBlock();

@@ -87,7 +87,7 @@ namespace Client.Chart
                     // Detach from the previous context before replacing it, so a context that is
                     // swapped out no longer calls back into this surface and does not keep it
                     // alive.
-                    this.context.versionList -= this.OrderQueue;
+                    this.context.versionList -= this.OnContextChanged;
                 }
 
                 // Assigning the same context twice is harmless: it is unsubscribed first and then
@@ -96,10 +96,10 @@ namespace Client.Chart
 
                 if (this.context != null)
                 {
-                    // After this, every change raised by the context reaches OrderQueue, which
+                    // After this, every change raised by the context reaches OnContextChanged, which
                     // marks the surface dirty and redraws it; a null value leaves the surface with
                     // no subscription at all.
-                    this.context.versionList += this.OrderQueue;
+                    this.context.versionList += this.OnContextChanged;
                 }
             }
         }
@@ -574,7 +574,7 @@ namespace Client.Chart
         /// <param name="e">
         /// 消息参数
         /// </param>
-        private void OrderQueue(object sender, EventArgs e)
+        private void OnContextChanged(object sender, EventArgs e)
         {
             // With dynamic display on, a data change refits the vertical scale before the redraw.
             if (this.showingAnimation)
@@ -626,7 +626,7 @@ namespace Client.Chart
             if (this.context != null)
             {
                 // The context reference itself is kept; only the event subscription is removed.
-                this.context.versionList -= this.OrderQueue;
+                this.context.versionList -= this.OnContextChanged;
             }
         }
 
