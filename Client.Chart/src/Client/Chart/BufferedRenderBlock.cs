@@ -183,7 +183,7 @@ namespace Client.Chart
         /// This handler sets the horizontal origin and marks the buffer dirty; unlike the direct
         /// surface, it never refits the vertical scale.
         /// </summary>
-        public void ExtractFile(object sender, EventArgs e)
+        public void OnOriginXChanged(object sender, EventArgs e)
         {
             // 属性滚动更新
             CoordinateConverter.OriginX = (int)((BitmapEventArgs)sender).SelectContext;

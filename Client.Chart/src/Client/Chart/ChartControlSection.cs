@@ -81,7 +81,7 @@ namespace Client.Chart
 			MainRenderBlock.UnregisterFunction = viewport.RenderItemMain;
 			AxisRenderBlock.UnregisterFunction = viewport.RenderItemVAxis;
 
-			synchronizer.logInstance += MainRenderBlock.ExtractFile;
+			synchronizer.logInstance += MainRenderBlock.OnOriginXChanged;
 			synchronizer.handlerDisposed += MainRenderBlock.IncreaseProject;
 			synchronizer.dataHeader += OnScaleModeChanged;
 			MainRenderBlock.logAvailable += SyncAxisBlock;
@@ -113,7 +113,7 @@ namespace Client.Chart
 			{
 				var segmentModel = segmentViewModel as ReferenceService;
 				var block = new ChartRenderBlock(renderControl, viewport.Id) { UncheckAssistant = true, UnregisterFunction = segmentViewModel };
-				synchronizer.logInstance += block.ExtractFile;
+				synchronizer.logInstance += block.OnOriginXChanged;
 				synchronizer.handlerDisposed += block.IncreaseProject;
 				block.GenerateServer(synchronizer);
 				if (segmentModel != null &&
@@ -867,7 +867,7 @@ namespace Client.Chart
 			_isDisposed = true;
 			MainRenderBlock.Dispose();
 			AxisRenderBlock.Dispose();
-			_synchronizer.logInstance -= MainRenderBlock.ExtractFile;
+			_synchronizer.logInstance -= MainRenderBlock.OnOriginXChanged;
 
 			_synchronizer.idCache -= OnDataBound;
 			_synchronizer.Control.InstrumentChanged -= OnInstrumentChanged;
@@ -912,7 +912,7 @@ namespace Client.Chart
 			foreach (var blockItem in Blocks)
 			{
 				blockItem.UnregisterFunction = null;
-				_synchronizer.logInstance -= blockItem.ExtractFile;
+				_synchronizer.logInstance -= blockItem.OnOriginXChanged;
 				_synchronizer.handlerDisposed -= blockItem.IncreaseProject;
 			}
 			if (MainRenderBlock.UnregisterFunction as ReferenceService != null)

@@ -233,7 +233,7 @@ namespace Client.Chart
         /// The sender is cast to BitmapEventArgs, so this handler may only be wired to a source
         /// that passes the argument object as the sender; any other sender throws an invalid cast.
         /// </summary>
-        public void ExtractFile(object sender, EventArgs e)
+        public void OnOriginXChanged(object sender, EventArgs e)
         {
             // 属性滚动更新
             CoordinateConverter.OriginX = (int)((BitmapEventArgs)sender).SelectContext;

@@ -123,7 +123,7 @@ namespace Client.Chart
 
                 if (controller != null)
                 {
-                    this.controller.logInstance += this.mainBlock.ExtractFile;
+                    this.controller.logInstance += this.mainBlock.OnOriginXChanged;
                     this.controller.keywordsList += this.mainBlock.ProcessXmlFile;
                     this.controller.handlerDisposed += this.mainBlock.IncreaseProject;
                     this.controller.optionsHandle += this.mainBlock.CopyStore;
@@ -137,7 +137,7 @@ namespace Client.Chart
                     this.controller.windowCache += this.tradeSystemsBlock.OpenDialog;
 
                     this.controller.handlerDisposed += this.horizontalAxisBlock.IncreaseProject;
-                    this.controller.logInstance += this.horizontalAxisBlock.ExtractFile;
+                    this.controller.logInstance += this.horizontalAxisBlock.OnOriginXChanged;
                     this.controller.windowCache += this.horizontalAxisBlock.OpenDialog;
                     this.controller.urlMap += this.horizontalAxisBlock.PrintAction;
 
