@@ -196,7 +196,7 @@ namespace Client.Chart
         /// The vertical origin is set without a refit or an immediate redraw; the buffer is rebuilt
         /// at the next paint.
         /// </summary>
-        public void ProcessXmlFile(object sender, EventArgs e)
+        public void OnOriginYChanged(object sender, EventArgs e)
         {
             CoordinateConverter.OriginY = (int)((BitmapEventArgs)sender).CheckEmulator;
 

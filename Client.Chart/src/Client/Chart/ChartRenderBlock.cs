@@ -254,7 +254,7 @@ namespace Client.Chart
         /// The vertical origin is set directly and there is no refit, so vertical scrolling moves
         /// the view without changing the vertical scale.
         /// </summary>
-        public void ProcessXmlFile(object sender, EventArgs e)
+        public void OnOriginYChanged(object sender, EventArgs e)
         {
             // The value is truncated to an int because the origin is held in whole pixels.
             CoordinateConverter.OriginY = (int)((BitmapEventArgs)sender).CheckEmulator;

@@ -124,7 +124,7 @@ namespace Client.Chart
                 if (controller != null)
                 {
                     this.controller.logInstance += this.mainBlock.OnOriginXChanged;
-                    this.controller.keywordsList += this.mainBlock.ProcessXmlFile;
+                    this.controller.keywordsList += this.mainBlock.OnOriginYChanged;
                     this.controller.handlerDisposed += this.mainBlock.IncreaseProject;
                     this.controller.optionsHandle += this.mainBlock.CopyStore;
                     this.controller.urlMap += this.mainBlock.PrintAction;
@@ -142,7 +142,7 @@ namespace Client.Chart
                     this.controller.urlMap += this.horizontalAxisBlock.PrintAction;
 
                     this.controller.optionsHandle += this.verticalAxisBlock.CopyStore;
-                    this.controller.keywordsList += this.verticalAxisBlock.ProcessXmlFile;
+                    this.controller.keywordsList += this.verticalAxisBlock.OnOriginYChanged;
                     this.controller.windowCache += this.verticalAxisBlock.OpenDialog;
                     this.controller.urlMap += this.verticalAxisBlock.PrintAction;
                 }
