@@ -208,7 +208,7 @@ namespace Client.Chart
         /// <summary>
         /// Only the scale and the dirty flag change here; the bitmap is redrawn at the next paint.
         /// </summary>
-        public void IncreaseProject(object sender, EventArgs e)
+        public void OnXRateChanged(object sender, EventArgs e)
         {
             // 属性滚动更新
             CoordinateConverter.XRate = ((BitmapEventArgs)sender).QuoteStub;

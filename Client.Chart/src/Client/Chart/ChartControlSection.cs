@@ -82,7 +82,7 @@ namespace Client.Chart
 			AxisRenderBlock.UnregisterFunction = viewport.RenderItemVAxis;
 
 			synchronizer.logInstance += MainRenderBlock.OnOriginXChanged;
-			synchronizer.handlerDisposed += MainRenderBlock.IncreaseProject;
+			synchronizer.handlerDisposed += MainRenderBlock.OnXRateChanged;
 			synchronizer.dataHeader += OnScaleModeChanged;
 			MainRenderBlock.logAvailable += SyncAxisBlock;
 			MainRenderBlock.GenerateServer(synchronizer);
@@ -114,7 +114,7 @@ namespace Client.Chart
 				var segmentModel = segmentViewModel as ReferenceService;
 				var block = new ChartRenderBlock(renderControl, viewport.Id) { UncheckAssistant = true, UnregisterFunction = segmentViewModel };
 				synchronizer.logInstance += block.OnOriginXChanged;
-				synchronizer.handlerDisposed += block.IncreaseProject;
+				synchronizer.handlerDisposed += block.OnXRateChanged;
 				block.GenerateServer(synchronizer);
 				if (segmentModel != null &&
 					segmentModel.Indicator != null)
@@ -871,7 +871,7 @@ namespace Client.Chart
 
 			_synchronizer.idCache -= OnDataBound;
 			_synchronizer.Control.InstrumentChanged -= OnInstrumentChanged;
-			_synchronizer.handlerDisposed -= MainRenderBlock.IncreaseProject;
+			_synchronizer.handlerDisposed -= MainRenderBlock.OnXRateChanged;
 			_resetTimer.Elapsed -= OnResetTimerElapsed;
 			_resetDelayTimer.Elapsed -= OnResetDelayTimerElapsed;
 			_synchronizer.dataHeader -= OnScaleModeChanged;
@@ -913,7 +913,7 @@ namespace Client.Chart
 			{
 				blockItem.UnregisterFunction = null;
 				_synchronizer.logInstance -= blockItem.OnOriginXChanged;
-				_synchronizer.handlerDisposed -= blockItem.IncreaseProject;
+				_synchronizer.handlerDisposed -= blockItem.OnXRateChanged;
 			}
 			if (MainRenderBlock.UnregisterFunction as ReferenceService != null)
 			{

@@ -267,7 +267,7 @@ namespace Client.Chart
         /// A horizontal zoom changes the visible data range, so the vertical scale is refitted when
         /// dynamic display is on.
         /// </summary>
-        public void IncreaseProject(object sender, EventArgs e)
+        public void OnXRateChanged(object sender, EventArgs e)
         {
             // 属性滚动更新
             CoordinateConverter.XRate = ((BitmapEventArgs)sender).QuoteStub;

@@ -125,7 +125,7 @@ namespace Client.Chart
                 {
                     this.controller.logInstance += this.mainBlock.OnOriginXChanged;
                     this.controller.keywordsList += this.mainBlock.OnOriginYChanged;
-                    this.controller.handlerDisposed += this.mainBlock.IncreaseProject;
+                    this.controller.handlerDisposed += this.mainBlock.OnXRateChanged;
                     this.controller.optionsHandle += this.mainBlock.CopyStore;
                     this.controller.urlMap += this.mainBlock.PrintAction;
                     this.controller.windowCache += this.mainBlock.OpenDialog;
@@ -136,7 +136,7 @@ namespace Client.Chart
                     this.controller.urlMap += this.tradeSystemsBlock.PrintAction;
                     this.controller.windowCache += this.tradeSystemsBlock.OpenDialog;
 
-                    this.controller.handlerDisposed += this.horizontalAxisBlock.IncreaseProject;
+                    this.controller.handlerDisposed += this.horizontalAxisBlock.OnXRateChanged;
                     this.controller.logInstance += this.horizontalAxisBlock.OnOriginXChanged;
                     this.controller.windowCache += this.horizontalAxisBlock.OpenDialog;
                     this.controller.urlMap += this.horizontalAxisBlock.PrintAction;
