@@ -221,7 +221,7 @@ namespace Client.Chart
         /// The vertical scale is replaced and the bitmap is marked stale, to be rebuilt at the next
         /// paint.
         /// </summary>
-        public void CopyStore(object sender, EventArgs e)
+        public void OnYRateChanged(object sender, EventArgs e)
         {
             // 属性滚动更新
             CoordinateConverter.YRate = ((BitmapEventArgs)sender).ListComponent;

@@ -288,7 +288,7 @@ namespace Client.Chart
         /// Only the vertical scale is replaced; any vertical fit applied earlier is overwritten
         /// until the next refit.
         /// </summary>
-        public void CopyStore(object sender, EventArgs e)
+        public void OnYRateChanged(object sender, EventArgs e)
         {
             // 属性滚动更新
             CoordinateConverter.YRate = ((BitmapEventArgs)sender).ListComponent;

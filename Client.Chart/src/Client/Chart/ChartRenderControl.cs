@@ -126,7 +126,7 @@ namespace Client.Chart
                     this.controller.logInstance += this.mainBlock.OnOriginXChanged;
                     this.controller.keywordsList += this.mainBlock.OnOriginYChanged;
                     this.controller.handlerDisposed += this.mainBlock.OnXRateChanged;
-                    this.controller.optionsHandle += this.mainBlock.CopyStore;
+                    this.controller.optionsHandle += this.mainBlock.OnYRateChanged;
                     this.controller.urlMap += this.mainBlock.PrintAction;
                     this.controller.windowCache += this.mainBlock.OpenDialog;
 
@@ -141,7 +141,7 @@ namespace Client.Chart
                     this.controller.windowCache += this.horizontalAxisBlock.OpenDialog;
                     this.controller.urlMap += this.horizontalAxisBlock.PrintAction;
 
-                    this.controller.optionsHandle += this.verticalAxisBlock.CopyStore;
+                    this.controller.optionsHandle += this.verticalAxisBlock.OnYRateChanged;
                     this.controller.keywordsList += this.verticalAxisBlock.OnOriginYChanged;
                     this.controller.windowCache += this.verticalAxisBlock.OpenDialog;
                     this.controller.urlMap += this.verticalAxisBlock.PrintAction;
