@@ -85,7 +85,7 @@ namespace Client.Chart
 			synchronizer.handlerDisposed += MainRenderBlock.OnXRateChanged;
 			synchronizer.dataHeader += OnScaleModeChanged;
 			MainRenderBlock.logAvailable += SyncAxisBlock;
-			MainRenderBlock.GenerateServer(synchronizer);
+			MainRenderBlock.ApplyScroll(synchronizer);
 
 			// This is null unless the main item is a BuilderFactory. Every later use of _indicator
 			// checks for null first.
@@ -115,7 +115,7 @@ namespace Client.Chart
 				var block = new ChartRenderBlock(renderControl, viewport.Id) { UncheckAssistant = true, UnregisterFunction = segmentViewModel };
 				synchronizer.logInstance += block.OnOriginXChanged;
 				synchronizer.handlerDisposed += block.OnXRateChanged;
-				block.GenerateServer(synchronizer);
+				block.ApplyScroll(synchronizer);
 				if (segmentModel != null &&
 					segmentModel.Indicator != null)
 				{

@@ -209,7 +209,7 @@ namespace Client.Chart
         /// <param name="args">
         /// 滚动参数
         /// </param>
-        internal void GenerateServer(BitmapEventArgs args)
+        internal void ApplyScroll(BitmapEventArgs args)
         {
             // 属性滚动更新
             CoordinateConverter.OriginX = (int)args.SelectContext;
