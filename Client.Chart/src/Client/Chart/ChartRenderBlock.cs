@@ -408,7 +408,7 @@ namespace Client.Chart
         /// <param name="offsetY">
         /// 垂直滚动量
         /// </param>
-        public void CloneMenu(int offsetX, int offsetY)
+        public void ScrollCanvas(int offsetX, int offsetY)
         {
             // The scroll rectangle and the clip rectangle are built from the same bounds, so only
             // content inside the chart area is scrolled and clipped.
