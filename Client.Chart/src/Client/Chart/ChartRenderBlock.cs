@@ -479,7 +479,7 @@ namespace Client.Chart
         /// <param name="args">
         /// 绘制完成的参数
         /// </param>
-        private void BatchBuildDirectory(EventArgs args)
+        private void RaiseZoomCompleted(EventArgs args)
         {
             // The delegate is copied to a local first, so an unsubscribe on another thread between
             // the null check and the call cannot cause a null invocation.
@@ -526,7 +526,7 @@ namespace Client.Chart
                         // notifying zoom subscribers.
                         if (isSync)
                         {
-                            this.BatchBuildDirectory(EventArgs.Empty);
+                            this.RaiseZoomCompleted(EventArgs.Empty);
                         }
                     }
                 }
