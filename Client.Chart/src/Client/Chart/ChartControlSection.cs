@@ -456,7 +456,7 @@ namespace Client.Chart
 				// Re-navigation happens only when both limits are now off.
 				if (!IsMinScaleEnabled)
 				{
-					MainRenderBlock.NavigatePartition(true);
+					MainRenderBlock.FitVerticalScale(true);
 				}
 				if (Math.Abs(CurrentBottom - TempUpLimit) < Tolerance)		// not changed
 				{
@@ -483,7 +483,7 @@ namespace Client.Chart
 				var top = b.ClearAssembly.Top;
 				b.UncheckAssistant = true;
 				b.HostControl.Controller.Control.Autoscale();
-				b.NavigatePartition(false);
+				b.FitVerticalScale(false);
 				b.UncheckAssistant = false;
 				indic.SetScaleMaxMinInitialValues((decimal)b.ClearAssembly.Bottom,
 												(decimal)top);
@@ -512,7 +512,7 @@ namespace Client.Chart
 				}
 				if (!IsMaxScaleEnabled)
 				{
-					MainRenderBlock.NavigatePartition(true);
+					MainRenderBlock.FitVerticalScale(true);
 				}
 				if (Math.Abs(CurrentTop - TempDownLimit) < Tolerance)			// not changed
 				{
@@ -539,7 +539,7 @@ namespace Client.Chart
 				var bottom = b.ClearAssembly.Bottom;
 				b.UncheckAssistant = true;
 				b.HostControl.Controller.Control.Autoscale();
-				b.NavigatePartition(false);
+				b.FitVerticalScale(false);
 				b.UncheckAssistant = false;
 				indic.SetScaleMaxMinInitialValues((decimal)bottom, (decimal)b.ClearAssembly.Top);
 				var rect = new DoubleRange(b.ClearAssembly.Top, bottom);
@@ -556,7 +556,7 @@ namespace Client.Chart
 		{
 			RunOnUi(() =>
 			{
-				MainRenderBlock.NavigatePartition(true);
+				MainRenderBlock.FitVerticalScale(true);
 				if (Math.Abs(CurrentBottom - 0.0) > Double.Epsilon &&
 					Math.Abs(CurrentTop - 0.0) > Double.Epsilon)
 				{
@@ -569,7 +569,7 @@ namespace Client.Chart
 		{
 			RunOnUi(() =>
 			{
-				MainRenderBlock.NavigatePartition(true);
+				MainRenderBlock.FitVerticalScale(true);
 				// A zero snapshot means there is nothing to wait for, so the timer stops.
 				if (Math.Abs(_downToMinimum - 0.0) < Double.Epsilon && Math.Abs(_upToMaximum - 0.0) < Double.Epsilon)
 				{
@@ -657,7 +657,7 @@ namespace Client.Chart
 			MainRenderBlock.UncheckAssistant = !_skipPage;
 			if (MainRenderBlock.UncheckAssistant)
 			{
-				MainRenderBlock.NavigatePartition(true);
+				MainRenderBlock.FitVerticalScale(true);
 				MainRenderBlock.HostControl.Controller.Control.Autoscale();
 			}
 		}

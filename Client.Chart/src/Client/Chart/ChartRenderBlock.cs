@@ -222,7 +222,7 @@ namespace Client.Chart
             {
                 // With dynamic display on, the vertical scale is fitted again to the data that is
                 // now visible, because scrolling changes which values are on screen.
-                this.NavigatePartition(true);
+                this.FitVerticalScale(true);
             }
 
             // 刷新
@@ -243,7 +243,7 @@ namespace Client.Chart
             {
                 // Horizontal scrolling changes which data is visible, so the vertical fit is
                 // refreshed before the surface is marked for redraw.
-                this.NavigatePartition(true);
+                this.FitVerticalScale(true);
             }
 
             // 刷新
@@ -277,7 +277,7 @@ namespace Client.Chart
             {
                 // The refit raises the zoom-completed event when the scale actually changes,
                 // because isSync is true.
-                this.NavigatePartition(true);
+                this.FitVerticalScale(true);
             }
 
             // 通知更新
@@ -337,7 +337,7 @@ namespace Client.Chart
             {
                 // Called with the default isSync value, so a resize that changes the vertical
                 // scale also raises the zoom-completed event.
-                this.NavigatePartition();
+                this.FitVerticalScale();
             }
 
             // 设置需要绘制
@@ -501,7 +501,7 @@ namespace Client.Chart
         /// <param name="isSync">
         /// 是否同步
         /// </param>
-        public void NavigatePartition(bool isSync = true)
+        public void FitVerticalScale(bool isSync = true)
         {
             // Without a context there is no data to fit, so the scale is left as it is.
             if (this.context != null)
@@ -579,7 +579,7 @@ namespace Client.Chart
             // With dynamic display on, a data change refits the vertical scale before the redraw.
             if (this.showingAnimation)
             {
-                this.NavigatePartition(isSync: true);
+                this.FitVerticalScale(isSync: true);
             }
             else
             {
