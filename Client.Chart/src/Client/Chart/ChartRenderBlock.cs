@@ -509,9 +509,9 @@ namespace Client.Chart
                 // A hidden or empty rectangle has no height to fit into, so the fit is skipped.
                 if (!PackageResolver.FreeDatabase(ref this.namesInstance))
                 {
-                    // ClearStore reads the value range under the current scale, so the fit is
+                    // GetVisibleValueRange reads the value range under the current scale, so the fit is
                     // computed from the range visible before any change.
-                    DoubleRange zoomChartArgs = this.ClearStore();
+                    DoubleRange zoomChartArgs = this.GetVisibleValueRange();
 
                     // 动态更改
                     bool changed = CoordinateConverter.AttachOutline(zoomChartArgs);
@@ -585,7 +585,7 @@ namespace Client.Chart
             {
                 // The result of this call is not used; the call is made only for whatever side
                 // effect it has on the context.
-                DoubleRange zoomChartArgs = this.ClearStore();
+                DoubleRange zoomChartArgs = this.GetVisibleValueRange();
             }
 
             // 设置绘制
@@ -601,7 +601,7 @@ namespace Client.Chart
         /// <returns>
         /// 切边转换数据
         /// </returns>
-        private DoubleRange ClearStore()
+        private DoubleRange GetVisibleValueRange()
         {
             // 获取图表矩形
             Rect chartRect = this.namesInstance;
