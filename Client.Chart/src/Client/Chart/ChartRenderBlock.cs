@@ -28,7 +28,7 @@ namespace Client.Chart
         /// <summary>
         /// 地图矩形
         /// </summary>
-        public Rect namesInstance;
+        public Rect blockRect;
         /// <summary>
         /// 是否显示动画
         /// </summary>
@@ -178,23 +178,23 @@ namespace Client.Chart
                 if (PackageResolver.FreeDatabase(ref srcRect) == false)
                 {
                     // 检测交叉矩形
-                    if (ResourceStream.FreeDatabase(ref this.namesInstance, srcRect))
+                    if (ResourceStream.FreeDatabase(ref this.blockRect, srcRect))
                     {
                         // The surface is prepared before the panes draw, so the pane output lands
                         // on top of it rather than being covered by it.
                         this.SetCanvas(graphics);
 
                         // A copy is taken because the conversion below works on its own value;
-                        // namesInstance stays the screen rectangle and is passed on unchanged as
+                        // blockRect stays the screen rectangle and is passed on unchanged as
                         // the second argument.
-                        Rect chartRect = this.namesInstance;
+                        Rect chartRect = this.blockRect;
                         // CoordinateConverter converts the screen rectangle into chart values, so the
                         // panes receive the visible value range together with the pixel rectangle
                         // to draw into.
                         Rect viewPort = CoordinateConverter.ScreenToLogicRect(chartRect);
 
                         // 请求上下文绘制
-                        this.context.HideDrive(viewPort, this.namesInstance, this);
+                        this.context.HideDrive(viewPort, this.blockRect, this);
                     }
                 }
             }
@@ -326,8 +326,8 @@ namespace Client.Chart
         public override void UpdateRectangle(Rect rectangle)
         {
             // The screen rectangle is stored before the converter is updated, because the refit
-            // below reads namesInstance.
-            this.namesInstance = rectangle;
+            // below reads blockRect.
+            this.blockRect = rectangle;
 
             // 渲染属性滚轮
             CoordinateConverter.SetMapRect(rectangle);
@@ -359,7 +359,7 @@ namespace Client.Chart
             // conversion.
             get
             {
-                return this.namesInstance;
+                return this.blockRect;
             }
         }
 
@@ -372,10 +372,10 @@ namespace Client.Chart
             get
             {
                 return new Rectangle(
-                    (int)NetworkType.FreeDatabase(ref this.namesInstance),
-                    (int)FileEventArgs.FreeDatabase(ref this.namesInstance),
-                    (int)ControlTable.FreeDatabase(ref this.namesInstance),
-                    (int)ViewEventArgs.FreeDatabase(ref this.namesInstance));
+                    (int)NetworkType.FreeDatabase(ref this.blockRect),
+                    (int)FileEventArgs.FreeDatabase(ref this.blockRect),
+                    (int)ControlTable.FreeDatabase(ref this.blockRect),
+                    (int)ViewEventArgs.FreeDatabase(ref this.blockRect));
             }
         }
 
@@ -388,14 +388,14 @@ namespace Client.Chart
             // zero-sized pane out of the value conversion.
             get
             {
-                Rect viewRect = this.namesInstance;
+                Rect viewRect = this.blockRect;
 
                 if (PackageResolver.FreeDatabase(ref viewRect))
                 {
                     return ServerTable.FreeDatabase();
                 }
 
-                return CoordinateConverter.ScreenToLogicRect(this.namesInstance);
+                return CoordinateConverter.ScreenToLogicRect(this.blockRect);
             }
         }
 
@@ -414,19 +414,19 @@ namespace Client.Chart
             // content inside the chart area is scrolled and clipped.
             GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT chartRect = new GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT
             {
-                left = (int)DomainStack.FreeDatabase(ref this.namesInstance),
-                right = (int)StubFactory.FreeDatabase(ref this.namesInstance),
-                top = (int)ProcessContext.FreeDatabase(ref this.namesInstance),
-                bottom = (int)DockingPaneEventArgs.FreeDatabase(ref this.namesInstance)
+                left = (int)DomainStack.FreeDatabase(ref this.blockRect),
+                right = (int)StubFactory.FreeDatabase(ref this.blockRect),
+                top = (int)ProcessContext.FreeDatabase(ref this.blockRect),
+                bottom = (int)DockingPaneEventArgs.FreeDatabase(ref this.blockRect)
             };
 
             // A separate struct is needed because ScrollWindow takes both rectangles by reference.
             GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT viewRect = new GarsaVik.Client.LayoutControls.Libraries.NativeMethods.RECT
             {
-                left = (int)DomainStack.FreeDatabase(ref this.namesInstance),
-                right = (int)StubFactory.FreeDatabase(ref this.namesInstance),
-                top = (int)ProcessContext.FreeDatabase(ref this.namesInstance),
-                bottom = (int)DockingPaneEventArgs.FreeDatabase(ref this.namesInstance)
+                left = (int)DomainStack.FreeDatabase(ref this.blockRect),
+                right = (int)StubFactory.FreeDatabase(ref this.blockRect),
+                top = (int)ProcessContext.FreeDatabase(ref this.blockRect),
+                bottom = (int)DockingPaneEventArgs.FreeDatabase(ref this.blockRect)
             };
 
             // The window content is moved by offsetX and offsetY pixels; the area uncovered by the
@@ -507,7 +507,7 @@ namespace Client.Chart
             if (this.context != null)
             {
                 // A hidden or empty rectangle has no height to fit into, so the fit is skipped.
-                if (!PackageResolver.FreeDatabase(ref this.namesInstance))
+                if (!PackageResolver.FreeDatabase(ref this.blockRect))
                 {
                     // GetVisibleValueRange reads the value range under the current scale, so the fit is
                     // computed from the range visible before any change.
@@ -604,7 +604,7 @@ namespace Client.Chart
         private DoubleRange GetVisibleValueRange()
         {
             // 获取图表矩形
-            Rect chartRect = this.namesInstance;
+            Rect chartRect = this.blockRect;
 
             // 获取视片矩形
             Rect viewRect = CoordinateConverter.ScreenToLogicRect(chartRect);
