@@ -44,7 +44,7 @@ namespace Client.Chart
         /// <summary>
         /// 图表需要绘制
         /// </summary>
-        private bool syncBound = true;
+        private bool needsRepaint = true;
 
         #endregion
 
@@ -200,7 +200,7 @@ namespace Client.Chart
             }
 
             // 复位需要绘制
-            this.syncBound = false;
+            this.needsRepaint = false;
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace Client.Chart
         public void PrintAction(object sender, EventArgs e)
         {
             // 设置需要绘制
-            this.syncBound = true;
+            this.needsRepaint = true;
         }
 
         /// <summary>
@@ -341,7 +341,7 @@ namespace Client.Chart
             }
 
             // 设置需要绘制
-            this.syncBound = true;
+            this.needsRepaint = true;
 
             // 刷新
             this.MarkDirty();
@@ -517,7 +517,7 @@ namespace Client.Chart
                     bool changed = CoordinateConverter.AttachOutline(zoomChartArgs);
 
                     // 设置需要绘制
-                    this.syncBound = this.syncBound || changed;
+                    this.needsRepaint = this.needsRepaint || changed;
 
                     // 触发事件
                     if (changed)
@@ -539,7 +539,7 @@ namespace Client.Chart
         private void MarkDirty()
         {
             // Marks the surface dirty only; the actual repaint happens in RepaintBlock.
-            this.syncBound = true;
+            this.needsRepaint = true;
         }
 
         /// <summary>
@@ -549,7 +549,7 @@ namespace Client.Chart
         {
             // Nothing is repainted unless something has marked the surface dirty, which avoids
             // redundant repaints.
-            if (this.syncBound)
+            if (this.needsRepaint)
             {
                 // The flag is cleared by PaintBlock once painting has run, not here.
                 DriveSet.FreeDatabase(this.HostControl);
@@ -562,7 +562,7 @@ namespace Client.Chart
         private void NotifyUpdate()
         {
             // The result is the same as MarkDirty: both only set the dirty flag.
-            this.syncBound = true;
+            this.needsRepaint = true;
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace Client.Chart
             }
 
             // 设置绘制
-            this.syncBound = true;
+            this.needsRepaint = true;
 
             // 刷新绘制
             this.RepaintBlock();
