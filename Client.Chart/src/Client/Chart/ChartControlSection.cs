@@ -76,7 +76,7 @@ namespace Client.Chart
 			// *** Main Segment Block ***
 			MainRenderBlock = new ChartRenderBlock(renderControl, viewport.Id);
 			AxisRenderBlock = new ChartRenderBlock(renderControl, viewport.Id);
-			MainRenderBlock.UncheckAssistant = true;
+			MainRenderBlock.IsDynamicDisplay = true;
 
 			MainRenderBlock.UnregisterFunction = viewport.RenderItemMain;
 			AxisRenderBlock.UnregisterFunction = viewport.RenderItemVAxis;
@@ -112,7 +112,7 @@ namespace Client.Chart
 			foreach (var segmentViewModel in viewport.RenderItemHeaders)
 			{
 				var segmentModel = segmentViewModel as ReferenceService;
-				var block = new ChartRenderBlock(renderControl, viewport.Id) { UncheckAssistant = true, UnregisterFunction = segmentViewModel };
+				var block = new ChartRenderBlock(renderControl, viewport.Id) { IsDynamicDisplay = true, UnregisterFunction = segmentViewModel };
 				synchronizer.logInstance += block.OnOriginXChanged;
 				synchronizer.handlerDisposed += block.OnXRateChanged;
 				block.ApplyScroll(synchronizer);
@@ -266,7 +266,7 @@ namespace Client.Chart
 			AxisRenderBlock.CoordinateConverter.OriginY = MainRenderBlock.CoordinateConverter.OriginY;
 
 			var b = (ChartRenderBlock)block;
-			b.UncheckAssistant = true;
+			b.IsDynamicDisplay = true;
 			double pBottom = b.ClearAssembly.Bottom,
 					pTop = b.ClearAssembly.Top;
 
@@ -449,7 +449,7 @@ namespace Client.Chart
 				IsMaxScaleEnabled = isEnabled;
 				if (isEnabled)
 				{
-					MainRenderBlock.UncheckAssistant = false;
+					MainRenderBlock.IsDynamicDisplay = false;
 					MainRenderBlock.logAvailable -= ApplyInitialScale;
 					return;
 				}
@@ -481,10 +481,10 @@ namespace Client.Chart
 				// The top is read before autoscaling so that only the bottom takes the autoscaled
 				// value.
 				var top = b.ClearAssembly.Top;
-				b.UncheckAssistant = true;
+				b.IsDynamicDisplay = true;
 				b.HostControl.Controller.Control.Autoscale();
 				b.FitVerticalScale(false);
-				b.UncheckAssistant = false;
+				b.IsDynamicDisplay = false;
 				indic.SetScaleMaxMinInitialValues((decimal)b.ClearAssembly.Bottom,
 												(decimal)top);
 
@@ -506,7 +506,7 @@ namespace Client.Chart
 				IsMinScaleEnabled = isEnabled;
 				if (isEnabled)
 				{
-					MainRenderBlock.UncheckAssistant = false;
+					MainRenderBlock.IsDynamicDisplay = false;
 					MainRenderBlock.logAvailable -= ApplyInitialScale;
 					return;
 				}
@@ -537,10 +537,10 @@ namespace Client.Chart
 				// The bottom is read before autoscaling so that only the top takes the autoscaled
 				// value.
 				var bottom = b.ClearAssembly.Bottom;
-				b.UncheckAssistant = true;
+				b.IsDynamicDisplay = true;
 				b.HostControl.Controller.Control.Autoscale();
 				b.FitVerticalScale(false);
-				b.UncheckAssistant = false;
+				b.IsDynamicDisplay = false;
 				indic.SetScaleMaxMinInitialValues((decimal)bottom, (decimal)b.ClearAssembly.Top);
 				var rect = new DoubleRange(b.ClearAssembly.Top, bottom);
 				ApplyRange(rect, b, false);
@@ -612,7 +612,7 @@ namespace Client.Chart
 				_indicator.MaxScalingEnabledChanged -= OnMaxScalingEnabledChanged;
 				_indicator.MinScalingEnabledChanged -= OnMinScalingEnabledChanged;
 				{
-					MainRenderBlock.UncheckAssistant = true;
+					MainRenderBlock.IsDynamicDisplay = true;
 					_indicator.ResetMaxMinValues();
 					SetScalingEnabled(false);
 				}
@@ -627,7 +627,7 @@ namespace Client.Chart
 				segm.Indicator.MaxScalingEnabledChanged -= OnMaxScalingEnabledChanged;
 				segm.Indicator.MinScalingEnabledChanged -= OnMinScalingEnabledChanged;
 				{
-					block.UncheckAssistant = true;
+					block.IsDynamicDisplay = true;
 					segm.Indicator.ResetMaxMinValues();
 					segm.Indicator.SetScalingEnabled(false);
 				}
@@ -654,8 +654,8 @@ namespace Client.Chart
 		private void OnScaleModeChanged(object block, bool src)
 		{
 			_skipPage = src;
-			MainRenderBlock.UncheckAssistant = !_skipPage;
-			if (MainRenderBlock.UncheckAssistant)
+			MainRenderBlock.IsDynamicDisplay = !_skipPage;
+			if (MainRenderBlock.IsDynamicDisplay)
 			{
 				MainRenderBlock.FitVerticalScale(true);
 				MainRenderBlock.HostControl.Controller.Control.Autoscale();
@@ -804,7 +804,7 @@ namespace Client.Chart
 
 		private static void UpdateAssistant(ChartRenderBlock block, IIndicatorInfoVm indicatorInfoModel)
 		{
-			block.UncheckAssistant = IsNoScalingEnabled(indicatorInfoModel);
+			block.IsDynamicDisplay = IsNoScalingEnabled(indicatorInfoModel);
 		}
 
 
@@ -853,7 +853,7 @@ namespace Client.Chart
 		/// </summary>
 		private void SetRange(ChartRenderBlock block, double val1, double val2, bool useCheck = false)
 		{
-			block.UncheckAssistant = false;
+			block.IsDynamicDisplay = false;
 			var rect = new DoubleRange(val1, val2);
 
 			ApplyRange(rect, block, useCheck);

@@ -144,7 +144,7 @@ namespace Client.Chart
         /// <summary>
         /// 获取或指定图表是否以动态方式显示
         /// </summary>
-        public bool UncheckAssistant
+        public bool IsDynamicDisplay
         {
             get
             {
