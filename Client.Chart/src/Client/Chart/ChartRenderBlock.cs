@@ -32,7 +32,7 @@ namespace Client.Chart
         /// <summary>
         /// 是否显示动画
         /// </summary>
-        private bool showingAnimation;
+        private bool dynamicDisplay;
         /// <summary>
         /// 图表缩放事件
         /// </summary>
@@ -148,11 +148,11 @@ namespace Client.Chart
         {
             get
             {
-                return this.showingAnimation;
+                return this.dynamicDisplay;
             }
             set
             {
-                this.showingAnimation = value;
+                this.dynamicDisplay = value;
             }
         }
 
@@ -218,7 +218,7 @@ namespace Client.Chart
             CoordinateConverter.XRate = args.QuoteStub;
 
             // 更改属性
-            if (this.showingAnimation)
+            if (this.dynamicDisplay)
             {
                 // With dynamic display on, the vertical scale is fitted again to the data that is
                 // now visible, because scrolling changes which values are on screen.
@@ -239,7 +239,7 @@ namespace Client.Chart
             CoordinateConverter.OriginX = (int)((BitmapEventArgs)sender).SelectContext;
 
             // 更改属性
-            if (this.showingAnimation)
+            if (this.dynamicDisplay)
             {
                 // Horizontal scrolling changes which data is visible, so the vertical fit is
                 // refreshed before the surface is marked for redraw.
@@ -273,7 +273,7 @@ namespace Client.Chart
             CoordinateConverter.XRate = ((BitmapEventArgs)sender).QuoteStub;
 
             // 更改属性
-            if (this.showingAnimation)
+            if (this.dynamicDisplay)
             {
                 // The refit raises the zoom-completed event when the scale actually changes,
                 // because isSync is true.
@@ -333,7 +333,7 @@ namespace Client.Chart
             CoordinateConverter.SetMapRect(rectangle);
 
             // 更改属性
-            if (this.showingAnimation)
+            if (this.dynamicDisplay)
             {
                 // Called with the default isSync value, so a resize that changes the vertical
                 // scale also raises the zoom-completed event.
@@ -577,7 +577,7 @@ namespace Client.Chart
         private void OnContextChanged(object sender, EventArgs e)
         {
             // With dynamic display on, a data change refits the vertical scale before the redraw.
-            if (this.showingAnimation)
+            if (this.dynamicDisplay)
             {
                 this.FitVerticalScale(isSync: true);
             }
