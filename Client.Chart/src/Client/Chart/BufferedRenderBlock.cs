@@ -82,7 +82,7 @@ namespace Client.Chart
         /// <summary>
         /// 视图图表
         /// </summary>
-        public IRenderItem UnregisterFunction
+        public IRenderItem RenderContext
         {
             // The context holds the chart panes that are drawn into this surface's buffers.
             get

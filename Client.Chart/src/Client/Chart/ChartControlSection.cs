@@ -78,8 +78,8 @@ namespace Client.Chart
 			AxisRenderBlock = new ChartRenderBlock(renderControl, viewport.Id);
 			MainRenderBlock.IsDynamicDisplay = true;
 
-			MainRenderBlock.UnregisterFunction = viewport.RenderItemMain;
-			AxisRenderBlock.UnregisterFunction = viewport.RenderItemVAxis;
+			MainRenderBlock.RenderContext = viewport.RenderItemMain;
+			AxisRenderBlock.RenderContext = viewport.RenderItemVAxis;
 
 			synchronizer.logInstance += MainRenderBlock.OnOriginXChanged;
 			synchronizer.handlerDisposed += MainRenderBlock.OnXRateChanged;
@@ -112,7 +112,7 @@ namespace Client.Chart
 			foreach (var segmentViewModel in viewport.RenderItemHeaders)
 			{
 				var segmentModel = segmentViewModel as ReferenceService;
-				var block = new ChartRenderBlock(renderControl, viewport.Id) { IsDynamicDisplay = true, UnregisterFunction = segmentViewModel };
+				var block = new ChartRenderBlock(renderControl, viewport.Id) { IsDynamicDisplay = true, RenderContext = segmentViewModel };
 				synchronizer.logInstance += block.OnOriginXChanged;
 				synchronizer.handlerDisposed += block.OnXRateChanged;
 				block.ApplyScroll(synchronizer);
@@ -128,18 +128,18 @@ namespace Client.Chart
 				Blocks.Add(block);
 			}
 
-			if (MainRenderBlock.UnregisterFunction as ReferenceService != null)
+			if (MainRenderBlock.RenderContext as ReferenceService != null)
 			{
-				var serie = ((ReferenceService)MainRenderBlock.UnregisterFunction).Indicator;
+				var serie = ((ReferenceService)MainRenderBlock.RenderContext).Indicator;
 				serie.PropertyChanged += OnIndicatorPropertyChanged;
 			}
 			foreach (var serieItem in Blocks)
 			{
-				if (serieItem.UnregisterFunction as ReferenceService == null)
+				if (serieItem.RenderContext as ReferenceService == null)
 				{
 					continue;
 				}
-				var model = ((ReferenceService)serieItem.UnregisterFunction).Indicator;
+				var model = ((ReferenceService)serieItem.RenderContext).Indicator;
 				if (model != null)
 					model.PropertyChanged += OnIndicatorPropertyChanged;
 			}
@@ -344,9 +344,9 @@ namespace Client.Chart
 		/// </summary>
 		private bool UpdateIsShowed()
 		{
-			if (MainRenderBlock.UnregisterFunction as ReferenceService != null)
+			if (MainRenderBlock.RenderContext as ReferenceService != null)
 			{
-				if (((ReferenceService)MainRenderBlock.UnregisterFunction).Indicator.IsShowed)
+				if (((ReferenceService)MainRenderBlock.RenderContext).Indicator.IsShowed)
 				{
 					if (IsShowed)
 					{
@@ -358,12 +358,12 @@ namespace Client.Chart
 			}
 			foreach (var serieItem in Blocks)
 			{
-				if (serieItem.UnregisterFunction as ReferenceService == null)
+				if (serieItem.RenderContext as ReferenceService == null)
 				{
 					continue;
 				}
-				if (((ReferenceService)serieItem.UnregisterFunction).Indicator != null &&
-					((ReferenceService)serieItem.UnregisterFunction).Indicator.IsShowed)
+				if (((ReferenceService)serieItem.RenderContext).Indicator != null &&
+					((ReferenceService)serieItem.RenderContext).Indicator.IsShowed)
 				{
 					if (IsShowed)
 					{
@@ -901,23 +901,23 @@ namespace Client.Chart
 			}
 			foreach (var serieItem in Blocks)
 			{
-				if (serieItem.UnregisterFunction as ReferenceService == null)
+				if (serieItem.RenderContext as ReferenceService == null)
 				{
 					continue;
 				}
-				var model = ((ReferenceService)serieItem.UnregisterFunction).Indicator;
+				var model = ((ReferenceService)serieItem.RenderContext).Indicator;
 				if (model != null)
 					model.PropertyChanged -= OnIndicatorPropertyChanged;
 			}
 			foreach (var blockItem in Blocks)
 			{
-				blockItem.UnregisterFunction = null;
+				blockItem.RenderContext = null;
 				_synchronizer.logInstance -= blockItem.OnOriginXChanged;
 				_synchronizer.handlerDisposed -= blockItem.OnXRateChanged;
 			}
-			if (MainRenderBlock.UnregisterFunction as ReferenceService != null)
+			if (MainRenderBlock.RenderContext as ReferenceService != null)
 			{
-				var serie = ((ReferenceService)MainRenderBlock.UnregisterFunction).Indicator;
+				var serie = ((ReferenceService)MainRenderBlock.RenderContext).Indicator;
 				serie.PropertyChanged -= OnIndicatorPropertyChanged;
 			}
 		}

@@ -55,7 +55,7 @@ namespace Client.Chart
                             // Block coordinates come from the section's own options, with the
                             // pixel position truncated to int first.
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).HideSolution(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.RenderContext).HideSolution(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             // Only the first section whose area holds the point is asked; sections
                             // are assumed not to overlap.
                             break;
@@ -99,7 +99,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.CoordinateConverter;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).PrintDevice(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, args.ShowPane));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.RenderContext).PrintDevice(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, args.ShowPane));
                             break;
                         }
                     }
@@ -138,7 +138,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.CoordinateConverter;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectAddin(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.RenderContext).ConnectAddin(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;
                         }
                     }
@@ -177,7 +177,7 @@ namespace Client.Chart
                         {
                             var options = section.MainRenderBlock.CoordinateConverter;
                             var blockPoint = new Point(options.UnregisterWindow((int)args.ShowResource.X), options.DisposeProject((int)args.ShowResource.Y));
-                            handled = ((IChartItemRenderer)section.MainRenderBlock.UnregisterFunction).ConnectTemplate(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
+                            handled = ((IChartItemRenderer)section.MainRenderBlock.RenderContext).ConnectTemplate(section.MainRenderBlock, new ChartMouseEvent(blockPoint, args.ShowResource, args.ConnectBookmark, EventMouseKey.None));
                             break;
                         }
                     }

@@ -74,7 +74,7 @@ namespace Client.Chart
         /// <summary>
         /// 图表上下文，可以获取或设置
         /// </summary>
-        public IRenderItem UnregisterFunction
+        public IRenderItem RenderContext
         {
             get
             {

@@ -98,7 +98,7 @@ namespace Client.Chart
         {
             get
             {
-                return this.mainBlock.UnregisterFunction.GridStep;
+                return this.mainBlock.RenderContext.GridStep;
             }
         }
         public bool IsTickChartMode
@@ -168,11 +168,11 @@ namespace Client.Chart
                     // redraws every block already in renderBlocks.
                     this.Style = this.viewModel.Style;
                     this.Font = Style.Font;
-                    this.mainBlock.UnregisterFunction = this.viewModel.RenderItemMain;
-                    this.headerBlock.UnregisterFunction = this.viewModel.RenderItemHeader;
-                    this.tradeSystemsBlock.UnregisterFunction = this.viewModel.RenderTradeSystemsManagement;
-                    this.horizontalAxisBlock.UnregisterFunction = this.viewModel.RenderItemHAxis;
-                    this.verticalAxisBlock.UnregisterFunction = this.viewModel.RenderItemVAxis;
+                    this.mainBlock.RenderContext = this.viewModel.RenderItemMain;
+                    this.headerBlock.RenderContext = this.viewModel.RenderItemHeader;
+                    this.tradeSystemsBlock.RenderContext = this.viewModel.RenderTradeSystemsManagement;
+                    this.horizontalAxisBlock.RenderContext = this.viewModel.RenderItemHAxis;
+                    this.verticalAxisBlock.RenderContext = this.viewModel.RenderItemVAxis;
 
                     foreach (var item in viewModel.RenderSections) 
                         this.AddSection(item);
@@ -240,7 +240,7 @@ namespace Client.Chart
         }
         public void SetMainRenderItem(Client.Contracts.IRenderItem renderItem)
         {
-            this.mainBlock.UnregisterFunction = renderItem;
+            this.mainBlock.RenderContext = renderItem;
         }
         internal void MoveSectionBorder(int sectionIndex, int newY)
         {
@@ -690,8 +690,8 @@ namespace Client.Chart
         private void LinkIndicatorScales(string ownerHeader, string maHeader)
         {
             var indicatorHeads =
-                this.renderBlocks.Where(eInstnce => eInstnce.UnregisterFunction is ReferenceService)
-                                .Union(this.renderBlocks.Where(eInstnce => eInstnce.UnregisterFunction is BuilderFactory))
+                this.renderBlocks.Where(eInstnce => eInstnce.RenderContext is ReferenceService)
+                                .Union(this.renderBlocks.Where(eInstnce => eInstnce.RenderContext is BuilderFactory))
                                 .ToList();
             if (!indicatorHeads.Any())
             {
@@ -700,8 +700,8 @@ namespace Client.Chart
 
             // The first indicator whose header contains the given text is used, so one header that
             // is a substring of another can match the wrong indicator.
-            var renderer = indicatorHeads.FirstOrDefault(eInstance => ((ReferenceService)eInstance.UnregisterFunction).Indicator.Header.Contains(ownerHeader));
-            var tickRenderer = indicatorHeads.FirstOrDefault(eInstance => ((ReferenceService)eInstance.UnregisterFunction).Indicator.Header.Contains(maHeader));
+            var renderer = indicatorHeads.FirstOrDefault(eInstance => ((ReferenceService)eInstance.RenderContext).Indicator.Header.Contains(ownerHeader));
+            var tickRenderer = indicatorHeads.FirstOrDefault(eInstance => ((ReferenceService)eInstance.RenderContext).Indicator.Header.Contains(maHeader));
 
             if (renderer == null || tickRenderer == null)
             {
