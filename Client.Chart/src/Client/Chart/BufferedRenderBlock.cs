@@ -308,7 +308,7 @@ namespace Client.Chart
         /// <summary>
         /// An empty rectangle gives a fixed result without conversion.
         /// </summary>
-        public Rect ClearAssembly
+        public Rect VisibleLogicRect
         {
             get
             {

@@ -267,8 +267,8 @@ namespace Client.Chart
 
 			var b = (ChartRenderBlock)block;
 			b.IsDynamicDisplay = true;
-			double pBottom = b.ClearAssembly.Bottom,
-					pTop = b.ClearAssembly.Top;
+			double pBottom = b.VisibleLogicRect.Bottom,
+					pTop = b.VisibleLogicRect.Top;
 
 			if (b.Equals(MainRenderBlock))
 			{
@@ -284,8 +284,8 @@ namespace Client.Chart
 					b.HostControl.Controller.Control.Autoscale();
 					// The assignments chain right to left, so each temp limit takes the value just
 					// stored in the current bound.
-					_tempUpLimit = CurrentBottom = b.ClearAssembly.Bottom;
-					_tempDownLimit = CurrentTop = b.ClearAssembly.Top;
+					_tempUpLimit = CurrentBottom = b.VisibleLogicRect.Bottom;
+					_tempDownLimit = CurrentTop = b.VisibleLogicRect.Top;
 
 					CurrentBottom = TempUpLimit;
 					CurrentTop = TempDownLimit;
@@ -325,8 +325,8 @@ namespace Client.Chart
 						{
 							return;
 						}
-						segInfo.SetScaleMaxMinInitialValues((decimal)block1.ClearAssembly.Bottom,
-															(decimal)block1.ClearAssembly.Top);
+						segInfo.SetScaleMaxMinInitialValues((decimal)block1.VisibleLogicRect.Bottom,
+															(decimal)block1.VisibleLogicRect.Top);
 						segInfo.MaxScalingEnabledChanged -= OnMaxScalingEnabledChanged;
 						segInfo.MaxScalingEnabledChanged += OnMaxScalingEnabledChanged;
 
@@ -414,12 +414,12 @@ namespace Client.Chart
 				// Keeps the current top and replaces the bottom with the new maximum. The new
 				// bottom is then read back from the pane.
 				SetRange(MainRenderBlock, CurrentTop, (double)maxScale, true);
-				CurrentBottom = MainRenderBlock.ClearAssembly.Bottom;
+				CurrentBottom = MainRenderBlock.VisibleLogicRect.Bottom;
 			}
 			var b = FindBlock(indic);
 			if (b == null)
 				return;
-			SetRange(b, b.ClearAssembly.Top, (double)maxScale);
+			SetRange(b, b.VisibleLogicRect.Top, (double)maxScale);
 		}
 
 		private void OnMinScaleChanged(object sender, decimal minScale)
@@ -428,12 +428,12 @@ namespace Client.Chart
 			if (indic.Equals(_indicator))
 			{
 				SetRange(MainRenderBlock, (double)minScale, CurrentBottom, true);
-				CurrentTop = MainRenderBlock.ClearAssembly.Top;
+				CurrentTop = MainRenderBlock.VisibleLogicRect.Top;
 			}
 			var b = FindBlock(indic);
 			if (b == null)
 				return;
-			SetRange(b, (double)minScale, b.ClearAssembly.Bottom);
+			SetRange(b, (double)minScale, b.VisibleLogicRect.Bottom);
 		}
 
 
@@ -480,15 +480,15 @@ namespace Client.Chart
 				}
 				// The top is read before autoscaling so that only the bottom takes the autoscaled
 				// value.
-				var top = b.ClearAssembly.Top;
+				var top = b.VisibleLogicRect.Top;
 				b.IsDynamicDisplay = true;
 				b.HostControl.Controller.Control.Autoscale();
 				b.FitVerticalScale(false);
 				b.IsDynamicDisplay = false;
-				indic.SetScaleMaxMinInitialValues((decimal)b.ClearAssembly.Bottom,
+				indic.SetScaleMaxMinInitialValues((decimal)b.VisibleLogicRect.Bottom,
 												(decimal)top);
 
-				var rect = new DoubleRange(top, b.ClearAssembly.Bottom);
+				var rect = new DoubleRange(top, b.VisibleLogicRect.Bottom);
 				ApplyRange(rect, b, false);
 				UpdateAssistant(b, indic);
 			}
@@ -536,13 +536,13 @@ namespace Client.Chart
 				}
 				// The bottom is read before autoscaling so that only the top takes the autoscaled
 				// value.
-				var bottom = b.ClearAssembly.Bottom;
+				var bottom = b.VisibleLogicRect.Bottom;
 				b.IsDynamicDisplay = true;
 				b.HostControl.Controller.Control.Autoscale();
 				b.FitVerticalScale(false);
 				b.IsDynamicDisplay = false;
-				indic.SetScaleMaxMinInitialValues((decimal)bottom, (decimal)b.ClearAssembly.Top);
-				var rect = new DoubleRange(b.ClearAssembly.Top, bottom);
+				indic.SetScaleMaxMinInitialValues((decimal)bottom, (decimal)b.VisibleLogicRect.Top);
+				var rect = new DoubleRange(b.VisibleLogicRect.Top, bottom);
 				ApplyRange(rect, b, false);
 				UpdateAssistant(b, indic);
 			}
@@ -694,14 +694,14 @@ namespace Client.Chart
 				if (_indicator != null)
 				{
 					b.HostControl.Controller.Control.Autoscale();
-					_tempUpLimit = CurrentBottom = MainRenderBlock.ClearAssembly.Bottom;
-					_tempDownLimit = CurrentTop = MainRenderBlock.ClearAssembly.Top;
+					_tempUpLimit = CurrentBottom = MainRenderBlock.VisibleLogicRect.Bottom;
+					_tempDownLimit = CurrentTop = MainRenderBlock.VisibleLogicRect.Top;
 
 					if (IsAnyScalingEnabled(_indicator))
 					{
 						ApplyScaleParameters(_indicator, MainRenderBlock, true);
-						CurrentBottom = MainRenderBlock.ClearAssembly.Bottom;
-						CurrentTop = MainRenderBlock.ClearAssembly.Top;
+						CurrentBottom = MainRenderBlock.VisibleLogicRect.Bottom;
+						CurrentTop = MainRenderBlock.VisibleLogicRect.Top;
 						IsMaxScaleEnabled = ((ScaleParameter)_indicator.Scale[0]).IsScalingEnabled;
 						IsMinScaleEnabled = ((ScaleParameter)_indicator.Scale[1]).IsScalingEnabled;
 					}
@@ -730,8 +730,8 @@ namespace Client.Chart
 						}
 						else
 						{
-							segm.Indicator.SetScaleMaxMinInitialValues((decimal)block1.ClearAssembly.Bottom,
-																		(decimal)block1.ClearAssembly.Top);
+							segm.Indicator.SetScaleMaxMinInitialValues((decimal)block1.VisibleLogicRect.Bottom,
+																		(decimal)block1.VisibleLogicRect.Top);
 						}
 						// This is reached only for a header with an indicator. Blocks without one
 						// keep this handler attached.

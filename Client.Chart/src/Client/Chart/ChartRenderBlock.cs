@@ -382,7 +382,7 @@ namespace Client.Chart
         /// <summary>
         /// 获取视片矩形
         /// </summary>
-        public Rect ClearAssembly
+        public Rect VisibleLogicRect
         {
             // An empty or hidden rectangle gives a fixed result without conversion, which keeps a
             // zero-sized pane out of the value conversion.

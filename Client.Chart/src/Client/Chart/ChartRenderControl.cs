@@ -206,7 +206,7 @@ namespace Client.Chart
         {
             get
             {
-                return this.mainBlock.ClearAssembly;
+                return this.mainBlock.VisibleLogicRect;
             }
         }
         public Rectangle BodyRectangle
