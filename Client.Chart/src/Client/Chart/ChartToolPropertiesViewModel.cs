@@ -1443,7 +1443,7 @@ namespace Client.Chart
         /// Обновляет визуальные опции объектов, выделенных на диаграмме.
         /// </summary>
         /// <param name="tools">Коллекция выделенных объектов.</param>
-        internal void ReduceWindow(IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> tools)
+        internal void UpdateSelectedToolOptions(IEnumerable<ChartToolsUndoRedoManager.ToolSnapshot> tools)
         {
             foreach (var tool in tools)
             {
