@@ -116,11 +116,11 @@ namespace GarsaVik.Common.Tools.Concurrent
         public void Add(T item)
         {
 
-            // The index is taken before the write lock, so each add gets a distinct, increasing
-            // key.
-            var index = Interlocked.Increment(ref _currentIndex);
+            // The index is taken under the write lock, so each add gets a distinct, increasing
+            // key and a Clear cannot restart the counter between taking it and inserting it.
             using (SlimLockHelper.ConnectBookmark(_syncRoot, SlimLockMode.Write))
             {
+                var index = Interlocked.Increment(ref _currentIndex);
                 _objectByIndex.Add(index, new TW {Value = item});
             }
         }
