@@ -117,6 +117,8 @@ namespace Common.Tools
 				// Only communication failures cause a fresh login; any other exception from the
 				// sync action escapes the timer handler.
 				_authentication = _client.CreateChannel();
+				_client.OpenChannel( _authentication );
+				_prevActionOnClientError( _authentication );
 			}
 		} // Timer_Elapsed
 
