@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -15,7 +16,7 @@ namespace Common.Tools
         private const string ResourcesName = "Resources";
         private const string AssemblyKey = "assembly";
 
-        private static Dictionary<string, ResourceManager> managers;
+        private static ConcurrentDictionary<string, ResourceManager> managers;
 
         private Type resourceType;
 
