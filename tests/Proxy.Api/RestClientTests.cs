@@ -12,6 +12,7 @@ using GarsaVik.PP.Infrastructure.External.Contracts;
 using GarsaVik.PP.Infrastructure.External.Contracts.DTO.Input;
 using Proxy.Api.Bars;
 using Proxy.Api.Bars.DTO;
+using Proxy.Api.Common;
 using Proxy.Api.Factory;
 using Proxy.Api.Helpers;
 using Proxy.Api.Login;
@@ -131,6 +132,13 @@ namespace Tests.ProxyApi
                 Assert.Equal("{\"Error code\":401}", error.Message);
                 Assert.Null(creator.SessionId);
             }
+        }
+
+        [Fact]
+        public void BuildingBarsNotFoundMapsTo500AndInstrumentNotFoundTo404()
+        {
+            Assert.Equal(HttpStatusCode.InternalServerError, ErrorCode.BuidingBarsNotFound.GetHttpStatusCode());
+            Assert.Equal(HttpStatusCode.NotFound, ErrorCode.InstrumentNotFound.GetHttpStatusCode());
         }
 
         [Fact]

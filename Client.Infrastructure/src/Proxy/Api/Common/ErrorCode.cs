@@ -23,17 +23,15 @@ namespace Proxy.Api.Common
 		[ErrorSummary(System.Net.HttpStatusCode.NotFound)]
 		InstrumentNotFound,
 		/// <summary>
-		/// Explicit 90002 gives the same value as InstrumentNotFound, so the two cannot be told
-		/// apart by number and ToString may return either.
+		/// 11001, the number ServerErrorCode.BuildingBarNotFound carries for this code.
 		/// </summary>
 		[ErrorSummary(System.Net.HttpStatusCode.InternalServerError)]
-		BuidingBarsNotFound = 90002,
+		BuidingBarsNotFound = 11001,
 		/// <summary>
-		/// Counting resumes from 90002: Unauthorized is 90003 through TradeAccountsNotFound at
-		/// 90008.
+		/// Unauthorized is 90003 through TradeAccountsNotFound at 90008.
 		/// </summary>
 		[ErrorSummary(System.Net.HttpStatusCode.Unauthorized)]
-		Unauthorized,
+		Unauthorized = 90003,
 		[ErrorSummary(System.Net.HttpStatusCode.Forbidden)]
 		Forbidden,
 		[ErrorSummary(System.Net.HttpStatusCode.InternalServerError)]
