@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Resources;
@@ -22,11 +23,11 @@ namespace GarsaVik.Setup.Core
         /// Cache shared by all instances, keyed by assembly full name; writes happen only under a
         /// lock on the dictionary itself.
         /// </summary>
-        private static Dictionary<string, ResourceManager> _managers = null;
+        private static ConcurrentDictionary<string, ResourceManager> _managers = null;
 
         static ResManager()
         {
-            _managers = new Dictionary<string, ResourceManager>();
+            _managers = new ConcurrentDictionary<string, ResourceManager>();
         }
 
         public ResManager(Type curType)
