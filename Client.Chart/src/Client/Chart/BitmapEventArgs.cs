@@ -968,7 +968,7 @@ namespace Client.Chart
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt))
                 mouseEventKey |= EventMouseKey.Alt;
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift))
-                mouseEventKey |= EventMouseKey.Alt | EventMouseKey.Ctrl;
+                mouseEventKey |= EventMouseKey.LShift;
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift))
                 mouseEventKey |= EventMouseKey.RShift;
             return new Client.Contracts.ChartMouseEvent(e.GetPosition(_control), new Point(0, 0), t, mouseEventKey);
@@ -995,7 +995,7 @@ namespace Client.Chart
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightAlt))
                 mouseEventKey |= EventMouseKey.Alt;
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift))
-                mouseEventKey |= EventMouseKey.Alt | EventMouseKey.Ctrl;
+                mouseEventKey |= EventMouseKey.LShift;
             if (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift))
                 mouseEventKey |= EventMouseKey.RShift;
 

@@ -843,7 +843,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // With Shift held, a hit on a point does not end the handling. The click falls through
             // to the segment test, so a selected tool can be dragged as a whole even when a point
             // lies under the cursor.
-            bool shiftPressed = this.Created && this.Selected && mouseArgs.ConnectBookmark == EventMouseButton.Left && mouseArgs.ShowPane == EventMouseKey.RShift;
+            bool shiftPressed = this.Created && this.Selected && mouseArgs.ConnectBookmark == EventMouseButton.Left && (mouseArgs.ShowPane == EventMouseKey.LShift || mouseArgs.ShowPane == EventMouseKey.RShift);
 
             // A right click during creation discards the tool's progress by resetting the point
             // index and the selection state.
