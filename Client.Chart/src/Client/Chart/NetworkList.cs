@@ -227,19 +227,19 @@ namespace Client.Chart
 							switch (properties.Style)
 							{
 								case SeriesStyle.UpperBand:
-									highAboveLowSeries = series;
-									break;
-
-								case SeriesStyle.LowerBand:
-									lowAboveHighSeries = series;
-									break;
-
-								case SeriesStyle.LowAboveHigh:
 									highFillSeries = series;
 									break;
 
-								case SeriesStyle.HighAboveLow:
+								case SeriesStyle.LowerBand:
 									lowFillSeries = series;
+									break;
+
+								case SeriesStyle.LowAboveHigh:
+									lowAboveHighSeries = series;
+									break;
+
+								case SeriesStyle.HighAboveLow:
+									highAboveLowSeries = series;
 									break;
 							} // switch
 
