@@ -163,8 +163,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             // These are used as NumberFormatInfo decimal separators, not as format patterns.
             // OnSymbolPropertyChanged chooses between them when it parses typed text back into a
             // price.
-            this.integerFormat = new NumberFormatInfo { NumberDecimalSeparator = "#0" };
-            this.decimalFormat = new NumberFormatInfo { NumberDecimalSeparator = "#0.00" };
+            this.integerFormat = new NumberFormatInfo { NumberDecimalSeparator = "," };
+            this.decimalFormat = new NumberFormatInfo { NumberDecimalSeparator = "." };
             this.positionsByPeriod = new Dictionary<Period, double>();
         }
 
@@ -180,8 +180,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             this.symbolWidth = 40;
             this.labelFont = new Font(FontName, 10, GraphicsUnit.Pixel);
             this.labelTypeface = new Typeface(FontName);
-            this.integerFormat = new NumberFormatInfo { NumberDecimalSeparator = "#0" };
-            this.decimalFormat = new NumberFormatInfo { NumberDecimalSeparator = "#0.00" };
+            this.integerFormat = new NumberFormatInfo { NumberDecimalSeparator = "," };
+            this.decimalFormat = new NumberFormatInfo { NumberDecimalSeparator = "." };
             this.positionsByPeriod = new Dictionary<Period, double>();
         }
 
@@ -197,8 +197,8 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
             this.symbolWidth = 40;
             this.labelFont = new Font(FontName, 10, GraphicsUnit.Pixel);
             this.labelTypeface = new Typeface(FontName);
-            this.integerFormat = new NumberFormatInfo { NumberDecimalSeparator = "#0" };
-            this.decimalFormat = new NumberFormatInfo { NumberDecimalSeparator = "#0.00" };
+            this.integerFormat = new NumberFormatInfo { NumberDecimalSeparator = "," };
+            this.decimalFormat = new NumberFormatInfo { NumberDecimalSeparator = "." };
             this.positionsByPeriod = new Dictionary<Period, double>();
         }
 
@@ -906,7 +906,7 @@ namespace GarsaVik.Client.Chart.ViewModel.Tools
                     this.textEdited = true;
                     // The typed text is parsed back into the price. A text that is not a number
                     // makes double.Parse throw.
-                    this.Points[0].Y = double.Parse(this.PriceText, this.PriceText.Contains("#0.00") ? this.decimalFormat : this.integerFormat);
+                    this.Points[0].Y = double.Parse(this.PriceText, this.PriceText.Contains(".") ? this.decimalFormat : this.integerFormat);
                     this.WasMoved = true;
                     // The bitmap is rebuilt from the last drawn view so that the new text appears
                     // without waiting for a redraw.
