@@ -154,9 +154,10 @@ namespace GarsaVik.Common.Contracts.Client.DTO
         }
 
         /// <summary>
-        /// Not a DataMember, so it is not serialized and the private setter leaves it null on
-        /// deserialized copies.
+        /// Private setter still round-trips, because DataContractSerializer writes private setters
+        /// of DataMember properties.
         /// </summary>
+        [DataMember]
         public byte[] Timestamp { get; private set; }
     }
 }
