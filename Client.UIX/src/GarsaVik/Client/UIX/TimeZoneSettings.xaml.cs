@@ -40,8 +40,9 @@ namespace GarsaVik.Client.UIX
 
         private void OnButtonOkClick(object sender, RoutedEventArgs e)
         {
-            // OK clears the selection before closing, so no zone stays chosen.
-            this.comboBoxTimeZone.SelectedItem = null;
+            // OK keeps the chosen zone and closes with a true result, so ShowDialog's caller can
+            // tell it from Cancel.
+            base.DialogResult = true;
             base.Close();
         }
 
