@@ -70,14 +70,13 @@ namespace GarsaVik.Client.GFX.Data
     /// </summary>
     [Obsolete]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    new public bool DataContext
+    new public object DataContext
     {
-      // The getter unboxes. If the value is null it throws NullReferenceException, and if it holds
-      // any other type it throws InvalidCastException. DataContext inherits from the logical
-      // parent, so reading without a local bool can hit either case.
-      get { return (bool)base.DataContext; }
-      // The bool is boxed into the dependency property. A local value replaces the one inherited
-      // from the logical parent, for this element and for anything that inherits from it.
+      // DataContext inherits from the logical parent, so this reads the inherited value unless a
+      // local one is set.
+      get { return base.DataContext; }
+      // A local value replaces the one inherited from the logical parent, for this element and for
+      // anything that inherits from it.
       set { base.DataContext = value; }
     }
 
