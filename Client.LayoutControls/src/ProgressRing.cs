@@ -87,12 +87,11 @@ namespace GarsaVik.Client.LayoutControls
             {
                 for (int i = 0; i < CountOfCircles; i++)
                 {
-                    // The pivot is the control's centre as measured at the moment the template is
-                    // applied. The ellipse is top-aligned, so it orbits that point.
-                    var rotateTransform = new RotateTransform(
-                        0, ActualWidth/2, ActualHeight/2);
+                    // The pivot is the decorator's centre, which fills the panel and so follows the
+                    // control's size. The ellipse is top-aligned, so it orbits that point.
+                    var rotateTransform = new RotateTransform(0);
 
-                    var decorator = new Decorator {RenderTransform = rotateTransform};
+                    var decorator = new Decorator {RenderTransform = rotateTransform, RenderTransformOrigin = new Point(0.5, 0.5)};
 
                     var ellipse = new Ellipse {VerticalAlignment = VerticalAlignment.Top};
 
