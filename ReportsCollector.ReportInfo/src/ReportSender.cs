@@ -115,14 +115,12 @@ namespace ReportsCollector.ReportInfo
         {
             try
             {
-                // The upload starts before the certificate check finishes; a failed check only
-                // discards its result.
-                Task<bool> task = SendService.Send(report, bugreport);
+                // Nothing is uploaded when the certificate check fails; the method returns false.
                 Task<bool> taskCert = Task.Factory.StartNew(() => CheckSslCertificates());
                 var result = await taskCert;
                 if (result)
                 {
-                    var send = await task;
+                    var send = await SendService.Send(report, bugreport);
                     return send;
                 }
                 return false;

@@ -87,6 +87,22 @@ namespace Tests.ReportsCollector
         }
 
         [Fact]
+        public async Task SendUploadsNoMetadataWithoutCertificate()
+        {
+            var metadata = new ManualResetEventSlim();
+            // The loopback site speaks plain HTTP, so the certificate check fails.
+            using (var site = new LoopbackSite(path =>
+            {
+                if (path == "/api/v1/report") metadata.Set();
+                return path.EndsWith("certificate") ? Answer(200, "", "ExecutedTime", "12345") : Answer(200, "true");
+            }))
+            {
+                Assert.False(await new ReportSender().Send(new List<ReportDataResult>(), new ReportDto { Id = Guid.NewGuid() }));
+                Assert.False(metadata.Wait(2000), "the report metadata went out without a valid certificate");
+            }
+        }
+
+        [Fact]
         public async Task SendUploadsMetadataChecksumAndArchiveToTheSite()
         {
             using (var site = new LoopbackSite(path => path.EndsWith("certificate") ? Answer(200, "", "ExecutedTime", "12345") : Answer(200, "true")))
