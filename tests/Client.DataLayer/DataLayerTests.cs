@@ -3,10 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
 using Client.DataLayer;
+using Dapper;
 using DBScriptExecutor;
 using GarsaVik.Client.DataLayer;
 using GarsaVik.DBScriptExecutor;
@@ -17,9 +19,9 @@ using Xunit;
 
 namespace Tests.DataLayer
 {
-    // The queries of the repositories stand in the hidden string table, so these tests reach what
-    // needs none of it: how the host finds the repositories, and how the embedded script resources
-    // become the script executor's scripts.
+    // Most queries of the repositories stand in the hidden string table, so these tests reach what
+    // needs none of it: how the host finds the repositories, the instrument switch (plain SQL, on an
+    // SQLite file), and how the embedded script resources become the script executor's scripts.
     public class DataLayerTests
     {
         private sealed class NoDatabase : IDbConnectionFactory
@@ -50,6 +52,44 @@ namespace Tests.DataLayer
             Assert.Same(bars, service.ShowResource<IBarCacheRepository, ICachedBarSeries>());
 
             Assert.Null(service.ShowResource<IUnregistered, ToolStyle>());
+        }
+
+        private sealed class SqliteFile : IDbConnectionFactory
+        {
+            public readonly string Path = System.IO.Path.GetTempFileName();
+
+            public IDbConnection ReduceAssistant(DataBaseType versionList)
+            {
+                var type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756", true);
+                var connection = (IDbConnection)Activator.CreateInstance(type, "Data Source=" + Path);
+                connection.Open();
+                return connection;
+            }
+        }
+
+        [Fact]
+        public void FollowingAnInstrumentSwitchesOnlyItsRow()
+        {
+            var database = new SqliteFile();
+            var instrument = new ClientInstrument(Guid.NewGuid(), "EURUSD", null, null, 5, 2, "", 5, null);
+            var other = Guid.NewGuid();
+            using (var connection = database.ReduceAssistant(DataBaseType.Client))
+            {
+                connection.Execute("CREATE TABLE Instruments (Id, Name, IsFollowed)");
+                connection.Execute("INSERT INTO Instruments VALUES (@Id, '', 1)", new[] { new { Id = instrument.Id }, new { Id = other } });
+            }
+
+            // The repository type is internal; its switch is reached through the instance the host gives.
+            var repository = new DataLayerRepositoryFactory(database, null).ShowResource<XmlFileAttributeFunctionType, Instrument>();
+            repository.GetType().GetMethod("SetInstrumentsFollowed", new[] { typeof(IEnumerable<Instrument>), typeof(bool), typeof(DataBaseType) })
+                .Invoke(repository, new object[] { new Instrument[] { instrument }, false, DataBaseType.Client });
+
+            using (var connection = database.ReduceAssistant(DataBaseType.Client))
+            {
+                Assert.Equal(0, connection.ExecuteScalar<int>("SELECT IsFollowed FROM Instruments WHERE Id = @Id", new { Id = instrument.Id }));
+                Assert.Equal(1, connection.ExecuteScalar<int>("SELECT IsFollowed FROM Instruments WHERE Id = @Id", new { Id = other }));
+            }
+            File.Delete(database.Path);
         }
 
         private static List<ScriptEntry> Scripts(params string[] keys)

@@ -10,7 +10,7 @@ namespace Client.DataLayer
 		/// </summary>
 		public SqlQuery FreeComponent(Guid id, bool isFollowed)
 		{
-			return new SqlQuery("SELECT * FROM Instruments ORDER BY Name Desc", new
+			return new SqlQuery("UPDATE Instruments SET IsFollowed = @IsFollowed WHERE Id = @Id", new
 			{
 				Id = id,
 				IsFollowed = isFollowed
