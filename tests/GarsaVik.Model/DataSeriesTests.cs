@@ -16,6 +16,21 @@ namespace Tests.GarsaVikModel
         }
 
         [Fact]
+        public void RangeCoveringAMiddleRangeReplacesItsValues()
+        {
+            var series = new DataSeries<double>();
+            series.SetRange(new IndexRange(0, 1), new[] { 1.0, 2.0 });
+            series.SetRange(new IndexRange(10, 11), new[] { 3.0, 4.0 });
+            series.SetRange(new IndexRange(20, 21), new[] { 5.0, 6.0 });
+            // 8..13 covers 10..11 and touches neither 0..1 nor 20..21.
+            series.SetRange(new IndexRange(8, 13), new[] { 7.0, 8.0, 9.0, 10.0, 11.0, 12.0 });
+
+            var nan = double.NaN;
+            Assert.Equal(new[] { 1.0, 2.0, nan, nan, nan, nan, nan, nan, 7.0, 8.0, 9.0, 10.0, 11.0, 12.0, nan, nan, nan, nan, nan, nan, 5.0, 6.0 },
+                series.ExportRange(new IndexRange(0, 21)).Values);
+        }
+
+        [Fact]
         public void ValueAtIndexZeroIsKept()
         {
             var series = new DataSeries<double>();

@@ -312,21 +312,21 @@ namespace GarsaVik.Model.Client.MarketData
                     // The new range lies between a lower and a higher range. Ranges strictly
                     // between them are removed first, and then it merges with whichever neighbours
                     // it touches.
+                    var lessIndex = _ranges.IndexOfKey(lessRange);
+                    var greatIndex = _ranges.IndexOfKey(greateRange);
+                    while (greatIndex - 1 > lessIndex)
+                    {
+                        var removingRange = _ranges.Keys[lessIndex + 1];
+                        RemoveRangeExactMatch(removingRange);
+                        greatIndex--;
+                        for (var r = greatIndex; r < _ranges.Count; r++)
+                        {
+                            _ranges[_ranges.Keys[r]] = _ranges[_ranges.Keys[r]] - removingRange.Length;
+                        }
+                        greateRangeStartValue -= removingRange.Length;
+                    }
                     if (lessRange.IsIncludes(range.From - 1) || greateRange.IsIncludes(range.To + 1))
                     {
-                        var lessIndex = _ranges.IndexOfKey(lessRange);
-                        var greatIndex = _ranges.IndexOfKey(greateRange);
-                        while (greatIndex - 1 > lessIndex)
-                        {
-                            var removingRange = _ranges.Keys[lessIndex + 1];
-                            RemoveRangeExactMatch(removingRange);
-                            greatIndex--;
-                            for (var r = greatIndex; r < _ranges.Count; r++)
-                            {
-                                _ranges[_ranges.Keys[r]] = _ranges[_ranges.Keys[r]] - removingRange.Length;
-                            }
-                            greateRangeStartValue -= removingRange.Length;
-                        }
                         if (lessRange.IsIncludes(range.From - 1) && greateRange.IsIncludes(range.To + 1))
                         {
                             // Joining both neighbours also fills the gap between them, so the
