@@ -59,6 +59,23 @@ namespace Tests.ViewModel
         }
 
         [Fact]
+        public void ACandidateSharingOnlyValuesWithAMeasuredOneIsStillMeasured()
+        {
+            // A = 1, B = 1, C = 2 and A = 2, B = 1, C = 2 hold the same values but are two points:
+            // each is handed out once, and no result of the one stands in for the other.
+            var generator = new Values { Params = new Dictionary<string, object[]> { { "A", new object[] { 1, 2 } }, { "B", new object[] { 1 } }, { "C", new object[] { 2 } } } };
+            var problem = new OptimizationProblem(generator, ProblemType.Max, null, 2);
+            var handedOut = new List<int>();
+            Dictionary<string, object> candidate;
+            while ((candidate = problem.GetParameters()) != null)
+            {
+                handedOut.Add((int)candidate["A"]);
+                problem.SetValue((int)candidate["A"]);
+            }
+            Assert.Equal(new[] { 1, 2 }, handedOut.OrderBy(a => a));
+        }
+
+        [Fact]
         public void TheSearchEndsWhenItHasCooledAndWritesNoFile()
         {
             var cwd = Directory.GetCurrentDirectory();

@@ -115,7 +115,7 @@ namespace GarsaVik.Client.ViewModel.Optimization.OptimizationLibrary
                 KeyValuePair<Dictionary<string, object>, double> tmp = new KeyValuePair<Dictionary<string, object>, double>();
                 foreach (var item in _list)
                 {
-                    if (item.Key.Values.Except(_currentParameterState.Values).Count() == 0)
+                    if (item.Key.Except(_currentParameterState).Count() == 0)
                     {
                         tmp = item;
                         break;
