@@ -99,7 +99,7 @@ namespace GarsaVik.Client.ViewModel.Trade.OrderManagement.Helpers
 		/// <param name="isBuy">if set to <c>true</c> [is operation buy].</param>
 		/// <param name="propName">Name of the property.</param>
 		/// <param name="errorsGroup">The errors group.</param>
-		public static void ValidateIpammStopLossInPrice(this NotifyDataErrorInfoHelper errors, int value, double? iPammStopLossInPrice, bool isBuy, string propName, string errorsGroup = null)
+		public static void ValidateIpammStopLossInPrice(this NotifyDataErrorInfoHelper errors, double value, double? iPammStopLossInPrice, bool isBuy, string propName, string errorsGroup = null)
 		{
 			if (!iPammStopLossInPrice.HasValue)
 			{
