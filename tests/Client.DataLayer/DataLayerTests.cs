@@ -62,7 +62,11 @@ namespace Tests.DataLayer
             {
                 var type = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756", true);
                 var connection = (IDbConnection)Activator.CreateInstance(type, "Data Source=" + Path);
-                connection.Open();
+                // Opened on a thread of its own: Mono's WCF (in the loopback tests) can leave a completed
+                // ambient transaction on the test thread, and opening reads it.
+                var opening = new System.Threading.Thread(connection.Open);
+                opening.Start();
+                opening.Join();
                 return connection;
             }
         }
