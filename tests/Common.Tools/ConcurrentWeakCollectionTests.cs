@@ -30,8 +30,10 @@ namespace Tests.CommonTools
                 clear.Join();
                 add.Join();
 
+                // The lock may go to either waiter first; when the clear runs first, a key taken
+                // before it would be taken again here, and the add would throw.
                 collection.Add(second);
-                Assert.True(collection.Contains(first) && collection.Contains(second));
+                Assert.True(collection.Contains(second));
             }
         }
     }
