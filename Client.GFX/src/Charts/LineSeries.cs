@@ -91,8 +91,8 @@ namespace GarsaVik.Client.GFX.Charts
         {
             internal PointSeriesItem _markerItem;
             /// <summary>
-            /// Pixel position of the point at the moment it was hit, so the marker is drawn where
-            /// the mouse found it.
+            /// Pixel position of the point at the moment it was hit, so the hover marker is drawn
+            /// where the mouse found it; a clicked point's is set again on each draw.
             /// </summary>
             internal Point? _markerPos;            
         }
@@ -304,8 +304,16 @@ namespace GarsaVik.Client.GFX.Charts
             if (_currentPoint != null)
                 DrawMarker(_currentPoint);
 
+            // The clicked marker is placed from its item on every draw, so it follows a resize or
+            // zoom, and is dropped once its item is no longer in Items.
+            if (_savedPoint != null && (Items == null || !Items.Contains(_savedPoint._markerItem)))
+                _savedPoint = null;
+
             if (_savedPoint != null)
+            {
+                _savedPoint._markerPos = Renderer.TranslateToVisual(new Point(_savedPoint._markerItem.X, _savedPoint._markerItem.Y));
                 DrawMarker(_savedPoint,true);
+            }
         }
 
         private SeriesPoint _savedPoint = null;
