@@ -76,8 +76,8 @@ namespace Client.Contracts
 		}
 
 		/// <summary>
-		/// Equality looks at the number only, while GetHashCode also mixes in format and HideZero,
-		/// so equal values can hash differently.
+		/// Equality looks at the number only, and so does GetHashCode; format and HideZero are
+		/// ignored by both.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
@@ -110,8 +110,6 @@ namespace Client.Contracts
 			unchecked
 			{
 				var hashCode = Number.GetHashCode();
-				hashCode = (hashCode * 397) ^ (_fullPrice != null ? _fullPrice.GetHashCode() : 0);
-				hashCode = (hashCode * 397) ^ HideZero.GetHashCode();
 				return hashCode;
 			}
 		}

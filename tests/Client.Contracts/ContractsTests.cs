@@ -58,5 +58,12 @@ namespace Tests.ClientContracts
             Assert.False(login == null);
             Assert.True((LoginCredentials)null == null);
         }
+
+        [Fact]
+        public void PricesWithTheSameNumberAreOneSetKeyWhateverTheirFormat()
+        {
+            var prices = new System.Collections.Generic.HashSet<FormattedPrice> { new FormattedPrice(1.25m, "{0:F2}") };
+            Assert.Contains(new FormattedPrice(1.25m, "{0:F4}", true), prices);
+        }
     }
 }
