@@ -101,19 +101,18 @@ namespace GarsaVik.Client.LayoutControls.Tools.Theme
             }
         }
 
-        private static readonly Dictionary<ColorSchemeName, ResourceDictionary> LoadedChartColorSchemes =
-            new Dictionary<ColorSchemeName, ResourceDictionary>();
+        private static readonly Dictionary<Tuple<ColorSchemeName, int>, ResourceDictionary> LoadedChartColorSchemes =
+            new Dictionary<Tuple<ColorSchemeName, int>, ResourceDictionary>();
 
         /// <summary>
-        /// Cached by scheme only, so styleIndex applies on the first call for that scheme. Classic
-        /// with 2 loads Themes/Classic2.xaml, and a later call for Classic with 3 returns that same
-        /// dictionary.
+        /// Cached by scheme and style index. Classic with 2 loads Themes/Classic2.xaml, and a later
+        /// call for Classic with 3 loads Themes/Classic3.xaml.
         /// </summary>
         public static ResourceDictionary GetChartColorSchemeResources(
             ColorSchemeName colorScheme, int styleIndex)
         {
             ResourceDictionary resourceDictionary;
-            if (LoadedChartColorSchemes.TryGetValue(colorScheme, out resourceDictionary))
+            if (LoadedChartColorSchemes.TryGetValue(Tuple.Create(colorScheme, styleIndex), out resourceDictionary))
             {
                 return resourceDictionary;
             }
@@ -124,7 +123,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.Theme
                             GetSchemeName(colorScheme) + styleIndex +
                             ".xaml")
             };
-            LoadedChartColorSchemes.Add(colorScheme, resourceDictionary);
+            LoadedChartColorSchemes.Add(Tuple.Create(colorScheme, styleIndex), resourceDictionary);
             return resourceDictionary;
         }
 
