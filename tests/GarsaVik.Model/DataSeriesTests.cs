@@ -31,6 +31,21 @@ namespace Tests.GarsaVikModel
         }
 
         [Fact]
+        public void RangeJoiningBothNeighboursReplacesTheOneValueItOverlaps()
+        {
+            var series = new DataSeries<double>();
+            series.SetRange(new IndexRange(0, 1), new[] { 1.0, 2.0 });
+            series.SetRange(new IndexRange(3, 4), new[] { 3.0, 4.0 });
+            series.SetRange(new IndexRange(10, 10), new[] { 5.0 });
+            // 2..3 touches 0..1 and overlaps only index 3 of 3..4.
+            series.SetRange(new IndexRange(2, 3), new[] { 7.0, 8.0 });
+
+            var nan = double.NaN;
+            Assert.Equal(new[] { 1.0, 2.0, 7.0, 8.0, 4.0, nan, nan, nan, nan, nan, 5.0 },
+                series.ExportRange(new IndexRange(0, 10)).Values);
+        }
+
+        [Fact]
         public void ValueAtIndexZeroIsKept()
         {
             var series = new DataSeries<double>();

@@ -335,7 +335,7 @@ namespace GarsaVik.Model.Client.MarketData
 
                             var start = lessRangeStartValue + range.From - lessRange.From;
                             var end = greateRangeStartValue + range.To - greateRange.From;
-                            if (end - start > 0)
+                            if (end - start >= 0)
                             {
                                 Items.RemoveRange(start, end - start + 1);
                             }
