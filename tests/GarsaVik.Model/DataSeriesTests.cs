@@ -46,6 +46,20 @@ namespace Tests.GarsaVikModel
         }
 
         [Fact]
+        public void ReadAfterAWriteJoinedTwoRangesFindsALaterValue()
+        {
+            var series = new DataSeries<double>();
+            series.SetRange(new IndexRange(0, 1), new[] { 1.0, 2.0 });
+            series.SetRange(new IndexRange(5, 6), new[] { 3.0, 4.0 });
+            series.SetRange(new IndexRange(10, 11), new[] { 5.0, 6.0 });
+            Assert.Equal(5.0, series[10]);
+            // Joins 0..1 and 5..6, so 10..11 moves down to the second range.
+            series.SetRange(new IndexRange(2, 4), new[] { 7.0, 8.0, 9.0 });
+
+            Assert.Equal(6.0, series[11]);
+        }
+
+        [Fact]
         public void ValueAtIndexZeroIsKept()
         {
             var series = new DataSeries<double>();

@@ -82,7 +82,7 @@ namespace GarsaVik.Model.Client.MarketData
                     int indexOfRange;
                     // _lastIndex and _lastIndexFrom cache the previous lookup. Forward reads
                     // search from the cached range and backward reads search below it. The first
-                    // read searches everything.
+                    // read, and the first after a write, searches everything.
                     if (_lastIndex == 0)
                     {
                         indexOfRange = GetRangeByIndex(index, 0, _ranges.Count);
@@ -105,8 +105,7 @@ namespace GarsaVik.Model.Client.MarketData
                         }
                         if (_lastIndex > index)
                         {
-                            // Clamps the cached range position, which can exceed the count after a
-                            // write removes ranges.
+                            // Clamps the cached range position to the range count.
                             if (_lastIndexFrom > _ranges.Count)
                             {
                                 _lastIndexFrom = _ranges.Count;
@@ -169,6 +168,8 @@ namespace GarsaVik.Model.Client.MarketData
             try
             {
                 LockWrite(true);
+                // A write can merge or remove ranges, so the cached range position is dropped.
+                _lastIndex = 0;
                 var lessRange = IndexRange.Empty;
                 var lessRangeStartValue = 0;
                 var wasFoundLess = false;
