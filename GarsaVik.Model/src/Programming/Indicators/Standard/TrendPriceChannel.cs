@@ -110,7 +110,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
                 return;
             }
             // Neither side held on the previous bar, so the side is chosen from the close
-            // direction; a rising close starts the down series, a falling or equal close the up
+            // direction; a falling close starts the down series, a rising or equal close the up
             // series.
             Bar bar = Bars[index];
             Bar bar2 = Bars[index - 1];
@@ -119,7 +119,7 @@ namespace GarsaVik.Model.Programming.Indicators.Standard
             {
                 return;
             }
-            if (bar.Close > bar2.Close)
+            if (bar.Close < bar2.Close)
             {
                 DownSeries[index + Shift] = num;
                 return;
