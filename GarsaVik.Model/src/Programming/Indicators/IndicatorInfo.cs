@@ -265,8 +265,7 @@ namespace GarsaVik.Model.Programming.Indicators {
         }
 
         /// <summary>
-        /// Default parameter sets are not saved because they are rebuilt on load. Scales are not
-        /// written into the state.
+        /// Default parameter sets are not saved because they are rebuilt on load.
         /// </summary>
         IndicatorInfoState IStateful<IndicatorInfoState>.GetState() {
             var state =
@@ -286,6 +285,7 @@ namespace GarsaVik.Model.Programming.Indicators {
                     Series = SeriesProperties.Select(series => ((IStateful<SeriesState>)series).GetState()).ToArray(),
                     Parameters = ((IStateful<ParameterState[]>)Properties).GetState(),
                     IndicatorLevels = Levels.Select(l => ((IStateful<IndicatorLevelState>)l).GetState()).ToArray(),
+                    IndicatorScales = ((IStateful<IndicatorScaleState>)Scales).GetState(),
                     ParameterSets = ParameterSets.Where(p => !p.IsDefault).Select(p => ((IStateful<ParameterSetState>)p).GetState()).ToArray(),
                     ParametersGroups = ParametersGroups.ToState()
                 };
