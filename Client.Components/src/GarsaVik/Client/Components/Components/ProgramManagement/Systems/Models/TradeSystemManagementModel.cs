@@ -240,13 +240,13 @@ namespace GarsaVik.Client.Components.Components.ProgramManagement.Systems.Models
         private void OnSerializing(StreamingContext context)
         {
             // The list is rebuilt from the running systems on every save. If the view was never
-            // created, an empty list is saved.
-            _tradeSystems.Clear();
-
+            // created, the list loaded from the last save is saved again.
             if (ViewModel == null)
             {
                 return;
             }
+
+            _tradeSystems.Clear();
 
             var query = ViewModel.TradeSystems;
 
