@@ -31,6 +31,7 @@ namespace GarsaVik.Client.Components.Views
 
         public HistoryOrdersView(HistoryOrdersViewContext context):base(context)
         {
+            InitializeComponent();
             if (context != null)
             {
                 SetBinding(HistoryIsLoadingProperty, new System.Windows.Data.Binding("HistoryIsLoading")
@@ -39,7 +40,6 @@ namespace GarsaVik.Client.Components.Views
                     Source = context.Data
                 });
             }
-            InitializeComponent();
             GridControl.CustomColumnSort += GridControlOnCustomColumnSort;
             AttachColumnsWidthBinding(GridControl.Columns);
         }
