@@ -76,6 +76,23 @@ namespace Tests.ViewModel
         }
 
         [Fact]
+        public void AJumpOutOfAMeasuredNeighbourhoodHandsOutNoPointTwice()
+        {
+            // The first point's result is far the best, so the search stays around it; once its
+            // neighbourhood is measured, the repeats make it jump to a random point.
+            var problem = Problem(ProblemType.Max, 16, 16);
+            var handedOut = new List<int>();
+            Dictionary<string, object> candidate;
+            while ((candidate = problem.GetParameters()) != null && handedOut.Count < 32)
+            {
+                handedOut.Add((int)candidate["Period"]);
+                problem.SetValue(handedOut.Count == 1 ? 1e9 : 0);
+            }
+            Assert.Equal(handedOut.Distinct().Count(), handedOut.Count);
+            Assert.Equal(16, handedOut.Count);
+        }
+
+        [Fact]
         public void TheSearchEndsWhenItHasCooledAndWritesNoFile()
         {
             var cwd = Directory.GetCurrentDirectory();

@@ -128,10 +128,12 @@ namespace GarsaVik.Client.ViewModel.Optimization.OptimizationLibrary
                 _list.Remove(tmp);
                 count++;
                 // After a full neighbourhood's worth of repeats in a row, jumps to a fresh random
-                // point so the loop can escape.
+                // point so the loop can escape; the repeated candidate stays measured.
                 if (count == _qCount)
                 {
+                    _list.Add(tmp);
                     _currentCandidateIndexes = GetInitialCandidateIndexes();
+                    _currentParameterState = GetNextCandidate(_currentCandidateIndexes);
                     count = 0;
                 }
                 else
