@@ -16,6 +16,7 @@ namespace GarsaVik.Client.ViewModel
         private readonly ObservableCollection<T> _collection;
         private readonly NotifyCollectionChangedEventHandler _collectionChanged;
         private readonly PropertyChangedEventHandler _propertyChanged;
+        private T[] _items;
 
         public ObservableChangeHelper(ObservableCollection<T> collection,
             NotifyCollectionChangedEventHandler collectionChanged,
@@ -34,13 +35,27 @@ namespace GarsaVik.Client.ViewModel
             {
                 item.PropertyChanged += _propertyChanged;
             }
+            _items = collection.ToArray();
         }
 
         private void OnCollectionChanged(Object sender,
             NotifyCollectionChangedEventArgs e)
         {
             // A Replace event carries both lists, so both checks run. A Reset event carries
-            // neither, so items removed by Clear keep the item handler.
+            // neither, so the items hooked before it are unhooked and the items now held hooked.
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (T item in _items)
+                {
+                    item.PropertyChanged -= _propertyChanged;
+                }
+
+                foreach (T item in _collection)
+                {
+                    item.PropertyChanged += _propertyChanged;
+                }
+            }
+
             if (e.NewItems != null)
             {
                 foreach (T item in e.NewItems.Cast<T>())
@@ -56,11 +71,12 @@ namespace GarsaVik.Client.ViewModel
                     item.PropertyChanged -= _propertyChanged;
                 }
             }
+
+            _items = _collection.ToArray();
         }
 
         /// <summary>
-        /// Unhooks only the items still in the collection. Items that left without an OldItems
-        /// entry stay subscribed.
+        /// Unhooks the items still in the collection; items that left were unhooked as they left.
         /// </summary>
         public void Dispose()
         {
