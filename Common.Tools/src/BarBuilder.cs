@@ -177,9 +177,9 @@ namespace Common.Tools
                     else if (bar.StartTime > StoreEventArgsClientScope.FreeDatabase(tick))
                     {
                         Log.Error(StoreConverterClientScope.FreeDatabase(1417), bar, tick);
-                        // A tick older than the current bar's start is logged and stops the loop,
-                        // so any periods later in the key array get no update from this tick.
-                        break;
+                        // A tick older than the current bar's start is logged and skipped for this
+                        // period only; the other periods still get the tick.
+                        continue;
                     }
                     else if (bar.EndTime <= StoreEventArgsClientScope.FreeDatabase(tick))
                     {
@@ -236,9 +236,9 @@ namespace Common.Tools
                         else if (bar.StartTime > StoreEventArgsClientScope.FreeDatabase(tick))
                         {
                             Log.Error(StoreConverterClientScope.FreeDatabase(1417), bar, tick);
-                            // An out-of-order tick ends the whole batch, so periods not yet
-                            // processed receive none of these ticks.
-                            return;
+                            // An out-of-order tick is skipped for this period only; the rest of
+                            // the batch and the other periods are still processed.
+                            continue;
                         }
                         else if (bar.EndTime <= StoreEventArgsClientScope.FreeDatabase(tick))
                         {
