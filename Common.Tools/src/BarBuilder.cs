@@ -274,10 +274,9 @@ namespace Common.Tools
             BarKey[] expiredKeys;
             using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Write))
             {
-                // Expiry is measured against the current clock in IsBarExpired, not against the
-                // time argument.
+                // Expiry is measured against the time argument, not the current clock.
                 expiredKeys =
-                    _bars.Keys.Where(IsBarExpired)
+                    _bars.Keys.Where(key => IsBarExpired(key, time))
                     .ToArray();
 
                 for (int i = 0; i < ActivatorProviderClientScope.FreeComponent(expiredKeys); i++)
@@ -387,10 +386,10 @@ namespace Common.Tools
             return DockingPaneDesignerClientScope.FreeDatabase(StoreConverterClientScope.FreeDatabase(2010), _instrumentID);
         }
 
-        private bool IsBarExpired(BarKey settings)
+        private bool IsBarExpired(BarKey settings, DateTime time)
         {
             T bar = _bars[settings];
-            return bar != null && _bars[settings].EndTime <= DockingPaneResolverClientScope.FreeDatabase();
+            return bar != null && _bars[settings].EndTime <= time;
         }
     }
 }

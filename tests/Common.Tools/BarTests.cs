@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
 using Common.Tools;
 using GarsaVik.Common.Infrastructure.Interfaces.History;
 using Xunit;
@@ -8,7 +11,8 @@ namespace Tests.CommonTools
 {
     // Every step of the bar builder that takes a tick (opening, updating, closing a bar) logs a text
     // from the hidden string table, which is not available here, so only the rule that places each tick
-    // in its bar is reached: the bar start computed from the bar key.
+    // in its bar is reached: the bar start computed from the bar key. The constructor logs too, so the
+    // builder is made without it and given its bars directly; the expiry check and GetBar then run.
     public class BarTests
     {
         private sealed class Bar : IBuildingBar
@@ -31,6 +35,27 @@ namespace Tests.CommonTools
             Type builder = typeof(BarKey).Assembly.GetType("Common.Tools.BarBuilder`1").MakeGenericType(typeof(Bar));
             MethodInfo start = builder.GetMethod("GetBarStartTime", BindingFlags.NonPublic | BindingFlags.Static);
             return (DateTime)start.Invoke(null, new object[] { new BarKey(period, keyStart, count), tick });
+        }
+
+        private static IBarBuilder<Bar> Builder(Dictionary<BarKey, Bar> bars)
+        {
+            Type type = typeof(BarKey).Assembly.GetType("Common.Tools.BarBuilder`1").MakeGenericType(typeof(Bar));
+            object builder = FormatterServices.GetUninitializedObject(type);
+            type.GetField("_syncLock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(builder, new ReaderWriterLockSlim());
+            type.GetField("_bars", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(builder, bars);
+            return (IBarBuilder<Bar>)builder;
+        }
+
+        [Fact]
+        public void BarsExpireAtTheGivenTimeNotAtTheClock()
+        {
+            var day = new DateTime(2020, 3, 2);
+            var key = new BarKey(BarPeriod.Minute, day, 5);
+            var bar = new Bar { StartTime = day.AddHours(9).AddMinutes(5) };
+            IBarBuilder<Bar> builder = Builder(new Dictionary<BarKey, Bar> { { key, bar } });
+            // Replaying that morning at 09:04, the bar ending at 09:05 is still open.
+            builder.ShowPane(day.AddHours(9).AddMinutes(4));
+            Assert.Same(bar, builder.GetBar(key));
         }
 
         [Fact]
