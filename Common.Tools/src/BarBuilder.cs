@@ -366,9 +366,9 @@ namespace Common.Tools
             T bar;
             using (SlimLockHelper.ConnectBookmark(_syncLock, SlimLockMode.Read))
             {
-                // The match is by period type only, so with several counts of one period the first
-                // key found wins, and a null bar can be returned.
-                key = _bars.Keys.Where(k => k.Period == settings.Period).FirstOrDefault();
+                // The match is by the whole key (period, start and count), and a null bar can be
+                // returned.
+                key = _bars.Keys.Where(k => k.Equals(settings)).FirstOrDefault();
 
                 if (DiskResolverClientScope.FreeComponent(key, DomainManagerClientScope.versionList))
                 {

@@ -59,6 +59,16 @@ namespace Tests.CommonTools
         }
 
         [Fact]
+        public void GetBarReturnsTheBarOfTheGivenKey()
+        {
+            var day = new DateTime(2020, 3, 2);
+            var fiveMinutes = new BarKey(BarPeriod.Minute, day, 5);
+            var bar = new Bar();
+            IBarBuilder<Bar> builder = Builder(new Dictionary<BarKey, Bar> { { new BarKey(BarPeriod.Minute, day, 1), new Bar() }, { fiveMinutes, bar } });
+            Assert.Same(bar, builder.GetBar(fiveMinutes));
+        }
+
+        [Fact]
         public void TicksFallIntoTheBarOfTheirPeriod()
         {
             var day = new DateTime(2020, 3, 2);
