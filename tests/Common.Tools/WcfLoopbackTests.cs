@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -36,10 +38,41 @@ namespace Tests.CommonTools
         }
     }
 
+    // The echo service sends no session id back, so every reply is rejected as a wrong session and
+    // the call is retried until the limit; the states of the channels the tries opened are returned.
+    public sealed class RejectedSessionCaller : MarshalByRefObject
+    {
+        public string Call()
+        {
+            var factory = new ServiceChannelFactory<IEcho>("CombineWSHttpBinding_GarsaVikTradeService");
+            factory.ShowPane.Endpoint.Behaviors.Add(new SessionIdInspector(1));
+            var channels = new List<ICommunicationObject>();
+            try
+            {
+                factory.Call(echo => { channels.Add((ICommunicationObject)echo); return echo.Echo("ping"); });
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            return string.Join(",", channels.Select(channel => channel.State));
+        }
+    }
+
     public class WcfLoopbackTests
     {
         [Fact]
         public void PerCallChannelCarriesTheLoginHeaderToTheService()
+        {
+            Assert.Equal("login:ping", InClientDomain((EchoCaller caller) => caller.Call("ping")));
+        }
+
+        [Fact]
+        public void ChannelsWithARejectedSessionAreClosedBeforeTheRetry()
+        {
+            Assert.Equal("Closed,Closed,Closed,Closed,Closed", InClientDomain((RejectedSessionCaller caller) => caller.Call()));
+        }
+
+        private static TResult InClientDomain<TCaller, TResult>(Func<TCaller, TResult> call)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -63,8 +96,8 @@ namespace Tests.CommonTools
             AppDomain domain = AppDomain.CreateDomain("wcf-client", null, new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = config });
             try
             {
-                var caller = (EchoCaller)domain.CreateInstanceAndUnwrap(typeof(EchoCaller).Assembly.FullName, typeof(EchoCaller).FullName);
-                Assert.Equal("login:ping", caller.Call("ping"));
+                var caller = (TCaller)domain.CreateInstanceAndUnwrap(typeof(TCaller).Assembly.FullName, typeof(TCaller).FullName);
+                return call(caller);
             }
             finally
             {
