@@ -113,9 +113,12 @@ namespace Common.Tools
             }
 
             try {
-                // A faulted channel is left alone unless abort is true, because Close would throw
-                // on it.
-                if (obj.State == CommunicationState.Faulted && !abort) {
+                // A faulted channel is never closed, because Close would throw on it; it is aborted
+                // when abort is true and left alone otherwise.
+                if (obj.State == CommunicationState.Faulted) {
+                    if (abort) {
+                        obj.Abort();
+                    }
                     return;
                 }
 
@@ -273,8 +276,7 @@ namespace Common.Tools
                 return;
             }
 
-            // abort is true, so even a faulted channel goes through Close, and Abort if Close
-            // fails.
+            // abort is true, so a faulted channel is aborted instead of closed.
             CloseChannel(service as ICommunicationObject, true);
         }
 
