@@ -229,7 +229,7 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts
             if (ActualWidth <= 0.0 || ActualHeight <= 0.0)
                 return;
 
-            if (_dataItems == null)
+            if (_dataItems == null || ColorScheme == null || ColorScheme.Length == 0)
                 return;
             
             double currentAngle = StartAngle;

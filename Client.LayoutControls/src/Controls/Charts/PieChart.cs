@@ -264,8 +264,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.Charts
             // labels from this pass.
             _canvas.Children.Clear();
             _pieces.Clear();
-            // Nothing is drawn until layout has given a size, or while there is no data.
-            if (ActualWidth <= 0 || ActualHeight <= 0 || _сollection == null)
+            // Nothing is drawn until layout has given a size, or while there is no data or no
+            // colour to fill the slices with.
+            if (ActualWidth <= 0 || ActualHeight <= 0 || _сollection == null || ColorScheme == null || ColorScheme.Length == 0)
                 return;
             double angle = StartAngle;
             for (int i = 0; i < _сollection.Count; i++)
