@@ -188,15 +188,14 @@ namespace Common.Tools
             }
             catch (WrongSessionIDException ex) {
                 // session id错误的情况下，允许重建连接。
+                // The rejected channel is closed, whether the call then fails past the limit or
+                // is retried on a new channel.
+                CloseChannel((ICommunicationObject)channel, true);
                 if (retryTimes > 4) {
-                    // Past the limit the channel is closed and the call fails.
-                    CloseChannel((ICommunicationObject)channel, true);
                     throw new InvalidOperationException("尝试重连失败次数超出允许限度（5次）。");
                 }
 
                 _logger.Debug("Session ID Issue, wait 1 ms and reconnect.");
-                // The rejected channel is closed before the retry opens a new one.
-                CloseChannel((ICommunicationObject)channel, true);
 
                 DatabaseAttributeClientScope.SplitAddin.Login(ex.NewSessionID, LoginTokenInfo);
                 return Duplex<TResult>(f, retryTimes + 1);
