@@ -824,7 +824,7 @@ namespace Client.Chart
 
         void OnPanelMouseDoubleClick(Object sender, MouseButtonEventArgs e)
         {
-            RebuildDrive(ResolveEditor(e));
+            TestStream(ResolveEditor(e));
         }
 
         void OnCoordPanelPreviewMouseDown(Object sender, MouseButtonEventArgs e)
