@@ -119,7 +119,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
             base.OnVisibleChanged();
             if (this.View != null)
             {
-                ((DxGridControl)(this.View.DataControl)).ClearData();
+                ((DxGridControl)(this.View.DataControl)).RestoreColumnsOrder();
             }
         }
     }
