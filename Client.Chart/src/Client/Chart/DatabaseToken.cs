@@ -1040,8 +1040,8 @@ namespace Client.Chart
         }        
         internal DateTime EditDomain(double x)
         {
-            // This conversion always uses the default H1 period, not the chart period.
-            return ChartScaleConverter.SearchStream(x, defaultPeriod);
+            // x is in axis hours, as the bars are placed, and is read back with the chart period.
+            return ChartScaleConverter.SearchStream(x, Period.Type);
         }
 
         internal int AddDialog(double x)
