@@ -1387,7 +1387,7 @@ namespace GarsaVik.Client.Chart
 				ScrollToEnd();
 				SetInstrument(values.Id);
 			}
-			else if (values.Type == typeof(ClientPosition))
+			else if (values.Type == typeof(ClientPosition) || values.Type == typeof(TextFileScopeFunctionType))
 			{
 				var tvm = ViewModel as TestingChartVm;
 				if (tvm != null)
