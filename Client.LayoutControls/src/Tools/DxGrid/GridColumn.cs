@@ -71,7 +71,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.DxGrid
                     return;
                 }
                 // no path given: bind to the actual item itself
-                bind.Path = new PropertyPath(string.Empty);
+                bind.Path = new PropertyPath("Row");
                 return;
             }
             // Nested bindings are rewritten recursively. Binding types other than Binding,
