@@ -76,7 +76,9 @@ namespace GarsaVik.Model.Client.MarketData
         {
             try
             {
-                LockRead(true);
+                // A read updates the lookup cache below, so readers take the write lock and never
+                // search from a range position another reader is writing.
+                LockWrite(true);
                 if (_ranges.Count > 0)
                 {
                     int indexOfRange;
@@ -149,7 +151,7 @@ namespace GarsaVik.Model.Client.MarketData
             }
             finally
             {
-                LockRead(false);
+                LockWrite(false);
             }
         }
 
