@@ -65,11 +65,13 @@ namespace GarsaVik.Model.Client.MarketData
 
         public void Clear()
         {
-            ThreadSafeClearItems();
-            // Each clear takes the write lock separately, so a reader between the two calls can
-            // see ranges without items.
-            ThreadSafeClear();
+            // One write lock covers the items, the ranges and the cache, so no reader sees ranges
+            // without items.
+            LockWrite(true);
+            Items.Clear();
+            _ranges.Clear();
             _lastIndexFrom = 0;
+            LockWrite(false);
         }
 
         private T GetValue(int index)
