@@ -114,6 +114,22 @@ namespace Tests.ViewModel
         }
 
         [Fact]
+        public void RestoringAValueThatMatchesNoItemKeepsThatValue()
+        {
+            var model = Model(typeof(DayOfWeek), DayOfWeek.Monday);
+            var monday = new ListParameterItem("Monday", DayOfWeek.Monday);
+            var parameter = new ListParameter(model, monday)
+            {
+                Items = new System.Collections.ObjectModel.ObservableCollection<IListParameterItem> { monday }
+            };
+
+            parameter.SetState(new ParameterState { Value = "9" });
+
+            Assert.Null(parameter.SelectedItem);
+            Assert.Equal((DayOfWeek)9, model.Value);
+        }
+
+        [Fact]
         public void RestoringNoSymbolWritesNoneToTheSeries()
         {
             var series = new SeriesProperties(typeof(Dots).GetProperty("Series"));

@@ -41,8 +41,8 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 
 				OnPropertyChanged("SelectedItem");
 
-				// Assigning null throws here, since the item's Value is read.
-				SetValue(_selectedItem.Value);
+				// A null selection (a value that matches no item) keeps the model's own value.
+				SetValue(_selectedItem != null ? _selectedItem.Value : Model.Value);
 			}
 		}
 
@@ -62,7 +62,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 		{
 			((IStateful<ParameterState>)Model).SetState(state);
 			// A null model value keeps the current selection; with no matching item the selection
-			// becomes null, and that setter then throws.
+			// becomes null and the model keeps the restored value.
 			if (Model.Value != null)
 				SelectedItem = Items.FirstOrDefault(x => Equals(x.Value, Model.Value));
 		}
