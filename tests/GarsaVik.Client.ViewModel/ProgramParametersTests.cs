@@ -64,6 +64,19 @@ namespace Tests.ViewModel
         }
 
         [Fact]
+        public void ASweepWhoseFirstStepLandsOnTheStopIncludesTheStop()
+        {
+            var parameter = new DecimalNumberParameter(Model(typeof(decimal), 1m, increment: 1m))
+            {
+                IsCheckedInOptimization = true, OptimizationStop = 2m
+            };
+
+            var values = Sweep(parameter).Cast<OptimizationParameterState<decimal>>().Select(s => s.Value);
+
+            Assert.Equal(new[] { 1m, 2m }, values);
+        }
+
+        [Fact]
         public void ADoubleSweepWithAZeroIncrementGivesTheStartOnly()
         {
             var parameter = new DoubleNumberParameter(Model(typeof(double), 1.5))

@@ -55,7 +55,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 
 			// Lifted nullable comparison: a null OptimizationStop makes the comparison false, so
 			// stepping is refused.
-			return i < OptimizationStop && i != null;
+			return i <= OptimizationStop && i != null;
 		}
 
 		public override void IncrementOptimizationParameter()

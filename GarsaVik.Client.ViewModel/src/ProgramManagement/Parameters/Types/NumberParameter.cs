@@ -55,7 +55,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 			var i = Value + Increment;
 
 			// A null OptimizationStop makes the lifted comparison false, so no stepping happens.
-			return i < OptimizationStop && i != null; 
+			return i <= OptimizationStop && i != null; 
 		}
 
 		public override void IncrementOptimizationParameter()

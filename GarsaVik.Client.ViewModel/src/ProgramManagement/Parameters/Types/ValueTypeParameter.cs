@@ -434,11 +434,11 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
                 dynamic optimizationStart = OptimizationStart.Value;
                 dynamic optimizationIncrement = OptimizationIncrement.Value;
 
-                // Number of whole increments between start and stop, truncated toward zero, so the
-                // start point itself is not counted. Example: start 1, stop 2, increment 0.25
-                // gives 4, while the sweep yields five values. A zero increment gives 0 instead of
+                // Number of whole increments between start and stop, truncated toward zero, plus
+                // the start point itself, as the sweep and the grid both reach the stop. Example:
+                // start 1, stop 2, increment 0.25 gives 5. A zero increment gives 0 instead of
                 // dividing by zero.
-                return optimizationIncrement != 0 ? (int)((optimizationStop - optimizationStart) / optimizationIncrement) : 0;
+                return optimizationIncrement != 0 ? (int)((optimizationStop - optimizationStart) / optimizationIncrement) + 1 : 0;
             }
 
             return 0;
@@ -525,9 +525,8 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
             var nextValue = Value + Increment;
 
             // Lifted comparison: if either side is null the result is false, so a missing stop or
-            // increment means the value cannot be increased. The step must land strictly below the
-            // stop.
-            return nextValue < OptimizationStop && nextValue.HasValue && OptimizationStop.HasValue;
+            // increment means the value cannot be increased. The step may land on the stop.
+            return nextValue <= OptimizationStop && nextValue.HasValue && OptimizationStop.HasValue;
         }
 
         public override void IncrementOptimizationParameter()
@@ -540,7 +539,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
 
         internal override object[] GetStatesForOptimization()
         {
-            // A parameter that is not swept, or whose first step would already reach the stop,
+            // A parameter that is not swept, or whose first step would already pass the stop,
             // contributes only its current value as a single-item array.
             if (!IsUsedInOptimization || !IsCheckedInOptimization || !CanBeIncreased() || OptimizationStop == null)
             {
@@ -606,7 +605,7 @@ namespace GarsaVik.Client.ViewModel.ProgramManagement.Parameters.Types
             }
             var nextValue = Value + Increment;
 
-            return nextValue < OptimizationStop && nextValue.HasValue && OptimizationStop.HasValue;
+            return nextValue <= OptimizationStop && nextValue.HasValue && OptimizationStop.HasValue;
         }
 
         public override void IncrementOptimizationParameter()
