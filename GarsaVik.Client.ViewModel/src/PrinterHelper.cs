@@ -75,7 +75,7 @@ namespace GarsaVik.Client.ViewModel
             }
         }
 
-        public void PrintChartAsDocument(PrinterSettings printerSettings, Bitmap img, int paperWidth, int paperHeight)
+        public void PrintChartAsDocument(PrinterSettings printerSettings, PageSettings pageSettings, Bitmap img, int paperWidth, int paperHeight)
         {
             try
             {
@@ -84,7 +84,7 @@ namespace GarsaVik.Client.ViewModel
                 _paperWidth = paperWidth;
                 _paperHeight = paperHeight;
 
-                var printDocument = new PrintDocument { PrinterSettings = printerSettings };
+                var printDocument = new PrintDocument { PrinterSettings = printerSettings, DefaultPageSettings = pageSettings };
                 printDocument.PrintPage += PrintPage;
                 printDocument.Print();
             }

@@ -16,7 +16,7 @@ namespace GarsaVik.Client.ViewModel
         public static PrintTicket DefaultPrintTicket
         { get; set; }
 
-        public static bool GetPrinterProperties(PrinterSettings printerSettings, string windowTitle)
+        public static bool GetPrinterProperties(PrinterSettings printerSettings, PageSettings pageSettings, string windowTitle)
         {
             var hDevMode = IntPtr.Zero;
             var hDevModeDefault = IntPtr.Zero;
@@ -27,7 +27,7 @@ namespace GarsaVik.Client.ViewModel
                 
                 var hWnd = NativeMethods.FindWindow(null, windowTitle);
 
-                hDevMode = printerSettings.GetHdevmode(printerSettings.DefaultPageSettings);
+                hDevMode = printerSettings.GetHdevmode(pageSettings);
 
                 var pDevMode = NativeMethods.GlobalLock(hDevMode);
 
@@ -54,7 +54,7 @@ namespace GarsaVik.Client.ViewModel
                     DefaultPrintTicket = printTicketConverter.ConvertDevModeToPrintTicket(pDevModeArray);
 
                     printerSettings.SetHdevmode(hDevModeDefault);
-                    printerSettings.DefaultPageSettings.SetHdevmode(hDevModeDefault);
+                    pageSettings.SetHdevmode(hDevModeDefault);
                     
                     return true;
                 }

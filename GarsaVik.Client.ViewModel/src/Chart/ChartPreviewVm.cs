@@ -20,9 +20,9 @@ using Bitmap = System.Drawing.Bitmap;
 namespace GarsaVik.Client.ViewModel.Chart
 {
     /// <summary>
-    /// View model for the chart print preview: owns one PrinterSettings instance that the ruler
-    /// margins, orientation, copy count and printer choice all write into, and rebuilds the preview
-    /// bitmap that is later printed.
+    /// View model for the chart print preview: owns one PrinterSettings instance that the copy
+    /// count and printer choice write into, and one PageSettings for the ruler margins and
+    /// orientation, and rebuilds the preview bitmap that is later printed.
     /// </summary>
     public class ChartPreviewVm : ViewModelBase
     {
@@ -69,6 +69,9 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         private readonly PrinterHelper _printerHelper = new PrinterHelper();
         private readonly PrinterSettings _printerSettings = new PrinterSettings();
+        // DefaultPageSettings hands out a new PageSettings on each read, so the page settings are
+        // held here once and given to the print.
+        private readonly PageSettings _pageSettings;
         private readonly String _header;
 
         private ObservableCollection<String> _aviablePrinterDrivers;
@@ -102,9 +105,10 @@ namespace GarsaVik.Client.ViewModel.Chart
 			ISystemLog systemLog, IUserManager userProcessor, 
 			String tradeSystemHeader)
         {
+            _pageSettings = new PageSettings(_printerSettings);
             // Margins start at zero so the page size alone defines the area until the ruler
             // setters fill them in.
-            _printerSettings.DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
+            _pageSettings.Margins = new Margins(0, 0, 0, 0);
             _systemLog = systemLog;
 
             var chartName = chartViewManager.ChartManager.ActiveChart.Name.Replace(':', '_');
@@ -161,13 +165,13 @@ namespace GarsaVik.Client.ViewModel.Chart
             // fields and are never read here.
             _portraitSize = new PaperSize(
                 "landscape", 
-                _printerSettings.DefaultPageSettings.PaperSize.Width, 
-                _printerSettings.DefaultPageSettings.PaperSize.Height);
+                _pageSettings.PaperSize.Width, 
+                _pageSettings.PaperSize.Height);
 
             _landscapeSize = new PaperSize(
                 "portrait", 
-                _printerSettings.DefaultPageSettings.PaperSize.Height, 
-                _printerSettings.DefaultPageSettings.PaperSize.Width);
+                _pageSettings.PaperSize.Height, 
+                _pageSettings.PaperSize.Width);
 
             // Setting orientation runs SetMargins, which needs the paper sizes above, since the
             // tick values divide PageSize by the ruler maximum.
@@ -249,7 +253,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         private Boolean IsLandscape
         {
-            get { return _printerSettings != null && _printerSettings.DefaultPageSettings.Landscape; }
+            get { return _printerSettings != null && _pageSettings.Landscape; }
         }
 
         public ChartPrintOrientationEnum SelectedOrientattion
@@ -262,7 +266,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             }
             set
             {
-                _printerSettings.DefaultPageSettings.Landscape = value == ChartPrintOrientationEnum.Landscape;
+                _pageSettings.Landscape = value == ChartPrintOrientationEnum.Landscape;
                 SetMargins();
 
                 UpdateImage();
@@ -363,7 +367,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             {
                 return !_printerSettings.IsValid
                            ? DeafaultPrintableAreaWidth
-                           : _printerSettings.DefaultPageSettings.PaperSize.Width;
+                           : _pageSettings.PaperSize.Width;
             }
         }
 
@@ -373,7 +377,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             {
                 return !_printerSettings.IsValid
                            ? DeafaultPrintableAreaHeight
-                           : _printerSettings.DefaultPageSettings.PaperSize.Height;
+                           : _pageSettings.PaperSize.Height;
             }
         }
 
@@ -410,7 +414,7 @@ namespace GarsaVik.Client.ViewModel.Chart
 
         private Margins PageMargins
         {
-            get { return _printerSettings.DefaultPageSettings.Margins; }
+            get { return _pageSettings.Margins; }
         }
 
         public Single PreviewImageWidth
@@ -622,7 +626,7 @@ namespace GarsaVik.Client.ViewModel.Chart
         private void ShowPrinterDriverSettings()
         {
             Boolean printerPropertiesChanged = PrinterProperties.GetPrinterProperties(
-                _printerSettings, WindowTitle);
+                _printerSettings, _pageSettings, WindowTitle);
 
             if (!printerPropertiesChanged)
             {
@@ -697,7 +701,7 @@ namespace GarsaVik.Client.ViewModel.Chart
             Logger.Trace("In PrintChartAsDocument");
             // Prints the last generated _image, not a fresh render, so the preview must already
             // have been built.
-            _printerHelper.PrintChartAsDocument(_printerSettings, _image, PageSize.Width, PageSize.Height);
+            _printerHelper.PrintChartAsDocument(_printerSettings, _pageSettings, _image, PageSize.Width, PageSize.Height);
             _systemLog.WriteEvent(LogEvent.ReportsChart, ViewManager.ChartManager.ActiveChart.Name);
             if (WasPrintButtonClicked)
             {
