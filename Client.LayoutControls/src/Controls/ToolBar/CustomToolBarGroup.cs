@@ -57,9 +57,9 @@ namespace GarsaVik.Client.LayoutControls.Controls.ToolBar
             collapsedContentPart.Measure(childSize);
             expandedContentPart.Measure(childSize);
             
-            // Negative when the collapsed form is narrower. For example, collapsed 40 and expanded
-            // 160 gives -120, a saving of 120.
-            Difference = collapsedContentPart.DesiredSize.Width - expandedContentPart.DesiredSize.Width;
+            // Positive when the collapsed form is narrower. For example, collapsed 40 and expanded
+            // 160 gives 120, a saving of 120.
+            Difference = expandedContentPart.DesiredSize.Width - collapsedContentPart.DesiredSize.Width;
             return base.MeasureOverride(constraint);
         }
 
