@@ -62,7 +62,7 @@ namespace GarsaVik.Client.LayoutControls.Tools.Theme
 				public static IntThickness DocumentOutline = new IntThickness(6, 51, 6, 6);
 				public static Thickness WindowOutline = new Thickness(3);
 				public static Font Font = new Font("<unreadable>", 10);
-				public static System.Drawing.Brush Brush = new SolidBrush(Color.White);
+				public static System.Drawing.Brush Brush = new SolidBrush(Color.Black);
 			}
 		}
 
