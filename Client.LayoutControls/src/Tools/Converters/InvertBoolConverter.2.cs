@@ -56,8 +56,8 @@ namespace GarsaVik.Client.LayoutControls.Tools.Converters
                     bool.TryParse(param, out invert);
                     if (invert)
                     {
-                        // With the "True" parameter, every Visibility converts back to true.
-                        return true;
+                        // With the "True" parameter, only Visible converts back to true.
+                        return ((Visibility)value == Visibility.Visible);
                     }
                 }
 
